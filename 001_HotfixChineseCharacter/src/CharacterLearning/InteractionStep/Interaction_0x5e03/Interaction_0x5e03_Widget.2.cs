@@ -1,0 +1,3 @@
+namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5e03
+{
+}

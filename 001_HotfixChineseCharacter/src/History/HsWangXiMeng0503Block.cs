@@ -1,0 +1,7 @@
+using Cysharp.Threading.Tasks;
+using DG.Tweening;
+using UnityEngine;
+
+namespace Hotfix.ChineseCharacter.History
+{
+}

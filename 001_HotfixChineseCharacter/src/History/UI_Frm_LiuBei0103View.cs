@@ -1,0 +1,30 @@
+using Animancer;
+using App;
+using App.Gesti;
+using AppCore;
+using Audio;
+using Cysharp.Threading.Tasks;
+using Framework.Bases;
+using Hotfix.ChineseCharacter.Misc;
+using PureMVC.Interfaces;
+using Tool;
+using UnityEngine;
+using UnityEngine.UI;
+using XPI.Res;
+
+namespace Hotfix.ChineseCharacter.History
+{
+    public class UI_Frm_LiuBei0103View : UI_Frm_HsGameBaseView
+    {
+        public new const string AB = "hscharacterliubei.seg/prefab/ui_frm_liubei0103.prefab";
+
+        /// <summary>
+        /// Each view builds its own mediator and registers it through PureMVCUtil.
+        /// </summary>
+        protected override void InitMediator()
+        {
+            var mediator = new UI_Frm_LiuBei0103Mediator(this);
+            PureMVCUtil.InitViewMediator(this, mediator);
+        }
+    }
+}

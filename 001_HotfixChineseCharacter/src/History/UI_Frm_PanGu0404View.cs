@@ -1,0 +1,16 @@
+namespace Hotfix.ChineseCharacter.History
+{
+    /// <summary>
+    /// View for the final scene screen, loaded from the AB prefab path.
+    /// </summary>
+    public class UI_Frm_PanGu0404View : UI_Frm_HsGameBaseView
+    {
+        public new const string AB = "hscharacterpangu.seg/prefab/ui_frm_pangu0404.prefab";
+
+        protected override void InitMediator()
+        {
+            var mediator = new UI_Frm_PanGu0404Mediator(this);
+            PureMVCUtil.InitViewMediator(this, mediator);
+        }
+    }
+}

@@ -1,0 +1,51 @@
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using static Hotfix.App;
+
+namespace Hotfix.ChineseCharacter.History
+{
+    /// <summary>
+    /// Scene wrapper for the yard prefab. Every child gets the same values.
+    /// </summary>
+    public class ZhuiZhu_YardWidget : BaseWidget
+    {
+        public GameObject Yi_dong_chang_jing { get; private set; }
+
+        public const string AB = "hsmapzhuizhu.seg/prefab/zhuizhu_yard.prefab";
+
+        public BackgroundAutoMoveControlWidget backgroundAutoMoveCtrl;
+
+
+        protected ZhuiZhu_YardWidget(Transform transform) : base(transform)
+        {
+        }
+
+        protected override void InitFinder()
+        {
+            base.InitFinder();
+            Yi_dong_chang_jing = BaseView.FindObject("移动场景", transform);
+        }
+
+        public void InitBackgroundAutoMove()
+        {
+            var parent = Yi_dong_chang_jing.transform;
+            backgroundAutoMoveCtrl = AddWidget<BackgroundAutoMoveControlWidget>(parent);
+            var childCount       = parent.childCount;
+            var items            = new BackgroundAutoMoveItemWidget[childCount];
+            // Passed to the controller as the center count, even though all children are set up
+            // alike.
+            int centerChildCount = 4;
+            for (var i = 0; i < childCount; i++)
+            {
+                var item = AddWidget<BackgroundAutoMoveItemWidget>(parent.GetChild(i));
+                item.Init(3.5f, 5f, -60f, 90f);
+
+                items[i] = item;
+            }
+
+            backgroundAutoMoveCtrl.SetBgItems(items, centerChildCount);
+        }
+    }
+}

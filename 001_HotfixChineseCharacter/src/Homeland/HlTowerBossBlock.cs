@@ -1,0 +1,336 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using DG.Tweening;
+using App.Main;
+using App.Native;
+using Audio;
+using Cysharp.Threading.Tasks;
+using ILRuntime.Redstone;
+using PureMVC.Interfaces;
+using UnityEngine;
+using XPI;
+using XPI.Res;
+using Object = UnityEngine.Object;
+
+namespace Hotfix.ChineseCharacter.Homeland {
+    /// <summary>
+    /// Loads the seven bosses and the HP bar for the tower challenge, turns hits into boss and bar
+    /// animations, and checks for defeat after each answer.
+    /// </summary>
+    public class HlTowerBossBlock : BlockMediator {
+        public const string NAME = "HlTowerBossBlock";
+        private HomelandChallengeTowerSceneView _view;
+        private HlTowerBossWidget _bossWidget;
+        private HlTowerBossHpBarWidget _hpBarWidget;
+
+        private HlTowerBossWidget[]
+            _bossWidgets; // 厨师、     画家、               裁缝、      保洁阿姨、    伞人、        魔术师、      小丑   
+
+        public HlChallengeTowerProxy _towerProxy;
+
+        public HlTowerBossBlock() : base(NAME) { }
+        
+        public override List<IProxy> RegisterProxies() {
+            return null;
+        }
+
+        public override Dictionary<string, Type> RegisterCommandTypes() {
+            return null;
+        }
+
+        public override List<string> ListenNotices() {
+            var notes = new List<string>();
+            notes.Add("homelandcmds_do_hit_npc");
+            notes.Add("homelandcmds_npc_hp_bar_switch");
+            notes.Add(HomelandCmds.UpdateNpcInfo);
+            notes.Add(HomelandChallengeTowerCmds.FinishRightCallback);
+            notes.Add(HomelandChallengeTowerCmds.SpawnNpc);
+            notes.Add(HomelandChallengeTowerCmds.ShowBoss);
+            notes.Add(HomelandChallengeTowerCmds.DoBossHappy);
+            return notes;
+        }
+
+        public override void HandleNotices(string name, object[] args) {
+            switch (name) {
+                case "homelandcmds_do_hit_npc":
+                    PlayHit((int)args[0], (int)args[1]);
+                    break;
+                case "homelandcmds_npc_hp_bar_switch":
+                    HpBarSwitch((bool)args[0]);
+                    break;
+                case HomelandCmds.UpdateNpcInfo:
+                    _hpBarWidget.UpdateData(_bossWidget.transform);
+                    HpBarSwitch(true);
+                    break;
+                case HomelandChallengeTowerCmds.FinishRightCallback:
+                    GetHit((int)args[0]);
+                    break;
+                case HomelandChallengeTowerCmds.SpawnNpc:
+                    SpawnNpc();
+                    break;
+                case HomelandChallengeTowerCmds.ShowBoss:
+                    ShowBoss();
+                    break;
+                case HomelandChallengeTowerCmds.DoBossHappy:
+                    PlayHappy();
+                    break;
+            }
+        }
+
+        protected override void OnRegistered() {
+            _view = ViewComponent as HomelandChallengeTowerSceneView;
+            Init();
+        }
+
+        public override void OnRemove() {
+            base.OnRemove();
+            if (_bossWidget != null) {
+                Object.Destroy(_bossWidget.gameObject);
+            }
+
+            if (_hpBarWidget != null) {
+                Object.Destroy(_hpBarWidget.gameObject);
+            }
+        }
+
+        void Init() {
+            _towerProxy = AppCore.Facade.GetProxy<HlChallengeTowerProxy>(HlChallengeTowerProxy.NAME);
+            LoadBossPrefab();
+            LoadHpBar();
+        }
+
+        void UpdateBoss() {
+            _bossWidget = GetCurrentBossWidget();
+        }
+        
+
+        void SendSceneReady() {
+            AppCore.Caster.Send("HomelandChallengeTower.Ready");  
+        }
+
+        void ShowBoss() {
+            SGlobal.CurrentScene?.Coroutine.Add(SGlobal.CurrentScene, ShowBossCor());
+        }
+
+        /// <summary>
+        /// On a first tower game, all seven bosses line up and the middle one, index 3 of 7, talks.
+        /// Then every boss except the current one flies to the UI bar, last to first, 0.2 seconds
+        /// apart.
+        /// </summary>
+        IEnumerator ShowBossCor() {
+            // HasTowerFirstGame true is the path that shows only the current boss, so the lineup
+            // runs in the else branch.
+            if (_towerProxy.HasTowerFirstGame()) {
+                _bossWidget.Show();
+                _bossWidget.AureoleEffectSwitch(true);
+                _bossWidget.UpdateProxyBossPos();
+                SendSceneReady();
+                if (_towerProxy.CheckIsContinueGame()) {
+                    Voice.Play("homelandchallengetower.seg/audio/voice/vjld00335.ogg", false);
+                }
+            }
+            else {
+                var length = _bossWidgets.Length;
+                var index = length / 2;
+                for (int i = 0; i < length; i++) {
+                    _bossWidgets[i].SetFirstGameShowPos(i);
+                }
+
+                SendSceneReady();
+                yield return Coro.Wait(0.1f);
+                yield return Coro.Wait(_bossWidgets[index].PlayTalk());
+                _bossWidgets[index].PlayIdle();
+                var currentIndex = _towerProxy.GetCurrentBossIndex();
+                for (int i = length - 1; i >= 0; i--) {
+                    if (currentIndex != i) {
+                        _bossWidgets[i].BossFlyToUIBar(i);
+                        yield return Coro.Wait(0.2f);
+                    }
+                }
+                // _bossWidget must already be set by LoadBossPrefab or SpawnNpc, or this throws.
+                _bossWidget.UpdateProxyBossPos();
+                _bossWidget.AureoleEffectSwitch(true);
+            }
+
+            yield return Coro.Wait(0.5f);
+            SendNotification(HomelandChallengeTowerCmds.ShowChooseSpriteBar);
+        }
+
+        void PlayHappy() {
+            _bossWidget?.PlayHappy();
+        }
+
+        /// <summary>
+        /// Fewer than 3 hits play a hit animation and delay the death check by the length of that
+        /// animation. With 3 or more hits the death check runs after 0.1 seconds.
+        /// </summary>
+        void GetHit(int hitCount) {
+            if (hitCount < 3) {
+                SGlobal.CurrentScene.Time.AddTimeout(SGlobal.CurrentScene, CheckNpcDie, PlayHit(), true);
+            }
+            else {
+                SGlobal.CurrentScene.Time.AddTimeout(SGlobal.CurrentScene, CheckNpcDie, 0.1f, true);
+            }
+        }
+
+        /// <summary>
+        /// The defaults give range -1 and count 1, which is what the FinishRightCallback path uses.
+        /// </summary>
+        private float PlayHit(int range =-1, int count = 1) {
+            _hpBarWidget.PlayHit(count);
+            return _bossWidget.PlayHit(range);
+        }
+
+        
+        /// <summary>
+        /// Depends on _towerProxy.bossHp having already been lowered by the time the timeout fires.
+        /// Any other hp shows the questions again.
+        /// </summary>
+        void CheckNpcDie() {
+            if (_towerProxy.bossHp == 0) {
+                SendNotification(HomelandChallengeTowerCmds.HideAllQuestion, true);
+                HpBarSwitch(false);
+                _bossWidget.PlayDie();
+                // _hasSaveReviewTimes limits the review count to one increment for each block,
+                // even if CheckNpcDie sees hp 0 more than once.
+                if (_towerProxy.EntranceType == EntranceType.学习限制 && !_hasSaveReviewTimes) {
+                    _hasSaveReviewTimes = true;
+                    AppCore.Facade.GetProxy<StorageExtensionDataProxy>(StorageExtensionDataProxy.NAME).AddReviewTimes();
+                }
+            }
+            else {
+                SendNotification(HomelandChallengeTowerCmds.HideAllQuestion, false);
+            }
+        }
+
+        /// <summary>
+        /// _hpBarWidget is set only after LoadHpBar finishes, so a notice that arrives before then
+        /// throws.
+        /// </summary>
+        public void HpBarSwitch(bool enable) {
+            if (enable) {
+                _hpBarWidget.Show();
+            }
+            else {
+                _hpBarWidget.Hide();
+            }
+        }
+
+        private bool _hasSaveReviewTimes = false;
+
+        void SpawnNpc() {
+            UpdateBoss();
+            _bossWidget.BossFlyToElevator();
+        }
+
+        async void LoadHpBar() {
+            var res = await AppCore.Res.LoadAsync<GameObject>(
+                "homelandchallengetower.seg/prefab/boss/hltowernpchp.prefab",
+                Token,
+                ReleasePolicy.OnlyRemove);
+            // Skipped if the load fails or the block was removed during the await. In that case
+            // _hpBarWidget stays null.
+            if (res.IsLoaded && !Destroyed) {
+                _hpBarWidget = AddWidget<HlTowerBossHpBarWidget>(
+                    Object.Instantiate(res.Result, AppCore.UI.GetLayerTransform(ViewLayer.WindowLayer)).transform);
+            }
+        }
+
+        /// <summary>
+        /// The bosses load one after another, and their array slot order must match the proxy's
+        /// boss index.
+        /// </summary>
+        async void LoadBossPrefab() {
+            // NpcPoint is read before the first await, so _view must already be set by
+            // OnRegistered.
+            var trans = _view.NpcPoint.transform;
+            _bossWidgets = new HlTowerBossWidget[7];
+            var widgets = _bossWidgets;
+            widgets[0] = AddWidget<HlTowerBossWidget>((await PreLoadPrefab(
+                        "homelandchallengetower.seg/prefab/boss/chef.prefab", trans)
+                    .SuppressCancellationThrow()).Item2.transform);
+            // After each await, loading stops if the block was removed, so StartGame is never sent
+            // for a removed block.
+            if (Destroyed) {
+                return;
+            }
+
+            // Each reload of _bossWidgets keeps the write targeting the current array.
+            widgets = _bossWidgets;
+            widgets[1] = AddWidget<HlTowerBossWidget>((await PreLoadPrefab(
+                        "homelandchallengetower.seg/prefab/boss/artist.prefab", trans)
+                    .SuppressCancellationThrow()).Item2.transform);
+            if (Destroyed) {
+                return;
+            }
+
+            widgets = _bossWidgets;
+            widgets[2] = AddWidget<HlTowerBossWidget>((await PreLoadPrefab(
+                        "homelandchallengetower.seg/prefab/boss/tailor.prefab", trans)
+                    .SuppressCancellationThrow()).Item2.transform);
+            if (Destroyed) {
+                return;
+            }
+
+            widgets = _bossWidgets;
+            widgets[3] = AddWidget<HlTowerBossWidget>((await PreLoadPrefab(
+                        "homelandchallengetower.seg/prefab/boss/cleaner.prefab", trans)
+                    .SuppressCancellationThrow()).Item2.transform);
+            if (Destroyed) {
+                return;
+            }
+
+            widgets = _bossWidgets;
+            // PreLoadPrefab returns null on failure, so .transform would throw for a prefab that
+            // did not load.
+            widgets[4] = AddWidget<HlTowerBossWidget>((await PreLoadPrefab(
+                        "homelandchallengetower.seg/prefab/boss/umbrellaman.prefab", trans)
+                    .SuppressCancellationThrow()).Item2.transform);
+            if (Destroyed) {
+                return;
+            }
+
+            widgets = _bossWidgets;
+            widgets[5] = AddWidget<HlTowerBossWidget>((await PreLoadPrefab(
+                        "homelandchallengetower.seg/prefab/boss/magician.prefab", trans)
+                    .SuppressCancellationThrow()).Item2.transform);
+            if (Destroyed) {
+                return;
+            }
+
+            widgets = _bossWidgets;
+            widgets[6] = AddWidget<HlTowerBossWidget>((await PreLoadPrefab(
+                        "homelandchallengetower.seg/prefab/boss/joker.prefab", trans)
+                    .SuppressCancellationThrow()).Item2.transform);
+            if (Destroyed) {
+                return;
+            }
+
+            // StartGame is sent only after all seven bosses exist, so later index lookups into
+            // _bossWidgets are filled.
+            UpdateBoss();
+            AppCore.Facade.SendNotification(HomelandChallengeTowerCmds.StartGame);
+        }
+
+        /// <summary>
+        /// This throws if the proxy index is outside 0 to 6.
+        /// </summary>
+        HlTowerBossWidget GetCurrentBossWidget() {
+            return _bossWidgets[_towerProxy.GetCurrentBossIndex()];
+        }
+
+        /// <summary>
+        /// Returns null when the load fails, the block has been removed, or parent is null.
+        /// </summary>
+        async UniTask<GameObject> PreLoadPrefab(string path, Transform parent) {
+            var res = await AppCore.Res.LoadAsync<GameObject>(
+                path, Token);
+            if (res.IsLoaded && !Destroyed && parent != null) {
+                return Object.Instantiate(res.Result, parent);
+            }
+
+            return null;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Hotfix.ChineseCharacter
+{
+    /// <summary>
+    /// Holds no fields or members.
+    /// </summary>
+    public class HomelandData
+    {
+
+    }
+}

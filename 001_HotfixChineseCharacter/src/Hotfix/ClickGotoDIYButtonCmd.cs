@@ -1,0 +1,29 @@
+using UnityEngine;
+using Animancer;
+using DG.Tweening;
+using PureMVC.Interfaces;
+using PureMVC.Patterns;
+using PureMVC.Extensions;
+using ILRuntime.Runtime.Enviorment;
+using ILRuntime.Runtime.Intepreter;
+using ILRuntime.CLR.TypeSystem;
+using ILRuntime.CLR.Method;
+using ILRuntime.Redstone;
+
+
+namespace Hotfix
+{
+    public class ClickGotoDIYButtonCmd : BaseCommand
+    {
+        public override void OnExecute(string name, object[] args)
+        {
+            GameProxy gameProxy = AppCore.Facade.GetProxy<GameProxy>("GameProxy");
+            // Only switches to the garage from the map state; any other state leaves the click
+            // ignored.
+            if (gameProxy.gameState == GameProxy.GameSate.Map)
+            {
+                gameProxy.SetGameState(GameProxy.GameSate.Garage);
+            }
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using DG.Tweening;
+using Cinemachine;
+using UnityEngine;
+using ILRuntime.Redstone;
+using ILRuntime.Redstone.ILRSCoroutine;
+using ILRuntime.Redstone.ILRSEvent;
+using XPI;
+using XPI.Res;
+
+namespace Hotfix
+{
+    /// <summary>
+    /// Display stage that adds nothing to the base stage.
+    /// </summary>
+    public class DIYDisplayAreaWidget : DIYAreaBaseWidget
+    {
+
+        public const string AB = "vehicleworld/prefab/diyworkshop/display/diydisplayarea.prefab";
+        protected DIYDisplayAreaWidget(Transform transform) : base(transform) { }
+
+        protected override void InitFinder()
+        {
+            base.InitFinder();
+        }
+
+    }
+}

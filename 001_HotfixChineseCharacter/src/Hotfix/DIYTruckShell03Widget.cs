@@ -1,0 +1,220 @@
+using DG.Tweening;
+using UnityEngine;
+
+namespace Hotfix
+{
+	/// <summary>
+	/// Truck body like the other trucks, with an extra prop mesh that follows every material and
+	/// alpha change.
+	/// </summary>
+	public class DIYTruckShell03Widget : DIYShellBaseWidget
+	{
+		public const string AB = "vehicleworld/prefab/diyworkshop/vehicleparts/shell/diytruckshell03.prefab";
+	
+		public GameObject CarModel { get; private set; }
+		public Animator CarModel_Animator { get; private set; }
+		public GameObject Shell { get; private set; }
+		public SkinnedMeshRenderer Shell_SkinnedMeshRenderer { get; private set; }
+		public GameObject Glass { get; private set; }
+		public SkinnedMeshRenderer Glass_SkinnedMeshRenderer { get; private set; }
+		public GameObject Lamp { get; private set; }
+		public SkinnedMeshRenderer Lamp_SkinnedMeshRenderer { get; private set; }
+		public GameObject Metal1 { get; private set; }
+		public SkinnedMeshRenderer Metal1_SkinnedMeshRenderer { get; private set; }
+		public GameObject PropDecal { get; private set; }
+		public SkinnedMeshRenderer PropDecal_SkinnedMeshRenderer { get; private set; }
+		public GameObject Metal2 { get; private set; }
+		public SkinnedMeshRenderer Metal2_SkinnedMeshRenderer { get; private set; }
+
+		protected DIYTruckShell03Widget(Transform transform) : base(transform)
+		{
+		}
+
+		protected override  void Initialize()
+		{
+			base.Initialize();
+
+			shellType = 2;
+			carRootModel = CarModel.transform;
+			_shellMat = Shell_SkinnedMeshRenderer.material;
+			_glassMat =  Glass_SkinnedMeshRenderer.material;
+			_lampMat = Lamp_SkinnedMeshRenderer.material;
+			_metalMat = Metal1_SkinnedMeshRenderer.material;
+			// The prop material is kept so SetNormalMat can restore it.
+			_propDecalMat = PropDecal_SkinnedMeshRenderer.material;
+			// This body starts with its eyes hidden.
+			SetShowEye(false);
+		}
+
+		public override void InitAndSetAlphaMat(Material shellMat, Material glassMat, Material lampMat, Material metalMat, Material propDecalMat = null)
+		{
+			// Only the first call stores the see-through materials, the prop one included; later
+			// arguments are ignored.
+			if (_aGlassMat == null)
+			{
+				_aShellMat = shellMat;
+				_aGlassMat = glassMat;
+				_aLampMat = lampMat;
+				_aMetalMat = metalMat;
+				// propDecalMat defaults to null, so the first call must pass it, or the prop gets
+				// a null material and is left with no real material.
+				_aPropDecalMat = propDecalMat;
+			}
+
+			SetAlphaMat();
+		}
+
+		public override void SetAlphaMat()
+		{
+			Shell_SkinnedMeshRenderer.material = _aShellMat;
+			Glass_SkinnedMeshRenderer.material = _aGlassMat;
+			Lamp_SkinnedMeshRenderer.material = _aLampMat;
+			Metal1_SkinnedMeshRenderer.material = _aMetalMat;
+			Metal2_SkinnedMeshRenderer.material = _aMetalMat;
+			PropDecal_SkinnedMeshRenderer.material = _aPropDecalMat;
+			
+			// Each part gets the texture of its normal material through the property block, since
+			// the see-through materials do not carry it.
+			var tex = _shellMat.GetTexture("_MainTex");
+			// Reading the block first keeps values already set on this renderer, such as _Alpha,
+			// while _MainTex is replaced.
+			Shell_SkinnedMeshRenderer.GetPropertyBlock(_block);
+			_block.SetTexture("_MainTex", tex);
+			Shell_SkinnedMeshRenderer.SetPropertyBlock(_block);
+			
+			tex = _glassMat.GetTexture("_MainTex");
+			Glass_SkinnedMeshRenderer.GetPropertyBlock(_block);
+			_block.SetTexture("_MainTex", tex);
+			Glass_SkinnedMeshRenderer.SetPropertyBlock(_block);
+
+			tex = _lampMat.GetTexture("_MainTex");
+			Lamp_SkinnedMeshRenderer.GetPropertyBlock(_block);
+			_block.SetTexture("_MainTex", tex);
+			Lamp_SkinnedMeshRenderer.SetPropertyBlock(_block);
+
+			tex = _metalMat.GetTexture("_MainTex");
+			Metal1_SkinnedMeshRenderer.GetPropertyBlock(_block);
+			_block.SetTexture("_MainTex", tex);
+			Metal1_SkinnedMeshRenderer.SetPropertyBlock(_block);
+			Metal2_SkinnedMeshRenderer.GetPropertyBlock(_block);
+			_block.SetTexture("_MainTex", tex);
+			Metal2_SkinnedMeshRenderer.SetPropertyBlock(_block);
+			
+			// The prop's normal material is used, so the prop keeps its own texture while
+			// see-through.
+			tex = _propDecalMat.GetTexture("_MainTex");
+			PropDecal_SkinnedMeshRenderer.GetPropertyBlock(_block);
+			_block.SetTexture("_MainTex", tex);
+			PropDecal_SkinnedMeshRenderer.SetPropertyBlock(_block);
+		}
+
+		/// <summary>
+		/// Unlike the body whose Metal1 is hidden when unselected, this one never hides Metal1, so
+		/// there is nothing to show again.
+		/// </summary>
+		public override void SetNormalMat(bool isShowEye = true)
+		{
+			Shell_SkinnedMeshRenderer.material = _shellMat;
+			Glass_SkinnedMeshRenderer.material = _glassMat;
+			Lamp_SkinnedMeshRenderer.material = _lampMat;
+			Metal1_SkinnedMeshRenderer.material = _metalMat;
+			Metal2_SkinnedMeshRenderer.material = _metalMat;
+			PropDecal_SkinnedMeshRenderer.material = _propDecalMat;
+			SetShowEye(isShowEye);
+		}
+
+		public override void SetShowEye(bool isShow)
+		{
+			Lamp.gameObject.SetActive(isShow);
+		}
+
+		public override void BlinkShell()
+		{
+			// Fades _Alpha from 1 to 0.4 in 0.5 seconds and back, looping with no end until
+			// StopBlink kills it.
+			_blinkTween = DOTween.To(() => 1f, value => { SetAlphaValue(value); }, 0.4f, 0.5f);
+			_blinkTween.SetLoops(-1, LoopType.Yoyo);
+		}
+
+		/// <summary>
+		/// 设置透明度值
+		/// </summary>
+		void SetAlphaValue(float value)
+		{
+			Shell_SkinnedMeshRenderer.GetPropertyBlock(_block);
+			_block.SetFloat("_Alpha", value);
+			Shell_SkinnedMeshRenderer.SetPropertyBlock(_block);
+			
+			Glass_SkinnedMeshRenderer.GetPropertyBlock(_block);
+			_block.SetFloat("_Alpha", value);
+			Glass_SkinnedMeshRenderer.SetPropertyBlock(_block);
+			
+			Lamp_SkinnedMeshRenderer.GetPropertyBlock(_block);
+			_block.SetFloat("_Alpha", value);
+			Lamp_SkinnedMeshRenderer.SetPropertyBlock(_block);
+			
+			Metal1_SkinnedMeshRenderer.GetPropertyBlock(_block);
+			_block.SetFloat("_Alpha", value);
+			Metal1_SkinnedMeshRenderer.SetPropertyBlock(_block);
+			
+			Metal2_SkinnedMeshRenderer.GetPropertyBlock(_block);
+			_block.SetFloat("_Alpha", value);
+			Metal2_SkinnedMeshRenderer.SetPropertyBlock(_block);
+			
+			PropDecal_SkinnedMeshRenderer.GetPropertyBlock(_block);
+			_block.SetFloat("_Alpha", value);
+			PropDecal_SkinnedMeshRenderer.SetPropertyBlock(_block);
+		}
+
+		public override void StopBlink()
+		{
+			_blinkTween?.Kill();
+			// Alpha is reset to 1 after the kill so the body, prop included, does not stay partly
+			// faded.
+			SetAlphaValue(1);
+		}
+
+		public override Material GetReadyToDecoration()
+		{
+			// Each call adds one more MeshCollider, built from the mesh as modelled rather than
+			// the current skinned pose.
+			Shell.AddComponent<MeshCollider>().sharedMesh = Shell_SkinnedMeshRenderer.sharedMesh;
+			Material newMat = new Material(Shell_SkinnedMeshRenderer.material);
+			Shell_SkinnedMeshRenderer.material = newMat;
+			return newMat;
+		}
+
+		public override Material GetShellMat()
+		{
+			// Every call makes a fresh material copy and assigns it, so the previous copy is no
+			// longer on the renderer.
+			Material newMat = new Material(Shell_SkinnedMeshRenderer.material);
+			Shell_SkinnedMeshRenderer.material = newMat;
+			return newMat;
+		}
+
+		public override string GetShellModleName()
+		{
+			return Shell.name;
+		}
+
+		protected override void InitFinder()
+		{
+			base.InitFinder();
+			CarModel = BaseView.FindObject("卡车_大炮车_NOani_0", transform);
+			CarModel_Animator = CarModel.GetComponent<Animator>();
+			Shell = BaseView.FindObject("卡车_大炮车_NOani_0/宝莎拉蒂-卡车-大炮车-涂鸦", transform);
+			Shell_SkinnedMeshRenderer = Shell.GetComponent<SkinnedMeshRenderer>();
+			Glass = BaseView.FindObject("卡车_大炮车_NOani_0/宝莎拉蒂-卡车-大炮车-玻璃", transform);
+			Glass_SkinnedMeshRenderer = Glass.GetComponent<SkinnedMeshRenderer>();
+			Lamp = BaseView.FindObject("卡车_大炮车_NOani_0/宝莎拉蒂-卡车-大炮车-眼睛", transform);
+			Lamp_SkinnedMeshRenderer = Lamp.GetComponent<SkinnedMeshRenderer>();
+			Metal1 = BaseView.FindObject("卡车_大炮车_NOani_0/宝莎拉蒂-卡车-大炮车-轴承", transform);
+			Metal1_SkinnedMeshRenderer = Metal1.GetComponent<SkinnedMeshRenderer>();
+			Metal2 = BaseView.FindObject("卡车_大炮车_NOani_0/宝莎拉蒂-卡车-大炮车-金属", transform);
+			Metal2_SkinnedMeshRenderer = Metal2.GetComponent<SkinnedMeshRenderer>();
+			PropDecal = BaseView.FindObject("卡车_大炮车_NOani_0/宝莎拉蒂-卡车-大炮车-道具", transform);
+			PropDecal_SkinnedMeshRenderer = PropDecal.GetComponent<SkinnedMeshRenderer>();
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace ILRuntime.Redstone
+{
+    /// <summary>
+    /// Empty marker type.
+    /// </summary>
+    public class Signal
+    {
+        public Signal()
+        {
+        }
+    }
+}

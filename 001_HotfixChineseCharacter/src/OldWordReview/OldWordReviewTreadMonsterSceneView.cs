@@ -1,0 +1,71 @@
+using UnityEngine;
+using XPI;
+using BabyBus.ScriptEngine;
+using BabyBus.Common;
+using ILRuntime.Runtime;
+using ILRuntime.Redstone;
+using static UnityEngine.GraphicsBuffer;
+using UnityEngine.UI;
+using App;
+using System.Reflection.Emit;
+using XPI.Impl;
+using TaskUtil.Util;
+using BabyBus.GeneratedResource;
+using static TaskUtil.Extension.TaskManagerExtension;
+using ILRuntime.CLR.Utils;
+using App.Main;
+using BabyBus.CodingTools;
+using Babybus.Evo.AssetToolkit;
+
+namespace Hotfix.ChineseCharacter.OldWordReview
+{
+    /// <summary>
+    /// Scene view for the tread-monster review game: looks up the boss, player, items, floor fire
+    /// effect and three stages, then attaches its mediator.
+    /// </summary>
+    public class OldWordReviewTreadMonsterSceneView : OldWordReviewBaseView
+    {
+        public const string AB= "oldwordreviewtreadmonster.seg/oldwordreviewtreadmonster.unity";
+        public GameObject Boss { get; private set; }
+        public GameObject Player { get; private set; }
+        public GameObject ItemGroup { get; private set; }
+
+        public GameObject[] SceneObjs { get; private set; }
+
+        public GameObject SceneFireEffect { get; private set; }
+
+        /// <summary>
+        /// InitFinder must run before InitMediator so every lookup property is already set when the
+        /// mediator is built with this view.
+        /// </summary>
+        public OldWordReviewTreadMonsterSceneView(SScene scene) {
+            InitFinder();
+            InitMediator(scene);
+        }
+        protected override void InitMediator(SScene scene)
+        {
+            var mediator = new OldWordReviewTreadMonsterSceneMediator(this, scene);
+            PureMVCUtil.InitSceneMediator(this, mediator);
+        }
+
+        protected override void InitFinder()
+        {
+            base.InitFinder();
+            Boss = this.BaseView.FindObject("Boss");
+            Player = this.BaseView.FindObject("Player");
+            ItemGroup = this.BaseView.FindObject("ItemGroup");
+
+            // Looked up by its exact object name in the scene, so renaming the object in the scene
+            // breaks this lookup.
+            SceneFireEffect = this.BaseView.FindObject("地板燃烧特效");
+
+            // Stages are kept in the order 1, 2, 3, so index 0 is the first stage.
+            SceneObjs = new GameObject[]
+            {
+                this.BaseView.FindObject("场景1"),
+                this.BaseView.FindObject("场景2"),
+                this.BaseView.FindObject("场景3"),
+            };
+        }
+    }
+}

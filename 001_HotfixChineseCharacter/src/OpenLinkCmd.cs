@@ -1,0 +1,166 @@
+using System;
+using Babybus.CodingTools;
+using Babybus.Evo.ScriptEngine;
+using Babybus.Uno;
+using Hotfix.ChineseCharacter.Download;
+using Hotfix.ChineseCharacter.Main;
+using UnityEngine;
+using XPI;
+
+namespace Hotfix.ChineseCharacter
+{
+    /// <summary>
+    /// Routes a link: args are source, link and an optional force-web-view flag. Empty links are
+    /// ignored.
+    /// </summary>
+    public class OpenLinkCmd : BaseCommand
+    {
+        public override void OnExecute(string name, object[] args)
+        {
+            var source = (LoginSource) args[0];
+            var link = (string) args[1];
+            if (String.IsNullOrEmpty(link))
+                return;
+
+            if (args.Length > 2)
+            {
+                // Throws if a third argument is given but is not a bool.
+                if ((bool) args[2])
+                {
+                    OpenWebView(link, source);
+                    return;
+                }
+            }
+
+            if (link.StartsWith("babybus://"))
+            {
+                var protocol = AppCore.Facade.GetProxy<NativeProtocolProxy>();
+                var isAudit = protocol.GetAuditState();
+                // In audit state the link goes through the parental check, which re-sends OpenLink
+                // with the web-view flag set to true, so it lands in OpenWebView.
+                if (isAudit)
+                {
+                    var param = new object[]
+                    {
+                        ViewCmdConstant.OpenLink,
+                        source,
+                        link,
+                        true
+                    };
+                    AppCore.Facade.SendNotification(ViewCmdConstant.OpenVerification, param);
+                }
+                else
+                {
+                    OpenWebView(link, source);
+                }
+
+                return;
+            }
+            
+            OpenScene(link, source);
+        }
+
+        private void OpenWebView(string link, LoginSource source)
+        {
+            // Tells the caller the link opened as a web view before handing it to the native side.
+            SendNotification(ViewCmdConstant.RetOpenLink, source, true, null);
+            AppCore.Facade.GetProxy<NativeProtocolProxy>().OpenProtocol(link);
+        }
+
+        private void OpenScene(string link, LoginSource source)
+        {
+            // Strips the fixed query suffix; what remains must parse as a JSON object with an
+            // InternalAppScene key, otherwise nothing happens and no failure is sent.
+            var obj = BBJson.Deserialize(link.Replace("?Client=OpenChineseAppScene&Type=internal", ""));
+            if (obj == null || !obj.IsDictionary)
+                return;
+            var item = obj.AsDictionary();
+            if (item == null || !item.ContainsKey("InternalAppScene"))
+                return;
+            var scene = item["InternalAppScene"].AsString();
+            // Only a null scene value reports OpenLinkFail.
+            if (scene == null)
+            {
+                SendNotification(ViewCmdConstant.OpenLinkFail, source, link);
+                return;
+            }
+
+            var segmentDownloadProxy = AppCore.Facade.GetProxy<SegmentDownloadProxy>();
+            var gameProxy = AppCore.Facade.GetProxy<GameProxy>();
+            switch (scene)
+            {
+                case "parentcenter":
+                    SendNotification(ViewCmdConstant.RetOpenLink, source, false);
+                    // The parent-centre infix is loaded before the parent centre opens.
+                    AppCore.Facade.GetProxy<NativeProtocolProxy>().LoadParentCenterInfix();
+                    SendNotification(GlobalCmdConstant.OpenParentCenter, 1, true);
+                    break;
+                case "wordlibrary":
+                {
+                    var seg = AppCore.Facade.GetProxy<SegmentProxy>().GetStoryMapUIEntryWordLibrarySegment();
+                    // Enters only when the segment list is empty. Otherwise nothing is done and no
+                    // RetOpenLink is sent.
+                    if (seg == null || seg.Length == 0)
+                    {
+                        SendNotification(ViewCmdConstant.RetOpenLink, source, false);
+                        AppCore.Facade.GetProxy<WordTableCommonProxy>().EnterWordTableScene();
+                        break;
+                    }
+                    break;
+                }
+                case "skipwordtable":
+                {
+                    SendNotification(ViewCmdConstant.RetOpenLink, source, false);
+                    // Logged-in account with a baby opens parent centre tab 2; with no baby the
+                    // baby info is fetched again; with no login it opens login.
+                    if (gameProxy.IsLoginAccount())
+                    {
+                        if(gameProxy.IsLoginBaby())
+                            SendNotification(GlobalCmdConstant.OpenParentCenter, 2, false);
+                        else
+                            gameProxy.ReGetBabyInfo();
+                    }
+                    else
+                        AppCore.Facade.SendNotification(ViewCmdConstant.OpenLogin, source.ToString());
+                    break;
+                }
+                case "mapscene":
+                {
+                    SendNotification(ViewCmdConstant.RetOpenLink, source, false);
+                    SendNotification(ViewCmdConstant.OpenMap);
+                    break;
+                }
+                case "training":
+                {
+                    var seg = AppCore.Facade.GetProxy<SegmentProxy>().GetStoryMapUIEntryTrainingSegment();
+                    if (seg == null || seg.Length == 0)
+                    {
+                        SendNotification(ViewCmdConstant.RetOpenLink, source, false);
+                        AppCore.Facade.GetProxy<TrainingProxy>().EnterRoomScene(null, null);
+                        break;
+                    }
+                    break;
+                }
+                case "preschool":
+                {
+                    var seg = AppCore.Facade.GetProxy<SegmentProxy>().GetStoryMapUIEntryCourseSegment();
+                    // An empty segment list enters the course scene directly; otherwise the course
+                    // download starts.
+                    if (seg == null || seg.Length == 0)
+                    {
+                        SendNotification(ViewCmdConstant.RetOpenLink, source, false);
+                        AppCore.Facade.GetProxy<GameProxy>().LoadConnectingCourseScene();
+                        break;
+                    }
+                    
+                    AppCore.Facade.SendNotification(StoryMapCmdConstant.DownloadConnectCourse);
+                    break;
+                }
+                default:
+                    // Unknown scenes are only logged, and the caller gets no RetOpenLink.
+                    Log.Info($"暂未适配的打开场景: {scene}", Color.red);
+                    break;
+            }
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using ILRuntime.Redstone;
+using XPI.Scene;
+
+namespace Hotfix.ChineseCharacter.SpriteTrain
+{
+	public sealed class SpriteTrainHideSeekScene : HotfixScene
+	{
+		public override Tag SceneTag => Tag.SpriteTrainHideSeek;
+		protected override string SceneName() => "SpriteTrainHideSeek";
+
+		protected override void OnInit()
+		{
+			// The view builds and registers its own mediator.
+			new SpriteTrainHideSeekSceneView(this);
+		}
+
+		protected override void OnAwake()
+		{
+		}
+
+		protected override void OnDispose()
+		{
+		}
+	}
+}

@@ -1,0 +1,36 @@
+using Serializable.ChineseCharacter;
+using Hotfix.Core;
+using ILRuntime.Redstone;
+using XPI;
+using XPI.Event;
+using EvbeVelGameFrameWork;
+using ILRuntime.Redstone.Common;
+
+namespace Hotfix.ChineseCharacter.SpriteTrain
+{
+    /// <summary>
+    /// Scene entry for the jump-cloud training; the view made in OnInit sets up the scene and its
+    /// mediator.
+    /// </summary>
+    public sealed class SpriteTrainJumpCloudScene : HotfixScene
+    {
+        public override XPI.Scene.Tag SceneTag => Tag.INITIAL;
+        protected override string SceneName()
+        {
+            return "SpriteTrainJumpCloud";
+        }
+
+        protected override void OnInit()
+        {
+            var view = new SpriteTrainJumpCloudSceneView(this);
+        }
+
+        protected override void OnAwake()
+        {
+        }
+
+        protected override void OnDispose()
+        {
+        }
+    }
+}

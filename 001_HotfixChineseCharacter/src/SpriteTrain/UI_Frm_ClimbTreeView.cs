@@ -1,0 +1,34 @@
+using Hotfix.ChineseCharacter.Main;
+using App.Main;
+using App.MVC;
+using Nfw.UI;
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+using UnityEngine.Video;
+using AVProVideo.Demos;
+using TMPro;
+using SentisYOLO;
+
+namespace Hotfix.ChineseCharacter.SpriteTrain
+{
+    public class UI_Frm_ClimbTreeView : UI_Frm_SpriteTrainBaseView
+    {
+        #region Constant
+        public const string AB = "spritetrainclimbtree.seg/prefab/ui_frm_climbtree.prefab";
+        #endregion Constant
+
+        #region  Overrides
+        /// <summary>
+        /// Base setup runs first, then this view registers its own mediator under the mediator's
+        /// NAME.
+        /// </summary>
+        protected override void InitMediator()
+        {
+            base.InitMediator();
+            var mediator = new UI_Frm_ClimbTreeMediator(this);
+            PureMVCUtil.InitViewMediator(this, mediator);
+        }
+        #endregion
+    }
+}

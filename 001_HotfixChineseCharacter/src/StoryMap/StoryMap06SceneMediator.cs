@@ -1,0 +1,32 @@
+using XPI.Scene;
+using ILRuntime.Redstone;
+
+namespace Hotfix.ChineseCharacter.StoryMap
+{
+    public class StoryMap06SceneMediator : StoryMapBaseSceneMediator
+    {
+        public new const string NAME = nameof(StoryMap06SceneMediator);
+        private readonly SScene _sscene;
+        
+        public StoryMap06SceneMediator(object viewComponent, SScene scene) : base(NAME, viewComponent)
+        {
+            llh = viewComponent as StoryMap06SceneView;
+            _sscene = scene;
+        }
+
+        public override void OnInitData()
+        {
+            // Map 6's configuration is loaded before base.OnInitData runs.
+            _proxy.InitConfig(6);
+            base.OnInitData();
+        }
+        
+        protected override void PlayBgm()
+        {
+            // The base audio runs first, and then this map's track is sent with the MapScene audio
+            // type.
+            base.PlayBgm();
+            SendNotification("audioplaymanagercmds_play_bgm", new object[] { "storymapaddition.seg/audio/bgm/bgmcgdt01014.ogg", BgmAudioType.MapScene });
+        }
+    }
+}

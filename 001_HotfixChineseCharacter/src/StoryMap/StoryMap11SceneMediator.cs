@@ -1,0 +1,31 @@
+using XPI.Scene;
+using ILRuntime.Redstone;
+
+namespace Hotfix.ChineseCharacter.StoryMap
+{
+    public class StoryMap11SceneMediator : StoryMapBaseSceneMediator
+    {
+        public new const string NAME = nameof(StoryMap11SceneMediator);
+        private readonly SScene _sscene;
+        
+        public StoryMap11SceneMediator(object viewComponent, SScene scene) : base(NAME, viewComponent)
+        {
+            llh = viewComponent as StoryMap11SceneView;
+            _sscene = scene;
+        }
+
+        public override void OnInitData()
+        {
+            // Map 11's configuration is loaded before base.OnInitData runs.
+            _proxy.InitConfig(11);
+            base.OnInitData();
+        }
+        
+        protected override void PlayBgm()
+        {
+            // The base audio runs first. Map 5 sends this same track.
+            base.PlayBgm();
+            SendNotification("audioplaymanagercmds_play_bgm", new object[] { "storymapaddition.seg/audio/bgm/bgmcgdt01013.ogg", BgmAudioType.MapScene });
+        }
+    }
+}

@@ -1,0 +1,45 @@
+using ILRuntime.Redstone;
+using Object = UnityEngine.Object;
+
+//---------------自动配置，请勿删改 [开始]---------------
+using XPI.Scene;
+using ILRuntime.Redstone;
+using PureMVC.Patterns.Proxy;
+using PureMVC.Interfaces;
+using XPI;
+using BabyBus.ResFrameWork.Impl;
+using PureMVC.Patterns;
+using BabyBus.DialogFrameWork.Impl;
+using PureMVC.Patterns.Command;
+using PureMVC.Patterns.Mediator;
+using ILRuntime.CLR.TypeSystem;
+//---------------自动配置，请勿删改 [结束]---------------
+
+namespace Hotfix.ChineseCharacter.StoryMap
+{
+    /// <summary>
+    /// Entry scene for chapter 17. It builds the view, which creates the mediator.
+    /// </summary>
+    public sealed class StoryMap17Scene : Hotfix.ChineseCharacter.StoryMap.StoryMapBaseScene
+    {
+        public override XPI.Scene.Tag SceneTag => XPI.Scene.Tag.WhiteStyle;
+        protected override string SceneName()
+        {
+            return "StoryMap17";
+        }
+        protected override void OnInit()
+        {
+            // The view is not stored. Its constructor does all the wiring.
+            new Hotfix.ChineseCharacter.StoryMap.StoryMap17SceneView(this);
+        }
+        protected override void OnAwake()
+        {
+            base.OnAwake();
+
+            // Clearing first leaves this map as the only back-navigation entry.
+            GoBackManager.Clear();
+            // This path must match StoryMap17SceneView.AB.
+            GoBackManager.SetCurrentScene("storymap17.seg/storymap17.unity", LoadFrom.BabyBus, SceneTag);
+        }
+    }
+}

@@ -1,0 +1,160 @@
+using Talmenix.StoryMapSys;
+using Hotfix.ChineseCharacter.Download;
+using Hotfix.ChineseCharacter.Main;
+using RStoryMap.Hotfix.Main;
+using ReflexCLI.Attributes;
+using Talmenix.AudioManager;
+using Cysharp.Threading.Tasks;
+using RStoryMap.Hotfix.Utilitys;
+using RStoryMap.Hotfix.Model;
+using Talmenix.RopeSystem;
+using DG.Tweening;
+using Talmenix.GestureManager;
+using Talmenix;
+using Talmenix.UnityToolKitSpace;
+using PureMVC.Interfaces;
+using ILRuntime.Redstone;
+using ILRuntime.Runtime.Intepreter;
+using ILRuntime.Runtime.Stack;
+using ILRuntime.Reflection;
+using ILRuntime.CLR.Method;
+using ILRuntime.Runtime.Enviorment;
+using Talmenix.RemoteControl;
+using ILRuntime.Runtime;
+using Paroxe.PdfRenderer;
+using Evrinix.Utils;
+using Talmenix.LoginSystem;
+using Talmenix.EffectManager;
+using Talmenix.AssetManager;
+using Talmenix.SecurityDataAccess;
+using LitJson;
+using Talmenix.Data;
+using Talmenix.StoryMapSys.Data;
+using Talmenix.NetSystems;
+using RendererType = Talmenix.StoryMapSys.RendererType;
+using Talmenix.StoryMapSys.Process;
+using RStoryMap.Hotfix;
+using Talmenix.ParentsCenterSys;
+using Talmenix.StoryMapSys.ProxyAndCommand.Proxy;
+using Talmenix.StoryMapSys.Utilitys;
+using Talmenix.DrawManager;
+using Talmenix.I18N;
+using Talmenix.ModelDBSave;
+using Talmenix.DynamicPath;
+using DynamicBoneSystem;
+using Talmenix.TaskStarSystem;
+using Talmenix.ScreenAdapterSys;
+using Talmenix.SkeletonSystem;
+using Talmenix.MonsterSys;
+using Talmenix.AppSys;
+using Talmenix.Download;
+using Talmenix.PlayerSys;
+using Talmenix.RedPointSystem;
+using Talmenix.ProtoMessage;
+using XPI;
+
+using UnityEngine;
+
+namespace Hotfix.ChineseCharacter.StoryMap
+{
+    /// <summary>
+    /// Scene entry for map 36. It builds the view on init and resets back navigation on awake.
+    /// </summary>
+    public sealed class StoryMap36Scene : StoryMapBaseScene
+    {
+        public override Scene.Tag SceneTag
+        {
+            get { return Scene.Tag.STORYMAP; }
+        }
+
+
+        protected override string SceneName()
+        {
+            return "StoryMap36";
+        }
+
+        /// <summary>
+        /// The view constructor does all the wiring itself, so no reference to it is kept here.
+        /// </summary>
+        protected override void OnInit()
+        {
+            new StoryMap36SceneView(this);
+        }
+
+        protected override void OnAwake()
+        {
+            base.OnAwake();
+            // Clears the back history before recording this map, so going back starts over at map
+            // 36.
+            Scene.GoBackManager.Clear();
+            // Records the scene by its bundle path and marks it as loaded from local storage.
+            Scene.GoBackManager.SetCurrentScene(StoryMap36SceneView.AB, Scene.LoadFrom.Local, SceneTag);
+        }
+    }
+
+    /// <summary>
+    /// Mediator for map 36. It loads config 36, then starts the map's background music.
+    /// </summary>
+    public class StoryMap36SceneMediator : StoryMapBaseSceneMediator
+    {
+        public const string NAME = "StoryMap36SceneMediator";
+        private readonly StoryMap36SceneView _view;
+        private readonly SScene _sscene;
+        public StoryMap36SceneMediator(object viewComponent, SScene scene) : base(NAME,
+            viewComponent)
+        {
+            // Holds null if the view component is not a StoryMap36SceneView.
+            _view = viewComponent as StoryMap36SceneView;
+            _sscene = scene;
+        }
+
+        public override void OnInitData()
+        {
+            // InitConfig(36) must run before base.OnInitData so the base reads this map's
+            // settings.
+            _proxy.InitConfig(36);
+            base.OnInitData();
+        }
+        /// <summary>
+        /// Calls base.PlayBgm first. The notification sent after it asks for this map's track last.
+        /// </summary>
+        protected override void PlayBgm()
+        {
+            base.PlayBgm();
+            SendNotification("audioplaymanagercmds_play_bgm", "storymapaddition.seg/audio/bgm/bgmcgdt01013.ogg",
+                BgmAudioType.MapScene);
+        }
+    }
+
+    /// <summary>
+    /// View for map 36. It finds the scene objects, then creates and registers its mediator.
+    /// </summary>
+    public class StoryMap36SceneView : StoryMapBaseSceneView
+    {
+        public const string AB = "storymap36.seg/storymap36.unity";
+
+        public StoryMap36SceneView(SScene scene)
+        {
+            InitFinder();
+            // InitMediator comes after InitFinder because it reads MapCamera.transform.
+            InitMediator(scene);
+        }
+
+        protected override void InitMediator(SScene scene)
+        {
+            StoryMap36SceneMediator sceneMediator = new StoryMap36SceneMediator(this, scene);
+            MapCamera_Widget = sceneMediator.AddWidget<StoryMapCameraWidget>(MapCamera.transform);
+            PureMVCUtil.InitSceneMediator(this, sceneMediator);
+        }
+
+        protected override void InitFinder()
+        {
+            // Lookups go by name or path in the loaded scene. These names must match the scene
+            // hierarchy.
+            UI_Frm_StoryMap = BaseView.FindObject("UI_Root/Container/FullLayer/UI_Frm_StoryMap");
+            MapCamera = BaseView.FindObject("StoryMapCamera");
+            Path = BaseView.FindObject("Path");
+            CheckpointObject = BaseView.FindObject("关卡");
+        }
+    }
+}

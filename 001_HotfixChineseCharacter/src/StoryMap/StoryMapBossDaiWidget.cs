@@ -1,0 +1,17 @@
+using Audio;
+using Cysharp.Threading.Tasks;
+using DG.Tweening;
+using UnityEngine;
+
+namespace Hotfix.ChineseCharacter.StoryMap
+{
+    /// <summary>
+    /// Uses the shared fall-from-sky behaviour with no changes of its own.
+    /// </summary>
+    public class StoryMapBossDaiWidget : StoryMapBossBaseWidget
+    {
+        protected StoryMapBossDaiWidget(Transform trans) : base(trans)
+        {
+        }
+    }
+}

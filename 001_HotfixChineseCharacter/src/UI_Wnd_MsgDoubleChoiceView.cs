@@ -1,0 +1,52 @@
+using UnityEngine.UI;
+using TMPro;
+using UnityEngine;
+namespace Hotfix.ChineseCharacter
+{
+    /// <summary>
+    /// View for the confirm/cancel dialog. It uses the same node paths as the multi-choice tip.
+    /// </summary>
+    public class UI_Wnd_MsgDoubleChoiceView : WindowView
+    {
+        public const string AB = "_com/prefab/ui_wnd_msgdoublechoice.prefab";
+        public GameObject CloseButton { get; private set; }
+        public Button CloseButton_Button { get; private set; }
+        public GameObject Title { get; private set; }
+        public TextMeshProUGUI Title_TextMeshProUGUI { get; private set; }
+        public GameObject ConfirmButton { get; private set; }
+        public Button ConfirmButton_Button { get; private set; }
+        public GameObject ConfirmButtonTitle { get; private set; }
+        public TextMeshProUGUI ConfirmButtonTitle_TextMeshProUGUI { get; private set; }
+        public GameObject CancelButton { get; private set; }
+        public Button CancelButton_Button { get; private set; }
+        public GameObject CancelButtonTitle { get; private set; }
+        public TextMeshProUGUI CancelButtonTitle_TextMeshProUGUI { get; private set; }
+
+        protected override void InitMediator()
+        {
+            var mediator = new UI_Wnd_MsgDoubleChoiceMediator(this);
+            PureMVCUtil.InitViewMediator(this, mediator);
+        }
+
+        /// <summary>
+        /// The paths must match the prefab hierarchy, including the Chinese node names under the
+        /// two-button group.
+        /// </summary>
+        protected override void InitFinder()
+        {
+            CloseButton = BaseView.FindObject("Close", transform);
+            CloseButton_Button = CloseButton.GetComponent<Button>();
+            Title = BaseView.FindObject("title", transform);
+            Title_TextMeshProUGUI = Title.GetComponent<TextMeshProUGUI>();
+            ConfirmButton = BaseView.FindObject("双按钮/确定按钮", transform);
+            ConfirmButton_Button = ConfirmButton.GetComponent<Button>();
+            ConfirmButtonTitle = BaseView.FindObject("双按钮/确定按钮/btn_title", transform);
+            ConfirmButtonTitle_TextMeshProUGUI = ConfirmButtonTitle.GetComponent<TextMeshProUGUI>();
+            CancelButton = BaseView.FindObject("双按钮/取消按钮", transform);
+            CancelButton_Button = CancelButton.GetComponent<Button>();
+            CancelButtonTitle = BaseView.FindObject("双按钮/取消按钮/btn_title", transform);
+            CancelButtonTitle_TextMeshProUGUI = CancelButtonTitle.GetComponent<TextMeshProUGUI>();
+        }
+
+    }
+}

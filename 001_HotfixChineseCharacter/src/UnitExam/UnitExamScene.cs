@@ -1,0 +1,41 @@
+using Hotfix.ChineseCharacter.Main;
+using Hotfix.Table;
+using XPI.Scene;
+using AppCore = App.Main.AppCore;
+
+
+namespace Hotfix.ChineseCharacter.UnitExam
+{
+	public sealed class UnitExamScene : HotfixScene
+    {
+        public override Tag SceneTag
+        {
+            get { return Tag.None; }
+        }
+
+        public const string READY = "UnitExam.Ready";
+
+        protected override string SceneName()
+        {
+            return "UnitExam";
+        }
+
+        protected override void OnInit()
+        {
+            new UnitExamSceneView(this);
+        }
+
+        protected override void OnAwake()
+        {
+            // The scene does not report ready by itself. It waits for the READY broadcast, sent
+            // once the exam content is set up.
+            _autoReady = false;
+            AppCore.Caster.Add(READY, Ready);
+        }
+
+        protected override void OnDispose()
+        {
+            base.OnDispose();
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using Hotfix.Libs;
+using Luban.Datas;
+using Main.Datas;
+using SubAppSys;
+using Hotfix.ChineseCharacter.UnitTesting;
+using Hotfix.ChineseCharacter.Sound;
+using static Hotfix.Libs.PureMVCPath;
+
+using static Hotfix.Utils.DataExUtil;
+
+namespace Hotfix.ChineseCharacter.UnitTesting
+{   
+    /// <summary>
+    /// View for the full-screen flash overlay used between scenes.
+    /// </summary>
+    public class UI_Wnd_FlashView : WindowView
+    {
+        public const string AB = "unittestingdriving.seg/prefab/ui/ui_wnd_flash.prefab";
+        public UnityEngine.GameObject Flash { get; private set; }
+        public UnityEngine.UI.Image Flash_Image { get; private set; }
+        
+        protected override void InitMediator()
+        {
+            var mediator = new UI_Wnd_FlashMediator(this);
+            this.InitViewMediator(mediator);
+        }
+
+        protected override void InitFinder()
+        {
+            Flash = FindObject("_Flash", transform);
+            // The flash node needs an Image; the mediator tweens its color.
+            Flash_Image = Flash.GetComponent<UnityEngine.UI.Image>();
+        }
+    }
+}

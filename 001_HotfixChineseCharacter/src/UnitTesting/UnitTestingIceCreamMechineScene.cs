@@ -1,0 +1,36 @@
+using Cysharp.Threading.Tasks;
+using Scan.Life;
+using UnityEngine;
+using XPI;
+using XPI.Scene;
+
+namespace Hotfix.ChineseCharacter.UnitTesting
+{
+    public sealed class UnitTestingIceCreamMechineScene : HotfixScene
+    {
+        public override Tag SceneTag { get { return Tag.Scene; } }
+        
+        protected override string SceneName() => $"UnitTestingIceCreamMechine";
+        
+        /// <summary>
+        /// The view is not kept here; its constructor receives this scene.
+        /// </summary>
+        protected override void OnInit()
+        {
+            new UnitTestingIceCreamMechineSceneView(this);
+        }
+
+        #region 生命周期函数
+
+        protected override void OnAwake()
+        {
+        }
+
+        protected override void OnDispose()
+        {
+            base.OnDispose();
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+namespace Hotfix.ChineseCharacter.UnitTesting {
+    public class UtUfAngelFishWidget : UtUfFishBaseWidget {
+        protected UtUfAngelFishWidget(Transform transform) : base(transform) {
+        }
+
+        /// <summary>
+        /// Gives the fish object a fixed name after base setup.
+        /// </summary>
+        protected override void Initialize() {
+            base.Initialize();
+            fish.name = "天使鱼Fish";
+        }
+    }
+}

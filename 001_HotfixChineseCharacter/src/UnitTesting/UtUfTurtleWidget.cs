@@ -1,0 +1,24 @@
+using App.Main;
+using Hotfix;
+using UnityEngine;
+using Audio;
+
+namespace Hotfix.ChineseCharacter.UnitTesting
+{
+    /// <summary>
+    /// Turtle kind; only renames its detached fish node.
+    /// </summary>
+    public class UtUfTurtleWidget : UtUfFishBaseWidget
+    {
+        protected UtUfTurtleWidget(Transform transform) : base(transform)
+        {
+        }
+        protected override void Initialize()
+        {
+            base.Initialize();
+            this.fish.name = "海龟Fish";
+        }
+
+    }
+
+}
