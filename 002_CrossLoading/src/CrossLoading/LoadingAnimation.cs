@@ -18,7 +18,7 @@ namespace CrossLoading
             DOTween.KillAll();
             Log.Info("进入Loading");
 
-            Talmenix.Evo.Product.Ads.BannerAD.Show(Talmenix.Evo.Product.ADPosition.Bottom);
+            Babybus.Evo.Product.Ads.BannerAD.Show(Babybus.Evo.Product.ADPosition.Bottom);
             Physics.gravity = new Vector3(0, -9.81f, 0);
 
             // When the subpackage has a video, the view outlives the target phase and closes only
@@ -29,7 +29,7 @@ namespace CrossLoading
                 Cast.Default.Add("video_start_play", OnVideoStartPlay);
             }
 
-            GameObject prefab = await Talmenix.Evo.AssetToolkit.AssetBundleManager.LoadAssetAsync<GameObject>("__Loading__", "assets.ab");
+            GameObject prefab = await Babybus.Evo.AssetToolkit.AssetBundleManager.LoadAssetAsync<GameObject>("__Loading__", "assets.ab");
             _view = new LoadingView(prefab);
 
         }
