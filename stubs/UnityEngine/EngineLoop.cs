@@ -18,6 +18,12 @@ namespace UnityEngine
         /// <summary>Runs at the end of each frame, before destroyed objects are removed.</summary>
         public static event Action EndOfFrame;
 
+        /// <summary>The folder that saved data (PlayerPrefs, save regions, persistentDataPath) goes under; the host sets it.</summary>
+        public static string DataFolder { get; set; } = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "standin-data");
+
+        /// <summary>The folder that resources are read from (a file per resource key); the host sets it.</summary>
+        public static string ResourceFolder { get; set; } = "";
+
         /// <summary>Exceptions that reached the engine from the program's callbacks.</summary>
         public static readonly List<Exception> UncaughtExceptions = new List<Exception>();
 
