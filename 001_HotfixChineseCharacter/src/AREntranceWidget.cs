@@ -8,7 +8,7 @@ using RenderHeads.Media.AVProVideo;
 using UnityEngine;
 using UnityEngine.UI;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using XPI.UIKits;
 
 namespace Hotfix.ChineseCharacter

@@ -3,7 +3,7 @@ using System.Linq;
 using Babybus.Evo.Art;
 using Babybus.Evo.SentisYOLO;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using App.Main;
 using DG.Tweening;
 using Cysharp.Threading.Tasks;

@@ -13,7 +13,7 @@ using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.UI;
 using XPI;
-using XPI.Save;
+using static XPI.Save;
 using static Hotfix.ChineseCharacter.AgeReading.AgeReadingProxy;
 
 namespace Hotfix.ChineseCharacter

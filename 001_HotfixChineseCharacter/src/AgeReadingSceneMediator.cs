@@ -4,7 +4,7 @@ using PureMVC.Interfaces;
 using UnityEngine;
 using XPI;
 using static XPI.Cheat;
-using XPI.Res;
+using static XPI.Res;
 using XPI.Sound;
 
 namespace Hotfix.ChineseCharacter

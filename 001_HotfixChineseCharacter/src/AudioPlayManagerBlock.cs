@@ -8,7 +8,7 @@ using Game;
 using Hotfix.Common;
 using UnityEngine;
 using XPI;
-using XPI.Aud;
+using static XPI.Aud;
 using XPI.Impl.Data.Model;
 using Logger = Babybus.Uno.Logger;
 

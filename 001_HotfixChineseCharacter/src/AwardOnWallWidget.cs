@@ -9,7 +9,7 @@ using UnityEngine.Experimental.Rendering;
 using UnityEngine.Serialization;
 using UnityEngine.UI;
 using BDebug = XPI.Log;
-using XPI.Res;
+using static XPI.Res;
 using IRes = XPI.Res.IRes<UnityEngine.GameObject>;
 
 namespace Hotfix.ChineseCharacter

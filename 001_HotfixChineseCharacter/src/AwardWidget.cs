@@ -5,7 +5,7 @@ using UnityEngine.Serialization;
 using UnityEngine.UI;
 using TMPro;
 using Cysharp.Threading.Tasks;
-using XPI.Res;
+using static XPI.Res;
 using App.Main;
 using Babybus.Evo.InformationSave;
 using BDebug = XPI.Log;

@@ -3,7 +3,7 @@ using Hotfix.ChineseCharacter.Enums;
 using Hotfix.ChineseCharacter.Utils;
 using System;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter
 {

@@ -1,6 +1,6 @@
 using Cysharp.Threading.Tasks;
 using XPI.Sys;
-using XPI.Res;
+using static XPI.Res;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter

@@ -21,7 +21,7 @@ using Hotfix.InformationSave;
 using Hotfix.Shift;
 using Hotfix.Table;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter
 {

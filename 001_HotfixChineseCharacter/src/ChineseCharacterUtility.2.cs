@@ -5,7 +5,7 @@ using System.Runtime.CompilerServices;
 using Babybus.Evo.AssetToolkit;
 using Babybus.Evo.Product;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using Babybus;
 using Babybus.Uno.DI;
 using TaskUtil;

@@ -7,7 +7,7 @@ using App.Facade;
 using App.Proxy;
 using System.Collections.Generic;
 using UnityEngine;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter
 {

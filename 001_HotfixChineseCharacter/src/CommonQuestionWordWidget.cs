@@ -1,7 +1,7 @@
 using System;
 using Cysharp.Threading.Tasks;
 using AppCore;
-using XPI.Res;
+using static XPI.Res;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;

@@ -4,13 +4,13 @@ using Animancer;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter
 {
     using System;
-    using XPI.Res;
+    using static XPI.Res;
 
     /// <summary>
     /// Tutorial finger that repeatedly shows a drag. It replays a press animation at the start,

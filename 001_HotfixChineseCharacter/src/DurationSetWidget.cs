@@ -1,5 +1,5 @@
 using XPI;
-using XPI.Aud;
+using static XPI.Aud;
 using App.Main;
 using BabyBus.Unity.UI.Widget;
 using Audio;

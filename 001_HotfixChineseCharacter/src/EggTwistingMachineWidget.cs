@@ -7,8 +7,8 @@ using Hotfix.ChineseCharacter.CharacterLearning;
 using Hotfix.ChineseCharacter.CharacterLearning.ReadStep;
 using ILRuntime.Redstone;
 using UnityEngine;
-using XPI.Aud;
-using XPI.Res;
+using static XPI.Aud;
+using static XPI.Res;
 using Object = UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter

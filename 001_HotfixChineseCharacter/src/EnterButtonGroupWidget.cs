@@ -10,7 +10,7 @@ using UnityEngine.UI;
 using UnityEngine.Video;
 using UnityEngine.Timeline;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter
 {

@@ -4,7 +4,7 @@ using Babybus.Uno;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using Debug = XPI.Log;
 using Time = UnityEngine.Time;
 

@@ -5,7 +5,7 @@ using Hotfix.ChineseCharacter.Table;
 using Hotfix.Table;
 using UnityEngine;
 using XPI;
-using XPI.Save;
+using static XPI.Save;
 using XPI.Table;
 
 namespace Hotfix.ChineseCharacter

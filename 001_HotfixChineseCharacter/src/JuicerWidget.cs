@@ -6,7 +6,7 @@ using Hotfix.ChineseCharacter.CharacterLearning;
 using Hotfix.ChineseCharacter.CharacterLearning.ReadStep;
 using ILRuntime.Redstone;
 using UnityEngine;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter
 {

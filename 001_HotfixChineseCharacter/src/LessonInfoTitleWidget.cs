@@ -3,7 +3,7 @@ using Hotfix.ChineseCharacter.Table;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter
 {

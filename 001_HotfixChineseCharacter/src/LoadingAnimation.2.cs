@@ -2,8 +2,8 @@ using System.Threading.Tasks;
 using App.Main;
 using Hotfix;
 using UnityEngine;
-using XPI.Res;
-using XPI.Scene;
+using static XPI.Res;
+using static XPI.Scene;
 
 /// <summary>
 /// Scene-switch animation: shows the car loading prefab while the target scene loads, then tears it

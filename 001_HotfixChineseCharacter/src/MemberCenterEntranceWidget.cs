@@ -7,7 +7,7 @@ using App.Main.TinyModule.Video;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using RenderHeads.Media.AVProVideo;
 using TMPro;
 using UnityEngine;

@@ -9,7 +9,7 @@ using Hotfix.ChineseCharacter.Game;
 using Hotfix.ChineseCharacter.Table;
 using Hotfix.Table;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter
 {

@@ -11,7 +11,7 @@ using TMPro;
 using Table.GrandpaLongDefine;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Scene;
+using static XPI.Scene;
 
 
 namespace Hotfix.ChineseCharacter

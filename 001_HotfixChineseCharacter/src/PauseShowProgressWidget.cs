@@ -4,7 +4,7 @@ using UnityEngine;
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.CharacterLearning;
 using XPI.Asset;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter
 {

@@ -9,9 +9,9 @@ using UnityEngine;
 
 using DG.Tweening;
 
-using XPI.Res;
+using static XPI.Res;
 
-using XPI.Aud;
+using static XPI.Aud;
 
 using App.Main;
 

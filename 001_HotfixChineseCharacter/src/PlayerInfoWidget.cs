@@ -7,7 +7,7 @@ using Babybus.AssetToolkit;
 using Babybus.Evo.ScriptEngine;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;

@@ -1,7 +1,7 @@
 namespace Hotfix.ChineseCharacter
 {
-    using XPI.Res;
-    using XPI.Aud;
+    using static XPI.Res;
+    using static XPI.Aud;
     using UnityEngine;
     using System;
     using System.Collections;

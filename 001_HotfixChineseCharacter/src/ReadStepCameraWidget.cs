@@ -20,16 +20,16 @@ using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using XPI.App;
 using XPI.Cfg;
-using XPI.Res;
+using static XPI.Res;
 using System.Linq;
-using XPI.Aud;
+using static XPI.Aud;
 using DG.Tweening;
 using TaskUtil.SimpleState;
 using UnityEngine.UI;
 using ILRuntime.Runtime;
 using ILRuntime.Redstone;
 using ILRuntime.Redstone.Attributes;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 namespace Hotfix.ChineseCharacter
 {
 	/// <summary>

@@ -14,7 +14,7 @@ using Hotfix.ChineseCharacter.Table;
 using Hotfix.Table;
 using UnityEngine;
 using XPI.Net;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter
 {

@@ -15,7 +15,7 @@ using UnityEngine.Networking;
 using UnityEngine.Playables;
 using UnityEngine.Rendering;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using XPI.Sys;
 using Object = UnityEngine.Object;
 

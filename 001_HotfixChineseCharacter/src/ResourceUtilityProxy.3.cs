@@ -1,7 +1,7 @@
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.Data;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 using Object = UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter

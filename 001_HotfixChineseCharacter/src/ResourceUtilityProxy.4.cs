@@ -4,7 +4,7 @@ using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.Data;
 using Hotfix.ChineseCharacter.Table;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 using XPI.Sys;
 
 namespace Hotfix.ChineseCharacter

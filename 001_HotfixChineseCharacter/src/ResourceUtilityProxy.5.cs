@@ -8,7 +8,7 @@ using Hotfix.ChineseCharacter;
 using Hotfix.ChineseCharacter.Table;
 using UnityEngine;
 using Object = UnityEngine.Object;
-using XPI.Res;
+using static XPI.Res;
 using XPI.Utils;
 
 namespace Hotfix.ChineseCharacter

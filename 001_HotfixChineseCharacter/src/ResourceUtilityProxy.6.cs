@@ -6,7 +6,7 @@ using UnityEngine;
 using Cysharp.Threading.Tasks;
 using XPI;
 using XPI.Message;
-using XPI.Res;
+using static XPI.Res;
 using SelectResourceType = Hotfix.ChineseCharacter.Proxy.AssetUtilityProxy.SelectResourceType;
 
 namespace Hotfix.ChineseCharacter

@@ -12,7 +12,7 @@ using Hotfix.ChineseCharacter.Event;
 using Hotfix.ChineseCharacter.Table;
 using RenderHeads.Media.AVProVideo;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter {
 

@@ -21,7 +21,7 @@ using System.Threading.Tasks;
 using UnityEngine;
 using XPI;
 using XPI.Audio;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter
 {

@@ -2,7 +2,7 @@ using Evo.UI.Data;
 using App.Main;
 using ChineseCharacter.Data;
 using Cysharp.Threading.Tasks;
-using XPI.Res;
+using static XPI.Res;
 using Hotfix.Main;
 using System;
 using Babybus.Evo.Product;

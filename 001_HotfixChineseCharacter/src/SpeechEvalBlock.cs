@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Talmenix.Evo.Product;
-using Talmenix.Uno;
-using Talmenix.Uno.Beans;
+using Babybus.Evo.Product;
+using Babybus.Uno;
 using Cysharp.Threading.Tasks;
 using PureMVC.Base;
 using PureMVC.Interfaces;

@@ -1,4 +1,4 @@
-using XPI.Aud;
+using static XPI.Aud;
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.StoryMap;
 using Hotfix.ChineseCharacter.Download;

@@ -5,7 +5,7 @@ using Hotfix.ChineseCharacter.Download;
 using Hotfix.ChineseCharacter.StoryMap;
 using UnityEngine;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 namespace Hotfix.ChineseCharacter
 {
     /// <summary>

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using Debug = XPI.Log;
 
 namespace Hotfix.ChineseCharacter

@@ -11,7 +11,7 @@ using DG.Tweening;
 
 using System.Linq;
 
-using XPI.Aud;
+using static XPI.Aud;
 
 using App.Main;
 

@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using XPI.Def;
-using XPI.Res;
+using static XPI.Res;
 using XPI.UI;
 using XPI.UI.Def;
 

@@ -12,7 +12,7 @@ using Hotfix.ChineseCharacter.OldWordReview;
 using Hotfix.ChineseCharacter.Table;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter
 {

@@ -9,7 +9,7 @@ using PureMVC.Interfaces;
 using UnityEngine;
 using XPI.Def;
 using XPI.Facade;
-using XPI.Res;
+using static XPI.Res;
 using XPI.UI;
 
 namespace Hotfix.ChineseCharacter

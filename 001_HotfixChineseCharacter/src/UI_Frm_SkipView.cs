@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using XPI.Def;
-using XPI.Res;
+using static XPI.Res;
 using XPI.UI;
 using XPI.UI.Def;
 

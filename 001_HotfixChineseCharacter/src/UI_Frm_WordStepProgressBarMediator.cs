@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using PureMVC.Interfaces;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter
 {

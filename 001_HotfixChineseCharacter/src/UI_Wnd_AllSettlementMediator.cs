@@ -10,7 +10,7 @@ using PureMVC.Interfaces;
 using Cysharp.Threading.Tasks;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using XPI.Res;
+using static XPI.Res;
 using Hotfix.ChineseCharacter.Main;
 
 namespace Hotfix.ChineseCharacter

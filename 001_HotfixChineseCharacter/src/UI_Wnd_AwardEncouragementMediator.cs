@@ -8,7 +8,7 @@ using Audio;
 using Shared;
 using UnityEngine;
 using UnityEngine.Events;
-using XPI.Aud;
+using static XPI.Aud;
 using Debug = XPI.Log;
 using UIs = Hotfix.ChineseCharacter.Main.UIs;
 

@@ -12,7 +12,7 @@ using Hotfix.ChineseCharacter.StoryCombat;
 using Hotfix.ChineseCharacter.StoryMap;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter
 {

@@ -1,7 +1,7 @@
 using Hotfix.ChineseCharacter;
 using Hotfix.ChineseCharacter.Main;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using PureMVC.Interfaces;
 using TMPro;
 using UnityEngine;

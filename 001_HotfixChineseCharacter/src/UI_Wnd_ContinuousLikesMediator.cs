@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Audio;
 using Cysharp.Threading.Tasks;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter {
     public class UI_Wnd_ContinuousLikesMediator : ViewMediator {

@@ -3,7 +3,7 @@ using App.Main;
 using UnityEngine;
 using UnityEngine.UI;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using Hotfix.ChineseCharacter.Download;
 
 namespace Hotfix.ChineseCharacter

@@ -8,7 +8,7 @@ using Hotfix.Scripts.Settlement.Args;
 using PureMVC.Interfaces;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using XPI;
-using XPI.Aud;
+using static XPI.Aud;
 using Cysharp.Threading.Tasks;
 using Babybus.CodingTools;
 using Babybus.Evo.Caching;

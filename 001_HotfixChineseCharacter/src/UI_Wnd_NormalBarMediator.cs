@@ -10,7 +10,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using XPI.Safe;
 using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep;
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Babybus.Evo.RemoteControl;
 using UnityEngine;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter
 {

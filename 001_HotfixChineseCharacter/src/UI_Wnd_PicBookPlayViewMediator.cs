@@ -4,7 +4,7 @@ using UnityEngine;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using Cysharp.Threading.Tasks;
-using XPI.Res;
+using static XPI.Res;
 using XPI;
 using XPI.Sys;
 using App.Main;

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using System;
 using Hotfix.ChineseCharacter.Main;
 using Hotfix.ChineseCharacter.Table;

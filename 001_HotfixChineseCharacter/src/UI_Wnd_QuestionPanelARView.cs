@@ -4,7 +4,7 @@ using Object = UnityEngine.Object;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using XPI.Res;
+using static XPI.Res;
 using UnityEngine.Networking;
 
 namespace Hotfix.ChineseCharacter

@@ -1,6 +1,6 @@
 using AppCore;
 using App.Main;
-using XPI.Aud;
+using static XPI.Aud;
 using EscapeHandler = App.Main.EscapeHandler;
 
 namespace Hotfix.ChineseCharacter

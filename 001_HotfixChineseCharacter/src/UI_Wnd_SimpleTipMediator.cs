@@ -1,5 +1,5 @@
 using AppCore;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter
 {

@@ -11,7 +11,7 @@ using UnityEngine.Playables;
 using UnityEngine.UI;
 using UnityEngine.Video;
 using UnityEngine.Networking;
-using XPI.Res;
+using static XPI.Res;
 using XPI;
 using TMPro;
 

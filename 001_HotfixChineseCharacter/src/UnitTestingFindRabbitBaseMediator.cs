@@ -5,7 +5,7 @@ using DG.Tweening;
 using Hotfix.ChineseCharacter.R.Main.UnitTesting;
 using Hotfix.ChineseCharacter.UnitTesting;
 using ILRuntime.Redstone;
-using XPI.Res;
+using static XPI.Res;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -2,8 +2,8 @@ using Hotfix.ChineseCharacter;
 using Hotfix.ChineseCharacter.Main;
 using System;
 using UnityEngine;
-using XPI.Res;
-using XPI.Scene;
+using static XPI.Res;
+using static XPI.Scene;
 using Babybus.Evo.Product.Analytics;
 
 namespace Hotfix.ChineseCharacter

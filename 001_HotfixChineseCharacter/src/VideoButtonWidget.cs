@@ -6,7 +6,7 @@ using RenderHeads.Media.AVProVideo;
 using Cysharp.Threading.Tasks;
 using Main;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
 using UnityEngine.UI;
 using XPI;

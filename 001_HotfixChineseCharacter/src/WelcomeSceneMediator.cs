@@ -9,7 +9,7 @@ using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.Main;
 using Hotfix.ChineseCharacter.Main.Systems;
 using UnityEngine;
-using XPI.Aud;
+using static XPI.Aud;
 using Debug = UnityEngine.Debug;
 using Object = UnityEngine.Object;
 

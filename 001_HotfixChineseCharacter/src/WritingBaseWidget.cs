@@ -9,7 +9,7 @@ using Hotfix.Table;
 using ILRuntime.Redstone;
 using UnityEngine;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using Object = UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter

@@ -9,7 +9,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using XPI;
-using XPI.Aud;
+using static XPI.Aud;
 using static XPI.XPI;
 
 namespace Hotfix.ChineseCharacter

@@ -1,6 +1,6 @@
 using ILRuntime.Redstone;
 using UnityEngine;
-using XPI.Scene;
+using static XPI.Scene;
 
 namespace Hotfix.ChineseCharacter
 {

@@ -14,6 +14,11 @@ namespace UnityEngine
         public static void LogException(Exception exception) => Write("Exception", exception);
         public static void LogException(Exception exception, Object context) => Write("Exception", exception);
 
+        /// <summary>Nothing is drawn here.</summary>
+        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration)
+        {
+        }
+
         static void Write(string type, object message)
         {
             Console.Out.WriteLine($"[{type}] {message}");

@@ -1,6 +1,7 @@
 // Stand-in for the engine's player loop: the host drives it one frame at a time with Step.
 using System;
 using System.Collections.Generic;
+using System.Threading;
 
 namespace UnityEngine
 {
@@ -17,6 +18,8 @@ namespace UnityEngine
         public static event Action LateUpdate;
         /// <summary>Runs at the end of each frame, before destroyed objects are removed.</summary>
         public static event Action EndOfFrame;
+        /// <summary>Raised when a click that the host asked for reaches its target (the platform's gestures listen).</summary>
+        public static event Action<GameObject> Clicked;
 
         /// <summary>The folder that saved data (PlayerPrefs, save regions, persistentDataPath) goes under; the host sets it.</summary>
         public static string DataFolder { get; set; } = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "standin-data");
@@ -31,6 +34,9 @@ namespace UnityEngine
         internal static readonly List<Coroutine> Coroutines = new List<Coroutine>();
         internal static readonly List<GameObject> GameObjects = new List<GameObject>();
         static readonly List<(Object target, float at)> _pendingDestroy = new List<(Object, float)>();
+        static readonly FrameContext _context = new FrameContext();
+        static readonly Queue<GameObject> _clicks = new Queue<GameObject>();
+        static Vector2? _release;
 
         /// <summary>Logs an exception thrown by the program's code and keeps it for the host.</summary>
         public static void ReportException(Exception e)
@@ -39,7 +45,8 @@ namespace UnityEngine
             Debug.LogException(e);
         }
 
-        internal static void Safe(Action action)
+        /// <summary>Runs a callback of the program; an exception from it is reported, not thrown.</summary>
+        public static void Safe(Action action)
         {
             try
             {
@@ -56,10 +63,65 @@ namespace UnityEngine
             _pendingDestroy.Add((target, Time.time + delay));
         }
 
+        /// <summary>Makes the calling thread the loop's thread, as the engine's main thread is: the
+        /// continuations that code awaiting on it posts run inside Step, once a frame after Update
+        /// (a throw is reported). Step does this itself; the host calls it before starting the
+        /// program, so that the program's first awaits come back to the loop.</summary>
+        public static void InstallSynchronizationContext()
+        {
+            _context.LoopThread = Thread.CurrentThread;
+            if (SynchronizationContext.Current != _context)
+            {
+                SynchronizationContext.SetSynchronizationContext(_context);
+            }
+        }
+
+        /// <summary>Taps the object: on the next frame the finger goes down at its position (its world x, y)
+        /// and the click goes to its handlers; on the frame after, the finger is lifted.</summary>
+        public static void Click(GameObject target)
+        {
+            _clicks.Enqueue(target);
+        }
+
+        static void UpdateInput()
+        {
+            if (_release != null)
+            {
+                Input.SetFrame(TouchPhase.Ended, _release.Value);
+                _release = null;
+                return;
+            }
+            if (_clicks.Count == 0)
+            {
+                Input.SetFrame(null, Vector2.zero);
+                return;
+            }
+            var target = _clicks.Dequeue();
+            if (!target)
+            {
+                Debug.LogWarning("[EngineLoop] click on an object that no longer exists");
+                Input.SetFrame(null, Vector2.zero);
+                return;
+            }
+            var p = target.transform.position;
+            _release = new Vector2(p.x, p.y);
+            Input.SetFrame(TouchPhase.Began, _release.Value);
+            Safe(() => EventSystems.EventSystem.DispatchClick(target));
+            if (Clicked != null)
+            {
+                foreach (Action<GameObject> a in Clicked.GetInvocationList())
+                {
+                    Safe(() => a(target));
+                }
+            }
+        }
+
         /// <summary>Runs one frame of deltaTime seconds (unscaled).</summary>
         public static void Step(float deltaTime = 1f / 30f)
         {
+            InstallSynchronizationContext();
             Time.Advance(deltaTime);
+            UpdateInput();
             foreach (var b in Behaviours.ToArray())
             {
                 if (b.IsRunning)
@@ -76,6 +138,7 @@ namespace UnityEngine
                 }
             }
             Coroutine.Resume(Coroutine.Wait.Frame);
+            _context.RunPosted();
             Invoke(Update);
             foreach (var b in Behaviours.ToArray())
             {
@@ -162,6 +225,64 @@ namespace UnityEngine
             for (var i = 0; i < t.childCount; i++)
             {
                 Dump(t.GetChild(i), depth + 1, sb);
+            }
+        }
+    }
+
+    /// <summary>The loop thread's SynchronizationContext: what is posted to it waits for the next frame.</summary>
+    sealed class FrameContext : SynchronizationContext
+    {
+        readonly object _lock = new object();
+        List<(SendOrPostCallback callback, object state)> _posted = new List<(SendOrPostCallback, object)>();
+        internal Thread LoopThread;
+
+        public override void Post(SendOrPostCallback d, object state)
+        {
+            lock (_lock)
+            {
+                _posted.Add((d, state));
+            }
+        }
+
+        /// <summary>Runs at once on the loop thread; from another thread, waits until a frame has run it.</summary>
+        public override void Send(SendOrPostCallback d, object state)
+        {
+            if (Thread.CurrentThread == LoopThread)
+            {
+                d(state);
+                return;
+            }
+            using (var done = new ManualResetEventSlim())
+            {
+                Post(s =>
+                {
+                    try
+                    {
+                        d(s);
+                    }
+                    finally
+                    {
+                        done.Set();
+                    }
+                }, state);
+                done.Wait();
+            }
+        }
+
+        public override SynchronizationContext CreateCopy() => this;
+
+        /// <summary>Runs what has been posted so far; what those callbacks post in turn waits for the next frame.</summary>
+        internal void RunPosted()
+        {
+            List<(SendOrPostCallback callback, object state)> due;
+            lock (_lock)
+            {
+                due = _posted;
+                _posted = new List<(SendOrPostCallback, object)>();
+            }
+            foreach (var (callback, state) in due)
+            {
+                EngineLoop.Safe(() => callback(state));
             }
         }
     }

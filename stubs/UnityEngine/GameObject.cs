@@ -68,11 +68,11 @@ namespace UnityEngine
             {
                 return;
             }
-            var parentActive = transform.parent == null || transform.parent.gameObject.activeInHierarchy;
+            var parentActive = !IsAsset && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
             _activeSelf = value;
             if (parentActive)
             {
-                Activate(value);
+                Propagate(value);
             }
         }
 
@@ -84,10 +84,15 @@ namespace UnityEngine
         /// <summary>Sends Awake/OnEnable or OnDisable down the tree as its active state in the hierarchy changes.</summary>
         internal void Activate(bool on)
         {
-            if (!_activeSelf)
+            if (_activeSelf)
             {
-                return;
+                Propagate(on);
             }
+        }
+
+        /// <summary>Activate without the check of the object's own flag, for SetActive, which has just changed it.</summary>
+        void Propagate(bool on)
+        {
             foreach (var c in Components.ToArray())
             {
                 if (c is MonoBehaviour b)
@@ -98,7 +103,7 @@ namespace UnityEngine
                     }
                     else
                     {
-                        b.Sleep();
+                        b.Sleep(true);
                     }
                 }
             }
@@ -154,7 +159,7 @@ namespace UnityEngine
         {
             if (c is MonoBehaviour b)
             {
-                b.Sleep();
+                b.Sleep(true);
                 b.CallDestroy();
                 EngineLoop.Behaviours.Remove(b);
             }
@@ -185,8 +190,9 @@ namespace UnityEngine
                 }
                 c.Destroyed = true;
             }
-            transform.SetParent(null, false);
+            // Marked first, so that leaving an inactive parent does not wake the object again.
             Destroyed = true;
+            transform.SetParent(null, false);
             EngineLoop.GameObjects.Remove(this);
         }
 

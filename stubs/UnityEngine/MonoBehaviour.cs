@@ -38,15 +38,18 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>OnDisable, and the behaviour's coroutines stop.</summary>
-        internal void Sleep()
+        /// <summary>OnDisable. When the object is deactivated (not when the behaviour is only disabled) its coroutines stop too.</summary>
+        internal void Sleep(bool deactivated)
         {
             if (_enabledCalled)
             {
                 _enabledCalled = false;
                 Send("OnDisable");
             }
-            StopAllCoroutines();
+            if (deactivated)
+            {
+                StopAllCoroutines();
+            }
         }
 
         internal void CallStart()
@@ -109,6 +112,11 @@ namespace UnityEngine
         {
             if (routine == null)
             {
+                return null;
+            }
+            if (gameObject == null || !gameObject.activeInHierarchy)
+            {
+                Debug.LogError($"Coroutine couldn't be started because the game object '{name}' is inactive");
                 return null;
             }
             return Coroutine.Start(this, routine);

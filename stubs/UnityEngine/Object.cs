@@ -23,6 +23,13 @@ namespace UnityEngine
 
         public int GetInstanceID() => _id;
 
+        /// <summary>Called on a copy made by Instantiate (an asset right after it is copied; a component
+        /// once the references in its tree point at the copies). The copy shares the original's
+        /// collections and listeners until it gives itself its own here.</summary>
+        internal virtual void OnCopied()
+        {
+        }
+
         public override int GetHashCode() => _id;
 
         public override bool Equals(object other) => other is Object o ? this == o : other == null && !this;
@@ -125,77 +132,65 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
+        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false, null);
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Instantiate(original, parent, false);
 
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            var copy = Instantiate(original);
-            TransformOf(copy)?.SetParent(parent, worldPositionStays);
-            return copy;
-        }
+        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Clone(original, parent, worldPositionStays, null);
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            var copy = Instantiate(original);
-            var t = TransformOf(copy);
-            if (t != null)
-            {
-                t.position = position;
-                t.rotation = rotation;
-            }
-            return copy;
-        }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, null, false, (position, rotation));
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            var copy = Instantiate(original, parent, false);
-            var t = TransformOf(copy);
-            if (t != null)
-            {
-                t.position = position;
-                t.rotation = rotation;
-            }
-            return copy;
-        }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Clone(original, parent, false, (position, rotation));
 
-        public static Object Instantiate(Object original, Transform parent) => Instantiate<Object>(original, parent);
+        public static Object Instantiate(Object original) => Clone(original, null, false, null);
 
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Instantiate<Object>(original, parent, instantiateInWorldSpace);
+        public static Object Instantiate(Object original, Transform parent) => Clone(original, parent, false, null);
 
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Instantiate<Object>(original, position, rotation);
+        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Clone(original, parent, instantiateInWorldSpace, null);
 
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Instantiate<Object>(original, position, rotation, parent);
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, null, false, (position, rotation));
+
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Clone(original, parent, false, (position, rotation));
 
         /// <summary>A deep copy: a GameObject comes back with its whole tree and components, and
-        /// references inside the tree point at the copies.</summary>
-        public static Object Instantiate(Object original)
+        /// references inside the tree point at the copies. The copy is placed (parent, then world
+        /// position and rotation) before it wakes, so Awake sees it in place and a copy under an
+        /// inactive parent does not wake.</summary>
+        static Object Clone(Object original, Transform parent, bool worldPositionStays, (Vector3 position, Quaternion rotation)? place)
         {
             if (!original)
             {
                 throw new ArgumentException("The Object you want to instantiate is null.");
             }
-            switch (original)
+            if (!(original is GameObject) && !(original is Component))
             {
-                case GameObject go:
-                    return CloneTree(go, out _);
-                case Component c:
-                    CloneTree(c.gameObject, out var map);
-                    return map[c];
-                default:
-                    var copy = (Object)original.MemberwiseClone();
-                    copy.Rename(original.name + "(Clone)");
-                    return copy;
+                var copy = (Object)original.MemberwiseClone();
+                copy.Rename(original.name + "(Clone)");
+                copy.OnCopied();
+                return copy;
             }
+            var source = original as GameObject ?? ((Component)original).gameObject;
+            var root = CloneTree(source, out var map);
+            if (parent != null)
+            {
+                root.transform.SetParent(parent, worldPositionStays);
+            }
+            if (place != null)
+            {
+                root.transform.position = place.Value.position;
+                root.transform.rotation = place.Value.rotation;
+            }
+            if (root.activeInHierarchy)
+            {
+                root.Activate(true);
+            }
+            return map[original];
         }
 
         void Rename(string newName)
         {
             _name = newName;
         }
-
-        static Transform TransformOf(Object o) => o as Transform ?? (o as GameObject)?.transform ?? (o as Component)?.transform;
 
         static GameObject CloneTree(GameObject source, out Dictionary<Object, Object> map)
         {
@@ -207,11 +202,8 @@ namespace UnityEngine
                 if (pair.Value is Component c && !(c is Transform))
                 {
                     Remap(c, map);
+                    c.OnCopied();
                 }
-            }
-            if (root.activeInHierarchy)
-            {
-                root.Activate(true);
             }
             return root;
         }
@@ -258,6 +250,11 @@ namespace UnityEngine
                     if (value is Object o && map.TryGetValue(o, out var mapped))
                     {
                         f.SetValue(copy, mapped);
+                    }
+                    else if (value is Events.UnityEventBase && value.GetType().GetConstructor(Type.EmptyTypes) != null)
+                    {
+                        // Listeners added at run time are not part of the object: the copy's event starts empty.
+                        f.SetValue(copy, Activator.CreateInstance(value.GetType()));
                     }
                     else if (value is IList list && !(value is string) && IsObjectList(f.FieldType))
                     {

@@ -1,4 +1,5 @@
-// Stand-in for the engine's RectTransform: anchors, pivot and size are kept; the anchored position is the local position.
+// Stand-in for the engine's RectTransform: anchors, pivot and size are kept; the size follows the parent's
+// between stretched anchors; the anchored position is the local position.
 namespace UnityEngine
 {
     public sealed class RectTransform : Transform
@@ -20,7 +21,17 @@ namespace UnityEngine
             set => localPosition = value;
         }
 
-        public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
+        /// <summary>The rectangle in local space: sizeDelta plus the part of the parent's size between the anchors.</summary>
+        public Rect rect
+        {
+            get
+            {
+                var size = sizeDelta + Vector2.Scale(ParentSize, anchorMax - anchorMin);
+                return new Rect(-pivot.x * size.x, -pivot.y * size.y, size.x, size.y);
+            }
+        }
+
+        Vector2 ParentSize => parent is RectTransform p ? p.rect.size : Vector2.zero;
 
         public Vector2 offsetMin
         {
@@ -46,8 +57,9 @@ namespace UnityEngine
 
         public void SetSizeWithCurrentAnchors(Axis axis, float size)
         {
+            var i = (int)axis;
             var s = sizeDelta;
-            s[(int)axis] = size;
+            s[i] = size - ParentSize[i] * (anchorMax[i] - anchorMin[i]);
             sizeDelta = s;
         }
 

@@ -1,5 +1,5 @@
-// Stand-in for the platform's event bus (XPI.Cast): named channels; a broadcast calls the handlers
-// added under its name, in the order they were added.
+// Stand-in for the platform's event bus (XPI.Cast): named channels of message handlers.
+// A broadcast calls the handlers added under its name, in the order they were added.
 using System;
 using System.Collections.Generic;
 
@@ -12,9 +12,11 @@ namespace XPI
             string Name { get; }
             void Add(string message, Action handler);
             void Add(string message, Action<object> handler);
+            void Add<T>(string message, T handler) where T : Delegate;
             void Remove(string message);
             void Remove(string message, Action handler);
             void Remove(string message, Action<object> handler);
+            void Remove<T>(string message, T handler) where T : Delegate;
             void Send(string message);
             void Send(string message, object arg);
             void Kill();
@@ -50,6 +52,8 @@ namespace XPI
 
             public void Add(string message, Action<object> handler) => AddDelegate(message, handler);
 
+            public void Add<T>(string message, T handler) where T : Delegate => AddDelegate(message, handler);
+
             void AddDelegate(string message, Delegate handler)
             {
                 if (!_handlers.TryGetValue(message, out var list))
@@ -64,6 +68,8 @@ namespace XPI
             public void Remove(string message, Action handler) => RemoveDelegate(message, handler);
 
             public void Remove(string message, Action<object> handler) => RemoveDelegate(message, handler);
+
+            public void Remove<T>(string message, T handler) where T : Delegate => RemoveDelegate(message, handler);
 
             void RemoveDelegate(string message, Delegate handler)
             {
@@ -87,9 +93,14 @@ namespace XPI
                     {
                         action();
                     }
+                    else if (handler is Action<object> withArg)
+                    {
+                        withArg(arg);
+                    }
                     else
                     {
-                        ((Action<object>)handler)(arg);
+                        // A handler of another delegate type takes the argument when it has a parameter.
+                        handler.DynamicInvoke(handler.Method.GetParameters().Length == 0 ? null : new[] { arg });
                     }
                 }
             }

@@ -1,5 +1,5 @@
 using System;
-using Talmenix.Uno;
+using Babybus.Uno;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.AgeReading;

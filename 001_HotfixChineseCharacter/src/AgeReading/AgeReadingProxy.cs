@@ -26,7 +26,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using XPI;
-using XPI.Save;
+using static XPI.Save;
 using Log = XPI.Log;
 
 namespace Hotfix.ChineseCharacter.AgeReading

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using XPI.Res;
+using static XPI.Res;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -2,7 +2,7 @@ using System;
 using AutoEntityBind.XiaoMing;
 using Cysharp.Threading.Tasks;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using XPI.Sys;
 using TMPro;
 using UnityEngine;

@@ -1,7 +1,7 @@
 using AutoEntityBind.XiaoMing;
 using Cysharp.Threading.Tasks;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -8,8 +8,8 @@ using Hotfix.ChineseCharacter.Main;
 using ILRuntime.Redstone;
 using UnityEngine;
 using XPI;
-using XPI.Aud;
-using XPI.Res;
+using static XPI.Aud;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.AgeReading
 {

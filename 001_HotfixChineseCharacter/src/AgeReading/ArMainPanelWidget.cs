@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using DG.Tweening;
 
 namespace Hotfix.ChineseCharacter.AgeReading

@@ -1,5 +1,5 @@
 using XPI;
-using XPI.Scene;
+using static XPI.Scene;
 using XPI.Impl.Scene;
 using ILRuntime.Redstone;
 

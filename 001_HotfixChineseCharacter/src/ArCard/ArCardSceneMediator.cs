@@ -1,7 +1,7 @@
 using PureMVC.Interfaces;
 using System.Collections.Generic;
 using XPI;
-using XPI.Scene;
+using static XPI.Scene;
 using XPI.UI;
 
 namespace Hotfix.ChineseCharacter.ArCard

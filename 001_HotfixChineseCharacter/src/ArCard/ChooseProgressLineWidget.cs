@@ -2,7 +2,7 @@ using System;
 using DG.Tweening;
 using UnityEngine;
 using App.Main;
-using XPI.Res;
+using static XPI.Res;
 using UnityEngine.UI;
 using Cysharp.Threading.Tasks;
 using Audio;

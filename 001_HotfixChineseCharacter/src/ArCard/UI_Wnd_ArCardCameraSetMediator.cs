@@ -4,7 +4,7 @@ using XPI;
 using XPI.UI;
 using UnityEngine.UI;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.ArCard
 {

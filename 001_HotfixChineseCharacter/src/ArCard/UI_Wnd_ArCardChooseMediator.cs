@@ -9,7 +9,7 @@ using DG.Tweening;
 using RenderHeads.Media.AVProVideo;
 using App.Main;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using Hotfix.ChineseCharacter.Main;
 using Hotfix.ChineseCharacter.StoryMap;
 using Hotfix.ChineseCharacter.Utility;
@@ -18,10 +18,10 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using XPI;
-using XPI.Aud;
+using static XPI.Aud;
 using static XPI.Cheat;
 using XPI.Extensions;
-using XPI.Res;
+using static XPI.Res;
 using XPI.Sys;
 
 namespace Hotfix.ChineseCharacter.ArCard

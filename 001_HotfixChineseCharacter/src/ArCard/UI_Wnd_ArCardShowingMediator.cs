@@ -6,7 +6,7 @@ using Babybus.Uno;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using RenderHeads.Media.AVProVideo;
 using UnityEngine;
 using UnityEngine.UI;

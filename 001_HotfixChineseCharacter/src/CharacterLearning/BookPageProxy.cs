@@ -1,4 +1,4 @@
-using BabyBus;
+using Babybus;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning
 {

@@ -4,12 +4,12 @@ using Babybus.Evo.ScriptEngine;
 using Cinemachine;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using TaskUtil;
 using UnityEngine;
 using XPI;
 using XPI.Asset;
-using XPI.Scene;
+using static XPI.Scene;
 using static TaskUtil.UIUtil;
 namespace Hotfix.ChineseCharacter.CharacterLearning
 {

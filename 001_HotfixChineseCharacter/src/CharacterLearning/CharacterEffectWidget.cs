@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using Profiling.BaseSystem;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning

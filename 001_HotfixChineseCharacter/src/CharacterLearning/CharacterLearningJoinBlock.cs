@@ -4,7 +4,7 @@ using Hotfix.ChineseCharacter.Main;
 using Hotfix.ChineseCharacter.StoryMap;
 using PureMVC.Interfaces;
 using Hotfix.Xkb;
-using Talmenix.Evo.RemoteControl;
+using Babybus.Evo.RemoteControl;
 using UnityEngine;
 using System.Collections.Generic;
 using System;

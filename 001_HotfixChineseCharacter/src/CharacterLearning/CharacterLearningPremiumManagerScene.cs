@@ -2,7 +2,7 @@ using System;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using XPI.Timeline;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning

@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using XPI;
-using XPI.Scene;
+using static XPI.Scene;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning
 {

@@ -1,7 +1,7 @@
 using ILRuntime.Redstone;
 using UnityEngine;
 using XPI;
-using XPI.Scene;
+using static XPI.Scene;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning
 {

@@ -7,7 +7,7 @@ using Cysharp.Threading.Tasks;
 using PureMVC.Interfaces;
 using UnityEngine;
 using XPI;
-using XPI.Log;
+using static XPI.Log;
 using Object = UnityEngine.Object;
 using ILRuntime.Redstone;
 using UnityEngine.AI;

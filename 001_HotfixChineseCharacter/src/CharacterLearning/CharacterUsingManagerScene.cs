@@ -1,7 +1,7 @@
 using System;
 using Cysharp.Threading.Tasks;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using Hotfix.ChineseCharacter.Main;
 using UnityEngine;
 using Object = UnityEngine.Object;

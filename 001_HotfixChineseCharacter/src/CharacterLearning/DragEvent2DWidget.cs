@@ -1,4 +1,4 @@
-using BabyBus;
+using Babybus;
 using UnityEngine;
 using Babybus.Evo.Gestures;
 using Builder;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Threading;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 namespace Hotfix.ChineseCharacter.CharacterLearning
 {
     /// <summary>

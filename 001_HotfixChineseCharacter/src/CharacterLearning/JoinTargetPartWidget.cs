@@ -7,7 +7,7 @@ using DG.Tweening;
 using StoryMap;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning
 {

@@ -1,4 +1,4 @@
-using BabyBus;
+using Babybus;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.Animations;

@@ -1,7 +1,7 @@
 using System;
 using DG.Tweening;
 using UnityEngine;
-using XPI.Scene;
+using static XPI.Scene;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning
 {

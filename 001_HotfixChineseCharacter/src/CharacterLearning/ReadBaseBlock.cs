@@ -10,11 +10,11 @@ using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.CharacterLearning.ReadStep;
 using Hotfix.ChineseCharacter.CharacterLearning.ReadStep.ReadStepAnimation;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using PureMVC.Interfaces;
 using UnityEngine;
 using XPI;
-using XPI.Aud;
+using static XPI.Aud;
 
 #endregion
 

@@ -7,7 +7,7 @@ using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using App.Main;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using System.Collections.Generic;
 using Babybus.Uno;
 using Profiling.BaseSystem;

@@ -9,8 +9,8 @@ using Hotfix.ChineseCharacter.Table;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Aud;
-using XPI.Res;
+using static XPI.Aud;
+using static XPI.Res;
 using Log = XPI.Log;
 
 

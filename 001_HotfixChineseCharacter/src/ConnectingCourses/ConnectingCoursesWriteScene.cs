@@ -9,7 +9,7 @@ using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.CharacterLearning;
 using Hotfix.ChineseCharacter.Main;
 using UnityEngine;
-using XPI.Scene;
+using static XPI.Scene;
 
 namespace Hotfix.ChineseCharacter.ConnectingCourses
 {

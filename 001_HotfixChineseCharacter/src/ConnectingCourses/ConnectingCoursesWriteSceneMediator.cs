@@ -13,7 +13,7 @@ using Hotfix.ChineseCharacter.CharacterLearning;
 using Hotfix.ChineseCharacter.Main;
 using UnityEngine;
 using UnityEngine.Playables;
-using XPI.Scene;
+using static XPI.Scene;
 
 namespace Hotfix.ChineseCharacter.ConnectingCourses
 {

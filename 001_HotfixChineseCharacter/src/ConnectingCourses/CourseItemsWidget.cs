@@ -3,13 +3,13 @@ using Hotfix.ChineseCharacter.Main;
 using Hotfix.ChineseCharacter.Table;
 using System;
 using System.Collections.Generic;
-using Talmenix.Evo.InformationSave;
+using Babybus.Evo.InformationSave;
 using Cysharp.Threading.Tasks;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Aud;
-using XPI.Res;
+using static XPI.Aud;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.ConnectingCourses
 {

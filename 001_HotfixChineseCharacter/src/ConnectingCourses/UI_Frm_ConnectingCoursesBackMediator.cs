@@ -12,9 +12,9 @@ using UnityEngine.EventSystems;
 using UnityEngine.Rendering.Universal;
 using UnityEngine.UI;
 using XPI;
-using XPI.Aud;
+using static XPI.Aud;
 using XPI.Release;
-using XPI.Res;
+using static XPI.Res;
 using XPI.Task;
 
 namespace Hotfix.ChineseCharacter.ConnectingCourses

@@ -12,7 +12,7 @@ using System.Runtime.CompilerServices;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Res;
+using static XPI.Res;
 using Random = UnityEngine.Random;
 
 namespace Hotfix.ChineseCharacter.ConnectingCourses

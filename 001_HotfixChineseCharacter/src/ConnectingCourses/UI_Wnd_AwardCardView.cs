@@ -7,7 +7,7 @@ using Hotfix.ChineseCharacter.ConnectingCourses;
 using UnityEngine;
 using XPI;
 using XPI.Audio;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.ConnectingCourses
 {

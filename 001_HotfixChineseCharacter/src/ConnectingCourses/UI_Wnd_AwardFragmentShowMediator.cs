@@ -4,7 +4,7 @@ using Babybus.CodingTools;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.ConnectingCourses
 {

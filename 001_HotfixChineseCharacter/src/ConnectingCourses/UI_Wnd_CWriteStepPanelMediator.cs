@@ -7,7 +7,7 @@ using Hotfix.ChineseCharacter.Table;
 using Hotfix.Table;
 using PureMVC.Patterns.Mediator;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.ConnectingCourses
 {

@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Log;
+using static XPI.Log;
 using ILRuntime.Redstone;
 
 namespace Hotfix.ChineseCharacter.ConnectingCourses

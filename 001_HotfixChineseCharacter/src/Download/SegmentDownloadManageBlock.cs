@@ -7,7 +7,7 @@ using Cysharp.Threading.Tasks;
 using PureMVC.Interfaces;
 using UnityEngine;
 using XPI;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.Download
 {

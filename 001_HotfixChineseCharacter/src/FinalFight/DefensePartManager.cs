@@ -5,9 +5,9 @@ using UnityEngine;
 using UnityEngine.Windows;
 using DG.Tweening;
 using tool;
-using XPI.Res;
+using static XPI.Res;
 using App.Main;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using Audio;
 using Cysharp.Threading.Tasks;
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using ILRuntime.Redstone;
 using DG.Tweening;
 using tool;
-using XPI.Aud;
+using static XPI.Aud;
 using App.Main;
 using Audio;
 using Cysharp.Threading.Tasks;

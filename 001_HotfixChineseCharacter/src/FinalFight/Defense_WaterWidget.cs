@@ -3,7 +3,7 @@ using DG.Tweening;
 using tool;
 using Audio;
 using ILRuntime.Redstone;
-using XPI.Aud;
+using static XPI.Aud;
 using App.Main;
 
 namespace Hotfix.ChineseCharacter.FinalFight

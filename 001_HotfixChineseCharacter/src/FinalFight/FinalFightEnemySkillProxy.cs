@@ -1,6 +1,6 @@
 using Hotfix.ChineseCharacter.ActivityRank;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 using Object = UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter.FinalFight

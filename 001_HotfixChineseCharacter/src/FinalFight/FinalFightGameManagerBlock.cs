@@ -7,11 +7,11 @@ using App.Main;
 using Hotfix.ChineseCharacter.Main;
 using R = Hotfix.ChineseCharacter.R;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using ILRuntime.Runtime;
 using UnityEngine;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.FinalFight
 {

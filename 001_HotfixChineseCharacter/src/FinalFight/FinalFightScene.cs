@@ -1,7 +1,7 @@
 using BB;
 using Hotfix.ChineseCharacter;
 using UnityEngine;
-using XPI.Scene;
+using static XPI.Scene;
 using ILRuntime.Redstone;
 
 namespace Hotfix.ChineseCharacter.FinalFight

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using XPI;
-using XPI.Scene;
+using static XPI.Scene;
 using XPI.Sys;
 using ILRuntime.Redstone;
 using static XPI.Cheat;

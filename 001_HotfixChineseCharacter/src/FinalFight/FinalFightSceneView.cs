@@ -3,7 +3,7 @@ using BB.Final;
 using Hotfix.ChineseCharacter;
 using ILRuntime.Redstone;
 using UnityEngine;
-using XPI.Scene;
+using static XPI.Scene;
 
 namespace Hotfix.ChineseCharacter.FinalFight
 {

@@ -3,7 +3,7 @@ using PureMVC.Interfaces;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using XPI.Scene;
+using static XPI.Scene;
 using static BB.FinalFightConst;
 
 namespace Hotfix.ChineseCharacter.FinalFight

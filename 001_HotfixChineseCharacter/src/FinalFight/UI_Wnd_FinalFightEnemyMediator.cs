@@ -11,7 +11,7 @@ using Babybus.Evo.SubAppSys;
 using UnityEngine;
 using UnityEngine.UI;
 using static PureMVC.Patterns.Observer.Notification;
-using PureMVC.Patterns.Mediator.Messages;
+using PureMVC.Patterns.Mediator;
 using PureMVC.Patterns.Observer;
 using PureMVC.Patterns.Proxy;
 using ILRuntime.Redstone;

@@ -12,7 +12,7 @@ using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.UI;
 using static PureMVC.Patterns.Observer.Notification;
-using PureMVC.Patterns.Mediator.Messages;
+using PureMVC.Patterns.Mediator;
 using PureMVC.Patterns.Observer;
 using PureMVC.Patterns.Proxy;
 

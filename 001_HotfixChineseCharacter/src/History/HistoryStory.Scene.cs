@@ -1,6 +1,6 @@
 using PureMVC.Interfaces;
 using XPI;
-using XPI.Scene;
+using static XPI.Scene;
 using Hotfix.ChineseCharacter.GameCMVC;
 
 namespace Hotfix.ChineseCharacter.History

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using XPI;
 using XPI.UI;
 using Hotfix.ChineseCharacter.GameCMVC;
-using XPI.Res;
+using static XPI.Res;
 using UnityEngine;
 using Hotfix.ChineseCharacter.Misc;
 using Cysharp.Threading.Tasks;

@@ -1,4 +1,4 @@
-using PureMVC.Patterns.View;
+using PureMVC.Core;
 using ILRuntime.Redstone;
 using UnityEngine;
 using XPI;

@@ -1,4 +1,4 @@
-using PureMVC.Patterns.View;
+using PureMVC.Core;
 using XPI;
 using XPI.UI;
 using UnityEngine;

@@ -12,7 +12,7 @@ using ILRuntime.Runtime.Intepreter;
 using UnityEngine;
 using UnityEngine.Video;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using Log = UnityEngine.Debug;
 using Object = UnityEngine.Object;
 

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
 using TaskUtil;
-using XPI.Res;
+using static XPI.Res;
 using DG.Tweening;
 using Common;
 using UnityEngine.UI;

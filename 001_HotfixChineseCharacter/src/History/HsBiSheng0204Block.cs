@@ -1,6 +1,6 @@
 using App.Main;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 using Cysharp.Threading.Tasks;
 using Audio;
 using DG.Tweening;

@@ -4,7 +4,7 @@ using Cysharp.Threading.Tasks;
 using Framework.Kit;
 using TMPro;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 using Random = UnityEngine.Random;
 
 namespace Hotfix.ChineseCharacter.History

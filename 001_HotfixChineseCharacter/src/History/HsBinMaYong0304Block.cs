@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Audio;
 using UnityEngine;
 using XPI.Config;
-using XPI.Res;
+using static XPI.Res;
 using AppCore;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;

@@ -8,7 +8,7 @@ using DG.Tweening.Plugins.Options;
 
 using UnityEngine;
 
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -5,7 +5,7 @@ using App.Main;
 using Cysharp.Threading.Tasks;
 using ILRuntime.Redstone;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 
 

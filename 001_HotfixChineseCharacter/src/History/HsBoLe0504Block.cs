@@ -1,4 +1,4 @@
-using Talmenix.Evo.AssetToolkit;
+using Babybus.Evo.AssetToolkit;
 using DG.Tweening;
 using App.Main;
 using UnityEngine;

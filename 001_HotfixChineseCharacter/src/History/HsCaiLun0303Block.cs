@@ -5,7 +5,7 @@ namespace Hotfix.ChineseCharacter.History
     using Cysharp.Threading.Tasks;
     using DG.Tweening;
     using UnityEngine;
-    using XPI.Res;
+    using static XPI.Res;
 
     /// <summary>
     /// Ladle step: each right answer sends the ladle from the chosen card to the drying board,

@@ -5,7 +5,7 @@ using AppCore.Language;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -5,7 +5,7 @@ using UnityEngine;
 using Cysharp.Threading.Tasks;
 using XPI.Audio;
 using XPI.Resource;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History
 {

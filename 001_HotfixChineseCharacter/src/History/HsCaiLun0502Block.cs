@@ -8,7 +8,7 @@ using Cysharp.Threading.Tasks;
 using XPI.Audio;
 using Random = UnityEngine.Random;
 using XPI.Resource;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -5,7 +5,7 @@ using App.Main;
 using AppCore;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History
 {

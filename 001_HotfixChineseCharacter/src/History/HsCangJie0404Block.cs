@@ -10,7 +10,7 @@ using Hotfix.ChineseCharacter.Misc;
 using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History
 {

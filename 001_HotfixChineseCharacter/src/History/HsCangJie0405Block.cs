@@ -8,7 +8,7 @@ using Hotfix.ChineseCharacter.Misc;
 using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Res;
+using static XPI.Res;
 using Random = System.Random;
 
 namespace Hotfix.ChineseCharacter.History

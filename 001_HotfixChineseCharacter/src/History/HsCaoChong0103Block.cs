@@ -5,7 +5,7 @@ using DG.Tweening;
 using System.Collections.Generic;
 using UnityEngine;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -1,6 +1,6 @@
 using Cysharp.Threading.Tasks;
 using CodingTools;
-using XPI.Res;
+using static XPI.Res;
 using CC;
 using System;
 using XExcel;

@@ -12,7 +12,7 @@ using ILRuntime.Redstone;
 using System.Collections;
 using UnityEngine;
 using Object = UnityEngine.Object;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -3,8 +3,8 @@ using App.Main;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;
-using XPI.Log;
-using XPI.Res;
+using static XPI.Log;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -4,7 +4,7 @@ using DG.Tweening;
 using BBDto.Graph;
 using UnityEngine;
 using Cysharp.Threading.Tasks;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History {
     /// <summary>

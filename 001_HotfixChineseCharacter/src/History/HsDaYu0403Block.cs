@@ -5,7 +5,7 @@ using DG.Tweening;
 using UnityEngine;
 using Cysharp.Threading.Tasks;
 using ILRuntime.Redstone;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History {
     /// <summary>

@@ -4,7 +4,7 @@ using BBDto.Graph;
 using DG.Tweening;
 using UnityEngine;
 using Cysharp.Threading.Tasks;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -9,7 +9,7 @@ using DG.Tweening;
 using Hotfix.Data.ChineseCharacter.History;
 using ILRuntime.Redstone;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History
 {

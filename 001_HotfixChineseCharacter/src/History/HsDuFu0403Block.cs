@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using App.Main;
 using AppCore.Audio;
 using DG.Tweening;
-using XPI.Res;
+using static XPI.Res;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.History

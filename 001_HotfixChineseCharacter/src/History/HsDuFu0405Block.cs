@@ -2,7 +2,7 @@ using UnityEngine;
 using AppCore.Audio;
 using App.Main;
 using DG.Tweening;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History
 {

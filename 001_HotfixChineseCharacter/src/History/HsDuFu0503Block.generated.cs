@@ -5,7 +5,7 @@ using App.Main;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 using XPI.Resource;
 
 namespace Hotfix.ChineseCharacter.History;

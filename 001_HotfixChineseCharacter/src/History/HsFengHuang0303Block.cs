@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
-using XPI.Aud;
+using static XPI.Aud;
 using AppCore = XPI.AppCore;
 using Audio = Babybus.Evo.Audio.Audio;
 

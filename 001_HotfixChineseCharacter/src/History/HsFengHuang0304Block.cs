@@ -3,7 +3,7 @@ using UnityEngine;
 using Object = UnityEngine.Object;
 using DG.Tweening;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using Audio = Babybus.Evo.Audio.Audio;
 
 namespace Hotfix.ChineseCharacter.History

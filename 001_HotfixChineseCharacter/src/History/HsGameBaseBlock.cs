@@ -6,9 +6,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using XPI.Aud;
+using static XPI.Aud;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using Hotfix.ChineseCharacter.History.Show;
 using Hotfix.ChineseCharacter.Misc;
 using Hotfix.Cn.TwentyFourPoints;
@@ -1008,7 +1008,7 @@ namespace Hotfix.ChineseCharacter.History
         {
             // This removes the screen-adapter component, if there is one, so that the camera keeps
             // the settings it was given.
-            var adapter = camera.gameObject.GetComponent<Talmenix.Evo.ScreenAdapter.CameraScreenAdapter>();
+            var adapter = camera.gameObject.GetComponent<Babybus.Evo.ScreenAdapter.CameraScreenAdapter>();
             if (adapter != null) UnityEngine.Object.Destroy(adapter);
         }
 

@@ -1,6 +1,6 @@
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using XPI.Res;
+using static XPI.Res;
 using ILRuntime.Redstone;
 using ILRuntime.Redstone.UGUIProxies;
 using TMPro;

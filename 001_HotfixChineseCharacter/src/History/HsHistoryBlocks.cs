@@ -15,8 +15,8 @@ namespace Hotfix.ChineseCharacter.History
     using Foundation;
     using App.Interceptor.Reporter;
     using App.SubApp;
-    using XPI.Res;
-    using XPI.Aud;
+    using static XPI.Res;
+    using static XPI.Aud;
     using static XPI.Aud.Audio;
 
     /// <summary>

@@ -11,13 +11,13 @@ using Hotfix.Commom;
 using XPI;
 using XPI.Anim;
 using XPI.Anim.Extends;
-using XPI.Aud;
+using static XPI.Aud;
 using XPI.Game;
 using XPI.Inf;
 using XPI.Post;
 using XPI.RecordInfo;
 using Sequence = DG.Tweening.Sequence;
-using XPI.Res;
+using static XPI.Res;
 using Graphic = UnityEngine.UI.Graphic;
 using Object = UnityEngine.Object;
 

@@ -7,7 +7,7 @@ namespace Hotfix.ChineseCharacter.History
     using Cysharp.Threading.Tasks;
     using DG.Tweening;
     using XPI.Impl;
-    using XPI.Res;
+    using static XPI.Res;
     using UnityEngine;
 
     public class HsHouYi0202Block : HsGameBaseBlock

@@ -10,7 +10,7 @@ using XPI;
 using XPI.Anima;
 using XPI.Data;
 using XPI.Node;
-using XPI.Res;
+using static XPI.Res;
 
 using App.Main;
 using App.Data;

@@ -3,7 +3,7 @@ using DG.Tweening;
 using DG.Tweening.Core;
 using Redstone;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History {
 public class HsHuaTuo0305Block : HsGameBaseBlock

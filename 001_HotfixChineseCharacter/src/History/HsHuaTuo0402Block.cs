@@ -4,7 +4,7 @@ using AppCore.Audio;
 using AppCore.Xtore;
 using DG.Tweening; 
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -4,7 +4,7 @@ namespace Hotfix.ChineseCharacter.History
     using Cysharp.Threading.Tasks;
     using DG.Tweening;
     using Game;
-    using XPI.Res;
+    using static XPI.Res;
     using System.Collections.Generic;
     using UnityEngine;
     /// <summary>

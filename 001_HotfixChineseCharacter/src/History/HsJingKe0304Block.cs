@@ -3,7 +3,7 @@ using App.Main;
 using AppCore.Art;
 using DG.Tweening;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 using Cysharp.Threading.Tasks;
 using UnityEngine.UI;
 using Random = UnityEngine.Random;

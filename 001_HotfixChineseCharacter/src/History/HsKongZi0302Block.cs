@@ -5,7 +5,7 @@ using DG.Tweening;
 using Hotfix.Main.Tools;
 using UnityEngine;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using Random = UnityEngine.Random;
 
 namespace Hotfix.ChineseCharacter.History

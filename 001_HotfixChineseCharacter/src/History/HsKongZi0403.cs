@@ -10,7 +10,7 @@ using ILRuntime.Redstone;
 using Hotfix.Audio;
 using HsCharacterCore.Common;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 using HotfixForReloadAssembly.HotFix.Common;
 
 namespace Hotfix.ChineseCharacter.History

@@ -6,7 +6,7 @@ using DG.Tweening;
 using Hotfix.Audio;
 using HotfixForReloadAssembly.HotFix.Common;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History
 {

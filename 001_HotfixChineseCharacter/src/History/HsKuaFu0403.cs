@@ -5,7 +5,7 @@ namespace Hotfix.ChineseCharacter.History
     using App.Main.Task.Common.Game.HanZi;
     using DG.Tweening;
     using System.Collections;
-    using XPI.Res;
+    using static XPI.Res;
     using AppCore.UI;
     using ILRuntime.Redstone;
     using UnityEngine;

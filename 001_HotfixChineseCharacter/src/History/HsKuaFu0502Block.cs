@@ -6,7 +6,7 @@ using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
 using XPI.Impl;
-using XPI.Res;
+using static XPI.Res;
 using Cysharp.Threading.Tasks;
 
 namespace Hotfix.ChineseCharacter.History

@@ -3,7 +3,7 @@ using DG.Tweening;
 using App.Main;
 using Cysharp.Threading.Tasks;
 using XPI.Impl;
-using XPI.Res;
+using static XPI.Res;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.History

@@ -8,7 +8,7 @@ using Cysharp.Threading.Tasks;
 using ILRuntime.Redstone;
 using DecalPainting.Scripts;
 using Shiny.AppPack.Runtime.AppFlow;
-using XPI.Res;
+using static XPI.Res;
 using static UnityEngine.ParticleSystem;
 using Audio;
 

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using System;
 using Object = UnityEngine.Object;
 using static App.Gameplay.HsGameBaseBlock;
-using XPI.Res;
+using static XPI.Res;
 using static UnityEngine.ParticleSystem;
 
 namespace Hotfix.ChineseCharacter.History

@@ -5,7 +5,7 @@ using TMPro;
 using Animancer;
 using App.HotfixAdapter;
 using App.ResEx;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -6,7 +6,7 @@ using UnityEngine;
 using App.HotfixAdapter;
 using App.ResEx;
 using Audio;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -7,7 +7,7 @@ using DG.Tweening.Plugins.Options;
 using ILRuntime.Redstone;
 using Res;
 using UnityEngine;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.History
 {

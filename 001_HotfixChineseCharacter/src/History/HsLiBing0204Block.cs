@@ -1,5 +1,4 @@
 using App.UnityGame;
-using Talmenix.Evo.ChineseCharacter.History;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;

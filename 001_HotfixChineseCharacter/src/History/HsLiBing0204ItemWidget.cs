@@ -1,4 +1,3 @@
-using Talmenix.Evo.ChineseCharacter.History;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.History

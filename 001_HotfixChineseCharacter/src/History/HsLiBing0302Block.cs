@@ -1,5 +1,4 @@
 using App.UnityGame;
-using Talmenix.Evo.ChineseCharacter.History;
 using DG.Tweening;
 using System.Collections.Generic;
 using UnityEngine;

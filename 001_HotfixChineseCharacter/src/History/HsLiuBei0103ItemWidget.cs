@@ -9,7 +9,7 @@ using Hotfix.ChineseCharacter.Misc;
 using Tool;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History
 {

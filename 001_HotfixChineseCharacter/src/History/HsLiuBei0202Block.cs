@@ -7,7 +7,7 @@ using Cysharp.Threading.Tasks;
 using ILRuntime.Redstone;
 using TMPro;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -7,7 +7,7 @@ using UnityEngine;
 using Cysharp.Threading.Tasks;
 using DG.Tweening.Core;
 using DG.Tweening.Plugins.Options;
-using XPI.Aud;
+using static XPI.Aud;
 using Random = System.Random;
 
 namespace Hotfix.ChineseCharacter.History

@@ -8,7 +8,7 @@ namespace Hotfix.ChineseCharacter.History
     using System;
     using System.Collections.Generic;
     using UnityEngine;
-    using XPI.Res;
+    using static XPI.Res;
 
     /// <summary>
     /// Level where each right answer sends an effect to the next fruit, then flies that fruit into

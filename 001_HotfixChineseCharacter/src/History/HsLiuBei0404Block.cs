@@ -7,7 +7,7 @@ namespace Hotfix.ChineseCharacter.History
     using Cysharp.Threading.Tasks;
     using DG.Tweening;
     using UnityEngine;
-    using XPI.Res;
+    using static XPI.Res;
 
     /// <summary>
     /// Level with three bowls, four right answers filling each bowl; a jug flies from its UI slot

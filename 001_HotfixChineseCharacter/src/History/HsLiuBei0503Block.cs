@@ -11,7 +11,7 @@ using ILRuntime.Runtime.Intepreter;
 using ILRuntime.Runtime.Stack;
 using UnityEngine;
 using XPI.Babybus.Animation;
-using XPI.Res;
+using static XPI.Res;
 using Object = UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter.History

@@ -29,7 +29,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using Status = 题目系统.Main.Status;
 using Hotfix.Story.Misc;
 using Debug = UnityEngine.Debug;

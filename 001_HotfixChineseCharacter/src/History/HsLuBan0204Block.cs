@@ -4,7 +4,7 @@ using DG.Tweening;
 using Cysharp.Threading.Tasks; // UniTask
 using UnityEngine;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using GameConfig.ChineseCharacter.History;
 using App.Main;
 

@@ -8,7 +8,7 @@ using Cysharp.Threading.Tasks;
 using LitJson;
 using Slash.Unity.DataBind.Core.Data;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using AppCore;
 using UnityEngine;
 

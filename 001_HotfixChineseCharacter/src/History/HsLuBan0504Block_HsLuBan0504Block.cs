@@ -9,7 +9,7 @@ namespace Hotfix.ChineseCharacter.History
     using AppCore;
     using XPI.Visual;
     using Audio;
-    using XPI.Res;
+    using static XPI.Res;
 
     /// <summary>
     /// 鲁班释字

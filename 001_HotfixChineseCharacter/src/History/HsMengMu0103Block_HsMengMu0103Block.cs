@@ -7,7 +7,7 @@ namespace Hotfix.ChineseCharacter.History
     using UnityEngine;
     using DG.Tweening;
     using Cysharp.Threading.Tasks;
-    using XPI.Res;
+    using static XPI.Res;
 
     public class HsMengMu0103Block : HsGameBaseBlock
     {

@@ -1,5 +1,5 @@
 using Audio;
-using XPI.Aud;
+using static XPI.Aud;
 using DG.Tweening;
 using UnityEngine;
 

@@ -4,7 +4,7 @@ using DG.Tweening;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using ILRuntime.Redstone;
 
 namespace Hotfix.ChineseCharacter.History

@@ -9,7 +9,7 @@ using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.Playables;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History
 {

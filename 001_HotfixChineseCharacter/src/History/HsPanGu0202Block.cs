@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 using App.Main;
 using Audio;
 using DG.Tweening;
-using XPI.Res;
+using static XPI.Res;
 using UnityEngine;
 using Object=UnityEngine.Object;
 

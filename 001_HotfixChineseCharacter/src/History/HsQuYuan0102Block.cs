@@ -4,7 +4,7 @@ using DG.Tweening;
 using ILRuntime.Redstone;
 using System.Collections;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History
 {

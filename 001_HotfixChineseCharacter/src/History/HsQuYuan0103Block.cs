@@ -3,7 +3,7 @@ using App.Main;
 using AppCore.UI.Context;
 using DG.Tweening;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History
 {

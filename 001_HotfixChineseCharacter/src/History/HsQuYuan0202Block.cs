@@ -6,7 +6,7 @@ namespace Hotfix.ChineseCharacter.History
     using DG.Tweening;
     using UnityEngine;
     using XPI;
-    using XPI.Res;
+    using static XPI.Res;
 
     /// <summary>
     /// Round block where each right answer flies one brick from its answer card into the wall, one

@@ -5,7 +5,7 @@ namespace Hotfix.ChineseCharacter.History
     using DG.Tweening;
     using UnityEngine;
     using XPI;
-    using XPI.Res;
+    using static XPI.Res;
 
     /// <summary>
     /// Round block where each right answer flies one stone onto a heap, filling the heap's children

@@ -6,7 +6,7 @@ namespace Hotfix.ChineseCharacter.History
     using DG.Tweening;
     using UnityEngine;
     using XPI;
-    using XPI.Res;
+    using static XPI.Res;
 
     /// <summary>
     /// Round block where each right answer throws a stone that knocks over and then removes one

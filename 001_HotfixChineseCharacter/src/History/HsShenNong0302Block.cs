@@ -5,7 +5,7 @@ using Audio;
 using DG.Tweening;
 using Hotfix.Engine.App;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 using Object = UnityEngine.Object;
 using SceneOverride = XPI.SceneOverride;
 

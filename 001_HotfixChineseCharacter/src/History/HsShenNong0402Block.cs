@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
 using App.Main;
-using XPI.Res;
+using static XPI.Res;
 using TaskUtil;
 using Audio;
 using System;

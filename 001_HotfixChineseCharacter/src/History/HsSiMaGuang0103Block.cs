@@ -4,7 +4,7 @@
   using DG.Tweening;
   using ILRuntime.Redstone;
   using UnityEngine;
-  using XPI.Res;
+  using static XPI.Res;
   using Audio;
   using App.Main;
   

@@ -4,7 +4,7 @@ using AppCore;
 using DG.Tweening;
 using Hotfix;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -3,7 +3,7 @@ using DG.Tweening;
 using App.Main;
 using UnityEngine;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using App.Main;
 using UnityEngine;
 using Object = UnityEngine.Object;
-using XPI.Res;
+using static XPI.Res;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Audio;

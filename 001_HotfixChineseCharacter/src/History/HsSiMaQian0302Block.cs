@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using UnityEngine;
 using Cysharp.Threading.Tasks;
-using XPI.Res;
+using static XPI.Res;
 using DG.Tweening;
 using ILRuntime.Redstone;
 

@@ -5,7 +5,7 @@ using DG.Tweening;
 using ILRuntime.Redstone;
 using Main.Scripts.Game;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -8,7 +8,7 @@ using ILRuntime.Runtime;
 using App.Main;
 using ILRuntime.Redstone;
 using UnityEngine.Networking;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History {
     /// <summary>

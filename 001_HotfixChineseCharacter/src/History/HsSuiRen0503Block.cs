@@ -5,7 +5,7 @@ using UnityEngine;
 using App.Main;
 using DG.Tweening;
 using Cysharp.Threading.Tasks;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History {
     /// <summary>

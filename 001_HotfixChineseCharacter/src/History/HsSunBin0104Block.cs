@@ -3,7 +3,7 @@ using DG.Tweening;
 using Hotfix.ChineseCharacter.Misc;
 using ILRuntime.Redstone;
 using UnityEngine;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.History
 {

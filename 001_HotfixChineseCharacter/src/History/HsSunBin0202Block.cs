@@ -2,7 +2,7 @@ using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
 using Hotfix.ChineseCharacter.Misc;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.History
 {

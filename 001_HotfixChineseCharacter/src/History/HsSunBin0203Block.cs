@@ -3,7 +3,7 @@ using Hotfix.ChineseCharacter.Misc;
 using ILRuntime.Redstone;
 using System.Collections;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -1,5 +1,5 @@
 using ILRuntime.Redstone.Framework;
-using XPI.Res;
+using static XPI.Res;
 using Cysharp.Threading.Tasks;
 using XPI.Timer;
 using DG.Tweening;

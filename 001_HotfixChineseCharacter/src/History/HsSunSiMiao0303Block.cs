@@ -2,7 +2,7 @@ using App.Main;
 using AppCore;
 using DG.Tweening;
 using Cysharp.Threading.Tasks;
-using XPI.Res;
+using static XPI.Res;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.History

@@ -4,7 +4,7 @@ namespace Hotfix.ChineseCharacter.History {
     using UnityEngine;
     using DG.Tweening;
     using App.View;
-    using XPI.Res;
+    using static XPI.Res;
     using Hotfix.ChineseCharacter.Data;
     using App.Main;
     using Audio;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.History;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -9,7 +9,7 @@ using Framework.Audio;
 using Framework.Extension;
 using ILRuntime.Redstone;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 using Random = UnityEngine.Random;
 
 namespace Hotfix.ChineseCharacter.History

@@ -1,6 +1,6 @@
 using App.Main;
 using Cysharp.Threading.Tasks;
-using XPI.Res;
+using static XPI.Res;
 using UnityEngine;
 using XPI.ValleyTheme;
 using DG.Tweening;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using App.Main;
 using Cysharp.Threading.Tasks;
-using XPI.Res;
+using static XPI.Res;
 using UnityEngine;
 using XPI.ValleyTheme;
 using Vector3 = UnityEngine.Vector3;

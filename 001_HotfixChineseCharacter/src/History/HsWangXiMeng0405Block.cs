@@ -1,5 +1,5 @@
 using Cysharp.Threading.Tasks;
-using XPI.Res;
+using static XPI.Res;
 using UnityEngine;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Misc;

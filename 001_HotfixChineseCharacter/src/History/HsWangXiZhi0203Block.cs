@@ -3,7 +3,7 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using App.Main;
 using XPI.Extension;
-using XPI.Res;
+using static XPI.Res;
 using ILRuntime.Redstone;
 using UnityEngine;
 using Vector3 = UnityEngine.Vector3;

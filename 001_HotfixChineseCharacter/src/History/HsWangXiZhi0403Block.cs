@@ -6,7 +6,7 @@ using DG.Tweening;
 using UnityEngine;
 using HsGameLibrary;
 using UnityEngine.UI;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History
 {

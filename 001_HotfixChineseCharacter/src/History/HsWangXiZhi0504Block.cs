@@ -4,7 +4,7 @@ namespace Hotfix.ChineseCharacter.History
     using DG.Tweening;
     using System;
     using UnityEngine;
-    using XPI.Res;
+    using static XPI.Res;
     using static Hotfix.ChineseCharacter.HsGameBaseBlock;
 
     public class HsWangXiZhi0504Block : HsGameBaseBlock

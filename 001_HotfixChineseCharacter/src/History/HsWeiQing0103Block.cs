@@ -5,7 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using XPI.Res;
+using static XPI.Res;
 namespace Hotfix.ChineseCharacter.History
 {
     public class HsWeiQing0103Block : HsGameBaseBlock

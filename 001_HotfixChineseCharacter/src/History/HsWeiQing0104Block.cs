@@ -1,6 +1,5 @@
 using System.Collections;
 using App.Main;
-using Talmenix.Animator;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;

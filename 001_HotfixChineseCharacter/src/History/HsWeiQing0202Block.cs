@@ -1,5 +1,4 @@
 using System.Collections;
-using Talmenix.Animator;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;

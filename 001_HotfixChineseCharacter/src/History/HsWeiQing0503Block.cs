@@ -5,7 +5,7 @@ using App.Main;
 using DG.Tweening;
 
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History
 {

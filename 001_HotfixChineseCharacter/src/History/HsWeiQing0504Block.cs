@@ -3,7 +3,7 @@ using AppCore;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 using Ease = DG.Tweening.Ease;
 
 namespace Hotfix.ChineseCharacter.History

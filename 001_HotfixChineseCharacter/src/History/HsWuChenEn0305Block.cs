@@ -4,7 +4,7 @@ using DG.Tweening;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 namespace Hotfix.ChineseCharacter.History
 {
     public class HsWuChenEn0305Block : HsGameBaseBlock

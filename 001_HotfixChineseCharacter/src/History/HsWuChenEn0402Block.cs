@@ -3,7 +3,7 @@ using DG.Tweening;
 using System.Collections.Generic;
 using AppCore;
 using Audio;
-using XPI.Res;
+using static XPI.Res;
 using Cysharp.Threading.Tasks;
 
 namespace Hotfix.ChineseCharacter.History

@@ -3,7 +3,7 @@ using DG.Tweening;
 using AppCore;
 using Audio;
 using CodingTools;
-using XPI.Res;
+using static XPI.Res;
 using Hotfix.Common;
 using Cysharp.Threading.Tasks;
 

@@ -4,7 +4,7 @@ using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.Serialization;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History
 {

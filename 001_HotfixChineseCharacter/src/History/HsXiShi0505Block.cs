@@ -4,7 +4,7 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Evo.InputSystem;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 using XPI.Service.Game;
 
 namespace Hotfix.ChineseCharacter.History

@@ -8,7 +8,7 @@ namespace Hotfix.ChineseCharacter.History
     using System.Collections.Generic;
     using TaskUtil;
     using UnityEngine;
-    using XPI.Res;
+    using static XPI.Res;
     /// <summary>
     /// Backpack scene: each right answer flies a cloth piece into the bag, and the final answer
     /// clears the rest and moves the bag into place.

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using DG.Tweening;
 using XPI;
 using XPI.Action;
-using XPI.Res;
+using static XPI.Res;
 using ILRuntime.CLR.Method;
 using ILRuntime.Redstone;
 using App.Main;

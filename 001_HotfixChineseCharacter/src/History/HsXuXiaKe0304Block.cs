@@ -7,7 +7,7 @@ using Cysharp.Threading.Tasks;
 using XPI;
 using XPI.Test;
 using XPI.Action;
-using XPI.Res;
+using static XPI.Res;
 using ILRuntime.CLR.Method;
 
 namespace Hotfix.ChineseCharacter.History

@@ -8,7 +8,7 @@ namespace Hotfix.ChineseCharacter.History
     using System.Collections.Generic;
     using TaskUtil;
     using UnityEngine;
-    using XPI.Res;
+    using static XPI.Res;
     /// <summary>
     /// Chase scene: each right answer speeds the runner up toward the rival, and the last one plays
     /// the catch sequence in GoCatch.

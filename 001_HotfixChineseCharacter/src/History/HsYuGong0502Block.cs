@@ -6,7 +6,7 @@ using AppCore;
 using System.Collections;
 using UnityEngine;
 using XPI.Lib;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -1,5 +1,5 @@
 using DG.Tweening;
-using XPI.Res;
+using static XPI.Res;
 using Hotfix.ChineseCharacter.DynamicEffectSys;
 using UnityEngine;
 using Debug = Hotfix.BabybusUtility;

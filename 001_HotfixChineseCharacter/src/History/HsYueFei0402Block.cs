@@ -3,8 +3,8 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;
 using XPI;
-using XPI.Aud;
-using XPI.Res;
+using static XPI.Aud;
+using static XPI.Res;
 using Random = UnityEngine.Random;
 
 namespace Hotfix.ChineseCharacter.History

@@ -4,7 +4,7 @@ using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
 using XPI;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.History
 {

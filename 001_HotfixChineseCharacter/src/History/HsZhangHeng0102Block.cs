@@ -1,7 +1,7 @@
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.DynamicEffectSys;
-using XPI.Res;
+using static XPI.Res;
 using UnityEngine;
 using UnityEngine.UI;
 using Debug = Hotfix.BabybusUtility;

@@ -6,7 +6,7 @@ using DG.Tweening;
 using DG.Tweening.Core;
 using MotionSystem.Match;
 using Action = System.Action;
-using XPI.Res;
+using static XPI.Res;
 using Animator = UnityEngine.Animator;
 using AnimatorOverrideController = UnityEngine.AnimatorOverrideController;
 using UnityEngine.UI;

@@ -2,7 +2,7 @@ using App.Main;
 using DG.Tweening;
 using System;
 using System.Collections.Generic;
-using XPI.Res;
+using static XPI.Res;
 using AppCore;
 using Cysharp.Threading.Tasks;
 using UnityEngine;

@@ -1,7 +1,7 @@
 using DG.Tweening;
 using AppCore;
 using Cysharp.Threading.Tasks;
-using XPI.Res;
+using static XPI.Res;
 using TMPro;
 using System;
 using UnityEngine;

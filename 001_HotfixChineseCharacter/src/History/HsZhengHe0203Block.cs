@@ -4,8 +4,8 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
-using XPI.Aud;
-using XPI.Res;
+using static XPI.Aud;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -11,7 +11,7 @@ using UISystem;
 using UnityEngine;
 using UnityEngine.UI;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using Random = UnityEngine.Random;
 using Vector3 = UnityEngine.Vector3;
 

@@ -12,7 +12,7 @@ using UISystem;
 using UnityEngine;
 using UnityEngine.UI;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using Vector3 = UnityEngine.Vector3;
 
 namespace Hotfix.ChineseCharacter.History

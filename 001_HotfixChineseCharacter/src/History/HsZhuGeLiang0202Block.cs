@@ -11,7 +11,7 @@ using TaskUtil;
 using UnityEngine;
 using XPI;
 using XPI.App;
-using XPI.Res;
+using static XPI.Res;
 
 
 namespace Hotfix.ChineseCharacter.History

@@ -6,7 +6,7 @@ namespace Hotfix.ChineseCharacter.History
     using DG.Tweening;
     using UnityEngine;
     using XPI;
-    using XPI.Res;
+    using static XPI.Res;
 
     /// <summary>
     /// Fire magic circle level: each right answer flies an item effect to the next circle point;

@@ -7,7 +7,7 @@ namespace Hotfix.ChineseCharacter.History
     using System.Collections.Generic;
     using UnityEngine;
     using XPI;
-    using XPI.Res;
+    using static XPI.Res;
     using Debug = UnityEngine.Debug;
     #endregion
 

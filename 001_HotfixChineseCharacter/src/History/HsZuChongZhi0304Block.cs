@@ -4,7 +4,7 @@ using DG.Tweening;
 using DG.Tweening.Core.Enums;
 using ILRuntime.Redstone;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using RectTransformAccessUtility;
-using PureMVC.Mediator;
+using PureMVC.Patterns.Mediator;
 using Hotfix.ChineseCharacter.Misc;
 
 namespace Hotfix.ChineseCharacter.History

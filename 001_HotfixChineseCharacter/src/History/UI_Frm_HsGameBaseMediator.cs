@@ -4,7 +4,7 @@ using UnityEngine;
 using Hotfix.ChineseCharacter.Table;
 using Cysharp.Threading.Tasks;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using App.Main;
 using DG.Tweening;
 using TMPro;

@@ -8,7 +8,7 @@ using Framework.Bases;
 using Hotfix.ChineseCharacter.Misc;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -10,7 +10,7 @@ using PureMVC.Interfaces;
 using Tool;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -2,7 +2,7 @@ using AVProVideo;
 using BabybusEvo.UI;
 using UnityEngine.UI;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History
 {

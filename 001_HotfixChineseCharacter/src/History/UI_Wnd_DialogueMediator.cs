@@ -5,8 +5,8 @@ using System.Threading.Tasks;
 using UnityEngine;
 using PureMVC.Interfaces;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
-using XPI.Aud;
+using static ILRuntime.Redstone.ILRSCoroutine;
+using static XPI.Aud;
 using Babybus.Evo.Gestures;
 using Hotfix.ChineseCharacter.Misc;
 

@@ -2,7 +2,7 @@ using Hotfix.ChineseCharacter;
 using Hotfix.ChineseCharacter.History;
 using Hotfix.ChineseCharacter.Table;
 using Hotfix.Table;
-using PureMVC.Basic.Interfaces;
+using PureMVC.Interfaces;
 using PureMVC.Interfaces;
 using UnityEngine;
 using UnityEngine.UI;

@@ -2,7 +2,7 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using XPI.Res;
+using static XPI.Res;
 using static Hotfix.App;
 
 namespace Hotfix.ChineseCharacter.History

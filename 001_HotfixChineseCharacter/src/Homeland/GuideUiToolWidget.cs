@@ -1,11 +1,11 @@
 using System.Collections;
 using System.Collections.Generic;
 using Hotfix.Paint;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using PureMVC.Interfaces;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

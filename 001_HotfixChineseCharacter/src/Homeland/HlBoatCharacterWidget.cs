@@ -1,7 +1,7 @@
 using UnityEngine;
 using App.Main;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

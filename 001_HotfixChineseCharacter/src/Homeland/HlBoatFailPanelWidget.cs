@@ -5,7 +5,7 @@ using Babybus.Evo.Caching.XPI;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.EventSystems;

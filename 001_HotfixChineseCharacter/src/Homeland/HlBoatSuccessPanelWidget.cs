@@ -1,6 +1,6 @@
 using App.Main;
 using App.Main.Effects;
-using Talmenix.CodingTools;
+using Babybus.CodingTools;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using AppCore;

@@ -17,7 +17,7 @@ namespace Hotfix.ChineseCharacter.Homeland
     using App.Main;
     using XPI.Ctr.Cs;
     using XPI.Sdk.Bbg;
-    using XPI.Res;
+    using static XPI.Res;
     using XPI.Ctr.View;
     using FishPlayer = XPI.Aud.IPlayer;
     using FishFadeTo = XPI.Fx.FadeTo;
@@ -30,7 +30,7 @@ namespace Hotfix.ChineseCharacter.Homeland
     using DG.Tweening;
     using DG.Tweening.Plugins.Options;
     using Cysharp.Threading.Tasks;
-    using ILRuntime.Redstone.ILRSCoroutine;
+    using static ILRuntime.Redstone.ILRSCoroutine;
 
     public class HlCakeSpriteSceneSpriteBlock : BlockMediator
     {

@@ -7,7 +7,7 @@ using cfg;
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.Table;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
 using UnityEngine.UI;
 using Coro = ILRuntime.Redstone.Coro;

@@ -7,7 +7,7 @@ using Hotfix.ChineseCharacter.Table;
 using Hotfix.ChineseCharacter.Utility;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -3,7 +3,7 @@ using DG.Tweening;
 using Hotfix.ChineseCharacter.Model;
 using Hotfix.ChineseCharacter.Utility;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using PuzzleGlobal = App.Main.Puzzle.Global;
 using UnityEngine;
 

@@ -10,7 +10,7 @@ using Hotfix.Homeland.Bubble;
 using PureMVC.Interfaces;
 using UnityEngine;
 using XPI;
-using XPI.Scene;
+using static XPI.Scene;
 using Object = System.Object;
 
 namespace Hotfix.ChineseCharacter.Homeland

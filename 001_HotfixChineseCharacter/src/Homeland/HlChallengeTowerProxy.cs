@@ -10,7 +10,7 @@ using DG.Tweening;
 using PureMVC.Interfaces;
 using UnityEngine;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using Hotfix.ChineseCharacter.Download;
 using Hotfix.ChineseCharacter.Table;
 using ILRuntime.Runtime;

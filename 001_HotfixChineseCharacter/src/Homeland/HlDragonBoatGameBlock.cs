@@ -6,8 +6,8 @@ using ILRuntime.Redstone;
 using PureMVC.Interfaces;
 using UnityEngine;
 using XPI;
-using XPI.Aud;
-using XPI.Scene;
+using static XPI.Aud;
+using static XPI.Scene;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -9,7 +9,7 @@ using Cysharp.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using XPI;
-using XPI.Aud;
+using static XPI.Aud;
 using TMPro;
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -1,9 +1,9 @@
 using App.Main;
 using Audio;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;

@@ -1,7 +1,7 @@
 using AppCore;
 using Cysharp.Threading.Tasks;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using System.Collections;
 using Hotfix.ChineseCharacter.Table;
 using System.Collections.Generic;

@@ -4,7 +4,7 @@ using Cysharp.Threading.Tasks;
 using ILRuntime.Redstone;
 using UnityEngine;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using DG.Tweening;
 using UnityEngine.UI;
 

@@ -8,7 +8,7 @@ using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using XPI;
-using XPI.Aud;
+using static XPI.Aud;
 using Audio = App.Main.Audio;
 using Log = XPI.Log;
 

@@ -4,9 +4,9 @@ using App.Main;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 using static ILRuntime.Redstone.SGlobal;
 
 namespace Hotfix.ChineseCharacter.Homeland

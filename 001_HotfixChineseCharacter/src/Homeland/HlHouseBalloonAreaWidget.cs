@@ -1,5 +1,5 @@
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using ILRuntime.Redstone;
 using System;
 using System.Collections.Generic;

@@ -3,7 +3,7 @@ using AppCore;
 using Audio;
 using Babybus.Evo.Gestures;
 using Cysharp.Threading.Tasks;
-using XPI.Res;
+using static XPI.Res;
 using UnityEngine;
 using XPI;
 

@@ -6,7 +6,7 @@ using DG.Tweening;
 using UnityEngine.Animations;
 using App.Main;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 namespace Hotfix.ChineseCharacter.Homeland 
 {
     /// <summary>

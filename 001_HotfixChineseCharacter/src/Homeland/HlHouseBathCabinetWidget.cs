@@ -8,7 +8,7 @@ using Hotfix.ChineseCharacter.Table;
 using Hotfix.Table;
 using ILRuntime.Redstone;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

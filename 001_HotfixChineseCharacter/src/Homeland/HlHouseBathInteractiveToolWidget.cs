@@ -7,7 +7,7 @@ using ILRuntime.Redstone;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -5,7 +5,7 @@ using App.Inject;
 using ILRuntime.Redstone;
 using Babybus.Evo.Rope;
 using DG.Tweening;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -9,7 +9,7 @@ using ILRuntime.Redstone;
 using System;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using XPI.Aud;
+using static XPI.Aud;
 using Object = UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter.Homeland

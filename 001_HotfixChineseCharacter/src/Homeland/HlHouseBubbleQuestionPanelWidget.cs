@@ -1,5 +1,4 @@
 using XPI;
-using Talmenix.Evo.Tools;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -11,7 +11,7 @@ using UnityEngine.Rendering;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using XPI;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

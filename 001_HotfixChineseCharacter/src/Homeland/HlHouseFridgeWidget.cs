@@ -11,7 +11,7 @@ using ILRuntime.Redstone;
 using TMPro;
 using DG.Tweening;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using Object = UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter.Homeland

@@ -8,7 +8,7 @@ using UnityEngine;
 using Audio = XPI.Aud.AudioModule;
 using UnityEngine.EventSystems;
 using DG.Tweening;
-using XPI.Aud;
+using static XPI.Aud;
 using Log = XPI.Log;
 
 namespace Hotfix.ChineseCharacter.Homeland

@@ -7,7 +7,7 @@ using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using XPI;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -19,7 +19,7 @@ using UnityEngine.AI;
 using UnityEngine.Networking;
 using UnityEngine.UI;
 using XPI;
-using XPI.Aud;
+using static XPI.Aud;
 using ILRuntime.Redstone;
 
 namespace Hotfix.ChineseCharacter.Homeland

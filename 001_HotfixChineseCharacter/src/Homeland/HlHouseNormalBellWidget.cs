@@ -6,7 +6,7 @@ using UnityEngine.EventSystems;
 using Coro = ILRuntime.Redstone.Coro;
 using AC = AppCore.AC;
 using ILRSCoroutine = ILRuntime.Redstone.ILRSCoroutine;
-using XPI.Aud;
+using static XPI.Aud;
 using AudioObject = ILRuntime.Redstone.AudioObject;
 using BaseControl = ILRuntime.Redstone.BaseControl;
 using ITimeHandler = ILRuntime.Redstone.ITimeHandler;

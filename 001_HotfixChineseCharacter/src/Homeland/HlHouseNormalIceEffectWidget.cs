@@ -4,7 +4,7 @@ using AppCore;
 using AppCore.Constants;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

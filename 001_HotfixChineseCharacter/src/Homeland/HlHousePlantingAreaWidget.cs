@@ -5,7 +5,7 @@ using ILRuntime.Redstone;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 using Random = UnityEngine.Random;
 
 namespace Hotfix.ChineseCharacter.Homeland

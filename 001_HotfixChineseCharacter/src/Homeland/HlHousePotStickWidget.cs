@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 using Audio;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -11,7 +11,7 @@ using UnityEngine;
 using Audio;
 using XPI;
 using Random = UnityEngine.Random;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -4,13 +4,13 @@ using App.Client.Data;
 using App.Client.Data.Runtime.Component;
 using App.Client.Data.Runtime.System;
 using App.NewStatisticManager;
-using Talmenix.CodingTools;
+using Babybus.CodingTools;
 using DG.Tweening;
 using HotFix;
 using ILRuntime.Redstone;
 using UnityEngine;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

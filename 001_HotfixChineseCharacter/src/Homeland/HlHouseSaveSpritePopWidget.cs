@@ -5,7 +5,7 @@ using Babybus.Evo.AUD;
 using CFS.Res;
 using DG.Tweening;
 using XPI.Gestures;
-using XPI.Aud;
+using static XPI.Aud;
 using App.Main.Effects;
 using UnityEngine;
 using Audio = AppCore.Base.Audio;

@@ -4,7 +4,7 @@ using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.Main;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using XPI.Res;
+using static XPI.Res;
 using Renderer = UnityEngine.Renderer;
 
 namespace Hotfix.ChineseCharacter.Homeland

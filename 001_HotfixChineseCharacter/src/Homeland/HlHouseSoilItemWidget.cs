@@ -11,7 +11,7 @@ using System.Diagnostics;
 using System.Text;
 using UnityEngine;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using Debug = UnityEngine.Debug;
 using Object = UnityEngine.Object;
 

@@ -12,7 +12,7 @@ using DG.Tweening;
 using Hotfix.ChineseCharacter.DataBridges;
 using Hotfix.ChineseCharacter.Main;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
 using XPI;
 using static XPI.Cheat;

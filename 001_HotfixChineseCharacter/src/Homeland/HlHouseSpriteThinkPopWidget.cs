@@ -15,7 +15,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using XPI;
-using XPI.Aud;
+using static XPI.Aud;
 using XPI.Gestures;
 using XPI.Render;
 using Audio = AppCore.Base.Audio;

@@ -12,9 +12,9 @@ using App.Main;
 using Babybus.CodingTools;
 using Cysharp.Threading.Tasks;
 using ILRuntime.Redstone;
-using XPI.Aud;
+using static XPI.Aud;
 using XPI.DB;
-using XPI.Res;
+using static XPI.Res;
 using Debug = XPI.Log;
 using EG = UnityEngine;
 

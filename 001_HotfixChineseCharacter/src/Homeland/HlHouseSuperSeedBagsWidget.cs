@@ -3,7 +3,7 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Table;
 using System.Collections.Generic;
-using XPI.Res;
+using static XPI.Res;
 using UnityEngine;
 using Cysharp.Threading.Tasks.Linq;
 using AppCore;

@@ -7,8 +7,8 @@ using Hotfix.ChineseCharacter.Table;
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.EventSystems;
-using XPI.Aud;
-using XPI.Res;
+using static XPI.Aud;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -5,7 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using XPI;
-using XPI.Aud;
+using static XPI.Aud;
 using static ILRuntime.Redstone.Coro;
 
 namespace Hotfix.ChineseCharacter.Homeland

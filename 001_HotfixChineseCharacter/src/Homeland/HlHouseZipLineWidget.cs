@@ -8,7 +8,7 @@ using TMPro;
 using UnityEngine;
 using ILRuntime.Redstone;
 using XPI;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

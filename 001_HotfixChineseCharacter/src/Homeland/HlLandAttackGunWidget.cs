@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using App.Main.Effects;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
-using Audio = Talmenix.Evo.Audio.Audio;
+using Audio = Babybus.Evo.Audio.Audio;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -3,7 +3,7 @@ using App.Main;
 using App.Main.Effects;
 using Babybus.CodingTools;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
 using XPI;
 using DG.Tweening;

@@ -2,7 +2,7 @@ using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.Table;
 using Hotfix.Table;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using System.Collections;
 using System.Collections.Generic;
 using TMPro;

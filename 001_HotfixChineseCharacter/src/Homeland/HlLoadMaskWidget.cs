@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Audio;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -2,7 +2,7 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Res;
+using static XPI.Res;
 using Graphic = UnityEngine.UI.Graphic;
 
 namespace Hotfix.ChineseCharacter.Homeland

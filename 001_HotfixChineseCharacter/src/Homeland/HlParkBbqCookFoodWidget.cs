@@ -7,7 +7,7 @@ namespace Hotfix.ChineseCharacter.Homeland
     using DG.Tweening;
     using XPI;
     using ILRuntime.Redstone;
-    using ILRuntime.Redstone.ILRSCoroutine;
+    using static ILRuntime.Redstone.ILRSCoroutine;
 
     /// <summary>
     /// Widget for a skewer already on the grill: it browns over time, shows seasonings, and can be

@@ -4,7 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using XPI;
-using XPI.Aud;
+using static XPI.Aud;
 using XPI.Control;
 using ILRuntime.Redstone;
 using App.Main;

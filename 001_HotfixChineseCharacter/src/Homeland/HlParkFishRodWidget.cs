@@ -1,7 +1,7 @@
 using App.Main;
 using Audio;
-using Talmenix.CodingTools;
-using Talmenix.Evo.Rope;
+using Babybus.CodingTools;
+using Babybus.Evo.Rope;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;

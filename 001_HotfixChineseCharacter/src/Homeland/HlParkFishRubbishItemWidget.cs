@@ -1,4 +1,4 @@
-using Talmenix.CodingTools;
+using Babybus.CodingTools;
 using DG.Tweening;
 using System;
 using UnityEngine;

@@ -6,7 +6,7 @@ using DG.Tweening;
 using PureMVC.Interfaces;
 using UnityEngine;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using Random = UnityEngine.Random;
 
 namespace Hotfix.ChineseCharacter.Homeland

@@ -7,8 +7,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.UI;
-using XPI.Res;
-using Talmenix.Evo.UI;
+using static XPI.Res;
 using ILRuntime.Redstone;
 using XPI;
 

@@ -8,7 +8,7 @@ using PureMVC.Interfaces;
 using Hotfix.ChineseCharacter.DataNet;
 using TaskUtil;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using Random = UnityEngine.Random;
 
 namespace Hotfix.ChineseCharacter.Homeland

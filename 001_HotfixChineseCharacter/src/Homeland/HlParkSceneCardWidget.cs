@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using App.Main.Effects;
-using XPI.Res;
+using static XPI.Res;
 using Hotfix.ChineseCharacter.Main;
 
 namespace Hotfix.ChineseCharacter.Homeland

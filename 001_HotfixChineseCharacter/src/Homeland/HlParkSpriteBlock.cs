@@ -9,11 +9,11 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Main;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using PureMVC.Interfaces;
 using UnityEngine;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using Coro = ILRuntime.Redstone.Coro;
 
 namespace Hotfix.ChineseCharacter.Homeland

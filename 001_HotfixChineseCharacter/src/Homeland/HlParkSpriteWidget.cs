@@ -10,8 +10,8 @@ using XPI;
 using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using XPI.Aud;
-using XPI.Res;
+using static XPI.Aud;
+using static XPI.Res;
 using Random = UnityEngine.Random;
 using Object = UnityEngine.Object;
 

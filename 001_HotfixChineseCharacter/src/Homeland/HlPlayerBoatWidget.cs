@@ -8,7 +8,7 @@ using DG.Tweening;
 using Unity.Mathematics;
 using UnityEngine;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using EffectManager = App.Main.EffectManager;
 using Random = UnityEngine.Random;
 using Babybus.CodingTools;

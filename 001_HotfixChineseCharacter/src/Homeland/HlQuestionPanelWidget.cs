@@ -5,7 +5,7 @@ using Hotfix.ChineseCharacter.Main;
 using Hotfix.ChineseCharacter.Table;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -1,7 +1,7 @@
 using Babybus.Evo.Audio;
 using Cysharp.Threading.Tasks;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using ILRuntime.Redstone.ILRSTask;
 using DG.Tweening;
 using System.Collections;

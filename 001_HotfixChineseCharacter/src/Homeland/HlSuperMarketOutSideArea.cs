@@ -4,7 +4,7 @@ using App.Main;
 using AssetWrapper;
 using Hotfix.ChineseCharacter.Table;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using ILRuntime.Redstone.UGUIProxies;
 using Cysharp.Threading.Tasks;
 using UnityEngine;

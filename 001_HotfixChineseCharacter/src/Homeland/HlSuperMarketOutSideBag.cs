@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Table;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using ILRuntime.Redstone.UGUIProxies;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -7,12 +7,12 @@ using DecalPainting;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Table;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using TMPro;
 using UnityEngine;
 using XPI;
-using XPI.Aud;
-using XPI.Res;
+using static XPI.Aud;
+using static XPI.Res;
 using Debug = UnityEngine.Debug;
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -5,7 +5,7 @@ using ILRuntime.Reflection;
 using Table;
 using UnityEngine;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

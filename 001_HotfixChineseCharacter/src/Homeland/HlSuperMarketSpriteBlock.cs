@@ -4,7 +4,7 @@ namespace Hotfix.ChineseCharacter.Homeland
     using System.Collections;
     using System.Collections.Generic;
     using ILRuntime.Redstone;
-    using ILRuntime.Redstone.ILRSCoroutine;
+    using static ILRuntime.Redstone.ILRSCoroutine;
     using UnityEngine;
     using Cysharp.Threading.Tasks;
     using DG.Tweening;

@@ -7,7 +7,7 @@ using Hotfix.ChineseCharacter.Table;
 using ILRuntime.Redstone.UGUIProxies;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -5,7 +5,7 @@ using DG.Tweening;
 using Hotfix.ChineseCharacter.Main;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using XPI.Res;
+using static XPI.Res;
 namespace Hotfix.ChineseCharacter.Homeland
 {
     public class HlSuperMarketToolPhone : HlSuperMarketToolBaseWidget

@@ -4,7 +4,7 @@ using Hotfix.ChineseCharacter.HomelandSuperMarket;
 using PureMVC.Interfaces;
 using UnityEngine;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Hotfix.ChineseCharacter.Interfaces.Common;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

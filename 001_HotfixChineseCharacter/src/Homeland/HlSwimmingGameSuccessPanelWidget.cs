@@ -8,7 +8,7 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Main;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using XPI.UI;
 using UnityEngine;
 using UnityEngine.UI;

@@ -10,7 +10,7 @@ using ILRuntime.Redstone;
 using PureMVC.Interfaces;
 using UnityEngine;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using Object = UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter.Homeland {

@@ -14,7 +14,7 @@ namespace Hotfix.ChineseCharacter.Homeland
     using ILRuntime.Redstone;
     using Babybus.CodingTools;
     using DG.Tweening.Plugins.Options;
-    using XPI.Res;
+    using static XPI.Res;
 
     public class HlTowerFloorBlock : BlockMediator
     {

@@ -4,7 +4,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using Babybus.CodingTools;
 
 namespace Hotfix.ChineseCharacter.Homeland

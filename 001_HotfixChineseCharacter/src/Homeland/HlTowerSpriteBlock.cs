@@ -9,7 +9,7 @@ using Babybus.Evo.DrawMask;
 using Babybus.CodingTools;
 using UnityEngine;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.Homeland 
 {

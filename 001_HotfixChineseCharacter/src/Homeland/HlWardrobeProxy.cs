@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using App.Main.Effects;
-using Talmenix.Uno;
+using Babybus.Uno;
 using Hotfix.ChineseCharacter.Table;
 using UnityEngine;
 using UnityEngine.EventSystems;

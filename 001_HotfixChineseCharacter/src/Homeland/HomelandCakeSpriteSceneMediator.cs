@@ -7,7 +7,7 @@ using ILRuntime.Redstone;
 using PureMVC.Interfaces;
 using UnityEngine;
 using static XPI.Cheat;
-using XPI.Res;
+using static XPI.Res;
 using XPI.Task;
 
 namespace Hotfix.ChineseCharacter.Homeland

@@ -6,7 +6,7 @@ using Hotfix.Paint;
 using ILRuntime.Redstone;
 using PureMVC.Interfaces;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

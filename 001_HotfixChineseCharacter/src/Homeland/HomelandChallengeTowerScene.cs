@@ -8,7 +8,7 @@ using Babybus.Evo.DrawMask;
 using Babybus.CodingTools;
 using UnityEngine;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using UniTask = Cysharp.Threading.Tasks.UniTask;
 
 namespace Hotfix.ChineseCharacter.Homeland

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using XPI;
 using static XPI.Cheat;
-using XPI.Res;
+using static XPI.Res;
 using Color = UnityEngine.Color;
 using GameObject = UnityEngine.GameObject;
 using Image = UnityEngine.UI.Image;

@@ -1,4 +1,4 @@
-using XPI.Res;
+using static XPI.Res;
 using PureMVC.Interfaces;
 using PureMVC.Patterns.Command;
 using PureMVC.Patterns.Mediator;

@@ -7,7 +7,7 @@ using PureMVC.Interfaces;
 using XPI;
 using XPI.Audio;
 using XPI.Extensions;
-using XPI.Res;
+using static XPI.Res;
 using static XPI.Cheat;
 using Debug = XPI.Log;
 using Object = UnityEngine.Object;

@@ -11,11 +11,11 @@ using System.Threading;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using XPI;
-using XPI.Aud;
-using XPI.Res;
-using XPI.Save;
+using static XPI.Aud;
+using static XPI.Res;
+using static XPI.Save;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -3,7 +3,7 @@ using Cysharp.Threading.Tasks;
 using PureMVC.Interfaces;
 using XPI;
 using XPI.Kit;
-using XPI.Res;
+using static XPI.Res;
 using UnityEngine;
 using System.Collections.Generic;
 using Hotfix.ChineseCharacter.Main;

@@ -1,5 +1,5 @@
-using XPI.Res;
-using XPI.Scene;
+using static XPI.Res;
+using static XPI.Scene;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

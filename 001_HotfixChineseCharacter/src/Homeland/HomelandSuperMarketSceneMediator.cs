@@ -13,7 +13,7 @@ using PureMVC.Interfaces;
 using UnityEngine;
 using XPI;
 using XPI.Impl.Facade;
-using XPI.Res;
+using static XPI.Res;
 using static XPI.Cheat;
 
 namespace Hotfix.ChineseCharacter.Homeland

@@ -1,5 +1,5 @@
 using Hotfix.ChineseCharacter.UnitTesting;
-using XPI.Scene;
+using static XPI.Scene;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

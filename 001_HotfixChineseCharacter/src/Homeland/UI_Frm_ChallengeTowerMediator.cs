@@ -3,9 +3,9 @@ using App.Main;
 using UnityEngine;
 using UnityEngine.UI;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using DG.Tweening;
-using XPI.Aud;
+using static XPI.Aud;
 using ILRuntime.Redstone;
 using Hotfix.ChineseCharacter;
 

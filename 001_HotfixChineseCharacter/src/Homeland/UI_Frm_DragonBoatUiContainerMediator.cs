@@ -2,7 +2,7 @@ using Hotfix.ChineseCharacter.Main;
 using PureMVC.Interfaces;
 using System.Collections.Generic;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using GameObject = UnityEngine.GameObject;
 using Image = UnityEngine.UI.Image;
 using Object = UnityEngine.Object;

@@ -1,7 +1,7 @@
 using AppCore.UI;
 using Babybus.CodingTools;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using App.Main.Effects;
 using System;
 using System.Collections;

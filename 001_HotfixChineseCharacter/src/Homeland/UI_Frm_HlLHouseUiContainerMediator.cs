@@ -12,7 +12,7 @@ using UnityEngine.UI;
 using XPI;
 using XPI.Dynamic;
 using XPI.Logic;
-using XPI.Res;
+using static XPI.Res;
 using XPI.Scripting;
 using XPI.UI;
 using XPI.Utility;

@@ -10,7 +10,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using HotfixSDK;
 using ILRuntime.Redstone;
 using UnityEngine.Serialization;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using PureMVC.Interfaces;
 using UnityEngine.UI;
 using UnityEngine.Serialization;

@@ -6,8 +6,8 @@ using Hotfix.ChineseCharacter;
 using UnityEngine;
 using UnityEngine.UI;
 using XPI;
-using XPI.Aud;
-using XPI.Res;
+using static XPI.Aud;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

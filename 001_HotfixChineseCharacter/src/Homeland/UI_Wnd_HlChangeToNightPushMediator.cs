@@ -9,8 +9,8 @@ using Hotfix.ChineseCharacter.Main;
 using UnityEngine;
 using UnityEngine.UI;
 using XPI;
-using XPI.Aud;
-using XPI.Res;
+using static XPI.Aud;
+using static XPI.Res;
 
 
 

@@ -13,7 +13,7 @@ using Animancer;
 using Audio;
 using DG.Tweening;
 using Playables;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

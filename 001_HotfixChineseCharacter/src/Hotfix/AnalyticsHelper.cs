@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using XPI.DL;
+using static XPI.DL;
 
 namespace Hotfix
 {

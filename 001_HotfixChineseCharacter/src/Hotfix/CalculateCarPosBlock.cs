@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix
 {

@@ -4,7 +4,7 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 using XPI.API;
-using XPI.Res;
+using static XPI.Res;
 using Material = UnityEngine.Material;
 
 namespace Hotfix

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using XPI.Res;
+using static XPI.Res;
 using UnityEngine;
 
 namespace Hotfix

@@ -15,7 +15,7 @@ using UnityEngine.Events;
 using static BaseView;
 using static Evo.Audio.Aud.Evo;
 using Evo.Paint.Main;
-using XPI.Aud;
+using static XPI.Aud;
 using UnityEngine;
 using static Hotfix.PersonMConst;
 

@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
-using XPI.Scene;
+using static XPI.Scene;
 
 namespace Hotfix
 {

@@ -1,8 +1,8 @@
 using DG.Tweening;
 using System.Collections.Generic;
 using UnityEngine;
-using XPI.Aud;
-using XPI.Res;
+using static XPI.Aud;
+using static XPI.Res;
 using XPI.UI;
 using static Hotfix.MapItemProxy;
 

@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using App.Main;
-using XPI.Aud;
+using static XPI.Aud;
 using Audio;
 using Babybus.Uno;
 using XPI;

@@ -2,7 +2,7 @@ using Hotfix;
 using DG.Tweening;
 using UnityEngine;
 using XPI;
-using XPI.Aud;
+using static XPI.Aud;
 using App;
 using AppCore;
 using Babybus.Uno;

@@ -2,8 +2,8 @@ using DG.Tweening;
 using UnityEngine;
 using MFramework.AppFrame;
 using XPI.UI;
-using XPI.Res;
-using XPI.Log;
+using static XPI.Res;
+using static XPI.Log;
 using Object = UnityEngine.Object;
 
 namespace Hotfix

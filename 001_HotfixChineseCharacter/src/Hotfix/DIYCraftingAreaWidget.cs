@@ -3,7 +3,7 @@ using DG.Tweening;
 using Hotfix.Audio;
 using UnityEngine;
 using UnityEngine.Playables;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix
 {

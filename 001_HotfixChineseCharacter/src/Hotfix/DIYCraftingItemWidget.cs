@@ -4,7 +4,7 @@ using Hotfix.Audio;
 using ILRuntime.Redstone.UGUIProxies;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix
 {

@@ -6,8 +6,8 @@ using ILRuntime.Redstone;
 using PureMVC.Interfaces;
 using UnityEngine;
 using UnityEngine.Rendering;
-using XPI.Aud;
-using XPI.Res;
+using static XPI.Aud;
+using static XPI.Res;
 using XPI.UI;
 using Object = UnityEngine.Object;
 

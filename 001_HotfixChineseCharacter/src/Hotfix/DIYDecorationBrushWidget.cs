@@ -1,7 +1,7 @@
 using System;
 using XPI;
-using XPI.Aud;
-using XPI.Res;
+using static XPI.Aud;
+using static XPI.Res;
 using System.Threading.Tasks;
 using ILRuntime.Redstone;
 using UnityEngine;

@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using DG.Tweening;
-using XPI.Aud;
+using static XPI.Aud;
 using Object = UnityEngine.Object;
-using XPI.Res;
-using XPI.Log;
+using static XPI.Res;
+using static XPI.Log;
 using ILRuntime.Redstone;
 using UnityEngine;
 

@@ -2,10 +2,10 @@ using DG.Tweening;
 using Cinemachine;
 using UnityEngine;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using ILRuntime.Redstone.ILRSEvent;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix
 {

@@ -10,8 +10,8 @@ namespace Hotfix
 	using UnityEngine.UI;
 	using UnityEngine.Playables;
 	using UnityEngine;
-	using XPI.Aud;
-	using XPI.Res;
+	using static XPI.Aud;
+	using static XPI.Res;
 	using PointerState = Babybus.Gestures.PointerState;
 
 	/// <summary>

@@ -4,11 +4,11 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using ILRuntime.Redstone;
 using PureMVC.Interfaces;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
 using ILRuntime.Redstone.UGUIProxies;
 using UnityEngine.Rendering;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix
 {

@@ -6,7 +6,7 @@ using Hotfix.CView.Unity;
 using Hotfix.Items.Unity.DIYTool;
 using ILRuntime.Redstone;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix
 {

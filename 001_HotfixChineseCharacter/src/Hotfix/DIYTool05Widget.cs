@@ -5,7 +5,7 @@ using Babybus.CodingTools;
 using Game;
 using UnityEngine;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 namespace Hotfix
 {
 	/// <summary>

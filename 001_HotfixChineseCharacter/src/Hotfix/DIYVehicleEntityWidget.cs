@@ -12,7 +12,7 @@ using DQ.VehicleWorld.Widget;
 using GameProxy;
 using UnityEngine;
 using UnityEngine.Animations;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix
 {

@@ -7,8 +7,8 @@ using PureMVC.Interfaces;
 using UnityEngine;
 using UnityEngine.Playables;
 using XPI;
-using XPI.Aud;
-using XPI.Res;
+using static XPI.Aud;
+using static XPI.Res;
 using XPI.UI;
 
 

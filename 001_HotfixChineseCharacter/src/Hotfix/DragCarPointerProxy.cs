@@ -2,7 +2,7 @@ using PureMVC.Core;
 using PureMVC.Interfaces;
 using Hotfix.Table;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 using Hotfix.Enums;
 using cfg.battle;
 namespace Hotfix

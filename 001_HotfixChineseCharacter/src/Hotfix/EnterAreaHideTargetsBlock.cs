@@ -1,13 +1,13 @@
 using AppCore;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using PureMVC.Interfaces;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Video;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix
 {

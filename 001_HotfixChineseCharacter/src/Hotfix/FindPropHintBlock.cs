@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using PureMVC.Interfaces;
 using UnityEngine;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using AppCore;
 using Audio;
 

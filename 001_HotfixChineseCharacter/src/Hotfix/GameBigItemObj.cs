@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix
 {

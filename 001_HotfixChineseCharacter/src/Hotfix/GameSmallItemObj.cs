@@ -2,7 +2,7 @@ using Hotfix.Table;
 using UnityEngine;
 using UnityEngine.UI;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix
 {

@@ -5,8 +5,8 @@ using ILRuntime.Redstone;
 using ILRuntime.Redstone.UGUIProxies;
 using PureMVC.Interfaces;
 using PureMVC.Patterns.Facade;
-using XPI.Aud;
-using XPI.Res;
+using static XPI.Aud;
+using static XPI.Res;
 using UnityEngine;
 using UnityEngine.EventSystems;
 namespace Hotfix

@@ -5,7 +5,7 @@ using Babybus.CodingTools;
 using DG.Tweening;
 using UnityEngine;
 using XPI.App.Res;
-using XPI.Res;
+using static XPI.Res;
 using XPI.Thread;
 
 namespace Hotfix

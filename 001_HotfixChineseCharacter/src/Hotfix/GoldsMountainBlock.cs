@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using PureMVC.Patterns.Facade;
-using XPI.Res;
+using static XPI.Res;
 using UnityEngine;
 namespace Hotfix
 {

@@ -4,8 +4,8 @@ using System.Collections.Generic;
 using DG.Tweening;
 using ILRuntime.Runtime;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
-using XPI.Aud;
+using static ILRuntime.Redstone.ILRSCoroutine;
+using static XPI.Aud;
 using Hotfix;
 using UnityEngine;
 

@@ -7,9 +7,9 @@ using System.Collections.Generic;
 using BBUI;
 using BBUI.PopUi;
 using Babybus.Framework;
-using XPI.Res;
+using static XPI.Res;
 using App.Main;
-using XPI.Aud;
+using static XPI.Aud;
 using DG.Tweening;
 using ILRuntime.Redstone;
 

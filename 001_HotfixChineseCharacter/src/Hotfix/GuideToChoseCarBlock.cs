@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using PureMVC.Interfaces;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using ILRuntime.CLR.TypeSystem;
 using ILRuntime.CLR.Method;
 using ILRuntime.Reflection;

@@ -4,7 +4,7 @@ using Main;
 using Babybus.Evo.Gestures;
 using System.Collections;
 using System.Threading.Tasks;
-using XPI.Res;
+using static XPI.Res;
 using UnityEngine;
 using UnityEngine.UI;
 using ILRuntime.Redstone;

@@ -6,7 +6,7 @@ using UnityEngine;
 using static Hotfix.MapContraptionProxy;
 using System.Collections;
 using System.Linq;
-using XPI.Res;
+using static XPI.Res;
 using Hotfix.Utils.Common;
 
 namespace Hotfix

@@ -3,7 +3,7 @@ using Hotfix.Table;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 using static Hotfix.MapItemProxy;
 using System.Linq;
 

@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 using App.Main;
 using PureMVC.Interfaces;
 using System.Collections.Generic;
-using XPI.Res;
+using static XPI.Res;
 using Object = UnityEngine.Object;
 using UnityEngine;
 using static MapItemProxy;

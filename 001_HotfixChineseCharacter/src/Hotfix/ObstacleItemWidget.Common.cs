@@ -9,7 +9,7 @@ using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.Events;
-using XPI.Aud;
+using static XPI.Aud;
 using Random = UnityEngine.Random;
 using AppCore.UI;
 

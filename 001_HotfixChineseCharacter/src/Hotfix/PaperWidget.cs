@@ -4,7 +4,7 @@ using AppCore;
 using DG.Tweening;
 using UnityEngine;
 using UnityUI;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix
 {

@@ -4,13 +4,13 @@ using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using Sirenix.Utilities;
 using UnityEngine;
 using UnityEngine.Playables;
 using Babybus.CodingTools;
 using XPI;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix
 {

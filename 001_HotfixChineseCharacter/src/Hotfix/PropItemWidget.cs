@@ -3,7 +3,7 @@ using DG.Tweening;
 using ILRuntime.Redstone;
 using Sirenix.Utilities;
 using UnityEngine;
-using XPI.Aud;
+using static XPI.Aud;
 using AppEvent=App.Main.StarWarsAppEvent;
 
 namespace Hotfix

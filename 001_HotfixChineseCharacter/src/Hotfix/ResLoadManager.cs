@@ -8,8 +8,8 @@ namespace Hotfix
     using UnityEngine;
     using UnityEngine.ResourceManagement.ResourceLocations;
     using XPI;
-    using XPI.Res;
-    using XPI.Scene;
+    using static XPI.Res;
+    using static XPI.Scene;
     /// <summary>
     /// Adapts AssetKit to the IResourceManager contract; every lookup is scoped to AppId, and after
     /// Dispose both Raw and any further call through it are unusable.

@@ -3,7 +3,7 @@ using AppCore;
 using ILRuntime.Redstone.UGUIProxies;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using XPI.Res;
+using static XPI.Res;
 using ReleasePolicy = XPI.Res.ReleasePolicy;
 
 namespace Hotfix

@@ -2,7 +2,7 @@ using System;
 using AppCore;
 using DG.Tweening;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 using Object = UnityEngine.Object;
 
 

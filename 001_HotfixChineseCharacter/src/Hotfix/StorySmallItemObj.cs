@@ -11,7 +11,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Babybus.Evo.Gestures;
 using Debug = XPI.Log;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix
 {

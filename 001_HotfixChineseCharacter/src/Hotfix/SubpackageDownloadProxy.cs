@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Babybus.Evo.SubAppSys;
 using UnityEngine;
-using XPI.DL;
+using static XPI.DL;
 
 namespace Hotfix
 {

@@ -8,7 +8,7 @@ namespace Hotfix
     using System.Collections.Generic;
     using UnityEngine;
     using UnityEngine.Audio;
-    using XPI.Aud;
+    using static XPI.Aud;
 
     //--------------------------#AUTO_CODE_HEAD#-------------------------
     public class ThreeDimensionalAudioSourceBlock : BlockMediator

@@ -12,8 +12,8 @@ namespace Hotfix
     using UnityEngine.Audio;
     using UnityEngine.Events;
     using XPI;
-    using XPI.Aud;
-    using XPI.Res;
+    using static XPI.Aud;
+    using static XPI.Res;
 
     //--------------------------#AUTO_CODE_HEAD#-------------------------
 

@@ -8,7 +8,7 @@ using PureMVC.Patterns.Mediator;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix
 {

@@ -3,7 +3,7 @@ using App.Main;
 using DG.Tweening;
 using TMPro;
 using UnityEngine;
-using XPI.Aud;
+using static XPI.Aud;
 using Object = UnityEngine.Object;
 
 namespace Hotfix

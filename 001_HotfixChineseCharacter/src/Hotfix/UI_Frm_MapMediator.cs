@@ -6,7 +6,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Audio;
 using DG.Tweening;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
 
 namespace Hotfix

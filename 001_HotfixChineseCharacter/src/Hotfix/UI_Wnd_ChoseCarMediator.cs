@@ -5,7 +5,7 @@ using Babybus.Evo.Product;
 using Babybus.Evo.Product.Ads;
 using Babybus.Uno;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Object = UnityEngine.Object;

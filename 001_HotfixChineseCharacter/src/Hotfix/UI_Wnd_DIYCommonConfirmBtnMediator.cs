@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Audio;
 using ILRuntime.Redstone;
 using DG.Tweening;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using App.Main;
 using UnityEngine;
 using UnityEngine.UI;

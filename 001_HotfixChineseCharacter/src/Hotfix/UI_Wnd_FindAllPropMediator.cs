@@ -7,7 +7,7 @@ using DG.Tweening;
 using Hotfix;
 using ILRuntime.CLR.Method;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using ILRuntime.Runtime.Intepreter;
 using PureMVC.Interfaces;
 using TaskUtil;
@@ -17,7 +17,7 @@ using UnityEngine.UI;
 using XPI;
 using Animator = UnityEngine.Animator;
 using AssetsDataType = App.Main.AssetsDataType;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix
 {

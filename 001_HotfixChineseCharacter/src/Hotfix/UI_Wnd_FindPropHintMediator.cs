@@ -16,7 +16,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using AssetsDataType = App.Main.AssetsDataType;
 using LoadAssetsDataProxy = Hotfix.Kind.LoadAssetsDataProxy;
 using ResManagerProxy = Hotfix.Kind.ResManagerProxy;

@@ -6,7 +6,7 @@ using Hotfix.Tools;
 using System.Collections.Generic;
 using Babybus.Evo.InformationSave;
 using UnityEngine;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix
 {

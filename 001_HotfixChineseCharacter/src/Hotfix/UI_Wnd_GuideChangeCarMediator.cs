@@ -9,7 +9,7 @@ using DG.Tweening;
 using Hotfix;
 using ILRuntime.CLR.Method;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using ILRuntime.Runtime.Intepreter;
 using PureMVC.Interfaces;
 using TaskUtil;

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using App.Main;
 using TMPro;
 using UnityEngine;
-using XPI.Aud;
-using XPI.Res;
+using static XPI.Aud;
+using static XPI.Res;
 
 namespace Hotfix
 {

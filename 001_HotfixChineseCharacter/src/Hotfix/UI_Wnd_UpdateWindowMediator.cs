@@ -1,13 +1,13 @@
 using Hotfix;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using App.Main;
 using Babybus.Evo.Gestures;
 using UnityEngine.UI;
-using XPI.Aud;
+using static XPI.Aud;
 using DG.Tweening;
 using Babybus.Evo.InformationSave;
 using Hotfix.Tools;

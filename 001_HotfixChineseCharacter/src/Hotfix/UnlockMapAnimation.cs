@@ -4,7 +4,7 @@ using Babybus.Evo.RemoteControl;
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter;
 using UnityEngine;
-using XPI.Scene;
+using static XPI.Scene;
 
 namespace Hotfix
 {

@@ -10,7 +10,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using XPI;
-using XPI.Scene;
+using static XPI.Scene;
 
 namespace Hotfix
 {

@@ -2,7 +2,7 @@ using System.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using XPI.Sys;
 
 namespace Hotfix

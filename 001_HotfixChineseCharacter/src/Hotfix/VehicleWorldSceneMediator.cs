@@ -15,7 +15,7 @@ using PureMVC.Interfaces;
 using Sirenix.Utilities;
 using XPI;
 using Audio = Babybus.Evo.Product.Audio;
-using XPI.Res;
+using static XPI.Res;
 using ILRuntime.Redstone;
 using UnityEngine.Rendering;
 using Babybus.Evo.BBApi;

@@ -5,7 +5,7 @@ using Cinemachine;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using XPI.Aud;
+using static XPI.Aud;
 using Task = System.Threading.Tasks.Task;
 
 namespace Hotfix

@@ -3,7 +3,7 @@ using DG.Tweening;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Res;
+using static XPI.Res;
 
 
 namespace Hotfix

@@ -1,7 +1,7 @@
 using Babybus.Evo.Gestures;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using XPI.Res;
+using static XPI.Res;
 using TMPro;
 using UnityEngine;
 using XPI.UI;

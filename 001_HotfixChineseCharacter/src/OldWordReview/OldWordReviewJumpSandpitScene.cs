@@ -1,5 +1,5 @@
 using Cysharp.Threading.Tasks;
-using XPI.Scene;
+using static XPI.Scene;
 using XPI.UI;
 
 namespace Hotfix.ChineseCharacter.OldWordReview

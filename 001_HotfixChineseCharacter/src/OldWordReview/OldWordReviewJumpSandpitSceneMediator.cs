@@ -8,7 +8,7 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
-using XPI.Aud;
+using static XPI.Aud;
 using XPI.UI;
 
 namespace Hotfix.ChineseCharacter.OldWordReview

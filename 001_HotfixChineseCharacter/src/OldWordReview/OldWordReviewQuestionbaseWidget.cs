@@ -10,7 +10,7 @@ using UnityEngine.UI;
 using XPI;
 using App.Main;
 using Hotfix.ChineseCharacter.Table;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.OldWordReview
 {

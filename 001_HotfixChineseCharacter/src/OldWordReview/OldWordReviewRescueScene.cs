@@ -1,7 +1,7 @@
 using XPI;
 using UnityEngine;
 using App.Main;
-using XPI.Scene;
+using static XPI.Scene;
 
 namespace Hotfix.ChineseCharacter.OldWordReview
 {

@@ -12,7 +12,7 @@ using DG.Tweening;
 using ILRuntime.Redstone;
 using Hotfix.ChineseCharacter.Main;
 using UnityEngine;
-using XPI.Aud;
+using static XPI.Aud;
 using Object = System.Object;
 
 namespace Hotfix.ChineseCharacter.OldWordReview {

@@ -14,7 +14,7 @@ using BabyBus.GeneratedResource;
 using static TaskUtil.Extension.TaskManagerExtension;
 using ILRuntime.CLR.Utils;
 using App.Main;
-using BabyBus.CodingTools;
+using Babybus.CodingTools;
 using Babybus.Evo.AssetToolkit;
 
 namespace Hotfix.ChineseCharacter.OldWordReview

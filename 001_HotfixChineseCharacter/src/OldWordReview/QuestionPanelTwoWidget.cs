@@ -8,7 +8,7 @@ using Hotfix.ChineseCharacter.Table;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Res;
+using static XPI.Res;
 using Random = UnityEngine.Random;
 
 namespace Hotfix.ChineseCharacter.OldWordReview

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.OldWordReview
 {

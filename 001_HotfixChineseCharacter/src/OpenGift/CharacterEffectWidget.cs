@@ -1,6 +1,6 @@
 using TMPro;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.OpenGift
 {

@@ -1,5 +1,5 @@
 using System;
-using BabyBus;
+using Babybus;
 using BabyBus.Common;
 using UnityEngine;
 using DG.Tweening;
@@ -7,7 +7,7 @@ using BabybusCommon.Ads.Interface;
 using Cysharp.Threading.Tasks;
 using TMPro;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using Babybus.Evo.Gestures;
 
 namespace Hotfix.ChineseCharacter.OpenGift

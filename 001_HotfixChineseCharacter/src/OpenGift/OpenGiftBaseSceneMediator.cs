@@ -9,7 +9,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using XPI;
 using static XPI.Cheat;
-using XPI.Res;
+using static XPI.Res;
 using Babybus.CodingTools.Components;
 using Hotfix.ChineseCharacter.R.Main.OpenGift;
 using ILRuntime.Redstone;

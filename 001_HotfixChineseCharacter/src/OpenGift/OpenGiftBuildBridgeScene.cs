@@ -1,6 +1,6 @@
 using BBHotfix;
 using XPI;
-using XPI.Scene;
+using static XPI.Scene;
 
 namespace Hotfix.ChineseCharacter.OpenGift
 {

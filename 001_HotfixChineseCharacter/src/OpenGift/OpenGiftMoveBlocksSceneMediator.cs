@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
 using XPI.AudioPlayManager;
 using MoveBlocksAudio = Hotfix.ChineseCharacter.R.Main.OpenGift.opengiftmoveblocks_seg.audio;

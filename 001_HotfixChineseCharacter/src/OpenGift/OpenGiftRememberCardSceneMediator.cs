@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
-using XPI.Aud;
+using static XPI.Aud;
 using ILRuntime.Redstone;
 using Hotfix.ChineseCharacter.R.Main.OpenGift;
 using App.Main;

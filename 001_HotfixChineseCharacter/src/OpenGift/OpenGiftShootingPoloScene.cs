@@ -1,5 +1,5 @@
 using App.Main;
-using XPI.Scene;
+using static XPI.Scene;
 
 namespace Hotfix.ChineseCharacter.OpenGift
 {

@@ -3,10 +3,10 @@ using DG.Tweening;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using DragEvent3D = Talmenix.Evo.Gestures.DragEvent3D;
+using DragEvent3D = Babybus.Evo.Gestures.DragEvent3D;
 using CoroutineID = ILRuntime.Redstone.ILRSCoroutine.CoroutineID;
 using XPI;
-using XPI.Aud;
+using static XPI.Aud;
 using AppCore;
 using Evo.RedStone.App.React;
 using Redstone;
@@ -16,7 +16,7 @@ using UnityEngine.Playables;
 using Evo.AssetToolkit.Parser;
 using Redstone.useful.smallGame;
 using Cysharp.Threading.Tasks;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.OpenGift
 {

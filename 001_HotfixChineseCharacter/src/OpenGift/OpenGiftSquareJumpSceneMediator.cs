@@ -7,7 +7,7 @@ using AppCore;
 using Babybus.Evo.Gestures;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using XPI.Aud;
+using static XPI.Aud;
 using Hotfix.ChineseCharacter.Main;
 using ILRuntime.Redstone;
 using PureMVC.Interfaces;

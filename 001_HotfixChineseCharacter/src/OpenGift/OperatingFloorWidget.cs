@@ -11,7 +11,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.Rendering;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using XPI.Sys;
 using Vector2 = UnityEngine.Vector2;
 using Vector3 = UnityEngine.Vector3;

@@ -5,7 +5,7 @@ using UnityEngine;
 using XPI.UI;
 using App.Main;
 using AppCore;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.OpenGift
 {

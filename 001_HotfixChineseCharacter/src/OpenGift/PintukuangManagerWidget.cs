@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using Talmenix.Evo.Gestures;
+using Babybus.Evo.Gestures;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using DG.Tweening.Core;
@@ -8,7 +8,7 @@ using DG.Tweening.Plugins.Options;
 using ILRuntime.Redstone;
 using TMPro;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 using Random = UnityEngine.Random;
 
 namespace Hotfix.ChineseCharacter.OpenGift

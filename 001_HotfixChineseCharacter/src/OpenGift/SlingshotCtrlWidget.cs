@@ -2,7 +2,7 @@ using App.Main;
 using Babybus.Evo.RemoteControl;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -2,7 +2,7 @@ using System;
 using App.Main;
 using DG.Tweening;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 using XPI.Widget;
 using Random = UnityEngine.Random;
 

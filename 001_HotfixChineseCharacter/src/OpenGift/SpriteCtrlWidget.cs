@@ -8,7 +8,7 @@ using UnityEngine;
 using App.Main;
 using Babybus.Evo.Gestures;
 using UnityEngine.UI;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.OpenGift {
     public class SpriteCtrlWidget : BaseWidget

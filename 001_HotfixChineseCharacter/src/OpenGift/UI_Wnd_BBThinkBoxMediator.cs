@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Talmenix.Evo.Gestures;
+using Babybus.Evo.Gestures;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using TMPro;

@@ -2,7 +2,7 @@ namespace Hotfix.ChineseCharacter.ParentCenter
 {
     using System;
     using XPI;
-    using XPI.Res;
+    using static XPI.Res;
     using UnityEngine;
     using UnityEngine.UI;
     using Cysharp.Threading.Tasks;

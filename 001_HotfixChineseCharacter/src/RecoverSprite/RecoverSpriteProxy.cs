@@ -1,7 +1,6 @@
 using System.Threading;
 using Childrens.Utility.Game;
 using Cysharp.Threading.Tasks;
-using Talmenix.Config;
 using System.Collections.Generic;
 
 namespace Hotfix.ChineseCharacter.RecoverSprite

@@ -9,7 +9,7 @@ using ILRuntime.Redstone;
 using PureMVC.Interfaces;
 using UnityEngine;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using XPI.Sys;
 using Info = XPI.Sys.Info;
 

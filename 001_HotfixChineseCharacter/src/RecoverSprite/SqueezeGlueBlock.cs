@@ -4,7 +4,7 @@ using Hotfix.Resource;
 using Audio;
 using App.Main;
 using App.Main.CustomBehaviours;
-using XPI.Aud;
+using static XPI.Aud;
 using DG.Tweening;
 using Apus.Asset;
 using AppCore;

@@ -9,7 +9,7 @@ using Babybus.Evo.Gestures;
 using DG.Tweening;
 using TMPro;
 using Cysharp.Threading.Tasks;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.RecoverSprite
 {

@@ -2,7 +2,7 @@ using PureMVC.Interfaces;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.SkipTable
 {

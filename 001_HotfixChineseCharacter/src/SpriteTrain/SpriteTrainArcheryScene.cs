@@ -5,7 +5,7 @@ using ILRuntime.Redstone.Framework;
 using PureMVC.Interfaces;
 using UnityEngine;
 using XPI;
-using XPI.Scene;
+using static XPI.Scene;
 using Tag = XPI.Scene.Tag;
 
 namespace Hotfix.ChineseCharacter.SpriteTrain

@@ -5,7 +5,7 @@ using ILRuntime.Redstone;
 using ILRuntime.Redstone.UGUIProxies;
 using PureMVC.Interfaces;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 using DG.Tweening;
 using App.Main;
 using Babybus.Evo.ScreenAdapter;

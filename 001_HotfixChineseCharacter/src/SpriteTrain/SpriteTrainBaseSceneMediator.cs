@@ -16,7 +16,7 @@ using XPI;
 using Random = UnityEngine.Random;
 using Time = UnityEngine.Time;
 using UnityEngine.Video;
-using XPI.Res;
+using static XPI.Res;
 using Babybus.CodingTools;
 using Hotfix.ChineseCharacter.EditorTool;
 using Hotfix.ChineseCharacter.UnitTesting;

@@ -1,5 +1,5 @@
 using DG.Tweening;
-using XPI.Scene;
+using static XPI.Scene;
 
 namespace Hotfix.ChineseCharacter.SpriteTrain
 {

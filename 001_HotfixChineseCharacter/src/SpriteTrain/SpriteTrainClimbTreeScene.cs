@@ -3,7 +3,7 @@ using UnityEngine;
 using App.Main;
 using App.MVC;
 using App.Tools;
-using XPI.Scene;
+using static XPI.Scene;
 using Hotfix.ChineseCharacter.Main;
 using Hotfix.ChineseCharacter.Widget;
 using Audio;

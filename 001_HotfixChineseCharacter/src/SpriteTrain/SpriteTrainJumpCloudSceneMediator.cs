@@ -4,7 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
-using XPI.Res;
+using static XPI.Res;
 using System;
 using XPI;
 using Babybus.Evo.RemoteControl;

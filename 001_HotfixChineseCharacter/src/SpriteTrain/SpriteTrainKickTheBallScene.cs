@@ -1,5 +1,5 @@
 using ILRuntime.Redstone;
-using XPI.Scene;
+using static XPI.Scene;
 using Tag = XPI.Scene.Tag;
 
 namespace Hotfix.ChineseCharacter.SpriteTrain

@@ -3,7 +3,7 @@ using System.Collections;
 using PureMVC.Patterns;
 using DG.Tweening;
 using Cysharp.Threading.Tasks;
-using XPI.Res;
+using static XPI.Res;
 using UnityEngine.UI;
 using TMPro;
 using ILRuntime.Runtime;

@@ -1,5 +1,5 @@
 using ILRuntime.Redstone;
-using XPI.Scene;
+using static XPI.Scene;
 
 namespace Hotfix.ChineseCharacter.SpriteTrain
 {

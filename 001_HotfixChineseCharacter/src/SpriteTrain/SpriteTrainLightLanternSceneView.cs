@@ -1,5 +1,5 @@
 using UnityEngine;
-using XPI.Scene;
+using static XPI.Scene;
 using ILRuntime.Redstone;
 
 namespace Hotfix.ChineseCharacter.SpriteTrain

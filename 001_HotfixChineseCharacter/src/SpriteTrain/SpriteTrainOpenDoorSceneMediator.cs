@@ -10,7 +10,7 @@ using UnityEngine.AI;
 using XPI;
 using XPI.Bb.Export.Test;
 using XPI.PotatoLeaf;
-using XPI.Scene;
+using static XPI.Scene;
 using XPI.Sys;
 using Hotfix.ChineseCharacter.Main;
 using  LT.Hotfix.Utility;

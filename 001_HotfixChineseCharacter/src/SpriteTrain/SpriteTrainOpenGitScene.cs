@@ -1,7 +1,7 @@
 using Babybus.Evo.Paint;
 using ILRuntime.Redstone;
 using XPI;
-using XPI.Scene;
+using static XPI.Scene;
 
 namespace Hotfix.ChineseCharacter.SpriteTrain
 {

@@ -1,5 +1,5 @@
 using Babybus.Evo.RemoteControl;
-using XPI.Scene;
+using static XPI.Scene;
 
 namespace Hotfix.ChineseCharacter.SpriteTrain
 {

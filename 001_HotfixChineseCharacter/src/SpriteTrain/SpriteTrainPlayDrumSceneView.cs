@@ -1,7 +1,7 @@
 using App.Main;
 using ILRuntime.Redstone;
 using UnityEngine;
-using XPI.Scene;
+using static XPI.Scene;
 
 namespace Hotfix.ChineseCharacter.SpriteTrain
 {

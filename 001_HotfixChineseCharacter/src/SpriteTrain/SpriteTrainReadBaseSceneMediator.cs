@@ -6,7 +6,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using XPI;
-using XPI.Cheat;
+using static XPI.Cheat;
 
 namespace Hotfix.ChineseCharacter.SpriteTrain
 {

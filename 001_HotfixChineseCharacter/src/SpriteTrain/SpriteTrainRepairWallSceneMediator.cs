@@ -2,7 +2,6 @@
 using Animancer;
 #endif
 using App.Main.SubAppSceneKit;
-using Talmenix.Dot;
 using ChineseCharacterMediator;
 using ChineseCharacterProxy;
 using ChineseCharacterTask;

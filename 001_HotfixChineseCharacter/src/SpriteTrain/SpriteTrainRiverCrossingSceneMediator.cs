@@ -7,7 +7,7 @@ using UnityEngine;
 using ILRuntime.Redstone.Unity.Debugger;
 using PureMVC.Interfaces;
 using DG.Tweening;
-using XPI.Res;
+using static XPI.Res;
 using App.Main;
 using Central.TaskUtil;
 using CodingTools;

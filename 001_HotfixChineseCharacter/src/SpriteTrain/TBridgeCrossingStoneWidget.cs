@@ -1,5 +1,5 @@
 using ILRuntime.Redstone.UGUIProxies;
-using XPI.Res;
+using static XPI.Res;
 using PureMVC.Interfaces;
 using System;
 using UnityEngine.EventSystems;

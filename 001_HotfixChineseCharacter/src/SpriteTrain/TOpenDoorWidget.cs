@@ -1,7 +1,7 @@
 using Babybus.Evo.Art;
 using DG.Tweening;
 using UnityEngine;
-using XPI.Scene;
+using static XPI.Scene;
 
 namespace Hotfix.ChineseCharacter.SpriteTrain
 {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using App.Main;
 using UnityEngine;
 using UnityEngine.SpriteDevelop.UI.Common;
-using XPI.Res;
+using static XPI.Res;
 
 // ReSharper disable once CheckNamespace
 namespace Hotfix.ChineseCharacter.SpriteTrain

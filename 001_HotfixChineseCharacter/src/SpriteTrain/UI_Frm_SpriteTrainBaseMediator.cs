@@ -6,7 +6,7 @@ using UnityEngine;
 using Audio;
 using ThirdAttach;
 using DG.Tweening;
-using XPI.Res;
+using static XPI.Res;
 using static Hotfix.ChineseCharacter.SpriteTrain.SpriteTrainCommonProxy;
 using Hotfix.ChineseCharacter.Table;
 using static Hotfix.ChineseCharacter.Main;

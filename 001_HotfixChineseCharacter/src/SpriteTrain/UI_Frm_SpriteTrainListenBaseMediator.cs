@@ -2,7 +2,7 @@ using Cysharp.Threading.Tasks;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 using Hotfix.ChineseCharacter.Table;
 
 namespace Hotfix.ChineseCharacter.SpriteTrain

@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using ILRuntime.Redstone;
 namespace  Hotfix.ChineseCharacter.SpriteTrain
 {

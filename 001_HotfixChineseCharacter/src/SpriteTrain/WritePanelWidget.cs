@@ -1,5 +1,5 @@
 using System;
-using Talmenix.CodingTools;
+using Babybus.CodingTools;
 using Cysharp.Threading.Tasks;
 using ILRuntime.Redstone;
 using System.Collections;

@@ -9,7 +9,7 @@ using Babybus.Evo.RemoteControl;
 using Audio;
 using XPI;
 using XPI.Impl;
-using XPI.Scene;
+using static XPI.Scene;
 using XPI.Services;
 using AppCore;
 using App.Main;

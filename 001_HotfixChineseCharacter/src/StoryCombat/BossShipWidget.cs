@@ -6,7 +6,7 @@ using UnityEngine.Playables;
 using DG.Tweening;
 using App.Main;
 using Cysharp.Threading.Tasks;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.StoryCombat
 {

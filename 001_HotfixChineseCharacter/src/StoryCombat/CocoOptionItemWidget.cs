@@ -6,7 +6,7 @@ using Audio;
 using Babybus.Evo.Gestures;
 using XPI;
 using XPI.Impl;
-using XPI.Scene;
+using static XPI.Scene;
 using XPI.Services;
 using AppCore;
 using App.Main;

@@ -11,7 +11,7 @@ using Babybus.Evo.Gestures;
 using System.Collections.Generic;
 using XPI;
 using XPI.Impl;
-using XPI.Scene;
+using static XPI.Scene;
 using XPI.Services;
 using AppCore;
 using App.Main;

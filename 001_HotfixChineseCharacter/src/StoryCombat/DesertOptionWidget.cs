@@ -2,7 +2,7 @@ using System;
 using Babybus.Evo.Gestures;
 using DG.Tweening;
 using UnityEngine;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.StoryCombat
 {

@@ -2,7 +2,7 @@ using System;
 using DG.Tweening;
 using UnityEngine;
 using TMPro;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.StoryCombat
 {

@@ -9,10 +9,10 @@ using Hotfix.ChineseCharacter.Main;
 using Hotfix.ChineseCharacter.Table;
 using Hotfix.Table;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
 using UnityEngine.AI;
-using XPI.Res;
+using static XPI.Res;
 using Cysharp.Threading.Tasks;
 
 namespace Hotfix.ChineseCharacter.StoryCombat

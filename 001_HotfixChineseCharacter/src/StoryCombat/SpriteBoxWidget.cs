@@ -1,8 +1,8 @@
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.Coro;
 using Babybus.Evo.Gestures;
-using XPI.Aud;
-using XPI.Res;
+using static XPI.Aud;
+using static XPI.Res;
 using DG.Tweening;
 
 namespace Hotfix.ChineseCharacter.StoryCombat

@@ -1,8 +1,8 @@
 using Cysharp.Threading.Tasks;
 using ILRuntime.Redstone;
 using UnityEngine;
-using XPI.Aud;
-using XPI.Scene;
+using static XPI.Aud;
+using static XPI.Scene;
 using XPI.Sys;
 
 namespace Hotfix.ChineseCharacter.StoryCombat

@@ -1,5 +1,5 @@
 using AppCore;
-using XPI.Scene;
+using static XPI.Scene;
 using Hotfix;
 using Gameplay;
 using XPI;

@@ -1,7 +1,7 @@
 using App.Main;
 using Cysharp.Threading.Tasks;
 using Cysharp.Threading.Tasks.CompilerServices;
-using XPI.Cheat;
+using static XPI.Cheat;
 using Hotfix.ChineseCharacter.CharacterLearning.LearnStep;
 using Hotfix.ChineseCharacter.Main;
 using Hotfix.ChineseCharacter.Table;

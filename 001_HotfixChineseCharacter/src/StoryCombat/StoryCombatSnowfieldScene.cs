@@ -5,7 +5,7 @@ using ILRuntime.Redstone.Http;
 using Hotfix.Common;
 using Hotfix.ChineseCharacter.R.Main;
 using UnityEngine;
-using XPI.Scene;
+using static XPI.Scene;
 using Tag = XPI.Scene.Tag;
 using XPI;
 using Babybus.Evo.Art;

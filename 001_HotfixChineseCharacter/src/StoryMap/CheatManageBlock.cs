@@ -9,7 +9,7 @@ using PureMVC.Interfaces;
 using System;
 using System.Collections.Generic;
 using XPI;
-using XPI.Cheat;
+using static XPI.Cheat;
 using XPI.UI;
 using XPIExtensions;
 using Task = Cysharp.Threading.Tasks.UniTask;

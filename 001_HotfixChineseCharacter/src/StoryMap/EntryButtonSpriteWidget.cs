@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using App.Main;
 
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.StoryMap
 {

@@ -2,7 +2,7 @@ using App.Main;
 using DG.Tweening;
 using UnityEngine;
 
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.StoryMap
 {

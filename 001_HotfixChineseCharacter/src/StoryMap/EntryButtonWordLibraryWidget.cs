@@ -1,4 +1,4 @@
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.StoryMap
 {

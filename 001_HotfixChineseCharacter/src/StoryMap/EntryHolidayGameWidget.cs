@@ -4,7 +4,7 @@ using TMPro;
 
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.StoryMap
 {

@@ -8,7 +8,7 @@ using DG.Tweening;
 using TaskUtil;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.StoryMap
 {

@@ -3,7 +3,7 @@ using Babybus.Evo.Gestures;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.StoryMap {
     /// <summary>

@@ -3,10 +3,10 @@ using System.Collections;
 using System.Collections.Generic;
 using Babybus.Evo.Gestures;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.StoryMap {
     /// <summary>

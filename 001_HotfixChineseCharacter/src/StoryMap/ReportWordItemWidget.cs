@@ -4,7 +4,7 @@ using Hotfix.ChineseCharacter.Download;
 using UnityEngine;
 using TMPro;
 using DG.Tweening;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.StoryMap
 {

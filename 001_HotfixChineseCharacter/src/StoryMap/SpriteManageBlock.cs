@@ -13,7 +13,7 @@ using Hotfix.Scripts.Settlement;
 using Hotfix.Scripts.Settlement.Args;
 using UnityEngine;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using XPIExtensions.Animancer;
 using XPIExtensions.Uno;
 using Continue = System.Action;

@@ -1,5 +1,5 @@
 using TaskUtil;
-using XPI.Scene;
+using static XPI.Scene;
 
 namespace Hotfix.ChineseCharacter.StoryMap
 {

@@ -1,4 +1,4 @@
-using XPI.Scene;
+using static XPI.Scene;
 using System.Collections.Generic;
 using ILRuntime.Redstone;
 

@@ -2,7 +2,7 @@ using ILRuntime.Redstone;
 using Object = UnityEngine.Object;
 
 //---------------自动配置，请勿删改 [开始]---------------
-using XPI.Scene;
+using static XPI.Scene;
 using ILRuntime.Redstone;
 using PureMVC.Patterns.Proxy;
 using PureMVC.Interfaces;

@@ -1,7 +1,7 @@
 using ILRuntime.Redstone;
 
 //---------------自动配置，请勿删改 [开始]---------------
-using XPI.Scene;
+using static XPI.Scene;
 using ILRuntime.Redstone;
 using PureMVC.Patterns.Proxy;
 using PureMVC.Interfaces;

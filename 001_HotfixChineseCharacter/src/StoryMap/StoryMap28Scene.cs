@@ -1,4 +1,4 @@
-using XPI.Scene;
+using static XPI.Scene;
 
 namespace Hotfix.ChineseCharacter.StoryMap
 {

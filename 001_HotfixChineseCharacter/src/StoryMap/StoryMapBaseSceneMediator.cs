@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using Hotfix.ChineseCharacter.ARCard;
 using PureMVC.Interfaces;
 using XPI;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.StoryMap
 {

@@ -1,13 +1,13 @@
 using System;
 using Animancer;
 using App.Main;
-using Talmenix.Evo.RemoteControl;
+using Babybus.Evo.RemoteControl;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;
 using XPI;
-using XPI.Aud;
-using XPI.Res;
+using static XPI.Aud;
+using static XPI.Res;
 using XPI.Sys;
 
 namespace Hotfix.ChineseCharacter.StoryMap

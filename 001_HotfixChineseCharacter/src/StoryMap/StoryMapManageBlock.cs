@@ -16,7 +16,7 @@ using PureMVC.Patterns.Observer;
 using Thor;
 using XPI;
 using XPI.Pool;
-using XPI.Res;
+using static XPI.Res;
 using Notification = PureMVC.Patterns.Observer.Notification;
 
 namespace Hotfix.ChineseCharacter.StoryMap

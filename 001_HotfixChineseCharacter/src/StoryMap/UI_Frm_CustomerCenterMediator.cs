@@ -13,7 +13,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using XPI.TimeSpace;
 using Hotfix.Table;
 using ILRuntime.Redstone.SInterface;

@@ -1,10 +1,9 @@
 using System;
 using App.Main;
 using AppCore;
-using Talmenix.Evo.ArKit;
-using Talmenix.Evo.Product;
-using Talmenix.Evo.RemoteControl;
-using Talmenix.Uno;
+using Babybus.Evo.Product;
+using Babybus.Evo.RemoteControl;
+using Babybus.Uno;
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter;
 using Hotfix.ChineseCharacter.Download;
@@ -15,7 +14,7 @@ using Hotfix.Table;
 using UnityEngine;
 using UnityEngine.UI;
 using XPI;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.StoryMap
 {

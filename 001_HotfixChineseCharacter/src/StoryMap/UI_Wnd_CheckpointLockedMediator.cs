@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using App.Main;
 using Cysharp.Threading.Tasks;
 using ILRuntime.Redstone;
-using XPI.Res;
+using static XPI.Res;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -1,5 +1,5 @@
 using AnimFancy;
-using Talmenix.Evo.RemoteControl;
+using Babybus.Evo.RemoteControl;
 using ChineseCharacter.Constants;
 using DG.Tweening;
 using DG.Tweening.Core;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Talmenix.ChineseCharacter;
 using EVDENIX_ChineseCharacter_Config;
 using EVDENIX_ChineseCharacter_Data;
 using Zenretra.Common.Data;

@@ -2,15 +2,15 @@ using System;
 using System.Collections.Generic;
 using App.Main;
 using AVProVideo;
-using Talmenix.Evo.Gestures;
+using Babybus.Evo.Gestures;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Main;
 using PBRedist;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Aud;
-using XPI.Res;
+using static XPI.Aud;
+using static XPI.Res;
 using XPI.Utils;
 
 namespace Hotfix.ChineseCharacter.StoryMap

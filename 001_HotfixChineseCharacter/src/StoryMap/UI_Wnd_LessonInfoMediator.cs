@@ -11,7 +11,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
     using ILRuntime.Redstone;
     using UnityEngine;
     using UnityEngine.UI;
-    using XPI.Res;
+    using static XPI.Res;
 
     public class UI_Wnd_LessonInfoMediator : ViewMediator
     {

@@ -15,7 +15,7 @@ using JetBrains.Annotations;
 using TMPro;
 using XPI;
 using XPI.Audio;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.StoryMap
 {

@@ -8,7 +8,7 @@ using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.Main;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.StoryMap
 {

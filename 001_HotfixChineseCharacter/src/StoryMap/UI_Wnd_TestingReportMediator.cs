@@ -7,7 +7,7 @@ using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.Events;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using Object = UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter.StoryMap

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using Hotfix.ChineseCharacter.Table;
 using AppCore;
 using ILRuntime.Redstone.ILRSEvent;
@@ -10,7 +10,7 @@ using UnityEngine;
 using System.Collections;
 using TMPro;
 using Audio;
-using XPI.Aud;
+using static XPI.Aud;
 using Zalretia.UI;
 using Video;
 using Cysharp.Threading.Tasks;

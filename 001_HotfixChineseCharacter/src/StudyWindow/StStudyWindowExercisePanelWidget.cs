@@ -9,7 +9,7 @@ using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.Table;
 using UnityEngine.UI;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using Zalretia.UI;
 
 namespace Hotfix.ChineseCharacter.StudyWindow

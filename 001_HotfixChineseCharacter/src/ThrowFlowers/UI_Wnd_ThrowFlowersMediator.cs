@@ -7,7 +7,7 @@ using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.ThrowFlowers
 {

@@ -1,7 +1,7 @@
 using Hotfix.ChineseCharacter.Common;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.TrainModule
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Hotfix.ChineseCharacter.Common;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.TrainModule
 {

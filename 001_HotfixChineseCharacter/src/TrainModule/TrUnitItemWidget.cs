@@ -5,8 +5,8 @@ using DG.Tweening;
 using Hotfix.ChineseCharacter.Common;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Aud;
-using XPI.Res;
+using static XPI.Aud;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.TrainModule
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Hotfix.ChineseCharacter.Common;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.TrainModule
 {

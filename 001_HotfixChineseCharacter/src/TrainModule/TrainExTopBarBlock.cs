@@ -4,7 +4,7 @@ using Babybus.Evo.RemoteControl;
 using PureMVC.Interfaces;
 using Skyunion;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.TrainModule
 {

@@ -4,7 +4,7 @@ using App;
 using App.Main;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using XPI.Res;
+using static XPI.Res;
 using AppCore;
 using System;
 using Object = UnityEngine.Object;

@@ -6,7 +6,7 @@ using Hotfix.Table;
 using System;
 using UnityEngine;
 using UnityEngine.Playables;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.UnitExam
 {

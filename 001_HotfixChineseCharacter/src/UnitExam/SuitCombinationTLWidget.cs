@@ -9,7 +9,7 @@ using Hotfix.Table;
 using Cysharp.Threading.Tasks;
 using UnityEngine.Playables;
 using XPI.Sys;
-using XPI.Res;
+using static XPI.Res;
 using Hotfix.ChineseCharacter.Table;
 using Hotfix.ChineseCharacter.Download;
 using App.Main;

@@ -11,7 +11,7 @@ using DG.Tweening.Plugins.Options;
 using XPI;
 using App.Main;
 using ILRuntime.Redstone;
-using XPI.Aud;
+using static XPI.Aud;
 
 /// <summary>
 /// Mediator for UI_Frm_ExamBackView.

@@ -1,6 +1,5 @@
 using App.Main;
-using Talmenix.Evo.Art;
-using Talmenix.Evo.InformationSave;
+using Babybus.Evo.InformationSave;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Main;
@@ -9,7 +8,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Playables;
-using XPI.Res;
+using static XPI.Res;
 using static XPI.Cheat;
 
 namespace Hotfix.ChineseCharacter.UnitExam

@@ -5,7 +5,7 @@ using Hotfix.ChineseCharacter.CharacterLearning;
 using Hotfix.ChineseCharacter.Define;
 using Hotfix.ChineseCharacter.Table;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using XPI.Sys;
 using UnityEngine;
 using Color = UnityEngine.Color;

@@ -4,7 +4,7 @@ using UnityEngine;
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.Table;
 using App.Main;
-using Talmenix.Evo.InformationSave;
+using Babybus.Evo.InformationSave;
 using XPI;
 
 

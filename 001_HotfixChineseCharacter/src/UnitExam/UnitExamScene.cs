@@ -1,6 +1,6 @@
 using Hotfix.ChineseCharacter.Main;
 using Hotfix.Table;
-using XPI.Scene;
+using static XPI.Scene;
 using AppCore = App.Main.AppCore;
 
 

@@ -7,7 +7,7 @@ using UnityEngine;
 using Cysharp.Threading.Tasks;
 using System;
 using System.Threading;
-using XPI.Aud;
+using static XPI.Aud;
 using XPI.Sys;
 using Object = UnityEngine.Object;
 

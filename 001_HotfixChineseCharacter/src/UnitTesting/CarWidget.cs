@@ -6,7 +6,7 @@ using DG.Tweening;
 using UnityEngine;
 using XPI;
 
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.UnitTesting
 {

@@ -9,7 +9,7 @@ using System.Threading;
 using TaskUtil;
 using TMPro;
 using UnityEngine;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.UnitTesting
 {

@@ -7,7 +7,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
     using UnityEngine.UI;
     using DG.Tweening;
     using XPI;
-    using XPI.Res;
+    using static XPI.Res;
     using App.Main.Effects;
     using Audio;
     using Animancer;

@@ -4,7 +4,7 @@ using App.Main;
 using Audio;
 using DG.Tweening;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.UnitTesting
 {

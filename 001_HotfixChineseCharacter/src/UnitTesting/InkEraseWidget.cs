@@ -5,7 +5,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
     using Babybus.Evo.Gestures;
     using Cysharp.Threading.Tasks;
     using DG.Tweening;
-    using XPI.Res;
+    using static XPI.Res;
     using UnityEngine;
 
     /// <summary>

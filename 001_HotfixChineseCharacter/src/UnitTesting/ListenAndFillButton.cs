@@ -10,7 +10,7 @@ using Hotfix.LifeCyclePal;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.UnitTesting
 {

@@ -3,7 +3,7 @@ using Babybus.Evo.Gestures;
 using DG.Tweening;
 using TMPro;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.UnitTesting
 {

@@ -5,7 +5,7 @@ using App.Main;
 using Art;
 using Audio;
 using Coro = ILRuntime.Redstone.Coro;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.UnitTesting
 {

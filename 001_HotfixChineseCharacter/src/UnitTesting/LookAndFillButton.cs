@@ -6,7 +6,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using XPI;
-using XPI.Aud;
+using static XPI.Aud;
 using Debug = Hotfix.Debug;
 
 namespace Hotfix.ChineseCharacter.UnitTesting

@@ -9,7 +9,7 @@ using ILRuntime.Runtime.Enviorment;
 using UnityEngine;
 using UnityEngine.UI;
 using XPI;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.UnitTesting
 {

@@ -1,7 +1,7 @@
 using System;
 using DG.Tweening;
 using UnityEngine;
-using XPI.Aud;
+using static XPI.Aud;
 using App.Main;
 
 namespace Hotfix.ChineseCharacter.UnitTesting

@@ -3,7 +3,7 @@ using System.Collections;
 using Babybus.CodingTools;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using XPI.Aud;
+using static XPI.Aud;
 using UnityEngine;
 using App.Main;
 

@@ -5,7 +5,7 @@ using App.Utility;
 using Babybus.CodingTools.ChineseCharacter;
 using DG.Tweening;
 using UnityEngine;
-using XPI.Aud;
+using static XPI.Aud;
 using Audio = XPI.Aud.Audio;
 
 namespace Hotfix.ChineseCharacter.UnitTesting

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 using Babybus.Evo.Gestures;
 using Hotfix.ChineseCharacter.Nor;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 
 namespace Hotfix.ChineseCharacter.UnitTesting
 {

@@ -1,7 +1,7 @@
 using Cysharp.Threading.Tasks;
 using TaskUtil;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.UnitTesting {
     public class ProgressBarWidget : ProgressBarBaseWidget {

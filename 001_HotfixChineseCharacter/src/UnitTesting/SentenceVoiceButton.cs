@@ -7,7 +7,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using XPI;
-using XPI.Aud;
+using static XPI.Aud;
 using Hotfix.ChineseCharacter.UnitExam;
 
 namespace Hotfix.ChineseCharacter.UnitTesting

@@ -5,7 +5,7 @@ using UnityEngine;
 using PureMVC.Interfaces;
 using System.Collections.Generic;
 using App.Main;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.UnitTesting {
     /// <summary>

@@ -11,7 +11,7 @@ using Babybus.Evo.Paint;
 using Babybus.Evo.RemoteControl;
 using Babybus.Uno;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.UnitExam;
@@ -23,7 +23,7 @@ using Random = UnityEngine.Random;
 using App.Main;
 using Hotfix.App.Main;
 using Hotfix.ChineseCharacter.Table;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.UnitTesting
 {

@@ -11,7 +11,7 @@ using DG.Tweening;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Aud;
+using static XPI.Aud;
 using Random = UnityEngine.Random;
 
 #endregion

@@ -1,7 +1,7 @@
 using App.Main;
 using System;
 using Hotfix;
-using XPI.Res;
+using static XPI.Res;
 using XPI;
 using UnityEngine;
 using Audio;

@@ -9,7 +9,7 @@ using static ILRuntime.Redstone.ILRSCoroutine;
 using Main;
 using App.Main;
 using Cysharp.Threading.Tasks;
-using XPI.Res;
+using static XPI.Res;
 using Hotfix.ChineseCharacter.Main;
 
 namespace Hotfix.ChineseCharacter.UnitTesting

@@ -5,7 +5,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using XPI.Aud;
+using static XPI.Aud;
 using ILRuntime.Redstone;
 using Object = UnityEngine.Object;
 using PureMVC.Interfaces;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Talmenix.Evo;
-using Talmenix.Evo.InformationSave;
+using Babybus.Evo;
+using Babybus.Evo.InformationSave;
 using Cinemachine;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
@@ -13,8 +13,8 @@ using PureMVC.Patterns.Command;
 using UnityEngine;
 using UnityEngine.Playables;
 using XPI;
-using XPI.Cheat;
-using XPI.Res;
+using static XPI.Cheat;
+using static XPI.Res;
 using Object=UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter.UnitTesting

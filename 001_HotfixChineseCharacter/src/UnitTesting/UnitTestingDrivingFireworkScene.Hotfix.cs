@@ -1,6 +1,6 @@
 using XPI.Base;
 using UnityEngine;
-using XPI.Scene;
+using static XPI.Scene;
 
 namespace Hotfix.ChineseCharacter.UnitTesting
 {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
 using XPI;
-using XPI.Save;
+using static XPI.Save;
 
 namespace Hotfix.ChineseCharacter.UnitTesting
 {

@@ -1,7 +1,7 @@
 using ILRuntime.Redstone;
 using XPI.Base;
 using UnityEngine;
-using XPI.Scene;
+using static XPI.Scene;
 using AppCore;
 using Core.Gesture;
 using DG.Tweening;

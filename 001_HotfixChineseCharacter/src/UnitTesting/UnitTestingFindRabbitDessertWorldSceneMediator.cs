@@ -9,7 +9,7 @@ using App.Main;
 using static Babybus.CodingTools.DelegateAssistant;
 using Audio = XPI.Aud.Audio;
 using System.Threading.Tasks;using System.Linq;
-using XPI;using XPI.Res;using XPI.Mgr;using XPI.Log;using XPI.Aud;using XPI.Vid;using XPI.Scene;using PureMVC.Interfaces;using PureMVC.Patterns.Observer;using PureMVC.Patterns.Mediator;
+using XPI;using static XPI.Res;using XPI.Mgr;using static XPI.Log;using static XPI.Aud;using XPI.Vid;using static XPI.Scene;using PureMVC.Interfaces;using PureMVC.Patterns.Observer;using PureMVC.Patterns.Mediator;
 using DG.Tweening;using Cinemachine;using Dot.Local;using App.CtrlSys;using App.Entity;using App.View;
 using CustomPhysics;using Skyunion;using Babybus.CodingTools;
 

@@ -6,7 +6,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
     using ILRuntime.Redstone;
     using MediatorsCommon;
     using UnityEngine;
-    using XPI.Res;
+    using static XPI.Res;
     public class UnitTestingFindRabbitToyCitySceneMediator : UnitTestingFindRabbitBaseMediator
     {
         public const string NAME = "UnitTestingFindRabbitToyCitySceneMediator";

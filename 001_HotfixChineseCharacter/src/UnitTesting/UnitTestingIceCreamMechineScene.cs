@@ -2,7 +2,7 @@ using Cysharp.Threading.Tasks;
 using Scan.Life;
 using UnityEngine;
 using XPI;
-using XPI.Scene;
+using static XPI.Scene;
 
 namespace Hotfix.ChineseCharacter.UnitTesting
 {

@@ -13,7 +13,7 @@ using PureMVC.Interfaces;
 using UnityEngine.EventSystems;
 using ILRuntime.Redstone;
 using ILRuntime.Runtime;
-using XPI.Aud;
+using static XPI.Aud;
 using static ILRuntime.Redstone.Machine;
 using static ILRuntime.Redstone.Coro;
 

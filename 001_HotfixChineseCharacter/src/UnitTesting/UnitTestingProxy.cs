@@ -13,7 +13,7 @@ using Hotfix.Table;
 using Project.UI;
 using Project.UI.Modules;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 using Object = UnityEngine.Object;
 using Project.ChineseCharacter;
 using Project.ChineseCharacter.Common;

@@ -7,7 +7,7 @@ using UnityEngine;
 using App.Main;
 using Babybus.Evo.Rope;
 using DG.Tweening;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine.UI;
 
 namespace Hotfix.ChineseCharacter.UnitTesting

@@ -4,7 +4,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
     using Cysharp.Threading.Tasks;
     using DG.Tweening;
     using TMPro;
-    using XPI.Res;
+    using static XPI.Res;
     using UnityEngine;
     using Audio = XPI.Aud.Audio;
     using Babybus.Evo.Gestures;

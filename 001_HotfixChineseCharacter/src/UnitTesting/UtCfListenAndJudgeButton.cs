@@ -2,7 +2,7 @@ using Hotfix.ChineseCharacter.ChineseCharacterItem;
 using System.Threading;
 using Audio;
 using Hotfix.ChineseCharacter.UnitTesting;
-using XPI.Aud;
+using static XPI.Aud;
 using UnityEngine;
 using Babybus.Evo.Gestures;
 using System;

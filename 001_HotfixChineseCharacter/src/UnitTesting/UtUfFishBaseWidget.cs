@@ -12,7 +12,7 @@ using UnityEngine.EventSystems;
 using TMPro;
 using System.Collections.Generic;
 using ILRuntime.Redstone.UGUIProxies;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.UnitTesting
 {

@@ -4,8 +4,8 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using TMPro;
 using UnityEngine;
-using XPI.Aud;
-using XPI.Res;
+using static XPI.Aud;
+using static XPI.Res;
 using PlayerLoopTiming = Cysharp.Threading.Tasks.PlayerLoopTiming;
 
 namespace Hotfix.ChineseCharacter.UnitTesting

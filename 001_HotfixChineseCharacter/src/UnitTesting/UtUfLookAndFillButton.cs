@@ -3,7 +3,7 @@ using Babybus.CodingTools;
 using Babybus.CodingTools.Audio;
 using Babybus.Evo.Gestures;
 using DG.Tweening;
-using XPI.Aud;
+using static XPI.Aud;
 using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
 using Color = UnityEngine.Color;

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 using PureMVC.Patterns;
 using PureMVC.Interfaces;
 using ILRuntime.Redstone;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.WordTable
 {

@@ -1,6 +1,6 @@
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.Main;
-using XPI.Scene;
+using static XPI.Scene;
 using UnityEngine;
 using XPI;
 

@@ -2,7 +2,7 @@ using DG.Tweening;
 using System.Threading.Tasks;
 using UnityEngine;
 using XPI;
-using XPI.Scene;
+using static XPI.Scene;
 
 namespace CrossLoading
 {

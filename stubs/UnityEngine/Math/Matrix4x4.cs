@@ -43,6 +43,16 @@ namespace UnityEngine
             }
         }
 
+        public Vector4 GetColumn(int index) => new Vector4(this[0, index], this[1, index], this[2, index], this[3, index]);
+
+        public void SetColumn(int index, Vector4 column)
+        {
+            this[0, index] = column.x;
+            this[1, index] = column.y;
+            this[2, index] = column.z;
+            this[3, index] = column.w;
+        }
+
         public static Matrix4x4 identity => new Matrix4x4 { m00 = 1f, m11 = 1f, m22 = 1f, m33 = 1f };
 
         public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
@@ -64,13 +74,6 @@ namespace UnityEngine
             m00 * p.x + m01 * p.y + m02 * p.z + m03,
             m10 * p.x + m11 * p.y + m12 * p.z + m13,
             m20 * p.x + m21 * p.y + m22 * p.z + m23);
-
-        public Vector3 MultiplyPoint(Vector3 p)
-        {
-            var w = m30 * p.x + m31 * p.y + m32 * p.z + m33;
-            var v = MultiplyPoint3x4(p);
-            return w != 0f && w != 1f ? v / w : v;
-        }
 
         public Vector3 MultiplyVector(Vector3 v) => new Vector3(
             m00 * v.x + m01 * v.y + m02 * v.z,

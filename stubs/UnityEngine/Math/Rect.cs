@@ -23,8 +23,6 @@ namespace UnityEngine
         {
         }
 
-        public static Rect zero => new Rect(0f, 0f, 0f, 0f);
-
         public Vector2 position
         {
             get => new Vector2(x, y);
@@ -45,20 +43,11 @@ namespace UnityEngine
             }
         }
 
-        public Vector2 center => new Vector2(x + width / 2f, y + height / 2f);
-        public Vector2 min => new Vector2(xMin, yMin);
         public Vector2 max => new Vector2(xMax, yMax);
         public float xMin => Mathf.Min(x, x + width);
         public float xMax => Mathf.Max(x, x + width);
         public float yMin => Mathf.Min(y, y + height);
         public float yMax => Mathf.Max(y, y + height);
-
-        public bool Contains(Vector2 point) => point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-        public bool Contains(Vector3 point) => Contains((Vector2)point);
-        public bool Overlaps(Rect other) => other.xMax > xMin && other.xMin < xMax && other.yMax > yMin && other.yMin < yMax;
-
-        public static bool operator ==(Rect a, Rect b) => a.Equals(b);
-        public static bool operator !=(Rect a, Rect b) => !a.Equals(b);
 
         public bool Equals(Rect other) => x == other.x && y == other.y && width == other.width && height == other.height;
         public override bool Equals(object other) => other is Rect r && Equals(r);

@@ -4,7 +4,7 @@ using PureMVC.Patterns;
 using UnityEngine;
 using Widget;
 using XPI;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.CharacterLearningManager
 {

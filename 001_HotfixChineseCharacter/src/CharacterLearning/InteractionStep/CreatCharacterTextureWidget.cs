@@ -2,11 +2,11 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 using PureMVC.Interfaces;
-using PureMVC_Hotfix.Interfaces;
+using PureMVC.Interfaces;
 using UnityEngine.EventSystems;
 using UnityEngine.UIElements;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using Task = System.Threading.Tasks.Task;
 
 

@@ -1,5 +1,5 @@
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using System.Collections.Generic;
 using System.Collections;
 using DG.Tweening;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using PureMVC.Interfaces;
 using ILRuntime.Redstone;
 using Cysharp.Threading.Tasks;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using PureMVC.Interfaces;
-using PureMVC_Hotfix.Interfaces;
+using PureMVC.Interfaces;
 using XPI;
 using Animator = UnityEngine.Animator;
 using CancellationTokenSource = System.Threading.CancellationTokenSource;
@@ -19,7 +19,7 @@ using Transform = UnityEngine.Transform;
 using Vector2 = UnityEngine.Vector2;
 using Vector3 = UnityEngine.Vector3;
 using Vector4 = UnityEngine.Vector4;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep;
 

@@ -1,7 +1,7 @@
-using XPI.Res;
+using static XPI.Res;
 using XPI;
 using PureMVC.Interfaces;
-using PureMVC_Hotfix.Interfaces;
+using PureMVC.Interfaces;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep;
 

@@ -6,7 +6,7 @@ using Babybus.Evo.Gestures;
 using Cysharp.Threading.Tasks;
 using ScriptEngine;
 using UnityEngine.UI;
-using XPI.Res;
+using static XPI.Res;
 using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
 using AppCore;

@@ -14,7 +14,7 @@ using Core.Record;
 using Core.UI;
 using XPI.Animation;
 using XPI.Cache;
-using XPI.Res;
+using static XPI.Res;
 using Object = UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep

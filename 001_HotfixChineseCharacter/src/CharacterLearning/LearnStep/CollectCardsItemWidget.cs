@@ -7,7 +7,7 @@ using Hotfix.ChineseCharacter;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Aud;
+using static XPI.Aud;
 using Transform = UnityEngine.Transform;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep

@@ -10,7 +10,7 @@ using ILRuntime.Redstone;
 using PureMVC.Interfaces;
 using TMPro;
 using UnityEngine;
-using XPI.Aud;
+using static XPI.Aud;
 using Random = UnityEngine.Random;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep

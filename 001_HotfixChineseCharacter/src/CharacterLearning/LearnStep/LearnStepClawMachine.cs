@@ -4,12 +4,12 @@ using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
 using Cysharp.Threading.Tasks;
-using XPI.Res;
+using static XPI.Res;
 using Babybus.Evo.Gestures;
 using System.Linq;
 using TMPro;
 using App.Main.Effects;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
 {

@@ -4,7 +4,7 @@ using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.Table;
 using Hotfix.Table;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 using Debug = System.Diagnostics.Debug;
 using Object = UnityEngine.Object;
 

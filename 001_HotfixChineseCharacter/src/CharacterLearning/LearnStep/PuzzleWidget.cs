@@ -10,7 +10,7 @@ using Hotfix.ChineseCharacter.Table;
 using Hotfix.ChineseCharacter.Table.Tables;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Aud;
+using static XPI.Aud;
 using Object = UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep

@@ -13,7 +13,7 @@ using DravedexProtocol;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
-using XPI.Res;
+using static XPI.Res;
 using Cysharp.Threading.Tasks.CompilerServices;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep

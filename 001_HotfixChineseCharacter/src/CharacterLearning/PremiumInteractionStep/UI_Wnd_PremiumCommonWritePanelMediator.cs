@@ -10,7 +10,7 @@ using Hotfix.Table;
 using UnityEngine;
 using UnityEngine.Animations;
 using UnityEngine.UI;
-using XPI.Res;
+using static XPI.Res;
 using Sys = XPI.Sys;
 using Aud = XPI.Aud;
 using Log = XPI.Log;

@@ -1,7 +1,7 @@
 using App.Main;
 using UnityEngine;
 using XPI;
-using Talmenix.Evo.ScreenAdapter;
+using Babybus.Evo.ScreenAdapter;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep
 {

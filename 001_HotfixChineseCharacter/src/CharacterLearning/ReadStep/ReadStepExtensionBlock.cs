@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Talmenix.Evo.SpeechEval;
-using Talmenix.DataReport;
-using Talmenix.Uno;
+using Babybus.Uno;
 using Hotfix.ChineseCharacter.CharacterLearning.ReadStep;
 using Hotfix.ChineseCharacter.Main;
 using PureMVC.Interfaces;

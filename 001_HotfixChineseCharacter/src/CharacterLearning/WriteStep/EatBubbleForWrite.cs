@@ -5,7 +5,7 @@ using ILRuntime.Redstone;
 using UnityEngine;
 using DG.Tweening;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using Cysharp.Threading.Tasks;
 using System;
 

@@ -9,7 +9,7 @@ using System.Linq;
 using ILRuntime.Redstone;
 using Config;
 using ILRuntime.Redstone.ILRSRuntimeExtension;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using Babybus.Evo.Caching;
 using Audio;
 using App.Main;

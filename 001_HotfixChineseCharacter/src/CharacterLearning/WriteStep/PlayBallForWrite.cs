@@ -9,8 +9,8 @@ using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
 using XPI;
-using XPI.Log;
-using XPI.Res;
+using static XPI.Log;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
 {

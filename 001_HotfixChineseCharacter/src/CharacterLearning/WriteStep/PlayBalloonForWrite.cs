@@ -3,7 +3,7 @@ using Cysharp.Threading.Tasks;
 using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.Playables;
-using XPI.Res;
+using static XPI.Res;
 using DG.Tweening;
 using System;
 

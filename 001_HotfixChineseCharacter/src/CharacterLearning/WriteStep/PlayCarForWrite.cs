@@ -7,7 +7,7 @@ using UnityEngine;
 using DG.Tweening;
 using Cysharp.Threading.Tasks;
 using TaskUtil;
-using XPI.Res;
+using static XPI.Res;
 using Vector3 = UnityEngine.Vector3;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep

@@ -6,7 +6,7 @@ using Cysharp.Threading.Tasks;
 using Babybus.Evo.Caching;
 using Audio;
 using App.Core;
-using XPI.Res;
+using static XPI.Res;
 using App.Events;
 using ILRuntime.Redstone;
 using Animancer;

@@ -4,9 +4,9 @@ using UnityEngine;
 using ILRuntime.Redstone;
 using App.Main;
 using DG.Tweening;
-using XPI.Res;
+using static XPI.Res;
 using System;
-using Talmenix.Evo.Gestures;
+using Babybus.Evo.Gestures;
 using Cysharp.Threading.Tasks;
 using XPI;
 

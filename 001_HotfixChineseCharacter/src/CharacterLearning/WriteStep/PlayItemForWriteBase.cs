@@ -6,7 +6,7 @@ using ILRuntime.Redstone;
 using System.Collections.Generic;
 using DG.Tweening;
 using Cysharp.Threading.Tasks;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
 {

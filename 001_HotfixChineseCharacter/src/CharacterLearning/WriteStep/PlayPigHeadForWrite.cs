@@ -2,7 +2,7 @@ using System.Collections;
 using App.Main;
 using Audio;
 using Cysharp.Threading.Tasks;
-using XPI.Res;
+using static XPI.Res;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;

@@ -6,7 +6,7 @@ using App.Main;
 using ILRuntime.Redstone;
 using System;
 using Cysharp.Threading.Tasks;
-using XPI.Res;
+using static XPI.Res;
 using Utility;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep

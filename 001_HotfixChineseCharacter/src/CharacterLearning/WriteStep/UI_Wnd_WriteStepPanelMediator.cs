@@ -6,7 +6,7 @@ using Hotfix;
 using Hotfix.ChineseCharacter.Table;
 using UnityEngine;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using Babybus.Evo.Gestures;
 using Hotfix.Table;
 

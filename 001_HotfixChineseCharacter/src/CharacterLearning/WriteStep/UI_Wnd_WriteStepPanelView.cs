@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using TMPro;
 using Cysharp.Threading.Tasks;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using Object = UnityEngine.Object;
 using Hotfix.ChineseCharacter.Table;
 using DG.Tweening;

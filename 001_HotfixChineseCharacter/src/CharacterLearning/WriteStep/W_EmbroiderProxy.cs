@@ -1,7 +1,7 @@
 using Cysharp.Threading.Tasks;
 using UnityEngine;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using Color = UnityEngine.Color;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep

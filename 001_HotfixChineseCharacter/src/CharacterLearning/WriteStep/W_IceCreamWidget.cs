@@ -6,10 +6,10 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.WriteStep;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
-using XPI.Aud;
-using XPI.Res;
+using static XPI.Aud;
+using static XPI.Res;
 using AppCore = XPI.AppCore;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep

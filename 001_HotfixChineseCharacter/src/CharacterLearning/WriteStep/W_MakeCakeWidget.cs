@@ -1,8 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using XPI.Aud;
-using XPI.Res;
+using static XPI.Aud;
+using static XPI.Res;
 using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.WriteStep;
 using Cysharp.Threading.Tasks;
 using System;

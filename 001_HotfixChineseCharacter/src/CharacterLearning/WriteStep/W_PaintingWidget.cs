@@ -2,13 +2,12 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using Talmenix.Audio;
 using App.Main;
 using ILRuntime.Redstone;
 using UnityEngine;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using XPI;
-using XPI.Aud;
+using static XPI.Aud;
 using Cysharp.Threading.Tasks;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep

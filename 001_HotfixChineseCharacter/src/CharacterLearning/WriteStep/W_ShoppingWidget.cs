@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Linq;
-using XPI.Res;
+using static XPI.Res;
 using DG.Tweening;
 
 using Cysharp.Threading.Tasks;

@@ -6,7 +6,7 @@ using DG.Tweening;
 using UnityEngine;
 using Hotfix.ChineseCharacter;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using ILRuntime.Redstone;
 using Hotfix.ChineseCharacter.CharacterLearning;
 using Hotfix.ChineseCharacter.StarMap;

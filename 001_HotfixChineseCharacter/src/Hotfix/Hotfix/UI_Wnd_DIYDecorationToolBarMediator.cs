@@ -12,7 +12,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using static DIYDecorationToolBarProxy;
 using static LoadAssetsDataProxy;
-using XPI.Res;
+using static XPI.Res;
 using Coro = ILRuntime.Redstone.Coro;
 using CoroutineID = ILRuntime.Redstone.ILRSCoroutine.CoroutineID;
 using Task = System.Threading.Tasks.Task;

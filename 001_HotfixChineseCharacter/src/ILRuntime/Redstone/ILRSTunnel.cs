@@ -12,7 +12,7 @@ using UnityEditor;
 
 namespace ILRuntime.Redstone {
 	public static class ILRSTunnel {
-		public static Talmenix.Evo.ScriptEngine.IDomainShell Domain { get; private set; }
+		public static Babybus.Evo.ScriptEngine.IDomainShell Domain { get; private set; }
 		public static XPI.Cast.ICaster Caster { get; private set; }
 
 		// ReSharper disable once InconsistentNaming

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Talmenix.Evo.Gestures.Basis;
 using UnityEngine;
 
 namespace ILRuntime.Redstone {
@@ -77,7 +76,7 @@ namespace ILRuntime.Redstone {
 			}
 
 			// This only logs; the entity is still added.
-			if (ktz) {
+			if (prepareDisposed) {
 				Debug.LogError("当前场景正在销毁中,此处创建新的Entity可能会引起错误!");
 			}
 			

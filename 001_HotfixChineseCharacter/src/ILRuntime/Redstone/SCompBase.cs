@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ILRuntime.Other;
-using Unity.Profiling;
 using UnityEngine;
 using Array = System.Array;
 using Object = UnityEngine.Object;

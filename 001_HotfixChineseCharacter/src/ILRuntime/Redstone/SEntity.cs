@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ILRuntime.Redstone.TimeSystem;
 using UnityEngine;
 
 namespace ILRuntime.Redstone

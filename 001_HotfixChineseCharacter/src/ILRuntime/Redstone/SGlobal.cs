@@ -9,7 +9,7 @@ namespace ILRuntime.Redstone
             {
                 // Once the app has reached quit, returns null and logs instead of creating the
                 // scene again.
-                if (HotfixStartup.Status >= HotfixStartup.EStatus.OnApplicationQuit)
+                if (HotfixStartup.Status >= HotfixStatus.Disposing)
                 {
                     XPI.Log.Error("热更程序集已卸载");
                     return null;

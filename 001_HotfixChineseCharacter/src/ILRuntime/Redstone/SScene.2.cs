@@ -7,8 +7,8 @@ using ILRuntime.Redstone;
 using UnityEngine;
 using XPI;
 using XPI.Impl;
-using Talmenix.Uno;
-using XPI.Res;
+using Babybus.Uno;
+using static XPI.Res;
 
 namespace ILRuntime.Redstone
 {
@@ -34,7 +34,7 @@ namespace ILRuntime.Redstone
                 {
                     // Once the hotfix assembly is destroying or later, no instance is built and
                     // callers receive null.
-                    if (HotfixStartup.Status >= InitStatus.Destroying)
+                    if (HotfixStartup.Status >= HotfixStatus.Disposing)
                     {
                         XPI.Log.Error("热更程序集已卸载");
                         return null!;

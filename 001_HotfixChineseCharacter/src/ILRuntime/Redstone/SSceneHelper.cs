@@ -1,8 +1,6 @@
 using Cysharp.Threading.Tasks;
 using System.Threading.Tasks;
 using static XPI.Scene;
-using SScene = Talmenix.Uno.SScene;
-using SSubScene = Talmenix.Uno.SSubScene;
 
 namespace ILRuntime.Redstone
 {

@@ -2,7 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Talmenix.Uno;
+using Babybus.Uno;
 using UnityEngine;
 
 namespace ILRuntime.Redstone

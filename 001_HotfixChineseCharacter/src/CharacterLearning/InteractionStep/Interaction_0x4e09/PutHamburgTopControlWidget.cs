@@ -10,7 +10,7 @@ using ILRuntime.Runtime;
 using Babybus.Evo.InformationSave;
 using UnityEngine.UI;
 using App.Main;
-using XPI.Aud;
+using static XPI.Aud;
 
 using Babybus.Evo.RemoteControl;
 using Babybus.Evo.Gestures;

@@ -8,7 +8,7 @@ using DG.Tweening;
 using Hotfix.ChineseCharacter;
 using ILRuntime.Redstone;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4e0b
 {

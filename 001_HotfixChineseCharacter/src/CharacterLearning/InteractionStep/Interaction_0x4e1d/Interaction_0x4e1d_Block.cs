@@ -4,7 +4,7 @@ using DG.Tweening;
 using UnityEngine;
 using static Hotfix.ChineseCharacter.Main.InteractionStepCtlr.InteractionCmds_Page_Items_Configuration_Complete;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using Hotfix.ChineseCharacter;
 using System.Collections.Generic;
 using Hotfix.ChineseCharacter.Main.SceneCameraCtlr;

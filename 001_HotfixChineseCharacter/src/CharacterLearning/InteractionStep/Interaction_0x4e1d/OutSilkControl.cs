@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Audio;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
 using Random = UnityEngine.Random;
 using DG.Tweening;

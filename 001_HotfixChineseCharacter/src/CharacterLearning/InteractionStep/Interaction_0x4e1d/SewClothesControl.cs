@@ -4,7 +4,7 @@ using Audio;
 using DG.Tweening;
 using UnityEngine;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using App.Main;
 using Babybus.Evo.RemoteControl;
 using Hotfix.ChineseCharacter.Main.SceneCameraCtlr;

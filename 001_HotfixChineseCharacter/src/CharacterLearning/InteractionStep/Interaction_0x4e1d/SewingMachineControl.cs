@@ -3,7 +3,7 @@ using System.Collections;
 using Audio;
 using ILRuntime.Redstone;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 using Babybus.Evo.Gestures;
 using DG.Tweening;
 using App.Main;

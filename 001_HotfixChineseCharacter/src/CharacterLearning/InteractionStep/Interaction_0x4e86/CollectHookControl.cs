@@ -6,7 +6,7 @@ using Audio;
 using Babybus.Evo.Gestures;
 using ILRuntime.Redstone;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 using DG.Tweening;
 using Babybus.Evo.RemoteControl;
 using UnityEngine.EventSystems;

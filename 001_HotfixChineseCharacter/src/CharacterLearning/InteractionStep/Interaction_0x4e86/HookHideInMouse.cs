@@ -2,7 +2,7 @@ using System;
 using BabyBusEvo.Module.Audio;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
 using UnityEngine.EventSystems;
 

@@ -5,7 +5,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
     using ILRuntime.Redstone;
     using XPI;
     using TMPro;
-    using XPI.Aud;
+    using static XPI.Aud;
     using UnityEngine;
     using UnityEngine.UI;
 

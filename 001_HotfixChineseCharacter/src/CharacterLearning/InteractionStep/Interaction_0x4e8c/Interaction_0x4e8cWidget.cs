@@ -9,7 +9,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
     using ILRuntime.Redstone;
     using UnityEngine;
     using XPI;
-    using XPI.Aud;
+    using static XPI.Aud;
 	using Animancer;
     
     /// <summary>

@@ -6,10 +6,10 @@ using Babybus.Evo.RemoteControl;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4eba
 {

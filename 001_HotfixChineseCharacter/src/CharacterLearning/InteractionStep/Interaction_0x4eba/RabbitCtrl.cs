@@ -1,9 +1,9 @@
 using System;
 using Audio;
 using DG.Tweening;
-using XPI.Aud;
+using static XPI.Aud;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
 using XPI.Sys;
 using Object = UnityEngine.Object;

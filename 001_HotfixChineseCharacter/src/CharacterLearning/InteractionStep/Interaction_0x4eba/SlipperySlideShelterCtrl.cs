@@ -3,7 +3,7 @@ using System.Collections;
 using AppCore;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4eba

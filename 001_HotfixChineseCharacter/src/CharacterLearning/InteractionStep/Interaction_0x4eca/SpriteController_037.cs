@@ -1,5 +1,5 @@
 using System;
-using Talmenix.Evo.Gestures;
+using Babybus.Evo.Gestures;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;

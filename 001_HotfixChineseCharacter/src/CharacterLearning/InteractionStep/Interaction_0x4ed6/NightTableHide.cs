@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Talmenix.Evo.Gestures;
+using Babybus.Evo.Gestures;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using Main;

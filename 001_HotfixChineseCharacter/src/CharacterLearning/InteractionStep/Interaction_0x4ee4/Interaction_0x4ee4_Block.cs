@@ -1,7 +1,7 @@
 using System.Collections;
 using ILRuntime.Redstone;
 using UnityEngine;
-using XPI.Aud;
+using static XPI.Aud;
 
 
 #if HOTFIX_ENABLE

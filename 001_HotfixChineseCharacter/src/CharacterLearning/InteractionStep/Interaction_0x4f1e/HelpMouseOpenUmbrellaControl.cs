@@ -7,8 +7,8 @@ using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.Audio;
-using XPI.Aud;
-using XPI.Res;
+using static XPI.Aud;
+using static XPI.Res;
 using App.Main;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4f1e

@@ -2,7 +2,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 {
     using System.Collections;
     using ILRuntime.Redstone;
-    using ILRuntime.Redstone.ILRSCoroutine;
+    using static ILRuntime.Redstone.ILRSCoroutine;
     using UnityEngine;
     using DG.Tweening;
 

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Babybus.Evo.Gestures;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x513f

@@ -8,9 +8,9 @@ using Audio;
 using Babybus.Evo.Gestures;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x513f
 {

@@ -8,7 +8,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
     using System.Collections;
     using System.Collections.Generic;
     using UnityEngine;
-    using XPI.Res;
+    using static XPI.Res;
 
     /// <summary>
     /// 储钱罐的工作，控制逻辑

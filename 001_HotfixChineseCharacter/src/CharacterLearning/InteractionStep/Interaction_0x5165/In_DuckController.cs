@@ -7,7 +7,7 @@ using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.AI;
-using XPI.Aud;
+using static XPI.Aud;
 using Random = UnityEngine.Random;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5165

@@ -4,10 +4,10 @@ using DG.Tweening;
 using Hotfix.ChineseCharacter;
 using ILRuntime.Redstone;
 using App.Main;
-using XPI.Aud;
+using static XPI.Aud;
 using UnityEngine;
 using Audio;
-using BabyBus;
+using Babybus;
 using Babybus.Evo.Gestures;
 using Babybus.Evo.ScreenAdapter;
 

@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using XPI.Res;
+using static XPI.Res;
 using UnityEngine;
 using Babybus.Evo.Paint;
 using ILRuntime.Redstone;

@@ -3,7 +3,7 @@ using Babybus.Evo.Gestures;
 using Babybus.Evo.ScreenAdapter;
 using DG.Tweening;
 using UnityEngine;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x516b
 {

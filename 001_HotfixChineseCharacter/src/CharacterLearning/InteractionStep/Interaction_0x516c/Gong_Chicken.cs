@@ -6,7 +6,7 @@ using App.Main;
 using UnityEngine;
 using System;
 using UnityEngine.AI;
-using XPI.Aud;
+using static XPI.Aud;
 using ILRuntime.Redstone;
 using Babybus.Evo.Gestures;
 

@@ -7,7 +7,7 @@ using ILRuntime.Runtime;
 using ILRuntime.Runtime.CLRBinding;
 using UnityEngine;
 using Random = UnityEngine.Random;
-using XPI.Res;
+using static XPI.Res;
 using Hotfix.ChineseCharacter;
 using DG.Tweening;
 using Animancer;

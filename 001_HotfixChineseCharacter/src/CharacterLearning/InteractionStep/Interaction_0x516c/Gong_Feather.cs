@@ -4,7 +4,7 @@ using ILRuntime.Redstone;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using Babybus.Evo.RemoteControl;
 using App.Main;
 using UnityEngine;

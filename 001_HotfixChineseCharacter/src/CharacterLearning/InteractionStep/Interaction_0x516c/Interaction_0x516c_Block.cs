@@ -1,9 +1,9 @@
 using App.Main;
 using Cinemachine;
-using XPI.Aud;
+using static XPI.Aud;
 using DG.Tweening;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 using XPI.Obj;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x516c

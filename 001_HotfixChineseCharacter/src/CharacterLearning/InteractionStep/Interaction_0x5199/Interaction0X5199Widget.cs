@@ -9,7 +9,7 @@ using UnityEngine.Video;
 using XPI;
 using XPI.Act;
 using XPI.Apt;
-using XPI.Aud;
+using static XPI.Aud;
 using XPI.Cam;
 using XPI.Cfg;
 using XPI.Evt;
@@ -18,7 +18,7 @@ using Babybus.Evo.Animancer;
 using Babybus.Evo.ScreenAdapter;
 using Object = UnityEngine.Object;
 using XPI.Apt.Asset;
-using XPI.Res;
+using static XPI.Res;
 
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5199

@@ -2,7 +2,7 @@ using System;
 using Babybus.Evo.Gestures;
 using DG.Tweening;
 using XPI;
-using XPI.Aud;
+using static XPI.Aud;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x51ac

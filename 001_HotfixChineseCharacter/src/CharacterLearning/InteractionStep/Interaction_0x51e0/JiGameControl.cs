@@ -6,7 +6,7 @@ using Audio;
 using BabybusEvo.ScriptEngine.RuntimeServer.XPI;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
 using UnityEngine.Serialization;
 

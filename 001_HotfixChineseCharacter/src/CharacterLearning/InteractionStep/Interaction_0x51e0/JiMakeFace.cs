@@ -5,7 +5,7 @@ using XPI;
 using DG.Tweening;
 using Cysharp.Threading.Tasks;
 using ILRuntime.Redstone;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x51e0
 {

@@ -7,7 +7,7 @@ using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using Debug = Debugger;
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x51fa
 {

@@ -6,7 +6,7 @@ using Babybus.Evo.Gestures;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using ILRuntime.Redstone.ILRAttath;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Hotfix.ChineseCharacter.CharacterLearning;

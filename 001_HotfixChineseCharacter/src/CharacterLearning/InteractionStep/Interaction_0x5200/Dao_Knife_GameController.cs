@@ -5,11 +5,11 @@ using System.Collections.Generic;
 using App.Main;
 using Cinemachine;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using XPI;
-using XPI.Aud;
+using static XPI.Aud;
 using Hotfix.ChineseCharacter;
-using XPI.Res;
+using static XPI.Res;
 using Babybus.Evo.RemoteControl;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5200

@@ -8,7 +8,7 @@ using Babybus.Evo.DynamicBone;
 using DecalPainting.Runtime;
 using DG.Tweening.Core;
 using UnityEngine;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5200
 {

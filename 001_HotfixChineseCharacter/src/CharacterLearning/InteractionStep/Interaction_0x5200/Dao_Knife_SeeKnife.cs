@@ -10,7 +10,7 @@ using Babybus.Evo.Gestures;
 using Babybus.Evo.SubAppSys;
 using UnityEngine;
 using UnityEngine.AI;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5200
 {

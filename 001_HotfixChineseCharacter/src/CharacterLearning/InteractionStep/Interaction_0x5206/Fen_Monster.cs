@@ -6,7 +6,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using XPI.Aud;
+using static XPI.Aud;
 using Audio = ILRuntime.Redstone.Audio;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5206

@@ -1,5 +1,5 @@
 using UnityEngine;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5206
 {

@@ -1,6 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
-using XPI.Log;
+using static XPI.Log;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5207
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using AppCore;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
 using UnityEngine.Assertions;
 

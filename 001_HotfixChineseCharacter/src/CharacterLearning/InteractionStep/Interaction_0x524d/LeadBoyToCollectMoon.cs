@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 
-using XPI.Res;
+using static XPI.Res;
 
 using Babybus.Evo.Gestures;
 

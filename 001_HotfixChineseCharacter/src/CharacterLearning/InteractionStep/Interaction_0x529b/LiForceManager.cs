@@ -4,7 +4,7 @@ using App.Main;
 using Babybus.Evo.RemoteControl;
 using ILRuntime.Redstone;
 using UnityEngine;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x529b
 {

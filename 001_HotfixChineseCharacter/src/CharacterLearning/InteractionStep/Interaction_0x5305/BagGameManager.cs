@@ -9,7 +9,7 @@ using Lit;
 using UnityEngine.AI;
 using UnityEngine.Networking;
 using UnityEngine.InputSystem;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5305
 {

@@ -2,11 +2,11 @@ using System;
 using System.Collections;
 using AppCore;
 using DG.Tweening;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using Tasks;
 using UnityEngine;
 using UnityEngine.AI;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5305
 {

@@ -10,7 +10,7 @@ using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.Timeline;
-using XPI.Res;
+using static XPI.Res;
 using Coro = ILRuntime.Redstone.Coro;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5305

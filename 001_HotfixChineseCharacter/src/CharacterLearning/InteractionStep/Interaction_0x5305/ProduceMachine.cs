@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
-using XPI.Aud;
-using XPI.Res;
+using static XPI.Aud;
+using static XPI.Res;
 using Texture = UnityEngine.Texture;
 using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x5305;
 

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 using Cysharp.Threading.Tasks;
 using Babybus.Evo.RemoteControl;
 

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using XPI.Res;
+using static XPI.Res;
 using Babybus.CodingTools;
 using Babybus.Evo.SentisYOLO;
 using Babybus.Evo;

@@ -6,10 +6,10 @@ using App.Main;
 using Babybus.Evo.Product;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
 using UnityEngine.Events;
-using XPI.Aud;
+using static XPI.Aud;
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5341
 {
     /// <summary>

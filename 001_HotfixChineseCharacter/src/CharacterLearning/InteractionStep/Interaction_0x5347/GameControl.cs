@@ -4,9 +4,9 @@ using Babybus.Evo.Gestures;
 using Babybus.Evo.RemoteControl.TV;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5347
 {

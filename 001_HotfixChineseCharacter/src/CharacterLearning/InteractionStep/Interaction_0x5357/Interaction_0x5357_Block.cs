@@ -6,7 +6,7 @@ using Hotfix.Audio;
 using ILRuntime.Redstone;
 using UnityEngine;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
 

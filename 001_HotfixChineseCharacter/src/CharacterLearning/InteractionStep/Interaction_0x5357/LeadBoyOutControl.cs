@@ -6,7 +6,7 @@ using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using Hotfix.ChineseCharacter.CharacterLearning.GuideStep.Guide_1x1;
 using UnityEngine.AI;
 

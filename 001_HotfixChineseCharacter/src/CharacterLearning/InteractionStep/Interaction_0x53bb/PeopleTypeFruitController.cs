@@ -1,13 +1,12 @@
 using System;
 using System.Collections.Generic;
-using Talmenix.Evo.DynamicBone;
 using DG.Tweening;
 using UnityEngine;
 using ILRuntime.Redstone;
 using Hotfix.Audio;
 using Hotfix.ChineseCharacter.ChineseCharacter0x53b7;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x53bb
 {

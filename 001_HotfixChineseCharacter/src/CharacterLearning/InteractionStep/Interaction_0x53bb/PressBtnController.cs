@@ -1,5 +1,5 @@
 using System;
-using Talmenix.Evo.Gestures;
+using Babybus.Evo.Gestures;
 using Hotfix.Audio;
 using TMPro;
 using UnityEngine;
@@ -94,24 +94,24 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         private void BindTvButton()
         {
-            Talmenix.Evo.RemoteControl.RemoteControlManager.Caster.Add("HandlePress", OnEnterButtonPress);
+            Babybus.Evo.RemoteControl.RemoteControlManager.Caster.Add("HandlePress", OnEnterButtonPress);
         }
 
         public void UnBindTvButton()
         {
-            Talmenix.Evo.RemoteControl.RemoteControlManager.Caster.Remove("HandlePress", OnEnterButtonPress);
+            Babybus.Evo.RemoteControl.RemoteControlManager.Caster.Remove("HandlePress", OnEnterButtonPress);
         }
 
         private void OnEnterButtonPress(object o)
         {
             // Enter presses are ignored unless the default remote manifest is the active one, so
             // other screens that use the remote do not trigger a press.
-            if (Talmenix.Evo.RemoteControl.RemoteControlManager.CurrentManifest.key != TVRemoteProxy.DefaultManifestName)
+            if (Babybus.Evo.RemoteControl.RemoteControlManager.CurrentManifest.key != TVRemoteProxy.DefaultManifestName)
             {
                 return;
             }
-            var key = (Talmenix.Evo.RemoteControl.RemoteControlButton)o;
-            if (key == Talmenix.Evo.RemoteControl.RemoteControlButton.Enter)
+            var key = (Babybus.Evo.RemoteControl.RemoteControlButton)o;
+            if (key == Babybus.Evo.RemoteControl.RemoteControlButton.Enter)
             {
                 AppCore.Facade.SendNotification("guidecmds_hide_guide");
                 OnPointerDown();

@@ -1,4 +1,3 @@
-using Talmenix.Coding_tools;
 using _Hotfix.ChineseCharacter.ZuoXie;
 using UnityEngine;
 using _Hotfix.ChineseCharacter.R;
@@ -7,8 +6,8 @@ using System.Collections.Generic;
 using System;
 using DG.Tweening;
 using XPI;
-using XPI.Res;
-using XPI.Log;
+using static XPI.Res;
+using static XPI.Log;
 using System.Security.AccessControl;
 using _Hotfix.ChineseCharacter.CharacterLearning.CharacterEffect;
 using App.Main;

@@ -3,7 +3,7 @@ using System.Collections;
 using _Hotfix.ChineseCharacter.R;
 using _Hotfix.ChineseCharacter.ZuoXie;
 using App.Main;
-using Talmenix.Evo.Caching;
+using Babybus.Evo.Caching;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x53cc

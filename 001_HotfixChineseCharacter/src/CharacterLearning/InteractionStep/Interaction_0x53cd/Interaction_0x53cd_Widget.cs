@@ -1,14 +1,14 @@
 using _Hotfix.ChineseCharacter.CharacterLearning.CharacterEffect;
 using _Hotfix.ChineseCharacter.R;
 using App.Main;
-using Talmenix.Evo.RemoteControl;
+using Babybus.Evo.RemoteControl;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x53cc;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x53cd
 {

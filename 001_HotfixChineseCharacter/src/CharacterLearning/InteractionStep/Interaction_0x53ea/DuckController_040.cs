@@ -5,7 +5,7 @@ using ILRuntime.Redstone;
 using Babybus.Evo.Gestures;
 using DG.Tweening;
 using UnityEngine;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x53ea
 {

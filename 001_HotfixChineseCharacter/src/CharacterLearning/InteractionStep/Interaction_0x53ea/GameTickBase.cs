@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Babybus.Evo.Gestures;
 using DG.Tweening;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
 

@@ -3,7 +3,6 @@ using Cysharp.Threading.Tasks;
 using Hotfix.Core;
 using AppCore;
 using AssetToolkit;
-using Talmenix.PatchSystem;
 using FairyGUI;
 using FairyGUI.Dynamic;
 using Hotfix.ChineseCharacter;

@@ -2,7 +2,7 @@ using System;
 using Cysharp.Threading.Tasks;
 using TaskUtil;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 using Object = UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x53ea

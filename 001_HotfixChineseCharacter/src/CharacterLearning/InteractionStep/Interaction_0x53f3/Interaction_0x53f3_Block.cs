@@ -7,7 +7,7 @@ using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep;
 using ILRuntime.Redstone;
 using DG.Tweening;
 using ILRuntime.Other;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x53f3
 {

@@ -6,7 +6,7 @@ using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
 using ILRuntime.Others;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using XPI;
 using Babybus.Evo.RemoteControl;
 

@@ -10,7 +10,6 @@ using UnityEngine;
 using Random = System.Random;
 using AssetToolkit;
 using UnityEngine.UI;
-using Talmenix.PatchSystem;
 using Cysharp.Threading.Tasks;
 using ILRuntime.Redstone;
 

@@ -10,7 +10,7 @@ using Random = UnityEngine.Random;
 using TaskUtil;
 using TaskUtil.Page;
 using TaskUtil.Task;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x540e
 {

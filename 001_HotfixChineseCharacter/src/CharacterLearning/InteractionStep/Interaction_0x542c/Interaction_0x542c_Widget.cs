@@ -9,7 +9,7 @@ using DG.Tweening;
 using Hotfix.ChineseCharacter;
 using UnityEngine;
 using XPI;
-using XPI.Aud;
+using static XPI.Aud;
 
 using Log = XPI.Log;
 

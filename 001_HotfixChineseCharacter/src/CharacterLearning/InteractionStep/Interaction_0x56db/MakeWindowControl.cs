@@ -7,7 +7,7 @@ using System.Threading;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x56db
 {

@@ -2,7 +2,7 @@ using System.Collections;
 using ChineseCharacter;
 using ILRuntime.Redstone;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5750
 {

@@ -5,7 +5,7 @@ using ChineseCharacter;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.Serialization;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5750
 {

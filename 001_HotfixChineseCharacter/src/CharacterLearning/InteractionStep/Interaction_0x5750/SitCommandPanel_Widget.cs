@@ -4,7 +4,7 @@ using Babybus.Evo.Gestures;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 using ILRuntime.Redstone;
 using AppCore;
 using App.Main;

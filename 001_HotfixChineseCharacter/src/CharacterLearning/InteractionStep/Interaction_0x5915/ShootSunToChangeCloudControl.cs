@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using AppCore;
 using Babybus.Evo.RemoteControl;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
 using Coro = ILRuntime.Redstone.Coro;
 

@@ -5,7 +5,7 @@ using DG.Tweening;
 using UI;
 using UI.Impl;
 using UnityEngine;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5916
 {

@@ -10,7 +10,7 @@ using System.Collections.Generic;
 using DG.Tweening;
 using Hotfix;
 using UI.Util;
-using XPI.Aud;
+using static XPI.Aud;
 using XPI.Mat;
 using UI.Impl;
 using UI;

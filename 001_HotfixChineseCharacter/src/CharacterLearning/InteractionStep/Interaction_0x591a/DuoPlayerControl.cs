@@ -1,7 +1,7 @@
 using System;
 using XPI;
 using DG.Tweening;
-using XPI.Aud;
+using static XPI.Aud;
 using App.Main;
 using System.Diagnostics;
 using Debug = UnityEngine.Debug;

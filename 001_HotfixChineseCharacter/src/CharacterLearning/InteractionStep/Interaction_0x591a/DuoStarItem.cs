@@ -5,7 +5,7 @@ using App.Main;
 using DG;
 using DG.Tweening.Plugins.Options;
 using Hotfix;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using TMPro;
 using UI;
 using UI.Impl;

@@ -2,7 +2,7 @@ using App.Main;
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using XPI.Aud;
+using static XPI.Aud;
 using DG.Tweening;
 using System;
 

@@ -13,7 +13,7 @@ using DG.Tweening.Core;
 using ILRuntime.Redstone;
 using ILRuntime.Redstone.Extensions;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using Cysharp.Threading.Tasks;
 using Babybus.Evo.RemoteControl;
 

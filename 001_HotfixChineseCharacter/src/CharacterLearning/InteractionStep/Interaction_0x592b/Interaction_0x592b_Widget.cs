@@ -4,7 +4,7 @@ using ILRuntime.Redstone;
 using UnityEngine;
 using DG.Tweening;
 using XPI;
-using XPI.Aud;
+using static XPI.Aud;
 using Hotfix.ChineseCharacter;
 using Object = UnityEngine.Object;
 

@@ -1,6 +1,6 @@
 using AppCore;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 
 using System.Collections.Generic;
 using System.Collections;
@@ -9,7 +9,7 @@ using UnityEngine;
 using ILRuntime.Redstone;
 using DG.Tweening;
 using Babybus.Evo.Gestures;
-using XPI.Aud;
+using static XPI.Aud;
 using XPI.Load;
 using XPI.Extension;
 using static Hotfix.ChineseCharacter.ChineseCharacterUtility;

@@ -1,6 +1,6 @@
 using AppCore;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 
 
 using UnityEngine;
@@ -8,7 +8,7 @@ using UnityEngine.UI;
 using ILRuntime.Redstone;
 using DG.Tweening;
 using Babybus.Evo.Gestures;
-using XPI.Aud;
+using static XPI.Aud;
 using XPI.Load;
 using Babybus.Evo.InformationSave;
 using XPI.Extension;

@@ -4,7 +4,7 @@ using System.Timers;
 using AppCoreRedstone.PureMVC.Patterns.Mediator.Redstone;
 using AppCore;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using ILRuntime.Redstone;
 using ILRuntime.Redstone.Extensions;
 using Cysharp.Threading.Tasks;

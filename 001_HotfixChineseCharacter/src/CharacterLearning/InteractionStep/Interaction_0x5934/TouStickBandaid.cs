@@ -16,7 +16,7 @@ using Vector3 = UnityEngine.Vector3;
 using Cysharp.Threading.Tasks;
 using Quaternion = UnityEngine.Quaternion;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5934
 {

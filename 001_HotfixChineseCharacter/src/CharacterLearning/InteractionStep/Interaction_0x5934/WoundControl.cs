@@ -7,7 +7,7 @@ using ILRuntime.Redstone.Extensions;
 using UnityEngine;
 using UnityEngine.UI;
 using Hotfix;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5934
 {

@@ -2,7 +2,7 @@ using Hotfix.Adve;
 using UnityEngine;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5973
 {

@@ -1,5 +1,5 @@
 using XPI;
-using XPI.Aud;
+using static XPI.Aud;
 using AppCore;
 using XPI.Extension;
 using System.Collections.Generic;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Hotfix;
 using XPI;
-using XPI.Aud;
+using static XPI.Aud;
 using DG.Tweening;
 using ILRuntime.Runtime;
 using ILRuntime.Redstone;

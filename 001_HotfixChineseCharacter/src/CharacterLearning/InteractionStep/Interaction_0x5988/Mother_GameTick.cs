@@ -5,7 +5,7 @@ using Babybus.Evo.Paint;
 using ILRuntime.Redstone;
 using UnityEngine;
 using XPI;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5988
 {

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using XPI.Res;
+using static XPI.Res;
 using DG.Tweening;
 using System.Collections.Generic;
 using UnityEngine.UI;

@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Babybus.Evo.Caching;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
 using DG.Tweening;
 using Babybus.Evo.RemoteControl;

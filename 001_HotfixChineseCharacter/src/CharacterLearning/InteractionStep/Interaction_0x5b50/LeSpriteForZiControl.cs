@@ -1,6 +1,6 @@
 using DG.Tweening;
 using UnityEngine;
-using XPI.Aud;
+using static XPI.Aud;
 using System;
 using ILRuntime.Runtime;
 using UnityEngine.UI;

@@ -6,7 +6,7 @@ using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionS
 using ILRuntime.Redstone;
 using UnityEngine;
 using XPI.Base.SObject;
-using XPI.Res;
+using static XPI.Res;
 using AppCore = XPI.Impl.AppCore;
 using Log = XPI.Log;
 

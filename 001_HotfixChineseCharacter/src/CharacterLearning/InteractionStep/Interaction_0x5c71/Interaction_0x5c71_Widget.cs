@@ -3,10 +3,10 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using App.Main;
 using XPI;
-using XPI.Aud;
+using static XPI.Aud;
 using Hotfix.ChineseCharacter;
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5c71
 {

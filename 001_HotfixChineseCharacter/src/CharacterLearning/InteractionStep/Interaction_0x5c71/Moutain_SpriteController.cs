@@ -8,7 +8,7 @@ using Hotfix;
 using ILRuntime.Redstone;
 using UnityEngine;
 using Random = UnityEngine.Random;
-using XPI.Res;
+using static XPI.Res;
 using Object = UnityEngine.Object;
 using Cysharp.Threading.Tasks;
 

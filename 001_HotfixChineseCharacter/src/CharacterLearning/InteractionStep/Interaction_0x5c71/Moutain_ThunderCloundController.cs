@@ -6,7 +6,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 using Random = UnityEngine.Random;
 using Object = UnityEngine.Object;
 using Cysharp.Threading.Tasks;

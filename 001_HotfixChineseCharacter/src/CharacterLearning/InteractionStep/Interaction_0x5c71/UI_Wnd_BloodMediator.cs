@@ -6,7 +6,7 @@ using DG.Tweening;
 using ILRuntime.Redstone;
 using App.Main;
 using XPI;
-using XPI.Aud;
+using static XPI.Aud;
 using Hotfix.ChineseCharacter;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5c71

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using Hotfix;
 using ILRuntime.Redstone;
-using XPI.Res;
+using static XPI.Res;
 
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5df1

@@ -2,7 +2,7 @@ using App.Main;
 using Audio;
 using DG.Tweening;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5f00
 {

@@ -6,14 +6,13 @@ using XPI;
 using TaskTools;
 using Hotfix.ScenePrefab.EffectControl;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using Random = UnityEngine.Random;
 using UnityEngine;
 using UnityEngine.Playables;
 using Audio;
-using XPI.Aud;
+using static XPI.Aud;
 using Cinemachine;
-using Talmenix.Evo.Art;
 using Animancer;
 using Hotfix.ScenePrefab.Ground;
 

@@ -6,7 +6,7 @@ using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionS
 using ILRuntime.Redstone;
 using UnityEngine.EventSystems;
 using UnityEngine.SubsystemsImplementation;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5fc3
 {

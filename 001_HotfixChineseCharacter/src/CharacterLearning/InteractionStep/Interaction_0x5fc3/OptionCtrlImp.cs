@@ -4,7 +4,7 @@ using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionS
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5fc3
 {

@@ -3,13 +3,13 @@ using System.Collections;
 using System.Collections.Generic;
 using App;
 using App.Main;
-using Talmenix.CodingTools;
-using Talmenix.Evo.RemoteControl;
-using Talmenix.Uno;
+using Babybus.CodingTools;
+using Babybus.Evo.RemoteControl;
+using Babybus.Uno;
 using ILRuntime.Redstone;
 using UnityEngine;
 using XPI;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x60a8
 {
@@ -1100,14 +1100,14 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         private void AddRemoteControlButtonListen() {
             if (_isTv) {
-                Talmenix.Evo.RemoteControl.RemoteControlManager.Caster.Add(
+                Babybus.Evo.RemoteControl.RemoteControlManager.Caster.Add(
                     "HandlePressOrHold", OnPressTVButton);
             }
         }
         
         private void RemoveRemoteControlButtonListen() {
             if (_isTv) {
-                Talmenix.Evo.RemoteControl.RemoteControlManager.Caster.Remove(
+                Babybus.Evo.RemoteControl.RemoteControlManager.Caster.Remove(
                     "HandlePressOrHold", OnPressTVButton);
             }
         }

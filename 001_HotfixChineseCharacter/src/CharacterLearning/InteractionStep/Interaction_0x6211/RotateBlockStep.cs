@@ -5,7 +5,7 @@ using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using XPI.Res;
+using static XPI.Res;
 using DG.Tweening.Core;
 using TMPro;
 using DG.Tweening.Plugins.Options;

@@ -12,7 +12,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using XPI;
 using XPI.Audio;
-using XPI.Res;
+using static XPI.Res;
 using Sound = XPI.Audio.Sound;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x624b

@@ -1,4 +1,3 @@
-using Talmenix.Evo.ChineseCharacter.Project.CharacterLearning.InteractionStep.Interaction_0x65e6.Scripts;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x65e6

@@ -1,5 +1,3 @@
-using Talmenix.Evo.ChineseCharacter.Project.CharacterLearning.InteractionStep.Interaction_0x65e6.Scripts;
-using Talmenix.Evo.ChineseCharacter.Template.CharacterLearning.InteractionStep;
 using ILRuntime.Redstone;
 using System.Collections;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Talmenix.Evo.ChineseCharacter.Template.CharacterLearning.InteractionStep;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x65e7
 {

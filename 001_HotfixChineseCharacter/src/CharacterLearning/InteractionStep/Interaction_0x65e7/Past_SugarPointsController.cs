@@ -16,8 +16,8 @@ using Shape2D;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using XPI.Aud;
-using XPI.Res;
+using static XPI.Aud;
+using static XPI.Res;
 using Object = UnityEngine.Object;
 using Random = System.Random;
 

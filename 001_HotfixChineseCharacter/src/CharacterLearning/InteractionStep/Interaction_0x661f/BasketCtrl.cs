@@ -3,7 +3,7 @@ using App.Main;
 using DG.Tweening;
 using Hotfix.ChineseCharacter;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x661f
 {

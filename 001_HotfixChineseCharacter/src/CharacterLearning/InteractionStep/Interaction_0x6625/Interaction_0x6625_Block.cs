@@ -5,7 +5,7 @@ using App.Main;
 using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using ILRuntime.Redstone;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x6625
 {

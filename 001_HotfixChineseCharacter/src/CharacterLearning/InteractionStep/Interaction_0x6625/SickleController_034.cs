@@ -8,7 +8,7 @@ using Hotfix.ChineseCharacter.M_Yom_002.ViewControllers;
 using AppMain;
 using AppMain.Hotfix;
 using UnityEngine;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x6625
 {

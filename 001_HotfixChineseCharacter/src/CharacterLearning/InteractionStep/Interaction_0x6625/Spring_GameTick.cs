@@ -5,7 +5,7 @@ using Hotfix.ChineseCharacter.M_Yom_002;
 using AppMain;
 using AppMain.Hotfix;
 using UnityEngine;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x6625
 {

@@ -2,7 +2,7 @@ using System;
 using DG.Tweening;
 using UnityEngine;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x672b
 {

@@ -1,5 +1,5 @@
 using UnityEngine;
-using XPI.Aud;
+using static XPI.Aud;
 using ILRuntime.Redstone;
 using System.Collections;
 using Cysharp.Threading.Tasks;

@@ -2,7 +2,7 @@ using ILRuntime.Redstone;
 using System;
 using UnityEngine;
 using DG.Tweening;
-using XPI.Aud;
+using static XPI.Aud;
 using Object = UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x672c

@@ -17,7 +17,7 @@ using CommonFacade.Const;
 using CommonFacade.MonoSingleton;
 using CommonFacade;
 using CodingEngine;
-using XPI.Res;
+using static XPI.Res;
 using XPI.UI;
 using CommonFacade.Manager;
 

@@ -9,7 +9,7 @@ using Debug = System.Diagnostics.Debug;
 using DG.Tweening;
 using Cysharp.Threading.Tasks;
 using XPI;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x6765
 {

@@ -5,8 +5,8 @@ using DG.Tweening;
 using XPI;
 using Babybus.Evo.Gestures;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
-using XPI.Aud;
+using static ILRuntime.Redstone.ILRSCoroutine;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x6b63
 {

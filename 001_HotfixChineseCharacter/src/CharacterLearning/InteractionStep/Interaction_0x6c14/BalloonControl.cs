@@ -8,7 +8,7 @@ using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionS
 using ILRuntime.Redstone;
 using Sys;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x6c14
 {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Hotfix;
 using AppCore;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using XPI;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x706b

@@ -9,7 +9,7 @@ using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using Babybus.Evo.RemoteControl;
 using Game;
 

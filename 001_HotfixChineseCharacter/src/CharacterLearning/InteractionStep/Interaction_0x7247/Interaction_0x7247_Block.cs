@@ -2,7 +2,7 @@ using App.Main;
 using Babybus.Base.Extend;
 using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x7247;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using System.Collections;
 using UnityEngine;
 using XPI;

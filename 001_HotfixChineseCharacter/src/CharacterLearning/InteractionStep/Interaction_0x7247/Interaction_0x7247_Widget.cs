@@ -1,4 +1,4 @@
-using Talmenix.Evo.RemoteControl;
+using Babybus.Evo.RemoteControl;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using System;

@@ -4,7 +4,7 @@ using Babybus.Evo.RemoteControl;
 using DG.Tweening;
 using UnityEngine;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x7247
 {

@@ -1,7 +1,7 @@
 using Babybus.Evo.SubAppSys;
 using DG.Tweening;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using System;
 using UnityEngine;
 

@@ -3,14 +3,14 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Audio;
-using Talmenix.Evo.InformationSave;
-using Talmenix.Evo.RemoteControl;
+using Babybus.Evo.InformationSave;
+using Babybus.Evo.RemoteControl;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
 using App.Main;
-using Talmenix.Evo.ScreenAdapter;
-using Talmenix.Evo.Gestures;
+using Babybus.Evo.ScreenAdapter;
+using Babybus.Evo.Gestures;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x7259
 {

@@ -4,7 +4,7 @@ using Babybus.Evo.ScreenAdapter;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x7259;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using System;
 using System.Collections;
 using UnityEngine;

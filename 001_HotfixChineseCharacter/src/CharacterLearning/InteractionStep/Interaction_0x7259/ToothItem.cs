@@ -1,7 +1,7 @@
 using DG.Tweening;
 using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x7259;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using System.Collections;
 using UnityEngine;
 using Log = XPI.Log;

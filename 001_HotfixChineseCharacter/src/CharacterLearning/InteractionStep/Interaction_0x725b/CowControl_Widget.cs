@@ -8,10 +8,10 @@ using Hotfix.ChineseCharacter.CharacterLearning.AppData;
 using Hotfix.ChineseCharacter.CharacterLearning.Layer;
 using ILRuntime.Redstone;
 using ILRuntime.Redstone.ILRSAsync;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using ILRuntime.Redstone.ILRuntime;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 using Random = UnityEngine.Random;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x725b

@@ -8,7 +8,7 @@ using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionS
 using ILRuntime.Redstone;
 using PureMVC.Patterns.Mediator;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x725b
 {

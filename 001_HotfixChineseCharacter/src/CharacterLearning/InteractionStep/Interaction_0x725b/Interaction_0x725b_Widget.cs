@@ -1,7 +1,7 @@
 using System;
 using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.V0x5317;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 using Object = UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x725b

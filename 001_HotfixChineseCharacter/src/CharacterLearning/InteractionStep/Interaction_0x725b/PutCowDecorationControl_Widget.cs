@@ -8,11 +8,11 @@ using Hotfix.ChineseCharacter.CharacterLearning.AppData;
 using Hotfix.ChineseCharacter.CharacterLearning.Layer;
 using ILRuntime.Redstone;
 using ILRuntime.Redstone.ILRSAsync;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using ILRuntime.Redstone.ILRuntime;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x725b
 {

@@ -3,7 +3,7 @@ using DG.Tweening;
 using System;
 using Babybus.Evo.RemoteControl;
 using AppCore;
-using XPI.Res;
+using static XPI.Res;
 using ILRuntime.Redstone;
 
 /// <summary>

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using App.Main;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using Babybus.Evo.RemoteControl;
 using DG.Tweening;
 using UnityEngine;

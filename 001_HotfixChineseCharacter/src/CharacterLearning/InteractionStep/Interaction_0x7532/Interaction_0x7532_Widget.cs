@@ -8,7 +8,7 @@ using UnityEngine.UI;
 using DG.Tweening;
 using XPI;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 
 using Babybus.Evo.RemoteControl;
 

@@ -7,7 +7,7 @@ using ILRuntime.Redstone;
 using Services.Evo.ChineseCharacter;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x7535
 {

@@ -1,7 +1,7 @@
 using ILRuntime.Redstone;
 using ILRuntime.Redstone.Attributes;
 using ILRuntime.Redstone.Extend;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using ILRuntime.Redstone.ILRSRuntimeValues;
 using ILRuntime.Redstone.Unsafe;
 using ILRuntime.Redstone.Utils;

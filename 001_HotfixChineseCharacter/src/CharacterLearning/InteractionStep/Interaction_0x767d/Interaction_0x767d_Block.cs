@@ -3,7 +3,7 @@ using ILRuntime.Redstone;
 using Redstone.Font;
 using UnityEngine;
 using XPI.App;
-using XPI.Aud;
+using static XPI.Aud;
 using AudioSettings = XPI.Aud.AudioSettings;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x767d

@@ -1,7 +1,7 @@
 using ILRuntime.Redstone;
 using ILRuntime.Redstone.Attributes;
 using ILRuntime.Redstone.Extend;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using ILRuntime.Redstone.ILRSRuntimeValues;
 using ILRuntime.Redstone.Unsafe;
 using ILRuntime.Redstone.Utils;
@@ -14,7 +14,7 @@ using DG.Tweening;
 using System.Linq;
 using App.Main;
 using Core.App;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x767d
 {

@@ -7,7 +7,7 @@ using DG.Tweening;
 using UnityEngine;
 using ILRuntime.Redstone;
 using App.Main;
-using XPI.Res;
+using static XPI.Res;
 using DG.Tweening.Plugins.Core.PathCore;
 using DG.Tweening.Plugins.Options;
 using Hotfix.ChineseCharacter;

@@ -2,7 +2,7 @@ using System.Collections;
 using Cysharp.Threading.Tasks;
 using ILRuntime.Redstone;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x767e
 {

@@ -5,7 +5,7 @@ using ILRuntime.Redstone;
 using Redstone.Font;
 using UnityEngine;
 using UnityEngine.AI;
-using XPI.Aud;
+using static XPI.Aud;
 using AudioSettings = XPI.Aud.AudioSettings;
 using Object = UnityEngine.Object;
 using XPI.App;

@@ -5,7 +5,7 @@ using ILRuntime.Redstone;
 using Babybus.CodingTools;
 using DG.Tweening;
 using UnityEngine;
-using XPI.Aud;
+using static XPI.Aud;
 using Babybus.Evo.RemoteControl;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x76ee

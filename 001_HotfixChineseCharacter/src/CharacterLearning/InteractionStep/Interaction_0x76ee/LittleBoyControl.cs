@@ -3,8 +3,8 @@ using Babybus.CodingTools;
 using Babybus.Evo.Product;
 using DG.Tweening;
 using UnityEngine;
-using XPI.Aud;
-using XPI.Res;
+using static XPI.Aud;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x76ee
 {

@@ -2,7 +2,7 @@ using App.Main;
 using DG.Tweening;
 using System;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x76fe
 {

@@ -1,6 +1,6 @@
 using AppCore;
 using App.Main;
-using Talmenix.Evo.RemoteControl;
+using Babybus.Evo.RemoteControl;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x77a2;
 using SUnit.Basic.Architect;

@@ -4,7 +4,7 @@ using ILRuntime.Redstone;
 using System;
 using System.Collections;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x770b
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using ILRuntime.Redstone;
 using XPI;
-using XPI.Aud;
+using static XPI.Aud;
 using Coro = ILRuntime.Redstone.Coro;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x77ed

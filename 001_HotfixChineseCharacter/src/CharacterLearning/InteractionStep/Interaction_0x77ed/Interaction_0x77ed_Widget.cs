@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using App.Main;
 using ILRuntime.Redstone;
-using Talmenix.Evo.RemoteControl;
+using Babybus.Evo.RemoteControl;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x77ed
 {

@@ -5,8 +5,8 @@ using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using XPI;
-using XPI.Aud;
-using XPI.Res;
+using static XPI.Aud;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x77f3
 {

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Babybus.Evo.Gestures;
 using DG.Tweening;
 using UnityEngine;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x79be
 {

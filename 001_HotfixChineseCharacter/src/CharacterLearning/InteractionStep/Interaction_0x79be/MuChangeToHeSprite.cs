@@ -5,7 +5,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
     using System;
     using System.Collections;
     using UnityEngine;
-    using XPI.Res;
+    using static XPI.Res;
     using Object = UnityEngine.Object;
 
     /// <summary>

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using Babybus.Evo.RemoteControl;
 using Cysharp.Threading.Tasks;
-using XPI.Res;
+using static XPI.Res;
 using UnityEngine;
 using Object = UnityEngine.Object;
 

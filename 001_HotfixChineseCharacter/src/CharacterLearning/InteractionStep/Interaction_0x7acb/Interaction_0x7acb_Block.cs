@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using XPI;
 using XPI.ObjectViews;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x7acb
 {

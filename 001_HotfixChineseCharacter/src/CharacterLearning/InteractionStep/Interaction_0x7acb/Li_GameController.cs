@@ -9,8 +9,8 @@ using ILRuntime.Runtime.Intepreter;
 using UnityEngine;
 using UnityEngine.UI;
 using XPI;
-using XPI.Aud;
-using XPI.Res;
+using static XPI.Aud;
+using static XPI.Res;
 using Random = UnityEngine.Random;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x7acb

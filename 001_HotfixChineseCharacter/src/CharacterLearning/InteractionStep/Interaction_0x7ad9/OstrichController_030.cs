@@ -1,7 +1,7 @@
 using System;
 using Babybus.Evo.Gestures;
 using DG.Tweening;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x7ad9

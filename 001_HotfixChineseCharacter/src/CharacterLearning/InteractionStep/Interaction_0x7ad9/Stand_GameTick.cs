@@ -7,7 +7,7 @@ using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x18e2;
 using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x2c99;
 using XPI.ObjectViews;
-using XPI.Res;
+using static XPI.Res;
 using Object = UnityEngine.Object;
 using UnityEngine;
 using ILRuntime.Runtime;

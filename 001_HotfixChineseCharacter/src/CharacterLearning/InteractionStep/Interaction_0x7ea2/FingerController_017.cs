@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Babybus.Evo;
 using ILRuntime.Redstone;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x7ea2
 {

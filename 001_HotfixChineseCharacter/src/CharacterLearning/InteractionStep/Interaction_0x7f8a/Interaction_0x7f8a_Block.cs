@@ -1,7 +1,7 @@
 using System.Collections;
 using ILRSCoroutine = ILRuntime.Redstone.ILRSCoroutine;
 using Coro = ILRuntime.Redstone.Coro;
-using XPI.Res;
+using static XPI.Res;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x7f8a

@@ -1,4 +1,4 @@
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using System;
 using System.Collections;
 using ILRuntime.Redstone;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using DG.Tweening;
 using H;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using ILRuntime.Redstone.ILRSProtocol;
 using UnityEngine;
 

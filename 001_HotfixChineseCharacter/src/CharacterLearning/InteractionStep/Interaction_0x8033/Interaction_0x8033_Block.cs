@@ -5,7 +5,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x8033
 {
     /// <summary>

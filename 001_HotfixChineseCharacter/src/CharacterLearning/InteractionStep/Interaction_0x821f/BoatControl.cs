@@ -2,7 +2,7 @@ using System;
 using Babybus.Evo.Gestures;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using XPI.Aud;
+using static XPI.Aud;
 using XPI.Tasks;
 using UnityEngine;
 using static ILRuntime.PlatformAdaptor.XRuntimeExt;

@@ -3,7 +3,7 @@ using DG.Tweening;
 using ILRuntime.Redstone;
 using System.Collections;
 using Audio = XPI.Aud.Audio;
-using XPI.Aud;
+using static XPI.Aud;
 using App;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x8282

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using XPI.Aud;
+using static XPI.Aud;
 using App;
 using Audio = XPI.Aud.Audio;
 using ILRuntime.Redstone;

@@ -3,7 +3,7 @@ using DG.Tweening;
 using App.Main;
 using App;
 using XPI.Core;
-using XPI.Aud;
+using static XPI.Aud;
 using XPI.Path;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x8282

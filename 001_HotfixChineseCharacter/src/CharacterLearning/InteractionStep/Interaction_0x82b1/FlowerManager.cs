@@ -1,7 +1,7 @@
 using Hotfix.ChineseCharacter.UI;
 using System;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x82b1
 {

@@ -1,13 +1,13 @@
 using System.Collections;
 using System.Collections.Generic;
-using Talmenix.Evo.RemoteControl;
+using Babybus.Evo.RemoteControl;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix.ChineseCharacter;
 using Hotfix.ChineseCharacter.CharacterLearning;
 using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x82b1;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x82b1
 {

@@ -1,9 +1,9 @@
 using System.Collections.Generic;
-using Talmenix.Evo.RemoteControl;
+using Babybus.Evo.RemoteControl;
 using Hotfix;
 using Hotfix.ChineseCharacter;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x82b1

@@ -1,11 +1,11 @@
 using ILRuntime.Redstone;
 using UnityEngine;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using Cysharp.Threading.Tasks;
 using Media.Audio;
 

@@ -1,7 +1,7 @@
 using ILRuntime.Redstone;
 using UnityEngine;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 
 using Cysharp.Threading.Tasks;
 

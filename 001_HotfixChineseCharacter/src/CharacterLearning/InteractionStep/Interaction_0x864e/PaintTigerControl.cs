@@ -7,7 +7,7 @@ using Babybus.Evo.RemoteControl;
 using Babybus.Evo.ScreenAdapter;
 using ILRuntime.Redstone;
 using ILRuntime.Runtime.Intepreter;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x864e
 {

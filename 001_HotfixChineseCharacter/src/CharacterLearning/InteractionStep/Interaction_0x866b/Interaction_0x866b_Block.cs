@@ -8,7 +8,7 @@ using DG.Tweening;
 using Hotfix.ChineseCharacter;
 using ILRuntime.Redstone;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 using CoroutineID = ILRuntime.Redstone.ILRSCoroutine.CoroutineID;
 using Random = UnityEngine.Random;
 

@@ -10,7 +10,7 @@ using ILRuntime.Redstone;
 using PuremvcFramework.View;
 using UnityEngine;
 using UnityEngine.Serialization;
-using XPI.Aud;
+using static XPI.Aud;
 using XPI.Rend;
 using XPI.Xui;
 

@@ -10,7 +10,7 @@ using Hotfix.DialectAcquisition.DialectCharacter.utility;
 using Babybus.Evo.Gestures;
 using Babybus.Evo.RemoteControl;
 using ILRuntime.Redstone;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x8863
 {

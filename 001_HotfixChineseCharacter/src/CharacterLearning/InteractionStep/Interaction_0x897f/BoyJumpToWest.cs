@@ -5,7 +5,7 @@ using Hotfix.ChineseCharacter;
 using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x897f
 {

@@ -9,7 +9,7 @@ using PureMVC.Patterns;
 using PureMVC.Interfaces;
 using ILRuntime.CLR.TypeSystem;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x89c1.z_0x89c1_seg;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x89c1

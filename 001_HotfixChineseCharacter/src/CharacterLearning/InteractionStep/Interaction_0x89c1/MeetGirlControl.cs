@@ -18,7 +18,7 @@ using Char = UnityEngine.Color;
 using Object = UnityEngine.Object;
 using Babybus.Evo.Gestures;
 using XPI.Bus;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x89c1
 {

@@ -5,7 +5,7 @@ using UnityEngine;
 using DG.Tweening;
 using App.Main;
 using ILRuntime.Redstone;
-using XPI.Res;
+using static XPI.Res;
 
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x89d2

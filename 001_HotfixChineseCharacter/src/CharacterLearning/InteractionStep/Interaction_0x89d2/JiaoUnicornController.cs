@@ -12,14 +12,14 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
     using Audio;
     using CLDCharacterOrWord;
     using ILRuntime.Redstone;
-    using ILRuntime.Redstone.ILRSCoroutine;
+    using static ILRuntime.Redstone.ILRSCoroutine;
     using System.Collections.Generic;
     using System.Security.Policy;
     using UI;
     using UnityEngine;
     using UnityEngine.AI;
     using UnityEngine.Events;
-    using XPI.Aud;
+    using static XPI.Aud;
     using XPI.Runtime;
 
     /// <summary>

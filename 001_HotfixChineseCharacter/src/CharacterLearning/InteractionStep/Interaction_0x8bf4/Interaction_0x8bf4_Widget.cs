@@ -1,9 +1,9 @@
 using XPI;
-using XPI.Aud;
-using XPI.Log;
+using static XPI.Aud;
+using static XPI.Log;
 using AppCore;
 using XPI.UI;
-using XPI.Res;
+using static XPI.Res;
 using XPI.Proxy;
 using XPI.Mediator;
 using UnityEngine;

@@ -2,7 +2,7 @@ using System;
 using DG.Tweening;
 using UnityEngine;
 using XPI;
-using XPI.Res;
+using static XPI.Res;
 using Object = UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x8bf4

@@ -1,13 +1,13 @@
 using ASL.Data.Setting;
 using App.Main;
 using ASL.CocosDux.U3DExtension;
-using Talmenix.Evo.Gestures;
+using Babybus.Evo.Gestures;
 using UnityEngine;
 using System.Collections;
 using DG.Tweening;
 using System.Collections.Generic;
 using ILRuntime.Redstone;
-using Talmenix.Evo.Product;
+using Babybus.Evo.Product;
 using ASL.XPI.Runtime.Task;
 using ASL.Data.Text;
 using UnityEngine.Playables;

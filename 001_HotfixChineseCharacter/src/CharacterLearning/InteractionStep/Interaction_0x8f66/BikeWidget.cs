@@ -1,5 +1,4 @@
 using App.Main;
-using Talmenix.CloudRequest.Core;
 using DG.Tweening;
 using UnityEngine;
 

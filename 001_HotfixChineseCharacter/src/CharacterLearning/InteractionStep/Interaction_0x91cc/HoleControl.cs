@@ -1,7 +1,6 @@
 using System;
 using Animancer;
 using App.Main;
-using Talmenix.MiniGames.CSDK.UI;
 using cfg;
 using DG.Tweening;
 using DG.Tweening.Core;
@@ -12,7 +11,7 @@ using UnityEngine.Rendering;
 using TMPro;
 using UnityEngine.AI;
 using UnityEngine.UI;
-using XPI.Res;
+using static XPI.Res;
 using Random = UnityEngine.Random;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x91cc

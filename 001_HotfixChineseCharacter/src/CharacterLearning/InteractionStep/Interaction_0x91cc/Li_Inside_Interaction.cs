@@ -1,4 +1,3 @@
-using Talmenix.Evo.Caching.UI.Extention;
 using Cysharp.Threading.Tasks;
 using cfg;
 using App.Main;

@@ -12,7 +12,7 @@ using TMPro;
 using UnityEngine;
 using X2CShell.Framework.Render.Utility;
 using X2CScript.Runtime;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x91d1
 {

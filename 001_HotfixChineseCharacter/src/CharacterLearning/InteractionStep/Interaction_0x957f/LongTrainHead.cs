@@ -7,7 +7,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
     using UnityEngine;
     using Res = XPI.Res;
     using UnityEngine.AI;
-    using XPI.Aud;
+    using static XPI.Aud;
 
     /// <summary>
     /// Train head of the mini-game: steered by dragging on the ground quad or driven by the caller,

@@ -3,7 +3,7 @@ using DG.Tweening;
 using Ge;
 using ILRuntime.Runtime;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x95e8
 {

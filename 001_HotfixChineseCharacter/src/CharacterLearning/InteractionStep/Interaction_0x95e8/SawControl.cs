@@ -7,7 +7,7 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.Rendering;
-using XPI.Aud;
+using static XPI.Aud;
 using XPI.LifetimeMonitor;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x95e8

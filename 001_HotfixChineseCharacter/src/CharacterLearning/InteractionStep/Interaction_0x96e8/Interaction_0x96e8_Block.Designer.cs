@@ -11,8 +11,8 @@ using ILRuntime.Redstone;
 using TaskUtil;
 using UnityEngine;
 using XPI;
-using XPI.Aud;
-using XPI.Res;
+using static XPI.Aud;
+using static XPI.Res;
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x96e8
 {
     public class Interaction_0x96e8_Block : InteractionBaseBlock

@@ -7,7 +7,7 @@ using DG.Tweening;
 using DG.Tweening.Plugins.Options;
 using ILRuntime.Redstone;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x975e

@@ -33,7 +33,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // On TV the cursor is hidden as soon as this block's widgets are built.
             if (Hotfix.ChineseCharacter.ChineseCharacterUtility.IsTV())
             {
-                Talmenix.Evo.RemoteControl.RemoteControlManager.IsShowCursor = false;
+                Babybus.Evo.RemoteControl.RemoteControlManager.IsShowCursor = false;
             }
             pfy = this.AddWidget<Interaction_0x98de_Widget>(_interactionTrans);
         }

@@ -4,12 +4,12 @@ using System.Collections.Generic;
 using Audio;
 using AppCore;
 using App.Main;
-using Talmenix.Evo.RemoteControl;
+using Babybus.Evo.RemoteControl;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
 using XPI;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x9a6c
 {

@@ -4,7 +4,7 @@ using App.Main;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
 using ILRuntime.Redstone;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x9c7c
 {

@@ -3,7 +3,7 @@ using UnityEngine;
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x9ec4
 {
 	using XPI;
-	using XPI.Res;
+	using static XPI.Res;
 	public partial class YellowGameControl
 	{
 		protected override void InitFinder()

@@ -1,5 +1,5 @@
 using Babybus.Evo.Art;
-using XPI.Res;
+using static XPI.Res;
 using System;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;

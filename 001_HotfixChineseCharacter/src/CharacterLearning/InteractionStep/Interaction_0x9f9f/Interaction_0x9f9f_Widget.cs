@@ -77,9 +77,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         private void OnPressButton(object button)
         {
-            var arg = (Talmenix.Evo.RemoteControl.RemoteControlButton)button;
-            if (arg == Talmenix.Evo.RemoteControl.RemoteControlButton.ok
-             || arg == Talmenix.Evo.RemoteControl.RemoteControlButton.Down)
+            var arg = (Babybus.Evo.RemoteControl.RemoteControlButton)button;
+            if (arg == Babybus.Evo.RemoteControl.RemoteControlButton.ok
+             || arg == Babybus.Evo.RemoteControl.RemoteControlButton.Down)
             {
                 OnScreenDown(Vector2.zero);
             }
@@ -87,9 +87,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         }
         private void OnHoldButton(object button)
         {
-            var arg = (Talmenix.Evo.RemoteControl.RemoteControlButton)button;
-            if (arg == Talmenix.Evo.RemoteControl.RemoteControlButton.ok
-             || arg == Talmenix.Evo.RemoteControl.RemoteControlButton.Down)
+            var arg = (Babybus.Evo.RemoteControl.RemoteControlButton)button;
+            if (arg == Babybus.Evo.RemoteControl.RemoteControlButton.ok
+             || arg == Babybus.Evo.RemoteControl.RemoteControlButton.Down)
             {
                 // A hold acts as a drag two pixels right of the zero press position, which passes
                 // the greater-than-one threshold in OnScreenDrag.
@@ -100,9 +100,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         }
         private void OnReleaseButton(object button)
         {
-            var arg = (Talmenix.Evo.RemoteControl.RemoteControlButton)button;
-            if (arg == Talmenix.Evo.RemoteControl.RemoteControlButton.ok
-             || arg == Talmenix.Evo.RemoteControl.RemoteControlButton.Down)
+            var arg = (Babybus.Evo.RemoteControl.RemoteControlButton)button;
+            if (arg == Babybus.Evo.RemoteControl.RemoteControlButton.ok
+             || arg == Babybus.Evo.RemoteControl.RemoteControlButton.Down)
             {
                 OnScreenUp(Vector2.zero);
             }
@@ -159,16 +159,16 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         }
         private void BindTvButton()
         {
-            Talmenix.Evo.RemoteControl.RemoteControlManager.Caster.Add("HandlePress", OnPressButton);
-            Talmenix.Evo.RemoteControl.RemoteControlManager.Caster.Add("HandlePressOrHold", OnHoldButton);
-            Talmenix.Evo.RemoteControl.RemoteControlManager.Caster.Add("HandleRelease", OnReleaseButton);
+            Babybus.Evo.RemoteControl.RemoteControlManager.Caster.Add("HandlePress", OnPressButton);
+            Babybus.Evo.RemoteControl.RemoteControlManager.Caster.Add("HandlePressOrHold", OnHoldButton);
+            Babybus.Evo.RemoteControl.RemoteControlManager.Caster.Add("HandleRelease", OnReleaseButton);
         }
 
         private void UnBindTvButton()
         {
-            Talmenix.Evo.RemoteControl.RemoteControlManager.Caster.Remove("HandlePress", OnPressButton);
-            Talmenix.Evo.RemoteControl.RemoteControlManager.Caster.Remove("HandlePressOrHold", OnHoldButton);
-            Talmenix.Evo.RemoteControl.RemoteControlManager.Caster.Remove("HandleRelease", OnReleaseButton);
+            Babybus.Evo.RemoteControl.RemoteControlManager.Caster.Remove("HandlePress", OnPressButton);
+            Babybus.Evo.RemoteControl.RemoteControlManager.Caster.Remove("HandlePressOrHold", OnHoldButton);
+            Babybus.Evo.RemoteControl.RemoteControlManager.Caster.Remove("HandleRelease", OnReleaseButton);
         }
 
         public Transform turtleTrans;

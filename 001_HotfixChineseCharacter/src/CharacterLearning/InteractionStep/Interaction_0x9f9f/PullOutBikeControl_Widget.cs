@@ -7,7 +7,7 @@ using Cinemachine;
 using TMPro;
 using UnityEngine.Timeline;
 using Babybus.Evo.Caching;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x9f9f
 {

@@ -11,7 +11,7 @@ using Rect = UnityEngine.Rect;
 using App.Main.Effects;
 using Babybus.Evo.Gestures;
 using DG.Tweening;
-using XPI.Aud;
+using static XPI.Aud;
 using EventType = Babybus.Evo.Gestures.EventType;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_001

@@ -3,7 +3,7 @@ using DecalPainting.Runtime;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using XPI.Res;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_001
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UILogic;
 using PureMVC.Interfaces;
-using XPI.Res;
+using static XPI.Res;
 using Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep;
 using PureMVC.Patterns.Mediator;
 using DG.Tweening;

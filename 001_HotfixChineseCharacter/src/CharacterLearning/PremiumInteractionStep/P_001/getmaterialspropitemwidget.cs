@@ -7,7 +7,7 @@ using Hotfix._Hotfix;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep;
 using UnityEngine;
-using XPI.Res;
+using static XPI.Res;
 using Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep;
 using Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_001;
 

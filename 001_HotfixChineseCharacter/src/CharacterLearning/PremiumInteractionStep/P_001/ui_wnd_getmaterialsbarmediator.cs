@@ -3,7 +3,7 @@ using DG.Tweening;
 using PureMVC.Interfaces;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Res;
+using static XPI.Res;
 using Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep;
 using PureMVC.Patterns.Mediator;
 using Audio;

@@ -2,7 +2,7 @@ using System;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Paper2D._2DAnimation.Runtime;
-using XPI.Res;
+using static XPI.Res;
 using Object = UnityEngine.Object;
 using Renderer = UnityEngine.Renderer;
 using Color = UnityEngine.Color;

@@ -5,7 +5,7 @@ using Hotfix.Babybus.NetWork;
 using Hotfix.Global.BabybusCommand;
 using Hotfix.Data;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;

@@ -8,7 +8,7 @@ using Hotfix.Babybus.NetWork;
 using Hotfix.Global.BabybusCommand;
 using Hotfix.Data;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 using Babybus.Evo.InformationSave;
 using UnityEngine;
 using UnityEngine.UI;

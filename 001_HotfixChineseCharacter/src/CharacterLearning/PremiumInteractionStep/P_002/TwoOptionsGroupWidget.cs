@@ -4,7 +4,7 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using XPI;
-using XPI.Aud;
+using static XPI.Aud;
 using XPI.Skeleton.Spine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_002

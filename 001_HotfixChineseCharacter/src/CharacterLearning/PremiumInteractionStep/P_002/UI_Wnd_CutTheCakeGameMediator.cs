@@ -5,7 +5,7 @@ using DG.Tweening;
 using App.Main.Effects;
 using ILRuntime.Redstone;
 using UnityEngine;
-using XPI.Aud;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_002
 {

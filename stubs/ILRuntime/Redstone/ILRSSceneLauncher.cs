@@ -1,0 +1,66 @@
+// Stand-in for ILRuntime.Redstone's scene launcher: the key to scene-class map and the platform's entry to open a scene.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Threading.Tasks;
+
+namespace ILRuntime.Redstone
+{
+    /// <summary>
+    /// The hot-fix domain registers its scene classes by key; the platform's scene switch asks Has,
+    /// then Launch (after loading the engine scene) and UnloadCurrent. Launch and UnloadCurrent reach
+    /// the domain's ILRuntime.Redstone.SWorld by reflection on the registered class's assembly, as
+    /// the platform reaches a domain by name.
+    /// </summary>
+    public static class ILRSSceneLauncher
+    {
+        const string WorldTypeName = "ILRuntime.Redstone.SWorld";
+
+        static readonly Dictionary<string, Type> _scenes = new Dictionary<string, Type>();
+        static Assembly _domainAssembly;
+
+        public static void AddLaunchInfo(object domain, string key, Type type)
+        {
+            _scenes[key] = type;
+            _domainAssembly = type.Assembly;
+        }
+
+        public static bool Has(string key) => key != null && _scenes.ContainsKey(key);
+
+        /// <summary>Unloads the running scene, then creates and assembles the scene class registered under key.</summary>
+        public static Task Launch(string key)
+        {
+            if (!Has(key))
+            {
+                return Task.FromException(new KeyNotFoundException("no scene registered for " + key));
+            }
+            var type = _scenes[key];
+            return CallWorld(type.Assembly, "Launch", type);
+        }
+
+        /// <summary>Unloads the running scene of the domain that registered scenes last; done at once when there is none.</summary>
+        public static Task UnloadCurrent()
+        {
+            return _domainAssembly == null ? Task.CompletedTask : CallWorld(_domainAssembly, "UnloadCurrent");
+        }
+
+        static Task CallWorld(Assembly assembly, string method, params object[] args)
+        {
+            var world = assembly.GetType(WorldTypeName);
+            var call = world?.GetMethod(method, BindingFlags.Public | BindingFlags.Static);
+            if (call == null)
+            {
+                return Task.FromException(new MissingMethodException(WorldTypeName, method));
+            }
+            try
+            {
+                call.Invoke(null, args);
+                return Task.CompletedTask;
+            }
+            catch (TargetInvocationException e)
+            {
+                return Task.FromException(e.InnerException ?? e);
+            }
+        }
+    }
+}
