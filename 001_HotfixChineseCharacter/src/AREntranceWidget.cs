@@ -9,7 +9,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using XPI;
 using static XPI.Res;
-using XPI.UIKits;
 
 namespace Hotfix.ChineseCharacter
 {

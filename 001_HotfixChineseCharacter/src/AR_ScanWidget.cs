@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Babybus.Evo.Art;
-using Babybus.Evo.SentisYOLO;
 using XPI;
 using static XPI.Res;
 using App.Main;
@@ -14,9 +12,6 @@ using UnityEngine.UI;
 using Babybus.Evo.Gestures;
 using Screen = UnityEngine.Screen;
 using Sys = XPI.Sys;
-using Unity.Sentis;
-using BaseWidget = App.Main.View.BaseWidget;
-using BaseView = App.Main.View.BaseView;
 
 namespace Hotfix.ChineseCharacter
 {

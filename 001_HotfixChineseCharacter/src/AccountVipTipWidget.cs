@@ -4,7 +4,6 @@ using Cysharp.Threading.Tasks;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Core;
 
 namespace Hotfix.ChineseCharacter
 {

@@ -1,5 +1,5 @@
 using App.Main;
-using AppCore;
+using static Hotfix.AppCore;
 using Babybus.Evo.Caching;
 using Babybus.Uno;
 using Cysharp.Threading.Tasks;
@@ -8,7 +8,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using TaskUtil;
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.UI;

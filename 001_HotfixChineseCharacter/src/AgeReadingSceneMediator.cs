@@ -5,7 +5,6 @@ using UnityEngine;
 using XPI;
 using static XPI.Cheat;
 using static XPI.Res;
-using XPI.Sound;
 
 namespace Hotfix.ChineseCharacter
 {

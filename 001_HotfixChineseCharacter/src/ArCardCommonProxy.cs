@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Hotfix.ChineseCharacter.Main;
 using Hotfix.ChineseCharacter.Table;
 using Hotfix.Table;
-using Unity.Sentis;
 using UnityEngine;
 using XPI;
 

@@ -4,13 +4,9 @@ using Babybus.Evo.Caching;
 using Babybus.Evo.Product;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Game;
-using Hotfix.Common;
 using UnityEngine;
 using XPI;
 using static XPI.Aud;
-using XPI.Impl.Data.Model;
-using Logger = Babybus.Uno.Logger;
 
 namespace Hotfix.ChineseCharacter{
     public class AudioPlayManagerBlock : BlockMediator{

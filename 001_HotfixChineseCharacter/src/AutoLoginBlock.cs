@@ -4,9 +4,7 @@ using XPI;
 using Object = System.Object;
 using PureMVC.Interfaces;
 using Babybus.Uno;
-using AppCore;
-using HanZi.Data;
-using Foundation;
+using static Hotfix.AppCore;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter

@@ -1,4 +1,3 @@
-using ChineseCharacter.Data;
 using UnityEngine;
 
 

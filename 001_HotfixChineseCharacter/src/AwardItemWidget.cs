@@ -3,7 +3,6 @@ using App.Main;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.Experimental.Rendering;
 using UnityEngine.Serialization;
 using UnityEngine.UI;
 using Babybus.Evo.Gestures;

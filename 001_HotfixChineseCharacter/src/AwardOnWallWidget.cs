@@ -5,7 +5,6 @@ using Babybus.Evo.InformationSave;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.Experimental.Rendering;
 using UnityEngine.Serialization;
 using UnityEngine.UI;
 using BDebug = XPI.Log;

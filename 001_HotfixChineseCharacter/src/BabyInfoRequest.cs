@@ -1,4 +1,3 @@
-using XPI.Net.Http.Request;
 
 
 namespace Hotfix.ChineseCharacter

@@ -1,6 +1,4 @@
 using Cysharp.Threading.Tasks;
-using Hotfix.ChineseCharacter.Enums;
-using Hotfix.ChineseCharacter.Utils;
 using System;
 using UnityEngine;
 using static XPI.Res;

@@ -3,10 +3,8 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Cysharp.Threading.Tasks;
-using TaskUtil;
 using Hotfix.ChineseCharacter.ConnectingCourses;
 using Hotfix.ChineseCharacter.Table;
-using Hotfix.ChineseCharacter.Show;
 using Hotfix.ChineseCharacter.Main;
 
 namespace Hotfix.ChineseCharacter

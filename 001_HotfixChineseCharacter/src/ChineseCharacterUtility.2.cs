@@ -7,8 +7,6 @@ using Babybus.Evo.Product;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;
 using Babybus;
-using Babybus.Uno.DI;
-using TaskUtil;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -20,7 +18,6 @@ using Babybus.Evo.ScriptEngine;
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.CharacterLearning;
 using Debug = UnityEngine.Debug;
-using XPI.Character;
 
 namespace Hotfix.ChineseCharacter
 {

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using Babybus.CodingTools.MusicTools;
-using StarkSDKSpace;
 using System.Collections.Generic;
 using System.Text;
 using ILRuntime.Redstone;
@@ -12,7 +10,6 @@ using Babybus.Evo.RemoteControl;
 using UnityEngine.EventSystems;
 using System.Linq;
 using System.Security.Cryptography;
-using XPUtils;
 using App.Main;
 
 namespace Hotfix.ChineseCharacter

@@ -1,5 +1,4 @@
 using Cysharp.Threading.Tasks;
-using Platform.CommonData;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

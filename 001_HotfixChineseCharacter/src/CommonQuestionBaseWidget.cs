@@ -1,9 +1,7 @@
-using Audio;
+using static Hotfix.Audio;
 using Babybus.Evo.Gestures;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using App.Facade;
-using App.Proxy;
 using TMPro;
 using UnityEngine;
 using System.Collections.Generic;

@@ -1,10 +1,7 @@
-using Audio;
+using static Hotfix.Audio;
 using Babybus.Evo.Gestures;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using App.Facade.ConstantMag;
-using App.Facade;
-using App.Proxy;
 using System.Collections.Generic;
 using UnityEngine;
 using static XPI.Aud;

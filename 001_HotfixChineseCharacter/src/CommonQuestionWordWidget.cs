@@ -1,14 +1,12 @@
 using System;
 using Cysharp.Threading.Tasks;
-using AppCore;
+using static Hotfix.AppCore;
 using static XPI.Res;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using Babybus.Evo.AssetToolkit;
-using ILRuntime.Runtime;
 using Hotfix.ChineseCharacter.Table;
-using static Hotfix.ChineseCharacter.ChineseCharacterConstant;
 
 namespace Hotfix.ChineseCharacter
 {

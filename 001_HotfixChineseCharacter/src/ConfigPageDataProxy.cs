@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using App.Main;
 using Babybus.Uno;
-using TaskUtil;
 using UnityEngine;
 using Color = UnityEngine.Color;
 

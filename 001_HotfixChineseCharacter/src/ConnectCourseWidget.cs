@@ -4,7 +4,6 @@ using App.Main.TinyModule.Video;
 using RenderHeads.Media.AVProVideo;
 using Babybus.Uno;
 using Cysharp.Threading.Tasks;
-using Cysharp.Threading.Tasks.Triggers;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Download;
 using Hotfix.ChineseCharacter.StoryMap;

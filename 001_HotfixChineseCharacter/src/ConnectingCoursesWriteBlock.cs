@@ -1,4 +1,3 @@
-using AssetKits.ParticleImage;
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.CharacterLearning;
 using Hotfix.ChineseCharacter.CharacterLearning.WriteStep;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Audio;
-using AppCore;
+using static Hotfix.Audio;
+using static Hotfix.AppCore;
 using Cysharp.Threading.Tasks;
 using PureMVC.Interfaces;
 using Hotfix.ChineseCharacter.CharacterLearning.WriteStep;

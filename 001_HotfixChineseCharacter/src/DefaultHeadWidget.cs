@@ -1,7 +1,6 @@
 using System;
 using App.Main;
-using Audio;
-using BabyBus.Unity.UI.Widget;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;

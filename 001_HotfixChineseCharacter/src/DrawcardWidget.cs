@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Audio;
+using static Hotfix.Audio;
 using Babybus.CodingTools;
 using Babybus.Evo.InformationSave;
 using Cysharp.Threading.Tasks;

@@ -1,8 +1,7 @@
 using XPI;
 using static XPI.Aud;
 using App.Main;
-using BabyBus.Unity.UI.Widget;
-using Audio;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using Babybus.Evo.RemoteControl;
 using UnityEngine;

@@ -2,15 +2,11 @@ using System;
 using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Hotfix.ChineseCharacter.ChineseCore;
 using Hotfix.ChineseCharacter.Download;
 using Hotfix.ChineseCharacter.Main;
-using ParentCenter.Proxy;
-using SubAppSys;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityGameFramework.Runtime;
 
 namespace Hotfix.ChineseCharacter
 {

@@ -1,5 +1,4 @@
 using System;
-using ChineseCharacter;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix.ChineseCharacter;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using XPI.Net.Http.Request;
 
 
 namespace Hotfix.ChineseCharacter

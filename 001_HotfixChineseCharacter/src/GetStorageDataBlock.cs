@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using App.Common;
-using App.Common.Help;
-using App.UI;
-using AppCore;
-using AppCore.Config;
+using static Hotfix.AppCore;
 using Babybus.Uno;
 using Babybus.Evo.AssetToolkit;
 using ILRuntime.Redstone;

@@ -6,7 +6,6 @@ using Hotfix.Table;
 using UnityEngine;
 using XPI;
 using static XPI.Save;
-using XPI.Table;
 
 namespace Hotfix.ChineseCharacter
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using XPI.Texture;
 
 namespace Hotfix.ChineseCharacter
 {

@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using App.Main;
-using json;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -6,7 +6,6 @@ using ILRuntime.Redstone;
 using UnityEngine.SceneManagement;
 using App.Main;
 using Hotfix.ChineseCharacter.Main;
-using Hotfix.ChineseCharacter.Main.Language;
 
 namespace Hotfix.ChineseCharacter
 {

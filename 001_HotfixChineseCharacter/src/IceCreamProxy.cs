@@ -1,13 +1,12 @@
 using UnityEngine;
 using System.Collections.Generic;
 using App.Main;
-using App.Main.EventArgsDefine;
 using ILRuntime.Redstone;
 using System;
 using System.Collections;
 using TMPro;
 using DG.Tweening;
-using Audio;
+using static Hotfix.Audio;
 
 namespace Hotfix.ChineseCharacter
 {

@@ -5,14 +5,12 @@ using App.Main;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.CharacterLearning;
 using Hotfix.ChineseCharacter.CharacterLearning.ReadStep;
-using AppCore;
-using AppCore.Service;
+using static Hotfix.AppCore;
 using static XPI.Aud;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
 using Random = UnityEngine.Random;
-using NordeTec.xpi;
 using Hotfix.ChineseCharacter.R.CharacterLearning;
 
 namespace Hotfix.ChineseCharacter

@@ -1,5 +1,4 @@
 using Babybus.Uno;
-using ChineseCharacter;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;

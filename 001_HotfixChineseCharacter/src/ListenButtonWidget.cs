@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using Cysharp.Threading.Tasks;
-using AdvancedTimer;
 using DG.Tweening;
 using TMPro;
 using Babybus.Evo.AssetToolkit;

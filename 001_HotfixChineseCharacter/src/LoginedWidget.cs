@@ -1,7 +1,6 @@
 using App.Main;
 using Babybus.Evo.Product;
 using Babybus.Uno;
-using ChineseCharacter;
 using Hotfix.ChineseCharacter.Main;
 using System;
 using TMPro;

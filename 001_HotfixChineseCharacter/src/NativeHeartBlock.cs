@@ -2,8 +2,6 @@ using System;
 using Babybus.Evo.Product;
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.Main;
-using Hotfix.ChineseCharacter.Main.EnumData;
-using Hotfix.ChineseCharacter.Main.Utility;
 using ILRuntime.Redstone;
 using UnityEngine;
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using System.Threading;
 using App.Main;
-using AppCore;
+using static Hotfix.AppCore;
 using Babybus.Uno;
 using UnityEngine;
 using XPI;

@@ -5,7 +5,6 @@ using App.Main;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Download;
-using Hotfix.ChineseCharacter.Game;
 using Hotfix.ChineseCharacter.Table;
 using Hotfix.Table;
 using UnityEngine;

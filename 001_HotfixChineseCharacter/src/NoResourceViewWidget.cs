@@ -7,7 +7,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using TMPro;
-using Babybus.Evo.GesturesFacades;
 using Cysharp.Threading.Tasks;
 
 namespace Hotfix.ChineseCharacter

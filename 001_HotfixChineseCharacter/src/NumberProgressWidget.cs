@@ -1,11 +1,9 @@
 using System.Collections;
 using App.Main;
-using Babybus.Evo.Light;
 using ILRuntime.Redstone;
 using UnityEngine;
 using TMPro;
 using DG.Tweening;
-using ILRuntime.Redstone.SkipIL;
 using Coro = ILRuntime.Redstone.Coro;
 
 namespace Hotfix.ChineseCharacter

@@ -1,4 +1,4 @@
-using AppCore;
+using static Hotfix.AppCore;
 using System;
 using System.Collections.Generic;
 

@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
 using App.Main;
-using TalmenixFramework;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Download;
 using Hotfix.ChineseCharacter.ParentCenter;
-using Hotfix.ChineseCharacter.ParentCenter.Part;
-using Hotfix.ChineseCharacter.Widget.Part;
 using PureMVC.Interfaces;
 using UnityEngine;
 using UnityEngine.UI;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Babybus.Evo.ScreenAdapter;
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.Download;
-using Hotfix.ChineseCharacter.Operation;
 using Hotfix.ChineseCharacter.ParentCenter;
 using PureMVC.Interfaces;
 using UnityEngine;

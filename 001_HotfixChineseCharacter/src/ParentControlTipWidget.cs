@@ -8,7 +8,6 @@ using Hotfix.ChineseCharacter.Table;
 using Hotfix.Table;
 using System;
 using TMPro;
-using Table.GrandpaLongDefine;
 using UnityEngine;
 using UnityEngine.UI;
 using static XPI.Scene;

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using UnityEngine;
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.CharacterLearning;
-using XPI.Asset;
 using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter

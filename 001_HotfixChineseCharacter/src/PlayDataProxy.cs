@@ -1,5 +1,5 @@
 using App.Main;
-using AppCore;
+using static Hotfix.AppCore;
 using Babybus.Uno;
 using UnityEngine;
 using XPI;

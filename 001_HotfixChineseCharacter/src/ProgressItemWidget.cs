@@ -1,7 +1,6 @@
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.UI;
 
 namespace Hotfix.ChineseCharacter
 {

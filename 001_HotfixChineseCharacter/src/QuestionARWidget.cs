@@ -3,7 +3,6 @@ using Babybus.Evo.Gestures;
 using Babybus.Evo.ScriptEngine;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using FluentUI.Base;
 using Hotfix.ChineseCharacter.Main;
 using Hotfix.ChineseCharacter.Table;
 using ILRuntime.Redstone;
@@ -16,7 +15,6 @@ using UnityEngine.UI;
 using XPI;
 using static XPI.Aud;
 using static XPI.Res;
-using XPI.UI;
 using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
 

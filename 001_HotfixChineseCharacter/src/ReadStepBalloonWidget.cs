@@ -8,8 +8,6 @@ namespace Hotfix.ChineseCharacter
     using DG.Tweening;
     using System.Collections.Generic;
     using Cysharp.Threading.Tasks;
-    using Hotfix.ChineseCharacter.CharacterLearning;
-    using Hotfix.ChineseCharacter.CharacterLearning.ReadStep;
     using ILRuntime.Redstone;
 
     /// <summary>

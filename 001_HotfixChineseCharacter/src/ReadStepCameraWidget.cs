@@ -1,34 +1,16 @@
-using App.Main.Audios;
-using App.Main.Events;
 using App.Main.Effects;
-using bb.res;
-using bb;
-using bb.studygame;
-using cfg.data;
-using cfg.common;
-using HKTool;
-using PK;
-using Sp;
 using System;
-using TaskUtil;
-using RSG;
 using UnityEngine;
 using UnityEngine.Playables;
 using UnityEngine.EventSystems;
-using ILRuntime.CLR.Utils;
 using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
-using XPI.App;
-using XPI.Cfg;
 using static XPI.Res;
 using System.Linq;
 using static XPI.Aud;
 using DG.Tweening;
-using TaskUtil.SimpleState;
 using UnityEngine.UI;
-using ILRuntime.Runtime;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.Attributes;
 using static ILRuntime.Redstone.ILRSCoroutine;
 namespace Hotfix.ChineseCharacter
 {

@@ -3,12 +3,10 @@ using System.Collections;
 using System.Collections.Generic;
 using App.Main;
 using App.Main.Effects;
-using TalmeNix;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.CharacterLearning;
 using Hotfix.ChineseCharacter.CharacterLearning.ReadStep;
-using Hotfix.Disk;
 using ILRuntime.Redstone;
 using UnityEngine;
 

@@ -2,8 +2,7 @@
 
 namespace Hotfix.ChineseCharacter
 {
-	using DG.Tweening; using System; using XPI = TalmeNix.XPI.XPI; using ParseUtil = XPI.Str.ParseUtil; using Launcher = App.Main.Launcher; using TMPro; using UI = XPI.UI; using EnumUtil = XPI.Util.EnumUtil; using BF = XPI.BF; using Debug = UnityEngine.Debug; using DebugUtil = XPI.Log.DebugUtil; using DebugSetting = XPI.Log.DebugSetting; using Log = XPI.Log.Log; using Data = XPI.Data.Data; using Kv = XPI.Data.Kv; using Event = XPI.EB.Event; using Color = UnityEngine.Color; using Vector3 = UnityEngine.Vector3; using Coro = ILRuntime.Redstone.Coro;
-	using AppCore = Main.AppCore;
+	using DG.Tweening; using System; using TMPro; using Debug = UnityEngine.Debug; using DebugUtil = XPI.Log.DebugUtil; using DebugSetting = XPI.Log.DebugSetting; using Log = XPI.Log.Log; using Color = UnityEngine.Color; using Vector3 = UnityEngine.Vector3; using Coro = ILRuntime.Redstone.Coro;
 	using UnityEngine;
 	using System.Collections;
 	using System.Collections.Generic;

@@ -4,16 +4,12 @@ using System.Linq;
 using App.Main;
 using ArabicSupport;
 using Babybus.Evo;
-using BaseScript.Mvc.Core;
 using Cysharp.Threading.Tasks;
-using Hotfix.AnswerProject;
 using Hotfix.ChineseCharacter.CharacterLearning;
 using Hotfix.ChineseCharacter.CharacterLearning.ReadStep;
-using Hotfix.ChineseCharacter.ConnectedCourse;
 using Hotfix.ChineseCharacter.Table;
 using Hotfix.Table;
 using UnityEngine;
-using XPI.Net;
 using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter

@@ -3,7 +3,6 @@ using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 using App.Main;
-using App.Main.RedStoneAdapter;
 using ArabicSupport;
 using Babybus.Evo.Caching;
 using Cysharp.Threading.Tasks;

@@ -9,7 +9,6 @@ using Hotfix.ChineseCharacter.Table;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using static XPI.Res;
-using XPI.Utils;
 
 namespace Hotfix.ChineseCharacter
 {

@@ -1,13 +1,10 @@
 using Cysharp.Threading.Tasks;
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.Table;
-using Hotfix.Interface;
 using UnityEngine;
 using Cysharp.Threading.Tasks;
 using XPI;
-using XPI.Message;
 using static XPI.Res;
-using SelectResourceType = Hotfix.ChineseCharacter.Proxy.AssetUtilityProxy.SelectResourceType;
 
 namespace Hotfix.ChineseCharacter
 {

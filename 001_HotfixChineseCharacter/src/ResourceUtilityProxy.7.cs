@@ -1,14 +1,10 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using Babybus.GameWork;
-using Babybus.Log.MagicScript;
 using Cysharp.Threading.Tasks;
 using DecalPainting;
-using ChineseCharacter.Scripts.Config;
 using Hotfix.ChineseCharacter;
 using Hotfix.ChineseCharacter.Data;
-using Hotfix.ChineseCharacter.Event;
 using Hotfix.ChineseCharacter.Table;
 using RenderHeads.Media.AVProVideo;
 using UnityEngine;

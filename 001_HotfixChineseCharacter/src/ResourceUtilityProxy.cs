@@ -2,14 +2,9 @@ using Babybus.CodingTools;
 using Babybus.Evo.Caching;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using ExcelParse.Unit;
 using Hotfix.ChineseCharacter.Data;
-using Hotfix.ChineseCharacter.Languages;
 using Hotfix.ChineseCharacter.Table;
-using Hotfix.ChineseCharacter.Utils;
-using Hotfix.ErrorSolve;
 using Hotfix.Table;
-using Hotfix.Utils;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -20,7 +15,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using UnityEngine;
 using XPI;
-using XPI.Audio;
 using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter

@@ -1,9 +1,6 @@
-using Evo.UI.Data;
 using App.Main;
-using ChineseCharacter.Data;
 using Cysharp.Threading.Tasks;
 using static XPI.Res;
-using Hotfix.Main;
 using System;
 using Babybus.Evo.Product;
 using Babybus.Uno;

@@ -1,7 +1,5 @@
 using App.Main;
-using ChineseCharacter.Data;
 using Cysharp.Threading.Tasks;
-using Hotfix.Main;
 using System;
 using System.IO;
 using System.Text.RegularExpressions;

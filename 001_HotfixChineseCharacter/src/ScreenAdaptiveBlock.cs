@@ -8,9 +8,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using XPI;
-using Event = Babybus.Evo.SubAppSys.Event;
-using BlockMediator = Babybus.Evo.SubAppSys.BlockMediator;
-using AudioMixerProxy = Babybus.Evo.SubAppSys.AudioMixerProxy;
 
 namespace Hotfix.ChineseCharacter
 {

@@ -1,11 +1,10 @@
-using pb;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using System.Text.RegularExpressions;
 using XPI;
-using AppCore;
+using static Hotfix.AppCore;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Table;
 using Hotfix.ChineseCharacter.CharacterLearning;

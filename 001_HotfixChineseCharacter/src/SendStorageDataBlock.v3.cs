@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
 using Babybus.Uno;
-using BBLog;
-using BBUtils;
 using ILRuntime.Redstone;
 using PureMVC.Interfaces;
 using UnityEngine;
-using WidgetSystem;
 using XPI;
 using Object = System.Object;
 

@@ -1,7 +1,6 @@
 using Babybus.Evo.RemoteControl;
 using PureMVC.Interfaces;
 using PureMVC.Patterns.Proxy;
-using UnityEngine.SocialPlatforms;
 
 namespace Hotfix.ChineseCharacter
 {

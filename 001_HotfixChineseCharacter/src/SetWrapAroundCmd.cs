@@ -1,4 +1,3 @@
-using ILRuntime.Redstone.Core;
 
 using Babybus.Evo.RemoteControl;
 
@@ -8,7 +7,6 @@ using UnityEngine.UI;
 
 using DG.Tweening;
 
-using Babybus.Evo.Animancer;
 
 using IL = Hotfix.ChineseCharacter;
 

@@ -1,5 +1,4 @@
 using App.Main;
-using Babybus.Evo.Base;
 using UnityEngine;
 using TMPro;
 

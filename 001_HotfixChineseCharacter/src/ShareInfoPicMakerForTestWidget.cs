@@ -1,4 +1,3 @@
-using Babybus.Evo.Base;
 using UnityEngine;
 using TMPro;
 using App.Main;

@@ -1,5 +1,4 @@
 using App.Main;
-using Babybus.Evo.Light;
 using UnityEngine;
 using TMPro;
 

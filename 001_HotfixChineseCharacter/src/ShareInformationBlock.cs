@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using App.Main;
-using App.Task;
 using Babybus.Evo.Product;
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.Download;
@@ -10,7 +9,6 @@ using Babybus.Uno;
 using PureMVC.Interfaces;
 using UnityEngine;
 using XPI;
-using XPI.Common;
 using Debug = XPI;
 
 namespace Hotfix.ChineseCharacter

@@ -1,6 +1,5 @@
 using App.Main.TinyModule.Video;
 using Babybus.Uno;
-using BillingMode.Scripts.Model.Xml.Data;
 using Cysharp.Threading.Tasks;
 using UnityEngine.UI;
 using UnityEngine;

@@ -1,5 +1,5 @@
 using Cysharp.Threading.Tasks;
-using Hotfix.AppCore;
+using static Hotfix.AppCore;
 using XPI;
 
 #pragma warning disable 1998

@@ -1,6 +1,6 @@
 using System;
 using Cysharp.Threading.Tasks;
-using Hotfix.AppCore;
+using static Hotfix.AppCore;
 using Hotfix.ChineseCharacter.Main;
 using Hotfix.ChineseCharacter.StoryMap;
 

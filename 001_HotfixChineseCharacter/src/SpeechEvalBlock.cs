@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using Babybus.Evo.Product;
 using Babybus.Uno;
 using Cysharp.Threading.Tasks;
-using PureMVC.Base;
 using PureMVC.Interfaces;
 using PureMVC.Patterns.Facade;
 using UnityEngine;
-using Common;
 
 namespace Hotfix.ChineseCharacter
 { 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using App.Main;
-using Babybus.Evo.SPCTools;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.Animations;

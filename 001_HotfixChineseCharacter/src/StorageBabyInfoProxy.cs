@@ -1,5 +1,4 @@
 using App.Main;
-using App.Main.Resource.Remote;
 using DG.Tweening;
 using Hotfix.ChineseCharacter;
 using UnityEngine;

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using AppCore;
+using static Hotfix.AppCore;
 
-using BabybusHelper;
-using Hotfix.ChineseCharacter.SimpleUtility;
 using Hotfix.Table;
 using UnityEngine;
 using XPI;

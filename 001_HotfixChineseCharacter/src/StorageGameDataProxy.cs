@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Babybus.Uno;
 using UnityEngine;
-using XPI.utils;
 
 namespace Hotfix.ChineseCharacter
 {

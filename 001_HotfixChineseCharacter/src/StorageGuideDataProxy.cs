@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Hotfix.ChineseCharacter.Framework;
 using Babybus.Uno;
 
 namespace Hotfix.ChineseCharacter

@@ -1,5 +1,4 @@
 using App.Main;
-using Hotfix.ChineseCharacter.Animation;
 using Hotfix.ChineseCharacter.StoryMap;
 using UnityEngine;
 using XPI;

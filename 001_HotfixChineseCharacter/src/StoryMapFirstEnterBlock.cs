@@ -3,7 +3,7 @@ using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.StoryMap;
 using Hotfix.ChineseCharacter.Download;
 using UnityEngine;
-using AppCore;
+using static Hotfix.AppCore;
 
 namespace Hotfix.ChineseCharacter
 {

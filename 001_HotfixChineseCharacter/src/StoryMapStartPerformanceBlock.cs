@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-using AppCore;
-using Audio;
+using static Hotfix.AppCore;
+using static Hotfix.Audio;
 using Hotfix.ChineseCharacter.Download;
 using Hotfix.ChineseCharacter.StoryMap;
 using UnityEngine;

@@ -5,7 +5,6 @@ using XPI;
 using UnityEngine;
 using App.Main;
 using System.Linq;
-using Hotfix.Data;
 
 namespace Hotfix.ChineseCharacter
 {

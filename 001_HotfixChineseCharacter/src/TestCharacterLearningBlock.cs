@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Hotfix.ChineseCharacter.Download;
 using PureMVC.Interfaces;
-using ProjectID = Hotfix.ChineseCharacter.Download.ProjectID;
 
 namespace Hotfix.ChineseCharacter
 {

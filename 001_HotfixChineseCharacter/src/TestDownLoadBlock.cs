@@ -11,7 +11,6 @@ using Babybus.Evo.SubAppSys;
 using Babybus.Evo.SubAppSys.SuperDownload;
 using DG.Tweening;
 using PureMVC.Interfaces;
-using Table.GrandpaLongDefine;
 using Entry = XPI.Cheat.Entry;
 
 namespace Hotfix.ChineseCharacter

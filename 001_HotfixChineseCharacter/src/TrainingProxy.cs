@@ -1,4 +1,4 @@
-using AppCore;
+using static Hotfix.AppCore;
 using System.Collections.Generic;
 using System.Linq;
 using XPI;

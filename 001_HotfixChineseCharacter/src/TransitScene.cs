@@ -1,4 +1,3 @@
-using Redstone.Task;
 using XPI;
 using static XPI.Scene;
 

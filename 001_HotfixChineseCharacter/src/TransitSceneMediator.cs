@@ -1,14 +1,5 @@
 using Cysharp.Threading.Tasks;
-using Hotfix.ChineseCharacter.CharacterLearning.Common;
-using Hotfix.ChineseCharacter.CharacterLearning.Common.ArCardCommon;
-using Hotfix.ChineseCharacter.CharacterLearning.Common.ArCardCommon.Group1;
-using Hotfix.ChineseCharacter.CharacterLearning.Common.ArCardCommon.Group3;
-using Hotfix.ChineseCharacter.CharacterLearning.Common.ArCardCommon.Group5;
 using Hotfix.ChineseCharacter.CharacterLearning.LearnStep;
-using Hotfix.ChineseCharacter.CharacterLearning.Main;
-using Hotfix.ChineseCharacter.CharacterLearning.Main.Blocks;
-using Hotfix.ChineseCharacter.CharacterLearning.PreTrainStep;
-using Hotfix.ChineseCharacter.CharacterLearning.SummarizingStep;
 using ILRuntime.Redstone;
 using PureMVC.Interfaces;
 using System;

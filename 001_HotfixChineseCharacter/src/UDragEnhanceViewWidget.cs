@@ -1,4 +1,3 @@
-using BabyBus.Unity.UI.Widget;
 using UnityEngine;
 using UnityEngine.EventSystems;
 

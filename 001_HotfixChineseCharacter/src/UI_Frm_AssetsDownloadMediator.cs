@@ -4,7 +4,7 @@ using Hotfix.ChineseCharacter.Download;
 using Hotfix.ChineseCharacter.Main;
 using UnityEngine;
 using UnityEngine.UI;
-using AppCore;
+using static Hotfix.AppCore;
 using System;
 using System.Collections.Generic;
 using App.Main;

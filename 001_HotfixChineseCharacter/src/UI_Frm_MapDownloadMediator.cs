@@ -5,7 +5,7 @@ using Hotfix.ChineseCharacter.Download;
 using Hotfix.ChineseCharacter.Main;
 using UnityEngine;
 using UnityEngine.UI;
-using AppCore;
+using static Hotfix.AppCore;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using App.Main;
-using AppCore;
-using ILRuntime.Runtime;
+using static Hotfix.AppCore;
 using PureMVC.Interfaces;
 using UnityEngine;
 using Cysharp.Threading.Tasks;
-using XPI.Def;
 using Hotfix.ChineseCharacter;
 
 namespace Hotfix.ChineseCharacter

@@ -1,16 +1,12 @@
 using System;
 using System.Collections.Generic;
 using App.Main;
-using AppCore;
+using static Hotfix.AppCore;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using ILRuntime.Runtime;
 using PureMVC.Interfaces;
 using UnityEngine;
-using XPI.Def;
-using XPI.Facade;
 using static XPI.Res;
-using XPI.UI;
 
 namespace Hotfix.ChineseCharacter
 {

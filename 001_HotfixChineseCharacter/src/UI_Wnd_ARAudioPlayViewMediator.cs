@@ -1,5 +1,5 @@
 using App.Main;
-using Audio;
+using static Hotfix.Audio;
 using Babybus.Evo.Caching;
 using Babybus.Evo.Gestures;
 using Babybus.Uno;
@@ -7,11 +7,7 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using DG.Tweening.Core.Easing;
 using Hotfix.ChineseCharacter.AgeReading;
-using Hotfix.ChineseCharacter.AgeReadingSys;
-using Hotfix.ChineseCharacter.HistoryPoetry;
 using Hotfix.ChineseCharacter.Main;
-using RemoteControl.Control;
-using SubAppSys;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Babybus.CodingTools;
-using BabybusEffectToolkit;
 using Babybus.Evo.Gestures;
 using PureMVC.Interfaces;
 using Cysharp.Threading.Tasks;

@@ -1,4 +1,3 @@
-using App.MVC;
 using PureMVC.Interfaces;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,12 +1,8 @@
-using ILRuntime.Runtime;
 using PureMVC.Interfaces;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using XPI.Def;
 using static XPI.Res;
-using XPI.UI;
-using XPI.UI.Def;
 
 namespace Hotfix.ChineseCharacter
 {

@@ -1,12 +1,11 @@
 using System;
 using System.Collections;
 using Cysharp.Threading.Tasks;
-using Logger;
 using DG.Tweening;
 using DG.Tweening.Core;
 using DG.Tweening.Plugins.Options;
 using ILRuntime.Redstone;
-using Audio;
+using static Hotfix.Audio;
 using Hotfix.ChineseCharacter.Download;
 using Hotfix.ChineseCharacter.StoryCombat;
 using Hotfix.ChineseCharacter.StoryMap;

@@ -4,7 +4,6 @@ using App.Main;
 using Babybus.Evo.RemoteControl;
 using Babybus.Evo.ScreenAdapter;
 using Babybus.Uno;
-using Hotfix.ChineseCharacter.Net;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;

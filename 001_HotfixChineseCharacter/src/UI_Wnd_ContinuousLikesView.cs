@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using ILRuntime.Runtime;
 using TMPro;
 
 namespace Hotfix.ChineseCharacter {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-using AppCore;
-using Audio;
+using static Hotfix.AppCore;
+using static Hotfix.Audio;
 using Hotfix.ChineseCharacter.Table;
 using Hotfix.ChineseCharacter.UnitTesting;
 using Hotfix.ChineseCharacter.UnitTesting.Args;

@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
 using TMPro;
-using DId;
 
 namespace Hotfix.ChineseCharacter
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using ILRuntime.Redstone;
-using support.network;
 using UnityEngine;
 using Time = UnityEngine.Time;
 

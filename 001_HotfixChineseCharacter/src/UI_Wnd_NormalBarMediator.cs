@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using cfg;
-using cfg.hallDatas;
 using DG.Tweening;
-using CodeMachine.Analyzers;
 using JetBrains.Annotations;
 using PureMVC.Interfaces;
 using TMPro;
@@ -11,7 +8,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using XPI;
 using static XPI.Res;
-using XPI.Safe;
 using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep;
 
 namespace Hotfix.ChineseCharacter

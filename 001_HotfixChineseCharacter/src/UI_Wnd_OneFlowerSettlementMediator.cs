@@ -3,7 +3,7 @@ using DG.Tweening;
 using PureMVC.Interfaces;
 using UnityEngine;
 using UnityEngine.UI;
-using Audio;
+using static Hotfix.Audio;
 using PureMVC.Patterns;
 
 namespace Hotfix.ChineseCharacter

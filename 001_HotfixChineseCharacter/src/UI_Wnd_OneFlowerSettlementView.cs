@@ -1,7 +1,6 @@
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Utils;
 
 namespace Hotfix.ChineseCharacter
 {

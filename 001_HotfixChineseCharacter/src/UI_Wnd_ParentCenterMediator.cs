@@ -5,7 +5,6 @@ using Babybus.Evo.RemoteControl;
 using Babybus.Uno;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Hotfix.ChineseCharacter.Band;
 using Hotfix.ChineseCharacter.Download;
 using Hotfix.ChineseCharacter.Main;
 using Hotfix.ChineseCharacter.WordTable;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.UI;
 
 namespace Hotfix.ChineseCharacter
 {

@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
-using bb;
 using Babybus.Evo.Gestures;
 using Babybus.Evo.ScreenAdapter;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Dyj;
-using ELUA;
 using UnityEngine;
 using UnityEngine.UI;
 #pragma warning disable

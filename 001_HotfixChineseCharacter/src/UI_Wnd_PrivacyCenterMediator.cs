@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 using static Hotfix.ChineseCharacter.Main;
-using AppCore = XPI.Core.AppCore;
 
 namespace Hotfix.ChineseCharacter
 {

@@ -1,4 +1,4 @@
-using AppCore;
+using static Hotfix.AppCore;
 using App.Main;
 using static XPI.Aud;
 using EscapeHandler = App.Main.EscapeHandler;

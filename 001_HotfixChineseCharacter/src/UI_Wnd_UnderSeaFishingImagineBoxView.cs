@@ -1,4 +1,3 @@
-using Cell;
 using Hotfix.ChineseCharacter.UnitTesting;
 using UnityEngine;
 

@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
 using App.Main;
-using AppCore;
+using static Hotfix.AppCore;
 using ArabicSupport;
 using Babybus.Evo.RemoteControl;
-using Babybus.Evo.RemoteControl.Control;
 using Babybus.Uno;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;

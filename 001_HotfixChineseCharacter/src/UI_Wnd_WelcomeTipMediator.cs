@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ChineseCharacter;
 
 namespace Hotfix.ChineseCharacter
 {

@@ -1,7 +1,5 @@
 using UnityEngine;
-using Cell;
 using UnityEngine.UI;
-using ChineseCharacter;
 
 namespace Hotfix.ChineseCharacter
 {

@@ -1,5 +1,3 @@
-using Babybus.CodingTools.ChineseCharacter;
-using Cell;
 using UnityEngine;
 using UnityEngine.UI;
 

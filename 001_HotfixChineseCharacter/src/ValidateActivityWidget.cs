@@ -2,7 +2,6 @@ using App.Main;
 using RenderHeads.Media.AVProVideo;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Hotfix.ChineseCharacter.Config;
 using UnityEngine;
 using Button = UnityEngine.UI.Button;
 using RawImage = UnityEngine.UI.RawImage;

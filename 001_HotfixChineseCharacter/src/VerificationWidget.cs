@@ -1,6 +1,5 @@
 using System;
 using App.Main;
-using Main;
 using XPI;
 
 namespace Hotfix.ChineseCharacter {

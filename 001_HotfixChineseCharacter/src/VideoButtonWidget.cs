@@ -4,7 +4,6 @@ using App.Main;
 using App.Main.TinyModule.Video;
 using RenderHeads.Media.AVProVideo;
 using Cysharp.Threading.Tasks;
-using Main;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;

@@ -6,7 +6,6 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using RenderHeads.Media.AVProVideo;
-using Sharjah.Service;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

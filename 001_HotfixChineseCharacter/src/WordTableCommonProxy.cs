@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using App.Main;
-using ILRuntime.Runtime;
 using UnityEngine;
 using XPI;
 using Random = UnityEngine.Random;

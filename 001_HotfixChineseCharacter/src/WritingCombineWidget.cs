@@ -10,7 +10,6 @@ using System.Linq;
 using UnityEngine;
 using XPI;
 using static XPI.Aud;
-using static XPI.XPI;
 
 namespace Hotfix.ChineseCharacter
 {

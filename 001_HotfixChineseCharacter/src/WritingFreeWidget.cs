@@ -2,16 +2,11 @@ using System.Collections;
 using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using ILRuntime.Runtime;
 using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using Hotfix.ChineseCharacter.Enum;
-using Hotfix.ChineseCharacter.Utils;
 using Hotfix.ChineseCharacter.Data;
-using ILRuntime.Runtime.Enviorment;
 using System;
-using XPI.Impl.Log;
 
 namespace Hotfix.ChineseCharacter
 {

@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Babybus.Evo.RemoteControl;
-using Hotfix.ChineseCharacter.Data.WordStroke;
-using Hotfix.ChineseCharacter.Datas;
+using static Hotfix.ChineseCharacter.Data.WordStroke;
 using ILRuntime.Redstone;
 using UnityEngine;
 using XPI;

@@ -5,7 +5,6 @@ using DG.Tweening.Plugins.Core.PathCore;
 using DG.Tweening.Plugins.Options;
 using ILRuntime.Redstone;
 using ILRuntime.Redstone.UGUIProxies;
-using Redstone;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -1,5 +1,4 @@
 using App.Main;
-using ILRuntime.Redstone.Core;
 using ILRuntime.Redstone.UGUIProxies;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using App.Main;
-using ILRuntime.Redstone.Core;
 using UnityEngine;
 using UnityEngine.Rendering;
 using Ray = UnityEngine.Ray;

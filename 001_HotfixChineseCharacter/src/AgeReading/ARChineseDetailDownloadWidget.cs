@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Download;
-using ILRuntime.Runtime;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

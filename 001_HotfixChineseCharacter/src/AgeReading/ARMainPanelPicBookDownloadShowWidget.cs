@@ -1,5 +1,4 @@
 using System;
-using Babybus.Evo.Art;
 using Babybus.Uno;
 using UnityEngine;
 

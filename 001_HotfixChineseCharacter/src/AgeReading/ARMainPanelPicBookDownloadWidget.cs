@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Babybus.Evo.Animancer;
-using Babybus.Evo.Art;
 using Babybus.Uno;
 using Cinemachine;
 using DG.Tweening;

@@ -1,5 +1,3 @@
-using Babybus.Evo.Animancer;
-using Babybus.Evo.Art;
 using Babybus.Uno;
 using UnityEngine;
 

@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using XPI;
 using App.Main;
-using static Hotfix.ChineseCharacter.AgeReading.AgeReadingConfigs;
 using Log = XPI.Log;
 
 namespace Hotfix.ChineseCharacter.AgeReading

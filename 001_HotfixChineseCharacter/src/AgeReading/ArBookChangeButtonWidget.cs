@@ -1,18 +1,9 @@
 using System;
 using Hotfix;
-using Hotfix.AgeReading;
-using Hotfix.BubbleWind;
-using Hotfix.ChineseCharacter.Common;
-using Hotfix.ChineseCharacter.Editor;
 using Hotfix.ChineseCharacter.Main;
-using Hotfix.IdiomPicture;
-using Hotfix.Mouse;
-using Main;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using ZodiacAncientPoem;
-using PuzzleStreet;
 
 namespace Hotfix.ChineseCharacter.AgeReading
 {

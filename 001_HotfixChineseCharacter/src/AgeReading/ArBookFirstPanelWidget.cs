@@ -1,9 +1,6 @@
 using Hotfix.ChineseCharacter.AgeReading;
-using Hotfix.ChineseCharacter.Common;
 using Hotfix.ChineseCharacter.Main;
 using UnityEngine;
-using PuzzleStreet;
-using Main;
 
 namespace Hotfix.ChineseCharacter.AgeReading
 {

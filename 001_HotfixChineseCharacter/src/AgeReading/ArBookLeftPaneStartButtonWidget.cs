@@ -1,18 +1,9 @@
 using System;
 using DG.Tweening;
 using Hotfix;
-using Hotfix.AgeReading;
-using Hotfix.BubbleWind;
-using Hotfix.ChineseCharacter.Common;
-using Hotfix.ChineseCharacter.Editor;
 using Hotfix.ChineseCharacter.Main;
-using Hotfix.IdiomPicture;
-using Hotfix.Mouse;
-using PuzzleStreet;
-using Span11_Chinese;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using ZodiacAncientPoem;
 
 namespace Hotfix.ChineseCharacter.AgeReading
 {

@@ -1,21 +1,12 @@
 using System;
 using Hotfix;
-using Hotfix.AgeReading;
-using Hotfix.BubbleWind;
-using Hotfix.ChineseCharacter.Common;
-using Hotfix.ChineseCharacter.Editor;
 using Hotfix.ChineseCharacter.Main;
-using Hotfix.IdiomPicture;
-using Hotfix.Mouse;
-using Main;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
 using DG.Tweening;
-using PuzzleStreet;
-using ZodiacAncientPoem;
 using Random = UnityEngine.Random;
 using Cysharp.Threading.Tasks;
 

@@ -2,21 +2,13 @@ using System;
 using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using Hotfix;
-using Hotfix.AgeReading;
-using Hotfix.BubbleWind;
-using Hotfix.ChineseCharacter.Common;
-using Hotfix.ChineseCharacter.Editor;
 using Hotfix.ChineseCharacter.Main;
-using Hotfix.IdiomPicture;
-using Hotfix.Mouse;
-using Main;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
 using DG.Tweening;
-using PuzzleStreet;
 using Random = UnityEngine.Random;
 
 namespace Hotfix.ChineseCharacter.AgeReading

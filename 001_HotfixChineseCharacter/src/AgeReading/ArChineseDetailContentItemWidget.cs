@@ -2,7 +2,6 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using static XPI.Res;
 using System;
-using MyProject;
 using UnityEngine;
 using UnityEngine.UI;
 

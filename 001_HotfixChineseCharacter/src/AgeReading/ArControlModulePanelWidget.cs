@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
 using XPI;
-using ILogger = XPI.ILogger;
 
 namespace Hotfix.ChineseCharacter.AgeReading
 {

@@ -4,7 +4,6 @@ using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter;
 using System;
 using System.Collections.Generic;
-using TaskUtil;
 using UnityEngine;
 using UnityEngine.UI;
 using XPI.Impl;

@@ -2,7 +2,6 @@ using Babybus.Evo.DrawMask;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix.ChineseCharacter;
-using TaskUtil;
 using UnityEngine;
 using UnityEngine.UI;
 using XPI.Impl;

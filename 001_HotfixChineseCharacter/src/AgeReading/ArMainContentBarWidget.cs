@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using App.Main;
-using AppCore;
+using static Hotfix.AppCore;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using TMPro;
@@ -9,7 +9,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using XPI;
-using XPI.Cocos;
 
 namespace Hotfix.ChineseCharacter.AgeReading
 {

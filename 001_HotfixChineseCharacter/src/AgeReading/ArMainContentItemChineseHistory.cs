@@ -1,12 +1,10 @@
 using System;
-using AppCore;
+using static Hotfix.AppCore;
 using Cysharp.Threading.Tasks;
-using SuperScrollView;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using XPI;
-using XPI.Cocos;
 
 namespace Hotfix.ChineseCharacter.AgeReading
 {

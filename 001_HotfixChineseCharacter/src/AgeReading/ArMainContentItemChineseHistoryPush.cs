@@ -1,5 +1,4 @@
 using System;
-using AutoEntityBind.XiaoMing;
 using Cysharp.Threading.Tasks;
 using XPI;
 using static XPI.Res;

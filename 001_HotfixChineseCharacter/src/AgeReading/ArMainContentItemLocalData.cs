@@ -1,4 +1,3 @@
-using AutoEntityBind.XiaoMing;
 using Cysharp.Threading.Tasks;
 using XPI;
 using static XPI.Res;

@@ -1,5 +1,4 @@
-using AppCore;
-using App.Unified;
+using static Hotfix.AppCore;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.EventSystems;

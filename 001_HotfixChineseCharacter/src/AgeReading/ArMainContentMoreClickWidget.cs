@@ -1,8 +1,6 @@
-using App.Unified;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using XPI.UIHelp;
 
 namespace Hotfix.ChineseCharacter.AgeReading
 {

@@ -1,7 +1,6 @@
 using ILRuntime.Redstone;
 using UnityEngine;
 using System;
-using App.Unified;
 using RenderHeads.Media.AVProVideo;
 using XPI.Sys;
 

@@ -1,9 +1,8 @@
 using System;
-using Audio;
+using static Hotfix.Audio;
 using Babybus.CodingTools;
 using Cysharp.Threading.Tasks;
 using Cysharp.Threading.Tasks.CompilerServices;
-using DataPi;
 using DG.Tweening;
 using RenderHeads.Media.AVProVideo;
 using TMPro;

@@ -1,9 +1,7 @@
-using Audio;
+using static Hotfix.Audio;
 using Babybus.CodingTools;
 using Cysharp.Threading.Tasks;
 using Cysharp.Threading.Tasks.CompilerServices;
-using DataPi;
-using DataPi.Cook;
 using UnityEngine;
 using UnityEngine.UI;
 using XPI;

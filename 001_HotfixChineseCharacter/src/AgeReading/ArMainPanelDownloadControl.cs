@@ -6,7 +6,6 @@ namespace Hotfix.ChineseCharacter.AgeReading
     using Cysharp.Threading.Tasks;
     using UnityEngine;
     using UnityEngine.UI;
-    using BBUI.List;
     using UnityEngine.EventSystems;
     using XPI;
 

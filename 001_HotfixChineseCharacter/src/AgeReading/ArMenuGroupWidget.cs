@@ -7,7 +7,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using XPI;
 using App.Main;
-using static Hotfix.ChineseCharacter.AgeReading.AgeReadingConfigs;
 using Random = UnityEngine.Random;
 using Log = XPI.Log;
 

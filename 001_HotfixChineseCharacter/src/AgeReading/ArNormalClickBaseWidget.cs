@@ -1,6 +1,5 @@
 using System;
 using App.Main;
-using App.Main.Handler;
 using DG.Tweening;
 using ILRuntime.Redstone.UGUIProxies;
 using UnityEngine;

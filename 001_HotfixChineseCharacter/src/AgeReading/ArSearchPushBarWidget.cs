@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
 using static Hotfix.ChineseCharacter.AgeReading.AgeReadingProxy;
-using static Hotfix.ChineseCharacter.AgeReading.ChineseCharacterUtility;
 
 namespace Hotfix.ChineseCharacter.AgeReading
 {

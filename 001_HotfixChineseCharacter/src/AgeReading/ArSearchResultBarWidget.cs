@@ -4,7 +4,6 @@ using Cysharp.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
 using static Hotfix.ChineseCharacter.AgeReading.AgeReadingProxy;
-using static Hotfix.ChineseCharacter.AgeReading.ChineseCharacterUtility;
 
 namespace Hotfix.ChineseCharacter.AgeReading
 {

@@ -1,7 +1,5 @@
-using BBC.MediaPlayer;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
-using static Hotfix.ChineseCharacter.AgeReading.ChineseCharacterUtility;
 using static Hotfix.ChineseCharacter.AgeReading.AgeReadingProxy;
 
 namespace Hotfix.ChineseCharacter.AgeReading

@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using XPI.Framework.SubApplication;
 using UnityEngine;
 using UnityEngine.UI;
 using static Hotfix.ChineseCharacter.AgeReading.AgeReadingProxy;
-using static Hotfix.ChineseCharacter.AgeReading.EventTrackingProxy;
 
 namespace Hotfix.ChineseCharacter.AgeReading
 {

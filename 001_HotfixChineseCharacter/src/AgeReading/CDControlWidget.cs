@@ -2,7 +2,6 @@ using System;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Main;
-using Hotfix.Main;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -4,7 +4,6 @@ using DG.Tweening;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using TaskUtil;
 using UnityEngine;
 using UnityEngine.UI;
 using XPI;
@@ -12,7 +11,6 @@ using XPI.Impl;
 using static DG.Tweening.DOTweenModuleUnityVersion;
 using Hotfix.ChineseCharacter.Download;
 using Babybus.Evo.DrawMask;
-using ILRuntime.Runtime;
 
 namespace Hotfix.ChineseCharacter.AgeReading
 {

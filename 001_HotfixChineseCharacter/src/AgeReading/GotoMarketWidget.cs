@@ -1,7 +1,6 @@
 using Babybus.Evo.DrawMask;
 using DG.Tweening;
 using Hotfix.ChineseCharacter;
-using TaskUtil;
 using UnityEngine;
 using UnityEngine.UI;
 using XPI;

@@ -5,11 +5,9 @@ using ILRuntime.Redstone;
 using UnityEngine;
 using DG.Tweening.Plugins.Options;
 using UnityEngine.UI;
-using Audio = XPI.Audio;
 using X = XPI;
 using TMPro;
 using App.Main;
-using Sound;
 namespace Hotfix.ChineseCharacter.AgeReading
 {
     /// <summary>

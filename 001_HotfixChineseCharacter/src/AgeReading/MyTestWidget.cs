@@ -4,7 +4,6 @@ using UnityEngine;
 using App.Main;
 using Cysharp.Threading.Tasks;
 using XPI;
-using XPI.UI.Gesture;
 using Log = XPI.Log;
 
 namespace Hotfix.ChineseCharacter.AgeReading

@@ -5,7 +5,7 @@ using App.Main;
 using Babybus.Evo.Gestures;
 using Babybus.Evo.Product;
 using ILRuntime.Redstone;
-using Audio;
+using static Hotfix.Audio;
 using Babybus.Uno;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Main;

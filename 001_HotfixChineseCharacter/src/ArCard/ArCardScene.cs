@@ -1,6 +1,5 @@
 using XPI;
 using static XPI.Scene;
-using XPI.Impl.Scene;
 using ILRuntime.Redstone;
 
 namespace Hotfix.ChineseCharacter.ArCard

@@ -2,7 +2,6 @@ using PureMVC.Interfaces;
 using System.Collections.Generic;
 using XPI;
 using static XPI.Scene;
-using XPI.UI;
 
 namespace Hotfix.ChineseCharacter.ArCard
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using XPI;
-using XPI.UI;
 
 namespace Hotfix.ChineseCharacter.ArCard
 {

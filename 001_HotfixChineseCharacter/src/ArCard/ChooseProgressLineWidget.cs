@@ -5,7 +5,7 @@ using App.Main;
 using static XPI.Res;
 using UnityEngine.UI;
 using Cysharp.Threading.Tasks;
-using Audio;
+using static Hotfix.Audio;
 
 namespace Hotfix.ChineseCharacter.ArCard
 {

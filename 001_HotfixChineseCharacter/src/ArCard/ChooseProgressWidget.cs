@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
-using Hotfix.ChineseCharacter.PPT2.Features.Proxy.Task;
 using UnityEngine;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;

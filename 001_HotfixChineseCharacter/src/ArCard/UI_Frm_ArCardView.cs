@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using XPI;
-using XPI.UI;
 
 namespace Hotfix.ChineseCharacter.ArCard
 {

@@ -1,7 +1,6 @@
 using PureMVC.Interfaces;
 using System.Collections.Generic;
 using XPI;
-using XPI.UI;
 using UnityEngine;
 using UnityEngine.EventSystems;
 

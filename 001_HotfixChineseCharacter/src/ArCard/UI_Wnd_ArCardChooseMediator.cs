@@ -12,15 +12,12 @@ using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;
 using Hotfix.ChineseCharacter.Main;
 using Hotfix.ChineseCharacter.StoryMap;
-using Hotfix.ChineseCharacter.Utility;
-using Hotfix.ChineseCharacter.Resources;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using XPI;
 using static XPI.Aud;
 using static XPI.Cheat;
-using XPI.Extensions;
 using static XPI.Res;
 using XPI.Sys;
 

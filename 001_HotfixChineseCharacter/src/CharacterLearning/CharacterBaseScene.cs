@@ -5,12 +5,9 @@ using Cinemachine;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;
-using TaskUtil;
 using UnityEngine;
 using XPI;
-using XPI.Asset;
 using static XPI.Scene;
-using static TaskUtil.UIUtil;
 namespace Hotfix.ChineseCharacter.CharacterLearning
 {
     /// <summary>

@@ -4,10 +4,8 @@ using Babybus.Evo.AssetToolkit;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;
 using PureMVC.Interfaces;
-using TaskUtil;
 using XPI;
 using UnityEngine;
-using static TaskUtil.Expends;
 using Object = UnityEngine.Object;
 using DG.Tweening;
 

@@ -5,7 +5,6 @@ using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using XPI;
 using static XPI.Res;
-using Profiling.BaseSystem;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning
 {

@@ -7,7 +7,6 @@ using Hotfix.ChineseCharacter.CharacterLearning.LearnStep;
 using Hotfix.ChineseCharacter.CharacterLearning.ReadStep;
 using Hotfix.ChineseCharacter.CharacterLearning.WriteStep;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.Scene;
 using UnityEngine;
 using UnityEngine.Playables;
 

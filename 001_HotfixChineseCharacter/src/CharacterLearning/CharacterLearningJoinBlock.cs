@@ -1,9 +1,7 @@
-using Hotfix.ChineseCharacter.DailyLesson;
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.Main;
 using Hotfix.ChineseCharacter.StoryMap;
 using PureMVC.Interfaces;
-using Hotfix.Xkb;
 using Babybus.Evo.RemoteControl;
 using UnityEngine;
 using System.Collections.Generic;

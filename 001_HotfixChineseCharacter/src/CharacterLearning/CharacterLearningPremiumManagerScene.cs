@@ -3,7 +3,6 @@ using Cysharp.Threading.Tasks;
 using UnityEngine;
 using XPI;
 using static XPI.Res;
-using XPI.Timeline;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using App.Main.UI.Modules.LearningModule;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix.Table;
@@ -8,8 +7,6 @@ using Hotfix.ChineseCharacter.Table;
 using Hotfix.ChineseCharacter.CharacterLearning.LearnStep;
 using UnityEngine;
 using UnityEngine.UI;
-using ScreenAdapter;
-using Hotfix.Util1;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning
 {

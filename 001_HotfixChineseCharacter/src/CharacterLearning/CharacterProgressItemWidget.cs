@@ -1,5 +1,4 @@
 using DG.Tweening;
-using HotUpdate;
 using UnityEngine;
 using UnityEngine.UI;
 using Image = UnityEngine.UI.Image;

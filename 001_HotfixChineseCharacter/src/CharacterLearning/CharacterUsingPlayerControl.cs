@@ -1,10 +1,9 @@
 using ILRuntime.Redstone;
 using System;
-using Unity.AI.Navigation;
 using UnityEngine;
 using UnityEngine.AI;
 using DG.Tweening;
-using Audio;
+using static Hotfix.Audio;
 using Animancer;
 using System.Linq;
 using Cysharp.Threading.Tasks;

@@ -1,6 +1,5 @@
 using Cysharp.Threading.Tasks;
 using TMPro;
-using XPI.Enums.Aud;
 using static XPI.Res;
 using UnityEngine;
 using UnityEngine.Rendering;
@@ -16,8 +15,6 @@ using static Hotfix.ChineseCharacter.ChineseCharacterUtility;
 using static XPI.Aud;
 using Hotfix.ChineseCharacter.Table;
 using Hotfix.Table;
-using TalmenixAgent.Framework.Kernel.Utility;
-using XPI.Enums;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning
 {

@@ -1,5 +1,4 @@
 using System;
-using Core.TableData;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Table;
@@ -7,7 +6,7 @@ using UnityEngine.AI;
 using UnityEngine;
 using App.Main;
 using App.Main.Effects;
-using Audio;
+using static Hotfix.Audio;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning
 {

@@ -1,4 +1,3 @@
-using Core.TableData;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Table;
@@ -6,7 +5,7 @@ using UnityEngine.AI;
 using UnityEngine;
 using App.Main;
 using App.Main.Effects;
-using Audio;
+using static Hotfix.Audio;
 using XPI;
 using System;
 

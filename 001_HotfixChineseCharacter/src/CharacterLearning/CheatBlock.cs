@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep;
 using Hotfix.ChineseCharacter.CharacterLearning.LearnStep;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.Scene.MonoModule;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using static XPI.Cheat;

@@ -1,7 +1,6 @@
 using Babybus;
 using UnityEngine;
 using Babybus.Evo.Gestures;
-using Builder;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning
 {

@@ -1,19 +1,14 @@
 using System.Collections;
 using System.Collections.Generic;
-using AppCore;
-using TheLornevoPlayer;
+using static Hotfix.AppCore;
 using Hotfix.ChineseCharacter.CharacterLearning;
 using Hotfix.ChineseCharacter.CharacterLearning.LearnStep;
-using Hotfix.ChineseCharacter.CharacterLearning.Utilities;
 using Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep;
-using Hotfix.ScenesTransition;
 using ILRuntime.Redstone;
 using PureMVC.Interfaces;
 using UnityEngine;
-using Audio;
+using static Hotfix.Audio;
 using UnityEngine.Timeline;
-using FrameworkDesign;
-using Utility;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning{
 /// <summary>

@@ -1,7 +1,6 @@
-using AppCore;
+using static Hotfix.AppCore;
 using PureMVC.Interfaces;
-using TheLornevoPlayer;
-using Audio;
+using static Hotfix.Audio;
 using Hotfix.ChineseCharacter.CharacterLearning;
 using Hotfix.ChineseCharacter.CharacterLearning.LearnStep;
 using Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep;

@@ -1,13 +1,9 @@
 using TMPro;
 using UnityEngine;
 using DG.Tweening;
-using Framework;
-using Audio;
-using BBFramework;
-using BBFramework.NetWork;
+using static Hotfix.Audio;
 using App.Main;
 using Cysharp.Threading.Tasks;
-using Tianjin;
 using XPI;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning

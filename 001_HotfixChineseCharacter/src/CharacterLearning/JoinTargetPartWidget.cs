@@ -1,10 +1,7 @@
 using System.Collections.Generic;
-using Animapp.Timeline.AnimationEvent;
-using Animapp.Timeline.AnimationEvents;
-using Audio;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using StoryMap;
 using UnityEngine;
 using UnityEngine.UI;
 using static XPI.Res;

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using HotUpdate;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning

@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Hotfix.ChineseCharacter.Activity;
 using PureMVC.Interfaces;
 using UnityEngine;
 using XPI;
-using XPI.Effect;
-using XPI.Extensions;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning
 {

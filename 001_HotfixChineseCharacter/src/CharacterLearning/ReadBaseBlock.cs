@@ -8,7 +8,6 @@ using Babybus.Evo.RemoteControl;
 using Babybus.Uno;
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.CharacterLearning.ReadStep;
-using Hotfix.ChineseCharacter.CharacterLearning.ReadStep.ReadStepAnimation;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;
 using PureMVC.Interfaces;

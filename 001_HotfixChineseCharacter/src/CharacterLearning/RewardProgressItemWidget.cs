@@ -1,4 +1,3 @@
-using HotUpdate;
 using UnityEngine;
 using UnityEngine.UI;
 using Image = UnityEngine.UI.Image;

@@ -1,16 +1,9 @@
-using cfg;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.CharacterLearning.WriteStep;
-using OwnLib.Extend;
 using UnityEngine;
-using ET;
 using Hotfix.ChineseCharacter.CharacterLearning.LearnStep;
-using Hotfix.ChineseCharacter.ShareModule.LearnGradeTable;
-using Hotfix.ChineseCharacter.WriteStep;
-using UniRx;
 using XPI;
-using XPI.Base.BaseProxy;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning
 {

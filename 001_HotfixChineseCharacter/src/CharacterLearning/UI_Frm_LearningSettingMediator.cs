@@ -1,7 +1,6 @@
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
 using DG.Tweening;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
@@ -10,7 +9,6 @@ using XPI;
 using static XPI.Res;
 using System.Collections.Generic;
 using Babybus.Uno;
-using Profiling.BaseSystem;
 using Object = System.Object;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning

@@ -1,15 +1,11 @@
 namespace Hotfix.ChineseCharacter.CharacterLearning
 {
     using UnityEngine;
-    using Hotfix.Class;
     using DG.Tweening;
     using UnityEngine.UI;
     using UnityEngine.EventSystems;
     using TMPro;
     using UnityEngine.Video;
-    using UnityEngine.AddressableAssets;
-    using Babybus.Core;
-    using Babybus.AssetToolkit;
 
     public class UI_Frm_LearningSettingView : WindowView
     {

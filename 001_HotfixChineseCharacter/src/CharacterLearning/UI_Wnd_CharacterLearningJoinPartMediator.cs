@@ -1,9 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
-using App.Art;
 using App.Main;
 using Cysharp.Threading.Tasks;
-using Cysharp.Threading.Tasks.Linq;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Table;
 using TMPro;

@@ -1,21 +1,14 @@
-using BBfounderLogicCore;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using FindObjectUtil;
 using TMPro;
-using DoTweenUtility;
-using ILRuntime.Runtime;
 using XPI;
 using DG.Tweening;
 using Animancer;
-using Animancer.Units;
 using App.Main;
-using Audio;
-using Art;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Tianjin;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning
 {

@@ -1,13 +1,10 @@
 using System;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using UI.Widget;
 using UnityEngine;
 using Sprite = UnityEngine.Sprite;
 using Random = UnityEngine.Random;
-using Babybus.Evo.Art;
 using Babybus.Evo.Gestures;
-using Hotfix.ChineseCharacter.Widgets;
 
 namespace Hotfix.ChineseCharacter.ConnectingCourses
 {

@@ -1,6 +1,5 @@
 using PureMVC.Patterns;
 using UnityEngine;
-using App.Core;
 
 namespace Hotfix.ChineseCharacter.ConnectingCourses
 {

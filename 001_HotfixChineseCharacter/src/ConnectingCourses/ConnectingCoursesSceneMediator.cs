@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Hotfix.ChineseCharacter.Common;
 using Hotfix.ChineseCharacter.Main;
 using ILRuntime.Redstone;
 using PureMVC.Interfaces;

@@ -1,10 +1,8 @@
 using ILRuntime.Redstone;
-using UnityEngine;using UI.Extensions;
-using MoleMole.ILRuntime.Mainification;
+using UnityEngine;
 using UnityEngine.UI;using System.Collections;
 using DG.Tweening;using DG.Tweening.Core;
 using DG.Tweening.Plugins.Options;
-using UIParticle = UI.Particles.UIParticle;
 
 namespace Hotfix.ChineseCharacter.ConnectingCourses
 {

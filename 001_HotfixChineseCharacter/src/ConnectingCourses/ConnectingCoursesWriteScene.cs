@@ -1,10 +1,5 @@
 using System.Collections.Generic;
 using ILRuntime.Redstone;
-using ADAPT;
-using ADAPT.Data;
-using App.Core;
-using App.Data;
-using App.Scene;
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.CharacterLearning;
 using Hotfix.ChineseCharacter.Main;

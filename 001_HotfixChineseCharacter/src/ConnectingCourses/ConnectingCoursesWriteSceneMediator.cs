@@ -1,13 +1,8 @@
-using App.Core;
 using ILRuntime.Redstone;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using System;
 using System.Collections.Generic;
-using ADAPT;
-using ADAPT.Data;
-using App.Data;
-using App.Scene;
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.CharacterLearning;
 using Hotfix.ChineseCharacter.Main;

@@ -1,7 +1,6 @@
 using PureMVC.Patterns;
 using UnityEngine;
 using Cysharp.Threading.Tasks;
-using App.Core;
 
 namespace Hotfix.ChineseCharacter.ConnectingCourses
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Threading;
-using App_Main;
-using Audio;
-using BBFramework.Asset;
+using static Hotfix.Audio;
 using Babybus.Uno;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
@@ -13,9 +11,7 @@ using UnityEngine.UI;
 using UnityEngine.Video;
 using XPI;
 using Color = UnityEngine.Color;
-using Component = ILRuntime.Redstone.SComponent.Component;
 using Random = UnityEngine.Random;
-using TaskUtil;
 using TMPro;
 
 namespace Hotfix.ChineseCharacter.ConnectingCourses

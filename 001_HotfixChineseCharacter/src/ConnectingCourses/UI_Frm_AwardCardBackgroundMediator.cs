@@ -1,6 +1,5 @@
 using PureMVC.Interfaces;
 using System.Collections.Generic;
-using UI.Extensions;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.ConnectingCourses

@@ -1,8 +1,6 @@
 using UnityEngine;
-using UI.Extensions;
-using UI.Dynamic;
 using UnityEngine.UI;
-using UI.Particles; using System.Collections.Generic; using UI.Extensions;
+using System.Collections.Generic; 
 namespace Hotfix.ChineseCharacter.ConnectingCourses
 {
     public class UI_Frm_AwardCardBackgroundView : WindowView

@@ -1,21 +1,16 @@
 using System;
 using System.Collections.Generic;
 using App.Main;
-using AppCore.Dr;
 using Babybus.Evo.RemoteControl;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.CharacterLearning;
-using Hotfix.ChineseCharacter.SchoolLife.Message;
 using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.Rendering.Universal;
 using UnityEngine.UI;
 using XPI;
 using static XPI.Aud;
-using XPI.Release;
 using static XPI.Res;
-using XPI.Task;
 
 namespace Hotfix.ChineseCharacter.ConnectingCourses
 {

@@ -1,7 +1,7 @@
 using Animancer;
 using App.Main;
-using AppCore;
-using Audio;
+using static Hotfix.AppCore;
+using static Hotfix.Audio;
 using Babybus.CodingTools;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;

@@ -1,12 +1,10 @@
 using Cinemachine;
 using Cysharp.Threading.Tasks;
-using Cysharp.Threading.Tasks.Linq;
 using DG.Tweening;
 using DG.Tweening.Core;
 using Hotfix.ChineseCharacter.ConnectingCourses;
 using UnityEngine;
 using XPI;
-using XPI.Audio;
 using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.ConnectingCourses

@@ -1,14 +1,10 @@
 using ILRuntime.Redstone;
 using Babybus.CodingTools;
-using Babybus.Evo.Esm;
 using UnityEngine;
-using Hotfix.CodingBase;
 using Coro = ILRuntime.Redstone.Coro;
-using Hotfix.GameCodingBase;
 using static XPI.Aud;
 using static XPI.Res;
 using DG.Tweening;
-using PictureBook = Hotfix.PictureBook;
 using Hotfix.ChineseCharacter.Main;
 using UnityEngine.UI;
 using System.Collections;

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using GameMain;
 using Hotfix.ChineseCharacter.Main;
 using Hotfix.Table;
 using UnityEngine;
@@ -12,7 +11,6 @@ using XPI;
 using static XPI.Cheat;
 using static XPI.Res;
 using Res = XPI.Res.Res;
-using Hotfix.ChineseCharacter.Activity;
 using Hotfix.ChineseCharacter.Table;
 using TMPro;
 #endregion

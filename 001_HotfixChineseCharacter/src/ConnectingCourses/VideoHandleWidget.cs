@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using Babybus.Evo.Gestures;
@@ -8,7 +8,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using TMPro;
 using Color = UnityEngine.Color;
-using Component = ILRuntime.Redstone.SComponent.Component;
 
 namespace Hotfix.ChineseCharacter.ConnectingCourses
 {

@@ -1,7 +1,5 @@
-using AppCore;
-using BBHotfix.AssetManage;
+using static Hotfix.AppCore;
 using Cysharp.Threading.Tasks;
-using Cysharp.Threading.Tasks.Triggers;
 using System;
 using System.Collections.Generic;
 using System.Linq;

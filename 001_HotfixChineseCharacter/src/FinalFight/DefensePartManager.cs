@@ -2,13 +2,11 @@ using System.Collections;
 using System.Collections.Generic;
 using ILRuntime.Redstone;
 using UnityEngine;
-using UnityEngine.Windows;
 using DG.Tweening;
-using tool;
 using static XPI.Res;
 using App.Main;
 using static ILRuntime.Redstone.ILRSCoroutine;
-using Audio;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 
 namespace Hotfix.ChineseCharacter.FinalFight

@@ -1,10 +1,9 @@
 using UnityEngine;
 using ILRuntime.Redstone;
 using DG.Tweening;
-using tool;
 using static XPI.Aud;
 using App.Main;
-using Audio;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 
 namespace Hotfix.ChineseCharacter.FinalFight

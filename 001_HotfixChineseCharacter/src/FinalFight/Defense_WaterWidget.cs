@@ -1,7 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
-using tool;
-using Audio;
+using static Hotfix.Audio;
 using ILRuntime.Redstone;
 using static XPI.Aud;
 using App.Main;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Hotfix.ChineseCharacter.ActivityRank;
 using PureMVC.Interfaces;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using Hotfix.ChineseCharacter.ActivityRank;
 using UnityEngine;
 using static XPI.Res;
 using Object = UnityEngine.Object;

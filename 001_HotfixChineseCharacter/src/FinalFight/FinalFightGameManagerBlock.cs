@@ -8,7 +8,6 @@ using Hotfix.ChineseCharacter.Main;
 using R = Hotfix.ChineseCharacter.R;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;
-using ILRuntime.Runtime;
 using UnityEngine;
 using XPI;
 using static XPI.Res;

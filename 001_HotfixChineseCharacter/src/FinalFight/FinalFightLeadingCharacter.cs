@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using DG.Tweening;
 using TMPro;
 using Hotfix;
-using TaskUtil;
 using Cysharp.Threading.Tasks;
 namespace Hotfix.ChineseCharacter.FinalFight
 {

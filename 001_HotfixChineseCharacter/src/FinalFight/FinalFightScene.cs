@@ -1,4 +1,3 @@
-using BB;
 using Hotfix.ChineseCharacter;
 using UnityEngine;
 using static XPI.Scene;

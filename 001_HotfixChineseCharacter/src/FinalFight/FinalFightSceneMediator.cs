@@ -7,7 +7,6 @@ using static XPI.Scene;
 using XPI.Sys;
 using ILRuntime.Redstone;
 using static XPI.Cheat;
-using static BB.FinalFightConst;
 
 namespace Hotfix.ChineseCharacter.FinalFight
 {

@@ -1,5 +1,3 @@
-using BB;
-using BB.Final;
 using Hotfix.ChineseCharacter;
 using ILRuntime.Redstone;
 using UnityEngine;

@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
 using App.Main;
-using Audio;
-using Core;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
 using Object = System.Object;

@@ -1,4 +1,3 @@
-using BB.Utility;
 using Babybus.Evo.Gestures;
 using Babybus.Evo.RemoteControl;
 using DG.Tweening;
@@ -10,7 +9,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using static BB.FinalFightConst;
 
 namespace Hotfix.ChineseCharacter.FinalFight
 {

@@ -1,11 +1,7 @@
 namespace Hotfix.ChineseCharacter.FinalFight
 {
-    using Babybus.Evo.Art;
-    using Babybus.Evo.ScriptEngine.Code;
-    using Babybus.Evo.ScriptEngine.Code.Extensions;
     using Cysharp.Threading.Tasks;
     using DG.Tweening;
-    using Hotfix.ChineseCharacter.ChineseCharacterBackpack.Character;
     using ILRuntime.Redstone;
     using System;
     using System.Collections;

@@ -1,6 +1,5 @@
 namespace Hotfix.ChineseCharacter.FinalFight
 {
-    using Babybus.Evo.ScriptEngine.Code.Extensions;
     using DG.Tweening;
     using ILRuntime.Redstone;
     using UnityEngine;

@@ -1,9 +1,8 @@
 using System.Collections.Generic;
-using AppCore;
+using static Hotfix.AppCore;
 using App.Main;
-using Sirenix.OdinInspector;
 using DG.Tweening;
-using Audio;
+using static Hotfix.Audio;
 using ArabicSupport;
 using Babybus.Evo.Caching;
 using Babybus.Evo.Product;

@@ -1,9 +1,8 @@
 using System;
 using DG.Tweening;
 using Hotfix;
-using AppCore;
+using static Hotfix.AppCore;
 using App.Main;
-using Sirenix.OdinInspector;
 using Babybus.Evo.Caching;
 using Babybus.Evo.Product;
 using Babybus.Evo.SubAppSys;

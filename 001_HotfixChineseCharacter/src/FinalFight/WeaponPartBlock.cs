@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using static XPI.Scene;
-using static BB.FinalFightConst;
 
 namespace Hotfix.ChineseCharacter.FinalFight
 {

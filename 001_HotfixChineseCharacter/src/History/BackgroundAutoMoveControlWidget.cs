@@ -1,8 +1,7 @@
-using AppCore;
+using static Hotfix.AppCore;
 using System;
 using DG.Tweening;
 using UnityEngine;
-using XPI.Timer;
 
 namespace Hotfix.ChineseCharacter.History
 {

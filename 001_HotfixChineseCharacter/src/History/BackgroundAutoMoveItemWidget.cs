@@ -1,7 +1,6 @@
-using AppCore;
+using static Hotfix.AppCore;
 using DG.Tweening;
 using UnityEngine;
-using XPI.Timer;
 
 namespace Hotfix.ChineseCharacter.History
 {

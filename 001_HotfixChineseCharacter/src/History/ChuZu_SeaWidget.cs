@@ -1,6 +1,5 @@
 using DG.Tweening;
 using UnityEngine;
-using XPExtentions;
 
 namespace Hotfix.ChineseCharacter.History {
     /// <summary>

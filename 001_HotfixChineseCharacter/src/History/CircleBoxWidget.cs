@@ -1,8 +1,7 @@
-using AppCore;
+using static Hotfix.AppCore;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
-using XPI.Timer;
 using XPI;
 using App.Main;
 

@@ -1,8 +1,7 @@
-using AppCore;
+using static Hotfix.AppCore;
 using ILRuntime.Redstone;
 using UnityEngine;
 using XPI;
-using XPI.Timer;
 
 namespace Hotfix.ChineseCharacter.History
 {

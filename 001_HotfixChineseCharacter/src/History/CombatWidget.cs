@@ -1,5 +1,5 @@
 using System;
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;

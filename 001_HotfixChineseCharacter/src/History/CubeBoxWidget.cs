@@ -1,7 +1,6 @@
-using AppCore;
+using static Hotfix.AppCore;
 using ILRuntime.Redstone;
 using UnityEngine;
-using XPI.Timer;
 using XPI;
 using App.Main;
 

@@ -1,6 +1,6 @@
 using System;
-using AppCore;
-using Audio;
+using static Hotfix.AppCore;
+using static Hotfix.Audio;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Table;
 using Hotfix.Table;

@@ -1,7 +1,6 @@
 using PureMVC.Interfaces;
 using XPI;
 using static XPI.Scene;
-using Hotfix.ChineseCharacter.GameCMVC;
 
 namespace Hotfix.ChineseCharacter.History
 {

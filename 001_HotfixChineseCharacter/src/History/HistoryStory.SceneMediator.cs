@@ -3,8 +3,6 @@ using PureMVC.Interfaces;
 using System;
 using System.Collections.Generic;
 using XPI;
-using XPI.UI;
-using Hotfix.ChineseCharacter.GameCMVC;
 using static XPI.Res;
 using UnityEngine;
 using Hotfix.ChineseCharacter.Misc;

@@ -2,7 +2,6 @@ using PureMVC.Core;
 using ILRuntime.Redstone;
 using UnityEngine;
 using XPI;
-using XPI.UI;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -1,9 +1,6 @@
 using PureMVC.Core;
 using XPI;
-using XPI.UI;
 using UnityEngine;
-using Hotfix.ChineseCharacter.Audio;
-using Hotfix.ChineseCharacter.GameCMVC;
 using UnityEngine.UI;
 using DG.Tweening;
 

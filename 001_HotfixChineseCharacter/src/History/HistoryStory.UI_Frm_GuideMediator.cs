@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Hotfix.ChineseCharacter.GameCMVC;
 using XPI;
 
 namespace Hotfix.ChineseCharacter.History

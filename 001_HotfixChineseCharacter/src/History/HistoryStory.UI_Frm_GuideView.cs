@@ -1,10 +1,7 @@
 using PureMVC.Core;
 using System;
 using XPI;
-using XPI.UI;
 using UnityEngine;
-using Hotfix.ChineseCharacter.Audio;
-using Hotfix.ChineseCharacter.GameCMVC;
 using Random = UnityEngine.Random;
 using Vector3 = UnityEngine.Vector3;
 

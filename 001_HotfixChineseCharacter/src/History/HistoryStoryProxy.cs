@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using App.Main;
-using CodingTools.UI;
 using Hotfix.ChineseCharacter.Table;
 using Hotfix.Table;
 using UnityEngine;

@@ -1,14 +1,11 @@
 using System;
 using System.Collections.Generic;
-using CodingTools.UI;
 using ILRuntime.Redstone;
 using PureMVC.Interfaces;
 using Babybus.Evo.AssetToolkit;
-using Babybus.Evo.AssetToolkit.Action;
 using Babybus.Evo.SubAppSys;
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.Misc;
-using ILRuntime.Runtime.Intepreter;
 using UnityEngine;
 using UnityEngine.Video;
 using XPI;

@@ -1,17 +1,13 @@
 using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
-using TaskUtil;
 using static XPI.Res;
 using DG.Tweening;
-using Common;
 using UnityEngine.UI;
-using Audio;
+using static Hotfix.Audio;
 using System;
-using Lib.AppCoreUtility;
 using DG.Tweening.Plugins.Core.PathCore;
 using DG.Tweening.Plugins.Options;
-using AppCore.Buttons;
 namespace Hotfix.ChineseCharacter.History
 {
     /// <summary>

@@ -2,7 +2,7 @@ using App.Main;
 using UnityEngine;
 using static XPI.Res;
 using Cysharp.Threading.Tasks;
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
 
 namespace Hotfix.ChineseCharacter.History

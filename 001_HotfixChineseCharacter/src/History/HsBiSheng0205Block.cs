@@ -1,7 +1,6 @@
 using System;
 using DG.Tweening;
 using Cysharp.Threading.Tasks;
-using Framework.Kit;
 using TMPro;
 using UnityEngine;
 using static XPI.Res;

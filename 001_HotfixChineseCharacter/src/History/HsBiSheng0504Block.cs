@@ -1,7 +1,6 @@
 using App.Main;
 using DG.Tweening;
 using UnityEngine;
-using XPI.Audio;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using App.Main;
-using Babybus.Evo.ScriptEngine.InlineMethods;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;

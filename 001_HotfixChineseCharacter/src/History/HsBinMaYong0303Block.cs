@@ -1,12 +1,11 @@
 using System;
 using System.Collections;
-using Audio;
-using AppCore;
+using static Hotfix.Audio;
+using static Hotfix.AppCore;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
-using XPI.Config;
 using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History

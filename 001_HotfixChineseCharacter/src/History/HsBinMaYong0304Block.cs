@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Audio;
+using static Hotfix.Audio;
 using UnityEngine;
-using XPI.Config;
 using static XPI.Res;
-using AppCore;
+using static Hotfix.AppCore;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;

@@ -1,5 +1,4 @@
-using AppCore;
-using cfg;
+using static Hotfix.AppCore;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;

@@ -1,8 +1,6 @@
 using App.Main;
 using DG.Tweening;
 using UnityEngine;
-using XPI.Audio;
-using AppCore = XPI.AppCore;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Hotfix.UIScripts;
 using ILRuntime.Redstone;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using System.Collections;
 using DG.Tweening;
-using Hotfix.UIScripts;
 using ILRuntime.Redstone;
 using UnityEngine;
 

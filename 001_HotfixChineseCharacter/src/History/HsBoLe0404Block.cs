@@ -1,16 +1,10 @@
 using System.Collections;
-using Logic.Core.State;
 using UnityEngine;
-using Framework;
 using System.Collections.Generic;
-using ObservableCollections;
 using DG.Tweening;
 using App.Main;
 using App;
 using ILRuntime.Redstone;
-using UnityEngine.Splines;
-using UnityEngine.Rendering.Universal;
-using Babybus.Evo.SentisYOLO;
 
 namespace Hotfix.ChineseCharacter.History
 {

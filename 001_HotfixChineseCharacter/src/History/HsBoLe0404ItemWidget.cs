@@ -1,14 +1,8 @@
-using Logic.Core.State;
 using UnityEngine;
-using Framework;
-using ObservableCollections;
 using DG.Tweening;
 using App.Main;
 using App;
 using ILRuntime.Redstone;
-using UnityEngine.Splines;
-using UnityEngine.Rendering.Universal;
-using Babybus.Evo.SentisYOLO;
 
 namespace Hotfix.ChineseCharacter.History
 {

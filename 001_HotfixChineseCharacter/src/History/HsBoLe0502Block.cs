@@ -1,16 +1,9 @@
-using Logic.Core.State;
 using UnityEngine;
-using Framework;
 using System;
-using ObservableCollections;
 using DG.Tweening;
 using App.Main;
 using App;
 using ILRuntime.Redstone;
-using UnityEngine.Splines;
-using UnityEngine.Rendering.Universal;
-using Babybus.Evo.SentisYOLO;
-using Logic.Core.ActivityFlow;
 using Cysharp.Threading.Tasks;
 
 namespace Hotfix.ChineseCharacter.History

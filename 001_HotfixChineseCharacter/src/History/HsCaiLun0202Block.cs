@@ -1,5 +1,4 @@
 using DG.Tweening;
-using ILRuntime.Runtime;
 using UnityEngine;
 using static XPI.Res;
 

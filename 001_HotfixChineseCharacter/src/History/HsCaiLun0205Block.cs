@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using Animancer;
 using App.Main;
-using AppCore;
-using Audio;
+using static Hotfix.AppCore;
+using static Hotfix.Audio;
 using DG.Tweening;
 using UnityEngine;
 using static XPI.Res;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using XPI;
-using XPI.View;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -1,7 +1,6 @@
 using System;
-using AppCore;
-using AppCore.Game.Block;
-using Audio;
+using static Hotfix.AppCore;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;

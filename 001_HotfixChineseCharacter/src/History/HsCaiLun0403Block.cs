@@ -1,7 +1,5 @@
 using System;
-using AppCore;
-using AppCore.Game.Block;
-using AppCore.Language;
+using static Hotfix.AppCore;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;

@@ -1,10 +1,7 @@
 using System;
-using Babybus.Evo.ScriptEngine.CoroutineManager;
 using DG.Tweening;
 using UnityEngine;
 using Cysharp.Threading.Tasks;
-using XPI.Audio;
-using XPI.Resource;
 using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History

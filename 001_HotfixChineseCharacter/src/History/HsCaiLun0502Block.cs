@@ -1,13 +1,10 @@
 using System;
 using System.Collections;
-using Babybus.Evo.ScriptEngine.CoroutineManager;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
 using Cysharp.Threading.Tasks;
-using XPI.Audio;
 using Random = UnityEngine.Random;
-using XPI.Resource;
 using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History

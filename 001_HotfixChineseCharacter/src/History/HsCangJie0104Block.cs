@@ -1,9 +1,8 @@
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
 using DG.Tweening.Core;
 using Hotfix;
 using Hotfix.ChineseCharacter.History;
-using Hotfix.GameCore.ConfigData;
 using UnityEngine;
 using XPI.Impl;
 

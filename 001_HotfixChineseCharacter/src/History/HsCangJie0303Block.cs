@@ -1,9 +1,9 @@
 using System;
 using XPI;
 using UnityEngine;
-using Audio;
+using static Hotfix.Audio;
 using App.Main;
-using AppCore;
+using static Hotfix.AppCore;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using static XPI.Res;

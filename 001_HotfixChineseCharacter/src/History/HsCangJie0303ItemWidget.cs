@@ -1,8 +1,7 @@
-using Audio;
-using Coffee.UIEffects;
+using static Hotfix.Audio;
 using UnityEngine;
 using App.Main;
-using AppCore;
+using static Hotfix.AppCore;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using static XPI.Res;

@@ -1,8 +1,8 @@
-using Audio;
+using static Hotfix.Audio;
 using XPI;
 using UnityEngine;
 using App.Main;
-using AppCore;
+using static Hotfix.AppCore;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 

@@ -1,5 +1,4 @@
 using App.Main;
-using App.Res;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;

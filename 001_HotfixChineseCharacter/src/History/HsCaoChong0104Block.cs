@@ -1,9 +1,8 @@
 using App.Main;
-using AppCore;
-using Audio;
+using static Hotfix.AppCore;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Logcat;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using App.Main;
-using App.Main.Hotfix;
 using Babybus.CodingTools;
 using Babybus.Evo.AssetToolkit;
 using DG.Tweening;

@@ -1,18 +1,13 @@
 using Cysharp.Threading.Tasks;
-using CodingTools;
 using static XPI.Res;
-using CC;
 using System;
-using XExcel;
-using AppCore;
+using static Hotfix.AppCore;
 using DG.Tweening;
 using UnityEngine;
 using App.Main;
 using UnityEngine.UI;
 using TMPro;
-using Audio;
-using Game.Activities.Extension;
-using Framework;
+using static Hotfix.Audio;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
-using AppCore;
-using Audio;
-using CC;
-using CodingTools;
+using static Hotfix.AppCore;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;
-using Utils;
 using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History

@@ -1,9 +1,8 @@
 using App.Main;
 using UnityEngine;
-using Hotfix.ChineseCharacter.Library;
 using DG.Tweening;
 using System.Collections.Generic;
-using AppCore;
+using static Hotfix.AppCore;
 using Cysharp.Threading.Tasks;
 using System;
 

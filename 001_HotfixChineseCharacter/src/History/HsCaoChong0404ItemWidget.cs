@@ -1,5 +1,4 @@
 using UnityEngine;
-using Hotfix.ChineseCharacter.Library;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -1,10 +1,9 @@
 using App.Main;
 using UnityEngine;
 using Cysharp.Threading.Tasks;
-using Hotfix.ChineseCharacter.DuoBaoTown;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using AppCore;
+using static Hotfix.AppCore;
 using System.Collections;
 
 namespace Hotfix.ChineseCharacter.History

@@ -1,5 +1,4 @@
-using AppCore;
-using AppCore.UI;
+using static Hotfix.AppCore;
 using App.Main;
 using DG.Tweening;
 using UnityEngine;

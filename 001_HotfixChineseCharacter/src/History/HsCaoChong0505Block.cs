@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using App.Main;
-using AppCore;
+using static Hotfix.AppCore;
 using DG.Tweening;
 using UnityEngine;
 

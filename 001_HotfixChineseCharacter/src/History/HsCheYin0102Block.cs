@@ -1,8 +1,7 @@
 using System;
 using System.Collections;
 using App.Main;
-using App.UI;
-using Audio;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;

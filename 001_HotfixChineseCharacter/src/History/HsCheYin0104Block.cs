@@ -1,13 +1,9 @@
-using AppCore.Audio;
-using Audio;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using DG.Tweening.Core;
 using DG.Tweening.Plugins.Options;
 using App.Main;
-using Hotfix._Hotfix;
-using HotUpdateScripts.HS.ChineseCharacter.History;
-using Hotfix.UIBase;
 using ILRuntime.Redstone;
 using System.Collections;
 using UnityEngine;

@@ -1,5 +1,3 @@
-using Hotfix.UIBase;
-using HotUpdateScripts.HS.ChineseCharacter.History;
 using UnityEngine;
 namespace Hotfix.ChineseCharacter.History
 {

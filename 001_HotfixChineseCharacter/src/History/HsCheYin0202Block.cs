@@ -1,11 +1,7 @@
 using Cysharp.Threading.Tasks;
-using Hotfix.UIBase;
 using System.Collections.Generic;
-using UnityEngine.U2D;
-using Hotfix._Hotfix;
 using DG.Tweening;
-using Audio;
-using HotUpdateScripts.HS.ChineseCharacter.History;
+using static Hotfix.Audio;
 using UnityEngine;
 namespace Hotfix.ChineseCharacter.History
 {

@@ -1,9 +1,7 @@
-using App.Service;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using System.Collections.Generic;
 using UnityEngine;
-using XPI.AppCore;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -1,5 +1,4 @@
 using App.Main;
-using ILRuntime.CLR.Method;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Video;

@@ -1,12 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using App.Main;
-using AppCore.UI;
-using Audio;
-using BBCore.Utils;
-using BBFramework.BBCore;
-using BBFramework.CYModule;
-using BBFramework.CYModule.UI;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;

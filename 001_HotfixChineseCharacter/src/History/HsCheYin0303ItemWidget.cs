@@ -1,7 +1,4 @@
 using App.Main;
-using BBFramework.BBCore.UiCore;
-using BBFramework.CYModule;
-using BBFramework.CYModule.UI;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;

@@ -1,8 +1,5 @@
 using App.Main;
-using Audio;
-using BBFramework.BBCore;
-using BBFramework.CYModule;
-using BBFramework.CYModule.UI;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;

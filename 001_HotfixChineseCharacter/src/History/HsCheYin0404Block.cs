@@ -1,6 +1,5 @@
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Foundation.Core;
 using UnityEngine;
 using static XPI.Res;
 

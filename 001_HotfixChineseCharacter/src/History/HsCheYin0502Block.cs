@@ -1,7 +1,6 @@
 using System;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Foundation.Core;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.History

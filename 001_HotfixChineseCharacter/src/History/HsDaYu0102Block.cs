@@ -2,7 +2,6 @@ using DG.Tweening;
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Hotfix.Sound;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -1,7 +1,5 @@
 using DG.Tweening;
 using UnityEngine;
-using ChuZu.Model;
-using Hotfix.Sound;
 using System.Collections.Generic;
 
 namespace Hotfix.ChineseCharacter.History

@@ -1,4 +1,3 @@
-using ChuZu.Model;
 using DG.Tweening;
 using UnityEngine;
 using System;

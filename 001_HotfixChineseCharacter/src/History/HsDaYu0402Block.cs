@@ -1,7 +1,5 @@
 using System;
-using BBDto;
 using DG.Tweening;
-using BBDto.Graph;
 using UnityEngine;
 using Cysharp.Threading.Tasks;
 using static XPI.Res;

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using BBDto;
 using DG.Tweening;
 using UnityEngine;
 using Cysharp.Threading.Tasks;

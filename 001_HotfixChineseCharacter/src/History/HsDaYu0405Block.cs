@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BBDto.Graph;
 using DG.Tweening;
 using UnityEngine;
 using Cysharp.Threading.Tasks;

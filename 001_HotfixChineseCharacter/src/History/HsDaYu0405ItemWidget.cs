@@ -1,8 +1,4 @@
-using BBDto;
 using DG.Tweening;
-using BBDto.Graph;
-using BBUI;
-using CFUtilPoolLib;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.History

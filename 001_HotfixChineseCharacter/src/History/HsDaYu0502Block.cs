@@ -1,12 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
-using AppCore;
-using BBFramework.Tasks;
+using static Hotfix.AppCore;
 using Cysharp.Threading.Tasks;
-using Data.ChineseCharacter;
-using DataManager;
 using DG.Tweening;
-using Hotfix.Data.ChineseCharacter.History;
 using ILRuntime.Redstone;
 using UnityEngine;
 using static XPI.Res;

@@ -3,7 +3,6 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using System;
 using UnityEngine;
-using XPI.Base;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -4,7 +4,6 @@ using DG.Tweening;
 using System;
 using TMPro;
 using UnityEngine;
-using XPI.Base;
 
 namespace Hotfix.ChineseCharacter.History
 {

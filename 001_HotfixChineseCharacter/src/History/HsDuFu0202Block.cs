@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System;
 using System.Collections;
 using UnityEngine;
-using XPI.Base;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -2,7 +2,6 @@ using App.Main;
 using DG.Tweening;
 using System.Collections.Generic;
 using UnityEngine;
-using AppCore.UI;
 
 namespace Hotfix.ChineseCharacter.History
 {

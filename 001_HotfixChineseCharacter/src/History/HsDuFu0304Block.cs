@@ -1,11 +1,7 @@
 using UnityEngine;
-using ILRuntime.CLR.Method;
-using ILRuntime.Runtime.Enviorment;
-using ILRuntime.Runtime.Intepreter;
 using App.Main;
 using DG.Tweening;
 using TMPro;
-using Sound = Audio.Sound;
 
 namespace Hotfix.ChineseCharacter.History
 {

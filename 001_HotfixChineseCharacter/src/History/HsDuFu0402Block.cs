@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using App.Main;
-using AppCore.UI;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;

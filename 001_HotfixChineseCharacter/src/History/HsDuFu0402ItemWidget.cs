@@ -1,5 +1,4 @@
 using App.Main;
-using AppCore.UI;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.History

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using App.Main;
-using AppCore.Audio;
 using DG.Tweening;
 using static XPI.Res;
 using UnityEngine;

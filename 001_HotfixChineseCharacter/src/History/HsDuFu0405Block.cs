@@ -1,5 +1,4 @@
 using UnityEngine;
-using AppCore.Audio;
 using App.Main;
 using DG.Tweening;
 using static XPI.Res;

@@ -7,7 +7,6 @@ using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
 using static XPI.Res;
-using XPI.Resource;
 
 namespace Hotfix.ChineseCharacter.History;
 /// <summary>杜甫的歌</summary>

@@ -6,7 +6,6 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;
 using static XPI.Res;
-using XPI.Resource;
 
 namespace Hotfix.ChineseCharacter.History;
 

@@ -1,6 +1,5 @@
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Hotfix.UI;
 using System.Collections.Generic;
 using UnityEngine;
 

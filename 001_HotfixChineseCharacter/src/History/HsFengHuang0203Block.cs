@@ -1,19 +1,14 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using App.Bases;
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
 using DG.Tweening.Core;
 using DG.Tweening.Plugins.Core.PathCore;
 using DG.Tweening.Plugins.Options;
-using Framework;
-using Hotfix.ChineseCharacter.Framework;
 using ILRuntime.Redstone;
-using ILRuntime.Runtime.Enviorment;
 using UnityEngine;
 using UnityEngine.UI;
-using Utility;
 using Random = UnityEngine.Random;
 
 namespace Hotfix.ChineseCharacter.History

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
 using static XPI.Aud;
-using AppCore = XPI.AppCore;
-using Audio = Babybus.Evo.Audio.Audio;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -4,7 +4,6 @@ using Object = UnityEngine.Object;
 using DG.Tweening;
 using XPI;
 using static XPI.Res;
-using Audio = Babybus.Evo.Audio.Audio;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -1,7 +1,6 @@
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Table;
-using PureMVC.Utilities;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,9 +8,7 @@ using UnityEngine;
 using static XPI.Aud;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;
-using Hotfix.ChineseCharacter.History.Show;
 using Hotfix.ChineseCharacter.Misc;
-using Hotfix.Cn.TwentyFourPoints;
 using PureMVC.Interfaces;
 namespace Hotfix.ChineseCharacter.History
 {

@@ -1,20 +1,12 @@
 namespace Hotfix.ChineseCharacter.History
 {
-    using AppCore;
-    using App.Framework;
     using App.Main;
-    using Core;
     using Cysharp.Threading.Tasks;
     using DG.Tweening;
     using DG.Tweening.Core;
     using ILRuntime.Redstone;
-    using Main.Const;
-    using UGF.FunctionOpen;
     using UnityEngine;
     using UnityEngine.UI;
-    using Foundation;
-    using App.Interceptor.Reporter;
-    using App.SubApp;
     using static XPI.Res;
     using static XPI.Aud;
     using static XPI.Aud.Audio;

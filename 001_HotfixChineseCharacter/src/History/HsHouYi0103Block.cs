@@ -2,21 +2,13 @@ using Cysharp.Threading.Tasks;
 using Sirenix.Utilities;
 using UnityEngine;
 using Random = UnityEngine.Random;
-using AppCore;
+using static Hotfix.AppCore;
 using Babybus.CodingTools;
 using DG.Tweening;
 using DG.Tweening.Core;
 using DG.Tweening.Plugins.Options;
-using Hotfix.Commom;
-using TaskUtil;
 using XPI;
-using XPI.Anim;
-using XPI.Anim.Extends;
 using static XPI.Aud;
-using XPI.Game;
-using XPI.Inf;
-using XPI.Post;
-using XPI.RecordInfo;
 
 namespace Hotfix.ChineseCharacter.History
 {

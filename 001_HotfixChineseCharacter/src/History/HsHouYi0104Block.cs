@@ -1,7 +1,6 @@
 namespace Hotfix.ChineseCharacter.History
 {
     using App.Main;
-    using Audio;
     using Cysharp.Threading.Tasks;
     using DG.Tweening;
     using XPI;

@@ -3,7 +3,6 @@ namespace Hotfix.ChineseCharacter.History
     using System;
     using System.Collections;
     using App.Main;
-    using Audio;
     using Cysharp.Threading.Tasks;
     using DG.Tweening;
     using XPI.Impl;

@@ -1,7 +1,6 @@
 namespace Hotfix.ChineseCharacter.History
 {
     using App.Main;
-    using Audio;
     using DG.Tweening;
     using UnityEngine;
 

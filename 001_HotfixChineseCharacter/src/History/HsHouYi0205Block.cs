@@ -3,13 +3,8 @@ namespace Hotfix.ChineseCharacter.History
     using System.Collections;
     using System.Collections.Generic;
     using App.Main;
-    using AppCore;
-    using Audio;
-    using Config;
     using DG.Tweening;
     using ILRuntime.Redstone;
-    using ILRuntime.Runtime.Intepreter.ValueTypes;
-    using JX;
     using UnityEngine;
     using Action = System.Action;
 

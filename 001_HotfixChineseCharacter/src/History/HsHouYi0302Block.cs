@@ -2,11 +2,7 @@ namespace Hotfix.ChineseCharacter.History
 {
     using System.Collections.Generic;
     using App.Main;
-    using Audio;
-    using Config;
     using DG.Tweening;
-    using ILRuntime.Runtime.Intepreter.ValueTypes;
-    using JX;
     using UnityEngine;
     using Action = System.Action;
 

@@ -1,10 +1,8 @@
 using System.Collections;
 using App.Main;
-using AppCore;
-using AppCore.Log;
+using static Hotfix.AppCore;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Hotfix.Game;
 using ILRuntime.Redstone;
 using UnityEngine;
 

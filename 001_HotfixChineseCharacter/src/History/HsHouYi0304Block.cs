@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using App.Main;
-using AppCore;
-using AppCore.UI;
+using static Hotfix.AppCore;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;

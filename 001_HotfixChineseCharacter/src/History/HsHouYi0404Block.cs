@@ -1,13 +1,9 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using AppCore;
-using AppCore.Collision;
-using AppCore.SubAppSys;
-using AppCore.UI;
+using static Hotfix.AppCore;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Framework.Extension;
 using ILRuntime.Redstone;
 using UnityEngine;
 

@@ -5,7 +5,6 @@ using App.Main;
 using ILRuntime.Redstone;
 using UnityEngine;
 using DG.Tweening;
-using XPI.UI;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -1,6 +1,4 @@
 using System;
-using App.Builtin.Core.Audio;
-using Babybus.EvoProduct.Code.Product.Base.Audio;
 using DG.Tweening;
 using UnityEngine;
 using Random = UnityEngine.Random;

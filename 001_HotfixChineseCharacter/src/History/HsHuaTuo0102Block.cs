@@ -1,6 +1,5 @@
 using App.Main;
-using App.RuleEngine;
-using Audio;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Misc;

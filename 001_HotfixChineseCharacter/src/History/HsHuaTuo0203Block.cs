@@ -1,20 +1,14 @@
 using System;
 using Cysharp.Threading.Tasks;
-using Cysharp.Threading.Tasks.Linq;
 
 using UnityEngine;
 using DG.Tweening;
 
 using XPI;
-using XPI.Anima;
-using XPI.Data;
-using XPI.Node;
 using static XPI.Res;
 
 using App.Main;
-using App.Data;
-using Audio;
-using Babybus.DrawMask;
+using static Hotfix.Audio;
 
 using Coro = ILRuntime.Redstone.Coro;
 namespace Hotfix.ChineseCharacter.History

@@ -1,7 +1,6 @@
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using DG.Tweening.Core;
-using Redstone;
 using UnityEngine;
 using static XPI.Res;
 

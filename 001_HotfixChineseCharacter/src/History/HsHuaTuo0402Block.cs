@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using App.Main;
-using AppCore.Audio;
-using AppCore.Xtore;
 using DG.Tweening; 
 using UnityEngine;
 using static XPI.Res;

@@ -1,5 +1,3 @@
-using AppCore.Audio;
-using AppCore.Xtore;
 using DG.Tweening;
 using UnityEngine;
 

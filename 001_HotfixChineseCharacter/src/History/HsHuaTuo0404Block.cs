@@ -1,6 +1,4 @@
 using System;
-using AppCore.Audio;
-using AppCore.Xtore;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;

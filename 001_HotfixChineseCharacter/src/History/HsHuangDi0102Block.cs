@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using App.Builtin.Core.Audio;
-using Babybus.EvoProduct.Code.Product.Base.Audio;
 using DG.Tweening;
 using UnityEngine;
 

@@ -1,17 +1,12 @@
 using App.Main;
-using BG.Logic;
-using BBCQ.Logic;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Hotfix.ChineseCharacter.Common;
 using ILRuntime.Redstone;
 using TMPro;
 using UnityEngine;
 using XPI.Aud.Player;
-using Gesture = Babybus.Evo.Gestures.Gesture;
 using Hotfix;
 using UnityEngine.Animations;
-using SRenderSettings = ILRuntime.Redstone.SRenderSettings;
 using Object = UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter.History

@@ -2,17 +2,12 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using App.Main;
-using BG.Logic;
-using BBCQ.Logic;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Hotfix.ChineseCharacter.Common;
 using ILRuntime.Redstone;
 using TMPro;
 using UnityEngine;
-using Gesture = Babybus.Evo.Gestures.Gesture;
 using Hotfix;
-using SRenderSettings = ILRuntime.Redstone.SRenderSettings;
 using Object = UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter.History

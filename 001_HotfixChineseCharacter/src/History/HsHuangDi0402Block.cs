@@ -3,7 +3,6 @@ namespace Hotfix.ChineseCharacter.History
     using App.Common;
     using Cysharp.Threading.Tasks;
     using DG.Tweening;
-    using Game;
     using static XPI.Res;
     using System.Collections.Generic;
     using UnityEngine;

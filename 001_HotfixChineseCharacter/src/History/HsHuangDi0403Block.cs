@@ -5,8 +5,6 @@ namespace Hotfix.ChineseCharacter.History
     using Cysharp.Threading.Tasks;
     using DG.Tweening;
     using ILRuntime.Redstone;
-    using Game;
-    using Audio;
     using UnityEngine;
     using DG.Tweening.Core;
     using DG.Tweening.Plugins.Options;

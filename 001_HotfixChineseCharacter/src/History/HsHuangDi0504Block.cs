@@ -1,5 +1,5 @@
-using AppCore;
-using Audio;
+using static Hotfix.AppCore;
+using static Hotfix.Audio;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Misc;
 using ILRuntime.Redstone;

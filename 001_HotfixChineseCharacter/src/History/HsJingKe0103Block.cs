@@ -1,10 +1,9 @@
 using System;
 using App.Main;
-using AppCore;
+using static Hotfix.AppCore;
 using Babybus.Evo.SubAppSys;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using ExcelToC;
 using UnityEngine;
 using Debug = UnityEngine.Debug;
 

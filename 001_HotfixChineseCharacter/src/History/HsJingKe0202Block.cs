@@ -1,11 +1,10 @@
 using System;
 using System.Collections;
 using App.Main;
-using AppCore;
+using static Hotfix.AppCore;
 using Babybus.Evo.SubAppSys;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using ExcelToC;
 using UnityEngine;
 using Debug = UnityEngine.Debug;
 

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using App.Main;
-using AppCore;
-using Audio;
+using static Hotfix.AppCore;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;

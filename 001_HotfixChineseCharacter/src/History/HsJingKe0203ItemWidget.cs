@@ -1,5 +1,5 @@
 using App.Main;
-using Audio;
+using static Hotfix.Audio;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.History

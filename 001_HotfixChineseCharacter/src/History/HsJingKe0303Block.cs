@@ -1,6 +1,6 @@
 using DG.Tweening;
 using UnityEngine;
-using Audio;
+using static Hotfix.Audio;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -1,6 +1,5 @@
 using System;
 using App.Main;
-using AppCore.Art;
 using DG.Tweening;
 using UnityEngine;
 using static XPI.Res;

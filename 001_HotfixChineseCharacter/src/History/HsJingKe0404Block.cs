@@ -2,10 +2,9 @@ using App.Main;
 using System.Collections;
 using ILRuntime.Redstone;
 using DG.Tweening;
-using Audio;
+using static Hotfix.Audio;
 using JetBrains.Annotations;
 using UnityEngine;
-using XPI.Msg;
 
 
 namespace Hotfix.ChineseCharacter.History

@@ -4,7 +4,6 @@ using App.Main;
 using Cysharp.Threading.Tasks;
 using ILRuntime.Redstone;
 using DG.Tweening;
-using XPI.Msg;
 using UnityEngine;
 
 

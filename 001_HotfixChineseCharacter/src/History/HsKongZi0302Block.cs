@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using App.Main;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Hotfix.Main.Tools;
 using UnityEngine;
 using XPI;
 using static XPI.Res;

@@ -1,17 +1,13 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using App.Component;
-using AppCore;
-using AppCore.Extensions;
+using static Hotfix.AppCore;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using Hotfix.Audio;
-using HsCharacterCore.Common;
+using static Hotfix.Audio;
 using UnityEngine;
 using static XPI.Res;
-using HotfixForReloadAssembly.HotFix.Common;
 
 namespace Hotfix.ChineseCharacter.History
 {

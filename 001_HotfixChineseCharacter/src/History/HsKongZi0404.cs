@@ -1,10 +1,8 @@
 using System;
-using AppCore;
-using AppCore.Extensions;
+using static Hotfix.AppCore;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Hotfix.Audio;
-using HotfixForReloadAssembly.HotFix.Common;
+using static Hotfix.Audio;
 using UnityEngine;
 using static XPI.Res;
 

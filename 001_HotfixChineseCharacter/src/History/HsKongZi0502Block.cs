@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
-using ILRuntime.Runtime;
 using ILRuntime.Redstone;
 using UnityEngine;
 using DG.Tweening;

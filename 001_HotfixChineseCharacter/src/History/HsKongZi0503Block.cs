@@ -1,7 +1,6 @@
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;
-using XPI.Utils;
 
 namespace Hotfix.ChineseCharacter.History
 {

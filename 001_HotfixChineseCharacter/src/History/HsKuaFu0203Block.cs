@@ -1,14 +1,10 @@
-using Babybus.Evo.SentisYOLO;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Hotfix.ChineseCharacter.Art;
 using ILRuntime.Redstone;
 using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using UnityEngine;
-using XPI.Audio;
-using XPI.CodingTools;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -1,16 +1,8 @@
 using System;
 using System.Collections.Generic;
-using AppCore;
-using App.DynamicAssets;
-using App.Main.Properties;
-using App.Voice;
-using App.Season;
+using static Hotfix.AppCore;
 using App.Main;
-using DynamicBone;
-using Framework;
 using XPI;
-using XPI.Coroutine;
-using ILRuntime.Runtime;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -1,7 +1,3 @@
-using App.Voice;
-using Framework;
-using XPI.Time;
-using ILRuntime.Runtime;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

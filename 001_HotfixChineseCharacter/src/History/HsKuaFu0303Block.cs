@@ -1,11 +1,9 @@
-using App.GameBase;
 using App.Main;
 using System.Collections.Generic;
 using DG.Tweening;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
 using ILRuntime.Redstone;
-using Debug = App.Main.Debug;
 namespace Hotfix.ChineseCharacter.History
 {
 

@@ -1,4 +1,3 @@
-using App.GameBase;
 using App.Main;
 using System.Collections.Generic;
 using DG.Tweening;

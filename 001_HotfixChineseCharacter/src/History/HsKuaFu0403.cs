@@ -1,8 +1,5 @@
 namespace Hotfix.ChineseCharacter.History
 {
-    using Audio;
-    using AppCore;
-    using App.Main.Task.Common.Game.HanZi;
     using DG.Tweening;
     using System.Collections;
     using static XPI.Res;

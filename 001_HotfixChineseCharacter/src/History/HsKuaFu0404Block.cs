@@ -1,7 +1,5 @@
 namespace Hotfix.ChineseCharacter.History
 {
-    using Audio;
-    using App.Main.Task.Common.Game.HanZi;
     using DG.Tweening;
     using UnityEngine;
 

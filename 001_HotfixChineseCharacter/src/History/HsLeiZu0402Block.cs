@@ -1,24 +1,16 @@
 using System.Collections.Generic;
-using TaskUtil;
-using Xpi.Audio;
 using DG.Tweening;
 using App.Main;
 using UnityEngine;
 using App.Common;
 using ILRuntime.Redstone;
 using UnityEngine.InputSystem;
-using XPI.Data;
-using XPI.PersistentStorage;
 using XPI;
-using XPI.Device;
-using XPI.SceneManagement;
-using TalmenixEffectToolkit;
 using Application = UnityEngine.Application;
 using int64 = System.Int64;
 using Vector3 = UnityEngine.Vector3;
 using Quaternion = UnityEngine.Quaternion;
 using Random = UnityEngine.Random;
-using IXPHardwareDeviceProvider = XPI.Device.IXPHardwareDeviceProvider;
 
 namespace Hotfix.ChineseCharacter.History
 {

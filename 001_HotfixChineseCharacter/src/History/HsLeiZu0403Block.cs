@@ -1,15 +1,11 @@
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using Xpi.Audio;
 using UnityEngine;
-using TaskUtil;
 using App.Common;
 using ILRuntime.Redstone;
 
-using XPI.SceneManagement;
 using App.Main;
-using XPI.Device;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -1,12 +1,8 @@
 using PureMVC.Patterns.Facade;
 using UnityEngine;
-using Cindy.Extend;
-using Babybus.BuiltInGame;
-using Babybus.MyGesture;
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.History;
 using Hotfix.ChineseCharacter.Misc;
-using Widget;
 using DG.Tweening;
 
 namespace Hotfix.ChineseCharacter.History

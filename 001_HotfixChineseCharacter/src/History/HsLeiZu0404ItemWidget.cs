@@ -1,8 +1,5 @@
 using PureMVC.Patterns.Facade;
 using UnityEngine;
-using Babybus.MyGesture;
-using DanielLochner.Assets.SimpleScrollSnap;
-using Cindy.Extend;
 using DG.Tweening;
 
 namespace Hotfix.ChineseCharacter.History

@@ -9,8 +9,6 @@ using DG.Tweening;
 using DG.Tweening.Core;
 using DG.Tweening.Plugins.Options;
 using GameObject = UnityEngine.GameObject;
-using ILRuntime.Runtime.Intepreter;
-using ILRuntime.Runtime.Stack;
 using RuntimeAnimatorController = UnityEngine.RuntimeAnimatorController;
 using Transform = UnityEngine.Transform;
 using Vector3 = UnityEngine.Vector3;

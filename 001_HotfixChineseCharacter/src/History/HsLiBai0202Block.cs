@@ -5,7 +5,6 @@ using UnityEngine.UI;
 using XPI;
 using DG.Tweening;
 using App.Main;
-using AppCore.Setting.Private.Clients;
 using Cysharp.Threading.Tasks;
 
 namespace Hotfix.ChineseCharacter.History

@@ -1,16 +1,13 @@
 using DG.Tweening;
 
 using UnityEngine;
-using App.Gameplay;
 using System.Collections;
 using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using ILRuntime.Redstone;
-using DecalPainting.Scripts;
-using Shiny.AppPack.Runtime.AppFlow;
 using static XPI.Res;
 using static UnityEngine.ParticleSystem;
-using Audio;
+using static Hotfix.Audio;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -1,4 +1,3 @@
-using App.Gameplay;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.History

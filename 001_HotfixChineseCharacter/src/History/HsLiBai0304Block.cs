@@ -1,12 +1,9 @@
-using App.Gameplay;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using DecalPainting.Scripts;
 using UnityEngine;
 using UnityEngine.UI;
 using System;
 using Object = UnityEngine.Object;
-using static App.Gameplay.HsGameBaseBlock;
 using static XPI.Res;
 using static UnityEngine.ParticleSystem;
 

@@ -3,8 +3,6 @@ using DG.Tweening;
 using UnityEngine;
 using TMPro;
 using Animancer;
-using App.HotfixAdapter;
-using App.ResEx;
 using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History

@@ -3,9 +3,7 @@ using Animancer;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;
-using App.HotfixAdapter;
-using App.ResEx;
-using Audio;
+using static Hotfix.Audio;
 using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History

@@ -1,11 +1,10 @@
 using System.Collections;
 using App.Main;
-using Audio;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using DG.Tweening.Plugins.Options;
 using ILRuntime.Redstone;
-using Res;
 using UnityEngine;
 using static XPI.Aud;
 

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using AppCore.UI;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Res;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.History

@@ -7,8 +7,7 @@ using DG.Tweening;
 using UnityEngine;
 using static XPI.Res;
 using ILRuntime.Redstone;
-using App.Main.ChineseCharacter;
-using Audio;
+using static Hotfix.Audio;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -1,9 +1,6 @@
 using System.Collections;
 using App.Main;
-using AppCore.Abstract;
-using AppCore.Attribute;
-using AppCore.Message;
-using Audio;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;

@@ -1,11 +1,7 @@
 using System.Collections.Generic;
 using App.Main;
-using AppCore;
-using AppCore.Abstract;
-using AppCore.Attribute;
-using AppCore.Message;
-using AppCore.UI;
-using Audio;
+using static Hotfix.AppCore;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using App.UnityGame;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;

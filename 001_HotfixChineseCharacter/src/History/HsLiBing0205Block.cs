@@ -1,10 +1,7 @@
-using App.UnityGame;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;
 using XPI;
-using AppCore = XPI.AppCore;
-using Audio = App.UnityGame.Audio;
 
 namespace Hotfix.ChineseCharacter.History
 {

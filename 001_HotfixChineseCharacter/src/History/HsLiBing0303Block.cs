@@ -1,4 +1,3 @@
-using App.UnityGame;
 using DG.Tweening;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,13 +1,9 @@
 using System;
 using System.Collections.Generic;
-using App.Core;
 using App.Main;
-using App.Main.BBFrame;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using UI.TaskUtil;
 using UnityEngine;
-using Logger = App.Core.Logger;
 using Object = UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter.History

@@ -1,12 +1,10 @@
 using Animancer;
 using App;
-using App.Gesti;
-using AppCore;
-using Audio;
+using static Hotfix.AppCore;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Misc;
-using Tool;
 using UnityEngine;
 using UnityEngine.UI;
 using static XPI.Res;

@@ -1,4 +1,3 @@
-using TalmenixFairy.Foundation.Logging;
 using System;
 using System.Collections.Generic;
 using ILRuntime.Redstone;

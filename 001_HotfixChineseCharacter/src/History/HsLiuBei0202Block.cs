@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using TalmenixFairy.Foundation.Logging;
 using DG.Tweening;
 using System;
 using Cysharp.Threading.Tasks;

@@ -1,7 +1,6 @@
-using AppCore;
-using AppCore.UI;
+using static Hotfix.AppCore;
 using App.Main;
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
 using UnityEngine;
 using Cysharp.Threading.Tasks;

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
-using AppCore;
+using static Hotfix.AppCore;
 using App.Main;
-using Audio;
+using static Hotfix.Audio;
 using ILRuntime.Redstone;
 using UnityEngine;
 using Cysharp.Threading.Tasks;

@@ -5,7 +5,7 @@ using UnityEngine;
 using XPI;
 using DG.Tweening;
 using TMPro;
-using Audio;
+using static Hotfix.Audio;
 namespace Hotfix.ChineseCharacter.History
 {
     

@@ -2,7 +2,7 @@ using System;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
 using XPI;
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
 using TMPro;
 

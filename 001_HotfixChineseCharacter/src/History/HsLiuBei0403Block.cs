@@ -1,7 +1,6 @@
 namespace Hotfix.ChineseCharacter.History
 {
     using App.Main;
-    using AppCore;
     using Babybus.Evo.AssetToolkit;
     using Cysharp.Threading.Tasks;
     using DG.Tweening;

@@ -7,10 +7,7 @@ using Cysharp.Threading.Tasks.CompilerServices;
 using DG.Tweening;
 using Hotfix;
 using ILRuntime.Redstone;
-using ILRuntime.Runtime.Intepreter;
-using ILRuntime.Runtime.Stack;
 using UnityEngine;
-using XPI.Babybus.Animation;
 using static XPI.Res;
 using Object = UnityEngine.Object;
 

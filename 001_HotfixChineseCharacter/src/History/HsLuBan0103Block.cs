@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
 using App.Main;
-using ChineseIdiom.chichuan0101_115;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;

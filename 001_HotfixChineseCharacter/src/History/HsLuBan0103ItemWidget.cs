@@ -1,8 +1,6 @@
 using App.Main;
-using ChineseIdiom.chichuan0101_115;
 using DG.Tweening;
 using UnityEngine;
-using XPI.Effect.Handles;
 
 namespace Hotfix.ChineseCharacter.History
 {

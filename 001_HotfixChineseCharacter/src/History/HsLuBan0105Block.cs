@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using ILRuntime.Redstone;
 using DG.Tweening;
 using UnityEngine;
-using AppCore.UI;
 using App.Main;
 
 namespace Hotfix.ChineseCharacter.History

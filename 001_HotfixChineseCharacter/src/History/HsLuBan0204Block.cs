@@ -1,11 +1,10 @@
 using System;
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
 using Cysharp.Threading.Tasks; // UniTask
 using UnityEngine;
 using XPI;
 using static XPI.Res;
-using GameConfig.ChineseCharacter.History;
 using App.Main;
 
 namespace Hotfix.ChineseCharacter.History

@@ -1,11 +1,10 @@
 using System;
 using System.Collections.Generic;
-using Audio;
+using static Hotfix.Audio;
 using UnityEngine;
 using DG.Tweening;
 using Cysharp.Threading.Tasks; // UniTask
 using XPI;
-using GameConfig.ChineseCharacter.History;
 using App.Main;
 using UnityEngine.UI;
 

@@ -1,18 +1,14 @@
 using System;
 using System.Collections.Generic;
 using App.Main;
-using Cedar.Devices;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Hotfix.ChineseCharacter.ChineseCharacterManager;
-using TaskUtil;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Random = UnityEngine.Random;
 using Vector3 = UnityEngine.Vector3;
 using Debug = UnityEngine.Debug;
-using Hotfix.ChineseCharacter.MeiTuGame.Scripts;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -1,17 +1,13 @@
 using System;
 using System.Collections.Generic;
-using Cedar.Devices;
 using DG.Tweening;
 using Cysharp.Threading.Tasks;
-using Hotfix.ChineseCharacter.ChineseCharacterManager;
-using TaskUtil;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Random = UnityEngine.Random;
 using Vector3 = UnityEngine.Vector3;
 using Debug = UnityEngine.Debug;
-using Hotfix.ChineseCharacter.MeiTuGame.Scripts;
 
 namespace Hotfix.ChineseCharacter.History
 {

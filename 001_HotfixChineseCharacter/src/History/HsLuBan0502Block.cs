@@ -5,11 +5,9 @@ using DG.Tweening;
 using App.Main;
 using Coro = ILRuntime.Redstone.Coro;
 using Cysharp.Threading.Tasks;
-using LitJson;
-using Slash.Unity.DataBind.Core.Data;
 using XPI;
 using static XPI.Res;
-using AppCore;
+using static Hotfix.AppCore;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.History

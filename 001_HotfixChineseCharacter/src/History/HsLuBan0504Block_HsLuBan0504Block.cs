@@ -6,9 +6,6 @@ namespace Hotfix.ChineseCharacter.History
     using DG.Tweening;
     using Cysharp.Threading.Tasks;
     using App.Main;
-    using AppCore;
-    using XPI.Visual;
-    using Audio;
     using static XPI.Res;
 
     /// <summary>

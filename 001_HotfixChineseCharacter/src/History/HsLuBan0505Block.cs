@@ -4,8 +4,6 @@ namespace Hotfix.ChineseCharacter.History
     using UnityEngine;
     using DG.Tweening;
     using Cysharp.Threading.Tasks;
-    using AppCore;
-    using Audio;
 
     /// <summary>
     /// 鲁班释字

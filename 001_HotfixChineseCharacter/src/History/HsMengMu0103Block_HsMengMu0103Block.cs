@@ -2,7 +2,6 @@ namespace Hotfix.ChineseCharacter.History
 {
     using System.Collections.Generic;
     using System;
-    using AppCore;
     using App.Main;
     using UnityEngine;
     using DG.Tweening;

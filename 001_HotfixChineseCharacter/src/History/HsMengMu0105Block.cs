@@ -4,7 +4,7 @@ using DG.Tweening;
 using System;
 using System.Collections;
 using UnityEngine;
-using Audio;
+using static Hotfix.Audio;
 using ILRuntime.Redstone;
 
 namespace Hotfix.ChineseCharacter.History

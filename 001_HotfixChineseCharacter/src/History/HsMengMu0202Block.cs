@@ -3,7 +3,7 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using System;
 using UnityEngine;
-using Audio;
+using static Hotfix.Audio;
 using System.Collections.Generic;
 namespace Hotfix.ChineseCharacter.History
 {

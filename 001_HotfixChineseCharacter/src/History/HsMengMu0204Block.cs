@@ -1,4 +1,4 @@
-using Audio;
+using static Hotfix.Audio;
 using static XPI.Aud;
 using DG.Tweening;
 using UnityEngine;

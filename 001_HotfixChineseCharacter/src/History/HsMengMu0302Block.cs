@@ -4,9 +4,7 @@ using App.Main;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;
-using Audio = App.Main.Audio;
 using Random = UnityEngine.Random;
-using Res = App.Main.Res;
 
 namespace Hotfix.ChineseCharacter.History
 {

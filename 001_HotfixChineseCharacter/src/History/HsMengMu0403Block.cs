@@ -5,7 +5,6 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
-using XPI.Cor;
 using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History

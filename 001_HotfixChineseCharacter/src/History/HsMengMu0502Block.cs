@@ -5,8 +5,6 @@ namespace Hotfix.ChineseCharacter.History
     using XPI;
     using DG.Tweening;
     using static UnityEngine.Object;
-    using Audio;
-    using App.Common.Service;
     using App.Main;
     using Cysharp.Threading.Tasks;
     using ILRuntime.Redstone;

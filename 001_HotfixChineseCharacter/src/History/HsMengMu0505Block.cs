@@ -1,7 +1,6 @@
 using System;
-using App.Block;
 using App.Main;
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using App.Block;
 using DG.Tweening;
 using UnityEngine;
 

@@ -3,7 +3,6 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
-using XPI.Entity;
 
 namespace Hotfix.ChineseCharacter.History
 {

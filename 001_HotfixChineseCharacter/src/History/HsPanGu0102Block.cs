@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using App;
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;

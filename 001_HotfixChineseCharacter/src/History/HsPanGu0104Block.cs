@@ -1,8 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using App;
-using AppCore.UI;
-using Audio;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;

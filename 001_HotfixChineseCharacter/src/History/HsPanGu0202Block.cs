@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using App.Main;
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
 using static XPI.Res;
 using UnityEngine;

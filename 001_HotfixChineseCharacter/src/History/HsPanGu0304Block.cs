@@ -2,7 +2,6 @@ namespace Hotfix.ChineseCharacter.History
 {
     using AppCore.Res;
     using DG.Tweening;
-    using Hotfix.ChineseCharacter.Misc;
     using System.Collections.Generic;
     using UnityEngine;
     using UnityEngine.UI;

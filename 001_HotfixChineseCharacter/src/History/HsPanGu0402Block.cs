@@ -1,11 +1,8 @@
 namespace Hotfix.ChineseCharacter.History
 {
     using App.Main;
-    using AppCore;
     using AppCore.Res;
-    using Audio;
     using DG.Tweening;
-    using Hotfix.ChineseCharacter.Misc;
     using System.Collections.Generic;
     using UnityEngine;
 

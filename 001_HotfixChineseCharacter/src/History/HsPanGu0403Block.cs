@@ -2,9 +2,7 @@ namespace Hotfix.ChineseCharacter.History
 {
     using App.Main;
     using AppCore.Res;
-    using Audio;
     using DG.Tweening;
-    using Hotfix.ChineseCharacter.Misc;
     using System.Collections.Generic;
     using UnityEngine;
 

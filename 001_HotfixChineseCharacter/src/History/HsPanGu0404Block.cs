@@ -1,7 +1,6 @@
 namespace Hotfix.ChineseCharacter.History
 {
     using DG.Tweening;
-    using Hotfix.ChineseCharacter.Misc;
     using UnityEngine;
 
     /// <summary>

@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine.Events;
-using ILRuntime.Runtime;
 using ILRuntime.Redstone;
 using Cysharp.Threading.Tasks;
 

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using ILRuntime.Runtime;
 using Cysharp.Threading.Tasks;
 
 namespace Hotfix.ChineseCharacter.History

@@ -1,5 +1,5 @@
 using System.Collections;
-using AppCore;
+using static Hotfix.AppCore;
 using Cinemachine;
 using DG.Tweening;
 using ILRuntime.Redstone;

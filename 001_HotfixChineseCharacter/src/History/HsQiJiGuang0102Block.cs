@@ -1,13 +1,10 @@
 using App.Main;
-using ChineseCharacter.History.HSQiJiGuang;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix;
-using Puzzle;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using static UnityEngine.EventSystems.EventTrigger;
-using FrameWork.UI;
 
 namespace Hotfix.ChineseCharacter.History
 {

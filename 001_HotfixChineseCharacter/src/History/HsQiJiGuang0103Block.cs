@@ -1,8 +1,6 @@
 using App.Main;
-using ChineseCharacter.History.HSQiJiGuang;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Puzzle;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.History

@@ -1,7 +1,5 @@
-using Logic;
 using UnityEngine;
 using App.Main;
-using App.Scene;
 using DG.Tweening;
 using Cysharp.Threading.Tasks;
 

@@ -1,9 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Logic;
 using App.Main;
-using App.Scene;
 using DG.Tweening;
 using Cysharp.Threading.Tasks;
 using ILRuntime.Redstone;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using App.Main;
-using AppCore.UI.Context;
 using DG.Tweening;
 using UnityEngine;
 using static XPI.Res;

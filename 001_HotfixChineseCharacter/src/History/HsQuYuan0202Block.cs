@@ -1,7 +1,6 @@
 namespace Hotfix.ChineseCharacter.History
 {
     using System.Collections.Generic;
-    using Babybus.GameAssets;
     using Cysharp.Threading.Tasks;
     using DG.Tweening;
     using UnityEngine;

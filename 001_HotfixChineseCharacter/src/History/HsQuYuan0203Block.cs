@@ -1,6 +1,5 @@
 namespace Hotfix.ChineseCharacter.History
 {
-    using Babybus.GameAssets;
     using Cysharp.Threading.Tasks;
     using DG.Tweening;
     using UnityEngine;

@@ -3,7 +3,7 @@ using UnityEngine;
 using XPI.Impl;
 using DG.Tweening;
 using App.Main;
-using Audio;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.Misc;
 

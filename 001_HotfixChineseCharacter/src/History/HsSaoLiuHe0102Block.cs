@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using App.Main;
-using Babybus.Evo.Cockpit;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;

@@ -1,8 +1,6 @@
 using ILRuntime.Redstone;
 using UnityEngine;
 using DG.Tweening;
-using Hotfix.Common.Challenge.Model.Data;
-using DarkTonic.MasterAudio;
 using TMPro;
 using Cysharp.Threading.Tasks;
 

@@ -5,7 +5,6 @@ using Animator = UnityEngine.Animator;
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter;
 using ILRuntime.Redstone;
-using TaskUtil;
 namespace Hotfix.ChineseCharacter.History
 {
     /// <summary>

@@ -1,14 +1,10 @@
 using System.Collections.Generic;
-using ADFramework;
 using Animator = UnityEngine.Animator;
 using AnimatorOverrideController = UnityEngine.AnimatorOverrideController;
-using ICoroutineHandler = TaskUtil.ICoroutineHandler;
 using Animation = UnityEngine.Animation;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Door.ChineseCharacter;
 using Hotfix.ChineseCharacter;
-using Hotfix.Common;
 using UnityEngine;
 
 using App.Main;

@@ -1,9 +1,7 @@
 using App.Main;
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
-using Hotfix.Engine.App;
 using UnityEngine;
-using SceneOverride = XPI.SceneOverride;
 
 namespace Hotfix.ChineseCharacter.History
 {

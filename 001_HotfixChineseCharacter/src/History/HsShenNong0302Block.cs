@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
 using App.Main;
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
-using Hotfix.Engine.App;
 using UnityEngine;
 using static XPI.Res;
 using Object = UnityEngine.Object;
-using SceneOverride = XPI.SceneOverride;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -1,6 +1,3 @@
-using AppCore.Avatar.Paint;
-using AppCore.EffectV2;
-using AppCore.SE.Factory;
 using App.Main;
 using DG.Tweening;
 using ILRuntime.Redstone;
@@ -8,7 +5,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
-using AppCore.History;
 namespace Hotfix.ChineseCharacter.History
 {
     /// <summary>

@@ -1,6 +1,4 @@
-using AppCore;
-using AppCore.EffectV2;
-using AppCore.Extension;
+using static Hotfix.AppCore;
 using App.Main;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;

@@ -3,8 +3,7 @@ using UnityEngine;
 using DG.Tweening;
 using App.Main;
 using static XPI.Res;
-using TaskUtil;
-using Audio;
+using static Hotfix.Audio;
 using System;
 
 namespace Hotfix.ChineseCharacter.History

@@ -1,8 +1,7 @@
 using UnityEngine;
 using DG.Tweening;
 using System.Collections;
-using TaskUtil;
-using Audio;
+using static Hotfix.Audio;
 using App.Main;
 using System.Collections.Generic;
 using Cysharp.Threading.Tasks;

@@ -1,8 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using App.Main;
-using App.Main.Modules;
-using AppCore;
+using static Hotfix.AppCore;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;

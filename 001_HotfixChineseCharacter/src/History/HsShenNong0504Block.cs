@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using App.Main;
-using App.Main.VO;
 using Babybus.Evo.AssetToolkit;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;

@@ -1,5 +1,4 @@
 using App.Main;
-using App.Main.VO;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;

@@ -5,7 +5,7 @@
   using ILRuntime.Redstone;
   using UnityEngine;
   using static XPI.Res;
-  using Audio;
+  using static Hotfix.Audio;
   using App.Main;
   
   namespace Hotfix.ChineseCharacter.History

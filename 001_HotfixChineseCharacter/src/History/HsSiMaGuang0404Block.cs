@@ -1,5 +1,5 @@
 using System.Collections;
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;

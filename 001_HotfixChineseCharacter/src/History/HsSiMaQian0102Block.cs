@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using App.Audio;
 using App.Main;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using App.Audio;
 using App.Main;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;

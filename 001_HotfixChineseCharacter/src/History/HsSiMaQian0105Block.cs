@@ -5,8 +5,7 @@ using Object = UnityEngine.Object;
 using static XPI.Res;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Audio;
-using AppCore = App.Main.AppCore;
+using static Hotfix.Audio;
 using Random = UnityEngine.Random;
 
 namespace Hotfix.ChineseCharacter.History

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using static XPI.Res;
 using Object = UnityEngine.Object;
-using AppCore = App.Main.AppCore;
 
 namespace Hotfix.ChineseCharacter.History
 {

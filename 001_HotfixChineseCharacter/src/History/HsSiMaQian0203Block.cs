@@ -1,13 +1,9 @@
-using Audio;
-using AVProVideo;
+using static Hotfix.Audio;
 using DG.Tweening;
-using Coro;
 using UnityEngine;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using ILRuntime.CLR.Utils;
 using UnityEngine.UI;
-using CommonUnit;
 using DecalPainting;
 
 using System.Collections.Generic;

@@ -2,8 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using Cysharp.Threading.Tasks;
-using Audio;
-using Coro;
+using static Hotfix.Audio;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -1,4 +1,4 @@
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.Events;
@@ -7,7 +7,6 @@ using UnityEngine.Video;
 
 
 using UnityEngine;
-using ILRuntime.CLR.Utils;
 using ILRuntime.Redstone;
 using DG.Tweening;
 using UnityEngine.UI;

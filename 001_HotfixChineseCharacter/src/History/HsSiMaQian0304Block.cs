@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using App.Main;
-using AppCore.UI;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using Main.Scripts.Game;
 using UnityEngine;
 using static XPI.Res;
 

@@ -1,8 +1,6 @@
 using App.Main;
 using DG.Tweening;
-using Main.Scripts.Game;
 using UnityEngine;
-using XPI.Audio;
 
 namespace Hotfix.ChineseCharacter.History
 {

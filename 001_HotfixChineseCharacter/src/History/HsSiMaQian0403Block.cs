@@ -1,7 +1,6 @@
 using App.Main;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using Main.Scripts.Game;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.History

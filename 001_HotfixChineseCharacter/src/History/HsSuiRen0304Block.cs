@@ -1,5 +1,5 @@
 using App.Main;
-using AppCore;
+using static Hotfix.AppCore;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Misc;
 using Cysharp.Threading.Tasks;

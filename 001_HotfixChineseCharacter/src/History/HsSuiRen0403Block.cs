@@ -1,8 +1,7 @@
 using System.Collections;
 using App.Main;
-using AppCore;
+using static Hotfix.AppCore;
 using DG.Tweening;
-using Effect;
 using Hotfix.ChineseCharacter.Misc;
 using UnityEngine;
 using Coro = ILRuntime.Redstone.Coro;

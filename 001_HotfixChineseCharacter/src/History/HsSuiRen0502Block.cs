@@ -4,7 +4,6 @@ using System.Collections;
 using DG.Tweening;
 using System;
 using Cysharp.Threading.Tasks;
-using ILRuntime.Runtime;
 using App.Main;
 using ILRuntime.Redstone;
 using UnityEngine.Networking;

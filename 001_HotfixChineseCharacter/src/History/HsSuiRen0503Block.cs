@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using ILRuntime.Runtime;
 using UnityEngine;
 using App.Main;
 using DG.Tweening;

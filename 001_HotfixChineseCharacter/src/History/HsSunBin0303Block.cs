@@ -1,7 +1,5 @@
-using ILRuntime.Redstone.Framework;
 using static XPI.Res;
 using Cysharp.Threading.Tasks;
-using XPI.Timer;
 using DG.Tweening;
 using App.Main;
 using System;

@@ -1,12 +1,10 @@
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.Framework;
 using DG.Tweening;
 using System;
 using System.Collections;
 
 using App.Main;
 using Cysharp.Threading.Tasks;
-using XPI.Timer;
 
 namespace Hotfix.ChineseCharacter.History
 {

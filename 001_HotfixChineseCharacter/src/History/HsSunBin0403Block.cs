@@ -1,7 +1,6 @@
 using System.Collections;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Hotfix.ChineseCharacter.Space;
 using ILRuntime.Redstone;
 using UnityEngine;
 

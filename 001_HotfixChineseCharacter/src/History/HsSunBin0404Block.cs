@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
-using Hotfix.ChineseCharacter.Space;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.History

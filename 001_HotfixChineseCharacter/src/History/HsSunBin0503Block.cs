@@ -1,5 +1,4 @@
 using System;
-using BbTask;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;

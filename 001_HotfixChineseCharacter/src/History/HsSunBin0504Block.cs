@@ -1,4 +1,3 @@
-using BbTask;
 using DG.Tweening;
 using UnityEngine;
 

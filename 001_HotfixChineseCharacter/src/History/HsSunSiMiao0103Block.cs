@@ -1,7 +1,6 @@
-using Audio;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Hotfix.Widgets;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.History

@@ -1,6 +1,5 @@
 using App.Main;
 using UnityEngine;
-using ILRuntime.CLR.Utils;
 
 using DG.Tweening;
 using System.Collections.Generic;

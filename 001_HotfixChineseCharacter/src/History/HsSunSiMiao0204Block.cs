@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
 using UnityEngine;
 

@@ -1,5 +1,5 @@
 using App.Main;
-using AppCore;
+using static Hotfix.AppCore;
 using DG.Tweening;
 using Cysharp.Threading.Tasks;
 using static XPI.Res;

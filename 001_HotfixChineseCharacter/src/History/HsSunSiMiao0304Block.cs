@@ -1,6 +1,6 @@
 using System.Collections;
 using App.Main;
-using AppCore;
+using static Hotfix.AppCore;
 using DG.Tweening;
 using Cysharp.Threading.Tasks;
 using static XPI.Res;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using App.Core;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;

@@ -1,5 +1,4 @@
-using AppCore;
-using AppCore.Audio;
+using static Hotfix.AppCore;
 using XPI.Impl;
 using System.Collections.Generic;
 using DG.Tweening;

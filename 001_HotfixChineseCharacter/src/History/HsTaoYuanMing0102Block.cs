@@ -1,6 +1,5 @@
 using XPI.Impl;
-using AppCore;
-using AppCore.Audio;
+using static Hotfix.AppCore;
 using System.Collections.Generic;
 using System;
 using DG.Tweening;

@@ -3,12 +3,8 @@ namespace Hotfix.ChineseCharacter.History {
     
     using UnityEngine;
     using DG.Tweening;
-    using App.View;
     using static XPI.Res;
-    using Hotfix.ChineseCharacter.Data;
     using App.Main;
-    using Audio;
-    using Hotfix.Common;
     
     /// <summary>
     /// Level where a character walks from plot to plot; each right answer flies the seed effect to

@@ -2,13 +2,9 @@ namespace Hotfix.ChineseCharacter.History {
     using System;
     using UnityEngine;
     using DG.Tweening;
-    using App.View;
     using static XPI.Res;
-    using Hotfix.ChineseCharacter.Data;
     using App.Main;
-    using Audio;
     using Cysharp.Threading.Tasks;
-    using Hotfix.Common;
     using Object = UnityEngine.Object;
 
     /// <summary>

@@ -1,10 +1,7 @@
 namespace Hotfix.ChineseCharacter.History {
     using UnityEngine;
     using DG.Tweening;
-    using App.View;
-    using Hotfix.ChineseCharacter.Data;
     using App.Main;
-    using Hotfix.Common;
     
     public class HsTaoYuanMing0104ItemWidget : HsGameItemBaseWidget {
 

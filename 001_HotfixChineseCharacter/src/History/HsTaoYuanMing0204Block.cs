@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Audio;
-using AppCore;
+using static Hotfix.Audio;
+using static Hotfix.AppCore;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Task;
 using UnityEngine;
 using XPI.Impl;
 

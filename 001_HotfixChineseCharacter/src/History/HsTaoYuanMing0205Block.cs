@@ -1,9 +1,7 @@
 using DG.Tweening;
 using App.Main;
 using Cysharp.Threading.Tasks;
-using Evo.Game.AssetToolkit;
 using UnityEngine;
-using XPI.ScriptEngine;
 using Random = UnityEngine.Random;
 
 namespace Hotfix.ChineseCharacter.History

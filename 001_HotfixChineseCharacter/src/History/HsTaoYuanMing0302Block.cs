@@ -2,9 +2,7 @@ using System.Collections.Generic;
 using DG.Tweening;
 using App.Main;
 using Cysharp.Threading.Tasks;
-using Evo.Game.AssetToolkit;
 using UnityEngine;
-using XPI.ScriptEngine;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -1,6 +1,5 @@
 using App.Main;
 using DG.Tweening;
-using History.Core;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.History

@@ -1,7 +1,5 @@
 using App.Main;
 using DG.Tweening;
-using Framework.Audio;
-using Framework.Extension;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.History

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
-using XPI.Attribute;
 using Cysharp.Threading.Tasks;
 using ILRuntime.Redstone;
 

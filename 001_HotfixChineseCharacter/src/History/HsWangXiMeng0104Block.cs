@@ -1,7 +1,7 @@
 using Cysharp.Threading.Tasks;
 using UnityEngine;
 using DG.Tweening;
-using Audio;
+using static Hotfix.Audio;
 using static XPI.Res;
 using App.Main;
 

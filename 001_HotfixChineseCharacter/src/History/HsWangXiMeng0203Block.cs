@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Generic;
-using AppCore;
+using static Hotfix.AppCore;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using ILRuntime.Runtime;
 using ILRuntime.Redstone;
 using UnityEngine;
 using Object = UnityEngine.Object;

@@ -2,7 +2,6 @@ using App.Main;
 using Cysharp.Threading.Tasks;
 using static XPI.Res;
 using UnityEngine;
-using XPI.ValleyTheme;
 using DG.Tweening;
 using XPI;
 

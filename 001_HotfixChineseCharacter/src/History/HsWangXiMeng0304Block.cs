@@ -3,7 +3,6 @@ using App.Main;
 using Cysharp.Threading.Tasks;
 using static XPI.Res;
 using UnityEngine;
-using XPI.ValleyTheme;
 using DG.Tweening;
 namespace Hotfix.ChineseCharacter.History
 {

@@ -3,10 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Hotfix.Sound;
 using ILRuntime.Redstone;
 using UnityEngine;
-using Audio = Hotfix.Sound.Audio;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -5,8 +5,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using XPI.Audio;
-using XPI.Task;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -1,6 +1,5 @@
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using XPI.Task;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using App.Main;
-using XPI.Extension;
 using static XPI.Res;
 using ILRuntime.Redstone;
 using UnityEngine;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using XPI.Extension;
 using UnityEngine;
 using Vector3 = UnityEngine.Vector3;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
-using AppCore;
-using AppCore.UI;
+using static Hotfix.AppCore;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;

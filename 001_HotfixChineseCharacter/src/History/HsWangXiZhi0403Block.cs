@@ -1,10 +1,8 @@
 using System.Collections.Generic;
-using App.Drops;
 using App.Main;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;
-using HsGameLibrary;
 using UnityEngine.UI;
 using static XPI.Res;
 

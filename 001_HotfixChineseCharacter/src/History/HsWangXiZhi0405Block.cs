@@ -1,8 +1,6 @@
-using App.Drops;
 using App.Main;
 using DG.Tweening;
 using UnityEngine;
-using HsGameLibrary;
 using UnityEngine.UI;
 
 namespace Hotfix.ChineseCharacter.History

@@ -5,7 +5,6 @@ namespace Hotfix.ChineseCharacter.History
     using System;
     using UnityEngine;
     using static XPI.Res;
-    using static Hotfix.ChineseCharacter.HsGameBaseBlock;
 
     public class HsWangXiZhi0504Block : HsGameBaseBlock
     {

@@ -6,7 +6,6 @@ using static XPI.Res;
 namespace Hotfix.ChineseCharacter.History
 {
     using DG.Tweening;
-    using static Hotfix.ChineseCharacter.HsGameBaseBlock;
 
     public class HsWeiQing0102Block : HsGameBaseBlock
     {

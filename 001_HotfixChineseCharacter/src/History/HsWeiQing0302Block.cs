@@ -1,7 +1,6 @@
 using App.Main;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Hotfix.ChineseCharacter.Common;
 using UnityEngine;
 using XPI;
 

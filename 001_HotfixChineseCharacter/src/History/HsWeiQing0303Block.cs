@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using App.Main;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Hotfix.ChineseCharacter.Common;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.History

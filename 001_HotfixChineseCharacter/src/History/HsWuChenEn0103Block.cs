@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
 using App.Main;
-using AppCore;
-using AppCore.UI;
+using static Hotfix.AppCore;
 using DG.Tweening;
 using UnityEngine;
 using static XPI.Res;

@@ -1,4 +1,3 @@
-using AppCore.UI;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.History

@@ -4,24 +4,13 @@ namespace Hotfix.ChineseCharacter.History
     using System.Threading.Tasks;
     using Audio.Handler;
     using Cysharp.Threading.Tasks;
-    using ILRuntime.Runtime;
-    using ILRuntime.Runtime.Enviorment;
     using Main;
-    using Manger;
     using TMPro;
-    using Touch;
-    using UI;
-    using UI.Drag;
-    using UI.Handler;
     using UnityEngine;
-    using UnityEngine.AddressableAssets;
     using UnityEngine.UI;
-    using PointerEventHandler = UI.Handler.PointerEventHandler;
     using Task = System.Threading.Tasks.Task;
-    using ILRuntime.Runtime.Intepreter;
     using XPI;
     using Object = UnityEngine.Object;
-    using ILRuntime.Runtime.Debugger;
     using DG.Tweening;
 
     public class HsWuChenEn0104Block : HsGameBaseBlock

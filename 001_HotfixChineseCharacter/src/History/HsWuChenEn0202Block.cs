@@ -2,13 +2,9 @@ namespace Hotfix.ChineseCharacter.History
 {
     using System.Collections;
     using DG.Tweening;
-    using Manger;
-    using UI.Drag;
-    using UI.Handler;
     using Cysharp.Threading.Tasks;
     using ILRuntime.Redstone;
     using UnityEngine;
-    using PointerEventHandler = UI.Handler.PointerEventHandler;
 
     public class HsWuChenEn0202Block : HsGameBaseBlock
     {

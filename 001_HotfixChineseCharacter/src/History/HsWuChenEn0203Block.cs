@@ -1,6 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using Audio;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;

@@ -1,4 +1,4 @@
-using Audio;
+using static Hotfix.Audio;
 using XPI;
 using JetBrains.Annotations;
 using UnityEngine;

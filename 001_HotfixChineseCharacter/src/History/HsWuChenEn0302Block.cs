@@ -1,7 +1,6 @@
 using Animancer;
 using App.Common;
 using App;
-using App.History.ChineseCharacter.Service;
 using Cysharp.Threading.Tasks;
 using System.Collections;
 using System.Collections.Generic;

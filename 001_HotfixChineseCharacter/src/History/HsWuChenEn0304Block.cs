@@ -1,6 +1,4 @@
-using App.Audio;
 using App.Common;
-using App.History.ChineseCharacter.Service;
 using DG.Tweening;
 using System.Collections.Generic;
 using UnityEngine;

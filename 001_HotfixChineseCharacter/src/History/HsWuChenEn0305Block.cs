@@ -1,4 +1,3 @@
-using AppCore.ScriptMain;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using System.Collections;

@@ -1,8 +1,8 @@
 using UnityEngine;
 using DG.Tweening;
 using System.Collections.Generic;
-using AppCore;
-using Audio;
+using static Hotfix.AppCore;
+using static Hotfix.Audio;
 using static XPI.Res;
 using Cysharp.Threading.Tasks;
 

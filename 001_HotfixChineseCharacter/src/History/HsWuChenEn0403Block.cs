@@ -1,10 +1,8 @@
 using UnityEngine;
 using DG.Tweening;
-using AppCore;
-using Audio;
-using CodingTools;
+using static Hotfix.AppCore;
+using static Hotfix.Audio;
 using static XPI.Res;
-using Hotfix.Common;
 using Cysharp.Threading.Tasks;
 
 namespace Hotfix.ChineseCharacter.History

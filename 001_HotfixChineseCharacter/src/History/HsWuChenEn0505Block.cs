@@ -1,4 +1,3 @@
-using Animancer.Units;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;

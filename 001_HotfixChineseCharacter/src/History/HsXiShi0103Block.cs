@@ -1,5 +1,4 @@
 using System;
-using AppCore.UI;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Misc;

@@ -5,7 +5,6 @@ using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Pool;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -5,7 +5,6 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
-using XPI.Utils;
 using Task = System.Threading.Tasks.Task;
 
 namespace Hotfix.ChineseCharacter.History

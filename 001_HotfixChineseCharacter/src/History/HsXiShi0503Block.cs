@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using App;
-using Common;
-using Config;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;

@@ -1,11 +1,9 @@
 using App.Main;
-using Audio;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Evo.InputSystem;
 using UnityEngine;
 using static XPI.Res;
-using XPI.Service.Game;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using App.Main;
-using Cfg.Data;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;

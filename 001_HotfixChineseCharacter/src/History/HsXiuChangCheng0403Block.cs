@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
-using AppCore;
-using AppCore.UI;
+using static Hotfix.AppCore;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;

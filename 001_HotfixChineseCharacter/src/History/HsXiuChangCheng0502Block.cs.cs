@@ -1,12 +1,10 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using App.Configuration;
-using Audio;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using Sounds;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.History

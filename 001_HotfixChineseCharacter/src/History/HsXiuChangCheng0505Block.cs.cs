@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
-using Audio;
+using static Hotfix.Audio;
 
 
 namespace Hotfix.ChineseCharacter.History

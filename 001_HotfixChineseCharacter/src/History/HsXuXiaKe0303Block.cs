@@ -4,12 +4,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using XPI;
-using XPI.Action;
 using static XPI.Res;
-using ILRuntime.CLR.Method;
 using ILRuntime.Redstone;
 using App.Main;
-using BBCoreFramework;
 using DG.Tweening.Core;
 using Cysharp.Threading.Tasks;
 

@@ -2,13 +2,9 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using BBCoreFramework;
 using Cysharp.Threading.Tasks;
 using XPI;
-using XPI.Test;
-using XPI.Action;
 using static XPI.Res;
-using ILRuntime.CLR.Method;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using static XPI.Aud;
 using static XPI.Res;
-using Audio = AppCore.Audio;
 
 
 namespace Hotfix.ChineseCharacter.History

@@ -6,7 +6,6 @@ namespace Hotfix.ChineseCharacter.History
     using ILRuntime.Redstone;
     using System.Collections;
     using System.Collections.Generic;
-    using TaskUtil;
     using UnityEngine;
     using static XPI.Res;
     /// <summary>

@@ -1,5 +1,4 @@
 using App.Main;
-using Loader;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;

@@ -4,7 +4,7 @@ using App.Main;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using Audio;
+using static Hotfix.Audio;
 using XPI;
 using UnityEngine;
 

@@ -5,7 +5,7 @@ using App.Main;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using Audio;
+using static Hotfix.Audio;
 using XPI;
 using Animator = UnityEngine.Animator;
 using Coroutine = System.Collections.IEnumerator;

@@ -3,7 +3,6 @@ using ILRuntime.Redstone;
 using App.Main;
 using System.Collections;
 using UnityEngine;
-using XPI.Lib;
 
 namespace Hotfix.ChineseCharacter.History
 {

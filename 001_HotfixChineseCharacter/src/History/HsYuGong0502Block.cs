@@ -2,10 +2,9 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using App.Main;
-using AppCore;
+using static Hotfix.AppCore;
 using System.Collections;
 using UnityEngine;
-using XPI.Lib;
 using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History

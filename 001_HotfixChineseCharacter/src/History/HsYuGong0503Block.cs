@@ -1,7 +1,5 @@
 using DG.Tweening;
-using Hotfix.ChineseCharacter.DynamicEffectSys;
 using UnityEngine;
-using Debug = Hotfix.BabybusUtility;
 
 namespace Hotfix.ChineseCharacter.History
 {

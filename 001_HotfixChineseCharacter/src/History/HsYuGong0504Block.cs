@@ -1,8 +1,6 @@
 using DG.Tweening;
 using static XPI.Res;
-using Hotfix.ChineseCharacter.DynamicEffectSys;
 using UnityEngine;
-using Debug = Hotfix.BabybusUtility;
 
 namespace Hotfix.ChineseCharacter.History
 {

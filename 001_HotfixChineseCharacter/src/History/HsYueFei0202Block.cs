@@ -1,6 +1,5 @@
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Hotfix.Caching;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

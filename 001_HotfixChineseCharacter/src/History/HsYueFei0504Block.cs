@@ -1,8 +1,6 @@
 using App.Main;
-using Core.Common;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Loader;
 using System;
 using UnityEngine;
 

@@ -1,10 +1,8 @@
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Hotfix.ChineseCharacter.DynamicEffectSys;
 using static XPI.Res;
 using UnityEngine;
 using UnityEngine.UI;
-using Debug = Hotfix.BabybusUtility;
 
 namespace Hotfix.ChineseCharacter.History
 {

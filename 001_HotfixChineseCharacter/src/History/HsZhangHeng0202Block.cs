@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using App.Main;
 using Cysharp.Threading.Tasks;
-using DecalPainting.Runtime;
 using DG.Tweening;
-using Hotfix.ChineseCharacter.Block;
 using Hotfix.ChineseCharacter.Misc;
 using UnityEngine;
 using XPI;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using App.Main;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Hotfix.ChineseCharacter.Block;
 using Hotfix.ChineseCharacter.Misc;
 using UnityEngine;
 using XPI;

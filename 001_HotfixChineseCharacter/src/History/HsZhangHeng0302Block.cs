@@ -3,9 +3,7 @@ using UnityEngine;
 using App.Main;
 using DG.Tweening;
 using DG.Tweening.Core;
-using MotionSystem.Match;
 using UnityEngine.UI;
-using TaskUtil;
 using Babybus.Evo.ScriptEngine;
 
 

@@ -4,13 +4,11 @@ using UnityEngine;
 using App.Main;
 using DG.Tweening;
 using DG.Tweening.Core;
-using MotionSystem.Match;
 using Action = System.Action;
 using static XPI.Res;
 using Animator = UnityEngine.Animator;
 using AnimatorOverrideController = UnityEngine.AnimatorOverrideController;
 using UnityEngine.UI;
-using TaskUtil;
 using Babybus.Evo.ScriptEngine;
 
 

@@ -3,7 +3,7 @@ using DG.Tweening;
 using System;
 using System.Collections.Generic;
 using static XPI.Res;
-using AppCore;
+using static Hotfix.AppCore;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
 

@@ -1,5 +1,5 @@
 using DG.Tweening;
-using AppCore;
+using static Hotfix.AppCore;
 using Cysharp.Threading.Tasks;
 using static XPI.Res;
 using TMPro;

@@ -2,7 +2,6 @@ using UnityEngine;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using System.Collections.Generic;
-using Main.Audio;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -3,7 +3,6 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ArabicSupport;
 using System.Collections.Generic;
-using Main.Audio;
 using App.Main;
 
 namespace Hotfix.ChineseCharacter.History

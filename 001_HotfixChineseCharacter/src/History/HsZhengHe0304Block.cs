@@ -1,14 +1,11 @@
 using System;
 using System.Collections.Generic;
 using App;
-using Audio;
-using AudioSystem;
+using static Hotfix.Audio;
 using Babybus.CodingTools;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.History;
-using UI;
-using UISystem;
 using UnityEngine;
 using UnityEngine.UI;
 using XPI;

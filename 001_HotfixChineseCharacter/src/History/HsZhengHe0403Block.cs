@@ -1,7 +1,5 @@
-using BBEvo.Cutscene;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using TaskUtil;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.History

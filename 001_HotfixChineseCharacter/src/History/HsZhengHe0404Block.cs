@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
-using AppCore;
-using AppCore.UI;
-using Audio;
+using static Hotfix.AppCore;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Modules.Infos;
 using Object = UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter.History

@@ -1,9 +1,8 @@
 using System;
-using AppCore;
-using Audio;
+using static Hotfix.AppCore;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Modules.Infos;
 using Object = UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter.History

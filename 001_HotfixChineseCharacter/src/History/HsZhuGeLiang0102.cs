@@ -4,7 +4,6 @@ namespace Hotfix.ChineseCharacter.History
     using System.Collections;
     using System.Collections.Generic;
     using System.Runtime.CompilerServices;
-    using BabyPaint;
     using Cysharp.Threading.Tasks;
     using DG.Tweening;
     using ILRuntime.Redstone;

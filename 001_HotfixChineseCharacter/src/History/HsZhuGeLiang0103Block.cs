@@ -1,15 +1,10 @@
 using System.Collections.Generic;
 using App.Main;
-using App.Main.Base;
-using App.Main.Data;
-using BBNetwork;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using DG.Tweening.Plugins.Options;
-using TaskUtil;
 using UnityEngine;
 using XPI;
-using XPI.App;
 using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History

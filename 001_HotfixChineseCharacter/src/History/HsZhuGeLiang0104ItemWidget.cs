@@ -1,4 +1,3 @@
-using App.Main.Base;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.History

@@ -1,16 +1,10 @@
 using System;
 using System.Collections.Generic;
 using App.Main;
-using App.Main.Base;
-using App.Main.Data;
-using App.Main.View.Logic;
-using BBNetwork;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using TaskUtil;
 using UnityEngine;
 using XPI;
-using XPI.App;
 using static XPI.Res;
 
 

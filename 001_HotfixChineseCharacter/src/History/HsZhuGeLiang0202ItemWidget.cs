@@ -1,4 +1,3 @@
-using App.Main.Base;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,5 +1,4 @@
 using App.Main;
-using App.Main.Application;
 using DG.Tweening;
 using DG.Tweening.Core.Enums;
 using ILRuntime.Redstone;

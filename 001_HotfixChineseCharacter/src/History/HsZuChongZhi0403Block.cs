@@ -1,6 +1,5 @@
 using System.Collections;
 using App.Main;
-using App.Main.Application;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 using App.Main;
 using Cysharp.Threading.Tasks;
-using Hotfix.ChineseCharacter.Constants;
 using UnityEngine;
 using XPI;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
-using XPExtentions;
 
 namespace Hotfix.ChineseCharacter.History {
     /// <summary>

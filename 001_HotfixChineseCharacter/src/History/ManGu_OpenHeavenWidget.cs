@@ -1,11 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using ActiveHistory_Hotfix.ChineseCharacter;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Hotfix.ResourcesManager;
-using Hotfix.ResourcesManager.ResourcesItem;
 using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.Serialization;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using RectTransformAccessUtility;
 using PureMVC.Patterns.Mediator;
 using Hotfix.ChineseCharacter.Misc;
 

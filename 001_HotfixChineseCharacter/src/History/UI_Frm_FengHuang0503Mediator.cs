@@ -1,4 +1,3 @@
-using Hotfix.HsGame;
 using Hotfix.ChineseCharacter;
 
 namespace Hotfix.ChineseCharacter.History

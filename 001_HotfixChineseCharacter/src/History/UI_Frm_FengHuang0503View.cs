@@ -3,8 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using XPI;
-using XPI.VO;
-using Hotfix.HsGame;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -1,11 +1,10 @@
-using AppCore;
-using Audio;
+using static Hotfix.AppCore;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using Hotfix.ChineseCharacter.Misc;
-using Hotfix.ChineseCharacter.Proto;
 using Hotfix.ChineseCharacter.Table;
 using UnityEngine;
 using UnityEngine.UI;

@@ -9,7 +9,6 @@ using App.Main;
 using DG.Tweening;
 using TMPro;
 using UnityEngine.UI;
-using Object = Hotfix.ChineseCharacter.Table.Object;
 using Random = UnityEngine.Random;
 
 namespace Hotfix.ChineseCharacter.History

@@ -1,9 +1,6 @@
 using PureMVC.Patterns.Facade;
 using UnityEngine;
-using Cindy.Extend;
-using Widget;
 using DG.Tweening;
-using Babybus.BuiltInGame;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -1,10 +1,8 @@
 using Animancer;
 using App;
-using App.Gesti;
-using AppCore;
-using Audio;
+using static Hotfix.AppCore;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
-using Framework.Bases;
 using Hotfix.ChineseCharacter.Misc;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,5 +1,3 @@
-using AVProVideo;
-using BabybusEvo.UI;
 using UnityEngine.UI;
 using XPI;
 using static XPI.Res;

@@ -1,5 +1,4 @@
 using Hotfix.ChineseCharacter.Misc;
-using DrataVex.Mediator;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -3,18 +3,14 @@ namespace Hotfix.ChineseCharacter.History
     using App.Main.TinyModule.Video;
     using Cysharp.Threading.Tasks;
     using DG.Tweening;
-    using Hotfix.ChineseCharacter.Misc;
-    using Hotfix.ChineseCharacter.Table;
     using System;
     using System.Collections.Generic;
     using UnityEngine;
     using UnityEngine.UI;
     using UnityEngine.Video;
     using XPI;
-    using XPI.Service.UI;
     using Babybus.Evo.Gestures;
     using TMPro;
-    using AppCore = XPI.AppCore;
 
     public class UI_Wnd_LearningMediator : ViewMediator
     {

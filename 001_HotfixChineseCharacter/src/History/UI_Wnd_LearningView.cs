@@ -2,9 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using App.Main.TinyModule.Video;
-using AppCore;
+using static Hotfix.AppCore;
 using XPI;
-using XPI.Timer;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -1,9 +1,6 @@
 using Animancer;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Hotfix.ResourcesManager;
-using Hotfix.ResourcesManager.ResourcesItem;
-using Hotfix.ResourcesManager.ResourcesManager.HotUpdate;
 using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.Playables;

@@ -2,7 +2,6 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using static Hotfix.App;
 
 namespace Hotfix.ChineseCharacter.History
 {

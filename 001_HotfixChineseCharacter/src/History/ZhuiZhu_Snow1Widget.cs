@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using static XPI.Res;
-using static Hotfix.App;
 
 namespace Hotfix.ChineseCharacter.History
 {

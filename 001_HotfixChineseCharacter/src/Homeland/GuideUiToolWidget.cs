@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Hotfix.Paint;
 using static ILRuntime.Redstone.ILRSCoroutine;
 using PureMVC.Interfaces;
 using UnityEngine;

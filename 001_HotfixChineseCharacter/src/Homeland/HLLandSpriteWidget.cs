@@ -1,4 +1,3 @@
-using Babybus.Evo.Art;
 using ILRuntime.Redstone;
 using XPI;
 using System;
@@ -7,7 +6,6 @@ using System.Collections.Generic;
 using App.Main;
 using Babybus.CodingTools;
 using DG.Tweening;
-using ILRuntime.Reflection;
 using Cysharp.Threading.Tasks;
 using Log = XPI.Log;
 using UnityEngine;

@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
-using AppCore;
+using static Hotfix.AppCore;
 using Babybus.Evo.ScriptEngine;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix.Table;
-using Koala.Platx.Impl.Animancer.Components;
 using Hotfix.ChineseCharacter.Table;
-using Unity.Mathematics;
 using UnityEngine;
 using UnityEngine.UI;
 using Debug = UnityEngine.Debug;

@@ -1,7 +1,4 @@
 using App.Main;
-using App.Main.Caching;
-using App.Main.Localization;
-using Babybus.Evo.Caching.XPI;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;

@@ -4,7 +4,6 @@ using App.Main;
 using Cinemachine;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using RO;
 using UnityEngine;
 using XPI;
 using XPI.Impl;

@@ -2,7 +2,6 @@ using System;
 using App.Main;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using HotfixCore.CharacterAnimation;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,11 +1,9 @@
-using Hotfix.ChineseCharacter.Linglong;
 using ILRuntime.Redstone;
 using System;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using Hotfix.Levels;
 using UnityEngine.InputSystem;
 using Vector3 = UnityEngine.Vector3;
 

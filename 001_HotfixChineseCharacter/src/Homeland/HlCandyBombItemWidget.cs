@@ -1,17 +1,11 @@
-using Hotfix.ChineseCharacter.Linglong;
 using ILRuntime.Redstone;
 using System;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
-using FairyGUI;
-using Framework.UIKit;
 using DG.Tweening;
 using UnityEngine.EventSystems;
-using Hotfix.Levels;
 using UnityEngine.InputSystem;
-using Hotfix.MouseSprite;
-using Hotfix.MenuItem;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

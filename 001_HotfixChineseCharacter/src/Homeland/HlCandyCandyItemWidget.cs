@@ -1,16 +1,10 @@
-using Hotfix.ChineseCharacter.Linglong;
 using ILRuntime.Redstone;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using FairyGUI;
-using Framework.UIKit;
 using DG.Tweening;
 using UnityEngine.EventSystems;
-using Hotfix.Levels;
 using UnityEngine.InputSystem;
-using Hotfix.MouseSprite;
-using Hotfix.MenuItem;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -4,10 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using ILRuntime.Redstone;
 using UnityEngine.UI;
-using FairyGUI;
-using Hotfix.ChineseCharacter.Linglong;
-using Framework.UIKit;
-using Hotfix.Levels;
 using Random = UnityEngine.Random;
 
 namespace Hotfix.ChineseCharacter.Homeland

@@ -1,9 +1,7 @@
 using System;
 using App.Main;
-using Audio;
-using Config.Share.Define;
+using static Hotfix.Audio;
 using DG.Tweening;
-using cfg;
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.Table;
 using ILRuntime.Redstone;
@@ -12,7 +10,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Coro = ILRuntime.Redstone.Coro;
 using System.Collections;
-using Hotfix.ChineseCharacter.Utility;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

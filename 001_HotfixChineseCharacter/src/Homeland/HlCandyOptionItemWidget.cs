@@ -1,10 +1,7 @@
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
-using Hotfix.ChineseCharacter.Model;
-using Hotfix.ChineseCharacter.Utility;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;
-using PuzzleGlobal = App.Main.Puzzle.Global;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.Homeland

@@ -1,12 +1,10 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using App.CinemachineV3;
 using Hotfix.ChineseCharacter.Homeland;
-using Hotfix.Homeland.Bubble;
 using PureMVC.Interfaces;
 using UnityEngine;
 using XPI;

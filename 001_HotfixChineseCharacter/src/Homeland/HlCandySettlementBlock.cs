@@ -1,12 +1,9 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using App.FX;
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
-using FX;
 using Hotfix.ChineseCharacter.Homeland;
-using Hotfix.Homeland.Bubble;
 using ILRuntime.Redstone;
 using PureMVC.Interfaces;
 using UnityEngine;

@@ -3,12 +3,9 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using App.Native;
 using XPI;
-using XPI.Audio;
-using XPI.Touch.Mouse;
 using DG.Tweening;
-using Audio;
+using static Hotfix.Audio;
 using App.Main;
 using ILRuntime.Redstone;
 

@@ -2,8 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using App.Main;
-using App.Proxy;
-using Audio;
+using static Hotfix.Audio;
 using Babybus.CodingTools;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
@@ -13,10 +12,8 @@ using XPI;
 using static XPI.Res;
 using Hotfix.ChineseCharacter.Download;
 using Hotfix.ChineseCharacter.Table;
-using ILRuntime.Runtime;
 using Sequence = DG.Tweening.Sequence;
 using Hotfix.Table;
-using UI = XPI.UI;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

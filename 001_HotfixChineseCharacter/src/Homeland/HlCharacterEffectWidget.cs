@@ -1,7 +1,6 @@
 using UnityEngine;
-using ILRuntime.Redstone.Loader;
 using DG.Tweening;
-using Audio;
+using static Hotfix.Audio;
 using TMPro;
 
 namespace Hotfix.ChineseCharacter.Homeland

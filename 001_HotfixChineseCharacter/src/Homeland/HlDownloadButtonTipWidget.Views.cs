@@ -2,7 +2,6 @@
  * 类注释：下载绿色按钮底部提示Widget类
 *******************************************************************/
 using UnityEngine;
-using ILRuntime.Redstone.Loader;
 using UnityEngine.UI;
 using TMPro;
 

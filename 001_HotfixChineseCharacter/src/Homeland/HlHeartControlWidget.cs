@@ -1,31 +1,18 @@
 using System;
 using System.Collections.Generic;
 using App.Main;
-using App.CatchApple;
-using App.Home;
-using AppCore;
-using App.NetData;
-using Art.DOTween;
+using static Hotfix.AppCore;
 using DG.Tweening;
 using DG.Tweening.Core;
 using DG.Tweening.Plugins.Core.PathCore;
 using DG.Tweening.Plugins.Options;
 using DG.Tweening.Plugins;
-using ILRuntime.Runtime;
-using Spine;
-using Spine.Unity;
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.UI;
 using UnityEngine.Video;
-using XPI.CoreState.Manager;
-using CustomAnimationClip = XPI.Common.CustomAnimationClip;
 using Log = XPI.Log;
 using Random = UnityEngine.Random;
-using Simulation.Puppet;
-using Spine.Simulation;
-using Spine.Simulation.Puppet;
-using AppCore.UI;
 
 namespace Hotfix.ChineseCharacter.Homeland;
 

@@ -1,6 +1,6 @@
 using System;
-using AppCore;
-using Audio;
+using static Hotfix.AppCore;
+using static Hotfix.Audio;
 using Babybus.CodingTools;
 using DG.Tweening;
 using ILRuntime.Redstone;

@@ -1,6 +1,5 @@
 using Cysharp.Threading.Tasks;
 using System;
-using Res = AppCore.Res;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

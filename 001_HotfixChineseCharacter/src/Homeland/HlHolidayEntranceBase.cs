@@ -1,4 +1,3 @@
-using Main;
 using ILRuntime.Redstone;
 using ILRuntime.Redstone.UGUIProxies;
 using UnityEngine;

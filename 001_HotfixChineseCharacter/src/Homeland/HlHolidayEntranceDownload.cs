@@ -1,4 +1,3 @@
-using Main;
 using ILRuntime.Redstone.UGUIProxies;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -1,5 +1,3 @@
-using ChineseCharacterSystem.Homeland;
-using ChineseCharacterSystem.Homeland.Homeland;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;

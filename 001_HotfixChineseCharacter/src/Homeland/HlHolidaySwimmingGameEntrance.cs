@@ -1,4 +1,3 @@
-using Main;
 using System;
 using ILRuntime.Redstone.UGUIProxies;
 using UnityEngine;

@@ -2,14 +2,13 @@ using Cysharp.Threading.Tasks;
 using System;
 using System.Collections.Generic;
 using App.Main;
-using AppCore;
+using static Hotfix.AppCore;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using XPI;
 using static XPI.Aud;
-using Audio = App.Main.Audio;
 using Log = XPI.Log;
 
 namespace Hotfix.ChineseCharacter.Homeland

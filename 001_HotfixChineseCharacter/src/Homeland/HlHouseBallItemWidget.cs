@@ -1,6 +1,6 @@
 using ILRuntime.Redstone;
 using DG.Tweening;
-using AppCore;
+using static Hotfix.AppCore;
 using App.Main;
 using UnityEngine;
 using XPI;

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using Hotfix;
 using UnityEngine;
 using Cysharp.Threading.Tasks;
-using AppCore;
+using static Hotfix.AppCore;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -1,6 +1,6 @@
 using System;
-using AppCore;
-using Audio;
+using static Hotfix.AppCore;
+using static Hotfix.Audio;
 using Babybus.Evo.Gestures;
 using Cysharp.Threading.Tasks;
 using static XPI.Res;

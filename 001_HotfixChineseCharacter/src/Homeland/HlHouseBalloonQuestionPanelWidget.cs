@@ -3,9 +3,6 @@ using Cysharp.Threading.Tasks;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using bbUno.Runtime.Facade;
-using AC = AppCore.AC;
-using BaseControl = ILRuntime.Redstone.BaseControl;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

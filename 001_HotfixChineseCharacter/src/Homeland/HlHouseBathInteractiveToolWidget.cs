@@ -1,7 +1,6 @@
 using System.Collections;
 using App.Main;
 using Cysharp.Threading.Tasks;
-using DecalPainting.Runtime;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using TMPro;

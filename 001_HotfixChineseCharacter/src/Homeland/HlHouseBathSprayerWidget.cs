@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using App.Main;
-using App.Inject;
 using ILRuntime.Redstone;
 using Babybus.Evo.Rope;
 using DG.Tweening;

@@ -1,15 +1,10 @@
 using System.Collections.Generic;
-using MG_Plugin;
-using ProductUtil.Core.DataTable;
 using XPI;
 using XPI.Impl;
-using bb_uno;
 using Cinemachine;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using Morpher;
-using Hotfix.ChineseCharacter.Common;
 using Hotfix.ChineseCharacter.Table;
 using UnityEngine;
 using UnityEngine.EventSystems;

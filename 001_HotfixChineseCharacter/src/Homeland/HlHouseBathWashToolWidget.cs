@@ -1,7 +1,6 @@
-using AppCore;
-using Audio;
+using static Hotfix.AppCore;
+using static Hotfix.Audio;
 using App.Main;
-using App.Sintern;
 using TMPro;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;

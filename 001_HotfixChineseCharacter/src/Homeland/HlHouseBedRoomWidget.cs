@@ -2,7 +2,7 @@ using Cysharp.Threading.Tasks;
 using System;
 using System.Collections.Generic;
 using App.Main;
-using AppCore;
+using static Hotfix.AppCore;
 using ILRuntime.Redstone;
 using UnityEngine;
 

@@ -4,10 +4,8 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using static UnityEngine.UI.GridLayoutGroup;
-using AppCore;
+using static Hotfix.AppCore;
 using System.Runtime.CompilerServices;
-using static Status;
-using static HousePanelItemWidget;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -1,10 +1,9 @@
 using System.Collections.Generic;
 using App.Main;
-using Audio;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using ImmersiveMedia;
 using UnityEngine;
 using UnityEngine.EventSystems;
 

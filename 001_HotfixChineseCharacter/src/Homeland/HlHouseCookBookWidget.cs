@@ -5,7 +5,6 @@ using DG.Tweening;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
-using Varieties;
 using XPI;
 
 namespace Hotfix.ChineseCharacter.Homeland

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Hotfix.ChineseCharacter.Table;
 using ILRuntime.Redstone;
 using UnityEngine;
-using Varieties;
 using XPI;
 
 namespace Hotfix.ChineseCharacter.Homeland

@@ -1,9 +1,5 @@
-using ScriptEngine;
 using UnityEngine;
-using _bb_uno;
-using _Newtonsoft;
 using ILRuntime.Redstone;
-using App.Main.Scene;
 using System;
 using System.Collections.Generic;
 using Cysharp.Threading.Tasks;

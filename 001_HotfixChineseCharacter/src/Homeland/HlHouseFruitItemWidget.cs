@@ -1,9 +1,7 @@
 using System;
-using AppCore;
+using static Hotfix.AppCore;
 using System.Xml.Serialization;
 using App.Main;
-using UI.Controls;
-using DanmaTask;
 using DG.Tweening;
 using ILRSCoroutine = ILRuntime.Redstone.ILRSCoroutine;
 using Cinemachine;

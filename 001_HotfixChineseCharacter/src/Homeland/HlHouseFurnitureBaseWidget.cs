@@ -9,10 +9,8 @@ using TMPro;
 using XPI;
 using ILRuntime.Redstone;
 using ILRuntime.Redstone.UGUIProxies;
-using Babybus.App.Common;
 using Babybus.Evo.Gestures;
-using AppCore;
-using Babybus.App.Home;
+using static Hotfix.AppCore;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

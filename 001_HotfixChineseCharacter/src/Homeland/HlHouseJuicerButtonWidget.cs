@@ -1,7 +1,5 @@
 using System;
-using PaintIn3D;
 using UnityEngine;
-using XPI.Plugin;
 using UnityEngine.EventSystems;
 
 namespace Hotfix.ChineseCharacter.Homeland

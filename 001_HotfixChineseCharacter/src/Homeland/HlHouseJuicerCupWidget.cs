@@ -1,15 +1,8 @@
 using System;
-using Babybus.Audio;
 using DG.Tweening;
 using UnityEngine;
-using BaseUI.ResourceAgent;
 using Cysharp.Threading.Tasks;
-using Hotfix.Main;
-using ILRuntime.Runtime;
-using MVChuck;
-using PaintIn3D;
 using UnityEngine.EventSystems;
-using XPI.Plugin;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -4,14 +4,10 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Coro = ILRuntime.Redstone.Coro;
-using AC = AppCore.AC;
 using ILRSCoroutine = ILRuntime.Redstone.ILRSCoroutine;
 using static XPI.Aud;
-using AudioObject = ILRuntime.Redstone.AudioObject;
-using BaseControl = ILRuntime.Redstone.BaseControl;
 using ITimeHandler = ILRuntime.Redstone.ITimeHandler;
 using SGlobal = ILRuntime.Redstone.SGlobal;
-using SRoot = ILRuntime.Redstone.SRoot;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -4,7 +4,6 @@ using Coro = ILRuntime.Redstone.Coro;
 using ILRSCoroutine = ILRuntime.Redstone.ILRSCoroutine;
 using ITimeHandler = ILRuntime.Redstone.ITimeHandler;
 using SGlobal = ILRuntime.Redstone.SGlobal;
-using BaseControl = ILRuntime.Redstone.BaseControl;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -1,5 +1,4 @@
-using App.Homeland;
-using AppCore;
+using static Hotfix.AppCore;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using ILRuntime.Redstone.UGUIProxies;

@@ -1,7 +1,6 @@
 using System;
 using App;
-using AppCore;
-using AppCore.Constants;
+using static Hotfix.AppCore;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using static XPI.Res;

@@ -1,5 +1,5 @@
 using App;
-using AppCore;
+using static Hotfix.AppCore;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
-using AppCore;
+using static Hotfix.AppCore;
 using Cysharp.Threading.Tasks;
 using ILRuntime.Redstone;
 

@@ -1,5 +1,4 @@
-using Audio;
-using Config;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using ILRuntime.Redstone;
 using System;

@@ -3,7 +3,7 @@ using UnityEngine.EventSystems;
 using System.Collections;
 using System.Collections.Generic;
 
-using Audio;
+using static Hotfix.Audio;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;
 

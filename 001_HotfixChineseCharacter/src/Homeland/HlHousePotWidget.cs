@@ -10,7 +10,6 @@ using Hotfix.ChineseCharacter.Table;
 using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using Audio = Babybus.Evo.Caching.Audio;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

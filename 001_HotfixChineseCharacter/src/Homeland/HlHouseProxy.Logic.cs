@@ -1,5 +1,5 @@
 using App.Main;
-using AppCore;
+using static Hotfix.AppCore;
 using Hotfix.ChineseCharacter.Table;
 using System;
 using System.Collections.Generic;
@@ -8,7 +8,7 @@ using Object = UnityEngine.Object;
 using Babybus.Uno;
 using Hotfix.Table;
 using UnityEngine;
-using Audio;
+using static Hotfix.Audio;
 using XPI;
 using Random = UnityEngine.Random;
 using static XPI.Res;

@@ -1,7 +1,5 @@
 using DG.Tweening;
 using UnityEngine;
-using AC = AppCore.AC;
-using BaseControl = ILRuntime.Redstone.BaseControl;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

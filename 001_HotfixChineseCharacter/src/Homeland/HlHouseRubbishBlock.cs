@@ -1,12 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
-using App.Client.Data;
-using App.Client.Data.Runtime.Component;
-using App.Client.Data.Runtime.System;
-using App.NewStatisticManager;
 using Babybus.CodingTools;
 using DG.Tweening;
-using HotFix;
 using ILRuntime.Redstone;
 using UnityEngine;
 using XPI;

@@ -1,7 +1,6 @@
 using System;
 using DG.Tweening;
 using UnityEngine.EventSystems;
-using AC = AppCore.AC;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

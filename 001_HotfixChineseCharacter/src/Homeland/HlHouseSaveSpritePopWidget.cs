@@ -1,16 +1,9 @@
-using ComponentUtils;
 using XPI;
 using System;
-using Babybus.Evo.AUD;
-using CFS.Res;
 using DG.Tweening;
-using XPI.Gestures;
 using static XPI.Aud;
 using App.Main.Effects;
 using UnityEngine;
-using Audio = AppCore.Base.Audio;
-using Factory = AppCore.Base.Factory;
-using XPI.Renderer;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

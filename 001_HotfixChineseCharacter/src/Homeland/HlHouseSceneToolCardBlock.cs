@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using ILRuntime.Runtime;
 using UnityEngine;
 using static XPI.Res;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using ILRuntime.Redstone;
-using Kid;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.Homeland

@@ -1,6 +1,5 @@
 using System;
-using AppCore;
-using AppCore.UI;
+using static Hotfix.AppCore;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using DG.Tweening.Core;
@@ -9,7 +8,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using App.Main;
-using Audio;
+using static Hotfix.Audio;
 using UnityEngine.Rendering;
 
 namespace Hotfix.ChineseCharacter.Homeland

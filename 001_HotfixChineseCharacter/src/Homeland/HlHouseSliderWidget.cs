@@ -1,14 +1,11 @@
 using System.Collections;
 using System.Collections.Generic;
-using Babybus.Evo.Animancer;
 using App.Main;
-using AppCore;
+using static Hotfix.AppCore;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRSCoroutine = ILRuntime.Redstone.ILRSCoroutine;
 using ILRuntime.Redstone;
-using Phoenix;
-using UI.Controls;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.Homeland

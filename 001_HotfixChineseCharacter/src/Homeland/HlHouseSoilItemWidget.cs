@@ -2,7 +2,6 @@ namespace Hotfix.ChineseCharacter.Homeland;
 
 
 using App.Main;
-using Audio;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using System.Collections.Generic;

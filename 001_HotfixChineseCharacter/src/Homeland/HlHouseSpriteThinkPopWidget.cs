@@ -1,31 +1,16 @@
 using System;
-using BabybusCodingTools;
-using Babybus.Evo.AUD;
-using BbUno.Core.Component;
-using BbUno.Security;
-using ComponentUtils;
-using ComponentUtils.Util;
 using Cysharp.Threading.Tasks;
-using CFS;
-using CFS.Res;
 using DG.Tweening;
-using Hotfix.Component;
-using Hotfix.Drapable;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using XPI;
 using static XPI.Aud;
-using XPI.Gestures;
-using XPI.Render;
-using Audio = AppCore.Base.Audio;
 using Ease = DG.Tweening.Ease;
-using Factory = AppCore.Base.Factory;
 using Object = UnityEngine.Object;
 using Random = System.Random;
 using Vector2 = UnityEngine.Vector2;
 using Vector3 = UnityEngine.Vector3;
-using XPI.Renderer;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -13,7 +13,6 @@ using Babybus.CodingTools;
 using Cysharp.Threading.Tasks;
 using ILRuntime.Redstone;
 using static XPI.Aud;
-using XPI.DB;
 using static XPI.Res;
 using Debug = XPI.Log;
 using EG = UnityEngine;

@@ -5,10 +5,8 @@ using Hotfix.ChineseCharacter.Table;
 using System.Collections.Generic;
 using static XPI.Res;
 using UnityEngine;
-using Cysharp.Threading.Tasks.Linq;
-using AppCore;
-using DragonSpine.Sound;
-using Audio;
+using static Hotfix.AppCore;
+using static Hotfix.Audio;
 using ILRuntime.Redstone;
 
 namespace Hotfix.ChineseCharacter.Homeland

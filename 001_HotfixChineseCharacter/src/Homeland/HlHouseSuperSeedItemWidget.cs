@@ -1,8 +1,7 @@
 using App.Main;
-using Audio;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using DragonSpine.Sound;
 using Hotfix.ChineseCharacter.Table;
 using UnityEngine;
 using UnityEngine.AI;

@@ -4,15 +4,13 @@ using ILRuntime.Redstone;
 using UnityEngine;
 using Animancer;
 using App.Main;
-using AppCore;
-using TalmenixEvo.SentisYOLO;
+using static Hotfix.AppCore;
 using Cinemachine;
 using DG.Tweening;
 using UnityEngine.AI;
 using XPI;
 using static ILRuntime.Redstone.SGlobal;
 using Log = XPI.Log;
-using ClickableCollider = App.Main.ClickableCollider;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

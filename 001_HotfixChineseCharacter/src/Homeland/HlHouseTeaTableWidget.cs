@@ -1,10 +1,9 @@
 using System.Collections.Generic;
-using AppCore;
+using static Hotfix.AppCore;
 using DG.Tweening;
-using Redstone;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using Audio;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using UnityEngine.Serialization;
 

@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Debug = UnityEngine.Debug;
-using BaseControl = ILRuntime.Redstone.BaseControl;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

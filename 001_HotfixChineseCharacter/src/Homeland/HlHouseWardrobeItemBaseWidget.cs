@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using App.Main;
 using Babybus.Evo.ScreenAdapter;
-using Babybus.Evo.ScreenAdapter.RectTransformScreenAdapterMode;
 using DG.Tweening;
 using TMPro;
 using UnityEngine;

@@ -1,6 +1,6 @@
 using ILRuntime.Redstone;
 using DG.Tweening;
-using AppCore;
+using static Hotfix.AppCore;
 using System.Collections.Generic;
 using UnityEngine;
 using XPI;

@@ -7,7 +7,6 @@ using ILRuntime.Redstone;
 using ILRuntime.Redstone.UGUIProxies;
 using XPI;
 using Animancer;
-using Art.Animations.Runtime;
 using Hotfix.ChineseCharacter.Homeland.Args;
 
 

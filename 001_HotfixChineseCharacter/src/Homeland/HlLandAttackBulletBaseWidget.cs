@@ -8,18 +8,16 @@ using System;
 using System.Collections.Generic;
 using App.Main;
 using App.Main.Effects;
-using AppCore;
+using static Hotfix.AppCore;
 using Cinemachine;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Hotfix.Common.CameraShake;
 using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using ScrollView = UnityEngine.UI.ScrollRect;
-using Audio;
-using bb.graphics;
+using static Hotfix.Audio;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using App.Main.Effects;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
-using Audio = Babybus.Evo.Audio.Audio;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

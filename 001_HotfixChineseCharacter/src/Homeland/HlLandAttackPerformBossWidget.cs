@@ -9,7 +9,6 @@ using XPI;
 using DG.Tweening;
 using System;
 using Cysharp.Threading.Tasks;
-using ILRuntime.Redstone.Statistic;
 using TMPro;
 
 namespace Hotfix.ChineseCharacter.Homeland

@@ -1,13 +1,9 @@
 using System;
 using Animancer;
 using App.Main;
-using App.Main.Adventure;
 using App.Main.Effects;
-using App.Sys.PlayerData.Data;
 using Babybus.CodingTools;
-using DOTweenPro;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.Statistic;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
 using XPI;

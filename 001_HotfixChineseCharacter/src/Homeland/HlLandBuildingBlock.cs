@@ -1,12 +1,10 @@
 using App.Main.Effects;
-using Audio;
-using ChineseCharacter1.Packages.melrefen.Runtime.Download;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Download;
 using Hotfix.ChineseCharacter.Main;
 using ILRuntime.Redstone;
-using ProjectTo.CGame.Proxys;
 using PureMVC.Interfaces;
 using System;
 using System.Collections.Generic;

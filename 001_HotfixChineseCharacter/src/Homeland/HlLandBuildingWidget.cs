@@ -4,7 +4,6 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Main;
 using ILRuntime.Redstone;
-using ILRuntime.Runtime;
 using System;
 using System.Linq;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using System;
-using BabybusExtends;
 using Babybus.Evo.ScreenAdapter;
 using DG.Tweening;
 

@@ -1,7 +1,7 @@
 using System;
 using ILRuntime.Redstone;
 using App.Main;
-using AppCore;
+using static Hotfix.AppCore;
 using Babybus.Evo.Product;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
-using AppCore;
+using static Hotfix.AppCore;
 using App.Main.Effects;
 using DG.Tweening;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using TalmeNix.Wlen;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.Homeland

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Hotfix.ChineseCharacter.Homeland.Mediator;
-using Hotfix.ChineseCharacter.Homeland.Proxy.LandMainProxy;
 using PureMVC.Interfaces;
 using PureMVC.Patterns.Mediator;
 using UnityEngine;

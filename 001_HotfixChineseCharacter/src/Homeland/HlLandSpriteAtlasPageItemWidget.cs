@@ -1,5 +1,5 @@
 using System;
-using Audio;
+using static Hotfix.Audio;
 using Hotfix.ChineseCharacter.Table;
 using UnityEngine;
 using UnityEngine.UI;

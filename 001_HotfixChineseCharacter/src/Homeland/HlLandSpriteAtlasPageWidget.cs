@@ -4,7 +4,7 @@ using Hotfix.ChineseCharacter.Download;
 using XPI;
 using UnityEngine;
 using UnityEngine.UI;
-using Audio;
+using static Hotfix.Audio;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -1,8 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using Audio;
-using AppCore;
+using static Hotfix.Audio;
+using static Hotfix.AppCore;
 using Babybus.CodingTools;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;

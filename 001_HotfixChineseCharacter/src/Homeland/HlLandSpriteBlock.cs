@@ -6,7 +6,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Hotfix.ChineseCharacter.Main;
-using Hotfix.ChineseCharacter.Main.Ui;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.Homeland

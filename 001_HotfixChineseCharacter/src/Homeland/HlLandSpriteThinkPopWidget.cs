@@ -1,5 +1,3 @@
-using Babybus.Evo.SentisYOLO;
-using BabybusExtends;
 using ILRuntime.Redstone;
 using TMPro;
 using UnityEngine;

@@ -2,7 +2,7 @@ using System;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using Audio;
+using static Hotfix.Audio;
 using XPI;
 using static XPI.Res;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using App.Main;
 using UnityEngine;
 using Hotfix.ChineseCharacter.Table;
-using Table;
 using ILRuntime.Redstone;
 
 namespace Hotfix.ChineseCharacter.Homeland

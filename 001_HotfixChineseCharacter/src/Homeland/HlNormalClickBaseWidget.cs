@@ -2,7 +2,7 @@ using DG.Tweening;
 using ILRuntime.Redstone.UGUIProxies;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using Audio;
+using static Hotfix.Audio;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -6,7 +6,6 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Utils = AppCore.Utils;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -1,4 +1,3 @@
-using AppCore.FixedText;
 using Babybus.Evo.Gestures;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;

@@ -5,14 +5,12 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using XPI;
 using static XPI.Aud;
-using XPI.Control;
 using ILRuntime.Redstone;
 using App.Main;
 using UnityEngine;
 using UnityEngine.Rendering;
 using UnityEngine.UI;
 using TMPro;
-using UniRx;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -1,9 +1,6 @@
 using System;
-using Common;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Hotfix.Common;
-using ILRuntime.Runtime;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using ILRuntime.Redstone;

@@ -1,8 +1,6 @@
 using System;
-using Common;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Hotfix.Common;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using ILRuntime.Redstone;

@@ -1,5 +1,5 @@
 using App.Main;
-using Audio;
+using static Hotfix.Audio;
 using Babybus.CodingTools;
 using Babybus.Evo.Rope;
 using Cysharp.Threading.Tasks;

@@ -2,13 +2,10 @@ using System;
 using System.Collections.Generic;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using MEC;
 using UnityEngine;
 using XPI;
-using TaskUtil;
 using UnityEngine.AI;
 using UnityEngine.EventSystems;
-using XPI.Common;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -1,14 +1,8 @@
 using System;
 using System.Collections.Generic;
-using AppConst;
-using CoreScripts.Network;
-using CoreScripts.Respack;
-using CoreScripts.SaveManager;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Main;
-using Hotfix.ChineseCharacter.Main.Httpconnect;
-using Misc;
 using UnityEngine;
 using Log = XPI.Log;
 using Object = UnityEngine.Object;

@@ -1,5 +1,4 @@
 using App.Main;
-using ChineseCharacterUtility;
 using DG.Tweening;
 using System;
 using System.Collections.Generic;

@@ -5,8 +5,6 @@ using Babybus.CodingTools;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using PureMVC.Interfaces;
-using Hotfix.ChineseCharacter.DataNet;
-using TaskUtil;
 using XPI;
 using static XPI.Res;
 using Random = UnityEngine.Random;

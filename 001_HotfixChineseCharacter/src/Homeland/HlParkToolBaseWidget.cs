@@ -1,14 +1,9 @@
 using System;
 using System.Linq;
-using App.Main.ChineseCharacter.Homeland;
-using AppCore.CommandForType.Homeland;
 using DG.Tweening;
-using MEC;
 using UnityEngine;
 using XPI;
-using TaskUtil;
 using UnityEngine.EventSystems;
-using XPI.Common;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

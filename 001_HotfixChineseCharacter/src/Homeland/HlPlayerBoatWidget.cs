@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
-using App.Art;
 using App.Main;
-using App.SubAppSys;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Unity.Mathematics;
 using UnityEngine;
 using XPI;
 using static XPI.Res;
@@ -14,8 +11,6 @@ using Random = UnityEngine.Random;
 using Babybus.CodingTools;
 using Debug = XPI.Log;
 using ILRuntime.Redstone;
-using ILRuntime.Runtime.Intepreter;
-using ILRuntime.Disposes;
 namespace Hotfix.ChineseCharacter.Homeland
 {
     public class HlPlayerBoatWidget : HlDragonBoatBaseWidget

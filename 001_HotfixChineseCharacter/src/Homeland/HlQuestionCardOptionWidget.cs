@@ -1,5 +1,5 @@
 using System;
-using Audio;
+using static Hotfix.Audio;
 using Babybus.Evo.Gestures;
 using DG.Tweening;
 using TMPro;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using Redstone;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

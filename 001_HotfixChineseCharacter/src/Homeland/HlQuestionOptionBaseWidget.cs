@@ -1,5 +1,5 @@
 using System;
-using Audio;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using TMPro;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Hotfix.ChineseCharacter.Audio;
 using Hotfix.ChineseCharacter.Main;
 using Hotfix.ChineseCharacter.Table;
 using UnityEngine;

@@ -1,8 +1,7 @@
 using System.Collections.Generic;
 using App.Main;
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
-using Game.Main.platform;
 using UnityEngine;
 using UnityEngine.EventSystems;
 

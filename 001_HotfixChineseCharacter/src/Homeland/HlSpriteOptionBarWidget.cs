@@ -1,8 +1,6 @@
-using Babybus.Evo.Audio;
 using Cysharp.Threading.Tasks;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;
-using ILRuntime.Redstone.ILRSTask;
 using DG.Tweening;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,10 +1,9 @@
 using System;
-using AppCore;
-using Audio;
+using static Hotfix.AppCore;
+using static Hotfix.Audio;
 using Babybus.CodingTools;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Packages;
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.EventSystems;

@@ -1,7 +1,6 @@
 using System;
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
-using Game.Main.platform;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.Rendering;

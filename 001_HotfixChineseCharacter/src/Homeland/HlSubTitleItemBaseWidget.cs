@@ -1,8 +1,7 @@
 using UnityEngine;
 using TMPro;
-using ILRuntime.Redstone.Loader;
 using DG.Tweening;
-using Audio;
+using static Hotfix.Audio;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ILRuntime.Redstone.Loader;
 using TMPro;
 using DG.Tweening;
 

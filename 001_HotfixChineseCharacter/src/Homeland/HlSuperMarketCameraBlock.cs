@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
-using AppCore;
-using BabybusUno.Runtime;
+using static Hotfix.AppCore;
 using Cysharp.Threading.Tasks;
 using PureMVC.Interfaces;
 using UnityEngine;
-using UnityEngine.AddressableAssets;
 using UnityEngine.UI;
 
 namespace Hotfix.ChineseCharacter.Homeland

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
-using AppCore;
-using AppCore.Interface;
+using static Hotfix.AppCore;
 using Cinemachine;
 using DG.Tweening;
 using UnityEngine;

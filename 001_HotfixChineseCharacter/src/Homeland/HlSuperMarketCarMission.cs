@@ -1,7 +1,6 @@
 using System;
-using Audio;
-using AppCore;
-using AppCore.Interface;
+using static Hotfix.Audio;
+using static Hotfix.AppCore;
 using ILRuntime.Redstone;
 using ILRuntime.Redstone.UGUIProxies;
 using UnityEngine;

@@ -1,12 +1,11 @@
 using Cysharp.Threading.Tasks;
 using System;
 using System.Collections.Generic;
-using AppCore;
-using AppCore.Interface;
+using static Hotfix.AppCore;
 using ILRuntime.Redstone.UGUIProxies;
 using UnityEngine;
 using UnityEngine.UI;
-using Audio;
+using static Hotfix.Audio;
 using UnityEngine.EventSystems;
 using DG.Tweening;
 using XPI;

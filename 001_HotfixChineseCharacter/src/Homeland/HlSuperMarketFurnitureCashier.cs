@@ -8,10 +8,7 @@ using Cysharp.Threading.Tasks.CompilerServices;
 using Object = UnityEngine.Object;
 using ILRuntime.Redstone;
 using ILRuntime.Redstone.UGUIProxies;
-using ILRuntime.Redstone.Helper;
 using DG.Tweening;
-using HotFix.CodingTools.GlobalWorldUI;
-using App.Main.Core;
 using Hotfix.Table;
 using Hotfix.ChineseCharacter.Table;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
-using AssetWrapper;
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Table;
 using Hotfix.Table;

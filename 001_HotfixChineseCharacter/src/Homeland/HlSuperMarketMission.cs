@@ -1,4 +1,3 @@
-using ILRuntime.Reflection;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using ILRuntime.Reflection;
 using System;
 using ILRuntime.Redstone.UGUIProxies;
 using UnityEngine;

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using App.Main;
-using ILRuntime.Reflection;
-using ILRuntime.Runtime;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -1,5 +1,3 @@
-using ILRuntime.Reflection;
-using ILRuntime.Runtime;
 using UnityEngine;
 using ILRuntime.Redstone.UGUIProxies;
 using UnityEngine.EventSystems;

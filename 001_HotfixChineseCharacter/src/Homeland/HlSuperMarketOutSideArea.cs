@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using App.Main;
-using AssetWrapper;
 using Hotfix.ChineseCharacter.Table;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;

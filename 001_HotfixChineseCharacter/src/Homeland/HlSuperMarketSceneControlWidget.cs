@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using Hotfix.Table;
-using ILRuntime.Reflection;
-using Table;
 using UnityEngine;
 using XPI;
 using static XPI.Res;

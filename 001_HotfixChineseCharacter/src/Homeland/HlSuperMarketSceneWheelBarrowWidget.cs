@@ -3,7 +3,7 @@ using ILRuntime.Redstone.UGUIProxies;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Cysharp.Threading.Tasks;
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
 
 namespace Hotfix.ChineseCharacter.Homeland

@@ -1,5 +1,4 @@
-using AssetToolkit;
-using Audio;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix.Table;

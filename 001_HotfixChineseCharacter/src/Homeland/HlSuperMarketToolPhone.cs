@@ -1,6 +1,6 @@
 using System.Collections;
 using ILRuntime.Redstone;
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Main;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Hotfix.ChineseCharacter.HomelandSuperMarket;
 using PureMVC.Interfaces;
 using UnityEngine;
 using XPI;

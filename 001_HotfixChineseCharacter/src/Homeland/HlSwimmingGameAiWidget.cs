@@ -1,8 +1,7 @@
 using App.Main;
-using App.Main.Audio;
 using App.Main.Effects;
-using AppCore;
-using Audio;
+using static Hotfix.AppCore;
+using static Hotfix.Audio;
 using Babybus.CodingTools;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Hotfix.ChineseCharacter.Interfaces.Common;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;
 

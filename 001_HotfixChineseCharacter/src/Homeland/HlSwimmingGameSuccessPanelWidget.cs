@@ -1,15 +1,14 @@
 using System;
 using System.Collections.Generic;
 using App.Main;
-using AppCore;
-using Audio;
+using static Hotfix.AppCore;
+using static Hotfix.Audio;
 using Babybus.CodingTools;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Main;
 using XPI;
 using static XPI.Res;
-using XPI.UI;
 using UnityEngine;
 using UnityEngine.UI;
 

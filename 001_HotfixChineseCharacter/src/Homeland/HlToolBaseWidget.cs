@@ -1,13 +1,11 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
-using ILRuntime.Redstone.Loader;
 using XPI;
 using DG.Tweening;
-using Audio;
+using static Hotfix.Audio;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using TMPro;
-using ILRuntime.Redstone.Find;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -5,7 +5,6 @@ using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.UI;
 using XPI;
-using XPI.UI.Widgets;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -3,7 +3,6 @@ namespace Hotfix.ChineseCharacter.Homeland
     using System;
     using System.Collections;
     using ILRuntime.Redstone;
-    using ILRuntime.Redstone.Tasks;
     using App;
     using XPI;
     using UnityEngine;

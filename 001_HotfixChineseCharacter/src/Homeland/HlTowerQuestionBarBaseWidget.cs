@@ -2,14 +2,9 @@ using System.Collections;
 using System.Collections.Generic;
 using App.Main;
 using Cysharp.Threading.Tasks;
-using I2.Loc;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;
-using ILRuntime.Redstone.Runtime;
-using Redstone_Plugin_IL2CPP;
-using SentisYOLO;
 using UnityEngine;
-using Spine.Unity;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

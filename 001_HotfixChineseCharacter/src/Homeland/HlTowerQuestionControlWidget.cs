@@ -1,8 +1,7 @@
 using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using XPI.Colorful;
-using Audio;
+using static Hotfix.Audio;
 using App.Main;
 using Babybus.CodingTools;
 using Hotfix.ChineseCharacter.Download;

@@ -1,7 +1,5 @@
-using BabyBus.Hotfix.Core;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using HotFix.Res;
 using ILRuntime.Redstone;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using Utils = AppCore.Utils;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -1,8 +1,6 @@
-using AppCore;
+using static Hotfix.AppCore;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Hotfix.ChineseCharacter.Homeland.Enums;
-using Hotfix.ChineseCharacter.Properties;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -1,7 +1,6 @@
 using System;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Hotfix.Route;
 using UnityEngine;
 using UnityEngine.UI;
 using XPI;

@@ -1,4 +1,3 @@
-using Babybus.Evo.ScreenAdapter.Geometry;
 using DG.Tweening;
 using TMPro;
 using UnityEngine;

@@ -8,7 +8,6 @@ using PureMVC.Interfaces;
 using UnityEngine;
 using static XPI.Cheat;
 using static XPI.Res;
-using XPI.Task;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

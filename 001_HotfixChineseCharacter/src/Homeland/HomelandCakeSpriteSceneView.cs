@@ -1,8 +1,4 @@
 using DecalPainting;
-using Hotfix.ChineseCharacter.ScreenAdapter;
-using Hotfix.ChineseCharacter.SubAppSys;
-using Hotfix.ChineseCharacter.UI;
-using Hotfix.Paint;
 using ILRuntime.Redstone;
 using PureMVC.Interfaces;
 using UnityEngine;

@@ -1,8 +1,6 @@
 using ArabicSupport;
-using BabyBus.Hotfix.Core;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using HotFix.Res;
 using ILRuntime.Redstone;
 using Babybus.Evo.DrawMask;
 using Babybus.CodingTools;

@@ -18,10 +18,8 @@ using static XPI.Cheat;
 using static XPI.Res;
 using Object = UnityEngine.Object;
 using Babybus.CodingTools;
-using Hotfix.ChineseCharacter.Common;
 using Hotfix.ChineseCharacter.Main;
 using Hotfix.ChineseCharacter.Table;
-using Hotfix.ChineseCharacter.Proxy;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

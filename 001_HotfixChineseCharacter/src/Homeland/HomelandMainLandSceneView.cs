@@ -1,6 +1,5 @@
 namespace Hotfix.ChineseCharacter.Homeland
 {
-    using Framework;
     using UnityEngine;
     using System.Collections.Generic;
     using PureMVC.Patterns;

@@ -5,8 +5,6 @@ using Cysharp.Threading.Tasks;
 using ILRuntime.Redstone;
 using PureMVC.Interfaces;
 using XPI;
-using XPI.Audio;
-using XPI.Extensions;
 using static XPI.Res;
 using static XPI.Cheat;
 using Debug = XPI.Log;

@@ -2,7 +2,6 @@ using System;
 using Cysharp.Threading.Tasks;
 using PureMVC.Interfaces;
 using XPI;
-using XPI.Kit;
 using static XPI.Res;
 using UnityEngine;
 using System.Collections.Generic;

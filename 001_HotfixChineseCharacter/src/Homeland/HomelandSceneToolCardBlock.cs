@@ -1,7 +1,5 @@
 using System;
-using Babybus.CommonCoreSystem.TimerSystem;
 using Cysharp.Threading.Tasks;
-using Cysharp.Threading.Tasks.Triggers;
 using DG.Tweening;
 using DG.Tweening.Core;
 using DG.Tweening.Plugins;
@@ -10,17 +8,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
-using LitJson;
-using Babybus.ScreenAdapter;
-using Babybus.Evo.GesturesForUnity;
-using Game;
-using Main.Spine7.SkeletonMath;
-using Spine.Unity;
 using TMPro;
-using Toast;
-using Babybus.HPAnalysisSystemNew;
-using Babybus.SuperBox;
-using CodingTools;
 using PureMVC.Interfaces;
 
 namespace Hotfix.ChineseCharacter.Homeland

@@ -1,5 +1,4 @@
 using static XPI.Scene;
-using Hot;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

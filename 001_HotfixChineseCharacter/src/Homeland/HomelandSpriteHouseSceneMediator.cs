@@ -1,14 +1,12 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using AppCore;
-using AppCore.Utils;
+using static Hotfix.AppCore;
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.Table;
 using Hotfix.ChineseCharacter.Main;
 using Hotfix.Table;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.Composite;
 using UnityEngine;
 using Input = UnityEngine.Input;
 using Object = UnityEngine.Object;

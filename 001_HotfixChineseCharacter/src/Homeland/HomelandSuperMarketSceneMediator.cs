@@ -12,7 +12,6 @@ using ILRuntime.Redstone;
 using PureMVC.Interfaces;
 using UnityEngine;
 using XPI;
-using XPI.Impl.Facade;
 using static XPI.Res;
 using static XPI.Cheat;
 

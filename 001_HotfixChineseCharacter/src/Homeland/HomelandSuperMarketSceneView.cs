@@ -1,4 +1,3 @@
-using HotfixSDK;
 using ILRuntime.Redstone;
 using PureMVC.Patterns.Facade;
 using UnityEngine;

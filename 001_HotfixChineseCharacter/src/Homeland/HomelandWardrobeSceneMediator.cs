@@ -1,7 +1,5 @@
 using App.Main;
 using App.Main.Effects;
-using ChallengeCore;
-using Hotfix.CodingTools;
 using Hotfix.ChineseCharacter.Main;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
@@ -9,9 +7,7 @@ using DG.Tweening.Plugins.Options;
 using XPI;
 using static XPI.Cheat;
 using ILRuntime.Redstone;
-using Redstone;
 using System.Collections.Generic;
-using UI_EditorTool;
 using UnityEngine;
 using PureMVC.Interfaces;
 using UnityEngine.UI;

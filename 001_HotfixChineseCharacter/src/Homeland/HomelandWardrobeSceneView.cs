@@ -1,7 +1,4 @@
-using App.Main.MiniGame;
 using ILRuntime.Redstone;
-using Redstone;
-using UI_EditorTool;
 using UnityEngine;
 using PureMVC.Interfaces;
 using App.Main.Effects;

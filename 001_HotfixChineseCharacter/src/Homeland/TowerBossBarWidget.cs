@@ -1,5 +1,4 @@
 using Cysharp.Threading.Tasks;
-using XPI.UI.Widgets;
 using DG.Tweening;
 using App.Main;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using AppCore.UI;
 using Babybus.CodingTools;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;

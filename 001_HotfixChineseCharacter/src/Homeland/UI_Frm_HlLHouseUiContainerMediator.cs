@@ -10,12 +10,7 @@ using PureMVC.Patterns.Mediator;
 using UnityEngine;
 using UnityEngine.UI;
 using XPI;
-using XPI.Dynamic;
-using XPI.Logic;
 using static XPI.Res;
-using XPI.Scripting;
-using XPI.UI;
-using XPI.Utility;
 using Random = UnityEngine.Random;
 
 namespace Hotfix.ChineseCharacter.Homeland

@@ -2,11 +2,6 @@ using PureMVC.Patterns.Mediator;
 using UnityEngine;
 using UnityEngine.UI;
 using XPI;
-using XPI.AssetToolkit;
-using XPI.Dynamic;
-using XPI.Scripting;
-using XPI.UI;
-using XPI.Utility;
  namespace Hotfix.ChineseCharacter.Homeland{ public class UI_Frm_HlLHouseUiContainerView : WindowView
     {
         /// <summary>

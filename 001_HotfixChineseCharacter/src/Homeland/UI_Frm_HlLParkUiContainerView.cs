@@ -1,5 +1,4 @@
 using UnityEngine;
-using FairyGUI.Common;
 namespace Hotfix.ChineseCharacter.Homeland
 {
 	/// <summary>

@@ -1,4 +1,3 @@
-using Hotfix.ChineseCharacter.GameSetting;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;

@@ -1,5 +1,4 @@
 using App.Main;
-using UI;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -11,13 +11,9 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using XPI;
 using static XPI.Res;
-using HotfixSDK;
 using ILRuntime.Redstone;
 using UnityEngine.Serialization;
 using System;
-using SystemView.Container;
-using App.GameBase;
-using EasingCore;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -1,10 +1,8 @@
 using App.Main;
 using XPI;
 using ILRuntime.Redstone;
-using UI_EditorTool;
 using UnityEngine;
 using System.Collections.Generic;
-using UI.UI_MumboUnit;
 using UnityEngine.UI;
 
 namespace Hotfix.ChineseCharacter.Homeland

@@ -1,4 +1,3 @@
-using UI_EditorTool;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using Button = UnityEngine.UI.Button;

@@ -13,7 +13,6 @@ namespace Hotfix.ChineseCharacter.Homeland
 	using DG.Tweening;
 	using XPI;
 	using Cysharp.Threading.Tasks;
-	using Babybus.Evo.Caching.Runtime;
 
     /// <summary>
     ///UI_Wnd_ComboView

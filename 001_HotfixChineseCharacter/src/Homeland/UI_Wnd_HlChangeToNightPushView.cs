@@ -1,14 +1,5 @@
-using App.Main.BubbleMatch.UI;
-using App.Main.Common;
-using App.Main.Dialog.UI;
-using App.Main.Homeland.UI;
-using App.Main.HowToPlay.UI;
-using App.Main.LiteLoader;
-using App.Main.UI;
-using App.Main.UI.Component;
 using UnityEngine;
 using UnityEngine.UI;
-using SpriteMask = App.Main.Common.SpriteMask;
 
 
 namespace Hotfix.ChineseCharacter.Homeland

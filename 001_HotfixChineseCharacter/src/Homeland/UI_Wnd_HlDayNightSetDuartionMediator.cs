@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-using GameMain;
 using DG.Tweening;
 using TMPro;
 using UnityEngine.UI;

@@ -10,9 +10,8 @@ using Hotfix.Table;
 using Hotfix.ChineseCharacter.Table;
 using App.Main;
 using Animancer;
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
-using Playables;
 using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.Homeland

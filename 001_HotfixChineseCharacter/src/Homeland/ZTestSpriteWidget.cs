@@ -2,7 +2,6 @@ using Animancer;
 using App.Main;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Gestures;
 using Hotfix.ChineseCharacter;
 using Hotfix.ChineseCharacter.Table;
 using Hotfix.Table;

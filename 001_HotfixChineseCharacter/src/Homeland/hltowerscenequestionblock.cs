@@ -1,14 +1,13 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using AppCore;
+using static Hotfix.AppCore;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using PureMVC.Interfaces;
 using UnityEngine;
 using XPI;
 using static XPI.Cheat;
-using XPI.Platform;
 using Object = UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter.Homeland

@@ -1,13 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Babybus.Evo.Animancer;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using QAssets.Assets;
 using Sirenix.Utilities;
 using UnityEngine;
-using XPI.API;
-using XPI.Utilities;
 using Random = UnityEngine.Random;
 
 namespace Hotfix

@@ -6,10 +6,8 @@ using PureMVC.Patterns.Mediator;
 using System.Threading;
 using System.Runtime.CompilerServices;
 using UnityEngine;
-using App.Main.AssetToolkit.UI;
 using DG.Tweening;
 using App.Main;
-using ILRuntime.Runtime.Intepreter;
 namespace Hotfix
 {
     /// <summary>

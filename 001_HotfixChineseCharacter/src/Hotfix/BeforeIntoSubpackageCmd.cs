@@ -1,7 +1,6 @@
 using Babybus.Evo.Product;
 using Babybus.Evo.Product.Analytics;
 using Babybus.Evo.SubAppSys;
-using Hotfix.Tools;
 using XPI;
 
 namespace Hotfix

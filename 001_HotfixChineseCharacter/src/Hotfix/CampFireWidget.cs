@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.API;
 using static XPI.Res;
 using Material = UnityEngine.Material;
 

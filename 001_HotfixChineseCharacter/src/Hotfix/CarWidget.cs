@@ -2,22 +2,15 @@ using UnityEngine.AI;
 using System;
 using System.Threading.Tasks;
 using Babybus.Uno;
-using Babybus.Fgui;
 using ILRuntime.Redstone;
-using TaskUtil;
-using ClubVehicleWorld;
 using Sirenix.Utilities;
 using System.Collections.Generic;
 using DG.Tweening;
 using System.Linq;
 using Cinemachine;
 using UnityEngine.Events;
-using static BaseView;
-using static Evo.Audio.Aud.Evo;
-using Evo.Paint.Main;
 using static XPI.Aud;
 using UnityEngine;
-using static Hotfix.PersonMConst;
 
 namespace Hotfix
 {

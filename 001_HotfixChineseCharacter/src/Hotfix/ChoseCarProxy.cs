@@ -3,8 +3,6 @@ using PureMVC.Interfaces;
 using Hotfix.Table;
 using UnityEngine;
 using static XPI.Res;
-using Hotfix.Enums;
-using cfg.battle;
 namespace Hotfix
 {
     /// <summary>

@@ -3,11 +3,6 @@ using Animancer;
 using DG.Tweening;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
-using PureMVC.Extensions;
-using ILRuntime.Runtime.Enviorment;
-using ILRuntime.Runtime.Intepreter;
-using ILRuntime.CLR.TypeSystem;
-using ILRuntime.CLR.Method;
 using ILRuntime.Redstone;
 
 

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using AppCore;
+using static Hotfix.AppCore;
 using UnityEngine;
 using UnityEngine.AI;
 using Object = UnityEngine.Object;

@@ -1,7 +1,6 @@
 using Babybus.Uno;
 using Cinemachine;
 using UnityEngine;
-using XPI.UI;
 
 namespace Hotfix
 {

@@ -1,4 +1,3 @@
-using BabyBus.Module.Systems.Camera;
 using Cinemachine;
 using PureMVC.Interfaces;
 using System;

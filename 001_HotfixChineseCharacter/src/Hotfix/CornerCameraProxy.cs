@@ -1,4 +1,3 @@
-using BabyBus.Module.Systems.Camera;
 using System.Collections.Generic;
 using Hotfix.Table;
 

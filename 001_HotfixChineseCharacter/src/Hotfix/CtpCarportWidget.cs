@@ -2,7 +2,6 @@ using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
 using static XPI.Aud;
-using XPI.UI;
 
 namespace Hotfix
 {

@@ -1,9 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
-using AppCore;
+using static Hotfix.AppCore;
 using Babybus.Uno;
 using DG.Tweening;
-using ILRuntime.CLR.Utils;
 using UnityEngine;
 
 using Vector3 = UnityEngine.Vector3;

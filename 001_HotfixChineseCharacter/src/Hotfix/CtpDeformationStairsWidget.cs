@@ -1,5 +1,5 @@
 using System.Collections;
-using AppCore;
+using static Hotfix.AppCore;
 using ILRuntime.Redstone;
 using UnityEngine;
 using Vector3 = UnityEngine.Vector3;

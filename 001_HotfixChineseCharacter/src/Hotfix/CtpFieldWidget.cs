@@ -1,4 +1,4 @@
-using AppCore;
+using static Hotfix.AppCore;
 using UnityEngine;
 
 namespace Hotfix

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using static XPI.Aud;
 using static XPI.Res;
-using XPI.UI;
 using static Hotfix.MapItemProxy;
 
 namespace Hotfix

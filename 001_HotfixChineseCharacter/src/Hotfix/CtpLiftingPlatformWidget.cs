@@ -1,5 +1,4 @@
 using Babybus.Uno;
-using Babybus.XPI;
 using DG.Tweening;
 using System;
 using System.Collections.Generic;

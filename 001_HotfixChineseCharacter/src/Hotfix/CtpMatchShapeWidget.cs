@@ -2,15 +2,12 @@ using System;
 using UnityEngine;
 using App.Main;
 using static XPI.Aud;
-using Audio;
+using static Hotfix.Audio;
 using Babybus.Uno;
 using XPI;
-using AppCore;
+using static Hotfix.AppCore;
 using ILRuntime.Redstone;
 using DG.Tweening;
-using App.Db;
-using PlatApp;
-using Completor;
 
 namespace Hotfix
 {

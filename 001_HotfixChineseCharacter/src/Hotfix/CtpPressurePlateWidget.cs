@@ -4,7 +4,7 @@ using UnityEngine;
 using XPI;
 using static XPI.Aud;
 using App;
-using AppCore;
+using static Hotfix.AppCore;
 using Babybus.Uno;
 
 namespace Hotfix

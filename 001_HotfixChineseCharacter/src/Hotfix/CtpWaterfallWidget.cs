@@ -1,8 +1,7 @@
-using AppCore;
+using static Hotfix.AppCore;
 using ILRuntime.Redstone;
 using Babybus.Uno;
 using DG.Tweening;
-using UltimateClean;
 using UnityEngine;
 using System;
 using System.Collections.Generic;

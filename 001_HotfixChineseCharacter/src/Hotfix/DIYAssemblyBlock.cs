@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using UnityEngine;
-using static GameProxy;
 using UnityEngine.Playables;
 
 namespace Hotfix

@@ -1,5 +1,4 @@
 using Babybus;
-using ILRuntime.Runtime;
 using UnityEngine;
 namespace Hotfix
 {

@@ -1,7 +1,5 @@
 using DG.Tweening;
 using UnityEngine;
-using MFramework.AppFrame;
-using XPI.UI;
 using static XPI.Res;
 using static XPI.Log;
 using Object = UnityEngine.Object;

@@ -2,8 +2,6 @@ namespace Hotfix
 {
 	using UnityEngine;
 	using UnityEngine.UI;
-	using Babybus.Evo.AssetBundleCore;
-	using Babybus.Evo.FragmentationCore;
 	using DG.Tweening;
 
 	/// <summary>

@@ -5,7 +5,6 @@ using DG.Tweening.Core;
 using UnityEngine;
 using UnityEngine.UI;
 using XPI;
-using XPI.Evo.App.VehicleWorld.Product;
 
 namespace Hotfix
 {

@@ -1,6 +1,6 @@
 using System;
 using DG.Tweening;
-using Hotfix.Audio;
+using static Hotfix.Audio;
 using UnityEngine;
 using UnityEngine.Playables;
 using static XPI.Res;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using DG.Tweening;
-using Babybus.Evo.Fsm;
 using Babybus.Uno;
 using PureMVC.Interfaces;
 using UnityEngine;

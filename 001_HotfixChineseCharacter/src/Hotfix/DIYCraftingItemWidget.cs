@@ -1,6 +1,6 @@
 using System;
 using System.Threading.Tasks;
-using Hotfix.Audio;
+using static Hotfix.Audio;
 using ILRuntime.Redstone.UGUIProxies;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -8,7 +8,6 @@ using UnityEngine;
 using UnityEngine.Rendering;
 using static XPI.Aud;
 using static XPI.Res;
-using XPI.UI;
 using Object = UnityEngine.Object;
 
 namespace Hotfix

@@ -3,7 +3,6 @@ using Cinemachine;
 using UnityEngine;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;
-using ILRuntime.Redstone.ILRSEvent;
 using XPI;
 using static XPI.Res;
 

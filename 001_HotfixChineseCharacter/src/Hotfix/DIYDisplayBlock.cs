@@ -12,7 +12,6 @@ namespace Hotfix
 	using UnityEngine;
 	using static XPI.Aud;
 	using static XPI.Res;
-	using PointerState = Babybus.Gestures.PointerState;
 
 	/// <summary>
 	/// diy展示区

@@ -1,6 +1,4 @@
 using DG.Tweening;
-using Hotfix.CView.Unity;
-using Hotfix.Items.Unity.DIYTool;
 using RootMotion.FinalIK;
 using System.Collections.Generic;
 using UnityEngine;

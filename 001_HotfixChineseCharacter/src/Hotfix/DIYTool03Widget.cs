@@ -1,9 +1,7 @@
 using System.Collections;
 using App.Main;
-using AppCore;
+using static Hotfix.AppCore;
 using DG.Tweening;
-using Hotfix.CView.Unity;
-using Hotfix.Items.Unity.DIYTool;
 using ILRuntime.Redstone;
 using UnityEngine;
 using static XPI.Res;

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using DG.Tweening;
-using Hotfix.CView.Unity;
-using Hotfix.Items.Unity.DIYTool;
 using UnityEngine;
 
 namespace Hotfix

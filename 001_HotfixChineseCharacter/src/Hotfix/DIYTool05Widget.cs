@@ -1,8 +1,6 @@
 using System;
-using BRIRORIO.Data;
 using DG.Tweening;
 using Babybus.CodingTools;
-using Game;
 using UnityEngine;
 using XPI;
 using static XPI.Res;

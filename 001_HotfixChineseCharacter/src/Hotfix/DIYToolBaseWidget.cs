@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using BRIRORIO.Data;
-using BRIRORIO.Moudle;
 using DG.Tweening;
 namespace Hotfix
 {

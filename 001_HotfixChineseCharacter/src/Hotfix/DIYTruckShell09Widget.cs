@@ -1,7 +1,6 @@
 using UnityEngine;
 using Babybus.Evo.Product;
 using DG.Tweening;
-using HotfixSDK.Hotfix;
 
 namespace Hotfix
 {

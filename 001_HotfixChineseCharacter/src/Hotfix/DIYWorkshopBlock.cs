@@ -9,7 +9,6 @@ using UnityEngine.Playables;
 using XPI;
 using static XPI.Aud;
 using static XPI.Res;
-using XPI.UI;
 
 
 namespace Hotfix

@@ -1,9 +1,8 @@
 using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
-using UnityUtility;
 using XPI;
-using AppCore;
+using static Hotfix.AppCore;
 using Object = UnityEngine.Object;
 
 namespace Hotfix

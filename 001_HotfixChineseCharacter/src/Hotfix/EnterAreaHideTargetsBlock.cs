@@ -1,4 +1,4 @@
-using AppCore;
+using static Hotfix.AppCore;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;
 using PureMVC.Interfaces;
@@ -6,7 +6,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Video;
 using static XPI.Res;
 
 namespace Hotfix

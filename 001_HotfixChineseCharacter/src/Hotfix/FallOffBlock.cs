@@ -1,4 +1,4 @@
-using AppCore;
+using static Hotfix.AppCore;
 using PureMVC.Interfaces;
 using System;
 using System.Collections.Generic;

@@ -5,8 +5,8 @@ using PureMVC.Interfaces;
 using UnityEngine;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;
-using AppCore;
-using Audio;
+using static Hotfix.AppCore;
+using static Hotfix.Audio;
 
 namespace Hotfix
 {

@@ -1,11 +1,10 @@
 using System.Collections;
 using System.Collections.Generic;
 using App.Main;
-using AppCore;
+using static Hotfix.AppCore;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
-using UnityUI;
 using static XPI.Res;
 
 namespace Hotfix

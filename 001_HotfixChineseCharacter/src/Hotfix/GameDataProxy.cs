@@ -1,6 +1,5 @@
 using Babybus.Evo.SubAppSys;
 using System.Text.RegularExpressions;
-using Hotfix.Tools;
 using XPI;
 
 namespace Hotfix

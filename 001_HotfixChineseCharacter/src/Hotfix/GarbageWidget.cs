@@ -1,6 +1,5 @@
-using AppCore;
+using static Hotfix.AppCore;
 using UnityEngine;
-using UnityUI;
 using DG.Tweening;
 
 namespace Hotfix

@@ -1,4 +1,3 @@
-using _Hotfix;
 using DG.Tweening;
 using System.Collections.Generic;
 using System.Threading.Tasks;

@@ -4,9 +4,7 @@ using App.Main;
 using Babybus.CodingTools;
 using DG.Tweening;
 using UnityEngine;
-using XPI.App.Res;
 using static XPI.Res;
-using XPI.Thread;
 
 namespace Hotfix
 {

@@ -2,14 +2,12 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using ILRuntime.Runtime;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;
 using static XPI.Aud;
 using Hotfix;
 using UnityEngine;
 
-using static XPI.App;
 
 namespace Hotfix
 {

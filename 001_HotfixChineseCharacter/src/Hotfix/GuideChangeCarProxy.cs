@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using ILRuntime.Redstone;
 
-using static XPI.App;
 
 namespace Hotfix
 {

@@ -2,7 +2,6 @@ using PureMVC.Interfaces;
 using UnityEngine;
 using UnityEngine.AI;
 using System.Collections.Generic;
-using ILRuntime.Runtime;
 
 namespace Hotfix
 {

@@ -4,13 +4,7 @@ using UnityEngine;
 using PureMVC.Interfaces;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;
-using ILRuntime.CLR.TypeSystem;
-using ILRuntime.CLR.Method;
-using ILRuntime.Reflection;
-using ILRuntime.Runtime.Enviorment;
-using ILRuntime.Runtime.Intepreter;
 using System;
-using Babybus.CodingTools.Trees;
 using Sirenix.Utilities;
 
 namespace Hotfix

@@ -1,6 +1,5 @@
 using System;
 using DG.Tweening;
-using Main;
 using Babybus.Evo.Gestures;
 using System.Collections;
 using System.Threading.Tasks;
@@ -9,7 +8,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using ILRuntime.Redstone;
 using TMPro;
-using Babybus.Evo.FinalIK;
 
 namespace Hotfix
 {

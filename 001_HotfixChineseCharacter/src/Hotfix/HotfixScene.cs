@@ -1,7 +1,4 @@
-using ILRuntime.Runtime.Enviorment;
-using ILRuntime.Runtime.Intepreter;
 using XPI;
-using XPI.Manager;
 using UnityEngine;
 using App.Common;
 using App.Main;

@@ -2,7 +2,6 @@ using System;
 using Babybus.Evo.Product;
 using Babybus.Evo.Product.Analytics;
 using Babybus.Evo.SubAppSys;
-using Hotfix.Tools;
 using XPI;
 
 namespace Hotfix

@@ -1,12 +1,9 @@
 using System.Threading.Tasks;
 using App.Main;
-using Babybus.Evo.Math;
 using Babybus.Evo.Product;
 using Babybus.Evo.Product.Analytics;
 using Babybus.Evo.SubAppSys;
-using Hotfix.App.Launcher;
 using Hotfix.Table;
-using Hotfix.Tools;
 using UnityEngine;
 using UnityEngine.UI;
 using XPI;

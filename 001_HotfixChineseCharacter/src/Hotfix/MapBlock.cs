@@ -7,7 +7,6 @@ using DG.Tweening;
 using ILRuntime.Redstone;
 using PureMVC.Interfaces;
 using UnityEngine;
-using Audio = Babybus.Evo.Product.Audio;
 
 namespace Hotfix
 {

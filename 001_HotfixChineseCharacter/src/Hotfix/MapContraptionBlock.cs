@@ -7,7 +7,6 @@ using static Hotfix.MapContraptionProxy;
 using System.Collections;
 using System.Linq;
 using static XPI.Res;
-using Hotfix.Utils.Common;
 
 namespace Hotfix
 {

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using static XPI.Res;
 using Object = UnityEngine.Object;
 using UnityEngine;
-using static MapItemProxy;
 using UnityEngine.Playables;
 using UnityEngine.EventSystems;
 using System.Linq;

@@ -2,7 +2,6 @@ using Hotfix.Table;
 using PureMVC.Patterns;
 using UnityEngine;
 using System.Collections.Generic;
-using BabybusProto.NputMap;
 using Hotfix;
 using ILRuntime.Redstone;
 

@@ -3,8 +3,6 @@ using Hotfix.Table;
 using System.Collections.Generic;
 using UnityEngine;
 using static XPI.Res;
-using Hotfix.Enums;
-using cfg.battle;
 namespace Hotfix
 {
 	/// <summary>

@@ -1,8 +1,7 @@
 using App.Main;
-using AppCore;
+using static Hotfix.AppCore;
 using DG.Tweening;
 using UnityEngine;
-using UnityUI;
 using Random = UnityEngine.Random;
 
 namespace Hotfix

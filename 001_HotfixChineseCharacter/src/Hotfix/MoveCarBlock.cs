@@ -2,7 +2,6 @@ using UnityEngine.AI;
 using PureMVC.Interfaces;
 using System.Collections.Generic;
 using System;
-using XPI.Mvcs.Blocks;
 using UnityEngine;
 using Babybus.Uno;
 using System.Collections;

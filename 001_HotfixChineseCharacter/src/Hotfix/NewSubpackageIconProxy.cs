@@ -1,4 +1,3 @@
-using Hotfix.Tools;
 
 namespace Hotfix
 {

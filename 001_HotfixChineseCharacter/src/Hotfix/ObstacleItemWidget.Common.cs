@@ -1,17 +1,12 @@
 using System.Collections.Generic;
 using System.Linq;
 using App.Main;
-using AlreVo.Logic.Extensions;
-using AlreVo.Logic.UI;
-using AlreVo.Logic.Utilities;
-using BBCodingTools;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.Events;
 using static XPI.Aud;
 using Random = UnityEngine.Random;
-using AppCore.UI;
 
 namespace Hotfix
 {

@@ -1,8 +1,3 @@
-using AlreVo.Logic.Extensions;
-using AlreVo.Logic.ResPath;
-using AlreVo.Logic.UI;
-using AlreVo.Logic.Utilities;
-using BBCodingTools;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;

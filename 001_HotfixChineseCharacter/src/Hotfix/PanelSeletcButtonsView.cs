@@ -1,6 +1,4 @@
 using Babybus.Evo.Gestures;
-using Hotfix.MVC;
-using Hotfix.Tools;
 using UnityEngine;
 using UnityEngine.UI;
 

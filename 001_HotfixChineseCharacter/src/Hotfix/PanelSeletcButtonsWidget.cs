@@ -1,5 +1,4 @@
 using Babybus.Evo.Gestures;
-using Hotfix.Tools;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,9 +1,8 @@
 using System.Collections.Generic;
 using App.Main;
-using AppCore;
+using static Hotfix.AppCore;
 using DG.Tweening;
 using UnityEngine;
-using UnityUI;
 using static XPI.Aud;
 
 namespace Hotfix

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using PureMVC.Interfaces;
-using XPI.Mvcs.Blocks;
 using DG.Tweening;
 using Babybus.Uno;
 using UnityEngine;

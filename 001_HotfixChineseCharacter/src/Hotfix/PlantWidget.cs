@@ -1,5 +1,5 @@
 using DG.Tweening;
-using AppCore;
+using static Hotfix.AppCore;
 using UnityEngine;
 
 namespace Hotfix

@@ -1,4 +1,3 @@
-using Hotfix.Tools;
 using UnityEngine;
 using XPI;
 

@@ -4,7 +4,6 @@ using ILRuntime.Redstone;
 using Sirenix.Utilities;
 using UnityEngine;
 using static XPI.Aud;
-using AppEvent=App.Main.StarWarsAppEvent;
 
 namespace Hotfix
 {

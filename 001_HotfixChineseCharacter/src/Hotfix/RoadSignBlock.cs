@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using PureMVC.Interfaces;
-using XPI.Mvcs.Blocks;
 using System.Linq;
 using DG.Tweening;
 using Babybus.Uno;

@@ -1,5 +1,5 @@
 using DG.Tweening;
-using AppCore;
+using static Hotfix.AppCore;
 using ILRuntime.Redstone.UGUIProxies;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -1,4 +1,4 @@
-using AppCore;
+using static Hotfix.AppCore;
 using Babybus.Uno;
 using Cinemachine;
 using UnityEngine;

@@ -1,7 +1,6 @@
-using AppCore;
+using static Hotfix.AppCore;
 using DG.Tweening;
 using UnityEngine;
-using UnityUI;
 using static XPI.Aud;
 
 namespace Hotfix

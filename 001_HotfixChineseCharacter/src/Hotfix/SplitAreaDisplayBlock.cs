@@ -2,8 +2,6 @@ namespace Hotfix
 {
     //--------------------------#AUTO_CODE_HEAD#-------------------------
 
-    using Core;
-    using Logic;
     using PureMVC.Interfaces;
     using System;
     using System.Collections.Generic;

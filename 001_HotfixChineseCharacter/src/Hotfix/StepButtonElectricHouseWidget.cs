@@ -1,10 +1,9 @@
 using System;
-using AppCore;
+using static Hotfix.AppCore;
 using ILRuntime.Redstone;
 using Babybus.Uno;
 using Cinemachine;
 using DG.Tweening;
-using UltimateClean;
 using UnityEngine;
 using App.Main;
 

@@ -1,10 +1,9 @@
 using System;
 using App.Main;
-using AppCore;
+using static Hotfix.AppCore;
 using ILRuntime.Redstone;
 using Babybus.Uno;
 using DG.Tweening;
-using UltimateClean;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using Vector3 = UnityEngine.Vector3;

@@ -1,7 +1,6 @@
-using AppCore;
+using static Hotfix.AppCore;
 using ILRuntime.Redstone;
 using Babybus.Uno;
-using UltimateClean;
 using UnityEngine;
 
 namespace Hotfix

@@ -1,10 +1,9 @@
 using System.Collections;
-using AppCore;
+using static Hotfix.AppCore;
 using ILRuntime.Redstone;
 using Babybus.Uno;
 using DG.Tweening;
 using System.Collections.Generic;
-using UltimateClean;
 using UnityEngine;
 
 namespace Hotfix

@@ -1,9 +1,8 @@
 using System.Collections;
-using AppCore;
+using static Hotfix.AppCore;
 using ILRuntime.Redstone;
 using Babybus.Uno;
 using DG.Tweening;
-using UltimateClean;
 using UnityEngine;
 
 namespace Hotfix

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Babybus.Evo.Java;
 using Hotfix.Download;
 using Hotfix.Download.UI;
 using UnityEngine;

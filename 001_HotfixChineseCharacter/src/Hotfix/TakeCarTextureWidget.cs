@@ -1,5 +1,5 @@
 using System.Threading.Tasks;
-using AppCore;
+using static Hotfix.AppCore;
 using UnityEngine;
 
 namespace Hotfix

@@ -2,7 +2,6 @@ namespace Hotfix
 {
     //--------------------------#AUTO_CODE_HEAD#-------------------------
 
-    using Core;
     using PureMVC.Interfaces;
     using System;
     using System.Collections.Generic;

@@ -3,7 +3,6 @@ namespace Hotfix
     //--------------------------#AUTO_CODE_HEAD#-------------------------
 
     using Babybus.Uno;
-    using Core;
     using DG.Tweening;
     using PureMVC.Interfaces;
     using System;

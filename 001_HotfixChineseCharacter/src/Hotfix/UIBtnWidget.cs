@@ -1,5 +1,5 @@
 using System;
-using AppCore;
+using static Hotfix.AppCore;
 using Babybus.Evo.ScreenAdapter;
 using DG.Tweening;
 using ILRuntime.Redstone.UGUIProxies;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using App.Common;
-using BuildSystem;
 using Cysharp.Threading.Tasks;
 using PureMVC.Patterns.Mediator;
 using UnityEngine;

@@ -1,11 +1,10 @@
 using System;
 using App.Common;
-using AppCore;
+using static Hotfix.AppCore;
 using Babybus.CodingTools;
 using Babybus.Uno;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using ILRuntime.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,10 +1,9 @@
-using Babybus.Evo.FinalUtilities;
 using Babybus.Uno;
 using ILRuntime.Redstone;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
 using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;

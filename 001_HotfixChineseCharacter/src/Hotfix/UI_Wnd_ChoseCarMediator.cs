@@ -1,6 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using AppCore;
+using static Hotfix.AppCore;
 using Babybus.Evo.Product;
 using Babybus.Evo.Product.Ads;
 using Babybus.Uno;

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Audio;
+using static Hotfix.Audio;
 using ILRuntime.Redstone;
 using DG.Tweening;
 using static ILRuntime.Redstone.ILRSCoroutine;

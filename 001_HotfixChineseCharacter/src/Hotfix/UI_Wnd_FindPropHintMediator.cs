@@ -2,24 +2,15 @@ using System;
 using System.Collections.Generic;
 using App.Main;
 using Babybus.CodingTools;
-using Bridge;
-using BBoxConvert;
 using DG.Tweening;
-using Hotfix.Kind;
 using Hotfix;
-using ILRuntime.CLR.Method;
 using ILRuntime.Redstone;
-using ILRuntime.Runtime.Intepreter;
 using PureMVC.Interfaces;
-using TaskUtil;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using XPI;
 using static XPI.Res;
-using AssetsDataType = App.Main.AssetsDataType;
-using LoadAssetsDataProxy = Hotfix.Kind.LoadAssetsDataProxy;
-using ResManagerProxy = Hotfix.Kind.ResManagerProxy;
 
 namespace Hotfix
 {

@@ -1,8 +1,6 @@
 using App.Main;
 using DG.Tweening;
-using Hotfix.FinishDownloadWindow;
 using Hotfix.Table;
-using Hotfix.Tools;
 using System.Collections.Generic;
 using Babybus.Evo.InformationSave;
 using UnityEngine;

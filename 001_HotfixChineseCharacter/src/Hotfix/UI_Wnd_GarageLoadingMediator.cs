@@ -2,20 +2,14 @@ using System;
 using System.Collections.Generic;
 using App.Main;
 using Babybus.CodingTools;
-using Bridge;
-using BBoxConvert;
 using DG.Tweening;
 using Hotfix;
-using ILRuntime.CLR.Method;
 using ILRuntime.Redstone;
-using ILRuntime.Runtime.Intepreter;
 using PureMVC.Interfaces;
-using TaskUtil;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using XPI;
-using AssetsDataType = App.Main.AssetsDataType;
 
 namespace Hotfix
 {

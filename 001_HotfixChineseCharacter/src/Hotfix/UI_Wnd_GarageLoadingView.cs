@@ -2,7 +2,6 @@ using App.Main;
 using UnityEngine;
 using UnityEngine.UI;
 using PureMVC.Interfaces;
-using UniRx;
 using XPI;
 
 namespace Hotfix

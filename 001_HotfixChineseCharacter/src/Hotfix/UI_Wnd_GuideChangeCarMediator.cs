@@ -3,21 +3,15 @@ using System.Collections;
 using System.Collections.Generic;
 using App.Main;
 using Babybus.CodingTools;
-using Bridge;
-using BBoxConvert;
 using DG.Tweening;
 using Hotfix;
-using ILRuntime.CLR.Method;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;
-using ILRuntime.Runtime.Intepreter;
 using PureMVC.Interfaces;
-using TaskUtil;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using XPI;
-using AssetsDataType = App.Main.AssetsDataType;
 
 namespace Hotfix
 {

@@ -1,14 +1,10 @@
 using System;
 using System.Collections.Generic;
-using App.Launcher;
 using App.Main;
 using Babybus.Evo.Product;
 using DG.Tweening;
 using Hotfix.Download.UI;
-using Hotfix.Download.UnityAssetFramework;
-using Hotfix.MVC;
 using Hotfix.Table;
-using Hotfix.Tools;
 using ILRuntime.Redstone.UGUIProxies;
 using UnityEngine;
 using UnityEngine.EventSystems;

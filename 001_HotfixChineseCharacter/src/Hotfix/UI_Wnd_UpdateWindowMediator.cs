@@ -10,7 +10,6 @@ using UnityEngine.UI;
 using static XPI.Aud;
 using DG.Tweening;
 using Babybus.Evo.InformationSave;
-using Hotfix.Tools;
 using UnityEngine.Events;
 
 namespace Hotfix

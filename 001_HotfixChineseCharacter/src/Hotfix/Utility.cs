@@ -1,5 +1,4 @@
 using XPI;
-using Scene;
 using UnityEngine;
 using DG.Tweening;
 using System;

@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Runtime.CompilerServices;
 using UnityEngine.Assertions;
 using XPI;
-using XPI.AB;
 using App.Main.Effects;
 
 namespace Hotfix

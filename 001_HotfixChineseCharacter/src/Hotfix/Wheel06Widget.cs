@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using cfg;
 using UnityEngine.Animations;
 namespace Hotfix
 {

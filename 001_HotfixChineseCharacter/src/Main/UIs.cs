@@ -1,4 +1,3 @@
-using TaskUtil;
 using UnityEngine;
 using XPI;
 

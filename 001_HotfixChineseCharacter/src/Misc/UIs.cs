@@ -1,15 +1,9 @@
-using BabyBus.SchemeRouter.Core;
 using UnityEngine;
-using ILRuntime.Reflection;
 using XPI;
-using BabyBus.ScriptEngine;
-using static Babybus.Evo.AssetToolkit.ResourceManager;
 using DG.Tweening;
 using System.Security.Cryptography;
 using Hotfix.ChineseCharacter;
-using Hotfix.ChineseCharacter.AR;
 using Hotfix.ChineseCharacter.Misc;
-using Hotfix.ChineseCharacter.Music;
 using Hotfix.ChineseCharacter.History;
 using Hotfix.ChineseCharacter.OldWordReview;
 

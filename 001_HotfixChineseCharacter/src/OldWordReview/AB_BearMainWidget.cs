@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
 using App.Main;
 

@@ -1,5 +1,4 @@
 using Babybus.CodingTools;
-using Babybus.Evo.Art;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;

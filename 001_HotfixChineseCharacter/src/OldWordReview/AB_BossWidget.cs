@@ -1,4 +1,3 @@
-using Babybus.Evo.Art;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.OldWordReview

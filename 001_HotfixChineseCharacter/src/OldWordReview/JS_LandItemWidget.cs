@@ -4,7 +4,6 @@ using DG.Tweening;
 using static XPI.Res;
 using TMPro;
 using UnityEngine;
-using XPI.UI;
 
 namespace Hotfix.ChineseCharacter.OldWordReview
 {

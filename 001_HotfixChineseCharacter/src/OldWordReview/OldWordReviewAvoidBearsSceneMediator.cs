@@ -5,7 +5,6 @@ using App.Main;
 using Babybus.Evo.InformationSave;
 using Cysharp.Threading.Tasks;
 using ILRuntime.Redstone;
-using Numeric;
 using DG.Tweening;
 using UnityEngine;
 

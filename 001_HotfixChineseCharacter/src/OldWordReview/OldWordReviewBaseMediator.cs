@@ -6,16 +6,11 @@ using Hotfix.ChineseCharacter.Main;
 using Hotfix.ChineseCharacter.R.Main.OldWordReview;
 using ILRuntime.Redstone;
 using PureMVC.Interfaces;
-using Redstone;
 using UnityEngine;
 using XPI;
 using ArabicSupport;
-using Hotfix.ChineseCharacter.Framework;
-using Hotfix.ChineseCharacter.Framework.Data;
-using Redstone.ArCards;
 using static XPI.Cheat;
 using static XPI.Res;
-using Game = XPI.Game;
 using Log = XPI.Log;
 using Object = UnityEngine.Object;
 

@@ -1,4 +1,3 @@
-using Redstone;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.OldWordReview

@@ -1,6 +1,5 @@
 using Cysharp.Threading.Tasks;
 using static XPI.Scene;
-using XPI.UI;
 
 namespace Hotfix.ChineseCharacter.OldWordReview
 {    

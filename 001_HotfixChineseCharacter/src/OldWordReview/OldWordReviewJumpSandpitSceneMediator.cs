@@ -1,15 +1,12 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Babybus.Evo.Animancer;
-using Babybus.Evo.Audio;
 using Babybus.Evo.InformationSave;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
 using static XPI.Aud;
-using XPI.UI;
 
 namespace Hotfix.ChineseCharacter.OldWordReview
 {

@@ -3,7 +3,6 @@ using System.Linq;
 using Babybus.Evo.Gestures;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Hotfix.UI;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,18 +1,10 @@
 using UnityEngine;
 using XPI;
-using BabyBus.ScriptEngine;
-using BabyBus.Common;
-using ILRuntime.Runtime;
 using ILRuntime.Redstone;
-using static UnityEngine.GraphicsBuffer;
 using UnityEngine.UI;
 using App;
 using System.Reflection.Emit;
 using XPI.Impl;
-using TaskUtil.Util;
-using BabyBus.GeneratedResource;
-using static TaskUtil.Extension.TaskManagerExtension;
-using ILRuntime.CLR.Utils;
 using App.Main;
 using Babybus.CodingTools;
 using Babybus.Evo.AssetToolkit;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using App.Main;
-using Babybus.Evo.Art;
 using Babybus.Evo.Gestures;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;

@@ -1,7 +1,6 @@
 using App.Main;
 using DG.Tweening;
 using UnityEngine;
-using XPC;
 
 namespace Hotfix.ChineseCharacter.OldWordReview
 {

@@ -1,4 +1,4 @@
-using Audio;
+using static Hotfix.Audio;
 using Babybus.CodingTools;
 using DG.Tweening;
 using UnityEngine;

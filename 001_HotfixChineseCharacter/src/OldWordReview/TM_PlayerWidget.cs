@@ -1,5 +1,5 @@
 using System;
-using AppCore;
+using static Hotfix.AppCore;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;

@@ -6,8 +6,6 @@ using DG.Tweening.Core;
 using DG.Tweening.Plugins.Options;
 using Hotfix.ChineseCharacter.Main;
 using UnityEngine;
-using XPI.Handlers;
-using XPI.UI;
 
 namespace Hotfix.ChineseCharacter.OldWordReview
 {

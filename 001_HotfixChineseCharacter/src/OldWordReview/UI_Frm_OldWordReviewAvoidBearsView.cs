@@ -1,6 +1,6 @@
 using UnityEngine;
 using Babybus.CodingTools;
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
 using App.Main;
 

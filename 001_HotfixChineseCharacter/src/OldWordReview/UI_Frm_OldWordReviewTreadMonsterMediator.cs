@@ -6,9 +6,6 @@ using DG.Tweening;
 using System;
 using Hotfix.ChineseCharacter.R.Main.OldWordReview;
 using Babybus.Evo.AssetToolkit;
-using ILRuntime.kits;
-using Babybus.Evo.Art;
-using Babybus.Evo.RestrictTime;
 using Hotfix.ChineseCharacter.Main;
 
 namespace Hotfix.ChineseCharacter.OldWordReview

@@ -1,6 +1,5 @@
-using AppCore;
-using Audio;
-using BBHotfix;
+using static Hotfix.AppCore;
+using static Hotfix.Audio;
 using DG.Tweening;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using BBHotfix;
 using DG.Tweening;
 using ILRuntime.Redstone.UGUIProxies;
 using TMPro;

@@ -1,4 +1,3 @@
-using BB;
 using Babybus.Evo.Caching;
 using System;
 using UnityEngine;

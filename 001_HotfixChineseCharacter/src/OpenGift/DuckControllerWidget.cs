@@ -1,4 +1,3 @@
-using BB;
 using Babybus.Evo.Caching;
 using UnityEngine;
 using System.Collections.Generic;

@@ -1,9 +1,7 @@
 using System;
 using Babybus;
-using BabyBus.Common;
 using UnityEngine;
 using DG.Tweening;
-using BabybusCommon.Ads.Interface;
 using Cysharp.Threading.Tasks;
 using TMPro;
 using XPI;

@@ -1,8 +1,6 @@
 using Babybus.Evo.Caching;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using ILRuntime.Runtime.Enviorment;
-using ILRuntime.Runtime.Intepreter;
 using PureMVC.Interfaces;
 using PureMVC.Patterns.Facade;
 using System.Collections.Generic;
@@ -10,7 +8,6 @@ using UnityEngine;
 using XPI;
 using static XPI.Cheat;
 using static XPI.Res;
-using Babybus.CodingTools.Components;
 using Hotfix.ChineseCharacter.R.Main.OpenGift;
 using ILRuntime.Redstone;
 

@@ -1,4 +1,3 @@
-using BBHotfix;
 using XPI;
 using static XPI.Scene;
 

@@ -1,6 +1,5 @@
 using Babybus.CodingTools;
 using Cysharp.Threading.Tasks;
-using Cysharp.Threading.Tasks.Linq;
 using DG.Tweening;
 using System;
 using System.Collections;
@@ -11,13 +10,9 @@ using static ILRuntime.Redstone.ILRSCoroutine;
 using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
 using static XPI.Aud;
-using XPI.Lua;
 using static XPI.Res;
 using Hotfix.ChineseCharacter;
 using XPI.Sys;
-using Audio = Hotfix.ChineseCharacter.Audio;
-using Aud = Babybus.Evo.Product.Aud;
-using Screen = Hotfix.ChineseCharacter.Screen;
 using ILRuntime.Redstone;
 using UnityEngine;
 namespace Hotfix.ChineseCharacter.OpenGift

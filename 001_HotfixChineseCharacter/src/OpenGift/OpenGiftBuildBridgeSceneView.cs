@@ -1,5 +1,4 @@
 using ILRuntime.Redstone;
-using Sirenix.OdinInspector;
 using UnityEngine;
 // ------------------- 此脚本由工具自动生成，请勿手动修改 -------------------
 

@@ -1,4 +1,3 @@
-using App.SceneMachineSys;
 using Babybus.CodingTools;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;

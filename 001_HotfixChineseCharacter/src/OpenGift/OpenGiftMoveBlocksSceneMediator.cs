@@ -5,7 +5,6 @@ using DG.Tweening;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
-using XPI.AudioPlayManager;
 using MoveBlocksAudio = Hotfix.ChineseCharacter.R.Main.OpenGift.opengiftmoveblocks_seg.audio;
 
 namespace Hotfix.ChineseCharacter.OpenGift

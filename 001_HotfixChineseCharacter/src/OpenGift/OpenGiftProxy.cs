@@ -3,14 +3,12 @@ using System;
 using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
-using ILRuntime.Mono.Cecil.Cil;
 using Hotfix.Table;
 using System.Linq;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Table;
-using Audio;
+using static Hotfix.Audio;
 using Hotfix.ChineseCharacter.CharacterLearning.LearnStep;
-using PlotType = Hotfix.ChineseCharacter.Table.PlotDialogue.PlotType;
 
 namespace Hotfix.ChineseCharacter.OpenGift
 {

@@ -1,5 +1,4 @@
-using AppCore;
-using Hotfix.ExamCenter;
+using static Hotfix.AppCore;
 
 namespace Hotfix.ChineseCharacter.OpenGift
 {

@@ -7,14 +7,9 @@ using DragEvent3D = Babybus.Evo.Gestures.DragEvent3D;
 using CoroutineID = ILRuntime.Redstone.ILRSCoroutine.CoroutineID;
 using XPI;
 using static XPI.Aud;
-using AppCore;
-using Evo.RedStone.App.React;
-using Redstone;
+using static Hotfix.AppCore;
 using ILRuntime.Redstone;
-using Evo.Core;
 using UnityEngine.Playables;
-using Evo.AssetToolkit.Parser;
-using Redstone.useful.smallGame;
 using Cysharp.Threading.Tasks;
 using static XPI.Res;
 

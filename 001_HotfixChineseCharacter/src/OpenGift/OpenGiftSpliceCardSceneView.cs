@@ -1,6 +1,5 @@
 namespace Hotfix.ChineseCharacter.OpenGift
 {
-    using Babybus.Evo.Tools;
     using DG.Tweening;
     using ILRuntime.Redstone;
     using UnityEngine;

@@ -1,8 +1,6 @@
 using ILRuntime.Redstone;
 using PureMVC.Interfaces;
 using UnityEngine;
-using XPI.Handlers;
-using XPI.UI;
 
 namespace Hotfix.ChineseCharacter.OpenGift
 {

@@ -3,7 +3,6 @@ using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.Events;
 using App.Main;
-using Babybus.Audio;
 using Babybus.CodingTools;
 using DG.Tweening;
 

@@ -1,7 +1,6 @@
 using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.Events;
-using Babybus.Count_Count;
 using DG.Tweening;
 
 namespace Hotfix.ChineseCharacter.OpenGift

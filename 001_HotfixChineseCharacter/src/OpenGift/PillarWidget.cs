@@ -2,9 +2,8 @@ using System;
 using ILRuntime.Redstone;
 using DG.Tweening;
 using UnityEngine;
-using XPI.UI;
 using App.Main;
-using AppCore;
+using static Hotfix.AppCore;
 using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.OpenGift

@@ -1,18 +1,12 @@
 using System;
 using App.Main;
-using App.Main.Utility;
-using AppCore;
-using BabyBus.AccountKit;
-using Foundation.Bridge;
+using static Hotfix.AppCore;
 using Babybus.Evo.Gestures;
 using DG.Tweening;
 using TMPro;
 using UnityEngine;
 using Random = UnityEngine.Random;
-using App.Main.AppStatus.BabybusFaceGame;
-using App.Main.AppStatus;
 using Babybus.Evo.RemoteControl;
-using Res = App.Main.Utility.Res;
 
 namespace Hotfix.ChineseCharacter.OpenGift
 {

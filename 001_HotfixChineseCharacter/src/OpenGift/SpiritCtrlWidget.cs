@@ -3,7 +3,6 @@ using App.Main;
 using DG.Tweening;
 using UnityEngine;
 using static XPI.Res;
-using XPI.Widget;
 using Random = UnityEngine.Random;
 
 namespace Hotfix.ChineseCharacter.OpenGift

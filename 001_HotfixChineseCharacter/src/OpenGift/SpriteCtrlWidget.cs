@@ -1,8 +1,6 @@
-using Game.Solitaire.Main;
 using System;
 using TMPro;
 using Cysharp.Threading.Tasks;
-using Cysharp.Threading.Tasks.Linq;
 using DG.Tweening;
 using UnityEngine;
 using App.Main;

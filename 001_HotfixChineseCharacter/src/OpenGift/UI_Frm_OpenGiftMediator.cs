@@ -1,4 +1,3 @@
-using Babybus.Evo.Art;
 using DG.Tweening;
 using PureMVC.Interfaces;
 using UnityEngine;

@@ -1,6 +1,4 @@
-using XPI.UI.FGUI;
 using ILRuntime.Redstone;
-using Sirenix.OdinInspector;
 using UnityEngine.UI;
 using UnityEngine;
 // ------------------- 此脚本由工具自动生成，请勿手动修改 -------------------

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using Babybus.Evo.Caching;
 using System.Collections.Generic;
-using BB;
 
 namespace Hotfix.ChineseCharacter.OpenGift
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using BB;
 using Babybus.Evo.Caching;
 
 namespace Hotfix.ChineseCharacter.OpenGift

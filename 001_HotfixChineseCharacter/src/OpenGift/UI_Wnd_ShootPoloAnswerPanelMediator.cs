@@ -2,7 +2,6 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using System.Collections.Generic;
 using UnityEngine;
-using XPI.Document;
 using PureMVC.Patterns.Mediator;
 using UnityEngine.UI;
 using TMPro;

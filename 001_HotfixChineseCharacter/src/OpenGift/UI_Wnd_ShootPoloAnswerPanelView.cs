@@ -4,7 +4,6 @@ using Cysharp.Threading.Tasks;
 using Random = UnityEngine.Random;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Document;
 using System;
 using XPI;
 using XPI.Impl;

@@ -1,13 +1,11 @@
 using System.Collections.Generic;
 using Babybus.Evo.Gestures;
-using BabyBus.AppCore.FAssetToolKit.Extensions;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using PureMVC.Interfaces;
 using TMPro;
 using UnityEngine;
-using UnityEngine.SubAppSys;
 using UnityEngine.UI;
 
 namespace Hotfix.ChineseCharacter.OpenGift

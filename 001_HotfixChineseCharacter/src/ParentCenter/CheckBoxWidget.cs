@@ -1,4 +1,3 @@
-using Babybus.Evo.Art;
 using Babybus.Evo.Gestures;
 using TMPro;
 using UnityEngine;

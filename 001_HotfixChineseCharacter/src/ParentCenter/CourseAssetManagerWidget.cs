@@ -8,7 +8,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using XPI;
 using XPI.Sys;
-using XPI.UI;
 
 namespace Hotfix.ChineseCharacter.ParentCenter
 {

@@ -1,5 +1,4 @@
 using System;
-using BBEvoEngine;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,10 +1,7 @@
-using ExtendRemoteControl.Command;
-using ExtendScreenAdapter;
 using Hotfix.ChineseCharacter.Download;
 using UnityEngine;
 using UnityEngine.UI;
 using XPI;
-using XPI.Binder;
 
 namespace Hotfix.ChineseCharacter.ParentCenter
 {

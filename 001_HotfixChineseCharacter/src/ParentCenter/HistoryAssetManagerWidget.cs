@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BBEvoEngine;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,16 +1,10 @@
 using Babybus.Evo.Gestures;
-using BabyBus.Core;
 using Cysharp.Threading.Tasks;
-using Hotfix.ChineseCharacter.Dialog;
-using Hotfix.ParentCenter.Dialog;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using XPI;
-using static Hotfix.Common.CommonDef;
-using static Hotfix.Common.CommonUtil;
-using static Hotfix.Common.QueueManager;
 
 namespace Hotfix.ChineseCharacter.ParentCenter
 {

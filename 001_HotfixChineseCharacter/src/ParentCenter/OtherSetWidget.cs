@@ -1,7 +1,5 @@
-using BabyBus.Core;
 using TMPro;
 using UnityEngine;
-using static Hotfix.ChineseCharacter.ParentCenter.ParentCenterProxy;
 
 namespace Hotfix.ChineseCharacter.ParentCenter
 {

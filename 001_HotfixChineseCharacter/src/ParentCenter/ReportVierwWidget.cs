@@ -7,7 +7,6 @@ using DG.Tweening;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using Log = Babybus.Uno.Log;
 using Object = UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter.ParentCenter

@@ -1,4 +1,3 @@
-using BabyBus.Core;
 using TMPro;
 using UnityEngine;
 using XPI;

@@ -1,4 +1,3 @@
-using BabyBus.Core;
 using TMPro;
 using UnityEngine;
 using Vector3 = UnityEngine.Vector3;

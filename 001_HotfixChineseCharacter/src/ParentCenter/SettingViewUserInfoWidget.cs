@@ -1,10 +1,8 @@
-using BabyBus.Core;
 using Cysharp.Threading.Tasks;
 using System;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using static Hotfix.Common.CommonUtil;
 
 namespace Hotfix.ChineseCharacter.ParentCenter
 {

@@ -2,7 +2,6 @@ using System;
 using Cysharp.Threading.Tasks;
 using XPI;
 using App.Main;
-using Hotfix.Main.UI;
 using Hotfix.ChineseCharacter.Main;
 using TMPro;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using App.Main;
-using Hotfix.Main.UI;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using XPI;

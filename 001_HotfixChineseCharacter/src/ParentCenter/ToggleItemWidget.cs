@@ -3,7 +3,6 @@ using Babybus.Evo.Gestures;
 using Cysharp.Threading.Tasks;
 using XPI;
 using App.Main;
-using Hotfix.Main.UI;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;

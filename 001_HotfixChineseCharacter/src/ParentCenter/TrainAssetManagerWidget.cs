@@ -5,7 +5,6 @@ namespace Hotfix.ChineseCharacter.ParentCenter
     using UnityEngine;
     using UnityEngine.UI;
     using System.Collections.Generic;
-    using Hotfix.ChineseCharacter.Download;
     using Cysharp.Threading.Tasks;
     
     /// <summary>

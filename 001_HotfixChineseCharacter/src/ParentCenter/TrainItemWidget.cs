@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using DataTable.Training;
 using Hotfix.ChineseCharacter.Download;
-using Missions;
-using Missions.ChineseCharacter;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,14 +1,8 @@
 using System;
 using System.Collections.Generic;
 using App.Main;
-using ComBabySdk.Bizs.BBCenter;
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.Main;
-using Hotfix.ChineseCharacter.Main.VO;
-using Hotfix.ChineseHero.Main;
-using Hotfix.ChineseHero.Main.View;
-using Hotfix.ChineseHero.Main.Widget;
-using Hotfix.MMGC;
 using XPI;
 
 namespace Hotfix.ChineseCharacter.ParentCenter

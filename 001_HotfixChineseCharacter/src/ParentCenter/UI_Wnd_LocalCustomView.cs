@@ -1,4 +1,3 @@
-using ILRuntime.Runtime;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -6,9 +5,6 @@ using DG.Tweening;
 using UnityEngine.EventSystems;
 using PureMVC.Interfaces;
 using System.Runtime.CompilerServices;
-using BabyBus_CodingTools;
-using App.Libs;
-using App.Plugins;
 
 using TMPro;
 

@@ -1,6 +1,5 @@
 using App.Main;
 using Babybus.Evo.Gestures;
-using Hotfix.Main.UI;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

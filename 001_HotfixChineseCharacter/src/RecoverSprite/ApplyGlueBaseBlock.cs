@@ -5,7 +5,6 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Main;
 using ILRuntime.Redstone;
-using Resource;
 using System;
 using System.Collections;
 using System.Collections.Generic;

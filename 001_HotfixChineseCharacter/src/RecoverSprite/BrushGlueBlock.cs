@@ -1,5 +1,4 @@
 using UnityEngine;
-using Babybus.Evo.Animancer;
 using PureMVC.Patterns.Proxy;
 using DG.Tweening;
 using PureMVC.Patterns.Observer;

@@ -11,7 +11,6 @@ using App.Main;
 using Babybus.CodingTools;
 using Babybus.Evo.Gestures;
 using System;
-using XPI.Input;
 using Babybus.Evo.InformationSave;
 
 namespace Hotfix.ChineseCharacter.RecoverSprite

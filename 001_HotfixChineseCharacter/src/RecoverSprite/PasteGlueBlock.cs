@@ -1,12 +1,9 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using Hotfix.Framework;
-using Audio;
+using static Hotfix.Audio;
 using App.Main;
 using DG.Tweening;
-using Apus.Framework.Log;
-using App.Main.CustomBehaviours;
 using Babybus.Evo.Gestures;
 using Babybus.Evo.InformationSave;
 namespace Hotfix.ChineseCharacter.RecoverSprite

@@ -1,14 +1,11 @@
 using System.Threading;
-using Childrens.Utility.Game;
 using Cysharp.Threading.Tasks;
 using System.Collections.Generic;
 
 namespace Hotfix.ChineseCharacter.RecoverSprite
 {
     using System;
-    using Hotfix.ChineseCharacter.RecoverSprite.View;
     using UnityEngine;
-    using Hotfix.Table;
     using App.Main;
     using XPI;
     using CharacterLearning.LearnStep;

@@ -4,7 +4,6 @@ using App.Main;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Main;
-using Hotfix.ChineseCharacter.Main.VO;
 using ILRuntime.Redstone;
 using PureMVC.Interfaces;
 using UnityEngine;

@@ -3,13 +3,6 @@ using System;
 using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.Main;
-using Hotfix.ChineseCharacter.Define;
-using Babybus.HotUpdatePatchProduct.ChineseCharacter.Config;
-using Babybus.HotUpdatePatchProduct.ChineseCharacter;
-using Babybus.HotUpdatePatchProduct.ChineseCharacter.UIs;
-using Hotfix.ChineseCharacter.EvoPlatform;
-using Hotfix.ChineseCharacter.GameInfo;
-using Babybus.Evo.XAsset;
 using Babybus.CodingTools;
 using DG.Tweening;
 

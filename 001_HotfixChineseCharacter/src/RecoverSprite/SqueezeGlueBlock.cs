@@ -1,16 +1,9 @@
 using UnityEngine;
-using Hotfix.Framework;
-using Hotfix.Resource;
-using Audio;
+using static Hotfix.Audio;
 using App.Main;
-using App.Main.CustomBehaviours;
 using static XPI.Aud;
 using DG.Tweening;
-using Apus.Asset;
-using AppCore;
-using XPI.Anim;
-using Apus.Framework.Log;
-using System.Security.Policy;
+using static Hotfix.AppCore;
 using Babybus.Evo.Gestures;
 using Babybus.Evo.RemoteControl;
 using Babybus.Evo.InformationSave;

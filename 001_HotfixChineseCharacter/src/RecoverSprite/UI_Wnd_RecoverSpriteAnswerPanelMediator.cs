@@ -4,7 +4,7 @@ using UnityEngine;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using UnityEngine.UI;
-using AppCore;
+using static Hotfix.AppCore;
 using Babybus.Evo.Gestures;
 using DG.Tweening;
 using TMPro;

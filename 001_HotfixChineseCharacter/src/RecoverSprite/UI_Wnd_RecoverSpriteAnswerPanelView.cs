@@ -1,5 +1,4 @@
-using AppCore;
-using PureMVC.Extensions;
+using static Hotfix.AppCore;
 using UnityEngine;
 using PureMVC.Patterns;
 

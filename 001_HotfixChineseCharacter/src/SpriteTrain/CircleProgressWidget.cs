@@ -1,4 +1,4 @@
-using Audio;
+using static Hotfix.Audio;
 using ILRuntime.Redstone;
 using System.Collections.Generic;
 using UnityEngine;

@@ -8,7 +8,6 @@ using Babybus.Evo.Caching;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using ILRuntime.Redstone.UGUIProxies;
-using Tool.EventExtension;
 using TMPro;
 using XPI;
 using XPI.Impl;

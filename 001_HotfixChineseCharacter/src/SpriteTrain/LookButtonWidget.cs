@@ -1,4 +1,4 @@
-using Audio;
+using static Hotfix.Audio;
 using UnityEngine;
 using UnityEngine.UI;
 using Cysharp.Threading.Tasks;

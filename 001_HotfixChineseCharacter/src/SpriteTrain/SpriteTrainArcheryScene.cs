@@ -1,7 +1,5 @@
-using Hotfix.Common;
 using Hotfix.ChineseCharacter.R.Main;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.Framework;
 using PureMVC.Interfaces;
 using UnityEngine;
 using XPI;

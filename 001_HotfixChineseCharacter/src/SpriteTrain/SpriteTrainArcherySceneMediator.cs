@@ -5,7 +5,6 @@ using Hotfix.ChineseCharacter.Main;
 using ILRuntime.Redstone;
 using System.Collections;
 using Hotfix.ChineseCharacter.UnitTesting;
-using ILRuntime.Redstone.HotfixScript;
 
 namespace Hotfix.ChineseCharacter.SpriteTrain
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Hotfix.ChineseCharacter.Main;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.Framework.Container;
 
 namespace Hotfix.ChineseCharacter.SpriteTrain
 {

@@ -1,4 +1,3 @@
-using ILRuntime.Redstone.HotfixScript;
 
 namespace Hotfix.ChineseCharacter.SpriteTrain
 {

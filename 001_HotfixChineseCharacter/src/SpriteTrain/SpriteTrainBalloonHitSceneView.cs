@@ -1,6 +1,5 @@
 using ILRuntime.Redstone;
 using Hotfix;
-using Hotfix.ChineseCharacter.StrokeGame;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.SpriteTrain

@@ -1,17 +1,13 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using App.Data;
 using App.Main;
-using App.Ui;
 using Babybus.Evo.ScreenAdapter;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Hotfix.Common;
 using ILRuntime.Redstone;
 using UnityEngine;
 using XPI;
-using XPI.SceneVirtual;
 
 namespace Hotfix.ChineseCharacter.SpriteTrain {
 	public class SpriteTrainBridgeCrossingSceneMediator : SpriteTrainWordSentenceBaseSceneMediator {	

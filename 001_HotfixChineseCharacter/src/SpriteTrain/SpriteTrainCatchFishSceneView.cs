@@ -1,9 +1,7 @@
 using Animancer;
 using App.Main;
-using App.MVC;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using Nfw.UI;
 using System;
 using UnityEngine;
 using Object = UnityEngine.Object;

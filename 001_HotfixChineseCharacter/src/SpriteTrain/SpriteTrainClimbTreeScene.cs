@@ -1,12 +1,9 @@
 using ILRuntime.Redstone;
 using UnityEngine;
 using App.Main;
-using App.MVC;
-using App.Tools;
 using static XPI.Scene;
 using Hotfix.ChineseCharacter.Main;
-using Hotfix.ChineseCharacter.Widget;
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
 
 

@@ -1,5 +1,4 @@
 using App.Main;
-using App.MVC;
 using ILRuntime.Redstone;
 using UnityEngine;
 using Hotfix.ChineseCharacter.Main;
@@ -8,7 +7,7 @@ using Random = UnityEngine.Random;
 using Types = System.Collections.Generic.Dictionary<string, object>;
 using DG.Tweening;
 using Babybus.Evo.ScreenAdapter;
-using Audio;
+using static Hotfix.Audio;
 
 namespace Hotfix.ChineseCharacter.SpriteTrain
 {

@@ -1,11 +1,8 @@
 using Animancer;
 using App.Main;
-using App.MVC;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Main;
-using Hotfix.ChineseCharacter.Widget;
 using ILRuntime.Redstone;
-using Nfw.UI;
 using System;
 using UnityEngine;
 using Object = UnityEngine.Object;

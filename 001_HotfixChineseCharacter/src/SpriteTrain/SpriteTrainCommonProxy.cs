@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using AppCore;
+using static Hotfix.AppCore;
 using XPI;
 using Hotfix.Table;
 using Hotfix.ChineseCharacter.Table;

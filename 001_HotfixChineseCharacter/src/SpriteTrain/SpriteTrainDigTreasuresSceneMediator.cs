@@ -1,6 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using AppCore;
+using static Hotfix.AppCore;
 using PureMVC.Patterns.Mediator;
 using UnityEngine;
 using UnityEngine.EventSystems;

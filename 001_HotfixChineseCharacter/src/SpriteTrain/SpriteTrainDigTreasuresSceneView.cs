@@ -2,7 +2,7 @@ using UnityEngine;
 using PureMVC.Patterns.Mediator;
 using ILRuntime.Redstone;
 using ILRuntime.Redstone.UGUIProxies;
-using AppCore;
+using static Hotfix.AppCore;
 using App.Main;
 using UnityEngine.UI;
 

@@ -1,6 +1,5 @@
 using App.Main;
 using UnityEngine;
-using XPI.Utility;
 
 namespace Hotfix.ChineseCharacter.SpriteTrain
 {

@@ -1,4 +1,3 @@
-using App.Net;
 
 namespace Hotfix.ChineseCharacter.SpriteTrain
 {

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using XPI;
-using AppCore;
+using static Hotfix.AppCore;
 
 using PureMVC.Patterns;
 using PureMVC.Interfaces;

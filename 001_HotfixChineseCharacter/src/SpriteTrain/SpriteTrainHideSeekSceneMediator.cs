@@ -3,7 +3,6 @@ using DG.Tweening;
 using Hotfix.ChineseCharacter.Main;
 using ILRuntime.Redstone;
 using UnityEngine;
-using PellaDor.ExtendForHotfix.Runtime;
 
 namespace Hotfix.ChineseCharacter.SpriteTrain
 {

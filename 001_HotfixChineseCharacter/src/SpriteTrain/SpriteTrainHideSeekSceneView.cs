@@ -1,9 +1,6 @@
 using ILRuntime.Redstone;
-using Serializable;
-using Serializable.ChineseCharacter;
 using XPI;
 using UnityEngine;
-using PellaDor.ExtendForHotfix.Runtime;
 
 namespace Hotfix.ChineseCharacter.SpriteTrain
 {

@@ -1,10 +1,5 @@
-using Serializable.ChineseCharacter;
-using Hotfix.Core;
 using ILRuntime.Redstone;
 using XPI;
-using XPI.Event;
-using EvbeVelGameFrameWork;
-using ILRuntime.Redstone.Common;
 
 namespace Hotfix.ChineseCharacter.SpriteTrain
 {

@@ -6,7 +6,6 @@ using Cysharp.Threading.Tasks;
 using static XPI.Res;
 using UnityEngine.UI;
 using TMPro;
-using ILRuntime.Runtime;
 using Hotfix.ChineseCharacter;
 using Hotfix.ChineseCharacter.Main;
 using Hotfix.ChineseCharacter.UnitTesting;

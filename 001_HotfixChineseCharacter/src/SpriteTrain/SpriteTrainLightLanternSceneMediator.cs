@@ -4,10 +4,7 @@ using System.Collections.Generic;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
-using XPI.Util;
 using Cysharp.Threading.Tasks;
-using A0030;
-using commandproto;
 using Hotfix.ChineseCharacter.UnitTesting;
 using Object = System.Object;
 

@@ -1,6 +1,5 @@
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.Main;
-using ILRuntime.Goo;
 using ILRuntime.Redstone;
 using System.Collections;
 using System.Collections.Generic;

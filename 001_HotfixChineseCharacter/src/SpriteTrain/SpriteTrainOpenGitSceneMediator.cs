@@ -1,12 +1,9 @@
 using System.Collections;
 using App.Main;
 using ILRuntime.Redstone;
-using Hotfix.ChineseCharacter.Game;
 using Hotfix.ChineseCharacter.Main;
-using XPI.Audio;
-using XPI.Config;
 using DG.Tweening;
-using Audio;
+using static Hotfix.Audio;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.SpriteTrain

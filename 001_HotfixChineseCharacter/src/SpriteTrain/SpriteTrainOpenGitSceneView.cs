@@ -1,10 +1,6 @@
 using UnityEngine;
 using XPI;
-using XPI.Config;
-using XPI.Prefab;
-using XPI.UI;
 using App.Main;
-using XPI.Version;
 using ILRuntime.Redstone;
 using TMPro;
 

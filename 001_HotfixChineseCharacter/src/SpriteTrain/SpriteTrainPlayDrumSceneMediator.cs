@@ -1,12 +1,9 @@
 using System;
 using System.Collections;
-using Audio;
-using AudioToolkit;
+using static Hotfix.Audio;
 using DG.Tweening;
-using Manager;
 using App.Main;
 using ILRuntime.Redstone;
-using TrainingEvaluatingLib;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using PureMVC.Interfaces;

@@ -1,5 +1,4 @@
 using Hotfix.ChineseCharacter.Main;
-using ILRuntime.Goo;
 using ILRuntime.Redstone;
 using System;
 using System.Collections;

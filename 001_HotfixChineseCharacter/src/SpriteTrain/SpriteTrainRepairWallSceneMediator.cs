@@ -1,11 +1,6 @@
 #if !ILRuntime
 using Animancer;
 #endif
-using App.Main.SubAppSceneKit;
-using ChineseCharacterMediator;
-using ChineseCharacterProxy;
-using ChineseCharacterTask;
-using ChineseCharacterUtility;
 using DG.Tweening;
 using Hotfix.ChineseCharacter;
 using Hotfix.ChineseCharacter.Main;

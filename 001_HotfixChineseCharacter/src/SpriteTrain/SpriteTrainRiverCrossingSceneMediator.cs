@@ -1,19 +1,13 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using ILRuntime.Redstone.Unity;
 using ILRuntime.Redstone;
 using UnityEngine;
-using ILRuntime.Redstone.Unity.Debugger;
 using PureMVC.Interfaces;
 using DG.Tweening;
 using static XPI.Res;
 using App.Main;
-using Central.TaskUtil;
-using CodingTools;
-using CodingTools.UI;
 using UnityEngine.Events;
-using TVRemoteController;
 namespace Hotfix.ChineseCharacter.SpriteTrain
 {
     public class SpriteTrainRiverCrossingSceneMediator : SpriteTrainWordGroupBaseSceneMediator

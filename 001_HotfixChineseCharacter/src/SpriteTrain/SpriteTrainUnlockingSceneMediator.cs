@@ -1,10 +1,10 @@
 using System.Collections;
 using Hotfix.ChineseCharacter.Main;
 using UnityEngine;
-using AppCore;
+using static Hotfix.AppCore;
 using App.Main;
 using DG.Tweening;
-using Audio;
+using static Hotfix.Audio;
 using Babybus.Evo.ScreenAdapter;
 
 namespace Hotfix.ChineseCharacter.SpriteTrain

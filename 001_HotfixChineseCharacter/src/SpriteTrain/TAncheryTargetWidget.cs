@@ -7,12 +7,8 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using ILRuntime.Redstone;
 using ILRuntime.Redstone.UGUIProxies;
-using Hotfix.Common;
-using Hotfix.Common.Asset;
-using Hotfix.Common.I2;
 using Hotfix.ChineseCharacter.R.Main;
 using DG.Tweening;
-using Cysharp.Threading.Tasks.Linq;
 
 namespace Hotfix.ChineseCharacter.SpriteTrain {
     /// <summary>

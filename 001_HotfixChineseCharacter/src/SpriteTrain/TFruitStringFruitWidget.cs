@@ -2,16 +2,15 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using AppCore;
+using static Hotfix.AppCore;
 using PureMVC.Interfaces;
 using ILRuntime.Redstone;
 using ILRuntime.Redstone.UGUIProxies;
-using Common;
 using App.Main;
 using DG.Tweening;
 using XPI;
 using UnityEngine.EventSystems;
-using Audio;
+using static Hotfix.Audio;
 
 namespace Hotfix.ChineseCharacter.SpriteTrain
 {

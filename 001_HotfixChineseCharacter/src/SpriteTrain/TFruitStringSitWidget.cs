@@ -1,6 +1,5 @@
 using App.Main;
 using UnityEngine;
-using XPI.View;
 
 namespace Hotfix.ChineseCharacter.SpriteTrain
 {

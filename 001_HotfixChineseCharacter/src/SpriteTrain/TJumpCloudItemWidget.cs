@@ -6,8 +6,6 @@ using TMPro;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using ILRuntime.Redstone.UGUIProxies;
-using ILRuntime.Redstone.Utils;
-using PellaDor.ExtendForHotfix.Runtime;
 
 namespace Hotfix.ChineseCharacter.SpriteTrain
 {

@@ -1,6 +1,4 @@
 using System;
-using App.Tools;
-using Babybus.Evo.ScriptEngine.MVCS;
 using DG.Tweening;
 using TMPro;
 using UnityEngine;

@@ -3,8 +3,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using Audio;
-using A0030;
+using static Hotfix.Audio;
 
 namespace Hotfix.ChineseCharacter.SpriteTrain
 {

@@ -3,12 +3,10 @@ using UnityEngine.EventSystems;
 using ILRuntime.Redstone.UGUIProxies;
 using ILRuntime.Redstone;
 using XPI;
-using XPI.Config;
 using TMPro;
 using System;
 using DG.Tweening;
 using Object = UnityEngine.Object;
-using Main;
 namespace Hotfix.ChineseCharacter.SpriteTrain
 {
     /// <summary>

@@ -1,4 +1,4 @@
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
 using ILRuntime.Redstone.UGUIProxies;
 using System;

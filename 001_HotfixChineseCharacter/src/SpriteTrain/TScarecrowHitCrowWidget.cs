@@ -5,7 +5,6 @@ using ILRuntime.Redstone.UGUIProxies;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.SpriteDevelop.UI.Common;
 
 // ReSharper disable once CheckNamespace
 namespace Hotfix.ChineseCharacter.SpriteTrain

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using ILRuntime.Redstone;
 using Cysharp.Threading.Tasks;
-using Hotfix.Common;
 
 namespace Hotfix.ChineseCharacter.SpriteTrain {
     /// <summary>

@@ -2,7 +2,6 @@ using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.R.Main;
 using PureMVC.Interfaces;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.Framework;
 
 namespace Hotfix.ChineseCharacter.SpriteTrain {
     /// <summary>

@@ -4,7 +4,6 @@ using DG.Tweening;
 using UnityEngine;
 using ILRuntime.Redstone;
 using XPI;
-using XPI.Font;
 namespace Hotfix.ChineseCharacter.SpriteTrain
 {
     public class UI_Frm_CatchFishMediator : UI_Frm_SpriteTrainLookBaseMediator

@@ -1,11 +1,10 @@
 using Animancer;
 using App.Main;
-using App.MVC;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
 using Random = UnityEngine.Random;
-using Audio;
+using static Hotfix.Audio;
 
 namespace Hotfix.ChineseCharacter.SpriteTrain
 {

@@ -1,14 +1,10 @@
 using Hotfix.ChineseCharacter.Main;
 using App.Main;
-using App.MVC;
-using Nfw.UI;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using UnityEngine.Video;
-using AVProVideo.Demos;
 using TMPro;
-using SentisYOLO;
 
 namespace Hotfix.ChineseCharacter.SpriteTrain
 {

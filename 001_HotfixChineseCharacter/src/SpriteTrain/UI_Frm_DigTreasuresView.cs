@@ -2,8 +2,6 @@ using System;
 using DG.Tweening;
 using Hotfix.ChineseCharacter;
 using Hotfix.ChineseCharacter.Main;
-using Hotfix.ChineseCharacter.Utility;
-using Hotfix.ChineseCharacter.WordGroupTree;
 using TMPro;
 using UnityEngine;
 using XPI;

@@ -1,9 +1,5 @@
 using System.Collections.Generic;
-using App.Tools;
-using Babybus.Evo.ScriptEngine.MVCS;
 using Cysharp.Threading.Tasks;
-using Hotfix.LuminousLanguage;
-using KrakenX.Event.Services;
 using PureMVC.Patterns.Mediator;
 using UnityEngine;
 using Random = UnityEngine.Random;

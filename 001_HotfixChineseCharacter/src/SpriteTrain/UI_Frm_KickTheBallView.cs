@@ -1,5 +1,3 @@
-using App.Tools;
-using Babybus.Evo.ScriptEngine.MVCS;
 using PureMVC.Patterns.Mediator;
 using UnityEngine;
 

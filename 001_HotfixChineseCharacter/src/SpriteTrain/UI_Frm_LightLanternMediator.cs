@@ -1,29 +1,12 @@
-using Airath;
 using App.Main;
-using A0030;
-using AVProVideo;
-using BusinessComponent;
-using CControl;
 using Cysharp.Threading.Tasks;
-using Hotfix.ChineseCharacter.Controller;
-using Hotfix.ChineseCharacter.Model;
-using Hotfix.ChineseCharacter.Proxy;
-using Hotfix.ChineseCharacter.Utility;
-using Hotfix.REISrc.Utility;
 using PureMVC;
-using PureMVC.Common.Enum;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
-using Seg.Audio;
-using Seg.Quality;
-using Seg.Resource;
-using Seg.UI;
-using Seg2D.Camera;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 using XPI;
-using XPI.Util;
 
 namespace Hotfix.ChineseCharacter.SpriteTrain
 {

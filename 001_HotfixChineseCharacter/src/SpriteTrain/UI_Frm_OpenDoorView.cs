@@ -1,23 +1,10 @@
 using UnityEngine;
 using PureMVC;
-using AVProVideo;
 using App.Main;
-using Airath;
-using CControl;
 using Babybus.Evo.InformationSave;
 using Hotfix.ChineseCharacter;
-using Hotfix.ChineseCharacter.Controller;
-using Hotfix.ChineseCharacter.Model;
-using Loader = XPI.XPI;
-using Hotfix.ChineseCharacter.Proxy;
-using Hotfix.REISrc.Utility;
-using Hotfix.ChineseCharacter.Utility;
-using Events = Hotfix.ChineseCharacter.Events;
 using PureMVC.Patterns;
 using Cysharp.Threading.Tasks;
-using XPI.Util;
-using Seg.UI;
-using Seg2D.Camera;
 
 namespace Hotfix.ChineseCharacter.SpriteTrain
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using App.Main;
 using UnityEngine;
-using UnityEngine.SpriteDevelop.UI.Common;
 using static XPI.Res;
 
 // ReSharper disable once CheckNamespace

@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using TMPro;
-using com.ootii.Messages;
-using Gestures;
 using DG.Tweening;
 
 namespace Hotfix.ChineseCharacter.SpriteTrain

@@ -1,5 +1,5 @@
-using AppCore;
-using Audio;
+using static Hotfix.AppCore;
+using static Hotfix.Audio;
 using Hotfix.ChineseCharacter.Table;
 using System.Collections.Generic;
 using TMPro;

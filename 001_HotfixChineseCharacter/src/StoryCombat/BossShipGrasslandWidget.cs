@@ -6,17 +6,13 @@ using UnityEngine.UI;
 using TMPro;
 using DG.Tweening;
 using Babybus.Evo.RemoteControl;
-using Audio;
+using static Hotfix.Audio;
 using XPI;
 using XPI.Impl;
 using static XPI.Scene;
-using XPI.Services;
-using AppCore;
+using static Hotfix.AppCore;
 using App.Main;
-using Babybus.PlotSystem;
-using Babybus.PlotSystemApp;
 using XPI.Sys;
-using UnityEngine.InputSystem.UI;
 
 namespace Hotfix.ChineseCharacter.StoryCombat
 {

@@ -2,13 +2,12 @@ using System;
 using DG.Tweening;
 using UnityEngine;
 using Babybus.Evo.RemoteControl;
-using Audio;
+using static Hotfix.Audio;
 using Babybus.Evo.Gestures;
 using XPI;
 using XPI.Impl;
 using static XPI.Scene;
-using XPI.Services;
-using AppCore;
+using static Hotfix.AppCore;
 using App.Main;
 using XPI.Sys;
 

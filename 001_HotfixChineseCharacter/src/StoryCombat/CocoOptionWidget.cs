@@ -6,14 +6,13 @@ using UnityEngine.UI;
 using TMPro;
 using DG.Tweening;
 using Babybus.Evo.RemoteControl;
-using Audio;
+using static Hotfix.Audio;
 using Babybus.Evo.Gestures;
 using System.Collections.Generic;
 using XPI;
 using XPI.Impl;
 using static XPI.Scene;
-using XPI.Services;
-using AppCore;
+using static Hotfix.AppCore;
 using App.Main;
 
 namespace Hotfix.ChineseCharacter.StoryCombat

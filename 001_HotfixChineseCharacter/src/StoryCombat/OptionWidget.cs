@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using App.Main;
 using Babybus.Evo.RemoteControl;
 using Babybus.Evo.ScriptEngine;
-using bb_uno;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using TaskUtil;
 using TMPro;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using Animancer;
-using Animancer.FSM;
 using App.Main;
 using Babybus.Evo.Gestures;
 using DG.Tweening;

@@ -6,7 +6,6 @@ namespace Hotfix.ChineseCharacter.StoryCombat
     using UnityEngine.UI;
     using Babybus;
     using XPI;
-    using R = Hotfix.ChineseCharacter.R;
     using DG.Tweening;
 
     /// <summary>

@@ -1,13 +1,9 @@
-using AppCore;
+using static Hotfix.AppCore;
 using static XPI.Scene;
 using Hotfix;
-using Gameplay;
 using XPI;
-using ILRuntime.Runtime;
 using App.Main;
 using XPI.Impl;
-using Babybus.PlotSystem;
-using XPI.Services;
 using XPI.Sys;
 
 namespace Hotfix.ChineseCharacter.StoryCombat

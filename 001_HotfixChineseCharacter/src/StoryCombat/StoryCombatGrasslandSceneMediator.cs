@@ -7,13 +7,11 @@ namespace Hotfix.ChineseCharacter.StoryCombat
     using UnityEngine;
     using UnityEngine.UI;
     using PureMVC.Interfaces;
-    using ILRuntime.Runtime;
     using DG.Tweening;
     using TMPro;
     using Babybus;
     using XPI;
     using ILRuntime.Redstone;
-    using R = Hotfix.ChineseCharacter.R;
     using Cysharp.Threading.Tasks;
 
     /// <summary>

@@ -5,12 +5,10 @@ namespace Hotfix.ChineseCharacter.StoryCombat
     using UnityEngine.UI;
     using PureMVC.Interfaces;
     using PureMVC.Patterns;
-    using ILRuntime.Runtime;
     using DG.Tweening;
     using TMPro;
     using Babybus;
     using ILRuntime.Redstone;
-    using R = Hotfix.ChineseCharacter.R;
 
     /// <summary>
     /// 汉字传奇·文字对战的草原场景View

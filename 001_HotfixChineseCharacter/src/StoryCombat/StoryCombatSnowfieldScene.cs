@@ -1,14 +1,10 @@
 using Cysharp.Threading.Tasks;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.Framework;
-using ILRuntime.Redstone.Http;
-using Hotfix.Common;
 using Hotfix.ChineseCharacter.R.Main;
 using UnityEngine;
 using static XPI.Scene;
 using Tag = XPI.Scene.Tag;
 using XPI;
-using Babybus.Evo.Art;
 
 namespace Hotfix.ChineseCharacter.StoryCombat
 {

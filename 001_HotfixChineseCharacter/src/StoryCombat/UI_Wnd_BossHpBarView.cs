@@ -1,9 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Experimental.Rendering;
-using plat.core;
 using XPI;
-using bb.ioc;
 using PureMVC.Core;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;

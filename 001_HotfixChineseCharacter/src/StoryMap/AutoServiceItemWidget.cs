@@ -1,5 +1,4 @@
 using System;
-using ChineseCharacterDTO;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;

@@ -1,11 +1,8 @@
 using System.Linq;
 using System.Threading;
 using Cysharp.Threading.Tasks;
-using Hotfix.ChineseCharacter.Common.UI;
 using Hotfix.ChineseCharacter.Main;
 using Hotfix.ChineseCharacter.WordTable;
-using Main;
-using XTable.Schema;
 
 namespace Hotfix.ChineseCharacter.StoryMap
 {

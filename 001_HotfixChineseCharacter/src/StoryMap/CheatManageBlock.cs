@@ -1,7 +1,6 @@
 using Babybus.Uno;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Main;
-using Hotfix.ChineseCharacter.Main.Config;
 using Hotfix.ChineseCharacter.StoryMap;
 using Hotfix.Scripts.Settlement;
 using Hotfix.Scripts.Settlement.Args;
@@ -10,8 +9,6 @@ using System;
 using System.Collections.Generic;
 using XPI;
 using static XPI.Cheat;
-using XPI.UI;
-using XPIExtensions;
 using Task = Cysharp.Threading.Tasks.UniTask;
 using Log = XPI.Log;
 

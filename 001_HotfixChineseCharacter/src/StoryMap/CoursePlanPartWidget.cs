@@ -1,4 +1,3 @@
-using BaseAbility.ObservableData;
 using DG.Tweening;
 using Babybus.Evo.RemoteControl;
 using UnityEngine;

@@ -1,8 +1,6 @@
 using System;
 using Cysharp.Threading.Tasks;
-using AppCore.UI;
-using ASL;
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
 using DG.Tweening.Core.Easing;
 using App.Main;

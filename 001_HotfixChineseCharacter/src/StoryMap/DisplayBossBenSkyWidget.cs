@@ -1,6 +1,6 @@
 using System;
 using App.Main;
-using Audio;
+using static Hotfix.Audio;
 using Babybus.CodingTools;
 using Cinemachine;
 using Cysharp.Threading.Tasks;

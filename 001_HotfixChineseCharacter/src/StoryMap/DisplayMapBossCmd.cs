@@ -1,27 +1,11 @@
 using PureMVC.Patterns.Command;
-using ILRuntime.CLR.Method;
-using ILRuntime.Runtime.Enviorment;
-using ILRuntime.Runtime.Stack;
 using Hotfix.ChineseCharacter.Main;
-using RStoryMap.Hotfix.Main;
 using Cysharp.Threading.Tasks;
-using Cysharp.Threading.Tasks.Triggers;
 using System;
-using Evrinix.Utils;
 using Hotfix.ChineseCharacter.Download;
-using RStoryMap.Hotfix;
-using Paroxe.PdfRenderer;
 using DG.Tweening;
-using ReflexCLI.Attributes;
-using ILRuntime.Runtime;
 using System.Collections.Generic;
 using PureMVC.Interfaces;
-using ILRuntime.Runtime.Intepreter;
-using ILRuntime.Reflection;
-using Wnd.Data.Unity;
-using LitJson;
-using RStoryMap.Hotfix.Model;
-using RStoryMap.Hotfix.Utilitys;
 
 
 namespace Hotfix.ChineseCharacter.StoryMap

@@ -1,5 +1,4 @@
 using System;
-using Babybus.Evo.Art;
 using Babybus.Evo.Gestures;
 using Babybus.Evo.Product;
 using Babybus.Uno;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using App.Main;
 using Babybus.Evo.Caching;
 using Babybus.Evo.Gestures;
-using Babybus.Evo.ScriptEngine.Utility;
 using Babybus.Evo.ScreenAdapter;
 using Hotfix.ChineseCharacter.Download;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using App.Main;
 using UnityEngine;
-using XPI.Event;
 
 namespace Hotfix.ChineseCharacter.StoryMap
 {

@@ -1,9 +1,7 @@
 using System;
-using AppCore;
-using Babybus.Evo.ArtCater.Art;
+using static Hotfix.AppCore;
 using Babybus.Uno;
 using Cysharp.Threading.Tasks;
-using Hotfix._Base.Main.Proxy;
 using UnityEngine;
 using XPI;
 

@@ -1,5 +1,4 @@
 using Cysharp.Threading.Tasks;
-using Hotfix.ChineseCharacter.Common.UI;
 using Hotfix.ChineseCharacter.Main;
 using UnityEngine;
 

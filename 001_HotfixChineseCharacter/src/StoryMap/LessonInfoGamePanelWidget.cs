@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using ILRuntime.Runtime;
 using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
-using BBAnwsers.BBCommon.Excel;
-using BBAnwsers.BBCommon.Excel.ChineseCharacter;
-using BetaBeeUno.Solution.View;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using TaskUtil;
 using UnityEngine;
 using UnityEngine.UI;
 using static XPI.Aud;

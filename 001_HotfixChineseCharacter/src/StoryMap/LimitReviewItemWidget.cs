@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Babybus.Evo.ScriptEngine;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Download;
-using Hotfix.ChineseCharacter.Scene;
 using UnityEngine;
 using UnityEngine.UI;
 

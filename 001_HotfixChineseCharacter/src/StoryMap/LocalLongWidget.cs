@@ -1,6 +1,5 @@
 using System;
 using DG.Tweening;
-using Hotfix.ChineseCharacter.Scene;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;

@@ -6,7 +6,6 @@ using Babybus.Evo.SubAppSys;
 using Babybus.Evo.SubAppSys.SuperDownload;
 using Babybus.Uno;
 using Cysharp.Threading.Tasks;
-using Cysharp.Threading.Tasks.Linq;
 using Hotfix.ChineseCharacter.Main;
 using UnityEngine;
 using XPI;

@@ -1,27 +1,18 @@
 using System;
-using BaseBusiness.Debugging;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using PureMVC.Interfaces;
-using Hotfix.ChineseCharacter.Main.Args;
-using Hotfix.ChineseCharacter.Main.Config;
 using Hotfix.ChineseCharacter.Download;
-using Hotfix.ChineseCharacter.Global;
-using Hotfix.Scripts.Download;
-using Hotfix.Scripts.Global.Sharjah;
 using Hotfix.Scripts.Settlement;
 using Hotfix.Scripts.Settlement.Args;
 using UnityEngine;
 using XPI;
 using static XPI.Res;
-using XPIExtensions.Animancer;
-using XPIExtensions.Uno;
 using Continue = System.Action;
 using Hotfix.Scripts;
 using Hotfix.ChineseCharacter.Main;
 using Babybus.Uno;
 using System.Linq;
-using XPIExtensions;
 using System.Collections.Generic;
 namespace Hotfix.ChineseCharacter.StoryMap
 {

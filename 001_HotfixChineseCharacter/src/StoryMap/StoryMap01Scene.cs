@@ -1,4 +1,3 @@
-using TaskUtil;
 using static XPI.Scene;
 
 namespace Hotfix.ChineseCharacter.StoryMap

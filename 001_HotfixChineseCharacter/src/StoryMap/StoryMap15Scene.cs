@@ -7,12 +7,9 @@ using ILRuntime.Redstone;
 using PureMVC.Patterns.Proxy;
 using PureMVC.Interfaces;
 using XPI;
-using BabyBus.ResFrameWork.Impl;
 using PureMVC.Patterns;
-using BabyBus.DialogFrameWork.Impl;
 using PureMVC.Patterns.Command;
 using PureMVC.Patterns.Mediator;
-using ILRuntime.CLR.TypeSystem;
 //---------------自动配置，请勿删改 [结束]---------------
 
 namespace Hotfix.ChineseCharacter.StoryMap

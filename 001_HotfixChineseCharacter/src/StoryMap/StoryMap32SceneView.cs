@@ -1,7 +1,6 @@
 using ILRuntime.Redstone;
 using PureMVC.Interfaces;
 using UnityEngine;
-using UnityEngine.U2D;
 
 namespace Hotfix.ChineseCharacter.StoryMap
 {

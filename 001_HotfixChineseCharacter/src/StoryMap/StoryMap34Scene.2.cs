@@ -1,26 +1,10 @@
-using ILRuntime.CLR.Method;
-using ILRuntime.Reflection;
 using ILRuntime.Redstone;
-using ILRuntime.Runtime;
-using ILRuntime.Runtime.Enviorment;
-using ILRuntime.Runtime.Intepreter;
-using ILRuntime.Runtime.Stack;
 using PureMVC.Interfaces;
-using Evrinix.Utils;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using DynamicBoneSystem;
 using Hotfix;
 using Hotfix.ChineseCharacter.Download;
 using Hotfix.ChineseCharacter.Main;
-using LitJson;
-using Paroxe.PdfRenderer;
-using RStoryMap.Hotfix;
-using RStoryMap.Hotfix.Main;
-using RStoryMap.Hotfix.Model;
-using RStoryMap.Hotfix.Utilitys;
-using RStoryMap.Main;
-using ReflexCLI.Attributes;
 
 namespace Hotfix.ChineseCharacter.StoryMap
 {

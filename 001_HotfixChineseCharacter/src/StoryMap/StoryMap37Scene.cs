@@ -1,24 +1,9 @@
 using Hotfix.ChineseCharacter.Download;
 using Hotfix.ChineseCharacter.Main;
-using RStoryMap.Hotfix.Main;
-using ReflexCLI.Attributes;
 using Cysharp.Threading.Tasks;
-using RStoryMap.Hotfix.Utilitys;
-using RStoryMap.Hotfix.Model;
 using DG.Tweening;
 using PureMVC.Interfaces;
 using ILRuntime.Redstone;
-using ILRuntime.Runtime.Intepreter;
-using ILRuntime.Runtime.Stack;
-using ILRuntime.Reflection;
-using ILRuntime.CLR.Method;
-using ILRuntime.Runtime.Enviorment;
-using ILRuntime.Runtime;
-using Paroxe.PdfRenderer;
-using Evrinix.Utils;
-using LitJson;
-using RStoryMap.Hotfix;
-using DynamicBoneSystem;
 using XPI;
 
 using UnityEngine;

@@ -1,4 +1,3 @@
-using Hotfix.ChineseCharacter.RemoteControl;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.StoryMap

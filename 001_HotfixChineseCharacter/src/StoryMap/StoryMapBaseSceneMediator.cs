@@ -1,10 +1,7 @@
 using Hotfix.ChineseCharacter.Download;
-using Hotfix.ChineseCharacter.RemoteControl;
 using Hotfix.ChineseCharacter.Table;
-using Hotfix.ChineseCharacter.Toast;
 using Cysharp.Threading.Tasks;
 using System.Collections.Generic;
-using Hotfix.ChineseCharacter.ARCard;
 using PureMVC.Interfaces;
 using XPI;
 using static XPI.Aud;

@@ -1,4 +1,3 @@
-using bb.viewComponent;
 using XPI;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using Babybus.Evo.RemoteControl;
 using Cinemachine;
 using DG.Tweening;
-using UniFramework.Machine;
 using UnityEngine;
 using UnityEngine.Animations;
 using XPI;

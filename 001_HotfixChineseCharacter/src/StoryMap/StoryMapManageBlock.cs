@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using AppCore;
-using AppCore.Res;
-using AppCore.UI;
-using Audio;
+using static Hotfix.AppCore;
+using static Hotfix.Audio;
 using Babybus.Evo.Product;
 using Babybus.Evo.RemoteControl;
 using Babybus.Uno;
@@ -13,9 +11,7 @@ using Hotfix.ChineseCharacter.Download;
 using Hotfix.ChineseCharacter.Main;
 using UnityEngine;
 using PureMVC.Patterns.Observer;
-using Thor;
 using XPI;
-using XPI.Pool;
 using static XPI.Res;
 using Notification = PureMVC.Patterns.Observer.Notification;
 

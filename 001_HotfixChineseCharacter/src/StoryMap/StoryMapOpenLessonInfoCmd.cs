@@ -1,13 +1,8 @@
-using AppCore;
+using static Hotfix.AppCore;
 using Babybus.Evo.RemoteControl;
-using Client.Core.Utilities;
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.Download;
-using Hotfix.ChineseCharacter.Guide;
 using Hotfix.ChineseCharacter.Main;
-using Hotfix.ChineseCharacter.Message;
-using Hotfix.ChineseCharacter.Report;
-using Hotfix.ChineseCharacter.Welcome;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using Hotfix.ChineseCharacter.Main;
-using Hotfix.ChineseCharacter.Message;
 using Babybus.Evo.RemoteControl;
-using AppCore;
+using static Hotfix.AppCore;
 using Hotfix.ChineseCharacter.Download;
 using UnityEngine;
 

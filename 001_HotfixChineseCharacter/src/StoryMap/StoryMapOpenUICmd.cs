@@ -1,11 +1,8 @@
-using AppCore;
-using Babybus.Evo.Hotfix.Library;
+using static Hotfix.AppCore;
 using Babybus.Evo.RemoteControl;
-using Client.Core.Utilities;
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.Download;
 using Hotfix.ChineseCharacter.Main;
-using Hotfix.ChineseCharacter.Message;
 using System;
 using UnityEngine;
 

@@ -1,9 +1,6 @@
-using AppCore;
-using Client.Core.Utilities;
+using static Hotfix.AppCore;
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.Main;
-using Hotfix.ChineseCharacter.Message;
-using Hotfix.ChineseCharacter.Welcome;
 using System;
 
 namespace Hotfix.ChineseCharacter.StoryMap

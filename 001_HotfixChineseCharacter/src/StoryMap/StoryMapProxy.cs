@@ -1,5 +1,4 @@
 using Hotfix.ChineseCharacter.Main;
-using Hotfix.ChineseCharacter.RemoteControl;
 using Hotfix.Table;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Table;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Hotfix.ChineseCharacter.Common.UI;
 using Hotfix.ChineseCharacter.Download;
 using Hotfix.ChineseCharacter.Main;
 using Hotfix.ChineseCharacter.WordTable;

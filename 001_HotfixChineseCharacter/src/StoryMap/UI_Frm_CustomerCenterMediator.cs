@@ -7,16 +7,13 @@ using Babybus.Uno;
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.Table;
 using Hotfix.ChineseCharacter.Main;
-using TaskUtil;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using XPI;
 using static XPI.Res;
-using XPI.TimeSpace;
 using Hotfix.Table;
-using ILRuntime.Redstone.SInterface;
 using Object = UnityEngine.Object;
 
 

@@ -1,6 +1,6 @@
 using System;
 using App.Main;
-using AppCore;
+using static Hotfix.AppCore;
 using Babybus.Evo.Product;
 using Babybus.Evo.RemoteControl;
 using Babybus.Uno;
@@ -8,7 +8,6 @@ using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter;
 using Hotfix.ChineseCharacter.Download;
 using Hotfix.ChineseCharacter.Main;
-using Hotfix.ChineseCharacter.StoryMapEvent;
 using Hotfix.ChineseCharacter.Table;
 using Hotfix.Table;
 using UnityEngine;

@@ -8,7 +8,7 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using Babybus.Evo.Gestures;
 using Babybus.Evo.RemoteControl;
-using Audio;
+using static Hotfix.Audio;
 using XPI;
 
 namespace Hotfix.ChineseCharacter.StoryMap

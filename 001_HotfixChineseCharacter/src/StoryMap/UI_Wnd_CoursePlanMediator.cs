@@ -1,6 +1,4 @@
-using AnimFancy;
 using Babybus.Evo.RemoteControl;
-using ChineseCharacter.Constants;
 using DG.Tweening;
 using DG.Tweening.Core;
 using DG.Tweening.Plugins.Options;

@@ -1,8 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using com.draritia.game.ui;
-using com.draritia.game.ui.container;
-using com.draritia.game.ui.utils;
 namespace Hotfix.ChineseCharacter.StoryMap
 {
 	public class UI_Wnd_CoursePlanView : WindowView

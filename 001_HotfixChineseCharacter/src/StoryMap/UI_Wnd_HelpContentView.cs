@@ -1,11 +1,5 @@
 using UnityEngine;
-using EVDENIX_ChineseCharacter_Config;
-using EVDENIX_ChineseCharacter_Data;
-using Zenretra.Common.Data;
-using Zenretra.Common.Tools;
-using Zenretra.Common.XiPing;
 using PureMVC.Patterns;
-using Zenretra.Common.XiPing.Account;
 using DG.Tweening;
 
 namespace Hotfix.ChineseCharacter.StoryMap{

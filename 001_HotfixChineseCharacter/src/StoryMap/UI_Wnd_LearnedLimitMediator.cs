@@ -1,17 +1,14 @@
 using System;
 using System.Collections.Generic;
 using App.Main;
-using AVProVideo;
 using Babybus.Evo.Gestures;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Main;
-using PBRedist;
 using UnityEngine;
 using UnityEngine.UI;
 using static XPI.Aud;
 using static XPI.Res;
-using XPI.Utils;
 
 namespace Hotfix.ChineseCharacter.StoryMap
 {

@@ -6,8 +6,6 @@ namespace Hotfix.ChineseCharacter.StoryMap
     using System.Runtime.CompilerServices;
     using Babybus.Evo.RemoteControl;
     using Cysharp.Threading.Tasks;
-    using Hotfix.ChineseCharacter.Download;
-    using Hotfix.ChineseCharacter.Main;
     using ILRuntime.Redstone;
     using UnityEngine;
     using UnityEngine.UI;

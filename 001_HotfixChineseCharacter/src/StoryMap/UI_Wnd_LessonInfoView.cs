@@ -1,4 +1,3 @@
-using BBCore.Config.UIConfig;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

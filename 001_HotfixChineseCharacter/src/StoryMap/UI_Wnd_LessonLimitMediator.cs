@@ -1,4 +1,3 @@
-using Babybus.Evo.CodingTools.Core;
 using Babybus.Evo.RemoteControl;
 using Babybus.Uno;
 using Hotfix.ChineseCharacter.Main;

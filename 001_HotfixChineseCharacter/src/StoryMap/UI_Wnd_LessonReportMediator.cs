@@ -5,16 +5,13 @@ using System.Runtime.CompilerServices;
 using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.UI;
-using AppCore;
+using static Hotfix.AppCore;
 using App.Main;
-using Babybus.Competition.Network;
 using Babybus.Uno;
 using Hotfix.ChineseCharacter.Main;
-using Hotfix.ChineseCharacter.Widget;
 using JetBrains.Annotations;
 using TMPro;
 using XPI;
-using XPI.Audio;
 using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.StoryMap

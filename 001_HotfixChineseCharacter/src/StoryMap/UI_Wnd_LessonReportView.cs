@@ -1,9 +1,8 @@
 using UnityEngine;
-using AppCore;
+using static Hotfix.AppCore;
 using Babybus.Uno;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Main;
-using Hotfix.ChineseCharacter.Widget;
 using JetBrains.Annotations;
 using ILRuntime.Redstone;
 using UnityEngine.UI;

@@ -1,6 +1,5 @@
 using Cysharp.Threading.Tasks;
 using DecalPainting;
-using HanziWrite;
 using Hotfix.ChineseCharacter.Main;
 using Hotfix.Table;
 using Hotfix.ChineseCharacter.Table;

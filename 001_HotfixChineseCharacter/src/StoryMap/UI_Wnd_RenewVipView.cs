@@ -5,7 +5,6 @@ namespace Hotfix.ChineseCharacter.StoryMap
     using UnityEngine.UI;
     using global::XPI;
     using TMPro;
-    using Core.BabyDataManagerCore;
     using DG.Tweening;
 
     /// <summary>

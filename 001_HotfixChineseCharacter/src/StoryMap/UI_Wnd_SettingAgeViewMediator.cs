@@ -1,16 +1,10 @@
-using AppCore;
+using static Hotfix.AppCore;
 using App.Main;
-using App.Main.UI;
-using Core.BabyDataManagerCore;
-using Core.BabyDataManagerCore.Init;
-using Core.BabyDataManagerCore.Net;
-using Core.UI;
 using DG.Tweening;
 using PureMVC.Interfaces;
 using System;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using Version = Core.BabyDataManagerCore.Init.Version;
 using XPI;
 using UnityEngine;
 

@@ -3,14 +3,10 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using XPI;
-using Views;
-using Components;
-using Widget;
 using DG.Tweening;
 using UnityEngine.EventSystems;
 using DG.Tweening;
 using Cysharp.Threading.Tasks;
-using AVProVideo;
 
 namespace Hotfix.ChineseCharacter.StoryMap
 {

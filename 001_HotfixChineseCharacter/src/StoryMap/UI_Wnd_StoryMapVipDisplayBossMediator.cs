@@ -1,5 +1,4 @@
 using App.Main;
-using App.Main.DisplayBossSys;
 using App.Main.TinyModule.Video;
 using Babybus.Evo.RemoteControl;
 using Cysharp.Threading.Tasks;

@@ -1,9 +1,7 @@
-using App.Main.DisplayBossSys;
 using RenderHeads.Media.AVProVideo;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Video;
-using GameObjectExtensions = App.Main.GameObjectExtensions;
 using RectTransform = UnityEngine.RectTransform;
 using TransparentVideoPlayer = App.Main.TinyModule.Video.TransparentVideoPlayer;
 

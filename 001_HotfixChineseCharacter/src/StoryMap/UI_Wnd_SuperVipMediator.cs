@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using DG.Tweening;
-using EasyLib;
-using Eleventh.View;
 using UnityEngine;
 using App.Main;
 using Babybus.Evo.RemoteControl;

@@ -13,9 +13,7 @@ using Object = UnityEngine.Object;
 namespace Hotfix.ChineseCharacter.StoryMap
 {
     using App.Main;
-    using AppCore;
     using Main;
-    using Babybus.Evo.Animancer;
     using Babybus.Evo.RemoteControl;
     // 游戏测试成绩窗口
     public class UI_Wnd_TestingReportMediator : ViewMediator

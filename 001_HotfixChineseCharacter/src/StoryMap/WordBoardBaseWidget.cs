@@ -1,11 +1,9 @@
 using System.Collections.Generic;
-using Babybus.MgLibs.AppCore;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Table;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Serialization;
-using ChineseCharacter;
 using Cysharp.Threading.Tasks;
 using ArabicSupport;
 

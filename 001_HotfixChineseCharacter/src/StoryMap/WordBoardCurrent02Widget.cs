@@ -5,7 +5,6 @@ using TMPro;
 using UnityEngine;
 using App.Main;
 using ArabicSupport;
-using ChineseCharacter;
 using Cysharp.Threading.Tasks;
 
 namespace Hotfix.ChineseCharacter.StoryMap

@@ -1,19 +1,12 @@
-using AppCore;
-using ILRuntime.Redstone.ILRSEvent;
+using static Hotfix.AppCore;
 using UnityEngine;
-using UI.Window;
-using Zalretia.UI;
-using Hotfix.ChineseCharacter.AnimationPlayer;
 using TMPro;
 using UnityEngine.EventSystems;
 using DG.Tweening;
-using Video;
 using Cysharp.Threading.Tasks;
-using Zalretia.UI.ComponentExtend;
 using UnityEngine.UI;
 using UnityEngine.Video;
-using Audio;
-using XPI.Video;
+using static Hotfix.Audio;
 
 namespace Hotfix.ChineseCharacter.StudyWindow
 {

@@ -1,16 +1,13 @@
 using DG.Tweening;
-using AppCore;
-using ILRuntime.Redstone.ILRSEvent;
-using UI.Window;
+using static Hotfix.AppCore;
 using UnityEngine;
 using TMPro;
-using Audio;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.Table;
 using UnityEngine.UI;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;
-using Zalretia.UI;
 
 namespace Hotfix.ChineseCharacter.StudyWindow
 {

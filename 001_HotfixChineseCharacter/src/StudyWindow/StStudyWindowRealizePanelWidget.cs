@@ -1,17 +1,12 @@
 using System.Collections.Generic;
 using DG.Tweening;
-using AppCore;
-using ILRuntime.Redstone.ILRSEvent;
-using UI.Window;
+using static Hotfix.AppCore;
 using UnityEngine;
 using System.Collections;
 using TMPro;
-using Audio;
-using Video;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using UnityEngine.UI;
-using Zalretia.UI;
-using Hotfix.ChineseCharacter.AnimationPlayer;
 
 namespace Hotfix.ChineseCharacter.StudyWindow
 {

@@ -1,14 +1,9 @@
 using DG.Tweening;
-using AppCore;
-using ILRuntime.Redstone.ILRSEvent;
-using UI.Window;
+using static Hotfix.AppCore;
 using UnityEngine;
 using TMPro;
-using Audio;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
-using Hotfix.ChineseCharacter.AnimationPlayer;
-using Zalretia.UI;
-using Zalretia.UI.ComponentExtend;
 using Hotfix.ChineseCharacter.StudyWindow;
 
 namespace Hotfix.ChineseCharacter.StudyWindow

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.Data;
-using Hotfix.ChineseCharacter.StudyWindow.Data;
 using Hotfix.Table;
 using RenderHeads.Media.AVProVideo;
 using UnityEngine;

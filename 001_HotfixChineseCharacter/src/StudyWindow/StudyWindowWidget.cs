@@ -4,18 +4,12 @@ using Babybus.Evo.AssetToolkit;
 using Babybus.Evo.Paint;
 using Babybus.Evo.RemoteControl;
 using Babybus.Evo.SubAppSys;
-using Babybus.Evo.Art;
-using AppCore;
+using static Hotfix.AppCore;
 using DG.Tweening;
-using Hotfix.SubAppSys;
-using Hotfix.SubAppSys.SubPageSys;
-using Hotfix.utils;
 using PureMVC.Patterns.Proxy;
 using UnityEngine;
 using UnityEngine.UI;
 using XPI;
-using Analytics = XPI.Analytics;
-using BX = XPI.Config;
 using Object = System.Object;
 
 namespace Hotfix.ChineseCharacter.StudyWindow

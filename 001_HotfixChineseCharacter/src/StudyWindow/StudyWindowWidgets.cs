@@ -7,7 +7,6 @@ using Hotfix.ChineseCharacter.Table;
 using TMPro;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using LightWaves.EasyUI;
 using UnityEngine.EventSystems;
 using Cysharp.Threading.Tasks;
 using Object = UnityEngine.Object;

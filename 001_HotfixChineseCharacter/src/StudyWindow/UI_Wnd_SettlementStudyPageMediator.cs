@@ -1,14 +1,11 @@
 using System;
 using System.Collections.Generic;
 using App.Main;
-using Audio;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Main;
-using Hotfix.ChineseCharacter.Record;
 using Hotfix.ChineseCharacter.Table;
-using Hotfix.Health.Record;
-using Hotfix.Health.Table;
 using Hotfix.Table;
 using PureMVC.Interfaces;
 using UnityEngine;

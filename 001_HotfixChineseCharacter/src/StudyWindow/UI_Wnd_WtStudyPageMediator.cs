@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Generic;
 using App.Main;
-using Audio;
+using static Hotfix.Audio;
 using Babybus.Evo.RemoteControl;
-using ChineseCharacter.WordTable;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Download;
@@ -12,8 +11,6 @@ using Hotfix.ChineseCharacter.Table;
 using Hotfix.ChineseCharacter.WordTable;
 using Hotfix.Table;
 using PureMVC.Interfaces;
-using Skyunion;
-using Sroute;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.StudyWindow

@@ -1,4 +1,3 @@
-using Skyunion;
 using UnityEngine;
 using UnityEngine.UI;
                                 

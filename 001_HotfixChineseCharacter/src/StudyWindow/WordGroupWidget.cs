@@ -3,16 +3,12 @@ using System.Collections.Generic;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;
 using Hotfix.ChineseCharacter.Table;
-using AppCore;
-using ILRuntime.Redstone.ILRSEvent;
-using UI.Window;
+using static Hotfix.AppCore;
 using UnityEngine;
 using System.Collections;
 using TMPro;
-using Audio;
+using static Hotfix.Audio;
 using static XPI.Aud;
-using Zalretia.UI;
-using Video;
 using Cysharp.Threading.Tasks;
 using UnityEngine.UI;
 

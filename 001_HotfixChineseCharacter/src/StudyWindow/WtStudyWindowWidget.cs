@@ -1,5 +1,4 @@
 using Babybus;
-using Hotfix.ChineseCharacter.Course;
 using UnityEngine;
 using UnityEngine.UI;
 

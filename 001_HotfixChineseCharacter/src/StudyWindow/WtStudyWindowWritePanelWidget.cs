@@ -1,5 +1,4 @@
 using Babybus;
-using Babybus.WriteCommonChineseCharacters;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
 

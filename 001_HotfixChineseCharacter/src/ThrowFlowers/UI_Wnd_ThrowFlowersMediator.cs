@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using Audio;
+using static Hotfix.Audio;
 using Babybus.CodingTools;
 using DG.Tweening;
 using ILRuntime.Redstone;

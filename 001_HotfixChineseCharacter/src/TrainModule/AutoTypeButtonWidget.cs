@@ -2,9 +2,6 @@ using System;
 using XPI;
 using UnityEngine;
 using UnityEngine.UI;
-using ILRuntime.Runtime;
-using ILRuntime.Runtime.Enviorment;
-using ILRuntime.Other;
 using ILRuntime.Redstone.UGUIProxies;
 using TMPro;
 namespace Hotfix.ChineseCharacter.TrainModule

@@ -1,4 +1,3 @@
-using Hotfix.ChineseCharacter.Common;
 using UnityEngine;
 using UnityEngine.UI;
 using static XPI.Res;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Hotfix.ChineseCharacter.Common;
 using UnityEngine;
 using static XPI.Res;
 

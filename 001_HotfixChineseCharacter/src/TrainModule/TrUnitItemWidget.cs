@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Hotfix.ChineseCharacter.Common;
 using UnityEngine;
 using UnityEngine.UI;
 using static XPI.Aud;

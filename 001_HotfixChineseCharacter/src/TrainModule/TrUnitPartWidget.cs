@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Hotfix.ChineseCharacter.Common;
 using UnityEngine;
 using static XPI.Res;
 

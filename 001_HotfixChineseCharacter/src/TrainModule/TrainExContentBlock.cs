@@ -5,9 +5,6 @@ using DG.Tweening;
 
 using ILRuntime.Redstone;
 using UnityEngine.Events;
-using App.Main.Program;
-using XPI.AppSys;
-using XPI.AppSys.Assets;
 using Babybus.Evo.RemoteControl;
 using UnityEngine.InputSystem;
 using Cysharp.Threading.Tasks;

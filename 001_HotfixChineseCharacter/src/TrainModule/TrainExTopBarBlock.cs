@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Babybus.Evo.RemoteControl;
 using PureMVC.Interfaces;
-using Skyunion;
 using UnityEngine;
 using static XPI.Res;
 

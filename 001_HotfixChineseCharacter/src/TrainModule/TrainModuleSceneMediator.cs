@@ -13,11 +13,8 @@ namespace Hotfix.ChineseCharacter.TrainModule
     using ILRuntime.Redstone;
     using UnityEngine;
     using static XPI.Cheat;
-    using MainUIs = Hotfix.ChineseCharacter.Main.UIs;
     
-    using Audio;
     using Download;
-    using OverableUI;
     using Table;
 
     /// <summary>

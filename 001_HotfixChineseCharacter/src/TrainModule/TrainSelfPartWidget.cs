@@ -1,5 +1,4 @@
 using DG.Tweening;
-using ooo;
 using UnityEngine;
 using UnityEngine.UI;
 

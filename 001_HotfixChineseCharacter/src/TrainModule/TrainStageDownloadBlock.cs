@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Hotfix.ChineseCharacter.Download;
 using ILRuntime.Redstone;
 using PureMVC.Interfaces;
-using Skyunion;
 using UnityEngine;
 using XPI;
 

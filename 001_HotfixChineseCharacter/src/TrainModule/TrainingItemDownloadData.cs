@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Download;
-using Hotfix.Game;
-using Hotfix.H5;
 using UnityEngine;
 using UnityEngine.UI;
 using Random = UnityEngine.Random;

@@ -1,10 +1,9 @@
-using UI;
 using App.Main;
-using Audio;
+using static Hotfix.Audio;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using AppCore;
+using static Hotfix.AppCore;
 
 namespace Hotfix.ChineseCharacter.UnitExam
 {

@@ -1,12 +1,4 @@
 using System;
-using App.RealWorld;
-using App.Rule;
-using App.Rule.RealWorld;
-using App.Rule.Spawning;
-using App.Rule.UI.ChineseCharacter;
-using App.Utilities;
-using App.Utilities.Extensions;
-using App.Utilities.RealWorld;
 using Babybus.CodingTools;
 using Babybus.Evo.InformationSave;
 using Babybus.Evo.SubAppSys;

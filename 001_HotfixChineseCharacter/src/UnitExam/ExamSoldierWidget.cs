@@ -5,7 +5,7 @@ using App.Main;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using static XPI.Res;
-using AppCore;
+using static Hotfix.AppCore;
 using System;
 using Object = UnityEngine.Object;
 

@@ -1,4 +1,4 @@
-using Audio;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.Download;
 using Hotfix.ChineseCharacter.Table;

@@ -1,8 +1,6 @@
 using UnityEngine;
-using Hotfix.ChineseCharacter.WDCYXM.Ins;
 using DG.Tweening;
 using TMPro;
-using Hotfix.CodingTools;
 using System;
 using UnityEngine.UI;
 using Hotfix.Table;

@@ -1,8 +1,6 @@
 using App.Main;
 using DG.Tweening;
-using TaskUtil;
 using UnityEngine;
-using static AppCore;
 
 namespace Hotfix.ChineseCharacter.UnitExam
 {

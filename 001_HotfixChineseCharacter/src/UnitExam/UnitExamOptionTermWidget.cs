@@ -1,8 +1,6 @@
 using ArabicSupport;
-using BabybusUtility.Scripts.Runtime.Util;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using TableData;
 using System;
 using TMPro;
 using UnityEngine;

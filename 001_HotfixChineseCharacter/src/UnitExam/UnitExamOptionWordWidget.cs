@@ -1,5 +1,4 @@
 using Babybus.Evo.InformationSave;
-using Babybus.Evo.ScriptEngine.Base;
 using Cysharp.Threading.Tasks;
 using System;
 using System.Collections.Generic;

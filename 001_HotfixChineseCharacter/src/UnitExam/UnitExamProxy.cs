@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using App.Main;
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.CharacterLearning;
-using Hotfix.ChineseCharacter.Define;
 using Hotfix.ChineseCharacter.Table;
 using XPI;
 using static XPI.Res;
@@ -10,7 +9,6 @@ using XPI.Sys;
 using UnityEngine;
 using Color = UnityEngine.Color;
 using Hotfix.Table;
-using AppCore = App.Main.AppCore;
 
 namespace Hotfix.ChineseCharacter.UnitExam
 {

@@ -6,12 +6,10 @@ using Babybus.Evo.ScreenAdapter;
 using DG.Tweening;
 using Cysharp.Threading.Tasks;
 using System.Threading;
-using Audio;
-using Audio.UniqueAudio;
+using static Hotfix.Audio;
 using Cinemachine;
 using UnityEngine.Video;
 using Babybus.Evo.Gestures;
-using cfg.common;
 
 namespace Hotfix.ChineseCharacter.UnitExam
 {

@@ -1,7 +1,6 @@
 using Hotfix.ChineseCharacter.Main;
 using Hotfix.Table;
 using static XPI.Scene;
-using AppCore = App.Main.AppCore;
 
 
 namespace Hotfix.ChineseCharacter.UnitExam

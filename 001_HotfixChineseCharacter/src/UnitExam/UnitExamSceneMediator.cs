@@ -6,13 +6,12 @@ using PureMVC.Interfaces;
 using ILRuntime.Redstone;
 using UnityEngine;
 using DG.Tweening;
-using Hotfix.Audio;
+using static Hotfix.Audio;
 using Hotfix.ChineseCharacter.CharacterLearning;
 using Hotfix.ChineseCharacter.Table;
 using PureMVC.Patterns.Mediator;
 using UnityEngine.UI;
 using App.Main;
-using Hotfix_ChineseCharacter.Script.UnitExamCombos;
 using TMPro;
 
 namespace Hotfix.ChineseCharacter.UnitExam

@@ -1,7 +1,6 @@
 using Animancer;
 using App.Main.Effects;
 using DG.Tweening;
-using Hotfix.ChineseCharacter.Components;
 using Hotfix.ChineseCharacter.Main;
 using UnityEngine;
 using Cysharp.Threading.Tasks;

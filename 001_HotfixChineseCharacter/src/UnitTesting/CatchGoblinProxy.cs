@@ -1,12 +1,10 @@
 using System;
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
-using Touchpad.DrawMask;
 using UnityEngine;
 using Random = UnityEngine.Random;
 using Object = UnityEngine.Object;
 using App.Main;
-using Art;
 
 namespace Hotfix.ChineseCharacter.UnitTesting
 { /// <summary>

@@ -1,12 +1,10 @@
 using Animancer;
 using App.Main;
 using Babybus.Evo.ScriptEngine;
-using Console;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using PureMVC.Patterns;
 using System.Threading;
-using TaskUtil;
 using TMPro;
 using UnityEngine;
 using static XPI.Aud;

@@ -1,4 +1,3 @@
-using ChineseCharacter;
 using DG.Tweening;
 using UnityEngine;
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.AI;
-using UnityEngine.SocialPlatforms;
 using Object = UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter.UnitTesting

@@ -9,7 +9,6 @@ namespace Hotfix.ChineseCharacter.UnitTesting
     using XPI;
     using static XPI.Res;
     using App.Main.Effects;
-    using Audio;
     using Animancer;
     using Cysharp.Threading.Tasks;
 

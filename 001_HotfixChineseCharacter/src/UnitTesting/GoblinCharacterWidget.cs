@@ -1,6 +1,5 @@
 using App.Main;
-using Art;
-using Audio;
+using static Hotfix.Audio;
 using UnityEngine;
 using UnityEngine.Serialization;
 using DG.Tweening;

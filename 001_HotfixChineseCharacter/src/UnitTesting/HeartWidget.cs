@@ -1,7 +1,7 @@
 using System;
 using Hotfix.ChineseCharacter;
 using App.Main;
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
 using UnityEngine;
 using static XPI.Res;

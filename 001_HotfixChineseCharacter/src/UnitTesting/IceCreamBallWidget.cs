@@ -1,5 +1,3 @@
-using Art.Characters_Animators;
-using ChineseCharacter;
 using UnityEngine;
 using XPI;
 

@@ -3,16 +3,12 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Constants;
 using PureMVC.Core;
 using DG.Tweening;
-using Resources.Texts;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using ILRuntime.Redstone;
 using XPI;
-using AppCore = XPI.AppCore;
-using Art.Characters_Animators;
 namespace Hotfix.ChineseCharacter.UnitTesting
 {
 

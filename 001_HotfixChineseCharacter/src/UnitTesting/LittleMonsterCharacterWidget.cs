@@ -2,8 +2,7 @@ using UnityEngine;
 using DG.Tweening;
 using System.Collections;
 using App.Main;
-using Art;
-using Audio;
+using static Hotfix.Audio;
 using Coro = ILRuntime.Redstone.Coro;
 using static XPI.Aud;
 

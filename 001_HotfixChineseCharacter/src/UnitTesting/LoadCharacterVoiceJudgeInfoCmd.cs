@@ -4,7 +4,6 @@ using Cysharp.Threading.Tasks;
 
 using Hotfix.ChineseCharacter.Table;
 
-using Redstone;
 
 using UnityEngine;
 

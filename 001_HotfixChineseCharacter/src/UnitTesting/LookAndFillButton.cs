@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Babybus.Evo.ScreenAdapter.Unity;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using TMPro;
@@ -7,7 +6,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using XPI;
 using static XPI.Aud;
-using Debug = Hotfix.Debug;
 
 namespace Hotfix.ChineseCharacter.UnitTesting
 {

@@ -1,11 +1,6 @@
 using Babybus.Evo.Gestures;
-using Babybus.Evo.Product.Beans;
-using Babybus.Evo.Product.CommonUi;
-using Babybus.Evo.ScreenAdapter.Unity;
-using Babybus.TaskUtil;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using ILRuntime.Runtime.Enviorment;
 using UnityEngine;
 using UnityEngine.UI;
 using XPI;

@@ -1,8 +1,5 @@
-using Babybus.CodingTools.Extend;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using OutPut;
-using pcysdk;
 using System;
 using System.Collections;
 using System.Collections.Generic;

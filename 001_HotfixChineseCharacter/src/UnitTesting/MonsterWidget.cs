@@ -1,8 +1,5 @@
 using System;
-using App.Facade;
 using App.Main;
-using App.Utility;
-using Babybus.CodingTools.ChineseCharacter;
 using DG.Tweening;
 using UnityEngine;
 using static XPI.Aud;

@@ -6,7 +6,6 @@ using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.UI;
 using Babybus.Evo.Gestures;
-using Hotfix.ChineseCharacter.Nor;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;
 

@@ -1,5 +1,4 @@
 using Cysharp.Threading.Tasks;
-using TaskUtil;
 using UnityEngine;
 using static XPI.Res;
 

@@ -1,6 +1,5 @@
 using App.Main;
 using Babybus.Evo.Gestures;
-using Babybus.Evo.ScreenAdapter.Unity;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using TMPro;

@@ -1,7 +1,7 @@
 using System;
 using System.Threading;
 using App.Main;
-using Audio;
+using static Hotfix.Audio;
 using Cinemachine;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;

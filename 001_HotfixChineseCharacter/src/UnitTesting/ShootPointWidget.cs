@@ -1,4 +1,3 @@
-using ILRuntime.Runtime;
 using DG.Tweening;
 using System;
 using System.Collections;

@@ -1,5 +1,5 @@
 using System;
-using AppCore;
+using static Hotfix.AppCore;
 using Babybus.Evo.Gestures;
 using DG.Tweening;
 using TMPro;

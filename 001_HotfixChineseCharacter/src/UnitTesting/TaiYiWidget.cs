@@ -1,13 +1,8 @@
 using System;
 using System.Collections;
 using App.Main;
-using App.Main.DataReadSystem.TableDataModule;
-using Babybus.Evo.Tools;
 using Cysharp.Threading.Tasks;
-using Cysharp.Threading.Tasks.Linq;
 using DG.Tweening;
-using Framework.Common;
-using Hotfix.LifeCyclePal;
 using ILRuntime.Redstone;
 using UnityEngine;
 

@@ -1,5 +1,5 @@
 using App.Main;
-using AppCore;
+using static Hotfix.AppCore;
 using Cysharp.Threading.Tasks;
 using System;
 using System.Threading;

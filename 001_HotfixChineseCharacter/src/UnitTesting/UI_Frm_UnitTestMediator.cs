@@ -1,6 +1,5 @@
 using XPI;
 using System;
-using ILRuntime.Other;
 using UnityEngine;
 using PureMVC.Interfaces;
 using System.Collections.Generic;

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Threading;
-using Babybus.Evo.Animancer;
 using Babybus.Evo.DrawMask;
-using Babybus.Evo.DynamicBone;
 using Babybus.Evo.Gestures;
 using Babybus.Evo.InformationSave;
 using Babybus.Evo.Paint;
@@ -21,7 +19,6 @@ using UnityEngine.UI;
 using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
 using App.Main;
-using Hotfix.App.Main;
 using Hotfix.ChineseCharacter.Table;
 using static XPI.Aud;
 

@@ -1,12 +1,5 @@
-using Hotfix.Libs;
-using Luban.Datas;
-using Main.Datas;
-using SubAppSys;
 using Hotfix.ChineseCharacter.UnitTesting;
-using Hotfix.ChineseCharacter.Sound;
-using static Hotfix.Libs.PureMVCPath;
 
-using static Hotfix.Utils.DataExUtil;
 
 namespace Hotfix.ChineseCharacter.UnitTesting
 {   

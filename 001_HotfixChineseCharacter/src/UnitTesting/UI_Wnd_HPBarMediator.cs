@@ -1,8 +1,7 @@
-using AppCore;
+using static Hotfix.AppCore;
 using PureMVC.Interfaces;
 using System.Collections.Generic;
 using UnityEngine;
-using XMVC;
 using DG.Tweening;
 
 namespace Hotfix.ChineseCharacter.UnitTesting

@@ -1,4 +1,3 @@
-using XMVC;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using XPI.UI;
 
 namespace Hotfix.ChineseCharacter.UnitTesting
 {

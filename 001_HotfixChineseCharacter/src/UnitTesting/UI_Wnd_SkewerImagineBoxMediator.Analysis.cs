@@ -4,7 +4,7 @@ using Hotfix.ChineseCharacter.UnitExam;
 using Hotfix.ChineseCharacter.UnitTesting.Args;
 using Cysharp.Threading.Tasks;
 using App.Main;
-using Audio;
+using static Hotfix.Audio;
 using Babybus.Evo.Gestures;
 using DG.Tweening;
 using UnityEngine;

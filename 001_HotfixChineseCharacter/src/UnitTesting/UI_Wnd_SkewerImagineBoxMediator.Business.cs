@@ -5,7 +5,7 @@ using Hotfix.ChineseCharacter.Table;
 using Hotfix.ChineseCharacter.UnitTesting.Args;
 using Cysharp.Threading.Tasks;
 using App.Main;
-using Audio;
+using static Hotfix.Audio;
 using Babybus.Uno;
 using DG.Tweening;
 using TMPro;

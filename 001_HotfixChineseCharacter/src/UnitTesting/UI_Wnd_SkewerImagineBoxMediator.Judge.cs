@@ -5,7 +5,6 @@ using Babybus.Evo.Gestures;
 using Babybus.Uno;
 using Hotfix.ChineseCharacter.UnitTesting.Args;
 using Cysharp.Threading.Tasks;
-using DecalPainting.Runtime;
 using DG.Tweening;
 using TMPro;
 using UnityEngine;

@@ -1,15 +1,12 @@
 using System;
 using System.Collections.Generic;
 using App.Main;
-using App.Second;
-using Audio;
+using static Hotfix.Audio;
 using Babybus.Evo.Gestures;
 using XPI;
 using ILRuntime.Redstone;
 using UnityEngine;
-using App.Hotfix.Helper;
 using DG.Tweening;
-using Hotfix.ChineseCharacter.Proxy;
 using Hotfix.ChineseCharacter.Table;
 using TMPro;
 using UnityEngine.UI;

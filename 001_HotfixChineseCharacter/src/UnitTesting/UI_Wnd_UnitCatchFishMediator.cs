@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using App.Main;
-using AppCore;
-using Audio;
+using static Hotfix.AppCore;
+using static Hotfix.Audio;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Table;
 using ILRuntime.Redstone;

@@ -4,7 +4,7 @@ using Hotfix;
 using static XPI.Res;
 using XPI;
 using UnityEngine;
-using Audio;
+using static Hotfix.Audio;
 using Babybus.Evo.DrawMask;
 using Babybus.Evo.Gestures;
 using DG.Tweening;

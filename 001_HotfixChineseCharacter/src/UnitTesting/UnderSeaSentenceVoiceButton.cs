@@ -1,7 +1,6 @@
 using System.Threading;
 using App.Main;
-using App.Second;
-using Audio;
+using static Hotfix.Audio;
 using Babybus.Evo.Gestures;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
@@ -9,7 +8,6 @@ using Hotfix.ChineseCharacter.UnitExam;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Ext;
 
 namespace Hotfix.ChineseCharacter.UnitTesting
 {

@@ -3,14 +3,11 @@ using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using Hotfix.ChineseCharacter.UnitTesting.MVCUtility;
 using Hotfix.Scripts.Settlement.Args;
-using Hotfix.Scripts.TV;
 using PureMVC.Interfaces;
 using PureMVC.Patterns.Command;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using XScratchAddons.XResolver.XGFX;
 using IToken = System.Threading.CancellationToken;
 
 namespace Hotfix.ChineseCharacter.UnitTesting

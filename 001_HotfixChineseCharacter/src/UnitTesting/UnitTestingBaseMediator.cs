@@ -5,14 +5,12 @@ using Babybus.Evo.RemoteControl;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Main;
-using Hotfix.Scripts.LoginConfig;
 using Hotfix.Scripts.Settlement.Args;
 using PureMVC.Interfaces;
 using UnityEngine;
 using ILRuntime.Redstone;
 using UnityEngine.Assertions;
 using Cysharp.Threading.Tasks.CompilerServices;
-using Hotfix.Scripts.Map.Proxy;
 using Object = UnityEngine.Object;
 using UnityEngine.SceneManagement;
 

@@ -6,7 +6,6 @@ using DG.Tweening;
 using UnityEngine;
 using PureMVC.Interfaces;
 using static ILRuntime.Redstone.ILRSCoroutine;
-using Main;
 using App.Main;
 using Cysharp.Threading.Tasks;
 using static XPI.Res;

@@ -1,4 +1,3 @@
-using BabybusFEEvo.Scripts.Lib.PureMVC;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.UnitTesting

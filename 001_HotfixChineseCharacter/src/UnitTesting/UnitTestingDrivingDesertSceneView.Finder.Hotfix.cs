@@ -1,6 +1,5 @@
 namespace Hotfix.ChineseCharacter.UnitTesting
 {
-	using XPI.Binder;
 	using ILRuntime.Redstone;
 	using UnityEngine.EventSystems;
 	using UnityEngine;

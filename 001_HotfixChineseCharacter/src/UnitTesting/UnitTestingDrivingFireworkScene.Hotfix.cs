@@ -1,4 +1,3 @@
-using XPI.Base;
 using UnityEngine;
 using static XPI.Scene;
 

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using static App.Main.Main.Constant;
 using Hotfix.ChineseCharacter.Main;
 
 namespace Hotfix.ChineseCharacter.UnitTesting

@@ -1,9 +1,7 @@
 using ILRuntime.Redstone;
-using XPI.Base;
 using UnityEngine;
 using static XPI.Scene;
-using AppCore;
-using Core.Gesture;
+using static Hotfix.AppCore;
 using DG.Tweening;
 
 namespace Hotfix.ChineseCharacter.UnitTesting

@@ -4,10 +4,8 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using static App.Main.Main.Constant;
 using Hotfix.ChineseCharacter.Main;
-using AppCore;
-using Core.Gesture;
+using static Hotfix.AppCore;
 
 namespace Hotfix.ChineseCharacter.UnitTesting
 {

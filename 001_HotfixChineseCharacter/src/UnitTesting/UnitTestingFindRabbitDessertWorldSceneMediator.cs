@@ -1,17 +1,14 @@
 using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
-using Cysharp.Threading.Tasks.Linq;
-using TaskUtil;
 using UnityEngine.SceneManagement;
 using ILRuntime.Redstone;
 using App.Main;
-using static Babybus.CodingTools.DelegateAssistant;
 using Audio = XPI.Aud.Audio;
 using System.Threading.Tasks;using System.Linq;
-using XPI;using static XPI.Res;using XPI.Mgr;using static XPI.Log;using static XPI.Aud;using XPI.Vid;using static XPI.Scene;using PureMVC.Interfaces;using PureMVC.Patterns.Observer;using PureMVC.Patterns.Mediator;
-using DG.Tweening;using Cinemachine;using Dot.Local;using App.CtrlSys;using App.Entity;using App.View;
-using CustomPhysics;using Skyunion;using Babybus.CodingTools;
+using XPI;using static XPI.Res;using static XPI.Log;using static XPI.Aud;using static XPI.Scene;using PureMVC.Interfaces;using PureMVC.Patterns.Observer;using PureMVC.Patterns.Mediator;
+using DG.Tweening;using Cinemachine;
+using Babybus.CodingTools;
 
 namespace Hotfix.ChineseCharacter.UnitTesting
 {

@@ -1,8 +1,6 @@
 using UnityEngine;
 using static XPI.Scene;
 using ILRuntime.Redstone;
-using App.CtrlSys;
-using Game;
 using System;
 using Object = UnityEngine.Object;
 

@@ -1,10 +1,8 @@
 namespace Hotfix.ChineseCharacter.UnitTesting
 {
     using System.Collections.Generic;
-    using Constants;
     using Cysharp.Threading.Tasks;
     using ILRuntime.Redstone;
-    using MediatorsCommon;
     using UnityEngine;
     using static XPI.Res;
     public class UnitTestingFindRabbitToyCitySceneMediator : UnitTestingFindRabbitBaseMediator

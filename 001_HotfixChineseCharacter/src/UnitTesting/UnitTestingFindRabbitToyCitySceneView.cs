@@ -1,4 +1,3 @@
-using ChineseCharacter;
 using ILRuntime.Redstone;
 using UnityEngine;
 namespace Hotfix.ChineseCharacter.UnitTesting

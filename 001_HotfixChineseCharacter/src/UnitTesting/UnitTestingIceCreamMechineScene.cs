@@ -1,5 +1,4 @@
 using Cysharp.Threading.Tasks;
-using Scan.Life;
 using UnityEngine;
 using XPI;
 using static XPI.Scene;

@@ -3,18 +3,15 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using App.Main;
-using App.Main.Constants;
-using AppCore;
-using Audio;
+using static Hotfix.AppCore;
+using static Hotfix.Audio;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.UnitTesting.Args;
 using UnityEngine;
 using PureMVC.Interfaces;
 using UnityEngine.EventSystems;
 using ILRuntime.Redstone;
-using ILRuntime.Runtime;
 using static XPI.Aud;
-using static ILRuntime.Redstone.Machine;
 using static ILRuntime.Redstone.Coro;
 
 namespace Hotfix.ChineseCharacter.UnitTesting

@@ -1,11 +1,6 @@
 using System;
 using UnityEngine;
 using DG.Tweening;
-using ILRuntime.Runtime;
-using ILRuntime.Runtime.Intepreter;
-using ILRuntime.CLR.Method;
-using ILRuntime.Reflection;
-using XMVC;
 using ILRuntime.Redstone;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;

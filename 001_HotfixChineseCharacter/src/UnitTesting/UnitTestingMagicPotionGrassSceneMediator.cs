@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.R.Main.UnitTesting;
 using ILRuntime.Redstone;
-using XPI.Utility;
 
 namespace Hotfix.ChineseCharacter.UnitTesting
 {

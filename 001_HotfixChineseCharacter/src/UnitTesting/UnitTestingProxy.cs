@@ -6,17 +6,11 @@ using App.Main;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.CharacterLearning.LearnStep;
-using Hotfix.ChineseCharacter.Fubao;
-using Hotfix.ChineseCharacter.Luobo;
 using Hotfix.ChineseCharacter.Table;
 using Hotfix.Table;
-using Project.UI;
-using Project.UI.Modules;
 using UnityEngine;
 using static XPI.Res;
 using Object = UnityEngine.Object;
-using Project.ChineseCharacter;
-using Project.ChineseCharacter.Common;
 using Random = UnityEngine.Random;
 
 namespace Hotfix.ChineseCharacter.UnitTesting

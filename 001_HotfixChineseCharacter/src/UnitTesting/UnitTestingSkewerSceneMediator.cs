@@ -4,18 +4,12 @@ using System.Collections.Generic;
 
 using Babybus.Evo.RemoteControl;
 
-using PrivoVia.chengyu;
-using PrivoVia.UI;
-using PrivoVia.UnitTesting;
-using PrivoVia.UnitTesting.Args;
 
 using Cysharp.Threading.Tasks;
 
 using DG.Tweening;
 
-using Hotfix.ChineseCharacter.Common;
 using Hotfix.ChineseCharacter.Main;
-using Hotfix.ChineseCharacter.Main.Common;
 using Hotfix.ChineseCharacter.UnitTesting;
 using ILRuntime.Redstone;
 

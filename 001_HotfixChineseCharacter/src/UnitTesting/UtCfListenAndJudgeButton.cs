@@ -1,6 +1,5 @@
-using Hotfix.ChineseCharacter.ChineseCharacterItem;
 using System.Threading;
-using Audio;
+using static Hotfix.Audio;
 using Hotfix.ChineseCharacter.UnitTesting;
 using static XPI.Aud;
 using UnityEngine;

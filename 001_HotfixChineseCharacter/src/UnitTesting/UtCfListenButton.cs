@@ -1,5 +1,4 @@
-using Hotfix.ChineseCharacter.ChineseCharacterItem;
-using Audio;
+using static Hotfix.Audio;
 using Hotfix.ChineseCharacter.UnitTesting;
 using UnityEngine;
 using Babybus.Evo.Gestures;

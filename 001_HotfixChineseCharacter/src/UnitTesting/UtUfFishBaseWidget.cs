@@ -3,7 +3,7 @@ using System.Collections;
 using System;
 using Hotfix;
 using UnityEngine;
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
 using UnityEngine.AI;
 using ILRuntime.Redstone;

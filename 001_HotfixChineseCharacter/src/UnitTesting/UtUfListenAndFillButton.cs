@@ -1,8 +1,5 @@
 using System;
-using B1.AudioSystem;
-using Babybus.Evo.CachingYooAsset.Extension;
 using Babybus.Evo.Gestures;
-using BB.Framework;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using TMPro;

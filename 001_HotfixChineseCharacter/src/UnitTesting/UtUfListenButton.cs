@@ -1,5 +1,4 @@
 using System;
-using Babybus.Evo.Art.Utils;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using TMPro;

@@ -1,6 +1,5 @@
 using System;
 using Babybus.CodingTools;
-using Babybus.CodingTools.Audio;
 using Babybus.Evo.Gestures;
 using DG.Tweening;
 using static XPI.Aud;
@@ -12,7 +11,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using Cysharp.Threading.Tasks;
-using Common.Hotfix;
 
 namespace Hotfix.ChineseCharacter.UnitTesting
 {

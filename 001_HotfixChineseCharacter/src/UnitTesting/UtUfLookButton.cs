@@ -1,6 +1,5 @@
 using System;
 using Babybus.CodingTools;
-using Babybus.CodingTools.Audio;
 using Babybus.Evo.Gestures;
 using DG.Tweening;
 using static XPI.Aud;
@@ -9,7 +8,6 @@ using Vector3 = UnityEngine.Vector3;
 using UnityEngine;
 using UnityEngine.UI;
 using Cysharp.Threading.Tasks;
-using Common.Hotfix;
 
 namespace Hotfix.ChineseCharacter.UnitTesting
 {

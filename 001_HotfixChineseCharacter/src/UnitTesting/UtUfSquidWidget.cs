@@ -2,7 +2,7 @@ using App.Main;
 using System.Collections;
 using Hotfix;
 using UnityEngine;
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
 using ILRuntimeCoro = ILRuntime.Redstone.Coro;
 namespace Hotfix.ChineseCharacter.UnitTesting

@@ -1,7 +1,7 @@
 using App.Main;
 using Hotfix;
 using UnityEngine;
-using Audio;
+using static Hotfix.Audio;
 
 namespace Hotfix.ChineseCharacter.UnitTesting
 {

@@ -3,7 +3,6 @@ using Babybus.Evo.Gestures;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;
-using XPI.Utility;
 
 namespace Hotfix.ChineseCharacter.UnitTesting {
     /// <summary>

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using XPI.Redstone;
 using TMPro;
 
 namespace Hotfix.ChineseCharacter.WordTable

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Babybus.CodingTools.Extensions;
 using Babybus.Evo.RemoteControl;
 using ILRuntime.Redstone;
 using UnityEngine;

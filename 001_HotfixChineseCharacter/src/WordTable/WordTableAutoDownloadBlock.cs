@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using PureMVC.Interfaces;
 using Hotfix.ChineseCharacter.Download;
-using Hotfix.Core;
 using UnityEngine;
 using XPI;
 

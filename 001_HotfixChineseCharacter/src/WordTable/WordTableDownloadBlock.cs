@@ -2,15 +2,11 @@ using System;
 using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using PureMVC.Interfaces;
-using Hotfix.App.Main.GlobalWidget.SimpleTip;
 using Hotfix.ChineseCharacter.Download;
 using Hotfix.ChineseCharacter.Table;
-using Hotfix.Core;
-using Hotfix.Event;
 using Hotfix.Table;
 using ILRuntime.Redstone;
 using DG.Tweening;
-using Hotfix.ResDownload;
 using UnityEngine;
 using XPI;
 

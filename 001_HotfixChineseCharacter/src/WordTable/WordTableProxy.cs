@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using XPI.Utility;
 using Hotfix.ChineseCharacter.Table;
 using Hotfix.Table;
 using Hotfix.ChineseCharacter.Main;

@@ -1,7 +1,6 @@
 namespace Hotfix.ChineseCharacter.WordTable
 {
     using System.Collections.Generic;
-    using Hotfix.ChineseCharacter.Download;
     using TMPro;
     using UnityEngine;
     using UnityEngine.UI;

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using HotfixLibrary;
-using Teldanex.Framework.Core;
 using UnityEngine.Playables;
 using PureMVC.Patterns;
 using System;

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Babybus.Evo.RemoteControl;
 using Cysharp.Threading.Tasks;
-using EgLotLib;
 using Hotfix;
 using Hotfix.ChineseCharacter.Main;
 using Hotfix.ChineseCharacter.Table;

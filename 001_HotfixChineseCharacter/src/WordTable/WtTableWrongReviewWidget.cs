@@ -1,7 +1,6 @@
 using System;
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.Main;
-using Hotfix.ChineseCharacter.Main.Proxy;
 using UnityEngine.Events;
 using UnityEngine.UI;
 

@@ -1,7 +1,6 @@
 using System;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Download;
-using Hotfix.ChineseCharacter.Main.Proxy;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

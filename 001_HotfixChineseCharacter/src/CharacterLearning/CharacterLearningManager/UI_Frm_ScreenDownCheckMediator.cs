@@ -3,7 +3,6 @@ using Babybus.Evo.Gestures;
 using Babybus.Evo.RemoteControl;
 using Hotfix.ChineseCharacter;
 using PureMVC.Patterns;
-using Widget;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.CharacterLearningManager

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using PureMVC.Patterns;
-using Widget;
 using UnityEngine;
 using XPI;
 using ILRuntime.Redstone;

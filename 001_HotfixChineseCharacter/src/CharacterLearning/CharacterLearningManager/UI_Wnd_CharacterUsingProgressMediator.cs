@@ -1,6 +1,5 @@
 using App.Main;
 using App.Main.Effects;
-using AssetToolkit;
 using DG.Tweening;
 using PureMVC.Interfaces;
 using System.Collections.Generic;

@@ -7,7 +7,6 @@ using ILRuntime.Redstone;
 using PureMVC.Patterns;
 using UnityEngine;
 using UnityEngine.UI;
-using Widget;
 using XPI;
 using Sequence = DG.Tweening.Sequence;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using ILRuntime.Redstone;
 using PureMVC.Patterns;
 using UnityEngine;
-using Widget;
 using XPI;
 using static XPI.Aud;
 

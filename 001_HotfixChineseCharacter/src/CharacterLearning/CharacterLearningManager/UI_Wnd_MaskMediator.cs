@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using PureMVC.Patterns;
-using Widget;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.CharacterLearningManager

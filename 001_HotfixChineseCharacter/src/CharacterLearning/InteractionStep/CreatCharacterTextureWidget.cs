@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using PureMVC.Interfaces;
 using PureMVC.Interfaces;
 using UnityEngine.EventSystems;
-using UnityEngine.UIElements;
 using XPI;
 using static XPI.Res;
 using Task = System.Threading.Tasks.Task;

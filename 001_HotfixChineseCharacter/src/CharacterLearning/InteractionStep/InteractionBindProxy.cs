@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using AppCore;
+using static Hotfix.AppCore;
 using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x7531;
 using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x84dd;
 using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x9ec4;

@@ -1,7 +1,6 @@
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep
 {
     using System;
-    using AppCore;
     using UnityEngine;
 
 

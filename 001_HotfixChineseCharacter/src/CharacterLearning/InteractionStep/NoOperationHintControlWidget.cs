@@ -1,4 +1,3 @@
-using Babybus.Language;
 using DG.Tweening;
 using System;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using DG.Tweening;
-using Babybus.Language;
 
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep

@@ -2,7 +2,6 @@ using UnityEngine;
 using DG.Tweening;
 using System;
 using Babybus.Evo.Gestures;
-using Babybus.Language;
 using ILRuntime.Redstone;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep

@@ -4,12 +4,11 @@ using DG.Tweening;
 using UnityEngine;
 using Babybus.Evo.Gestures;
 using Cysharp.Threading.Tasks;
-using ScriptEngine;
 using UnityEngine.UI;
 using static XPI.Res;
 using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
-using AppCore;
+using static Hotfix.AppCore;
 using Babybus.Evo.RemoteControl;
 
 namespace  Hotfix.ChineseCharacter.CharacterLearning.InteractionStep

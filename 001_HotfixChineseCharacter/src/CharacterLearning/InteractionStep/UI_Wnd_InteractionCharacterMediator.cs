@@ -1,10 +1,6 @@
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using System.Collections.Generic;
-using BBLifecycle;
-using MessageSys;
-using SubApp.Core;
-using MotionFramework.Resource;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;

@@ -1,9 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
-using BBLifecycle;
-using SubApp.Core;
-using MotionFramework.Resource;
 using PureMVC.Patterns;
 using DG.Tweening;
 

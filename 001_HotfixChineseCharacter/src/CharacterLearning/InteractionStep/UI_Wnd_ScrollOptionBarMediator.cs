@@ -5,7 +5,7 @@ using DG.Tweening;
 using UnityEngine;
 using static XPI.Res;
 using System.Linq;
-using AppCore;
+using static Hotfix.AppCore;
 using UnityEngine.EventSystems;
 using UnityEngine.InputSystem;
 using UnityEngine.UI;

@@ -3,14 +3,13 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using App;
 using App.Main;
-using Audio;
+using static Hotfix.Audio;
 using Babybus.Evo.Gestures;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Table;
 using TMPro;
 using UnityEngine;
-using Zoom3DModel;
 using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
 

@@ -1,19 +1,10 @@
 using System;
 using System.Linq;
-using Core;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using TMPro;
 using UnityEngine;
-using BabybusFrame;
 using App.Main;
-using Animation;
-using Platform.App;
-using Core.Rendering;
-using Core.Record;
-using Core.UI;
-using XPI.Animation;
-using XPI.Cache;
 using static XPI.Res;
 using Object = UnityEngine.Object;
 

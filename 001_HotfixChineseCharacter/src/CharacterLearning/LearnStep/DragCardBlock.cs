@@ -8,7 +8,6 @@ using DG.Tweening;
 using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.LearnStep;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;
-using Module.AppCore.UI;
 using UnityEngine;
 using XPI;
 

@@ -3,10 +3,8 @@ using App.Main;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.R;
 using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.LearnStep;
-using Mobile.Extensions;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.UIElements;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Runtime.CompilerServices;
-using Babybus.Evo.Art;
 using Babybus.Evo.Gestures;
 using Babybus.Evo.RemoteControl;
 using Cysharp.Threading.Tasks;

@@ -8,7 +8,6 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.LearnStep;
 using Hotfix.ChineseCharacter.Table;
-using Hotfix.STC;
 using ILRuntime.Redstone;
 using PureMVC.Interfaces;
 using UnityEngine;

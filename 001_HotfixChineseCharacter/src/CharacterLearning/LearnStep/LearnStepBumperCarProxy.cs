@@ -1,7 +1,7 @@
 using UnityEngine;
 using PureMVC.Patterns;
 using App.Main;
-using Audio;
+using static Hotfix.Audio;
 using ArabicSupport;
 using System.Collections.Generic;
 

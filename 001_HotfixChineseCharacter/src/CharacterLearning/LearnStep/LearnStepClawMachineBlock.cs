@@ -3,7 +3,7 @@ using System;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using App.Main;
-using Audio;
+using static Hotfix.Audio;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
 {

@@ -9,7 +9,6 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
     using Babybus.CodingTools;
     using Cysharp.Threading.Tasks;
     using DG.Tweening;
-    using Hotfix.ChineseCharacter.Table;
     using TMPro;
     using UnityEngine;
     using UnityEngine.UI;

@@ -3,7 +3,6 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using App.Main;
 using Hotfix.ChineseCharacter.Table;
-using Hotfix.ChineseCharacter.Utils;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Hotfix.ChineseCharacter.Config;
 using UnityEngine;
 using System;
 

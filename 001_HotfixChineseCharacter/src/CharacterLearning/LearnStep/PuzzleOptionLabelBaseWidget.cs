@@ -1,5 +1,5 @@
 using App.Main;
-using Audio;
+using static Hotfix.Audio;
 using Babybus.Evo.Gestures;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;

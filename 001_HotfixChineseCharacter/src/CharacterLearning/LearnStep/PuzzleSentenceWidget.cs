@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
-using AppCore;
+using static Hotfix.AppCore;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Framework.Utils;
-using I18N.DotNet;
 using TMPro;
-using Location = Framework.Localization.Location;
 using App.Main;
 using UnityEngine;
 using UnityEngine.UI;

@@ -6,7 +6,6 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Table;
 using UnityEngine;
-using Audio = Art.Audio;
 using Object = UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep

@@ -4,7 +4,6 @@ using DG.Tweening;
 using DG.Tweening.Core;
 using DG.Tweening.Plugins.Options;
 using Hotfix.ChineseCharacter.Table;
-using TaskUtil;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
-using AppCore;
+using static Hotfix.AppCore;
 using Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep;
-using Hotfix.ChineseCharacter.CharacterLearning.WordAddition;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep

@@ -1,4 +1,4 @@
-using AppCore;
+using static Hotfix.AppCore;
 using DG.Tweening;
 using TMPro;
 using UnityEngine;

@@ -1,8 +1,6 @@
 using System;
-using AppCore;
-using Hotfix.ChineseCharacter.CharacterLearning.WordAddition;
+using static Hotfix.AppCore;
 using ILRuntime.Redstone;
-using Redstone;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep

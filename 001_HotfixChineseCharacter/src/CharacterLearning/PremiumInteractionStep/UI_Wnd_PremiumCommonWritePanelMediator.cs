@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using App.Main;
-using Artist.YoloScaffold;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Table;
@@ -14,10 +13,8 @@ using static XPI.Res;
 using Sys = XPI.Sys;
 using Aud = XPI.Aud;
 using Log = XPI.Log;
-using Redstone = XPI.Redstone;
 using Res = XPI.Res;
 using Snd = XPI.Aud;
-using Ui = XPI.Ui;
 using XPI;
 namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep
 {

@@ -3,7 +3,6 @@ using Cysharp.Threading.Tasks;
 using ILRuntime.Redstone;
 using System.Collections;
 using System.Collections.Generic;
-using ILRuntime.Runtime;
 using UnityEngine;
 using Audio = XPI.Aud.Audio;
 using DG.Tweening;

@@ -6,12 +6,9 @@ using Hotfix.ChineseCharacter.Main;
 using PureMVC.Interfaces;
 using UnityEngine;
 using XPI;
-using XPI.PureMVC.Patterns;
-using Audio;
+using static Hotfix.Audio;
 using Hotfix.ChineseCharacter.CharacterLearning;
-using Hotfix.ChineseCharacter.Main19;
 using PureMVC.Core;
-using AppCore = Hotfix.ChineseCharacter.Main.AppCore;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.ReadStep
 {

@@ -3,21 +3,16 @@ using System.Collections.Generic;
 using UnityEngine;
 using PureMVC.Patterns;
 using PureMVC.Interfaces;
-using Audio;
-using XPI.GPS;
+using static Hotfix.Audio;
 using App;
 using App.Main;
-using ScreenAdapter;
 using DG.Tweening.Plugins.Options;
 using TMPro;
 using DG.Tweening;
-using Hotfix.ChineseCharacter.CharacterLearning.Interaction;
-using Hotfix.ChineseCharacter.Utils;
 using XPI;
 using UnityEngine.UI;
 using Color = UnityEngine.Color;
 using Random = System.Random;
-using XPTouchUtil = Hotfix.ChineseCharacter.Utils.XPTouchUtil;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.ReadStep
 {

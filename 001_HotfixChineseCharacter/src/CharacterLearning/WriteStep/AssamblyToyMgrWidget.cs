@@ -4,11 +4,9 @@ using System.Collections.Generic;
 using App.Main;
 using Babybus.CodingTools;
 using UnityEngine;
-using UtilityCS;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using Coro = ILRuntime.Redstone.Coro;
-using WriteStepPlugin;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
 {

@@ -1,6 +1,5 @@
 using PureMVC.Interfaces;
 using XPI;
-using ILRuntime.Runtime;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Runtime.CompilerServices;
@@ -13,7 +12,6 @@ using PureMVC.Patterns.Command;
 using DG.Tweening;
 using Babybus.Evo.AssetToolkit;
 using Babybus.Evo.SubAppSys;
-using ScriptEngine.Extend;
 using Hotfix.ChineseCharacter.CharacterLearning;
 namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
 {

@@ -1,6 +1,6 @@
 using System.Collections;
 using UnityEngine;
-using Audio;
+using static Hotfix.Audio;
 using ILRuntime.Redstone;
 using App.Main;
 using DG.Tweening;

@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using Audio;
+using static Hotfix.Audio;
 using ILRuntime.Redstone;
 using UnityEngine;
 

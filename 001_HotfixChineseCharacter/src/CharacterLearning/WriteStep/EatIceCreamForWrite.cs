@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using ILRuntime.Redstone;
 using DG.Tweening;
-using BabybusEffectToolkit;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
 {

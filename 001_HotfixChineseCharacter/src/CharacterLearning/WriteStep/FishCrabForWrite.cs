@@ -1,9 +1,8 @@
 using System.Collections;
-using Audio;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using System;
 using App.Main;
-using AV;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;

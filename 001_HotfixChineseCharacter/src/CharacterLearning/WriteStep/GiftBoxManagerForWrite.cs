@@ -1,15 +1,9 @@
 using System.Collections;
 using App.Main;
-using Audio;
-using TalmeNixHybridCLR;
-using TalmeNixHybridCLR.Base;
-using TalmeNixHybridCLR.Base.Factory;
+using static Hotfix.Audio;
 using DG.Tweening;
-using Hotfix.ChineseCharacter.CommonDefine;
-using Hotfix.ChineseCharacter.CommonHotfix.Effect;
 using ILRuntime.Redstone;
 using UnityEngine;
-using YouYou;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
 {

@@ -7,11 +7,9 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using System.Linq;
 using ILRuntime.Redstone;
-using Config;
-using ILRuntime.Redstone.ILRSRuntimeExtension;
 using static ILRuntime.Redstone.ILRSCoroutine;
 using Babybus.Evo.Caching;
-using Audio;
+using static Hotfix.Audio;
 using App.Main;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep

@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using HotUpdate;
-using ILRuntime.Runtime;
 using UnityEngine;
-using static ILRuntime.Reflection.ILRuntimeTypeInfo;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
 {

@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
 using App.Main;
-using App.Main.Coros;
-using Audio;
-using ChineseCharacterGame.Scripts.Utility;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;

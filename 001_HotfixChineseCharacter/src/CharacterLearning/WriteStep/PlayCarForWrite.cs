@@ -1,12 +1,11 @@
 using System;
 using System.Collections;
 using App.Main;
-using AppCore;
+using static Hotfix.AppCore;
 using ILRuntime.Redstone;
 using UnityEngine;
 using DG.Tweening;
 using Cysharp.Threading.Tasks;
-using TaskUtil;
 using static XPI.Res;
 using Vector3 = UnityEngine.Vector3;
 

@@ -1,6 +1,6 @@
 using App.Main;
-using AppCore;
-using Audio;
+using static Hotfix.AppCore;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using Cysharp.Threading.Tasks.CompilerServices;
 using DG.Tweening;

@@ -7,7 +7,6 @@ using ILRuntime.Redstone;
 using System;
 using Cysharp.Threading.Tasks;
 using static XPI.Res;
-using Utility;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
 {

@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Babybus.Evo.Art;
 using DG.Tweening;
 using Hotfix;
 using TMPro;
 using UnityEngine;
-using XObject;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
 {

@@ -1,7 +1,6 @@
 using PureMVC.Interfaces;
 using XPI;
 using System;
-using ILRuntime.Runtime;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Runtime.CompilerServices;
@@ -11,7 +10,6 @@ using ILRuntime.Redstone;
 using PureMVC.Patterns.Proxy;
 using PureMVC.Patterns.Command;
 using DG.Tweening;
-using ILRuntime.Runtime.Stack;
 using Babybus.Evo.Gestures;
 namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
 {

@@ -1,6 +1,5 @@
 using PureMVC.Interfaces;
 using XPI;
-using ILRuntime.Runtime;
 using UnityEngine;
 
 using UnityEngine.UI;

@@ -7,9 +7,8 @@ using static XPI.Res;
 using Object = UnityEngine.Object;
 using Hotfix.ChineseCharacter.Table;
 using DG.Tweening;
-using AppCore;
+using static Hotfix.AppCore;
 using System;
-using Debug = XPI.Debug;
 using Babybus.Evo.Gestures;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep

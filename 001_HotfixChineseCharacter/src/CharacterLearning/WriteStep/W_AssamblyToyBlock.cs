@@ -2,7 +2,6 @@ using PureMVC.Interfaces;
 using XPI;
 using System;
 using System.Collections;
-using ILRuntime.Runtime;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Runtime.CompilerServices;
@@ -14,7 +13,6 @@ using PureMVC.Patterns.Command;
 using DG.Tweening;
 using Babybus.Evo.AssetToolkit;
 using Babybus.Evo.SubAppSys;
-using ScriptEngine.Extend;
 using Hotfix.ChineseCharacter.CharacterLearning;
 namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
 {

@@ -7,11 +7,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
     using AppCore.UtilityKits;
     using Cysharp.Threading.Tasks;
     using DG.Tweening;
-    using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.WriteStep;
     using ILRuntime.Redstone;
     using UnityEngine;
     using Coro = ILRuntime.Redstone.Coro;
-    using writestep_assamblytoymodify_seg = Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.WriteStep.writestep_assamblytoymodify_seg;
 
     /// <summary>
     /// Writing-step mini-game where each stroke flies into a toy part; the finished toy then shows

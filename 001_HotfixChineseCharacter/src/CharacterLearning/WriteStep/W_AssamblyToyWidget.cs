@@ -6,7 +6,6 @@ using Babybus.CodingTools;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;
-using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.LearningWord;
 using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.WriteStep;
 using ILRuntime.Redstone;
 using Object = UnityEngine.Object;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using App;
 using App.Main;
-using AppCore;
+using static Hotfix.AppCore;
 using DG.Tweening;
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.CharacterLearning;

@@ -1,5 +1,5 @@
-using AppCore;
-using Audio;
+using static Hotfix.AppCore;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.WriteStep;
 using ILRuntime.Redstone;

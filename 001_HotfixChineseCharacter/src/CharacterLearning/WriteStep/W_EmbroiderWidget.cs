@@ -4,10 +4,9 @@ using System.Collections.Generic;
 using UnityEngine;
 using ILRuntime.Redstone;
 using Cysharp.Threading.Tasks;
-using Audio;
-using AppCore;
+using static Hotfix.Audio;
+using static Hotfix.AppCore;
 using App.Main;
-using Hotfix.ChineseCharacter.CharacterLearning.WrtieReport;
 using DG.Tweening;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep

@@ -10,7 +10,6 @@ using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
 using static XPI.Aud;
 using static XPI.Res;
-using AppCore = XPI.AppCore;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
 {

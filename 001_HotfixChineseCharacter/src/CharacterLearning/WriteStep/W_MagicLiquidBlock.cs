@@ -6,7 +6,6 @@ using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.WriteStep;
 using ILRuntime.Redstone;
 using PureMVC.Interfaces;
 using UnityEngine;
-using AppCore = XPI.AppCore;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
 {

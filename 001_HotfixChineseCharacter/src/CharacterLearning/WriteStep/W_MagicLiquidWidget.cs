@@ -5,7 +5,6 @@ using System.Linq;
 using App.Main;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using ILRuntime.Runtime.Generated;
 using ILRuntime.Redstone;
 using UnityEngine;
 using XPI;

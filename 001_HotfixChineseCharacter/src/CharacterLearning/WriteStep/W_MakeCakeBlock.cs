@@ -6,7 +6,7 @@ using DG.Tweening;
 using PureMVC.Interfaces;
 using UnityEngine;
 using UnityEngine.UI;
-using AppCore;
+using static Hotfix.AppCore;
 using ILRuntime.Redstone;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep

@@ -2,7 +2,6 @@ using System.Linq;
 using System.Text;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
-using UnityEngine.Diagnostics;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
 {

@@ -5,9 +5,7 @@ using static XPI.Res;
 using DG.Tweening;
 
 using Cysharp.Threading.Tasks;
-using Hotfix.ChineseCharacter.Config;
 using System.Collections.Generic;
-using ILRuntime.Runtime;
 using UnityEngine;
 using UnityRandom = UnityEngine.Random;
 using ILRuntime.Redstone;

@@ -9,7 +9,6 @@ using XPI;
 using static XPI.Res;
 using ILRuntime.Redstone;
 using Hotfix.ChineseCharacter.CharacterLearning;
-using Hotfix.ChineseCharacter.StarMap;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
 {

@@ -1,12 +1,4 @@
 using UnityEngine;
-using AppAPI.SegManager;
-using App.patch_ext;
-using App.SeniorHotfix;
-using XPI.Asset;
-using XPI.Asset.HotfixAdapter;
-using XPI.Asset.Segment;
-using XPI.Common;
-using XPI.Types.Text;
 
 
 namespace Hotfix.ChineseCharacter.R.CharacterLearning

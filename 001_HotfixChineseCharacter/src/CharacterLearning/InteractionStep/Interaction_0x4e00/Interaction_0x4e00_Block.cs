@@ -1,13 +1,11 @@
 using System.Collections;
 using System.Collections.Generic;
 using ILRuntime.Redstone;
-using AppCore;
-using SubAppSys;
+using static Hotfix.AppCore;
 using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x4e00;
 using Hotfix.ChineseCharacter;
 using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4e00;
 using UnityEngine;
-using ArtSystem;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4e00
 {

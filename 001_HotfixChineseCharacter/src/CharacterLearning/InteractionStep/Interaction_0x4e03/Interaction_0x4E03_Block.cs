@@ -1,4 +1,3 @@
-using Babybus.Evo.AssetToolkit.Runtime.Utility;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4e03

@@ -1,4 +1,3 @@
-using Cys.UI;
 using UnityEngine;
 using UnityEngine.UI;
 

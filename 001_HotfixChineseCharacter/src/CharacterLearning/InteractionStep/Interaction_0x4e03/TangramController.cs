@@ -7,7 +7,7 @@ using Babybus.Evo.InformationSave;
 using Hotfix.ChineseCharacter;
 using DG.Tweening;
 using Random = System.Random;
-using AppCore;
+using static Hotfix.AppCore;
 using App.Main;
 using ILRuntime.Redstone;
 using Babybus.Evo.RemoteControl;

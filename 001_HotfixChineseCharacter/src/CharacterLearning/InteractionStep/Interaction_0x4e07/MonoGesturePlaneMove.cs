@@ -1,11 +1,5 @@
 using System.Collections.Generic;
 using DG.Tweening;
-using Hotfix.ChineseCharacter.CharacterLearning.Common.Base;
-using Hotfix.ChineseCharacter.CharacterLearning.InteractionGame;
-using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4e07.Agg;
-using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4e07.DataConfig;
-using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4e07.UI;
-using Hotfix.ChineseCharacter.CharacterLearning.MusicPlay;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,6 +1,3 @@
-using Hotfix.ChineseCharacter.CharacterLearning.Common.Base;
-using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4e07.Agg;
-using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4e07.DataConfig;
 using PureMVC;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4e07.Agg;
 using UnityEngine;
 using UnityEngine.AI;
 

@@ -1,7 +1,4 @@
 using App.Main;
-using BBTimeRing.App.Main.TangramGeneralized;
-using Cash.TangramGeneralized;
-using cikr7;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix;
@@ -9,7 +6,6 @@ using Hotfix.ChineseCharacter;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.AI;
-using XAsset;
 using Application = UnityEngine.Application;
 using Collider = UnityEngine.Collider;
 using Debug = XPI.Log;

@@ -6,7 +6,6 @@ using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using DG.Tweening;
-using ILRuntime.Runtime;
 using Babybus.Evo.InformationSave;
 using UnityEngine.UI;
 using App.Main;

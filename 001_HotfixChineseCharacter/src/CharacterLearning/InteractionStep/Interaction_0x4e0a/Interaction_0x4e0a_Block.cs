@@ -1,6 +1,5 @@
 using System.Collections.Generic;
-using Hotfix.ChineseCharacter.CharacterLearning.RC.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x4e0a.seg;
-using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x4e0a.z_0x4e0a_seg;
+using static Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x4e0a.z_0x4e0a_seg;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4e0a
 {

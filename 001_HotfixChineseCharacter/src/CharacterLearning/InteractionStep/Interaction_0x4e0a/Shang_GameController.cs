@@ -4,9 +4,7 @@ using Babybus.CodingTools;
 using Babybus.Evo;
 using Babybus.Evo.RemoteControl;
 using DG.Tweening;
-using Hotfix.ChineseCharacter.CharacterLearning.RC.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x4e0a.seg;
 using ILRuntime.Redstone;
-using Scene.Performance;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4e0a

@@ -1,15 +1,11 @@
 using System.Collections;
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
 using UnityEngine;
-using static Hotfix.ChineseCharacter.Main.InteractionStepCtlr.InteractionCmds_Page_Items_Configuration_Complete;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;
 using Hotfix.ChineseCharacter;
 using System.Collections.Generic;
-using Hotfix.ChineseCharacter.Main.SceneCameraCtlr;
-using Hotfix.ChineseCharacter.Main.CharacterLearningCtlr;
-using Hotfix.ChineseCharacter.Main.GuideCtlr;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4e1d
 {

@@ -1,13 +1,12 @@
 using System;
 using System.Collections;
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
 using UnityEngine;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;
 using App.Main;
 using Babybus.Evo.RemoteControl;
-using Hotfix.ChineseCharacter.Main.SceneCameraCtlr;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4e1d
 {

@@ -2,7 +2,6 @@ using DG.Tweening;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using AppCore = Babybus.Evo.AppCore.AppCore;
 using XPI;
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4e2a
 {

@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Babybus.Evo.Gestures;
 using ILRuntime.Redstone;
-using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x4e2d.z_0x4e2d_seg;
+using static Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x4e2d.z_0x4e2d_seg;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4e2d
 {

@@ -1,6 +1,5 @@
 using App.Main;
 using DG.Tweening;
-using Runtime;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Playables;

@@ -1,6 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using AppCore;
+using static Hotfix.AppCore;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4e32
 {

@@ -1,4 +1,3 @@
-using _0x3d25;
 using Hotfix.ChineseCharacter;
 using UnityEngine;
 using UnityEngine.UI;

@@ -5,12 +5,9 @@ using App.Main;
 using Babybus.Evo.InformationSave;
 using Babybus.Evo.RemoteControl;
 using DG.Tweening;
-using _0x3d25;
 using Hotfix.ChineseCharacter;
-using Main;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Switch;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4e32
 {

@@ -3,16 +3,11 @@ using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
 using DG.Tweening;
-using app.log;
-using ILRuntime.Runtime;
 using System.Linq;
-using ILRuntime.CLR.Method;
-using ILRuntime.CLR.TypeSystem;
 using UnityEngine.EventSystems;
-using ILRuntime.Mono.Cecil.Cil;
 using ILRuntime.Redstone.UGUIProxies;
 using App;
-using AppCore;
+using static Hotfix.AppCore;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4e5d
 {

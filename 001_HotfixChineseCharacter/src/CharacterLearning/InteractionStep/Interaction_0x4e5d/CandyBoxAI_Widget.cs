@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
 using UnityEngine;
 using XPI;

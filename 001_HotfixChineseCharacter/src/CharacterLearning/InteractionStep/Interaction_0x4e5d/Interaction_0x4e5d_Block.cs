@@ -1,9 +1,7 @@
-using _Hotfix.Game.ZFix2;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x4e5d;
-using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x4e5d.z_0x4e5d_seg;
+using static Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x4e5d.z_0x4e5d_seg;
 using ILRuntime.Redstone;
-using ILRuntime.Runtime;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;

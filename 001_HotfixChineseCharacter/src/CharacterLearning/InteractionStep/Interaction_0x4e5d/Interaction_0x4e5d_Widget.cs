@@ -1,13 +1,11 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Animancer.Units;
-using AppCore;
+using static Hotfix.AppCore;
 using ArabicSupport;
 using ILRuntime.Redstone;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Power;
 using UnityEngine;
 using XPI;
 using static XPI.Aud;

@@ -1,6 +1,5 @@
 using System;
-using _Hotfix.ChineseCharacter.Shared;
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using System;
-using _Hotfix.ChineseCharacter.Shared;
 using DG.Tweening;
 using UnityEngine;
 

@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
-using _Hotfix.ChineseCharacter.Shared;
-using AppCore;
-using Audio;
+using static Hotfix.AppCore;
+using static Hotfix.Audio;
 using DG.Tweening;
 using TMPro;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using System;
-using _Hotfix.ChineseCharacter.Shared;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4e66

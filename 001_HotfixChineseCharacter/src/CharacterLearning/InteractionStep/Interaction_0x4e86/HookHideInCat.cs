@@ -1,4 +1,3 @@
-using BabyBusEvo.Module.Audio;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;

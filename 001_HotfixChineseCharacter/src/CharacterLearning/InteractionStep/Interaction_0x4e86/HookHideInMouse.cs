@@ -1,5 +1,4 @@
 using System;
-using BabyBusEvo.Module.Audio;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using BabyBusEvo.Module.Audio;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using TaskUtil;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4e86

@@ -1,6 +1,5 @@
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4e8c
 {
-    using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x4e8c;
 
     /// <summary>
     /// 汉字 二 的交互算法

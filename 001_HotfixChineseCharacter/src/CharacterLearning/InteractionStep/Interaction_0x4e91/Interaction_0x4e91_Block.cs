@@ -1,5 +1,4 @@
 using System.Collections;
-using Framework.Core;
 using ILRuntime.Redstone;
 using UnityEngine;
 

@@ -1,14 +1,9 @@
-using _0x4e91_mod_cg03;
-using Babybus.Evo.Art;
 using Babybus.Evo.Paint;
 using Babybus.Evo.ScriptEngine;
 using Cinemachine;
-using DecalPainting.Runtime;
 using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep;
 using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4e91;
 using UnityEngine;
-using XPI.Anim;
-using XPI.AssetBundles;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4e91
 {

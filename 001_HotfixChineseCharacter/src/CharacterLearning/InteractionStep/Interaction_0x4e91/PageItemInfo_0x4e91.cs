@@ -1,7 +1,5 @@
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4e91
 {
-    using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep;
-    using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4e8c;
     using System.Collections.Generic;
     using UnityEngine;
     // PageItemInfor数据（命名规则以汉字Hex命名）

@@ -1,5 +1,4 @@
 using System;
-using Babybus.Evo.Art;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4e94

@@ -1,4 +1,3 @@
-using SolnoTix.CathyModule.Interaction;
 using DG.Tweening;
 using UnityEngine;
 

@@ -1,12 +1,9 @@
-using SolnoTix.ChineseCharacter.Sound;
 using DG.Tweening;
 using UnityEngine;
 using ILRuntime.Redstone;
 using Babybus.Evo.Gestures;
 using UnityEngine.Events;
-using SolnoTix.CathyModule.Interaction;
 using System.Collections;
-using SolnoTix.CathyModule.Voice;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4e95
 {

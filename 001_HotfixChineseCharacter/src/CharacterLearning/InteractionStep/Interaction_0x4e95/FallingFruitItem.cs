@@ -1,6 +1,4 @@
 using App.Main;
-using SolnoTix.CathyModule.Interaction;
-using SolnoTix.ChineseCharacter.Sound;
 using DG.Tweening;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using SolnoTix.ChineseCharacter.Sound;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
@@ -6,14 +5,9 @@ using ILRuntime.Redstone;
 using System.Collections;
 using System.Collections.Generic;
 using App.Main;
-using UnityUtils;
 using TMPro;
-using PuremvcFramework;
-using ILRuntime.Runtime.Stack;
-using SolnoTix.CathyModule.Manager;
 using Babybus.Evo.Gestures;
-using SolnoTix.CathyModule.Interaction;
-using AppCore;
+using static Hotfix.AppCore;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4e95
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Assets._Hotfix.GameHotfixCode.Proxy.TV;
 using Babybus.Evo.RemoteControl;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;

@@ -1,6 +1,6 @@
 using UnityEngine;
 using App.Main;
-using Audio;
+using static Hotfix.Audio;
 using XPI.Sys;
 using DG.Tweening;
 using System;

@@ -1,12 +1,10 @@
 using System;
-using AppCore;
+using static Hotfix.AppCore;
 using Babybus.Evo.Gestures;
 using DG.Tweening;
 using UnityEngine;
 using XPI;
-using XPI.Controller;
 using XPI.Impl;
-using XPI.View;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4eba
 {

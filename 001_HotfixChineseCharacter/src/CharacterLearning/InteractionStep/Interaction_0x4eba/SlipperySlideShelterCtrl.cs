@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using AppCore;
+using static Hotfix.AppCore;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using ILRuntime.Redstone;
 using UnityEngine;
 using DG.Tweening;
-using DW.Base;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4eca
 {

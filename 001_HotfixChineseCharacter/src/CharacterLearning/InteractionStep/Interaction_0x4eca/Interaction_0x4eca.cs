@@ -1,4 +1,3 @@
-using TaskUtil;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4eca
 {

@@ -1,12 +1,11 @@
 using System.Collections;
 using App.Main;
-using AppCore;
-using Audio;
+using static Hotfix.AppCore;
+using static Hotfix.Audio;
 using DG.Tweening;
 using Hotfix;
 using ILRuntime.Redstone;
 using UnityEngine;
-using Worksheet;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4ed6
 {

@@ -1,5 +1,5 @@
 using System.Collections;
-using AppCore;
+using static Hotfix.AppCore;
 using DG.Tweening;
 using Hotfix;
 using ILRuntime.Redstone;

@@ -1,14 +1,12 @@
 using System;
 using System.Collections.Generic;
 using App.Main;
-using AppCore;
+using static Hotfix.AppCore;
 using Babybus.Evo.Gestures;
-using GestEvents;
 using Hotfix;
 using Hotfix.ChineseCharacter.CharacterLearning;
 using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep;
 using UnityEngine;
-using Worksheet;
 using XPI.Impl;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4ed6

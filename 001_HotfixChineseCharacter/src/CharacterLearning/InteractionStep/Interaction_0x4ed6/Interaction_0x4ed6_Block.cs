@@ -1,10 +1,10 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using AppCore;
+using static Hotfix.AppCore;
 using ILRuntime.Redstone;
 
-using Audio;
+using static Hotfix.Audio;
 
 using App.Main;
 

@@ -2,7 +2,6 @@ using System;
 using Babybus.Evo.Gestures;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using Main;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

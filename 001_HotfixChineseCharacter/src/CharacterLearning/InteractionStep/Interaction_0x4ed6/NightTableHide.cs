@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Babybus.Evo.Gestures;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using Main;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

@@ -1,15 +1,7 @@
 using PureMVC.Interfaces;
-using ILRuntime.CLR.TypeSystem;
-using ILRuntime.CLR.Method;
-using ILRuntime.Runtime.Enviorment;
-using ILRuntime.Runtime.Intepreter;
-using ILRuntime.Runtime.Stack;
-using ILRuntime.Reflection;
-using ILRuntime.CLR.Utils;
 using UnityEngine.UI;
 using UnityEngine;
 using UnityEngine.Video;
-using Babybus.Evo.Art;
 using AvProObject = RenderHeads.Media.AVProVideo.MediaPlayer; 
 
 //此文件为自动生成，不要手动修改

@@ -7,7 +7,6 @@ using static XPI.Aud;
 #if HOTFIX_ENABLE
 using CharacterZSeg = Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x4ee4.z_0x4ee4_seg;
 #else
-using CharacterZSeg= WeltaRen.AR.Reflection.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x4ee4.z_0x4ee4_seg;
 #endif
 
 

@@ -1,9 +1,8 @@
-using BaseEngine;
 using System;
 using UnityEngine;
 using DG.Tweening;
 using App.Main;
-using Audio;
+using static Hotfix.Audio;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4ee4
 {

@@ -1,4 +1,3 @@
-using BaseEngine;
 using UnityEngine.UI;
 using UnityEngine;
 using DG.Tweening;

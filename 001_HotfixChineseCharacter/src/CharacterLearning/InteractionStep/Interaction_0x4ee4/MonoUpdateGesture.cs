@@ -1,6 +1,4 @@
-using BaseEngine;
 using UnityEngine;
-using XPI.Base;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4ee4
 {

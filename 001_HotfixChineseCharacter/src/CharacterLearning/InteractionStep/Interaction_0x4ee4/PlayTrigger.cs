@@ -1,4 +1,3 @@
-using BaseEngine;
 using System;
 using UnityEngine;
 

@@ -1,6 +1,6 @@
 using System.Collections;
-using AppCore;
-using Audio;
+using static Hotfix.AppCore;
+using static Hotfix.Audio;
 using ILRuntime.Redstone;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using App.View;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using Babybus.Evo.Gestures;

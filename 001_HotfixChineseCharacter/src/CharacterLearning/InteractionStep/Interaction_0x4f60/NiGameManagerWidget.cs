@@ -1,13 +1,12 @@
 using System;
 using System.Collections.Generic;
-using AppCore;
+using static Hotfix.AppCore;
 using App.Main;
 using Babybus.Evo.Caching;
 using Babybus.Evo.RemoteControl;
 using DG.Tweening;
 using DG.Tweening.Plugins.Options;
 using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep;
-using Hotfix.ChineseCharacter.UI;
 using ILRuntime.Redstone;
 using UnityEngine;
 using Object = UnityEngine.Object;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using AppCore.UIComponent;
 using DG.Tweening;
 using UnityEngine;
 

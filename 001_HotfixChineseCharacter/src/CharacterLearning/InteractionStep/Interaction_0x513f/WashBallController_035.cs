@@ -1,10 +1,9 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using AppCore;
-using AppCore.MDO;
+using static Hotfix.AppCore;
 using App.Main;
-using Audio;
+using static Hotfix.Audio;
 using Babybus.Evo.Gestures;
 using DG.Tweening;
 using ILRuntime.Redstone;

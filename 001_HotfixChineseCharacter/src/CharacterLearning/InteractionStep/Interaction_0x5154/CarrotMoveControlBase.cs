@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using AppCore;
-using AppCore.HotUpdate;
+using static Hotfix.AppCore;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;

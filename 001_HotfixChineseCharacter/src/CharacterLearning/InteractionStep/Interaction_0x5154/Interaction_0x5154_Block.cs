@@ -1,19 +1,12 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using AlchemyAnimation;
 using App.Main;
-using AppCore;
-using AppCore.Audio;
-using AppCore.HotUpdate;
-using AppCore.Util.Tools;
-using BDFramework.UIEffect;
+using static Hotfix.AppCore;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using DynamicBoneExample;
 using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x5154;
 using ILRuntime.Redstone;
-using LifeBringerDynamicBone;
 using UnityEngine;
 using UnityEngine.Video;
 

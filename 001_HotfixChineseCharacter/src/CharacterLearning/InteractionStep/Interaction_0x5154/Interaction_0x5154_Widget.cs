@@ -1,11 +1,4 @@
-using Alchemy.Inspector;
-using AppCore;
-using AppCore.Animation;
-using AppCore.Audio;
-using AppCore.HotUpdate;
-using AppCore.UIComponent;
-using AppCore.Util.Tools;
-using BDFramework.Asset;
+using static Hotfix.AppCore;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x5154;

@@ -1,12 +1,12 @@
 using System.Collections.Generic;
-using AppCore;
+using static Hotfix.AppCore;
 using DG.Tweening;
 using Hotfix.ChineseCharacter;
 using ILRuntime.Redstone;
 using App.Main;
 using static XPI.Aud;
 using UnityEngine;
-using Audio;
+using static Hotfix.Audio;
 using Babybus;
 using Babybus.Evo.Gestures;
 using Babybus.Evo.ScreenAdapter;

@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Babybus.Evo.RemoteControl;
 using ILRuntime.Redstone;
-using ILRuntime.Runtime;
-using ILRuntime.Runtime.CLRBinding;
 using UnityEngine;
 using Random = UnityEngine.Random;
 using static XPI.Res;

@@ -4,7 +4,6 @@ using static XPI.Aud;
 using DG.Tweening;
 using UnityEngine;
 using static XPI.Res;
-using XPI.Obj;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x516c
 {

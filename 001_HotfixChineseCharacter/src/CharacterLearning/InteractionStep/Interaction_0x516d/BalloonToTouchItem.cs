@@ -1,5 +1,4 @@
 using App.Main;
-using Common.Main;
 using UnityEngine;
 using XPI;
 

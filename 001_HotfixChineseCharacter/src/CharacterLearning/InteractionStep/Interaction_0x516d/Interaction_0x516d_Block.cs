@@ -2,7 +2,6 @@ using System.Collections;
 using App.Main;
 using Cysharp.Threading.Tasks;
 using ILRuntime.Redstone;
-using UI;
 using UnityEngine;
 using XPI;
 

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using ILRuntime.Runtime.Intepreter;
 using UnityEngine;
 
 // ReSharper disable once CheckNamespace

@@ -1,7 +1,6 @@
 using DG.Tweening;
 using System;
 using UnityEngine;
-using Common.Main;
 
 // ReSharper disable once CheckNamespace
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x516d

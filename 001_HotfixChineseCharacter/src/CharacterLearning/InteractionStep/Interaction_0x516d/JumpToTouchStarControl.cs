@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using ILRuntime.Redstone;
-using Audio;
+using static Hotfix.Audio;
 using Babybus.Evo.RemoteControl;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using AppCore;
+using static Hotfix.AppCore;
 using Hotfix.ChineseCharacter;
 using ILRuntime.Redstone;
 using UnityEngine;

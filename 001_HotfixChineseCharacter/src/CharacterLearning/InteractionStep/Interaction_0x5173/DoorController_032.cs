@@ -1,4 +1,4 @@
-using AppCore;
+using static Hotfix.AppCore;
 using Babybus.Evo.Gestures;
 using Babybus.Evo.RemoteControl;
 using DG.Tweening;

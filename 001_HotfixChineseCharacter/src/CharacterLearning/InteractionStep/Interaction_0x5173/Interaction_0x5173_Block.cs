@@ -1,5 +1,5 @@
 using App.Main;
-using AppCore;
+using static Hotfix.AppCore;
 using Babybus.Evo.SubAppSys;
 using ILRuntime.Redstone;
 using UnityEngine;

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using App.Main;
-using Common.Main;
 using Cysharp.Threading.Tasks;
-using ILRuntime.Runtime.Intepreter;
-using UI;
 using UnityEngine;
 
 // ReSharper disable once CheckNamespace

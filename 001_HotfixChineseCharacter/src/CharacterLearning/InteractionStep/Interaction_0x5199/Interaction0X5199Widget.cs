@@ -7,17 +7,9 @@ using TMPro;
 using UnityEngine.UI;
 using UnityEngine.Video;
 using XPI;
-using XPI.Act;
-using XPI.Apt;
 using static XPI.Aud;
-using XPI.Cam;
-using XPI.Cfg;
-using XPI.Evt;
-using XPI.Aur;
-using Babybus.Evo.Animancer;
 using Babybus.Evo.ScreenAdapter;
 using Object = UnityEngine.Object;
-using XPI.Apt.Asset;
 using static XPI.Res;
 
 

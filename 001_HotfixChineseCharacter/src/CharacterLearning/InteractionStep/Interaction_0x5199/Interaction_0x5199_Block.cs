@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Babybus.Evo.Caching.ResourcesManager;
 using ILRuntime.Redstone;
 using Type = System.Type;
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ChineseCharacters;
 using UnityEngine;
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5199
 {

@@ -10,8 +10,6 @@ using TMPro;
 using Babybus.Evo.RemoteControl;
 using App.Main;
 using Babybus.CodingTools;
-using Hotfix.Effect.C0x7763.CharacterLearning.InteractionStep;
-using Hotfix.CodingTools;
 using ILRuntime.Redstone;
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x51ac
 {

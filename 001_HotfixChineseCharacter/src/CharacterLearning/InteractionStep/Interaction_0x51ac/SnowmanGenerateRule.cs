@@ -8,8 +8,6 @@ using TMPro;
 using Babybus.Evo.RemoteControl;
 using App.Main;
 using Babybus.CodingTools;
-using Babybus.Evo.Product.Components;
-using UnityEngine.InputSystem.UI;
 using Vector2 = UnityEngine.Vector2;
 using Vector3 = UnityEngine.Vector3;
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x51ac

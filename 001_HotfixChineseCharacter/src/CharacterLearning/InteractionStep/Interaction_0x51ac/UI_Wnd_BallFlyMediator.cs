@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
-using XGame.PureMVC;
-using XGame.PureMVC.WidgetExpand;
 using Hotfix.ChineseCharacter;
-using Hotfix.Audio;
+using static Hotfix.Audio;
 using App.Main;
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x51ac
 {

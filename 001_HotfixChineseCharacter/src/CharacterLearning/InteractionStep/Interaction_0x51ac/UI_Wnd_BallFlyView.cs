@@ -1,5 +1,4 @@
 using UnityEngine;
-using XGame.PureMVC.WidgetExpand;
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x51ac
 {
     /// <summary>

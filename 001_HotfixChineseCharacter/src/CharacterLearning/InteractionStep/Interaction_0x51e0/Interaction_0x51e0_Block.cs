@@ -2,7 +2,7 @@ using System.Collections;
 using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x51e0;
 using System.Collections.Generic;
 using App.Main;
-using Audio;
+using static Hotfix.Audio;
 using Babybus.Evo.Gestures;
 using ILRuntime.Redstone;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using Hotfix.ChineseCharacter.Components;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x51e0

@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using App.Main.SceneMainManager;
-using Audio;
-using BabybusEvo.ScriptEngine.RuntimeServer.XPI;
+using static Hotfix.Audio;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;

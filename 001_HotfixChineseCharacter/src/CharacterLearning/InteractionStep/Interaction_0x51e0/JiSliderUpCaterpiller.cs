@@ -8,10 +8,6 @@ using TMPro;
 using Babybus.Evo.RemoteControl;
 using App.Main;
 using Babybus.CodingTools;
-using Babybus.Evo.Product.Components;
-using Hotfix.CodingTools;
-using Hotfix.Interaction;
-using Hotfix.Config;
 using ILRuntime.Redstone;
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x51e0
 {

@@ -1,4 +1,3 @@
-using Hotfix.PureMVCModular.Interfaces;
 using ILRuntime.Redstone;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using Hotfix.PureMVCModular.Interfaces;
 using PureMVC.Interfaces;
 using UnityEngine;
 

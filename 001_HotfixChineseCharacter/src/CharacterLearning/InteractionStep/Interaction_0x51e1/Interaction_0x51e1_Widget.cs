@@ -1,7 +1,5 @@
-using Hotfix.ChineseCharacter.Components;
 using ILRuntime.Redstone;
 using UnityEngine;
-using Hotfix.PureMVCModular.Interfaces;
 using XPI;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x51e1

@@ -3,16 +3,13 @@ using System.Collections;
 using System.Collections.Generic;
 using Babybus.Evo.RemoteControl;
 using DG.Tweening;
-using Gestures;
 using TMPro;
-using Hotfix.Components;
-using Hotfix.ChineseCharacter.Components;
 using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using XPI;
 using App.Main;
-using Audio;
+using static Hotfix.Audio;
 
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x51e1

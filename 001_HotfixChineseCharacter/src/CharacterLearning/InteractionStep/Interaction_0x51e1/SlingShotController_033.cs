@@ -1,10 +1,9 @@
 using System.Collections.Generic;
 using DG.Tweening;
-using Hotfix.ChineseCharacter.Components;
 using UnityEngine;
 using XPI;
 using App.Main;
-using Audio;
+using static Hotfix.Audio;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x51e1
 {

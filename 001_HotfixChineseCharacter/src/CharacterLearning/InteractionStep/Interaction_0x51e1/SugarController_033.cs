@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Hotfix.ChineseCharacter.Components;
 using UnityEngine;
 using XPI;
 

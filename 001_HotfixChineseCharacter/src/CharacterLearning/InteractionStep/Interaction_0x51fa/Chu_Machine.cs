@@ -8,7 +8,6 @@ using ILRuntime.Redstone;
 using UnityEngine;
 using XPI;
 using static XPI.Res;
-using Debug = Debugger;
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x51fa
 {
     public class Chu_Machine : BaseWidgetWithSObject

@@ -1,7 +1,3 @@
-using ChineseCharacter.GameCommon;
-using ChineseCharacter.GameCommon.Scripts;
-using Mediators;
-using Notif;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x51fa
 {

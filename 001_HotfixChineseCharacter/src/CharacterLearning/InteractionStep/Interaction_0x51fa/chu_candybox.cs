@@ -6,13 +6,10 @@ using System.Collections.Generic;
 using ChineseCharacter;
 using Babybus.Evo.InformationSave;
 using UnityEngine;
-using Audio;
 using Babybus.Evo.Gestures;
 using Babybus.Evo.RemoteControl;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using RemoteControl;
-using XPI.CodingTools;
 
 public class Chu_CandyBox : BaseWidgetWithSObject
 {

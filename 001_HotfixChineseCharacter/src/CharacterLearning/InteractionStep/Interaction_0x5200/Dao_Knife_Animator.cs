@@ -1,5 +1,3 @@
-using BabyBus.Monolith.Common.Proxy;
-using BabyBus.Common;
 using DG.Tweening;
 using UnityEngine;
 

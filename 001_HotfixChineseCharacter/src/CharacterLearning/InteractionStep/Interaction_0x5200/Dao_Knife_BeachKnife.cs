@@ -5,7 +5,6 @@ using App.Main;
 using Babybus.Evo.Gestures;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRAttath;
 using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -1,11 +1,8 @@
 using System.Collections;
 using App.Main;
-using Babybus.Evo.Animancer;
 using DG.Tweening;
 using DG.Tweening.Plugins.Options;
 using ILRuntime.Redstone;
-using Babybus.Evo.DynamicBone;
-using DecalPainting.Runtime;
 using DG.Tweening.Core;
 using UnityEngine;
 using static XPI.Aud;

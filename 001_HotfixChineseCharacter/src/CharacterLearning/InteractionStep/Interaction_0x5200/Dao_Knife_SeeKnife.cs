@@ -1,10 +1,7 @@
 using System.Collections;
-using Babybus.Evo.Animancer;
 using DG.Tweening;
 using DG.Tweening.Plugins.Options;
 using ILRuntime.Redstone;
-using Babybus.Evo.DynamicBone;
-using DecalPainting.Runtime;
 using DG.Tweening.Core;
 using Babybus.Evo.Gestures;
 using Babybus.Evo.SubAppSys;

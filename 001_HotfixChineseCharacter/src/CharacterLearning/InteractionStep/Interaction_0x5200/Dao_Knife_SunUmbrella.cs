@@ -1,8 +1,6 @@
 using System.Collections;
-using ChineseCharacter.GameCommon;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using Mediators;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5200

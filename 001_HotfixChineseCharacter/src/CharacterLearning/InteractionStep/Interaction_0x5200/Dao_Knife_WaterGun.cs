@@ -1,4 +1,3 @@
-using ChineseCharacter.GameCommon;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;

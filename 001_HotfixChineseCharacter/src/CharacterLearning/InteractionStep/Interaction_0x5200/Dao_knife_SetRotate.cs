@@ -1,6 +1,3 @@
-using Babybus.Evo.Animancer;
-using Babybus.Evo.DynamicBone;
-using DecalPainting.Runtime;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5200

@@ -1,9 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
-using BabyBus.Monolith.Common.Proxy;
 using ILRuntime.Redstone;
 using UnityEngine;
-using Audio = ILRuntime.Redstone.Audio;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5200
 {

@@ -1,4 +1,3 @@
-using ChineseCharacter.GameCommon.Scripts;
 using DG.Tweening;
 using UnityEngine;
 

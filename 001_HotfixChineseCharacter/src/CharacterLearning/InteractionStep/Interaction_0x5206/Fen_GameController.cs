@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using App.VPopup;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;

@@ -1,5 +1,3 @@
-using Babybus.Evo.SentisYOLO;
-using BabyBus.Monolith.Common.Proxy;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using System;
@@ -7,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using static XPI.Aud;
-using Audio = ILRuntime.Redstone.Audio;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5206
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using AppCore;
+using static Hotfix.AppCore;
 using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
 using UnityEngine.Assertions;

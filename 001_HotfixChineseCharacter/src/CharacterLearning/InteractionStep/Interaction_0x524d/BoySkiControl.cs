@@ -1,5 +1,4 @@
 using App.Main;
-using App.Product;
 using DecalPainting;
 using DG.Tweening;
 using ILRuntime.Redstone;

@@ -1,6 +1,4 @@
-using AppCore.UI;
 using DG.Tweening;
-using Hotfix.ChineseCharacter.CharacterLearning.MainInteractionManager;
 using System.Collections.Generic;
 using UnityEngine;
 

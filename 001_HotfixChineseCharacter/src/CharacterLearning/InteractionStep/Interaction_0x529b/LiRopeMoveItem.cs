@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Hotfix.ChineseCharacter.CharacterLearning.MainInteractionManager;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x529b

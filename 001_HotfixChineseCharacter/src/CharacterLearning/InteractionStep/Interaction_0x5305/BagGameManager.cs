@@ -5,7 +5,6 @@ using UnityEngine;
 using XPI;
 
 using Hotfix.ChineseCharacter.CharacterLearning.CharacterLearningManager;
-using Lit;
 using UnityEngine.AI;
 using UnityEngine.Networking;
 using UnityEngine.InputSystem;

@@ -2,7 +2,6 @@ using ILRuntime.Redstone;
 using System;
 using UnityEngine;
 using XPI;
-using XPI.Text;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5305
 {

@@ -1,9 +1,8 @@
 using System;
 using System.Collections;
-using AppCore;
+using static Hotfix.AppCore;
 using DG.Tweening;
 using static ILRuntime.Redstone.ILRSCoroutine;
-using Tasks;
 using UnityEngine;
 using UnityEngine.AI;
 using static XPI.Aud;

@@ -1,11 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
-using Hotfix.Base;
 using Hotfix.ChineseCharacter.Main;
-using Hotfix.ErrorMsg;
-using Hotfix.SubChild.Data.Row;
-using Hotfix.SubChild.ProjectUtility;
 using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.AI;

@@ -1,11 +1,5 @@
 using App.Main;
 using DG.Tweening;
-using ILRuntime.Runtime;
-using ILRuntime.Runtime.Generated;
-using ILRuntime.Runtime.Intepreter;
-using ILRuntime.Runtime.Intepreter.OpCodes;
-using ILRuntime.CLR.Method;
-using ILRuntime.CLR.Utils;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
@@ -13,14 +7,12 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UINamespace = UnityEngine.UI;
 using Babybus.Evo;
-using Babybus.Evo.ScriptEngine.Hotfix;
 using DG.Tweening;
 using UnityEngine;
 using ILRuntime.Redstone;
 using DG.Tweening.Core;
 using DG.Tweening.Plugins.Options;
 using DG.Tweening.Plugins;
-using Babybus.Evo.ScriptEngine.Hotfix.Extensions;
 using TMPro;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5317

@@ -5,9 +5,8 @@ using DG.Tweening;
 using ILRuntime.Redstone;
 using static XPI.Res;
 using Babybus.CodingTools;
-using Babybus.Evo.SentisYOLO;
 using Babybus.Evo;
-using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x5317.z_0x5317_seg;
+using static Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x5317.z_0x5317_seg;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5317

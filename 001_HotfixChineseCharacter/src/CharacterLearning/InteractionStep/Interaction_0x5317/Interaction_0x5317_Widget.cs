@@ -1,24 +1,16 @@
 using App.Main;
 using DG.Tweening;
-using ILRuntime.Runtime;
-using ILRuntime.Runtime.Generated;
-using ILRuntime.Runtime.Intepreter;
-using ILRuntime.Runtime.Intepreter.OpCodes;
-using ILRuntime.CLR.Method;
-using ILRuntime.CLR.Utils;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UINamespace = UnityEngine.UI;
 using Babybus.Evo;
-using Babybus.Evo.ScriptEngine.Hotfix;
 using DG.Tweening;
 using UnityEngine;
 using ILRuntime.Redstone;
 using DG.Tweening.Core;
 using DG.Tweening.Plugins.Options;
 using DG.Tweening.Plugins;
-using Babybus.Evo.ScriptEngine.Hotfix.Extensions;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5317
 {

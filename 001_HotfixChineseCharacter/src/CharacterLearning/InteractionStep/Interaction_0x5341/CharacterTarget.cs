@@ -5,7 +5,6 @@ using Cysharp.Threading.Tasks;
 using App.Main;
 using TMPro;
 using UnityEngine.UI;
-using static Core.EventEnum.CharacterLearningCore.EventEnumCore;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5341
 {

@@ -1,9 +1,5 @@
 using System.Collections.Generic;
-using cfg.charactercreator;
 using Cysharp.Threading.Tasks;
-using successchinese;
-using successchinese.character3d;
-using successchinese.view.main2d;
 using UnityEngine;
 using System;
 using System.Collections;

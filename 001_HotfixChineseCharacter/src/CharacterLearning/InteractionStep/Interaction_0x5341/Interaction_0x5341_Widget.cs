@@ -4,7 +4,6 @@ using Cysharp.Threading.Tasks;
 using App.Main;
 using TMPro;
 using UnityEngine.UI;
-using static Core.EventEnum.CharacterLearningCore.EventEnumCore;
 
 
 

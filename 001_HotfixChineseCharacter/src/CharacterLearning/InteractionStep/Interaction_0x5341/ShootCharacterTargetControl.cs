@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using App.Audio;
 using App.Main;
 using Babybus.Evo.Product;
 using DG.Tweening;

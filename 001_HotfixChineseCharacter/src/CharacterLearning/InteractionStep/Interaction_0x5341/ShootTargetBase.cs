@@ -4,10 +4,8 @@ using System.Collections.Generic;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;
-using Babybus.Evo.Animancer;
 using Babybus.Evo.Gestures;
 using Babybus.Evo.RemoteControl;
-using Plugins.DOTPro.Scripts;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5341

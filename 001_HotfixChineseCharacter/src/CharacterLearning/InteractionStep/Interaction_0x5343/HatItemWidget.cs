@@ -1,5 +1,3 @@
-using Babybus.Evo.ScriptEngine.IL;
-using ILRuntimeType = ILRuntime.Runtime.Type;
 using Babybus.Evo.ScriptEngine;
 using ILRuntime.Redstone;
 using UnityEngine.Events;

@@ -1,6 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using AppCore;
+using static Hotfix.AppCore;
 using Babybus.Evo.ScreenAdapter;
 using DG.Tweening;
 using ILRuntime.Redstone;

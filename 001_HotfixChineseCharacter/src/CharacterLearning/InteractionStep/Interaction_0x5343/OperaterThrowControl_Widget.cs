@@ -1,6 +1,4 @@
 using Babybus.Evo.RemoteControl;
-using Babybus.Evo.ScriptEngine.IL;
-using ILRuntimeType = ILRuntime.Runtime.Type;
 using Babybus.Evo.ScriptEngine;
 using ILRuntime.Redstone;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using System;
-using successchinese;
 using ILRuntime.Redstone;
 using UnityEngine;
 using DG.Tweening;

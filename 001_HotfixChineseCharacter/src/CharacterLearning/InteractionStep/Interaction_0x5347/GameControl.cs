@@ -1,7 +1,6 @@
 using System.Collections;
-using AppCore;
+using static Hotfix.AppCore;
 using Babybus.Evo.Gestures;
-using Babybus.Evo.RemoteControl.TV;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;

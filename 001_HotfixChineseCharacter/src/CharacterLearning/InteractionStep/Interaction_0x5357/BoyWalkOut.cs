@@ -1,6 +1,5 @@
 using System;
 using DG.Tweening;
-using Logic.BaseView;
 using UnityEngine;
 using UnityEngine.AI;
 

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using Logic.BaseView;
 using TMPro;
 using UnityEngine;
 

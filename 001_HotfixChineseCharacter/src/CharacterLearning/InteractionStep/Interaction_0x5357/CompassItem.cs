@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using Logic.BaseView;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5357

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using Hotfix.Audio;
+using static Hotfix.Audio;
 using ILRuntime.Redstone;
 using UnityEngine;
 using XPI;

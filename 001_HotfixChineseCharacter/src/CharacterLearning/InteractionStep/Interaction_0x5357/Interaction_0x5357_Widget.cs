@@ -1,5 +1,3 @@
-using Hotfix.ChineseCharacter.CharacterLearning.ControlAdjustment.Gyroscope_0x5357;
-using Logic.BaseView;
 using UnityEngine;
 using UnityEngine.Video;
 

@@ -7,7 +7,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using XPI;
 using static XPI.Res;
-using Hotfix.ChineseCharacter.CharacterLearning.GuideStep.Guide_1x1;
 using UnityEngine.AI;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5357

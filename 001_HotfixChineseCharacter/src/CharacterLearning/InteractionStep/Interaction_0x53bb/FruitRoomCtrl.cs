@@ -1,7 +1,6 @@
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x53bb;
 
 using System;
-using Babybus.Evo.DynamicBone;
 using UnityEngine;
 using static BaseWidget;
 using DG.Tweening;

@@ -2,7 +2,6 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
 using System;
 using System.Collections.Generic;
-using Babybus.Evo.DynamicBone;
 using Babybus.Uno;
 using UnityEngine;
 using static BaseWidget;

@@ -1,8 +1,7 @@
-using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x53bb.z_0x53bb_seg;
+using static Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x53bb.z_0x53bb_seg;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Babybus.Evo.Audio;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;

@@ -3,8 +3,7 @@ using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
 using ILRuntime.Redstone;
-using Hotfix.Audio;
-using Hotfix.ChineseCharacter.ChineseCharacter0x53b7;
+using static Hotfix.Audio;
 using XPI;
 using static XPI.Res;
 

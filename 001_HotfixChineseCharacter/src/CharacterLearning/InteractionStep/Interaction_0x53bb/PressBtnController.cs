@@ -1,6 +1,6 @@
 using System;
 using Babybus.Evo.Gestures;
-using Hotfix.Audio;
+using static Hotfix.Audio;
 using TMPro;
 using UnityEngine;
 using Component = UnityEngine.Component;

@@ -1,6 +1,4 @@
-using _Hotfix.ChineseCharacter.ZuoXie;
 using UnityEngine;
-using _Hotfix.ChineseCharacter.R;
 using Cysharp.Threading.Tasks;
 using System.Collections.Generic;
 using System;
@@ -9,11 +7,7 @@ using XPI;
 using static XPI.Res;
 using static XPI.Log;
 using System.Security.AccessControl;
-using _Hotfix.ChineseCharacter.CharacterLearning.CharacterEffect;
 using App.Main;
-using App.Main.Audio.Voices;
-using App.Main.Audio;
-using Art.Runtime;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x53cc
 {

@@ -1,7 +1,5 @@
 using System;
 using System.Collections;
-using _Hotfix.ChineseCharacter.R;
-using _Hotfix.ChineseCharacter.ZuoXie;
 using App.Main;
 using Babybus.Evo.Caching;
 using UnityEngine;

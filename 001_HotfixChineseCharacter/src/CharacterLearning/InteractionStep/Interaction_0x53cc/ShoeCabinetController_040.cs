@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Babybus.Evo.Art;
-using Babybus.Evo.Audio;
 using Babybus.Evo.Gestures;
 using Babybus.Evo.RemoteControl;
 using DG.Tweening;

@@ -1,6 +1,5 @@
 using DG.Tweening;
 using ILRuntime.Redstone;
-using Navh.Common;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x53cd

@@ -1,5 +1,3 @@
-using _Hotfix.ChineseCharacter.CharacterLearning.CharacterEffect;
-using _Hotfix.ChineseCharacter.R;
 using App.Main;
 using Babybus.Evo.RemoteControl;
 using DG.Tweening;

@@ -1,8 +1,4 @@
 using System.Collections.Generic;
-using _Hotfix.ChineseCharacter.PageItemSystem;
-using _Hotfix.ChineseCharacter.StoryChapter;
-using _Hotfix.ChineseCharacter.ZuoXie;
-using Hotfix.ChineseCharacter.PageItemSystem;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x53cd

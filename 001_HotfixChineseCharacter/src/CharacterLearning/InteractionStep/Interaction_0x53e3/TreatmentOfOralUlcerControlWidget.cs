@@ -6,7 +6,6 @@ using Babybus.Evo.RemoteControl;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using Navh.Common.Configuration;
 using UnityEngine;
 using Object = UnityEngine.Object;
 

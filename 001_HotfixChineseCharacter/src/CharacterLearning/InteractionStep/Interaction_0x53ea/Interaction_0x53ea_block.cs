@@ -1,14 +1,8 @@
 using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
-using Hotfix.Core;
-using AppCore;
-using AssetToolkit;
-using FairyGUI;
-using FairyGUI.Dynamic;
+using static Hotfix.AppCore;
 using Hotfix.ChineseCharacter;
 using ILRuntime.Redstone;
-using TaskUtil;
-using ToolKit;
 using UnityEngine;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.CharacterLearning;

@@ -1,6 +1,5 @@
 using System;
 using Cysharp.Threading.Tasks;
-using TaskUtil;
 using UnityEngine;
 using static XPI.Res;
 using Object = UnityEngine.Object;

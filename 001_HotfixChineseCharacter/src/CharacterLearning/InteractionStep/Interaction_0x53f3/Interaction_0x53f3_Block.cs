@@ -1,12 +1,10 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Hotfix.ChineseCharacter.InteractionStep;
 using System;
 using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep;
 using ILRuntime.Redstone;
 using DG.Tweening;
-using ILRuntime.Other;
 using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x53f3

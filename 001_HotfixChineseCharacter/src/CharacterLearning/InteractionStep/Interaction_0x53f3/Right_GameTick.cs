@@ -5,7 +5,6 @@ using Babybus.Evo.Gestures;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
-using ILRuntime.Others;
 using static ILRuntime.Redstone.ILRSCoroutine;
 using XPI;
 using Babybus.Evo.RemoteControl;

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using Hotfix.ChineseCharacter.InteractionStep;
-using static Hotfix.ChineseCharacter.InteractionStep.InteractionStepCmds;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x53f3
 {

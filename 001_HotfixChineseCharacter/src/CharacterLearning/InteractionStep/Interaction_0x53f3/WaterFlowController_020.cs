@@ -1,14 +1,8 @@
-using Hotfix.Core;
-using Hotfix.FairyGui;
-using AppCore;
+using static Hotfix.AppCore;
 using DG.Tweening;
-using FairyGUI;
 using Sirenix.Utilities;
-using Spine.Unity;
-using ToolKit;
 using UnityEngine;
 using Random = System.Random;
-using AssetToolkit;
 using UnityEngine.UI;
 using Cysharp.Threading.Tasks;
 using ILRuntime.Redstone;

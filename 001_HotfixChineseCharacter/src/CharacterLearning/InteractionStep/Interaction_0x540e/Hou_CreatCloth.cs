@@ -1,9 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Babybus.Evo.Animancer;
 using DG.Tweening;
 using Babybus.Evo.Gestures;
-using Audio;
+using static Hotfix.Audio;
 using Babybus.Evo.RemoteControl;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x540e

@@ -1,15 +1,11 @@
 using System.Collections;
 using DG.Tweening;
 using UnityEngine;
-using XPI.Fsm;
 using ILRuntime.Redstone;
 using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
 using Random = UnityEngine.Random;
-using TaskUtil;
-using TaskUtil.Page;
-using TaskUtil.Task;
 using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x540e

@@ -4,9 +4,9 @@ using UnityEngine;
 using PureMVC.Interfaces;
 using ILRuntime.Redstone;
 using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x540e;
-using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x540e.z_0x540e_seg;
+using static Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x540e.z_0x540e_seg;
 using Babybus.Evo.Gestures;
-using Audio;
+using static Hotfix.Audio;
 using Babybus.Evo.RemoteControl;
 using Babybus.Evo.AssetToolkit;
 

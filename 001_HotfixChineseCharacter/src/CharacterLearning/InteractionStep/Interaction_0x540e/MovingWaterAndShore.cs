@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using ILRuntime.Other;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x540e
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Audio;
+using static Hotfix.Audio;
 using Babybus.Evo.Gestures;
 using Babybus.Evo.RemoteControl;
 using Cysharp.Threading.Tasks;

@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Audio;
+using static Hotfix.Audio;
 using Babybus.Evo.Gestures;
 using Cysharp.Threading.Tasks;
-using ScriptGen;
 using DG.Tweening;
 using UnityEngine;
 using XPI;

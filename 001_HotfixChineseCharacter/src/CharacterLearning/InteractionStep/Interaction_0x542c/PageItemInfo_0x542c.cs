@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GameLogic;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x542c

@@ -1,6 +1,5 @@
 using System;
-using Audio;
-using ScriptGen;
+using static Hotfix.Audio;
 using DG.Tweening;
 using UnityEngine;
 using XPI;

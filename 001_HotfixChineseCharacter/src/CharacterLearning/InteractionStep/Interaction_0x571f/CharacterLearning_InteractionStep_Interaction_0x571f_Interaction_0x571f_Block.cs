@@ -1,8 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using AppCore;
-using AppCore.Audio;
+using static Hotfix.AppCore;
 using UnityEngine;
 using DG.Tweening;
 using XPI;

@@ -1,5 +1,4 @@
 using App.Main;
-using Babybus.Evo.Art;
 using Babybus.Evo.DrawMask;
 using Babybus.Evo.Paint;
 using Babybus.Evo.Product;

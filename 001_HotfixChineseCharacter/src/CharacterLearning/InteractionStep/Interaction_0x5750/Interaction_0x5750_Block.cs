@@ -1,5 +1,4 @@
 using System.Collections;
-using ChineseCharacter;
 using ILRuntime.Redstone;
 using UnityEngine;
 using static XPI.Res;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Babybus.Evo.RemoteControl;
-using ChineseCharacter;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.Serialization;

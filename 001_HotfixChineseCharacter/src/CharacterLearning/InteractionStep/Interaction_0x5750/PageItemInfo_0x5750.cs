@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
-using AppCore;
-using AppCore.Audio;
+using static Hotfix.AppCore;
 using UnityEngine;
 using DG.Tweening;
 using XPI;
 using Hotfix.ChineseCharacter;
 using ILRuntime.Redstone;
-using Babybus.Evo.Animancer;
 using Object = UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5750

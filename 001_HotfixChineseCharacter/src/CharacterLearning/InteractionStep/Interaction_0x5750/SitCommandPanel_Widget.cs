@@ -6,7 +6,7 @@ using DG.Tweening;
 using UnityEngine;
 using static XPI.Res;
 using ILRuntime.Redstone;
-using AppCore;
+using static Hotfix.AppCore;
 using App.Main;
 using Babybus.Evo;
 using Babybus;

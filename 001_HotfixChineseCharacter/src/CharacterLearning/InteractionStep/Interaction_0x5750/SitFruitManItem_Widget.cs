@@ -1,7 +1,6 @@
 using DG.Tweening;
 using UnityEngine;
-using XPI.Pls;
-using AppCore;
+using static Hotfix.AppCore;
 using App.Main;
 using Babybus.Evo.Gestures;
 

@@ -1,6 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using AppCore;
+using static Hotfix.AppCore;
 using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x590f;
 using ILRuntime.Redstone;
 using UnityEngine;

@@ -4,10 +4,7 @@ using System.Collections.Generic;
 using Babybus.Evo.Gestures;
 using Babybus.Evo.RemoteControl;
 using DG.Tweening;
-using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.InterAction_0x64f5;
-using Hotfix.ChineseCharacter.CharacterLearning.Steps;
 using ILRuntime.Redstone;
-using MonoHotfix.Utilitys;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x590f

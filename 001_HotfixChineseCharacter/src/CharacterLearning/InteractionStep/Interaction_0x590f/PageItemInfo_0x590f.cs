@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using MonoHotfix.CodingTools;
-using MonoHotfix.Utilitys;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x590f

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using AppCore;
+using static Hotfix.AppCore;
 using Babybus.Evo.RemoteControl;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;

@@ -1,9 +1,6 @@
 using System;
 using App.Main;
-using API.Aud;
 using DG.Tweening;
-using UI;
-using UI.Impl;
 using UnityEngine;
 using static XPI.Aud;
 

@@ -1,4 +1,3 @@
-using App.Main.BaseCode.TimelineBox;
 using Babybus.Evo.Gestures;
 using DG.Tweening;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using App.Main.BaseCode.TimelineBox;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,6 +1,4 @@
-using _AUDIO;
 using Babybus.Evo.RemoteControl;
-using ChineseCharacter;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using System;

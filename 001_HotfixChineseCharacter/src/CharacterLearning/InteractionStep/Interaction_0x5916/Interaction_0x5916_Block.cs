@@ -1,6 +1,4 @@
 using System.Collections;
-using API.Aud;
-using Babybus.Evo.Art.Api;
 using Babybus.Evo.InformationSave;
 using App.Main;
 using ILRuntime.Redstone;
@@ -9,11 +7,7 @@ using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionS
 using System.Collections.Generic;
 using DG.Tweening;
 using Hotfix;
-using UI.Util;
 using static XPI.Aud;
-using XPI.Mat;
-using UI.Impl;
-using UI;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5916
 {

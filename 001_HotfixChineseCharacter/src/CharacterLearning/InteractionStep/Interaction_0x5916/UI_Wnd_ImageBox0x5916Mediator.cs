@@ -1,15 +1,9 @@
 using System.Collections.Generic;
 using Babybus.CodingTools;
-using Be.Window;
 using Babybus.Evo.InformationSave;
 using App.Main;
 using XPI;
-using XPI.Mat;
-using Babybus.UnoUI;
 using B = ILRuntime.Redstone.Coro;
-using UI;
-using UI.Impl;
-using UI.Util;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5916

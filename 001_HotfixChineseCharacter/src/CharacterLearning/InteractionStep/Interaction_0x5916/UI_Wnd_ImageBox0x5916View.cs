@@ -1,12 +1,9 @@
 using Babybus.CodingTools;
 using Babybus.Evo.InformationSave;
 using XPI;
-using XPI.Mat;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using UI;
-using UI.Impl;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5916
 {

@@ -5,19 +5,15 @@ using static XPI.Aud;
 using App.Main;
 using System.Diagnostics;
 using Debug = UnityEngine.Debug;
-using Data;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.TextCore;
 using UnityEngine.AI;
 using ILRuntime.Redstone;
 
 using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x591a;
 using TMPro;
-using UnityEngine.InputSystem.UI;
 using UnityEngine.EventSystems;
-using Yotta.Animator;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x591a
 {

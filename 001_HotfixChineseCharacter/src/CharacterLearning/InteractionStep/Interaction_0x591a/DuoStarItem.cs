@@ -7,8 +7,6 @@ using DG.Tweening.Plugins.Options;
 using Hotfix;
 using static ILRuntime.Redstone.ILRSCoroutine;
 using TMPro;
-using UI;
-using UI.Impl;
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.EventSystems;

@@ -1,6 +1,4 @@
 using App.Main;
-using UI;
-using UI.Impl;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x591a

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
-using AppCore;
+using static Hotfix.AppCore;
 using DG.Tweening;
-using Hotfix.Redstone;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x591a

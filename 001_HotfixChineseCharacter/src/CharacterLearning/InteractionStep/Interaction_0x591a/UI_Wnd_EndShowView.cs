@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using AppCore;
+using static Hotfix.AppCore;
 using TMPro;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x591a

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Babybus.Evo.Art;
 using DG.Tweening;
 using UnityEngine;
 using XPI;

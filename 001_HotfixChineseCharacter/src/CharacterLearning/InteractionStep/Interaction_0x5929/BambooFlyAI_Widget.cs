@@ -2,17 +2,7 @@ using System;
 using System.Linq;
 using System.Linq.Expressions;
 using UnityEngine;
-using ILRuntime.Runtime.Enviorment;
-using ILRuntime.Runtime.Intepreter;
-using ILRuntime.CLR.Method;
-using ILRuntime.CLR.Utils;
-using ChineseCharacterUtility = XPI.Hotfix.ChineseCharacter.Script;
-using ProtoBuf;
 using App.Main;
-using App.Model;
-using XPI.Core;
-using ILRuntime.Runtime.Stack;
-using XPI.Hotfix.ChineseCharacter;
 using ILRuntime.Redstone;
 using DG.Tweening;
 

@@ -2,13 +2,10 @@ using System.Reflection.Emit;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x84b5;
 using DG.Tweening;
-using AppCoreRedstone.PureMVC.Patterns.Mediator.Redstone;
-using AppCore;
+using static Hotfix.AppCore;
 using DG.Tweening.Core;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.Extensions;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x592b
 {

@@ -1,4 +1,4 @@
-using AppCore;
+using static Hotfix.AppCore;
 using XPI;
 using static XPI.Res;
 
@@ -10,11 +10,8 @@ using ILRuntime.Redstone;
 using DG.Tweening;
 using Babybus.Evo.Gestures;
 using static XPI.Aud;
-using XPI.Load;
-using XPI.Extension;
 using static Hotfix.ChineseCharacter.ChineseCharacterUtility;
 using Babybus.Evo.RemoteControl;
-using XPI.Time;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5934
 {

@@ -1,4 +1,4 @@
-using AppCore;
+using static Hotfix.AppCore;
 using XPI;
 using static XPI.Res;
 
@@ -9,10 +9,7 @@ using ILRuntime.Redstone;
 using DG.Tweening;
 using Babybus.Evo.Gestures;
 using static XPI.Aud;
-using XPI.Load;
 using Babybus.Evo.InformationSave;
-using XPI.Extension;
-using XPI.TimeExtension;
 using static Hotfix.ChineseCharacter.ChineseCharacterUtility;
 using Babybus.Evo.RemoteControl;
 

@@ -1,12 +1,10 @@
 using System.Collections.Generic;
 using System.Reflection.Emit;
 using System.Timers;
-using AppCoreRedstone.PureMVC.Patterns.Mediator.Redstone;
-using AppCore;
+using static Hotfix.AppCore;
 using XPI;
 using static XPI.Res;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.Extensions;
 using Cysharp.Threading.Tasks;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5934

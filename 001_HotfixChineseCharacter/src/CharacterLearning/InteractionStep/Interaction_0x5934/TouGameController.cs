@@ -1,4 +1,4 @@
-using AppCore;
+using static Hotfix.AppCore;
 using XPI;
 using static XPI.Res;
 
@@ -12,7 +12,6 @@ using ILRuntime.Redstone;
 using DG.Tweening;
 using Babybus.Evo.Gestures;
 using static XPI.Aud;
-using XPI.Load;
 using Babybus.Evo.InformationSave;
 using static Hotfix.ChineseCharacter.ChineseCharacterUtility;
 

@@ -1,8 +1,7 @@
 using System;
 using System.Collections;
-using Hotfix.ChineseCharacter.InteractionStep.Interaction_0x86BC;
 using App.Main;
-using AppCore;
+using static Hotfix.AppCore;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using XPI;

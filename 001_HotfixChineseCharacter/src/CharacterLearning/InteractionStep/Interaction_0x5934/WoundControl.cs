@@ -1,9 +1,7 @@
 using System.Reflection.Emit;
 using DG.Tweening;
-using AppCoreRedstone.PureMVC.Patterns.Mediator.Redstone;
-using AppCore;
+using static Hotfix.AppCore;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.Extensions;
 using UnityEngine;
 using UnityEngine.UI;
 using Hotfix;

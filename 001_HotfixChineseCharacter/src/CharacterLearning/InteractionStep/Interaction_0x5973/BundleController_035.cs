@@ -1,5 +1,4 @@
 using XPI;
-using Hotfix.Adve;
 using UnityEngine;
 using Babybus.Evo.Gestures;
 using DG.Tweening;

@@ -1,4 +1,3 @@
-using Hotfix.Adve;
 using UnityEngine;
 using DG.Tweening;
 using ILRuntime.Redstone;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using App.Main;
 using DG.Tweening;
 using UnityEngine;
-using Hotfix.Adve;
 using ILRuntime.Redstone;
 using XPI;
 

@@ -1,7 +1,6 @@
 using XPI;
 using static XPI.Aud;
-using AppCore;
-using XPI.Extension;
+using static Hotfix.AppCore;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

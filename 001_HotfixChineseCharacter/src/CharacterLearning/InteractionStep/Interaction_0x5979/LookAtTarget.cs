@@ -1,6 +1,4 @@
 using System;
-using B2.ChineseCharacter.CharacterLearning.InteractionStep;
-using BBLog;
 using DG.Tweening;
 using UnityEngine;
 

@@ -2,9 +2,7 @@ using App.Main;
 using DG.Tweening;
 using Hotfix.ChineseCharacter;
 using System;
-using XPI_bb_v0.HiSenior.InfinityGame.SpriteParac;
 using UnityEngine;
-using XPI_bb_v0.HiSenior.InfinityGame.CardModel;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5979
 {

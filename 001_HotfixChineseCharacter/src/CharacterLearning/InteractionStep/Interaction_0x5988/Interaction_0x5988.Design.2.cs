@@ -1,4 +1,3 @@
-using Bear.UI;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5988

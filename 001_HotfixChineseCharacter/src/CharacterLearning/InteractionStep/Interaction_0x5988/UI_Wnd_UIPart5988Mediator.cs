@@ -1,8 +1,7 @@
 using System.Collections.Generic;
-using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x5988.z_0x5988_seg;
+using static Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x5988.z_0x5988_seg;
 using PureMVC.Patterns.Mediator;
 using UnityEngine;
-using XPI.Widgets;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5988
 {

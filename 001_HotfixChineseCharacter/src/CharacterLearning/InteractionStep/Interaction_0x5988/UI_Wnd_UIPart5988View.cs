@@ -1,9 +1,7 @@
 using UnityEngine;
-using XPI.Widgets;
 using DG.Tweening;
 using XPI;
 using System;
-using XPI.Support;
 using Object = UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5988

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x5b50.z_0x5b50_seg;
+using static Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x5b50.z_0x5b50_seg;
 using XPI;
 using Object = UnityEngine.Object;
 using UnityEngine;

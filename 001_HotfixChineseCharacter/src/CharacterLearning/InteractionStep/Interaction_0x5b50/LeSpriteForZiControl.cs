@@ -2,7 +2,6 @@ using DG.Tweening;
 using UnityEngine;
 using static XPI.Aud;
 using System;
-using ILRuntime.Runtime;
 using UnityEngine.UI;
 using ILRuntime.Redstone;
 

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x5b83.z_0x5b83_seg;
+using static Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x5b83.z_0x5b83_seg;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5b83 {
     public class Interaction_0x5b83_Widget : InteractionBaseWidget {

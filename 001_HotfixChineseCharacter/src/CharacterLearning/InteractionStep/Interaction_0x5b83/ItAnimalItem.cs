@@ -1,6 +1,5 @@
 using App.Main;
 using Babybus.Evo.Gestures;
-using Code.Runtime;
 using DG.Tweening;
 using System;
 using System.Collections.Generic;

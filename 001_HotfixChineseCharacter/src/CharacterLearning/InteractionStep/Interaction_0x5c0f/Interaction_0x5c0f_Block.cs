@@ -1,8 +1,6 @@
 using System;
-using Hotfix.ChineseCharacter.CharacterLearning.Data;
 using App.Main;
 using Babybus.Evo;
-using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x82ff;
 using UnityEngine;
 using Object = System.Object;
 

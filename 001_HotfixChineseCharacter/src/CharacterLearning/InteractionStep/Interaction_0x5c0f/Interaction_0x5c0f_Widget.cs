@@ -8,8 +8,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Animations;
-using Log = ILRuntime.Redstone.AssetsLog.Logger;
-using Resource = ILRuntime.Redstone.AssetsLog.AssetsLogManager;
 using Scene = UnityEngine.SceneManagement.SceneManager;
 using Object = UnityEngine.Object;
 

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using DG.Tweening;
-using Log = ILRuntime.Redstone.AssetsLog.Logger;
-using Resource = ILRuntime.Redstone.AssetsLog.AssetsLogManager;
 using Scene = UnityEngine.SceneManagement.SceneManager;
 using Object = UnityEngine.Object;
 

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Log = ILRuntime.Redstone.AssetsLog.Logger;
-using Resource = ILRuntime.Redstone.AssetsLog.AssetsLogManager;
 using Scene = UnityEngine.SceneManagement.SceneManager;
 using Object = UnityEngine.Object;
 

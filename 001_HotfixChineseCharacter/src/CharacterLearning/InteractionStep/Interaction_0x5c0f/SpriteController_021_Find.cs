@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using FontWeight = TMPro.FontWeight;
-using Log = ILRuntime.Redstone.AssetsLog.Logger;
-using Resource = ILRuntime.Redstone.AssetsLog.AssetsLogManager;
 using Scene = UnityEngine.SceneManagement.SceneManager;
 using Object = UnityEngine.Object;
 

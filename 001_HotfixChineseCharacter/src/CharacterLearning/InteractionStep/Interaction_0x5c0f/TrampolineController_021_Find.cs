@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Log = ILRuntime.Redstone.AssetsLog.Logger;
-using Resource = ILRuntime.Redstone.AssetsLog.AssetsLogManager;
 using Scene = UnityEngine.SceneManagement.SceneManager;
 using Object = UnityEngine.Object;
 

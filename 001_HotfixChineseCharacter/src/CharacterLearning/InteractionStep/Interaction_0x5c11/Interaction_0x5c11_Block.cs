@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Object = UnityEngine.Object;
-using AppCore;
+using static Hotfix.AppCore;
 using ILRuntime.Redstone;
 using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5c11;
 

@@ -1,10 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Babybus.CodingTools.Tools.Extensions;
 using DG.Tweening;
 using Hotfix;
-using Hotfix.ChineseCharacter.CharacterLearning.ChineseCharacter.InteractionStep;
 using ILRuntime.Redstone;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;

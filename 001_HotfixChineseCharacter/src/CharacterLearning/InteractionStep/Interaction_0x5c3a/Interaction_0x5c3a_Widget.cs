@@ -1,5 +1,4 @@
 using DecalPainting;
-using DecalPainting.Settings;
 using System;
 using UnityEngine;
 using Object = UnityEngine.Object;

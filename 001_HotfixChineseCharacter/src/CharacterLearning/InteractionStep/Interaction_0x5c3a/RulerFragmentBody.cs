@@ -1,13 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Com.ZalviTor.XPI.Common.Utility;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using Servers;
 using UnityEngine;
 using UnityEngine.AI;
-using XPI.Base.SObject;
-using AppCore = XPI.Impl.AppCore;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5c3a
 {

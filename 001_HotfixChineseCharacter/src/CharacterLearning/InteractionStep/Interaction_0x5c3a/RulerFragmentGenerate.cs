@@ -1,13 +1,9 @@
 using System.Collections.Generic;
-using ChineseCharacterLearning.GameLogic.Refs.Points;
-using Com.ZalviTor.XPI.Common.Utility;
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x5c3a;
 using ILRuntime.Redstone;
 using UnityEngine;
-using XPI.Base.SObject;
 using static XPI.Res;
-using AppCore = XPI.Impl.AppCore;
 using Log = XPI.Log;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5c3a

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.AI;
 using DG.Tweening;
-using Audio;
+using static Hotfix.Audio;
 using App.Main;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5c3a

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Babybus.Evo.Extensions;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,7 +1,6 @@
 using System;
-using Babybus.Evo.Extensions;
 using DG.Tweening;
-using AppCore;
+using static Hotfix.AppCore;
 using UnityEngine;
 using Object = UnityEngine.Object;
 

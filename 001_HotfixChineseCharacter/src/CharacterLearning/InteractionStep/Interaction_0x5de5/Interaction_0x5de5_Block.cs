@@ -1,4 +1,3 @@
-using App.Main.JSON;
 using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.UI;

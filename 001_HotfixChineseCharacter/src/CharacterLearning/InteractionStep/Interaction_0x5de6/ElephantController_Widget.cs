@@ -1,6 +1,5 @@
 using ILRuntime.Redstone;
 using UnityEngine;
-using XPI.CoreData;
 using Debug = UnityEngine.Debug;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5de6

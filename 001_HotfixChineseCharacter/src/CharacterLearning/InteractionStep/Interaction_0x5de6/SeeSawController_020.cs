@@ -3,7 +3,6 @@
 // 模型组件
 using UnityEngine;
 using DG.Tweening;
-using ILRuntime.LDFW.Tween;
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5de6
 {
     public partial class SeeSawController_020 : BaseWidgetWithSObject

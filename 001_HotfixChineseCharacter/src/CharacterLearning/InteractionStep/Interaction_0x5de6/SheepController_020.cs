@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using App.Main;
-using Babybus.Evo.Extensions;
 using Babybus.Evo.Gestures;
 using DG.Tweening;
 using ILRuntime.Redstone;

@@ -3,7 +3,6 @@ using DG.Tweening;
 using ILRuntime.Redstone;
 using System.Collections;
 using UnityEngine;
-using Voice = Audio.Voice;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5df2
 {

@@ -1,18 +1,13 @@
-using AppCoreInterface;
 using Cysharp.Threading.Tasks;
-using DecalPainting.Runtime;
 using DG.Tweening;
 using App.Main;
-using Game.Main.CodingTools;
 using ILRuntime.Redstone;
 using System.Collections;
 using System.Collections.Generic;
-using Unity.Sentis;
 using UnityEngine;
 using UnityEngine.Rendering;
 using Random = UnityEngine.Random;
 using Task = System.Threading.Tasks.Task;
-using Voice = Audio.Voice;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5dfe
 {

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Game.Main.CodingTools;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5dfe

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Babybus.Evo.ScriptEngine;
 using DG.Tweening;
-using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x5e03.z_0x5e03_seg;
+using static Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x5e03.z_0x5e03_seg;
 using UnityEngine;
 using UnityEngine.Playables;
 

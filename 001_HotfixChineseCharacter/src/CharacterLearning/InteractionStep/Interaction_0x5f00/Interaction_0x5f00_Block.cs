@@ -1,14 +1,8 @@
 using System.Collections;
-using AppCore;
-using AppCore.UI;
-using AppCore.Utility;
-using Audio;
+using static Hotfix.AppCore;
+using static Hotfix.Audio;
 using App.Common;
 using ILRuntime.Redstone;
-using Main.ChineseCharacters.Bag;
-using Main.ChineseCharacters.CharacterLearning.InteractionStep;
-using SubAppSys;
-using SubAppSys.AppInstance;
 using UnityEngine;
 using System.Collections.Generic;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using App.Main;
-using Babybus.Evo.Animancer;
 using Babybus.Evo.Gestures;
 using Babybus.Evo.RemoteControl;
 using DG.Tweening;

@@ -3,18 +3,15 @@ using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using XPI;
-using TaskTools;
-using Hotfix.ScenePrefab.EffectControl;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;
 using Random = UnityEngine.Random;
 using UnityEngine;
 using UnityEngine.Playables;
-using Audio;
+using static Hotfix.Audio;
 using static XPI.Aud;
 using Cinemachine;
 using Animancer;
-using Hotfix.ScenePrefab.Ground;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5f00
 {

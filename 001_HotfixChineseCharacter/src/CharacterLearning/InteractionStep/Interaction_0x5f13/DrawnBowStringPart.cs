@@ -2,9 +2,9 @@ using Babybus.Evo.Gestures;
 using Babybus.Evo.RemoteControl;
 using UnityEngine;
 using System;
-using Audio;
+using static Hotfix.Audio;
 using App.Common;
-using AppCore;
+using static Hotfix.AppCore;
 using ILRuntime.Redstone;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5f13

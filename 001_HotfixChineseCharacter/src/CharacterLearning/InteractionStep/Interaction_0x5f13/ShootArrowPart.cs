@@ -3,13 +3,11 @@ using UnityEngine;
 using Random = UnityEngine.Random;
 using System;
 using DG.Tweening;
-using Audio;
+using static Hotfix.Audio;
 using Animancer;
 using App.Common;
-using AppCore;
-using AppCore.UI;
+using static Hotfix.AppCore;
 using ILRuntime.Redstone;
-using SubAppSys.AppInstance;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5f13
 {

@@ -5,7 +5,6 @@ using UnityEngine;
 using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x5fc3;
 using ILRuntime.Redstone;
 using UnityEngine.EventSystems;
-using UnityEngine.SubsystemsImplementation;
 using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5fc3

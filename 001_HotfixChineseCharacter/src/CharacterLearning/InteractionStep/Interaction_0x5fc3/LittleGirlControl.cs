@@ -2,7 +2,6 @@ using App.Main;
 using DG.Tweening;
 using Hotfix.ChineseCharacter;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.XRules;
 using UnityEngine;
 using UnityEngine.UI;
 

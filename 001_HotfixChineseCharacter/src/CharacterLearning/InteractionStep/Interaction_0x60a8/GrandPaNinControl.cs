@@ -1,7 +1,6 @@
 using UnityEngine;
 using XPI;
 using App.Main;
-using Project.EventSystem;
 using DG.Tweening;
 using App.Common;
 

@@ -1,5 +1,5 @@
 using System.Collections;
-using Audio;
+using static Hotfix.Audio;
 using Hotfix.ChineseCharacter.R.CharacterLearning;
 using ILRuntime.Redstone;
 using UnityEngine;

@@ -3,11 +3,8 @@ using UnityEngine;
 using XPI;
 using App.Main;
 using App.Common;
-using XPI.Service;
-using XPI.GameUIKit;
 using TMPro;
 using DG.Tweening;
-using Hotfix.ChineseCharacter.CharacterLearning.VOTestTime;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x60a8
 {

@@ -1,6 +1,5 @@
 using App.Main;
 using Cysharp.Threading.Tasks;
-using Cysharp.Threading.Tasks.Linq;
 using DG.Tweening;
 using Hotfix.ChineseCharacter;
 using ILRuntime.Redstone;
@@ -11,9 +10,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using XPI;
-using XPI.Audio;
 using static XPI.Res;
-using Sound = XPI.Audio.Sound;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x624b
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Babybus.CommonBile;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;

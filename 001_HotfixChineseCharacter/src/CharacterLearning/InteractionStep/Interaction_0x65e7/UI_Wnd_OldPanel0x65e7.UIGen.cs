@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using ILRuntime.Redstone;
 using PureMVC.Interfaces;
-using ILRuntime.Runtime;
 using System.Collections.Generic;
 using static ILRuntime.Redstone.Coro;
 

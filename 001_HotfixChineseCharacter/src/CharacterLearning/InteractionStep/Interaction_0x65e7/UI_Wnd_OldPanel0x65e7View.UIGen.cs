@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using ILRuntime.Redstone;
-using BabybusFramework;
 using static ILRuntime.Redstone.Coro;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x65e7

@@ -6,7 +6,6 @@ using Babybus.Evo.RemoteControl;
 using App.Main;
 using ILRuntime.Redstone;
 using UnityEngine;
-using XPI.Sound.Impl;
 using Hotfix.ChineseCharacter;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x661f

@@ -1,5 +1,4 @@
 using System;
-using Babybus.XPI.Actions;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x661f

@@ -1,5 +1,3 @@
-using Hotfix.ChineseCharacter.M_Yom_002;
-using AppMain.Hotfix;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x661f

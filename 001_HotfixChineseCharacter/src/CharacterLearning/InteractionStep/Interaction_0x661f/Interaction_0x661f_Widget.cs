@@ -6,7 +6,6 @@ using UnityEngine.Events;
 using Cinemachine;
 using static ILRuntime.Redstone.Coro;
 using UnityEngine.EventSystems;
-using Hotfix.ChineseCharacter.InformationSave;
 using System;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x661f

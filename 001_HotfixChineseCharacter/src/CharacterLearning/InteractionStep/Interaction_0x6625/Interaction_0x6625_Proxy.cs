@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Hotfix.ChineseCharacter.M_Yom_002;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x6625

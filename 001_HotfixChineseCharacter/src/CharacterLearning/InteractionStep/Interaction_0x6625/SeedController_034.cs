@@ -1,10 +1,6 @@
 using System;
-using Babybus.Evo.Art;
 using Babybus.Evo.Gestures;
 using DG.Tweening;
-using Hotfix.ChineseCharacter.M_Yom_002;
-using AppMain;
-using AppMain.Hotfix;
 using UnityEngine;
 using static XPI.Aud;
 

@@ -1,7 +1,4 @@
 using System;
-using Babybus.Evo.Art;
-using Hotfix.ChineseCharacter.M_Yom_002;
-using AppMain.Hotfix;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x6625

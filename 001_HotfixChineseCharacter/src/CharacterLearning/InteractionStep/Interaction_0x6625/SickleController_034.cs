@@ -1,12 +1,7 @@
 using System;
-using Babybus.Evo.Art;
 using Babybus.Evo.Gestures;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Hotfix.ChineseCharacter.M_Yom_002;
-using Hotfix.ChineseCharacter.M_Yom_002.ViewControllers;
-using AppMain;
-using AppMain.Hotfix;
 using UnityEngine;
 using static XPI.Aud;
 

@@ -1,9 +1,5 @@
 using System;
-using Babybus.Evo.Art;
 using Babybus.Evo.RemoteControl;
-using Hotfix.ChineseCharacter.M_Yom_002;
-using AppMain;
-using AppMain.Hotfix;
 using UnityEngine;
 using static XPI.Aud;
 

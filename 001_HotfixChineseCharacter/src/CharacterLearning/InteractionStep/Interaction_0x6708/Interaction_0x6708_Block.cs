@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Babybus.Evo.ScriptEngine;
 using ILRuntime.Redstone;
 using UnityEngine;
-using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x6708.z_0x6708_seg;
+using static Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x6708.z_0x6708_seg;
 using XPI;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x6708

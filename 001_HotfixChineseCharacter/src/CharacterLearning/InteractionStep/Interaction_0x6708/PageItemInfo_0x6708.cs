@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using DG.Tweening;
 using Hotfix.ChineseCharacter;
-using HotFix_Project;
 using UnityEngine;
 using Hotfix.ChineseCharacter.CharacterLearning;
 

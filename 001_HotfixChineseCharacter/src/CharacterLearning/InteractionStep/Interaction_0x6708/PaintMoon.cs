@@ -1,7 +1,6 @@
 using Babybus.Evo.Paint;
 using Babybus.Evo.RemoteControl;
 using DG.Tweening;
-using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x672C;
 using ILRuntime.Redstone;
 using System;
 using System.Collections;

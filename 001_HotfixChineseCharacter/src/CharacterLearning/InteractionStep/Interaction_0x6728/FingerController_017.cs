@@ -1,17 +1,12 @@
 using System;
 using System.Collections.Generic;
-using AppCore;
-using BabyBus.InteractionStepModule.InteractionBase;
+using static Hotfix.AppCore;
 using Babybus.Evo.RemoteControl;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using Sound;
 using UnityEngine;
 using XPI;
-using XPI.AppFramework;
-using XPI.AppFramework.Patterns;
-using XPI.Core;
 using XPI.Impl;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x6728

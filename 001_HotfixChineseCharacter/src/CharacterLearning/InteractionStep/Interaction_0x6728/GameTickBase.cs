@@ -1,11 +1,7 @@
 using System.Collections.Generic;
-using AppCore;
-using BabyBus.InteractionStepModule.InteractionBase;
+using static Hotfix.AppCore;
 using DG.Tweening;
-using Sound;
 using UnityEngine;
-using XPI.AppFramework.Patterns;
-using XPI.Core;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x6728
 {

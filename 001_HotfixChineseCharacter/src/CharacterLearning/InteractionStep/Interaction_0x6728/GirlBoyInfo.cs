@@ -1,6 +1,4 @@
 using UnityEngine;
-using XPI.AppFramework.Patterns;
-using XPI.Core;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x6728
 {

@@ -1,12 +1,8 @@
 using System;
-using AppCore;
-using BabyBus.InteractionStepModule.InteractionBase;
+using static Hotfix.AppCore;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using Sound;
 using UnityEngine;
-using XPI.AppFramework.Patterns;
-using XPI.Core;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x6728
 {

@@ -1,7 +1,5 @@
-using BabyBus.InteractionStepModule.InteractionBase;
 using Hotfix.ChineseCharacter;
 using UnityEngine;
-using XPI.Core;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x6728
 {

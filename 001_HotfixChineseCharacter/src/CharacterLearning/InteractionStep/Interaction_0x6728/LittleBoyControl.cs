@@ -1,10 +1,8 @@
-using AppCore;
+using static Hotfix.AppCore;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.Serialization;
-using XPI.AppFramework.Patterns;
-using XPI.Core;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x6728
 {

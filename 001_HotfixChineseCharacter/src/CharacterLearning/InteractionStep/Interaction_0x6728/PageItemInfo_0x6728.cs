@@ -1,4 +1,3 @@
-using PageViewPro;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

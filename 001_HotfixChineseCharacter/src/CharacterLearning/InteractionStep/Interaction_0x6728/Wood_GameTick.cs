@@ -1,9 +1,7 @@
 using System.Collections.Generic;
-using App.Main.Module;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
-using PageViewPro;
 using UnityEngine.UI;
 using System;
 using Cysharp.Threading.Tasks;

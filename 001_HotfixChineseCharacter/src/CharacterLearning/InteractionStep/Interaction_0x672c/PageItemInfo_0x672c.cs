@@ -1,25 +1,15 @@
 using System;
 using System.Collections.Generic;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.Timer;
-using AppCore;
-using Babybus.Evo.DOTweenPro;
+using static Hotfix.AppCore;
 using Babybus.Evo.AssetToolkit;
-using Babybus.Evo.Animancer.FSA;
 using Babybus.Evo.Gestures;
 using Object = UnityEngine.Object;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using TMPro;
-using App.Interaction.SObject;
-using CommonFacade.Const;
-using CommonFacade.MonoSingleton;
-using CommonFacade;
-using CodingEngine;
 using static XPI.Res;
-using XPI.UI;
-using CommonFacade.Manager;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x672c
 {

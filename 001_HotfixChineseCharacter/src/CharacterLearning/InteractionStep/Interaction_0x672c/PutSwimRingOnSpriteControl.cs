@@ -1,24 +1,14 @@
-using App.Interaction.SObject;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using ILRuntime.Redstone.Timer;
-using Babybus.Evo.DOTweenPro;
-using AppCore;
+using static Hotfix.AppCore;
 using UnityEngine.UI;
 using TMPro;
-using CommonFacade.Manager;
-using CodingEngine;
-using Babybus.Evo.Animancer.FSA;
 using System.Linq;
 using Object = UnityEngine.Object;
-using Babybus.Evo.Product.Business;
-using CommonFacade.Const;
-using CommonFacade.MonoSingleton;
-using CommonFacade;
 using UnityEngine.Timeline;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x672c

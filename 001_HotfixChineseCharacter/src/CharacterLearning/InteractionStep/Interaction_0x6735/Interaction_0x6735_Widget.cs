@@ -1,8 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
-using AppCore;
+using static Hotfix.AppCore;
 using Babybus.Evo.RemoteControl;
-using CodingTools;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
-using AppCore;
-using CodingTools;
+using static Hotfix.AppCore;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x6735

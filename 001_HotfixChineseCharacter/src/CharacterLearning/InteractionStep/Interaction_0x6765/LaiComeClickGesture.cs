@@ -1,4 +1,3 @@
-using QTFramework;
 using UnityEngine;
 using System;
 using UnityEngine.EventSystems;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using ILRuntime.Redstone;
 using UnityEngine;
 using AnimationCurve = UnityEngine.AnimationCurve;
-using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x2F34B;
 using Debug = System.Diagnostics.Debug;
 using DG.Tweening;
 using Cysharp.Threading.Tasks;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using ILRuntime.Redstone;
-using XPI.Database.Byz;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x6765
 {

@@ -1,4 +1,4 @@
-using Audio;
+using static Hotfix.Audio;
 using System.Collections;
 using UnityEngine;
 using DG.Tweening;

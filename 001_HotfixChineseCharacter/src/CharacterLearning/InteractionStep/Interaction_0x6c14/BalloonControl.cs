@@ -1,12 +1,9 @@
 using System;
 using System.Collections;
-using CodingTools.CharacterLearning;
-using CodingTools.CharacterLearning.Kernel;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x6c14;
 using ILRuntime.Redstone;
-using Sys;
 using UnityEngine;
 using static XPI.Res;
 

@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using App.Main;
-using App.Main.Data;
-using Audio;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Hotfix.ChineseCharacterCommon;
 using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.UI;

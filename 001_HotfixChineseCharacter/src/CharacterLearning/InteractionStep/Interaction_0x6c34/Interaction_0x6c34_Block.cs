@@ -1,4 +1,4 @@
-using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x6c34.z_0x6c34_seg;
+using static Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x6c34.z_0x6c34_seg;
 using ILRuntime.Redstone;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using AppCore;
+using static Hotfix.AppCore;
 using DG.Tweening;
 using Cysharp.Threading.Tasks;
 using ILRuntime.Redstone;
@@ -9,11 +9,9 @@ using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
 using XPI;
 using static XPI.Res;
-using Audio;
+using static Hotfix.Audio;
 using Babybus.Evo.Caching;
 using Babybus.Evo.Gestures;
-using DecalPainting.Runtime;
-using DrawMask.Runtime;
 using Object = UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x6c7d

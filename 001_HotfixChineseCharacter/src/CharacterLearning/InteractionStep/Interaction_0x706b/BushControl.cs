@@ -1,7 +1,6 @@
 using System;
 using Babybus.Evo.Gestures;
 using DG.Tweening;
-using Hotfix.XPI_Common;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x706b

@@ -1,12 +1,8 @@
 using System;
 using System.Collections;
-using Babybus.Evo.Art;
 using Babybus.Evo.RemoteControl;
 using DG.Tweening;
-using DOTweenPro.Scripts;
-using DOTweenPro.Scripts.Extensions;
 using ILRuntime.Redstone;
-using TaskUtil;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x706b

@@ -1,4 +1,3 @@
-using Hotfix.XPI_Common;
 using UnityEngine;
 using XPI;
 

@@ -1,10 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using App.Main;
-using Babybus.Evo.Art;
-using Babybus.Utility;
 using DG.Tweening;
-using Hotfix.XPI_Common;
 using ILRuntime.Redstone;
 using UnityEngine;
 using XPI;

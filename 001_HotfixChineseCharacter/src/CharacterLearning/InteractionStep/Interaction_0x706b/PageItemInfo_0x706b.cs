@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Hotfix;
-using AppCore;
+using static Hotfix.AppCore;
 using static ILRuntime.Redstone.ILRSCoroutine;
 using XPI;
 

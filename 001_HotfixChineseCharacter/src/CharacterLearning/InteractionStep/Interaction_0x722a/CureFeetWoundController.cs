@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using AppCore;
+using static Hotfix.AppCore;
 using App;
 using App.Main;
 using DG.Tweening;
@@ -11,7 +11,6 @@ using UnityEngine.EventSystems;
 using XPI;
 using static XPI.Res;
 using Babybus.Evo.RemoteControl;
-using Game;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x722a
 {

@@ -2,10 +2,8 @@ using System;
 using System.Collections;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using TaskUtil;
 using UnityEngine;
 using XPI;
-using XPI.Pools;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x722a
 {

@@ -1,4 +1,4 @@
-using AppCore;
+using static Hotfix.AppCore;
 using ILRuntime.Redstone;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using App.Main;
-using Babybus.Base.Extend;
 using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x7247;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Babybus.Evo.Art;
 using Babybus.Evo.RemoteControl;
 using DG.Tweening;
 using UnityEngine;

@@ -1,6 +1,3 @@
-using Babybus.XPI;
-using Babybus.XPI.Actions;
-using Babybus.XPI.Steps;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x7259

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Audio;
+using static Hotfix.Audio;
 using Babybus.Evo.InformationSave;
 using Babybus.Evo.RemoteControl;
 using ILRuntime.Redstone;

@@ -1,5 +1,5 @@
 using App.Main;
-using Audio;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using ILRuntime.Redstone;
 using UnityEngine;

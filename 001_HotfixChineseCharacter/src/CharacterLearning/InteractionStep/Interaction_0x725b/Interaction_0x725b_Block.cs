@@ -1,8 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
 using Animancer;
-using Audio;
-using AppCore;
+using static Hotfix.Audio;
+using static Hotfix.AppCore;
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x725b;
 using ILRuntime.Redstone;

@@ -1,5 +1,4 @@
 using System;
-using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.V0x5317;
 using UnityEngine;
 using static XPI.Res;
 using Object = UnityEngine.Object;

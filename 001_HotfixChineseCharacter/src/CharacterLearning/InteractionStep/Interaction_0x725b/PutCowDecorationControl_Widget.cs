@@ -1,15 +1,11 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using AppCore;
+using static Hotfix.AppCore;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Hotfix.ChineseCharacter.CharacterLearning.AppData;
-using Hotfix.ChineseCharacter.CharacterLearning.Layer;
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.ILRSAsync;
 using static ILRuntime.Redstone.ILRSCoroutine;
-using ILRuntime.Redstone.ILRuntime;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using static XPI.Res;

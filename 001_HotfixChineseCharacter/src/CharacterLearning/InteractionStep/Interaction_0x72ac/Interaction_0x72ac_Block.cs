@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using ILRuntime.Redstone;
-using ResManager;
 using UnityEngine;
 using Cysharp.Threading.Tasks;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using ILRuntime.Redstone;
-using XPI.RStringUtil;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x72ac
 {

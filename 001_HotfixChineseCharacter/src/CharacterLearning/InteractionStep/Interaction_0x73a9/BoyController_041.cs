@@ -2,7 +2,7 @@ using UnityEngine;
 using DG.Tweening;
 using System;
 using Babybus.Evo.RemoteControl;
-using AppCore;
+using static Hotfix.AppCore;
 using static XPI.Res;
 using ILRuntime.Redstone;
 

@@ -1,8 +1,7 @@
 using System;
-using Babybus.Evo.SentisYOLO;
 using UnityEngine;
 using UnityEngine.UI;
-using AppCore;
+using static Hotfix.AppCore;
 using ILRuntime.Redstone;
 using UnityEngine.Networking;
 using TMPro;

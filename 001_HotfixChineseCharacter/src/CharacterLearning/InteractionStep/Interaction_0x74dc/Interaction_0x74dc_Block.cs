@@ -1,12 +1,10 @@
-using AppCore;
+using static Hotfix.AppCore;
 using DG.Tweening;
-using ILRuntime.Runtime;
 using XPI;
 using static XPI.Aud;
-using XPI.Block;
 using static XPI.Res;
 using ILRuntime.Redstone;
-using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x74dc.z_0x74dc_seg;
+using static Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x74dc.z_0x74dc_seg;
 using App.Main;
 using Babybus.Evo.Gestures;
 using Babybus.Evo.RemoteControl;
@@ -16,9 +14,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using XPI.Spl;
 using Random = System.Random;
-using TweenerCore = DG.Tweening.Core.TweenerCore<Vector3, Vector3, DG.Tweening.Plugins.Options.VectorOptions>;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x74dc
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using SObject;
 using System.Collections;
 using System.Collections.Generic;
 using ILRuntime.Redstone;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SObject;
 using ILRuntime.Redstone;
 using DG.Tweening;
 using Babybus.Evo.Gestures;

@@ -2,9 +2,8 @@ using System.Collections.Generic;
 using App.Main;
 using UnityEngine;
 using UnityEngine.UI;
-using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x751f.z_0x751f_seg;
+using static Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x751f.z_0x751f_seg;
 using Babybus.Evo.RemoteControl;
-using TaskUtil;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x751f
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Babybus.Evo.Gestures;
 using DG.Tweening;
-using SObject;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x751f
 {

@@ -1,5 +1,5 @@
 using System.Collections;
-using AppCore;
+using static Hotfix.AppCore;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x7531;
 using ILRuntime.Redstone;

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using Audio;
-using Babybus.CodingTools.File;
+using static Hotfix.Audio;
 using Babybus.Evo.RemoteControl;
 using DG.Tweening;
 using Hotfix.ChineseCharacter;

@@ -3,7 +3,6 @@ using DG.Tweening;
 using ILRuntime.Redstone;
 using App.Main;
 using Babybus.Evo.Gestures;
-using Miz;
 using UnityEngine;
 using XPI;
 using Debug = UnityEngine.Debug;

@@ -1,6 +1,5 @@
 using DG.Tweening;
 using UnityEngine;
-using Miz;
 
 namespace  Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x7531
 {

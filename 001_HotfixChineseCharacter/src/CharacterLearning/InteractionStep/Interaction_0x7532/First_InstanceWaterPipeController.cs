@@ -1,9 +1,7 @@
 using System;
 using DG.Tweening;
-using Hotfix.ChineseCharacter.WordExercise;
 using ILRuntime.Redstone;
 using UnityEngine;
-using XPI.Controller;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x7532
 {

@@ -1,8 +1,6 @@
 using System.Collections;
 using DG.Tweening;
-using Hotfix.ChineseCharacter.WordExercise;
 using UnityEngine;
-using XPI.UI;
 using ILRuntime.Redstone;
 using System;
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Collections;
 using System.Linq;
 using UnityEngine;
-using AppCore;
+using static Hotfix.AppCore;
 using UnityEngine.UI;
 using DG.Tweening;
 using XPI;

@@ -1,5 +1,5 @@
 using System.Collections;
-using AppCore;
+using static Hotfix.AppCore;
 using Babybus.Evo.Gestures;
 using ILRuntime.Redstone;
 using DG.Tweening;

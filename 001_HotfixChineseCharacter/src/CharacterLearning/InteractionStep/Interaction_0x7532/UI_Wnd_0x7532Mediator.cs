@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Hotfix.Lessons.CharacterLearning.InteractionStep;
 using ILRuntime.Redstone;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x7532

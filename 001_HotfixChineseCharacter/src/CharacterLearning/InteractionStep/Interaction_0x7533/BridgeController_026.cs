@@ -1,5 +1,5 @@
 using UnityEngine;
-using AppCore;
+using static Hotfix.AppCore;
 using DG.Tweening;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x7533 {

@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using AppCore.Attributes;
-using Babybus.Chinese;
 using ILRuntime.Redstone;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using DG.Tweening;
 using System;
-using Hotfix.ChineseCharacter.WordExercise;
 using UnityEngine;
 using Babybus.Evo.Gestures;
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Babybus.Evo.Gestures;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using Services.Evo.ChineseCharacter;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using static XPI.Aud;

@@ -1,8 +1,8 @@
 using UnityEngine;
 using Babybus.Evo.Gestures;
-using AppCore;
+using static Hotfix.AppCore;
 using System;
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using System.Collections;

@@ -1,10 +1,5 @@
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.Attributes;
-using ILRuntime.Redstone.Extend;
 using static ILRuntime.Redstone.ILRSCoroutine;
-using ILRuntime.Redstone.ILRSRuntimeValues;
-using ILRuntime.Redstone.Unsafe;
-using ILRuntime.Redstone.Utils;
 using UnityEngine;
 using Coro = ILRuntime.Redstone.Coro;
 

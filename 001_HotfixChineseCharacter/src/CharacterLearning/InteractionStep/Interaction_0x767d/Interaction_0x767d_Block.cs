@@ -1,8 +1,6 @@
 using System.Collections;
 using ILRuntime.Redstone;
-using Redstone.Font;
 using UnityEngine;
-using XPI.App;
 using static XPI.Aud;
 using AudioSettings = XPI.Aud.AudioSettings;
 

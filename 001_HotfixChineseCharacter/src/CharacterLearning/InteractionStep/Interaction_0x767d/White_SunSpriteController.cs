@@ -1,10 +1,5 @@
 using ILRuntime.Redstone;
-using ILRuntime.Redstone.Attributes;
-using ILRuntime.Redstone.Extend;
 using static ILRuntime.Redstone.ILRSCoroutine;
-using ILRuntime.Redstone.ILRSRuntimeValues;
-using ILRuntime.Redstone.Unsafe;
-using ILRuntime.Redstone.Utils;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,7 +8,6 @@ using Coro = ILRuntime.Redstone.Coro;
 using DG.Tweening;
 using System.Linq;
 using App.Main;
-using Core.App;
 using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x767d

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
-using AppCore;
+using static Hotfix.AppCore;
 using DG.Tweening;
 using UnityEngine;
 using ILRuntime.Redstone;

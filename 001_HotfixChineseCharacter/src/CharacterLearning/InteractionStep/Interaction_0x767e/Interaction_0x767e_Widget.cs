@@ -1,8 +1,5 @@
-using Hotfix.ChineseCharacter.InteractionStep;
 using ILRuntime.Redstone;
-using Hotfix.ChineseCharacter.Core;
 using DG.Tweening;
-using ILRuntime.Redstone.DG;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x767e

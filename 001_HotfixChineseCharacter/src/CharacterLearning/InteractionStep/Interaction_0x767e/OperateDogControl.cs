@@ -2,13 +2,11 @@ using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using Redstone.Font;
 using UnityEngine;
 using UnityEngine.AI;
 using static XPI.Aud;
 using AudioSettings = XPI.Aud.AudioSettings;
 using Object = UnityEngine.Object;
-using XPI.App;
 using App.Main;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x767e

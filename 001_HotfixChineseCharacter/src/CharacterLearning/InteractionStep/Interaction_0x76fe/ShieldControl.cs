@@ -3,7 +3,6 @@ using Babybus.Evo.Gestures;
 using DG.Tweening;
 using DG.Tweening.Core;
 using DG.Tweening.Plugins.Options;
-using FixDecimal;
 using ILRuntime.Redstone;
 using PureMVC.Patterns.Proxy;
 using System;

@@ -1,7 +1,5 @@
 using App.Main;
-using Art.Paint;
 using DG.Tweening;
-using FixDecimal;
 using ILRuntime.Redstone;
 using PureMVC.Patterns.Proxy;
 using System;

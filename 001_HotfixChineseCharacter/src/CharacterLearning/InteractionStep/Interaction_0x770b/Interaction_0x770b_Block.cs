@@ -3,7 +3,7 @@ using System.Collections;
 using UnityEngine;
 using ILRuntime.Redstone;
 using App.Main;
-using Audio;
+using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x770b

@@ -1,8 +1,7 @@
-using AppCore;
+using static Hotfix.AppCore;
 using App.Main;
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
-using SUnit.Basic.Architect;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x770b

@@ -1,6 +1,6 @@
-using AppCore;
+using static Hotfix.AppCore;
 using App.Main;
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,11 +1,7 @@
-using AppCore;
+using static Hotfix.AppCore;
 using App.Main;
 using Babybus.Evo.RemoteControl;
 using DG.Tweening;
-using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x77a2;
-using SUnit.Basic.Architect;
-using SUnit.Basic.Utilis.CameraUtility;
-using SUnit.Basic.Utilis.TaskUtility;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

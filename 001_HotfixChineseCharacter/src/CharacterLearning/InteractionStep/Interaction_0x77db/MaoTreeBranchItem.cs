@@ -2,11 +2,10 @@ using UnityEngine;
 using System;
 using Babybus.Evo.Gestures;
 using ILRuntime.Redstone;
-using Audio;
+using static Hotfix.Audio;
 using App.Main;
 using DG.Tweening;
 using Babybus.Evo.RemoteControl;
-using Delta.TV;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x77db
 {

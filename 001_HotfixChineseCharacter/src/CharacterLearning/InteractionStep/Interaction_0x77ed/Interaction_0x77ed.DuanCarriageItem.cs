@@ -1,7 +1,7 @@
-using Audio;
+using static Hotfix.Audio;
 using Babybus.Evo.Gestures;
 using DG.Tweening;
-using AppCore;
+using static Hotfix.AppCore;
 using App.Main;
 using Hotfix.ChineseCharacter.CharacterLearning;
 using ILRuntime.Redstone.MonoEvents;

@@ -1,5 +1,5 @@
 using System;
-using AppCore;
+using static Hotfix.AppCore;
 using DG.Tweening;
 using UnityEngine;
 using Task = System.Threading.Tasks.Task;

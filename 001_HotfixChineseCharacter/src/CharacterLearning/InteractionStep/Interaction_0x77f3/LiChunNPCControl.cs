@@ -1,6 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
-using AppCore;
+using static Hotfix.AppCore;
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x77f3
 {
     

@@ -1,10 +1,9 @@
-using AppCore;
+using static Hotfix.AppCore;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
 using System;
 using DG.Tweening;
-using AppServices;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x77f3
 { 	

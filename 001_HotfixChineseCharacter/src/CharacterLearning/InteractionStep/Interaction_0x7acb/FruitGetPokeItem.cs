@@ -1,6 +1,5 @@
 using System;
 using DG.Tweening;
-using ILRuntime.Runtime;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x7acb

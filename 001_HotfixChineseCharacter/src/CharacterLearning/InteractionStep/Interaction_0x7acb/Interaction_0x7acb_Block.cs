@@ -1,10 +1,7 @@
-using Babybus.Evo.Flow;
-using Babybus.Evo.ModelDelegation;
 using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x7acb;
 using System.Collections.Generic;
 using UnityEngine;
 using XPI;
-using XPI.ObjectViews;
 using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x7acb

@@ -1,6 +1,5 @@
 using System;
 using DG.Tweening;
-using ILRuntime.Runtime;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using XPI;

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using App.Main;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using ILRuntime.Runtime;
-using ILRuntime.Runtime.Intepreter;
 using UnityEngine;
 using UnityEngine.UI;
 using XPI;

@@ -1,7 +1,6 @@
 using App.Main;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using ILRuntime.Runtime;
 using UnityEngine;
 using XPI;
 

@@ -3,7 +3,7 @@ using System.Collections;
 using UnityEngine;
 using TMPro;
 using ILRuntime.Redstone;
-using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x7ad9.z_0x7ad9_seg;
+using static Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x7ad9.z_0x7ad9_seg;
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x7ad9
 {
     /// <summary>

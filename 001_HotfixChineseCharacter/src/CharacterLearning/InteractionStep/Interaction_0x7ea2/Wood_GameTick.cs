@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Hotfix.ChineseCharacter.Audio;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,10 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using H;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;
-using ILRuntime.Redstone.ILRSProtocol;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x8033

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using H;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x8033

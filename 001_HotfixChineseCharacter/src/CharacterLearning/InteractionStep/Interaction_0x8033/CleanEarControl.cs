@@ -1,7 +1,6 @@
 using System.Collections;
-using AppCore;
+using static Hotfix.AppCore;
 using DG.Tweening;
-using H;
 using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -4,7 +4,6 @@ using App.Main;
 using Babybus.Evo.Gestures;
 using Babybus.Evo.RemoteControl;
 using DG.Tweening;
-using DOTConfig;
 using UnityEngine;
 using XPI;
 

@@ -1,4 +1,3 @@
-using BabybusEvo.Caching;
 using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep;
 using ILRuntime.Redstone;
 using System;

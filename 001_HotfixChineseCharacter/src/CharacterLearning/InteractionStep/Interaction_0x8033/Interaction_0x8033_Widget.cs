@@ -1,4 +1,3 @@
-using Hotfix.Common;
 using UnityEngine;
 using XPI;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using Babybus.Evo.Gestures;
 using DG.Tweening;
-using DOTConfig;
 using UnityEngine;
 using XPI;
 using Random = UnityEngine.Random;

@@ -3,9 +3,7 @@ using Babybus.Evo.Gestures;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using static XPI.Aud;
-using XPI.Tasks;
 using UnityEngine;
-using static ILRuntime.PlatformAdaptor.XRuntimeExt;
 using CoroutineID = ILRuntime.Redstone.ILRSCoroutine.CoroutineID;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x821f

@@ -1,4 +1,3 @@
-using BabybusEvo.Caching;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep;
 using ILRuntime.Redstone;

@@ -1,4 +1,3 @@
-using ChineseCharacter;
 using ILRuntime.Redstone;
 using System.Collections;
 using System.Collections.Generic;

@@ -9,12 +9,6 @@ using ILRuntime.Redstone;
 using UnityEngine.UI;
 using PureMVC.Patterns.Mediator;
 using PureMVC.Interfaces;
-using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x80aa;
-using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x80bd;
-using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x8020;
-using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x800c;
-using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x8065;
-using XPI.AudioManage;
 using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x8282;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x8282

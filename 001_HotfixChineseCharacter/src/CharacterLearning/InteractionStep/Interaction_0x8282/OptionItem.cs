@@ -2,9 +2,7 @@ using UnityEngine;
 using DG.Tweening;
 using App.Main;
 using App;
-using XPI.Core;
 using static XPI.Aud;
-using XPI.Path;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x8282
 {

@@ -1,4 +1,3 @@
-using ChineseCharacter;
 using DG.Tweening;
 using System;
 using UnityEngine;

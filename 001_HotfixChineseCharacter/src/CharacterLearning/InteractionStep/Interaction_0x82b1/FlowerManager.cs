@@ -1,4 +1,3 @@
-using Hotfix.ChineseCharacter.UI;
 using System;
 using UnityEngine;
 using static XPI.Res;

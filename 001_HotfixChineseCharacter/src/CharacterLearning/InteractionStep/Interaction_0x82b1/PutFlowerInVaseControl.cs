@@ -1,10 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
-using Common.Utilitys;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
-using Event = Common.Utilitys.Event;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x82b1
 {

@@ -1,8 +1,6 @@
-using Common.Utilitys;
 using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.UI;
-using Event = Common.Utilitys.Event;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x82b1
 {

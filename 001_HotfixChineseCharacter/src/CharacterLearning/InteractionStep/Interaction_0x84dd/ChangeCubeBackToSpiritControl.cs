@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System;
 using static ILRuntime.Redstone.ILRSCoroutine;
 using Cysharp.Threading.Tasks;
-using Media.Audio;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x84dd
 {

@@ -5,7 +5,6 @@ using static XPI.Res;
 
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Utility;
 using Color = UnityEngine.Color;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x84dd

@@ -1,5 +1,4 @@
 using App.Main;
-using ILRuntime.Runtime.Intepreter;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x864e

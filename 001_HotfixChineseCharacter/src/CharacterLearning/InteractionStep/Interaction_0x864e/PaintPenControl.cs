@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
 using Babybus.Evo.DrawMask;
-using App.Main.Drag;
 using Babybus.Evo.Paint;
 using Babybus.Evo.InformationSave;
 using App.Main;
@@ -11,7 +10,6 @@ using Babybus.Evo.RemoteControl;
 using Babybus.Evo.Gestures;
 using Babybus.Evo.ScreenAdapter;
 using Babybus.Evo.SubAppSys;
-using ILRuntime.Runtime.Intepreter;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x864e
 {

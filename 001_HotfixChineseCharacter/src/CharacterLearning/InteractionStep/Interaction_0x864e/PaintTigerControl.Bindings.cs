@@ -1,4 +1,3 @@
-using ILRuntime.Runtime.Intepreter;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x864e
 {

@@ -6,7 +6,6 @@ using Babybus.Evo.InformationSave;
 using Babybus.Evo.RemoteControl;
 using Babybus.Evo.ScreenAdapter;
 using ILRuntime.Redstone;
-using ILRuntime.Runtime.Intepreter;
 using static ILRuntime.Redstone.ILRSCoroutine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x864e

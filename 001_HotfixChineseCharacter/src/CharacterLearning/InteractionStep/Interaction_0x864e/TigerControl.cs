@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using App.Main;
-using Babybus.Evo.Art;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;

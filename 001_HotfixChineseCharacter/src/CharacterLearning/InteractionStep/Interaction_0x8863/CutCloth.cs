@@ -7,12 +7,9 @@ using Babybus.Evo.RemoteControl;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using PuremvcFramework.View;
 using UnityEngine;
 using UnityEngine.Serialization;
 using static XPI.Aud;
-using XPI.Rend;
-using XPI.Xui;
 
 // ReSharper disable CheckNamespace
 

@@ -3,11 +3,10 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using puremvc.patterns.mediator;
 
-using AppCore;
+using static Hotfix.AppCore;
 using App.Main;
-using Audio;
+using static Hotfix.Audio;
 using Babybus.Evo.Gestures;
 using Hotfix.ChineseCharacter;
 

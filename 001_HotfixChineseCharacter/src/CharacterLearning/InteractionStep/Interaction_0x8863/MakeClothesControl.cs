@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using ILRuntime.Redstone;
 using UnityEngine;
-using Hotfix.AppSceneSys;
-using Hotfix.ChineseCharacter.utility;
 using App.Main;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x8863

@@ -1,13 +1,10 @@
-using Babybus.Structure;
 using Babybus.Evo.ScreenAdapter;
-using Hotfix.DialectAcquisition.DialectCharacter.Interaction;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using ILRuntime.Redstone;
 using Babybus.Evo.SubAppSys;
 using DG.Tweening;
-using Babybus.Evo.Balloon;
 using UnityEngine.Rendering;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x8863

@@ -1,4 +1,3 @@
-using Babybus.Balloon;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -4,7 +4,7 @@ using UnityEngine;
 
 using DG.Tweening;
 
-using AppCore;
+using static Hotfix.AppCore;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x897f
 {

@@ -1,10 +1,10 @@
-using AppCore;
+using static Hotfix.AppCore;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;

@@ -1,16 +1,15 @@
 using System.Collections;
 using System.Collections.Generic;
-using Audio;
+using static Hotfix.Audio;
 using DG.Tweening;
 using Cinemachine;
 using UnityEngine;
-using AppCore;
+using static Hotfix.AppCore;
 using PureMVC.Patterns;
 using PureMVC.Interfaces;
-using ILRuntime.CLR.TypeSystem;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;
-using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x89c1.z_0x89c1_seg;
+using static Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x89c1.z_0x89c1_seg;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x89c1
 {

@@ -1,6 +1,5 @@
-using AppCore;
+using static Hotfix.AppCore;
 using DG.Tweening;
-using ILRuntime.CLR.TypeSystem;
 using UnityEngine;
 using UnityEngine.UI;
 

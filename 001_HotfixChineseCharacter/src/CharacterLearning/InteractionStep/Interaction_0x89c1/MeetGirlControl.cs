@@ -1,11 +1,10 @@
 using Animancer;
-using AppCore;
+using static Hotfix.AppCore;
 using Babybus.Evo.RemoteControl;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Evo.BaseDef;
 using Hotfix;
-using Hotfix.Audio;
+using static Hotfix.Audio;
 using ILRuntime.Redstone;
 using PureMVC.Patterns;
 using System;
@@ -13,11 +12,9 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Serialization;
-using UVP.Timer;
 using Char = UnityEngine.Color;
 using Object = UnityEngine.Object;
 using Babybus.Evo.Gestures;
-using XPI.Bus;
 using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x89c1

@@ -1,9 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using ILRuntime.CLR.TypeSystem;
 using PureMVC.Interfaces;
-using AppCore;
+using static Hotfix.AppCore;
 using DG.Tweening;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x89c1

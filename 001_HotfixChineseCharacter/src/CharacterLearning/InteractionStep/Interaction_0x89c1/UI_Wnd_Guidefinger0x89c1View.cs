@@ -1,4 +1,3 @@
-using ILRuntime.CLR.TypeSystem;
 using UnityEngine;
 using UnityEngine.UI;
 

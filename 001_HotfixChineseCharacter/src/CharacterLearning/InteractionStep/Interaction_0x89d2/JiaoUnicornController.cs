@@ -4,23 +4,14 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
     using DG.Tweening.Plugins.Options;
     using DG.Tweening;
     using DG.Tweening.Plugins.Core.PathCore;
-    using AssetToolkit;
-    using AssetToolkit.Asset;
-    using AssetToolkit.Loader.Request;
     using App.Main;
-    using AppCore;
-    using Audio;
-    using CLDCharacterOrWord;
     using ILRuntime.Redstone;
     using static ILRuntime.Redstone.ILRSCoroutine;
     using System.Collections.Generic;
-    using System.Security.Policy;
-    using UI;
     using UnityEngine;
     using UnityEngine.AI;
     using UnityEngine.Events;
     using static XPI.Aud;
-    using XPI.Runtime;
 
     /// <summary>
     /// 小独角戏

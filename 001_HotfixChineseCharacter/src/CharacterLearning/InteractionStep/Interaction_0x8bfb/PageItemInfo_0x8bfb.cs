@@ -5,9 +5,6 @@ using Babybus.Evo.SubAppSys;
 using DG.Tweening;
 using Hotfix.ChineseCharacter;
 using ILRuntime.Redstone;
-using Input;
-using PIProject;
-using PIProject.Base;
 using UnityEngine;
 
 

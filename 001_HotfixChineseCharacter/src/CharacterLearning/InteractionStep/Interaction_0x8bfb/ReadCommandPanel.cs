@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Babybus.Evo;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using PIProject;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x8bfb

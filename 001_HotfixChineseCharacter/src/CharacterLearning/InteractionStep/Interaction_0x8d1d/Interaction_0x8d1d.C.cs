@@ -1,6 +1,4 @@
-using ASL.Data.Setting;
 using App.Main;
-using ASL.CocosDux.U3DExtension;
 using Babybus.Evo.Gestures;
 using UnityEngine;
 using System.Collections;
@@ -8,11 +6,8 @@ using DG.Tweening;
 using System.Collections.Generic;
 using ILRuntime.Redstone;
 using Babybus.Evo.Product;
-using ASL.XPI.Runtime.Task;
-using ASL.Data.Text;
 using UnityEngine.Playables;
 using UnityEngine.Timeline;
-using ASL.Data.Common;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x8d1d
 {

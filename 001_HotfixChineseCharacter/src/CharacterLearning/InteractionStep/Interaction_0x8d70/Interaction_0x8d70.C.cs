@@ -1,5 +1,4 @@
 using App.Main;
-using ASL.XPI.Runtime.Task;
 using DG.Tweening;
 using System.Collections.Generic;
 using UnityEngine;

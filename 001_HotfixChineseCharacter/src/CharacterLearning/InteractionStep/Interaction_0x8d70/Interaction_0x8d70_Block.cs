@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Babybus.Evo.SubAppSys.InitWork;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x8db3;
 using ILRuntime.Redstone;

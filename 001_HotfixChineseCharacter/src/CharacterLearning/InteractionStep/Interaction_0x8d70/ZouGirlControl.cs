@@ -1,8 +1,7 @@
 using App.Main;
-using AppCore;
-using Audio;
+using static Hotfix.AppCore;
+using static Hotfix.Audio;
 using DG.Tweening;
-using ILRuntime.CLR.TypeSystem;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;
 using System;

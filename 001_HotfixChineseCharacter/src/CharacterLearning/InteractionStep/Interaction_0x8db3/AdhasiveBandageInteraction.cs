@@ -1,7 +1,6 @@
 using App.Main;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using BabyBusUI.BaseLib;
 using ILRuntime.Redstone;
 using System.Collections;
 using System.Collections.Generic;

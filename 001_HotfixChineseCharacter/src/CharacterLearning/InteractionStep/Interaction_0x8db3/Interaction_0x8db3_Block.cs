@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Babybus.Evo.Animancer;
 using Babybus.Evo.Gestures;
 using DG.Tweening;
 using ILRuntime.Redstone;

@@ -6,7 +6,6 @@ using Babybus.Evo.DrawMask;
 using Babybus.Evo.Gestures;
 using Babybus.Evo.InformationSave;
 using DG.Tweening;
-using Hotfix.ChineseCharacter.AnimalCollection.Controls;
 using ILRuntime.Redstone;
 using UnityEngine;
 using Random = UnityEngine.Random;

@@ -1,11 +1,8 @@
 using App.Main;
-using cfg;
 using DG.Tweening;
 using DG.Tweening.Core;
 using DG.Tweening.Plugins.Options;
-using Services.Povi;
 using UnityEngine;
-using r = Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x8f66.z_0x8f66_seg;
 
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x8f66

@@ -1,5 +1,5 @@
 using App.Main;
-using AppCore;
+using static Hotfix.AppCore;
 using ILRuntime.Redstone;
 using System;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using System;
 using Animancer;
 using App.Main;
-using cfg;
 using DG.Tweening;
 using DG.Tweening.Core;
 using DG.Tweening.Plugins.Options;

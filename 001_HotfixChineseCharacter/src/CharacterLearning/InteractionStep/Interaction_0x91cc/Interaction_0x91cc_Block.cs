@@ -1,7 +1,6 @@
 using App.Main;
-using AppCore;
+using static Hotfix.AppCore;
 using DG.Tweening;
-using Hotfix.ChineseCharacter.CharacterLearning.CharacterLearning.Tool;
 using ILRuntime.Redstone;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,7 +1,5 @@
 using Cysharp.Threading.Tasks;
-using cfg;
 using App.Main;
-using App.Main.ScenesInfoStatistics;
 using DG.Tweening;
 using DG.Tweening.Plugins.Options;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Hotfix.ChineseCharacter.Art;
 using UnityEngine;
 using System;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using App.Main;
-using Babybus.Evo.Animancer;
 using Babybus.Evo.Gestures;
 using Babybus.Evo.RemoteControl;
 using DG.Tweening;
@@ -10,8 +9,6 @@ using DG.Tweening.Plugins.Options;
 using ILRuntime.Redstone;
 using TMPro;
 using UnityEngine;
-using X2CShell.Framework.Render.Utility;
-using X2CScript.Runtime;
 using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x91d1

@@ -1,7 +1,6 @@
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x91d1
 {
     using System.Collections;
-    using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x91d1;
     using ILRuntime.Redstone;
     using TMPro;
     using UnityEngine;

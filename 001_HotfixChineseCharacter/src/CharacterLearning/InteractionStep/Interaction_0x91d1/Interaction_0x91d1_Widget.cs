@@ -1,6 +1,5 @@
 using TMPro;
 using UnityEngine;
-using X2CScript.Runtime;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x91d1
 {

@@ -1,4 +1,3 @@
-using ILRuntime.Runtime;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

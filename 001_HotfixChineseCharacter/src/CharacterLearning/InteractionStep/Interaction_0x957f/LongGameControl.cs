@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using App.Main;
-using DecalPainting.Runtime;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;

@@ -3,7 +3,6 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
     using App.Main;
     using DG.Tweening;
     using ILRuntime.Redstone;
-    using ILRuntime.Redstone.Interop;
     using UnityEngine;
     using Res = XPI.Res;
     using UnityEngine.AI;

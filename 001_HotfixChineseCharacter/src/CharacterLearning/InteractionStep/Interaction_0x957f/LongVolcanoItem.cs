@@ -2,7 +2,6 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 {
     using App.Main;
     using ILRuntime.Redstone;
-    using ILRuntime.Redstone.Interop;
     using UnityEngine;
 
     /// <summary>

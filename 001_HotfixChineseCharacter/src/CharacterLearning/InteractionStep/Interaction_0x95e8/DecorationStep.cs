@@ -1,11 +1,8 @@
 using System.Collections;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Ge;
-using ILRuntime.Runtime;
 using UnityEngine;
 using static XPI.Res;
-using Zege;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x95e8
 {

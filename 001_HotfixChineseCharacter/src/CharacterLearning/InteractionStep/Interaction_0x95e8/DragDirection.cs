@@ -1,4 +1,3 @@
-using Babybus.XPI.Actions;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x95e8

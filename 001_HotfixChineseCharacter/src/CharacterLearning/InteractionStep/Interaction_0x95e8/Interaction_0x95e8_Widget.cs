@@ -1,7 +1,6 @@
 using DG.Tweening;
 using UnityEngine;
 using static XPI.Res;
-using Zege;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x95e8
 {

@@ -1,7 +1,5 @@
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Ge;
-using ILRuntime.Runtime;
 using UnityEngine;
 using static XPI.Res;
 

@@ -1,11 +1,9 @@
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using Ge;
 using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.UI;
-using Zege;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x95e8
 {

@@ -1,7 +1,6 @@
 using DG.Tweening;
 using UnityEngine;
 using System;
-using ILRuntime.Redstone.Editor;
 using ILRuntime.Redstone;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x95e8

@@ -1,14 +1,11 @@
 using System.Collections;
 using System.Collections.Generic;
 using App.Main;
-using Babybus.Evo.Art;
 using Babybus.Evo.Gestures;
 using Babybus.Evo.RemoteControl;
 using DecalPainting;
 using DG.Tweening;
-using Hotfix.ChineseCharacter.MainMenu;
 using ILRuntime.Redstone;
-using TaskUtil;
 using UnityEngine;
 using XPI;
 using static XPI.Aud;

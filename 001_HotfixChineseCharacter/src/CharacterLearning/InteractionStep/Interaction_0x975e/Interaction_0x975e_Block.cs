@@ -1,5 +1,4 @@
-using App.Hotfix;
-using AppCore;
+using static Hotfix.AppCore;
 using Babybus.Evo.Gestures;
 using ILRuntime.Redstone;
 using System.Collections;

@@ -1,14 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
-using ILRuntime.CLR.TypeSystem;
-using ILRuntime.CLR.Method;
 using App.Main;
-using AVProVideo;
-using AVProVideo.Demos;
 using Hotfix;
 using DG.Tweening;
 using UnityEngine.EventSystems;
-using App.Main.Hotfix;
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x9875
 {
     /// <summary>

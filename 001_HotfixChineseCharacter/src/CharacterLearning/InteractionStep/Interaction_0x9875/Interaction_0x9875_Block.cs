@@ -1,13 +1,10 @@
-using Hotfix.ChineseCharacter.UI;
 using System.Collections;
 using UnityEngine;
 using ILRuntime.Redstone;
 using XPI;
 using System;
-using App.Main.Hotfix;
 using Babybus.Evo.DrawMask;
 using App.Main;
-using AVProVideo;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x9875
 {

@@ -1,5 +1,4 @@
-using App.Hotfix;
-using AppCore;
+using static Hotfix.AppCore;
 using Babybus.Evo.RemoteControl;
 using DG.Tweening;
 using Hotfix;

@@ -8,11 +8,9 @@ using Space = UnityEngine.Space;
 using ILRuntime.Redstone.UGUIProxies;
 using ILRuntime.Redstone;
 
-using Resource = Hotfix.Util.Resource;
 using Animator = UnityEngine.Animator;
 using Transform = UnityEngine.Transform;
 using Hotfix.ChineseCharacter;
-using Hotfix.Util;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x98ce
 {

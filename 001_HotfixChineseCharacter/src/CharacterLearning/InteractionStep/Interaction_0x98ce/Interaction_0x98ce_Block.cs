@@ -8,14 +8,9 @@ using Space = UnityEngine.Space;
 using Hotfix.ChineseCharacter;
 using ILRuntime.Redstone.UGUIProxies;
 using ILRuntime.Redstone;
-using Hotfix.Util;
-using Resource = Hotfix.Util.Resource;
 using Animator = UnityEngine.Animator;
 using Transform = UnityEngine.Transform;
-using Hotfix.UI;
 using Hotfix.ChineseCharacter.CharacterLearning;
-using Hotfix.R.Common.GuideConfig;
-using XPI.Foundation;
 using Babybus.Evo.RemoteControl;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x98ce

@@ -10,12 +10,8 @@ using Object = UnityEngine.Object;
 using Space = UnityEngine.Space;
 using Slider = UnityEngine.UI.Slider;
 
-using Resource = Hotfix.Util.Resource;
 using Animator = UnityEngine.Animator;
-using Hotfix.R.Common.GuideConfig;
-using Hotfix.Util;
 using Hotfix.ChineseCharacter;
-using XPI.Foundation;
 using Babybus.Evo.RemoteControl;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x98ce

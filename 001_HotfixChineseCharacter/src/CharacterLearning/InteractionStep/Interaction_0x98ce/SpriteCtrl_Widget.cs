@@ -1,12 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using ILRuntime.CLR.TypeSystem;
-using ILRuntime.CLR.Method;
 using App.Main;
-using App.Main.Hotfix;
-using AVProVideo;
-using AVProVideo.Demos;
-using PaintIn3D;
 using Babybus.Evo.DrawMask;
 using DG.Tweening;
 using UnityEngine.EventSystems;

@@ -4,7 +4,6 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
     using System.Collections;
     using System.Collections.Generic;
     using App.Main;
-    using App.Main.ChineseCharacter;
     using Babybus.Evo.RemoteControl;
     using DG.Tweening;
     using UnityEngine;

@@ -1,4 +1,3 @@
-using Hotfix.Util;
 using UnityEngine;
 using Hotfix.ChineseCharacter;
 

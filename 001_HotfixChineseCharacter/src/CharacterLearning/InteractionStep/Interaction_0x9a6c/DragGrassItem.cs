@@ -1,9 +1,7 @@
 using System.Linq;
-using BM.RTD;
 using Babybus.Evo.Gestures;
 using Babybus.Evo.ScreenAdapter;
 using DG.Tweening;
-using Game;
 using ILRuntime.Redstone;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using BM.RTD;
 using Babybus.Evo.Gestures;
 using DG.Tweening;
 using ILRuntime.Redstone;

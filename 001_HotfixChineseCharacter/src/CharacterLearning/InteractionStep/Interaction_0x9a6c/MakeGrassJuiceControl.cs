@@ -1,8 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Audio;
-using AppCore;
+using static Hotfix.Audio;
+using static Hotfix.AppCore;
 using App.Main;
 using Babybus.Evo.RemoteControl;
 using DG.Tweening;

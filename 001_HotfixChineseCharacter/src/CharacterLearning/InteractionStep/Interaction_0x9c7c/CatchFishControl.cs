@@ -6,7 +6,6 @@ using Babybus.Evo.Gestures;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
-using UnityEngine.InputSystem.OnScreen;
 using Random = UnityEngine.Random;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x9c7c

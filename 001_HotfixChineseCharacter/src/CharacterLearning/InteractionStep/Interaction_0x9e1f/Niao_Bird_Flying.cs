@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Babybus.Evo.Art;
 using DG.Tweening;
 using Hotfix.ChineseCharacter;
 using ILRuntime.Redstone;

@@ -2,7 +2,6 @@ using XPI;
 using App.Main;
 using UnityEngine;
 using DG.Tweening;
-using Babybus.Ctt;
 using System.Collections;
 using System.Collections.Generic;
 using ILRuntime.Redstone;

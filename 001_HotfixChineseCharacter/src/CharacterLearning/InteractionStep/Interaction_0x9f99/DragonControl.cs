@@ -6,7 +6,6 @@ using ILRuntime.Redstone;
 using PureMVC.Patterns.Proxy;
 using UnityEngine;
 using DG.Tweening;
-using UnityEngine.Jobs;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x9f99
 {

@@ -1,11 +1,9 @@
 using System;
 using System.Collections;
-using Babybus.Evo.Art;
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter;
 using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep;
 using Hotfix.ChineseCharacter.R;
-using ILRuntime.Dynamic;
 using ILRuntime.Redstone;
 using PureMVC.Interfaces;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using Babybus.Evo.Art;
 using static XPI.Res;
 using System;
 using Cysharp.Threading.Tasks;
@@ -6,7 +5,6 @@ using DG.Tweening;
 using Hotfix.ChineseCharacter;
 using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep;
 using Hotfix.ChineseCharacter.R;
-using ILRuntime.Dynamic;
 using ILRuntime.Redstone;
 using PureMVC.Interfaces;
 using UnityEngine;

@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using App.Main;
-using Babybus.Evo.Assets;
-using Babybus.Evo.Effect;
 using Babybus.Evo.Gestures;
 using DG.Tweening;
 using DG.Tweening.Core;

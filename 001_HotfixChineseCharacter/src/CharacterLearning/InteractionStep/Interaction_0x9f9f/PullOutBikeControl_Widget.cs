@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using Hotfix.ChineseCharacter;
 using DG.Tweening;
-using UnityEngine.TextCore;
 using Cinemachine;
 using TMPro;
 using UnityEngine.Timeline;

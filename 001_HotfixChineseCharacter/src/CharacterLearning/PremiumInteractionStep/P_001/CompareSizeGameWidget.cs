@@ -1,5 +1,4 @@
-using Airi;
-using AppCore;
+using static Hotfix.AppCore;
 using Cysharp.Threading.Tasks;
 using ILRuntime.Redstone;
 using System.Collections;

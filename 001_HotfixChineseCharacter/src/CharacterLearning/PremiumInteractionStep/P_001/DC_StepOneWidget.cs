@@ -1,11 +1,10 @@
 using System;
 using System.Collections;
 using App.Main.Effects;
-using Audio;
+using static Hotfix.Audio;
 using Babybus.Evo.Gestures;
 using DG.Tweening;
 using ILRuntime.Redstone;
-using Redstone;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,8 +1,5 @@
 using System;
 using System.Linq;
-using Hotfix.Core;
-using Hotfix.Core.UIOptimize;
-using LitJson;
 using Object = UnityEngine.Object;
 using Transform = UnityEngine.Transform;
 using Vector2 = UnityEngine.Vector2;
@@ -12,7 +9,6 @@ using App.Main.Effects;
 using Babybus.Evo.Gestures;
 using DG.Tweening;
 using static XPI.Aud;
-using EventType = Babybus.Evo.Gestures.EventType;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_001
 {

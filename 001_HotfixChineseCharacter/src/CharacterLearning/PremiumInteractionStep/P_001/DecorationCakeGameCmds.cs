@@ -1,4 +1,3 @@
-using Babybus.XPI.Actions;
 using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_001

@@ -4,7 +4,6 @@ using DG.Tweening;
 using System;
 using UnityEngine;
 using UnityEngine.AI;
-using App.Main.Services;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_001
 {

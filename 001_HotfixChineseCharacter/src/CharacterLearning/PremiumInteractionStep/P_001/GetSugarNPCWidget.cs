@@ -2,22 +2,16 @@ using System;
 using System.Linq;
 using UnityEngine;
 using XPI;
-using AppCore;
+using static Hotfix.AppCore;
 using App;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using ILRuntime.Redstone;
-using ILRuntime.Other;
-using YooAsset;
 using Cysharp.Threading.Tasks;
 using Babybus.Evo.AssetToolkit;
 using DG.Tweening;
-using TaskUtil;
 using Debug = UnityEngine.Debug;
-using grammar;
 using UnityEngine.AI;
-using Hotfix.ChineseCharacter.CharacterLearning.AdvancedStep;
-using static Hotfix.ChineseCharacter.CharacterLearning.AdvancedStep.WordFinishWithStudyWidget;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_001
 {

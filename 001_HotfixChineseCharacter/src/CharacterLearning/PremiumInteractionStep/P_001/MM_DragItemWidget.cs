@@ -1,13 +1,9 @@
 using System;
 using Babybus.Evo.ScreenAdapter;
 using DG.Tweening;
-using Effect;
-using Hotfix.Hotfix._Hotfix.Config.Gestures;
-using Hotfix.loader;
-using Hotfix.ScreenAdapter;
 using TMPro;
 using UnityEngine;
-using Audio;
+using static Hotfix.Audio;
 using Babybus.Evo.Gestures;
 using App.Main.Effects;
 

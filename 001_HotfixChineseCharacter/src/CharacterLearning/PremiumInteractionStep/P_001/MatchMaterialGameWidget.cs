@@ -1,5 +1,4 @@
 using Cinemachine;
-using DecalPainting.Runtime;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.EventSystems;

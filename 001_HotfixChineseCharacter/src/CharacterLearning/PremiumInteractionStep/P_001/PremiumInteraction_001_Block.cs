@@ -1,7 +1,5 @@
 namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_001
 {
-    using Audio;
-    using Babybus.Evo.Art;
     using Cysharp.Threading.Tasks;
     using PureMVC.Interfaces;
     using R.CharacterLearning.CharacterLearning.PremiumInteractionStep.P_001;

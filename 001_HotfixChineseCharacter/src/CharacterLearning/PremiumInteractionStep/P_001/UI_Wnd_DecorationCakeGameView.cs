@@ -1,7 +1,6 @@
 namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_001
 {
     using UnityEngine;
-    using UI.Components;
 
 
     /// <summary>

@@ -1,12 +1,11 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UILogic;
 using PureMVC.Interfaces;
 using static XPI.Res;
 using Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep;
 using PureMVC.Patterns.Mediator;
 using DG.Tweening;
-using Audio;
+using static Hotfix.Audio;
 using XPI;
 namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_001
 {

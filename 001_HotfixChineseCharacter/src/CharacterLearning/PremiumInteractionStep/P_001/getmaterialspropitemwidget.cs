@@ -1,9 +1,8 @@
-using Audio;
+using static Hotfix.Audio;
 using UnityEngine;
 using UnityEngine.AI;
 using App.Main;
 using DG.Tweening;
-using Hotfix._Hotfix;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep;
 using UnityEngine;

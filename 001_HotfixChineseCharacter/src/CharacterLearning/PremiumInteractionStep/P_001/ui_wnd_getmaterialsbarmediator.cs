@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using static XPI.Res;
 using Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep;
 using PureMVC.Patterns.Mediator;
-using Audio;
+using static Hotfix.Audio;
 using XPI;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_001

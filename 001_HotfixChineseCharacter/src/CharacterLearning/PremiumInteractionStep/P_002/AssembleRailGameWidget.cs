@@ -1,7 +1,6 @@
 using System;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Paper2D._2DAnimation.Runtime;
 using static XPI.Res;
 using Object = UnityEngine.Object;
 using Renderer = UnityEngine.Renderer;
@@ -10,14 +9,8 @@ using Transform = UnityEngine.Transform;
 using GameObject = UnityEngine.GameObject;
 using Camera = UnityEngine.Camera;
 using Vector3 = UnityEngine.Vector3;
-using Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_001.NewHSFrame;
-using AppCore = XPI.Impl.Native.AppCore;
 using App.Main;
-using AVProVideoOld;
 using Babybus.Evo.Caching;
-using BBUno.DynamicBone;
-using BBUno.StudioSupport.Animation;
-using Hotfix.ChineseCharacter.CharacterLearning.CreditionalStep;
 namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_002
 {
     /// <summary>

@@ -3,7 +3,6 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 using XPI;
-using XPI.Skeleton.Spine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_002
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Audio;
+using static Hotfix.Audio;
 using Babybus.Evo.InformationSave;
 using App.Main.Effects;
 using DG.Tweening;

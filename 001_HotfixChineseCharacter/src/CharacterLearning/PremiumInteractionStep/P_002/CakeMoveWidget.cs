@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
-using App.Main.Components;
 using Babybus.Evo.Gestures;
-using Configs;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;
-using XPI.UI;
 using Debug = XPI.Log;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_002

@@ -1,9 +1,5 @@
 using DG.Tweening;
 using Cysharp.Threading.Tasks;
-using Hotfix.Shared;
-using Hotfix.Babybus.NetWork;
-using Hotfix.Global.BabybusCommand;
-using Hotfix.Data;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;

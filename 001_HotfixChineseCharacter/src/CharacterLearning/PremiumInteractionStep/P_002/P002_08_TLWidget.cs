@@ -1,4 +1,3 @@
-using IFix;
 using UnityEngine;
 using Cysharp.Threading;
 using Cysharp.Threading.Tasks;

@@ -1,6 +1,5 @@
 namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_002
 {
-    using Audio;
     using Cysharp.Threading.Tasks;
     using DG.Tweening;
     using System.Collections.Generic;

@@ -3,11 +3,8 @@ using App.Main;
 using Babybus.Evo.Gestures;
 using Babybus.Evo.ScreenAdapter;
 using DG.Tweening;
-using Paper2D._2DAnimation.Runtime;
 using UnityEngine;
 using UnityEngine.UI;
-using AVProVideoOld;
-using AppCore = XPI.Impl.Native.AppCore;
 namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_002
 {
     /// <summary>

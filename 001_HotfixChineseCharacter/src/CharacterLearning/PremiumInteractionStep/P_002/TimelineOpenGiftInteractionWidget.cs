@@ -1,9 +1,7 @@
-using IFix;
 using System;
 using UnityEngine;
 using Cysharp.Threading;
 using Cysharp.Threading.Tasks;
-using DecoratorTiming;
 using ILRuntime.Redstone;
 using UnityEngine.UI;
 using DG.Tweening;

@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using XPI;
 using static XPI.Aud;
-using XPI.Skeleton.Spine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_002
 {

@@ -1,19 +1,12 @@
-using Babybus.Evo.Audio.Sound;
-using Babybus.Evo.Audio.Voice;
 using Babybus.Evo.Gestures;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
-using Hotfix.ChineseCharacter.CharacterLearning.Share;
 using ILRuntime.Redstone;
 using PureMVC.Interfaces;
-using Sound;
 using System;
 using System.Collections.Generic;
 using App.Main;
-using AVProVideoOld;
-using DotweenPath.DOTweenPath;
 using UnityEngine;
-using AppCore = XPI.Impl.Native.AppCore;
 namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_002
 {
     public class UI_Wnd_AssembleRailMediator : ViewMediator

@@ -1,7 +1,6 @@
 using PureMVC.Interfaces;
-using UnityEngine;using AppCore = XPI.Impl.Native.AppCore;
+using UnityEngine;
 using App.Main;
-using AVProVideoOld;
 namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_002
 {
     /// <summary>

@@ -1,16 +1,10 @@
-using AppCore;
-using AppCore.Extension;
-using AppCore.Frm;
-using AppCore.UGUI;
+using static Hotfix.AppCore;
 using DG.Tweening;
-using Main;
-using Main.UI;
 using PureMVC.Interfaces;
 using PureMVC.Patterns.Mediator;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using XExtension;
 using XPI;
 
 namespace Hotfix.ChineseCharacter.R.Main.Homeland

@@ -1,4 +1,3 @@
-using Res;
 namespace Hotfix.ChineseCharacter.R.Misc.History
 {
     /// <summary>

@@ -1,17 +1,13 @@
 using UnityEngine;
 using App.Main;
-using XNZ.InfoSave;
 using UnityEngine.UI;
 using UnityEngine.Rendering;
 using UnityEngine.EventSystems;
 using Babybus.Evo.Gestures;
 using DG.Tweening;
-using BbEvo;
 using Babybus.CodingTools;
-using Babybus.Evo.Animancer;
 using Babybus.Evo.Caching;
 using Babybus.Evo.ScreenAdapter;
-using Board;
 namespace Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.CharacterLearningManager
 {
     /// <summary>

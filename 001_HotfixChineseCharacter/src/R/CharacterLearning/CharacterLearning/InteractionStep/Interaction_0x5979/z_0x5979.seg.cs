@@ -1,22 +1,13 @@
-using IngameDebugConsole;
 using UnityEngine;
 using Cysharp.Threading.Tasks;
-using BBPlatformExtendSDK;
 using UnityEngine.Events;
 using UnityEngine.Timeline;
 using UnityEngine.Playables;
 using UnityEngine.Rendering;
-using DOTween;
 using UnityEngine.UI;
-using App.Animancer;
 using DG.Tweening;
 using Babybus.Evo.Caching;
 using Babybus.Evo.ScreenAdapter;
-using Babybus.Evo.Animancer;
-using App.GodDice;
-using Product.CharacterUnlock;
-using TakeMap;
-using TransitionsPlus;
 namespace Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x5979
 {
     /// <summary>
