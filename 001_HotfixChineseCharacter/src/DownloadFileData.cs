@@ -1,7 +1,8 @@
 using System;
 using Babybus.Evo.SubAppSys;
 using SuperDownload = Babybus.Evo.SubAppSys.SuperDownload;
-namespace Hotfix.ChineseCharacter;
+namespace Hotfix.ChineseCharacter
+{
 
 /// <summary>
 /// Download bookkeeping for one content segment. A failed download overrides isDone until the
@@ -117,4 +118,5 @@ public class DownloadFileData
         _downloading     = 0;
     }
     
+}
 }

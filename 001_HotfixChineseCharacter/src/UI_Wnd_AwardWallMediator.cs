@@ -16,7 +16,8 @@ using Babybus.Evo.Product;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 
-namespace Hotfix.ChineseCharacter;
+namespace Hotfix.ChineseCharacter
+{
 
 public class UI_Wnd_AwardWallMediator : ViewMediator
 {
@@ -1170,4 +1171,5 @@ public class UI_Wnd_AwardWallMediator : ViewMediator
 			_babyInfoProxy?.UpdateStatus(baby);
 		}
 	}
+}
 }

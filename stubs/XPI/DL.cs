@@ -25,6 +25,21 @@ namespace XPI
             ValueMismatch,
             Internal,
             NotSupported,
+
+            // Other errors the code names.
+            Check,
+            Create,
+            CreateFile,
+            Decode,
+            Encrypt,
+            Extract,
+            NetWeek,
+            NoCanUse,
+            NullSpace,
+            Other,
+            ReType,
+            ServiceAnalysis,
+            Successful,
         }
 
         public class DownloadErrorException : Exception

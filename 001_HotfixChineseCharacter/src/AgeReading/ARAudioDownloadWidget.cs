@@ -2,7 +2,8 @@ using System;
 using Babybus.Uno;
 using UnityEngine;
 
-namespace Hotfix.ChineseCharacter.AgeReading;
+namespace Hotfix.ChineseCharacter.AgeReading
+{
 
 /// <summary>
 /// 分龄阅读的音频下载进度控件
@@ -209,4 +210,5 @@ public class ARAudioDownloadWidget : ARDownloadWidget
         return _audioInfoData?.fileLength ?? 1;
     }
     #endregion
+}
 }

@@ -7,7 +7,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Button = UnityEngine.UI.Button;
 
-namespace Hotfix.ChineseCharacter.AgeReading;
+namespace Hotfix.ChineseCharacter.AgeReading
+{
 
 /// <summary>
 /// 汉语知识界面的下载状态
@@ -164,4 +165,5 @@ public class ARChineseDetailDownloadWidget : ARDownloadWidget
         _completeCallback?.Invoke(this, isSuc);
     }
     #endregion
+}
 }

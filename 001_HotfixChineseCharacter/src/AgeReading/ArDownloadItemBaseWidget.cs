@@ -6,7 +6,8 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace Hotfix.ChineseCharacter.AgeReading;
+namespace Hotfix.ChineseCharacter.AgeReading
+{
 
 /// <summary>
 /// 分龄阅读可下载的列表项
@@ -333,4 +334,5 @@ public class ArDownloadItemBaseWidget : ArOptionItemBaseWidget
         BaseView.FindObject("普通图", transform).SetActive(true);
         BaseView.FindObject("缺省图", transform).SetActive(false);
     }
+}
 }

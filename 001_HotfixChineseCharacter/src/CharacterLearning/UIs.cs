@@ -1,4 +1,5 @@
-namespace Hotfix.ChineseCharacter.CharacterLearning;
+namespace Hotfix.ChineseCharacter.CharacterLearning
+{
 
 /// <summary>
 /// Each field holds one shared UIProfile instance that is built once, when the class is first
@@ -182,4 +183,5 @@ public static class UIs
     public static UIProfile WndCutTheCakeGame = new UIProfile() { schema = UISchema.Normal, assetName = "p_002.seg/prefab/ui/ui_wnd_cutthecakegame.prefab", viewClass = typeof(PremiumInteractionStep.P_002.UI_Wnd_CutTheCakeGameView), uiMaskType = UIMaskType.None, CanAndroidBack = false, IsClosePopView = false };
     public static UIProfile WndAssembleTrain = new UIProfile() { schema = UISchema.Normal, assetName = "p_002.seg/prefab/ui/ui_wnd_assembletrain.prefab", viewClass = typeof(PremiumInteractionStep.P_002.UI_Wnd_AssembleTrainView), uiMaskType = UIMaskType.None, CanAndroidBack = false, IsClosePopView = false };
     public static UIProfile WndShowClickEffect = new UIProfile() { schema = UISchema.Normal, assetName = "premiuminteractionstep.seg/prefab/ui_wnd_showclickeffect.prefab", viewClass = typeof(PremiumInteractionStep.UI_Wnd_ShowClickEffectView), uiMaskType = UIMaskType.None, CanAndroidBack = false, IsClosePopView = false };
+}
 }

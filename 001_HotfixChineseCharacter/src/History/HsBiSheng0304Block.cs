@@ -5,7 +5,8 @@ using DG.Tweening;
 using UnityEngine;
 using static XPI.Res;
 
-namespace Hotfix.ChineseCharacter.History;
+namespace Hotfix.ChineseCharacter.History
+{
 
 /// <summary>
 /// Axe round: each correct answer splits the two logs into two stacked spots, so the round counter
@@ -226,4 +227,5 @@ public class HsBiSheng0304Block : HsGameBaseBlock
                     });
             });
     }
+}
 }

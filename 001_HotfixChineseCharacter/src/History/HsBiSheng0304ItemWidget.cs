@@ -1,6 +1,7 @@
 using UnityEngine;
 
-namespace Hotfix.ChineseCharacter.History;
+namespace Hotfix.ChineseCharacter.History
+{
 
 public class HsBiSheng0304ItemWidget : HsGameItemBaseWidget
 {
@@ -45,4 +46,5 @@ public class HsBiSheng0304ItemWidget : HsGameItemBaseWidget
         Effect.localEulerAngles = _oriAngle;
         base.ShowItem();
     }
+}
 }

@@ -5,7 +5,8 @@ using DG.Tweening;
 using UnityEngine;
 using static XPI.Res;
 
-namespace Hotfix.ChineseCharacter.History;
+namespace Hotfix.ChineseCharacter.History
+{
 
 public class HsBiSheng0402Block : HsGameBaseBlock
 {
@@ -104,4 +105,5 @@ public class HsBiSheng0402Block : HsGameBaseBlock
                 base.OnAnswerRight(item);
             });
     }
+}
 }

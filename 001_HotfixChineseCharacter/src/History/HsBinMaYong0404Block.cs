@@ -4,7 +4,8 @@ using DG.Tweening;
 using UnityEngine;
 using static XPI.Res;
 
-namespace Hotfix.ChineseCharacter.History;
+namespace Hotfix.ChineseCharacter.History
+{
 
 /// <summary>
 /// Brush round: each right pick flies a brush to the warrior and sweeps the material's "_length"
@@ -128,4 +129,5 @@ public class HsBinMaYong0404Block : HsGameBaseBlock
 		_model = FindObjectInGame<Transform>("新汉字-秦始皇关卡-兵马俑未上色 -2.5~0.15");
 		_sceneCamera = FindObjectInGame<Camera>("Camera");
 	}
+}
 }

@@ -1,6 +1,7 @@
 using UnityEngine;
 
-namespace Hotfix.ChineseCharacter.History;
+namespace Hotfix.ChineseCharacter.History
+{
 
 public class HsBinMaYong0404ItemWidget : HsGameItemBaseWidget
 {
@@ -43,4 +44,5 @@ public class HsBinMaYong0404ItemWidget : HsGameItemBaseWidget
 		Effect.localEulerAngles = _oriAngle;
 		base.ShowItem();
 	}
+}
 }

@@ -8,7 +8,8 @@ using UnityEngine;
 using UnityEngine.Playables;
 using static XPI.Res;
 
-namespace Hotfix.ChineseCharacter.History;
+namespace Hotfix.ChineseCharacter.History
+{
 
 /// <summary>
 /// Chase round: each right pick speeds the runner up; on the final round it catches the tired
@@ -245,4 +246,5 @@ public class HsBinMaYong0502Block : HsGameBaseBlock
 		_fastRunEffect = FindObjectInGame("多宝_NOani_0/YiFuOBJ/加速跑");
 		_boomEffect = FindObjectInGame("多宝_NOani_0/YiFuOBJ/加速能量反馈特效");
 	}
+}
 }

@@ -8,7 +8,8 @@ using ILRuntime.Redstone;
 using UnityEngine;
 using static XPI.Res;
 
-namespace Hotfix.ChineseCharacter.History;
+namespace Hotfix.ChineseCharacter.History
+{
 /// <summary>杜甫的歌</summary>
 public class HsDuFu0502Block : HsGameBaseBlock
 {
@@ -241,4 +242,5 @@ public class HsDuFu0502Block : HsGameBaseBlock
         _fastRunEffect = FindObjectInGame("多宝_NOani_0/YiFuOBJ/加速跑");
         _boomEffect = FindObjectInGame("多宝_NOani_0/YiFuOBJ/加速能量反馈特效");
     }
+}
 }

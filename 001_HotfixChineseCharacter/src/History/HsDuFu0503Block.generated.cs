@@ -7,7 +7,8 @@ using DG.Tweening;
 using UnityEngine;
 using static XPI.Res;
 
-namespace Hotfix.ChineseCharacter.History;
+namespace Hotfix.ChineseCharacter.History
+{
 
 /// <summary>
 /// 杜甫的孤独
@@ -136,4 +137,5 @@ public class HsDuFu0503Block : HsGameBaseBlock
         _cameraEndPoint = FindObjectInGame<Transform>("CameraEndPoint");
         _animaEffect = FindObjectInGame("小雪/精灵施法特效");
     }
+}
 }

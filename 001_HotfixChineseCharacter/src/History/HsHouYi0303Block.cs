@@ -6,7 +6,8 @@ using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
 
-namespace Hotfix.ChineseCharacter.History;
+namespace Hotfix.ChineseCharacter.History
+{
 
 /// <summary>
 /// Round where each right answer flies the item effect to the next waypoint of the path and the
@@ -118,4 +119,5 @@ public class HsHouYi0303Block:HsGameBaseBlock
         _targetEffect = FindObjectInGame("目标点标识");
         _targetDisapearEffect = FindObjectInGame("目标点标识消失");
     }
+}
 }

@@ -5,7 +5,8 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;
 
-namespace Hotfix.ChineseCharacter.History;
+namespace Hotfix.ChineseCharacter.History
+{
 
 /// <summary>
 /// Round where each right answer loads an arrow onto the bow and shoots down the next sun in child
@@ -165,4 +166,5 @@ public class HsHouYi0304Block : HsGameBaseBlock
             _shootTargetList.Add(_sunParent.GetChild(i));
         }
     }
+}
 }

@@ -1,6 +1,7 @@
 using UnityEngine;
 
-namespace Hotfix.ChineseCharacter.History;
+namespace Hotfix.ChineseCharacter.History
+{
 
 public class HsHouYi0304ItemWidget : HsGameItemBaseWidget
 {
@@ -27,4 +28,5 @@ public class HsHouYi0304ItemWidget : HsGameItemBaseWidget
         base.ShowItem();
         Arrow.gameObject.SetActive(true);
     }
+}
 }

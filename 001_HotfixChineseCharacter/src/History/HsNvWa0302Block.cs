@@ -6,7 +6,8 @@ using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
 
-namespace Hotfix.ChineseCharacter.History;
+namespace Hotfix.ChineseCharacter.History
+{
 
 /// <summary>
 /// 女娲造人-造人
@@ -128,4 +129,5 @@ public class HsNvWa0302Block : HsGameBaseBlock
         _sceneCamera = FindObjectInGame<Camera>("Camera");
         _holeMeshRender = FindObjectInGame<SkinnedMeshRenderer>("汉字@土坑_互动_挖土_NOani_0/土坑");
     }
+}
 }

@@ -1,7 +1,8 @@
 using ILRuntime.Redstone;
 using UnityEngine;
 
-namespace Hotfix.ChineseCharacter.History;
+namespace Hotfix.ChineseCharacter.History
+{
 
 public class HsNvWa0302ItemWidget : HsGameItemBaseWidget
 {
@@ -40,4 +41,5 @@ public class HsNvWa0302ItemWidget : HsGameItemBaseWidget
         
         base.ShowItem();
     }
+}
 }

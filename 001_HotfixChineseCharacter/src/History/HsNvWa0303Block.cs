@@ -5,7 +5,8 @@ using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
 
-namespace Hotfix.ChineseCharacter.History;
+namespace Hotfix.ChineseCharacter.History
+{
 
 /// <summary>
 /// 女娲造人-第0303
@@ -102,4 +103,5 @@ public class HsNvWa0303Block:HsGameBaseBlock
             }
         }
     }
+}
 }

@@ -1,7 +1,8 @@
 using DG.Tweening;
 using UnityEngine;
 
-namespace Hotfix.ChineseCharacter.History;
+namespace Hotfix.ChineseCharacter.History
+{
 
 /// <summary>
 /// Stone lives under the camera, not under the widget, so its pose is saved and restored here.
@@ -48,4 +49,5 @@ public class HsNvWa0303ItemWidget : HsGameItemBaseWidget
             Stone.localScale = Vector3.zero;
         }
     }
+}
 }

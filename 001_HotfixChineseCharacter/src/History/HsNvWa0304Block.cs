@@ -4,7 +4,8 @@ using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
 
-namespace Hotfix.ChineseCharacter.History;
+namespace Hotfix.ChineseCharacter.History
+{
 
 /// <summary>
 /// 女娲造人-第0304
@@ -106,4 +107,5 @@ public class HsNvWa0304Block:HsGameBaseBlock
         _sceneCamera = FindObjectInGame<Camera>("Camera");
         _fireEffect = FindObjectInGame("汉字@土坑_互动_挖土_NOani_0/燃烧特效");
     }
+}
 }

@@ -5,7 +5,8 @@ using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
 
-namespace Hotfix.ChineseCharacter.History;
+namespace Hotfix.ChineseCharacter.History
+{
 
 /// <summary>
 /// 女娲造人-第0402
@@ -120,4 +121,5 @@ public class HsNvWa0402Block:HsGameBaseBlock
         _sceneCamera = FindObjectInGame<Camera>("Camera");
         _cameraEndPoint = FindObjectInGame<Transform>("相机拉近点");
     }
+}
 }

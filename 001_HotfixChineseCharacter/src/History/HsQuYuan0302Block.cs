@@ -3,7 +3,8 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;
 
-namespace Hotfix.ChineseCharacter.History;
+namespace Hotfix.ChineseCharacter.History
+{
 
 /// <summary>
 /// Round where each right pick grows the ingot, flies it into the bag and bursts it; the bag slides
@@ -119,4 +120,5 @@ public class HsQuYuan0302Block : HsGameBaseBlock
         _openBag = FindObjectInGame("袋子/新汉字-屈原关卡-袋子开");
         _effect = FindObjectInGame("袋子/元宝进入特效");
     }
+}
 }

@@ -1,7 +1,8 @@
 using DG.Tweening;
 using UnityEngine;
 
-namespace Hotfix.ChineseCharacter.History;
+namespace Hotfix.ChineseCharacter.History
+{
 
 public class HsQuYuan0302ItemWidget : HsGameItemBaseWidget
 {
@@ -38,4 +39,5 @@ public class HsQuYuan0302ItemWidget : HsGameItemBaseWidget
         EffectObj.localPosition = _oriPos;
         base.ShowItem();
     }
+}
 }

@@ -2,7 +2,8 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;
 
-namespace Hotfix.ChineseCharacter.History;
+namespace Hotfix.ChineseCharacter.History
+{
 
 /// <summary>
 /// Round where each right answer drives the horse cart forward; the last one drives it to the city
@@ -150,4 +151,5 @@ public class HsQuYuan0303Block : HsGameBaseBlock
         _cameraPos = FindObjectInGame<Transform>("场景城门/CameraPos");
         _effectPos = FindObjectInGame<Transform>("马车/Horse");
     }
+}
 }

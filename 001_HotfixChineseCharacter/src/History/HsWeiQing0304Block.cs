@@ -1,4 +1,5 @@
-namespace Hotfix.ChineseCharacter.History;
+namespace Hotfix.ChineseCharacter.History
+{
 
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
@@ -270,4 +271,5 @@ public class HsWeiQing0304Block : HsGameBaseBlock
     }
 
     #endregion
+}
 }

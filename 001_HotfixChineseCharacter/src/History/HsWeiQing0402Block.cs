@@ -1,4 +1,5 @@
-namespace Hotfix.ChineseCharacter.History;
+namespace Hotfix.ChineseCharacter.History
+{
 
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
@@ -134,4 +135,5 @@ public class HsWeiQing0402Block : HsGameBaseBlock
             }, 1);
         }).SetLink(item.Car3dTran.gameObject);
     }
+}
 }

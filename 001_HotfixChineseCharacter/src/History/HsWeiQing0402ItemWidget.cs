@@ -1,4 +1,5 @@
-namespace Hotfix.ChineseCharacter.History;
+namespace Hotfix.ChineseCharacter.History
+{
 
 using UnityEngine;
 
@@ -50,4 +51,5 @@ public class HsWeiQing0402ItemWidget : HsGameItemBaseWidget
         CarUITran.gameObject.SetActive(true);
         base.ShowItem();
     }
+}
 }

@@ -5,7 +5,8 @@ using Hotfix.ChineseCharacter.Misc;
 using UnityEngine;
 using static XPI.Res;
 
-namespace Hotfix.ChineseCharacter.History;
+namespace Hotfix.ChineseCharacter.History
+{
 
 /// <summary>
 /// Game block where each chosen cloth flies to a display spot in front of the scene camera, shakes,
@@ -183,4 +184,5 @@ public class HsXiShi0103ItemWidget : HsGameItemBaseWidget
         Cloth.gameObject.SetActive(true);
         base.ShowItem();
     }
+}
 }

@@ -6,7 +6,8 @@ using Hotfix.ChineseCharacter.Misc;
 using UnityEngine;
 using static XPI.Res;
 
-namespace Hotfix.ChineseCharacter.History;
+namespace Hotfix.ChineseCharacter.History
+{
 
 /// <summary>
 /// Game block where each chosen cloth grows out of its item slot, folds with a sound, and arcs into
@@ -200,4 +201,5 @@ public class HsXiShi0104ItemWidget : HsGameItemBaseWidget
         Cloth.gameObject.SetActive(true);
         base.ShowItem();
     }
+}
 }

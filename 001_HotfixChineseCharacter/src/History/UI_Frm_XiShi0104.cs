@@ -2,7 +2,8 @@ using Hotfix.ChineseCharacter.Misc;
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace Hotfix.ChineseCharacter.History;
+namespace Hotfix.ChineseCharacter.History
+{
 
 /// <summary>
 /// Mediator for the chest packing screen; it only keeps its typed view on top of the shared game
@@ -36,4 +37,5 @@ public class UI_Frm_XiShi0104View : UI_Frm_HsGameBaseView
         UI_Frm_XiShi0104Mediator mediator = new(this);
         PureMVCUtil.InitViewMediator(this, mediator);
     }
+}
 }

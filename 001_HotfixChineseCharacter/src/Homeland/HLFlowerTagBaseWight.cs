@@ -14,7 +14,8 @@ using Log = XPI.Log;
 using Random = UnityEngine.Random;
 
 
-namespace Hotfix.ChineseCharacter.Homeland;
+namespace Hotfix.ChineseCharacter.Homeland
+{
 
 public class HLFlowerTagBaseWight : BaseWidget
 {
@@ -274,4 +275,5 @@ public class HLFlowerTagBaseWight : BaseWidget
     {
         base.InitFinder();
     }
+}
 }

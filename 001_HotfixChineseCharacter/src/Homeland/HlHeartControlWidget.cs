@@ -14,7 +14,8 @@ using UnityEngine.Video;
 using Log = XPI.Log;
 using Random = UnityEngine.Random;
 
-namespace Hotfix.ChineseCharacter.Homeland;
+namespace Hotfix.ChineseCharacter.Homeland
+{
 
 public class HlHeartControlWidget : BaseWidget
 {
@@ -160,4 +161,5 @@ public class HlHeartControlWidget : BaseWidget
         : base(transform)
     {
     }
+}
 }

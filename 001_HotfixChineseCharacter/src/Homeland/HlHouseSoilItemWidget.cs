@@ -1,4 +1,5 @@
-namespace Hotfix.ChineseCharacter.Homeland;
+namespace Hotfix.ChineseCharacter.Homeland
+{
 
 
 using App.Main;
@@ -611,4 +612,5 @@ public class HlHouseSoilItemWidget : BaseWidget
 
     private Transform _refreshEffectTf;
     private GameObject _bagSeedingPlaneEffect;
+}
 }

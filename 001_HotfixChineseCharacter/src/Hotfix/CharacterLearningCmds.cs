@@ -1,4 +1,5 @@
-namespace Hotfix;
+namespace Hotfix
+{
 
 /// <summary>
 /// Message names for the character learning scene. Every value starts with the lowercased class
@@ -49,4 +50,5 @@ public static class CharacterLearningCmds
     /// compares the string should use the value, not the identifier.
     /// </summary>
     public const string PLAY_CHARACTER_PROUNUNCIATION = "characterlearningcmds_play_character_pronunciation";
+}
 }

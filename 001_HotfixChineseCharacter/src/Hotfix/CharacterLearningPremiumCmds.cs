@@ -1,4 +1,5 @@
-namespace Hotfix;
+namespace Hotfix
+{
 /// <summary>
 /// Message names for the premium learning scene. Many constant names repeat those in
 /// CharacterLearningCmds, but the "characterlearningpremiumcmds_" prefix keeps the values distinct,
@@ -39,4 +40,5 @@ public static class CharacterLearningPremiumCmds
     public const string PREMIUM_SETTING_BUTTON_TIP = "characterlearningpremiumcmds_premium_setting_button_tip";
     public const string SHOW_READ_PERMISSION_INFO = "characterlearningpremiumcmds_show_read_permission_info";
     public const string HIDE_READ_PERMISSION_INFO = "characterlearningpremiumcmds_hide_read_permission_info";
+}
 }

@@ -1,4 +1,5 @@
-namespace Hotfix;
+namespace Hotfix
+{
 
 /// <summary>
 /// Message names for the character using game, covering guides, progress, answers and settlement.
@@ -39,4 +40,5 @@ public static class CharacterUsingManagerCmds
     /// </summary>
     public const string SET_GUIDE_BLOKC_MSG = "characterusingmanagercmds_set_guide_msg";
     public const string STOP_GUIDE_BLOCK_RUN = "characterusingmanagercmds_stop_guide_block_run";
+}
 }

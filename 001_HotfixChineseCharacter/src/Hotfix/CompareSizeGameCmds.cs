@@ -1,4 +1,5 @@
-namespace Hotfix;
+namespace Hotfix
+{
 
 /// <summary>
 /// Message names for the compare size card game. STOP_MATCH_TIP ends the hint that MATCH_TIP
@@ -9,4 +10,5 @@ public static class CompareSizeGameCmds
     public const string MATCH_CARD = "comparesizegamecmds_match_card";
     public const string MATCH_TIP = "comparesizegamecmds_match_tip";
     public const string STOP_MATCH_TIP = "comparesizegamecmds_stop_match_tip";
+}
 }

@@ -1,4 +1,5 @@
-namespace Hotfix;
+namespace Hotfix
+{
 
 /// <summary>
 /// Message names for the connecting courses scene, covering video playback, the VIP view, the
@@ -22,4 +23,5 @@ public static class ConnectingCoursesCmds
     public const string SHOW_COURSE_PANEL = "connectingcoursescmds_show_course_panel";
     public const string GOTO_LEARN = "connectingcoursescmds_goto_learn";
     public const string SHOW_GUIDE = "connectingcoursescmds_show_guide";
+}
 }

@@ -1,4 +1,5 @@
-namespace Hotfix;
+namespace Hotfix
+{
 
 /// <summary>
 /// Message names for the writing part of connecting courses. The learn and write phases each have a
@@ -30,4 +31,5 @@ public static class ConnectingCoursesWriteCmds
     /// </summary>
     public const string CCOURSE_WRITE_LOADING = "connectingcourseswritecmds_ccourse_write_loading";
     public const string SHOW_SKIP = "connectingcourseswritecmds_show_skip";
+}
 }

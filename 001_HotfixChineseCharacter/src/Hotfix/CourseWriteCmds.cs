@@ -1,4 +1,5 @@
-namespace Hotfix;
+namespace Hotfix
+{
 
 /// <summary>
 /// Message names for stroke reading and stroke colour reset in course writing.
@@ -7,4 +8,5 @@ public static class CourseWriteCmds
 {
     public const string READ_STROKE = "coursewritecmds_read_stroke";
     public const string RESET_STROKE_COLOR = "coursewritecmds_reset_stroke_color";
+}
 }

@@ -1,4 +1,5 @@
-namespace Hotfix;
+namespace Hotfix
+{
 
 /// <summary>
 /// Message names for the battle game's enemy. ENEMY_STOP_MOVE and ENEMY_CONTINUE_MOVE form a pause
@@ -20,4 +21,5 @@ public static class EnemyPartCmds
     public const string WOOD_DEFENSE_BE_HIT = "enemypartcmds_wood_defense_be_hit";
     public const string PLAY_IDLE = "enemypartcmds_play_idle";
     public const string BROKEN_DEFENSE = "enemypartcmds_broken_defense";
+}
 }

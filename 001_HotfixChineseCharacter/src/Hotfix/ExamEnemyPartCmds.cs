@@ -1,4 +1,5 @@
-namespace Hotfix;
+namespace Hotfix
+{
 
 /// <summary>
 /// Message names for the exam game's enemy and its health bar UI.
@@ -10,4 +11,5 @@ public static class ExamEnemyPartCmds
     public const string INIT_ENEMY_BLOOD_UI = "examenemypartcmds_init_enemy_blood_ui";
     public const string ENEMY_UI_HIDE_OR_SHOW = "examenemypartcmds_enemy_ui_hide_or_show";
     public const string HIT_ENEMY_BLOOD_UI = "examenemypartcmds_hit_enemy_blood_ui";
+}
 }

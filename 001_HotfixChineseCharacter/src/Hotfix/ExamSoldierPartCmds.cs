@@ -1,4 +1,5 @@
-namespace Hotfix;
+namespace Hotfix
+{
 
 /// <summary>
 /// Message names for the exam game's soldier. They mirror ExamEnemyPartCmds but use a distinct
@@ -11,4 +12,5 @@ public static class ExamSoldierPartCmds
     public const string INIT_SOLDIER_BLOOD_UI = "examsoldierpartcmds_init_soldier_blood_ui";
     public const string HIT_SOLDIER_BLOOD_UI = "examsoldierpartcmds_hit_soldier_blood_ui";
     public const string SOLDIER_UI_HIDE_OR_SHOW = "examsoldierpartcmds_soldier_ui_hide_or_show";
+}
 }

@@ -1,4 +1,5 @@
-namespace Hotfix;
+namespace Hotfix
+{
 
 /// <summary>
 /// Message names for the final fight. The guidance names come in start and stop pairs, so a handler
@@ -43,4 +44,5 @@ public static class FinalFightCmds
     /// </summary>
     public const string SET_SOLDIER_UNWORK = "finalfightcmds_set_solder_unwork";
     public const string SET_SOLDIER_WORK = "finalfightcmds_set_solder_work";
+}
 }

@@ -1,4 +1,5 @@
-namespace Hotfix;
+namespace Hotfix
+{
 
 /// <summary>
 /// Global message names for segment downloads, segment back clearing and the parent center.
@@ -20,4 +21,5 @@ public static class GlobalEventHandleCmds
     public const string GLOBAL_DOWNLOAD_SEGMENT_FINISH = "globaleventhandlecmds_global_download_segment_finish";
     public const string GLOBAL_DOWNLOAD_SEGMENT_CANCEL = "globaleventhandlecmds_global_download_segment_cancel";
     public const string GLOBAL_DOWNLOAD_VERIFICATION = "globaleventhandlecmds_global_download_verification";
+}
 }

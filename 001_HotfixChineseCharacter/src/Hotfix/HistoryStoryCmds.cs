@@ -1,4 +1,5 @@
-namespace Hotfix;
+namespace Hotfix
+{
 
 /// <summary>
 /// Message names for the history story scene.
@@ -48,4 +49,5 @@ public static class HistoryStoryCmds
     public const string TIP_PANEL_READ_WORD = "historystorycmds_tip_panel_read_word";
     public const string SHOW_RIGHT_GUIDE_TIP = "historystorycmds_show_right_guide_tip";
     public const string HIDE_GUIDE = "historystorycmds_hide_guide";
+}
 }

@@ -1,4 +1,5 @@
-namespace Hotfix;
+namespace Hotfix
+{
 
 /// <summary>
 /// Message name for the history story video scene, separate from HistoryStoryCmds.
@@ -6,4 +7,5 @@ namespace Hotfix;
 public static class HistoryStoryVideoCmds
 {
     public const string HISTORY_STORY_VIDEO = "historystoryvideocmds_history_story_video";
+}
 }

@@ -1,4 +1,5 @@
-namespace Hotfix;
+namespace Hotfix
+{
 
 /// <summary>
 /// Message names for the house balloon machine.
@@ -26,4 +27,5 @@ public static class HlHouseBalloonMachineCmds
     public const string PUT_BALLOON_TO_SPRITE = "hlhouseballoonmachinecmds_put_balloon_to_sprite";
     public const string SPRITE_LEAVE_BALLOON = "hlhouseballoonmachinecmds_sprite_leave_balloon";
     public const string PUT_SPRITE_TO_BALLOON = "hlhouseballoonmachinecmds_put_sprite_to_balloon";
+}
 }

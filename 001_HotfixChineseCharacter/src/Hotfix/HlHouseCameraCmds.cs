@@ -1,4 +1,5 @@
-namespace Hotfix;
+namespace Hotfix
+{
 
 /// <summary>
 /// Message names for the house camera. They repeat HlParkCameraCmds with a different prefix, so
@@ -15,4 +16,5 @@ public static class HlHouseCameraCmds
     /// </summary>
     public const string OPEN_CAMERA_LOCK_STATE = "hlhousecameracmds_open_camera_lock_state";
     public const string CLOSE_CAMERA_LOCK_STATE = "hlhousecameracmds_close_camera_lock_state";
+}
 }

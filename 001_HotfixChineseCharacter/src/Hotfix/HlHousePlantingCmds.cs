@@ -1,4 +1,5 @@
-namespace Hotfix;
+namespace Hotfix
+{
 
 /// <summary>
 /// Message names for house planting.
@@ -25,4 +26,5 @@ public static class HlHousePlantingCmds
     public const string START_DOWNLOAD_TOWER = "hlhouseplantingcmds_start_download_tower";
 
     public const string FAIL_OPEN_CLICK = "hlhouseplantingcmds_fail_open_click";
+}
 }

@@ -1,4 +1,5 @@
-namespace Hotfix;
+namespace Hotfix
+{
 
 /// <summary>
 /// Message names for house sprites, covering placement, movement, feeding, bubbles and tool
@@ -64,4 +65,5 @@ public static class HlHouseSpriteCmds
     /// </summary>
     public const string ENTER_TOOL_HANGING_STATE = "hlhousespritecmds_enter_tool_hanging_state";
     public const string EXIT_TOOL_HANGING_STATE = "hlhousespritecmds_exit_tool_hanging_state";
+}
 }

@@ -1,4 +1,5 @@
-namespace Hotfix;
+namespace Hotfix
+{
 
 /// <summary>
 /// Message names for the land boss fight. The defence phase comes first and runs init, start,
@@ -54,4 +55,5 @@ public static class HlLandBossAttackCmds
     public const string STOP_BUILDING_EFFECT = "hllandbossattackcmds_stop_building_effect";
 
     public const string COMPLETE_ATTACK_PERFORM = "hllandbossattackcmds_complete_attack_perform";
+}
 }

@@ -1,4 +1,5 @@
-namespace Hotfix;
+namespace Hotfix
+{
 
 /// <summary>
 /// Message names for the park camera. Apart from their prefix, these values are the same as those
@@ -12,4 +13,5 @@ public static class HlParkCameraCmds
     public const string UPDATE_CAMERA_LIMIT = "hlparkcameracmds_update_camera_limit";
     public const string OPEN_CAMERA_LOCK_STATE = "hlparkcameracmds_open_camera_lock_state";
     public const string CLOSE_CAMERA_LOCK_STATE = "hlparkcameracmds_close_camera_lock_state";
+}
 }

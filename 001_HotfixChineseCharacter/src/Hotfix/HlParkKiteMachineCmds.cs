@@ -1,4 +1,5 @@
-namespace Hotfix;
+namespace Hotfix
+{
 
 /// <summary>
 /// Message names for the park kite machine.
@@ -24,4 +25,5 @@ public static class HlParkKiteMachineCmds
     public const string SET_FLY_SPRITE_IN_KITE = "hlparkkitemachinecmds_set_fly_sprite_in_kite";
     public const string KITES_MOVE = "hlparkkitemachinecmds_kites_move";
     public const string UPDATE_FLY_KITE_POS = "hlparkkitemachinecmds_update_fly_kite_pos";
+}
 }

@@ -33,7 +33,7 @@ namespace Hotfix
         /// </summary>
         protected override void InitMediator()
         {
-            global::Hotfix.Hotfix.UI_Wnd_DIYDecorationToolBarMediator mediator = new global::Hotfix.Hotfix.UI_Wnd_DIYDecorationToolBarMediator(this);
+            global::Hotfix.UI_Wnd_DIYDecorationToolBarMediator mediator = new global::Hotfix.UI_Wnd_DIYDecorationToolBarMediator(this);
             // The widgets are attached to the mediator before it is initialised, so they exist
             // when the mediator starts up.
             PaintBtn_Widget = mediator.AddWidget<DIYDecorationTypeBtnWidget>(PaintBtn.transform);

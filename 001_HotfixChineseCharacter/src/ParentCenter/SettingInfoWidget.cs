@@ -10,7 +10,8 @@ using DateTime = System.DateTime;
 using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
 
-namespace Hotfix.ChineseCharacter.ParentCenter;
+namespace Hotfix.ChineseCharacter.ParentCenter
+{
 
 /// <summary>
 /// Tooltip overlay for the settings page. Tapping the mask anywhere closes it.
@@ -145,4 +146,5 @@ public class SettingInfoWidget : BaseWidget
     }
 
     #endregion
+}
 }

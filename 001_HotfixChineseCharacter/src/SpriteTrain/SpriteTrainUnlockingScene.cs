@@ -1,6 +1,7 @@
 using XPI;
 
-namespace Hotfix.ChineseCharacter.SpriteTrain;
+namespace Hotfix.ChineseCharacter.SpriteTrain
+{
 
 /// <summary>
 /// Hotfix scene for unlocking. Construction of the view builds the view, which wires up its own
@@ -29,4 +30,5 @@ public sealed class SpriteTrainUnlockingScene : HotfixScene
     protected override void OnDispose()
     {
     }
+}
 }

@@ -1,4 +1,5 @@
-namespace Hotfix.ChineseCharacter.SpriteTrain;
+namespace Hotfix.ChineseCharacter.SpriteTrain
+{
 
 /// <summary>
 /// Writing stage of the unlocking scene, which picks one of three pens at random each time it is
@@ -28,4 +29,5 @@ public class UI_Frm_UnlockingMediator : UI_Frm_SpriteTrainWriteBaseMediator
         _penTypeIndex = UnityEngine.Random.Range(0, _penList.Count);
         CurrentPen = _penList[_penTypeIndex];
     }
+}
 }

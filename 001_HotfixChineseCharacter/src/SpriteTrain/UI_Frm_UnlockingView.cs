@@ -1,4 +1,5 @@
-namespace Hotfix.ChineseCharacter.SpriteTrain;
+namespace Hotfix.ChineseCharacter.SpriteTrain
+{
 
 /// <summary>
 /// The view only creates its mediator, and the prefab path in AB must match the asset bundle.
@@ -13,4 +14,5 @@ public class UI_Frm_UnlockingView : UI_Frm_SpriteTrainBaseView
         var mediator = new UI_Frm_UnlockingMediator(this);
         PureMVCUtil.InitViewMediator(this, mediator);
     }
+}
 }

@@ -9,7 +9,8 @@ using static XPI.Res;
 using Task = System.Threading.Tasks.Task;
 
 
-namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep;
+namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep
+{
 
 /// <summary>
 /// Widget that renders one character through its own camera into a 128x128 texture and puts that
@@ -175,4 +176,5 @@ public class CreatCharacterTextureWidget : BaseWidget
         Camera = BaseView.FindObject("Camera", this.transform);
         Camera_Camera = Camera.GetComponent<Camera>();
     }
+}
 }

@@ -1,4 +1,5 @@
-namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep;
+namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep
+{
 
 /// <summary>
 /// Holds a progress value that is always kept between 0 and 1.
@@ -40,4 +41,5 @@ public class CursorProgressBarProxy : BaseProxy
     protected override void OnRemoved()
     {
     }
+}
 }

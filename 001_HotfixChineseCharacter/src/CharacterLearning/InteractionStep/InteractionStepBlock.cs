@@ -21,7 +21,8 @@ using Vector3 = UnityEngine.Vector3;
 using Vector4 = UnityEngine.Vector4;
 using static XPI.Res;
 
-namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep;
+namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep
+{
 
 /// <summary>
 /// Loads the interaction prefab and picture-book page for each character in the background, and
@@ -282,4 +283,5 @@ public class InteractionStepBlock : BlockMediator
     protected override void OnRemoved()
     {
     }
+}
 }

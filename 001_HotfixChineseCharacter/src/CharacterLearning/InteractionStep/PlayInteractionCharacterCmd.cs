@@ -3,7 +3,8 @@ using XPI;
 using PureMVC.Interfaces;
 using PureMVC.Interfaces;
 
-namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep;
+namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep
+{
 
 /// <summary>
 /// Plays the character's pronunciation and then its interaction feedback, sent as two separate
@@ -16,4 +17,5 @@ public class PlayInteractionCharacterCmd : BaseCommand
         SendNotification(CharacterLearningCmds.PLAY_CHARACTER_PRONUNCIATION);
         SendNotification(InteractionStepCmds.INTERACTION_CHARACTER_FEEDBACK);
     }
+}
 }

@@ -1,4 +1,5 @@
-namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep;
+namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
+{
 
 using System;
 using System.Collections;
@@ -269,4 +270,5 @@ public class FishFishItemForWrite : FishItemForWriteBase
     public void FindOutside(Transform outParent)
     {
     }
+}
 }

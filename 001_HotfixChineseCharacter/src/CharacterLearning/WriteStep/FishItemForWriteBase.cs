@@ -1,4 +1,5 @@
-namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep;
+namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
+{
 
 using System;
 using System.Collections;
@@ -451,4 +452,5 @@ public class FishItemForWriteBase : BaseWidgetWithSObject
 
         return trans.DOPath(wps, duration, PathType.CubicBezier).SetEase(ease).OnComplete(() => { onComplete?.Invoke(); }).SetLink(trans.gameObject);
     }
+}
 }

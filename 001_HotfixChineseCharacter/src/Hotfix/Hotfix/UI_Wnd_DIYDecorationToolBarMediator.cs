@@ -14,7 +14,7 @@ using Coro = ILRuntime.Redstone.Coro;
 using CoroutineID = ILRuntime.Redstone.ILRSCoroutine.CoroutineID;
 using Task = System.Threading.Tasks.Task;
 
-namespace Hotfix.Hotfix
+namespace Hotfix
 {
     /// <summary>
     /// Mediator for the decoration toolbar: switches between brush, stamp and decal lists, reuses

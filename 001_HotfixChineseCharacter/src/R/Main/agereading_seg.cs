@@ -1,4 +1,5 @@
-namespace Hotfix.ChineseCharacter.R.Main;
+namespace Hotfix.ChineseCharacter.R.Main
+{
 
 /// <summary>
 /// Every path here names an asset bundled under the "agereading.seg" root and ends in its file
@@ -708,4 +709,5 @@ public static class agereading_seg
             public const string _6_hao_dan_chuang_di_ban_png = "agereading.seg/ui/windowbase/6号弹窗底板.png";
         }
     }
+}
 }

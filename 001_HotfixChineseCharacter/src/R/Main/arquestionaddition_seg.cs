@@ -1,4 +1,5 @@
-namespace Hotfix.ChineseCharacter.R.Main;
+namespace Hotfix.ChineseCharacter.R.Main
+{
 
 /// <summary>
 /// This class holds path constants for the AR question add-on. Every path begins with the
@@ -45,4 +46,5 @@ public static class arquestionaddition_seg
             };
         }
     }
+}
 }

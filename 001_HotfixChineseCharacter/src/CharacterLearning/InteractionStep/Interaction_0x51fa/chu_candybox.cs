@@ -1,4 +1,5 @@
-namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x51fa;
+namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x51fa
+{
 
 using System;
 using System.Collections;
@@ -304,4 +305,5 @@ public class Chu_CandyBox : BaseWidgetWithSObject
         ShowCandy = BaseView.FindObject("PageItems/新汉字-新字教学-第29课道具-玻璃杯/糖", outParent);
         FinishEffect = BaseView.FindObject("PageItems/通用完成效果", outParent);
     }
+}
 }

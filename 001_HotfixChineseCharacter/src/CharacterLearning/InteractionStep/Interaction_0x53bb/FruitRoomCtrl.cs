@@ -1,4 +1,5 @@
-namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x53bb;
+namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x53bb
+{
 
 using System;
 using UnityEngine;
@@ -73,4 +74,5 @@ public class FruitRoomCtrl:BaseWidgetWithSObject
         Effect.SetActive(true);
         _fruitNum++;
     }
+}
 }

@@ -1,4 +1,5 @@
-namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x53bb;
+namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x53bb
+{
 
 using System;
 using System.Collections.Generic;
@@ -383,4 +384,5 @@ public class Go_GameTick:BaseWidgetWithSObject
         AppCore.Facade.SendNotification("characterlearningcmds_play_default_bgm");
         ChineseCharacterUtility.RemoveAllCor(RefSObject);
     }
+}
 }

@@ -1,4 +1,5 @@
-namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x53bb;
+namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x53bb
+{
 
 using UnityEngine;
 using static BaseWidget;
@@ -27,4 +28,5 @@ public class Interaction_0x53bb_Widget : InteractionBaseWidget
     /// Always null in this class.
     /// </summary>
     public const string AB = null;
+}
 }

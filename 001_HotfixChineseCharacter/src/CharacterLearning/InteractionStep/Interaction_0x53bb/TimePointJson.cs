@@ -1,4 +1,5 @@
-namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x53bb;
+namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x53bb
+{
 
 using System.Collections.Generic;
 using UnityEngine;
@@ -9,4 +10,5 @@ using UnityEngine;
 public class TimePointJson
 {
     public List<float> TimePoints { get; set; }
+}
 }

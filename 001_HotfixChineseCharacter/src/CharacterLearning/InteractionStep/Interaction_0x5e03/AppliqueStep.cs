@@ -3,7 +3,8 @@ using System;
 using UnityEngine;
 using UnityEngine.Playables;
 
-namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5e03;
+namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5e03
+{
 /// <summary>
 /// The applique part of the step: it hosts the sticker controller, switches on its camera, and adds
 /// the options to TV remote navigation.
@@ -108,4 +109,5 @@ public class AppliqueStep : BaseWidgetWithSObject
     {
 
     }
+}
 }

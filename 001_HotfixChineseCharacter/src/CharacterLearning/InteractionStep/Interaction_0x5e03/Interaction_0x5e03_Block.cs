@@ -5,7 +5,8 @@ using static Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.Inter
 using UnityEngine;
 using UnityEngine.Playables;
 
-namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5e03;
+namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5e03
+{
 /// <summary>
 /// Hosts the sticker-decorating step: it loads the prefab, creates the widget, and turns option,
 /// confirm and remote notices into widget calls.
@@ -122,4 +123,5 @@ public class Interaction_0x5e03_Block : InteractionBaseBlock
         // The prop camera is switched off on both finish paths.
         SendNotification("scenecameracmds_disable_prop_camera");
     }
+}
 }

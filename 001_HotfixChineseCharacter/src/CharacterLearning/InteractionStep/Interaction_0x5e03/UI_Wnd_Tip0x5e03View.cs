@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
-namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5e03;
+namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5e03
+{
 /// <summary>
 /// Finds the tip window's parts by hierarchy path; the mediator reads them when it registers.
 /// </summary>
@@ -32,3 +33,4 @@ public class UI_Wnd_Tip0x5e03View : WindowView
         }
     }
 }    
+}

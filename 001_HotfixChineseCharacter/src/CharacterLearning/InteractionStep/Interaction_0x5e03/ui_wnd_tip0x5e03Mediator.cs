@@ -3,7 +3,8 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5e03;
+namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5e03
+{
 /// <summary>
 /// Drives the tip window: it moves the arrow to a stored pose and loops an arrow that reveals dots
 /// along its path.
@@ -117,3 +118,4 @@ public class UI_Wnd_Tip0x5e03Mediator : ViewMediator
         }
     }
 }    
+}

@@ -1,7 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5f00;
+namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5f00
+{
 /// <summary>
 /// Appear settings for the page items, keyed by item index 0 to 9.
 /// </summary>
@@ -100,4 +101,5 @@ public class PageItemInfo_0x5f00
         };
         pageItemInfoDic.Add(9, info);
     }
+}
 }

@@ -1,7 +1,8 @@
 using System;
 using UnityEngine;
 
-namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5f00;
+namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5f00
+{
 /// <summary>
 /// Relays Unity physics callbacks on this object to whichever listeners are assigned; with no
 /// listener the callback does nothing.
@@ -74,4 +75,5 @@ public class PlayTrigger : BaseWidgetWithSObject
     public void FindOutside(UnityEngine.Transform outParent)
     {
     }
+}
 }

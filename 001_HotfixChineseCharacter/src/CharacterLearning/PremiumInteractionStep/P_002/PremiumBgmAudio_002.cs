@@ -1,4 +1,5 @@
-namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_002;
+namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_002
+{
 
 using System.Collections.Generic;
 
@@ -55,4 +56,5 @@ public class PremiumBgmAudio_002 {
 		itemAudio = new PremiumBgmInfo("bgmHZJQ05014", "1", "2-0.5", 1, -1);
 		bgmItemInfoDic.Add("bgmhzjq05014", itemAudio);
 	}
+}
 }

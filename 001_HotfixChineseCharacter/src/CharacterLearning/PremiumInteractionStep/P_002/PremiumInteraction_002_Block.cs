@@ -1,4 +1,5 @@
-namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_002;
+namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_002
+{
 
 using System;
 using System.Collections.Generic;
@@ -209,4 +210,5 @@ public class PremiumInteraction_002_Block : PremiumInteractionBaseBlock {
 	}
 
 	protected override void OnRemoved() { }
+}
 }

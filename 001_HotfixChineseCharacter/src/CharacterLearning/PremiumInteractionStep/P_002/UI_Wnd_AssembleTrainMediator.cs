@@ -1,4 +1,5 @@
-namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_002;
+namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_002
+{
 
 using System;
 using System.Collections.Generic;
@@ -257,4 +258,5 @@ public class UI_Wnd_AssembleTrainMediator : ViewMediator {
 		var info = Audio.Sound.GetInfo("_segment#characterlearningmanager/audio/sound/sfxcgxzty020.ogg");
 		if (info != null && info.IsPlaying) info.Stop(false, true);
 	}
+}
 }

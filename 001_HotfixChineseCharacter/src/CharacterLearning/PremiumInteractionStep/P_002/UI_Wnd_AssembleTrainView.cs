@@ -1,4 +1,5 @@
-namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_002;
+namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_002
+{
 
 using UnityEngine;
 
@@ -24,4 +25,5 @@ public class UI_Wnd_AssembleTrainView : WindowView {
 		Wheel = FindObject("Wheel", transform);
 		FinishEffect = FindObject("通用星星结算特效", transform);
 	}
+}
 }

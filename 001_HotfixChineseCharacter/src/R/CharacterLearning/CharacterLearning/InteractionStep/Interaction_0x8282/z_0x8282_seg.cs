@@ -1,4 +1,5 @@
-namespace Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x8282;
+namespace Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x8282
+{
 
 /// <summary>
 /// Asset paths for this step, all under "z_0x8282.seg/". Unlike the other steps, this one also has
@@ -126,4 +127,5 @@ public static class z_0x8282_seg
     {
         public const string bookpage_png = "z_0x8282.seg/texture/bookpage.png";
     }
+}
 }

@@ -1,4 +1,5 @@
-namespace Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x82b1;
+namespace Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x82b1
+{
 
 /// <summary>
 /// Asset paths for this step, all under "z_0x82b1.seg/".
@@ -133,4 +134,5 @@ public static class z_0x82b1_seg
             ];
         }
     }
+}
 }

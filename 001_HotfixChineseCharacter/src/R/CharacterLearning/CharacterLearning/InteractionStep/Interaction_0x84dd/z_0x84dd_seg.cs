@@ -1,4 +1,5 @@
-namespace Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x84dd;
+namespace Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x84dd
+{
 
 /// <summary>
 /// Asset paths for this step, all under "z_0x84dd.seg/".
@@ -117,4 +118,5 @@ public static class z_0x84dd_seg
     {
         public const string interaction_0x84dd_prefab = "z_0x84dd.seg/prefab/interaction_0x84dd.prefab";
     }
+}
 }

@@ -1,4 +1,5 @@
-namespace Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x864e;
+namespace Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x864e
+{
 
 /// <summary>
 /// Asset paths for this step, all under "z_0x864e.seg/".
@@ -92,4 +93,5 @@ public static class z_0x864e_seg
     {
         public const string interaction_0x864e_prefab = "z_0x864e.seg/prefab/interaction_0x864e.prefab";
     }
+}
 }

@@ -1,4 +1,5 @@
-namespace Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x8863;
+namespace Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x8863
+{
 
 /// <summary>
 /// Asset paths for this step, all under "z_0x8863.seg/".
@@ -102,4 +103,5 @@ public static class z_0x8863_seg
             ];
         }
     }
+}
 }

@@ -1,4 +1,5 @@
-namespace Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x897f;
+namespace Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x897f
+{
 
 /// <summary>
 /// Asset paths for this step, all under "z_0x897f.seg/". Every constant has a duplicate literal in
@@ -90,4 +91,5 @@ public static class z_0x897f_seg
             ];
         }
     }
+}
 }

@@ -1,4 +1,5 @@
-namespace Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x89c1;
+namespace Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x89c1
+{
 
 /// <summary>
 /// Asset paths for this step, all under "z_0x89c1.seg/".
@@ -96,4 +97,5 @@ public static class z_0x89c1_seg
             ];
         }
     }
+}
 }

@@ -1,4 +1,5 @@
-namespace Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x89d2;
+namespace Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x89d2
+{
 
 /// <summary>
 /// Asset paths for this step. Every path begins with the "z_0x89d2.seg/" folder, then the asset
@@ -93,4 +94,5 @@ public static class z_0x89d2_seg
     {
         public const string interaction_0x89d2_prefab = "z_0x89d2.seg/prefab/interaction_0x89d2.prefab";
     }
+}
 }
