@@ -2,7 +2,7 @@ using System;
 using System.Threading.Tasks;
 using Hotfix.ChineseCharacter;
 using UnityEngine;
-using XPI.Sys;
+using static XPI.Sys;
 
 namespace Hotfix.ChineseCharacter
 {

@@ -1,5 +1,5 @@
 using Cysharp.Threading.Tasks;
-using XPI.Sys;
+using static XPI.Sys;
 using static XPI.Res;
 using UnityEngine;
 

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using XPI.Sys;
+using static XPI.Sys;
 
 namespace Hotfix.ChineseCharacter
 {

@@ -2,7 +2,7 @@ using DG.Tweening;
 using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
-using XPI.Sys;
+using static XPI.Sys;
 
 namespace Hotfix.ChineseCharacter
 {

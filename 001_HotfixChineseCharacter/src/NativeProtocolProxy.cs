@@ -12,7 +12,7 @@ using Hotfix.ChineseCharacter;
 using UnityEngine;
 using XPI;
 using XPI.Impl;
-using XPI.Sys;
+using static XPI.Sys;
 using Object = UnityEngine.Object;
 using Babybus.Evo.Product;
 

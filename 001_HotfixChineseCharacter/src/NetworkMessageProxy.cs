@@ -8,7 +8,7 @@ using Babybus.Uno;
 using UnityEngine;
 using XPI;
 using static XPI.Request;
-using XPI.Sys;
+using static XPI.Sys;
 
 namespace Hotfix.ChineseCharacter
 {

@@ -15,7 +15,7 @@ using UnityEngine.Playables;
 using UnityEngine.Rendering;
 using XPI;
 using static XPI.Res;
-using XPI.Sys;
+using static XPI.Sys;
 using Object = UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter

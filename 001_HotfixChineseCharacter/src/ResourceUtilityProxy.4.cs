@@ -5,7 +5,7 @@ using Hotfix.ChineseCharacter.Data;
 using Hotfix.ChineseCharacter.Table;
 using UnityEngine;
 using static XPI.Res;
-using XPI.Sys;
+using static XPI.Sys;
 
 namespace Hotfix.ChineseCharacter
 {

@@ -6,7 +6,7 @@ using Babybus.Evo.Product;
 using Babybus.Uno;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using XPI.Sys;
+using static XPI.Sys;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

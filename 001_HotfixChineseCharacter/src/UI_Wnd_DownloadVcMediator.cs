@@ -3,7 +3,7 @@
 using System;
 using System.Collections.Generic;
 using Hotfix.ChineseCharacter.ParentCenter;
-using XPI.Sys;
+using static XPI.Sys;
 
 namespace Hotfix.ChineseCharacter
 {

@@ -6,7 +6,7 @@ using PureMVC.Patterns;
 using Cysharp.Threading.Tasks;
 using static XPI.Res;
 using XPI;
-using XPI.Sys;
+using static XPI.Sys;
 using App.Main;
 namespace Hotfix.ChineseCharacter
 {

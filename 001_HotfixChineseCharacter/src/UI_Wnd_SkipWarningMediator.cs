@@ -7,7 +7,7 @@ using Babybus.Evo.RemoteControl;
 using UnityEngine;
 using UnityEngine.UI;
 using XPI;
-using XPI.Sys;
+using static XPI.Sys;
 using Object = UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter

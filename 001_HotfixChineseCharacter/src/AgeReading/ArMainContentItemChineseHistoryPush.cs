@@ -2,7 +2,7 @@ using System;
 using Cysharp.Threading.Tasks;
 using XPI;
 using static XPI.Res;
-using XPI.Sys;
+using static XPI.Sys;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

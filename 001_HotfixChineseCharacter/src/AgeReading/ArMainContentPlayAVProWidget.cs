@@ -7,7 +7,7 @@ using static Hotfix.AppCore;
 using Cysharp.Threading.Tasks;
 using RenderHeads.Media.AVProVideo;
 using XPI;
-using XPI.Sys;
+using static XPI.Sys;
 
 namespace Hotfix.ChineseCharacter.AgeReading
 {

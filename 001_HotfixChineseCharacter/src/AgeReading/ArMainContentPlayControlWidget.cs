@@ -2,7 +2,7 @@ using ILRuntime.Redstone;
 using UnityEngine;
 using System;
 using RenderHeads.Media.AVProVideo;
-using XPI.Sys;
+using static XPI.Sys;
 
 namespace Hotfix.ChineseCharacter.AgeReading
 {

@@ -19,7 +19,7 @@ using XPI;
 using static XPI.Aud;
 using static XPI.Cheat;
 using static XPI.Res;
-using XPI.Sys;
+using static XPI.Sys;
 
 namespace Hotfix.ChineseCharacter.ArCard
 {

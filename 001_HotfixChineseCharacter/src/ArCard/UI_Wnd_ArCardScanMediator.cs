@@ -15,7 +15,7 @@ using UnityEngine.UI;
 using XPI;
 using static XPI.Aud;
 using static XPI.Res;
-using XPI.Sys;
+using static XPI.Sys;
 using static UnityEngine.Screen;
 using HotfixUIs = Hotfix.ChineseCharacter.Main.UIs;
 using Log = XPI.Log;

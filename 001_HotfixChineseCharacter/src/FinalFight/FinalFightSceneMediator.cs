@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using XPI;
 using static XPI.Scene;
-using XPI.Sys;
+using static XPI.Sys;
 using ILRuntime.Redstone;
 using static XPI.Cheat;
 

@@ -5,7 +5,7 @@ using Babybus.CodingTools;
 using App.Main;
 using ILRuntime.Redstone;
 using UnityEngine;
-using XPI.Sys;
+using static XPI.Sys;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -6,7 +6,7 @@ using ILRuntime.Redstone;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
 using Random = System.Random;
-using XPI.Sys;
+using static XPI.Sys;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -5,7 +5,7 @@ using Hotfix.ChineseCharacter.Table;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using XPI;
-using XPI.Sys;
+using static XPI.Sys;
 using static Hotfix.Table.Finder;
 
 namespace Hotfix.ChineseCharacter.Homeland

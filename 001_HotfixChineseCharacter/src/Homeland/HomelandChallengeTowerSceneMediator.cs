@@ -9,7 +9,7 @@ using ILRuntime.Redstone;
 using PureMVC.Interfaces;
 using UnityEngine;
 using XPI;
-using XPI.Sys;
+using static XPI.Sys;
 using Object = UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter.Homeland

@@ -2,7 +2,7 @@ using Babybus.Uno;
 using DG.Tweening;
 using System.Collections.Generic;
 using UnityEngine;
-using XPI.Sys;
+using static XPI.Sys;
 
 namespace Hotfix
 {

@@ -3,7 +3,7 @@ using DG.Tweening;
 using UnityEngine;
 using XPI;
 using static XPI.Res;
-using XPI.Sys;
+using static XPI.Sys;
 
 namespace Hotfix
 {

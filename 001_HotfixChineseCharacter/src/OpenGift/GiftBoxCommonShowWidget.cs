@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using ILRuntime.Redstone;
 using DG.Tweening;
 using XPI;
-using XPI.Sys;
+using static XPI.Sys;
 using App.Main;
 using static Hotfix.Audio;
 using Babybus.CodingTools;

@@ -12,7 +12,7 @@ using Random = UnityEngine.Random;
 using static XPI.Aud;
 using static XPI.Res;
 using Hotfix.ChineseCharacter;
-using XPI.Sys;
+using static XPI.Sys;
 using ILRuntime.Redstone;
 using UnityEngine;
 namespace Hotfix.ChineseCharacter.OpenGift

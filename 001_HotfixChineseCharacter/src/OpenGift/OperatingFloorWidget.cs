@@ -12,7 +12,7 @@ using UnityEngine;
 using UnityEngine.Rendering;
 using XPI;
 using static XPI.Res;
-using XPI.Sys;
+using static XPI.Sys;
 using Vector2 = UnityEngine.Vector2;
 using Vector3 = UnityEngine.Vector3;
 

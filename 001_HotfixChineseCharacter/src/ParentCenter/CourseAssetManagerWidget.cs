@@ -7,7 +7,7 @@ using Hotfix.ChineseCharacter.Main;
 using UnityEngine;
 using UnityEngine.UI;
 using XPI;
-using XPI.Sys;
+using static XPI.Sys;
 
 namespace Hotfix.ChineseCharacter.ParentCenter
 {

@@ -9,7 +9,7 @@ using PureMVC.Interfaces;
 using UnityEngine;
 using XPI;
 using static XPI.Res;
-using XPI.Sys;
+using static XPI.Sys;
 using Info = XPI.Sys.Info;
 
 namespace Hotfix.ChineseCharacter.RecoverSprite

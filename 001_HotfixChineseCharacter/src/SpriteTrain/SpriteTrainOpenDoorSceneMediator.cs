@@ -9,7 +9,7 @@ using UnityEngine;
 using UnityEngine.AI;
 using XPI;
 using static XPI.Scene;
-using XPI.Sys;
+using static XPI.Sys;
 using Hotfix.ChineseCharacter.Main;
 using UnityEngine.Events;
 using UnityEngine.Serialization;

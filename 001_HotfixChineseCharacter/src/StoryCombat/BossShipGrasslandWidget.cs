@@ -12,7 +12,7 @@ using XPI.Impl;
 using static XPI.Scene;
 using static Hotfix.AppCore;
 using App.Main;
-using XPI.Sys;
+using static XPI.Sys;
 
 namespace Hotfix.ChineseCharacter.StoryCombat
 {

@@ -2,7 +2,7 @@ using System;
 using Babybus.Evo.Gestures;
 using DG.Tweening;
 using UnityEngine;
-using XPI.Sys;
+using static XPI.Sys;
 
 namespace Hotfix.ChineseCharacter.StoryCombat
 {

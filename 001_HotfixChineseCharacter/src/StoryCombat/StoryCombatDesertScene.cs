@@ -3,7 +3,7 @@ using ILRuntime.Redstone;
 using UnityEngine;
 using static XPI.Aud;
 using static XPI.Scene;
-using XPI.Sys;
+using static XPI.Sys;
 
 namespace Hotfix.ChineseCharacter.StoryCombat
 {

@@ -4,7 +4,7 @@ using Hotfix;
 using XPI;
 using App.Main;
 using XPI.Impl;
-using XPI.Sys;
+using static XPI.Sys;
 
 namespace Hotfix.ChineseCharacter.StoryCombat
 {

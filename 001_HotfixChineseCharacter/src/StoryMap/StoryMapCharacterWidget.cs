@@ -8,7 +8,7 @@ using UnityEngine;
 using XPI;
 using static XPI.Aud;
 using static XPI.Res;
-using XPI.Sys;
+using static XPI.Sys;
 
 namespace Hotfix.ChineseCharacter.StoryMap
 {

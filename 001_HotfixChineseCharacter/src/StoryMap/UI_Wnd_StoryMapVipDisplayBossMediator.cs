@@ -10,7 +10,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Video;
-using XPI.Sys;
+using static XPI.Sys;
 using EventType = RenderHeads.Media.AVProVideo.MediaPlayerEvent.EventType;
 using MediaPlayer = RenderHeads.Media.AVProVideo.MediaPlayer;
 

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Hotfix.Table;
 using Cysharp.Threading.Tasks;
 using UnityEngine.Playables;
-using XPI.Sys;
+using static XPI.Sys;
 using static XPI.Res;
 using Hotfix.ChineseCharacter.Table;
 using Hotfix.ChineseCharacter.Download;

@@ -5,7 +5,7 @@ using Hotfix.ChineseCharacter.CharacterLearning;
 using Hotfix.ChineseCharacter.Table;
 using XPI;
 using static XPI.Res;
-using XPI.Sys;
+using static XPI.Sys;
 using UnityEngine;
 using Color = UnityEngine.Color;
 using Hotfix.Table;

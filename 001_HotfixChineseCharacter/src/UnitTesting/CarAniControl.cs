@@ -7,7 +7,7 @@ using Cysharp.Threading.Tasks;
 using System;
 using System.Threading;
 using static XPI.Aud;
-using XPI.Sys;
+using static XPI.Sys;
 using Object = UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter.UnitTesting

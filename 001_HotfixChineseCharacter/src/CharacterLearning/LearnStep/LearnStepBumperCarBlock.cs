@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Babybus.CodingTools;
 using PureMVC.Patterns.Mediator;
 using static XPI.Cheat;
-using XPI.Sys; 
+using static XPI.Sys; 
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
 {

@@ -1,6 +1,6 @@
 using Babybus.Evo.Gestures;
 using UnityEngine;
-using XPI.Sys;
+using static XPI.Sys;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
 {

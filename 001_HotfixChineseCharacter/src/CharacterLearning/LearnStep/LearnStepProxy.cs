@@ -12,7 +12,7 @@ using XPI;
 using static XPI.Aud;
 using static XPI.Log;
 using static XPI.Res;
-using XPI.Sys;
+using static XPI.Sys;
 using Color = UnityEngine.Color;
 using Debug = XPI.Log.Debug;
 using Info = XPI.Sys.Info;

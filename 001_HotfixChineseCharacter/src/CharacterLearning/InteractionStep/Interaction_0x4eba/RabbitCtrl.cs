@@ -5,7 +5,7 @@ using static XPI.Aud;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
-using XPI.Sys;
+using static XPI.Sys;
 using Object = UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4eba

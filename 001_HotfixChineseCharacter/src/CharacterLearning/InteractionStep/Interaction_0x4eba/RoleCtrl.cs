@@ -1,7 +1,7 @@
 using UnityEngine;
 using App.Main;
 using static Hotfix.Audio;
-using XPI.Sys;
+using static XPI.Sys;
 using DG.Tweening;
 using System;
 using Object = UnityEngine.Object;
