@@ -1,8 +1,12 @@
 // The host's part, as the absent engine player and platform do it: it drives the stand-in engine's
-// frame loop, starts the daemon assembly by name and plays the cross-loading screen.
+// frame loop, starts the daemon and the hot-fix assemblies by name, opens a scene by its key through
+// the platform's scene switch, clicks objects, and tears the hot-fix domain down.
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
 using System.Threading.Tasks;
+using Babybus.Uno;
 using UnityEngine;
 
 namespace Host
@@ -10,6 +14,9 @@ namespace Host
     public static class Program
     {
         public const float FrameTime = 1f / 30f;
+        public const string DefaultScene = "welcome/welcome.unity";
+        const string Usage = "usage: Host [scene-key] [--frames N] [--click FRAME:PATH]... [--tree] [--sub-app ID]\n" +
+            "            [--option KEY=JSON]... [--data DIR] [--resources DIR] [--no-hotfix] [--loading [--video]]";
 
         public static int Main(string[] args)
         {
@@ -17,6 +24,11 @@ namespace Host
             var loading = false;
             var video = false;
             var tree = false;
+            var hotfix = true;
+            string scene = null;
+            var subAppId = "chinesecharacter";
+            var options = new Dictionary<string, BBJsonObject>();
+            var clicks = new List<(int frame, string path)>();
             for (var i = 0; i < args.Length; i++)
             {
                 switch (args[i])
@@ -24,30 +36,66 @@ namespace Host
                     case "--frames":
                         frames = int.Parse(args[++i]);
                         break;
+                    case "--click":
+                        var click = args[++i].Split(':', 2);
+                        clicks.Add((int.Parse(click[0]), click[1]));
+                        break;
+                    case "--tree":
+                        tree = true;
+                        break;
+                    case "--sub-app":
+                        subAppId = args[++i];
+                        break;
+                    case "--option":
+                        var option = args[++i].Split('=', 2);
+                        options[option[0]] = BBJson.Deserialize(option[1]);
+                        break;
+                    case "--data":
+                        EngineLoop.DataFolder = Path.GetFullPath(args[++i]);
+                        break;
+                    case "--resources":
+                        EngineLoop.ResourceFolder = Path.GetFullPath(args[++i]);
+                        break;
+                    case "--no-hotfix":
+                        hotfix = false;
+                        break;
                     case "--loading":
                         loading = true;
                         break;
                     case "--video":
                         video = true;
                         break;
-                    case "--tree":
-                        tree = true;
-                        break;
                     default:
-                        Console.Error.WriteLine($"unknown option {args[i]}\n" +
-                            "usage: Host [--loading [--video]] [--frames N] [--tree]");
-                        return 2;
+                        if (args[i].StartsWith("--") || scene != null)
+                        {
+                            Console.Error.WriteLine($"unknown option {args[i]}\n{Usage}");
+                            return 2;
+                        }
+                        scene = args[i];
+                        break;
                 }
             }
 
+            Setup();
             StartDaemon();
             if (loading)
             {
                 PlayLoading(frames, video, tree);
             }
+            else if (hotfix)
+            {
+                StartHotfix(subAppId, options);
+                OpenScene(scene ?? DefaultScene);
+                RunFrames(frames, clicks);
+                if (tree)
+                {
+                    Console.Out.Write(EngineLoop.DumpTree());
+                }
+                StopHotfix();
+            }
             else
             {
-                EngineLoop.Run(frames, FrameTime);
+                RunFrames(frames, clicks);
             }
             if (EngineLoop.UncaughtExceptions.Count > 0)
             {
@@ -57,18 +105,113 @@ namespace Host
             return 0;
         }
 
+        /// <summary>The engine's main thread and the folders the stand-ins read: resources ship with the
+        /// hot-fix code (001_HotfixChineseCharacter/assets) unless a folder is given.</summary>
+        public static void Setup()
+        {
+            EngineLoop.InstallSynchronizationContext();
+            if (string.IsNullOrEmpty(EngineLoop.ResourceFolder))
+            {
+                for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
+                {
+                    var assets = Path.Combine(dir.FullName, "001_HotfixChineseCharacter", "assets");
+                    if (Directory.Exists(assets))
+                    {
+                        EngineLoop.ResourceFolder = assets;
+                        break;
+                    }
+                }
+            }
+        }
+
         /// <summary>Invokes the daemon assembly's private DaemonStartup.Run by name, as the platform does.</summary>
         public static void StartDaemon()
         {
-            var startup = Type.GetType("DaemonStartup, Daemon", true);
-            var run = startup.GetMethod("Run", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static);
+            Invoke(Type.GetType("DaemonStartup, Daemon", true), "Run");
+        }
+
+        sealed class DomainShell : Babybus.Evo.ScriptEngine.IDomainShell
+        {
+        }
+
+        static Type HotfixStartup => Type.GetType("HotfixStartup, Hotfix", true);
+
+        /// <summary>Hands the domain its shell and caster channel, as the platform does, then calls
+        /// HotfixStartup.Run(subAppID, launchOptions).</summary>
+        public static void StartHotfix(string subAppId, IDictionary<string, BBJsonObject> launchOptions)
+        {
+            var tunnel = Type.GetType("ILRuntime.Redstone.ILRSTunnel, Hotfix", true);
+            tunnel.GetProperty("Domain").SetValue(null, new DomainShell());
+            tunnel.GetProperty("Caster").SetValue(null, XPI.Cast.Get(subAppId, true));
+            Invoke(HotfixStartup, "Run", subAppId, launchOptions);
+        }
+
+        /// <summary>Opens a scene by its key as the platform's scene switch does, after asking
+        /// HotfixStartup.CheckRedirectEntry whether the program redirects it.</summary>
+        public static bool OpenScene(string key)
+        {
+            var redirect = Await((Task<object[]>)Invoke(HotfixStartup, "CheckRedirectEntry", key));
+            var from = XPI.Scene.LoadFrom.Bundle;
+            var tag = XPI.Scene.Tag.None;
+            if (redirect != null)
+            {
+                key = (string)redirect[0];
+                from = (XPI.Scene.LoadFrom)redirect[1];
+                tag = redirect.Length > 2 ? (XPI.Scene.Tag)redirect[2] : tag;
+            }
+            Debug.Log($"[Host] open scene {key}");
+            return Await(XPI.Scene.DirectSwitch(key, from, tag));
+        }
+
+        /// <summary>Runs frames, clicking the object at each given path at its frame.</summary>
+        public static void RunFrames(int frames, IList<(int frame, string path)> clicks = null)
+        {
+            for (var i = 0; i < frames; i++)
+            {
+                foreach (var (frame, path) in clicks ?? Array.Empty<(int, string)>())
+                {
+                    if (frame == i)
+                    {
+                        Click(path);
+                    }
+                }
+                EngineLoop.Step(FrameTime);
+            }
+        }
+
+        /// <summary>Clicks the active object at the path ("Root/Child/Button"), as a finger tap does.</summary>
+        public static bool Click(string path)
+        {
+            var target = GameObject.Find(path);
+            Debug.Log($"[Host] click {path}" + (target ? "" : ": no such active object"));
+            if (target)
+            {
+                EngineLoop.Click(target);
+            }
+            return target;
+        }
+
+        /// <summary>Broadcasts SubAppSystem.PrepareUnload on the domain's channel, then calls HotfixStartup.Cleanup().</summary>
+        public static void StopHotfix()
+        {
+            var caster = (XPI.Cast.ICaster)Type.GetType("ILRuntime.Redstone.ILRSTunnel, Hotfix", true).GetProperty("Caster").GetValue(null);
+            caster.Send("SubAppSystem.PrepareUnload");
+            EngineLoop.Step(FrameTime);
+            Invoke(HotfixStartup, "Cleanup");
+            EngineLoop.Step(FrameTime);
+        }
+
+        static object Invoke(Type type, string method, params object[] args)
+        {
+            var call = type.GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static);
             try
             {
-                run.Invoke(null, null);
+                return call.Invoke(null, args);
             }
             catch (TargetInvocationException e)
             {
                 EngineLoop.ReportException(e.InnerException);
+                return null;
             }
         }
 
@@ -99,6 +242,10 @@ namespace Host
         /// <summary>Runs frames until the task is done, then passes on its exception, if any.</summary>
         public static void Await(Task task, int maxFrames = 10000)
         {
+            if (task == null)
+            {
+                return;
+            }
             for (var i = 0; i < maxFrames && !task.IsCompleted; i++)
             {
                 EngineLoop.Step(FrameTime);
@@ -111,6 +258,12 @@ namespace Host
             {
                 EngineLoop.ReportException(e);
             }
+        }
+
+        public static T Await<T>(Task<T> task, int maxFrames = 10000)
+        {
+            Await((Task)task, maxFrames);
+            return task != null && task.IsCompletedSuccessfully ? task.Result : default;
         }
     }
 }

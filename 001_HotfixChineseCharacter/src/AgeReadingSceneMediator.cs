@@ -133,7 +133,7 @@ namespace Hotfix.ChineseCharacter
             // runs afterwards in either case, so the check must come first.
             if (history.minCheckpoint == -1)
             {
-                AppCore.Facade.GetProxy<DravedexEventProxy>("DravedexEventProxy").SendEnterModule(DravedexEventProxy.ModuleType.分龄阅读);
+                AppCore.Facade.GetProxy<SharjahEventProxy>("SharjahEventProxy").SendEnterModule(SharjahEventProxy.ModuleType.分龄阅读);
             }
 
             history.ResetData();

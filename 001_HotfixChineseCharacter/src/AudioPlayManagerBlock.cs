@@ -7,6 +7,7 @@ using DG.Tweening;
 using UnityEngine;
 using XPI;
 using static XPI.Aud;
+using PureMVC.Interfaces;
 
 namespace Hotfix.ChineseCharacter{
     public class AudioPlayManagerBlock : BlockMediator{

@@ -31,7 +31,7 @@ namespace Hotfix.ChineseCharacter
         public override List<string> ListenNotices()
         {
             List<string> list = new List<string>();
-            list.Add(NetworkStatusCmds.NETWORK_CONNECTED);
+            list.Add("networkstatuscmds_network_connected");
             list.Add(NativeLoginManagerCmds.AUTO_LOGIN_COMPLETE_CONVERT_OLD_DATA);
             list.Add(NativeLoginManagerCmds.START_GAME);
             return list;
@@ -44,7 +44,7 @@ namespace Hotfix.ChineseCharacter
                 // Reconnect handling only applies to an account that signed in but is not online
                 // yet. With a chosen baby only that baby is selected again; without one the cached
                 // auto login is started from the beginning.
-                case NetworkStatusCmds.NETWORK_CONNECTED:
+                case "networkstatuscmds_network_connected":
                     if (!_gameProxy.isOnline && _accountDataProxy.AccountId > 0)
                     {
                         //如果有宝宝手动联网

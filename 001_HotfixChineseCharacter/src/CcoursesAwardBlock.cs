@@ -38,31 +38,31 @@ namespace Hotfix.ChineseCharacter
         {
             return new List<string>()
         {
-            SenScen.ccoursesawardcmds_start_show_awardfragment.ToString(),
-            SenScen.ccoursesawardcmds_awardfragment_end.ToString(),
-            SenScen.ccoursesawardcmds_set_fragment_pos.ToString(),
-            SenScen.ccoursesawardcmds_show_award_card.ToString(),
-            SenScen.ccoursesawardcmds_award_card_end.ToString(),
-            SenScen.ccoursesawardcmds_display_certificate.ToString(),
-            SenScen.ccoursesawardcmds_play_award_panel_ani.ToString(),
+            CcoursesAwardCmds.START_SHOW_AWARDFRAGMENT,
+            CcoursesAwardCmds.AWARDFRAGMENT_END,
+            CcoursesAwardCmds.SET_FRAGMENT_POS,
+            CcoursesAwardCmds.SHOW_AWARD_CARD,
+            CcoursesAwardCmds.AWARD_CARD_END,
+            CcoursesAwardCmds.DISPLAY_CERTIFICATE,
+            CcoursesAwardCmds.PLAY_AWARD_PANEL_ANI,
         };
         }
 
         public override void HandleNotices(string name, object[] args)
         {
-            switch (name.ToEnumValue<SenScen>())
+            switch (name)
             {
-                case SenScen.ccoursesawardcmds_start_show_awardfragment:
+                case CcoursesAwardCmds.START_SHOW_AWARDFRAGMENT:
                     // isPlayingAward stays true from the start of an animation until its matching
                     // end notice clears it.
                     _proxy.isPlayingAward = true;
                     PlayFragmentAward();
                     break;
-                case SenScen.ccoursesawardcmds_awardfragment_end:
+                case CcoursesAwardCmds.AWARDFRAGMENT_END:
                     _proxy.isPlayingAward = false;
                     AwardFragmentEnd();
                     break;
-                case SenScen.ccoursesawardcmds_set_fragment_pos:
+                case CcoursesAwardCmds.SET_FRAGMENT_POS:
                     // args[0] must be a boxed Vector3 (the lesson item's position); any other type
                     // throws here.
                     Vector3 pos = (Vector3)args[0];
@@ -71,18 +71,18 @@ namespace Hotfix.ChineseCharacter
                     // the animation does not reach its end.
                     SaveFragmentData();
                     break;
-                case SenScen.ccoursesawardcmds_show_award_card:
+                case CcoursesAwardCmds.SHOW_AWARD_CARD:
                     _proxy.isPlayingAward = true;
                     ShowAwardCard();
                     break;
-                case SenScen.ccoursesawardcmds_award_card_end:
+                case CcoursesAwardCmds.AWARD_CARD_END:
                     _proxy.isPlayingAward = false;
                     AwardCardEnd();
                     break;
-                case SenScen.ccoursesawardcmds_display_certificate:
+                case CcoursesAwardCmds.DISPLAY_CERTIFICATE:
                     DisplayCertificate();
                     break;
-                case SenScen.ccoursesawardcmds_play_award_panel_ani:
+                case CcoursesAwardCmds.PLAY_AWARD_PANEL_ANI:
                     _view.AwardPanel_Widget.Self_Animator.enabled = true;
                     break;
                 default:
@@ -123,7 +123,7 @@ namespace Hotfix.ChineseCharacter
             // fragment. So a badge owed from a full set of seven is shown before any new fragment.
             if (_dataProxy.ObtainedRewards.Count >= 3)
             {
-                SendNotification(SenScen.ccoursesawardcmds_display_certificate.ToString());
+                SendNotification(CcoursesAwardCmds.DISPLAY_CERTIFICATE);
             }
             else if (_dataProxy.FragmentCount >= 7)
             {
@@ -131,12 +131,12 @@ namespace Hotfix.ChineseCharacter
             }
             else if (_dataProxy.AwardFragment)
             {
-                SendNotification(SenScen.ccoursesawardcmds_start_show_awardfragment.ToString());
+                SendNotification(CcoursesAwardCmds.START_SHOW_AWARDFRAGMENT);
             }
             else
             {
                 Providesafety();
-                SendNotification(SenScen.connectingcoursescmds_show_guide.ToString());
+                SendNotification(ConnectingCoursesCmds.SHOW_GUIDE);
             }
         }
 
@@ -175,7 +175,7 @@ namespace Hotfix.ChineseCharacter
             {
                 PlayCardreward();
             }
-            SendNotification(SenScen.connectingcoursescmds_show_guide.ToString());
+            SendNotification(ConnectingCoursesCmds.SHOW_GUIDE);
         }
 
         /// <summary>
@@ -183,7 +183,7 @@ namespace Hotfix.ChineseCharacter
         /// </summary>
         private void ShowAwardCard()
         {
-            AppCore.Facade.SendNotification(AppCmds.appcmd_hide_guide.ToString());
+            AppCore.Facade.SendNotification(AppCmd.HIDE_GUIDE);
             // In test mode the panel is only shown with 7 fragments, and nothing is saved or
             // unlocked.
             if (_proxy.isTest)
@@ -203,13 +203,13 @@ namespace Hotfix.ChineseCharacter
         private void AwardCardEnd()
         {
             _view.AwardPanel_Widget.Self_Animator.enabled = false;
-            SendNotification(SenScen.connectingcoursescmds_show_course_panel.ToString());
+            SendNotification(ConnectingCoursesCmds.SHOW_COURSE_PANEL);
             AppCore.UI.Close(Main.UIs.WndAwardCard);
             // The certificate check is repeated here because the badge just saved may be the
             // third.
             if (_dataProxy.ObtainedRewards.Count >= 3)
             {
-                SendNotification(SenScen.ccoursesawardcmds_display_certificate.ToString());
+                SendNotification(CcoursesAwardCmds.DISPLAY_CERTIFICATE);
             }
             _view.AwardPanel_Widget.InitData().Forget();
         }
@@ -225,7 +225,7 @@ namespace Hotfix.ChineseCharacter
             {
                 _proxy.isPlayingAward = true;
                 _dataProxy.SetCertificateShow();
-                SendNotification(SenScen.awardencouragementcmds_show_award_encouragement.ToString(), 1);
+                SendNotification(AwardEncouragementCmds.SHOW_AWARD_ENCAOURAGEMENT, 1);
             }
         }
 
@@ -272,7 +272,7 @@ namespace Hotfix.ChineseCharacter
         {
             // CurrentlessonID is 1-based, while courseItems is 0-based. Lesson 1 maps to
             // courseItems[0].
-            SendNotification(SenScen.ccoursesawardcmds_set_fragment_pos.ToString(), _proxy.courseItems[_dataProxy.CurrentlessonID - 1].transform.position);
+            SendNotification(CcoursesAwardCmds.SET_FRAGMENT_POS, _proxy.courseItems[_dataProxy.CurrentlessonID - 1].transform.position);
         }
 
         /// <summary>
@@ -280,7 +280,7 @@ namespace Hotfix.ChineseCharacter
         /// </summary>
         private void PlayCardreward()
         {
-            SendNotification(SenScen.ccoursesawardcmds_show_award_card.ToString());
+            SendNotification(CcoursesAwardCmds.SHOW_AWARD_CARD);
         }
         #endregion
 

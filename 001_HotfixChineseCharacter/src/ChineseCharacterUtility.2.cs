@@ -21,44 +21,8 @@ using Debug = UnityEngine.Debug;
 
 namespace Hotfix.ChineseCharacter
 {
-    public static class ChineseCharacterUtility
+    public static partial class ChineseCharacterUtility
     {
-        /// <summary>
-        /// 点击UI
-        /// </summary>
-        /// <returns></returns>
-        public static bool IsPointerOverUIObject()
-        {
-            // Only the first touch is checked. Input.GetTouch throws when there is no touch, such
-            // as with mouse input, so the method then returns false.
-            PointerEventData eventDataCurrentPosition = new PointerEventData(EventSystem.current);
-            try
-            {
-                eventDataCurrentPosition.position = Input.GetTouch(0).position;
-            }
-            catch (Exception e)
-            {
-                //鼠标点击时，使用
-                return false;
-            }
-            List<RaycastResult> results = new List<RaycastResult>();
-
-            if (EventSystem.current)
-            {
-                EventSystem.current.RaycastAll(eventDataCurrentPosition, results);
-            }
-
-            for (int i = 0; i < results.Count; i++)
-            {
-                // Only hits on the UI layer count; raycast hits on other layers are ignored.
-                if (results[i].gameObject.layer == (int)ChineseCharacterLayer.UI)
-                {
-                    return true;
-                }
-            }
-
-            return false;
-        }
 
         /// <summary>
         /// 获取动画片段长度
@@ -80,53 +44,15 @@ namespace Hotfix.ChineseCharacter
             }
             return time;
         }
-        /// <summary>
-        /// 开启自定义协程
-        /// </summary>
-        /// <param name="cor"></param>
-        /// <returns></returns>
-        [Obsolete("use StartCor(ISObject refObj, IEnumerator cor) instead")]
-        public static CoroutineID StartCor(IEnumerator cor)
-        {
-            // Ties the coroutine to the current scene object, so it is stopped together with that
-            // scene.
-            return ILRSTunnel.CurrentScene.Coroutine.Add((SObject)ILRSTunnel.CurrentScene, cor);
-        }
 
-        public static CoroutineID StartCor(ISObject refObj, IEnumerator cor)
-        {
-            return ILRSTunnel.CurrentScene.Coroutine.Add(refObj, cor);
-        }
-
-
-        /// <summary>
-        /// 关闭自定义协程
-        /// </summary>
-        /// <param name="id"></param>
-        public static void RemoveCor(CoroutineID id)
-        {
-            ILRSTunnel.CurrentScene.Coroutine.Remove(id);
-        }
 
         /// <summary>
         /// 删除自定义的所有协程
         /// </summary>
         /// <param name="refObj"></param>
-        public static void RemoveAllCor(ISObject refObj)
+        public static void RemoveAllCor(this ISObject refObj)
         {
             ILRSTunnel.CurrentScene.Coroutine.RemoveAll(refObj);
-        }
-
-        /// <summary>
-        /// 委托
-        /// </summary>
-        /// <param name="refObj"></param>
-        /// <param name="action"></param>
-        /// <param name="timeOut"></param>
-        /// <returns></returns>
-        public static ITimeHandler Invoke(ISObject refObj, Action action, float timeOut)
-        {
-            return ILRSTunnel.CurrentScene.Time.AddTimeout(refObj, action, timeOut);
         }
 
         /// <summary>
@@ -139,15 +65,6 @@ namespace Hotfix.ChineseCharacter
         public static ITimeHandler Invoke(ISObject refObj, float timeOut, Action action)
         {
             return ILRSTunnel.CurrentScene.Time.AddTimeout(refObj, action, timeOut);
-        }
-
-        /// <summary>
-        /// 取消指定委托  这里使用的id是Invoke()的返回值
-        /// </summary>
-        /// <param name="id"></param>
-        public static void CancelInvoke(ITimeHandler id)
-        {
-            ILRSTunnel.CurrentScene.Time.Remove(id);
         }
 
         public static void CancelAllInvoke(ISObject refObj)
@@ -164,7 +81,7 @@ namespace Hotfix.ChineseCharacter
         /// <param name="interval">间隔</param>
         /// <param name="actionTime">action执行时间</param>
         /// <returns></returns>
-        public static List<ITimeHandler> InvokeRepeating(ISObject refObj, Action action, float startTime = 0,
+        public static List<ITimeHandler> InvokeRepeating(this ISObject refObj, Action action, float startTime = 0,
             float interval = 5, float actionTime = 0)
         {
             List<ITimeHandler> _actionITHandler = new List<ITimeHandler>();
@@ -182,7 +99,7 @@ namespace Hotfix.ChineseCharacter
         /// 取消重复执行委托
         /// </summary>
         /// <param name="handlers"></param>
-        public static void CancelInvokeRepeating(List<ITimeHandler> handlers)
+        public static void CancelInvokeRepeating(this List<ITimeHandler> handlers)
         {
             if (handlers == null || handlers.Count == 0)
             {
@@ -205,7 +122,7 @@ namespace Hotfix.ChineseCharacter
         /// <param name="refObj"></param>
         /// <param name="action"></param>
         /// <returns></returns>
-        public static ITimeHandler AddUpdate(ISObject refObj, Action<float> action)
+        public static ITimeHandler AddUpdate(this ISObject refObj, Action<float> action)
         {
             return ILRSTunnel.CurrentScene.Time.AddFrameLoop(refObj, action, true);
         }
@@ -221,18 +138,6 @@ namespace Hotfix.ChineseCharacter
 
 
         #region Transform相关
-
-        /// <summary>
-        /// 修改某个物体及底下子级层级
-        /// </summary>
-        /// <param name="tf"></param>
-        /// <param name="layerIntValue"></param>
-        public static void ChangeLayer(this Transform tf, int layerIntValue)
-        {
-            var childs = tf.GetComponentsInChildren<Transform>();
-            foreach (var ch in childs)
-                ch.gameObject.layer = layerIntValue;
-        }
 
         /// <summary>
         /// 修改某个物体及底下子级层级,也包括隐藏的子级
@@ -252,35 +157,6 @@ namespace Hotfix.ChineseCharacter
 
         #region 数据重排
 
-        /// <summary>
-        /// 随机重排数组中数据的顺序
-        /// </summary>
-        /// <param name="list">数组</param>
-        /// <returns>同一个数组，但是顺序重新打乱</returns>
-        public static T[] OutOfOrder<T>(params T[] list)
-        {            
-            if (list == null ) return list;
-            for (var i = 0; i < list.Length; i++)
-            {
-                int random = UnityEngine.Random.Range(0, i + 1);
-                T temp = list[i];
-                list[i] = list[random];
-                list[random] = temp;
-            }
-            return list;
-        }
-        public static void OutOfOrder<T>(List<T> list)
-        {
-            if (list == null) return;
-            for (var i = 0; i < list.Count; i++)
-            {
-                int random = UnityEngine.Random.Range(0, i + 1);
-                T temp = list[i];
-                list[i] = list[random];
-                list[random] = temp;
-            }
-        }
-
         #endregion
 
         /// <summary>
@@ -289,7 +165,7 @@ namespace Hotfix.ChineseCharacter
         /// <param name="list"></param>
         /// <param name="exList"></param>
         /// <returns></returns>
-        public static List<T> Except<T>(T[] list, List<T> exList)
+        public static List<T> Except<T>(this T[] list, List<T> exList)
         {
             List<T> _backList = new List<T>();
             for (int i = 0; i < list.Length; i++)
@@ -418,11 +294,10 @@ namespace Hotfix.ChineseCharacter
         {
             string basePath = Application.dataPath.ToString();
             // In the editor, dataPath ends in "Assets". Removing it gives the project root that
-            // static asset paths are relative to. Replace removes every "Assets" in the path, not
-            // only the last one.
+            // static asset paths are relative to.
             if (basePath.EndsWith("Assets"))
             {
-                basePath = basePath.Replace("Assets", "");
+                basePath = basePath.Substring(0, basePath.Length - "Assets".Length);
             }
 
             string path = Babybus.Uno.PathUtil.Build(basePath, AppCore.Res.GetStaticAssetPath(resKey));

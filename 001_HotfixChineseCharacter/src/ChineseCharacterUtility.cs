@@ -14,7 +14,7 @@ using App.Main;
 
 namespace Hotfix.ChineseCharacter
 {
-    public static class ChineseCharacterUtility
+    public static partial class ChineseCharacterUtility
     {
         private static int _diffTime = 0;
         #region ILRuntime重定向
@@ -35,7 +35,7 @@ namespace Hotfix.ChineseCharacter
         /// </summary>
         /// <param name="cor"></param>
         /// <returns></returns>
-        public static ILRSCoroutine.CoroutineID StartCor(ISObject refObj, IEnumerator cor)
+        public static ILRSCoroutine.CoroutineID StartCor(this ISObject refObj, IEnumerator cor)
         {
             var scene = ILRSTunnel.CurrentScene;
             return scene.Coroutine.Add(refObj, cor);
@@ -45,7 +45,7 @@ namespace Hotfix.ChineseCharacter
         /// 销毁协程
         /// </summary>
         /// <param name="id"></param>
-        public static void RemoveCor(ILRSCoroutine.CoroutineID id)
+        public static void RemoveCor(this ILRSCoroutine.CoroutineID id)
         {
             var scene = ILRSTunnel.CurrentScene;
             scene.Coroutine.Remove(id);
@@ -68,7 +68,7 @@ namespace Hotfix.ChineseCharacter
         /// </summary>
         /// <param name="timeOut"></param>
         /// <returns></returns>
-        public static ITimeHandler Invoke(ISObject refObj, Action action, float timeOut)
+        public static ITimeHandler Invoke(this ISObject refObj, Action action, float timeOut)
         {
             var scene = ILRSTunnel.CurrentScene;
             return scene.Time.AddTimeout(refObj, action, timeOut);
@@ -78,7 +78,7 @@ namespace Hotfix.ChineseCharacter
         /// 取消延时执行事件
         /// </summary>
         /// <param name="id"></param>
-        public static void CancelInvoke(ITimeHandler id)
+        public static void CancelInvoke(this ITimeHandler id)
         {
             var scene = ILRSTunnel.CurrentScene;
             scene.Time.Remove(id);
@@ -331,7 +331,7 @@ namespace Hotfix.ChineseCharacter
         /// </summary>
         /// <typeparam name="T"></typeparam>
         /// <param name="list"></param>
-        public static void OutOfOrder<T>(List<T> list)
+        public static void OutOfOrder<T>(this List<T> list)
         {
             if (list == null)
             {
@@ -352,7 +352,7 @@ namespace Hotfix.ChineseCharacter
         /// </summary>
         /// <typeparam name="T"></typeparam>
         /// <param name="list"></param>
-        public static T[] OutOfOrder<T>(params T[] list)
+        public static T[] OutOfOrder<T>(this T[] list)
         {
             if (list == null)
             {
@@ -443,6 +443,16 @@ namespace Hotfix.ChineseCharacter
         {
             AppCore.Facade.GetProxy<NativeProtocolProxy>("NativeProtocolProxy").OpenSettings();
         }
+
+        /// <summary>
+        /// 获取分包外资源路径：a segment's asset key is the same inside and outside the segment,
+        /// so the key is returned as it is.
+        /// </summary>
+        public static string GetOut_SegResPath(string resKey)
+        {
+            return resKey;
+        }
+
         /// <summary>
         /// 校验是否是网络资源
         /// </summary>

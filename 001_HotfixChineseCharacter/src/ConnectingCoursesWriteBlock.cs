@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using XPI;
 using static XPI.Res;
+using PureMVC.Interfaces;
 
 namespace Hotfix.ChineseCharacter
 {
@@ -42,28 +43,28 @@ namespace Hotfix.ChineseCharacter
         public override List<string> ListenNotices()
         {
             var notices = new List<string>();
-            notices.Add(nameof(AppCmds.appcmd_skip));
-            notices.Add(nameof(AppCmds.appcmd_back));
-            notices.Add(nameof(AppCmds.appcmd_click_pause_button));
-            notices.Add(nameof(AppCmds.appcmd_click_continue_button));
-            notices.Add(nameof(AppCmds.appcmd_offline_tip_showed));
-            notices.Add(nameof(AppCmds.appcmd_offline_tip_hide));
-            notices.Add(nameof(AppCmds.appcmd_show_verification));
-            notices.Add(nameof(AppCmds.appcmd_hide_verification));
+            notices.Add(AppCmd.SKIP);
+            notices.Add(AppCmd.BACK);
+            notices.Add(AppCmd.CLICK_PAUSE_BUTTON);
+            notices.Add(AppCmd.CLICK_CONTINUE_BUTTON);
+            notices.Add(AppCmd.OFFLINE_TIP_SHOWED);
+            notices.Add(AppCmd.OFFLINE_TIP_HIDE);
+            notices.Add(AppCmd.SHOW_VERIFICATION);
+            notices.Add(AppCmd.HIDE_VERIFICATION);
 
-            notices.Add(nameof(ConnectingCourseseWriteCmds.connectingcourseswritecmds_update_learning_state));
-            notices.Add(nameof(ConnectingCourseseWriteCmds.connectingcourseswritecmds_show_step_progress_bar));
-            notices.Add(nameof(ConnectingCourseseWriteCmds.connectingcourseswritecmds_hide_step_progress_bar));
-            notices.Add(nameof(ConnectingCourseseWriteCmds.connectingcourseswritecmds_reset_step_progress_bar));
-            notices.Add(nameof(ConnectingCourseseWriteCmds.connectingcourseswritecmds_set_unlock_step));
-            notices.Add(nameof(ConnectingCourseseWriteCmds.connectingcourseswritecmds_learn_step_over));
-            notices.Add(nameof(ConnectingCourseseWriteCmds.connectingcourseswritecmds_start_learning));
-            notices.Add(nameof(ConnectingCourseseWriteCmds.connectingcourseswritecmds_finish_course_learn));
-            notices.Add(nameof(ConnectingCourseseWriteCmds.connectingcourseswritecmds_skip_learning_step));
-            notices.Add(nameof(ConnectingCourseseWriteCmds.connectingcourseswritecmds_write_step_over));
-            notices.Add(nameof(WriteStepCmds.writestepcmds_ready_interaction_page_tex));
-            notices.Add(nameof(LearningSettingCmds.learningsettingcmds_write_style_update));
-            notices.Add(nameof(ConnectingCourseseWriteCmds.connectingcourseswritecmds_show_skip));
+            notices.Add("connectingcourseswritecmds_update_learning_state");
+            notices.Add("connectingcourseswritecmds_show_step_progress_bar");
+            notices.Add("connectingcourseswritecmds_hide_step_progress_bar");
+            notices.Add("connectingcourseswritecmds_reset_step_progress_bar");
+            notices.Add("connectingcourseswritecmds_set_unlock_step");
+            notices.Add("connectingcourseswritecmds_learn_step_over");
+            notices.Add("connectingcourseswritecmds_start_learning");
+            notices.Add("connectingcourseswritecmds_finish_course_learn");
+            notices.Add("connectingcourseswritecmds_skip_learning_step");
+            notices.Add("connectingcourseswritecmds_write_step_over");
+            notices.Add("writestepcmds_ready_interaction_page_tex");
+            notices.Add("learningsettingcmds_write_style_update");
+            notices.Add("connectingcourseswritecmds_show_skip");
 
             return notices;
         }
@@ -72,30 +73,30 @@ namespace Hotfix.ChineseCharacter
         {
             switch (name)
             {
-                case nameof(AppCmds.appcmd_skip):
+                case AppCmd.SKIP:
                     CheckSkip();
                     break;
-                case nameof(AppCmds.appcmd_back):
+                case AppCmd.BACK:
                     Back();
                     break;
-                case nameof(AppCmds.appcmd_click_pause_button):
-                case nameof(AppCmds.appcmd_offline_tip_showed):
-                    SendNotification(nameof(AppCmds.scenecameracmds_set_up_ui_camera_under_ui));
+                case AppCmd.CLICK_PAUSE_BUTTON:
+                case AppCmd.OFFLINE_TIP_SHOWED:
+                    SendNotification(SceneCameraCmds.SET_UP_UI_CAMEAR_UNDER_UI);
                     break;
-                case nameof(AppCmds.appcmd_click_continue_button):
-                case nameof(AppCmds.appcmd_offline_tip_hide):
-                    SendNotification(nameof(AppCmds.scenecameracmds_set_up_ui_camera_up_ui));
+                case AppCmd.CLICK_CONTINUE_BUTTON:
+                case AppCmd.OFFLINE_TIP_HIDE:
+                    SendNotification(SceneCameraCmds.SET_UP_UI_CAMEAR_UP_UI);
                     break;
-                case nameof(AppCmds.appcmd_show_verification):
+                case AppCmd.SHOW_VERIFICATION:
                     PauseGame();
                     break;
-                case nameof(AppCmds.appcmd_hide_verification):
+                case AppCmd.HIDE_VERIFICATION:
                     UnpauseGame();
                     break;
-                case nameof(ConnectingCourseseWriteCmds.connectingcourseswritecmds_update_learning_state):
+                case "connectingcourseswritecmds_update_learning_state":
                     UpdateLearningState((LearningState)args[0]);
                     break;
-                case nameof(WriteStepCmds.writestepcmds_ready_interaction_page_tex):
+                case "writestepcmds_ready_interaction_page_tex":
                     var writeStepProxy = AppCore.Facade.GetProxy<WriteStepProxy>(WriteStepProxy.NAME);
                     // The page that was "next" becomes current before the new page texture is
                     // fetched, so the book always shows the most recently readied page and the
@@ -107,51 +108,51 @@ namespace Hotfix.ChineseCharacter
                     // _book is still null.
                     SetBook();
                     break;
-                case nameof(ConnectingCourseseWriteCmds.connectingcourseswritecmds_skip_learning_step):
+                case "connectingcourseswritecmds_skip_learning_step":
                     // Skip is routed by the current phase: learn and write steps each own their
                     // own skip notice; any other state does nothing.
                     switch (_proxy.GetCurLearningState())
                     {
                         case LearningState.学:
-                            SendNotification(nameof(ConnectingCourseseWriteCmds.connectingcourseswritecmds_skip_learn_step));
+                            SendNotification("connectingcourseswritecmds_skip_learn_step");
                             break;
                         case LearningState.写:
-                            SendNotification(nameof(WriteStepCmds.writestepcmds_skip_write_step));
+                            SendNotification("writestepcmds_skip_write_step");
                             break;
                     }
                     break;
-                case nameof(ConnectingCourseseWriteCmds.connectingcourseswritecmds_start_learning):
+                case "connectingcourseswritecmds_start_learning":
                     // Clearing the finish flag re-enables skip handling in CheckSkip for a
                     // restarted course.
                     _proxy.isFinishCourse = false;
-                    SendNotification(nameof(ConnectingCourseseWriteCmds.connectingcourseswritecmds_update_learning_state), LearningState.学);
+                    SendNotification("connectingcourseswritecmds_update_learning_state", LearningState.学);
                     break;
-                case nameof(ConnectingCourseseWriteCmds.connectingcourseswritecmds_learn_step_over):
-                    SendNotification(nameof(ConnectingCourseseWriteCmds.connectingcourseswritecmds_update_learning_state), LearningState.写);
+                case "connectingcourseswritecmds_learn_step_over":
+                    SendNotification("connectingcourseswritecmds_update_learning_state", LearningState.写);
                     break;
-                case nameof(ConnectingCourseseWriteCmds.connectingcourseswritecmds_write_step_over):
+                case "connectingcourseswritecmds_write_step_over":
                     Log.Info("------写步骤结束---", Color.green);
-                    SendNotification(nameof(ConnectingCourseseWriteCmds.connectingcourseswritecmds_finish_course_learn));
+                    SendNotification("connectingcourseswritecmds_finish_course_learn");
                     break;
-                case nameof(ConnectingCourseseWriteCmds.connectingcourseswritecmds_finish_course_learn):
+                case "connectingcourseswritecmds_finish_course_learn":
 
                     // Finishing order: hide the progress bar, persist completion, close the skip
                     // frame and setting button, then load and show the results panel.
-                    SendNotification(nameof(ConnectingCourseseWriteCmds.connectingcourseswritecmds_hide_step_progress_bar));
+                    SendNotification("connectingcourseswritecmds_hide_step_progress_bar");
                     SaveData();
                     AppCore.UI.Close(_characterSkipFrm);
-                    SendNotification(nameof(LearningSettingCmds.learningsettingcmds_hide_setting_button));
+                    SendNotification("learningsettingcmds_hide_setting_button");
                     ShowSettlement().Forget();
                     break;
-                case nameof(LearningSettingCmds.learningsettingcmds_write_style_update):
+                case "learningsettingcmds_write_style_update":
                     // A write-style change only matters while writing; during the learn phase it
                     // is ignored.
                     if (_proxy.GetCurLearningState() == LearningState.写)
                     {
-                        SendNotification(nameof(WritingCharacterCmds.writingcharactercmds_change_writting_type));
+                        SendNotification("writingcharactercmds_change_writting_type");
                     }
                     break;
-                case nameof(ConnectingCourseseWriteCmds.connectingcourseswritecmds_show_skip):
+                case "connectingcourseswritecmds_show_skip":
                     ShowSkip();
                     break;
             }
@@ -177,11 +178,11 @@ namespace Hotfix.ChineseCharacter
                 case LearningState.学:
                     // curLearnState mirrors the phase as a number: 0 for learn, 1 for write.
                     _proxy.curLearnState = 0;
-                    SendNotification(nameof(ConnectingCourseseWriteCmds.connectingcourseswritecmds_start_learn_step));
+                    SendNotification("connectingcourseswritecmds_start_learn_step");
                     break;
                 case LearningState.写:
                     _proxy.curLearnState = 1;
-                    SendNotification(nameof(ConnectingCourseseWriteCmds.connectingcourseswritecmds_start_write_step));
+                    SendNotification("connectingcourseswritecmds_start_write_step");
                     break;
             }
         }
@@ -223,7 +224,7 @@ namespace Hotfix.ChineseCharacter
             RegisterBlock<CourseWriteBlock>(ViewComponent as BaseView);
 
             AppCore.UI.Show(Hotfix.ChineseCharacter.Main.UIs.FrmWriteStepBar);
-            SendNotification(nameof(ConnectingCourseseWriteCmds.connectingcourseswritecmds_show_step_progress_bar));
+            SendNotification("connectingcourseswritecmds_show_step_progress_bar");
             AppCore.UI.ShowAsync(Hotfix.ChineseCharacter.CharacterLearning.UIs.WndFinishEffect).Forget();
         }
 
@@ -261,11 +262,11 @@ namespace Hotfix.ChineseCharacter
             // The second ShowAsync argument is true only for a repeat play.
             if (proxy.RepeatPlay())
             {
-                await AppCore.UI.ShowAsync(Main.UIs.FrmConnectingCoursesBack, true, true, DravedexEventProxy.SchoolChineseModule.写字专项);
+                await AppCore.UI.ShowAsync(Main.UIs.FrmConnectingCoursesBack, true, true, SharjahEventProxy.SchoolChineseModule.写字专项);
             }
             else
             {
-                await AppCore.UI.ShowAsync(Main.UIs.FrmConnectingCoursesBack, true, false, DravedexEventProxy.SchoolChineseModule.写字专项);
+                await AppCore.UI.ShowAsync(Main.UIs.FrmConnectingCoursesBack, true, false, SharjahEventProxy.SchoolChineseModule.写字专项);
             }
         }
 
@@ -297,10 +298,10 @@ namespace Hotfix.ChineseCharacter
                 // The pause panel is refreshed only if the block survived the await.
                 if (false == Destroyed)
                 {
-                    SendNotification(nameof(AppCmds.appcmd_update_pause_panel));
+                    SendNotification(AppCmd.UPDATE_PAUSE_PANEL);
                 }
 
-                SendNotification(nameof(AppCmds.appcmd_show_skip_button));
+                SendNotification(AppCmd.SHOW_SKIP_BUTTON);
             }
         }
 
@@ -317,7 +318,7 @@ namespace Hotfix.ChineseCharacter
             // file, at start-learning.
             if (!_proxy.isFinishCourse)
             {
-                SendNotification(nameof(ConnectingCourseseWriteCmds.connectingcourseswritecmds_skip_learning_step));
+                SendNotification("connectingcourseswritecmds_skip_learning_step");
             }
         }
 
@@ -337,7 +338,7 @@ namespace Hotfix.ChineseCharacter
         {
             AppCore.UI.Close(_characterSkipFrm);
             AppCore.UI.Close(Main.UIs.FrmBack);
-            SendNotification(nameof(AppCmds.audioplaymanagercmds_stop_bgm));
+            SendNotification(AudioPlayManagerCmds.STOP_BGM);
         }
 
         private void PauseGame()
@@ -350,11 +351,11 @@ namespace Hotfix.ChineseCharacter
                 // shown; UnpauseGame restores it to exactly 1, not to any earlier scale.
                 Time.timeScale = 0f;
 
-                SendNotification(nameof(AppCmds.audioplaymanagercmds_pause_audio));
+                SendNotification(AudioPlayManagerCmds.PAUSE_AUDIO);
                 // Sending the pause-button notice to ourselves also moves the UI camera under the
                 // UI through the pause case in HandleNotices, so verification reuses the same
                 // camera path as a manual pause.
-                SendNotification(nameof(AppCmds.appcmd_click_pause_button));
+                SendNotification(AppCmd.CLICK_PAUSE_BUTTON);
                 if (null != AppCore.UI.UICamera)
                 {
                     // The original depth is saved only when a camera exists; if none existed at
@@ -378,8 +379,8 @@ namespace Hotfix.ChineseCharacter
                 {
                     AppCore.UI.UICamera.depth = _oriUICameraDepth;
                 }
-                SendNotification(nameof(AppCmds.appcmd_click_continue_button));
-                SendNotification(nameof(AppCmds.audioplaymanagercmds_unpause_audio));
+                SendNotification(AppCmd.CLICK_CONTINUE_BUTTON);
+                SendNotification(AudioPlayManagerCmds.UNPAUSE_AUDIO);
                 _isPausingGame = false;
             }
         }

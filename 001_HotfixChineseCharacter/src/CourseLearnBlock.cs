@@ -24,15 +24,15 @@ namespace Hotfix.ChineseCharacter
 
 		public override List<string> ListenNotices() {
 			return new List<string>() {
-				Command_Differentiation.connectingcourseswritecmds_learn_step_over,
-				Command_Differentiation.connectingcourseswritecmds_skip_learn_step,
+				ConnectingCoursesWriteCmds.LEARN_STEP_OVER,
+				ConnectingCoursesWriteCmds.SKIP_LEARN_STEP,
 			};
 		}
 
 		public override void HandleNotices(string name, object[] args)
         {
 	        switch (name) {
-		        case Command_Differentiation.connectingcourseswritecmds_learn_step_over:
+		        case ConnectingCoursesWriteCmds.LEARN_STEP_OVER:
 		        {
 	                var gameProxy = AppCore.Facade.GetProxy<GameProxy>(GameProxy.NAME);
 	                var storageProxy = AppCore.Facade.GetProxy<StorageCCoursesDataProxy>(StorageCCoursesDataProxy.NAME);
@@ -48,7 +48,7 @@ namespace Hotfix.ChineseCharacter
 	                AppCore.UI.Close(EUI.FrmWriteLearn);
 	                break;
                 }
-		        case Command_Differentiation.connectingcourseswritecmds_skip_learn_step:
+		        case ConnectingCoursesWriteCmds.SKIP_LEARN_STEP:
 			        // Skipping re-sends the learn_step_over notice that this block also listens
 			        // for, so skip takes the same save-and-close path, with args[0] set to 1.
 			        OverSkip(1);
@@ -57,7 +57,7 @@ namespace Hotfix.ChineseCharacter
         }
 		
 		void OverSkip(int type = 0) {
-			SendNotification(Command_Differentiation.connectingcourseswritecmds_learn_step_over, type);
+			SendNotification(ConnectingCoursesWriteCmds.LEARN_STEP_OVER, type);
 		}
 
         protected override void OnRegistered() {
@@ -70,7 +70,7 @@ namespace Hotfix.ChineseCharacter
 	        
 	        // Sent only after the screen has finished opening, so listeners find it ready.
 	        AppCore.Caster.Send("ConnectingCoursesWriteScene.Ready", null);
-	        SendNotification(Command_Differentiation.connectingcourseswritecmds_start_learning);
+	        SendNotification(ConnectingCoursesWriteCmds.START_LEARNING);
         }
 
 		protected override void OnRemoved() {

@@ -94,7 +94,7 @@ namespace Hotfix.ChineseCharacter
                     ResetInitWriteStep();
                     SendNotification(LearningSettingCmds.NAME + LearningSettingCmds.SET_CURRENT_STEP_STATE,
                         CharacterLearning.LearningState.写);
-                    SendNotification(LearningSettingCmds.NAME + LearningSettingCmds.SHOW_SETTING_BUTTON);
+                    SendNotification(LearningSettingCmds.SHOW_SETTING_BUTTON);
                     break;
                 case WriteStepCmds.NAME + WriteStepCmds.SKIP_WRITE_STEP:
                     Skip();

@@ -54,13 +54,13 @@ namespace Hotfix.ChineseCharacter
         public override List<string> ListenNotices()
         {
             List<string> list = new List<string>();
-            list.Add(NativeLoginManagerCmd.GET_BABY_GAME_DATA);
-            list.Add(NativeLoginManagerCmd.AUTO_LOGIN_GET_BABY_GAME_DATA);
-            list.Add(NativeLoginManagerCmd.AUTO_LOGIN_UPDATE_BABY_GAME_DATA);
-            list.Add(NativeLoginManagerCmd.COMPLETE_CONVERT_OLD_DATA);
-            list.Add(NativeLoginManagerCmd.START_CHECK_TIME);
-            list.Add(NativeLoginManagerCmd.REST_CHECK_TIME);
-            list.Add(NativeLoginManagerCmd.START_TRANSITION_DATA);
+            list.Add(NativeLoginManagerCmds.GET_BABY_GAME_DATA);
+            list.Add(NativeLoginManagerCmds.AUTO_LOGIN_GET_BABY_GAME_DATA);
+            list.Add(NativeLoginManagerCmds.AUTO_LOGIN_UPDATE_BABY_GAME_DATA);
+            list.Add(NativeLoginManagerCmds.COMPLETE_CONVERT_OLD_DATA);
+            list.Add(NativeLoginManagerCmds.START_CHECK_TIME);
+            list.Add(NativeLoginManagerCmds.RESET_CHECK_TIME);
+            list.Add(NativeLoginManagerCmds.START_TRANSITION_DATA);
             list.Add(AppCmd.ON_SHOW_PARENT);
             list.Add(AppCmd.ON_CLOSE_PARENT);
             list.Add(AppCmd.FORCE_LOGOUT);
@@ -71,20 +71,20 @@ namespace Hotfix.ChineseCharacter
 
         public override void HandleNotices(string name, object[] args)
         {
-            if (name == NativeLoginManagerCmd.COMPLETE_CONVERT_OLD_DATA)
+            if (name == NativeLoginManagerCmds.COMPLETE_CONVERT_OLD_DATA)
             {
                 //转换数据完成发送get_data
                 CheckLoadData();
             }
-            else if (name == NativeLoginManagerCmd.GET_BABY_GAME_DATA)
+            else if (name == NativeLoginManagerCmds.GET_BABY_GAME_DATA)
             {
                 GetBabyGameData();
             }
-            else if (name == NativeLoginManagerCmd.AUTO_LOGIN_UPDATE_BABY_GAME_DATA)
+            else if (name == NativeLoginManagerCmds.AUTO_LOGIN_UPDATE_BABY_GAME_DATA)
             {//硬版本自动登录的逻辑与动态切换要求的不一致，增加枚举处理自动IF
                 AutoLoginUpdateBabyGameData();
             }
-            else if (name == NativeLoginManagerCmd.AUTO_LOGIN_GET_BABY_GAME_DATA)
+            else if (name == NativeLoginManagerCmds.AUTO_LOGIN_GET_BABY_GAME_DATA)
             {
                 //自动登录转换数据完成发送get_data
                 AutoLoginLoadGameData();
@@ -97,15 +97,15 @@ namespace Hotfix.ChineseCharacter
             }else if(name == AppCmd.LOGIN_LOGOUT){
                 // The automatic-login retry count starts again from zero after each logout.
                 _reGetCount = 0;
-            }else if(name==NativeLoginManagerCmd.START_CHECK_TIME){
+            }else if(name==NativeLoginManagerCmds.START_CHECK_TIME){
                 //开始倒计时
                 _timeHandler = SGlobal.UndeadScene.Time.AddFrameLoop(SGlobal.UndeadScene, CheckHasGetData, true);
             }
-            else if(name == NativeLoginManagerCmd.REST_CHECK_TIME){
+            else if(name == NativeLoginManagerCmds.RESET_CHECK_TIME){
                 //重置倒计时
                 ResetCheckTime();
             }
-            else if(name == NativeLoginManagerCmd.START_TRANSITION_DATA){
+            else if(name == NativeLoginManagerCmds.START_TRANSITION_DATA){
                 //开始自动转换数据
                 AutoLoginTransitionData();
             }
@@ -234,7 +234,7 @@ namespace Hotfix.ChineseCharacter
                 // Conversion of the old version's data is requested first.
                 // COMPLETE_CONVERT_OLD_DATA comes back afterwards and leads to CheckLoadData,
                 // which starts the server fetch.
-                SendNotification(AppCmd.CORVERT_OLD_VERSION_DATA, curBaby.BabyID.ToString(), NativeLoginManagerCmd.COMPLETE_CONVERT_OLD_DATA);
+                SendNotification(AppCmd.CORVERT_OLD_VERSION_DATA, curBaby.BabyID.ToString(), NativeLoginManagerCmds.COMPLETE_CONVERT_OLD_DATA);
             }
         }
 
@@ -481,7 +481,7 @@ namespace Hotfix.ChineseCharacter
             if(hasData){
                 // A new user's local progress is pushed with the forced send. A returning user
                 // only gets the conditional check.
-                SendNotification(isNewUser ? "nativeloginmanagercmds_force_send_data" : NativeLoginManagerCmd.CHECK_SEND_GAME_DATA);
+                SendNotification(isNewUser ? "nativeloginmanagercmds_force_send_data" : NativeLoginManagerCmds.CHECK_SEND_GAME_DATA);
             }
             SendNotification(AppCmd.CLOSE_WAITING_UI);
             SendNotification(AppCmd.LOGIN_SUCCESS);
@@ -562,7 +562,7 @@ namespace Hotfix.ChineseCharacter
                     if (_isNeedTransitionData){
                         GetDataFinish(false);
                     }
-                    SendNotification(NativeLoginManagerCmd.CHECK_SEND_COURSE_DATA);
+                    SendNotification(NativeLoginManagerCmds.CHECK_SEND_COURSE_DATA);
                 }
             }
             else
@@ -578,7 +578,7 @@ namespace Hotfix.ChineseCharacter
                 if(_isNeedTransitionData){
                     GetDataFinish(false);
                 }
-                SendNotification(NativeLoginManagerCmd.CHECK_SEND_COURSE_DATA);
+                SendNotification(NativeLoginManagerCmds.CHECK_SEND_COURSE_DATA);
             }
         }
 
@@ -642,7 +642,7 @@ namespace Hotfix.ChineseCharacter
                 {
                     GetDataFinish(false);
                 }
-                SendNotification(NativeLoginManagerCmd.CHECK_SEND_LESSON_DATA);
+                SendNotification(NativeLoginManagerCmds.CHECK_SEND_LESSON_DATA);
             }
         }
         
@@ -842,7 +842,7 @@ namespace Hotfix.ChineseCharacter
             AutoLoginCheckUpdateCourseData(_babyInfoProxy.Info.CourseDataUpdatedDate);
             TransitionData(true,true);
             
-            SendNotification(NativeLoginManagerCmd.AUTO_LOGIN_SUCCESS);
+            SendNotification(NativeLoginManagerCmds.AUTO_LOGIN_SUCCESS);
             SendNotification(SilenceDownloadCmd.RESTART_DAILY_DOWNLOAD);
             if (_oldLessonId != _commonDataProxy.CurrentLessonId && _isOpenParentCenter == false)
             {
@@ -907,7 +907,7 @@ namespace Hotfix.ChineseCharacter
                     //标记完成
                     _isFinishCourseData = true;
                     TransitionData(true,true);
-                    SendNotification(NativeLoginManagerCmd.CHECK_SEND_COURSE_DATA);
+                    SendNotification(NativeLoginManagerCmds.CHECK_SEND_COURSE_DATA);
                 }
             }
             else
@@ -920,7 +920,7 @@ namespace Hotfix.ChineseCharacter
                 //标记完成
                 _isFinishCourseData = true;
                 TransitionData(true,true);
-                SendNotification(NativeLoginManagerCmd.CHECK_SEND_COURSE_DATA);
+                SendNotification(NativeLoginManagerCmds.CHECK_SEND_COURSE_DATA);
             }
         }
 
@@ -974,7 +974,7 @@ namespace Hotfix.ChineseCharacter
                 //标记完成
                 _isFinishLessonData = true;
                 TransitionData(true,true);
-                SendNotification(NativeLoginManagerCmd.CHECK_SEND_LESSON_DATA);
+                SendNotification(NativeLoginManagerCmds.CHECK_SEND_LESSON_DATA);
             }
         }
 

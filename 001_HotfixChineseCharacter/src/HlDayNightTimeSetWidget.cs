@@ -7,6 +7,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using DG.Tweening;
+using XPI;
 
 namespace Hotfix.ChineseCharacter
 {
@@ -147,7 +148,7 @@ namespace Hotfix.ChineseCharacter
 				return;
 			}
 
-			if (_networkStatusProxy.CurrentStatus == NetworkStatus.Not)
+			if (_networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.Disconnected)
 			{
 				Log.Info("没有网络了", Color.cyan);
 				return;
@@ -177,7 +178,7 @@ namespace Hotfix.ChineseCharacter
 			Log.Info($"===白天黑夜设置显示：TimeScale={Time.timeScale}=====网络状态：{_networkStatusProxy.CurrentStatus}", Color.red);
 			gameObject.SetActive(true);
 
-			if (_networkStatusProxy.CurrentStatus == NetworkStatus.Not)
+			if (_networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.Disconnected)
 			{
 				NetTip.SetActive(true);
 

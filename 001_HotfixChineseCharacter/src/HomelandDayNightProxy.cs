@@ -513,7 +513,7 @@ namespace Hotfix.ChineseCharacter
                 return;
             }
 
-            if (proxyNetStatus.CurrentStatus == NetworkStatusProxy.NetworkStatus.NotReachable)
+            if (proxyNetStatus.CurrentStatus == NetworkStatusProxy.NetworkStatus.Disconnected)
             {
                 XPI.Log.Info("没有网络了",UnityEngine.Color.cyan);
                 return;

@@ -275,7 +275,7 @@ namespace Hotfix.ChineseCharacter
                 return;
             }
 
-            if (_networkStatusProxy.CurrentStatus == NetworkStatus.OnLine)
+            if (_networkStatusProxy.CurrentStatus != NetworkStatusProxy.NetworkStatus.Disconnected)
             {
                 AppCore.Facade.SendNotification("appcmd_open_waiting_ui");
                 SelectedBaby(_checkSelectItem.Info);
@@ -309,7 +309,7 @@ namespace Hotfix.ChineseCharacter
             // limit is no longer checked. Non-members get the VIP window instead.
             if (_gameProxy.IsVip()) //添加宝宝不需要判断个数限制了
             {
-                if (_networkStatusProxy.CurrentStatus == NetworkStatus.OnLine)
+                if (_networkStatusProxy.CurrentStatus != NetworkStatusProxy.NetworkStatus.Disconnected)
                 {
                     EditorNewBabyInfo();
                 }

@@ -121,7 +121,7 @@ namespace Hotfix.ChineseCharacter
         {
             if (_isSkip) return;
             _isPlayEnd = true;
-            AppCore.Facade.SendNotification(NoticeName.StartVideoCmds_Load_Next_Scene, (int)state);
+            AppCore.Facade.SendNotification(StartVideoCmds.LOAD_NEXT_SCENE, (int)state);
         }
 
         void OnPrepareVideo(VideoPlayer source)
@@ -134,7 +134,7 @@ namespace Hotfix.ChineseCharacter
             if (_isSkip || _isPlayEnd) return;
             _isSkip = true;
             _videoPlayer.Stop();
-            AppCore.Facade.SendNotification(NoticeName.StartVideoCmds_Load_Next_Scene, (int)SharjahEventProxy.FinishInfo.手动跳过);
+            AppCore.Facade.SendNotification(StartVideoCmds.LOAD_NEXT_SCENE, (int)SharjahEventProxy.FinishInfo.手动跳过);
         }
 
         void OnApplicationPause(object o)

@@ -55,13 +55,13 @@ namespace Hotfix.ChineseCharacter
         {
             return new List<string>()
             {
-                AppCmds.ApplicationPause
+                AppCmd.APPLICATION_PAUSE
             };
         }
 
         public override void HandleNotices(string name, object[] args)
         {
-            if (name == AppCmds.ApplicationPause)
+            if (name == AppCmd.APPLICATION_PAUSE)
             {
                 OnApplicationPause((bool)args[0]);
             }

@@ -73,7 +73,7 @@ namespace Hotfix.ChineseCharacter
         {
             if(!CheckNetworkConnected())
             {
-                SendNotification(AppCmds.ShowSimpleTip, SimpleTipType.无网络提示);
+                SendNotification(AppCmd.SHOW_SIMPLE_TIP, SimpleTipType.无网络提示);
                 return false;
             }
 
@@ -83,7 +83,7 @@ namespace Hotfix.ChineseCharacter
                 // messages; the analytics event is still sent every time.
                 if(Time.realtimeSinceStartup - _lastTipTime > 3)
                 {
-                    SendNotification(AppCmds.SkipShowToast, "课程资源数据获取失败，请稍后重试");
+                    SendNotification(AppCmd.SHOW_TOAST, "课程资源数据获取失败，请稍后重试");
                     _lastTipTime = Time.realtimeSinceStartup;
                 }
 
@@ -96,7 +96,7 @@ namespace Hotfix.ChineseCharacter
             // compared.
             if(XPI.Sys.Info.FreeDiskSpace <= 0)
             {
-                SendNotification(AppCmds.ShowSimpleTip, SimpleTipType.设备空间不足);
+                SendNotification(AppCmd.SHOW_SIMPLE_TIP, SimpleTipType.设备空间不足);
                 return false;
             }
 

@@ -12,7 +12,7 @@ namespace Hotfix.ChineseCharacter
     {
         public override async void OnExecute(string name, object[] args)
         {
-            SendNotification(ViewCmdConstant.OpenWaitingUI);
+            SendNotification(AppCmd.OPEN_WAITING_UI);
             
             try
             {
@@ -27,7 +27,7 @@ namespace Hotfix.ChineseCharacter
             // Waits two frames before closing the overlay, so this runs on both success and logged
             // failure.
             await UniTask.DelayFrame(2);
-            SendNotification(ViewCmdConstant.CloseWaitingUI);
+            SendNotification(AppCmd.CLOSE_WAITING_UI);
         }
     }
 }

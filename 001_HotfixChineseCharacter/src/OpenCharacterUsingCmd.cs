@@ -28,9 +28,9 @@ namespace Hotfix.ChineseCharacter
         {
             // The toast is sent before the map opens, so the child sees why the lesson was
             // skipped.
-            SendNotification(ViewCmdConstant.OpenSkipToast, "资源异常，请重新下载后进入");
+            SendNotification(AppCmd.SHOW_TOAST, "资源异常，请重新下载后进入");
             Log.Error("--=词句应用加载失败, 直接跳转地图---");
-            SendNotification(ViewCmdConstant.OpenMap);
+            SendNotification(AppCmd.OPEN_MAP);
         }
     }
 }

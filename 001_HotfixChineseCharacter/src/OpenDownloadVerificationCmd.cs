@@ -13,10 +13,10 @@ namespace Hotfix.ChineseCharacter
         /// </summary>
         public override async void OnExecute(string name, object[] args)
         {
-            SendNotification(ViewCmdConstant.OpenWaitingUI);
+            SendNotification(AppCmd.OPEN_WAITING_UI);
             await AppCore.UI.ShowAsync(UIs.WndDownloadVc, args);
             await UniTask.DelayFrame(2);
-            SendNotification(ViewCmdConstant.CloseWaitingUI);
+            SendNotification(AppCmd.CLOSE_WAITING_UI);
         }
     }
 }

@@ -44,7 +44,7 @@ namespace Hotfix.ChineseCharacter
         {
             // Unlike character using, no toast is shown here before the map opens.
             Log.Error("--=新字巩固加载失败, 直接跳转地图---");
-            SendNotification(ViewCmdConstant.OpenMap);
+            SendNotification(AppCmd.OPEN_MAP);
         }
     }
 }

@@ -42,12 +42,12 @@ namespace Hotfix.ChineseCharacter
                 {
                     var param = new object[]
                     {
-                        ViewCmdConstant.OpenLink,
+                        AppCmd.OPEN_LINK,
                         source,
                         link,
                         true
                     };
-                    AppCore.Facade.SendNotification(ViewCmdConstant.OpenVerification, param);
+                    AppCore.Facade.SendNotification(AppCmd.OPEN_VERIFICATION, param);
                 }
                 else
                 {
@@ -63,7 +63,7 @@ namespace Hotfix.ChineseCharacter
         private void OpenWebView(string link, LoginSource source)
         {
             // Tells the caller the link opened as a web view before handing it to the native side.
-            SendNotification(ViewCmdConstant.RetOpenLink, source, true, null);
+            SendNotification(AppCmd.OPEN_LINK_COMPLETE, source, true, null);
             AppCore.Facade.GetProxy<NativeProtocolProxy>().OpenProtocol(link);
         }
 
@@ -81,7 +81,7 @@ namespace Hotfix.ChineseCharacter
             // Only a null scene value reports OpenLinkFail.
             if (scene == null)
             {
-                SendNotification(ViewCmdConstant.OpenLinkFail, source, link);
+                SendNotification(AppCmd.OPEN_LINK_FAIL, source, link);
                 return;
             }
 
@@ -90,7 +90,7 @@ namespace Hotfix.ChineseCharacter
             switch (scene)
             {
                 case "parentcenter":
-                    SendNotification(ViewCmdConstant.RetOpenLink, source, false);
+                    SendNotification(AppCmd.OPEN_LINK_COMPLETE, source, false);
                     // The parent-centre infix is loaded before the parent centre opens.
                     AppCore.Facade.GetProxy<NativeProtocolProxy>().LoadParentCenterInfix();
                     SendNotification(GlobalCmdConstant.OpenParentCenter, 1, true);
@@ -102,7 +102,7 @@ namespace Hotfix.ChineseCharacter
                     // RetOpenLink is sent.
                     if (seg == null || seg.Length == 0)
                     {
-                        SendNotification(ViewCmdConstant.RetOpenLink, source, false);
+                        SendNotification(AppCmd.OPEN_LINK_COMPLETE, source, false);
                         AppCore.Facade.GetProxy<WordTableCommonProxy>().EnterWordTableScene();
                         break;
                     }
@@ -110,7 +110,7 @@ namespace Hotfix.ChineseCharacter
                 }
                 case "skipwordtable":
                 {
-                    SendNotification(ViewCmdConstant.RetOpenLink, source, false);
+                    SendNotification(AppCmd.OPEN_LINK_COMPLETE, source, false);
                     // Logged-in account with a baby opens parent centre tab 2; with no baby the
                     // baby info is fetched again; with no login it opens login.
                     if (gameProxy.IsLoginAccount())
@@ -121,13 +121,13 @@ namespace Hotfix.ChineseCharacter
                             gameProxy.ReGetBabyInfo();
                     }
                     else
-                        AppCore.Facade.SendNotification(ViewCmdConstant.OpenLogin, source.ToString());
+                        AppCore.Facade.SendNotification(AppCmd.OPEN_LOGIN, source.ToString());
                     break;
                 }
                 case "mapscene":
                 {
-                    SendNotification(ViewCmdConstant.RetOpenLink, source, false);
-                    SendNotification(ViewCmdConstant.OpenMap);
+                    SendNotification(AppCmd.OPEN_LINK_COMPLETE, source, false);
+                    SendNotification(AppCmd.OPEN_MAP);
                     break;
                 }
                 case "training":
@@ -135,7 +135,7 @@ namespace Hotfix.ChineseCharacter
                     var seg = AppCore.Facade.GetProxy<SegmentProxy>().GetStoryMapUIEntryTrainingSegment();
                     if (seg == null || seg.Length == 0)
                     {
-                        SendNotification(ViewCmdConstant.RetOpenLink, source, false);
+                        SendNotification(AppCmd.OPEN_LINK_COMPLETE, source, false);
                         AppCore.Facade.GetProxy<TrainingProxy>().EnterRoomScene(null, null);
                         break;
                     }
@@ -148,7 +148,7 @@ namespace Hotfix.ChineseCharacter
                     // download starts.
                     if (seg == null || seg.Length == 0)
                     {
-                        SendNotification(ViewCmdConstant.RetOpenLink, source, false);
+                        SendNotification(AppCmd.OPEN_LINK_COMPLETE, source, false);
                         AppCore.Facade.GetProxy<GameProxy>().LoadConnectingCourseScene();
                         break;
                     }

@@ -15,7 +15,7 @@ namespace Hotfix.ChineseCharacter
 
         public override void OnExecute(string name, object[] args)
         {
-            AppCore.Facade.SendNotification(ViewCmdConstant.OpenWaitingUI, "", true);
+            AppCore.Facade.SendNotification(AppCmd.OPEN_WAITING_UI, "", true);
             ReleaseShowLogin(args);
         }
 
@@ -34,8 +34,8 @@ namespace Hotfix.ChineseCharacter
             if (_networkStatusProxy != null && _networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.NoNetwork)
             {
                 // Without network a tip is shown and the overlay is closed.
-                SendNotification(ViewCmdConstant.OpenSimpleTip, SimpleTipType.无网络提示);
-                SendNotification(ViewCmdConstant.CloseWaitingUI);
+                SendNotification(AppCmd.SHOW_SIMPLE_TIP, SimpleTipType.无网络提示);
+                SendNotification(AppCmd.CLOSE_WAITING_UI);
                 return;
             }
             

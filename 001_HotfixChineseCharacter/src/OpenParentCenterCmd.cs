@@ -13,7 +13,7 @@ namespace Hotfix.ChineseCharacter
     {
         public override async void OnExecute(string name, object[] args)
         {
-            SendNotification(ViewCmdConstant.OpenWaitingUI);
+            SendNotification(AppCmd.OPEN_WAITING_UI);
             await AppCore.UI.ShowAsync(UIs.WndParentCenter, args);
         }
     }

@@ -37,13 +37,13 @@ namespace Hotfix.ChineseCharacter
                 return;
             }
             
-            SendNotification(ViewCmdConstant.OpenWaitingUI);
-            SendNotification(ViewCmdConstant.ShowVerification);
+            SendNotification(AppCmd.OPEN_WAITING_UI);
+            SendNotification(AppCmd.SHOW_VERIFICATION);
             // The window gets the full args, so it can run the command itself once the check is
             // passed.
             await AppCore.UI.ShowAsync(UIs.WndVerification, args);
             await UniTask.DelayFrame(1);
-            SendNotification(ViewCmdConstant.CloseWaitingUI);
+            SendNotification(AppCmd.CLOSE_WAITING_UI);
         }
     }
 }

@@ -13,7 +13,7 @@ namespace Hotfix.ChineseCharacter
     {
         public override async void OnExecute(string name, object[] args)
         {
-            SendNotification(ViewCmdConstant.OpenWaitingUI);
+            SendNotification(AppCmd.OPEN_WAITING_UI);
             try
             {
                 await AppCore.Facade.GetProxy<AssetUtilityProxy>().LoadSegmentCatalog("comaddition");
@@ -23,7 +23,7 @@ namespace Hotfix.ChineseCharacter
             {
                 Log.Exception(e);
             }
-            SendNotification(ViewCmdConstant.CloseWaitingUI);
+            SendNotification(AppCmd.CLOSE_WAITING_UI);
         }
     }
 }

@@ -147,7 +147,7 @@ namespace Hotfix.ChineseCharacter
             _isDownloading = true;
             
             bool isNoNetwork =
-                _networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.None;
+                _networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.Disconnected;
 
             if (isNoNetwork)
             {
@@ -233,7 +233,7 @@ namespace Hotfix.ChineseCharacter
             _isDownloading = true;
             
             bool isNoNetwork =
-                _networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.None;
+                _networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.Disconnected;
 
             if (isNoNetwork)
             {

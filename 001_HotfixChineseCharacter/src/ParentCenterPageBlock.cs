@@ -637,7 +637,7 @@ namespace Hotfix.ChineseCharacter
         private void CheckRefreshBabyStatusInfo()
         {
             // With no network at all, neither the user info nor the baby info is refreshed.
-            if (_networkStatusProxy.CurrentStatus == NetworkStatus.None)
+            if (_networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.Disconnected)
             {
                 return;
             }
@@ -684,7 +684,7 @@ namespace Hotfix.ChineseCharacter
                 return;
             }
 
-            if (_networkStatusProxy.CurrentStatus == NetworkStatus.None)
+            if (_networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.Disconnected)
             {
                 return;
             }

@@ -296,7 +296,7 @@ namespace Hotfix.ChineseCharacter
 
         private void SaveConfigSuccess(BBJsonObject jsonObject)
         {
-            SendNotification(AppCommands.appcmd_skip_show_toast, "更新宝宝信息成功");
+            SendNotification(AppCmd.SHOW_TOAST, "更新宝宝信息成功");
             // On failure this callback does not run, so pending values stay and are retried on the
             // next send.
             Clear();

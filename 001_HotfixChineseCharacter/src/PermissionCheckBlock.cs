@@ -57,9 +57,9 @@ namespace Hotfix.ChineseCharacter
         {
             return new List<string>()
             {
-                AppCmds.RequestPermission,
-                AppCmds.RequestPermissionUncheck,
-                AppCmds.ApplicationPause,
+                AppCmd.REQUEST_PERMISSION,
+                AppCmd.REQUEST_PERMISSION_UNCHECK,
+                AppCmd.APPLICATION_PAUSE,
                 PermissionCheckCmds.OpenPermissionsSet,
                 AudioPlayManagerCmds.CancelPermissionSet,
                 AudioPlayManagerCmds.SkipPermission
@@ -70,7 +70,7 @@ namespace Hotfix.ChineseCharacter
         {
             switch (name)
             {
-                case AppCmds.ApplicationPause:
+                case AppCmd.APPLICATION_PAUSE:
                     OnApplicationPause((bool)args[0]);
                     break;
                 case AudioPlayManagerCmds.CancelPermissionSet:
@@ -93,13 +93,13 @@ namespace Hotfix.ChineseCharacter
                     break;
                 // The uncheck variant skips the granted check and never shows the product prompt
                 // on denial.
-                case AppCmds.RequestPermissionUncheck:
+                case AppCmd.REQUEST_PERMISSION_UNCHECK:
                     _permission = args[0].ToString();
                     _isPop = false;
                     _isAutoOpenPermissionPage = false;
                     RequestPermission(_permission, false);
                     break;
-                case AppCmds.RequestPermission:
+                case AppCmd.REQUEST_PERMISSION:
                     // Optional args: [1] whether to show the product prompt on denial (default
                     // true), [2] whether to open settings automatically, [3] a native callback
                     // name.
@@ -246,7 +246,7 @@ namespace Hotfix.ChineseCharacter
                                 keyProxy.SaveHasFirstRecordForbidden();
                                 // Returns early so the settings page is not opened on the first
                                 // Android denial.
-                                SendNotification(AppCmds.RequestPermissionResult, false);
+                                SendNotification(AppCmd.REQUEST_PERMISSION_RESULT, false);
                                 return;
                             }
                         }
@@ -254,14 +254,14 @@ namespace Hotfix.ChineseCharacter
                         if (_isAutoOpenPermissionPage)
                             SendNotification(PermissionCheckCmds.OpenPermissionsSet);
                         else //Android 可直接再次请求权限
-                            SendNotification(AppCmds.RequestPermissionResult, false);
+                            SendNotification(AppCmd.REQUEST_PERMISSION_RESULT, false);
                     }
                     else if (_permission == _permissionProxy.cameraPermission)
                     {
                         if (!keyProxy.GetHasFirstCameraForbidden())
                         {
                             keyProxy.SaveHasFirstCameraForbidden();
-                            SendNotification(AppCmds.RequestPermissionResult, false);
+                            SendNotification(AppCmd.REQUEST_PERMISSION_RESULT, false);
                             return;
                         }
                         // With auto-open off, a later camera denial sends no result notice at all.
@@ -271,12 +271,12 @@ namespace Hotfix.ChineseCharacter
                     else
                     {
                         //弹窗
-                        AppCore.Facade.SendNotification(AppCmds.ShowMessageTip, "permissioncheckcmds_open_permission_set", GetTipMessage(), "audioplaymanagercmds_cancel_permission_set");
+                        AppCore.Facade.SendNotification(AppCmd.SHOW_MESSAGE_TIP, "permissioncheckcmds_open_permission_set", GetTipMessage(), "audioplaymanagercmds_cancel_permission_set");
                     }
                     return;
                 }
             }
-            SendNotification(AppCmds.RequestPermissionResult, isAgree);
+            SendNotification(AppCmd.REQUEST_PERMISSION_RESULT, isAgree);
         }
 
         private string GetTipMessage()

@@ -41,7 +41,7 @@ namespace Hotfix.ChineseCharacter
             }
         }
 
-        public void SetSoundWaves(GameObject[] soundWaves)
+        public void SetSoundWaves(params GameObject[] soundWaves)
         {
             _soundWaves = soundWaves;
             if (_soundWaves == null)

@@ -1,3 +1,4 @@
+using XPI;
 #pragma warning disable 1591, 8669
 
 namespace Hotfix.ChineseCharacter

@@ -251,9 +251,14 @@ namespace Hotfix.ChineseCharacter
             return await res;
         }
 
-        public async UniTask<AudioClip> GetServerAudio(string path, string md5, bool streaming)
+        public async UniTask<AudioClip> GetServerAudio(string path, string md5 = null, bool streaming = false)
         {
             // Plays only files already downloaded into the md5 folder; it never starts a download.
+            // Without an md5 the folder is named from the file name, as LoadServerAudioClip does.
+            if (string.IsNullOrEmpty(md5))
+            {
+                md5 = "au" + Path.GetFileNameWithoutExtension(path);
+            }
             var audioPath = GetAudioCachePath(path, md5);
             if(File.Exists(audioPath))
             {

@@ -418,7 +418,7 @@ namespace Hotfix.ChineseCharacter
             // Returns null rather than an empty array when no addition packages apply, so callers
             // must null-check. Puzzle lessons never get them, and neither do lessons without
             // feedback props.
-            if (_configProxy.GetLearnType(lessonId) == LearnStep.LearnType.拼图 || !AppCore.Facade.GetProxy<GameProxy>("GameProxy").IsLessonWithFeedbackProp(lessonId))
+            if (_configProxy.GetLearnType(lessonId) == CharacterLearning.LearnStep.LearnType.拼图 || !AppCore.Facade.GetProxy<GameProxy>("GameProxy").IsLessonWithFeedbackProp(lessonId))
             {
                 return null;
             }
@@ -743,7 +743,7 @@ namespace Hotfix.ChineseCharacter
 
             switch (_configProxy.GetLearnType(lessonId))
             {
-                case LearnStep.LearnType.碰碰车:
+                case CharacterLearning.LearnStep.LearnType.碰碰车:
                     segmentNameList.Add("learnstepbumpercar");
                     segmentNameList.Add("learnstepdisplaypanel");
 
@@ -788,20 +788,20 @@ namespace Hotfix.ChineseCharacter
 
                     break;
 
-                case LearnStep.LearnType.拼图:
+                case CharacterLearning.LearnStep.LearnType.拼图:
                     segmentNameList.Add("learnsteppuzzle");
                     segmentNameList.Add("interferenceaddition");
                     segmentNameList.AddRange(GetWordAdditionAssets(lessonId));
                     break;
 
-                case LearnStep.LearnType.收集卡片:
+                case CharacterLearning.LearnStep.LearnType.收集卡片:
                     segmentNameList.Add("learnstepcollectcards");
                     segmentNameList.Add("interferenceaddition");
                     segmentNameList.Add("learnstepdisplaypanel");
                     segmentNameList.AddRange(GetWordAdditionAssets(lessonId));
                     break;
 
-                case LearnStep.LearnType.迷宫虚影:
+                case CharacterLearning.LearnStep.LearnType.迷宫虚影:
                     segmentNameList.Add("learnstepmaze");
                     segmentNameList.Add("learnstepdisplaypanel");
                     segmentNameList.Add("globalassets");
@@ -812,7 +812,7 @@ namespace Hotfix.ChineseCharacter
 
                     break;
 
-                case LearnStep.LearnType.钓鱼机:
+                case CharacterLearning.LearnStep.LearnType.钓鱼机:
                     segmentNameList.Add("learnstepanglingmachine");
                     segmentNameList.Add("learnstepdisplaypanel");
                     if (_gameProxy.IsLessonFillCardImage(lessonId))
@@ -821,11 +821,11 @@ namespace Hotfix.ChineseCharacter
                     }
                     break;
 
-                case LearnStep.LearnType.敲冰块:
+                case CharacterLearning.LearnStep.LearnType.敲冰块:
                     segmentNameList.Add("learnstepfreezecard");
                     break;
 
-                case LearnStep.LearnType.娃娃机:
+                case CharacterLearning.LearnStep.LearnType.娃娃机:
                     segmentNameList.Add("learnstepclawmachine");
                     segmentNameList.Add("learnstepdisplaypanel");
                     segmentNameList.Add("globalassets");
@@ -885,46 +885,46 @@ namespace Hotfix.ChineseCharacter
             // Unrecognised write types fall back to the cake write game.
             switch (_configProxy.GetWriteType(lessonId))
             {
-                case WriteStep.WritingInteractionType.MakeCake:
+                case WritingInteractionType.MakeCake:
                     return "writestep_makecake";
 
-                case WriteStep.WritingInteractionType.Fishing:
+                case WritingInteractionType.Fishing:
                     return "writestep_fishing";
 
-                case WriteStep.WritingInteractionType.EatFood:
+                case WritingInteractionType.EatFood:
                     return "writestep_eatfood";
 
-                case WriteStep.WritingInteractionType.PlayGift:
+                case WritingInteractionType.PlayGift:
                     return "writestep_playgift";
 
-                case WriteStep.WritingInteractionType.AssemblyToy:
+                case WritingInteractionType.AssemblyToy:
                     return "writestep_assamblytoy";
 
-                case WriteStep.WritingInteractionType.MakeDrink:
+                case WritingInteractionType.MakeDrink:
                     return "writestep_makedrink";
 
-                case WriteStep.WritingInteractionType.AssemblyToy_Modify:
+                case WritingInteractionType.AssemblyToy_Modify:
                     return "writestep_assamblytoymodify";
 
-                case WriteStep.WritingInteractionType.PlayGift_Modify:
+                case WritingInteractionType.PlayGift_Modify:
                     return "writestep_playgiftmodify";
 
-                case WriteStep.WritingInteractionType.Painting:
+                case WritingInteractionType.Painting:
                     return "writestep_painting";
 
-                case WriteStep.WritingInteractionType.Embroider:
+                case WritingInteractionType.Embroider:
                     return "writestep_embroider";
 
-                case WriteStep.WritingInteractionType.DigSand:
+                case WritingInteractionType.DigSand:
                     return "writestep_digsand";
 
-                case WriteStep.WritingInteractionType.MagicLiquid:
+                case WritingInteractionType.MagicLiquid:
                     return "writestep_magicliquid";
 
-                case WriteStep.WritingInteractionType.IceCream:
+                case WritingInteractionType.IceCream:
                     return "writestep_icecream";
 
-                case WriteStep.WritingInteractionType.Supermarket:
+                case WritingInteractionType.Supermarket:
                     return "writestep_shopping";
                 default:
                     break;
@@ -943,40 +943,40 @@ namespace Hotfix.ChineseCharacter
             // Unrecognised read types fall back to the tug-of-war read game.
             switch (_configProxy.GetReadType(lessonId))
             {
-                case ReadStep.ReadInteractionType.TugOfWar:
+                case CharacterLearning.ReadStep.ReadInteractionType.TugOfWar:
                     return "readsteptugofwar";
 
-                case ReadStep.ReadInteractionType.OpenFlower:
+                case CharacterLearning.ReadStep.ReadInteractionType.OpenFlower:
                     return "readstepopenflower";
 
-                case ReadStep.ReadInteractionType.LayEggs:
+                case CharacterLearning.ReadStep.ReadInteractionType.LayEggs:
                     return "readsteplayeggs";
 
-                case ReadStep.ReadInteractionType.MakeJuice:
+                case CharacterLearning.ReadStep.ReadInteractionType.MakeJuice:
                     return "readstepmakejuice";
 
-                case ReadStep.ReadInteractionType.FireWork:
+                case CharacterLearning.ReadStep.ReadInteractionType.FireWork:
                     return "readstepfirework";
 
-                case ReadStep.ReadInteractionType.PlayJet:
+                case CharacterLearning.ReadStep.ReadInteractionType.PlayJet:
                     return "readstepplayjet";
 
-                case ReadStep.ReadInteractionType.EggTwistingMachine:
+                case CharacterLearning.ReadStep.ReadInteractionType.EggTwistingMachine:
                     return "readstepeggtwistingmachine";
 
-                case ReadStep.ReadInteractionType.CottonCandyMachine:
+                case CharacterLearning.ReadStep.ReadInteractionType.CottonCandyMachine:
                     return "readstepcottoncandymachine";
 
-                case ReadStep.ReadInteractionType.Balloon:
+                case CharacterLearning.ReadStep.ReadInteractionType.Balloon:
                     return "readstepballoon";
 
-                case ReadStep.ReadInteractionType.Fishing:
+                case CharacterLearning.ReadStep.ReadInteractionType.Fishing:
                     return "readstepfishing";
 
-                case ReadStep.ReadInteractionType.Camera:
+                case CharacterLearning.ReadStep.ReadInteractionType.Camera:
                     return "readstepcamera";
 
-                case ReadStep.ReadInteractionType.MagicMirror:
+                case CharacterLearning.ReadStep.ReadInteractionType.MagicMirror:
                     return "readstepmagicmirror";
                 default:
                     break;
@@ -1841,7 +1841,7 @@ namespace Hotfix.ChineseCharacter
             // non-puzzle lessons that have feedback props.
             var learnType = _configProxy.GetLearnType(lessonId);
             Log.Info(string.Format("课程id：{0} 课程类型：{1}", lessonId, learnType));
-            if (learnType != LearnStep.LearnType.拼图 && AppCore.Facade.GetProxy<GameProxy>("GameProxy").IsLessonWithFeedbackProp(lessonId))
+            if (learnType != CharacterLearning.LearnStep.LearnType.拼图 && AppCore.Facade.GetProxy<GameProxy>("GameProxy").IsLessonWithFeedbackProp(lessonId))
             {
                 return true;
             }
@@ -1947,7 +1947,7 @@ namespace Hotfix.ChineseCharacter
             for (int i = min; i <= max; i++)
             {
                 segmentNameList.Add(string.Format("lesson{0:D3}", i));
-                if (_configProxy.GetLearnType(i) != LearnStep.LearnType.拼图 && AppCore.Facade.GetProxy<GameProxy>("GameProxy").IsLessonWithFeedbackProp(i))
+                if (_configProxy.GetLearnType(i) != CharacterLearning.LearnStep.LearnType.拼图 && AppCore.Facade.GetProxy<GameProxy>("GameProxy").IsLessonWithFeedbackProp(i))
                 {
                     segmentNameList.AddRange(GetWordAdditionAssets(i).ToList());
                 }
@@ -2147,7 +2147,7 @@ namespace Hotfix.ChineseCharacter
                     {
                         lessonWords = _tableDataProxy.GetReuseWords(lessonWords);
                         segmentNameList.Add(string.Format("z_0x{0:X4}", (int)lessonWords[j][0]).ToLower());
-                        if (_configProxy.GetLearnType(lessonId) != LearnStep.LearnType.拼图 && AppCore.Facade.GetProxy<GameProxy>("GameProxy").IsLessonWithFeedbackProp(lessonId))
+                        if (_configProxy.GetLearnType(lessonId) != CharacterLearning.LearnStep.LearnType.拼图 && AppCore.Facade.GetProxy<GameProxy>("GameProxy").IsLessonWithFeedbackProp(lessonId))
                         {
                             segmentNameList.Add(string.Format("z_0x{0:X4}_addition", (int)lessonWords[j][0]).ToLower());
                         }
@@ -2226,40 +2226,40 @@ namespace Hotfix.ChineseCharacter
         {
             // Enum.Parse throws if the table value is not a WritingInteractionType name.
             // Recognised types with no case here fall back to the cake package.
-            WriteStep.WritingInteractionType writeType = (WriteStep.WritingInteractionType)Enum.Parse(typeof(WriteStep.WritingInteractionType), type);
+            WritingInteractionType writeType = (WritingInteractionType)Enum.Parse(typeof(WritingInteractionType), type);
             switch (writeType)
             {
-                case WriteStep.WritingInteractionType.MakeCake:
+                case WritingInteractionType.MakeCake:
                     return "writestep_makecake";
 
-                case WriteStep.WritingInteractionType.Fishing:
+                case WritingInteractionType.Fishing:
                     return "writestep_fishing";
 
-                case WriteStep.WritingInteractionType.EatFood:
+                case WritingInteractionType.EatFood:
                     return "writestep_eatfood";
 
-                case WriteStep.WritingInteractionType.PlayGift:
+                case WritingInteractionType.PlayGift:
                     return "writestep_playgift";
 
-                case WriteStep.WritingInteractionType.AssemblyToy:
+                case WritingInteractionType.AssemblyToy:
                     return "writestep_assamblytoy";
 
-                case WriteStep.WritingInteractionType.MakeDrink:
+                case WritingInteractionType.MakeDrink:
                     return "writestep_makedrink";
 
-                case WriteStep.WritingInteractionType.AssemblyToy_Modify:
+                case WritingInteractionType.AssemblyToy_Modify:
                     return "writestep_assamblytoymodify";
 
-                case WriteStep.WritingInteractionType.PlayGift_Modify:
+                case WritingInteractionType.PlayGift_Modify:
                     return "writestep_playgiftmodify";
 
-                case WriteStep.WritingInteractionType.Painting:
+                case WritingInteractionType.Painting:
                     return "writestep_painting";
 
-                case WriteStep.WritingInteractionType.Embroider:
+                case WritingInteractionType.Embroider:
                     return "writestep_embroider";
 
-                case WriteStep.WritingInteractionType.DigSand:
+                case WritingInteractionType.DigSand:
                     return "writestep_digsand";
 
                 default:
@@ -2302,7 +2302,7 @@ namespace Hotfix.ChineseCharacter
                     {
                         string reuseWord = _tableDataProxy.GetReuseWord(lessonWords[j]);
                         segmentNameList.Add(string.Format("z_0x{0:X4}", (int)reuseWord[0]).ToLower());
-                        if (_configProxy.GetLearnType(lessonId) != LearnStep.LearnType.拼图 && AppCore.Facade.GetProxy<GameProxy>("GameProxy").IsLessonWithFeedbackProp(lessonId))
+                        if (_configProxy.GetLearnType(lessonId) != CharacterLearning.LearnStep.LearnType.拼图 && AppCore.Facade.GetProxy<GameProxy>("GameProxy").IsLessonWithFeedbackProp(lessonId))
                         {
                             segmentNameList.Add(string.Format("z_0x{0:X4}_addition", (int)reuseWord[0]).ToLower());
                         }

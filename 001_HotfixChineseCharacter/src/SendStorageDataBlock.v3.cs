@@ -99,7 +99,7 @@ namespace Hotfix.ChineseCharacter
             list.Add(NativeLoginManagerCmds.AUTO_LOGIN_SUCCESS);
             list.Add(AppCmd.LOGIN_SUCCESS);
             list.Add(NativeLoginManagerCmds.SEND_SKIP_WORDS);
-            list.Add(NetworkStatusCmds.NETWORK_CONNECTED);
+            list.Add("networkstatuscmds_network_connected");
             list.Add(AppCmd.CLOSE_DATA_SAVE);
             list.Add(AppCmd.CLEAR_BABY_DATA);
             return list;
@@ -136,7 +136,7 @@ namespace Hotfix.ChineseCharacter
                     // non-list value becomes null and is treated as no change.
                     SendSkipWord(args[0] as List<string>, args[1] as List<string>);
                     break;
-                case NetworkStatusCmds.NETWORK_CONNECTED:
+                case "networkstatuscmds_network_connected":
                     OnNetworkReconnected();
                     break;
                 case AppCmd.CLOSE_DATA_SAVE:

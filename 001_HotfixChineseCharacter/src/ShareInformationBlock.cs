@@ -49,14 +49,14 @@ namespace Hotfix.ChineseCharacter
         {
             var noticeList = new List<string>
             {
-                ShareInformationCommands.INIT_SHARE,
-                ShareInformationCommands.INIT_SHARE_WITH_SPRITE,
-                ShareInformationCommands.SHARE_INFORMATION,
-                ShareInformationCommands.GIVE_UP_SHARE,
-                ShareInformationCommands.SHARE_RESULT_CLOSED,
-                ShareInformationCommands.SHARE_PUSH_POP_CLOSED,
-                ShareInformationCommands.SEND_SHOW_SHARE,
-                AppCommands.CANCEL_LOGIN
+                ShareInformationCmds.INIT_SHARE,
+                ShareInformationCmds.INIT_SHARE_WITH_SPRITE,
+                ShareInformationCmds.SHARE_INFORMATION,
+                ShareInformationCmds.GIVE_UP_SHARE,
+                ShareInformationCmds.SHARE_RESULT_CLOSED,
+                ShareInformationCmds.SHARE_PUSH_POP_CLOSED,
+                ShareInformationCmds.SEND_SHOW_SHARE,
+                AppCmd.CANCEL_LOGIN
             };
             return noticeList;
         }
@@ -65,7 +65,7 @@ namespace Hotfix.ChineseCharacter
         {
             switch (name)
             {
-                case ShareInformationCommands.INIT_SHARE:
+                case ShareInformationCmds.INIT_SHARE:
                     Reset();
                     // An optional second argument carries the lesson index. It overrides the
                     // current checkpoint when the picture's words are chosen.
@@ -75,14 +75,14 @@ namespace Hotfix.ChineseCharacter
                     }
                     InitShare((ShareType)args[0]);
                     break;
-                case ShareInformationCommands.INIT_SHARE_WITH_SPRITE:
+                case ShareInformationCmds.INIT_SHARE_WITH_SPRITE:
                     Reset();
                     InitShare((ShareType)args[0], (Sprite)args[1]);
                     break;
-                case ShareInformationCommands.SHARE_INFORMATION:
+                case ShareInformationCmds.SHARE_INFORMATION:
                     CheckShare((LoginSource)args[0]);
                     break;
-                case ShareInformationCommands.GIVE_UP_SHARE:
+                case ShareInformationCmds.GIVE_UP_SHARE:
                     // A give-up only stops sharing if it names the type currently being shared.
                     // This lets a stale screen leave a newer share untouched.
                     if (_shareProxy.shareType == (ShareType)args[0])
@@ -90,14 +90,14 @@ namespace Hotfix.ChineseCharacter
                         _shareProxy.StopShare();
                     }
                     break;
-                case ShareInformationCommands.SHARE_RESULT_CLOSED:
-                case ShareInformationCommands.SHARE_PUSH_POP_CLOSED:
+                case ShareInformationCmds.SHARE_RESULT_CLOSED:
+                case ShareInformationCmds.SHARE_PUSH_POP_CLOSED:
                     _shareProxy.SetShareState(false);
                     break;
-                case ShareInformationCommands.SEND_SHOW_SHARE:
+                case ShareInformationCmds.SEND_SHOW_SHARE:
                     SendShowShare();
                     break;
-                case AppCommands.CANCEL_LOGIN:
+                case AppCmd.CANCEL_LOGIN:
                     _shareProxy.SetShareState(false);
                     break;
             }
@@ -165,7 +165,7 @@ namespace Hotfix.ChineseCharacter
                         ShowSharePushPop();
                     }
                     // Success is broadcast whether or not a reward is requested.
-                    SendNotification(ShareInformationCommands.SHARE_INFORMATION_SUCCESS, _shareProxy.shareType);
+                    SendNotification(ShareInformationCmds.SHARE_INFORMATION_SUCCESS, _shareProxy.shareType);
                     break;
                 case ShareCallbackMsg.Cancel:
                     Debug.Log.Info("回调: 分享取消", Color.cyan);
@@ -188,13 +188,13 @@ namespace Hotfix.ChineseCharacter
             if (ChineseCharacterUtility.IsTV())
             {
                 Debug.Log.Info("-----HIDE_SHARE: TV不展示分享 ---------: " + type, Color.cyan);
-                SendNotification(ShareInformationCommands.HIDE_SHARE, type);
+                SendNotification(ShareInformationCmds.HIDE_SHARE, type);
                 return;
             }
             if (_segmentDownloadProxy.CheckNeedUpdateSegment(ResourceLibrary.ShareInformation))
             {
                 Debug.Log.Info("-----HIDE_SHARE: 分享资源不存在 ---------: " + type, Color.cyan);
-                SendNotification(ShareInformationCommands.HIDE_SHARE, type);
+                SendNotification(ShareInformationCmds.HIDE_SHARE, type);
                 return;
             }
             var result = await _assetUtilityProxy.LoadSegmentCatalog(ResourceLibrary.ShareInformation, ProjectID.Main);
@@ -208,13 +208,13 @@ namespace Hotfix.ChineseCharacter
                 else
                 {
                     Debug.Log.Info("-----HIDE_SHARE: 获取配置为空: " + type + ", 或配置不开启分享---------: " + type, Color.cyan);
-                    SendNotification(ShareInformationCommands.HIDE_SHARE, type);
+                    SendNotification(ShareInformationCmds.HIDE_SHARE, type);
                 }
             }
             else
             {
                 Debug.Log.Info("-----HIDE_SHARE: 加载分享片段catalog失败---------: " + type, Color.cyan);
-                SendNotification(ShareInformationCommands.HIDE_SHARE, type);
+                SendNotification(ShareInformationCmds.HIDE_SHARE, type);
             }
         }
 
@@ -278,7 +278,7 @@ namespace Hotfix.ChineseCharacter
             else
             {
                 Debug.Log.Info("-----HIDE_SHARE: 拍照go为空---------: " + _shareProxy.shareType, Color.cyan);
-                SendNotification(ShareInformationCommands.HIDE_SHARE, _shareProxy.shareType);
+                SendNotification(ShareInformationCmds.HIDE_SHARE, _shareProxy.shareType);
             }
         }
 
@@ -337,7 +337,7 @@ namespace Hotfix.ChineseCharacter
                 {
                     Debug.Log.Info("-----HIDE_SHARE: 分享图片配置为空---------: " + _shareProxy.shareType,
                         Color.cyan);
-                    SendNotification(ShareInformationCommands.HIDE_SHARE, _shareProxy.shareType);
+                    SendNotification(ShareInformationCmds.HIDE_SHARE, _shareProxy.shareType);
                     return;
                 }
                 sprite = await AppCore.Facade.GetProxy<ResourceUtilityProxy>(ResourceUtilityProxy.NAME)
@@ -357,7 +357,7 @@ namespace Hotfix.ChineseCharacter
             {
                 Debug.Log.Info("-----HIDE_SHARE: 加载到的sprite为空---------: " + _shareProxy.shareType,
                     Color.cyan);
-                SendNotification(ShareInformationCommands.HIDE_SHARE, _shareProxy.shareType);
+                SendNotification(ShareInformationCmds.HIDE_SHARE, _shareProxy.shareType);
                 return;
             }
             // Started before the picture is filled, so button visibility and picture rendering
@@ -369,7 +369,7 @@ namespace Hotfix.ChineseCharacter
                 case ShareType.无:
                     Debug.Log.Info("-----HIDE_SHARE: ShareType.无---------: " + _shareProxy.shareType,
                         Color.cyan);
-                    SendNotification(ShareInformationCommands.HIDE_SHARE,
+                    SendNotification(ShareInformationCmds.HIDE_SHARE,
                         _shareProxy.shareType);
                     break;
                 case ShareType.挑战塔复活:
@@ -411,7 +411,7 @@ namespace Hotfix.ChineseCharacter
                 if (!success && _shareProxy.IsInShare && !string.IsNullOrEmpty(path))
                 {
                     _shareProxy.sharePicturePath = path;
-                    AppCore.Facade.SendNotification(ShareInformationCommands.IMAGE_READY);
+                    AppCore.Facade.SendNotification(ShareInformationCmds.IMAGE_READY);
                 }
             }
         }
@@ -419,7 +419,7 @@ namespace Hotfix.ChineseCharacter
         private void ShowShare()
         {
             Debug.Log.Info("-----SHOW_SHARE---------: ", Color.cyan);
-            SendNotification(ShareInformationCommands.SHOW_SHARE, _shareProxy.shareType);
+            SendNotification(ShareInformationCmds.SHOW_SHARE, _shareProxy.shareType);
         }
 
         private async void WaitRewardReady()
@@ -449,7 +449,7 @@ namespace Hotfix.ChineseCharacter
                 {
                     Debug.Log.Info("-----HIDE_SHARE: 平板&&(没有奖励||奖励获取不到), 不展示分享---------: " + _shareProxy.shareType,
                         Color.cyan);
-                    SendNotification(ShareInformationCommands.HIDE_SHARE, _shareProxy.shareType);
+                    SendNotification(ShareInformationCmds.HIDE_SHARE, _shareProxy.shareType);
                     return;
                 }
             }
@@ -620,7 +620,7 @@ namespace Hotfix.ChineseCharacter
             else
             {
                 Debug.Log.Info("-----HIDE_SHARE: 奖状初始化信息有误, 不展示分享---------: " + _shareProxy.shareType, Color.cyan);
-                SendNotification(ShareInformationCommands.HIDE_SHARE, _shareProxy.shareType);
+                SendNotification(ShareInformationCmds.HIDE_SHARE, _shareProxy.shareType);
             }
         }
 
@@ -721,7 +721,7 @@ namespace Hotfix.ChineseCharacter
             {
                 // Not logged in: login opens instead, and CANCEL_LOGIN clears the share state if
                 // the user backs out.
-                AppCore.Facade.SendNotification(AppCommands.OPEN_LOGIN, source.ToString());
+                AppCore.Facade.SendNotification(AppCmd.OPEN_LOGIN, source.ToString());
             }
 
             // The click event is sent even when the click only opens login.
@@ -805,7 +805,7 @@ namespace Hotfix.ChineseCharacter
             // An unreachable network ends sharing at once with its own toast. The server message
             // and the other failure paths are skipped.
             if (AppCore.Facade.GetProxy<NetworkStatusProxy>(NetworkStatusProxy.NAME)
-                .CurrentStatus == NetworkStatus.Unreachable)
+                .CurrentStatus == NetworkStatusProxy.NetworkStatus.Disconnected)
             {
                 SendNotification("appcmd_skip_show_toast", "网络错误，请检查网络后，重新分享领取奖励");
                 _sharjahEventProxy.SendShareResult(_shareProxy.shareType, _shareProxy.GetRewardType(),

@@ -1983,7 +1983,9 @@ namespace Hotfix.ChineseCharacter
             关卡已学,
             关卡当前课,
             奖励,
-            下载教案
+            下载教案,
+            关卡课程未下载,
+            关卡下载完成即学习
         }
 
 

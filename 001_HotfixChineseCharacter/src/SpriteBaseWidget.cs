@@ -4,6 +4,7 @@ using Cysharp.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.Animations;
 using Object = UnityEngine.Object;
+using XPI;
 namespace Hotfix.ChineseCharacter
 {
     /// <summary>

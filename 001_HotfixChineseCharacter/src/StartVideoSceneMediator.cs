@@ -41,8 +41,8 @@ namespace Hotfix.ChineseCharacter
         public override List<string> ListenNotices()
         {
             List<string> notices = new List<string>();
-            notices.Add(NoticeName.StartVideoCmds_Load_Next_Scene);
-            notices.Add(NoticeName.AppCmd_Skip);
+            notices.Add(StartVideoCmds.LOAD_NEXT_SCENE);
+            notices.Add(AppCmd.SKIP);
             return notices;
         }
 
@@ -50,11 +50,11 @@ namespace Hotfix.ChineseCharacter
         {
             switch (name)
             {
-                case NoticeName.StartVideoCmds_Load_Next_Scene:
+                case StartVideoCmds.LOAD_NEXT_SCENE:
                     EnterNextScene((int)args[0]);
                     break;
 
-                case NoticeName.AppCmd_Skip:
+                case AppCmd.SKIP:
                     // Forwards the skip to the native widget. The widget is null on the AVPro
                     // path, whose mediator listens for AppCmd_Skip itself.
                     _videoPlayerWidget?.SkipOnClick();
@@ -79,7 +79,7 @@ namespace Hotfix.ChineseCharacter
 
             // The begin event goes out before the playback path is chosen.
             _sharjahEventProxy.SendBeginOpeningAnimation(_isFirstPlay);
-            SendNotification(NoticeName.AppCmd_Send_Active_Scene, ActiveSceneType.开场动画);
+            SendNotification(AppCmd.SEND_ACTIVE_SCENE, ActiveSceneType.开场动画);
         }
 
         public override void OnInitWidget()
@@ -104,7 +104,7 @@ namespace Hotfix.ChineseCharacter
             // args[0] is cast back to FinishInfo. Senders pass FinishInfo values, except the AVPro
             // skip, which sends 1.
             _sharjahEventProxy.SendFinishOpeningAnimation((SharjahEventProxy.FinishInfo)state);
-            SendNotification(NoticeName.AppCmd_Open_Map);
+            SendNotification(AppCmd.OPEN_MAP);
         }
     }
 }

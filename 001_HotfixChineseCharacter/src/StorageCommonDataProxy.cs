@@ -286,7 +286,7 @@ namespace Hotfix.ChineseCharacter
 
         }
 
-        public void AddSprite(string spriteID, bool isSave)
+        public void AddSprite(string spriteID, bool isSave = false)
         {
             if (string.IsNullOrEmpty(spriteID)) { return; }
 

@@ -48,13 +48,13 @@ namespace Hotfix.ChineseCharacter
         {
             // Same end sequence as the full scene, minus moving the UI back in, since it was never
             // moved out.
-            SendNotification(StoryMapCommandBlock.CMD_CAMERA_LOOK_TO_TARGET, _pathProxy.PathPoints[0]);
-            SendNotification(StoryMapCommandBlock.CMD_FIRST_DISPLAY_BOSS_AND_SPRITE_END);
+            SendNotification(StoryMapCmds.CAMERA_LOOK_TO_TARGET, _pathProxy.PathPoints[0]);
+            SendNotification(StoryMapCmds.FIRST_DISPLAY_BOSS_AND_SPRITE_END);
         }
 
         async void ShowSprites()
         {
-            SendNotification(StoryMapCommandBlock.CMD_MOVE_OUT_UI);
+            SendNotification(StoryMapCmds.MOVE_OUT_UI);
             HideBoard();
             // Targets are looked up before any await, while the checkpoint widgets are known to be
             // in place.
@@ -95,9 +95,9 @@ namespace Hotfix.ChineseCharacter
             // The boss is hidden, not destroyed; the camera and UI are restored before the end
             // notice so listeners see the finished map state.
             boss.gameObject.SetActive(false);
-            SendNotification(StoryMapCommandBlock.CMD_CAMERA_LOOK_TO_TARGET, _pathProxy.PathPoints[0]);
-            SendNotification(StoryMapCommandBlock.CMD_MOVE_IN_UI);
-            SendNotification(StoryMapCommandBlock.CMD_FIRST_DISPLAY_BOSS_AND_SPRITE_END);
+            SendNotification(StoryMapCmds.CAMERA_LOOK_TO_TARGET, _pathProxy.PathPoints[0]);
+            SendNotification(StoryMapCmds.MOVE_IN_UI);
+            SendNotification(StoryMapCmds.FIRST_DISPLAY_BOSS_AND_SPRITE_END);
         }
 
         StoryMapCheckpointWidget GetTargetCheckpoint(int lessonId)

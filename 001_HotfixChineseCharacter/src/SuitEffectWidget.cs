@@ -1,6 +1,7 @@
 using App.Main;
 using UnityEngine;
 using UnityEngine.UI;
+using XPI;
 
 namespace Hotfix.ChineseCharacter
 {

@@ -39,8 +39,8 @@ namespace Hotfix.ChineseCharacter
         public override List<string> ListenNotices()
         {
             var nameList = new List<string>();
-            nameList.Add(AppCmds.APPCMD_BACK);
-            nameList.Add(AppCmds.APPCMD_SKIP);
+            nameList.Add(AppCmd.BACK);
+            nameList.Add(AppCmd.SKIP);
             nameList.Add(LearnStepCmds.LEARN_STEP_OVER);
             nameList.Add(SegmentSettlementCmds.SPRITE_RESULT_END);
             return nameList;
@@ -50,7 +50,7 @@ namespace Hotfix.ChineseCharacter
         {
             switch (name)
             {
-                case AppCmds.APPCMD_BACK:
+                case AppCmd.BACK:
                     // Back is ignored for other entrance types; here it ends the AR game with a
                     // false result.
                     if (_entranceType == EntranceType.新字教学_学环节)
@@ -60,7 +60,7 @@ namespace Hotfix.ChineseCharacter
                         break;
                     }
                     break;
-                case AppCmds.APPCMD_SKIP:
+                case AppCmd.SKIP:
                     if (_entranceType == EntranceType.新字教学_学环节)
                     {
                         var proxy = AppCore.Facade.GetProxy<LearnStepProxy>(LearnStepProxy.NAME);

@@ -76,7 +76,7 @@ namespace Hotfix.ChineseCharacter
 
         public override void OnShowed()
         {
-            SendNotification( AppConsts.AppCmds.CLOSE_WAITING_UI );
+            SendNotification( AppCmd.CLOSE_WAITING_UI );
             _isDownloadFinish = false;
             // Open arguments: [0] the segment names (required), [1] optional success command, [2]
             // optional failure command. A missing entry becomes an empty string, which means no
@@ -91,7 +91,7 @@ namespace Hotfix.ChineseCharacter
             _tweener = _view.Map.transform.DOLocalMoveY( 124, 1f ).SetLoops( -1, LoopType.Yoyo ).SetLink( _view.Map );
             // With no network the screen closes at once and Hide sends the failure command, so the
             // caller still gets an answer.
-            if ( _networkStatusProxy.CurrentStatus == NetworkStatus.NotReachable )
+            if ( _networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.Disconnected )
             {
                 Hide();
                 return;
@@ -153,7 +153,7 @@ namespace Hotfix.ChineseCharacter
             // silently.
             var tip = ChineseCharacterUtility.GetDownloadExTip( exception );
             if ( tip != null )
-                SendNotification( AppConsts.AppCmds.SKIP_SHOW_TOAST, tip );
+                SendNotification( AppCmd.SHOW_TOAST, tip );
             Hide();
         }
 

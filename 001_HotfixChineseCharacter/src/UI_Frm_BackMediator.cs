@@ -15,6 +15,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Hotfix.ChineseCharacter;
 using Hotfix.ChineseCharacter.Main;
+using Babybus.Evo.ScreenAdapter;
 
 namespace Hotfix.ChineseCharacter
 {

@@ -32,8 +32,8 @@ namespace Hotfix.ChineseCharacter
         public override List<string> ListenNotices()
         {
             List<string> notices = new List<string>();
-            notices.Add(NoticeName.AppCmd_Skip);
-            notices.Add(NoticeName.AppCmd_Application_Pause);
+            notices.Add(AppCmd.SKIP);
+            notices.Add(AppCmd.APPLICATION_PAUSE);
             return notices;
         }
 
@@ -41,11 +41,11 @@ namespace Hotfix.ChineseCharacter
         {
             switch (name)
             {
-                case NoticeName.AppCmd_Skip:
+                case AppCmd.SKIP:
                     SkipOnClick();
                     break;
 
-                case NoticeName.AppCmd_Application_Pause:
+                case AppCmd.APPLICATION_PAUSE:
                     OnApplicationPause((bool)args[0]);
                     break;
             }
@@ -78,7 +78,7 @@ namespace Hotfix.ChineseCharacter
             {
                 // A failed open does not leave the scene here; the watchdog still ends it after 3
                 // s if nothing starts.
-                AppCore.Facade.SendNotification(NoticeName.AppCmd_Res_Load_Fail, "startvideo", true);
+                AppCore.Facade.SendNotification(AppCmd.RES_LOAD_FAIL, "startvideo", true);
             }
         }
 
@@ -195,7 +195,7 @@ namespace Hotfix.ChineseCharacter
             if (_isSkip || _isPlayEnd) return;
             _isSkip = true;
             _mediaPlayer.Stop();
-            SendNotification(NoticeName.StartVideoCmds_Load_Next_Scene, 1);
+            SendNotification(StartVideoCmds.LOAD_NEXT_SCENE, 1);
         }
 
         void PlayEnd(int state)
@@ -203,7 +203,7 @@ namespace Hotfix.ChineseCharacter
             // A skip has already sent the notice, so a later end event is dropped.
             if (_isSkip) return;
             _isPlayEnd = true;
-            SendNotification(NoticeName.StartVideoCmds_Load_Next_Scene, state);
+            SendNotification(StartVideoCmds.LOAD_NEXT_SCENE, state);
         }
     }
 }

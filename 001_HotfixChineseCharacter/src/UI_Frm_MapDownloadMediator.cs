@@ -83,7 +83,7 @@ namespace Hotfix.ChineseCharacter
         {
             if ( !_isTv ) return;
 
-            SendNotification( TVRemoteControllerCmds.AddManifest, NAME );
+            SendNotification( TVRemoteControllerCmds.ADD_MANIFEST, NAME );
             RemoteControlManager.Caster.Add( "HandlePress", OnPressButton );
         }
 
@@ -91,7 +91,7 @@ namespace Hotfix.ChineseCharacter
         {
             if ( !_isTv ) return;
 
-            SendNotification( TVRemoteControllerCmds.RemoveManifest, NAME );
+            SendNotification( TVRemoteControllerCmds.REMOVE_MANIFEST, NAME );
             RemoteControlManager.Caster.Remove( "HandlePress", OnPressButton );
         }
 
@@ -121,12 +121,12 @@ namespace Hotfix.ChineseCharacter
 
         public override void OnShowed()
         {
-            SendNotification( AppConsts.AppCmds.CLOSE_WAITING_UI );
+            SendNotification( AppCmd.CLOSE_WAITING_UI );
             if ( _isTv )
             {
                 RemoteControlManager.IsShowCursor = false;
-                SendNotification( TVRemoteControllerCmds.OpenManifest, NAME );
-                AppCore.Facade.SendNotification( TVRemoteControllerCmds.AddButton, NAME, 0, _view.ReturnBtn );
+                SendNotification( TVRemoteControllerCmds.OPEN_MANIFEST, NAME );
+                AppCore.Facade.SendNotification( TVRemoteControllerCmds.ADD_BUTTON, NAME, 0, _view.ReturnBtn );
             }
 
             // Open arguments: [0] map id (int), [1] whether to reopen the map on close, [2] an
@@ -157,18 +157,18 @@ namespace Hotfix.ChineseCharacter
             _tweener = _view.Map.transform.DOLocalMoveY( 120, 1f ).SetLoops( -1, LoopType.Yoyo ).SetLink( _view.Map );
             // Offline: close, and reopen the map if requested so the user is not left with nothing
             // on screen.
-            if ( _networkStatusProxy.CurrentStatus == NetworkStatus.NotReachable )
+            if ( _networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.Disconnected )
             {
                 Hide();
                 if ( _isNeedRefresh )
-                    SendNotification( AppConsts.AppCmds.OPEN_MAP, _isNeedRefresh );
+                    SendNotification( AppCmd.OPEN_MAP, _isNeedRefresh );
                 return;
             }
 
             // Everything muted here is unmuted in Hide and in OnRemoved.
             SendNotification( AudioPlayManagerCmds.MuteAll );
-            SendNotification( AppConsts.AppCmds.OPEN_MAP_DOWNLOAD_VIEW );
-            SendNotification( AppConsts.AppCmds.HIDE_GUIDE );
+            SendNotification( AppCmd.OPEN_MAP_DOWNLOAD_VIEW );
+            SendNotification( AppCmd.HIDE_GUIDE );
             StartDownload();
             SendNotification( ScreenAdapterCmds.AdaptUI, _view.LeftTop.transform.parent.GetComponent<SafeAreaAdaptiveContainer>() );
 
@@ -263,7 +263,7 @@ namespace Hotfix.ChineseCharacter
                 SendNotification( SegmentDownloadManageCmds.StopTipAudio );
                 var tip = ChineseCharacterUtility.GetDownloadExTip( exception );
                 if ( tip != null )
-                    SendNotification( AppConsts.AppCmds.SKIP_SHOW_TOAST, tip );
+                    SendNotification( AppCmd.SHOW_TOAST, tip );
                 // Failure goes through the return path, so the view closes and the map reopens if
                 // requested.
                 OnClickReturnBtn();
@@ -304,9 +304,9 @@ namespace Hotfix.ChineseCharacter
             // user backed out.
             _downloadWidget?.ClearCallback();
             Hide();
-            SendNotification( AppConsts.AppCmds.CLOSE_DOWNLOAD_VIEW );
+            SendNotification( AppCmd.CLOSE_MAP_DOWNLOAD_VIEW );
             if ( _isNeedRefresh )
-                SendNotification( AppConsts.AppCmds.OPEN_MAP, _isNeedRefresh );
+                SendNotification( AppCmd.OPEN_MAP, _isNeedRefresh );
             if ( ChineseCharacterUtility.IsOpenBackButton() )
                 App.Main.EscapeHandler.UnRegisterHandler( OnPressEscape );
         }
@@ -316,8 +316,8 @@ namespace Hotfix.ChineseCharacter
             _tweener?.Kill();
             AppCore.UI.Hide( UIs.FrmMapDownload );
             SendNotification( AudioPlayManagerCmds.UnmuteAll );
-            SendNotification( AppConsts.AppCmds.HIDE_DOWNLOAD_VIEW );
-            if ( _isTv ) SendNotification( TVRemoteControllerCmds.CloseManifest, NAME );
+            SendNotification( AppCmd.HIDE_MAP_DOWNLOAD_VIEW );
+            if ( _isTv ) SendNotification( TVRemoteControllerCmds.CLOSE_MANIFEST, NAME );
         }
     }
 }

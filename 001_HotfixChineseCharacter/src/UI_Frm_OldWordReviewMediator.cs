@@ -11,6 +11,7 @@ using Hotfix.ChineseCharacter.Table;
 using UnityEngine;
 using UnityEngine.UI;
 using static XPI.Res;
+using static UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter
 {

@@ -7,6 +7,7 @@ using DG.Tweening;
 using PureMVC.Interfaces;
 using UnityEngine;
 using static XPI.Res;
+using Babybus.Evo.ScreenAdapter;
 
 namespace Hotfix.ChineseCharacter
 {

@@ -96,14 +96,14 @@ namespace Hotfix.ChineseCharacter
         {
             // No skip is sent while Scene.HasSession is true.
             if (Scene.HasSession) return;
-            SendNotification(NoticeName.AppCmd_Skip);
+            SendNotification(AppCmd.SKIP);
         }
 
         void BindTVButton()
         {
             // Registers the skip button as a remote-control target at index 0 of the default
             // manifest.
-            SendNotification(NoticeName.TVRemoteControllerCmds_Add_Button, TVRemoteProxy.DefaultManifestName, 0, _view.SkipBtn);
+            SendNotification(TVRemoteControllerCmds.ADD_BUTTON, TVRemoteProxy.DefaultManifestName, 0, _view.SkipBtn);
             SendNotification("tvremotecontrollercmds_set_member_auto_rotate_cursor_at_edge", TVRemoteProxy.DefaultManifestName, 0, true);
         }
 

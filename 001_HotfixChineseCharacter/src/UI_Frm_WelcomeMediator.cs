@@ -6,6 +6,7 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
+using Babybus.Evo.ScreenAdapter;
 
 namespace Hotfix.ChineseCharacter
 {

@@ -14,6 +14,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using XPI;
+using Babybus.Evo.ScreenAdapter;
 
 namespace Hotfix.ChineseCharacter
 {

@@ -7,6 +7,7 @@ using Hotfix.ChineseCharacter;
 using Hotfix.ChineseCharacter.AgeReading;
 using UnityEngine;
 using UnityEngine.UI;
+using Babybus.Evo.ScreenAdapter;
 
 namespace Hotfix.ChineseCharacter
 {

@@ -47,19 +47,19 @@ namespace Hotfix.ChineseCharacter
         public override List<string> ListenNotices()
         {
             List<string> lists = new List<string>();
-            lists.Add(AppCommands.parentcenterpagecmds_show_change_phone);
-            lists.Add(AppCommands.parentcenterpagecmds_refresh_account_view);
-            lists.Add(AppCommands.appcmd_force_logout);//switch user
+            lists.Add("parentcenterpagecmds_show_change_phone");
+            lists.Add("parentcenterpagecmds_refresh_account_view");
+            lists.Add(AppCmd.FORCE_LOGOUT);//switch user
             return lists;
         }
 
         public override void HandleNotices(string name, object[] args)
         {
-            if (name == AppCommands.parentcenterpagecmds_show_change_phone)
+            if (name == "parentcenterpagecmds_show_change_phone")
             {
                 _protocolProxy.ShowChangePhoneDialog();
             }
-            else if (name == AppCommands.parentcenterpagecmds_refresh_account_view || name == AppCommands.appcmd_force_logout)
+            else if (name == "parentcenterpagecmds_refresh_account_view" || name == AppCmd.FORCE_LOGOUT)
             {
                 // Both a refresh request and a forced logout close this window instead of
                 // refreshing it in place.
@@ -143,10 +143,10 @@ namespace Hotfix.ChineseCharacter
         {
             base.OnDisable();
             // Always asks to show the shop mall, whether or not anything changed.
-            AppCore.Facade.SendNotification(AppCommands.parentcenterpagecmds_show_shop_mall);
+            AppCore.Facade.SendNotification("parentcenterpagecmds_show_shop_mall");
             if (_isNeedRefresh)
             {
-                AppCore.Facade.SendNotification(AppCommands.parentcenterpagecmds_refresh_account_view);
+                AppCore.Facade.SendNotification("parentcenterpagecmds_refresh_account_view");
             }
         }
 
@@ -245,7 +245,7 @@ namespace Hotfix.ChineseCharacter
             _lastClickTime = Time.realtimeSinceStartup;
             if (ChineseCharacterUtility.IsTV())
             {
-                AppCore.Facade.SendNotification(AppCommands.appcmd_tv_not_support_tip);
+                AppCore.Facade.SendNotification(AppCmd.TV_NOT_SUPPORT_TIP);
                 return;
             }
             PlayButtonScale(_view.SetPassWord.transform, EnterPasswordView);
@@ -275,7 +275,7 @@ namespace Hotfix.ChineseCharacter
             _lastClickTime = Time.realtimeSinceStartup;
             if (ChineseCharacterUtility.IsTV())
             {
-                AppCore.Facade.SendNotification(AppCommands.appcmd_tv_not_support_tip);
+                AppCore.Facade.SendNotification(AppCmd.TV_NOT_SUPPORT_TIP);
                 return;
             }
             PlayButtonScale(_view.BindPhone.transform, () => { _protocolProxy.ShowChangePhoneDialog(); });
@@ -293,7 +293,7 @@ namespace Hotfix.ChineseCharacter
             _lastClickTime = Time.realtimeSinceStartup;
             if (ChineseCharacterUtility.IsTV())
             {
-                AppCore.Facade.SendNotification(AppCommands.appcmd_tv_not_support_tip);
+                AppCore.Facade.SendNotification(AppCmd.TV_NOT_SUPPORT_TIP);
                 return;
             }
 
@@ -312,7 +312,7 @@ namespace Hotfix.ChineseCharacter
             _lastClickTime = Time.realtimeSinceStartup;
             if (ChineseCharacterUtility.IsTV())
             {
-                AppCore.Facade.SendNotification(AppCommands.appcmd_tv_not_support_tip);
+                AppCore.Facade.SendNotification(AppCmd.TV_NOT_SUPPORT_TIP);
                 return;
             }
 
@@ -367,9 +367,9 @@ namespace Hotfix.ChineseCharacter
         {
             if (ChineseCharacterUtility.IsTV())
             {
-                SendNotification(RemoteControllerCommands.tvremotecontrollercmds_add_manifest, NAME);
-                SendNotification(RemoteControllerCommands.tvremotecontrollercmds_add_button, NAME, RemoteControlCluster.Back, _view.Close);
-                SendNotification(RemoteControllerCommands.tvremotecontrollercmds_add_button, NAME, RemoteControlCluster.Direction, _view.SetPassWord, _view.BindPhone, _view.RenewVip, _view.CancelAccount);
+                SendNotification(TVRemoteControllerCmds.ADD_MANIFEST, NAME);
+                SendNotification(TVRemoteControllerCmds.ADD_BUTTON, NAME, RemoteControlCluster.Back, _view.Close);
+                SendNotification(TVRemoteControllerCmds.ADD_BUTTON, NAME, RemoteControlCluster.Direction, _view.SetPassWord, _view.BindPhone, _view.RenewVip, _view.CancelAccount);
             }
         }
 
@@ -380,8 +380,8 @@ namespace Hotfix.ChineseCharacter
         {
             if (ChineseCharacterUtility.IsTV())
             {
-                SendNotification(RemoteControllerCommands.tvremotecontrollercmds_open_manifest, NAME);
-                SendNotification(RemoteControllerCommands.tvremotecontrollercmds_set_default_item, NAME, _view.SetPassWord);
+                SendNotification(TVRemoteControllerCmds.OPEN_MANIFEST, NAME);
+                SendNotification(TVRemoteControllerCmds.SET_DEFAULT_ITEM, NAME, _view.SetPassWord);
                 RemoteControlManager.Caster.Add("HandlePress", OnReleaseTVButton);
             }
 
@@ -400,7 +400,7 @@ namespace Hotfix.ChineseCharacter
         {
             if (ChineseCharacterUtility.IsTV())
             {
-                SendNotification(RemoteControllerCommands.tvremotecontrollercmds_close_manifest, NAME);
+                SendNotification(TVRemoteControllerCmds.CLOSE_MANIFEST, NAME);
                 RemoteControlManager.Caster.Remove("HandlePress", OnReleaseTVButton);
             }
             if (ChineseCharacterUtility.IsTV() || ChineseCharacterUtility.IsOpenBackButton())

@@ -11,6 +11,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using static XPI.Res;
 using Hotfix.ChineseCharacter.Main;
+using Babybus.Evo.ScreenAdapter;
 
 namespace Hotfix.ChineseCharacter
 {
@@ -67,12 +68,12 @@ namespace Hotfix.ChineseCharacter
         public override List<string> ListenNotices()
         {
             List<string> notices = new List<string>();
-            notices.Add(Notice.shareinformationcmds_show_share);
-            notices.Add(Notice.shareinformationcmds_hide_share);
-            notices.Add(Notice.shareinformationcmds_show_share_reward);
-            notices.Add(Notice.shareinformationcmds_show_share_push_pop);
-            notices.Add(Notice._segmentsettlementcmds_close_settlement_study_window);
-            notices.Add(Notice.settlementcmds_hide_backmask);
+            notices.Add(ShareInformationCmds.SHOW_SHARE);
+            notices.Add(ShareInformationCmds.HIDE_SHARE);
+            notices.Add(ShareInformationCmds.SHOW_SHARE_REWARD);
+            notices.Add(ShareInformationCmds.SHOW_SHARE_PUSH_POP);
+            notices.Add(SegmentSettlementCmds.CLOSE_SETTLEMENT_STUDY_WINDOW);
+            notices.Add(SettlementCmds.HIDE_BACKMASK);
             return notices;
         }
 
@@ -80,7 +81,7 @@ namespace Hotfix.ChineseCharacter
         {
             switch (name)
             {
-                case Notice.shareinformationcmds_show_share:
+                case ShareInformationCmds.SHOW_SHARE:
                 {
                     // Only this case checks Destroyed. The share notice can arrive after the
                     // window has gone, and LoadShareButton touches the view.
@@ -93,7 +94,7 @@ namespace Hotfix.ChineseCharacter
                     SendSharjahEvent(true, "分享");
                     break;
                 }
-                case Notice.shareinformationcmds_hide_share:
+                case ShareInformationCmds.HIDE_SHARE:
                 {
                     if (_shareType != (ShareType)args[0]) break;
                     SendSharjahEvent(true, "无");
@@ -102,7 +103,7 @@ namespace Hotfix.ChineseCharacter
                 // Sent when the review study window closes. It undoes the pauses and the animation
                 // and effect shutdown done in OnClickReviewButton, and restarts the free-lesson
                 // auto close.
-                case Notice._segmentsettlementcmds_close_settlement_study_window:
+                case SegmentSettlementCmds.CLOSE_SETTLEMENT_STUDY_WINDOW:
                 {
                     Audio.Bgm.UnPause();
                     Audio.Sound.UnPause();
@@ -112,8 +113,8 @@ namespace Hotfix.ChineseCharacter
                     _view.FinishEffect.SetActive(true);
                     break;
                 }
-                case Notice.shareinformationcmds_show_share_reward:
-                case Notice.shareinformationcmds_show_share_push_pop:
+                case ShareInformationCmds.SHOW_SHARE_REWARD:
+                case ShareInformationCmds.SHOW_SHARE_PUSH_POP:
                 {
                     // This is null if a share notice arrives before OnInitWidget has run.
                     if (_sfxShake == null) break;
@@ -121,7 +122,7 @@ namespace Hotfix.ChineseCharacter
                     _sfxShake.enabled = false;
                     break;
                 }
-                case Notice.settlementcmds_hide_backmask:
+                case SettlementCmds.HIDE_BACKMASK:
                 {
                     _view.Bg.gameObject.SetActive(false);
                     break;
@@ -286,7 +287,7 @@ namespace Hotfix.ChineseCharacter
             {
                 LoadPlayerInfo();
             }
-            SendNotification(Notice.screenadaptivecmds_adapt_ui, _view.PlayInfoPos.parent.GetComponent<SafeAreaAdaptiveContainer>());
+            SendNotification(ScreenAdaptiveCmds.ADAPT_UI, _view.PlayInfoPos.parent.GetComponent<SafeAreaAdaptiveContainer>());
             // A zero-of-zero result does not count as a perfect score.
             if (_rightCount != 0 && _rightCount == _sum)
             {
@@ -296,7 +297,7 @@ namespace Hotfix.ChineseCharacter
                 {
                     if (AppCore.Facade.GetProxy<GameProxy>(GameProxy.NAME).IsLoginAccount() && AppCore.Facade.GetProxy<UnitTestingCommonProxy>(UnitTestingCommonProxy.NAME).CurrentEnterType != EntranceType.精灵岛推送)
                     {
-                        SendNotification(Notice.shareinformationcmds_init_share, _shareType);
+                        SendNotification(ShareInformationCmds.INIT_SHARE, _shareType);
                     }
                     else
                     {
@@ -846,12 +847,12 @@ namespace Hotfix.ChineseCharacter
                 return;
             }
             _isSendEnd = true;
-            SendNotification(Notice._segmentsettlementcmds_all_settlement_end);
+            SendNotification(SegmentSettlementCmds.ALL_SETTLEMENT_END);
             // Declining the share is reported only for a perfect score on a logged-in baby
             // profile, which mirrors the share setup in OnShowed.
             if (_rightCount != 0 && _rightCount == _sum && AppCore.Facade.GetProxy<GameProxy>(GameProxy.NAME).IsLoginBaby())
             {
-                SendNotification(Notice.shareinformationcmds_give_up_share, _shareType);
+                SendNotification(ShareInformationCmds.GIVE_UP_SHARE, _shareType);
             }
             _view.ShareButtonWidget.Cancel();
         }

@@ -15,6 +15,7 @@ using Hotfix.ChineseCharacter.Main;
 using Babybus.Evo.Product;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
+using Babybus.Evo.ScreenAdapter;
 
 namespace Hotfix.ChineseCharacter
 {

@@ -69,7 +69,7 @@ namespace Hotfix.ChineseCharacter
                 "appcmd_on_close_parent",
                 "storymapcmds_lesson_report_enter_parent",
                 SegmentSettlementCmds.IS_SHOW_END_PANEL,
-                AppCmds.BACK,
+                AppCmd.BACK,
                 CharacterConsolidateCmds.EX_REWARD_FINISH,
             };
         }
@@ -84,7 +84,7 @@ namespace Hotfix.ChineseCharacter
                 case "storymapcmds_lesson_report_enter_parent":
                     AppCore.UI.Hide(Main.UIs.FrmBack);
                     break;
-                case AppCmds.BACK:
+                case AppCmd.BACK:
                     BackMap();
                     break;
                 case SegmentSettlementCmds.IS_SHOW_END_PANEL:
@@ -348,10 +348,10 @@ namespace Hotfix.ChineseCharacter
             {
                 AppCore.UI.Close(Main.UIs.WndCharacterConsolidate);
                 AppCore.UI.Close(Main.UIs.FrmOpenGift);
-                SendNotification(AppCmds.OPEN_MAP);
+                SendNotification(AppCmd.OPEN_MAP);
                 return;
             }
-            SendNotification(AppCmds.OPEN_MAP);
+            SendNotification(AppCmd.OPEN_MAP);
         }
 
         private async void ShowLearningReport()

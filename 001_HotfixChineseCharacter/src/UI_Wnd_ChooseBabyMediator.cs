@@ -267,7 +267,7 @@ namespace Hotfix.ChineseCharacter
         private void OnClickAddBabyItem()
         {
             //次所必需联网状态，无网提示
-            if (_networkStatusProxy.CurrentStatus == NetworkStatus.NoAuthNoNetwork)
+            if (_networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.Disconnected)
             {
 		        // Adding a baby needs the network, so only a toast is shown when offline.
 		        AppCore.Facade.SendNotification("appcmd_skip_show_toast", AppCore.GetText("100003"));

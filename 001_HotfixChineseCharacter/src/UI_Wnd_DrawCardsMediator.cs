@@ -9,6 +9,7 @@ using PureMVC.Interfaces;
 using UnityEngine;
 using UnityEngine.UI;
 using static XPI.Res;
+using Babybus.Evo.ScreenAdapter;
 
 namespace Hotfix.ChineseCharacter
 {

@@ -53,9 +53,9 @@ namespace Hotfix.ChineseCharacter
         public override List<string> ListenNotices()
         {
             var noticeList = new List<string>();
-            noticeList.Add(HotFixNotice.CloseWaitingUI);
-            noticeList.Add(HotFixNotice.CloseWaitingUIImmediately);
-            noticeList.Add(HotFixNotice.CountWaitingUI);
+            noticeList.Add(AppCmd.CLOSE_WAITING_UI);
+            noticeList.Add(AppCmd.CLOSE_WAITING_UI_IMMEDIATELY);
+            noticeList.Add(AppCmd.COUNT_WAITING_UI);
             return noticeList;
         }
         
@@ -67,15 +67,15 @@ namespace Hotfix.ChineseCharacter
             switch (name)
             {
                 // 处理通知: 请求立即关闭等待窗口
-                case HotFixNotice.CloseWaitingUIImmediately:
+                case AppCmd.CLOSE_WAITING_UI_IMMEDIATELY:
                     HideWaitting();
                     break;
                 // 处理通知: 请求关闭等待窗口
-                case HotFixNotice.CloseWaitingUI:
+                case AppCmd.CLOSE_WAITING_UI:
                     Close();
                     break;
                 // 处理通知: 请求开启计时
-                case HotFixNotice.CountWaitingUI:
+                case AppCmd.COUNT_WAITING_UI:
                     _isNeedCountTime = true;
                     // args[0] must be a string; it names what is being waited for in the
                     // loading-time report.

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ILRuntime.Redstone;
 using UnityEngine;
 using Time = UnityEngine.Time;
+using Babybus.Evo.ScreenAdapter;
 
 namespace Hotfix.ChineseCharacter
 {

@@ -46,7 +46,7 @@ namespace Hotfix.ChineseCharacter
         public override List<string> ListenNotices()
         {
             var noticeList = new List<string>();
-            noticeList.Add(HotFixNotice.SimulateClickCloseWindow);
+            noticeList.Add(AppCmd.SIMULATE_CLICK_CLOSE_WINDOW);
             return noticeList;
         }
 
@@ -58,7 +58,7 @@ namespace Hotfix.ChineseCharacter
             switch (name)
             {
                 // 处理通知: 模拟点击窗口中的close按钮
-                case HotFixNotice.SimulateClickCloseWindow:
+                case AppCmd.SIMULATE_CLICK_CLOSE_WINDOW:
                     OnClickClose();
                     break;
             }
@@ -133,9 +133,9 @@ namespace Hotfix.ChineseCharacter
             _settingCmd = _view.data[0].ToString();
             
             // 主动关闭菊花转
-            SendNotification(HotFixNotice.CloseWaitingUI);
+            SendNotification(AppCmd.CLOSE_WAITING_UI);
             // 通知到兄弟, 已弹出断网提示
-            SendNotification(HotFixNotice.OfflineTipShowed);
+            SendNotification(AppCmd.OFFLINE_TIP_SHOWED);
 
             // Moving to last sibling draws this tip above the other windows under the same parent.
             _view.transform.SetAsLastSibling();
@@ -243,7 +243,7 @@ namespace Hotfix.ChineseCharacter
                 UnpauseGame();
             }
             // 隐藏断网提示
-            SendNotification(HotFixNotice.OfflineTipHide);
+            SendNotification(AppCmd.OFFLINE_TIP_HIDE);
             CloseTvManifest();
         }
 

@@ -25,7 +25,7 @@ namespace Hotfix.ChineseCharacter
         {
             return new List<string>()
             {
-                AppCmds.appcmd_show_simple_toast,
+                AppCmd.SHOW_SIMPLE_TOAST,
             };
         }
 
@@ -33,7 +33,7 @@ namespace Hotfix.ChineseCharacter
         {
             switch (name)
             {
-                case AppCmds.appcmd_show_simple_toast:
+                case AppCmd.SHOW_SIMPLE_TOAST:
                     // Reset first so a toast already on screen loses its pending close timer and
                     // any fade in progress before the new text is shown.
                     Reset();

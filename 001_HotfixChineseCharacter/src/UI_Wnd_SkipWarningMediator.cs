@@ -39,14 +39,14 @@ namespace Hotfix.ChineseCharacter
         {
             return new List<string>()
             {
-                AppCmds.appcmd_show_skip_warning,
+                AppCmd.SHOW_SKIP_WARNING,
             };
         }
         public override void HandleNotices(string name, object[] args)
         {
             switch (name)
             {
-                case AppCmds.appcmd_show_skip_warning:
+                case AppCmd.SHOW_SKIP_WARNING:
                     ShowWarning();
                     break;
             }
@@ -128,7 +128,7 @@ namespace Hotfix.ChineseCharacter
         private void ClickYes()
         {
             ContinueGame();
-            base.SendNotification(AppCmds.appcmd_skip_warning_confirm_skip);
+            base.SendNotification(AppCmd.SKIP_WARNING_CONFIRM_SKIP);
             _view.Bg.SetActive(false);
             _isShowing = false;
             _view.TitleImage.gameObject.SetActive(false);
@@ -138,7 +138,7 @@ namespace Hotfix.ChineseCharacter
         private void ClickNo()
         {
             ContinueGame();
-            base.SendNotification(AppCmds.appcmd_skip_warning_cancel_skip);
+            base.SendNotification(AppCmd.SKIP_WARNING_CANCEL_SKIP);
             _view.Bg.SetActive(false);
             _isShowing = false;
             _view.TitleImage.gameObject.SetActive(false);
@@ -149,11 +149,11 @@ namespace Hotfix.ChineseCharacter
         {
             Time.timeScale = 0;
             base.SendNotification(AudioPlayManagercmds.pause_audio);
-            base.SendNotification(AppCmds.appcmd_click_pause_button);
+            base.SendNotification(AppCmd.CLICK_PAUSE_BUTTON);
         }
         private void ContinueGame()
         {
-            base.SendNotification(AppCmds.appcmd_click_continue_button);
+            base.SendNotification(AppCmd.CLICK_CONTINUE_BUTTON);
             ResetProperty();
         }
         private void ResetProperty()
@@ -205,13 +205,13 @@ namespace Hotfix.ChineseCharacter
             // Set before the notifications are sent, so later opens reuse the existing manifest
             // instead of adding the buttons again.
             _isBindButton = true;
-            SendNotification(TVRemoteControllercmds.add_manifest, NAME);
+            SendNotification(TVRemoteControllerCmds.ADD_MANIFEST, NAME);
             var manifest = RemoteControlManager.GetManifest<RemoteControlListManifest>(NAME);
             if (manifest != null) manifest.isHideCursorWhenPressEnter = false;
-            SendNotification(TVRemoteControllercmds.add_buttons, NAME, new GameObject[] { _view.Yes, _view.No });
+            SendNotification(TVRemoteControllerCmds.ADD_BUTTONS, NAME, new GameObject[] { _view.Yes, _view.No });
             // The No button gets focus by default, so pressing enter on the remote keeps the child
             // learning.
-            SendNotification(TVRemoteControllercmds.set_default_item, NAME, _view.No);
+            SendNotification(TVRemoteControllerCmds.SET_DEFAULT_ITEM, NAME, _view.No);
         }
 
         private void UpdateButton()
@@ -232,8 +232,8 @@ namespace Hotfix.ChineseCharacter
             if (!ChineseCharacterUtility.IsTV()) return;
             if(_isBindButton)
             {
-                SendNotification(TVRemoteControllercmds.open_manifest, NAME);
-                SendNotification(TVRemoteControllercmds.set_default_item, NAME, _view.No);
+                SendNotification(TVRemoteControllerCmds.OPEN_MANIFEST, NAME);
+                SendNotification(TVRemoteControllerCmds.SET_DEFAULT_ITEM, NAME, _view.No);
             }
             else
             {
@@ -248,7 +248,7 @@ namespace Hotfix.ChineseCharacter
                 EscapeHandler.UnRegisterHandler(OnPressEscape);
             }
             if (!ChineseCharacterUtility.IsTV()) return;
-            SendNotification(TVRemoteControllercmds.close_manifest, NAME);
+            SendNotification(TVRemoteControllerCmds.CLOSE_MANIFEST, NAME);
         }
 
         private bool OnPressEscape()

@@ -13,6 +13,8 @@ using Hotfix.ChineseCharacter.AgeReading;
 using UnityEngine;
 using UnityEngine.UI;
 using XPI;
+using Babybus.Evo.ScreenAdapter;
+using static UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter
 {

@@ -56,7 +56,7 @@ namespace Hotfix.ChineseCharacter
             base.OnInitWidget();
 
             LoadAllAudioClip(GetAllAudioAddress());
-            if (lbu.EntranceType == EntranceType.大地图)
+            if (_unitTestingProxy.EntranceType == EntranceType.大地图)
             {
                 SendNotification("audioplaymanagercmds_play_bgm",
                     "unittestingfindrabbitbase.seg/audio/bgmcgcs017.ogg", BgmAudioType.None);
@@ -128,7 +128,7 @@ namespace Hotfix.ChineseCharacter
 
         protected virtual async UniTask LoadWidgets()
         {
-            _targetCount = lbu.TestCount;
+            _targetCount = _unitTestingProxy.TestCount;
 
             
             IRes<GameObject> playerPrefab =
@@ -342,18 +342,18 @@ namespace Hotfix.ChineseCharacter
             {
                 _isAllFail = false;
                 float CorrectOffsetTime = 0;
-                lbu.StreakOfCorrectAnswers++;
+                _unitTestingProxy.StreakOfCorrectAnswers++;
             
-                // Praise fires on every third consecutive correct answer; the streak lives on lbu,
+                // Praise fires on every third consecutive correct answer; the streak lives on _unitTestingProxy,
                 // so it can carry across rounds. Example: streaks 3 and 6 trigger praise, and at 6
                 // the counter resets to 0, so the next praise is again at 3.
-                if (lbu.StreakOfCorrectAnswers > 0 && lbu.StreakOfCorrectAnswers % 3 == 0)
+                if (_unitTestingProxy.StreakOfCorrectAnswers > 0 && _unitTestingProxy.StreakOfCorrectAnswers % 3 == 0)
                 {
                     CorrectOffsetTime = 1.3f;
-                    SendNotification("settlementcmds_show_continuous_likes", lbu.StreakOfCorrectAnswers);
-                    if (lbu.StreakOfCorrectAnswers >= 6)
+                    SendNotification("settlementcmds_show_continuous_likes", _unitTestingProxy.StreakOfCorrectAnswers);
+                    if (_unitTestingProxy.StreakOfCorrectAnswers >= 6)
                     {
-                        lbu.StreakOfCorrectAnswers = 0;
+                        _unitTestingProxy.StreakOfCorrectAnswers = 0;
                     }
                 }
 
@@ -373,7 +373,7 @@ namespace Hotfix.ChineseCharacter
             }
             else
             {
-                lbu.StreakOfCorrectAnswers = 0;
+                _unitTestingProxy.StreakOfCorrectAnswers = 0;
                 // 兔子失败
                 rabbitWidget.SetFailState();
                 // The failure voice line plays only on the first wrong answer of this mediator's

@@ -7,6 +7,7 @@ using Button = UnityEngine.UI.Button;
 using RawImage = UnityEngine.UI.RawImage;
 using Babybus.Evo.Gestures;
 using Component = UnityEngine.Component;
+using XPI;
 
 namespace Hotfix.ChineseCharacter
 {

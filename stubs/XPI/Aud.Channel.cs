@@ -62,6 +62,8 @@ namespace XPI
 
             public IAudioPlaybackInfo Play(string key, bool loop = false) => Play(key, new PlayOptions { Loop = loop });
 
+            public IAudioPlaybackInfo Play(string key, PlayPolicy policy, bool loop = false) => Play(key, new PlayOptions { PlayPolicy = policy, Loop = loop });
+
             public IAudioPlaybackInfo Play(string key, PlayOptions options)
             {
                 var kept = Keep(key, options);
@@ -87,27 +89,40 @@ namespace XPI
                 return kept ?? Start(key, clip, options);
             }
 
-            public IAudioPlaybackInfo PlaySequence(IList<(string key, PlayOptions options)> sequence) => PlayFrom(sequence, 0);
+            public IAudioPlaybackInfo PlaySequence(IList<(string key, PlayOptions options)> sequence) => PlayFrom(sequence, 0, new Sequence());
 
             /// <summary>Plays one entry; when it plays to its end, the next one starts.</summary>
-            Playback PlayFrom(IList<(string key, PlayOptions options)> sequence, int index)
+            Playback PlayFrom(IList<(string key, PlayOptions options)> sequence, int index, Sequence state)
             {
                 if (index >= sequence.Count)
                 {
                     return null;
                 }
                 var playback = (Playback)Play(sequence[index].key, sequence[index].options);
+                if (playback == null)
+                {
+                    return null;
+                }
+                playback.Sequence = state;
+                state.Current = playback;
+                if (index == 0)
+                {
+                    state.First = playback;
+                }
                 playback.PlaybackComplete.AddListener(_ =>
                 {
                     if (playback.Finished)
                     {
-                        PlayFrom(sequence, index + 1);
+                        PlayFrom(sequence, index + 1, state);
                     }
                 });
                 return playback;
             }
 
             public IAudioPlaybackInfo GetInfo(string key) => _playbacks.LastOrDefault(p => p.Key == key);
+
+            /// <summary>Nothing sounds here, so a fade-out ends at once as well.</summary>
+            public void StopAll(bool fade, bool immediate = false) => StopAll();
 
             public void StopAll()
             {
@@ -116,6 +131,8 @@ namespace XPI
                     playback.Stop();
                 }
             }
+
+            public void Pause(bool immediate) => Pause();
 
             public void Pause()
             {
@@ -153,10 +170,19 @@ namespace XPI
                 return policy == PlayPolicy.NewSingleKeepTime ? _playbacks.LastOrDefault(p => p.Key == key) : null;
             }
 
+            static bool RefusesNew(MaxNumPlayStrategy strategy) => strategy == MaxNumPlayStrategy.IgnoreNew || strategy == MaxNumPlayStrategy.NoPlay;
+
             Playback Start(string key, AudioClip clip, PlayOptions options)
             {
                 options = options ?? new PlayOptions();
-                if ((options.PlayPolicy ?? _policy) != PlayPolicy.AlwaysNew)
+                if (options.MaxNumAllowed > 0 && RefusesNew(options.MaxNumPlayStrategy)
+                    && _playbacks.Count(p => p.Key == key) >= options.MaxNumAllowed)
+                {
+                    Log.Info($"[Aud {Name}] {key} already plays {options.MaxNumAllowed} time(s); not played");
+                    return null;
+                }
+                var policy = options.PlayPolicy ?? _policy;
+                if (policy != PlayPolicy.AlwaysNew && policy != PlayPolicy.全部播放)
                 {
                     StopAll();
                 }
@@ -185,6 +211,13 @@ namespace XPI
             }
         }
 
+        /// <summary>The entries of one PlaySequence: the first one, and the one playing now.</summary>
+        sealed class Sequence
+        {
+            public Playback First;
+            public Playback Current;
+        }
+
         sealed class Playback : IAudioPlaybackInfo
         {
             readonly Channel _channel;
@@ -195,6 +228,8 @@ namespace XPI
             float? _stopAt;
             bool _paused;
             bool _ended;
+            // Set by a stop that asks for no completion event.
+            bool _silent;
 
             public Playback(Channel channel, string key, AudioClip clip, PlayOptions options)
             {
@@ -230,6 +265,28 @@ namespace XPI
 
             public void MarkAsCrossSceneAudio() => CrossScene = true;
 
+            /// <summary>The engine's source is let go when the playback ends; an ended playback can be played again here either way.</summary>
+            public bool AutoDispose { get; set; } = true;
+
+            /// <summary>The sequence this playback is an entry of, if any.</summary>
+            internal Sequence Sequence;
+
+            /// <summary>Stops the sequence's current entry and plays it again from its first entry (this one alone when it is no sequence's).</summary>
+            public void RestartSequence(float fadeInTime)
+            {
+                var first = Sequence?.First ?? this;
+                if (Sequence?.Current != null && Sequence.Current != first)
+                {
+                    Sequence.Current.Stop(false, true, true);
+                }
+                first.Stop(false, true, true);
+                if (Sequence != null)
+                {
+                    Sequence.Current = first;
+                }
+                first.Play(fadeInTime);
+            }
+
             /// <summary>Goes on when paused; starts again from the beginning when it has ended.</summary>
             public void Play()
             {
@@ -243,8 +300,14 @@ namespace XPI
                 _playing.Add(this);
             }
 
-            public void Stop(bool fade = false, bool immediate = false)
+            public void Play(float fadeInTime) => Play();
+
+            public void Stop(bool fade = false, bool immediate = false, bool stopEvents = false)
             {
+                if (stopEvents && !_ended)
+                {
+                    _silent = true;
+                }
                 var fadeOut = _options.FadeOptions?.FadeOutTime ?? 0f;
                 if (fade && !immediate && fadeOut > 0f && !_ended)
                 {
@@ -261,6 +324,8 @@ namespace XPI
                 _paused = true;
                 Source.Pause();
             }
+
+            public void Pause(bool immediate) => Pause();
 
             public void UnPause()
             {
@@ -290,11 +355,12 @@ namespace XPI
             void Begin(bool loop, float volume)
             {
                 _startFrame = Time.frameCount;
-                _elapsed = 0f;
+                _elapsed = -_options.Delay;
                 _stopAt = null;
                 _paused = false;
                 _ended = false;
                 Finished = false;
+                _silent = false;
                 if (_sourceRoot == null)
                 {
                     _sourceRoot = new GameObject("[XPI.Aud]");
@@ -327,7 +393,10 @@ namespace XPI
                 _channel.Ended(this);
                 Source.Stop();
                 Object.Destroy(Source);
-                PlaybackComplete.Invoke(this);
+                if (!_silent)
+                {
+                    PlaybackComplete.Invoke(this);
+                }
             }
         }
     }

@@ -56,6 +56,22 @@ namespace XPI
             StopThis,
             kSkipOverlap,
             不修改,
+
+            /// <summary>"Play all": as AlwaysNew, the play sounds beside the others.</summary>
+            全部播放,
+        }
+
+        /// <summary>What a play does when its key already sounds MaxNumAllowed times.</summary>
+        public enum MaxNumPlayStrategy
+        {
+            /// <summary>The oldest playbacks of the key stop and the new one plays.</summary>
+            StopEarliestSound,
+            ReplaceOldest,
+            StealOldest,
+            Terminate,
+            /// <summary>The new play is refused; what sounds goes on.</summary>
+            IgnoreNew,
+            NoPlay,
         }
 
         public class FadeOptions
@@ -89,10 +105,13 @@ namespace XPI
             public bool Loop { get; set; }
             public FadeOptions FadeOptions { get; set; }
             public SpatialSettings SpacialSettings { get; set; }
-            /// <summary>How many playbacks of the key may sound at once; a new one beyond that stops the oldest. 0: no limit.</summary>
+            /// <summary>How many playbacks of the key may sound at once; MaxNumPlayStrategy says what a play beyond that does. 0: no limit.</summary>
             public int MaxNumAllowed { get; set; }
+            public MaxNumPlayStrategy MaxNumPlayStrategy { get; set; }
             /// <summary>The playback goes on across a scene switch.</summary>
             public bool CrossScene { get; set; }
+            /// <summary>Seconds before the clip starts; the playback ends that much later.</summary>
+            public float Delay { get; set; }
         }
 
         /// <summary>Loads the clip of a key.</summary>
@@ -111,8 +130,13 @@ namespace XPI
             float Volume { get; set; }
             /// <summary>Goes on when paused; starts again when it has ended.</summary>
             void Play();
-            void Stop(bool fade = false, bool immediate = false);
+            /// <summary>As Play, fading in over fadeInTime seconds (nothing sounds here, so the fade changes nothing).</summary>
+            void Play(float fadeInTime);
+            /// <summary>With stopEvents set, PlaybackComplete is not fired for this stop.</summary>
+            void Stop(bool fade = false, bool immediate = false, bool stopEvents = false);
             void Pause();
+            /// <summary>As Pause; a fade-out would be skipped when immediate, and nothing sounds here.</summary>
+            void Pause(bool immediate);
             void UnPause();
         }
 
@@ -124,6 +148,9 @@ namespace XPI
             UnityEvent<IAudioPlaybackInfo> PlaybackComplete { get; }
             /// <summary>The playback goes on across a scene switch.</summary>
             void MarkAsCrossSceneAudio();
+            bool AutoDispose { get; set; }
+            /// <summary>On the info PlaySequence gives: plays the sequence again from its first entry.</summary>
+            void RestartSequence(float fadeInTime);
         }
 
         public interface IAudioChannel
@@ -137,6 +164,8 @@ namespace XPI
             IAudioPlaybackInfo CurrentAudio { get; }
             IEnumerable<IAudioPlaybackInfo> AudioList { get; }
             IAudioPlaybackInfo Play(string key, bool loop = false);
+            /// <summary>The policy stands for the channel's own for this play.</summary>
+            IAudioPlaybackInfo Play(string key, PlayPolicy policy, bool loop = false);
             IAudioPlaybackInfo Play(string key, PlayOptions options);
             IAudioPlaybackInfo Play(string key, AudioClip clip, PlayOptions options = null);
             Task<IAudioPlaybackInfo> PlayAsync(string key, CancellationToken token, bool loop = false);
@@ -146,7 +175,9 @@ namespace XPI
             /// <summary>The playback of that key still on, or null.</summary>
             IAudioPlaybackInfo GetInfo(string key);
             void StopAll();
+            void StopAll(bool fade, bool immediate = false);
             void Pause();
+            void Pause(bool immediate);
             void UnPause();
             /// <summary>Stops everything and forgets what was loaded.</summary>
             void Purge();

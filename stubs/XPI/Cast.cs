@@ -13,10 +13,13 @@ namespace XPI
             void Add(string message, Action handler);
             void Add(string message, Action<object> handler);
             void Add<T>(string message, T handler) where T : Delegate;
+            /// <summary>A handler of the message's argument, typed.</summary>
+            void Add<T>(string message, Action<T> handler);
             void Remove(string message);
             void Remove(string message, Action handler);
             void Remove(string message, Action<object> handler);
             void Remove<T>(string message, T handler) where T : Delegate;
+            void Remove<T>(string message, Action<T> handler);
             void Send(string message);
             void Send(string message, object arg);
             void Kill();
@@ -54,6 +57,8 @@ namespace XPI
 
             public void Add<T>(string message, T handler) where T : Delegate => AddDelegate(message, handler);
 
+            public void Add<T>(string message, Action<T> handler) => AddDelegate(message, handler);
+
             void AddDelegate(string message, Delegate handler)
             {
                 if (!_handlers.TryGetValue(message, out var list))
@@ -70,6 +75,8 @@ namespace XPI
             public void Remove(string message, Action<object> handler) => RemoveDelegate(message, handler);
 
             public void Remove<T>(string message, T handler) where T : Delegate => RemoveDelegate(message, handler);
+
+            public void Remove<T>(string message, Action<T> handler) => RemoveDelegate(message, handler);
 
             void RemoveDelegate(string message, Delegate handler)
             {

@@ -26,15 +26,16 @@ namespace XPI
 
             public static Entry StringField(string name, string value, Action<string> onChanged) => new Entry(name, value, onChanged);
 
-            public static Entry BoolField(string name, bool value, Action<bool> onChanged) => new Entry(name, value, onChanged);
+            /// <summary>The last flag is a display option of the panel's control; there is no panel here.</summary>
+            public static Entry BoolField(string name, bool value, Action<bool> onChanged, bool option = false) => new Entry(name, value, onChanged);
 
             public static Entry IntField(string name, int value, Action<int> onChanged, bool slider = false, int step = 1) => new Entry(name, value, onChanged);
 
             public static Entry FloatField(string name, float value, Action<float> onChanged, bool slider = false, float step = 0.1f) => new Entry(name, value, onChanged);
 
-            public static Entry ListOptionsField(string name, string value, string[] options, Action<string> onChanged)
+            public static Entry ListOptionsField(string name, string value, IList<string> options, Action<string> onChanged)
             {
-                return new Entry(name, value, onChanged) { Options = options };
+                return new Entry(name, value, onChanged) { Options = new List<string>(options).ToArray() };
             }
         }
 

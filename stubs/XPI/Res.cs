@@ -113,7 +113,8 @@ namespace XPI
         }
 
         /// <summary>A load's outcome: the asset, or the exception that stopped it.</summary>
-        public interface IRes<T> where T : UnityEngine.Object
+        /// <summary>Dispose releases this load.</summary>
+        public interface IRes<T> : IDisposable where T : UnityEngine.Object
         {
             string AssetName { get; }
             T Result { get; }
@@ -160,9 +161,12 @@ namespace XPI
         }
 
         /// <summary>The manager of that name, made on first use.</summary>
-        public static IResourceManager GetManager(string name, string subAppID = null)
+        public static IResourceManager GetManager(string name, string subAppID = null) => GetManager(name, true, subAppID);
+
+        /// <summary>The manager of that name; a missing one is made when create is set, else null.</summary>
+        public static IResourceManager GetManager(string name, bool create, string subAppID = null)
         {
-            if (!_managers.TryGetValue(name, out var manager))
+            if (!_managers.TryGetValue(name, out var manager) && create)
             {
                 manager = _factory != null ? _factory.Create(name, subAppID) : new Impl.FolderResourceManager(name);
                 _managers[name] = manager;

@@ -49,6 +49,7 @@ namespace XPI
             HomelandPark,
             HomelandSpriteHouse,
             Hotfix,
+            INITIAL,
             Landscape,
             Login,
             Main,

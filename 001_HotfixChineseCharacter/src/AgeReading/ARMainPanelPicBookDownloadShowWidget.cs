@@ -35,10 +35,10 @@ namespace Hotfix.ChineseCharacter.AgeReading
         {
             // Only the four main-panel modes are split by age; any other mode matches regardless
             // of the age passed in.
-            if (_modeFrom != AgeReadingProxy.ModeFrom.MainPanel_New &&
-                _modeFrom != AgeReadingProxy.ModeFrom.MainPanel_Recommend &&
-                _modeFrom != AgeReadingProxy.ModeFrom.MainPanel_LocalAlbum &&
-                _modeFrom != AgeReadingProxy.ModeFrom.MainPanel_OriAlbum)
+            if (_modeFrom != AgeReadingProxy.ModeFrom.首页单项 &&
+                _modeFrom != AgeReadingProxy.ModeFrom.首页推荐 &&
+                _modeFrom != AgeReadingProxy.ModeFrom.首页历史记录 &&
+                _modeFrom != AgeReadingProxy.ModeFrom.首页推荐小图)
             {
                 return true;
             }

@@ -93,6 +93,18 @@ namespace Hotfix.ChineseCharacter.AgeReading
             历史故事
         }
 
+        /// <summary>
+        /// Age tags of the detail request, one per age tab; the request's default tag 1 is the
+        /// all-ages band.
+        /// </summary>
+        public enum MsgAgeType
+        {
+            全龄段 = 1,
+            三到四岁,
+            五到六岁,
+            七至十二岁
+        }
+
         public enum SearchInfoType
         {
             无,
@@ -526,7 +538,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
             }
         }
 
-        public async UniTask<AudioClip> GetOnlineAudio(string path, string md5, bool streaming)
+        public async UniTask<AudioClip> GetOnlineAudio(string path, string md5 = null, bool streaming = false)
         {
             if ((path).IsNullOrEmpty() || !Sys.Info.HasFreeDiskSpace)
             {
@@ -887,6 +899,57 @@ namespace Hotfix.ChineseCharacter.AgeReading
             var mData = new ModuleChooseData(ageType, moduleName);
             AgeReadingLocal.moduleChooseDatas.Add(mData);
             return mData;
+        }
+
+        /// <summary>
+        /// Looks the choice up without recording a new one. With no record hasModule is false and
+        /// the data is a fresh, chosen entry that is not stored.
+        /// </summary>
+        public (bool, ModuleChooseData) CheckModuleChooseData(AgeType ageType, string moduleName)
+        {
+            for (int i = 0; i < AgeReadingLocal.moduleChooseDatas.Count; i++)
+            {
+                if (AgeReadingLocal.moduleChooseDatas[i].CheckIsSame(ageType, moduleName))
+                {
+                    return (true, AgeReadingLocal.moduleChooseDatas[i]);
+                }
+            }
+
+            return (false, new ModuleChooseData(ageType, moduleName));
+        }
+
+        /// <summary>
+        /// The push (recommend) module goes by the name "推荐".
+        /// </summary>
+        public bool IsPushName(string moduleName)
+        {
+            return moduleName == "推荐";
+        }
+
+        /// <summary>
+        /// The reading modules (books, history stories, scenes) are the ones the module panel can
+        /// switch off.
+        /// </summary>
+        public bool IsChooseModule(string moduleCode)
+        {
+            return moduleCode == READ_MODULE_CODE || moduleCode == "ChineseHistory" || moduleCode == "Scene";
+        }
+
+        /// <summary>
+        /// How many of the bars are read-history bars.
+        /// </summary>
+        public static int GetShowBarReadHistoryAmount(List<ArMainContentBarWidget> bars)
+        {
+            int count = 0;
+            for (int i = 0; i < bars.Count; i++)
+            {
+                if (bars[i].CheckIsReadHistoryBar())
+                {
+                    count++;
+                }
+            }
+
+            return count;
         }
 
         /// <summary>
@@ -1682,7 +1745,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
             Log.Info($"跳转绘本播放,作品id：{readData.compositionId}  专辑id：{readData.albumId}" +
                      $" 专辑名：{readData.albumName}");
 
-            AppCore.UI.Show(UIs.WndPicBookPlayView, readData.albumId,
+            AppCore.UI.Show(Main.UIs.WndPicBookPlayView, readData.albumId,
                 readData.compositionId, true, readData.albumName);
         }
 
@@ -1697,7 +1760,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
             ageReadingCommonProxy.SetReadClickData(readData);
             Log.Info($"跳转音频播放,作品id：{readData.compositionId}  专辑id：{readData.albumId}" +
                      $" 专辑名：{readData.albumName}");
-            AppCore.UI.Show(UIs.WndARAudioPlayView, readData.albumId,
+            AppCore.UI.Show(Main.UIs.WndARAudioPlayView, readData.albumId,
                 readData.compositionId, readData.albumName);
         }
 
@@ -1713,7 +1776,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
             Log.Info($"跳转视频播放,作品id：{readData.compositionId}  专辑id：{readData.albumId}" +
                      $" 专辑名：{readData.albumName}");
 
-            AppCore.UI.Show(UIs.WndVideoPlayView, readData.albumId,
+            AppCore.UI.Show(Main.UIs.WndVideoPlayView, readData.albumId,
                 readData.compositionId, readData.albumName);
         }
 

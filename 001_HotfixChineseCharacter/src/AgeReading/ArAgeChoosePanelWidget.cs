@@ -24,7 +24,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
             _chooseClicks = new List<ArAgeChooseClickWidget>();
             // Each age name must match a child under "年龄选择栏" and the enum values must be
             // contiguous, or lookup fails.
-            for (AgeReadingProxy.AgeType i = AgeReadingProxy.AgeType.全龄段; i <= AgeReadingProxy.AgeType.高中龄段; i++)
+            for (AgeReadingProxy.AgeType i = AgeReadingProxy.AgeType.全龄段; i <= AgeReadingProxy.AgeType.七; i++)
             {
                 var widget = AddWidget<ArAgeChooseClickWidget>(BaseView.FindObject("年龄选择栏/" + i.ToString(), transform)
                         .transform);

@@ -1,6 +1,7 @@
 using Hotfix.ChineseCharacter.AgeReading;
 using Hotfix.ChineseCharacter.Main;
 using UnityEngine;
+using Babybus.Evo.ScreenAdapter;
 
 namespace Hotfix.ChineseCharacter.AgeReading
 {
@@ -23,7 +24,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
             _closeButtonWidget = AddWidget<ArNormalClickBaseWidget>(BaseView.FindObject("ReferSafeArea/Back", transform).transform);
             _closeButtonWidget.SetClickCallback(() =>
             {
-                AppCore.UI.Close(UIs.WndPicBookPlayView);
+                AppCore.UI.Close(Main.UIs.WndPicBookPlayView);
                 AppCore.Facade.SendNotification("armainpanelcmds_show_main_panel");
             });
 

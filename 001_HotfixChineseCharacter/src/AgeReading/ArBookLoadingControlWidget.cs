@@ -7,6 +7,7 @@ using TMPro;
 using UnityEngine.UI;
 using Audio = XPI.Aud;
 using XAudio = XPI.Aud;
+using Babybus.Evo.ScreenAdapter;
 #pragma warning disable CS1591
 
 namespace Hotfix.ChineseCharacter.AgeReading
@@ -268,7 +269,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
 
             // The timeout is the clip length plus 0.1 s, so the reading flag clears only after
             // playback has ended.
-            _playSoundHandler = SGlobal.CurrentScene.Time.AddTimeout(_refSObject,PlayNameComplete,XAudio.Voice.Play(_detailKey, _nameClip).Length + 0.1f);
+            _playSoundHandler = SGlobal.CurrentScene.Time.AddTimeout(_refSObject,PlayNameComplete,Audio.Voice.Play(_detailKey, _nameClip).Length + 0.1f);
         }
 
         /// <summary>

@@ -1,3 +1,6 @@
+using Babybus.Evo.ScreenAdapter;
+using DG.Tweening;
+using Cysharp.Threading.Tasks;
 namespace Hotfix.ChineseCharacter.AgeReading
 {
     public partial class ArBookReadPanelWidget : BaseWidget

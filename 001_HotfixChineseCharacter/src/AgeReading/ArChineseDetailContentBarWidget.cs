@@ -40,6 +40,34 @@ namespace Hotfix.ChineseCharacter.AgeReading
         }
         
         /// <summary>
+        /// Shows one group of stories: its title and one card per story, made from the given card
+        /// template and reused when the bar is filled again; then sizes the grid.
+        /// </summary>
+        public void InitBar(ChineseHistorySmallData data, string albumType, GameObject itemPrefab,
+            System.Action<ArChineseDetailContentItemWidget> onClickContentItemDownloadToVerificationCallback)
+        {
+            _titleText.text = data.barTitle;
+            for (int i = 0; i < data.items.Count; i++)
+            {
+                if (i >= _itemWidgets.Count)
+                {
+                    var itemObj = UnityEngine.Object.Instantiate(itemPrefab, _moveContentRectTrans);
+                    _itemWidgets.Add(AddWidget<ArChineseDetailContentItemWidget>(itemObj.transform));
+                }
+
+                _itemWidgets[i].InitChineseHistoryData(data.items[i], albumType, onClickContentItemDownloadToVerificationCallback);
+                _itemWidgets[i].ShowItem();
+            }
+
+            for (int i = data.items.Count; i < _itemWidgets.Count; i++)
+            {
+                _itemWidgets[i].HideItem();
+            }
+
+            SetBarRect(data.items.Count);
+        }
+
+        /// <summary>
         /// Sizes one row of cards for a count of items. Cells are 360x310 with 50 spacing, and a
         /// row holds 4 cards when the window layer is wide enough, otherwise 3.
         /// </summary>

@@ -52,6 +52,75 @@ namespace Hotfix.ChineseCharacter.AgeReading
         }
 
         /// <summary>
+        /// Builds one bar per group of the section below the header, reusing bars from an earlier
+        /// fill, and records for each bar the content position that brings it to the top. A null
+        /// section leaves every bar hidden.
+        /// </summary>
+        public void InitGroup(ChineseHistoryData chineseHistoryData, float headHeight)
+        {
+            _barPrefab.SetActive(false);
+            var groups = chineseHistoryData == null ? new List<ChineseHistorySmallData>() : chineseHistoryData.sDatas;
+            var itemPrefab = AppCore.Facade.GetProxy<AgeReadingProxy>("AgeReadingProxy")
+                .GetTargetTypeItemPrefabFast(AgeReadingProxy.ContentItemType.普通图_其他, _moveContentRectTrans);
+            if (itemPrefab != null)
+            {
+                itemPrefab.SetActive(false);
+            }
+
+            for (int i = 0; i < groups.Count; i++)
+            {
+                if (i >= _barWidgets.Count)
+                {
+                    var barObj = UnityEngine.Object.Instantiate(_barPrefab, _moveContentRectTrans);
+                    barObj.SetActive(true);
+                    _barWidgets.Add(AddWidget<ArChineseDetailContentBarWidget>(barObj.transform));
+                }
+
+                _barWidgets[i].ShowBar();
+                _barWidgets[i].InitBar(groups[i], chineseHistoryData.bigTitle, itemPrefab, OnClickContentItemDownloadToVerificationCallback);
+            }
+
+            for (int i = groups.Count; i < _barWidgets.Count; i++)
+            {
+                _barWidgets[i].HideBar();
+            }
+
+            // Bars stack downward from the bottom of the header.
+            float contentHeight = headHeight;
+            List<float> barTops = new List<float>();
+            for (int i = 0; i < groups.Count; i++)
+            {
+                var barRect = _barWidgets[i].transform.GetComponent<RectTransform>();
+                var size = _barWidgets[i].GetBarSizeDelta();
+                barTops.Add(contentHeight - headHeight);
+                barRect.anchoredPosition = new Vector2(barRect.anchoredPosition.x, -contentHeight - 0.5f * size.y);
+                contentHeight += size.y;
+            }
+
+            if (contentHeight < _containerRectTrans.sizeDelta.y)
+            {
+                contentHeight = _containerRectTrans.sizeDelta.y;
+            }
+
+            _moveContentRectTrans.sizeDelta = new Vector2(_moveContentRectTrans.sizeDelta.x, contentHeight);
+            _containerScrollRect.verticalNormalizedPosition = 1f;
+            // Content positions lie within half the overflow of content over mask either way.
+            float limit = Mathf.Abs((_moveContentRectTrans.sizeDelta.y - _maskRectTrans.sizeDelta.y) * 0.5f);
+            _barPos.Clear();
+            for (int i = 0; i < barTops.Count; i++)
+            {
+                _barPos.Add(i, Mathf.Clamp(_moveContentRectTrans.anchoredPosition.y + barTops[i], -limit, limit));
+            }
+
+            _currentBarIndex = 0;
+            _lastPosY = _currentPosY = _moveContentRectTrans.anchoredPosition.y;
+            oriAllPosY = _mainContentRectTrans.anchoredPosition.y;
+            oriMovePosY = _moveContentRectTrans.anchoredPosition.y;
+            _containerScrollRect.onValueChanged.RemoveListener(OnScrollValueChange);
+            _containerScrollRect.onValueChanged.AddListener(OnScrollValueChange);
+        }
+
+        /// <summary>
         /// Tracks which bar sits at the top while the user drags, and notifies the side menu when
         /// the index changes. Only one step is taken per callback.
         /// </summary>

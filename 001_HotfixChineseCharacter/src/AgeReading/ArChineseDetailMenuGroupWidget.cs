@@ -55,6 +55,52 @@ namespace Hotfix.ChineseCharacter.AgeReading
         }
 
         /// <summary>
+        /// Builds one title per group of the section from the template title, reusing titles from
+        /// an earlier fill, with a divider before each; the row scrolls only when the titles are
+        /// wider than it. A null section leaves every title hidden.
+        /// </summary>
+        public void InitGroup(ChineseHistoryData chineseHistoryData, float headHeight)
+        {
+            _itemPrefab.SetActive(false);
+            var groups = chineseHistoryData == null ? new List<ChineseHistorySmallData>() : chineseHistoryData.sDatas;
+            var normalColor = new Color(0.792f, 0.631f, 0.439f, 1f);
+            float width = 0;
+            for (int i = 0; i < groups.Count; i++)
+            {
+                if (i >= _menuItemWidgets.Count)
+                {
+                    var itemObj = Object.Instantiate(_itemPrefab, _moveContentRectTrans);
+                    var item = AddWidget<ArChineseDetailMenuItemWidget>(itemObj.transform);
+                    item.SetClickCallback(OnClickCallback);
+                    _menuItemWidgets.Add(item);
+                    _tipObj.Add(item.GetLeft());
+                }
+
+                _menuItemWidgets[i].InitData(groups[i].barTitle, i, normalColor, Color.white);
+                _menuItemWidgets[i].ShowItem();
+                _menuItemWidgets[i].UpdateItemRect();
+                width += _menuItemWidgets[i].GetItemRectTransSizeDelta().x;
+            }
+
+            for (int i = groups.Count; i < _menuItemWidgets.Count; i++)
+            {
+                _menuItemWidgets[i].HideItem();
+            }
+
+            _moveContentRectTrans.sizeDelta = new Vector2(width, _moveContentRectTrans.sizeDelta.y);
+            _moveContentRectTrans.anchoredPosition = new Vector2(0, _moveContentRectTrans.anchoredPosition.y);
+            _isIgnoreScrollRect = width <= _containerRectTransform.rect.width;
+            _containerScrollRect.enabled = !_isIgnoreScrollRect;
+            // Content positions lie within half the overflow of the titles over the row.
+            _moveContentLimit = Mathf.Max(0, (width - _containerRectTransform.rect.width) * 0.5f);
+            // The row sits right below the header.
+            _mainMenuRectTransform.anchoredPosition = new Vector2(_mainMenuRectTransform.anchoredPosition.x,
+                -headHeight - 0.5f * _mainMenuRectTransform.sizeDelta.y);
+            oriAllPosY = _mainMenuRectTransform.anchoredPosition.y;
+            _currentSelectIndex = -1;
+        }
+
+        /// <summary>
         /// Selects a title without sending the content-change notification. This sets the default
         /// state when a story is loaded.
         /// </summary>

@@ -3,6 +3,7 @@ using Hotfix.ChineseCharacter.Main;
 using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.UI;
+using Babybus.Evo.ScreenAdapter;
 
 namespace Hotfix.ChineseCharacter.AgeReading
 {
@@ -141,7 +142,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
             //网络检测
             if (!isFromInit)
             {
-                AppCore.UI.Show(UIs.WndNetwork, true);
+                AppCore.UI.Show(Main.UIs.WndNetwork, true);
             }
 
             // The old story's items and the cover are hidden before the async load, so stale

@@ -124,77 +124,40 @@ namespace Hotfix.ChineseCharacter.AgeReading
             _menuContainerWidth = menuContainerWidth;
             _mainContentBars = new List<ArMainContentBarWidget>();
             _barPos = new Dictionary<int, float>();
-            (bool isSuccess, var res) = await AppCore.Res.TryLoadAssetsSync<GameObject>("ArMainContentBarWidget");
+            var res = await AppCore.Res.LoadAsync<GameObject>("agereading.seg/prefab/maincontentbar.prefab", Token);
+            if (IsDisposed || !res.IsLoaded) return;
             _ageReadingProxy = AppCore.Facade.GetProxy<AgeReadingProxy>("AgeReadingProxy");
-            for (int i = 0; i < AgeReadingConfigManager.Areas.Count; i++)
+            // The server result already holds only this age group's areas, in display order.
+            var areas = ageReadingServerResult.areaData;
+            for (int i = 0; i < areas.Length; i++)
             {
-                if (AgeReadingConfigManager.Areas[i].ageType != ageType) continue;
-                GameObject contentObj = GameObject.Instantiate(res.Target, _moveContentRectTrans);
-                contentObj.name = "Bar" + AgeReadingConfigManager.Areas[i].areaName;
+                GameObject contentObj = GameObject.Instantiate(res.Result, _moveContentRectTrans);
+                contentObj.name = "Bar" + areas[i].areaName;
                 contentObj.transform.localPosition = Vector3.zero;
             
                 (bool hasModule, ModuleChooseData moduleData) = _ageReadingProxy.CheckModuleChooseData(ageType,
-                    AgeReadingConfigManager.Areas[i].areaName);
+                    areas[i].style.fieldData.title);
                 // The push area's choose state is remembered so UpdateContentBarState can tell
                 // when it is switched off and play the prompt voice.
-                if (_ageReadingProxy.IsPushName(AgeReadingConfigManager.Areas[i].areaName))
+                if (_ageReadingProxy.IsPushName(areas[i].style.fieldData.title))
                 {
                     _isPushChoose = moduleData.hasChoose;
                 }
-                if (!hasModule || moduleData.hasChoose || AgeReadingConfigManager.IsFixedModule(AgeReadingConfigManager.Areas[i].areaName))
+                ArMainContentBarWidget mainContentBarWidget = AddWidget<ArMainContentBarWidget>(contentObj.transform);
+                //修改成异步调用 不用等了
+                mainContentBarWidget.InitBar(areas[i], OnScrollBeginDrag,
+                    data => _containerScrollRect.OnDrag(data),
+                    data => _containerScrollRect.OnEndDrag(data)).Forget();
+                // Only the reading modules can be switched off in the module panel; the others
+                // always show.
+                if (!hasModule || moduleData.hasChoose || !_ageReadingProxy.IsChooseModule(areas[i].moduleCode))
                 {
-                    ArMainContentBarWidget mainContentBarWidget = AddWidget<ArMainContentBarWidget>(contentObj.transform,
-                        AgeReadingConfigManager.Areas[i]);
-                    if (AgeReadingConfigManager.Areas[i].moduleType == AgeReadingModuleType.ChineseReveal)
-                    {
-                        mainContentBarWidget.SetServerResult(ageReadingServerResult);
-                    }
-                
-#pragma warning disable CS4014
-                    // Fire-and-forget enter event; the warning about the unawaited task is muted
-                    // on purpose.
-                    AppCore.Facade.GetProxy<DravedexEventProxy>(DravedexEventProxy.NAME).SendEnter(mainContentBarWidget.EnumType);
-#pragma warning restore CS4014
-                    //修改成异步调用 不用等了
-                    mainContentBarWidget.InitBar(AgeReadingConfigManager.Areas[i], OnScrollBeginDrag,
-                        data => _containerScrollRect.OnDrag(data),
-                        data => _containerScrollRect.OnEndDrag(data));
                     _mainContentBars.Add(mainContentBarWidget);
                 }
                 else
                 {
-                    ArMainContentBarWidget mainContentBarWidget = AddWidget<ArMainContentBarWidget>(contentObj.transform,
-                        AgeReadingConfigManager.Areas[i]);
-                    mainContentBarWidget.InitBar(AgeReadingConfigManager.Areas[i], OnScrollBeginDrag,
-                        data => _containerScrollRect.OnDrag(data),
-                        data => _containerScrollRect.OnEndDrag(data));
+                    mainContentBarWidget.HideBar();
                     _tempBars.Add(mainContentBarWidget);
-                }
-            }
-            
-            // Applies per-module offsets for this age group to both shown and parked bars, so a
-            // bar switched back on keeps its offset.
-            foreach (var changeOffset in AgeReadingConfigManager.ModuleChangeOffsetData)
-            {
-                if (changeOffset.groupID != ageType) continue;
-                foreach (var moduleOffset in changeOffset.moduleChangeOffsets)
-                {
-                    for (int i = 0; i < _mainContentBars.Count; i++)
-                    {
-
-                        if (_mainContentBars[i].Title == moduleOffset.moduleName)
-                        {
-                            _mainContentBars[i].SetModuleOffset(moduleOffset.changeOffset);
-                        }
-                    }
-                    for (int i = 0; i < _tempBars.Count; i++)
-                    {
-
-                        if (_tempBars[i].Title == moduleOffset.moduleName)
-                        {
-                            _tempBars[i].SetModuleOffset(moduleOffset.changeOffset);
-                        }
-                    }
                 }
             }
             

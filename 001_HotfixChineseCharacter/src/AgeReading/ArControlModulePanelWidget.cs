@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
 using XPI;
+using Babybus.Evo.ScreenAdapter;
 
 namespace Hotfix.ChineseCharacter.AgeReading
 {

@@ -101,6 +101,53 @@ namespace Hotfix.ChineseCharacter.AgeReading
             _moveContentRectTrans.anchoredPosition = Vector2.zero;
         }
 
+        /// <summary>
+        /// Shows one section: its title and one item per album entry, made from the given item
+        /// template and reused when the bar is filled again; then sizes the grid.
+        /// </summary>
+        public void InitBar(DetailPanelData data, GameObject itemPrefab)
+        {
+            _albumID = data.albumId;
+            _moduleType = data.moduleType;
+            _titleText.text = data.title;
+            if (!_detailContentItemDic.TryGetValue(_moduleType, out var items))
+            {
+                items = new List<ArDetailContentItemWidget>();
+                _detailContentItemDic[_moduleType] = items;
+            }
+
+            bool isMedia = _moduleType == AgeReadingProxy.PlayModuleType.视频;
+            int count = isMedia
+                ? (data.albumMediaData == null ? 0 : data.albumMediaData.Length)
+                : (data.albumAudioData == null ? 0 : data.albumAudioData.Length);
+            for (int i = 0; i < count; i++)
+            {
+                if (i >= items.Count)
+                {
+                    var itemObj = UnityEngine.Object.Instantiate(itemPrefab, _moveContentRectTrans);
+                    items.Add(AddWidget<ArDetailContentItemWidget>(itemObj.transform));
+                }
+
+                if (isMedia)
+                {
+                    items[i].InitMediaData(_moduleType, _albumID, data.title, data.albumMediaData[i]);
+                }
+                else
+                {
+                    items[i].InitAudioData(_moduleType, _albumID, data.title, data.albumAudioData[i]);
+                }
+
+                items[i].ShowItem();
+            }
+
+            for (int i = count; i < items.Count; i++)
+            {
+                items[i].HideItem();
+            }
+
+            SetBarRect(count);
+        }
+
         public async UniTask LoadState()
         {
             if (IsDisposed || gameObject == null || !gameObject.activeSelf)

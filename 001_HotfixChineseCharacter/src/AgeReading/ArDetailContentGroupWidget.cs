@@ -38,6 +38,90 @@ namespace Hotfix.ChineseCharacter.AgeReading
         private Dictionary<AgeReadingProxy.PlayModuleType, GameObject> _tempPrefabDic = new Dictionary<AgeReadingProxy.PlayModuleType, GameObject>();
 
 
+        /// <summary>
+        /// Builds one bar per section below the header, reusing bars from an earlier fill, and
+        /// records for each bar the content position that brings it to the top.
+        /// </summary>
+        public void InitGroup(List<DetailPanelData> dataLists, float headHeight)
+        {
+            _barPrefab.SetActive(false);
+            for (int i = 0; i < dataLists.Count; i++)
+            {
+                if (i >= _barWidgets.Count)
+                {
+                    var barObj = UnityEngine.Object.Instantiate(_barPrefab, _moveContentRectTrans);
+                    barObj.SetActive(true);
+                    _barWidgets.Add(AddWidget<ArDetailContentBarWidget>(barObj.transform));
+                }
+
+                _barWidgets[i].ShowBar();
+                _barWidgets[i].InitBar(dataLists[i], GetItemPrefab(dataLists[i].moduleType));
+            }
+
+            for (int i = dataLists.Count; i < _barWidgets.Count; i++)
+            {
+                _barWidgets[i].HideBar();
+            }
+
+            // Bars stack downward from the bottom of the header.
+            float contentHeight = headHeight;
+            List<float> barTops = new List<float>();
+            for (int i = 0; i < dataLists.Count; i++)
+            {
+                var barRect = _barWidgets[i].transform.GetComponent<RectTransform>();
+                var size = _barWidgets[i].GetBarSizeDelta();
+                barTops.Add(contentHeight - headHeight);
+                barRect.anchoredPosition = new Vector2(barRect.anchoredPosition.x, -contentHeight - 0.5f * size.y);
+                contentHeight += size.y;
+            }
+
+            if (contentHeight < _containerRectTrans.sizeDelta.y)
+            {
+                contentHeight = _containerRectTrans.sizeDelta.y;
+            }
+
+            _moveContentRectTrans.sizeDelta = new Vector2(_moveContentRectTrans.sizeDelta.x, contentHeight);
+            _containerScrollRect.verticalNormalizedPosition = 1f;
+            // Content positions lie within half the overflow of content over mask either way.
+            float limit = (_moveContentRectTrans.sizeDelta.y - _maskRectTrans.sizeDelta.y) * 0.5f;
+            _barPos.Clear();
+            for (int i = 0; i < barTops.Count; i++)
+            {
+                _barPos.Add(i, Mathf.Clamp(_moveContentRectTrans.anchoredPosition.y + barTops[i], -Mathf.Abs(limit), Mathf.Abs(limit)));
+            }
+
+            _currentBarIndex = 0;
+            _lastPosY = _currentPosY = _moveContentRectTrans.anchoredPosition.y;
+            oriAllPosY = _mainContentRectTrans.anchoredPosition.y;
+            oriMovePosY = _moveContentRectTrans.anchoredPosition.y;
+            _containerScrollRect.onValueChanged.RemoveListener(OnScrollValueChange);
+            _containerScrollRect.onValueChanged.AddListener(OnScrollValueChange);
+        }
+
+        /// <summary>
+        /// One hidden item template per module type, kept under the content and copied by the
+        /// bars.
+        /// </summary>
+        private GameObject GetItemPrefab(AgeReadingProxy.PlayModuleType moduleType)
+        {
+            if (!_tempPrefabDic.TryGetValue(moduleType, out var prefab) || prefab == null)
+            {
+                var itemType = moduleType == AgeReadingProxy.PlayModuleType.音频
+                    ? AgeReadingProxy.ContentItemType.普通图_音频
+                    : moduleType == AgeReadingProxy.PlayModuleType.绘本
+                        ? AgeReadingProxy.ContentItemType.普通图_绘本
+                        : AgeReadingProxy.ContentItemType.普通图_其他;
+                prefab = AppCore.Facade.GetProxy<AgeReadingProxy>("AgeReadingProxy").GetTargetTypeItemPrefabFast(itemType, _moveContentRectTrans);
+                if (prefab != null)
+                {
+                    prefab.SetActive(false);
+                }
+                _tempPrefabDic[moduleType] = prefab;
+            }
+
+            return prefab;
+        }
+
         private void OnScrollValueChange(Vector2 v2)
         {
             // A programmatic move from SelectContentBar is in progress; skipping here stops the

@@ -240,13 +240,13 @@ namespace Hotfix.ChineseCharacter.AgeReading {
             base.OnClickAction();
             
             //埋点，重置当前进入方式
-            ArCommonProxy.UpdateAgeReadFrom(DravedexEventProxy.AgeReadFrom.更多);
+            ArCommonProxy.UpdateAgeReadFrom(SharjahEventProxy.AgeReadFrom.更多);
             //检查当前专辑是否需要会员
             if (_readHistoryData.isVip && AgeReadingProxy.CheckIsNeedVipFromAllFreeAlbum(_readHistoryData.albumId) && !AppCore.Facade.GetProxy<GameProxy>("GameProxy").IsVip()) {
                 //设置当前在会员界面
                 AgeReadingProxy._isInVipPanel = true;
                 //埋点--点击会员
-                AgeReadingProxy.dravedexEvent.SendAgeReadClick(_readHistoryData.albumId, _readHistoryData.albumName, _readHistoryData.compositionId, _readHistoryData.title, DravedexEventProxy.AgeReadFrom.更多);
+                AgeReadingProxy.sharjahEvent.SendAgeReadClick(_readHistoryData.albumId, _readHistoryData.albumName, _readHistoryData.compositionId, _readHistoryData.title, SharjahEventProxy.AgeReadFrom.更多);
                 // The membership window is opened with command names for purchase success and
                 // close, and the click stops here.
                 AppCore.Facade.SendNotification("appcmd_open_vip_window", MemberSource.分龄阅读, "agereadingcmds_buy_vip_suc", "agereadingcmds_close_vip_view");
@@ -302,7 +302,7 @@ namespace Hotfix.ChineseCharacter.AgeReading {
             if (isSuccess) {
                 if (!AgeReadingProxy.IsIgnoreDownloadAutoEnter) {
                     //调用加载专辑详情方法
-                    AgeReadingProxy.LoadAlbumInfoData(_readHistoryData, DravedexEventProxy.AgeReadFrom.更多);
+                    AgeReadingProxy.LoadAlbumInfoData(_readHistoryData, SharjahEventProxy.AgeReadFrom.更多);
                 }
             }
             else {
@@ -316,7 +316,7 @@ namespace Hotfix.ChineseCharacter.AgeReading {
             }
 
             //调用加载专辑详情方法
-            AgeReadingProxy.LoadAlbumInfoData(_readHistoryData, DravedexEventProxy.AgeReadFrom.更多);
+            AgeReadingProxy.LoadAlbumInfoData(_readHistoryData, SharjahEventProxy.AgeReadFrom.更多);
         }
 
         /// <summary>

@@ -52,6 +52,47 @@ namespace Hotfix.ChineseCharacter.AgeReading {
         #endregion
         #region 方法
 
+        /// <summary>
+        /// Builds one tab per section from the template tab, reusing tabs from an earlier fill,
+        /// with a divider before each tab; the strip scrolls only when the tabs are wider than
+        /// it.
+        /// </summary>
+        public void InitGroup(List<DetailPanelData> dataLists, float headHeight) {
+            _itemPrefab.SetActive(false);
+            var normalColor = new Color(0.792f, 0.631f, 0.439f, 1f);
+            float width = 0;
+            for (int i = 0; i < dataLists.Count; i++) {
+                if (i >= _menuItemWidgets.Count) {
+                    var itemObj = Object.Instantiate(_itemPrefab, _moveContentRectTrans);
+                    var item = AddWidget<ArDetailMenuItemWidget>(itemObj.transform);
+                    item.SetClickCallback(OnClickCallback);
+                    _menuItemWidgets.Add(item);
+                    _tipObj.Add(item.GetLeft());
+                }
+
+                _menuItemWidgets[i].InitData(dataLists[i].title, dataLists[i].titleAudioUrl, i, normalColor, Color.white);
+                _menuItemWidgets[i].ShowItem();
+                _menuItemWidgets[i].UpdateItemRect();
+                width += _menuItemWidgets[i].GetItemRectTransSizeDelta().x;
+            }
+
+            for (int i = dataLists.Count; i < _menuItemWidgets.Count; i++) {
+                _menuItemWidgets[i].HideItem();
+            }
+
+            _moveContentRectTrans.sizeDelta = new Vector2(width, _moveContentRectTrans.sizeDelta.y);
+            _moveContentRectTrans.anchoredPosition = new Vector2(0, _moveContentRectTrans.anchoredPosition.y);
+            _isIgnoreScrollRect = width <= _containerRectTransform.rect.width;
+            _containerScrollRect.enabled = !_isIgnoreScrollRect;
+            // Content positions lie within half the overflow of the tabs over the strip.
+            _moveContentLimit = Mathf.Max(0, (width - _containerRectTransform.rect.width) * 0.5f);
+            // The strip sits right below the header.
+            _mainMenuRectTransform.anchoredPosition = new Vector2(_mainMenuRectTransform.anchoredPosition.x,
+                -headHeight - 0.5f * _mainMenuRectTransform.sizeDelta.y);
+            oriAllPosY = _mainMenuRectTransform.anchoredPosition.y;
+            _currentSelectIndex = -1;
+        }
+
         //设置原始状态，没有选中的，还有不播放声音的方法
         public void SetOriState(int barIndex) {
             _containerScrollRect.horizontalNormalizedPosition = 0f;

@@ -9,6 +9,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using XPI;
 using static XPI.Res;
+using Babybus.Evo.ScreenAdapter;
 
 namespace Hotfix.ChineseCharacter.AgeReading
 {
@@ -96,13 +97,13 @@ namespace Hotfix.ChineseCharacter.AgeReading
             this._networkStatusProxy = AppCore.Facade.GetProxy<NetworkStatusProxy>("NetworkStatusProxy");
             this._ageReadingProxy = AppCore.Facade.GetProxy<AgeReadingProxy>("AgeReadingProxy");
             this._ageReadingCommonProxy = AppCore.Facade.GetProxy<AgeReadingCommonProxy>("AgeReadingCommonProxy");
-            this._closeButtonWidget = this.AddWidget<ArNormalClickBaseWidget>(base.BaseView.FindObject("ReferSafeArea/Back", this.transform).transform);
+            this._closeButtonWidget = this.AddWidget<ArNormalClickBaseWidget>(BaseView.FindObject("ReferSafeArea/Back", this.transform).transform);
             this._closeButtonWidget.SetClickCallback(delegate
             {
                 AppCore.Facade.SendNotification("armainpanelcmds_hide_detail_panel");
             });
-            this._menuGroupWidget = this.AddWidget<ArDetailMenuGroupWidget>(base.BaseView.FindObject("菜单栏", this.transform).transform);
-            this._contentGroupWidget = this.AddWidget<ArDetailContentGroupWidget>(base.BaseView.FindObject("内容栏", this.transform).transform);
+            this._menuGroupWidget = this.AddWidget<ArDetailMenuGroupWidget>(BaseView.FindObject("菜单栏", this.transform).transform);
+            this._contentGroupWidget = this.AddWidget<ArDetailContentGroupWidget>(BaseView.FindObject("内容栏", this.transform).transform);
             _backRect = _closeButtonWidget.transform.GetComponent<RectTransform>();
             this._oriBackPos = this._backRect.anchoredPosition;
             this._currentBackPos = this._oriBackPos;
@@ -115,7 +116,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
             
             this._contentAllRect = this._contentGroupWidget.transform.GetComponent<RectTransform>();
             
-            this._referMoveContentRect = base.BaseView.FindObject("内容栏/Container/Mask/Content", this.transform).GetComponent<RectTransform>();
+            this._referMoveContentRect = BaseView.FindObject("内容栏/Container/Mask/Content", this.transform).GetComponent<RectTransform>();
 
             // Upper limit for the menu bar's Y while it follows the scroll. It is half the menu
             // height, negated, so with a 200-high menu it is -100. Past that point the menu stays
@@ -200,7 +201,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
                 this.ShowAllDetailPanel();
                 return;
             }
-            AppCore.UI.Show(UIs.WndNetwork, true);
+            AppCore.UI.Show(Main.UIs.WndNetwork, true);
             // On a forced retry the whole call repeats with the same arguments. If loading fails,
             // OnLoadingFailCallback clears the cached state.
             this._ageReadingCommonProxy.SetForceNetRetryAction((() =>
@@ -234,7 +235,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
                 this.ShowSinglePanel();
                 return;
             }
-            AppCore.UI.Show(UIs.WndNetwork, true);
+            AppCore.UI.Show(Main.UIs.WndNetwork, true);
             this._ageReadingCommonProxy.SetForceNetRetryAction((() =>
             {
                 this.ShowPanel(playModuleType, albumId, albumConfig);
@@ -347,15 +348,14 @@ namespace Hotfix.ChineseCharacter.AgeReading
                 // The album's free status is recorded before its contents load, even if the load
                 // later fails.
                 this._ageReadingProxy.UpdateAllFreeAlbumId(this._currentDetailServerResult.data[this._currentCheckIndex].fieldData.CheckIsAllPriceInfoFree_Info(), this._currentDetailServerResult.data[this._currentCheckIndex].id);
-                // Entry types other than video, story or song are neither loaded nor skipped, so
+                // Entry types other than video or audio are neither loaded nor skipped, so
                 // the chain does not advance past them.
                 switch (this._moduleType)
                 {
                     case AgeReadingProxy.PlayModuleType.视频:
                         this.LoadMediaDetailData();
                         break;
-                    case AgeReadingProxy.PlayModuleType.听故事:
-                    case AgeReadingProxy.PlayModuleType.儿歌:
+                    case AgeReadingProxy.PlayModuleType.音频:
                         this.LoadAudioDetailData();
                         break;
                 }
@@ -599,8 +599,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
                             this._detailPanelDataLists.Add(detailPanelData);
                         }
                         break;
-                    case AgeReadingProxy.PlayModuleType.听故事:
-                    case AgeReadingProxy.PlayModuleType.儿歌:
+                    case AgeReadingProxy.PlayModuleType.音频:
                         this._detailPanelDataLists.Clear();
                         if (this._ageReadingCommonProxy.GetAudioAlbumInfo(this._albumId) == null)
                         {
@@ -838,7 +837,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
         /// </summary>
         private void UpdateAdaptiveContainer()
         {
-            AppCore.Facade.SendNotification("screenadaptivecmds_adapt_ui", this.BaseView.FindObject("ReferSafeArea", this.transform).GetComponent<SafeAreaAdaptiveContainer>());
+            AppCore.Facade.SendNotification("screenadaptivecmds_adapt_ui", BaseView.FindObject("ReferSafeArea", this.transform).GetComponent<SafeAreaAdaptiveContainer>());
         }
 
         public void ShowClick()

@@ -52,6 +52,33 @@ namespace Hotfix.ChineseCharacter.AgeReading
             _itemWidgets = new List<ArHistoryDetailContentItemWidget>();
         }
         /// <summary>
+        /// Fills the grid with one item per history entry, copies of the hidden template item;
+        /// items from an earlier fill are reused and the extra ones hidden.
+        /// </summary>
+        public void InitBar(List<ReadHistoryData> datas)
+        {
+            _itemPrefab.SetActive(false);
+            for (int i = 0; i < datas.Count; i++)
+            {
+                if (i >= _itemWidgets.Count)
+                {
+                    var itemObj = UnityEngine.Object.Instantiate(_itemPrefab, _moveContentRect);
+                    _itemWidgets.Add(AddWidget<ArHistoryDetailContentItemWidget>(itemObj.transform));
+                }
+
+                _itemWidgets[i].InitItemData(datas[i]);
+                _itemWidgets[i].ShowItem();
+            }
+
+            for (int i = datas.Count; i < _itemWidgets.Count; i++)
+            {
+                _itemWidgets[i].HideItem();
+            }
+
+            SetMoveContentRect(datas.Count);
+        }
+
+        /// <summary>
         /// 设置内容器大小位置
         /// </summary>
         private void SetMoveContentRect(int count)

@@ -44,7 +44,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
             // Unbound first so a second Escape or click during the change does not send the finish
             // and open-map events again.
             UnBindEscapeHandle();
-            AppCore.Facade.GetProxy<DravedexEventProxy>("DravedexEventProxy").SendFinishModule(DravedexEventProxy.ModuleType.分龄阅读);
+            AppCore.Facade.GetProxy<SharjahEventProxy>("SharjahEventProxy").SendFinishModule(SharjahEventProxy.ModuleType.分龄阅读);
             //notify open main map
             AppCore.Facade.SendNotification("appcmd_open_map");
         }

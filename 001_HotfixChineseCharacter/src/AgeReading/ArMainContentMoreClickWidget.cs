@@ -42,16 +42,16 @@ namespace Hotfix.ChineseCharacter.AgeReading
 
         void ClickCallback()
         {
-            // With no ClickEvent set, it falls back to opening the detail panel with the values
+            // With no click callback set, it falls back to opening the detail panel with the values
             // from InitData, so InitData must run before a click.
-            if (ClickEvent == null)
+            if (_clickCallback == null)
             {
                 AppCore.Facade.SendNotification("armainpanelcmds_show_detail_panel",
                     _moreAreaId, _detailData, _areaName);
                 return;
             }
 
-            ClickEvent.Invoke();
+            _clickCallback.Invoke();
         }
 
         protected ArMainContentMoreClickWidget(Transform transform) : base(transform)

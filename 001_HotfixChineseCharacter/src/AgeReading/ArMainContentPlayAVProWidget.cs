@@ -52,7 +52,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
             else
             {
                 playUrl = AppCore.Facade.GetProxy<AgeReadingProxy>("AgeReadingProxy")
-                    .GetServerVideo(coverDynamicImg);
+                    .GetServerVideo(coverDynamicImg, null);
             }
 
             // AutoOpen and AutoStart are off, so playback starts only from CheckPlayVideo once the

@@ -10,6 +10,7 @@ using UnityEngine;
 using UnityEngine.Rendering;
 using UnityEngine.UI;
 using XPI;
+using ILRuntime.Redstone;
 
 namespace Hotfix.ChineseCharacter.AgeReading
 {
@@ -195,7 +196,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
             Sound.Play("agereading.seg/audio/sound/sfxcgtz01017.ogg");
         }
 
-        public void ShowNewMove(Action action)
+        public void ShowNewMove(Action action = null)
         {
             // Assumes ShowNewState already ran, since it set _showIdleEffect.
             _showIdleEffect.SetActive(false);
@@ -234,7 +235,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
 
                 // Reparent before destroying the placeholder so the card takes its slot.
                 transform.SetParent(_oriParent);
-                Destroy(_tempNewObj);
+                UnityEngine.Object.Destroy(_tempNewObj);
                 
                 action?.Invoke();
                 gameObject.GetComponent<Image>().enabled = true;

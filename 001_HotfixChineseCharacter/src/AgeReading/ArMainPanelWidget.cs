@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using XPI;
 using static XPI.Res;
 using DG.Tweening;
+using Babybus.Evo.ScreenAdapter;
 
 namespace Hotfix.ChineseCharacter.AgeReading
 {

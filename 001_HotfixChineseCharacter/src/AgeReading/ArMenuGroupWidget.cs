@@ -105,6 +105,51 @@ namespace Hotfix.ChineseCharacter.AgeReading
             );
         }
 
+        /// <summary>
+        /// Builds one menu item per area of the age group, in server order. Items of reading
+        /// modules switched off in the module panel are built hidden and kept in _tempMenuItems.
+        /// </summary>
+        public async UniTask InitGroup(AgeReadingProxy.AgeType ageType, AgeReadingServerResult ageReadingServerResult)
+        {
+            _ageReadingProxy = AppCore.Facade.GetProxy<AgeReadingProxy>("AgeReadingProxy");
+            _menuItems = new List<ArMainMenuItemWidget>();
+            var res = await AppCore.Res.LoadAsync<GameObject>("agereading.seg/prefab/mainmenuitem.prefab", Token);
+            if (IsDisposed || !res.IsLoaded)
+            {
+                return;
+            }
+
+            var normalColor = new Color(0.792f, 0.631f, 0.439f, 1f);
+            var chooseColor = Color.white;
+            var areas = ageReadingServerResult.areaData;
+            for (int i = 0; i < areas.Length; i++)
+            {
+                var itemObj = Object.Instantiate(res.Result, _moveContentRectTrans);
+                itemObj.name = "Menu" + areas[i].areaName;
+                var item = AddWidget<ArMainMenuItemWidget>(itemObj.transform);
+                // The index must be set before the data, as the click sound is picked from it.
+                item.UpdateBarIndex(i);
+                item.InitItemData(areas[i], normalColor, chooseColor, areas.Length);
+                item.SetClickCallback(OnClickCallback);
+                item.SetItemCallback(null, null, null, OnVerticalBeginDrag,
+                    data => _containerScrollRect.OnDrag(data),
+                    data => _containerScrollRect.OnEndDrag(data));
+                if (_ageReadingProxy.IsChooseModule(areas[i].moduleCode) &&
+                    !_ageReadingProxy.GetModuleChooseData(ageType, areas[i].style.fieldData.title).hasChoose)
+                {
+                    item.HideItem();
+                    _tempMenuItems.Add(item);
+                }
+                else
+                {
+                    _menuItems.Add(item);
+                }
+            }
+
+            _mainMenuRectTransform.gameObject.SetActive(_menuItems.Count > 0);
+            UpdateMenuContainer();
+        }
+
         public float GetMenuContainerWidth()
         {
             return _mainMenuRectTransform.sizeDelta.x + _menuLeftSpace + _menuContentSpace;

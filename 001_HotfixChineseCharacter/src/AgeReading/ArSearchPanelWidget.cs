@@ -3,6 +3,7 @@ using System.Collections;
 using Babybus.Uno;
 using ILRuntime.Redstone;
 using UnityEngine;
+using Babybus.Evo.ScreenAdapter;
 
 namespace Hotfix.ChineseCharacter.AgeReading
 {

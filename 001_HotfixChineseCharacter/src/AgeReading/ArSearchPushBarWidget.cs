@@ -32,9 +32,9 @@ namespace Hotfix.ChineseCharacter.AgeReading
         {
             List<AgeReadingContentItemData> dataList = GetRandomItemData(serverResult);
             
-            PlayModuleType[] pushModuleTypes = new []{PlayModuleType.ChineseRead,PlayModuleType.Media,PlayModuleType.Audio};
+            PlayModuleType[] pushModuleTypes = new []{PlayModuleType.绘本,PlayModuleType.视频,PlayModuleType.音频};
             
-            Facade.SendNotification("armainpanelcmds_create_search_push_item", ageType, pushModuleTypes[UnityEngine.Random.Range(0, pushModuleTypes.Length - 1)], this, dataList[UnityEngine.Random.Range(0, dataList.Count - 1)]);
+            AppCore.Facade.SendNotification("armainpanelcmds_create_search_push_item", ageType, pushModuleTypes[UnityEngine.Random.Range(0, pushModuleTypes.Length - 1)], this, dataList[UnityEngine.Random.Range(0, dataList.Count - 1)]);
             
             LoadBarState();
         }
@@ -72,7 +72,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
                 }
                 else
                 {
-                    Log.Info(serverResult.areaData[i].areaName+" 未找到可供选择的推荐对象 跳出",Color.red);
+                    XPI.Log.Info(serverResult.areaData[i].areaName+" 未找到可供选择的推荐对象 跳出",Color.red);
                 }
             }
 
@@ -92,7 +92,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
                 orders[i] = i;
             }
             
-            OutOfOrder(orders);
+            ChineseCharacterUtility.OutOfOrder(orders);
 
             for (int i = 0; i < orders.Length; i++)
             {

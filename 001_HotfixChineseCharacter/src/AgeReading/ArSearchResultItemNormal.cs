@@ -12,7 +12,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
         protected override void Initialize()
         {
             base.Initialize();
-            _ageReadFrom = DravedexEventProxy.AgeReadFrom.搜索;
+            _ageReadFrom = SharjahEventProxy.AgeReadFrom.搜索;
         }
         
         public override void InitItemData(ReadHistoryData readHistoryData, bool isSmall = false)

@@ -84,7 +84,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
                 if (IsDisposed)
                     return;
                 
-                Facade.SendNotification("armainpanelcmds_complete_show_new_panel");
+                AppCore.Facade.SendNotification("armainpanelcmds_complete_show_new_panel");
             }
             else
             {
@@ -149,7 +149,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
         {
             if (_items.Count==0)
             {
-                Facade.SendNotification("armainpanelcmds_complete_show_new_panel");
+                AppCore.Facade.SendNotification("armainpanelcmds_complete_show_new_panel");
                 return;
             }
 

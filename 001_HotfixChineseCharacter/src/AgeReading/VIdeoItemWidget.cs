@@ -153,15 +153,15 @@ namespace Hotfix.ChineseCharacter.AgeReading
         protected override void InitFinder()
         {
             base.InitFinder();
-            this.Default = this.BaseView.FindObject("缺省图", this.transform);
-            this.Normal = this.BaseView.FindObject("普通图", this.transform);
-            this.Feng_mian = this.BaseView.FindObject("普通图/其他/Mask/封面", this.transform);
+            this.Default = BaseView.FindObject("缺省图", this.transform);
+            this.Normal = BaseView.FindObject("普通图", this.transform);
+            this.Feng_mian = BaseView.FindObject("普通图/其他/Mask/封面", this.transform);
             this.Feng_mian_RawImage = this.Feng_mian.GetComponent<RawImage>();
-            this.Ming_zi = this.BaseView.FindObject("文字底框/Text (TMP)", this.transform);
+            this.Ming_zi = BaseView.FindObject("文字底框/Text (TMP)", this.transform);
             this.Ming_zi_TextMeshProUGUI = this.Ming_zi.GetComponent<TMPro.TextMeshProUGUI>();
-            this.Svip = this.BaseView.FindObject("SVIP", this.transform);
+            this.Svip = BaseView.FindObject("SVIP", this.transform);
             this.Svip_Image = this.Svip.GetComponent<Image>();
-            this.Selected = this.BaseView.FindObject("选中描边", this.transform);
+            this.Selected = BaseView.FindObject("选中描边", this.transform);
         }
     }
 }

@@ -82,7 +82,7 @@ namespace Hotfix.ChineseCharacter.ArCard
             babyInfoProxy.Save();
             StorageCommonDataProxy storageCommonDataProxy = AppCore.Facade.GetProxy<StorageCommonDataProxy>(StorageCommonDataProxy.NAME);
             storageCommonDataProxy.AddSprite("S00", false);
-            storageCommonDataProxy.AddSprite("S01");
+            storageCommonDataProxy.AddSprite("S01", false);
             storageCommonDataProxy.SetLessonId(3);
             storageCommonDataProxy.Save();
             Log.Error("请重新运行");
@@ -95,7 +95,7 @@ namespace Hotfix.ChineseCharacter.ArCard
         private void StartCaster()
         {
             ArCardCommonProxy cardCommonProxy = AppCore.Facade.GetProxy<ArCardCommonProxy>(ArCardCommonProxy.NAME);
-            cardCommonProxy.CheatFinishGame();
+            cardCommonProxy.CheatFinishGame(false);
         }
 
         private void StartCaster2()

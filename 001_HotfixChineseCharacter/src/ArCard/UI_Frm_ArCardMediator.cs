@@ -62,7 +62,7 @@ namespace Hotfix.ChineseCharacter.ArCard
         private void OnClickBack()
         {
             ArCardCommonProxy arCardCommonProxy = AppCore.Facade.GetProxy<ArCardCommonProxy>(ArCardCommonProxy.NAME);
-            arCardCommonProxy.FinishArGame();
+            arCardCommonProxy.FinishArGame(false);
         }
 
         private bool OnPressEscape()

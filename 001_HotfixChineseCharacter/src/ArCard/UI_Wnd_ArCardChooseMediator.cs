@@ -20,6 +20,7 @@ using static XPI.Aud;
 using static XPI.Cheat;
 using static XPI.Res;
 using static XPI.Sys;
+using Babybus.Evo.ScreenAdapter;
 
 namespace Hotfix.ChineseCharacter.ArCard
 {
@@ -64,11 +65,11 @@ namespace Hotfix.ChineseCharacter.ArCard
         {
             List<string> noticeList = new()
             {
-                AppCmd.APPCMD_APPLICATION_REQUEST_PERMISSION_RESULT,
-                ArCardCmd.ARCARDCMDS_OPEN_SYSTEM_SETTING_VIEW,
-                ArCardCmd.ARCARDCMDS_BIND_SPRITE_UI,
-                ArCardCmd.ARCARDCMDS_CHOOSE_ACTIVE_VERIFY,
-                AppCmd.APPCMD_NEED_REFRESH_SCENE
+                AppCmd.REQUEST_PERMISSION_RESULT,
+                ArCardCmds.OPEN_SYSTEM_SETTING_VIEW,
+                ArCardCmds.BIND_SPRITE_UI,
+                ArCardCmds.CHOOSE_ACTIVE_VERIFY,
+                AppCmd.NEED_REFRESH_SCENE
             };
             return noticeList;
         }
@@ -77,21 +78,21 @@ namespace Hotfix.ChineseCharacter.ArCard
         {
             switch (name)
             {
-                case AppCmd.APPCMD_APPLICATION_REQUEST_PERMISSION_RESULT:
+                case AppCmd.REQUEST_PERMISSION_RESULT:
                     RequestPermissionResult((bool)args[0]);
                     break;
-                case ArCardCmd.ARCARDCMDS_OPEN_SYSTEM_SETTING_VIEW:
+                case ArCardCmds.OPEN_SYSTEM_SETTING_VIEW:
                     OpenRequestPermission();
                     break;
-                case ArCardCmd.ARCARDCMDS_CHOOSE_ACTIVE_VERIFY:
+                case ArCardCmds.CHOOSE_ACTIVE_VERIFY:
                     ActiveVerifyEntry();
                     break;
-                case ArCardCmd.ARCARDCMDS_BIND_SPRITE_UI:
+                case ArCardCmds.BIND_SPRITE_UI:
                 {
                     _spriteTran = (Transform)args[0];
                     break;
                 }
-                case AppCmd.APPCMD_NEED_REFRESH_SCENE:
+                case AppCmd.NEED_REFRESH_SCENE:
                     if (_isShowing)
                     {
                         _arCardCommonProxy.SetNeedRefresh(true);
@@ -123,7 +124,7 @@ namespace Hotfix.ChineseCharacter.ArCard
             _progressWidget = AddWidget<ChooseProgressLineWidget>(_view.ProgressParent.transform);
             _progressWidget.Init(_view);
             
-            await AppCore.UI.ShowAsync(UIs.FrmEntryMenu);
+            await AppCore.UI.ShowAsync(Main.UIs.FrmEntryMenu);
             if (Destroyed) {
                 return;
             }
@@ -135,7 +136,7 @@ namespace Hotfix.ChineseCharacter.ArCard
             
             // The delay gives the entry menu a frame to build. Its button then binds its sprite
             // transform back through ARCARDCMDS_BIND_SPRITE_UI.
-            SendNotification(EntryCmd.ENTRYCMDS_BRIDGE_ENTRY_BUTTON, ArCardCmd.ARCARDCMDS_BIND_SPRITE_UI, 4, 0);
+            SendNotification("entrycmds_bridge_entry_button", ArCardCmds.BIND_SPRITE_UI, 4, 0);
         }
 
         protected override void OnRegistered()
@@ -161,7 +162,7 @@ namespace Hotfix.ChineseCharacter.ArCard
             }));
             group.AddCheat(Entry.Button("相机", () =>
             {
-                AppCore.UI.Show(UIs.WndArCardCameraChoice);
+                AppCore.UI.Show(Main.UIs.WndArCardCameraChoice);
             }));
             group.AddCheat(Entry.Button("生成字卡", () =>
             {
@@ -217,7 +218,7 @@ namespace Hotfix.ChineseCharacter.ArCard
                 _config = GetShowingConfig();
             }
 
-            SendNotification(AppCmd.APPCMD_HIDE_GUIDE);
+            SendNotification(AppCmd.HIDE_GUIDE);
             _isShowing = true;
             
             // The screen is first set interactive. StartChoose locks it again for effects.
@@ -231,16 +232,16 @@ namespace Hotfix.ChineseCharacter.ArCard
             }
             _coroutineID = SGlobal.CurrentScene.Coroutine.Add(SGlobal.CurrentScene, StartChoose(isPlayAudio));
             
-            SendNotification(ArCardCmd.ARCARDCMDS_ENTER_ARCARD);
-            SendNotification(StoryMapCmd.STORYMAPCMDS_HIDE_MAP_ACTIVITY);
-            SendNotification(EntryCmd.ENTRYCMDS_MOVE_OUT);
-            if (!AppCore.UI.IsShowing(UIs.WndArCardBgm))
+            SendNotification(ArCardCmds.ENTER_ARCARD);
+            SendNotification("storymapcmds_hide_map_activity");
+            SendNotification("entrycmds_move_out");
+            if (!AppCore.UI.IsShowing(Main.UIs.WndArCardBgm))
             {
-                AppCore.UI.Show(UIs.WndArCardBgm);
+                AppCore.UI.Show(Main.UIs.WndArCardBgm);
             }
             else
             {
-                SendNotification(ArCardCmd.ARCARDCMDS_UNPAUSE_BGM);
+                SendNotification(ArCardCmds.UNPAUSE_BGM);
             }
                 
             SendNotification("screenadaptivecmds_adapt_ui", _view.Back.transform.parent.GetComponent<SafeAreaAdaptiveContainer>());
@@ -442,7 +443,7 @@ namespace Hotfix.ChineseCharacter.ArCard
                 return;
             }
             
-            SendNotification(ArCardCmd.ARCARDCMDS_PAUSE_BGM);
+            SendNotification(ArCardCmds.PAUSE_BGM);
             
             // The choice is read once and reused for HideView. When the view is opened from the
             // showing screen, back returns there and the window is not closed (isClose false).
@@ -450,13 +451,13 @@ namespace Hotfix.ChineseCharacter.ArCard
             bool isBackShowing = _arCardCommonProxy.GetIsBackShowingView();
             if (isBackShowing)
             {
-                AppCore.UI.Show(UIs.WndArCardShowing, false);
+                AppCore.UI.Show(Main.UIs.WndArCardShowing, false);
             }
             else
             {
-                SendNotification(AudioPlayManagerCmd.AUDIOPLAYMANAGERCMDS_UNPAUSE_BGM);
+                SendNotification(AudioPlayManagerCmds.UNPAUSE_BGM);
                 
-                SendNotification(ArCardCmd.ARCARDCMDS_EXIT_ARCARD, _arCardCommonProxy.IsNeedRefreshScene);
+                SendNotification(ArCardCmds.EXIT_ARCARD, _arCardCommonProxy.IsNeedRefreshScene);
                 _arCardCommonProxy.sharjahEventProxy.SendFinishModule(SharjahEventProxy.ModuleType.AR字卡);
             }
             
@@ -502,7 +503,7 @@ namespace Hotfix.ChineseCharacter.ArCard
             // every tap.
             if (!_isSupported)
             {
-                SendNotification(AppCmd.APPCMD_SKIP_SHOW_TOAST, "当前设备不支持此功能，请更换设备使用");
+                SendNotification(AppCmd.SHOW_TOAST, "当前设备不支持此功能，请更换设备使用");
                 return;
             }
 
@@ -527,7 +528,7 @@ namespace Hotfix.ChineseCharacter.ArCard
             
             if (!_isSupported)
             {
-                SendNotification(AppCmd.APPCMD_SKIP_SHOW_TOAST, "当前设备不支持此功能，请更换设备使用");
+                SendNotification(AppCmd.SHOW_TOAST, "当前设备不支持此功能，请更换设备使用");
                 return;
             }
             
@@ -547,14 +548,14 @@ namespace Hotfix.ChineseCharacter.ArCard
             // The storage check comes before any permission path, including the vivo one.
             if (Info.FreeDiskSpace <= 50)
             {
-                SendNotification(AppCmd.APPCMD_SHOW_SIMPLE_TIP, SimpleTipType.设备空间不足);
+                SendNotification(AppCmd.SHOW_SIMPLE_TIP, SimpleTipType.设备空间不足);
                 return;
             }
 
             // 部分vivo机型无法开启相机，需走单独的开启方式
             if (_isVivoSpecial)
             {
-                SendNotification(AppCmd.APPCMD_APPLICATION_REQUEST_PERMISSION_UNCHECK, _permissionProxy.cameraPermission);
+                SendNotification(AppCmd.REQUEST_PERMISSION_UNCHECK, _permissionProxy.cameraPermission);
                 return;
             }
             
@@ -567,12 +568,12 @@ namespace Hotfix.ChineseCharacter.ArCard
             // If permission is missing, the settings dialog is shown. Its button sends
             // ARCARDCMDS_OPEN_SYSTEM_SETTING_VIEW, which leads to OpenRequestPermission. The
             // result then comes back as APPCMD_APPLICATION_REQUEST_PERMISSION_RESULT.
-            AppCore.UI.Show(UIs.WndSettingView, "使用AR字卡，需要<color=#EF9714>照相机权限</color>哦。快去开启吧！", ArCardCmd.ARCARDCMDS_OPEN_SYSTEM_SETTING_VIEW, "", false, "开启", 50);
+            AppCore.UI.Show(Main.UIs.WndSettingView, "使用AR字卡，需要<color=#EF9714>照相机权限</color>哦。快去开启吧！", ArCardCmds.OPEN_SYSTEM_SETTING_VIEW, "", false, "开启", 50);
         }
 
         private void OpenRequestPermission()
         {
-            SendNotification(AppCmd.APPCMD_APPLICATION_REQUEST_PERMISSION, _permissionProxy.cameraPermission, true, true);
+            SendNotification(AppCmd.REQUEST_PERMISSION, _permissionProxy.cameraPermission, true, true);
         }
 
         /// <summary>
@@ -599,7 +600,7 @@ namespace Hotfix.ChineseCharacter.ArCard
             // may move back in on the big-map route.
             HideView(false);
             Audio.Voice.PlayAsync(_isClickCharacterReview ? "arcard.seg/audio/voice/vfx14003.ogg" : "arcard.seg/audio/voice/vfx14002.ogg", Token);
-            AppCore.UI.Show(UIs.WndArCardScan, _isClickCharacterReview);
+            AppCore.UI.Show(Main.UIs.WndArCardScan, _isClickCharacterReview);
         }
 
         // 显示学过的字
@@ -740,16 +741,16 @@ namespace Hotfix.ChineseCharacter.ArCard
             // the binding is absent.
             if (_babyInfoProxy.SpriteIslandState) // 狮岛道具动效不同
             {
-                await AppCore.UI.ShowAsync(UIs.FrmEntryMenu);
+                await AppCore.UI.ShowAsync(Main.UIs.FrmEntryMenu);
                 if (Destroyed || !_isShowing)
                 {
                     return;
                 }
-                SendNotification(EntryCmd.ENTRYCMDS_SET_RIGHT_DOWN_BUTTON, false);
+                SendNotification("entrycmds_set_right_down_button", false);
                 
-                SendNotification(EntryCmd.ENTRYCMDS_MOVE_OUT);
-                SendNotification(EntryCmd.ENTRYCMDS_CHANGE_WINDOWS);
-                SendNotification(EntryCmd.ENTRYCMDS_MOVE_IN);
+                SendNotification("entrycmds_move_out");
+                SendNotification("entrycmds_change_windows");
+                SendNotification("entrycmds_move_in");
                 
                 await UniTask.DelaySeconds(0.5f);
                 if (Destroyed || !_isShowing)
@@ -790,9 +791,9 @@ namespace Hotfix.ChineseCharacter.ArCard
                     return;
                 }
                 // 战场需要确定下载才有模型效果，所以移到这边处理
-                SendNotification(EntryCmd.ENTRYCMDS_MOVE_OUT);
-                SendNotification(EntryCmd.ENTRYCMDS_CHANGE_DEFAULT);
-                SendNotification(EntryCmd.ENTRYCMDS_SET_RIGHT_DOWN_BUTTON, true);
+                SendNotification("entrycmds_move_out");
+                SendNotification("entrycmds_change_default");
+                SendNotification("entrycmds_set_right_down_button", true);
             }
             else
             {
@@ -875,8 +876,8 @@ namespace Hotfix.ChineseCharacter.ArCard
             }
             _lastOnClickTime = Time.realtimeSinceStartup;
             
-            SendNotification(ArCardCmd.ARCARDCMDS_PAUSE_BGM);
-            AppCore.UI.Show(UIs.WndArCardShowing, false, true);
+            SendNotification(ArCardCmds.PAUSE_BGM);
+            AppCore.UI.Show(Main.UIs.WndArCardShowing, false, true);
             HideView(false, true);
         }
 
@@ -904,7 +905,7 @@ namespace Hotfix.ChineseCharacter.ArCard
             }
             else
             {
-                SendNotification(AppCmd.APPCMD_OPEN_VERIFICATION, ArCardCmd.ARCARDCMDS_CHOOSE_ACTIVE_VERIFY);
+                SendNotification(AppCmd.OPEN_VERIFICATION, ArCardCmds.CHOOSE_ACTIVE_VERIFY);
             }
         }
 
@@ -918,7 +919,7 @@ namespace Hotfix.ChineseCharacter.ArCard
             {
                 if (_config.marketPosition.marketLink.IsNullOrEmpty())
                 {
-                    _gameProxy.ToMemberCenter("AR营销位", "VIP中心");
+                    _gameProxy.ToMemberCenter("AR营销位", "VIP中心", null);
                 }
                 else
                 {
@@ -927,7 +928,7 @@ namespace Hotfix.ChineseCharacter.ArCard
             }
             else
             {
-                AppCore.UI.Show(UIs.WndArConfigPop, _config.marketPosition.marketPopupPic);
+                AppCore.UI.Show(Main.UIs.WndArConfigPop, _config.marketPosition.marketPopupPic);
             }
         }
 
@@ -1039,7 +1040,7 @@ namespace Hotfix.ChineseCharacter.ArCard
         {
             _tipAudioInfo?.Stop();
             _isShowing = false;
-            AppCore.UI.Hide(UIs.WndArCardChoose);
+            AppCore.UI.Hide(Main.UIs.WndArCardChoose);
             if (_coroutineID != null)
             {
                 SGlobal.CurrentScene.Coroutine.Remove(_coroutineID);
@@ -1054,7 +1055,7 @@ namespace Hotfix.ChineseCharacter.ArCard
             {
                 if (_arCardCommonProxy.ArEntranceType == ArEntryType.大地图)
                 {
-                    SendNotification(EntryCmd.ENTRYCMDS_MOVE_IN, 0.01f);
+                    SendNotification("entrycmds_move_in", 0.01f);
                 }
 
                 return;
@@ -1065,7 +1066,7 @@ namespace Hotfix.ChineseCharacter.ArCard
             if (_arCardCommonProxy.IsNeedRefreshScene)//正常流程是需要进系统设置会漏掉了
             {
                 _arCardCommonProxy.SetNeedRefresh(false);
-                SendNotification(ArCardCmd.ARCARDCMDS_NEED_REFRESH_SCENE);               
+                SendNotification(ArCardCmds.NEED_REFRESH_SCENE);               
                 return;
             }
             
@@ -1077,14 +1078,14 @@ namespace Hotfix.ChineseCharacter.ArCard
                 // re-showing the map activity.
                 if (proxy != null && proxy.isInitMap == false)
                 {
-                    SendNotification(StoryMapCmd.STORYMAPCMDS_INIT_CHECKPOINT_FINISH);
+                    SendNotification(StoryMapCmds.INIT_CHECKPOINT_FINISH);
                 }
                 else
                 {
-                    SendNotification(StoryMapCmd.STORYMAPCMDS_SHOW_MAP_ACTIVITY);
+                    SendNotification("storymapcmds_show_map_activity");
                 }
                 
-                SendNotification(EntryCmd.ENTRYCMDS_MOVE_IN, 0.01f);
+                SendNotification("entrycmds_move_in", 0.01f);
             }
         }
     }

@@ -22,6 +22,7 @@ using Log = XPI.Log;
 using Object = UnityEngine.Object;
 using AsyncOperation = UnityEngine.AsyncOperation;
 using Screen = UnityEngine.Screen;
+using Babybus.Evo.ScreenAdapter;
 
 namespace Hotfix.ChineseCharacter.ArCard
 {

@@ -13,6 +13,7 @@ using UnityEngine.UI;
 using UnityEngine.Events;
 using XPI;
 using Time = UnityEngine.Time;
+using Babybus.Evo.ScreenAdapter;
 
 namespace Hotfix.ChineseCharacter.ArCard
 {
@@ -45,12 +46,12 @@ namespace Hotfix.ChineseCharacter.ArCard
         {
             return new List<string>()
             {
-                ArCardCMDs.VIDEO_ENTRY_VERIFY,
+                ArCardCmds.VIDEO_ENTRY_VERIFY,
                 "arcardcmds_open_active_pop",
                 "arcardcmds_close_active_pop",
-                ArCardCMDs.ACTIVE_ENTRY_VERIFY,
-                AppCMDs.APPLICATION_PAUSE,
-                AppCMDs.NEED_REFRESH_SCENE
+                ArCardCmds.ACTIVE_ENTRY_VERIFY,
+                AppCmd.APPLICATION_PAUSE,
+                AppCmd.NEED_REFRESH_SCENE
             };
         }
 
@@ -58,11 +59,11 @@ namespace Hotfix.ChineseCharacter.ArCard
         {
             switch (name)
             {
-                case ArCardCMDs.VIDEO_ENTRY_VERIFY:
+                case ArCardCmds.VIDEO_ENTRY_VERIFY:
                     VerifyEntry();
                     break; 
                 
-                case ArCardCMDs.ACTIVE_ENTRY_VERIFY:
+                case ArCardCmds.ACTIVE_ENTRY_VERIFY:
                     ActiveVerifyEntry();
                     break;  
                 
@@ -74,11 +75,11 @@ namespace Hotfix.ChineseCharacter.ArCard
                     _videoWidget.SetPlayState(true);
                     break;
                 
-                case AppCMDs.APPLICATION_PAUSE:
+                case AppCmd.APPLICATION_PAUSE:
                     OnApplicationPause((bool) args[0]);
                     break;
                 
-                case AppCMDs.NEED_REFRESH_SCENE:
+                case AppCmd.NEED_REFRESH_SCENE:
                     // A refresh that arrives during the showing is stored and only applied when
                     // the user goes back to the map.
                     if (_isShowing)
@@ -147,7 +148,7 @@ namespace Hotfix.ChineseCharacter.ArCard
         public override void OnShowed()
         {
             base.OnShowed();
-            SendNotification(AppCMDs.HIDE_GUIDE);
+            SendNotification(AppCmd.HIDE_GUIDE);
             _isShowing = true;
             _isIntroduceEnter = false;
             // The config is read once and kept for later showings. A null result stays null, so
@@ -157,8 +158,8 @@ namespace Hotfix.ChineseCharacter.ArCard
                 _config = GetShowingConfig();
             }
             LoadConfigPos();
-            SendNotification(ArCardCMDs.ENTER_ARCARD);
-            SendNotification(StoryMapCMDs.HIDE_MAP_ACTIVITY);
+            SendNotification(ArCardCmds.ENTER_ARCARD);
+            SendNotification("storymapcmds_hide_map_activity");
             // data[0] is required and must be a bool that chooses whether the intro voice plays.
             // The optional data[1] marks entry from the introduction page, which changes where
             // Back goes.
@@ -296,14 +297,14 @@ namespace Hotfix.ChineseCharacter.ArCard
             // pending.
             if (_arCardCommonProxy.IsNeedRefreshScene)
             {
-                SendNotification(ArCardCMDs.EXIT_ARCARD, true);
+                SendNotification(ArCardCmds.EXIT_ARCARD, true);
                 _arCardCommonProxy.SetNeedRefresh(false);
-                SendNotification(ArCardCMDs.NEED_REFRESH_SCENE);
+                SendNotification(ArCardCmds.NEED_REFRESH_SCENE);
             }
             else
             {
-                SendNotification(ArCardCMDs.EXIT_ARCARD, false);
-                SendNotification(StoryMapCMDs.SHOW_MAP_ACTIVITY);
+                SendNotification(ArCardCmds.EXIT_ARCARD, false);
+                SendNotification("storymapcmds_show_map_activity");
             }
         }
 
@@ -406,7 +407,7 @@ namespace Hotfix.ChineseCharacter.ArCard
             }
             // The button does nothing without a config or a link, so a verification is never
             // opened with nothing to follow.
-            SendNotification(AppCMDs.OPEN_VERIFICATION, ArCardCMDs.VIDEO_ENTRY_VERIFY);
+            SendNotification(AppCmd.OPEN_VERIFICATION, ArCardCmds.VIDEO_ENTRY_VERIFY);
         }
         
         private void VerifyEntry()
@@ -423,7 +424,7 @@ namespace Hotfix.ChineseCharacter.ArCard
                 ActiveVerifyEntry();
                 return;
             }
-            SendNotification(AppCMDs.OPEN_VERIFICATION, ArCardCMDs.ACTIVE_ENTRY_VERIFY);
+            SendNotification(AppCmd.OPEN_VERIFICATION, ArCardCmds.ACTIVE_ENTRY_VERIFY);
         }
 
         private void ActiveVerifyEntry()
@@ -434,7 +435,7 @@ namespace Hotfix.ChineseCharacter.ArCard
             {
                 if (_config.marketPosition.marketLink.IsNullOrEmpty())
                 {
-                    _gameProxy.ToMemberCenter("AR营销位", "VIP中心");
+                    _gameProxy.ToMemberCenter("AR营销位", "VIP中心", null);
                 }
                 else
                 {
@@ -637,7 +638,7 @@ namespace Hotfix.ChineseCharacter.ArCard
             AppCore.UI.Hide(Main.UIs.WndArCardShowing);
             if (isBack)
             {
-                SendNotification(AudioPlayManagerCMDs.UNPAUSE_BGM);
+                SendNotification(AudioPlayManagerCmds.UNPAUSE_BGM);
             }
             _view.ActiviteImg.SetActive(false);
             if (_coroutineID != null)

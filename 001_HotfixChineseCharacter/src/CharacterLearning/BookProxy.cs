@@ -56,7 +56,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             {
                 pageTextrues[1] = tex2;
             }
-            SendNotification(BookCmds.Update_Book_Page_Texture);
+            SendNotification(BookCmds.UPDATE_BOOK_PAGE_TEXTURE);
         }
         
         /// <summary>
@@ -116,7 +116,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             {
                 extendPageTextrues[1] = extendTex2;
             }
-            SendNotification(PremiumBookCmds.Update_Book_Page_Texture);
+            SendNotification(PremiumBookCmds.UPDATE_BOOK_PAGE_TEXTURE);
         }
     }
 }

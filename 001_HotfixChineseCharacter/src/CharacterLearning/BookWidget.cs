@@ -223,7 +223,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
 
         public virtual void UpdatePageTex()
         {
-            BookProxy proxy = Facade.GetProxy<BookProxy>(BookProxy.NAME);
+            BookProxy proxy = AppCore.Facade.GetProxy<BookProxy>(BookProxy.NAME);
             for (int i = 0; i < _pageMats.Length; i++)
             {
                 // proxy.pageTextrues must hold at least two textures; index i goes to material

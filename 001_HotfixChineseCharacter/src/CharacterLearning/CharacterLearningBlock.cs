@@ -9,6 +9,7 @@ using Hotfix.ChineseCharacter.CharacterLearning.WriteStep;
 using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.Playables;
+using PureMVC.Interfaces;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning
 {
@@ -43,7 +44,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
         {
             return new Dictionary<string, Type>()
             {
-                {CharacterLearningCmds.PlayCharacterPronunciation, typeof(PlayCharacterPronunciationCmd)},
+                {CharacterLearningCmds.PLAY_CHARACTER_PROUNUNCIATION, typeof(PlayCharacterPronunciationCmd)},
             };
         }
 
@@ -51,25 +52,25 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
         {
             return new List<string>()
             {
-                BookCmds.Open_Book_End,
-                BookCmds.Close_Book_End,
-                BookCmds.Flip_Book_Forward_End,
-                BookCmds.Flip_Book_Backward_End,
-                BookCmds.Play_Book_Page_Finish,
-                CharacterLearningCmds.Update_Learning_State,
-                CharacterLearningCmds.Play_Default_Bgm,
-                CharacterLearningCmds.Start_Learning,
-                CharacterLearningCmds.First_Step_Base_Loaded,
-                InteractionStepCmds.Ready_Interaction_Page_Tex,
-                InteractionStepCmds.Interaction_Complete,
-                InteractionStepCmds.Flip_Book_Forward,
-                InteractionStepCmds.Flip_Book_Backward,
-                InteractionStepCmds.Flip_Book,
-                LearnStepCmds.Learn_Step_Over,
-                WriteStepCmds.Ready_Interaction_Page_Tex,
-                WriteStepCmds.Write_Step_Finish,
-                ReadStepCmds.Ready_Interaction_Page_Tex,
-                ReadStepCmds.Read_Step_Finish
+                BookCmds.OPEN_BOOK_END,
+                BookCmds.CLOSE_BOOK_END,
+                BookCmds.FLIP_BOOK_FORWARD_END,
+                BookCmds.FLIP_BOOK_BACKWARD_END,
+                BookCmds.PLAY_BOOK_PAGE_FINISH,
+                CharacterLearningCmds.UPDATE_LEARNING_STATE,
+                CharacterLearningCmds.PLAY_DEFAULT_BGM,
+                CharacterLearningCmds.START_LEARNING,
+                CharacterLearningCmds.FIRST_STEP_BASE_LOADED,
+                InteractionStepCmds.READY_INTERACTION_PAGE_TEX,
+                InteractionStepCmds.INTERACTION_COMPLETE,
+                InteractionStepCmds.FLIP_BOOK_FORWARD,
+                InteractionStepCmds.FLIP_BOOK_BACKWARD,
+                InteractionStepCmds.FLIP_BOOK,
+                LearnStepCmds.LEARN_STEP_OVER,
+                WriteStepCmds.READY_INTERACTION_PAGE_TEX,
+                WriteStepCmds.WRITE_STEP_FINISH,
+                ReadStepCmds.READY_INTERACTION_PAGE_TEX,
+                ReadStepCmds.READ_STEP_FINISH
             };
         }
 
@@ -77,49 +78,49 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
         {
             switch (name)
             {
-                case BookCmds.Open_Book_End:
-                    SendNotification(BookCmds.Play_Book_Page);
+                case BookCmds.OPEN_BOOK_END:
+                    SendNotification(BookCmds.PLAY_BOOK_PAGE);
                     break;
-                case BookCmds.Close_Book_End:
+                case BookCmds.CLOSE_BOOK_END:
                     CharacterLearningFinish();
                     break;
-                case BookCmds.Flip_Book_Forward_End:
-                case BookCmds.Flip_Book_Backward_End:
-                    SendNotification(BookCmds.Play_Book_Page);
+                case BookCmds.FLIP_BOOK_FORWARD_END:
+                case BookCmds.FLIP_BOOK_BACKWARD_END:
+                    SendNotification(BookCmds.PLAY_BOOK_PAGE);
                     break;
-                case BookCmds.Play_Book_Page_Finish:
+                case BookCmds.PLAY_BOOK_PAGE_FINISH:
                     // Once a page has finished playing, only the step that is current now gets
                     // told its environment is ready; the learn step gets no such notice here.
                     switch (_proxy.CurrentState)
                     {
                         case LearningState.认:
-                            SendNotification(InteractionStepCmds.Interaction_Environment_Ready);
+                            SendNotification(InteractionStepCmds.INTERACTION_ENVIRONMENT_READY);
                             break;
                         case LearningState.写:
-                            SendNotification(WriteStepCmds.Interaction_Environment_Ready);
+                            SendNotification(WriteStepCmds.INTERACTION_ENVIRONMENT_READY);
                             break;
                         case LearningState.读:
-                            SendNotification(ReadStepCmds.Interaction_Environment_Ready);
+                            SendNotification(ReadStepCmds.INTERACTION_ENVIRONMENT_READY);
                             break;
                     }
                     break;
-                case CharacterLearningCmds.Update_Learning_State:
+                case CharacterLearningCmds.UPDATE_LEARNING_STATE:
                     // The args are expected in the order state, isForward, isFirstLearning, and
                     // the casts throw if the sender uses any other order.
                     UpdateLearningState((LearningState)args[0], (bool)args[1], (bool)args[2]);
                     break;
-                case CharacterLearningCmds.Play_Default_Bgm:
+                case CharacterLearningCmds.PLAY_DEFAULT_BGM:
                     if (XPI.Scene.IsSwitching)
                     {
                         // 这里是处理新字学习从侧边切到转盘时会收到一个非预期消息的问题
                         break;
                     }
-                    SendNotification(AudioPlayManagerCmds.Play_Bgm, _proxy.BgmKey, BgmAudioType.None);
+                    SendNotification(AudioPlayManagerCmds.PLAY_BGM, _proxy.BgmKey, BgmAudioType.None);
                     break;
-                case CharacterLearningCmds.Start_Learning:
+                case CharacterLearningCmds.START_LEARNING:
                     StartLearning();
                     break;
-                case CharacterLearningCmds.First_Step_Base_Loaded:
+                case CharacterLearningCmds.FIRST_STEP_BASE_LOADED:
                     // Guards against a second First_Step_Base_Loaded after learning has begun, so
                     // the book is opened and the scene marked ready only once.
                     if (_isStarted)
@@ -130,10 +131,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                     _isStarted = true;
                     // Opens the book on nextTex, so a step must have prepared that texture before
                     // this notice fires.
-                    SendNotification(BookCmds.Open_Book, _proxy.nextTex);
-                    SendNotification(CharacterLearningCmds.Scene_Open_Ready);
+                    SendNotification(BookCmds.OPEN_BOOK, _proxy.nextTex);
+                    SendNotification(CharacterLearningCmds.SCENE_OPEN_READY);
                     break;
-                case InteractionStepCmds.Ready_Interaction_Page_Tex:
+                case InteractionStepCmds.READY_INTERACTION_PAGE_TEX:
                     _interactionStepProxy ??= AppCore.Facade.GetProxy<InteractionStepProxy>(InteractionStepProxy.NAME);
                     // Each Ready_Interaction_Page_Tex shifts the pair: the page that was coming
                     // becomes current, and the step's page becomes the next one. A later flip then
@@ -141,7 +142,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                     _proxy.curTex = _proxy.nextTex;
                     _proxy.nextTex = _interactionStepProxy.GetInterctionBookPage(_proxy.CurCharacterIndex);
                     break;
-                case InteractionStepCmds.Interaction_Complete:
+                case InteractionStepCmds.INTERACTION_COMPLETE:
                     // args[0] tells whether another module follows; without one the flow must not
                     // advance.
                     if (!(bool)args[0])
@@ -151,38 +152,38 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                     }
                     _proxy.MoveOnLearning();
                     break;
-                case LearnStepCmds.Learn_Step_Over:
+                case LearnStepCmds.LEARN_STEP_OVER:
                     _proxy.MoveOnLearning();
                     break;
-                case WriteStepCmds.Ready_Interaction_Page_Tex:
+                case WriteStepCmds.READY_INTERACTION_PAGE_TEX:
                     WriteStepProxy writeStepProxy = AppCore.Facade.GetProxy<WriteStepProxy>(WriteStepProxy.NAME);
                     _proxy.curTex = _proxy.nextTex;
                     _proxy.nextTex = writeStepProxy.GetBookPageTex();
                     break;
-                case ReadStepCmds.Ready_Interaction_Page_Tex:
+                case ReadStepCmds.READY_INTERACTION_PAGE_TEX:
                     ReadStepProxy readStepProxy = AppCore.Facade.GetProxy<ReadStepProxy>(ReadStepProxy.NAME);
                     _proxy.curTex = _proxy.nextTex;
                     _proxy.nextTex = readStepProxy.GetBookPageTex();
                     break;
-                case WriteStepCmds.Write_Step_Finish:
+                case WriteStepCmds.WRITE_STEP_FINISH:
                     _proxy.MoveOnLearning();
                     break;
-                case ReadStepCmds.Read_Step_Finish:
+                case ReadStepCmds.READ_STEP_FINISH:
                     _proxy.MoveOnLearning();
                     break;
-                case InteractionStepCmds.Flip_Book_Forward:
+                case InteractionStepCmds.FLIP_BOOK_FORWARD:
                     _proxy.curTex = _proxy.nextTex;
                     // The texture comes from the sender; anything other than a Texture ends up as
                     // null through the "as" cast.
                     _proxy.nextTex = args[0] as Texture;
                     UpdateBookFlip(false, true);
                     break;
-                case InteractionStepCmds.Flip_Book_Backward:
+                case InteractionStepCmds.FLIP_BOOK_BACKWARD:
                     _proxy.curTex = _proxy.nextTex;
                     _proxy.nextTex = args[0] as Texture;
                     UpdateBookFlip(false, false);
                     break;
-                case InteractionStepCmds.Flip_Book:
+                case InteractionStepCmds.FLIP_BOOK:
                     UpdateBookFlip((bool)args[0], (bool)args[1]);
                     break;
             }
@@ -195,7 +196,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             AppCore.UI.ShowAsync(UIs.FrmStepProgressBar).AsVoid();
             AppCore.UI.ShowAsync(UIs.FrmCharacterProgressBar).AsVoid();
             AppCore.UI.ShowAsync(UIs.WndGuide).AsVoid();
-            SendNotification(AudioPlayManagerCmds.Play_Bgm, _proxy.BgmKey, BgmAudioType.None); //放开场视频时先播放，防止新字大厅这里协程还没加载
+            SendNotification(AudioPlayManagerCmds.PLAY_BGM, _proxy.BgmKey, BgmAudioType.None); //放开场视频时先播放，防止新字大厅这里协程还没加载
         }
 
         public void Init()
@@ -227,12 +228,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                             AddWidget<InteractionStepWidget>(view.InteractionStep_Transform);
                         widget.InitSceneInfo();
                         RegisterBlock<InteractionStepBlock>(widget);
-                        SendNotification(InteractionStepCmds.Set_Data_And_Prepare_Loading, _proxy.Characters,
+                        SendNotification(InteractionStepCmds.SET_DATA_AND_PREPARE_LOADING, _proxy.Characters,
                             _proxy.GetReuseCharacters(), _proxy.CurCharacterIndex, i == 0);
                         break;
                     case LearningState.学:
                         RegisterBlock<LearnStepBlock>(ViewComponent as BaseView);
-                        SendNotification(LearnStepCmds.Set_Data_And_Prepare_Loading, i == 0);
+                        SendNotification(LearnStepCmds.SET_DATA_AND_PREPARE_LOADING, i == 0);
                         break;
                     case LearningState.写:
                         RegisterBlock<WriteStepBlock>(ViewComponent as BaseView);
@@ -253,12 +254,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
 
         private void StartLearning()
         {
-            SendNotification(CharacterLearningCmds.Show_Step_Progress_Bar);
+            SendNotification(CharacterLearningCmds.SHOW_STEP_PROGRESS_BAR);
             // The character progress bar is shown at start only when the lesson begins with the
             // recognise step.
             if (_proxy.LearningSteps[0] == LearningState.认)
             {
-                SendNotification(CharacterLearningCmds.Show_Character_Progress_Bar);
+                SendNotification(CharacterLearningCmds.SHOW_CHARACTER_PROGRESS_BAR);
             }
             _proxy.MoveOnLearning();
             AppCore.UI.ShowAsync(UIs.WndFinishEffect);
@@ -276,14 +277,14 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                     _isFirstEnterNoBookFlip = true;
                     break;
                 case LearningState.认:
-                    SendNotification(InteractionStepCmds.Remove_Current_Interaction);
-                    SendNotification(InteractionStepCmds.Set_Current_Interaction, _proxy.CurCharacterIndex);
-                    SendNotification(SceneCameraCmds.Move_To_Ori_Point);
-                    SendNotification(CharacterLearningCmds.Show_Character_Progress_Bar);
+                    SendNotification(InteractionStepCmds.REMOVE_CURRENT_INTERACTION);
+                    SendNotification(InteractionStepCmds.SET_CURRENT_INTERACTION, _proxy.CurCharacterIndex);
+                    SendNotification(SceneCameraCmds.MOVE_TO_ORI_POINT);
+                    SendNotification(CharacterLearningCmds.SHOW_CHARACTER_PROGRESS_BAR);
                     if (_isFirstEnterNoBookFlip)
                     {
                         _isFirstEnterNoBookFlip = false;
-                        SendNotification(BookCmds.Play_Book_Page);
+                        SendNotification(BookCmds.PLAY_BOOK_PAGE);
                     }
                     else
                     {
@@ -291,21 +292,21 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                     }
                     break;
                 case LearningState.学:
-                    SendNotification(LearnStepCmds.Start_Learn_Step);
+                    SendNotification(LearnStepCmds.START_LEARN_STEP);
                     break;
                 case LearningState.写:
-                    SendNotification(WriteStepCmds.Start_Write_Step, isFirstLearning, isForward);
+                    SendNotification(WriteStepCmds.START_WRITE_STEP, isFirstLearning, isForward);
                     // The current interaction is removed after the write or read step has been
                     // started, so that step can take over the scene.
-                    SendNotification(InteractionStepCmds.Remove_Current_Interaction);
-                    SendNotification(SceneCameraCmds.Move_To_Ori_Point);
-                    SendNotification(CharacterLearningCmds.Show_Character_Progress_Bar);
+                    SendNotification(InteractionStepCmds.REMOVE_CURRENT_INTERACTION);
+                    SendNotification(SceneCameraCmds.MOVE_TO_ORI_POINT);
+                    SendNotification(CharacterLearningCmds.SHOW_CHARACTER_PROGRESS_BAR);
                     break;
                 case LearningState.读:
-                    SendNotification(ReadStepCmds.Start_Read_Step, isFirstLearning, isForward);
-                    SendNotification(InteractionStepCmds.Remove_Current_Interaction);
-                    SendNotification(SceneCameraCmds.Move_To_Ori_Point);
-                    SendNotification(CharacterLearningCmds.Show_Character_Progress_Bar);
+                    SendNotification(ReadStepCmds.START_READ_STEP, isFirstLearning, isForward);
+                    SendNotification(InteractionStepCmds.REMOVE_CURRENT_INTERACTION);
+                    SendNotification(SceneCameraCmds.MOVE_TO_ORI_POINT);
+                    SendNotification(CharacterLearningCmds.SHOW_CHARACTER_PROGRESS_BAR);
                     break;
             }
         }
@@ -316,11 +317,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             // to nextTex in the given direction.
             if (isFirstLearning)
             {
-                SendNotification(BookCmds.Play_Book_Page);
+                SendNotification(BookCmds.PLAY_BOOK_PAGE);
             }
             else
             {
-                SendNotification(isForward ? BookCmds.Flip_Book_Forward : BookCmds.Flip_Book_Backward, _proxy.curTex, _proxy.nextTex);
+                SendNotification(isForward ? BookCmds.FLIP_BOOK_FORWARD : BookCmds.FLIP_BOOK_BACKWARD, _proxy.curTex, _proxy.nextTex);
             }
         }
         
@@ -332,7 +333,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
         private void CharacterLearningFinish()
         {
             XPI.Log.Info("--------------新字学习结束---------------");
-            SendNotification(CharacterLearningCmds.Character_Learning_Finish);
+            SendNotification(CharacterLearningCmds.CHARACTER_LEARNING_FINISH);
         }
     }
 }

@@ -66,37 +66,37 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             var notices = new List<string>();
             notices.Add("appcmd_skip");
             notices.Add("appcmd_back");
-            notices.Add(AppCommands.CancelSkipWarning);
-            notices.Add(AppCommands.ConfirmSkipWarning);
-            notices.Add(AppCommands.ClickPauseButton);
-            notices.Add(AppCommands.ClickContinueButton);
-            notices.Add(AppCommands.OfflineTipShowed);
-            notices.Add(AppCommands.OfflineTipHide);
-            notices.Add(AppCommands.ShowVerification);
-            notices.Add(AppCommands.HideVerification);
-            notices.Add(CharacterLearningCommands.OpenReady);
-            notices.Add(CharacterLearningCommands.UpdateLearningState);
-            notices.Add(CharacterLearningCommands.UnlockStep);
-            notices.Add(CharacterLearningCommands.ShowLockStep);
-            notices.Add(CharacterLearningCommands.OneCharacterFinish);
-            notices.Add(CharacterLearningCommands.SkipLearningStep);
-            notices.Add(CharacterLearningCommands.ChoseCharacterProgressBarItem);
-            notices.Add(InteractionStepCommands.InteractionComplete);
-            notices.Add(LearnStepCommands.LearnStepOver);
-            notices.Add(WriteStepCommands.WriteStepFinish);
-            notices.Add(ReadStepCommands.ReadStepFinish);
-            notices.Add(CharacterLearningJoinPartCommands.JoinPartReady);
-            notices.Add(CharacterLearningJoinPartCommands.OpeningFinish);
-            notices.Add(CharacterLearningJoinPartCommands.CharacterSettlementFinish);
-            notices.Add(CharacterLearningJoinPartCommands.ShowCharacterFinish);
-            notices.Add(CharacterLearningJoinPartCommands.FinalSettlementFinish);
-            notices.Add(CharacterLearningJoinPartCommands.JoinPartShowed);
-            notices.Add(CharacterLearningJoinPartCommands.JoinPartHide);
-            notices.Add(LearningSettingCommands.LearningLinkUpdate);
-            notices.Add(LearningSettingCommands.WriteStyleUpdate);
-            notices.Add(LearningSettingCommands.SettingButtonClicked);
-            notices.Add(LearningSettingCommands.SettingPanelOpended);
-            notices.Add(LearningSettingCommands.SettingPanelClosed);
+            notices.Add(AppCmd.SKIP_WARNING_CANCEL_SKIP);
+            notices.Add(AppCmd.SKIP_WARNING_CONFIRM_SKIP);
+            notices.Add(AppCmd.CLICK_PAUSE_BUTTON);
+            notices.Add(AppCmd.CLICK_CONTINUE_BUTTON);
+            notices.Add(AppCmd.OFFLINE_TIP_SHOWED);
+            notices.Add(AppCmd.OFFLINE_TIP_HIDE);
+            notices.Add(AppCmd.SHOW_VERIFICATION);
+            notices.Add(AppCmd.HIDE_VERIFICATION);
+            notices.Add(CharacterLearningCmds.SCENE_OPEN_READY);
+            notices.Add(CharacterLearningCmds.UPDATE_LEARNING_STATE);
+            notices.Add(CharacterLearningCmds.UNLOCK_STEP);
+            notices.Add(CharacterLearningCmds.SHOW_LOCK_STEP);
+            notices.Add(CharacterLearningCmds.ONE_CHARACTER_FINISH);
+            notices.Add(CharacterLearningCmds.SKIP_LEARNING_STEP);
+            notices.Add(CharacterLearningCmds.CHOSE_CHARACTER_PROGRESS_BAR_ITEM);
+            notices.Add(InteractionStepCmds.INTERACTION_COMPLETE);
+            notices.Add(LearnStepCmds.LEARN_STEP_OVER);
+            notices.Add(WriteStepCmds.WRITE_STEP_FINISH);
+            notices.Add(ReadStepCmds.READ_STEP_FINISH);
+            notices.Add(CharacterLearningJoinPartCmds.JOIN_PART_READY);
+            notices.Add(CharacterLearningJoinPartCmds.OPENING_FINISH);
+            notices.Add(CharacterLearningJoinPartCmds.CHARACTER_SETTLEMENT_FINISH);
+            notices.Add(CharacterLearningJoinPartCmds.SHOW_CHARACTER_FINISH);
+            notices.Add(CharacterLearningJoinPartCmds.FINAL_SETTLEMENT_FINISH);
+            notices.Add(CharacterLearningJoinPartCmds.JOIN_PART_SHOWED);
+            notices.Add(CharacterLearningJoinPartCmds.JOIN_PART_HIDE);
+            notices.Add(LearningSettingCmds.LEARNING_LINK_UPDATE);
+            notices.Add(LearningSettingCmds.WRITE_STYLE_UPDATE);
+            notices.Add(LearningSettingCmds.SETTING_BUTTON_CLICKED);
+            notices.Add(LearningSettingCmds.SETTING_PANEL_OPENED);
+            notices.Add(LearningSettingCmds.SETTING_PANEL_CLOSED);
             return notices;
         }
 
@@ -110,14 +110,14 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                 case "appcmd_back":
                     Back();
                     break;
-                case CharacterLearningCommands.OneCharacterFinish:
+                case CharacterLearningCmds.ONE_CHARACTER_FINISH:
                     ShowCharacterSettlement((bool)args[0], (bool)args[1]);
                     break;
-                case CharacterLearningCommands.OpenReady:
+                case CharacterLearningCmds.SCENE_OPEN_READY:
                     _isFirstInteractionReady = true;
                     CheckReady();
                     break;
-                case CharacterLearningCommands.UpdateLearningState:
+                case CharacterLearningCmds.UPDATE_LEARNING_STATE:
                     // Each new step gets a fresh allowance of skip-warning cancels.
                     _cancelSkipCount = 0;
                     var learnStep = (LearningState)args[0];
@@ -127,13 +127,13 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                     if (_isTv)
                     {
                         RemoteControlManager.IsShowCursor = false;
-                        SendNotification(TVRemoteCommands.SetCursorLockConfig, TVRemoteProxy.DefaultManifestName, CursorLockConfig.Faux);
+                        SendNotification(TVRemoteControllerCmds.SET_CURSOR_LOCK_CONFIG, TVRemoteProxy.DefaultManifestName, CursorLockConfig.Faux);
                     }
                     break;
-                case CharacterLearningCommands.ShowLockStep:
+                case CharacterLearningCmds.SHOW_LOCK_STEP:
                     _learningSharjah.SendShowLockStep((LearningState)args[0]);
                     break;
-                case CharacterLearningCommands.UnlockStep:
+                case CharacterLearningCmds.UNLOCK_STEP:
                     var finishState = (LearningState)args[0];
                     _learningSharjah.SendUnlockLockStep(finishState);
                     // Remembered so the unlock result is reported when the lesson ends or the user
@@ -141,38 +141,38 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                     _isNeedSendLockStepResult = true;
                     if (finishState == LearningState.读)
                     {
-                        SendNotification(CharacterLearningCommands.HideLockStepInfo, LearningState.读);
+                        SendNotification(CharacterLearningCmds.HIDE_LOCK_STEP_INFO, LearningState.读);
                     }
                     break;
-                case CharacterLearningCommands.ChoseCharacterProgressBarItem:
+                case CharacterLearningCmds.CHOSE_CHARACTER_PROGRESS_BAR_ITEM:
                     _learningSharjah.SendLeftChineseClick((int)args[0]);
                     break;
-                case AppCommands.CancelSkipWarning:
+                case AppCmd.SKIP_WARNING_CANCEL_SKIP:
                     CancelSkip();
                     break;
-                case AppCommands.ConfirmSkipWarning:
+                case AppCmd.SKIP_WARNING_CONFIRM_SKIP:
                     // Confirming the warning clears the skip history before skipping, so the next
                     // lesson starts without a warning.
                     RestSkipData();
-                    SendNotification(CharacterLearningCommands.SkipLearning);
+                    SendNotification(CharacterLearningCmds.SKIP_LEARNING);
                     break;
-                case AppCommands.ClickPauseButton:
-                case AppCommands.OfflineTipShowed:
+                case AppCmd.CLICK_PAUSE_BUTTON:
+                case AppCmd.OFFLINE_TIP_SHOWED:
                     // The pause and offline panels need the UI camera under the UI, and continue
                     // or hide puts it back above.
                     SendNotification("scenecameracmds_set_up_ui_camera_under_ui");
                     break;
-                case AppCommands.ClickContinueButton:
-                case AppCommands.OfflineTipHide:
+                case AppCmd.CLICK_CONTINUE_BUTTON:
+                case AppCmd.OFFLINE_TIP_HIDE:
                     SendNotification("scenecameracmds_set_up_ui_camera_up_ui");
                     break;
-                case AppCommands.ShowVerification:
+                case AppCmd.SHOW_VERIFICATION:
                     PauseGame();
                     break;
-                case AppCommands.HideVerification:
+                case AppCmd.HIDE_VERIFICATION:
                     UnpauseGame();
                     break;
-                case CharacterLearningCommands.SkipLearningStep:
+                case CharacterLearningCmds.SKIP_LEARNING_STEP:
                     if ((bool)args[0])
                     {
                         _learningSharjah.SendExitCharacterLearning(SharjahEventProxy.FinishInfo.失败);
@@ -185,38 +185,38 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                     // ReadStepFinish does.
                     if (_isTv && _learningProxy.CurrentState == LearningState.读)
                     {
-                        SendNotification(LearningSettingCommands.HideTip);
+                        SendNotification(LearningSettingCmds.HIDE_TIP);
                     }
                     break;
-                case InteractionStepCommands.InteractionComplete:
+                case InteractionStepCmds.INTERACTION_COMPLETE:
                     if ((bool)args[0])
                     {
                         _learningSharjah.SendFinishRecognizeStep();
                     }
                     break;
-                case LearnStepCommands.LearnStepOver:
+                case LearnStepCmds.LEARN_STEP_OVER:
                     _learningSharjah.SendFinishLearnStep();
                     break;
-                case WriteStepCommands.WriteStepFinish:
+                case WriteStepCmds.WRITE_STEP_FINISH:
                     _learningSharjah.SendFinishWriteStep();
                     break;
-                case ReadStepCommands.ReadStepFinish:
+                case ReadStepCmds.READ_STEP_FINISH:
                     _learningSharjah.SendFinishReadStep((SharjahEventProxy.ReadStatus)args[0]);
                     if (_isTv)
                     {
-                        SendNotification(LearningSettingCommands.HideTip);
+                        SendNotification(LearningSettingCmds.HIDE_TIP);
                     }
                     break;
-                case CharacterLearningJoinPartCommands.JoinPartReady:
+                case CharacterLearningJoinPartCmds.JOIN_PART_READY:
                     _isJoinPartReady = true;
                     CheckReady();
                     break;
-                case CharacterLearningJoinPartCommands.OpeningFinish:
+                case CharacterLearningJoinPartCmds.OPENING_FINISH:
                     StartLearning();
                     CheckShowSkip();
-                    SendNotification(AppCommands.ShowBack);
+                    SendNotification(AppCmd.SHOW_BACK);
                     break;
-                case CharacterLearningJoinPartCommands.CharacterSettlementFinish:
+                case CharacterLearningJoinPartCmds.CHARACTER_SETTLEMENT_FINISH:
                     _learningSharjah.SendCharacterSettlementfinish();
                     var nextCharacterIndex = _learningProxy.GetNextCharacterIndex();
                     // A negative index means the last character is done: the lesson is saved, then
@@ -235,7 +235,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                         else
                         {
                             RemoteControlManager.IsShowCursor = false;
-                            SendNotification(CharacterLearningJoinPartCommands.PlayFinalSettlement);
+                            SendNotification(CharacterLearningJoinPartCmds.PLAY_FINAL_SETTLEMENT);
                         }
                     }
                     else
@@ -244,16 +244,16 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                         // next character instead of starting learning.
                         _isWaitingShowCharacter = true;
                         RemoteControlManager.IsShowCursor = false;
-                        SendNotification(CharacterLearningJoinPartCommands.PlayShowCharacter, nextCharacterIndex);
+                        SendNotification(CharacterLearningJoinPartCmds.PLAY_SHOW_CHARACTER, nextCharacterIndex);
                     }
                     break;
-                case CharacterLearningJoinPartCommands.ShowCharacterFinish:
+                case CharacterLearningJoinPartCmds.SHOW_CHARACTER_FINISH:
                     // A show-character part that follows a settlement takes priority over one that
                     // starts learning.
                     if (_isWaitingShowCharacter)
                     {
                         _isWaitingShowCharacter = false;
-                        SendNotification(CharacterLearningCommands.MoveOnLeanring);
+                        SendNotification(CharacterLearningCmds.MOVE_ON_LEARNING);
                         _learningProxy.SetIsInSettlement(false);
                     }
                     else if (_isWaitingShowCharacterToStart)
@@ -262,54 +262,54 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                         CheckShowSkip();
                     }
                     break;
-                case CharacterLearningJoinPartCommands.FinalSettlementFinish:
+                case CharacterLearningJoinPartCmds.FINAL_SETTLEMENT_FINISH:
                     CharacterLearningEnd();
                     break;
-                case CharacterLearningJoinPartCommands.JoinPartShowed:
+                case CharacterLearningJoinPartCmds.JOIN_PART_SHOWED:
                     _isJoinPartShowing = true;
                     if (_isCanSkip)
                     {
-                        SendNotification(AppCommands.HideSkipButton);
+                        SendNotification(AppCmd.HIDE_SKIP_BUTTON);
                     }
 
-                    SendNotification(LearningSettingCommands.HideSettingButton);
+                    SendNotification(LearningSettingCmds.HIDE_SETTING_BUTTON);
                     // The argument is true only before learning has started.
-                    SendNotification(AppCommands.HideBackButton, !_isStartLearning);
+                    SendNotification(AppCmd.HIDE_BACK_BUTTON, !_isStartLearning);
                     break;
-                case CharacterLearningJoinPartCommands.JoinPartHide:
+                case CharacterLearningJoinPartCmds.JOIN_PART_HIDE:
                     _isJoinPartShowing = false;
                     if (_isCanSkip)
                     {
-                        SendNotification(AppCommands.ShowSkipButton);
+                        SendNotification(AppCmd.SHOW_SKIP_BUTTON);
                     }
 
                     if (_isStartLearning)
                     {
-                        SendNotification(AppCommands.ShowBackButton);
+                        SendNotification(AppCmd.SHOW_BACK_BUTTON);
                     }
 
                     // When the lesson opens with the 学 step, the progress bar is hidden again
                     // after each join part.
                     if (_learningProxy.LearningSteps[0] == LearningState.学)
                     {
-                        SendNotification(CharacterLearningCommands.HideCharacterProgressBar);
+                        SendNotification(CharacterLearningCmds.HIDE_CHARACTER_PROGRESS_BAR);
                     }
                     break;
-                case LearningSettingCommands.LearningLinkUpdate:
+                case LearningSettingCmds.LEARNING_LINK_UPDATE:
                     break;
-                case LearningSettingCommands.WriteStyleUpdate:
+                case LearningSettingCmds.WRITE_STYLE_UPDATE:
                     if (_learningProxy.CurrentState == LearningState.写)
                     {
-                        SendNotification(WritingCharacterCommands.ChangeWrittingType);
+                        SendNotification(WritingCharacterCmds.CHANGE_WRITING_TYPE);
                     }
                     break;
-                case LearningSettingCommands.SettingButtonClicked:
+                case LearningSettingCmds.SETTING_BUTTON_CLICKED:
                     CheckSettingTipState();
                     break;
-                case LearningSettingCommands.SettingPanelOpended:
+                case LearningSettingCmds.SETTING_PANEL_OPENED:
                     SettingSendToStep(1);
                     break;
-                case LearningSettingCommands.SettingPanelClosed:
+                case LearningSettingCmds.SETTING_PANEL_CLOSED:
                     SettingSendToStep(2);
                     break;
             }
@@ -325,19 +325,19 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             {
                 case LearningState.读:
                 case LearningState.写:
-                    SendNotification(LearningSettingCommands.SetCurrentStepState, learnStep);
+                    SendNotification(LearningSettingCmds.SET_CURRENT_STEP_STATE, learnStep);
                     if (learnStep == LearningState.读 && ChineseCharacterUtility.IsForeignChannel())
                     {
-                        SendNotification(LearningSettingCommands.HideSettingButton);
+                        SendNotification(LearningSettingCmds.HIDE_SETTING_BUTTON);
                     }
                     else
                     {
-                        SendNotification(LearningSettingCommands.ShowSettingButton);
+                        SendNotification(LearningSettingCmds.SHOW_SETTING_BUTTON);
                     }
 
                     break;
                 default:
-                    SendNotification(LearningSettingCommands.HideSettingButton);
+                    SendNotification(LearningSettingCmds.HIDE_SETTING_BUTTON);
                     break;
             }
         }
@@ -351,47 +351,47 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             switch (step)
             {
                 case LearningState.写:
-                    SendNotification(CharacterLearningCommands.HideReadPermissionInfo);
+                    SendNotification(CharacterLearningCmds.HIDE_READ_PERMISSION_INFO);
                     // The write-type tip shows only until CheckSettingTipState marks it as seen
                     // after a settings click.
                     if (_joinProxy.CheckIsShowChangeWriteTypeTip())
                     {
-                        SendNotification(LearningSettingCommands.ShowWriteTip);
+                        SendNotification(LearningSettingCmds.SHOW_WRITE_TIP);
                         if (_learningProxy.IsLockRead)
                         {
-                            SendNotification(CharacterLearningCommands.HideLockStepInfo, LearningState.读);
+                            SendNotification(CharacterLearningCmds.HIDE_LOCK_STEP_INFO, LearningState.读);
                         }
                     }
                     else
                     {
-                        SendNotification(LearningSettingCommands.HideTip);
+                        SendNotification(LearningSettingCmds.HIDE_TIP);
                     }
 
                     break;
                 case LearningState.读:
                     if (ReadStepProxy != null && ReadStepProxy.IsShowPermissionTip())
                     {
-                        SendNotification(LearningSettingCommands.HideTip);
-                        SendNotification(CharacterLearningCommands.ShowReadPermissionInfo);
+                        SendNotification(LearningSettingCmds.HIDE_TIP);
+                        SendNotification(CharacterLearningCmds.SHOW_READ_PERMISSION_INFO);
                     }
                     else if (_joinProxy.CheckIsShowReadConfigTip() && ReadStepProxy != null &&
                              ReadStepProxy.NativeProtocolProxy.HasRecordPermission())
                     {
-                        SendNotification(LearningSettingCommands.ShowReadTip);
+                        SendNotification(LearningSettingCmds.SHOW_READ_TIP);
                     }
                     else
                     {
-                        SendNotification(LearningSettingCommands.HideTip);
+                        SendNotification(LearningSettingCmds.HIDE_TIP);
                     }
 
                     break;
                 default:
                     if (_learningProxy.IsLockRead)
                     {
-                        SendNotification(CharacterLearningCommands.ShowLockStepInfo, LearningState.读);
+                        SendNotification(CharacterLearningCmds.SHOW_LOCK_STEP_INFO, LearningState.读);
                     }
-                    SendNotification(CharacterLearningCommands.HideReadPermissionInfo);
-                    SendNotification(LearningSettingCommands.HideTip);
+                    SendNotification(CharacterLearningCmds.HIDE_READ_PERMISSION_INFO);
+                    SendNotification(LearningSettingCmds.HIDE_TIP);
                     break;
             }
         }
@@ -431,10 +431,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                 switch (state)
                 {
                     case 1:
-                        SendNotification(ReadStepCommands.ReadStepConfigOpened);
+                        SendNotification(ReadStepCmds.READ_STEP_CONFIG_OPENED);
                         break;
                     case 2:
-                        SendNotification(ReadStepCommands.ReadStepReadStepConfigClosed);
+                        SendNotification(ReadStepCmds.READ_STEP_CONFIG_CLOSED);
                         break;
                 }
             }
@@ -485,12 +485,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             if (_learningProxy.IsFromWordTable)
             {
                 _isWaitingShowCharacterToStart = true;
-                SendNotification(CharacterLearningJoinPartCommands.PlayShowCharacter, _learningProxy.CurCharacterIndex);
+                SendNotification(CharacterLearningJoinPartCmds.PLAY_SHOW_CHARACTER, _learningProxy.CurCharacterIndex);
             }
             else if (_gameProxy.isFromConnectCourse)
             {
                 _isWaitingShowCharacterToStart = true;
-                SendNotification(CharacterLearningJoinPartCommands.PlayShowCharacter, _learningProxy.CurCharacterIndex);
+                SendNotification(CharacterLearningJoinPartCmds.PLAY_SHOW_CHARACTER, _learningProxy.CurCharacterIndex);
             }
             else
             {
@@ -504,12 +504,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                 }
                 else if (_learningProxy.CurLessonIndex == 1)
                 {
-                    SendNotification(CharacterLearningJoinPartCommands.PlayOpening);
+                    SendNotification(CharacterLearningJoinPartCmds.PLAY_OPENING);
                 }
                 else
                 {
                     _isWaitingShowCharacterToStart = true;
-                    SendNotification(CharacterLearningJoinPartCommands.PlayShowCharacter, _learningProxy.CurCharacterIndex);
+                    SendNotification(CharacterLearningJoinPartCmds.PLAY_SHOW_CHARACTER, _learningProxy.CurCharacterIndex);
                 }
             }
         }
@@ -521,8 +521,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
         private void StartLearning()
         {
             _isStartLearning = true;
-            SendNotification(AppCommands.ShowBackButton);
-            SendNotification(CharacterLearningCommands.StartLearning);
+            SendNotification(AppCmd.SHOW_BACK_BUTTON);
+            SendNotification(CharacterLearningCmds.START_LEARNING);
             _learningSharjah.SendLeftChineseShow();
         }
 
@@ -539,8 +539,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             // While in settlement the proxy knows not to proceed. ShowCharacterFinish clears this
             // after moving on.
             _learningProxy.SetIsInSettlement(true);
-            SendNotification(CharacterLearningJoinPartCommands.PlayCharacterSettlement, isGetFlower);
-            SendNotification(CharacterLearningCommands.HideReadPermissionInfo);
+            SendNotification(CharacterLearningJoinPartCmds.PLAY_CHARACTER_SETTLEMENT, isGetFlower);
+            SendNotification(CharacterLearningCmds.HIDE_READ_PERMISSION_INFO);
         }
 
         protected override void ShowBackButton()
@@ -575,16 +575,16 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                 // RepeatPlay.
                 if (_gameProxy.RepeatPlay())
                 {
-                    await AppCore.UI.ShowAsync(UIs.FrmConnectingCoursesBack, true, true, SharjahEventProxy.SchoolChineseModule.字, true);
+                    await AppCore.UI.ShowAsync(Main.UIs.FrmConnectingCoursesBack, true, true, SharjahEventProxy.SchoolChineseModule.字, true);
                 }
                 else
                 {
-                    await AppCore.UI.ShowAsync(UIs.FrmConnectingCoursesBack, true, false, SharjahEventProxy.SchoolChineseModule.字, true);
+                    await AppCore.UI.ShowAsync(Main.UIs.FrmConnectingCoursesBack, true, false, SharjahEventProxy.SchoolChineseModule.字, true);
                 }
             }
             else
             {
-                await AppCore.UI.ShowAsync(UIs.FrmBack, true, true); // 降级处理
+                await AppCore.UI.ShowAsync(Main.UIs.FrmBack, true, true); // 降级处理
             }
         }
 
@@ -601,12 +601,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
         {
             if (_learningProxy.CheckIsCanSkip())
             {
-                SendNotification(AppCommands.ShowSkipButton);
+                SendNotification(AppCmd.SHOW_SKIP_BUTTON);
                 _isCanSkip = true;
             }
             else
             {
-                SendNotification(AppCommands.HideSkipButton);
+                SendNotification(AppCmd.HIDE_SKIP_BUTTON);
             }
         }
 
@@ -630,7 +630,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                     AppCore.Caster.Send("CharacterLearning_Ready", null);
                     if (CheckIsNewLessen())
                     {
-                        AppCore.UI.ShowAsync(UIs.WndSkipWarning).AsVoid();
+                        AppCore.UI.ShowAsync(Main.UIs.WndSkipWarning).AsVoid();
                     }
 
                     CheckStart();
@@ -647,31 +647,31 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
         {
             if (_learningProxy.CurrentState == LearningState.开场动画)
             {
-                SendNotification(CharacterLearningCommands.SkipLearning);
+                SendNotification(CharacterLearningCmds.SKIP_LEARNING);
             }
             else if (_isTv)
             {
-                SendNotification(CharacterLearningCommands.SkipLearning);
+                SendNotification(CharacterLearningCmds.SKIP_LEARNING);
             }
             else if (_gameProxy.isFromConnectCourse)
             {
-                SendNotification(CharacterLearningCommands.SkipLearning);
+                SendNotification(CharacterLearningCmds.SKIP_LEARNING);
             }
             else if (CheckIsNewLessen() && _storageProxy.AllSkipLessonCount >= 2)
             {
                 if (_cancelSkipCount >= 2)
                 {
-                    SendNotification(CharacterLearningCommands.SkipLearning);
+                    SendNotification(CharacterLearningCmds.SKIP_LEARNING);
                     RestSkipData();
                 }
                 else
                 {
-                    SendNotification(AppCommands.ShowSkipWarning);
+                    SendNotification(AppCmd.SHOW_SKIP_WARNING);
                 }
             }
             else
             {
-                SendNotification(CharacterLearningCommands.SkipLearning);
+                SendNotification(CharacterLearningCmds.SKIP_LEARNING);
             }
         }
 
@@ -741,7 +741,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
         {
             var types = new Dictionary<string, Type>();
 
-            types.Add(StoryMapCommands.OpenLessonInfo, typeof(StoryMapOpenLessonInfoCmd));
+            types.Add(StoryMapCmds.OPEN_LESSON_INFO, typeof(StoryMapOpenLessonInfoCmd));
 
             return types;
         }
@@ -756,7 +756,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             _gameProxy = AppCore.Facade.GetProxy<GameProxy>(GameProxy.NAME);
             _learningSharjah = new CharacterLearningSharjah(_learningProxy, _gameProxy.isFromConnectCourse);
             base.OnRegistered();
-            SendNotification(AppCommands.SendActiveScene, ActiveSceneType.新字教学);
+            SendNotification(AppCmd.SEND_ACTIVE_SCENE, ActiveSceneType.新字教学);
             GetStartMode();
             AddTvOperation();
         }
@@ -764,7 +764,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
         protected override void ShowGameUI()
         {
             base.ShowGameUI();
-            AppCore.UI.ShowAsync(UIs.FrmLearningSetting).AsVoid();
+            AppCore.UI.ShowAsync(Main.UIs.FrmLearningSetting).AsVoid();
         }
 
         /// <summary>
@@ -790,11 +790,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             _learningSharjah.SendBack();
             if (_learningProxy.IsFromWordTable)
             {
-                AppCore.Facade.GetProxy<WordTableCommonProxy>(WordTableCommonProxy.NAME).BackToWordTable();
+                AppCore.Facade.GetProxy<WordTableCommonProxy>(WordTableConfigProxy.NAME).BackToWordTable();
             }
             else
             {
-                SendNotification(AppCommands.OpenMap);
+                SendNotification(AppCmd.OPEN_MAP);
             }
         }
 
@@ -819,11 +819,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             if (_learningProxy.IsFromWordTable)
             {
                 AppCore.Facade.GetProxy<StorageExtensionDataProxy>(StorageExtensionDataProxy.NAME).AddReviewTimes();
-                AppCore.Facade.GetProxy<WordTableCommonProxy>(WordTableCommonProxy.NAME).BackToWordTable();
+                AppCore.Facade.GetProxy<WordTableCommonProxy>(WordTableConfigProxy.NAME).BackToWordTable();
             }
             else
             {
-                SendNotification(AppCommands.OpenExercise, _learningProxy.CurLessonIndex);
+                SendNotification(AppCmd.OPEN_EXERCISE, _learningProxy.CurLessonIndex);
             }
         }
 
@@ -846,13 +846,13 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             // BGM stop always run.
             if (!Destroyed)
             {
-                SendNotification(SceneCameraCommands.DisablePropCamera);
-                SendNotification(SceneCameraCommands.DisableUpUICamera);
+                SendNotification(SceneCameraCmds.DISABLE_PROP_CAMERA);
+                SendNotification(SceneCameraCmds.DISABLE_UP_UI_CAMERA);
             }
 
             AppCore.UI.Close(_characterSkipFrm);
-            AppCore.UI.Close(UIs.FrmBack);
-            SendNotification(AudioPlayManagerCommands.StopBGM);
+            AppCore.UI.Close(Main.UIs.FrmBack);
+            SendNotification(AudioPlayManagerCmds.STOP_BGM);
         }
 
         /// <summary>
@@ -865,8 +865,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             if (!_isPausingGame)
             {
                 Time.timeScale = 0;
-                SendNotification(AudioPlayManagerCommands.PauseAudio);
-                SendNotification(AppCommands.ClickPauseButton);
+                SendNotification(AudioPlayManagerCmds.PAUSE_AUDIO);
+                SendNotification(AppCmd.CLICK_PAUSE_BUTTON);
                 if (null != AppCore.UI.UICamera)
                 {
                     _oriUICameraDepth = AppCore.UI.UICamera.depth;
@@ -891,8 +891,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                     AppCore.UI.UICamera.depth = _oriUICameraDepth;
                 }
 
-                SendNotification(AppCommands.ClickContinueButton);
-                SendNotification(AudioPlayManagerCommands.UnpauseAudio);
+                SendNotification(AppCmd.CLICK_CONTINUE_BUTTON);
+                SendNotification(AudioPlayManagerCmds.UNPAUSE_AUDIO);
                 _isPausingGame = false;
             }
         }

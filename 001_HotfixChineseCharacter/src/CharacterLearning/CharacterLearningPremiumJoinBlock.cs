@@ -7,6 +7,7 @@ using PureMVC.Interfaces;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using XPI;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning
 {
@@ -68,18 +69,18 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
         {
             var list = new List<string>
             {
-                AppNotices.SKIP,
-                AppNotices.BACK,
-                AppNotices.ON_SKIP_WARNING_CANCEL_SKIP,
-                AppNotices.ON_SKIP_WARNING_CONFIRM_SKIP,
-                AppNotices.ON_CLICK_PAUSE_BUTTON,
-                AppNotices.ON_CLICK_CONTINUE_BUTTON,
+                AppCmd.SKIP,
+                AppCmd.BACK,
+                AppCmd.SKIP_WARNING_CANCEL_SKIP,
+                AppCmd.SKIP_WARNING_CONFIRM_SKIP,
+                AppCmd.CLICK_PAUSE_BUTTON,
+                AppCmd.CLICK_CONTINUE_BUTTON,
 
-                AppNotices.OFFLINE_TIP_SHOWED,
-                AppNotices.OFFLINE_TIP_HIDE,
+                AppCmd.OFFLINE_TIP_SHOWED,
+                AppCmd.OFFLINE_TIP_HIDE,
 
-                AppNotices.SHOW_VERIFICATION,
-                AppNotices.HIDE_VERIFICATION,
+                AppCmd.SHOW_VERIFICATION,
+                AppCmd.HIDE_VERIFICATION,
 
                 CharacterLearningPremiumCmds.FIRST_PREMIUM_INTERACTION_READY,
                 CharacterLearningPremiumCmds.UPDATE_LEARNING_STATE,
@@ -113,43 +114,43 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
         {
             switch (name)
             {
-                case AppNotices.SKIP:
+                case AppCmd.SKIP:
                     ClickSkip();
                     break;
-                case AppNotices.BACK:
+                case AppCmd.BACK:
                     Back();
                     break;
-                case AppNotices.ON_SKIP_WARNING_CANCEL_SKIP:
+                case AppCmd.SKIP_WARNING_CANCEL_SKIP:
                     CancelSkip();
                     break;
-                case AppNotices.ON_SKIP_WARNING_CONFIRM_SKIP:
+                case AppCmd.SKIP_WARNING_CONFIRM_SKIP:
                     // Confirming through the warning clears the stored skip streak before the
                     // skip, so the next lessons start counting from zero again.
                     RestSkipData();
                     SendNotification(CharacterLearningPremiumCmds.SKIP_LEARNING);
                     break;
-                case AppNotices.ON_CLICK_PAUSE_BUTTON:
+                case AppCmd.CLICK_PAUSE_BUTTON:
                     // Pause from the button only stops the timeline and write sound and lowers the
                     // UI camera. It leaves Time.timeScale alone, unlike PauseGame.
                     SendNotification(PremiumInteractionStepCmds.PAUSE_TIMELINE);
                     SendNotification(PremiumInteractionStepCmds.PAUSE_WRITE_PANEL_SOUND);
-                    SendNotification(SceneCameraCmds.SET_UP_UI_CAMERA_UNDER_UI);
+                    SendNotification(SceneCameraCmds.SET_UP_UI_CAMEAR_UNDER_UI);
                     break;
-                case AppNotices.OFFLINE_TIP_SHOWED:
-                    SendNotification(SceneCameraCmds.SET_UP_UI_CAMERA_UNDER_UI);
+                case AppCmd.OFFLINE_TIP_SHOWED:
+                    SendNotification(SceneCameraCmds.SET_UP_UI_CAMEAR_UNDER_UI);
                     break;
-                case AppNotices.ON_CLICK_CONTINUE_BUTTON:
+                case AppCmd.CLICK_CONTINUE_BUTTON:
                     SendNotification(PremiumInteractionStepCmds.UNPAUSE_TIMELINE);
                     SendNotification(PremiumInteractionStepCmds.UNPAUSE_WRITE_PANEL_SOUND);
-                    SendNotification(SceneCameraCmds.SET_UP_UI_CAMERA_UP_UI);
+                    SendNotification(SceneCameraCmds.SET_UP_UI_CAMEAR_UP_UI);
                     break;
-                case AppNotices.OFFLINE_TIP_HIDE:
-                    SendNotification(SceneCameraCmds.SET_UP_UI_CAMERA_UP_UI);
+                case AppCmd.OFFLINE_TIP_HIDE:
+                    SendNotification(SceneCameraCmds.SET_UP_UI_CAMEAR_UP_UI);
                     break;
-                case AppNotices.SHOW_VERIFICATION:
+                case AppCmd.SHOW_VERIFICATION:
                     PauseGame();
                     break;
-                case AppNotices.HIDE_VERIFICATION:
+                case AppCmd.HIDE_VERIFICATION:
                     UnpauseGame();
                     break;
                 case CharacterLearningPremiumCmds.FIRST_PREMIUM_INTERACTION_READY:
@@ -202,7 +203,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                 case CharacterLearningJoinPartCmds.OPENING_FINISH:
                     StartLearning();
                     CheckShowSkip();
-                    SendNotification(AppCmds.SHOW_BACK);
+                    SendNotification(AppCmd.SHOW_BACK);
                     break;
 
                 case CharacterLearningJoinPartCmds.SHOW_TERM_FINISH:
@@ -226,26 +227,26 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                     _isJoinPartShowing = true;
                     if (_isCanSkip)
                     {
-                        SendNotification(AppCmds.HIDE_SKIP_BUTTON);
+                        SendNotification(AppCmd.HIDE_SKIP_BUTTON);
                     }
 
                     SendNotification(LearningSettingCmds.HIDE_SETTING_BUTTON);
                     // Passes whether learning has not started yet as the argument of the hide.
-                    SendNotification(AppCmds.HIDE_BACK_BUTTON, !_isStartLearning);
+                    SendNotification(AppCmd.HIDE_BACK_BUTTON, !_isStartLearning);
                     break;
 
                 case CharacterLearningJoinPartCmds.JOIN_PART_HIDE:
                     _isJoinPartShowing = false;
                     if (_isCanSkip)
                     {
-                        SendNotification(AppCmds.SHOW_SKIP_BUTTON);
+                        SendNotification(AppCmd.SHOW_SKIP_BUTTON);
                     }
 
                     // The back button comes back only after learning has started, so it stays
                     // hidden during the opening and term intro.
                     if (_isStartLearning)
                     {
-                        SendNotification(AppCmds.SHOW_BACK_BUTTON);
+                        SendNotification(AppCmd.SHOW_BACK_BUTTON);
                     }
 
                     break;
@@ -257,7 +258,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                 case LearningSettingCmds.WRITE_STYLE_UPDATE:
                     if (_learningProxy.CurrentState == LearningState.写)
                     {
-                        SendNotification(WritingCharacterCmds.CHANGE_WRITTING_TYPE);
+                        SendNotification(WritingCharacterCmds.CHANGE_WRITING_TYPE);
                     }
 
                     break;
@@ -340,7 +341,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
         private void StartLearning()
         {
             _isStartLearning = true;
-            SendNotification(AppCmds.SHOW_BACK_BUTTON);
+            SendNotification(AppCmd.SHOW_BACK_BUTTON);
             SendNotification(CharacterLearningPremiumCmds.START_LEARNING);
         }
 
@@ -499,12 +500,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
         {
             if (_learningProxy.CheckIsCanSkip())
             {
-                SendNotification(AppCmds.SHOW_SKIP_BUTTON);
+                SendNotification(AppCmd.SHOW_SKIP_BUTTON);
                 _isCanSkip = true;
             }
             else
             {
-                SendNotification(AppCmds.HIDE_SKIP_BUTTON);
+                SendNotification(AppCmd.HIDE_SKIP_BUTTON);
             }
         }
 
@@ -527,7 +528,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                 {
                     // The skip-warning window is loaded only for the newest lesson, which is the
                     // only case where ClickSkip can show the warning.
-                    AppCore.UI.ShowAsync(UIs.WndSkipWarning);
+                    AppCore.UI.ShowAsync(Main.UIs.WndSkipWarning);
                 }
 
                 CheckStart();
@@ -560,7 +561,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                     }
                     else
                     {
-                        SendNotification(AppCmds.SHOW_SKIP_WARNING);
+                        SendNotification(AppCmd.SHOW_SKIP_WARNING);
                     }
                 }
                 else
@@ -654,7 +655,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             // The proxies are fetched before base.OnRegistered, so they are set before the base
             // registration runs.
             base.OnRegistered();
-            SendNotification(AppCmds.SEND_ACTIVE_SCENE, ActiveSceneType.新字教学);
+            SendNotification(AppCmd.SEND_ACTIVE_SCENE, ActiveSceneType.新字教学);
             GetStartMode();
         }
 
@@ -662,7 +663,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
         {
             base.ShowGameUI();
 
-            AppCore.UI.ShowAsync(UIs.FrmLearningSetting);
+            AppCore.UI.ShowAsync(Main.UIs.FrmLearningSetting);
         }
 
         protected override void Back()
@@ -670,11 +671,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             _learningProxy.IsStopLearning = true;
             if (_learningProxy.IsFromWordTable)
             {
-                AppCore.Facade.GetProxy<WordTableCommonProxy>(WordTableCommonProxy.NAME).BackToWordTable();
+                AppCore.Facade.GetProxy<WordTableCommonProxy>(WordTableConfigProxy.NAME).BackToWordTable();
             }
             else
             {
-                SendNotification(AppCmds.OPEN_MAP);
+                SendNotification(AppCmd.OPEN_MAP);
             }
         }
 
@@ -696,7 +697,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                 AppCore.Facade.GetProxy<GameProxy>(nameof(GameProxy)).RecordBeforeEnterLearning(_learningProxy.CurLessonIndex);
             }
 
-            SendNotification(AppCmds.OPEN_CHARACTER_USING, _learningProxy.CurLessonIndex);
+            SendNotification(AppCmd.OPEN_CHARACTER_USING, _learningProxy.CurLessonIndex);
             _learningProxy.SetIsInSettlement(false);
         }
 
@@ -711,7 +712,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             }
 
             AppCore.UI.Close(_characterSkipFrm);
-            AppCore.UI.Close(UIs.FrmBack);
+            AppCore.UI.Close(Main.UIs.FrmBack);
 
             SendNotification(AudioPlayManagerCmds.STOP_BGM);
         }
@@ -726,7 +727,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                 SendNotification(PremiumInteractionStepCmds.PAUSE_TIMELINE);
                 SendNotification(PremiumInteractionStepCmds.PAUSE_WRITE_PANEL_SOUND);
                 SendNotification(AudioPlayManagerCmds.PAUSE_AUDIO);
-                SendNotification(AppCmds.PAUSE_BUTTON_CLICKED);
+                SendNotification(AppCmd.CLICK_PAUSE_BUTTON);
                 if (null != AppCore.UI.UICamera)
                 {
                     _oriUICameraDepth = AppCore.UI.UICamera.depth;
@@ -752,7 +753,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
 
                 SendNotification(PremiumInteractionStepCmds.UNPAUSE_TIMELINE);
                 SendNotification(PremiumInteractionStepCmds.UNPAUSE_WRITE_PANEL_SOUND);
-                SendNotification(AppCmds.CLICK_CONTINUE_BUTTON);
+                SendNotification(AppCmd.CLICK_CONTINUE_BUTTON);
                 SendNotification(AudioPlayManagerCmds.UNPAUSE_AUDIO);
                 _isPausingGame = false;
             }

@@ -305,7 +305,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                 var rp = AppCore.Facade.GetProxy<ResourceUtilityProxy>(ResourceUtilityProxy.NAME);
 
                 string word =
-                    AppCore.Facade.GetProxy<WordTableCommonProxy>(WordTableCommonProxy.NAME).studyWord;
+                    AppCore.Facade.GetProxy<WordTableCommonProxy>(WordTableConfigProxy.NAME).studyWord;
 
                 // A non-null studyWord from the word table means this lesson teaches that single
                 // word instead of the lesson's unlearned set.
@@ -961,7 +961,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
 
         public async UniTask<Sprite> GetRewardSprite()
         {
-            var checkpointConfigData = AppCore.Facade.GetProxy<ConfigProxy>(CommonProxy.NAME).GetCheckpointGame(CurLessonIndex);
+            var checkpointConfigData = AppCore.Facade.GetProxy<ConfigProxy>(ConfigProxy.NAME).GetCheckpointGame(CurLessonIndex);
             // Gift checkpoints have no sprite icon and return null.
             if(checkpointConfigData.IsGift())
                 return null;

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 
 using UnityEngine;
 using static XPI.Res;
+using XPI;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning
 {
@@ -485,7 +486,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             var tableDataProxy = AppCore.Facade.GetProxy<TableDataProxy>(TableDataProxy.NAME);
             var resourceUtilityProxy = AppCore.Facade.GetProxy<ResourceUtilityProxy>(ResourceUtilityProxy.NAME);
 
-            var word = AppCore.Facade.GetProxy<WordTableCommonProxy>(WordTableCommonProxy.NAME).studyWord;
+            var word = AppCore.Facade.GetProxy<WordTableCommonProxy>(WordTableConfigProxy.NAME).studyWord;
             IsFromWordTable = word != null;
             if (IsFromWordTable)
             {

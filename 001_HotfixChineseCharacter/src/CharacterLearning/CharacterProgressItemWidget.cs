@@ -113,12 +113,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             base.InitFinder();
             Self_Button = this.transform.GetComponent<UnityEngine.UI.Button>();
             Self_Image = this.transform.GetComponent<UnityEngine.UI.Image>();
-            Text = this.BaseView.FindObject("_Text", transform);
+            Text = BaseView.FindObject("_Text", transform);
             Text_TextMeshProUGUI = Text.GetComponent<TMPro.TextMeshProUGUI>();
-            Bubble = this.BaseView.FindObject("_Bubble", transform);
+            Bubble = BaseView.FindObject("_Bubble", transform);
             Bubble_Image = Bubble.GetComponent<UnityEngine.UI.Image>();
-            FlowerPoint = this.BaseView.FindObject("_Bubble/flowerPoint", transform);
-            Check = this.BaseView.FindObject("_Check", transform);
+            FlowerPoint = BaseView.FindObject("_Bubble/flowerPoint", transform);
+            Check = BaseView.FindObject("_Check", transform);
             Check_Image = Check.GetComponent<UnityEngine.UI.Image>();
         }
     }

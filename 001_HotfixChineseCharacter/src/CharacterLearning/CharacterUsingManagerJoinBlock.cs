@@ -183,7 +183,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
 
             if (CheckIsNewLessen())
             {
-                AppCore.UI.ShowAsync(UIs.WndSkipWarning).AsVoid();
+                AppCore.UI.ShowAsync(Main.UIs.WndSkipWarning).AsVoid();
             }
 
             CheckStart();

@@ -62,7 +62,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
 
         private int _fillLength = 1;
 
-        private Effects.EffectPlayer _effectPlayer;
+        private App.Main.Effects.EffectPlayer _effectPlayer;
 
         private GameObject _star;
 
@@ -100,7 +100,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             _data = data;
             _type = type;
             _word = data.WORD;
-            _effectPlayer = transform.Find("EffectPlayer").GetComponent<Effects.EffectPlayer>();
+            _effectPlayer = transform.Find("EffectPlayer").GetComponent<App.Main.Effects.EffectPlayer>();
             _matchKeyIndex = new List<int>();
             _proxy = AppCore.Facade.GetProxy<CharacterUsingManagerProxy>(nameof(CharacterUsingManagerProxy));
             SetThinkBoxData();
@@ -409,7 +409,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
 
             //屏蔽点击
             AppCore.Facade.SendNotification("characterusingmanagercmds_set_player_answer", true);
-            var effectPlayer = card.Find("EffectPlayer").GetComponent<Effects.EffectPlayer>();
+            var effectPlayer = card.Find("EffectPlayer").GetComponent<App.Main.Effects.EffectPlayer>();
             effectPlayer?.Play("字卡飞行拖尾特效_场景");
             card.DOKill();
             // The card shares the plate's parent, so the local jump target below is in the same
@@ -492,7 +492,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                     SentenceCompleted(callBack);
                     break;
             }
-            card.DestroyGameObj();
+            Object.Destroy(card.gameObject);
         }
         #endregion
 

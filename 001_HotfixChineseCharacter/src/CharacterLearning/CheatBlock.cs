@@ -6,6 +6,7 @@ using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using static XPI.Cheat;
+using PureMVC.Interfaces;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning
 {
@@ -91,7 +92,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
         {
             if (Input.GetKeyDown(KeyCode.K)) //跳过接下来所有学习
             {
-                SendNotification(CharacterLearningCmds.Skip_Learning);
+                SendNotification(CharacterLearningCmds.SKIP_LEARNING);
             }
             else if (Input.GetKeyDown(KeyCode.P))
             {
@@ -148,7 +149,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                      PureMVCUtil.RegisterBlockMediator(characterBindBlock);
                      // The block is kept in _blocks next to those added through RegisterBlock.
                      _blocks.Add(characterBindBlock);
-                     SendNotification(InteractionStepCmds.Get_Interaction_Ready,_characterName, null,_view.InteractionStep_Transform);
+                     SendNotification(InteractionStepCmds.GET_INTERACTION_READY,_characterName, null,_view.InteractionStep_Transform);
                 })
             };
             cheatGroup.AddCheats(cheats);
@@ -205,7 +206,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                 {
                     // Any learn step block already present is removed before a new one is
                     // registered, so only one runs at a time.
-                    SendNotification(LearnStepCmds.Remove_Block_Self);
+                    SendNotification(LearnStepCmds.REMOVE_BLOCK_SELF);
                     RegisterBlock<LearnStepBlock>(_view);
                     LearnStepProxy learnStepProxy = AppCore.Facade.GetProxy<LearnStepProxy>(LearnStepProxy.NAME);
                     // The cheat values are pushed into the proxy after registration and before
@@ -215,11 +216,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                     learnStepProxy.bumperCarCheatIndex = _learnStepBumperCarMapIndex;
                     learnStepProxy.bumperCarCheatType = _learnStepBumperCarType;
                     learnStepProxy.mazeCheatIndex = _learnMazeIndex;
-                    SendNotification(LearnStepCmds.Start_Learn_Step);
+                    SendNotification(LearnStepCmds.START_LEARN_STEP);
                 }),
                 Entry.BoolField("作弊加载视频失败（须在开始学环节之前使用）",false,value=>
                 {
-                    SendNotification(LearnStepCmds.Cheat_Load_Video_Fail,value);
+                    SendNotification(LearnStepCmds.CHEAT_LOAD_VIDEO_FAIL,value);
                 })
             };
             cheatGroup.AddCheats(cheats);

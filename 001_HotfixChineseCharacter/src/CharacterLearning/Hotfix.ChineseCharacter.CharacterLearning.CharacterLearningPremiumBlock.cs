@@ -9,6 +9,7 @@ using PureMVC.Interfaces;
 using UnityEngine;
 using static Hotfix.Audio;
 using UnityEngine.Timeline;
+using XPI;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning{
 /// <summary>

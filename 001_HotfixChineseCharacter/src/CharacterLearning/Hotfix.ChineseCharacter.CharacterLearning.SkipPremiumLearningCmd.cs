@@ -5,6 +5,7 @@ using Hotfix.ChineseCharacter.CharacterLearning;
 using Hotfix.ChineseCharacter.CharacterLearning.LearnStep;
 using Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep;
 using UnityEngine;
+using XPI;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning{
 /// <summary>

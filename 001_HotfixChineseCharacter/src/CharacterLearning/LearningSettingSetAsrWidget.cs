@@ -56,7 +56,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
         public void Init(int onValue)
         {
             _onValue = onValue;
-            _toggleItems[0].Init(0, ToggleValueChange, IsOn(0), true);
+            _toggleItems[0].Init(0, ToggleValueChange, IsOn(0), true, false);
             // Levels 1 and 2 pass an extra flag that level 0 does not, so the first option is set
             // up differently from the other two.
             _toggleItems[1].Init(1, ToggleValueChange, IsOn(1), true, true);
@@ -64,7 +64,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
 
             for (int i = 0; i < _toggleItems.Length; i++)
             {
-                _toggleItems[i].SetCannotClickCmd(LearningSettingCmds.Show_Setting_Vip);
+                _toggleItems[i].SetCannotClickCmd(LearningSettingCmds.SHOW_SETTING_VIP);
                 // If onValue matches no toggle, _lastItem keeps its previous value, or stays null
                 // on the first call, and nothing is switched off on the next pick.
                 if (IsOn(_toggleItems[i].intValue))

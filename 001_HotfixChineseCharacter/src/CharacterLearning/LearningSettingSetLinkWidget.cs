@@ -74,14 +74,14 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             _isOnValues[0] = gameDataProxy.HasStoryLearn;
             _isOnValues[1] = babyInfoProxy.LearningHasWrite;
             _isOnValues[2] = babyInfoProxy.LearningHasRead;
-            _toggleItems[0].Init(0, ToggleValueChange, IsOn(0), false);
+            _toggleItems[0].Init(0, ToggleValueChange, IsOn(0), false, false);
             // Only the write toggle passes the extra flags, so write is set up differently from
             // learn and read.
             _toggleItems[1].Init(1, ToggleValueChange, IsOn(1), true, true);
-            _toggleItems[2].Init(2, ToggleValueChange, IsOn(2), false);
+            _toggleItems[2].Init(2, ToggleValueChange, IsOn(2), false, false);
             for (int i = 0; i < _toggleItems.Length; i++)
             {
-                _toggleItems[i].SetCannotClickCmd(LearningSettingCmds.Show_Setting_Vip);
+                _toggleItems[i].SetCannotClickCmd(LearningSettingCmds.SHOW_SETTING_VIP);
                 _toggleItems[i].SetOnCanClick();
             }
             // The hint is checked on the first Init and again while it is showing, so it can hide

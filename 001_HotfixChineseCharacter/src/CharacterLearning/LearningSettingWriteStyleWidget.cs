@@ -50,12 +50,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             _onValue = onValue;
             // Values start at 1 here, unlike the scoring widget, so an onValue of 0 selects
             // nothing.
-            _toggleItems[0].Init(1, ToggleValueChange, IsOn(1), true);
+            _toggleItems[0].Init(1, ToggleValueChange, IsOn(1), true, false);
             _toggleItems[1].Init(2, ToggleValueChange, IsOn(2), true, true);
 
             for (int i = 0; i < _toggleItems.Length; i++)
             {
-                _toggleItems[i].SetCannotClickCmd(LearningSettingCmds.Show_Setting_Vip);
+                _toggleItems[i].SetCannotClickCmd(LearningSettingCmds.SHOW_SETTING_VIP);
                 if(IsOn(_toggleItems[i].intValue))
                 {
                     _lastItem = _toggleItems[i];

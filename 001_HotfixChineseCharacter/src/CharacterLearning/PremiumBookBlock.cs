@@ -45,17 +45,17 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             List<string> list = new List<string>();
 
             //进入翻页绘本界面
-            list.Add(NoticeNames.PremiumBookCmds.open_book);
+            list.Add(PremiumBookCmds.OPEN_BOOK);
             //跳转下一个卡
-            list.Add(NoticeNames.PremiumBookCmds.flip_book_forward);
+            list.Add(PremiumBookCmds.FLIP_BOOK_FORWARD);
             //刷新当前页纹理
-            list.Add(NoticeNames.PremiumBookCmds.update_book_page_texture);
+            list.Add(PremiumBookCmds.UPDATE_BOOK_PAGE_TEXTURE);
             //更新交互物体
-            list.Add(NoticeNames.PremiumInteractionStepCmds.page_items_configuration_complete);
+            list.Add(PremiumInteractionStepCmds.PAGE_ITEMS_CONFIGURATION_COMPLETE);
             //更新交互物体
-            list.Add(NoticeNames.PremiumBookCmds.flip_book_forward_end);
+            list.Add(PremiumBookCmds.FLIP_BOOK_FORWARD_END);
             //刷新当前页纹理
-            list.Add(NoticeNames.PremiumInteractionStepCmds.update_current_book_page_texture);
+            list.Add(PremiumInteractionStepCmds.UPDATE_CURRENT_BOOK_PAGE_TEXTURE);
 
             return list;
         }
@@ -64,7 +64,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
         {
             switch (name)
             {
-                case NoticeNames.PremiumBookCmds.open_book:
+                case PremiumBookCmds.OPEN_BOOK:
                     // An open request is ignored while a page animation is playing.
                     if (_bookProxy.isBookPlaying)
                         return;
@@ -74,19 +74,19 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                     // requested.
                     _book.SetOpen(() => { OpenStart(tex); }, null, OpenEnd); 
                     break;
-                case NoticeNames.PremiumBookCmds.flip_book_forward:
+                case PremiumBookCmds.FLIP_BOOK_FORWARD:
                     PremiumBookFlipForward(args);
                     break;
-                case NoticeNames.PremiumBookCmds.update_book_page_texture:
+                case PremiumBookCmds.UPDATE_BOOK_PAGE_TEXTURE:
                     _book.UpdatePageTex();
                     break;
-                case NoticeNames.PremiumInteractionStepCmds.page_items_configuration_complete:
+                case PremiumInteractionStepCmds.PAGE_ITEMS_CONFIGURATION_COMPLETE:
                     InitPageItems(args[0] as Dictionary<int, PageItemInfo>,args[1] as GameObject);
                     break;
-                case NoticeNames.PremiumBookCmds.flip_book_forward_end:
+                case PremiumBookCmds.FLIP_BOOK_FORWARD_END:
                     ShowBookPage();
                     break;
-                case NoticeNames.PremiumInteractionStepCmds.update_current_book_page_texture:
+                case PremiumInteractionStepCmds.UPDATE_CURRENT_BOOK_PAGE_TEXTURE:
                     DirectUpdateBookPage(args);
                     break;
             }
@@ -109,7 +109,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
 
         private void OpenStart(Texture tex)
         {
-            _bookProxy.UpdatePremiumBookPage(tex);
+            _bookProxy.UpdatePremiumBookPage(tex, tex, null, null);
             _bookProxy.isBookPlaying = true;
         }
 
@@ -118,7 +118,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             _bookProxy.isBookPlaying = false;
             // Opening ends with the same notice as a page flip, so page items are shown after the
             // book opens too.
-            SendNotification(NoticeNames.PremiumBookCmds.flip_book_forward_end);
+            SendNotification(PremiumBookCmds.FLIP_BOOK_FORWARD_END);
         }
 
         void PremiumBookFlipForward(object[] args)
@@ -210,7 +210,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                 // The busy flag is cleared only after the extend pages have opened, so a new flip
                 // cannot begin during that animation.
                 _bookProxy.isBookPlaying = false;
-                SendNotification(NoticeNames.PremiumBookCmds.flip_book_forward_end);
+                SendNotification(PremiumBookCmds.FLIP_BOOK_FORWARD_END);
             });
         }
 
@@ -265,7 +265,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
 
         void AfterPageShow()
         {
-            SendNotification(NoticeNames.PremiumBookCmds.play_book_page_finish);
+            SendNotification(PremiumBookCmds.PLAY_BOOK_PAGE_FINISH);
             _pageItemPlayFinishCount = 0;
         }
 

@@ -228,7 +228,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             _isResultFromSDK = true;
             // Only being offline counts, and only when there is also no offline resource. With the
             // network down but offline resources present, reading still starts.
-            var isOffLine = _readStepProxy.NetworkStatusProxy.CurrentStatus == NetWorkStatus.Offline &&
+            var isOffLine = _readStepProxy.NetworkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.Disconnected &&
                 !_readStepProxy.NativeProtocolProxy.HasOffLineResource();
             Log.Info(
                 $"跟读===是否有网络：{isOffLine}=======" +
@@ -573,20 +573,20 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
         private void CheckPopWindowState()
         {
             //开启权限弹窗时，关闭设置弹窗
-            if (AppCore.UI.IsShowing<ChineseCharacter.Main.UIs.WndSettingView>())
+            if (AppCore.UI.IsShowing(ChineseCharacter.Main.UIs.WndSettingView))
             {
                 Log.Info($"开启自身设置权限提示", Color.green);
-                AppCore.UI.Close<ChineseCharacter.Main.UIs.WndSettingView>();
+                AppCore.UI.Close(ChineseCharacter.Main.UIs.WndSettingView);
             }
 
             //关闭密码验证界面
-            if (AppCore.UI.IsShowing<ChineseCharacter.Main.UIs.WndChangeVerifyPassword>())
+            if (AppCore.UI.IsShowing(ChineseCharacter.Main.UIs.WndChangeVerifyPassword))
             {
                 Log.Info($"密码验证外部调用关闭", Color.green);
-                AppCore.UI.Close<ChineseCharacter.Main.UIs.WndChangeVerifyPassword>();
+                AppCore.UI.Close(ChineseCharacter.Main.UIs.WndChangeVerifyPassword);
             }
 
-            if (AppCore.UI.IsShowing<ChineseCharacter.Main.UIs.WndOfflineTip>())
+            if (AppCore.UI.IsShowing(ChineseCharacter.Main.UIs.WndOfflineTip))
             {
                 Log.Info($"离线弹窗", Color.green);
                 SendNotification("appcmd_simulate_click_close_window");
@@ -640,7 +640,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             {
                 // A read only restarts when there is record permission and some network. Otherwise
                 // it falls back to the no-permission flow after a full reset.
-                if (_readStepProxy.NativeProtocolProxy.HasRecordPermission() && _readStepProxy.NetworkStatusProxy.CurrentStatus != NetWorkStatus.Offline)
+                if (_readStepProxy.NativeProtocolProxy.HasRecordPermission() && _readStepProxy.NetworkStatusProxy.CurrentStatus != NetworkStatusProxy.NetworkStatus.Disconnected)
                     RestartRead();
                 else
                 {

@@ -138,7 +138,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
 
         private void ClickClose()
         {
-            AppCore.Facade.SendNotification(LearningSettingCmds.Hide_Setting_Panel);
+            AppCore.Facade.SendNotification(LearningSettingCmds.HIDE_SETTING_PANEL);
         }
 
         public void ShowBar()
@@ -220,7 +220,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                 return true;
             }
 
-            AppCore.Facade.SendNotification(LearningSettingCmds.Show_Setting_Vip, _isNeedVip);
+            AppCore.Facade.SendNotification(LearningSettingCmds.SHOW_SETTING_VIP, _isNeedVip);
             return false;
         }
 

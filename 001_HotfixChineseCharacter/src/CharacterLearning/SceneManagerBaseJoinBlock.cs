@@ -82,7 +82,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
 
         protected virtual void ShowGameUI()
         {
-            AppCore.UI.ShowAsync(UIs.WndCharacterLearningJoinPart).AsVoid();
+            AppCore.UI.ShowAsync(Main.UIs.WndCharacterLearningJoinPart).AsVoid();
             ShowBackButton();
             ResetSkipButtonAndHide();
         }
@@ -93,7 +93,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
         /// </summary>
         protected virtual async void ShowBackButton()
         {
-            await AppCore.UI.ShowAsync(UIs.FrmBack, true, true);
+            await AppCore.UI.ShowAsync(Main.UIs.FrmBack, true, true);
             if (Destroyed) return;
             if (_isJoinPartShowing)
                 SendNotification("appcmd_hide_back_button", true);
@@ -109,11 +109,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             _characterSkipFrm = new UIProfile
             {
                 schema = UISchema.Guide,
-                assetName = UIs.FrmSkip.assetName,
-                viewClass = UIs.FrmSkip.viewClass,
-                uiMaskType = UIs.FrmSkip.uiMaskType,
-                CanAndroidBack = UIs.FrmSkip.CanAndroidBack,
-                IsClosePopView = UIs.FrmSkip.IsClosePopView,
+                assetName = Main.UIs.FrmSkip.assetName,
+                viewClass = Main.UIs.FrmSkip.viewClass,
+                uiMaskType = Main.UIs.FrmSkip.uiMaskType,
+                CanAndroidBack = Main.UIs.FrmSkip.CanAndroidBack,
+                IsClosePopView = Main.UIs.FrmSkip.IsClosePopView,
             };
             await AppCore.UI.ShowAsync(_characterSkipFrm, false);
             if (Destroyed) return;

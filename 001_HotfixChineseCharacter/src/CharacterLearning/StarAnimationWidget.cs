@@ -317,7 +317,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                     // previous one was meant to end.
                     _star.localPosition = _wps[0];
 
-                    _star.DOLocalPath(_wps, d, PathType.CatmullRom, PathMode.Full3D, pathResolution: 10).SetEase(Ease.Linear).OnComplete(() =>
+                    _star.DOLocalPath(_wps, d, PathType.CatmullRom, PathMode.Full3D, 10).SetEase(Ease.Linear).OnComplete(() =>
                     {
                         if (isPlayHitEffect)
                         {
@@ -330,7 +330,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                 {
                     _star.position = _wps[0];
 
-                    _star.DOPath(_wps, d, PathType.CatmullRom, PathMode.Full3D, pathResolution: 10).SetEase(Ease.Linear).OnComplete(() =>
+                    _star.DOPath(_wps, d, PathType.CatmullRom, PathMode.Full3D, 10).SetEase(Ease.Linear).OnComplete(() =>
                     {
                         if (isPlayHitEffect)
                         {

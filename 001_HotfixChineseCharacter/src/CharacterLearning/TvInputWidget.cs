@@ -3,6 +3,7 @@ using DG.Tweening;
 using Hotfix.ChineseCharacter.CharacterLearning;
 using UnityEngine;
 using UnityEngine.InputSystem;
+using ILRuntime.Redstone;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning
 {

@@ -10,6 +10,7 @@ using static XPI.Res;
 using System.Collections.Generic;
 using Babybus.Uno;
 using Object = System.Object;
+using Babybus.Evo.ScreenAdapter;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning
 {
@@ -106,7 +107,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                 case "learningsettingcmds_show_setting_vip":
                     if ((bool)args[0])
                     {
-                        _gameProxy.ToMemberCenter(MemberSource.新字学习_学习设置.ToString());
+                        _gameProxy.ToMemberCenter(MemberSource.新字学习_学习设置.ToString(), "VIP中心", null);
                     }
                     else
                     {
@@ -340,7 +341,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             if (readingLevel != _babyInfoProxy.ReadingLevel)
             {
                 _babyInfoProxy.ReadingLevel = readingLevel;
-                q<int> config = new(readingLevel);
+                var config = new { Level = readingLevel };
                 data["ReadingConfig"] = config;
                 SendNotification("learningsettingcmds_read_level_update");
             }
@@ -358,7 +359,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             }
 
             // With no network the local values stay changed but nothing is persisted or retried.
-            if (_networkStatusProxy.CurrentStatus == NetworkStatus.None)
+            if (_networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.Disconnected)
             {
                 Log.Info("没有网络了", Color.cyan);
                 return;

@@ -39,15 +39,15 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
         public override List<string> ListenNotices()
         {
             List<string> result = new List<string>();
-            result.Add(CharacterLearningCmds.CHARACTERLEARNINGCMDS_UPDATE_LEARNING_STATE);
-            result.Add(CharacterLearningCmds.CHARACTERLEARNINGCMDS_SHOW_STEP_PROGRESS_BAR);
-            result.Add(CharacterLearningCmds.CHARACTERLEARNINGCMDS_HIDE_STEP_PROGRESS_BAR);
-            result.Add(CharacterLearningCmds.CHARACTERLEARNINGCMDS_RESET_STEP_PROGRESS_BAR);
-            result.Add(CharacterLearningCmds.CHARACTERLEARNINGCMDS_SET_UNLOCK_STEP);
-            result.Add(CharacterLearningCmds.CHARACTERLEARNINGCMDS_SHOW_LOCK_STEP_INFO);
-            result.Add(CharacterLearningCmds.CHARACTERLEARNINGCMDS_HIDE_LOCK_STEP_INFO);
-            result.Add(CharacterLearningCmds.CHARACTERLEARNINGCMDS_SHOW_READ_PERMISSION_INFO);
-            result.Add(CharacterLearningCmds.CHARACTERLEARNINGCMDS_HIDE_READ_PERMISSION_INFO);
+            result.Add(CharacterLearningCmds.UPDATE_LEARNING_STATE);
+            result.Add(CharacterLearningCmds.SHOW_STEP_PROGRESS_BAR);
+            result.Add(CharacterLearningCmds.HIDE_STEP_PROGRESS_BAR);
+            result.Add(CharacterLearningCmds.RESET_STEP_PROGRESS_BAR);
+            result.Add(CharacterLearningCmds.SET_UNLOCK_STEP);
+            result.Add(CharacterLearningCmds.SHOW_LOCK_STEP_INFO);
+            result.Add(CharacterLearningCmds.HIDE_LOCK_STEP_INFO);
+            result.Add(CharacterLearningCmds.SHOW_READ_PERMISSION_INFO);
+            result.Add(CharacterLearningCmds.HIDE_READ_PERMISSION_INFO);
             return result;
         }
 
@@ -55,35 +55,35 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
         {
             switch (name)
             {
-                case CharacterLearningCmds.CHARACTERLEARNINGCMDS_UPDATE_LEARNING_STATE:
+                case CharacterLearningCmds.UPDATE_LEARNING_STATE:
                     // args[0] must be a LearningState; the prompt voice is played here, unlike on
                     // reset.
                     UpdateStep((LearningState)args[0], true);
                     break;
-                case CharacterLearningCmds.CHARACTERLEARNINGCMDS_SHOW_STEP_PROGRESS_BAR:
+                case CharacterLearningCmds.SHOW_STEP_PROGRESS_BAR:
                     this.Show();
                     break;
-                case CharacterLearningCmds.CHARACTERLEARNINGCMDS_HIDE_STEP_PROGRESS_BAR:
+                case CharacterLearningCmds.HIDE_STEP_PROGRESS_BAR:
                     this.Hide();
                     break;
-                case CharacterLearningCmds.CHARACTERLEARNINGCMDS_RESET_STEP_PROGRESS_BAR:
+                case CharacterLearningCmds.RESET_STEP_PROGRESS_BAR:
                     this.ResetBar((LearningState)args[0]);
                     break;
-                case CharacterLearningCmds.CHARACTERLEARNINGCMDS_SET_UNLOCK_STEP:
+                case CharacterLearningCmds.SET_UNLOCK_STEP:
                     this.UnlockStep((LearningState)args[0]);
                     break;
-                case CharacterLearningCmds.CHARACTERLEARNINGCMDS_SHOW_LOCK_STEP_INFO:
+                case CharacterLearningCmds.SHOW_LOCK_STEP_INFO:
                     this.ShowLockInfo((LearningState)args[0]);
                     break;
-                case CharacterLearningCmds.CHARACTERLEARNINGCMDS_HIDE_LOCK_STEP_INFO:
+                case CharacterLearningCmds.HIDE_LOCK_STEP_INFO:
                     this.HideLockInfo((LearningState)args[0]);
                     break;
-                case CharacterLearningCmds.CHARACTERLEARNINGCMDS_SHOW_READ_PERMISSION_INFO:
+                case CharacterLearningCmds.SHOW_READ_PERMISSION_INFO:
                     // On foreign channels and on Harmony the permission bubble is never shown.
                     if (ChineseCharacterUtility.IsForeignChannel() || ChineseCharacterUtility.IsHarmony()) return;
                     ShowReadPermissionInfo();
                     break;
-                case CharacterLearningCmds.CHARACTERLEARNINGCMDS_HIDE_READ_PERMISSION_INFO:
+                case CharacterLearningCmds.HIDE_READ_PERMISSION_INFO:
                     HideReadPermissionInfo();
                     break;
             }
@@ -91,7 +91,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
 
         public override void OnInitData()
         {
-            ComUtilityPorxy proxy = Facade.GetProxy<ComUtilityPorxy>(ComUtilityPorxy.NAME);
+            ComUtilityPorxy proxy = AppCore.Facade.GetProxy<ComUtilityPorxy>(ComUtilityPorxy.NAME);
             _isStepOrderPlanB = proxy.IsLearningStepConfigB;
             // Plan B swaps the read and write children in position and sibling order, so the read
             // step comes before the write step.
@@ -138,7 +138,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
         /// </summary>
         private void OnInitBar()
         {
-            CharacterLearningProxy proxy = Facade.GetProxy<CharacterLearningProxy>(CharacterLearningProxy.NAME);
+            CharacterLearningProxy proxy = AppCore.Facade.GetProxy<CharacterLearningProxy>(CharacterLearningProxy.NAME);
             var learningSteps = proxy.LearningSteps;
             _length = learningSteps.Length;
             int padding = 182;
@@ -194,8 +194,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                     {
                         _steps[i].InitLockState(ClickLockStep);
                         _steps[i].ShowLock();
-                        SendNotification(CharacterLearningCmds.CHARACTERLEARNINGCMDS_SHOW_LOCK_STEP, LearningState.读);
-                        SendNotification(CharacterLearningCmds.CHARACTERLEARNINGCMDS_SHOW_LOCK_STEP_INFO, LearningState.读);
+                        SendNotification(CharacterLearningCmds.SHOW_LOCK_STEP, LearningState.读);
+                        SendNotification(CharacterLearningCmds.SHOW_LOCK_STEP_INFO, LearningState.读);
                     }
                     break;
                 }
@@ -312,7 +312,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
         #region 阅读步骤锁定
         private void ClickLockStep(LearningState type)
         {
-            SendNotification(CharacterLearningCmds.CHARACTERLEARNINGCMDS_CLICK_LOCK_STEP, type);
+            SendNotification(CharacterLearningCmds.CLICK_LOCK_STEP, type);
         }
         private void UnlockStep(LearningState type)
         {
@@ -423,7 +423,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
         #region 步骤读权限弹出说明设置
         private void ShowPermissionWindow()
         {
-            Facade.SendNotification(ReadStepCmds.READSTEPCMD_CLICK_READ_PERMISSION_TIP);
+            AppCore.Facade.SendNotification(ReadStepCmds.CLICK_READ_PERMISSION_TIP);
         }
 
         private void ShowPermissionInfo()

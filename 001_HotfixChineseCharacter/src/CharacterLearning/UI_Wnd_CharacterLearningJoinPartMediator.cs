@@ -10,6 +10,7 @@ using UnityEngine.UI;
 using static XPI.Aud;
 using static XPI.Res;
 using Log = XPI.Log;
+using ILRuntime.Redstone;
 
 
 namespace Hotfix.ChineseCharacter.CharacterLearning
@@ -705,7 +706,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                 SetCharacterInfo(i);
             }
 
-            _characterPartTitleLabelWidget.SetState(TermState.Learned);
+            _characterPartTitleLabelWidget.SetState((int)TermState.Learned);
             SetArrowColor(_view.Arrow, TermState.Learned);
             _joinCharacterUsingPartWidget.IsShowLockMark(false);
             _joinCharacterUsingPartWidget.SetLearnedStateInfo();
@@ -813,7 +814,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                 }
             }
 
-            _characterPartTitleLabelWidget.SetState(TermState.Learned);
+            _characterPartTitleLabelWidget.SetState((int)TermState.Learned);
             Show();
             _view.Sprite.SetActive(true);
             if (null == _flowerPoint)
@@ -944,7 +945,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
         private IEnumerator PlayToCharacterUsingSettlementCor()
         {
             Show();
-            _characterPartTitleLabelWidget.SetState(TermState.Learned);
+            _characterPartTitleLabelWidget.SetState((int)TermState.Learned);
             SetArrowColor(_view.Arrow, TermState.Locked);
             if (_view.Sprite.activeSelf)
             {
@@ -1006,7 +1007,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
         private IEnumerator PlayFinalSettlementCor()
         {
             Show();
-            _characterPartTitleLabelWidget?.SetState(TermState.Learned);
+            _characterPartTitleLabelWidget?.SetState((int)TermState.Learned);
             _joinCharacterUsingPartWidget?.SetLearnedStateInfo();
             SetArrowColor(_view.Arrow, TermState.Learned);
             if (_mode == 0 && !AppCore.Facade.GetProxy<GameProxy>("GameProxy").isFromConnectCourse)

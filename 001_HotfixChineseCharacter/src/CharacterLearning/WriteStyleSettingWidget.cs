@@ -108,7 +108,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
 
         private void ClickClose()
         {
-            AppCore.Facade.SendNotification(LearningSettingCmds.Hide_Setting_Panel);
+            AppCore.Facade.SendNotification(LearningSettingCmds.HIDE_SETTING_PANEL);
         }
 
         public void ShowBar()
@@ -135,10 +135,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
         {
             _isNeedLogin = true;
             _isNeedVip = false;
-            if (WriteStyle == (int)WriteEvalStyleType.General || !CheckClick())
+            if (WriteStyle == (int)WritingType.General || !CheckClick())
                 return;
 
-            WriteStyle = (int)WriteEvalStyleType.General;
+            WriteStyle = (int)WritingType.General;
             SetChooseType();
         }
 
@@ -146,10 +146,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
         {
             _isNeedLogin = true;
             _isNeedVip = true;
-            if (WriteStyle == (int)WriteEvalStyleType.Free || !CheckClick())
+            if (WriteStyle == (int)WritingType.Free || !CheckClick())
                 return;
 
-            WriteStyle = (int)WriteEvalStyleType.Free;
+            WriteStyle = (int)WritingType.Free;
             SetChooseType();
         }
 
@@ -167,14 +167,14 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                 return true;
             }
 
-            AppCore.Facade.SendNotification(LearningSettingCmds.Show_Setting_Vip, _isNeedVip);
+            AppCore.Facade.SendNotification(LearningSettingCmds.SHOW_SETTING_VIP, _isNeedVip);
             return false;
         }
 
         private void SetChooseType()
         {
             // Any value other than General, including unknown ones, shows Free as selected.
-            var isGeneral = WriteStyle == (int)WriteEvalStyleType.General;
+            var isGeneral = WriteStyle == (int)WritingType.General;
             SetGeneralButton(isGeneral);
             SetFreeButton(!isGeneral);
         }

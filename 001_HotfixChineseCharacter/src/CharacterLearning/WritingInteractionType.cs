@@ -21,5 +21,6 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
         MagicLiquid,
         IceCream,
         Supermarket,
+        StaticSprite,
     }
 }

@@ -25,8 +25,8 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
         /// </summary>
         public override void ManualBindUI()
         {
-            UIManager.BindUI(_view.UI_Wnd_CoursePanel.transform, typeof(Hotfix.ChineseCharacter.ConnectingCourses.UI_Wnd_CoursePanelView), UIs.WndCoursePanel);
-            UIManager.BindUI(_view.UI_Frm_ScreenMask.transform, typeof(Hotfix.ChineseCharacter.Common.UI_Frm_ScreenMaskView), UIs.FrmScreenMask);
+            UIManager.BindUI(_view.UI_Wnd_CoursePanel.transform, typeof(Hotfix.ChineseCharacter.ConnectingCourses.UI_Wnd_CoursePanelView), Main.UIs.WndCoursePanel);
+            UIManager.BindUI(_view.UI_Frm_ScreenMask.transform, typeof(Hotfix.ChineseCharacter.UI_Frm_ScreenMaskView), Main.UIs.FrmScreenMask);
         }
 
         /// <summary>
@@ -45,8 +45,8 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
         public override Dictionary<string, Type> RegisterCommandTypes()
         {
             var dic = new Dictionary<string, Type>();
-            dic.Add("connectingcourseswritecmds_ccourse_write_loading", typeof(Hotfix.ChineseCharacter.ConnectingCourses.Commands.CcourseWriteLoadingCmd));
-            dic.Add("awardencouragementcmds_show_award_encouragement", typeof(Hotfix.ChineseCharacter.AwardEncouragement.Commands.ShowAwardEncouragementCmd));
+            dic.Add("connectingcourseswritecmds_ccourse_write_loading", typeof(Hotfix.ChineseCharacter.CcourseWriteLoadingCmd));
+            dic.Add("awardencouragementcmds_show_award_encouragement", typeof(Hotfix.ChineseCharacter.ShowAwardEncouragementCmd));
             return dic;
         }
 

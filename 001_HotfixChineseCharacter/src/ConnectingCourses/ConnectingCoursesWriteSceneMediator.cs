@@ -31,7 +31,7 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
 
         public override void ManualBindUI()
         {
-            UIManager.BindUI(_view.UI_Frm_ScreenMask.transform, typeof(UI_Frm_ScreenMaskView), UIs.FrmScreenMask);
+            UIManager.BindUI(_view.UI_Frm_ScreenMask.transform, typeof(UI_Frm_ScreenMaskView), Main.UIs.FrmScreenMask);
         }
 
         public override List<IProxy> RegisterProxies()
@@ -80,9 +80,9 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
                 RegisterBlock<ConnectingCoursesWriteBlock>(_view);
             }
             // The entry event is sent for both branches, with an empty extra field.
-            AppCore.Facade.GetProxy<DravedexEventProxy>("DravedexEventProxy").SendSchoolChineseEnter(
+            AppCore.Facade.GetProxy<SharjahEventProxy>("SharjahEventProxy").SendSchoolChineseEnter(
                 AppCore.Facade.GetProxy<GameProxy>("GameProxy").curEntryCourseId,
-                DravedexEventProxy.SchoolChineseModule.写字专项, "");
+                SharjahEventProxy.SchoolChineseModule.写字专项, "");
         }
 
         /// <summary>

@@ -11,6 +11,7 @@ using UnityEngine.UI;
 using XPI;
 using static XPI.Aud;
 using static XPI.Res;
+using Babybus.Evo.ScreenAdapter;
 
 namespace Hotfix.ChineseCharacter.ConnectingCourses
 {
@@ -427,7 +428,7 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
       SharjahEventProxy sharjahEventProxy = AppCore.Facade.GetProxy<SharjahEventProxy>("SharjahEventProxy");
       sharjahEventProxy.SendSchoolLevelOver(_gameProxy.curEntryCourseId, _gameProxy.curCourseType,
         SharjahEventProxy.FinishInfo.退出);
-      if (_gameProxy.curCourseType == CourseType.School)
+      if (_gameProxy.curCourseType == SchoolLevelModule.识字课)
       {
         // The module is reported only if the opener passed it at data[2].
         if (_view.data.Length > 2)

@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using static XPI.Log;
 using ILRuntime.Redstone;
+using Babybus.Evo.ScreenAdapter;
 
 namespace Hotfix.ChineseCharacter.ConnectingCourses
 {

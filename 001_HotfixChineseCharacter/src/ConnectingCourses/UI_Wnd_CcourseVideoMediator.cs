@@ -39,9 +39,9 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
         {
             return new List<string>()
             {
-                Cmds.CONNECTINGCOURSESCMDS_RECOVER_VIDEOPLAY,
-                Cmds.APPCMD_CLICK_PAUSE_BUTTON,
-                Cmds.APPCMD_CLICK_CONTINUE_BUTTON,
+                ConnectingCoursesCmds.RECOVER_VIDEOPLAY,
+                AppCmd.CLICK_PAUSE_BUTTON,
+                AppCmd.CLICK_CONTINUE_BUTTON,
             };
         }
 
@@ -49,7 +49,7 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
         {
             switch (name)
             {
-                case Cmds.CONNECTINGCOURSESCMDS_RECOVER_VIDEOPLAY:
+                case ConnectingCoursesCmds.RECOVER_VIDEOPLAY:
                     // Recover only acts while the window is shown, so a hidden window does not
                     // restart playback. Pause and continue carry no such check.
                     if (_isShow)
@@ -57,12 +57,12 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
                         _videoWidget?.OnClickPlayBtn();
                     }
                     break;
-                case Cmds.APPCMD_CLICK_PAUSE_BUTTON:
+                case AppCmd.CLICK_PAUSE_BUTTON:
                     // Pause and continue pass an explicit state, while recover and the play button
                     // let the widget toggle.
                     _videoWidget?.OnClickPlayBtn(false);
                     break;
-                case Cmds.APPCMD_CLICK_CONTINUE_BUTTON:
+                case AppCmd.CLICK_CONTINUE_BUTTON:
                     _videoWidget?.OnClickPlayBtn(true);
                     break;
             }
@@ -119,7 +119,7 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
         private void LastPlayFinish()
         {
             //播放结束回调动画表演
-            SendNotification(Cmds.CONNECTINGCOURSESCMDS_PLAY_VIDEO_END, new object[] { 0 });
+            SendNotification(ConnectingCoursesCmds.PLAY_VIDEO_END, new object[] { 0 });
         }
 
         private void ShowControl()
@@ -153,7 +153,7 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
             // request is in flight.
             if (_isGetAlbum)
             {
-                AppCore.Facade.SendNotification(Cmds.APPCMD_SKIP_SHOW_TOAST, new object[] { "正在获取视频..." });
+                AppCore.Facade.SendNotification(AppCmd.SHOW_TOAST, new object[] { "正在获取视频..." });
                 return;
             }
 
@@ -204,7 +204,7 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
             // played.
             if (_infoPage?.albumMediaData == null || _infoPage.albumMediaData.Length == 0)
             {
-                SendNotification(Cmds.APPCMD_SKIP_SHOW_TOAST, new object[] { "没有视频数据，请联系客服" });
+                SendNotification(AppCmd.SHOW_TOAST, new object[] { "没有视频数据，请联系客服" });
                 return;
             }
 

@@ -10,9 +10,12 @@ using UnityEngine.UI;
 using XPI;
 using static XPI.Cheat;
 using static XPI.Res;
-using Res = XPI.Res.Res;
+using Res = XPI.Res;
 using Hotfix.ChineseCharacter.Table;
 using TMPro;
+using Babybus.Evo.ScreenAdapter;
+using App.Main;
+using Babybus.Uno;
 #endregion
 
 namespace Hotfix.ChineseCharacter.ConnectingCourses
@@ -53,13 +56,13 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
             return new List<string>
             {
                 "appcmd_back",
-                ConnectingCoursesCmds.BuyVipSuc,
-                ConnectingCoursesCmds.CloseVipView,
-                ConnectingCoursesCmds.HideCoursePanel,
-                ConnectingCoursesCmds.ShowCoursePanel,
-                ConnectingCoursesCmds.GotoLearn,
-                AwardEncouragementCmds.AwardEncouragementClosed,
-                ConnectingCoursesCmds.ShowGuide,
+                ConnectingCoursesCmds.BUY_VIP_SUC,
+                ConnectingCoursesCmds.CLOSE_VIP_VIEW,
+                ConnectingCoursesCmds.HIDE_COURSE_PANEL,
+                ConnectingCoursesCmds.SHOW_COURSE_PANEL,
+                ConnectingCoursesCmds.GOTO_LEARN,
+                AwardEncouragementCmds.AWARD_ENCAOURAGEMENT_CLOSED,
+                ConnectingCoursesCmds.SHOW_GUIDE,
             };
         }
 
@@ -69,25 +72,25 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
             {
                 case "appcmd_back":
                     break;
-                case ConnectingCoursesCmds.BuyVipSuc:
-                case ConnectingCoursesCmds.CloseVipView:
+                case ConnectingCoursesCmds.BUY_VIP_SUC:
+                case ConnectingCoursesCmds.CLOSE_VIP_VIEW:
                     // After the membership window closes or a purchase succeeds, the tap hint is
                     // re-evaluated.
-                    SendNotification(ConnectingCoursesCmds.ShowGuide);
+                    SendNotification(ConnectingCoursesCmds.SHOW_GUIDE);
                     break;
-                case ConnectingCoursesCmds.HideCoursePanel:
+                case ConnectingCoursesCmds.HIDE_COURSE_PANEL:
                     _view.gameObject.SetActive(false);
                     break;
-                case ConnectingCoursesCmds.ShowCoursePanel:
+                case ConnectingCoursesCmds.SHOW_COURSE_PANEL:
                     _view.gameObject.SetActive(true);
                     break;
-                case ConnectingCoursesCmds.GotoLearn:
+                case ConnectingCoursesCmds.GOTO_LEARN:
                     GotoLearn();
                     break;
-                case AwardEncouragementCmds.AwardEncouragementClosed:
+                case AwardEncouragementCmds.AWARD_ENCAOURAGEMENT_CLOSED:
                     CloseAwardEncouragement();
                     break;
-                case ConnectingCoursesCmds.ShowGuide:
+                case ConnectingCoursesCmds.SHOW_GUIDE:
                     ShowGuide().Forget();
                     break;
                     
@@ -299,7 +302,7 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
                 // the guide window call returns and checks that the mediator still exists.
                 if (!_proxy.isPlayingAward
                     && !(Mathf.Abs(_previousPos - _view.ScrollTran_ScrollRect.verticalNormalizedPosition) > 0.03f)
-                    && !(await AppCore.UI.ShowAsync(UIs.WndGuide).SuppressCancellationThrow()) && !Destroyed)
+                    && !(await AppCore.UI.ShowAsync(Main.UIs.WndGuide).SuppressCancellationThrow()) && !Destroyed)
                 {
                     var pos = _items[_dataProxy.CurrentlessonID - 1].transform.position;
                     AppCore.Facade.SendNotification("appcmd_show_click_guide",
@@ -309,7 +312,7 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
                     _view.ScrollTran_ScrollRect.onValueChanged.AddListener(ScrollValueChanged);
                     // The VIP window covers the list, so the hint is hidden again while that
                     // window is showing.
-                    if (AppCore.UI.IsShowing(UIs.WndVipWindow))
+                    if (AppCore.UI.IsShowing(Main.UIs.WndVipWindow))
                     {
                         AppCore.Facade.SendNotification("appcmd_hide_click_guide");
                     }
@@ -421,14 +424,14 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
                 return;
             }
             XPI.Log.Info("点击课件",Color.cyan);
-            GameMain.Audio.Voice.StopAll(false, true);
+            Audio.Voice.StopAll(false, true);
             AppCore.Facade.GetProxy<SharjahEventProxy>("SharjahEventProxy").SendSchoolClick(SharjahEventProxy.SchoolClickModule.下载教案);
             // Non-members see the membership offer only when the remote switch is on. Buying or
             // closing it sends ShowGuide back to this panel.
             if (!_proxy.IsVip()  && _proxy.isVipSwitch)
             {
                 AppCore.Facade.SendNotification("appcmd_hide_click_guide");
-                AppCore.Facade.SendNotification("appcmd_open_vip_window", MemberSource.幼小衔接, ConnectingCoursesCmds.BuyVipSuc, ConnectingCoursesCmds.CloseVipView);
+                AppCore.Facade.SendNotification("appcmd_open_vip_window", MemberSource.幼小衔接, ConnectingCoursesCmds.BUY_VIP_SUC, ConnectingCoursesCmds.CLOSE_VIP_VIEW);
                 return;
             }
             // With no configured link, the tap does nothing beyond logging and the click event.
@@ -486,9 +489,9 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
             // OnClickBackButton does not ignore the request.
             _proxy.isEnterCourse = false;
             _proxy.isPlayingAward = false;
-            if (AppCore.UI.IsShowing(UIs.WndPlayerInfo))
+            if (AppCore.UI.IsShowing(Main.UIs.WndPlayerInfo))
             {
-                AppCore.UI.Close(UIs.WndPlayerInfo);
+                AppCore.UI.Close(Main.UIs.WndPlayerInfo);
             }
             if (!Destroyed)
             {

@@ -141,7 +141,7 @@ namespace Hotfix.ChineseCharacter.Download
             }
 
             //无网络不下载
-            if (_networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.None)
+            if (_networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.Disconnected)
             {
                 return;
             }

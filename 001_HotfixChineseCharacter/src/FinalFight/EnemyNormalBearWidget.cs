@@ -60,7 +60,7 @@ namespace  Hotfix.ChineseCharacter.FinalFight
                         AppCore.Facade.SendNotification("finalfightcmds_set_solder_work");
                         return;
                     }
-                    else if (dataProxy.IsRelive || (_defensePartManager != null && !_defensePartManager.CheckDefensePos().res))
+                    else if (dataProxy.IsRelive || (_defensePartManager != null && !_defensePartManager.CheckDefensePos().Item1))
                     {
                         //当处于复活状态时，其他B怪物应该恢复行走
                         ContinueMove();

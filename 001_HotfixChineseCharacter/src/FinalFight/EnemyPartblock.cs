@@ -32,18 +32,18 @@ namespace Hotfix.ChineseCharacter.FinalFight
         public override List<string> ListenNotices()
         {
             List<string> notices = new List<string>();
-            notices.Add(EnemyPartCmds.InitEnemy);
-            notices.Add(FinalFightCmds.FinalFightLastAttack);
-            notices.Add(EnemyPartCmds.EnemyInitShow);
-            notices.Add(EnemyPartCmds.EnemyStopMove);
-            notices.Add(EnemyPartCmds.EnemyContinueMove);
-            notices.Add(EnemyPartCmds.EnemySetIsGuide);
-            notices.Add(EnemyPartCmds.EnemyShowScream);
-            notices.Add(EnemyPartCmds.WoodDefenseBeHit);
-            notices.Add(EnemyPartCmds.WaterDefenseBeHit);
-            notices.Add(EnemyPartCmds.PlayIdle);
-            notices.Add(FinalFightCmds.FirstGuideEnemyMove);
-            notices.Add(EnemyPartCmds.BrokenDefense);
+            notices.Add(EnemyPartCmds.INIT_ENEMY);
+            notices.Add(FinalFightCmds.FINAL_FIGHT_LAST_ATTACK);
+            notices.Add(EnemyPartCmds.ENEMY_INIT_SHOW);
+            notices.Add(EnemyPartCmds.ENEMY_STOP_MOVE);
+            notices.Add(EnemyPartCmds.ENEMY_CONTINUE_MOVE);
+            notices.Add(EnemyPartCmds.ENEMY_SET_IS_GUIDE);
+            notices.Add(EnemyPartCmds.ENEMY_SHOW_SCREAM);
+            notices.Add(EnemyPartCmds.WOOD_DEFENSE_BE_HIT);
+            notices.Add(EnemyPartCmds.WATER_DEFENSE_BE_HIT);
+            notices.Add(EnemyPartCmds.PLAY_IDLE);
+            notices.Add(FinalFightCmds.FIRST_GUIDE_ENEMY_MOVE);
+            notices.Add(EnemyPartCmds.BROKEN_DEFENSE);
             return notices;
         }
 
@@ -54,43 +54,43 @@ namespace Hotfix.ChineseCharacter.FinalFight
         {
             switch (name)
             {
-                case EnemyPartCmds.InitEnemy:
+                case EnemyPartCmds.INIT_ENEMY:
                     // args[0] must be the enemy root Transform.
                     Init(args[0] as Transform);
                     break;
-                case FinalFightCmds.FinalFightLastAttack:
+                case FinalFightCmds.FINAL_FIGHT_LAST_ATTACK:
                     _enemyWidget.LastAttack();
                     break;
-                case EnemyPartCmds.EnemyInitShow:
+                case EnemyPartCmds.ENEMY_INIT_SHOW:
                     _enemyWidget.transform.localScale = Vector3.one;
                     _enemyWidget.SetAnimEnable(true);
                     break;
-                case EnemyPartCmds.EnemyStopMove:
+                case EnemyPartCmds.ENEMY_STOP_MOVE:
                     _enemyWidget.StopMove();
                     break;
-                case EnemyPartCmds.EnemyContinueMove:
+                case EnemyPartCmds.ENEMY_CONTINUE_MOVE:
                     _enemyWidget.ContinueMove();
                     break;
-                case EnemyPartCmds.EnemySetIsGuide:
+                case EnemyPartCmds.ENEMY_SET_IS_GUIDE:
                     // args[0] must be a boxed bool.
                     _enemyWidget.SetIsGuide((bool)args[0]);
                     break;
-                case EnemyPartCmds.EnemyShowScream:
+                case EnemyPartCmds.ENEMY_SHOW_SCREAM:
                     _enemyWidget.ShowScream();
                     break;
-                case EnemyPartCmds.WoodDefenseBeHit:
+                case EnemyPartCmds.WOOD_DEFENSE_BE_HIT:
                     _enemyWidget.CancelMoveWoodDefense();
                     break;
-                case EnemyPartCmds.WaterDefenseBeHit:
+                case EnemyPartCmds.WATER_DEFENSE_BE_HIT:
                     _enemyWidget.CancelMoveWaterDefense();
                     break;
-                case EnemyPartCmds.PlayIdle:
+                case EnemyPartCmds.PLAY_IDLE:
                     _enemyWidget.PlayIdle();
                     break;
-                case FinalFightCmds.FirstGuideEnemyMove:
+                case FinalFightCmds.FIRST_GUIDE_ENEMY_MOVE:
                     FirstGuideMove();
                     break;
-                case EnemyPartCmds.BrokenDefense:
+                case EnemyPartCmds.BROKEN_DEFENSE:
                     _enemyWidget.BrokenDefense();
                     break;
             }
@@ -139,7 +139,7 @@ namespace Hotfix.ChineseCharacter.FinalFight
             if (((Collider)obj).name.Contains("子弹弹道父物体"))
             {
                 _enemyWidget.Hit();
-                AppCore.Facade.SendNotification(SoldierPartCmds.CancelNormalAttack);
+                AppCore.Facade.SendNotification(SoldierPartCmds.CANCEL_NORMAL_ATTACK);
             }
         }
 

@@ -91,12 +91,12 @@ namespace Hotfix.ChineseCharacter.FinalFight
                 FinalFightCmds.FINAL_FIGHT_GUIDANCE,
                 FinalFightCmds.FINAL_FIGHT_STOP_GUIDANCE,
                 FinalFightCmds.FINAL_FIGHT_BEGIN_WEAPON_GUIDANCE,
-                FinalFightCmds.FINAL_FIGHT_OUT_AREA,
-                FinalFightCmds.FINAL_FIGHT_MOVE_CAMERA,
+                FinalFightCmds.OUT_AREA,
+                FinalFightCmds.MOVE_CAMERA,
                 FinalFightCmds.FINAL_FIGHT_WEAPON_GUIDANCE,
                 FinalFightCmds.FINAL_FIGHT_STOP_WEAPON_GUIDANCE,
                 SegmentCmds.SET_BACKGROUND_CAMERA_ACTIVE,
-                AppCmd.Back,
+                AppCmd.BACK,
             };
         }
 
@@ -116,7 +116,7 @@ namespace Hotfix.ChineseCharacter.FinalFight
                 case FinalFightCmds.FINAL_FIGHT_SOLDIER_RELIVE_BEGIN:
                     SpriteReliveBegin();
                     break;
-                case FinalFightCmds.FINAL_FIGHT_MOVE_CAMERA:
+                case FinalFightCmds.MOVE_CAMERA:
                     // Expects args[0] to be a bool and args[1] to be an int. A missing or wrongly
                     // typed argument throws here. The intro-video view is never selected from this
                     // notice.
@@ -134,13 +134,13 @@ namespace Hotfix.ChineseCharacter.FinalFight
                 case FinalFightCmds.FINAL_FIGHT_STOP_GUIDANCE:
                     PauseGuidance();
                     break;
-                case FinalFightCmds.FINAL_FIGHT_OUT_AREA:
+                case FinalFightCmds.OUT_AREA:
                     FirstOutBeHitArea();
                     break;
-                case AppCmd.Back:
+                case AppCmd.BACK:
                     // Leaving sends the exit event with the quit result, while LastAttack sends
                     // the completed result. That way each run reports one outcome.
-                    SendNotification(AppCmd.OpenMap);
+                    SendNotification(AppCmd.OPEN_MAP);
                     //离开的埋点
                     _proxy.SendFinishCommonGame(SharjahEventProxy.ModuleType.boss,_dataProxy.isBenBen ? "打熊":"打龟",SharjahEventProxy.FinishInfo.退出);
                     break;
@@ -177,15 +177,15 @@ namespace Hotfix.ChineseCharacter.FinalFight
         {
             yield return Coro.Wait(1.0f);
             
-            SendNotification(SegmentCmds.SHOW_PLAYER_INFO);
+            SendNotification(PlayerInfoCmd.SHOW_PLAYER_INFO);
             
             yield return Coro.Wait(0.5f);
             
-            SendNotification(SegmentCmds.MOVE_FLOWER, _dataProxy.MainCam, _soldierTrans.position + new Vector3(-0.3f, 1f, 0f));
+            SendNotification(PlayerInfoCmd.MOVE_FLOWER, _dataProxy.MainCam, _soldierTrans.position + new Vector3(-0.3f, 1f, 0f));
             
             yield return Coro.Wait(0.5f);
 
-            SendNotification(SegmentCmds.HIDE_PLAYER_INFO);
+            SendNotification(PlayerInfoCmd.HIDE_PLAYER_INFO);
         }
         //敌人灰飞烟灭
         private void EnemyDie()
@@ -197,9 +197,9 @@ namespace Hotfix.ChineseCharacter.FinalFight
                 return;
             }
 
-            AppCore.UI.Hide(UIs.WndFinalFightEnemy);
+            AppCore.UI.Hide(Main.UIs.WndFinalFightEnemy);
             
-            AppCore.UI.Hide(UIs.WndFinalFightSoldier);
+            AppCore.UI.Hide(Main.UIs.WndFinalFightSoldier);
             
             _soldierTrans.gameObject.SetActive(false);
             
@@ -211,14 +211,14 @@ namespace Hotfix.ChineseCharacter.FinalFight
         private IEnumerator LastAttack()
         {
             //最后要隐藏返回按钮 不然会覆盖掉time线
-            SendNotification(AppCmd.HideBackButton, false);
+            SendNotification(AppCmd.HIDE_BACK_BUTTON, false);
             //最后攻击的埋点
             ExitSendMessage();
-            SendNotification(FinalFightCmds.FinalFightLastAttack);
+            SendNotification(FinalFightCmds.FINAL_FIGHT_LAST_ATTACK);
             //关闭主摄像机实现滤镜叠加
             _dataProxy.MainCam.gameObject.SetActive(false);
             //隐藏标题
-            AppCore.UI.Hide(UIs.FrmBack);
+            AppCore.UI.Hide(Main.UIs.FrmBack);
             Audio.Sound.Play("finalfight.seg/audio/sound/sfxcgboss01024.ogg", false);
             //激活时间线和胸口的飞镖
             if (!_dataProxy.isBenBen)
@@ -253,7 +253,7 @@ namespace Hotfix.ChineseCharacter.FinalFight
                 _commonDataProxy.ChangeLessonId(_commonDataProxy.CurrentLessonId + 1);
                 _commonDataProxy.Save();
             }
-            SendNotification(AppCmd.UnlockMapLoading,_dataProxy.GetCurrentMapIndex());
+            SendNotification(AppCmd.UNLOCK_MAP_LOADING,_dataProxy.GetCurrentMapIndex());
         }
 
         #endregion
@@ -338,11 +338,11 @@ namespace Hotfix.ChineseCharacter.FinalFight
             EnterSendMessage();
             if (!_dataProxy.isBenBen)
             {
-                SendNotification(AudioPlayManagerCmds.PlayBGM, "finalfight.seg/audio/bgm/bgmcgboss01026.ogg" , BgmAudioType.Battle);
+                SendNotification(AudioPlayManagerCmds.PLAY_BGM, "finalfight.seg/audio/bgm/bgmcgboss01026.ogg" , BgmAudioType.Battle);
             }
             else
             {
-                SendNotification(AudioPlayManagerCmds.PlayBGM, "finalfight.seg/audio/bgm/bgmcgboss01025.ogg" , BgmAudioType.Battle);
+                SendNotification(AudioPlayManagerCmds.PLAY_BGM, "finalfight.seg/audio/bgm/bgmcgboss01025.ogg" , BgmAudioType.Battle);
             }
 
             var taskList = new List<UniTask>
@@ -364,11 +364,11 @@ namespace Hotfix.ChineseCharacter.FinalFight
         private IEnumerator LoadCallBack()
         {
             //曲线时间要单独维护 不维护补间
-            AppCore.Caster.Send(FinalFightScene.Ready);
-            AppCore.UI.Show(UIs.FrmBack,true);
+            AppCore.Caster.Send(FinalFightScene.READY);
+            AppCore.UI.Show(Main.UIs.FrmBack,true);
             Audio.Voice.Play(!_dataProxy.isBenBen ? "finalfight.seg/audio/voice/vboss01012.ogg":"finalfight.seg/audio/voice/vboss01001.ogg", false);
             yield return Coro.Wait(0.5f);
-            SendNotification(EnemyPartCmds.EnemyInitShow);
+            SendNotification(EnemyPartCmds.ENEMY_INIT_SHOW);
             
             if (_dataProxy.isBenBen)
             {
@@ -384,7 +384,7 @@ namespace Hotfix.ChineseCharacter.FinalFight
             //熊旋转完成后需要吼一声然后增加视野
             if (_dataProxy.isBenBen)
             {
-                SendNotification(EnemyPartCmds.EnemyShowScream);
+                SendNotification(EnemyPartCmds.ENEMY_SHOW_SCREAM);
                 yield return Coro.Wait(0.5f);
                 //熊吼特效
                 var uiEffect = AppCore.Res.Load<GameObject>(_dataProxy.BearHowlSpecialEffectStr, ReleasePolicy.Instance);
@@ -409,7 +409,7 @@ namespace Hotfix.ChineseCharacter.FinalFight
                 yield return Coro.Wait(1.4f);
 
                 uiEffectResource.SetActive(false);
-                SendNotification(EnemyPartCmds.EnemyPlayIdle);
+                SendNotification(EnemyPartCmds.PLAY_IDLE);
             }
             else
             {
@@ -421,10 +421,10 @@ namespace Hotfix.ChineseCharacter.FinalFight
             MoveCamera(false, true,0.7f,RoleType.不变);
             
             yield return Coro.Wait(0.7f);
-            AppCore.UI.Show(UIs.WndPlayerInfo);
-            SendNotification(SegmentCmds.SHOW_PLAYER_INFO);
+            AppCore.UI.Show(Main.UIs.WndPlayerInfo);
+            SendNotification(PlayerInfoCmd.SHOW_PLAYER_INFO);
             //显示复活按钮
-            SendNotification(SoldierPartCmds.SoldierWaitWeapon);
+            SendNotification(SoldierPartCmds.SOLDIER_WAIT_WEAPON);
             yield return Coro.Wait(0.5f);
             Audio.Voice.Play("finalfight.seg/audio/voice/vboss01010.ogg", false);
             
@@ -434,22 +434,22 @@ namespace Hotfix.ChineseCharacter.FinalFight
             
             yield return Coro.Wait(0.3f);
             
-            SendNotification(SegmentCmds.MOVE_FLOWER, _dataProxy.MainCam, _soldierTrans.position + new Vector3(-0.3f, 1f, 0f));
+            SendNotification(PlayerInfoCmd.MOVE_FLOWER, _dataProxy.MainCam, _soldierTrans.position + new Vector3(-0.3f, 1f, 0f));
             yield return Coro.Wait(0.5f);
-            SendNotification(SegmentCmds.HIDE_PLAYER_INFO);
+            SendNotification(PlayerInfoCmd.HIDE_PLAYER_INFO);
             Audio.Sound.Play("finalfight.seg/audio/sound/sfxcgboss01004.ogg", false);
             yield return Coro.Wait(3.0f);
-            AppCore.UI.Show(UIs.FrmSkip);
-            AppCore.Facade.SendNotification(AppCmd.SetSkipDefaultCursorItem);
+            AppCore.UI.Show(Main.UIs.FrmSkip);
+            AppCore.Facade.SendNotification(AppCmd.SET_SKIP_DEFAULT_CURSOR_ITEM);
             // The main camera stays off during the change-model sequence. WaitCor turns it back
             // on.
             _dataProxy.MainCam.gameObject.SetActive(false);
-            SendNotification(AudioPlayManagerCmds.PauseBGM);
+            SendNotification(AudioPlayManagerCmds.PAUSE_BGM);
             // Started before the flag is set on the last line, so WaitCor always polls at least
             // once.
             _changeModelCoroutineID = ChineseCharacterUtility.StartCor(WaitCor());
             EffectManager.HideHolders("多宝变身前效果1",_soldierTrans.gameObject);
-            SendNotification(SoldierPartCmds.SoldierChangeModel);
+            SendNotification(SoldierPartCmds.SOLDIER_CHANGE_MODEL);
             // A zero duration snaps the camera to the far view while it is hidden, so it is
             // already in place when it is shown again.
             MoveCamera(false, false,0f,RoleType.不变);
@@ -467,16 +467,16 @@ namespace Hotfix.ChineseCharacter.FinalFight
 
         private void AfterSoldierShow()
         {
-            AppCore.UI.Close(UIs.FrmSkip);
-            SendNotification(AudioPlayManagerCmds.UnPauseBGM);
-            AppCore.UI.Show(UIs.WndFinalFightEnemy);
+            AppCore.UI.Close(Main.UIs.FrmSkip);
+            SendNotification(AudioPlayManagerCmds.UNPAUSE_BGM);
+            AppCore.UI.Show(Main.UIs.WndFinalFightEnemy);
             SendNotification(FinalFightCmds.FINAL_FIGHT_INIT_ENEMY_UI, _enemyTrans);
 
-            AppCore.UI.Show(UIs.WndFinalFightSoldier);
+            AppCore.UI.Show(Main.UIs.WndFinalFightSoldier);
             SendNotification(FinalFightCmds.FINAL_FIGHT_INIT_SOLDIER_UI, _soldierTrans);
-            SendNotification(SoldierPartCmds.SoldierRotate);
+            SendNotification(SoldierPartCmds.ROTATE);
             //第一次引导开始 关闭引导重启引导 自然走后续流程
-            SendNotification(FinalFightCmds.FirstGuideEnemyMove);
+            SendNotification(FinalFightCmds.FIRST_GUIDE_ENEMY_MOVE);
             // Delayed 0.8 s after the first-guide enemy move notice.
             ChineseCharacterUtility.Invoke(Guidance,0.8f);
         }
@@ -493,7 +493,7 @@ namespace Hotfix.ChineseCharacter.FinalFight
             {
                 var go = GameObject.Instantiate(res.Result);
                 RegisterBlock<SceneBackGroundPartBlock>();
-                SendNotification(SceneBackGroundPartCmds.InitSceneBackGround, go.transform);
+                SendNotification(SceneBackGroundPartCmds.INIT_SCENE_BACK_GROUND, go.transform);
             }
         }
 
@@ -506,7 +506,7 @@ namespace Hotfix.ChineseCharacter.FinalFight
                 var go = UnityEngine.Object.Instantiate(res.Result);
                 _enemyTrans = go.transform;
                 RegisterBlock<EnemyPartBlock>();
-                SendNotification(EnemyPartCmds.InitEnemy, go.transform);
+                SendNotification(EnemyPartCmds.INIT_ENEMY, go.transform);
             }
         }
 
@@ -519,7 +519,7 @@ namespace Hotfix.ChineseCharacter.FinalFight
                 var so = UnityEngine.Object.Instantiate(res.Result);
                 _soldierTrans = so.transform;
                 RegisterBlock<SoldierPartBlock>();
-                SendNotification(SoldierPartCmds.InitSoldier, so.transform);
+                SendNotification(SoldierPartCmds.INIT_SOLDIER, so.transform);
             }
         }
         
@@ -542,7 +542,7 @@ namespace Hotfix.ChineseCharacter.FinalFight
             {
                 var weaponPartResource = UnityEngine.Object.Instantiate(res.Result);
                 RegisterBlock<WeaponPartBlock>();
-                SendNotification(WeaponPartCmds.InitWeaponPart, weaponPartResource.transform);
+                SendNotification(WeaponPartCmds.INIT_WEAPON_PART, weaponPartResource.transform);
             }
         }
         
@@ -588,7 +588,7 @@ namespace Hotfix.ChineseCharacter.FinalFight
         {
             _proxy.SendEnterLevel(_dataProxy.GetCurrentMapIndex(), SharjahEventProxy.LevelType.boss,false);
             _proxy.SendEnterCommonGame(SharjahEventProxy.ModuleType.boss,_dataProxy.isBenBen ? "打熊":"打龟");
-            SendNotification(AppCmd.SendActiveScene, ActiveSceneType.boss);
+            SendNotification(AppCmd.SEND_ACTIVE_SCENE, ActiveSceneType.boss);
         }
         //离开场景埋点
         private void ExitSendMessage()
@@ -638,7 +638,7 @@ namespace Hotfix.ChineseCharacter.FinalFight
             // field lets Guidance build a new one later.
             _guidanceT?.Kill(false);
             _guidanceT = null;
-            SendNotification(AppCmd.HideGuide);
+            SendNotification(AppCmd.HIDE_GUIDE);
         }
 
         //手动调用 每次引导就插入一次引导,固定间隔调用
@@ -667,7 +667,7 @@ namespace Hotfix.ChineseCharacter.FinalFight
                     endPos = AppCore.UI.UICamera.ScreenToWorldPoint(_dataProxy.MainCam.WorldToScreenPoint(_dataProxy.Soldier.position + new Vector3((_dataProxy.Soldier.position.x > 0f ? -1 : 1),0.5f,0.0f)));
                 }
                 
-                SendNotification(AppCmd.ShowDragGuideImmediately,beginPos,endPos,1f,false);
+                SendNotification(AppCmd.SHOW_DRAG_GUIDE_IMMEDIATELY,beginPos,endPos,1f,false);
             }
 
             Audio.Voice.Play( _dataProxy.isBenBen ? "finalfight.seg/audio/voice/vboss01019.ogg":"finalfight.seg/audio/voice/vboss01020.ogg",false);
@@ -681,7 +681,7 @@ namespace Hotfix.ChineseCharacter.FinalFight
                 var beginPos = AppCore.UI.UICamera.ScreenToWorldPoint(_sceneView.MainCam.WorldToScreenPoint(_dataProxy.Soldier.position + new Vector3(0.0f,0.5f,0.0f)));
                 //默认引导的方向不在蛋蛋可见极限范围内 所以只能第一个插入
                 var endPos = AppCore.UI.UICamera.ScreenToWorldPoint(_sceneView.MainCam.WorldToScreenPoint(new Vector3(_dataProxy.Soldier.position.x < 0f ? _dataProxy.targetX.y : _dataProxy.targetX.x,0.5f,_dataProxy.Soldier.position.z)));
-                SendNotification(AppCmd.ShowDragGuideImmediately,beginPos,endPos,1f,false);
+                SendNotification(AppCmd.SHOW_DRAG_GUIDE_IMMEDIATELY,beginPos,endPos,1f,false);
                
             }
             
@@ -702,7 +702,7 @@ namespace Hotfix.ChineseCharacter.FinalFight
             _isWeaponGuidance = false;
             _weaponGuidanceT?.Kill(false);
             _weaponGuidanceT = null;
-            SendNotification(AppCmd.HideGuide);
+            SendNotification(AppCmd.HIDE_GUIDE);
         }
         
         
@@ -714,15 +714,15 @@ namespace Hotfix.ChineseCharacter.FinalFight
             // notices that follow restart weapon and enemy movement.
             _dataProxy.isFirstMonsterAttack = false;
             //移动
-            SendNotification(WeaponCmds.ContinueWeaponMove);
+            SendNotification(WeaponPartCmds.CONTINUE_WEAPON_MOVE);
             //让怪兽重新移动
-            SendNotification(EnemyPartCmds.EnemySetIsGuide, false);
+            SendNotification(EnemyPartCmds.ENEMY_SET_IS_GUIDE, false);
             //断掉引导
             StopWeaponGuidance();
             //移除按钮
             SendNotification(FinalFightCmds.FINAL_FIGHT_END_WEAPON_GUIDANCE);
             //出界后背景需要主动关闭，不由alpha控制
-            AppCore.Facade.SendNotification(SceneBackGroundPartCmds.HideALLPosEffectWithoutTimeLimit);
+            AppCore.Facade.SendNotification(SceneBackGroundPartCmds.HIDE_POS_EFFECT_WITHOUT_TIME_LIMIT);
             //结束界面的时候必须是true，不然清理缓存会异常
             AppCore.Facade.GetProxy<StorageGuideDataProxy>(StorageGuideDataProxy.NAME).IsGuideFinalFight = true;
         }

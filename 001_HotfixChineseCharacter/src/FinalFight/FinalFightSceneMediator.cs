@@ -64,7 +64,7 @@ namespace Hotfix.ChineseCharacter.FinalFight
             // The block has to be registered before the init notification, or nothing receives
             // that message.
             this.RegisterBlock<FinalFightGameManagerBlock>(_view);
-            SendNotification(FINAL_FIGHT_CMDS_FINAL_FIGHT_INIT_GAME_SCENE);
+            SendNotification(FinalFightCmds.FINAL_FIGHT_INIT_GAME_SCENE);
         }
 
         public override void OnInitData()

@@ -34,12 +34,12 @@ namespace Hotfix.ChineseCharacter.FinalFight
         public override List<string> ListenNotices()
         {
             List<string> notice = new List<string>();
-            notice.Add(SCENE_BACK_GROUND_PART_CMDS_INIT_SCENE_BACK_GROUND);
-            notice.Add(SCENE_BACK_GROUND_PART_CMDS_DOWN_TURTLE_SHELL);
-            notice.Add(FINAL_FIGHT_CMDS_FINAL_FIGHT_ENEMY_DIE_CALL_BACK);
-            notice.Add(SCENE_BACK_GROUND_PART_CMDS_SHOW_POS_EFFECT);
-            notice.Add(SCENE_BACK_GROUND_PART_CMDS_SHOW_POS_EFFECT_WITHOUT_TIME_LIMIT);
-            notice.Add(SCENE_BACK_GROUND_PART_CMDS_HIDE_POS_EFFECT_WITHOUT_TIME_LIMIT);
+            notice.Add(SceneBackGroundPartCmds.INIT_SCENE_BACK_GROUND);
+            notice.Add(SceneBackGroundPartCmds.DOWN_TURTLE_SHELL);
+            notice.Add(FinalFightCmds.FINAL_FIGHT_ENEMY_DIE_CALL_BACK);
+            notice.Add(SceneBackGroundPartCmds.SHOW_POS_EFFECT);
+            notice.Add(SceneBackGroundPartCmds.SHOW_POS_EFFECT_WITHOUT_TIME_LIMIT);
+            notice.Add(SceneBackGroundPartCmds.HIDE_POS_EFFECT_WITHOUT_TIME_LIMIT);
             return notice;
         }
 
@@ -47,20 +47,20 @@ namespace Hotfix.ChineseCharacter.FinalFight
         {
             switch (name)
             {
-                case SCENE_BACK_GROUND_PART_CMDS_INIT_SCENE_BACK_GROUND:
+                case SceneBackGroundPartCmds.INIT_SCENE_BACK_GROUND:
                     // The transform is the first argument and must be present; Init dereferences
                     // it without a null check.
                     Init(args[0] as Transform);
                     break;
-                case SCENE_BACK_GROUND_PART_CMDS_DOWN_TURTLE_SHELL:
+                case SceneBackGroundPartCmds.DOWN_TURTLE_SHELL:
                     _backGroundPart.DownTurtleShell();
                     break;
                 // When the enemy dies, the background effects are reset along with the soldier,
                 // which listens to the same message.
-                case FINAL_FIGHT_CMDS_FINAL_FIGHT_ENEMY_DIE_CALL_BACK:
+                case FinalFightCmds.FINAL_FIGHT_ENEMY_DIE_CALL_BACK:
                     _backGroundPart.ResetAll();
                     break;
-                case SCENE_BACK_GROUND_PART_CMDS_SHOW_POS_EFFECT:
+                case SceneBackGroundPartCmds.SHOW_POS_EFFECT:
                 {
                     // This is an unboxing cast, so the sender must pass a boxed float; an int or
                     // double here throws InvalidCastException.
@@ -68,10 +68,10 @@ namespace Hotfix.ChineseCharacter.FinalFight
                     _backGroundPart.ShowPosEffect(hideTime);
                     break;
                 }
-                case SCENE_BACK_GROUND_PART_CMDS_SHOW_POS_EFFECT_WITHOUT_TIME_LIMIT:
+                case SceneBackGroundPartCmds.SHOW_POS_EFFECT_WITHOUT_TIME_LIMIT:
                     _backGroundPart.ShowPosEffect();
                     break;
-                case SCENE_BACK_GROUND_PART_CMDS_HIDE_POS_EFFECT_WITHOUT_TIME_LIMIT:
+                case SceneBackGroundPartCmds.HIDE_POS_EFFECT_WITHOUT_TIME_LIMIT:
                     _backGroundPart.HidePosEffect();
                     break;
             }

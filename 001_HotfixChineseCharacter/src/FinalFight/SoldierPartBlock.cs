@@ -71,27 +71,27 @@ namespace Hotfix.ChineseCharacter.FinalFight
         public override List<string> ListenNotices()
         {
             List<string> notice = new List<string>();
-            notice.Add(SOLDIER_PART_CMDS_INIT_SOLDIER);
-            notice.Add(SOLDIER_PART_CMDS_HIT_SOLDIER);
-            notice.Add(FINAL_FIGHT_CMDS_FINAL_FIGHT_LAST_ATTACK);
-            notice.Add(SOLDIER_PART_CMDS_SOLDIER_WAIT_WEAPON);
-            notice.Add(SOLDIER_PART_CMDS_SOLDIER_IDLE);
-            notice.Add(SOLDIER_PART_CMDS_SOLDIER_CHANGE_MODEL);
-            notice.Add(SOLDIER_PART_CMDS_SOLDIER_ROTATE);
-            notice.Add(FINAL_FIGHT_CMDS_FINAL_PREPARE_NEXT_STATE);
-            notice.Add(FINAL_FIGHT_CMDS_FINAL_ENTER_NEXT_STATE);
-            notice.Add(FINAL_FIGHT_CMDS_FINAL_FIGHT_SOLDIER_HIT_END);
-            notice.Add(SOLDIER_PART_CMDS_SOLDIER_DIE_STOP_ATTACK);
-            notice.Add(SOLDIER_PART_CMDS_CANCEL_NORMAL_ATTACK);
-            notice.Add(FINAL_FIGHT_CMDS_FINAL_FIGHT_ENEMY_DIE_CALL_BACK);
-            notice.Add(SOLDIER_PART_CMDS_GUIDANCE_OUT_WEAPON_AREA);
-            notice.Add(SOLDIER_PART_CMDS_GUIDANCE_OUT_WEAPON_AREA_D);
-            notice.Add(FINAL_FIGHT_CMDS_FINAL_FIGHT_BEGIN_WEAPON_GUIDANCE);
-            notice.Add(FINAL_FIGHT_CMDS_FINAL_FIGHT_END_WEAPON_GUIDANCE);
-            notice.Add(SOLDIER_PART_CMDS_SOLDIER_DIE);
-            notice.Add(FINAL_FIGHT_CMDS_FINAL_FIGHT_SOLDIER_RELIVE_END);
-            notice.Add(FINAL_FIGHT_CMDS_SET_SOLDER_WORK);
-            notice.Add(FINAL_FIGHT_CMDS_SET_SOLDER_UNWORK);
+            notice.Add(SoldierPartCmds.INIT_SOLDIER);
+            notice.Add(SoldierPartCmds.HIT_SOLDIER);
+            notice.Add(FinalFightCmds.FINAL_FIGHT_LAST_ATTACK);
+            notice.Add(SoldierPartCmds.SOLDIER_WAIT_WEAPON);
+            notice.Add(SoldierPartCmds.SOLDIER_IDLE);
+            notice.Add(SoldierPartCmds.SOLDIER_CHANGE_MODEL);
+            notice.Add(SoldierPartCmds.ROTATE);
+            notice.Add(FinalFightCmds.FINAL_FIGHT_PREPARE_NEXT_STATE);
+            notice.Add(FinalFightCmds.FINAL_FIGHT_ENTER_NEXT_STATE);
+            notice.Add(FinalFightCmds.FINAL_FIGHT_SOLDIER_HIT_END);
+            notice.Add(SoldierPartCmds.SOLDIER_DIE_STOP_ATTACK);
+            notice.Add(SoldierPartCmds.CANCEL_NORMAL_ATTACK);
+            notice.Add(FinalFightCmds.FINAL_FIGHT_ENEMY_DIE_CALL_BACK);
+            notice.Add(SoldierPartCmds.GUIDANCE_OUT_WEAPON_AREA);
+            notice.Add(SoldierPartCmds.GUIDANCE_OUT_WEAPON_AREA_D);
+            notice.Add(FinalFightCmds.FINAL_FIGHT_BEGIN_WEAPON_GUIDANCE);
+            notice.Add(FinalFightCmds.FINAL_FIGHT_END_WEAPON_GUIDANCE);
+            notice.Add(SoldierPartCmds.SOLDIER_DIE);
+            notice.Add(FinalFightCmds.FINAL_FIGHT_SOLDIER_RELIVE_END);
+            notice.Add(FinalFightCmds.SET_SOLDIER_WORK);
+            notice.Add(FinalFightCmds.SET_SOLDIER_UNWORK);
             return notice;
         }
 
@@ -99,10 +99,10 @@ namespace Hotfix.ChineseCharacter.FinalFight
         {
             switch (name)
             {
-                case SOLDIER_PART_CMDS_INIT_SOLDIER:
+                case SoldierPartCmds.INIT_SOLDIER:
                     Init(args[0] as Transform);
                     break;
-                case SOLDIER_PART_CMDS_HIT_SOLDIER:
+                case SoldierPartCmds.HIT_SOLDIER:
                 {
                     // The second argument is optional and defaults to true when only the damage
                     // value is sent.
@@ -118,27 +118,27 @@ namespace Hotfix.ChineseCharacter.FinalFight
                     _dragEvent3D.SetUpdatePositionState(false);
                     break;
                 }
-                case FINAL_FIGHT_CMDS_FINAL_FIGHT_SOLDIER_HIT_END:
+                case FinalFightCmds.FINAL_FIGHT_SOLDIER_HIT_END:
                     _soldierWidget.PlayAttack();
                     _dragEvent3D.SetUpdatePositionState(true);
                     break;
-                case FINAL_FIGHT_CMDS_FINAL_FIGHT_ENEMY_DIE_CALL_BACK:
+                case FinalFightCmds.FINAL_FIGHT_ENEMY_DIE_CALL_BACK:
                     BeUnWork();
                     break;
-                case FINAL_FIGHT_CMDS_FINAL_FIGHT_LAST_ATTACK:
+                case FinalFightCmds.FINAL_FIGHT_LAST_ATTACK:
                     UnBindTvButton();
                     _soldierWidget.LastAttack();
                     break;
-                case SOLDIER_PART_CMDS_SOLDIER_IDLE:
+                case SoldierPartCmds.SOLDIER_IDLE:
                     _soldierWidget.Idle();
                     break;
-                case SOLDIER_PART_CMDS_SOLDIER_WAIT_WEAPON:
+                case SoldierPartCmds.SOLDIER_WAIT_WEAPON:
                     _soldierWidget.WaitWeapon();
                     break;
-                case SOLDIER_PART_CMDS_SOLDIER_CHANGE_MODEL:
+                case SoldierPartCmds.SOLDIER_CHANGE_MODEL:
                     _soldierWidget.ChangeModel();
                     break;                
-                case SOLDIER_PART_CMDS_SOLDIER_ROTATE:
+                case SoldierPartCmds.ROTATE:
                     // Runs after 0.8 seconds. The drag handler is only created here, so any
                     // message that touches _dragEvent3D before this fires will hit a null.
                     ChineseCharacterUtility.Invoke(() =>
@@ -163,43 +163,43 @@ namespace Hotfix.ChineseCharacter.FinalFight
                         _dragEvent3D = GesturesExtension.OnDrag3D(_soldierTrans.gameObject, _dataProxy.MainCam, OnPointerDown, OnDrag, OnPointerUp);
                     }, 0.8f);
                     break;
-                case FINAL_FIGHT_CMDS_FINAL_PREPARE_NEXT_STATE:
+                case FinalFightCmds.FINAL_FIGHT_PREPARE_NEXT_STATE:
                     _soldierWidget.nextStateBeInvisible = true;
                     BeUnWork();
                     break;
-                case FINAL_FIGHT_CMDS_FINAL_ENTER_NEXT_STATE:
+                case FinalFightCmds.FINAL_FIGHT_ENTER_NEXT_STATE:
                     _soldierWidget.nextStateBeInvisible = false;
                     BeWork();
                     break;
-                case SOLDIER_PART_CMDS_SOLDIER_DIE_STOP_ATTACK:
+                case SoldierPartCmds.SOLDIER_DIE_STOP_ATTACK:
                     if(_attackCor != null)
                     {
                         ChineseCharacterUtility.RemoveCor(_attackCor);
                         _attackCor = null;
                     }
                     break;
-                case SOLDIER_PART_CMDS_CANCEL_NORMAL_ATTACK:
+                case SoldierPartCmds.CANCEL_NORMAL_ATTACK:
                     _soldierWidget.CancelNormalAttack();
                     break;
-                case SOLDIER_PART_CMDS_GUIDANCE_OUT_WEAPON_AREA:
+                case SoldierPartCmds.GUIDANCE_OUT_WEAPON_AREA:
                     // Guidance messages stay muted until the _D message turns them back on. Attack
                     // stays off, because the _D case does not restore isCanAttack.
                     _isSendMsg = false;
                     BeUnWork();
                     break;
-                case SOLDIER_PART_CMDS_GUIDANCE_OUT_WEAPON_AREA_D:
+                case SoldierPartCmds.GUIDANCE_OUT_WEAPON_AREA_D:
                     _isSendMsg = true;
                     _dragEvent3D.enabled = true;
                     _dragEvent3D.SetUpdatePositionState(true);
                     _isCanDrag = true;
                     _dataProxy.isCanDrag = true;
                     break;
-                case FINAL_FIGHT_CMDS_FINAL_FIGHT_BEGIN_WEAPON_GUIDANCE:
+                case FinalFightCmds.FINAL_FIGHT_BEGIN_WEAPON_GUIDANCE:
                     _soldierWidget.isCanAttack = false;
                     _soldierWidget.CancelNormalAttack();
                     _soldierWidget.ResetBullet();
                     break;
-                case FINAL_FIGHT_CMDS_FINAL_FIGHT_END_WEAPON_GUIDANCE:
+                case FinalFightCmds.FINAL_FIGHT_END_WEAPON_GUIDANCE:
                     _soldierWidget.isCanAttack = true;
                     // Only TV restarts the loop here; on other devices the next pointer down
                     // starts it.
@@ -208,16 +208,16 @@ namespace Hotfix.ChineseCharacter.FinalFight
                         _attackCor = ChineseCharacterUtility.StartCor(this, AttackCor());
                     }
                     break;
-                case SOLDIER_PART_CMDS_SOLDIER_DIE:
+                case SoldierPartCmds.SOLDIER_DIE:
                     BeUnWork();
                     break;
-                case FINAL_FIGHT_CMDS_FINAL_FIGHT_SOLDIER_RELIVE_END:
+                case FinalFightCmds.FINAL_FIGHT_SOLDIER_RELIVE_END:
                     BeWork();
                     break;
-                case FINAL_FIGHT_CMDS_SET_SOLDER_WORK:
+                case FinalFightCmds.SET_SOLDIER_WORK:
                     BeWork();
                     break;
-                case FINAL_FIGHT_CMDS_SET_SOLDER_UNWORK:
+                case FinalFightCmds.SET_SOLDIER_UNWORK:
                     BeUnWork();
                     break;
             }
@@ -392,11 +392,11 @@ namespace Hotfix.ChineseCharacter.FinalFight
             {
                 if(_dataProxy.isFirstMonsterAttack)
                 {
-                    SendNotification(FINAL_FIGHT_CMDS_FINAL_FIGHT_STOP_WEAPON_GUIDANCE);
+                    SendNotification(FinalFightCmds.FINAL_FIGHT_STOP_WEAPON_GUIDANCE);
                 }
                 else
                 {
-                    SendNotification(FINAL_FIGHT_CMDS_FINAL_FIGHT_STOP_GUIDANCE);
+                    SendNotification(FinalFightCmds.FINAL_FIGHT_STOP_GUIDANCE);
                 }
             }
             _soldierWidget.PlayAttack();
@@ -417,7 +417,7 @@ namespace Hotfix.ChineseCharacter.FinalFight
                 if (_soldierTrans.position.x > _dataProxy.targetX.y || _soldierTrans.position.x < _dataProxy.targetX.x)
                 {
                     _dataProxy.isFirstMonsterAttack = false;
-                    SendNotification(FINAL_FIGHT_CMDS_OUT_AREA);
+                    SendNotification(FinalFightCmds.OUT_AREA);
                 }
             }
             // A dead band of 0.01 keeps small jitter from flipping the shoot pose.
@@ -442,11 +442,11 @@ namespace Hotfix.ChineseCharacter.FinalFight
             {
                 if (_dataProxy.isFirstMonsterAttack)
                 {
-                    SendNotification(FINAL_FIGHT_CMDS_FINAL_FIGHT_WEAPON_GUIDANCE);
+                    SendNotification(FinalFightCmds.FINAL_FIGHT_WEAPON_GUIDANCE);
                 }
                 else
                 {
-                    SendNotification(FINAL_FIGHT_CMDS_FINAL_FIGHT_GUIDANCE);
+                    SendNotification(FinalFightCmds.FINAL_FIGHT_GUIDANCE);
                 }
             }            
             if(!_isTv && _attackCor != null)

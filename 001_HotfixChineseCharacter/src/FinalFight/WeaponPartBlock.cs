@@ -31,13 +31,13 @@ namespace Hotfix.ChineseCharacter.FinalFight
         public override List<string> ListenNotices()
         {
             List<string> notice = new List<string>();
-            notice.Add(WEAPON_PART_CMDS_INIT_WEAPON_PART);
-            notice.Add(WEAPON_PART_CMDS_CHOOSE_WEAPON);
-            notice.Add(WEAPON_PART_CMDS_MOVE_WEAPON);
-            notice.Add(WEAPON_PART_CMDS_CONTINUE_WEAPON_MOVE);
-            notice.Add(WEAPON_PART_CMDS_STOP_WEAPON_MOVE);
+            notice.Add(WeaponPartCmds.INIT_WEAPON_PART);
+            notice.Add(WeaponPartCmds.CHOOSE_WEAPON);
+            notice.Add(WeaponPartCmds.MOVE_WEAPON);
+            notice.Add(WeaponPartCmds.CONTINUE_WEAPON_MOVE);
+            notice.Add(WeaponPartCmds.STOP_WEAPON_MOVE);
             // Listed but not handled in the switch, so this message has no effect here.
-            notice.Add(SOLDIER_PART_CMDS_SOLDIER_CHANGE_MODEL);
+            notice.Add(SoldierPartCmds.SOLDIER_CHANGE_MODEL);
             return notice;
         }
 
@@ -45,13 +45,13 @@ namespace Hotfix.ChineseCharacter.FinalFight
         {
             switch (name)
             {
-                case WEAPON_PART_CMDS_INIT_WEAPON_PART:
+                case WeaponPartCmds.INIT_WEAPON_PART:
                     Init(args[0] as Transform);
                     break;
-                case WEAPON_PART_CMDS_CHOOSE_WEAPON:
+                case WeaponPartCmds.CHOOSE_WEAPON:
                     _weaponPoolWidget.ChooseWeapon((int)args[0]);
                     break;
-                case WEAPON_PART_CMDS_MOVE_WEAPON:
+                case WeaponPartCmds.MOVE_WEAPON:
                     // The arguments are the list of weapons, the end Vector3 and a float duration,
                     // in that order; the last two are unboxed and must have exactly those types.
                     List<Transform> weapons = args[0] as List<Transform>;
@@ -59,10 +59,10 @@ namespace Hotfix.ChineseCharacter.FinalFight
                     float time = (float)args[2];
                     _weaponPoolWidget.MoveWeapon(weapons, endPos, time);
                     break;
-                case WEAPON_PART_CMDS_CONTINUE_WEAPON_MOVE:
+                case WeaponPartCmds.CONTINUE_WEAPON_MOVE:
                     _weaponPoolWidget.ContinueMonsterWeapon();
                     break;
-                case WEAPON_PART_CMDS_STOP_WEAPON_MOVE:
+                case WeaponPartCmds.STOP_WEAPON_MOVE:
                     _weaponPoolWidget.PauseMonsterWeapon();
                     break;
             }

@@ -10,6 +10,7 @@ using Hotfix.Table;
 using UnityEngine;
 using XPI;
 using Debug = UnityEngine.Debug;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History
 {

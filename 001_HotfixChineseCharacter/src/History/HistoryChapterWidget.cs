@@ -108,7 +108,7 @@ namespace Hotfix.ChineseCharacter.History
                 return;
             }
 
-            Voice.Play(aClip.Result.name, aClip.Result);
+            Audio.Voice.Play(aClip.Result.name, aClip.Result);
             // Hiding waits for the full clip length, so the card stays up exactly while the
             // narration plays.
             HideTitle(aClip.Result.length);
@@ -146,7 +146,7 @@ namespace Hotfix.ChineseCharacter.History
             }
 
             _isPlaying = false;
-            Voice.StopAll();
+            Audio.Voice.StopAll();
             // DOKill(false) drops the fades without completing them, so the finish callback is
             // never invoked on a forced stop.
             _maskImage.DOKill(false);

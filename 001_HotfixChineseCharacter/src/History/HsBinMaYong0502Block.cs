@@ -132,7 +132,7 @@ public class HsBinMaYong0502Block : HsGameBaseBlock
 						_characterAni.SetTrigger("伸手");
 					})
 						.SetLink(_characterAni.gameObject);
-					PlayLoopRunSound(isRun: false);
+					PlayLoopRunSound(false);
 					PlayRunSpeedUpSound();
 					if (_currentRoundCount == RoundCount)
 					{
@@ -212,7 +212,7 @@ public class HsBinMaYong0502Block : HsGameBaseBlock
 		_enemyAnima.transform.DOMoveY(0f, 0.5f).SetLink(_enemyAnima.gameObject);
 		_enemyAnima.SetTrigger("累趴");
 		AddCoroutine(PlayBreatheEffect());
-		PlayLoopRunSound(isRun: false);
+		PlayLoopRunSound(false);
 		_sceneCamera.transform.DORotate(_cameraEndPoint.eulerAngles, 1f).SetLink(_sceneCamera.gameObject);
 		_sceneCamera.transform.DOMove(_cameraEndPoint.position, 1f).SetLink(_sceneCamera.gameObject);
 		yield return Coro.Wait(0.5f);

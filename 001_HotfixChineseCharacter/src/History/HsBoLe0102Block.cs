@@ -1,6 +1,7 @@
 using App.Main;
 using DG.Tweening;
 using UnityEngine;
+using static Hotfix.Audio;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -110,7 +110,7 @@ namespace Hotfix.ChineseCharacter.History
             // Places the 3D good where its UI picture sits on screen: UI world position to screen
             // point, then a ray from the scene camera at the stored depth.
             _goodThings[_objIndex].position =
-                _targetCamera.ScreenPointToRay(UICamera.WorldToScreenPoint(item.ItemUIs[_objIndex].transform.position))
+                _targetCamera.ScreenPointToRay(AppCore.UI.UICamera.WorldToScreenPoint(item.ItemUIs[_objIndex].transform.position))
                     .GetPoint(_distance);
             Sound.PlayAsync("hscharacterbole.seg/audio/sound/bl0203001.ogg", Token, false);
             var good = _goodThings[_objIndex];

@@ -107,7 +107,7 @@ namespace Hotfix.ChineseCharacter.History
                                 {
                                     _wumaAni.SetTrigger("Run");
                                     PlayLoopRunSound();
-                                    _sceneWidget.backgroundAutoMoveCtrl.OnSpeed();
+                                    _sceneWidget.backgroundAutoMoveCtrl.OnSpeed(null);
                                 }).OnComplete(() =>
                                 {
                                     base.OnAnswerRight(item);

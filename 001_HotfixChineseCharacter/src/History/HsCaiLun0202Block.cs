@@ -70,7 +70,7 @@ namespace Hotfix.ChineseCharacter.History
             // The flow widget sits on the knife object and is only started once the final round is
             // done.
             _fluteFlow = AddWidget<FlowEffectControllerWidget>(_knifeObj.transform);
-            _fluteFlow.NewSequence();
+            _fluteFlow.NewSequence(false, false);
             _fluteFlow.rotationAmountX = 2f;
             _fluteFlow.rotationAmountY = 2f;
             _fluteFlow.rotationAmountZ = 2f;

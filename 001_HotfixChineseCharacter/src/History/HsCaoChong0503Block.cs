@@ -52,7 +52,7 @@ namespace Hotfix.ChineseCharacter.History
             // Projects the girl's world position through the scene camera to the screen, then into
             // UI-camera space, so the effect lands where she appears. z is zeroed onto the UI
             // plane, and the (+150, +100) offset aims above and ahead of her.
-            _firePos = UICamera.ScreenToWorldPoint(_targetCamera.WorldToScreenPoint(_hanluTran.position));
+            _firePos = AppCore.UI.UICamera.ScreenToWorldPoint(_targetCamera.WorldToScreenPoint(_hanluTran.position));
             _firePos.z = 0;
             _firePos.y += 100;
             _firePos.x += 150;

@@ -82,7 +82,7 @@ namespace Hotfix.ChineseCharacter.History
 				//最后一轮背景停住
 				if (_currentRoundCount == RoundCount)
 				{
-					_sceneWidget.backgroundAutoMoveCtrl.OnStop();
+					_sceneWidget.backgroundAutoMoveCtrl.OnStop(null);
 				}
 
 				if (_currentRoundCount == RoundCount)

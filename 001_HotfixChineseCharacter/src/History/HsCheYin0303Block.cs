@@ -39,7 +39,7 @@ namespace Hotfix.ChineseCharacter.History {
 			_distance      = Vector3.Distance(_targetCamera.transform.position, _scissorTran.position) - _targetCamera.nearClipPlane;
 		}
 		protected override async UniTask Load() {
-			var itemPre = await AppCore.Res.LoadAsync<GameObject>(PathUtil.GetAssetBundlePath(_chapterName), "prefab/item/剪刀.prefab", Token);
+			var itemPre = await AppCore.Res.LoadAsync<GameObject>(R.Misc.History.hscharactercheyin_seg.prefab.item._jian_dao_prefab, Token);
 			if (Destroyed)
 				return;
 			// The scissor prefab is optional; without it items get no scissor icon and SetItem is
@@ -82,7 +82,7 @@ namespace Hotfix.ChineseCharacter.History {
 			// The scissor starts where the item's icon appears on the UI camera, projected into
 			// the 3D scene at _distance along the target camera's ray so it stays at the depth it
 			// was set up at.
-			_scissorTran.position = _targetCamera.ScreenPointToRay(UICamera.WorldToScreenPoint(item.ScissorTran.position)).GetPoint(_distance);
+			_scissorTran.position = _targetCamera.ScreenPointToRay(AppCore.UI.UICamera.WorldToScreenPoint(item.ScissorTran.position)).GetPoint(_distance);
 			_scissorTran.localEulerAngles = _scissorEuler;
 			_scissorObj.SetActive(true);
 			item.ScissorTran.gameObject.SetActive(false);

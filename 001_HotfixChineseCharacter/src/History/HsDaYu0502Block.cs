@@ -276,8 +276,8 @@ namespace Hotfix.ChineseCharacter.History
         public IEnumerator GoCatch(HsGameItemBaseWidget item)
         {
             //背景加速
-            _sceneWidget.backgroundAutoMoveCtrl.OnSpeed(() => { _sceneWidget.backgroundAutoMoveCtrl.OnStop(); },
-                duration: 1.3f, speed: 1);
+            _sceneWidget.backgroundAutoMoveCtrl.OnSpeed(() => { _sceneWidget.backgroundAutoMoveCtrl.OnStop(null); },
+                1.3f, 1);
 
             //亢金龙靠近
             _enemyAnima.transform.DOBlendableLocalMoveBy(Vector3.right, 1.5f).SetEase(Ease.InOutQuad)

@@ -91,7 +91,7 @@ namespace Hotfix.ChineseCharacter.History
                 _newPos = OnSetPos(_currentStraws[i].position, _targetCamera);
                 // Lifts the item 70 units above its herb, scaled by the UI root so the gap looks
                 // the same at any UI scale.
-                _newPos.y += 70f* UIRoot.transform.localScale.x;
+                _newPos.y += 70f* AppCore.UI.UIRoot.transform.localScale.x;
                 Items[i].transform.position = _newPos;
                 ((HsDuFu0204ItemWidget)Items[i]).SetItem(_currentStraws[i]);
             }

@@ -2,6 +2,7 @@ using UnityEngine;
 using App.Main;
 using DG.Tweening;
 using TMPro;
+using static Hotfix.Audio;
 
 namespace Hotfix.ChineseCharacter.History
 {

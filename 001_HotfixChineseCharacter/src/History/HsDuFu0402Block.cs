@@ -85,7 +85,7 @@ namespace Hotfix.ChineseCharacter.History
                 Vector3 scPos = OnSetPos(_currentStraw[i].position, _sceneCamera);
                 // The offset is scaled by the UI root scale so that the 50-unit lift above the
                 // straw stays the same on screen at any canvas scale.
-                scPos.y += 50f * UIRoot.transform.localScale.x;
+                scPos.y += 50f * AppCore.UI.UIRoot.transform.localScale.x;
                 Items[i].transform.position = scPos;
                 ((HsDuFu0402ItemWidget)Items[i]).SetItem(_currentStraw[i]);
             }

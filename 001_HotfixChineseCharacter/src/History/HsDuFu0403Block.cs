@@ -3,6 +3,7 @@ using App.Main;
 using DG.Tweening;
 using static XPI.Res;
 using UnityEngine;
+using static Hotfix.Audio;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -2,6 +2,7 @@ using UnityEngine;
 using App.Main;
 using DG.Tweening;
 using static XPI.Res;
+using static Hotfix.Audio;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -52,7 +52,7 @@ public class HsDuFu0503Block : HsGameBaseBlock
             _combat.transform.localPosition = new Vector3(0.44f, -0.41f, -1.48f);
             _combat.transform.localEulerAngles = new Vector3(0, 180f, 0);
             _combat.transform.localScale = Vector3.one * 1.5f;
-            _combat.SetAttackEffects();
+            _combat.SetAttackEffects(null);
         }
 
         await base.Load().SuppressCancellationThrow();

@@ -45,7 +45,7 @@ namespace Hotfix.ChineseCharacter.History
             _sceneCamera = FindObjectInGame<Camera>("Camera");
             // Children of the web node are taken in hierarchy order; round r aims at children 2r
             // and 2r+1, so reordering them in the scene changes which web each effect hits.
-            foreach (var wang in FindObjectInGame<Transform>("鸟/网"))
+            foreach (Transform wang in FindObjectInGame<Transform>("鸟/网"))
             {
                 _wangPointLists.Add(wang);
             }

@@ -99,7 +99,11 @@ namespace Hotfix.ChineseCharacter.History
         /// <summary>
         /// UI配置
         /// </summary>
-        protected UIProfile _uiProfile = UIs.FrmHsGameBase;
+        protected UIProfile _uiProfile = Misc.UIs.FrmHsGameBase;
+        /// <summary>
+        /// Music of the level, set by a level in Load.
+        /// </summary>
+        protected MusicName[] MusicNames { get; set; }
         /// <summary>
         /// 看图识字Proxy
         /// </summary>
@@ -397,7 +401,7 @@ namespace Hotfix.ChineseCharacter.History
                 _isFirst = false;
                 OnFirstInitItem();
                 string path = null;
-                if (_proxy.GameType == AnswerQuestionType.听音选字)
+                if (_proxy.GameType == AnswerQuestionType.听音辨字)
                 {
                     path = "historystory.seg/audio/voice/v1038.ogg";
                 }
@@ -1695,7 +1699,7 @@ namespace Hotfix.ChineseCharacter.History
                 }
             }
             //听音辨字
-            else if (gameType == AnswerQuestionType.听音选字)
+            else if (gameType == AnswerQuestionType.听音辨字)
             {
                 //第一轮读题
                 if (level == 1)

@@ -9,7 +9,8 @@ namespace Hotfix.ChineseCharacter.History
     using UnityEngine.UI;
     using static XPI.Res;
     using static XPI.Aud;
-    using static XPI.Aud.Audio;
+    using static Hotfix.Audio;
+    using static Hotfix.AppCore;
 
     /// <summary>
     /// Level where correct answers first feed the stove fire, then pour tea that raises the basin's
@@ -144,7 +145,7 @@ namespace Hotfix.ChineseCharacter.History
                 {
                     if (_currentRoundCount == 1)
                     {
-                        XPI.Aud.Audio.Sound.PlayAsync("hscharactersimaguang.seg/audio/sound/smg0104001.ogg", Token, true);
+                        Audio.Sound.PlayAsync("hscharactersimaguang.seg/audio/sound/smg0104001.ogg", Token, true);
                     }
                     _fireTran.localScale += Vector3.one * 0.02f;
                     // Boil stage rises every two fire rounds. For counts 1, 2, 3 and 4 the stage
@@ -167,7 +168,7 @@ namespace Hotfix.ChineseCharacter.History
         {
             _teapotAnim.SetInteger("BoilStage", 4);
             yield return Coro.Wait(0.5f);
-            XPI.Aud.Audio.Sound.GetInfo("hscharacterwuchenen.seg/audio/sound/wce0304001.ogg")?.Stop(true, true);
+            Audio.Sound.GetInfo("hscharacterwuchenen.seg/audio/sound/wce0304001.ogg")?.Stop(true, true);
             for (var i = 0; i < _smokeEffects.Length; i++)
             {
                 EffectManager.HideHolders(_smokeEffects[i].name, _smokeEffects[i]);
@@ -180,7 +181,7 @@ namespace Hotfix.ChineseCharacter.History
             _teapotAnim.Play("倒茶");
             yield return Coro.Wait(0.8f);
             EffectManager.PlayHolders(_pourEffect.name, _pourEffect);
-            XPI.Aud.Audio.Sound.PlayAsync("hscharactersimaguang.seg/audio/sound/smg0104002.ogg", Token, false);
+            Audio.Sound.PlayAsync("hscharactersimaguang.seg/audio/sound/smg0104002.ogg", Token, false);
             // Pour rounds map to water levels starting at 0. With RoundCount 8, round 5 uses level
             // 0 and round 8 uses level 3. There are six levels, so at most six pour rounds are
             // allowed.

@@ -54,7 +54,7 @@ namespace Hotfix.ChineseCharacter.History
         {
             await base.Load().SuppressCancellationThrow();
             var prefabRes = await AppCore.Res.LoadAsync<GameObject>(GetMagicCirclePath(_magicType),
-                cancellationToken: Token);
+                Token);
             // The block may have been destroyed during the await; instantiating then would leave
             // an orphan object.
             if (!Destroyed)

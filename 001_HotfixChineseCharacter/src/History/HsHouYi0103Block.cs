@@ -55,7 +55,7 @@ namespace Hotfix.ChineseCharacter.History
         protected override async UniTask Load()
         {
             await base.Load().SuppressCancellationThrow();
-            var prefabRes = await AppCore.Res.LoadAsync<GameObject>(GetMagicCirclePath(_magicType), cancellationToken: Token);
+            var prefabRes = await AppCore.Res.LoadAsync<GameObject>(GetMagicCirclePath(_magicType), Token);
             if (!Destroyed)
             {
                 if (prefabRes?.Result != null)

@@ -5,6 +5,7 @@ namespace Hotfix.ChineseCharacter.History
     using DG.Tweening;
     using XPI;
     using UnityEngine;
+    using static Hotfix.Audio;
 
     public class HsHouYi0104Block : HsGameBaseBlock
     {

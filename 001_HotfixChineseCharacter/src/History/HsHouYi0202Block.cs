@@ -8,6 +8,7 @@ namespace Hotfix.ChineseCharacter.History
     using XPI.Impl;
     using static XPI.Res;
     using UnityEngine;
+    using static Hotfix.Audio;
 
     public class HsHouYi0202Block : HsGameBaseBlock
     {

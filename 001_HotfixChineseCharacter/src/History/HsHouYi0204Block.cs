@@ -3,6 +3,7 @@ namespace Hotfix.ChineseCharacter.History
     using App.Main;
     using DG.Tweening;
     using UnityEngine;
+    using static Hotfix.Audio;
 
     public class HsHouYi0204Block : HsGameBaseBlock
     {

@@ -7,6 +7,8 @@ namespace Hotfix.ChineseCharacter.History
     using ILRuntime.Redstone;
     using UnityEngine;
     using Action = System.Action;
+    using static Hotfix.Audio;
+    using static Hotfix.AppCore;
 
     /// <summary> 这个类是自动生成的，不建议去修改里面的任何方法(可以重写方法) </summary>
     public class HsHouYi0205Block : HsGameBaseBlock

@@ -5,6 +5,7 @@ namespace Hotfix.ChineseCharacter.History
     using DG.Tweening;
     using UnityEngine;
     using Action = System.Action;
+    using static Hotfix.Audio;
 
     /// <summary> 这个类是自动生成的，不建议去修改里面的任何方法(可以重写方法) </summary>
     public class HsHouYi0302Block : HsGameBaseBlock

@@ -75,7 +75,7 @@ public class HsHouYi0304Block : HsGameBaseBlock
         item.SpecialHide();
         // The arrow is converted from the UI camera to screen space, then into the scene at 10
         // units beyond the scene camera's z.
-        Vector3 pos = UICamera.WorldToScreenPoint(item.Arrow.position);
+        Vector3 pos = AppCore.UI.UICamera.WorldToScreenPoint(item.Arrow.position);
         pos.z = _sceneCamera.transform.position.z + 10;
 
         Vector3 vector3 = _sceneCamera.ScreenToWorldPoint(pos);

@@ -266,7 +266,7 @@ namespace Hotfix.ChineseCharacter.History
                     return;
                 }
                  
-                _sceneWidget.backgroundAutoMoveCtrl.OnSpeed(speed:3,duration:2);
+                _sceneWidget.backgroundAutoMoveCtrl.OnSpeed(null, 2, 3);
                 DOTween.To(()=>0f, x =>
                 {
                     _characterAni.SetFloat("SpeedUp", x);

@@ -43,7 +43,7 @@ namespace Hotfix.ChineseCharacter.History{
             bubbleBlock.rotationAmountY = 0;
             bubbleBlock.rotationAmountZ = 15;
             bubbleBlock.moveAmount = 0.45f;
-            bubbleBlock.NewSequence(true);
+            bubbleBlock.NewSequence(true, false);
             
             LoadRainEffect();
         }

@@ -215,7 +215,7 @@ namespace Hotfix.ChineseCharacter.History
         public IEnumerator GoCatch(HsGameItemBaseWidget item)
         {
             _sceneWidget.backgroundAutoMoveCtrl.OnSpeed(
-                () => { _sceneWidget.backgroundAutoMoveCtrl.OnStop(); }, 1f, 1f);
+                () => { _sceneWidget.backgroundAutoMoveCtrl.OnStop(null); }, 1f, 1f);
             _enemyAnima.transform.DOBlendableLocalMoveBy(Vector3.right * 2.3f, 1f).SetDelay(0.4f).SetEase(Ease.InOutQuad).SetLink(_enemyAnima.gameObject);
             _enemyRunEffect.SetActive(false);
             yield return Coro.Wait(1);

@@ -32,7 +32,7 @@ namespace Hotfix.ChineseCharacter.History
             await base.Load().SuppressCancellationThrow();
             // The magic circle type chosen in InitData selects both this prefab and the item
             // effect path, so the two always match.
-            IRes<GameObject> magicCircleRes = await App.Main.AppCore.Res.LoadAsync<GameObject>(this.GetMagicCirclePath(this._magicType), this.Token);
+            IRes<GameObject> magicCircleRes = await AppCore.Res.LoadAsync<GameObject>(this.GetMagicCirclePath(this._magicType), this.Token);
             if (this.Destroyed) return;
             // If the prefab fails to load, _magicCircle stays null and LightMagicCircle will fail
             // on its first access.

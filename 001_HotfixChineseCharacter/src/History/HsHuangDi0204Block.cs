@@ -4,7 +4,6 @@ using DG.Tweening;
 using ILRuntime.Redstone;
 using TMPro;
 using UnityEngine;
-using XPI.Aud.Player;
 using Hotfix;
 using UnityEngine.Animations;
 using Object = UnityEngine.Object;

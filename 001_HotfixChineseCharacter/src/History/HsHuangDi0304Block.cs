@@ -7,6 +7,7 @@ namespace Hotfix.ChineseCharacter.History
     using ILRuntime.Redstone;
     using UnityEngine;
     using DG.Tweening.Plugins.Options;
+    using static Hotfix.Audio;
     /// <summary>
     /// Each right answer drives the cart one leg along the path and thins the fog by a fixed step.
     /// </summary>

@@ -8,6 +8,7 @@ namespace Hotfix.ChineseCharacter.History
     using UnityEngine;
     using DG.Tweening.Core;
     using DG.Tweening.Plugins.Options;
+    using static Hotfix.Audio;
     /// <summary>
     /// Each right answer lights one stone; after the last one the final pattern appears.
     /// </summary>

@@ -3,6 +3,7 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;
 using static XPI.Res;
+using ILRuntime.Redstone;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -36,7 +36,7 @@ namespace Hotfix.ChineseCharacter.History
             // after the next await stops work on a block torn down while it waited.
             await base.Load().SuppressCancellationThrow();
             var res = await AppCore.Res.LoadAsync<GameObject>(this.GetMagicCirclePath(_magicType),
-                    cancellationToken: Token);
+                    Token);
             if (Destroyed)
                 return;
             // If the circle fails to load, _magicCircle stays null and the first right answer

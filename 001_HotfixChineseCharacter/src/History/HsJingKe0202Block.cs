@@ -7,6 +7,7 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;
 using Debug = UnityEngine.Debug;
+using ILRuntime.Redstone;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -4,6 +4,7 @@ using Cysharp.Threading.Tasks;
 using ILRuntime.Redstone;
 using UnityEngine;
 using DG.Tweening;
+using static ILRuntime.Redstone.Coro;
 
 namespace Hotfix.ChineseCharacter.History
 {
@@ -60,7 +61,7 @@ namespace Hotfix.ChineseCharacter.History
 
             // The controller is assigned only if loading succeeded and the block still exists.
             // Otherwise the animator keeps its current controller.
-            var data = await Res.LoadAsync<RuntimeAnimatorController>(ResUtil.Character_State_Kongzi("多宝跑步追逐.controller"), Token);
+            var data = await AppCore.Res.LoadAsync<RuntimeAnimatorController>(R.Misc.History.historystory_seg.animator._duo_bao_pao_bu_zhui_zhu_controller, Token);
             if (data.IsLoaded && !this.Destroyed)
             {
                 AnimatorOverrideController newController = new AnimatorOverrideController(data.Result);

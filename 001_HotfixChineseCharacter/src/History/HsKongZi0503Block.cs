@@ -31,7 +31,7 @@ namespace Hotfix.ChineseCharacter.History
         {
             // Loaded before base.Load, so _itemPre is set by the time AddItemWidget runs. If
             // loading fails, items get no clod and Effect stays null.
-            var data = await Res.LoadAsync<GameObject>(ResUtil.Character_Kongzi("item/土块.prefab"), Token);
+            var data = await AppCore.Res.LoadAsync<GameObject>(R.Misc.History.hscharacterkongzi_seg.prefab.item._tu_kuai_prefab, Token);
             if (data != null && data.Result != null)
                 _itemPre = data.Result;
 

@@ -50,7 +50,7 @@ namespace Hotfix.ChineseCharacter.History
             _sceneCamera = FindObjectInGame<Camera>("Camera");
             // Order of the "石头" objects sets which scene stone each round fills; round n uses
             // _stoneLists[n], so there must be at least RoundCount of them.
-            foreach (var item in FindObjectInGame<Transform>("石头"))
+            foreach (Transform item in FindObjectInGame<Transform>("石头"))
             {
                 _stoneLists.Add(item);
             }

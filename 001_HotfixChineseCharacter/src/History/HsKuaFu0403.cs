@@ -3,9 +3,10 @@ namespace Hotfix.ChineseCharacter.History
     using DG.Tweening;
     using System.Collections;
     using static XPI.Res;
-    using AppCore.UI;
     using ILRuntime.Redstone;
     using UnityEngine;
+    using static Hotfix.Audio;
+    using static Hotfix.AppCore;
 
     public class HsKuaFu0403ItemWidget : HsGameItemBaseWidget
     {

@@ -2,6 +2,7 @@ namespace Hotfix.ChineseCharacter.History
 {
     using DG.Tweening;
     using UnityEngine;
+    using static Hotfix.Audio;
 
     public class HsKuaFu0404Block : HsGameBaseBlock
     {

@@ -226,7 +226,7 @@ namespace Hotfix.ChineseCharacter.History
             _sceneWidget.backgroundAutoMoveCtrl.OnSpeed(() =>
             {
                 // The background comes to rest at a slowing speed of 0.2.
-                _sceneWidget.backgroundAutoMoveCtrl.OnStop(speed: 0.2f);
+                _sceneWidget.backgroundAutoMoveCtrl.OnStop(null, 0.2f);
             }, 1f, 1f);
             // The fleeing creature runs one more unit and then collapses after the one-second
             // wait.

@@ -187,7 +187,7 @@ namespace Hotfix.ChineseCharacter.History
                         // Base completion is deferred until the character has slid back, so the
                         // next round starts from the resting position.
                         SlowDown(_chaseDistance, _backTime, () => base.OnAnswerRight(item)); 
-                    }, accTime:2, scaleFactor:1);
+                    }, 2, 1);
                 }, 0.5f);
             }).SetLink(effectObj);
         }

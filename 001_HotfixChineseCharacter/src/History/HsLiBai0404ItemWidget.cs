@@ -1,6 +1,7 @@
 using App;
 using DG.Tweening;
 using UnityEngine;
+using App.Main;
 
 namespace Hotfix.ChineseCharacter.History
 {

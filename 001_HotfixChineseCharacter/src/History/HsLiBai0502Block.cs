@@ -4,6 +4,7 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
+using App.Main;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -117,7 +117,7 @@ namespace Hotfix.ChineseCharacter.History
         {
             // Turns a UI point into a scene point 10 units in front along z, so the jar appears to
             // leave the UI item. This assumes the scene camera looks along +z.
-            var pos = UICamera.WorldToScreenPoint(uiPos);
+            var pos = AppCore.UI.UICamera.WorldToScreenPoint(uiPos);
             pos.z = _sceneCamera.transform.position.z + 10;
             return _sceneCamera.ScreenToWorldPoint(pos);
         }

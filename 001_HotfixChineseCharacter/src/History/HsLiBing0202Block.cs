@@ -99,7 +99,7 @@ namespace Hotfix.ChineseCharacter.History
             // Depth of the 3D axe in front of the camera along its view direction, minus the near
             // plane distance.
             _distance = Vector3.Dot(item.Axe3dTran.position - _targetCamera.transform.position, _targetCamera.transform.forward) - _targetCamera.nearClipPlane;
-            _pos = UICamera.WorldToScreenPoint(item.AxeUITran.position);
+            _pos = AppCore.UI.UICamera.WorldToScreenPoint(item.AxeUITran.position);
             // Puts the 3D axe on the ray through the UI axe's screen position at that depth, so
             // the swap from the UI axe looks seamless.
             item.Axe3dTran.position = _targetCamera.ScreenPointToRay(_pos).GetPoint(_distance);

@@ -53,7 +53,7 @@ namespace Hotfix.ChineseCharacter.History
             Items[index] = AddWidget<HsLiBing0204ItemWidget>(tran);
             if (_itemPre != null)
             {
-                var pre = Instantiate(_itemPre, tran);
+                var pre = UnityEngine.Object.Instantiate(_itemPre, tran);
                 ((HsLiBing0204ItemWidget)Items[index]).SetItem(pre.transform);
             }
         }

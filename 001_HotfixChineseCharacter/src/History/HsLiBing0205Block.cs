@@ -48,7 +48,7 @@ namespace Hotfix.ChineseCharacter.History
             Items[index] = AddWidget<HsLiBing0205ItemWidget>(tran);
             if (_itemPre != null)
             {
-                var pre = Instantiate(_itemPre, tran);
+                var pre = UnityEngine.Object.Instantiate(_itemPre, tran);
                 // The item index picks the matching child, so that object needs at least as many
                 // children as items.
                 var stonePos = FindObjectInGame<Transform>("假石头").GetChild(index);

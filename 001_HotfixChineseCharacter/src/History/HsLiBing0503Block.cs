@@ -91,11 +91,11 @@ namespace Hotfix.ChineseCharacter.History
             _targetDisapearEffect.transform.position = _wayPointsPath.wps[_currentRoundCount];
             // The disappear marker is placed now but only shown when the target marker is hidden.
             _targetDisapearEffect.SetActive(false);
-            PlayDuoBaoWalkEffectSound();
+            PlayDuoBaoWalkEffectSound(true);
             yield return Coro.Wait(0.5f);
             
             _characterAnim.SetTrigger("Walk");
-            PlayDuoBaoWalkSound();
+            PlayDuoBaoWalkSound(true);
             _characterAnim.transform.DOLookAt(_wayPointsPath.wps[_currentRoundCount], 0.2f)
                 .SetLink(_characterAnim.gameObject);
             // The whole path object moves, carrying the hero and camera that sit under it.

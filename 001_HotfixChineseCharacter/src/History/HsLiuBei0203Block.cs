@@ -73,7 +73,7 @@ namespace Hotfix.ChineseCharacter.History
                        _targetCamera.nearClipPlane;
             // The UI jar's screen point is cast back into the 3D camera at that depth, so the 3D
             // jar appears exactly where the card jar was before it is hidden.
-            _pos = UICamera.WorldToScreenPoint(item.WineJarUITran.position);
+            _pos = AppCore.UI.UICamera.WorldToScreenPoint(item.WineJarUITran.position);
             jar3d.position = _targetCamera.ScreenPointToRay(_pos).GetPoint(_distance);
             jar3d.gameObject.SetActive(true);
             item.WineJarUITran.gameObject.SetActive(false);

@@ -8,6 +8,7 @@ namespace Hotfix.ChineseCharacter.History
     using System.Collections.Generic;
     using UnityEngine;
     using static XPI.Res;
+    using static Hotfix.AppCore;
 
     /// <summary>
     /// Level where each right answer sends an effect to the next fruit, then flies that fruit into

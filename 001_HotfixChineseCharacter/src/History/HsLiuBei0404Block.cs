@@ -1,12 +1,12 @@
 namespace Hotfix.ChineseCharacter.History
 {
     using App.Main;
-    using AppCore.Inject;
     using Babybus.Evo.AssetToolkit;
     using Cysharp.Threading.Tasks;
     using DG.Tweening;
     using UnityEngine;
     using static XPI.Res;
+    using static Hotfix.AppCore;
 
     /// <summary>
     /// Level with three bowls, four right answers filling each bowl; a jug flies from its UI slot

@@ -7,6 +7,7 @@ using ILRuntime.Redstone;
 using UnityEngine;
 using XPI;
 using static XPI.Res;
+using static Hotfix.Audio;
 
 namespace Hotfix.ChineseCharacter.History
 {

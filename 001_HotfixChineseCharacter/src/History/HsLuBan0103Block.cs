@@ -6,6 +6,7 @@ using DG.Tweening;
 using UnityEngine;
 using static XPI.Res;
 using Object = UnityEngine.Object;
+using static Hotfix.Audio;
 
 namespace Hotfix.ChineseCharacter.History
 {

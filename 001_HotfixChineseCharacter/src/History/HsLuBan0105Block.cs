@@ -91,7 +91,7 @@ namespace Hotfix.ChineseCharacter.History
 
             // Converts the UI prop to a screen point, then into the scene at a fixed depth of 23
             // in front of the scene camera so the axe starts where the answer was shown.
-            var localpos = UICamera.WorldToScreenPoint(itemWidget.Prop.position);
+            var localpos = AppCore.UI.UICamera.WorldToScreenPoint(itemWidget.Prop.position);
             localpos.z = _sceneCamera.transform.position.z + _relativeDep;
             localpos = _sceneCamera.ScreenToWorldPoint(localpos);
 

@@ -81,12 +81,12 @@ namespace Hotfix.ChineseCharacter.History
         protected override async UniTask Load()
         {
             await base.Load();
-            if (!IsDestroyed)
+            if (!Destroyed)
             {
                 var spriteRes =
                     await AppCore.Res.LoadAsync<RuntimeAnimatorController>(
                         "historystory.seg/animator/多宝跑步追逐.controller", Token);
-                if (spriteRes.IsLoaded && !IsDestroyed)
+                if (spriteRes.IsLoaded && !Destroyed)
                 {
                     var json = new AnimatorOverrideController(spriteRes.Result);
                     _characterAni.runtimeAnimatorController = json;
@@ -200,7 +200,7 @@ namespace Hotfix.ChineseCharacter.History
         {
             // Speeds the background once more, then stops it, so the river stops as the rat
             // collapses.
-            _sceneWidget.backgroundAutoMoveCtrl.OnSpeed(() => { _sceneWidget.backgroundAutoMoveCtrl.OnStop(); }, 1, 1f);
+            _sceneWidget.backgroundAutoMoveCtrl.OnSpeed(() => { _sceneWidget.backgroundAutoMoveCtrl.OnStop(null); }, 1, 1f);
             // The rat stumbles on 0.8 units before it falls.
             _enemyAni.transform.DOBlendableLocalMoveBy(Vector3.right * 0.8f, 1).SetDelay(0.4f).SetEase(Ease.InOutSine)
                 .SetLink(_enemyAni.gameObject);

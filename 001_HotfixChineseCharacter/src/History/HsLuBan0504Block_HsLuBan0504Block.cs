@@ -7,6 +7,8 @@ namespace Hotfix.ChineseCharacter.History
     using Cysharp.Threading.Tasks;
     using App.Main;
     using static XPI.Res;
+    using static Hotfix.Audio;
+    using static Hotfix.AppCore;
 
     /// <summary>
     /// 鲁班释字

@@ -4,6 +4,8 @@ namespace Hotfix.ChineseCharacter.History
     using UnityEngine;
     using DG.Tweening;
     using Cysharp.Threading.Tasks;
+    using static Hotfix.Audio;
+    using static Hotfix.AppCore;
 
     /// <summary>
     /// 鲁班释字

@@ -7,6 +7,7 @@ namespace Hotfix.ChineseCharacter.History
     using DG.Tweening;
     using Cysharp.Threading.Tasks;
     using static XPI.Res;
+    using static Hotfix.AppCore;
 
     public class HsMengMu0103Block : HsGameBaseBlock
     {

@@ -8,6 +8,7 @@ namespace Hotfix.ChineseCharacter.History
     using App.Main;
     using Cysharp.Threading.Tasks;
     using ILRuntime.Redstone;
+    using static Hotfix.Audio;
 
     /// <summary>
     /// Chase level: each right answer sends an energy trail to the hero, who speeds up, gains

@@ -10,6 +10,7 @@ namespace Hotfix.ChineseCharacter.History
     using App.Main;
     using Cysharp.Threading.Tasks;
     using ILRuntime.Redstone;
+    using static Hotfix.Audio;
 
     /// <summary>
     /// Tree level: each chosen axe flies to the tree, chops twice, and after the last round the

@@ -41,15 +41,15 @@ public class HsNvWa0302Block : HsGameBaseBlock
 
     protected override async UniTask Load()
     {
-        var res = await AppCore.Res.LoadAssetAsync<GameObject>(
-            ResPath.HotfixAssetBundle("historystory.seg/prefab/item/铲子.prefab"));
+        var res = await AppCore.Res.LoadAsync<GameObject>(
+            ResPath.HotfixAssetBundle("historystory.seg/prefab/item/铲子.prefab"), Token);
         if (!Destroyed && res != null && res.Result != null)
         {
             _itemPre = res.Result;
         }
         
-        var res1 = await AppCore.Res.LoadAssetAsync<GameObject>(
-            ResPath.HotfixAssetBundle("historystory.seg/effect/铲土特效/铲土特效.prefab"));
+        var res1 = await AppCore.Res.LoadAsync<GameObject>(
+            ResPath.HotfixAssetBundle("historystory.seg/effect/铲土特效/铲土特效.prefab"), Token);
         if (!Destroyed && res1 != null && res1.Result != null)
         {
             _itemEffect = res1.Result;

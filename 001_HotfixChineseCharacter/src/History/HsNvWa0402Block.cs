@@ -42,7 +42,7 @@ public class HsNvWa0402Block:HsGameBaseBlock
         // The base load runs first; the circle widget exists only if its prefab also loaded.
         await base.Load();
 
-        var res = await AppCore.Res.LoadAssetAsync<GameObject>(GetMagicCirclePath(_magicType));
+        var res = await AppCore.Res.LoadAsync<GameObject>(GetMagicCirclePath(_magicType), Token);
         if (!Destroyed && res!=null && res.Result != null)
         {
             GameObject go = GameObject.Instantiate(res.Result, _view.GamePrefab.transform);

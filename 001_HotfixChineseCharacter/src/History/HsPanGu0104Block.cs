@@ -131,7 +131,7 @@ namespace Hotfix.ChineseCharacter.History
                 
                 // Screen position of the UI cotton, so the scene cotton appears exactly where the
                 // UI item was.
-                _pos = UICamera.WorldToScreenPoint(item.cotton.position);
+                _pos = AppCore.UI.UICamera.WorldToScreenPoint(item.cotton.position);
 
                 Ray ray = _sceneCamera.ScreenPointToRay(_pos);
                 _cotton[i].cottonTran.position = ray.GetPoint(_dis);

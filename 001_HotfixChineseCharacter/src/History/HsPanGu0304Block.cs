@@ -1,6 +1,5 @@
 namespace Hotfix.ChineseCharacter.History
 {
-    using AppCore.Res;
     using DG.Tweening;
     using System.Collections.Generic;
     using UnityEngine;

@@ -1,10 +1,11 @@
 namespace Hotfix.ChineseCharacter.History
 {
     using App.Main;
-    using AppCore.Res;
     using DG.Tweening;
     using System.Collections.Generic;
     using UnityEngine;
+    using static Hotfix.Audio;
+    using static Hotfix.AppCore;
 
     /// <summary>
     /// Axe-strike scene: each correct answer swings the axe, shakes the camera and thins the red

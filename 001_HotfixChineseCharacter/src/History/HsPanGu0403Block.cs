@@ -1,10 +1,10 @@
 namespace Hotfix.ChineseCharacter.History
 {
     using App.Main;
-    using AppCore.Res;
     using DG.Tweening;
     using System.Collections.Generic;
     using UnityEngine;
+    using static Hotfix.Audio;
 
     /// <summary>
     /// Cloud-bursting scene: answer items ride on drifting clouds, and the clouds vanish with sound
@@ -20,7 +20,7 @@ namespace Hotfix.ChineseCharacter.History
         {
             base.InitData();
             _proxy.isLoadStayItemEffect = false;
-            _uiProfile = UIs.FrmPanGu0403;
+            _uiProfile = Misc.UIs.FrmPanGu0403;
         }
 
         protected override void FindGameObject()

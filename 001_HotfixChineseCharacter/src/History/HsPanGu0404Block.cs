@@ -15,7 +15,7 @@ namespace Hotfix.ChineseCharacter.History
         {
             base.InitData();
             _proxy.isLoadStayItemEffect = false;
-            _uiProfile = UIs.FrmPanGu0404;
+            _uiProfile = Misc.UIs.FrmPanGu0404;
         }
 
         protected override void FindGameObject()

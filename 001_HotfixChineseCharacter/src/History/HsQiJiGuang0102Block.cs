@@ -45,7 +45,7 @@ namespace Hotfix.ChineseCharacter.History
             
                     // The trail is moved onto the effect UI layer, with children included, so the
                     // instantiated particles render with the UI effects.
-                    _dragEffect.SetLayer(LayerMask.NameToLayer(PTLayers.EffectUI),
+                    _dragEffect.SetLayer(LayerMask.NameToLayer("EffectUI"),
                         true);
             
                 }

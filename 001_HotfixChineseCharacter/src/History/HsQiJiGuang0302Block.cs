@@ -163,13 +163,13 @@ namespace Hotfix.ChineseCharacter.History
                             if (i == _straws.Count-1)
                             {
                                 _dispearEffect.transform.position = _straws[i].transform.position;
-                                AppCore.EffectManager.PlayHolders(_dispearEffect.name,_dispearEffect);
+                                EffectManager.PlayHolders(_dispearEffect.name,_dispearEffect);
                             }
                             else
                             {
                                 var effect = GameObject.Instantiate(_dispearEffect, _straws[i].transform.position,
                                     Quaternion.identity, _dispearEffect.transform.parent);
-                                AppCore.EffectManager.PlayHolders(effect.name,effect);
+                                EffectManager.PlayHolders(effect.name,effect);
                             }
                             _straws[i].DOScale(0f, 0.3f).SetLink(_straws[i].gameObject);
                         }

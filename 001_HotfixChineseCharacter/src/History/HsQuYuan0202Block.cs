@@ -34,7 +34,7 @@ namespace Hotfix.ChineseCharacter.History
         {
             // If the brick prefab fails to load, _itemPre stays null and answer cards get no brick
             // model.
-            var res = await AppCore.Res.LoadAsync<GameObject>($"{Package.Hscharacterquyuan.Ame}/prefab/item/{"砖块"}.prefab", Token);
+            var res = await AppCore.Res.LoadAsync<GameObject>(R.Misc.History.hscharacterquyuan_seg.prefab.item._zhuan_kuai_prefab, Token);
             // The block can be destroyed while the load awaits; stop before touching scene objects
             // or the base load.
             if (Destroyed)

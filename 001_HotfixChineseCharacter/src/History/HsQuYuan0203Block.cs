@@ -30,7 +30,7 @@ namespace Hotfix.ChineseCharacter.History
         protected override async UniTask Load()
         {
             // A failed load leaves _itemPre null, so cards are built without a stone model.
-            var res = await AppCore.Res.LoadAsync<GameObject>($"{Package.Hscharacterquyuan.Ame}/prefab/item/{"石头"}.prefab", Token);
+            var res = await AppCore.Res.LoadAsync<GameObject>(R.Misc.History.hscharacterquyuan_seg.prefab.item._shi_tou_prefab, Token);
             // Guard against the block being destroyed during the await.
             if (Destroyed)
             {

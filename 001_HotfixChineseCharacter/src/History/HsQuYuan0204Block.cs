@@ -34,7 +34,7 @@ namespace Hotfix.ChineseCharacter.History
         protected override async UniTask Load()
         {
             // A failed load leaves cards without a stone model.
-            var res = await AppCore.Res.LoadAsync<GameObject>($"{Package.Hscharacterquyuan.Ame}/prefab/item/{"石头"}.prefab", Token);
+            var res = await AppCore.Res.LoadAsync<GameObject>(R.Misc.History.hscharacterquyuan_seg.prefab.item._shi_tou_prefab, Token);
             // Stop if the block was destroyed while waiting for the load.
             if (Destroyed)
             {

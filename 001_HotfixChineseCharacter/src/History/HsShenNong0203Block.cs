@@ -3,6 +3,7 @@ using App.Main;
 using static Hotfix.Audio;
 using DG.Tweening;
 using UnityEngine;
+using ILRuntime.Redstone;
 
 namespace Hotfix.ChineseCharacter.History
 {

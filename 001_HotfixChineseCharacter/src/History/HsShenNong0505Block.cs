@@ -3,6 +3,7 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;
 using Object = UnityEngine.Object;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History
 {

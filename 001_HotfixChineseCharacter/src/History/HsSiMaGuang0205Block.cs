@@ -290,18 +290,4 @@ namespace Hotfix.ChineseCharacter.History
             _paths[1].y += _high;
         }
     }
-
-    public class HsSiMaGuang0205ItemWidget : HsGameItemBaseWidget
-    {
-        public Transform Stone { get; private set; }
-
-        protected HsSiMaGuang0205ItemWidget(Transform transform) : base(transform)
-        {
-        }
-
-        public void SetItem(Transform stone)
-        {
-            Stone = stone;
-        }
-    }
 }

@@ -123,7 +123,7 @@ namespace Hotfix.ChineseCharacter.History
             var item = (HsSiMaQian0203ItemWidget)itemBase;
             item.SpecialHide();
             _currentRoundCount++;
-            Sound.PlayAsync(path:"hscharactersimaqian.seg/audio/sound/smq0203001.ogg",Token);
+            Sound.PlayAsync("hscharactersimaqian.seg/audio/sound/smq0203001.ogg",Token);
             // The completion callback reads _index when it runs, not when the tween starts, so it
             // relies on no other answer changing _index during the 0.8 s flight.
             var bamboo = item.BambooTran[_index];

@@ -95,7 +95,7 @@ namespace Hotfix.ChineseCharacter.History
                 // Each item is placed over its straw's screen position and raised by 50 UI units,
                 // scaled by the UI root so the gap holds at any canvas scale.
                 Vector3 pos = OnSetPos(_currentStraws[i].position, _targetCamera);
-                pos.y += 50 * UIRoot.Instance.transform.localScale.x;
+                pos.y += 50 * AppCore.UI.UIRoot.transform.localScale.x;
                 Items[i].transform.position = pos;
                 ((HsSiMaQian0304ItemWidget)Items[i]).SetItem(_currentStraws[i]);
             }
@@ -164,13 +164,13 @@ namespace Hotfix.ChineseCharacter.History
                                         if (i == _straws.Count - 1)
                                         {
                                             _dispearEffect.transform.position = _straws[i].transform.position;
-                                            EffectManager.Instance.PlayHolders(_dispearEffect.name, _dispearEffect);
+                                            EffectManager.PlayHolders(_dispearEffect.name, _dispearEffect);
                                         }
                                         else
                                         {
                                             GameObject eff = GameObject.Instantiate(_dispearEffect, _straws[i].transform.position,
                                                 Quaternion.identity, _dispearEffect.transform.parent);
-                                            EffectManager.Instance.PlayHolders(eff.name, eff);
+                                            EffectManager.PlayHolders(eff.name, eff);
                                         }
                                         _straws[i].gameObject.SetActive(false);
                                     }

@@ -4,6 +4,7 @@ using DG.Tweening;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using ILRuntime.Redstone;
 
 namespace Hotfix.ChineseCharacter.History
 {
@@ -176,7 +177,7 @@ namespace Hotfix.ChineseCharacter.History
         /// </summary>
         public IEnumerator GoCatch(HsGameItemBaseWidget item)
         {
-            _sceneWidget.backgroundAutoMoveCtrl.OnSpeed(() => _sceneWidget.backgroundAutoMoveCtrl.OnStop(speedTime: 0.2F), 1, 1);
+            _sceneWidget.backgroundAutoMoveCtrl.OnSpeed(() => _sceneWidget.backgroundAutoMoveCtrl.OnStop(null, 0.2F), 1, 1);
             _enemyAnima.transform.DOBlendableLocalMoveBy(Vector3.right, 1).SetDelay(0.4f).SetEase(Ease.InOutQuad).SetLink(_enemyAnima.gameObject);
             _enemyRunEffect.SetActive(false);
             yield return Coro.Wait(1f);

@@ -90,10 +90,10 @@ namespace Hotfix.ChineseCharacter.History
             _targetDisapearEffect.transform.position = _wayPointsPath.wps[_currentRoundCount + RoundCount];
             // The vanish marker is placed now but only shown when the walk ends.
             _targetDisapearEffect.SetActive(false);
-            PlayDuoBaoWalkEffectSound();
+            PlayDuoBaoWalkEffectSound(true);
             yield return Coro.Wait(0.5f);
             _characterAnim.SetTrigger("Walk");
-            PlayDuoBaoWalkSound();
+            PlayDuoBaoWalkSound(true);
             _characterAnim.transform.DOLookAt(_wayPointsPath.wps[_currentRoundCount + RoundCount], 0.2f)
                 .SetLink(_characterAnim.gameObject);
             // The character is a child of the path object, so moving the path moves the character

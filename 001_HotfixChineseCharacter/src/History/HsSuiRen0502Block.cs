@@ -184,7 +184,7 @@ namespace Hotfix.ChineseCharacter.History {
 
             _sceneWidget.backgroundAutoMoveCtrl.OnSpeed(() =>
             {
-                _sceneWidget.backgroundAutoMoveCtrl.OnStop(cb: null,time: 0.2f);
+                _sceneWidget.backgroundAutoMoveCtrl.OnStop(null, 0.2f);
             }, 1, 1);
             _enemyAnima.transform.DOBlendableLocalMoveBy(Vector3.right, 1f).SetDelay(0.4f).SetEase(Ease.InOutQuad).SetLink(_enemyAnima.gameObject);
             yield return Coro.Wait(1f);

@@ -68,18 +68,18 @@ namespace Hotfix.ChineseCharacter.History
                 // camera moves.
                 if (_currentRoundCount == RoundCount)
                 {
-                    DOTween.Sequence().AppendInterval(2).AppendCallback(() => { _sceneWidget.backgroundAutoMoveCtrl.OnStop(); })
+                    DOTween.Sequence().AppendInterval(2).AppendCallback(() => { _sceneWidget.backgroundAutoMoveCtrl.OnStop(null); })
                         .SetLink(_sceneWidget.gameObject);
                     Audio.Sound.PlayAsync("hscharactersunbin.seg/audio/sound/sb0202002.ogg", Token);
                     // SetUpdate(true) makes these speed ramps ignore time scale.
-                    DOTween.To(() => 0, SpeedFun_car, 1, 1).SetLink(_carAnim.gameObject)
+                    DOTween.To(() => 0f, SpeedFun_car, 1f, 1).SetLink(_carAnim.gameObject)
                         .SetUpdate(true);
-                    DOTween.To(() => 0, SpeedFun_chara, 1, 1).SetLink(_characterAni.gameObject)
+                    DOTween.To(() => 0f, SpeedFun_chara, 1f, 1).SetLink(_characterAni.gameObject)
                         .SetUpdate(true);
 
-                    DOTween.To(() => 1, SpeedFun_car, 0, 1).SetDelay(4).SetLink(_carAnim.gameObject)
+                    DOTween.To(() => 1f, SpeedFun_car, 0f, 1).SetDelay(4).SetLink(_carAnim.gameObject)
                         .SetUpdate(true);
-                    DOTween.To(() => 1, SpeedFun_chara, 0, 1).SetDelay(4).SetLink(_characterAni.gameObject)
+                    DOTween.To(() => 1f, SpeedFun_chara, 0f, 1).SetDelay(4).SetLink(_characterAni.gameObject)
                         .SetUpdate(true);
 
                     _carAnim.transform.parent.DOMove(_endPos.position, 5).SetEase(Ease.InOutQuad)
@@ -100,12 +100,12 @@ namespace Hotfix.ChineseCharacter.History
                     // eases the animations back down and resumes the loop.
                     _sceneWidget.backgroundAutoMoveCtrl.OnSpeed(null, 3, 2f);
                     Audio.Sound.PlayAsync("hscharactersunbin.seg/audio/sound/sb0202002.ogg", Token);
-                    DOTween.To(() => 0, SpeedFun_chara, 1, 1).SetLink(_characterAni.gameObject).SetUpdate(true);
-                    DOTween.To(() => 0, SpeedFun_car, 1, 1).SetLink(_carAnim.gameObject).SetUpdate(true);
+                    DOTween.To(() => 0f, SpeedFun_chara, 1f, 1).SetLink(_characterAni.gameObject).SetUpdate(true);
+                    DOTween.To(() => 0f, SpeedFun_car, 1f, 1).SetLink(_carAnim.gameObject).SetUpdate(true);
                     AddTimeOut(() =>
                     {
-                        DOTween.To(() => 1, SpeedFun_car, 0, 1.5f).SetEase(Ease.InOutQuad).SetLink(_carAnim.gameObject).SetUpdate(true);
-                        DOTween.To(() => 1, SpeedFun_chara, 0, 1.5f).SetEase(Ease.InOutQuad).SetLink(_characterAni.gameObject).SetUpdate(true);
+                        DOTween.To(() => 1f, SpeedFun_car, 0f, 1.5f).SetEase(Ease.InOutQuad).SetLink(_carAnim.gameObject).SetUpdate(true);
+                        DOTween.To(() => 1f, SpeedFun_chara, 0f, 1.5f).SetEase(Ease.InOutQuad).SetLink(_characterAni.gameObject).SetUpdate(true);
 
                         Audio.Sound.PlayAsync("hscharactersunbin.seg/audio/sound/sb0202001.ogg", Token, true);
 

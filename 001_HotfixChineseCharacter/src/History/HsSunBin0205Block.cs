@@ -81,7 +81,7 @@ namespace Hotfix.ChineseCharacter.History
                     // The road keeps scrolling 2 seconds into the 5-second drive before it stops.
                     DOTween.Sequence().AppendInterval(2f).AppendCallback(() =>
                     {
-                        _sceneWidget.backgroundAutoMoveCtrl.OnStop();
+                        _sceneWidget.backgroundAutoMoveCtrl.OnStop(null);
                     }).SetLink(_sceneWidget.gameObject);
                     Audio.Sound.PlayAsync("hscharactersunbin.seg/audio/sound/sb0202002.ogg", Token);
 

@@ -170,7 +170,7 @@ namespace Hotfix.ChineseCharacter.History
             _itemEffect.gameObject.SetActive(true);
             _itemEffect.DOMove(temPos, 1.0f).SetLink(_itemEffect.gameObject).OnComplete(delegate ()
             {
-                Audio.Voice.PlayAsync("hscharactersunbin.seg/audio/sound/sb0303001.ogg", Token, enableCache: false);
+                Audio.Voice.PlayAsync("hscharactersunbin.seg/audio/sound/sb0303001.ogg", Token);
                 //播放下冠特效
                 _targetList[0].gameObject.SetActive(true);
                 // Removing the shown target makes the next answer aim at the following one.

@@ -5,6 +5,7 @@ namespace Hotfix.ChineseCharacter.History {
     using DG.Tweening;
     using static XPI.Res;
     using App.Main;
+    using static Hotfix.Audio;
     
     /// <summary>
     /// Level where a character walks from plot to plot; each right answer flies the seed effect to

@@ -6,6 +6,7 @@ namespace Hotfix.ChineseCharacter.History {
     using App.Main;
     using Cysharp.Threading.Tasks;
     using Object = UnityEngine.Object;
+    using static Hotfix.Audio;
 
     /// <summary>
     /// Level where a watering can flies to each round's seed, waters it and a chrysanthemum grows

@@ -127,7 +127,7 @@ namespace Hotfix.ChineseCharacter.History
                     OnStart(()=> 
                     {
                         // Moving the tool to Default, children included, while it flies.
-                        tran.gameObject.SetLayer((int)UnityLayer.Default,true);
+                        tran.gameObject.SetLayer(ChineseCharacterLayerType.Default,true);
                     }).
                     OnComplete(() =>
                     {

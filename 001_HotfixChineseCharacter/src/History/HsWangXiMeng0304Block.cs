@@ -115,7 +115,7 @@ namespace Hotfix.ChineseCharacter.History
 					seq.Insert(0, _parts[_currentRoundCount].DOMove(_partsPos[_currentRoundCount].position, 1).SetEase(Ease.Linear));
 					seq.SetLink(_parts[_currentRoundCount].gameObject).OnComplete(()=> 
 					{
-						_parts[_currentRoundCount].gameObject.SetLayer(Layers.Default, true);
+						_parts[_currentRoundCount].gameObject.SetLayer(ChineseCharacterLayerType.Default, true);
 						// Incremented only after the piece settles, since every lambda above reads
 						// _currentRoundCount.
 						++_currentRoundCount;

@@ -120,7 +120,7 @@ namespace Hotfix.ChineseCharacter.History
             ++_currentRoundCount;
             // Removing the used material leaves only unpicked ones for the final vanish effect.
             _itemAllLists.Remove(item.Stone);
-            item.Stone.gameObject.SetLayer(Layers.Default, true);
+            item.Stone.gameObject.SetLayer(ChineseCharacterLayerType.Default, true);
             AddTimeOut(() =>
             {
                 _bagAnim.SetTrigger("Put");

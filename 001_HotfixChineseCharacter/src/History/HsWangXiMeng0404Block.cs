@@ -2,6 +2,7 @@ using Cysharp.Threading.Tasks;
 using static XPI.Res;
 using UnityEngine;
 using DG.Tweening;
+using static Hotfix.ChineseCharacter.History.HistoryRes;
 
 namespace Hotfix.ChineseCharacter.History
 {

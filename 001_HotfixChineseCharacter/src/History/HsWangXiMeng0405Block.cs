@@ -3,6 +3,7 @@ using static XPI.Res;
 using UnityEngine;
 using DG.Tweening;
 using Hotfix.ChineseCharacter.Misc;
+using static Hotfix.ChineseCharacter.History.HistoryRes;
 
 namespace Hotfix.ChineseCharacter.History
 {
@@ -33,7 +34,7 @@ namespace Hotfix.ChineseCharacter.History
             base.InitData();
             _proxy.isLoadStayItemEffect = false;
             // Use this level's own UI form instead of the base default.
-            _uiProfile = UIs.FrmWangXiMeng0405;
+            _uiProfile = Misc.UIs.FrmWangXiMeng0405;
         }
 
         protected async override UniTask Load()

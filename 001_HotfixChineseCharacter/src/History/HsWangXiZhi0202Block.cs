@@ -91,10 +91,10 @@ namespace Hotfix.ChineseCharacter.History
             // The marker and its disappear effect sit at the waypoint; the disappear effect is
             // only turned on after the walk.
             _targetDisapearEffect.SetActive(false);
-            PlayDuoBaoWalkEffectSound();
+            PlayDuoBaoWalkEffectSound(true);
             yield return Coro.Wait(0.5f);
             _characterAnim.SetTrigger("Walk");
-            PlayDuoBaoWalkSound();
+            PlayDuoBaoWalkSound(true);
             // Walk
             _characterAnim.transform.DOLookAt(_wayPointsPath.wps[_currentRoundCount], 0.2f).SetLink(_characterAnim.gameObject);
             // The whole path object moves, carrying the mascot and the camera, and not the mascot

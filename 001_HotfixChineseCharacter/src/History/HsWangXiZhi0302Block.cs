@@ -68,7 +68,7 @@ namespace Hotfix.ChineseCharacter.History
             // Depth of the stone along the camera's view axis, minus the near plane, so
             // re-projecting keeps the stone at the same depth as before.
             _distance = Vector3.Dot(tran.position - _targetCamera.transform.position, _targetCamera.transform.forward) - _targetCamera.nearClipPlane;
-            _pos = UICamera.WorldToScreenPoint(item.StoneUITran.position);
+            _pos = AppCore.UI.UICamera.WorldToScreenPoint(item.StoneUITran.position);
             // Places the 3D stone under the UI stone's screen point, so the flight starts where
             // the player saw the answer.
             tran.position = _targetCamera.ScreenPointToRay(_pos).GetPoint(_distance);
@@ -86,7 +86,7 @@ namespace Hotfix.ChineseCharacter.History
             _path[2].y = _path[3].y + 0.3f;
             tran.DORotate(_stoneLists[0].eulerAngles, 1f).SetLink(tran.gameObject);
             tran.DOScale(_stoneLists[0].lossyScale, 1f).SetLink(tran.gameObject);
-            tran.DOPath(_path, 1f, PathType.CatmullRom, mode: PathMode.Full3D).SetLink(tran.gameObject).OnComplete(() =>
+            tran.DOPath(_path, 1f, PathType.CatmullRom, PathMode.Full3D).SetLink(tran.gameObject).OnComplete(() =>
             {
                 // No landing effect on the 6th and 12th stones.
                 if (_currentRoundCount != 6 && _currentRoundCount != 12)

@@ -43,8 +43,8 @@ namespace Hotfix.ChineseCharacter.History
                     _combat.transform.localPosition = new Vector3(0.87f, -0.06f, -22.535f);
                     _combat.transform.localEulerAngles = new Vector3(0, 180, 0);
                     _combat.transform.localScale = Vector3.one * 2.25f;
-                    _combat.SetAttackEffects();
-                    _combat.SetShadowCamera();
+                    _combat.SetAttackEffects(null);
+                    _combat.SetShadowCamera(2.25f);
                 }
             }
             // Base loading runs after the combat prefab exists, so InitGameData can read its end

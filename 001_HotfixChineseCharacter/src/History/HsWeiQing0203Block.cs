@@ -70,7 +70,7 @@ namespace Hotfix.ChineseCharacter.History
                 _targetCamera.transform.forward) - _targetCamera.nearClipPlane;
             // Screen position of the UI spoon, used to place the 3D spoon where the player last
             // saw the UI one.
-            _pos = UICamera.WorldToScreenPoint(item.SpoonUITran.position);
+            _pos = AppCore.UI.UICamera.WorldToScreenPoint(item.SpoonUITran.position);
             // 隐藏道具，切换层级
             item.SpoonUITran.gameObject.SetActive(false);
             // The 3D spoon appears under the UI spoon's screen point at the depth found above, so

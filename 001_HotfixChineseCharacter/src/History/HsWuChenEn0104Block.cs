@@ -2,7 +2,6 @@ namespace Hotfix.ChineseCharacter.History
 {
     using System;
     using System.Threading.Tasks;
-    using Audio.Handler;
     using Cysharp.Threading.Tasks;
     using Main;
     using TMPro;

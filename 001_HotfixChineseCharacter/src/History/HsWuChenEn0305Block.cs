@@ -4,6 +4,8 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using static XPI.Res;
+using ILRuntime.Redstone;
+using App.Main;
 namespace Hotfix.ChineseCharacter.History
 {
     public class HsWuChenEn0305Block : HsGameBaseBlock

@@ -150,7 +150,7 @@ public class HsXiShi0103Block : HsGameBaseBlock
     {
         // The z value is cleared and replaced by a fixed push along the camera's forward axis, so
         // the result lies about _deapth units in front of the camera.
-        Vector3 point = UICamera.WorldToScreenPoint(uiPos);
+        Vector3 point = AppCore.UI.UICamera.WorldToScreenPoint(uiPos);
         point.z = 0;
         point += _sceneCamera.transform.forward * _deapth;
         return _sceneCamera.ScreenToWorldPoint(point);

@@ -107,7 +107,7 @@ namespace Hotfix.ChineseCharacter.History
 
             // Projects the item from UI space into the 3D scene at a fixed depth in front of the
             // scene camera, so the arrow starts where the child tapped.
-            var pos   = UICamera.WorldToScreenPoint(item.Effect.position);
+            var pos   = AppCore.UI.UICamera.WorldToScreenPoint(item.Effect.position);
             // Depth is the camera's world z plus 75, which only matches the distance along the
             // view axis if the camera looks along world z.
             pos.z = _sceneCamera.transform.position.z + _relativeDep;

@@ -92,7 +92,7 @@ namespace Hotfix.ChineseCharacter.History
 
         protected override void OnFirstInitItem()
         {
-            PlayLoopRunSound(isLoopSound: true);
+            PlayLoopRunSound(true);
             // The single flying effect rests at the runner's boost effect, mapped through OnSetPos
             // onto the scene camera.
             _itemEffectTrans[0].position = OnSetPos(_boomEffect.transform.position, _sceneCamera);
@@ -133,7 +133,7 @@ namespace Hotfix.ChineseCharacter.History
                     AddTimeOut(() =>
                     {
                         _characterAni.SetTrigger("SpeedUp");
-                        PlayLoopRunSound(isLoopSound: false);
+                        PlayLoopRunSound(false);
                         PlayRunSpeedUpSound();
 
                         if (_currentRoundCount == RoundCount)
@@ -158,7 +158,7 @@ namespace Hotfix.ChineseCharacter.History
         /// </summary>
         public IEnumerator GoCatch(HsGameItemBaseWidget item)
         {
-            _sceneWidget.backgroundAutoMoveCtrl.OnSpeed(null, speedTotal: 1f, speedRate: 1f);
+            _sceneWidget.backgroundAutoMoveCtrl.OnSpeed(null, 1f, 1f);
 
             _enemyAnima.transform.DOBlendableLocalMoveBy(-Vector3.right * 5, 2f)
                 .SetEase(Ease.InOutQuad)
@@ -168,7 +168,7 @@ namespace Hotfix.ChineseCharacter.History
             // the move ends.
             yield return Coro.Wait(2.4f);
             _sceneWidget.backgroundAutoMoveCtrl.OnSpeed(() => { _sceneWidget.backgroundAutoMoveCtrl.OnStop(null, 0.2f); },
-                speedTotal: 1f, speedRate: 1f);
+                1f, 1f);
             _enemyAnima.gameObject.SetActive(false);
             _characterAni.SetTrigger("Idle");
 
@@ -201,7 +201,7 @@ namespace Hotfix.ChineseCharacter.History
         {
             // Restores the looping run sound stopped by the speed-up; 2.228 s is timed against the
             // surge.
-            AddTimeOut(() => { PlayLoopRunSound(isLoopSound: true); }, timeout: 2.228f);
+            AddTimeOut(() => { PlayLoopRunSound(true); }, 2.228f);
             _characterAni.transform.DOBlendableLocalMoveBy(Vector3.right * _chaseDistance, _chaseTime)
                 .SetEase(Ease.InOutQuad)
                 .SetDelay(0.4f)
@@ -215,7 +215,7 @@ namespace Hotfix.ChineseCharacter.History
                     .SetEase(Ease.InOutQuad)
                     .OnComplete(() => { base.OnAnswerRight(item); })
                     .SetLink(_characterAni.gameObject);
-            }, speedTotal: 2f, speedRate: 1f);
+            }, 2f, 1f);
         }
     }
 }

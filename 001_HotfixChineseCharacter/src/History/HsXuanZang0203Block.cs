@@ -82,10 +82,10 @@ namespace Hotfix.ChineseCharacter.History
 			_targetEffect.SetActive(value: true);
 			_targetDisapearEffect.transform.position = _wayPointsPath.wps[_currentRoundCount];
 			_targetDisapearEffect.SetActive(value: false);
-			PlayDuoBaoWalkEffectSound(isStart: true);
+			PlayDuoBaoWalkEffectSound(true);
 			yield return Coro.Wait(0.5f);
 			_characterAnim.SetTrigger("Walk");
-			PlayDuoBaoWalkSound(isStart: true);
+			PlayDuoBaoWalkSound(true);
 			_characterAnim.transform.DOLookAt(_wayPointsPath.wps[_currentRoundCount], 0.2f).SetLink(_characterAnim.gameObject);
 			// The whole path object moves, which carries the companion as its child, toward the
 			// waypoint.
@@ -94,10 +94,10 @@ namespace Hotfix.ChineseCharacter.History
 			yield return Coro.Wait(1.1f);
 			_targetEffect.SetActive(value: false);
 			_targetDisapearEffect.SetActive(value: true);
-			PlayDuoBaoWalkEffectSound(isStart: false);
+			PlayDuoBaoWalkEffectSound(false);
 			yield return Coro.Wait(0.4f);
 			_currentRoundCount++;
-			PlayDuoBaoWalkSound(isStart: false);
+			PlayDuoBaoWalkSound(false);
 			if (_currentRoundCount == RoundCount)
 			{
 				_characterAnim.SetTrigger("Happy");

@@ -73,7 +73,7 @@ namespace Hotfix.ChineseCharacter.History
 			_camera = FindObjectInGame<Camera>("LightCamera");
 			// Only the direct children of the candle parent are collected, in hierarchy order,
 			// which sets the lighting order.
-			foreach (var VARIABLE in FindObjectInGame<Transform>("灯们"))
+			foreach (Transform VARIABLE in FindObjectInGame<Transform>("灯们"))
 				_candleList.Add(VARIABLE);
 		}
 	}

@@ -67,7 +67,7 @@ namespace Hotfix.ChineseCharacter.History
 		{
 			base.FindGameObject();
 			_camera = FindObjectInGame<Camera>("LightCamera");
-			foreach (var VARIABLE in FindObjectInGame<Transform>("灯们"))
+			foreach (Transform VARIABLE in FindObjectInGame<Transform>("灯们"))
 				_candleList.Add(VARIABLE);
 		}
 	}

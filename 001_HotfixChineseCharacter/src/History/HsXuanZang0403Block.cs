@@ -6,6 +6,7 @@ using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
 using static XPI.Res;
+using Object = UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -27,11 +27,11 @@ namespace Hotfix.ChineseCharacter.History
 
         protected override async UniTask Load()
         {
-            var prefab = await AppCore.Res.LoadAsync<GameObject>(path: "historystory.seg/prefab/combat.prefab", Token);
+            var prefab = await AppCore.Res.LoadAsync<GameObject>("historystory.seg/prefab/combat.prefab", Token);
             if (Destroyed) return;
             if (prefab != null && prefab.Result != null)
             {
-                var go = Instantiate(prefab.Result, parent: _view.GamePrefab.transform);
+                var go = UnityEngine.Object.Instantiate(prefab.Result, parent: _view.GamePrefab.transform);
                 _combat = AddWidget<CombatWidget>(go.transform);
                 _combat.transform.localPosition = new Vector3(0.44f, -0.41f, -1.48f);
                 _combat.transform.localEulerAngles = new Vector3(0, 180, 0);
@@ -112,7 +112,7 @@ namespace Hotfix.ChineseCharacter.History
             _sceneCamera = FindObjectInGame<Camera>("Camera");
             _cameraEndPoint = FindObjectInGame<Transform>("CameraEndPoint (1)");
             _mouseAnima = FindObjectInGame<Animator>("大雪/大雪_NOani_0");
-            _animaEffect = FindObjectInGame(name: "大雪/精灵施法特效");
+            _animaEffect = FindObjectInGame("大雪/精灵施法特效");
         }
     }
 }

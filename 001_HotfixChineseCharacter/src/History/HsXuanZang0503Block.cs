@@ -37,11 +37,11 @@ namespace Hotfix.ChineseCharacter.History
             // The base load runs first here; the circle only supplies target points once an answer
             // comes in.
             await base.Load().SuppressCancellationThrow();
-            var prefab = await AppCore.Res.LoadAsync<GameObject>(path: GetMagicCirclePath(_magicType), Token);
+            var prefab = await AppCore.Res.LoadAsync<GameObject>(GetMagicCirclePath(_magicType), Token);
             if (Destroyed) return;
             if (prefab != null && prefab.Result != null)
             {
-                var go = Instantiate(prefab.Result, parent: _view.GamePrefab.transform);
+                var go = UnityEngine.Object.Instantiate(prefab.Result, parent: _view.GamePrefab.transform);
                 go.transform.localScale = Vector3.one * 1.35f;
                 go.transform.localPosition = new Vector3(0.2f, 0.02f, 3.12f);
                 go.transform.localEulerAngles = Vector3.zero;

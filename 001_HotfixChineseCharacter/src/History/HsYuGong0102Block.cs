@@ -2,6 +2,7 @@ using App.Main;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;
+using static Hotfix.Audio;
 
 namespace Hotfix.ChineseCharacter.History
 {

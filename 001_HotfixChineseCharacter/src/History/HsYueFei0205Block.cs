@@ -82,7 +82,7 @@ namespace Hotfix.ChineseCharacter.History
             yield return Coro.Wait(1);
             Audio.Sound.PlayAsync("historystory.seg/audio/sound/hdty06009.ogg", Token);
             _characterAnim.SetTrigger("Walk");
-            PlayDuoBaoWalkSound();
+            PlayDuoBaoWalkSound(true);
             // The whole path root moves, carrying the character, to the waypoint.
             _wayPointsPath.transform.DOMove(_wayPointsPath.wps[_currentRoundCount], 1.5f).SetLink(_wayPointsPath.gameObject);
             yield return Coro.Wait(1.5f);

@@ -41,9 +41,9 @@ namespace Hotfix.ChineseCharacter.History
             Items[index] = AddWidget<HsYueFei0302ItemWidget>(tran);
             if (_itemPre != null)
             {
-                var item = Instantiate(_itemPre,tran);
-                var effect = Instantiate(_itemEffect, item.transform);
-                var straw = Instantiate(_itemStrawPre, tran);
+                var item = UnityEngine.Object.Instantiate(_itemPre,tran);
+                var effect = UnityEngine.Object.Instantiate(_itemEffect, item.transform);
+                var straw = UnityEngine.Object.Instantiate(_itemStrawPre, tran);
                 ((HsYueFei0302ItemWidget)Items[index]).SetItem(item.transform,straw.transform,effect);
             }
         }

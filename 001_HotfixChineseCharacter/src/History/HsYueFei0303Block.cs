@@ -31,7 +31,7 @@ namespace Hotfix.ChineseCharacter.History
             Items[index] = AddWidget<HsYueFei0303ItemWidget>(tran);
             if (_itemPre != null)
             {
-                var item = Instantiate(_itemPre,tran);
+                var item = UnityEngine.Object.Instantiate(_itemPre,tran);
                 ((HsYueFei0303ItemWidget)Items[index]).SetItem(item.transform);
             }
         }

@@ -3,6 +3,7 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using System;
 using UnityEngine;
+using static Hotfix.Audio;
 
 namespace Hotfix.ChineseCharacter.History
 {
@@ -41,7 +42,7 @@ namespace Hotfix.ChineseCharacter.History
             await _perfabReq;
             // A missing rocket prefab is tolerated: items are then created without an Arrow.
             if (!Destroyed && _perfabReq is { Result: not null })
-                this._itemPre = _perfabReq.Result;
+                this._itemPre = _perfabReq.Result.Result;
             await base.Load();
         }
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;
+using ILRuntime.Redstone;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -43,7 +43,7 @@ namespace Hotfix.ChineseCharacter.History
                 return;
             if (cubeBox != null && cubeBox.Result != null)
             {
-                GameObject go = Instantiate(cubeBox.Result, _view.GamePrefab.transform);
+                GameObject go = UnityEngine.Object.Instantiate(cubeBox.Result, _view.GamePrefab.transform);
                 go.transform.localScale = Vector3.one;
                 go.transform.localPosition = new Vector3(-2.819999f, 0.01f, 18.33001f);
                 go.transform.localEulerAngles = new Vector3(0, 40, 0);
@@ -67,7 +67,7 @@ namespace Hotfix.ChineseCharacter.History
             // so CardTran is never set.
             if (_itemCard != null)
             {
-                GameObject go = Instantiate(_itemCard, tran);
+                GameObject go = UnityEngine.Object.Instantiate(_itemCard, tran);
                 ((CubeBoxItemWidget)Items[index]).SetCard(go.transform);
             }
         }

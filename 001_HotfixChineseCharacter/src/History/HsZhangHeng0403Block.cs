@@ -2,6 +2,7 @@ using UnityEngine;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using System.Collections.Generic;
+using static Hotfix.Audio;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -4,6 +4,7 @@ using DG.Tweening;
 using ArabicSupport;
 using System.Collections.Generic;
 using App.Main;
+using static Hotfix.Audio;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -77,7 +77,7 @@ namespace Hotfix.ChineseCharacter.History
             {
                 if (_itemPre3 != null)
                 {
-                    var item = Instantiate(_itemPre3, tran);
+                    var item = UnityEngine.Object.Instantiate(_itemPre3, tran);
                     ((HsZhengHe0303ItemWidget)Items[index]).SetItem(item.transform);
                 }
             }
@@ -85,7 +85,7 @@ namespace Hotfix.ChineseCharacter.History
             {
                 if (_itemPre1 != null)
                 {
-                    var item = Instantiate(_itemPre1, tran);
+                    var item = UnityEngine.Object.Instantiate(_itemPre1, tran);
                     ((HsZhengHe0303ItemWidget)Items[index]).SetItem(item.transform);
                 }
             }
@@ -93,7 +93,7 @@ namespace Hotfix.ChineseCharacter.History
             {
                 if (_itemPre13 != null)
                 {
-                    var item = Instantiate(_itemPre13, tran);
+                    var item = UnityEngine.Object.Instantiate(_itemPre13, tran);
                     ((HsZhengHe0303ItemWidget)Items[index]).SetItem(item.transform);
                 }
             }

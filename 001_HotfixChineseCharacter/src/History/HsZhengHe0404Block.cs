@@ -75,7 +75,7 @@ namespace Hotfix.ChineseCharacter.History
             var item = (HsZhengHe0404ItemWidget)itemBase;
             // The leaf on the answer goes from UI camera screen space into the scene camera's
             // world at depth _dep, so both leaves appear at the same screen spot.
-            var worldPos = UICamera.WorldToScreenPoint(item.Stone.position);
+            var worldPos = AppCore.UI.UICamera.WorldToScreenPoint(item.Stone.position);
             worldPos.z = _sceneCamera.transform.position.z + this._dep;
             worldPos = _sceneCamera.ScreenToWorldPoint(worldPos);
             Sound.PlayAsync("hscharacterzhenghe.seg/audio/sound/zh0404001.ogg", Token);

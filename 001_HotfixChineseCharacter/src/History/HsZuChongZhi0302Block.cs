@@ -124,7 +124,7 @@ namespace Hotfix.ChineseCharacter.History
                     {
                         // Switched to the UI layer when the flight starts, so the item draws with
                         // the bag instead of the scene.
-                        item.gameObject.SetLayer(LayerId.UI);
+                        item.gameObject.SetLayer(LayerMask.NameToLayer("UI"));
                     }).OnComplete(() =>
                      {
                          _currentRoundCount++;

@@ -77,13 +77,13 @@ namespace Hotfix.ChineseCharacter.History
             tool.wrongTran.DOScale(tool.rightTran.localScale, 1.2f).SetLink(tool.wrongTran.gameObject);
             // The Water layer is kept while the part moves, then set back to Default before the
             // scale pop.
-            tool.wrongTran.gameObject.SetLayer(LayerId.Water);
+            tool.wrongTran.gameObject.SetLayer(LayerMask.NameToLayer("Water"));
             tool.wrongTran.DOMove(tool.rightTran.position, 1.2f).SetLink(tool.wrongTran.gameObject);
             // The trail follows the same 1.2 s move, so it stays on the part.
             _dragEffect.transform.DOMove(tool.rightTran.position, 1.2f).SetLink(_dragEffect);
             // Waits 1 s of the 1.2 s move, so the pop starts just before the part arrives.
             yield return Coro.Wait(1f);
-            tool.wrongTran.gameObject.SetLayer(LayerId.Default);
+            tool.wrongTran.gameObject.SetLayer(ChineseCharacterLayerType.Default);
             // Scales up to 1.2 and back over 0.14 s, then returns to scale 1, not to the fitted
             // scale.
             tool.wrongTran.DOScale(1.2f, 0.07f).SetLoops(2, LoopType.Yoyo).SetLink(tool.wrongTran.gameObject);

@@ -93,7 +93,7 @@ public class HsZuChongZhi0502Block : HsGameBaseBlock
 
     protected override void OnFirstInitItem()
     {
-        PlayLoopRunSound(isLoop:  true, speedUp: true);
+        PlayLoopRunSound(true);
         // Starts the looping sped-up run sound; the first projectile effect is placed at the
         // screen position matching the boom effect, so it starts from the hero.
         _itemEffectTrans[0].position = OnSetPos(_boomEffect.transform.position, _sceneCamera);
@@ -161,7 +161,7 @@ public class HsZuChongZhi0502Block : HsGameBaseBlock
                         })
                         .SetLink(_characterAni.gameObject);
 
-                PlayLoopRunSound(isLoop: false, speedUp: true);
+                PlayLoopRunSound(false);
                 PlayRunSpeedUpSound();
 
                 //（累计正确）游戏触发（此处零）确认攻击斗木貘
@@ -174,7 +174,7 @@ public class HsZuChongZhi0502Block : HsGameBaseBlock
                 // 追赶
                 AddTimeOut(() =>
                 {
-                    PlayLoopRunSound(isLoop: true, speedUp: true);
+                    PlayLoopRunSound(true);
                 }, 2.228f);
 
                 // Blendable move, so this forward push adds to any other move on the hero instead
@@ -253,7 +253,7 @@ public class HsZuChongZhi0502Block : HsGameBaseBlock
 
         // 喘气特效
         AddCoroutine(PlayBreatheEffect());
-        PlayLoopRunSound(isLoop: false, speedUp: true);
+        PlayLoopRunSound(false);
 
         // 镜头抢大
         _sceneCamera.transform.DORotate(_cameraEndPoint.eulerAngles, 1).SetLink(_sceneCamera.gameObject);

@@ -26,7 +26,7 @@ namespace Hotfix.ChineseCharacter.History
             base.Initialize();
             var audioIcon = BaseView.FindObject("喇叭", transform);
             _audioIcon = AddWidget<PlayAudioIconWidget>(audioIcon.transform);
-            _audioIcon.SetSoundWaves(audioIcon.transform.Find("声波1").gameObject, audioIcon.transform.Find("声波2").gameObject);
+            _audioIcon.SetSoundWaves(new[] { audioIcon.transform.Find("声波1").gameObject, audioIcon.transform.Find("声波2").gameObject });
 
             if (AppCore.ComplexData != null)
             {

@@ -121,7 +121,7 @@ namespace Hotfix.ChineseCharacter.History
             // stopped.
             if (!_proxy.isOpenLearningUI)
             {
-                XPI.Audio.CharacterVoice.StopAll();
+                Audio.CharacterVoice.StopAll();
             }
         }
 

@@ -248,15 +248,15 @@ namespace Hotfix.ChineseCharacter.History
                 var proxy = Facade.GetProxy<TableDataProxy>("TableDataProxy");
                 var wordData = proxy.GetWordsData(_proxy.Words);
                 // An existing window is reused with the new data instead of loading another.
-                if (UI.Exists(UIs.WndLearning))
+                if (UI.Exists(Misc.UIs.WndLearning))
                 {
-                    UI.Show(UIs.WndLearning,wordData);
+                    UI.Show(Misc.UIs.WndLearning,wordData);
                     return;
                 }
-                await UI.ShowAsync(UIs.WndLearning, wordData).SuppressCancellationThrow();
+                await UI.ShowAsync(Misc.UIs.WndLearning, wordData).SuppressCancellationThrow();
                 // If the load was cancelled or failed, the flag is reset so the button works
                 // again.
-                if (!UI.Exists(UIs.WndLearning))
+                if (!UI.Exists(Misc.UIs.WndLearning))
                     _proxy.isOpenLearningUI = false;
             }
         }

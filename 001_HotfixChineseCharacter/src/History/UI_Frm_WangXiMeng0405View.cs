@@ -1,3 +1,5 @@
+using static Hotfix.ChineseCharacter.History.HistoryRes;
+
 namespace Hotfix.ChineseCharacter.History
 {
     public class UI_Frm_WangXiMeng0405View : UI_Frm_HsGameBaseView
@@ -5,7 +7,7 @@ namespace Hotfix.ChineseCharacter.History
         /// <summary>
         /// Asset path of this level's UI prefab, hiding the base view's AB constant.
         /// </summary>
-        public new const string AB = $"{AB_HsCharacterWangXiMeng}/prefab/ui_frm_wangximeng0405.prefab";
+        public new const string AB = AB_HsCharacterWangXiMeng + "/prefab/ui_frm_wangximeng0405.prefab";
 
         protected override void InitMediator()
         {

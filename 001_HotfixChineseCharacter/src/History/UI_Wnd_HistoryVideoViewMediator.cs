@@ -11,6 +11,7 @@ using UnityEngine.Video;
 using UnityEngine.Events;
 using App.Main;
 using TMPro;
+using Babybus.Evo.ScreenAdapter;
 
 namespace Hotfix.ChineseCharacter.History
 {
@@ -103,12 +104,12 @@ namespace Hotfix.ChineseCharacter.History
         }
 
         /// <summary>
-        /// The story is built only in chapter mode (videoType Null); opening and ending videos keep
+        /// The story is built only in chapter mode (videoType 课程); opening and ending videos keep
         /// the lists empty and use the player's own frame count instead.
         /// </summary>
         private void SetData()
         {
-            if (_historyproxy.videoType != EnterStoryVideoType.Null)
+            if (_historyproxy.videoType != EnterStoryVideoType.课程)
                 return;
 
             _checkpointVideoIndexs ??= new List<int>();
@@ -223,7 +224,7 @@ namespace Hotfix.ChineseCharacter.History
             }, 0.25f, false, false);
 
             _progressBar.SetCanControl(false);
-            if (_historyproxy.videoType == EnterStoryVideoType.Null)
+            if (_historyproxy.videoType == EnterStoryVideoType.课程)
             {
                 _changeModuleState.ShowChangeModule();
 
@@ -287,7 +288,7 @@ namespace Hotfix.ChineseCharacter.History
 
         public void SetPoint()
         {
-            if(_historyproxy.videoType == EnterStoryVideoType.Null)
+            if(_historyproxy.videoType == EnterStoryVideoType.课程)
             {
                 _progressBar.SetPoint(true);
                 for (int i = 0; i < _progressBar.points.Length; i++)
@@ -328,7 +329,7 @@ namespace Hotfix.ChineseCharacter.History
 
             // _totalFrame is a long, so this divides a long by the frame rate; the result is
             // truncated to whole seconds for the bar.
-            _videoTotalLength = _historyproxy.videoType == EnterStoryVideoType.Null ? _totalFrame / _playerWidget.FrameRate : _playerWidget.FrameCount / _playerWidget.FrameRate;
+            _videoTotalLength = _historyproxy.videoType == EnterStoryVideoType.课程 ? _totalFrame / _playerWidget.FrameRate : _playerWidget.FrameCount / _playerWidget.FrameRate;
             _progressBar.Init((int)_videoTotalLength);
             _isInitedProgressBar = true;
         }
@@ -381,7 +382,7 @@ namespace Hotfix.ChineseCharacter.History
         }
         private void OnClickSkipBtn()
         {
-            if (_historyproxy.videoType != EnterStoryVideoType.Null)
+            if (_historyproxy.videoType != EnterStoryVideoType.课程)
                 return;
 
             // The play-end guard comes after Pause so the display is cleared and paused even when
@@ -403,13 +404,13 @@ namespace Hotfix.ChineseCharacter.History
                 Log.Info("互动被关闭 直接播放下一段音频");
             }
             _historyproxy.FinishHistoryVideo(
-            OnFinish: () => { _historyproxy.OnFinish(false); },
-            OnCommonAudioFinish: () => {
+            () => { _historyproxy.OnFinish(false); },
+            () => {
                 SetPoint();
                 PlayVideo(GetVideoPath()); 
             },
-            OnAudioFinish: () => { PlayVideo(GetVideoPath()); },
-            AddBtnCanClick: OnEnterGameCallback,
+            () => { PlayVideo(GetVideoPath()); },
+            OnEnterGameCallback,
             _isPlayModuleClose
             );
         }
@@ -453,7 +454,7 @@ namespace Hotfix.ChineseCharacter.History
                 // drag is not overwritten by playback.
                 if (!_isDrag && _lastFrame != _curTempFrame + _playedVideoTotalFrame)
                 {
-                    if (_historyproxy.videoType == EnterStoryVideoType.Null)
+                    if (_historyproxy.videoType == EnterStoryVideoType.课程)
                     {
                         _progressBar.UpdateProgress((int)((_curTempFrame + _playedVideoTotalFrame) / _playerWidget.FrameRate), (_curTempFrame + _playedVideoTotalFrame) / (float)_totalFrame);
                         _lastFrame = _curTempFrame + _playedVideoTotalFrame;
@@ -476,7 +477,7 @@ namespace Hotfix.ChineseCharacter.History
             if (isUp)
             {
                 _isDrag = false;
-                if (_historyproxy.videoType == EnterStoryVideoType.Null)
+                if (_historyproxy.videoType == EnterStoryVideoType.课程)
                 {
                     _dragUpFrame = (int)(_totalFrame * value);
                     // A release outside the current video's frame range reloads a different video;
@@ -617,7 +618,7 @@ namespace Hotfix.ChineseCharacter.History
             {
                 if (_isPlayEnd)
                     return;
-                if (_historyproxy.videoType == EnterStoryVideoType.Null && _isDrag)
+                if (_historyproxy.videoType == EnterStoryVideoType.课程 && _isDrag)
                     return;
             }
 
@@ -625,23 +626,23 @@ namespace Hotfix.ChineseCharacter.History
             _view.Skip_Button.interactable = false;
             _playerWidget.ClearDisplay();
             _progressBar.gameObject.SetActive(false);
-            if (_historyproxy.videoType == EnterStoryVideoType.Null)
+            if (_historyproxy.videoType == EnterStoryVideoType.课程)
             {
                 _playedVideoTotalFrame += _videosFrame[_videoStrings[_curVideoIndex]];
                 _curVideoIndex++;
                 _historyproxy.FinishHistoryVideo(
-                OnFinish: () => { _historyproxy.OnFinish(isError); },
-                OnCommonAudioFinish: () =>
+                () => { _historyproxy.OnFinish(isError); },
+                () =>
                 {
                     SetPoint();
                     Pause();
                     PlayVideo(GetVideoPath());
                 },
-                OnAudioFinish: () =>{                  
+                () =>{                  
                     Pause();
                     PlayVideo(GetVideoPath());
                 },
-                AddBtnCanClick: OnEnterGameCallback,
+                OnEnterGameCallback,
                 _isPlayModuleClose
                 );
             }
@@ -739,7 +740,7 @@ namespace Hotfix.ChineseCharacter.History
 
             ArChineseHistory arChinese = Finder.Get<ArChineseHistory>(_historyproxy.minCheckpoint);
             // Reports the story as unfinished (未播完) against the first chapter of the loaded range.
-            AppCore.Facade.GetProxy<DravedexEventProxy>("DravedexEventProxy").SendAgeReadOver(arChinese.BigTitle, arChinese.BigTitle,
+            AppCore.Facade.GetProxy<SharjahEventProxy>(SharjahEventProxy.NAME).SendAgeReadOver(arChinese.BigTitle, arChinese.BigTitle,
                 arChinese.CHECKPOINT.ToString(), arChinese.Name, "未播完");
         }
         #endregion

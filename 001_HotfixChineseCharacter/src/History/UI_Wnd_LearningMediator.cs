@@ -11,6 +11,7 @@ namespace Hotfix.ChineseCharacter.History
     using XPI;
     using Babybus.Evo.Gestures;
     using TMPro;
+    using Hotfix.ChineseCharacter.Table;
 
     public class UI_Wnd_LearningMediator : ViewMediator
     {
@@ -300,7 +301,7 @@ namespace Hotfix.ChineseCharacter.History
             // UI stays up for 1 s.
             _view.Mask_Image.DOFade(0, 1f).SetLink(_view.Mask_Image.gameObject).OnComplete(() =>
             {
-                AppCore.UI.Hide(UIs.WndLearning);
+                AppCore.UI.Hide(Misc.UIs.WndLearning);
                 SendNotification("historystorycmds_close_learning_ui");
             });
         }

@@ -194,7 +194,7 @@ namespace Hotfix.ChineseCharacter.History
                 }
             }
             
-            XPI.Audio.CharacterVoice.Play(audio.name, audio);
+            Audio.CharacterVoice.Play(audio.name, audio);
             // Waits the clip's length. Cancellation through Token is suppressed, and the
             // IsDisposed check below stops the callback afterwards.
             var result = await Cysharp.Threading.Tasks.UniTask.Delay(TimeSpan.FromSeconds(audio.length), false, Cysharp.Threading.Tasks.PlayerLoopTiming.Update, Token).SuppressCancellationThrow();

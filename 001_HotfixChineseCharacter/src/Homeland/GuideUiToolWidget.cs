@@ -5,6 +5,7 @@ using PureMVC.Interfaces;
 using UnityEngine;
 using UnityEngine.UI;
 using static XPI.Res;
+using ILRuntime.Redstone;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {
@@ -14,7 +15,7 @@ namespace Hotfix.ChineseCharacter.Homeland
     /// </summary>
     public class GuideUiToolWidget : BaseWidget
     {
-        public new const string AB = $"{AssetUtility.segHomelandCakeSprite}/prefab/guideuitool.prefab";
+        public new const string AB = AssetUtility.segHomelandCakeSprite + "/prefab/guideuitool.prefab";
 
         public GameObject GuideArrow
         {

@@ -12,6 +12,7 @@ using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.EventSystems;
 using Random = UnityEngine.Random;
+using static UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {
@@ -300,7 +301,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     Log.Info($"检测到建筑 自动进入，目标对象：{results[j].transform.parent.parent.name}");
                     isSuccess = true;
                     AppCore.Facade.SendNotification("homelandmainlandcmds_put_sprite_to_building", results[j].transform.parent.parent.name, transform);
-                    AppCore.Facade.GetProxy<HomelandProxy>(global::HomelandProxy.NAME).SetTempSpriteId(SpriteId);
+                    AppCore.Facade.GetProxy<HomelandProxy>(HomelandProxy.NAME).SetTempSpriteId(SpriteId);
                     ExitDragState();
                     break;
                 }
@@ -309,7 +310,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     Log.Info($"检测到节日入口 自动进入，目标对象：{results[j].transform.name}");
                     isSuccess = true; //滑动到进入按钮上的处理
                     AppCore.Facade.SendNotification("homelandmainlandcmds_put_sprite_to_holiday_entrance", transform);
-                    AppCore.Facade.GetProxy<HomelandProxy>(global::HomelandProxy.NAME).SetTempSpriteId(SpriteId);
+                    AppCore.Facade.GetProxy<HomelandProxy>(HomelandProxy.NAME).SetTempSpriteId(SpriteId);
                     ExitDragState();
                     break;
                 }
@@ -346,7 +347,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             base.ClickDown(data);
             if (_isCanDrag)
             {
-                AppCore.Facade.GetProxy<HomelandProxy>(global::HomelandProxy.NAME).ReadSpriteNameName(SpriteId);
+                AppCore.Facade.GetProxy<HomelandProxy>(HomelandProxy.NAME).ReadSpriteNameName(SpriteId);
                 Audio.Sound.Play("_com/audio/sound/sfxcgty01001.ogg");
                 _isClicking = true;
                 SetDragState();

@@ -14,7 +14,7 @@ namespace Hotfix.ChineseCharacter.Homeland
     /// </summary>
     public class HlCakeOptionBarWidget : HlOptionBarBaseWidget
     {
-        public new const string AB = $"{AssetUtility.segHomelandCakeSprite}/prefab/hlcakeoptionbar.prefab";
+        public new const string AB = AssetUtility.segHomelandCakeSprite + "/prefab/hlcakeoptionbar.prefab";
 
         private List<HlCakeOptionItemWidget> _currentItemLists;
 

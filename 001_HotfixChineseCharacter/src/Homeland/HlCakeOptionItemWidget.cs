@@ -9,7 +9,7 @@ namespace Hotfix.ChineseCharacter.Homeland
     /// </summary>
     public class HlCakeOptionItemWidget : HlOptionItemBaseWidget
     {
-        public new const string AB = $"{AssetUtility.segHomelandCakeSprite}/prefab/hlcakeoptionitem.prefab";
+        public new const string AB = AssetUtility.segHomelandCakeSprite + "/prefab/hlcakeoptionitem.prefab";
         
         protected HlCakeOptionItemWidget(Transform transform) : base(transform)
         {
@@ -21,8 +21,8 @@ namespace Hotfix.ChineseCharacter.Homeland
             // The cake type has to be set before the notice, because the stick-cake setup reads
             // it.
             AppCore.Facade.GetProxy<HlCakeSpriteProxy>(HlCakeSpriteProxy.NAME).currentSceneCakeType = _toolEnum;
-            AppCore.Facade.SendNotification(HomelandCakeSpriteNotice.INIT_SCENE_STICK_CAKE);
-            AppCore.Facade.SendNotification(HomelandNotice.HIDE_TOOL_UI);
+            AppCore.Facade.SendNotification(HomelandCakeSpriteCmds.INIT_SCENE_STICK_CAKE);
+            AppCore.Facade.SendNotification(HomelandCmds.HIDE_TOOL_UI);
         }
     }
 }

@@ -7,6 +7,7 @@ using DG.Tweening;
 using UnityEngine;
 using XPI;
 using XPI.Impl;
+using PureMVC.Interfaces;
 
 namespace Hotfix.ChineseCharacter.Homeland{
     /// <summary>
@@ -61,14 +62,14 @@ namespace Hotfix.ChineseCharacter.Homeland{
         {
             return new List<string>()
             {
-                HomelandCakeSpriteCmds.CakeSpriteSceneWanTool,
-                HomelandCakeSpriteCmds.CakeSpriteSceneStickTool,
-                HomelandCakeSpriteCmds.CakeSpriteSceneStickCake,
-                HomelandCakeSpriteCmds.CakeSpriteSceneCakeEnterWan,
-                HomelandCakeSpriteCmds.CakeSpriteSceneExitCurrentControl,
-                HomelandCakeSpriteCmds.CakeSpriteSceneDestroyAllState,
-                HomelandCakeSpriteCmds.CakeSpriteSceneHideTool,
-                HomelandCakeSpriteCmds.CakeSpriteSceneFailTool
+                HomelandCakeSpriteCmds.INIT_SCENE_WAN_TOOL,
+                HomelandCakeSpriteCmds.INIT_SCENE_STICK_TOOL,
+                HomelandCakeSpriteCmds.INIT_SCENE_STICK_CAKE,
+                HomelandCakeSpriteCmds.CAKE_ENTER_WAN,
+                HomelandCakeSpriteCmds.EXIT_SCENE_TOOL_CONTROL,
+                HomelandCakeSpriteCmds.DESTORY_SCENE_TOOL_DURING_MASK,
+                HomelandCakeSpriteCmds.HIDE_SCENE_TOOL,
+                HomelandCakeSpriteCmds.FAIL_SCENE_TOOL
             };
         }
 
@@ -76,28 +77,28 @@ namespace Hotfix.ChineseCharacter.Homeland{
         {
             switch (name)
             {
-                case HomelandCakeSpriteCmds.CakeSpriteSceneWanTool:
+                case HomelandCakeSpriteCmds.INIT_SCENE_WAN_TOOL:
                     InitSceneWanTool();
                     break;
-                case HomelandCakeSpriteCmds.CakeSpriteSceneStickTool:
+                case HomelandCakeSpriteCmds.INIT_SCENE_STICK_TOOL:
                     InitStickTool();
                     break;
-                case HomelandCakeSpriteCmds.CakeSpriteSceneStickCake:
+                case HomelandCakeSpriteCmds.INIT_SCENE_STICK_CAKE:
                     FirstInitStickCake();
                     break;
-                case HomelandCakeSpriteCmds.CakeSpriteSceneCakeEnterWan:
+                case HomelandCakeSpriteCmds.CAKE_ENTER_WAN:
                     SetSceneStickCakeEnterState(args);
                     break;
-                case HomelandCakeSpriteCmds.CakeSpriteSceneExitCurrentControl:
+                case HomelandCakeSpriteCmds.EXIT_SCENE_TOOL_CONTROL:
                     SetSceneStickExitCurrentControl();
                     break;
-                case HomelandCakeSpriteCmds.CakeSpriteSceneDestroyAllState:
+                case HomelandCakeSpriteCmds.DESTORY_SCENE_TOOL_DURING_MASK:
                     SetSceneDestroyAllTool();
                     break;
-                case HomelandCakeSpriteCmds.CakeSpriteSceneHideTool:
+                case HomelandCakeSpriteCmds.HIDE_SCENE_TOOL:
                     SetSceneStickHide();
                     break;
-                case HomelandCakeSpriteCmds.CakeSpriteSceneFailTool:
+                case HomelandCakeSpriteCmds.FAIL_SCENE_TOOL:
                     FailDesTool();
                     break;
             }
@@ -353,7 +354,7 @@ namespace Hotfix.ChineseCharacter.Homeland{
                 _currentWanWidget = null;
                 // 0.5 s shake with strength 0.3 and vibrato 10.
                 _view.Main_Camera.transform.DOShakePosition(0.5f, 0.3f, 10).SetLink(_view.Main_Camera);
-                AppCore.Facade.SendNotification(HomelandCakeSpriteCmds.CakeSpriteSceneToolFailStart);
+                AppCore.Facade.SendNotification(HomelandCakeSpriteCmds.FAIL_RESTART_GAME);
             });
         }
 

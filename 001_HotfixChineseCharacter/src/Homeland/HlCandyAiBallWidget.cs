@@ -17,7 +17,7 @@ namespace Hotfix.ChineseCharacter.Homeland
     {
         Transform _followTarget;
 
-        CoroutineID _aiCor;
+        ILRSCoroutine.CoroutineID _aiCor;
         Vector3 _centerPoint;
 
         HlCandyLollipopLevelType _levelType;

@@ -96,17 +96,17 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             return new List<string>
             {
-                HlCandySpriteCmds.PROGRESS_TIME_OUT,
-                HlCandySpriteCmds.PROGRESS_TIME_OUT_IMMEDIATELY,
-                HlCandySpriteCmds.PREPARE_CHARACTER,
-                HlCandySpriteCmds.PRE_INIT_DRAG_BALL,
-                HlCandySpriteCmds.RESTART_INIT_DRAG_BALL,
-                HlCandySpriteCmds.START_DRAG_BALL,
-                HlCandySpriteCmds.ON_DOWN_SPRITE,
-                HlCandySpriteCmds.ON_UP_SPRITE_AND_STOP,
-                HlCandySpriteCmds.ON_SPRITE_GET_CANDY,
-                HlCandySpriteCmds.ON_AI_MOVE,
-                HlCandySpriteCmds.DESTORY_REMAIN
+                HomelandCandySpriteCmds.PROGRESS_TIME_OUT,
+                HomelandCandySpriteCmds.PROGRESS_TIME_OUT_IMMEDIATELY,
+                HomelandCandySpriteCmds.PREPARE_CHARACTER,
+                HomelandCandySpriteCmds.PRE_INIT_DRAG_BALL,
+                HomelandCandySpriteCmds.RESTAR_INIT_DRAG_BALL,
+                HomelandCandySpriteCmds.START_DRAG_BALL,
+                HomelandCandySpriteCmds.ON_DOWN_SPRITE,
+                HomelandCandySpriteCmds.ON_UP_SPRITE_AND_STOP,
+                HomelandCandySpriteCmds.ON_SPRITE_GET_CANDY,
+                HomelandCandySpriteCmds.ON_AI_MOVE,
+                HomelandCandySpriteCmds.DESTORY_REMAIN
             };
         }
 
@@ -119,37 +119,37 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             switch (name)
             {
-                case HlCandySpriteCmds.PROGRESS_TIME_OUT:
+                case HomelandCandySpriteCmds.PROGRESS_TIME_OUT:
                     this.OnProgressTimeOut();
                     break;
-                case HlCandySpriteCmds.PROGRESS_TIME_OUT_IMMEDIATELY:
+                case HomelandCandySpriteCmds.PROGRESS_TIME_OUT_IMMEDIATELY:
                     this.OnProgressTimeOutImmediately();
                     break;
-                case HlCandySpriteCmds.PREPARE_CHARACTER:
+                case HomelandCandySpriteCmds.PREPARE_CHARACTER:
                     this.PrepareCharacters();
                     break;
-                case HlCandySpriteCmds.PRE_INIT_DRAG_BALL:
+                case HomelandCandySpriteCmds.PRE_INIT_DRAG_BALL:
                     this.PreInitDragBallData();
                     break;
-                case HlCandySpriteCmds.RESTART_INIT_DRAG_BALL:
+                case HomelandCandySpriteCmds.RESTAR_INIT_DRAG_BALL:
                     this.ResStartInitDragBallData();
                     break;
-                case HlCandySpriteCmds.START_DRAG_BALL:
+                case HomelandCandySpriteCmds.START_DRAG_BALL:
                     this.StartPart();
                     break;
-                case HlCandySpriteCmds.ON_DOWN_SPRITE:
+                case HomelandCandySpriteCmds.ON_DOWN_SPRITE:
                     this.OnDownSprite();
                     break;
-                case HlCandySpriteCmds.ON_UP_SPRITE_AND_STOP:
+                case HomelandCandySpriteCmds.ON_UP_SPRITE_AND_STOP:
                     this.OnUpSpriteAndStop();
                     break;
-                case HlCandySpriteCmds.ON_SPRITE_GET_CANDY:
+                case HomelandCandySpriteCmds.ON_SPRITE_GET_CANDY:
                     this.OnSpriteGetCandy();
                     break;
-                case HlCandySpriteCmds.ON_AI_MOVE:
+                case HomelandCandySpriteCmds.ON_AI_MOVE:
                     this.OnAIMove();
                     break;
-                case HlCandySpriteCmds.DESTORY_REMAIN:
+                case HomelandCandySpriteCmds.DESTORY_REMAIN:
                     this.DestroyRemain();
                     break;
                 default:
@@ -352,7 +352,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             // arrives before OnStartTime's timeout has run.
             this._guideTween.Pause();
             this._guideTween.Goto(0);
-            AppCore.Facade.SendNotification(AppCmds.HIDE_DRAG_GUIDE);
+            AppCore.Facade.SendNotification(AppCmd.HIDE_DRAG_GUIDE);
         }
 
         /// <summary>
@@ -388,7 +388,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     this._view.HlCandyPlayerBall_Widget.spriteBallTrans.transform.position));
             var endPos = this._view.Main_Camera_Camera.WorldToScreenPoint(temp1);
             var endPos1 = AppCore.UI.UICamera.ScreenToWorldPoint(endPos);
-            AppCore.Facade.SendNotification(AppCmds.SHOW_DRAG_GUIDE, localPos,endPos1);
+            AppCore.Facade.SendNotification(AppCmd.SHOW_DRAG_GUIDE, localPos,endPos1);
         }
         
         /// <summary>
@@ -403,7 +403,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             {
                 this._guideTween.Pause();
                 this._guideTween.Goto(0);
-                AppCore.Facade.SendNotification(AppCmds.HIDE_DRAG_GUIDE);
+                AppCore.Facade.SendNotification(AppCmd.HIDE_DRAG_GUIDE);
                 var temp = Audio.Voice.Play("homelandcandysprite.seg/audio/voice/vjld05013.ogg");
                 this._guideTween = DOTween.Sequence().AppendInterval(5f).AppendCallback(() =>
                 {
@@ -473,7 +473,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 Audio.Voice.Play("homelandcandysprite.seg/audio/voice/vjld05005.ogg").Length);
             this._normalUiWidget.HideMaskPanel();
             yield return Coro.Wait(0.5f);
-            AppCore.Facade.SendNotification(HlCandySpriteCmds.FINISH_DRAG_BALL);
+            AppCore.Facade.SendNotification(HomelandCandySpriteCmds.FINISH_DRAG_BALL);
         }
 
         /// <summary>
@@ -521,7 +521,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         /// <returns></returns>
         private IEnumerator PlayStartPart()
         {
-            AppCore.Facade.SendNotification(HlCandySpriteCmds.MOVE_TO_PLAY_POINT);
+            AppCore.Facade.SendNotification(HomelandCandySpriteCmds.MOVE_TO_PLAYPOINT);
             yield return Coro.Wait(0.5f);
             this._normalUiWidget.ShowMaskPanel();
             this._normalUiWidget.Play(false,()=>

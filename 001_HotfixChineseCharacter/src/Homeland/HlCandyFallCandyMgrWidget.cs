@@ -280,8 +280,8 @@ namespace Hotfix.ChineseCharacter.Homeland
         GameObject _oriLollipop;
         Transform _fallItemParent;
 
-        CoroutineID _prepareCoroutine;
-        CoroutineID _fallCoroutine;
+        ILRSCoroutine.CoroutineID _prepareCoroutine;
+        ILRSCoroutine.CoroutineID _fallCoroutine;
 
         #region AUTO_GENERATE
         protected override void InitFinder()

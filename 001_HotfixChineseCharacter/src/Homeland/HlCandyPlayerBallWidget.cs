@@ -539,7 +539,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 {
                     _playerMarkEffect = FindObject("碰碰球环节/玩家光圈_Holder");
                 }
-                Main.EffectManager.ShowHolders("玩家光圈_Holder", _playerMarkEffect);
+                App.Main.EffectManager.ShowHolders("玩家光圈_Holder", _playerMarkEffect);
                 _playerMarkEffect.transform.position = playerMarkPos;
                 _playerMarkOffset = HangPoint.transform.position - playerMarkPos;
                 Vector3 textPos = _playerMarkEffect.transform.GetChild(0).GetChild(0).position;
@@ -1473,13 +1473,13 @@ namespace Hotfix.ChineseCharacter.Homeland
                 switch (_candyProxy.lollipopLevelType)
                 {
                     case HlCandyLollipopLevelType.简单:
-                        Main.EffectManager.ShowHolders("甩糖特效1层_小_Holder", _shakeEffect_1_Samll);
+                        App.Main.EffectManager.ShowHolders("甩糖特效1层_小_Holder", _shakeEffect_1_Samll);
                         break;
                     case HlCandyLollipopLevelType.中等:
-                        Main.EffectManager.ShowHolders("甩糖特效2层_小_Holder", _shakeEffect_2_Samll);
+                        App.Main.EffectManager.ShowHolders("甩糖特效2层_小_Holder", _shakeEffect_2_Samll);
                         break;
                     case HlCandyLollipopLevelType.困难:
-                        Main.EffectManager.ShowHolders("甩糖特效3层_小_Holder", _shakeEffect_3_Samll);
+                        App.Main.EffectManager.ShowHolders("甩糖特效3层_小_Holder", _shakeEffect_3_Samll);
                         break;
                     default:
                         break;
@@ -1490,13 +1490,13 @@ namespace Hotfix.ChineseCharacter.Homeland
                 switch (_candyProxy.lollipopLevelType)
                 {
                     case HlCandyLollipopLevelType.简单:
-                        Main.EffectManager.ShowHolders("甩糖特效1层_Holder", _shakeEffect_1);
+                        App.Main.EffectManager.ShowHolders("甩糖特效1层_Holder", _shakeEffect_1);
                         break;
                     case HlCandyLollipopLevelType.中等:
-                        Main.EffectManager.ShowHolders("甩糖特效2层_Holder", _shakeEffect_2);
+                        App.Main.EffectManager.ShowHolders("甩糖特效2层_Holder", _shakeEffect_2);
                         break;
                     case HlCandyLollipopLevelType.困难:
-                        Main.EffectManager.ShowHolders("甩糖特效3层_Holder", _shakeEffect_3);
+                        App.Main.EffectManager.ShowHolders("甩糖特效3层_Holder", _shakeEffect_3);
                         break;
                     default:
                         break;
@@ -1615,7 +1615,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             if (_sphereSmallHitEffect == null)
             {
                 _sphereSmallHitEffect = HangPoint.transform.GetChild(0).gameObject;
-                Main.EffectManager.ShowHolders("撞击特效_小_Holder", _sphereSmallHitEffect);
+                App.Main.EffectManager.ShowHolders("撞击特效_小_Holder", _sphereSmallHitEffect);
             }
             // Toggling off and on restarts the one-shot effect even if it is still playing.
             _sphereSmallHitEffect.SetActive(false);
@@ -1627,7 +1627,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             if (_sphereBigHitEffect == null)
             {
                 _sphereBigHitEffect = HangPoint.transform.GetChild(1).gameObject;
-                Main.EffectManager.ShowHolders("撞击特效_大_Holder", _sphereBigHitEffect);
+                App.Main.EffectManager.ShowHolders("撞击特效_大_Holder", _sphereBigHitEffect);
             }
             _sphereBigHitEffect.SetActive(false);
             _sphereBigHitEffect.SetActive(true);
@@ -1638,7 +1638,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             if (_capsuleHitEffect == null)
             {
                 _capsuleHitEffect = HangPoint.transform.GetChild(2).gameObject;
-                Main.EffectManager.ShowHolders("胶囊体碰撞_Holder", _capsuleHitEffect);
+                App.Main.EffectManager.ShowHolders("胶囊体碰撞_Holder", _capsuleHitEffect);
             }
             _capsuleHitEffect.SetActive(false);
             _capsuleHitEffect.SetActive(true);
@@ -1650,7 +1650,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             if (_dizzyEffect == null)
             {
                 _dizzyEffect = HangPoint.transform.GetChild(3).gameObject;
-                Main.EffectManager.ShowHolders("通用眩晕效果01_Holder", _dizzyEffect);
+                App.Main.EffectManager.ShowHolders("通用眩晕效果01_Holder", _dizzyEffect);
             }
             // The dizzy effect is moved to the parent so it does not spin with the ball. A
             // coroutine then keeps it 0.46 units above the ball.

@@ -87,7 +87,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         private void ShakeCamera()
         {
             Shake();
-            App.Main.AppCore.Facade.SendNotification("homelandcmds_shake_flower_title");
+            AppCore.Facade.SendNotification("homelandcmds_shake_flower_title");
         }
         
         /// <summary>
@@ -121,7 +121,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             }, 0.35f, true);
 
             yield return Coro.Wait(0.5f);
-            if (App.Main.AppCore.Facade.GetProxy<HlCandySpriteProxy>("HlCandySpriteProxy").lollipopLevelType == HlCandyLollipopLevelType.简单)
+            if (AppCore.Facade.GetProxy<HlCandySpriteProxy>("HlCandySpriteProxy").lollipopLevelType == HlCandyLollipopLevelType.简单)
             {
                 Voice.Play("homelandcandysprite.seg/audio/voice/vjld05004.ogg");
             }
@@ -156,7 +156,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             Sound.Play("homelandcandysprite.seg/audio/sound/sfxcgjld05003.ogg");
             yield return Coro.Wait(0.1f);
             yield return Coro.Wait(1.4f);
-            App.Main.AppCore.Facade.SendNotification("homelandcandyspritecmds_finish_roll_ball");
+            AppCore.Facade.SendNotification("homelandcandyspritecmds_finish_roll_ball");
             // The shadow is restored only after the finish notice, ready for the next roll.
             _view.PlayerBallShadow.transform.position = _oriShadowPos;
             _view.PlayerBallShadow.transform.localScale = _oriShadowScale;

@@ -84,10 +84,10 @@ namespace Hotfix.ChineseCharacter.Homeland
             // block is destroyed while awaiting, the settlement is skipped.
             if(_settlementUiWidget == null)
             {
-               var result =  await App.Main.AppCore.Res.LoadAsync<GameObject>("homelandcandysprite.seg/prefab/hlcandysettlementui.prefab",Token);
+               var result =  await AppCore.Res.LoadAsync<GameObject>("homelandcandysprite.seg/prefab/hlcandysettlementui.prefab",Token);
                if (!Destroyed && result.IsLoaded)
                {
-                   var go = Object.Instantiate(result.Result, App.Main.AppCore.UI.GetLayerTransform(ViewLayer.WindowLayer));
+                   var go = Object.Instantiate(result.Result, AppCore.UI.GetLayerTransform(ViewLayer.WindowLayer));
                     _settlementUiWidget = AddWidget<HlCandySettlementUiWidget>(go.transform);
                     _awardCameraObj = _view.SettllementScene.transform.GetChild(0).gameObject;
                     // The settlement scene's podium parent must list its children in this order:
@@ -264,7 +264,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             // The crown sits above the first-place podium, one ball diameter plus 0.7 units up.
             _crown.position = _podiums[podiumRanks[0]].position + Vector3.up * (_winner.Radius * 2 + 0.7f);
                 
-            var isSquareScreen = App.Main.AppCore.Facade.GetProxy<HomelandProxy>("HomelandProxy").IsSquareScreen();
+            var isSquareScreen = AppCore.Facade.GetProxy<HomelandProxy>("HomelandProxy").IsSquareScreen();
             _crown.DOBlendableLocalMoveBy(Vector3.up * 0.1f, 2).SetEase(Ease.InOutSine).SetLoops(-1,LoopType.Yoyo).SetLink(_crown.gameObject);
             _crown.GetChild(0).DOBlendableLocalRotateBy(Vector3.up * -360, 5, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1).SetLink(_crown.gameObject);
             // From() scales the crown up from 0; it is activated after its tweens are set up so it
@@ -286,18 +286,18 @@ namespace Hotfix.ChineseCharacter.Homeland
             {
                 case 1:
                     count = 3;
-                    icon = App.Main.AppCore.Res.Load<Sprite>("homelandcandysprite.seg/ui/超市_零食_糖果屋_棒棒糖_1.png", ReleasePolicy.Persistent).Result;
+                    icon = AppCore.Res.Load<Sprite>("homelandcandysprite.seg/ui/超市_零食_糖果屋_棒棒糖_1.png", ReleasePolicy.Persistent).Result;
                     word = "homelandcandysprite.seg/audio/voice/vjld05022.ogg";
                     break;
                 case 2:
                     count = 2;
-                    icon = App.Main.AppCore.Res.Load<Sprite>("homelandcandysprite.seg/ui/超市_零食_糖果屋_棒棒糖_2.png", ReleasePolicy.Persistent).Result;
+                    icon = AppCore.Res.Load<Sprite>("homelandcandysprite.seg/ui/超市_零食_糖果屋_棒棒糖_2.png", ReleasePolicy.Persistent).Result;
                     word = "homelandcandysprite.seg/audio/voice/vjld05021.ogg";
                     break;
                 case 3:
                 default:
                     count = 1;
-                    icon = App.Main.AppCore.Res.Load<Sprite>("homelandcandysprite.seg/ui/超市_零食_糖果屋_棒棒糖_3.png", ReleasePolicy.Persistent).Result;
+                    icon = AppCore.Res.Load<Sprite>("homelandcandysprite.seg/ui/超市_零食_糖果屋_棒棒糖_3.png", ReleasePolicy.Persistent).Result;
                     word = "homelandcandysprite.seg/audio/voice/vjld05020.ogg";
                     break;
             }
@@ -322,9 +322,9 @@ namespace Hotfix.ChineseCharacter.Homeland
             yield return Coro.Wait(Voice.Play(word).Length + 0.5f);
             // The rank and the return flag are stored before the supermarket scene loads so that
             // scene can read them.
-            App.Main.AppCore.Facade.GetProxy<HomelandProxy>("HomelandProxy").SetCandyRanking(rank);
-             App.Main.AppCore.Facade.GetProxy<HomelandProxy>("HomelandProxy").SetTempCandyBackToSuperMarket(true);
-             App.Main.AppCore.Facade.GetProxy<AssetUtilityProxy>("AssetUtilityProxy").LoadSceneNotUnloadSegmentCatalog("homelandsupermarket.seg/homelandsupermarket.unity");
+            AppCore.Facade.GetProxy<HomelandProxy>("HomelandProxy").SetCandyRanking(rank);
+             AppCore.Facade.GetProxy<HomelandProxy>("HomelandProxy").SetTempCandyBackToSuperMarket(true);
+             AppCore.Facade.GetProxy<AssetUtilityProxy>("AssetUtilityProxy").LoadSceneNotUnloadSegmentCatalog("homelandsupermarket.seg/homelandsupermarket.unity");
         }
 
         private IEnumerator PlayOutOfScreen()
@@ -334,7 +334,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             _podiumsParent.DOBlendableMoveBy(Vector3.right * -55, 1).SetLink(_podiumsParent.gameObject);
             yield return Coro.Wait(0.3f);
             // The payload is true only when the player ball is the winner.
-            App.Main.AppCore.Facade.SendNotification($"homelandcandyspritecmds_finish_settlement",_winner == _view.HlCandyPlayerBall_Widget);
+            AppCore.Facade.SendNotification($"homelandcandyspritecmds_finish_settlement",_winner == _view.HlCandyPlayerBall_Widget);
             yield return Coro.Wait(1.8f);
             _settlementUiWidget.SettlementBg.SetActive(false);
             _podiumsParent.gameObject.SetActive(false);

@@ -58,14 +58,14 @@ namespace Hotfix.ChineseCharacter.Homeland {
                 XPI.Log.Info("西红柿检测到对象进入：" + t);
                 if (_isBecomeKetchup)
                 {
-                    AppCore.Facade.SendNotification(HomelandCandySpriteCmds.TriggerEnterKetchup, t.name);
+                    AppCore.Facade.SendNotification(HomelandCandySpriteCmds.TRIGGER_ENTER_KETCHUP, t.name);
                     // _enterList is created in SetPos, so SetPos must run before this widget can
                     // become ketchup.
                     _enterList.Add(t);
                 }
                 else
                 {
-                    AppCore.Facade.SendNotification(HomelandCandySpriteCmds.TriggerTomato, t.name);
+                    AppCore.Facade.SendNotification(HomelandCandySpriteCmds.TRIGGER_TOMATO, t.name);
                 }
             }
         }
@@ -81,7 +81,7 @@ namespace Hotfix.ChineseCharacter.Homeland {
                 XPI.Log.Info("西红柿检测到对象退出：" + t);
                 if (_isBecomeKetchup)
                 {
-                    AppCore.Facade.SendNotification(HomelandCandySpriteCmds.TriggerExitKetchup, t.name);
+                    AppCore.Facade.SendNotification(HomelandCandySpriteCmds.TRIGGER_EXIT_KETCHUP, t.name);
                     _enterList.Remove(t);
                 }
             }
@@ -123,7 +123,7 @@ namespace Hotfix.ChineseCharacter.Homeland {
             _isUseless = true;
             for (int i = 0; i < _enterList.Count; i++)
                 {
-                    AppCore.Facade.SendNotification(HomelandCandySpriteCmds.TriggerExitKetchup, _enterList[i].name);
+                    AppCore.Facade.SendNotification(HomelandCandySpriteCmds.TRIGGER_EXIT_KETCHUP, _enterList[i].name);
                 }
             _enterList.Clear();
             transform.GetChild(1).GetComponent<Renderer>().material.DOFade(0, 0.5f).SetLink(this.gameObject);

@@ -641,7 +641,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             pos.z += 50;
             if (isRight)
             {
-                Sound.Play($"{BundleBasePath}/audio/sound/sfxcgjld02013.ogg");
+                Audio.Sound.Play($"{BundleBasePath}/audio/sound/sfxcgjld02013.ogg");
                 if (_rightPrepareEffect_1 != null)
                 {
                     _rightPrepareEffect_1.position = pos;
@@ -651,7 +651,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             }
             else
             {
-                Sound.Play($"{BundleBasePath}/audio/sound/sfxcgjld02018.ogg");
+                Audio.Sound.Play($"{BundleBasePath}/audio/sound/sfxcgjld02018.ogg");
                 pos.x += 55;
                 if (_wrongPrepareEffect_1 != null)
                 {
@@ -683,7 +683,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     if (effectTf != null)
                     {
                         effectTf.position = pos;
-                        Sound.Play($"{BundleBasePath}/audio/sound/sfxcgjld02015.ogg");
+                        Audio.Sound.Play($"{BundleBasePath}/audio/sound/sfxcgjld02015.ogg");
                         App.Main.EffectManager.ShowHolders(effectTf.name, effectTf.gameObject);
                         CurveMover.Move(effectTf.gameObject, targetPos, 0.65f,
                             callback: () => { App.Main.EffectManager.HideHolders(effectTf.name, effectTf.gameObject); });
@@ -729,7 +729,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                         // the effect object is destroyed first.
                         DOTween.Sequence().AppendInterval(i * 0.3f).AppendCallback(() =>
                         {
-                            Sound.Play($"{BundleBasePath}/audio/sound/sfxcgjld02015.ogg");
+                            Audio.Sound.Play($"{BundleBasePath}/audio/sound/sfxcgjld02015.ogg");
                             App.Main.EffectManager.ShowHolders(effectTf.name, effectTf.gameObject);
                             CurveMover.Move(effectTf.gameObject, targetPos, 0.65f, callback: () =>
                             {
@@ -745,7 +745,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 return 0.65f + (length - 1) * 0.3f;
             }
 
-            Sound.Play($"{BundleBasePath}/audio/sound/sfxcgjld02015.ogg");
+            Audio.Sound.Play($"{BundleBasePath}/audio/sound/sfxcgjld02015.ogg");
             if (_wrongAttackEffect_1 != null)
             {
                 _wrongAttackEffect_1.position = pos;

@@ -131,7 +131,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             _bgImage.sprite = _selectItemSprite;
             _dragTf.localScale = Vector3.one * _localScale;
 #pragma warning disable CS8604 // 引用类型参数可能为 null。
-            AppCore.Facade.SendNotification(HomelandWardrobeCmds.HomelandWardrobeCmds_set_decal_sprite, _itemImage.sprite.texture);
+            AppCore.Facade.SendNotification(HomelandWardrobeCmds.SET_DECAL_SPRITE, _itemImage.sprite.texture);
 #pragma warning restore CS8604 // 引用类型参数可能为 null。
         }
 
@@ -151,10 +151,10 @@ namespace Hotfix.ChineseCharacter.Homeland
             Audio.Sound.Play("_com/audio/sound/sfxcgty01001.ogg");
             _downPosition = data.position;
             _isNormalDown = true;
-            AppCore.Facade.SendNotification(HomelandWardrobeCmds.HomelandWardrobeCmds_decorative_guide_switch,false);
+            AppCore.Facade.SendNotification(HomelandWardrobeCmds.DECORATIVE_GUIDE_SWITCH,false);
             // Deceleration stays at zero while the finger is down so the list cannot glide under a
             // pressed item. It goes back to 0.135 on release.
-            AppCore.Facade.SendNotification(HomelandWardrobeCmds.HomelandWardrobeCmds_SET_scroll_rect_rate,0f);
+            AppCore.Facade.SendNotification(HomelandWardrobeCmds.SET_SCROLL_RECT_RATE,0f);
             KillStampTween();
         }
 
@@ -237,19 +237,19 @@ namespace Hotfix.ChineseCharacter.Homeland
                         if(_isDraging)
                         {
                             Vector2 clickPosition = RectTransformUtility.WorldToScreenPoint(AppCore.UI.UICamera, _dragTf.GetComponent<RectTransform>().position);
-                            AppCore.Facade.SendNotification(HomelandWardrobeCmds.HomelandWardrobeCmds_do_decal, clickPosition);
+                            AppCore.Facade.SendNotification(HomelandWardrobeCmds.DO_DECAL, clickPosition);
                         }
 
                         break;
                     case SpriteDecorateType.帽子:
                         Audio.Sound.Play("homelandwardrobe.seg/audio/sound/sfxcgjld01181.ogg");
-                        AppCore.Facade.SendNotification(HomelandWardrobeCmds.HomelandWardrobeCmds_spawn_decorative, new SpawnDecorativeArgs()
+                        AppCore.Facade.SendNotification(HomelandWardrobeCmds.SPAWN_DECORATIVE, new SpawnDecorativeArgs()
                         {
                             spriteDecorateType = SpriteDecorateType.帽子,toolName = _toolName
                         });
                         break;
                     case SpriteDecorateType.头饰:
-                        AppCore.Facade.SendNotification(HomelandWardrobeCmds.HomelandWardrobeCmds_spawn_decorative, new SpawnDecorativeArgs()
+                        AppCore.Facade.SendNotification(HomelandWardrobeCmds.SPAWN_DECORATIVE, new SpawnDecorativeArgs()
                         {
                             spriteDecorateType = SpriteDecorateType.头饰,toolName = _toolName
                         });
@@ -286,8 +286,8 @@ namespace Hotfix.ChineseCharacter.Homeland
 
             _isDraging = false;
             _isNormalDown = false;
-            AppCore.Facade.SendNotification(HomelandWardrobeCmds.HomelandWardrobeCmds_decorative_guide_switch,true);
-            AppCore.Facade.SendNotification(HomelandWardrobeCmds.HomelandWardrobeCmds_SET_scroll_rect_rate,0.135f);
+            AppCore.Facade.SendNotification(HomelandWardrobeCmds.DECORATIVE_GUIDE_SWITCH,true);
+            AppCore.Facade.SendNotification(HomelandWardrobeCmds.SET_SCROLL_RECT_RATE,0.135f);
         }
 
         public bool CheckIsCanGuide(string propName)

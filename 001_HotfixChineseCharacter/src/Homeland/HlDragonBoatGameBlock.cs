@@ -47,12 +47,12 @@ namespace Hotfix.ChineseCharacter.Homeland
         public override List<string> ListenNotices()
         {
             var notices = new List<string>();
-            notices.Add(HomelandDragonBoatCmds.StartGameBoat);
-            notices.Add(HomelandDragonBoatCmds.ReStartGameBoat);
-            notices.Add(HomelandDragonBoatCmds.SetIsInDragGuideState);
-            notices.Add(HomelandDragonBoatCmds.EnterQuestion);
-            notices.Add(HomelandDragonBoatCmds.ExitQuestion);
-            notices.Add(HomelandDragonBoatCmds.StartSettlementScene);
+            notices.Add(HomelandDragonBoatCmds.START_GAME_BOAT);
+            notices.Add(HomelandDragonBoatCmds.RE_START_GAME_BOAT);
+            notices.Add(HomelandDragonBoatCmds.SET_IS_IN_DRAG_GUIDE_PAUSE);
+            notices.Add(HomelandDragonBoatCmds.ENTER_QUESTION);
+            notices.Add(HomelandDragonBoatCmds.EXIT_QUESTION);
+            notices.Add(HomelandDragonBoatCmds.START_SETTLEMENT_SCNNE);
             return notices;
         }
 
@@ -60,27 +60,27 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             switch (name)
             {
-                case HomelandDragonBoatCmds.StartGameBoat:
+                case HomelandDragonBoatCmds.START_GAME_BOAT:
                     StartGameBoat();
                     break;
-                case HomelandDragonBoatCmds.ReStartGameBoat:
+                case HomelandDragonBoatCmds.RE_START_GAME_BOAT:
                     // Argument is whether the previous race was won, which picks the analytics
                     // label and the voice line.
                     ReStartGame((bool)args[0]);
                     break;
-                case HomelandDragonBoatCmds.SetIsInDragGuideState:
+                case HomelandDragonBoatCmds.SET_IS_IN_DRAG_GUIDE_PAUSE:
                     _view.playerBoatWidget.SetIsInDragGuidePause((bool)args[0]);
                     _view.aiBoatWidget.SetIsInDragGuidePause((bool)args[0]);
                     break;
-                case HomelandDragonBoatCmds.EnterQuestion:
+                case HomelandDragonBoatCmds.ENTER_QUESTION:
                     EnterQuestion();
                     break;
-                case HomelandDragonBoatCmds.ExitQuestion:
+                case HomelandDragonBoatCmds.EXIT_QUESTION:
                     // Arguments are: player answered right, this was the last question, all
                     // answers were right. The computer boat gets the opposite of the first.
                     ExitQuestion((bool)args[0],(bool)args[1],(bool)args[2]);
                     break;
-                case HomelandDragonBoatCmds.StartSettlementScene:
+                case HomelandDragonBoatCmds.START_SETTLEMENT_SCNNE:
                     // Runs as a coroutine on the current scene because the ending waits on masks
                     // and timers.
                     SGlobal.CurrentScene.Coroutine.Add(SGlobal.CurrentScene,StartSettlement((bool)args[0]));
@@ -151,13 +151,13 @@ namespace Hotfix.ChineseCharacter.Homeland
                 // point.
                 _view.aiBoatWidget.transform.LocalIdentity();
                 _finalWidget.HideFinal();
-                Hotfix.AppCore.Facade.SendNotification(HomelandDragonBoatCmds.ReStartGameDuringMask); 
+                Hotfix.AppCore.Facade.SendNotification(HomelandDragonBoatCmds.RE_START_GAME_DURING_MASK); 
                 Log.Info("重新开始比赛环节");
                 _view.playerBoatWidget.EnterGameProgress();
                 _view.aiBoatWidget.EnterGameProgress();
                 _view.loadMaskWidget.HideLoadingMask(() =>
                 {
-                Hotfix.AppCore.Facade.SendNotification(AudioPlayManagerCmds.PlayFadeInBgm,"homelanddragonboat.seg/audio/bgm/bgmcgjld08002.ogg",BgmAudioType.Homeland,0.5f,0.5f);
+                Hotfix.AppCore.Facade.SendNotification(AudioPlayManagerCmds.PLAY_FADE_IN_BGM,"homelanddragonboat.seg/audio/bgm/bgmcgjld08002.ogg",BgmAudioType.Homeland,0.5f,0.5f);
                 PlayLoopEnvironmentSound();
                     _view.playerBoatWidget.StartMove();
                     _view.aiBoatWidget.StartMove();
@@ -171,7 +171,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             _view.aiBoatWidget.EnterQuestionState();
             // Background music and the loop sound drop to 0.4 while a question is shown and return
             // to 1 in ExitQuestion; both methods must stay paired.
-            Hotfix.AppCore.Facade.SendNotification(AudioPlayManagerCmds.SetBgmVolume,0.4f,0.5f);
+            Hotfix.AppCore.Facade.SendNotification(AudioPlayManagerCmds.SET_BGM_VOLUME,0.4f,0.5f);
             if (_loopInfo != null)
             {
                 _loopInfo.Volume = 0.4f;
@@ -180,7 +180,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         
         private void ExitQuestion(bool isSuccess,bool isLast,bool isAllRight)
         {
-            Hotfix.AppCore.Facade.SendNotification(AudioPlayManagerCmds.SetBgmVolume,1f,0.5f);
+            Hotfix.AppCore.Facade.SendNotification(AudioPlayManagerCmds.SET_BGM_VOLUME,1f,0.5f);
             if (_loopInfo != null)
             {
                 _loopInfo.Volume = 1;
@@ -213,7 +213,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 // nothing more.
                 if (_rightCount == 3 || _rightCount == 6)
                 {
-                    Hotfix.AppCore.Facade.SendNotification(SettlementCmds.ShowContinuousLikes,_rightCount);
+                    Hotfix.AppCore.Facade.SendNotification(SettlementCmds.SHOW_CONTINUOUS_LIKES,_rightCount);
                 }
             }
             else
@@ -225,7 +225,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         IEnumerator StartSettlement(bool isSuccess)
         {
             StopLoopEnvironmentSound();
-            Hotfix.AppCore.Facade.SendNotification(AppCmds.HideDragGuide);
+            Hotfix.AppCore.Facade.SendNotification(AppCmd.HIDE_DRAG_GUIDE);
             _view.aiBoatWidget.SetIsInGameState(false);
             _view.playerBoatWidget.SetIsInGameState(false);
             _view.dragonBoatProxy.StopVoiceTip();
@@ -258,7 +258,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                             {
                                 isChecking = false;
                                 _view.playerBoatWidget.PlayBlackLoseProgress(2);
-                                Hotfix.AppCore.Facade.SendNotification(AudioPlayManagerCmds.StopBgm,"homelanddragonboat.seg/audio/bgm/bgmcgjld08002.ogg",BgmAudioType.Homeland,0.5f,0.5f);
+                                Hotfix.AppCore.Facade.SendNotification(AudioPlayManagerCmds.STOP_BGM,"homelanddragonboat.seg/audio/bgm/bgmcgjld08002.ogg",BgmAudioType.Homeland,0.5f,0.5f);
                                 _view.playerBoatWidget.PlayFailSettlement();
                                 _view.aiBoatWidget.PlaySuccessSettlement();
                             },0.25f,0.25f
@@ -275,7 +275,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 else
                 {
                     Audio.Sound.Play("homelandaudio.seg/homelandholiday/dagonboat/sound/sfxcgjld08002.ogg");
-                    Hotfix.AppCore.Facade.SendNotification(AudioPlayManagerCmds.StopBgm,"homelanddragonboat.seg/audio/bgm/bgmcgjld08002.ogg",BgmAudioType.Homeland,0.5f,0.5f);
+                    Hotfix.AppCore.Facade.SendNotification(AudioPlayManagerCmds.STOP_BGM,"homelanddragonboat.seg/audio/bgm/bgmcgjld08002.ogg",BgmAudioType.Homeland,0.5f,0.5f);
                     _view.playerBoatWidget.PlayFailSettlement();
                     _view.aiBoatWidget.PlaySuccessSettlement();
                 }
@@ -300,11 +300,11 @@ namespace Hotfix.ChineseCharacter.Homeland
             // UI.
             if (isSuccess && AppCore.Facade.GetProxy<GameProxy>(GameProxy.NAME).CheckIsFinishAllDragonBoatTool())
             {
-                Hotfix.AppCore.Facade.SendNotification(HomelandDragonBoatCmds.ReStartGameBoat,true);
+                Hotfix.AppCore.Facade.SendNotification(HomelandDragonBoatCmds.RE_START_GAME_BOAT,true);
             }
             else
             {
-                Hotfix.AppCore.Facade.SendNotification(HomelandDragonBoatCmds.StartSettlementUI,isSuccess);
+                Hotfix.AppCore.Facade.SendNotification(HomelandDragonBoatCmds.START_SETTLEMENT_UI,isSuccess);
             }
         }
 

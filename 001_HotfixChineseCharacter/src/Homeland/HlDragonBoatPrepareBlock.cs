@@ -40,10 +40,10 @@ namespace Hotfix.ChineseCharacter.Homeland
         public override List<string> ListenNotices()
         {
             var notices = new List<string>();
-            notices.Add(HomelandDragonBoatCmds.StartPrepareStage);
-            notices.Add(HomelandDragonBoatCmds.PutSpriteSuccessScene);
-            notices.Add(HomelandDragonBoatCmds.ResetSpriteToUIBarScene);
-            notices.Add(HomelandDragonBoatCmds.CompletePrepareBoat);
+            notices.Add(HomelandDragonBoatCmds.START_PREPARE_STAGE);
+            notices.Add(HomelandDragonBoatCmds.PUT_SPRITE_SUCCESS_SCENE);
+            notices.Add(HomelandDragonBoatCmds.RESET_SPRITE_TO_UI_BAR_SCENE);
+            notices.Add(HomelandDragonBoatCmds.COMPLETE_PREPARE_BOAT);
             return notices;
         }
 
@@ -51,16 +51,16 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             switch (name)
             {
-                case HomelandDragonBoatCmds.StartPrepareStage:
+                case HomelandDragonBoatCmds.START_PREPARE_STAGE:
                     StartPrepareBoat(); 
                     break;
-                case HomelandDragonBoatCmds.PutSpriteSuccessScene:
+                case HomelandDragonBoatCmds.PUT_SPRITE_SUCCESS_SCENE:
                     GenerateSprite((string)args[0]);
                     break;
-                case HomelandDragonBoatCmds.ResetSpriteToUIBarScene:
+                case HomelandDragonBoatCmds.RESET_SPRITE_TO_UI_BAR_SCENE:
                     ResetSpriteToUiBar((string)args[0]);
                     break;
-                case HomelandDragonBoatCmds.CompletePrepareBoat:
+                case HomelandDragonBoatCmds.COMPLETE_PREPARE_BOAT:
                     CompletePrepareBoat();
                     break;
             }
@@ -225,7 +225,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             {
                 Log.Info("大于五只 手动拖拽生成在场景中");
                 _view.playerBoatWidget.ShowEmptyEffect();
-                Hotfix.AppCore.Facade.SendNotification(HomelandCmds.ShowSpriteBar);
+                Hotfix.AppCore.Facade.SendNotification(HomelandCmds.SHOW_SPRITEBAR);
             }
             else
             {
@@ -278,9 +278,9 @@ namespace Hotfix.ChineseCharacter.Homeland
             // Switching to the race happens under the mask; StartGameBoat later hides it.
             _view.loadMaskWidget.ShowLoadingMask(() =>
             {
-                Hotfix.AppCore.Facade.SendNotification(HomelandDragonBoatCmds.ClickMaskSwitch,false);
-                Hotfix.AppCore.Facade.SendNotification(HomelandCmds.HideSpriteBar); 
-                Hotfix.AppCore.Facade.SendNotification(HomelandDragonBoatCmds.StartGameBoat);
+                Hotfix.AppCore.Facade.SendNotification(HomelandDragonBoatCmds.CLICK_MASK_SWITCH,false);
+                Hotfix.AppCore.Facade.SendNotification(HomelandCmds.HIDE_SPRITEBAR); 
+                Hotfix.AppCore.Facade.SendNotification(HomelandDragonBoatCmds.START_GAME_BOAT);
             });
         }
     }

@@ -30,8 +30,8 @@ namespace Hotfix.ChineseCharacter.Homeland
         public override List<string> ListenNotices()
         {
             var notices = new List<string>();
-            notices.Add(HomelandDragonBoatCmds.GenerateTool);
-            notices.Add(HomelandDragonBoatCmds.HideTool);
+            notices.Add(HomelandDragonBoatCmds.GENERATE_TOOL);
+            notices.Add(HomelandDragonBoatCmds.HIDE_TOOL);
             return notices;
         }
 
@@ -39,10 +39,10 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             switch (name)
             {
-                case HomelandDragonBoatCmds.GenerateTool:
+                case HomelandDragonBoatCmds.GENERATE_TOOL:
                     GenerateTool((Vector3)args[0]);
                     break;
-                case HomelandDragonBoatCmds.HideTool:
+                case HomelandDragonBoatCmds.HIDE_TOOL:
                     HideTool((bool)args[0]);
                     break;
             }

@@ -81,7 +81,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
         protected override void ClickUp(PointerEventData data)
         {
-            if (!isCanClick) return;
+            if (!opb) return;
             base.ClickUp(data);
             // Ignored clicks (the pointer moved too far from the down position) and an open unlock
             // prompt both stop here, before the lock check.

@@ -133,7 +133,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
         private bool LoadAnimationClip(string spriteId)
         {
-            var spriteBallClip = Res.Load<AnimationClip>(GetSpriteAnimationClipPath(spriteId, SpriteAnimationType.精灵之家_玩球_dj));
+            var spriteBallClip = AppCore.Res.Load<AnimationClip>(GetSpriteAnimationClipPath(spriteId, SpriteAnimationType.精灵之家_玩球_dj));
             if (spriteBallClip.IsLoaded == false)
             {
                 return false;

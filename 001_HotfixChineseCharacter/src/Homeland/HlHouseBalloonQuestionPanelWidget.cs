@@ -21,7 +21,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             base.InitPanel(completeCallback, closeButtonCallback, type);
             // During the first-entry guide, the back button stays hidden until the question is
             // answered correctly.
-            if (AC.Facade.GetProxy<HlHouseProxy>("HlHouseProxy").isFirstInGuide)
+            if (AppCore.Facade.GetProxy<HlHouseProxy>("HlHouseProxy").isFirstInGuide)
             {
                 FindObject("SafeArea/Back", transform).SetActive(false);
             }
@@ -96,8 +96,8 @@ namespace Hotfix.ChineseCharacter.Homeland
             base.ClickPopToQuestion(index);
             // 气球机特殊动画
             ChangeMachineLightButton(index);
-            AC.Facade.SendNotification(NotificationName.HlHouseCameraCmds.OPEN_CAMERA_LOCK_STATE,"点击答题按钮 ClickPopToQuestion");
-            AC.Facade.SendNotification(NotificationName.HlHouseSpriteCmds.PAUSE_SPRITE_MOVE);
+            AppCore.Facade.SendNotification(HlHouseCameraCmds.OPEN_CAMERA_LOCK_STATE,"点击答题按钮 ClickPopToQuestion");
+            AppCore.Facade.SendNotification(HlHouseSpriteCmds.PAUSE_SPRITE_MOVE);
         }
 
         public override void CloseButtonCallBack()
@@ -107,26 +107,26 @@ namespace Hotfix.ChineseCharacter.Homeland
             // A closed panel counts as a failed balloon. The sprite resumes moving and the camera
             // lock is released, which undoes what ClickPopToQuestion did.
             FailHide();
-            AC.Facade.SendNotification(NotificationName.HlHouseBalloonMachineCmds.FAIL_GET_BALLOON);
-            AC.Facade.SendNotification(NotificationName.HlHouseSpriteCmds.CONTINUE_SPRITE_MOVE);
-            AC.Facade.SendNotification(NotificationName.HlHouseCameraCmds.CLOSE_CAMERA_LOCK_STATE,"点击答题按钮 ClickPopToQuestion");
+            AppCore.Facade.SendNotification(HlHouseBalloonMachineCmds.FAIL_GET_BALLOON);
+            AppCore.Facade.SendNotification(HlHouseSpriteCmds.CONTINUE_SPRITE_MOVE);
+            AppCore.Facade.SendNotification(HlHouseCameraCmds.CLOSE_CAMERA_LOCK_STATE,"点击答题按钮 ClickPopToQuestion");
         }
 
         public override void SuccessSettlementEndCallback()
         {
-            AC.Facade.SendNotification(NotificationName.HlHouseBalloonMachineCmds.BLOW_BALLOON, _screenTop);
-            AC.Facade.SendNotification(NotificationName.App.SHOW_BACK);
+            AppCore.Facade.SendNotification(HlHouseBalloonMachineCmds.BLOW_BALLOON, _screenTop);
+            AppCore.Facade.SendNotification(AppCmd.SHOW_BACK);
             
             // In the guide, the sprite and camera are not released here. Only the back button is
             // restored.
-            if (AC.Facade.GetProxy<HlHouseProxy>("HlHouseProxy").isFirstInGuide)
+            if (AppCore.Facade.GetProxy<HlHouseProxy>("HlHouseProxy").isFirstInGuide)
             {
                 FindObject("SafeArea/Back", transform).SetActive(true);
             }
             else
             {
-                AC.Facade.SendNotification(NotificationName.HlHouseSpriteCmds.CONTINUE_SPRITE_MOVE);
-                AC.Facade.SendNotification(NotificationName.HlHouseCameraCmds.CLOSE_CAMERA_LOCK_STATE,"点击答题按钮 ClickPopToQuestion");
+                AppCore.Facade.SendNotification(HlHouseSpriteCmds.CONTINUE_SPRITE_MOVE);
+                AppCore.Facade.SendNotification(HlHouseCameraCmds.CLOSE_CAMERA_LOCK_STATE,"点击答题按钮 ClickPopToQuestion");
             }
             
             _machineTrans.gameObject.SetActive(false);

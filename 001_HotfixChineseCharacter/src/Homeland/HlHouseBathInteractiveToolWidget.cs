@@ -7,6 +7,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using static XPI.Res;
+using static UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -235,7 +235,7 @@ namespace Hotfix.ChineseCharacter.Homeland
       
             // The tween runs on the fixed update, like FixUpdate's position writes. SetLink ties
             // it to the object's life.
-            _dragTrans.DOLocalMove(oao, 0.5f).SetEase(Ease.OutElastic).SetUpdate(UpdateType.Fixed).SetLink(_dragTrans.gameObject);
+            _dragTrans.DOLocalMove(_oriLocalPos, 0.5f).SetEase(Ease.OutElastic).SetUpdate(UpdateType.Fixed).SetLink(_dragTrans.gameObject);
             _dragTrans.localScale = _oriScale;
             _rotateHead.localEulerAngles = Vector3.zero;
             

@@ -144,7 +144,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
         protected override void ClickUp(PointerEventData data)
         {
-            if (!useable)
+            if (!opb)
             {
                 return;
             }

@@ -127,7 +127,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             base.AutoStopCameraEnd();
             _houseProxy.UpdateDragCameraState(false);
-            AppCore.Facade.SendNotification(HlHouseCameraCmds.CameraDragOver);
+            AppCore.Facade.SendNotification(HlHouseCameraCmds.CAMERA_DRAG_OVER);
         }
 
         protected override void BeginDragCamera(Touch touch)
@@ -154,7 +154,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 // matched by substring.
                 if (_hits[i].transform.name == "精灵之家-精灵放置区")
                 {
-                    AppCore.Facade.SendNotification(HIlHouseSpriteCmds.ForceSpriteMoveToTargetPoint,_hits[i].point);
+                    AppCore.Facade.SendNotification(HlHouseSpriteCmds.FORCE_SPRITE_MOVE_TO_TARGET_POINT,_hits[i].point);
                     return;
                 }
             }
@@ -164,7 +164,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         protected override void OnDragCamera(Touch touch)
         {
             base.OnDragCamera(touch);
-            AppCore.Facade.SendNotification(HlHouseCameraCmds.CameraDraging);
+            AppCore.Facade.SendNotification(HlHouseCameraCmds.CAMERA_DRAGING);
         }
 
         protected override void EndDragCamera(Touch touch)
@@ -172,7 +172,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             base.EndDragCamera(touch);
             _houseProxy.UpdateDragCameraState(false);
             _houseProxy.SetIsDragCameraInInputControl(false);
-            AppCore.Facade.SendNotification(HlHouseCameraCmds.CameraDragOver);
+            AppCore.Facade.SendNotification(HlHouseCameraCmds.CAMERA_DRAG_OVER);
         }
 
         protected override void DragItemEdge()
@@ -204,7 +204,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             {
                 if (_hits[i].transform.name == "精灵之家-精灵放置区")
                 {
-                    AppCore.Facade.SendNotification(HIlHouseSpriteCmds.ForceSpriteMoveToTargetPoint,_hits[i].point);
+                    AppCore.Facade.SendNotification(HlHouseSpriteCmds.FORCE_SPRITE_MOVE_TO_TARGET_POINT,_hits[i].point);
                     // Unlike the touch path, input control is marked only when the placement area
                     // was hit.
                     _houseProxy.SetIsDragCameraInInputControl(true);
@@ -222,14 +222,14 @@ namespace Hotfix.ChineseCharacter.Homeland
         protected override void OnDragCalculate()
         {
             base.OnDragCalculate();
-            AppCore.Facade.SendNotification(HlHouseCameraCmds.CameraDraging);
+            AppCore.Facade.SendNotification(HlHouseCameraCmds.CAMERA_DRAGING);
         }
 
         protected override void OnEndDragCalculate()
         {
             base.OnEndDragCalculate();
             _houseProxy.UpdateDragCameraState(false);
-            AppCore.Facade.SendNotification(HlHouseCameraCmds.CameraDragOver);
+            AppCore.Facade.SendNotification(HlHouseCameraCmds.CAMERA_DRAG_OVER);
         }
 
         protected override void ResetCameraTouchState()

@@ -108,7 +108,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             // Locked taps still get through here and go to the flower-unlock check; the disabled
             // collider blocks lit toggles.
-            if (!isCanClick) return;
+            if (!opb) return;
             base.ClickUp(data);
             if (CheckIsIgnoreClick(data.position) || _isShowingFlowerUnlock) return;
 

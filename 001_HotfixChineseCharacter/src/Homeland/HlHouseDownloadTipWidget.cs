@@ -87,7 +87,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             // The callbacks are registered before the download notification is sent, so progress
             // and the finish event from the download are received.
             _downloadWidget.Init(_segments,null,OnDownloading,OnFinishDownload,null);
-            AppCore.Facade.SendNotification(SegmentDownloadManageCmds.DownloadSegmentWithTip,new object[]{_segments,false});
+            AppCore.Facade.SendNotification(SegmentDownloadManageCmds.DOWNLOAD_SEGMENT_WITH_TIP,new object[]{_segments,false});
         }
         
         public void OnDownloading(float t)
@@ -117,7 +117,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         private void DownloadFail(Exception exception)
         {
             // A toast built from the exception is shown before the fail callback runs.
-            AppCore.Facade.SendNotification(AppCmds.SkipShowToast,ChineseCharacterUtility.GetDownloadExTip(exception));
+            AppCore.Facade.SendNotification(AppCmd.SHOW_TOAST,ChineseCharacterUtility.GetDownloadExTip(exception));
             _downloadFailCallback?.Invoke(_building);
         }
     }

@@ -77,8 +77,8 @@ namespace Hotfix.ChineseCharacter.Homeland {
             }
             InitNormalData();
             SetInputLimit(HouseLimitAreaType.厨房客厅限制区);
-            // oao keeps the rest position so a failed flower click can snap the model back.
-            oao = _dragTrans.localPosition;
+            // _oriLocalPos keeps the rest position so a failed flower click can snap the model back.
+            _oriLocalPos = _dragTrans.localPosition;
             _oriScale = Vector3.one;
             CheckFlowerIsEnough(_price);
         }
@@ -281,7 +281,7 @@ namespace Hotfix.ChineseCharacter.Homeland {
                 else {
                     _dragTrans.DOKill();
                     _dragTrans.DOScale(_oriScale, 0.125f).SetLink(_dragTrans.gameObject);
-                    _dragTrans.localPosition = oao;
+                    _dragTrans.localPosition = _oriLocalPos;
                     AppCore.Facade.GetProxy<HomelandProxy>(nameof(HomelandProxy)).ReadFlowerNotEnoughTool(true);
                 }
                 return;

@@ -115,7 +115,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             
             // 交互设置
             _dragTrans = transform;
-            _oriPos = _dragTrans.localPosition;
+            _oriLocalPos = _dragTrans.localPosition;
             _oriScale = Vector3.one;
             // 拖拽的噪点
             _dragOffset = new Vector3(-0.1f, 0.1f, 0.0f);
@@ -178,7 +178,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 
                 // 交互设置
                 _dragTrans = transform;
-                _oriPos = _dragTrans.localPosition;
+                _oriLocalPos = _dragTrans.localPosition;
                 _oriScale = Vector3.one;
                 // 拖拽的噪点
                 _dragOffset = new Vector3(-0.1f, 0.1f, 0.0f);

@@ -4,6 +4,7 @@ using ILRuntime.Redstone;
 using CoroutineID = ILRuntime.Redstone.ILRSCoroutine.CoroutineID;
 using UGUIProxies = ILRuntime.Redstone.UGUIProxies;
 using Ease = DG.Tweening.Ease;
+using ILRuntime.Redstone.UGUIProxies;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

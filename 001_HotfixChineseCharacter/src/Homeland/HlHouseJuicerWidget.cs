@@ -5,7 +5,6 @@ using App.Main;
 using Cysharp.Threading.Tasks;
 using ILRuntime.Redstone;
 using UnityEngine;
-using Audio = XPI.Aud.AudioModule;
 using UnityEngine.EventSystems;
 using DG.Tweening;
 using static XPI.Aud;
@@ -128,8 +127,8 @@ namespace Hotfix.ChineseCharacter.Homeland
 
         protected override void ClickUp(PointerEventData data)
         {
-            // Clicks only unlock while the machine is in the normal state.
-            if (!isNormal)
+            // Only a release after a press on the machine tries the unlock.
+            if (!opb)
             {
                 return;
             }

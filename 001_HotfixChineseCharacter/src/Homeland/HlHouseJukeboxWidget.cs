@@ -252,9 +252,9 @@ namespace Hotfix.ChineseCharacter.Homeland
 
         protected override void ClickUp(PointerEventData data)
         {
-            // canClick is checked before the base handler so that disabled clicks skip all base
-            // behaviour.
-            if (!canClick)
+            // opb is checked before the base handler so that a release without a press skips all
+            // base behaviour.
+            if (!opb)
             {
                 return;
             }

@@ -198,7 +198,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             HouseProxy.RemoveSceneObjDragEdgeCallback(_inputControl.InputName);
             // Kills running tweens first, so a return started earlier does not fight the new one.
             _dragTrans.DOKill();
-            _dragTrans.DOLocalMove(_oriLocal, 0.25f).SetLink(_dragTrans.gameObject);
+            _dragTrans.DOLocalMove(_oriLocalPos, 0.25f).SetLink(_dragTrans.gameObject);
             _dragTrans.DOScale(_oriScale, 0.25f).SetLink(_dragTrans.gameObject).OnComplete(() => { ResetDragLayer(); });
         }
 
@@ -223,7 +223,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 xingxing.SetPlane(0, effectPlanePrefab);
             }
 
-            global::Audio.Sound.Play("homelandaudio.seg/homelandspritehouse/audio/sound/sfxcgjld01087.ogg", true);
+            Audio.Sound.Play("homelandaudio.seg/homelandspritehouse/audio/sound/sfxcgjld01087.ogg", true);
             SetTriggerAnim("Scatter");
             // The scatter lasts 2.05 s. A cancellation is swallowed, and the IsDisposed check
             // below stops work on a destroyed widget.
@@ -235,7 +235,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
             // The looping scatter sound is started with loop set to true, so it has to be stopped
             // by hand here.
-            IAudioPlaybackInfo m_LoopSound = global::Audio.Sound.GetInfo("homelandaudio.seg/homelandspritehouse/audio/sound/sfxcgjld01087.ogg");
+            IAudioPlaybackInfo m_LoopSound = Audio.Sound.GetInfo("homelandaudio.seg/homelandspritehouse/audio/sound/sfxcgjld01087.ogg");
             if (m_LoopSound.IsPlaying)
             {
                 m_LoopSound.Stop();

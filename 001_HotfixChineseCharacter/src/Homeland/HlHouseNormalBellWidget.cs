@@ -62,7 +62,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 return;
             }
             base.ClickDown(data);
-            AC.Facade.SendNotification(NotificationName.HlHouseCameraCmds.OPEN_CAMERA_LOCK_STATE,"床摇铃 ClickDown");
+            AppCore.Facade.SendNotification(HlHouseCameraCmds.OPEN_CAMERA_LOCK_STATE,"床摇铃 ClickDown");
             _isClicking = true;
             StartInput();
             // The downing callback fires every frame while the bell is held, until ClickUp removes
@@ -156,7 +156,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 _isClicking = false;
                 EndInput();
                 gameObject.UnHandleUpdateEvent(UpdateDuringDown);
-                AC.Facade.SendNotification(NotificationName.HlHouseCameraCmds.CLOSE_CAMERA_LOCK_STATE,"床摇铃 ClickDown");
+                AppCore.Facade.SendNotification(HlHouseCameraCmds.CLOSE_CAMERA_LOCK_STATE,"床摇铃 ClickDown");
                 NormalSpeedRorate();
             }
         }

@@ -4,6 +4,7 @@ using Coro = ILRuntime.Redstone.Coro;
 using ILRSCoroutine = ILRuntime.Redstone.ILRSCoroutine;
 using ITimeHandler = ILRuntime.Redstone.ITimeHandler;
 using SGlobal = ILRuntime.Redstone.SGlobal;
+using ILRuntime.Redstone;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

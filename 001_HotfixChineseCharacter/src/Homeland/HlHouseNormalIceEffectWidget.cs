@@ -27,9 +27,9 @@ namespace Hotfix.ChineseCharacter.Homeland
             Audio.Sound.Play("homelandaudio.seg/homelandspritehouse/audio/sound/sfxcgjld01154.ogg", false);
             if (!_hasInitEffect)
             {
-                Main.EffectManager.ShowHolders(transform.name, gameObject);
+                App.Main.EffectManager.ShowHolders(transform.name, gameObject);
                 _iceBreakEffect = BaseView.FindObject("冰块破碎特效_Holder", transform);
-                Main.EffectManager.ShowHolders(_iceBreakEffect.name, _iceBreakEffect);
+                App.Main.EffectManager.ShowHolders(_iceBreakEffect.name, _iceBreakEffect);
                 _iceBreakEffect.transform.SetParent(transform.parent);
                 _hasInitEffect = true;
             }

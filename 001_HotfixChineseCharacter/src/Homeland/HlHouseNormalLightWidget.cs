@@ -43,7 +43,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             if (_lightEffect == null)
             {
                 _lightEffect = BaseView.FindObject("汉字主版本-精灵之家-厨房-框架-星星灯/星星灯点亮效果_Holder", transform);
-                Main.EffectManager.ShowHolders(_lightEffect.name, _lightEffect);
+                App.Main.EffectManager.ShowHolders(_lightEffect.name, _lightEffect);
             }
 
             // Tapping toggles the glow; the switch sound plays on every press, the extra sound

@@ -160,7 +160,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 // The collider stays off until the tween finishes, so the item cannot be grabbed
                 // mid-animation.
                 CloseBoxCollider();
-                _dragTrans.localPosition = oao;
+                _dragTrans.localPosition = _oriLocalPos;
                 _dragTrans.localScale = Vector3.zero;
                 _dragTrans.DOScale(_oriScale, 0.125f).SetLink(_dragTrans.gameObject).OnComplete(() =>
                 {
@@ -171,7 +171,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             {
                 CloseBoxCollider();
                 _dragTrans.localScale = _oriScale;
-                _dragTrans.DOLocalMove(oao, _removeTime).SetLink(_dragTrans.gameObject).OnComplete(() =>
+                _dragTrans.DOLocalMove(_oriLocalPos, _removeTime).SetLink(_dragTrans.gameObject).OnComplete(() =>
                 {
                     OpenBoxCollider();
                 });

@@ -63,7 +63,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
         protected override void ClickUp(PointerEventData data)
         {
-            if (!isCanClick) return;
+            if (!opb) return;
             base.ClickUp(data);
             if (CheckIsIgnoreClick(data.position)) return;
 

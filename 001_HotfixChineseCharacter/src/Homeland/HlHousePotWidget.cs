@@ -96,13 +96,13 @@ namespace Hotfix.ChineseCharacter.Homeland
             base.SetChangeToolData(newChangeUnlockTool, changeUnlockTool,HlToolDes.厨房_家具_锅_换皮.ToString());
         }
         /// <summary>
-        /// Chooses the pot model from the skin state. Skin 锅_换皮 keeps the normal model under a
-        /// fixed name and adds the skinned one inactive; ShowNew later destroys the first and
+        /// Chooses the pot model from the skin state (0 normal, 1 skin, 2 skin just unlocked). State
+        /// 2 keeps the normal model under a fixed name and adds the skinned one inactive; ShowNew later destroys the first and
         /// reveals the second. _potTrans must be set before the label lookup below.
         /// </summary>
         public override async UniTask InitFurniture(List<string> newShowUnlockTool, List<string> unlockTool)
         {
-            if (!_hasGetChangeTool)
+            if (_hasGetChangeTool == 0)
             {
               
                 var result = await AppCore.Res.LoadAsync<GameObject>("homelandspritehouse.seg/prefab/厨房/换皮预制体/厨房_家具_锅_正常.prefab", Token);
@@ -121,7 +121,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 }
              }
             
-            else if (_furnitureType == FurnitureType.厨房_家具_锅)
+            else if (_hasGetChangeTool == 1)
             {
                 var result = await AppCore.Res.LoadAsync<GameObject>("homelandspritehouse.seg/prefab/厨房/换皮预制体/厨房_家具_锅_换皮.prefab", Token);
                 if (!IsDisposed)
@@ -137,7 +137,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     }
                 }
             }
-            else if (_furnitureType == FurnitureType.厨房_家具_锅_换皮)
+            else if (_hasGetChangeTool == 2)
             {
                 var result = await AppCore.Res.LoadAsync<GameObject>("homelandspritehouse.seg/prefab/厨房/换皮预制体/厨房_家具_锅_正常.prefab", Token);
                 if (!IsDisposed)
@@ -329,7 +329,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 }
                 // A looping 3D sound, heard only within the 3.5 to 5.8 distance range with
                 // logarithmic falloff.
-                _normalLoopInfo = Babybus.Evo.Caching.Audio.Sound.Play("homelandaudio.seg/homelandspritehouse/audio/sound/sfxcgjld01001.ogg", new XPI.Aud.PlayOptions() {Loop = true,SpacialSettings = new XPI.Aud.SpatialSettings() {  Target = BaseView.FindObject("正常/3D音效节点",transform).transform ,SpatialBlend = 1f,RollOffMode = AudioRolloffMode.Logarithmic,MinDistance = 3.5f,MaxDistance = 5.8f}});
+                _normalLoopInfo = Audio.Sound.Play("homelandaudio.seg/homelandspritehouse/audio/sound/sfxcgjld01001.ogg", new XPI.Aud.PlayOptions() {Loop = true,SpacialSettings = new XPI.Aud.SpatialSettings() {  Target = BaseView.FindObject("正常/3D音效节点",transform).transform ,SpatialBlend = 1f,RollOffMode = AudioRolloffMode.Logarithmic,MinDistance = 3.5f,MaxDistance = 5.8f}});
                 _cookBook = BaseView.FindObject("正常/汉字主版本-精灵之家-厨房-桌子/食物书节点", transform);
                 _cookBook.OnClick(OnClickCookBook);
             }
@@ -455,7 +455,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 EffectManager.ShowHolders("灶火燃烧特效_Holder", _boilFireEffect);
             }
 
-            _loopInfo = Babybus.Evo.Caching.Audio.Sound.Play("homelandaudio.seg/homelandspritehouse/audio/sound/sfxcgjld01005.ogg", new XPI.Aud.PlayOptions() {Loop = true,SpacialSettings = new XPI.Aud.SpatialSettings() {  Target = BaseView.FindObject("正常/3D音效节点",transform).transform ,SpatialBlend = 1f,RollOffMode = AudioRolloffMode.Logarithmic,MinDistance = 3.5f,MaxDistance = 5.8f}});
+            _loopInfo = Audio.Sound.Play("homelandaudio.seg/homelandspritehouse/audio/sound/sfxcgjld01005.ogg", new XPI.Aud.PlayOptions() {Loop = true,SpacialSettings = new XPI.Aud.SpatialSettings() {  Target = BaseView.FindObject("正常/3D音效节点",transform).transform ,SpatialBlend = 1f,RollOffMode = AudioRolloffMode.Logarithmic,MinDistance = 3.5f,MaxDistance = 5.8f}});
             if (HouseProxy.CheckTargetMissionTypeSprite(FurnitureType.厨房_家具_锅.ToString()))
             {
                 HouseProxy.SendInteractive(toolName,true);

@@ -424,7 +424,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         /// </summary>
         public HouseAreaType GetCardBornArea()
         {
-            var area = TempData.GetString("HouseCardBornArea");
+            var area = XPI.TempData.GetString("HouseCardBornArea");
             if (!area.IsNullOrEmpty())
             {
                 if (Enum.TryParse(area, out HouseAreaType areaType))
@@ -433,7 +433,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 }
             }
 
-            var allArea = TempData.GetJson("HouseCardBornAreaAll");
+            var allArea = XPI.TempData.GetJson("HouseCardBornAreaAll");
             List<HouseAreaType> areas;
             if (allArea == null)
             {
@@ -461,7 +461,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             }
 
             var currentType = areas[0];
-            TempData.SetString("HouseCardBornArea", currentType.ToString());
+            XPI.TempData.SetString("HouseCardBornArea", currentType.ToString());
             return currentType;
         }
 
@@ -481,7 +481,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         /// </summary>
         public async void LoadSleepEffect()
         {
-            var reference = await Res.LoadAsync<GameObject>(_spriteSleepEffectStr,Token);
+            var reference = await AppCore.Res.LoadAsync<GameObject>(_spriteSleepEffectStr,Token);
             if (reference.IsLoaded&&!Destroyed)
                 _spriteSleepEffect = reference.Result;
         }
@@ -504,20 +504,20 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             if (_niuGameobject == null)
             {
-                var reference = await Res.LoadAsync<GameObject>("homelandspritehouse.seg/prefab/厨房/变身牛.prefab",Token);
+                var reference = await AppCore.Res.LoadAsync<GameObject>("homelandspritehouse.seg/prefab/厨房/变身牛.prefab",Token);
                 if (!reference.IsLoaded || Destroyed)
                     return;
                 _niuGameobject = Object.Instantiate(reference.Result);
             }
-            Sound.Play("homelandaudio.seg/homelandspritehouse/audio/sound/sfxcgjld01148.ogg");
-            Sound.Play("homelandaudio.seg/homelandspritehouse/audio/sound/sfxcgjld01033.ogg");
+            Audio.Sound.Play("homelandaudio.seg/homelandspritehouse/audio/sound/sfxcgjld01148.ogg");
+            Audio.Sound.Play("homelandaudio.seg/homelandspritehouse/audio/sound/sfxcgjld01033.ogg");
             _niuGameobject.transform.position = pos;
             _niuGameobject.SetActive(true);
         }
 
         public void HideNiuEffect()
         {
-            Sound.Play("homelandaudio.seg/homelandspritehouse/audio/sound/sfxcgjld01015.ogg");
+            Audio.Sound.Play("homelandaudio.seg/homelandspritehouse/audio/sound/sfxcgjld01015.ogg");
             _niuGameobject.SetActive(false);
         }
 
@@ -558,7 +558,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     {
                         _newUnlcokToolEffects[i].transform.ChangeLayer(4);
                     }
-                    Sound.Play("homelandaudio.seg/homelandspritehouse/audio/sound/sfxcgjld01043.ogg");
+                    Audio.Sound.Play("homelandaudio.seg/homelandspritehouse/audio/sound/sfxcgjld01043.ogg");
 
                     return i;
                 }
@@ -571,7 +571,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             {
                 _newUnlcokToolEffects[_newUnlcokToolEffects.Count - 1].transform.ChangeLayer(4);
             }
-            Sound.Play("homelandaudio.seg/homelandspritehouse/audio/sound/sfxcgjld01043.ogg");
+            Audio.Sound.Play("homelandaudio.seg/homelandspritehouse/audio/sound/sfxcgjld01043.ogg");
 
             return _newUnlcokToolEffects.Count - 1;
         }
@@ -611,19 +611,19 @@ namespace Hotfix.ChineseCharacter.Homeland
         public async void PreLoadWashEffect()
         {
             _oriWashEffectParentDic = new Dictionary<string, GameObject>();
-            var reference1 = await  Res.LoadAsync<GameObject>("homelandspritehouse.seg/prefab/浴室/肥皂涂泡泡特效全_红标.prefab",Token);
+            var reference1 = await  AppCore.Res.LoadAsync<GameObject>("homelandspritehouse.seg/prefab/浴室/肥皂涂泡泡特效全_红标.prefab",Token);
             if (!reference1.IsLoaded || Destroyed)
                 return;
             _oriWashEffectParentDic.Add("肥皂涂泡泡特效全_红标", Object.Instantiate(reference1.Result));
-            var reference2 = await Res.LoadAsync<GameObject>("homelandspritehouse.seg/prefab/浴室/肥皂涂泡泡特效全_绿标.prefab",Token);
+            var reference2 = await AppCore.Res.LoadAsync<GameObject>("homelandspritehouse.seg/prefab/浴室/肥皂涂泡泡特效全_绿标.prefab",Token);
             if (!reference2.IsLoaded || Destroyed)
                 return;
             _oriWashEffectParentDic.Add("肥皂涂泡泡特效全_绿标", Object.Instantiate(reference2.Result));
-            var reference3 = await Res.LoadAsync<GameObject>("homelandspritehouse.seg/prefab/浴室/肥皂涂泡泡特效全_蓝标.prefab",Token);
+            var reference3 = await AppCore.Res.LoadAsync<GameObject>("homelandspritehouse.seg/prefab/浴室/肥皂涂泡泡特效全_蓝标.prefab",Token);
             if (!reference3.IsLoaded || Destroyed)
                 return;
             _oriWashEffectParentDic.Add("肥皂涂泡泡特效全_蓝标", Object.Instantiate(reference3.Result));
-            var reference4 = await Res.LoadAsync<GameObject>("homelandspritehouse.seg/prefab/浴室/肥皂涂泡泡特效全_黄标.prefab",Token);
+            var reference4 = await AppCore.Res.LoadAsync<GameObject>("homelandspritehouse.seg/prefab/浴室/肥皂涂泡泡特效全_黄标.prefab",Token);
             if (!reference4.IsLoaded || Destroyed)
                 return;
             _oriWashEffectParentDic.Add("肥皂涂泡泡特效全_黄标", Object.Instantiate(reference4.Result));
@@ -634,7 +634,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             for (var washType = WashEffectType.泡沫特效白; washType <= WashEffectType.泡沫特效蓝; washType++)
             {
                 var reference =
-                    await Res.LoadAsync<GameObject>(
+                    await AppCore.Res.LoadAsync<GameObject>(
                         $"homelandspritehouse.seg/prefab/浴室/{washType}_holder.prefab",Token);
                 if (!reference.IsLoaded || Destroyed)
                     return;

@@ -6,6 +6,7 @@ using ILRuntime.Redstone;
 using UnityEngine;
 using XPI;
 using static XPI.Res;
+using PureMVC.Interfaces;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -1,6 +1,7 @@
 using System;
 using DG.Tweening;
 using UnityEngine.EventSystems;
+using ILRuntime.Redstone;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {
@@ -61,7 +62,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             ChineseCharacterUtility.ChangeLayer(_dragTrans, 5);
             var mainCameraPos =
-                AC.Facade.GetProxy<HlHouseProxy>("HlHouseProxy").mainCamera.WorldToScreenPoint(transform.position);
+                AppCore.Facade.GetProxy<HlHouseProxy>("HlHouseProxy").mainCamera.WorldToScreenPoint(transform.position);
             // The z value carried over from WorldToScreenPoint is used as the depth for the UI
             // camera.
             var uiCameraPos = AppCore.UI.UICamera.ScreenToWorldPoint(mainCameraPos);

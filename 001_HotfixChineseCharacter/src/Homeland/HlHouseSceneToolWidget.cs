@@ -36,7 +36,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             InitNormalData();
             SetFoodType(toolType);
 
-            _oriPos = _dragTrans.localPosition;
+            _oriLocalPos = _dragTrans.localPosition;
             _oriScale = _dragTrans.localScale;
 
             SetInputLimit(limitAreaType);

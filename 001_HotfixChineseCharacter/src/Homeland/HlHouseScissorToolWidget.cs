@@ -156,7 +156,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             StopCutAnim();
             HouseProxy.RemoveSceneObjDragEdgeCallback(_inputControl.InputName, true);
             _dragTrans.DOKill();
-            _dragTrans.DOLocalMove(oao,0.25f).SetLink(_dragTrans.gameObject);
+            _dragTrans.DOLocalMove(_oriLocalPos,0.25f).SetLink(_dragTrans.gameObject);
             // The effect, drag layer and flower check are restored only after the tool has scaled
             // back to rest.
             _dragTrans.DOScale(_oriScale,0.25f).SetLink(_dragTrans.gameObject).OnComplete(()=>

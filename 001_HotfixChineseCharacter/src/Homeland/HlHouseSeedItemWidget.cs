@@ -72,7 +72,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             _dragTrans.gameObject.SetActive(false);
             _scatterEffectTf = GetTransform(_dragTrans.GetChild(0).GetChild(1), "BagSeedingEffect_Holder");
             _boxCollider = _dragTrans.GetComponent<BoxCollider>();
-            _oriPos = _dragTrans.localPosition;
+            _oriLocalPos = _dragTrans.localPosition;
             _oriScale = Vector3.one;
             _dragTranAnim = _dragTrans.GetChild(0).GetComponent<Animator>();
             _dragTranAnim.enabled = false;

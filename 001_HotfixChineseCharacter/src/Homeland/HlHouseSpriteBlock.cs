@@ -15,6 +15,7 @@ using static XPI.Cheat;
 using Debug = XPI.Log;
 using Res = XPI.Res;
 using System.Diagnostics;
+using static UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {
@@ -103,10 +104,10 @@ namespace Hotfix.ChineseCharacter.Homeland
             result.Add(HlHouseSpriteCmds.PUT_SPRITE_TO_SCENE_FROM_UI);
             result.Add(HlHouseSpriteCmds.PUT_SPRITE_TO_SCENE_SIT_AREA_FROM_UI);
             result.Add(HlHouseSpriteCmds.DESTROY_TARGET_SCENE_SPRITE);
-            result.Add(HlHouseBallonMachineCmds.CHECK_BALLOON_TO_SPRITE);
-            result.Add(HlHouseBallonMachineCmds.PUT_BALLOON_TO_SPRITE);
-            result.Add(HlHouseBallonMachineCmds.SPRITE_LEAVE_BALLOON);
-            result.Add(HlHouseBallonMachineCmds.CHECK_SPRITE_TO_BALLOON);
+            result.Add(HlHouseBalloonMachineCmds.CHECK_BALLOON_TO_SPRITE);
+            result.Add(HlHouseBalloonMachineCmds.PUT_BALLOON_TO_SPRITE);
+            result.Add(HlHouseBalloonMachineCmds.SPRITE_LEAVE_BALLOON);
+            result.Add(HlHouseBalloonMachineCmds.CHECK_SPRITE_TO_BALLOON);
             result.Add(HlHouseSpriteCmds.CHANGE_SPRITE_LAYER);
             result.Add(HlHouseSpriteCmds.SET_SPRITE_COLLIDER);
             result.Add(HlHouseSpriteCmds.PUT_PLANT_FRUIT_TO_SPRITE);
@@ -122,11 +123,11 @@ namespace Hotfix.ChineseCharacter.Homeland
             result.Add(HlHouseSpriteCmds.CONTINUE_SPRITE_MOVE);
             result.Add(HlHouseCameraCmds.CAMERA_DRAG_OVER);
             result.Add(HlHouseSpriteCmds.FORCE_SPRITE_MOVE_TO_TARGET_POINT);
-            result.Add(HlHouseSpriteCmds.SET_CHUI_FENG_STATE);
+            result.Add(HlHouseSpriteCmds.SET_CHUI_FENG_SPRITE);
             result.Add(HlHouseSpriteCmds.SET_SPRITE_TO_DANCE);
             result.Add(HlHouseSpriteCmds.FIND_TARGET_SPRITE_WIDGET);
-            result.Add(HomelandSpriteHouseCmds.BEGIN_DRAG_SPRITE_BETWEEN_WALL);
-            result.Add(HomelandSpriteHouseCmds.ENDDRAG__SPRITE_BETWEEN_WALL);
+            result.Add(HomelandSpriteHouseCmds.BEGIN_DRAG_SPRITE_BEWTEEN_WALL);
+            result.Add(HomelandSpriteHouseCmds.ENDDRAG_SPRITE_BEWTEEN_WALL);
             result.Add(HlHouseSpriteCmds.ENTER_TOOL_HANGING_STATE);
             result.Add(HlHouseSpriteCmds.EXIT_TOOL_HANGING_STATE);
             result.Add(HlHouseSpriteCmds.CHECK_ENTER_BUBBLE_STATE);
@@ -134,7 +135,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             result.Add(HlHouseSpriteCmds.SPRITE_OUT_BUBBLE);
             result.Add(HlHouseSpriteCmds.GET_BUBBLE_CLEAN_TOOL);
             result.Add(HlHouseSpriteCmds.GET_BUBBLE_CLEAN_TOOL_FINISH);
-            result.Add(HlHouseSpriteCmds.SET_SPRITE_TO_PAINT);
+            result.Add(HlHouseSpriteCmds.SET_SPRITE_TO_PAIND);
             return result;
         }
 
@@ -161,16 +162,16 @@ namespace Hotfix.ChineseCharacter.Homeland
                 case HlHouseSpriteCmds.DESTROY_TARGET_SCENE_SPRITE:
                     DestroyTargetSprite((string) args[0]);
                     break;
-                case HlHouseBallonMachineCmds.CHECK_BALLOON_TO_SPRITE:
+                case HlHouseBalloonMachineCmds.CHECK_BALLOON_TO_SPRITE:
                     GetNearSprite((HlHouseBalloonWidget) args[0]);
                     break;
-                case HlHouseBallonMachineCmds.PUT_BALLOON_TO_SPRITE:
+                case HlHouseBalloonMachineCmds.PUT_BALLOON_TO_SPRITE:
                     PutBalloonToSprite((string) args[0], (float) args[1], (float) args[2]);
                     break;
-                case HlHouseBallonMachineCmds.CHECK_SPRITE_TO_BALLOON:
+                case HlHouseBalloonMachineCmds.CHECK_SPRITE_TO_BALLOON:
                     CheckSpriteToBalloon((string) args[0], (HlHouseBalloonWidget) args[1]);
                     break;
-                case HlHouseBallonMachineCmds.SPRITE_LEAVE_BALLOON:
+                case HlHouseBalloonMachineCmds.SPRITE_LEAVE_BALLOON:
                     LeaveBalloon((string) args[0]);
                     break;
                 case HlHouseSpriteCmds.CHANGE_SPRITE_LAYER:
@@ -228,7 +229,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 case HlHouseCameraCmds.CAMERA_DRAG_OVER:
                     SetSpriteAutoMoveToTarget();
                     break;
-                case HlHouseSpriteCmds.SET_CHUI_FENG_STATE:
+                case HlHouseSpriteCmds.SET_CHUI_FENG_SPRITE:
                     SetChuiFengState((string) args[0]);
                     break;
                 case HlHouseSpriteCmds.SET_SPRITE_TO_DANCE:
@@ -264,7 +265,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     break;
 
                 // 涂鸦
-                case HlHouseSpriteCmds.SET_SPRITE_TO_PAINT:
+                case HlHouseSpriteCmds.SET_SPRITE_TO_PAIND:
                     SetSpriteToPaint((PaintEffectType) args[0], (float) args[1]);
                     break;
             }
@@ -446,7 +447,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     }
                     else
                     {
-                        AppCore.Facade.SendNotification(HomelandFurnitureCmds.FORCE_STOP_FURNITURE_INTERACTIVE);
+                        AppCore.Facade.SendNotification(HomelandSpriteHouseCmds.FORCE_STOP_FURNITURE_INTERACTIVE);
                         // The guide window is awaited before any guide coroutine starts, and the
                         // Destroyed check stops a guide from running on a block removed during
                         // that await.
@@ -463,7 +464,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 }
                 else
                 {
-                    AppCore.Facade.SendNotification(HomelandFurnitureCmds.FORCE_STOP_FURNITURE_INTERACTIVE);
+                    AppCore.Facade.SendNotification(HomelandSpriteHouseCmds.FORCE_STOP_FURNITURE_INTERACTIVE);
                     //未进行过喂食引导
                     //进行喂食引导
                     //引导遮罩
@@ -480,7 +481,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             }
             else
             {
-                AppCore.Facade.SendNotification(HomelandFurnitureCmds.FORCE_STOP_FURNITURE_INTERACTIVE);
+                AppCore.Facade.SendNotification(HomelandSpriteHouseCmds.FORCE_STOP_FURNITURE_INTERACTIVE);
                 //未进行过放菜入锅引导
                 //进行放菜入锅引导
                 //引导遮罩
@@ -919,7 +920,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             potEndGuidePos = _houseProxy.mainCamera.WorldToScreenPoint(potEndGuidePos);
             potEndGuidePos = AppCore.UI.UICamera.ScreenToWorldPoint(potEndGuidePos);
             potEndGuidePos.z = 0;
-            AppCore.Facade.SendNotification(AppCmds.SHOW_DRAG_GUIDE_IMMEDIATELY, fridgeStartGuidePos, potEndGuidePos, 1f,
+            AppCore.Facade.SendNotification(AppCmd.SHOW_DRAG_GUIDE_IMMEDIATELY, fridgeStartGuidePos, potEndGuidePos, 1f,
                 false);
 
             yield return Coro.Wait(0.1f);
@@ -931,7 +932,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 yield return null;
             }
 
-            AppCore.Facade.SendNotification(AppCmds.HIDE_DRAG_GUIDE);
+            AppCore.Facade.SendNotification(AppCmd.HIDE_DRAG_GUIDE);
             ILRuntime.Redstone.SGlobal.CurrentScene.Coroutine.Remove(_loopGuideVoiceCor);
             while (_houseProxy.potWidget.IsInGuide)
             {
@@ -992,7 +993,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             endPot = _houseProxy.mainCamera.WorldToScreenPoint(endPot);
             endPot = AppCore.UI.UICamera.ScreenToWorldPoint(endPot);
             endPot.z = 0;
-            AppCore.Facade.SendNotification(AppCmds.SHOW_DRAG_GUIDE_IMMEDIATELY, startPos, endPot, 1f, false);
+            AppCore.Facade.SendNotification(AppCmd.SHOW_DRAG_GUIDE_IMMEDIATELY, startPos, endPot, 1f, false);
             _loopGuideVoiceCor = ILRuntime.Redstone.SGlobal.CurrentScene.Coroutine.Add(ILRuntime.Redstone.SGlobal.CurrentScene, LoopGuideVoiceCor(GetLoopGuideVoceKey("喂食引导", currentSprite.SpriteId)));
             while (!currentSprite.IsFeed)
             {
@@ -1000,7 +1001,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             }
 
             currentSprite.CompleteMission();
-            AppCore.Facade.SendNotification(AppCmds.HIDE_GUIDE);
+            AppCore.Facade.SendNotification(AppCmd.HIDE_GUIDE);
             ILRuntime.Redstone.SGlobal.CurrentScene.Coroutine.Remove(_loopGuideVoiceCor);
             // The pot guide ends only after the sprite leaves its guide state, so the eating
             // animation finishes before the toilet guide starts.
@@ -1085,14 +1086,14 @@ namespace Hotfix.ChineseCharacter.Homeland
             // The click finger graphic is offset 30 units left so the centre of the two right
             // fingers lands on the pop, not the rightmost finger.
             clickEndPos.x -= 30f; // 自动校正右侧两个手指的中心位置 而不是最右侧手指
-            AppCore.Facade.SendNotification(AppCmds.SHOW_CLICK_GUIDE, clickEndPos);
+            AppCore.Facade.SendNotification(AppCmd.SHOW_CLICK_GUIDE, clickEndPos);
             while (isWaitingClicking) //等待玩家点击浮想款
             {
                 yield return null;
             }
 
             currentSprite.PuaseGuideToiletState();
-            AppCore.Facade.SendNotification(AppCmds.HIDE_CLICK_GUIDE);
+            AppCore.Facade.SendNotification(AppCmd.HIDE_CLICK_GUIDE);
             ILRuntime.Redstone.SGlobal.CurrentScene.Coroutine.Remove(_loopGuideVoiceCor);
             _loopGuideVoiceCor = null;
 
@@ -1130,7 +1131,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     // must be set to null whenever the prompt is removed.
                     if (_loopGuideVoiceCor != null)
                     {
-                        AppCore.Facade.SendNotification(AppCmds.HIDE_DRAG_GUIDE);
+                        AppCore.Facade.SendNotification(AppCmd.HIDE_DRAG_GUIDE);
                         ILRuntime.Redstone.SGlobal.CurrentScene.Coroutine.Remove(_loopGuideVoiceCor);
                         _loopGuideVoiceCor = null;
                     }
@@ -1143,7 +1144,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     spriteMousePos = _houseProxy.mainCamera.WorldToScreenPoint(spriteMousePos);
                     spriteMousePos = AppCore.UI.UICamera.ScreenToWorldPoint(spriteMousePos);
                     spriteMousePos.z = 0;
-                    AppCore.Facade.SendNotification(AppCmds.SHOW_DRAG_GUIDE_IMMEDIATELY, spriteMousePos, endPos, 1f,
+                    AppCore.Facade.SendNotification(AppCmd.SHOW_DRAG_GUIDE_IMMEDIATELY, spriteMousePos, endPos, 1f,
                         false);
                     _loopGuideVoiceCor = ILRuntime.Redstone.SGlobal.CurrentScene.Coroutine.Add(
                         ILRuntime.Redstone.SGlobal.CurrentScene,
@@ -1159,7 +1160,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             currentSprite.CompleteMission();
             currentSprite.SetSpriteIsCanInteractive(false);
 
-            AppCore.Facade.SendNotification(AppCmds.HIDE_DRAG_GUIDE);
+            AppCore.Facade.SendNotification(AppCmd.HIDE_DRAG_GUIDE);
             ILRuntime.Redstone.SGlobal.CurrentScene.Coroutine.Remove(_loopGuideVoiceCor);
             _loopGuideVoiceCor = null;
             AppCore.Facade.GetProxy<GameProxy>("GameProxy").HlCompleteToiletGuide();
@@ -1264,7 +1265,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     if (isShowDragGuideFinger)
                     {
                         isShowDragGuideFinger = false;
-                        AppCore.Facade.SendNotification(AppCmds.HIDE_DRAG_GUIDE);
+                        AppCore.Facade.SendNotification(AppCmd.HIDE_DRAG_GUIDE);
                         ILRuntime.Redstone.SGlobal.CurrentScene.Coroutine.Remove(_loopGuideVoiceCor);
                         _loopGuideVoiceCor = null;
                     }
@@ -1273,7 +1274,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 {
                     isShowDragGuideFinger = true;
                     var startPos = _houseProxy.balloonAreaWidget.GetBalloonPos();
-                    AppCore.Facade.SendNotification(AppCmds.SHOW_DRAG_GUIDE_IMMEDIATELY, startPos, endPos, 1f, false);
+                    AppCore.Facade.SendNotification(AppCmd.SHOW_DRAG_GUIDE_IMMEDIATELY, startPos, endPos, 1f, false);
                     _loopGuideVoiceCor = ILRuntime.Redstone.SGlobal.CurrentScene.Coroutine.Add(ILRuntime.Redstone.SGlobal.CurrentScene,
                         LoopGuideVoiceCor(GetLoopGuideVoceKey("气球拖拽引导", currentSprite.SpriteId)));
                 }
@@ -1281,11 +1282,11 @@ namespace Hotfix.ChineseCharacter.Homeland
                 yield return null;
             }
 
-            AppCore.Facade.SendNotification(AppCmds.SHOW_BACK);
+            AppCore.Facade.SendNotification(AppCmd.SHOW_BACK);
             _houseProxy.isFirstInGuide = false;
             ILRuntime.Redstone.SGlobal.CurrentScene.Coroutine.Remove(_loopGuideVoiceCor);
             _loopGuideVoiceCor = null;
-            AppCore.Facade.SendNotification(AppCmds.HIDE_GUIDE);
+            AppCore.Facade.SendNotification(AppCmd.HIDE_GUIDE);
             AppCore.Facade.SendNotification(HlHouseCameraCmds.CLOSE_CAMERA_LOCK_STATE, "开场初始化 引导流程结束 解锁");
             AppCore.Facade.SendNotification(HlHouseSpriteCmds.CONTINUE_SPRITE_MOVE);
             currentSprite.SetThinkPopIsCanClick(true);
@@ -1374,7 +1375,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 && !gameProxy.IsVip() && !gameProxy.IsVipExpiry()
             )
             {
-                AppCore.Facade.SendNotification(HomelandFurnitureCmds.FORCE_STOP_FURNITURE_INTERACTIVE);
+                AppCore.Facade.SendNotification(HomelandSpriteHouseCmds.FORCE_STOP_FURNITURE_INTERACTIVE);
                 AppCore.Facade.GetProxy<HomelandProxy>("HomelandProxy").SetShowSaveSpriteBigPop(true);
                 AppCore.Facade.SendNotification(HlHouseCameraCmds.OPEN_CAMERA_LOCK_STATE, "救精灵展示状态");
                 for (int i = 0; i < _sceneSprites.Count; i++)
@@ -1402,7 +1403,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                         .ShowPop(teachSpriteId,
                             () =>
                             {
-                                AppCore.Facade.SendNotification(HomelandFurnitureCmds.OPEN_FURNITURE_INTERACTIVE);
+                                AppCore.Facade.SendNotification(HomelandSpriteHouseCmds.OPEN_FURNITURE_INTERACTIVE);
                                 for (int i = 0; i < _sceneSprites.Count; i++)
                                 {
                                     _sceneSprites[i].PlayIdle(0.25f);
@@ -1427,7 +1428,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             }
             else
             {
-                AppCore.Facade.SendNotification(HomelandFurnitureCmds.OPEN_FURNITURE_INTERACTIVE);
+                AppCore.Facade.SendNotification(HomelandSpriteHouseCmds.OPEN_FURNITURE_INTERACTIVE);
                 for (int i = 0; i < _sceneSprites.Count; i++)
                 {
                     _sceneSprites[i].SetSpriteIsCanInteractive(true);
@@ -1690,7 +1691,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     AppCore.UI.GetLayerTransform(ViewLayer.GuideLayer)).transform);
             }
 
-            AppCore.Facade.SendNotification(HomelandCmds.SHOW_CLICK_MASK);
+            AppCore.Facade.SendNotification(HomelandSpriteHouseCmds.SHOW_CLICK_MASK);
             // A sprite already in its mission area is handled in place; otherwise a black mask
             // hides the camera jump and the sprite teleport, and input and the camera stay locked
             // until the mask's second callback.
@@ -1699,7 +1700,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 //家门口点击 不进行过渡
                 sprite.OpenThinkPopClick();
                 sprite.SetForceMoveToTargetFurniturePos();
-                AppCore.Facade.SendNotification(HomelandCmds.HIDE_CLICK_MASK);
+                AppCore.Facade.SendNotification(HomelandSpriteHouseCmds.HIDE_CLICK_MASK);
 
                 if (_houseProxy.CheckGuide(sprite))
                 {
@@ -1725,7 +1726,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
                     sprite.ThinkPopJumpStopMove();
                     AppCore.Facade.SendNotification(HlHouseCameraCmds.CLOSE_CAMERA_LOCK_STATE, "点击任务浮想款遮罩过场 OnClickThinkPopCallback");
-                    AppCore.Facade.SendNotification(HomelandCmds.HIDE_CLICK_MASK);
+                    AppCore.Facade.SendNotification(HomelandSpriteHouseCmds.HIDE_CLICK_MASK);
 
                     if (_houseProxy.CheckGuide(sprite, true))
                     {

@@ -48,7 +48,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             // Bubble position relative to the sprite; the "bo23" sprite gets an extra 0.2 upward,
             // giving a y of 1.0.
             _offsetPos = new Vector3(0f, 0.8f, -0.5f);
-            if (this.name.ToLower() == "bo23")
+            if (spriteId.ToLower() == "bo23")
             {
                 _offsetPos.y = _offsetPos.y + 0.2f;
             }
@@ -207,11 +207,11 @@ namespace Hotfix.ChineseCharacter.Homeland
             // Save-sprite bubble sits further right and higher than the tool bubble, with its own
             // per-sprite tweaks: bo23 goes to y 1.15 and t02 to y 0.85.
             _offsetPos = new Vector3(0.4f, 0.9f, -0.6f);
-            if (this.name.ToLower() == "bo23")
+            if (spriteId.ToLower() == "bo23")
             {
                 _offsetPos.y = _offsetPos.y + 0.25f;
             }
-            else if (this.name.ToLower() == "t02")
+            else if (spriteId.ToLower() == "t02")
             {
                 _offsetPos.y = _offsetPos.y - 0.05f;
             }

@@ -16,6 +16,7 @@ using static XPI.Aud;
 using static XPI.Res;
 using Debug = XPI.Log;
 using EG = UnityEngine;
+using ILRuntime.Redstone.UGUIProxies;
 
 namespace Hotfix.ChineseCharacter.Homeland {
     
@@ -304,9 +305,9 @@ namespace Hotfix.ChineseCharacter.Homeland {
 
         private void OnEndDragCheckInGuide(PointerEventData data,ref bool isSuccess){
             _ray = _mainCamera.ScreenPointToRay(data.position);
-            _rayHitAll = Physics.RaycastAll(_ray,1000);
-            for(var i =0;i < _rayHitAll.Length;i++){
-                if(_rayHitAll[i].transform.name.Contains("坐检测区_厕所_家具_厕所")){
+            _raycastHits = Physics.RaycastAll(_ray,1000);
+            for(var i =0;i < _raycastHits.Length;i++){
+                if(_raycastHits[i].transform.name.Contains("坐检测区_厕所_家具_厕所")){
                     isSuccess = true;
                     transform.DOKill();
                     transform.DOScale(1,0.125f).SetLink(gameObject);
@@ -314,7 +315,7 @@ namespace Hotfix.ChineseCharacter.Homeland {
                     _tempSitParentPointName = string.Empty;
                     // The seat hit area sits three levels below the furniture object, whose name
                     // is taken as the tool name.
-                    EnterSitState(_rayHitAll[i].transform.parent.parent.parent.name,_rayHitAll[i].transform.name);
+                    EnterSitState(_raycastHits[i].transform.parent.parent.parent.name,_raycastHits[i].transform.name);
                     CompleteToiletGuide();
                     return;
                 }
@@ -359,16 +360,16 @@ namespace Hotfix.ChineseCharacter.Homeland {
 
         private void OnEndDragCheckSitArea(PointerEventData data,ref bool isSuccess){
             _ray = _mainCamera.ScreenPointToRay(data.position);
-            _rayHitAll = Physics.RaycastAll(_ray,1000);
-            for(var i =0;i < _rayHitAll.Length;i++){
-                if(_rayHitAll[i].transform.name.Contains("坐检测区")){
+            _raycastHits = Physics.RaycastAll(_ray,1000);
+            for(var i =0;i < _raycastHits.Length;i++){
+                if(_raycastHits[i].transform.name.Contains("坐检测区")){
                     isSuccess = true;
                     transform.DOKill();
                     transform.DOScale(1,0.125f).SetLink(gameObject);
                     transform.ChangeLayer(LayerMask.NameToLayer("Default"));
                     _houseProxy.RemoveSceneObjDragEdgeCallback(_inputControl.InputName,true);
                     _tempSitParentPointName = string.Empty;
-                    EnterSitState(_rayHitAll[i].transform.parent.parent.parent.name,_rayHitAll[i].transform.name);
+                    EnterSitState(_raycastHits[i].transform.parent.parent.parent.name,_raycastHits[i].transform.name);
                     break;
                 }
             }
@@ -388,29 +389,29 @@ namespace Hotfix.ChineseCharacter.Homeland {
 
         private void OnEndDragCheckEmptyArea(PointerEventData data,ref bool isSuccess){
             _ray = _mainCamera.ScreenPointToRay(data.position);
-            _rayHitAll = Physics.RaycastAll(_ray,1000);
+            _raycastHits = Physics.RaycastAll(_ray,1000);
             // The "block placement" area wins over every other hit, whatever its order in the
             // RaycastAll results, so a drop there is never placed on the floor.
-            for(var i =0;i < _rayHitAll.Length;i++){
-                if(_rayHitAll[i].transform.name == "放置屏蔽区"){
+            for(var i =0;i < _raycastHits.Length;i++){
+                if(_raycastHits[i].transform.name == "放置屏蔽区"){
                     return;
                 }
             }
-            for(var i =0;i < _rayHitAll.Length;i++){
-                if(_rayHitAll[i].transform.name == "精灵之家-精灵放置区"){
-                    Debug.Info($"放置到地板上吧：{_rayHitAll[i].transform.name}");
+            for(var i =0;i < _raycastHits.Length;i++){
+                if(_raycastHits[i].transform.name == "精灵之家-精灵放置区"){
+                    Debug.Info($"放置到地板上吧：{_raycastHits[i].transform.name}");
                     isSuccess = true;
-                    transform.position = _rayHitAll[i].point;
+                    transform.position = _raycastHits[i].point;
                     ExitDragState();
                     _houseProxy.CheckSpritePutPos(this);
                     break;
-                }else if(_rayHitAll[i].transform.name == FurnitureType.厨房_家具_榨汁机.ToString() ||
-                _rayHitAll[i].transform.name == FurnitureType.客厅_家具_茶几.ToString() || 
-                _rayHitAll[i].transform.name == FurnitureType.卧室_家具_床.ToString()||
-                _rayHitAll[i].transform.name == FurnitureType.卧室_反馈道具_香薰机.ToString()||
-                _rayHitAll[i].transform.name == FurnitureType.卧室_反馈道具_蜡烛.ToString()||
-                _rayHitAll[i].transform.name == FurnitureType.种植区_新家具_种子车.ToString()){
-                    AppCore.Facade.SendNotification("homelandspritehousecmds_check_furniture_is_can_unlock",_rayHitAll[i].transform.name);
+                }else if(_raycastHits[i].transform.name == FurnitureType.厨房_家具_榨汁机.ToString() ||
+                _raycastHits[i].transform.name == FurnitureType.客厅_家具_茶几.ToString() || 
+                _raycastHits[i].transform.name == FurnitureType.卧室_家具_床.ToString()||
+                _raycastHits[i].transform.name == FurnitureType.卧室_反馈道具_香薰机.ToString()||
+                _raycastHits[i].transform.name == FurnitureType.卧室_反馈道具_蜡烛.ToString()||
+                _raycastHits[i].transform.name == FurnitureType.种植区_新家具_种子车.ToString()){
+                    AppCore.Facade.SendNotification("homelandspritehousecmds_check_furniture_is_can_unlock",_raycastHits[i].transform.name);
                 }
             }
         }
@@ -421,12 +422,12 @@ namespace Hotfix.ChineseCharacter.Homeland {
             var pos = transform.position + Vector3.up*0.3f;
             pos = _mainCamera.WorldToScreenPoint(pos);
             _ray = _mainCamera.ScreenPointToRay(pos);
-            _rayHitAll = Physics.RaycastAll(_ray,1000);
-            for(var i =0;i < _rayHitAll.Length;i++){
-                if(_rayHitAll[i].transform.name.Contains("Balloon")){
+            _raycastHits = Physics.RaycastAll(_ray,1000);
+            for(var i =0;i < _raycastHits.Length;i++){
+                if(_raycastHits[i].transform.name.Contains("Balloon")){
                     transform.DOKill();
                     transform.DOScale(1,0.125f).SetLink(gameObject);
-                    AppCore.Facade.SendNotification("hlhouseballoonmachinecmds_put_sprite_to_balloon",_rayHitAll[i].transform,transform);
+                    AppCore.Facade.SendNotification("hlhouseballoonmachinecmds_put_sprite_to_balloon",_raycastHits[i].transform,transform);
                     // Success is taken from whether the balloon machine actually bound the sprite,
                     // not from the hit alone.
                     isSuccess = IsInBalloon;
@@ -440,12 +441,12 @@ namespace Hotfix.ChineseCharacter.Homeland {
             if(!isSuccess){
                 pos = _mainCamera.WorldToScreenPoint(_stackPoint.position);
                 _ray = _mainCamera.ScreenPointToRay(pos);
-                _rayHitAll = Physics.RaycastAll(_ray,1000);
-                for(var i =0;i < _rayHitAll.Length;i++){
-                    if(_rayHitAll[i].transform.name.Contains("Balloon")){
+                _raycastHits = Physics.RaycastAll(_ray,1000);
+                for(var i =0;i < _raycastHits.Length;i++){
+                    if(_raycastHits[i].transform.name.Contains("Balloon")){
                         transform.DOKill();
                         transform.DOScale(1,0.125f).SetLink(gameObject);
-                        AppCore.Facade.SendNotification("hlhouseballoonmachinecmds_put_sprite_to_balloon",_rayHitAll[i].transform,transform);
+                        AppCore.Facade.SendNotification("hlhouseballoonmachinecmds_put_sprite_to_balloon",_raycastHits[i].transform,transform);
                         isSuccess = IsInBalloon;
                         if(isSuccess){
                             _houseProxy.RemoveSceneObjDragEdgeCallback(_inputControl.InputName,true);
@@ -459,9 +460,9 @@ namespace Hotfix.ChineseCharacter.Homeland {
 
         private void OnEndDragCheckOutArea(PointerEventData data,ref bool isSuccess){
             _ray = _mainCamera.ScreenPointToRay(data.position);
-            _rayHitAll = Physics.RaycastAll(_ray,1000);
-            for(var i =0;i < _rayHitAll.Length;i++){
-                if(_rayHitAll[i].transform.name == "整体位置检测区"){
+            _raycastHits = Physics.RaycastAll(_ray,1000);
+            for(var i =0;i < _raycastHits.Length;i++){
+                if(_raycastHits[i].transform.name == "整体位置检测区"){
                     // A drop inside the overall area but off any valid spot moves the sprite to
                     // the nearest spot found from its scene position. The height is kept from
                     // _oriPos.

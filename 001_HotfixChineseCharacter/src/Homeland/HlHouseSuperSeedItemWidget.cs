@@ -13,7 +13,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 {
     /// <summary>
     /// Draggable seed bag. A drag onto a planting spot triggers PutDownSeed, which plays the
-    /// scatter and destroys the bag. Any other release springs it back to _oriPos.
+    /// scatter and destroys the bag. Any other release springs it back to _oriLocalPos.
     /// </summary>
     public class HlHouseSuperSeedItemWidget : HlHouseSeedItemBaseWidget
     {
@@ -48,7 +48,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             _shadow = GetTransform(_dragTrans, "投影").gameObject;
 
             _boxCollider = _dragTrans.GetComponent<BoxCollider>();
-            _oriPos = _dragTrans.localPosition;
+            _oriLocalPos = _dragTrans.localPosition;
             _oriScale = Vector3.one;
 
             _dragTranAnim = _dragTrans.GetChild(0).GetComponent<Animator>();
@@ -243,7 +243,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             EffectManager.StopIdentities(_scatterEffectTf.GetComponent<EffectHolder>().Address, _scatterEffectTf.gameObject);
 
             _dragTrans.DOKill();//播放移回动画, 回到原处
-            _dragTrans.DOLocalMove(_oriPos, 0.3f)
+            _dragTrans.DOLocalMove(_oriLocalPos, 0.3f)
                 .SetLink(_dragTrans.gameObject);
             _dragTrans.DOScale(_oriScale, 0.3f)
                 .SetLink(_dragTrans.gameObject)

@@ -33,7 +33,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             _dragTrans = transform;
             // Home position that every return animation moves back to.
-            oao = _dragTrans.localPosition;
+            _oriLocalPos = _dragTrans.localPosition;
 
             _shadow = transform.GetChild(0).gameObject;
 
@@ -173,7 +173,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             else
             {
                 CloseBoxCollider();
-                _dragTrans.DOLocalMove(oao, _removeTime).OnComplete(() =>
+                _dragTrans.DOLocalMove(_oriLocalPos, _removeTime).OnComplete(() =>
                 {
                     _shadow.SetActive(true);
                     OpenBoxCollider();
@@ -347,7 +347,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             if (isAni)
             {
                 _dragTrans.DOLocalRotate(Vector3.zero, 0.2f).SetLink(_dragTrans.gameObject);
-                _dragTrans.DOLocalMove(oao, 0.2f).SetEase(Ease.Linear).OnComplete(() =>
+                _dragTrans.DOLocalMove(_oriLocalPos, 0.2f).SetEase(Ease.Linear).OnComplete(() =>
                 {
                     _isFull = false;
                     _shadow.SetActive(true);
@@ -358,7 +358,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             else
             {
                 _dragTrans.localEulerAngles = Vector3.zero;
-                _dragTrans.localPosition = oao;
+                _dragTrans.localPosition = _oriLocalPos;
                 _isFull = false;
                 _shadow.SetActive(true);
                 HouseProxy.UpdateTeaCupPouring(false);

@@ -208,7 +208,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             CloseBoxCollider();
             _dragTrans.localScale = Vector3.one;
             _dragTrans.localEulerAngles = Vector3.zero;
-            _dragTrans.DOLocalMove(oao, _removeTime).OnComplete(() =>
+            _dragTrans.DOLocalMove(_oriLocalPos, _removeTime).OnComplete(() =>
             {
                 _shadow.SetActive(true);
                 HouseProxy.UpdateTeaPotPouring(false);

@@ -6,6 +6,8 @@ using UnityEngine.EventSystems;
 using static Hotfix.Audio;
 using Cysharp.Threading.Tasks;
 using UnityEngine.Serialization;
+using XPI;
+using ILRuntime.Redstone;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {
@@ -192,7 +194,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         /// <param name="data"></param>
         protected override void ClickUp(PointerEventData data)
         {
-            if (!isCanClick)
+            if (!opb)
                 return;
             
             base.ClickUp(data);

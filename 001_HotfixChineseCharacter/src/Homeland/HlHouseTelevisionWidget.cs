@@ -712,7 +712,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
         protected override void ClickUp(PointerEventData data)
         {
-            if (!_isActive)
+            if (!opb)
             {
                 return;
             }

@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Debug = UnityEngine.Debug;
+using ILRuntime.Redstone;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -101,12 +101,12 @@ namespace Hotfix.ChineseCharacter.Homeland
         }
 
         /// <summary>
-        /// Only a long click opens the wardrobe, and a release that CheckIsIgnoreClick rejects does
-        /// nothing.
+        /// Only a release after a press on the wardrobe opens it, and a release that
+        /// CheckIsIgnoreClick rejects does nothing.
         /// </summary>
         protected override void ClickUp(PointerEventData data)
         {
-            if (!_isLongClick)
+            if (!opb)
             {
                 return;
             }

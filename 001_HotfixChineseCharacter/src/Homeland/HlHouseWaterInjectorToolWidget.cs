@@ -298,7 +298,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             _boxCollider.enabled = false;
             _dragTrans.DOScale(_oriScale, 0.125f).SetLink(_dragTrans.gameObject);
             _dragTrans.DOLocalRotate(Vector3.zero, 0.25f).SetLink(_dragTrans.gameObject);
-            _dragTrans.DOLocalMove(oao, 0.25f).SetLink(_dragTrans.gameObject).OnComplete(() => { _boxCollider.enabled = true; });
+            _dragTrans.DOLocalMove(_oriLocalPos, 0.25f).SetLink(_dragTrans.gameObject).OnComplete(() => { _boxCollider.enabled = true; });
         }
 
         protected HlHouseWaterInjectorToolWidget(Transform transform) : base(transform)

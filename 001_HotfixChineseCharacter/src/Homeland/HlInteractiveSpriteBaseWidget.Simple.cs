@@ -8,6 +8,7 @@ using ILRuntime.Redstone.UGUIProxies;
 using XPI;
 using Animancer;
 using Hotfix.ChineseCharacter.Homeland.Args;
+using App.Main;
 
 
 namespace Hotfix.ChineseCharacter.Homeland
@@ -79,6 +80,63 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             base.Initialize();
             _refObj = new ILRuntime.Redstone.SObjectInternal();
+        }
+
+        /// <summary>
+        /// Loads the model of SpriteId (the low-detail one on weak devices) under spriteParent,
+        /// dresses it, wires the drag and click handlers on this object and plays the idle
+        /// animation. SpriteId, and _mainCamera for dragging, are set by the caller first.
+        /// </summary>
+        protected async UniTask NormalInitData(Transform spriteParent, bool isCanDrag = true, bool isLowPrefab = false,
+            SpriteAnimationType idleAnimationType = SpriteAnimationType.通用_待机)
+        {
+            _isCanDrag = isCanDrag;
+            HomelandProxy homelandProxy = AppCore.Facade.GetProxy<HomelandProxy>("HomelandProxy");
+            GameObject prefab = isLowPrefab
+                ? await homelandProxy.LoadSpriteLowPrefab(SpriteId)
+                : await homelandProxy.LoadSpriteDefaultPrefab(SpriteId);
+            if (IsDisposed || prefab == null)
+                return;
+
+            _sprite = UnityEngine.Object.Instantiate(prefab, spriteParent);
+            _sprite.transform.LocalIdentity();
+            _animancer = spriteParent.GetComponent<AnimancerComponent>();
+            if (_animancer == null)
+                _animancer = _sprite.AddComponent<AnimancerComponent>();
+            _animancer.Animator = _sprite.GetComponent<Animator>();
+
+            // The handler objects are kept so OnDispose can unregister the same instances.
+            _beginDragData = new UGUIEventHandleData(UGUIEventName.OnBeginDragEvent, BeginDrag);
+            _onDragData = new UGUIEventHandleData(UGUIEventName.OnDragEvent, OnDrag);
+            _endDragData = new UGUIEventHandleData(UGUIEventName.OnEndDragEvent, EndDrag);
+            _clickDownData = new UGUIEventHandleData(UGUIEventName.OnPointerDownEvent, ClickDown);
+            _clickUpData = new UGUIEventHandleData(UGUIEventName.OnPointerUpEvent, ClickUp);
+            gameObject.HandleUGUIEvent(_beginDragData);
+            gameObject.HandleUGUIEvent(_onDragData);
+            gameObject.HandleUGUIEvent(_endDragData);
+            gameObject.HandleUGUIEvent(_clickDownData);
+            gameObject.HandleUGUIEvent(_clickUpData);
+            gameObject.HandleApplicationPauseEvent(ApplicationFocus);
+
+            await LoadWardrobeData().SuppressCancellationThrow();
+            if (IsDisposed)
+                return;
+
+            PlayAnima(idleAnimationType);
+        }
+
+        protected override void OnDispose()
+        {
+            if (gameObject != null)
+            {
+                gameObject.UnHandleUGUIEvent(_beginDragData);
+                gameObject.UnHandleUGUIEvent(_onDragData);
+                gameObject.UnHandleUGUIEvent(_endDragData);
+                gameObject.UnHandleUGUIEvent(_clickDownData);
+                gameObject.UnHandleUGUIEvent(_clickUpData);
+                gameObject.UnHandleApplicationPauseEvent(ApplicationFocus);
+            }
+            base.OnDispose();
         }
 
         protected virtual async UniTask LoadWardrobeData()
@@ -327,7 +385,8 @@ namespace Hotfix.ChineseCharacter.Homeland
 
         protected virtual void SetDragState()
         {
-
+            // Drags move the creature on a plane facing the camera through its current position.
+            _dragPlane = new Plane(_mainCamera.transform.forward, transform.position);
         }
 
         /// <summary>

@@ -157,7 +157,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                         return;
                     }
                     Log.Info("杀掉boss 进入结算环节", Color.green);
-                    AppCore.Facade.SendNotification(NotificationDefine.HLLANDBOSSATTACKCMDS_COMPLETE_ATTACK, true);   
+                    AppCore.Facade.SendNotification(HlLandBossAttackCmds.COMPLETE_ATTACK, true);   
                     return;
                 }
                 else
@@ -233,7 +233,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 }
                 
             }
-            AppCore.Facade.SendNotification(NotificationDefine.HLLANDBOSSATTACKCMDS_SHOW_ATTACK_QUESTION);
+            AppCore.Facade.SendNotification(HlLandBossAttackCmds.SHOW_ATTACK_QUESTION);
         }
         
         
@@ -337,11 +337,11 @@ namespace Hotfix.ChineseCharacter.Homeland
                 if (_mainLandProxy.CheckIsMaxFailCount())
                 {
                     Log.Info("失败结算了 直接播放攻城", Color.green);
-                    AppCore.Facade.SendNotification(NotificationDefine.HLLANDBOSSATTACKCMDS_COMPLETE_ATTACK, false); 
+                    AppCore.Facade.SendNotification(HlLandBossAttackCmds.COMPLETE_ATTACK, false); 
                     return;
                 }
                 _bossWidget.MoveForward(1.5f);
-                AppCore.Facade.SendNotification(NotificationDefine.HLLANDBOSSATTACKCMDS_CONTINUE_ANSWER_AFTER_FAIL);
+                AppCore.Facade.SendNotification(HlLandBossAttackCmds.CONTINUE_ANSWER_AFTER_FAIL);
             }else{
                 _bossWidget.PlayAttack();
             for (int i = 0; i < _attackEnemyWidget.Length; i++)
@@ -362,7 +362,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             }    
             }
             
-            AppCore.Facade.SendNotification(NotificationDefine.HLLANDBOSSATTACKCMDS_CONTINUE_ANSWER_AFTER_FAIL);
+            AppCore.Facade.SendNotification(HlLandBossAttackCmds.CONTINUE_ANSWER_AFTER_FAIL);
         }
 
         /// <summary>

@@ -39,20 +39,20 @@ namespace Hotfix.ChineseCharacter.Homeland
         public override List<string> ListenNotices()
         {
             List<string> list = new List<string>();
-            list.Add(HomelandCmds.hllandbossattackcmds_init_defence);
-            list.Add(HomelandCmds.hllandbossattackcmds_start_defence);
-            list.Add(HomelandCmds.hllandbossattackcmds_start_defence_guide);
-            list.Add(HomelandCmds.hllandbossattackcmds_enter_defence_question);
-            list.Add(HomelandCmds.hllandbossattackcmds_continue_defence_question);
-            list.Add(HomelandCmds.hllandbossattackcmds_pre_defence_question_success);
-            list.Add(HomelandCmds.hllandbossattackcmds_defence_question_success);
-            list.Add(HomelandCmds.hllandbossattackcmds_defence_question_fail);
-            list.Add(HomelandCmds.hllandbossattackcmds_complete_defence);
+            list.Add(HlLandBossAttackCmds.INIT_DEFENCE);
+            list.Add(HlLandBossAttackCmds.START_DEFENCE);
+            list.Add(HlLandBossAttackCmds.START_DEFENCE_GUIDE);
+            list.Add(HlLandBossAttackCmds.ENTER_DEFENCE_QUESTION);
+            list.Add(HlLandBossAttackCmds.CONTINUE_DEFENCE_QUESTION);
+            list.Add(HlLandBossAttackCmds.PRE_DEFENCE_QUESTION_SUCCESS);
+            list.Add(HlLandBossAttackCmds.DEFENCE_QUESTION_SUCCESS);
+            list.Add(HlLandBossAttackCmds.DEFENCE_QUESTION_FAIL);
+            list.Add(HlLandBossAttackCmds.COMPLETE_DEFENCE);
 
-            list.Add(HomelandCmds.hllandbossattackcmds_init_attack);
-            list.Add(HomelandCmds.hllandbossattackcmds_start_attack);
-            list.Add(HomelandCmds.hllandbossattackcmds_complete_attack_question);
-            list.Add(HomelandCmds.hllandbossattackcmds_complete_attack);
+            list.Add(HlLandBossAttackCmds.INIT_ATTACK);
+            list.Add(HlLandBossAttackCmds.START_ATTACK);
+            list.Add(HlLandBossAttackCmds.COMPLETE_ATTACK_QUESTION);
+            list.Add(HlLandBossAttackCmds.COMPLETE_ATTACK);
 
             return list;
         }
@@ -62,46 +62,46 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             switch (name)
             {
-                case HomelandCmds.hllandbossattackcmds_init_defence:
+                case HlLandBossAttackCmds.INIT_DEFENCE:
                     InitDefence();
                     break;
-                case HomelandCmds.hllandbossattackcmds_start_defence:
+                case HlLandBossAttackCmds.START_DEFENCE:
                     StartDefence();
                     break;
-                case HomelandCmds.hllandbossattackcmds_start_defence_guide:
+                case HlLandBossAttackCmds.START_DEFENCE_GUIDE:
                     StartDefenceGuide();
                     break;
-                case HomelandCmds.hllandbossattackcmds_enter_defence_question:
+                case HlLandBossAttackCmds.ENTER_DEFENCE_QUESTION:
                     EnterDefenceQuestionState();
                     break;
-                case HomelandCmds.hllandbossattackcmds_continue_defence_question:
+                case HlLandBossAttackCmds.CONTINUE_DEFENCE_QUESTION:
                     ContinueDefenceQuestion();
                     break;
-                case HomelandCmds.hllandbossattackcmds_pre_defence_question_success:
+                case HlLandBossAttackCmds.PRE_DEFENCE_QUESTION_SUCCESS:
                     PreSetDefenceQuestionSuccess();
                     break;
-                case HomelandCmds.hllandbossattackcmds_defence_question_success:
+                case HlLandBossAttackCmds.DEFENCE_QUESTION_SUCCESS:
                     DefenceQuestionSuccess();
                     break;
-                case HomelandCmds.hllandbossattackcmds_defence_question_fail:
+                case HlLandBossAttackCmds.DEFENCE_QUESTION_FAIL:
                     DefenceQuestionFail();
                     break;
-                case HomelandCmds.hllandbossattackcmds_complete_defence:
+                case HlLandBossAttackCmds.COMPLETE_DEFENCE:
                     CompleteDefence();
                     break;
 
-                case HomelandCmds.hllandbossattackcmds_init_attack:
+                case HlLandBossAttackCmds.INIT_ATTACK:
                     InitAttack();
                     break;
-                case HomelandCmds.hllandbossattackcmds_start_attack:
+                case HlLandBossAttackCmds.START_ATTACK:
                     StartAttack();
                     break;
-                case HomelandCmds.hllandbossattackcmds_complete_attack_question:
+                case HlLandBossAttackCmds.COMPLETE_ATTACK_QUESTION:
                     // Args must be a bool for correctness followed by an int combo count; the
                     // casts throw on any other shape.
                     CompleteAttackQuestion((bool)args[0], (int)args[1]);
                     break;
-                case HomelandCmds.hllandbossattackcmds_complete_attack:
+                case HlLandBossAttackCmds.COMPLETE_ATTACK:
                     CompleteAttack((bool)args[0]);
                     break;
             }
@@ -198,7 +198,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             if (!AppCore.UI.IsShowing(UIs.WndGuide))
             {
                 AppCore.UI.Show(UIs.WndGuide);
-                AppCore.Facade.SendNotification(HomelandCmds.appcmd_update_pause_panel);
+                AppCore.Facade.SendNotification(AppCmd.UPDATE_PAUSE_PANEL);
             }
 
             // Offsets the finger slightly above and left of the enemy, then maps the world point
@@ -208,9 +208,9 @@ namespace Hotfix.ChineseCharacter.Homeland
             guidePos = _view.Main_Camera_Camera.WorldToScreenPoint(guidePos);
             guidePos = AppCore.UI.UICamera.ScreenToWorldPoint(guidePos);
             guidePos.z = 0;
-            AppCore.Facade.SendNotification(HomelandCmds.appcmd_show_guide_finger_angle, -1);
-            AppCore.Facade.SendNotification(HomelandCmds.appcmd_show_click_guide, guidePos);
-            AppCore.Facade.SendNotification(HomelandCmds.appcmd_show_mask_guide, guidePos, 350f);
+            AppCore.Facade.SendNotification(AppCmd.SHOW_GUIDE_FINGER_ANGLE, -1);
+            AppCore.Facade.SendNotification(AppCmd.SHOW_CLICK_GUIDE, guidePos);
+            AppCore.Facade.SendNotification(AppCmd.SHOW_MASK_GUIDE, guidePos, 350f);
             _defenceQuestionPanelWidget.HideClickMask();
 
             // The voice line repeats, each play followed by a 5 second pause, until StopLoop
@@ -234,7 +234,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 SGlobal.CurrentScene.Coroutine.Remove(_loopCor);
                 _loopCor = null;
                 Audio.Voice.StopAll();
-                AppCore.Facade.SendNotification(HomelandCmds.appcmd_hide_guide);
+                AppCore.Facade.SendNotification(AppCmd.HIDE_GUIDE);
             }
         }
 
@@ -247,30 +247,30 @@ namespace Hotfix.ChineseCharacter.Homeland
             {
                 _view.gameProxy.HlCompleteBossDefenceGuide();
                 StopLoop();
-                AppCore.Facade.SendNotification(HomelandCmds.homelandmainlandcmds_set_button_is_can_click, true);
+                AppCore.Facade.SendNotification(HomelandMainLandCmds.SET_BUTTON_IS_CAN_CLICK, true);
             }
 
             AppCore.Facade.GetProxy<DravedexEventProxy>(DravedexEventProxy.NAME).SendDefendTrigger();
 
             
-            AppCore.Facade.SendNotification(HomelandCmds.homelandmainlandcmds_show_mask_click);
+            AppCore.Facade.SendNotification(HomelandMainLandCmds.SHOW_MASK_CLICK);
 
 
-            if (AppCore.UI.IsShowing(UIs.WndHlDayNightSetDuartion))
+            if (AppCore.UI.IsShowing(Main.UIs.WndHlDayNightSetDuartion))
             {
-                AppCore.UI.Hide(UIs.WndHlDayNightSetDuartion);
+                AppCore.UI.Hide(Main.UIs.WndHlDayNightSetDuartion);
             }
             _view.dayNightProxy.isShowOther = true;
             _view.mainLandProxy.isInBossAttackPerform = true;
             _view.mainLandProxy.UpdateHasMoveInAllUi(false);
-            AppCore.Facade.SendNotification(HomelandCmds.homelandcmds_hide_flower_title);//隐藏右上角积分
-            AppCore.Facade.SendNotification(HomelandCmds.homelandmainlandcmds_hide_button_container);
+            AppCore.Facade.SendNotification(HomelandCmds.HIDE_FLOWER_TITLE);//隐藏右上角积分
+            AppCore.Facade.SendNotification(HomelandMainLandCmds.HIDE_BUTTON_CONTAINER);
 
 
             AppCore.Facade.SendNotification("homelandcmds_is_set_duration_move_in", false);
 
-            AppCore.Facade.SendNotification(HomelandCmds.homelandmainlandcmds_hide_scene_thing_during_boss_attack);
-            AppCore.Facade.SendNotification(HomelandCmds.homelandmainlandcmds_set_sprite_is_can_click, false);
+            AppCore.Facade.SendNotification(HomelandMainLandCmds.HIDE_SCENE_THING_DURING_BOSS_ATTACK);
+            AppCore.Facade.SendNotification(HomelandMainLandCmds.SET_SPRITE_IS_CAN_CLICK, false);
 
             _defenceWidget.PreEnterDefenceQuestionState();
 
@@ -373,8 +373,8 @@ namespace Hotfix.ChineseCharacter.Homeland
 
         private void SetExitDefenceStExitDefenceQuestionState()
         {
-            AppCore.Facade.SendNotification(HomelandCmds.homelandmainlandcmds_hide_mask_click);
-            AppCore.UI.Show(UIs.WndHlDayNightSetDuartion);
+            AppCore.Facade.SendNotification(HomelandMainLandCmds.HIDE_MASK_CLICK);
+            AppCore.UI.Show(Main.UIs.WndHlDayNightSetDuartion);
             _view.dayNightProxy.ShowOtherFalseCheckIsNight();
 
             _view.mainLandProxy.isInBossAttackPerform = false;
@@ -392,11 +392,11 @@ namespace Hotfix.ChineseCharacter.Homeland
             
 
             AppCore.Facade.SendNotification("homelandcmds_is_set_duration_move_in", true);
-            AppCore.Facade.SendNotification(HomelandCmds.homelandmainlandcmds_show_button_container);
-            AppCore.Facade.SendNotification(HomelandCmds.homelandcmds_show_flower_title);
+            AppCore.Facade.SendNotification(HomelandMainLandCmds.SHOW_BUTTON_CONTAINER);
+            AppCore.Facade.SendNotification(HomelandCmds.SHOW_FLOWER_TITLE);
 
-            AppCore.Facade.SendNotification(HomelandCmds.homelandmainlandcmds_show_scene_thing_during_boss_attack);
-            AppCore.Facade.SendNotification(HomelandCmds.homelandmainlandcmds_set_sprite_is_can_click, true);
+            AppCore.Facade.SendNotification(HomelandMainLandCmds.SHOW_SCENE_THING_DURING_BOSS_ATTACK);
+            AppCore.Facade.SendNotification(HomelandMainLandCmds.SET_SPRITE_IS_CAN_CLICK, true);
         }
 
         private IEnumerator PlaySuccessPerformCor()
@@ -416,12 +416,12 @@ namespace Hotfix.ChineseCharacter.Homeland
                 if (_defenceWidget.CheckIsCompleteDefence())
                 {
                     Log.Info("PlaySuccessPerformCor 表现完成结束 正处于防御状态 直接进入结算环节");
-                    AppCore.Facade.SendNotification(HomelandCmds.hllandbossattackcmds_complete_defence);
+                    AppCore.Facade.SendNotification(HlLandBossAttackCmds.COMPLETE_DEFENCE);
                 }
                 else
                 {
                     Log.Info("PlaySuccessPerformCor 表现完成结束 正处于防御状态 继续答题环节");
-                    AppCore.Facade.SendNotification(HomelandCmds.hllandbossattackcmds_continue_defence_question);
+                    AppCore.Facade.SendNotification(HlLandBossAttackCmds.CONTINUE_DEFENCE_QUESTION);
                 }
             }
             else
@@ -457,7 +457,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
             _attackWidget = AddWidget<HlLandAttackWidget>(_view.ProtectLand.transform);
             _attackWidget.InitAttack(4, keepNum, 2, addNum);
-            AppCore.UI.Show(UIs.FrmHlBossAttackPanel);
+            AppCore.UI.Show(Main.UIs.FrmHlBossAttackPanel);
         }
 
         private async void StartAttack()
@@ -473,21 +473,21 @@ namespace Hotfix.ChineseCharacter.Homeland
 
 			Log.Info("开始触发boss进攻");
 			Audio.Sound.Play(UrlDefine.boss_happen());
-			AppCore.Facade.SendNotification(HomelandCmds.hllandbossattackcmds_attack_scene_effect, true);
+			AppCore.Facade.SendNotification(HlLandBossAttackCmds.ATTACK_SCENE_EFFECT, true);
             // The scene effect and camera move are held until the voice line ends plus 0.2
             // seconds.
             float vjld02049Length = Audio.Voice.Play(UrlDefine.vjld02049()).Length + 0.2f;
             SGlobal.CurrentScene.Time.AddTimeout(SGlobal.CurrentScene, () =>
             {
-                AppCore.Facade.SendNotification(HomelandCmds.hllandbossattackcmds_attack_scene_effect, false);
+                AppCore.Facade.SendNotification(HlLandBossAttackCmds.ATTACK_SCENE_EFFECT, false);
                 // Order matters: the camera arrives first, then sprites are prepared and the enemy
                 // walks to its start point, and only then is the question shown.
                 _view.cameraWidget.MoveToAttackQuestionState(() =>
                 {
-                    AppCore.Facade.SendNotification(HomelandCmds.homelandmainlandcmds_pre_init_sprite);
+                    AppCore.Facade.SendNotification(HomelandMainLandCmds.PRE_PINIT_SPRITE);
                     _attackWidget.MoveToStartPoint(() =>
                     {
-                        AppCore.Facade.SendNotification(HomelandCmds.hllandbossattackcmds_show_attack_question);
+                        AppCore.Facade.SendNotification(HlLandBossAttackCmds.SHOW_ATTACK_QUESTION);
                     });
                 });
             },  vjld02049Length);
@@ -529,12 +529,12 @@ namespace Hotfix.ChineseCharacter.Homeland
                 {
                     AppCore.Facade.GetProxy<HlMainLandProxy>("HlMainLandProxy").PlayBgm(false);
                     Audio.Sound.Play(UrlDefine.attack_win());
-                    AppCore.Facade.SendNotification(HomelandCmds.hllandbossattackcmds_attack_success_perform);
-                    AppCore.Facade.SendNotification(HomelandCmds.hllandbossattackcmds_play_sprite_happy_after_stack);
+                    AppCore.Facade.SendNotification(HlLandBossAttackCmds.ATTACK_SUCCESS_PERFORM);
+                    AppCore.Facade.SendNotification(HlLandBossAttackCmds.PLAY_SPRITE_HAPPY_AFTER_ATTACK);
                     float vjld02053Length = Audio.Voice.Play(UrlDefine.vjld02053()).Length;
                     SGlobal.CurrentScene.Time.AddTimeout(SGlobal.CurrentScene, () =>
                     {
-                        AppCore.Facade.SendNotification(HomelandCmds.hllandbossattackcmds_complete_attack_perform);
+                        AppCore.Facade.SendNotification(HlLandBossAttackCmds.COMPLETE_ATTACK_PERFORM);
 
                     }, vjld02053Length);
                 });
@@ -571,10 +571,10 @@ namespace Hotfix.ChineseCharacter.Homeland
                 {
                     _attackWidget.HideAllPoint();
                     _view.cameraWidget.MoveToNormalDefenceState();
-                    AppCore.Facade.SendNotification(HomelandCmds.homelandmainlandcmds_hide_scene_sprite);
+                    AppCore.Facade.SendNotification(HomelandMainLandCmds.HIDE_SCENE_SPRITE);
                     // Passes enemies 0 and 1 from the attack widget, so at least two enemies are
                     // expected to exist here.
-                    AppCore.Facade.SendNotification(HomelandCmds.hllandbossattackcmds_attack_fail_perform_break, _attackWidget.GetEnemy(0), _attackWidget.GetEnemy(1));
+                    AppCore.Facade.SendNotification(HlLandBossAttackCmds.ATTACK_FAIL_PERFORM_BREAK, _attackWidget.GetEnemy(0), _attackWidget.GetEnemy(1));
 
                 }, () =>
                 {

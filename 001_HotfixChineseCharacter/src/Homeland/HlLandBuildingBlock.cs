@@ -37,20 +37,20 @@ namespace Hotfix.ChineseCharacter.Homeland
         public override List<string> ListenNotices()
         {
             List<string> intNotices = new List<string>();
-            intNotices.Add(HomelandMainLandCmds.StartFlowerTrailEffectMove);
-            intNotices.Add(HomelandMainLandCmds.FlowerTrailEffectMoveEnd);
-            intNotices.Add(HomelandMainLandCmds.SetBuildingIsCanClick);
-            intNotices.Add(HomelandMainLandCmds.InitBuilding);
-            intNotices.Add(HomelandMainLandCmds.StartBuilding);
-            intNotices.Add(HomelandMainLandCmds.ClickToBuilding);
-            intNotices.Add(HomelandMainLandCmds.PutSpriteToBuilding);
-            intNotices.Add(HomelandMainLandCmds.ClickPopToBuilding);
-            intNotices.Add(HomelandMainLandCmds.ResetBuilding);
-            intNotices.Add(HlLandBossAttackCmds.AttackFailPerformBreak);
-            intNotices.Add(HlLandBossAttackCmds.StopBuildingEffect);
-            intNotices.Add(HomelandMainLandCmds.AutoEnterBuilding);
-            intNotices.Add(HomelandMainLandCmds.ShowSceneThingDuringBossAttack);
-            intNotices.Add(HomelandMainLandCmds.HideSceneThingDuringBossAttack);
+            intNotices.Add(HomelandMainLandCmds.START_FLOWER_TRAIL_EFFECT_MOVE);
+            intNotices.Add(HomelandMainLandCmds.FLOWER_TRAIL_EFFECT_MOVE_END);
+            intNotices.Add(HomelandMainLandCmds.SET_BUILDING_IS_CAN_CLICK);
+            intNotices.Add(HomelandMainLandCmds.INIT_BUILDING);
+            intNotices.Add(HomelandMainLandCmds.START_BUILDING);
+            intNotices.Add(HomelandMainLandCmds.CLICK_TO_BUILDING);
+            intNotices.Add(HomelandMainLandCmds.PUT_SPRITE_TO_BUILDING);
+            intNotices.Add(HomelandMainLandCmds.CLICK_POP_TO_BUILDING);
+            intNotices.Add(HomelandMainLandCmds.RESET_BUILDING);
+            intNotices.Add(HlLandBossAttackCmds.ATTACK_FAIL_PERFORM_BREAK);
+            intNotices.Add(HlLandBossAttackCmds.STOP_BUILDING_EFFECT);
+            intNotices.Add(HomelandMainLandCmds.AUTO_ENTER_BUILDING);
+            intNotices.Add(HomelandMainLandCmds.SHOW_SCENE_THING_DURING_BOSS_ATTACK);
+            intNotices.Add(HomelandMainLandCmds.HIDE_SCENE_THING_DURING_BOSS_ATTACK);
             return intNotices;
         }
         /// <summary>
@@ -61,43 +61,43 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             switch (name)
             {
-                case HomelandMainLandCmds.StartFlowerTrailEffectMove:
+                case HomelandMainLandCmds.START_FLOWER_TRAIL_EFFECT_MOVE:
                     StartTrailEffectMove((int)args[0], (Vector3)args[1], (bool)args[2], (HlLandBuildingWidget)args[3]);
                     break;
-                case HomelandMainLandCmds.FlowerTrailEffectMoveEnd:
+                case HomelandMainLandCmds.FLOWER_TRAIL_EFFECT_MOVE_END:
                     TrailEffectMoveEnd((HlBuildingType)args[0]);
                     break;
-                case HomelandMainLandCmds.SetBuildingIsCanClick:
+                case HomelandMainLandCmds.SET_BUILDING_IS_CAN_CLICK:
                     SetBuildingIsCanClick((bool)args[0]);
                     break;
-                case HomelandMainLandCmds.InitBuilding:
+                case HomelandMainLandCmds.INIT_BUILDING:
                     InitBuildingData();
                     break;
-                case HomelandMainLandCmds.StartBuilding:
+                case HomelandMainLandCmds.START_BUILDING:
                     StartBuilding();
                     break;
-                case HomelandMainLandCmds.ClickToBuilding:
+                case HomelandMainLandCmds.CLICK_TO_BUILDING:
                     ClickToBuilding((HlBuildingType)args[0]);
                     break;
-                case HomelandMainLandCmds.PutSpriteToBuilding:
+                case HomelandMainLandCmds.PUT_SPRITE_TO_BUILDING:
                     PutSpriteToBuilding((string)args[0],(Transform)args[1]);
                     break;
-                case HomelandMainLandCmds.ClickPopToBuilding:
+                case HomelandMainLandCmds.CLICK_POP_TO_BUILDING:
                     ClickThinkPopToBuilding((HlBuildingType)args[0]);
                     break;
-                case HomelandMainLandCmds.ResetBuilding:
+                case HomelandMainLandCmds.RESET_BUILDING:
                     ResetBuildingState((HlBuildingType)args[0]);
                     break;
-                case HlLandBossAttackCmds.AttackFailPerformBreak:
+                case HlLandBossAttackCmds.ATTACK_FAIL_PERFORM_BREAK:
                     StartFailPerformBreak((HlLandAttackEnemyWidget)args[0], (HlLandAttackEnemyWidget)args[1]);
                     break;
-                case HlLandBossAttackCmds.StopBuildingEffect:
+                case HlLandBossAttackCmds.STOP_BUILDING_EFFECT:
                     StopBuildingEffect();
                     break;
-                case HomelandMainLandCmds.AutoEnterBuilding:
+                case HomelandMainLandCmds.AUTO_ENTER_BUILDING:
                     AutoEnterBuilding((HlBuildingType)args[0]);
                     break;
-                case HomelandMainLandCmds.ShowSceneThingDuringBossAttack:
+                case HomelandMainLandCmds.SHOW_SCENE_THING_DURING_BOSS_ATTACK:
                     // Showing the cost during a boss attack uses the same value that StartBuilding
                     // passes to ShowFlowerCost.
                     foreach (KeyValuePair<HlBuildingType, HlLandBuildingWidget> item in _view.buildingWidgetsDic)
@@ -105,7 +105,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                         item.Value.ShowFlowerCost(1.55f);
                     }
                     break;
-                case HomelandMainLandCmds.HideSceneThingDuringBossAttack:
+                case HomelandMainLandCmds.HIDE_SCENE_THING_DURING_BOSS_ATTACK:
                     foreach (KeyValuePair<HlBuildingType, HlLandBuildingWidget> item in _view.buildingWidgetsDic)
                     {
                         item.Value.HideFlowerCost();
@@ -244,7 +244,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             // Sprites and buildings are locked while the cost trail plays, so no second click can
             // start during the effect.
-            AppCore.Facade.SendNotification(HomelandMainLandCmds.SetSpriteIsCanClick, false);
+            AppCore.Facade.SendNotification(HomelandMainLandCmds.SET_SPRITE_IS_CAN_CLICK, false);
             SetBuildingIsCanClick(false);
             // The world position is mapped through screen space into the UI camera's world space,
             // so the trail flies to where the building appears on screen. z is zeroed to keep it
@@ -255,9 +255,9 @@ namespace Hotfix.ChineseCharacter.Homeland
             // The guide flag is turned into an effect name here, so the effect handler only ever
             // receives a name.
             if (isGuideMove)//是否为引导移动 为了不将isGuideMove参数传到底层 这里事先判断以下
-                AppCore.Facade.SendNotification(HomelandCmds.PlayCostAndTrailEffect, cost, buildingUIPos, "引导建筑解锁", widget.flowerTagBaseWight);
+                AppCore.Facade.SendNotification(HomelandCmds.PLAY_COST_AND_TRAIL_EFFECT, cost, buildingUIPos, "引导建筑解锁", widget.flowerTagBaseWight);
             else
-                AppCore.Facade.SendNotification(HomelandCmds.PlayCostAndTrailEffect, cost, buildingUIPos, "建筑解锁", widget.flowerTagBaseWight);
+                AppCore.Facade.SendNotification(HomelandCmds.PLAY_COST_AND_TRAIL_EFFECT, cost, buildingUIPos, "建筑解锁", widget.flowerTagBaseWight);
         }
         private void TrailEffectMoveEnd(HlBuildingType buildingType)
         {
@@ -268,9 +268,9 @@ namespace Hotfix.ChineseCharacter.Homeland
                 if (CheckIsNeedDownload(_view.buildingWidgetsDic[buildingType].buildingType, false))
                 {
                     _view.buildingWidgetsDic[buildingType].SetUnlockState(false);//待下载解锁
-                    if (AppCore.UI.IsShowing(UIs.WndHlDayNightSetDuartion))
+                    if (AppCore.UI.IsShowing(Main.UIs.WndHlDayNightSetDuartion))
                     {
-                        AppCore.Facade.SendNotification(HomelandCmds.IsShowDayNightDurationSetBtn, true);
+                        AppCore.Facade.SendNotification(HomelandCmds.IS_SHOW_DAY_NIGHT_DURATION_SET_BTN, true);
                     }
                 }
                 else
@@ -297,7 +297,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             if (CheckIsNeedDownload(buildingType))
                 return;
             SharjahEventProxy.SpriteHomeCondition condition = SharjahEventProxy.SpriteHomeCondition.已解锁;
-            AppCore.Facade.SendNotification(HomelandMainLandCmds.SetSpriteIsCanClick, false);
+            AppCore.Facade.SendNotification(HomelandMainLandCmds.SET_SPRITE_IS_CAN_CLICK, false);
             for (HlBuildingType type = HlBuildingType.餐厅; type < HlBuildingType.Max; type++)
             {
                 if (_view.buildingWidgetsDic.ContainsKey(type))
@@ -328,7 +328,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             }
             if (CheckIsNeedDownload(buildingType))
                 return;
-            AppCore.Facade.SendNotification(HomelandMainLandCmds.SetSpriteIsCanClick, false);
+            AppCore.Facade.SendNotification(HomelandMainLandCmds.SET_SPRITE_IS_CAN_CLICK, false);
             for (HlBuildingType type = HlBuildingType.餐厅; type < HlBuildingType.Max; type++)
             {
                 if (_view.buildingWidgetsDic.ContainsKey(type))
@@ -352,7 +352,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             if (CheckIsNeedDownload(buildingType))
                 return;
-            AppCore.Facade.SendNotification(HomelandMainLandCmds.SetSpriteIsCanClick, false);
+            AppCore.Facade.SendNotification(HomelandMainLandCmds.SET_SPRITE_IS_CAN_CLICK, false);
             for (HlBuildingType type = HlBuildingType.餐厅; type < HlBuildingType.Max; type++)
             {
                 if (_view.buildingWidgetsDic.ContainsKey(type))
@@ -376,22 +376,22 @@ namespace Hotfix.ChineseCharacter.Homeland
             // returned. Passing false for the start flag only reports that a download is needed.
             if (segmentDownloadProxy.CheckNeedUpdateSegmentAll(AppCore.Facade.GetProxy<SegmentProxy>(SegmentProxy.NAME).GetTargetBuildingSegments(buildingType), false))
             {
-                if (AppCore.UI.IsShowing(UIs.WndHlDayNightSetDuartion))
+                if (AppCore.UI.IsShowing(Main.UIs.WndHlDayNightSetDuartion))
                 {
-                    AppCore.Facade.SendNotification(HomelandCmds.IsShowDayNightDurationSetBtn, true);
+                    AppCore.Facade.SendNotification(HomelandCmds.IS_SHOW_DAY_NIGHT_DURATION_SET_BTN, true);
                 }
                 if (isNeedStartDownload)
                 {
                     // The temporary sprite id is cleared before the download starts, so a dragged
                     // sprite is not kept waiting on a building that cannot be entered yet.
                     AppCore.Facade.GetProxy<HomelandProxy>(HomelandProxy.NAME).RemoveTempSpriteId();
-                    AppCore.Facade.SendNotification(HomelandMainLandCmds.StartDownloadBuilding, buildingType);
+                    AppCore.Facade.SendNotification(HomelandMainLandCmds.START_DOWNLOAD_BUILDING, buildingType);
                 }
                 return true;
             }
             // The click mask is shown only when no download is needed, since entry will then go
             // ahead.
-            AppCore.Facade.SendNotification(HomelandMainLandCmds.ShowMaskClick);
+            AppCore.Facade.SendNotification(HomelandMainLandCmds.SHOW_MASK_CLICK);
             return false;
         }
         /// <summary>
@@ -403,7 +403,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             _view.homelandProxy.RemoveTargetMission(buildingType);//移除该建筑下的目标任务
             Log.Info($"进入建筑：{buildingType}");
-            AppCore.UI.Hide(UIs.FrmBack);//关闭退出按钮
+            AppCore.UI.Hide(Main.UIs.FrmBack);//关闭退出按钮
             float time = 0;
             switch (buildingType)
             {
@@ -465,7 +465,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             // The click mask goes up first, so nothing can be tapped while the voice plays and the
             // scene loads.
-            AppCore.Facade.SendNotification(HomelandMainLandCmds.ShowMaskClick);
+            AppCore.Facade.SendNotification(HomelandMainLandCmds.SHOW_MASK_CLICK);
             float time = 0;
             switch (buildingType)
             {
@@ -522,7 +522,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         private void LoadFail()
         {
             Log.Info("切换场景失败了", Color.green);
-            AppCore.Facade.SendNotification(HomelandMainLandCmds.HideMaskClick);
+            AppCore.Facade.SendNotification(HomelandMainLandCmds.HIDE_MASK_CLICK);
             for (HlBuildingType type = HlBuildingType.餐厅; type < HlBuildingType.Max; type++)
             {
                 if (_view.buildingWidgetsDic.ContainsKey(type))
@@ -530,7 +530,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     _view.buildingWidgetsDic[type].SetIsCanClick(true);
                 }
             }
-            AppCore.UI.Show(UIs.FrmBack);//打开退出按钮
+            AppCore.UI.Show(Main.UIs.FrmBack);//打开退出按钮
         }
         #region boss攻击
         /// <summary>
@@ -615,7 +615,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             }
             // Repair is announced only after the break show has finished, so the repair never
             // overlaps the break.
-            AppCore.Facade.SendNotification(HlLandBossAttackCmds.AttackFailPerformRepair);
+            AppCore.Facade.SendNotification(HlLandBossAttackCmds.ATTACK_FAIL_PERFORM_REPAIR);
             await UniTask.DelaySeconds(0.2f);
             if (Destroyed)
             {
@@ -653,8 +653,8 @@ namespace Hotfix.ChineseCharacter.Homeland
             }
             _view.cameraWidget.MoveToNormalState(null, 0.25f);
             _view.mainLandProxy.PlayBgm(false);//播放大厅背景音乐
-            AppCore.Facade.SendNotification(HomelandMainLandCmds.ShowSceneSprite);//显示大厅精灵
-            AppCore.Facade.SendNotification(HlLandBossAttackCmds.CompleteAttackPerform);
+            AppCore.Facade.SendNotification(HomelandMainLandCmds.SHOW_SCENE_SPRITE);//显示大厅精灵
+            AppCore.Facade.SendNotification(HlLandBossAttackCmds.COMPLETE_ATTACK_PERFORM);
         }
         #endregion
     }

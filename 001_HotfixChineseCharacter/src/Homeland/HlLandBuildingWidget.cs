@@ -200,22 +200,22 @@ namespace Hotfix.ChineseCharacter.Homeland
                 if (AppCore.Facade.GetProxy<GameProxy>("GameProxy").HlCheckFlowerIsEnough(flowerTagBaseWight.price))
                 {
                     //游戏内指令
-                    AppCore.Facade.SendNotification(HlMainLandCmds.AddTempDownloadBuilding, buildingType); // 添加临时下载
-                    AppCore.Facade.SendNotification(HlMainLandCmds.ShowMaskClick);
+                    AppCore.Facade.SendNotification(HomelandMainLandCmds.ADD_TEMP_DOWNLOAD_BUILDING, buildingType); // 添加临时下载
+                    AppCore.Facade.SendNotification(HomelandMainLandCmds.SHOW_MASK_CLICK);
 
                     // _isLock is cleared right after paying, before the effects start. Building
                     // and sprite clicks are disabled below, so the price can't be taken twice.
                     _isLock = false;
-                    AppCore.Facade.SendNotification(HlCmds.HlReduceFlowerTitleFlowerCount, flowerTagBaseWight.price);
+                    AppCore.Facade.SendNotification(HomelandCmds.REDUCE_FLOWER_TITLE_FLOWER_COUNT, flowerTagBaseWight.price);
                     XPI.Log.Info("触发解锁流程");
-                    if (AppCore.UI.IsShowing(UIs.WndHlDayNightSetDuartion))
+                    if (AppCore.UI.IsShowing(Main.UIs.WndHlDayNightSetDuartion))
                     {
-                        AppCore.Facade.SendNotification(HlCmds.HlIsShowDayNightDurationSetBtn, false);
+                        AppCore.Facade.SendNotification(HomelandCmds.IS_SHOW_DAY_NIGHT_DURATION_SET_BTN, false);
                     }
                     //小红花种罩物体移动
-                    AppCore.Facade.SendNotification(HlMainLandCmds.StartFlowerTrailEffectMove, flowerTagBaseWight.price, flowerTagBaseWight.transform.position + new Vector3(-0.3f, 0.6f, 0), _isGuide, this);
-                    AppCore.Facade.SendNotification(HlMainLandCmds.SetBuildingIsCanClick, false);
-                    AppCore.Facade.SendNotification(HlMainLandCmds.SetSpriteIsCanClick, false);
+                    AppCore.Facade.SendNotification(HomelandMainLandCmds.START_FLOWER_TRAIL_EFFECT_MOVE, flowerTagBaseWight.price, flowerTagBaseWight.transform.position + new Vector3(-0.3f, 0.6f, 0), _isGuide, this);
+                    AppCore.Facade.SendNotification(HomelandMainLandCmds.SET_BUILDING_IS_CAN_CLICK, false);
+                    AppCore.Facade.SendNotification(HomelandMainLandCmds.SET_SPRITE_IS_CAN_CLICK, false);
 
                     // In the guide, the unlock isn't recorded through HlAddUnlockBuilding. Only
                     // the guide callback is invoked.
@@ -245,12 +245,12 @@ namespace Hotfix.ChineseCharacter.Homeland
                     case HlBuildingType.公园:
                         AppCore.Facade.GetProxy<SharjahEventProxy>("SharjahEventProxy").SendSpriteEnter(SharjahEventProxy.SpriteHomeModule.公园, SharjahEventProxy.SpriteHomeCondition.不可解锁, SharjahEventProxy.SpriteHomeEntrance.点击建筑);
                         _homelandProxy.PlayVoice("homelandmainland.seg/audio/voice/vjld02010.ogg");
-                        AppCore.Facade.SendNotification(AppCmd.ShowBackClickGuide, false, false);
+                        AppCore.Facade.SendNotification(AppCmd.SHOW_BACK_CLICK_GUIDE, false, false);
                         break;
                     case HlBuildingType.超市:
                         AppCore.Facade.GetProxy<SharjahEventProxy>("SharjahEventProxy").SendSpriteEnter(SharjahEventProxy.SpriteHomeModule.超市, SharjahEventProxy.SpriteHomeCondition.不可解锁, SharjahEventProxy.SpriteHomeEntrance.点击建筑);
                         _homelandProxy.PlayVoice("homelandmainland.seg/audio/voice/vjld02009.ogg");
-                        AppCore.Facade.SendNotification(AppCmd.ShowBackClickGuide, false, false);
+                        AppCore.Facade.SendNotification(AppCmd.SHOW_BACK_CLICK_GUIDE, false, false);
                         break;
                     case HlBuildingType.精灵之家:
                         AppCore.Facade.GetProxy<SharjahEventProxy>("SharjahEventProxy").SendSpriteEnter(SharjahEventProxy.SpriteHomeModule.精灵之家, SharjahEventProxy.SpriteHomeCondition.不可解锁, SharjahEventProxy.SpriteHomeEntrance.点击建筑);
@@ -260,18 +260,18 @@ namespace Hotfix.ChineseCharacter.Homeland
                         if (_isGuide)
                         {
                             XPI.Log.Info("遮罩引导返回键");
-                            AppCore.Facade.SendNotification(AppCmd.ShowBackClickGuide, true, false);
+                            AppCore.Facade.SendNotification(AppCmd.SHOW_BACK_CLICK_GUIDE, true, false);
                         }
                         else
                         {
-                            AppCore.Facade.SendNotification(AppCmd.ShowBackClickGuide, false, false);
+                            AppCore.Facade.SendNotification(AppCmd.SHOW_BACK_CLICK_GUIDE, false, false);
                         }
                         _homelandProxy.PlayVoice("homelandmainland.seg/audio/voice/vjld02011.ogg");
                         break;
                     case HlBuildingType.挑战塔:
                         AppCore.Facade.GetProxy<SharjahEventProxy>("SharjahEventProxy").SendSpriteEnter(SharjahEventProxy.SpriteHomeModule.挑战塔, SharjahEventProxy.SpriteHomeCondition.不可解锁, SharjahEventProxy.SpriteHomeEntrance.点击建筑);
                         _homelandProxy.PlayVoice("homelandmainland.seg/audio/voice/vjld02012.ogg");
-                        AppCore.Facade.SendNotification(AppCmd.ShowBackClickGuide, false, false);
+                        AppCore.Facade.SendNotification(AppCmd.SHOW_BACK_CLICK_GUIDE, false, false);
                         break;
                     default:
                         break;
@@ -283,12 +283,12 @@ namespace Hotfix.ChineseCharacter.Homeland
 
             // This path is only reached when the building is unlocked.
             XPI.Log.Info("点击进去二级：" + buildingType.ToString());
-            if (AppCore.UI.IsShowing(UIs.WndHlDayNightSetDuartion))
+            if (AppCore.UI.IsShowing(Main.UIs.WndHlDayNightSetDuartion))
             {
-                AppCore.Facade.SendNotification(HlCmds.HlIsShowDayNightDurationSetBtn, false);
+                AppCore.Facade.SendNotification(HomelandCmds.IS_SHOW_DAY_NIGHT_DURATION_SET_BTN, false);
             }
 
-            AppCore.Facade.SendNotification(HlMainLandCmds.ClickToBuilding, buildingType);
+            AppCore.Facade.SendNotification(HomelandMainLandCmds.CLICK_TO_BUILDING, buildingType);
         }
 
         private void OnApplicationPause(object obj)
@@ -329,16 +329,16 @@ namespace Hotfix.ChineseCharacter.Homeland
                 {
                     AppCore.Facade.GetProxy<HomelandProxy>("HomelandProxy").RemoveTempSpriteId();
                     XPI.Log.Info("解锁 还没有下载 重新开启点击 " + buildingType.ToString());
-                    AppCore.Facade.SendNotification(HlMainLandCmds.SetBuildingIsCanClick, true);
-                    AppCore.Facade.SendNotification(HlMainLandCmds.SetSpriteIsCanClick, true);
-                    AppCore.Facade.SendNotification(HlMainLandCmds.HideMaskClick);
+                    AppCore.Facade.SendNotification(HomelandMainLandCmds.SET_BUILDING_IS_CAN_CLICK, true);
+                    AppCore.Facade.SendNotification(HomelandMainLandCmds.SET_SPRITE_IS_CAN_CLICK, true);
+                    AppCore.Facade.SendNotification(HomelandMainLandCmds.HIDE_MASK_CLICK);
                 }
                 else
                 {
                     XPI.Log.Info("解锁 自动进入：" + buildingType.ToString());
                 }
                 // The temporary download starts in both cases.
-                AppCore.Facade.SendNotification(HlMainLandCmds.StartTempDownloadBuilding, buildingType);
+                AppCore.Facade.SendNotification(HomelandMainLandCmds.START_TEMP_DOWNLOAD_BUILDING, buildingType);
             }, 2);
         }
 

@@ -42,14 +42,14 @@ namespace Hotfix.ChineseCharacter.Homeland
         public override List<string> ListenNotices()
         {
             List<string> noticeLst = new List<string>();
-            noticeLst.Add(MAIN_LAND_CMDS.Init_holiday_data);
-            noticeLst.Add(MAIN_LAND_CMDS.Holiday_perform_end);
-            noticeLst.Add(MAIN_LAND_CMDS.Start_holiday_interactive);
-            noticeLst.Add(MAIN_LAND_CMDS.Put_sprite_to_holiday_entrance);
-            noticeLst.Add(MAIN_LAND_CMDS.Click_pop_to_holiday_entrance);
-            noticeLst.Add(MAIN_LAND_CMDS.Auto_enter_holiday_entrance);
-            noticeLst.Add(MAIN_LAND_CMDS.Show_scene_thing_during_boss_attack);
-            noticeLst.Add(MAIN_LAND_CMDS.Hide_scene_thing_during_boss_attack);
+            noticeLst.Add(HomelandMainLandCmds.INIT_HOLIDAY_DATA);
+            noticeLst.Add(HomelandMainLandCmds.HOLIDAY_PREFORM_END);
+            noticeLst.Add(HomelandMainLandCmds.START_HOLIDAY_INTERACTIVE);
+            noticeLst.Add(HomelandMainLandCmds.PUT_SPRITE_TO_HOLIDAY_ENTRANCE);
+            noticeLst.Add(HomelandMainLandCmds.CLICK_POP_TO_HOLIDAY_ENTRANCE);
+            noticeLst.Add(HomelandMainLandCmds.AUTO_ENTER_HOLIDAY_ENTRANCE);
+            noticeLst.Add(HomelandMainLandCmds.SHOW_SCENE_THING_DURING_BOSS_ATTACK);
+            noticeLst.Add(HomelandMainLandCmds.HIDE_SCENE_THING_DURING_BOSS_ATTACK);
             return noticeLst;
         }
 
@@ -57,27 +57,27 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             switch (name)
             {
-                case MAIN_LAND_CMDS.Init_holiday_data:
+                case HomelandMainLandCmds.INIT_HOLIDAY_DATA:
                     InitHolidayData(args);
                     break;
-                case MAIN_LAND_CMDS.Holiday_perform_end:
+                case HomelandMainLandCmds.HOLIDAY_PREFORM_END:
                     PerformEnd();
                     break;
-                case MAIN_LAND_CMDS.Start_holiday_interactive:
+                case HomelandMainLandCmds.START_HOLIDAY_INTERACTIVE:
                     StartHolidayInteractive();
                     break;
-                case MAIN_LAND_CMDS.Put_sprite_to_holiday_entrance:
+                case HomelandMainLandCmds.PUT_SPRITE_TO_HOLIDAY_ENTRANCE:
                     // The sender must put a Transform at args[0]; any other type throws
                     // InvalidCastException here.
                     PutSpriteToHolidayEntrance((Transform)args[0]);
                     break;
-                case MAIN_LAND_CMDS.Click_pop_to_holiday_entrance:
+                case HomelandMainLandCmds.CLICK_POP_TO_HOLIDAY_ENTRANCE:
                     ClickPopToHolidayEntrance();
                     break;
-                case MAIN_LAND_CMDS.Auto_enter_holiday_entrance:
+                case HomelandMainLandCmds.AUTO_ENTER_HOLIDAY_ENTRANCE:
                     AutoEnterHolidayEntrance();
                     break;
-                case MAIN_LAND_CMDS.Show_scene_thing_during_boss_attack:
+                case HomelandMainLandCmds.SHOW_SCENE_THING_DURING_BOSS_ATTACK:
                     // Boss-attack notices can arrive before Init_holiday_data or when no entrance
                     // exists, so a null entrance is skipped.
                     if (_holidayEntrance != null)
@@ -85,7 +85,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                         _holidayEntrance.ShowBuildingEffect();
                     }
                     break;
-                case MAIN_LAND_CMDS.Hide_scene_thing_during_boss_attack:
+                case HomelandMainLandCmds.HIDE_SCENE_THING_DURING_BOSS_ATTACK:
                     if (_holidayEntrance != null)
                     {
                         _holidayEntrance.HideBuildingEffect();
@@ -112,7 +112,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             _holidayEntrance = (HlHolidayEntranceBase)args[0];
             // The intro UI opens only when an enter type is set; with None the entrance is stored
             // but no intro plays.
-            if (_mainLandProxy.holidayEnterType != Hotfix.ChineseCharacter.Main.HolidayType.None)
+            if (_mainLandProxy.holidayEnterType != HolidayEnterType.无)
             {
                 AppCore.UI.Show(Hotfix.ChineseCharacter.Main.UIs.FrmHlHolidayPerform, _mainLandProxy.holidayEnterType, _holidayEntrance);
             }
@@ -125,7 +125,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             // Sending false clears the intro mask so the scene takes input again once the intro
             // finishes.
-            AppCore.Facade.SendNotification(MAIN_LAND_CMDS.SET_PERFORM_MASK_STATE, false);
+            AppCore.Facade.SendNotification(HomelandMainLandCmds.SET_PERFORM_MASK_STATE, false);
         }
 
         /// <summary>

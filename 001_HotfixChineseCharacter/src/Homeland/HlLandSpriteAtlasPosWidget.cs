@@ -16,6 +16,7 @@ using XPI;
 using ILRuntime.Redstone;
 using App.Main;
 using Coro = ILRuntime.Redstone.Coro;
+using Babybus.Evo.ScreenAdapter;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -13,7 +13,7 @@ namespace Hotfix.ChineseCharacter.Homeland
     /// <summary>
     /// 场景精灵Block 除新精灵出现或者第一次登录进场景以外 任何时候prefab组件都应为激活状态
     /// </summary>
-    public class HlLandSpriteBlock : global::BlockMediator
+    public class HlLandSpriteBlock : BlockMediator
     {
         public new const string NAME = "HlLandSpriteBlock";
 

@@ -6,6 +6,7 @@ using Hotfix.ChineseCharacter.StoryMap;
 using XPI;
 using UnityEngine;
 using UnityEngine.UI;
+using ILRuntime.Redstone;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

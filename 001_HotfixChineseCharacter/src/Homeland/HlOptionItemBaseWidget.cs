@@ -241,7 +241,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             _dragTrans.SetParent(AppCore.UI.GetLayerTransform(ViewLayer.WindowLayer));
             // The price is taken from the shown flower total as soon as the drag starts, then grey
             // state is rechecked against the new total.
-            AppCore.Facade.SendNotification(HomelandCmds.ReduceFlowerTitleFlowerCount, _price);
+            AppCore.Facade.SendNotification(HomelandCmds.REDUCE_FLOWER_TITLE_FLOWER_COUNT, _price);
             CheckIsFlowerEnough();
         }
 

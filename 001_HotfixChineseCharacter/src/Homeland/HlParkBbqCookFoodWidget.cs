@@ -394,7 +394,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 if (_hits[i].transform.name.Contains("场景精灵检测") && !ParkProxy.CheckIsSpriteEat(_hits[i].transform.name) && !ParkProxy.CheckIsSpriteInKite(_hits[i].transform.name))
                 {
                     Log.Info($"检测到目标对象{_hits[i].transform.name} 当前放置食物：{_foodData.bbqType}");
-                    AppCore.Facade.SendNotification(HlParkSpriteCmds.put_food_to_sprite, _hits[i].transform.name, _dragTrans, _foodData.bbqType.ToString(), _hasCook);
+                    AppCore.Facade.SendNotification(HlParkSpriteCmds.PUT_FOOD_TO_SPRITE, _hits[i].transform.name, _dragTrans, _foodData.bbqType.ToString(), _hasCook);
                     ParkProxy.RemoveDragingCookFood(_foodData);
                     Dispose(false);
                     return true;
@@ -418,7 +418,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 if (objName.Contains("场景精灵检测") && !ParkProxy.CheckIsSpriteEat(objName) && !ParkProxy.CheckIsSpriteInKite(objName))
                 {
                     Log.Info($"CheckStick 检测到目标对象{_hits[i].transform.name} 当前放置食物：{_foodData.bbqType}");
-                    AppCore.Facade.SendNotification(HlParkSpriteCmds.put_food_to_sprite, objName, _dragTrans, _foodData.bbqType.ToString(), _hasCook);
+                    AppCore.Facade.SendNotification(HlParkSpriteCmds.PUT_FOOD_TO_SPRITE, objName, _dragTrans, _foodData.bbqType.ToString(), _hasCook);
                     ParkProxy.RemoveDragingCookFood(_foodData);
                     Dispose(false);
                     return true;
@@ -446,7 +446,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     if (objName.Contains("场景精灵检测") && !ParkProxy.CheckIsSpriteEat(objName) && !ParkProxy.CheckIsSpriteInKite(objName))
                     {
                         Log.Info($"CheckChild 检测到目标对象{_hits[j].transform.name} 当前放置食物：{_foodData.bbqType}");
-                        AppCore.Facade.SendNotification(HlParkSpriteCmds.put_food_to_sprite, objName, _dragTrans, _foodData.bbqType.ToString(), _hasCook);
+                        AppCore.Facade.SendNotification(HlParkSpriteCmds.PUT_FOOD_TO_SPRITE, objName, _dragTrans, _foodData.bbqType.ToString(), _hasCook);
                         ParkProxy.RemoveDragingCookFood(_foodData);
                         Dispose(false);
                         return true;

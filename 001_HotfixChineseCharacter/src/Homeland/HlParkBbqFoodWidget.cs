@@ -1,3 +1,4 @@
+using XPI;
 namespace Hotfix.ChineseCharacter.Homeland
 {
     using System;
@@ -83,7 +84,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             {
                 DOTween.Kill(_dragTrans, false);
                 _dragTrans.DOScale(_oriScale, 0.125f).SetLink(_dragTrans.gameObject);
-                _dragTrans.localPosition = oao;
+                _dragTrans.localPosition = _oriLocalPos;
                 AppCore.Facade.GetProxy<HomelandProxy>("HomelandProxy").ReadFlowerNotEnoughTool(true);
                 return;
             }
@@ -110,7 +111,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 _dragTrans.DOScale(_oriScale, 0.125f).SetLink(_dragTrans.gameObject);
                 AppCore.Facade.GetProxy<HomelandProxy>("HomelandProxy").ReadFlowerNotEnoughTool(true);
                 _isNotEnoughDrag = true;
-                AppCore.Facade.SendNotification(HlParkCameraCmds.open_camera_lock_state, "烧烤区生的道具" + _dragTrans.name + " NotEnoughDrag BeginDrag");
+                AppCore.Facade.SendNotification(HlParkCameraCmds.OPEN_CAMERA_LOCK_STATE, "烧烤区生的道具" + _dragTrans.name + " NotEnoughDrag BeginDrag");
                 return;
             }
             _isClicking = false;
@@ -123,7 +124,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             if (_isNotEnoughDrag)
             {
                 _isNotEnoughDrag = false;
-                AppCore.Facade.SendNotification(HlParkCameraCmds.close_camera_lock_state, "烧烤区生的道具" + _dragTrans.name + " NotEnoughDrag BeginDrag");
+                AppCore.Facade.SendNotification(HlParkCameraCmds.CLOSE_CAMERA_LOCK_STATE, "烧烤区生的道具" + _dragTrans.name + " NotEnoughDrag BeginDrag");
             }
             if (_isDraging)
             {
@@ -178,7 +179,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
                     AppCore.Facade.SendNotification(HomelandCmds.REDUCE_FLOWER_TITLE_FLOWER_COUNT, _price);
                     Log.Info($"CheckInputPos 检测到目标对象{_hits[i].transform.name} 当前放置食物直接吃掉：{_currentBbqType}");
-                    AppCore.Facade.SendNotification(HlParkSpriteCmds.put_food_to_sprite, objName, _dragTrans, _currentBbqType.ToString(), false);
+                    AppCore.Facade.SendNotification(HlParkSpriteCmds.PUT_FOOD_TO_SPRITE, objName, _dragTrans, _currentBbqType.ToString(), false);
                     ParkProxy.buildingBbqWidget.OnDragFoodSuccess(_currentBbqType);
                     Dispose(false);
                     return true;
@@ -202,7 +203,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 {
                     AppCore.Facade.SendNotification(HomelandCmds.REDUCE_FLOWER_TITLE_FLOWER_COUNT, _price);
                     Log.Info($"CheckStick 检测到目标对象{_hits[i].transform.name} 当前放置食物直接吃掉：{_currentBbqType}");
-                    AppCore.Facade.SendNotification(HlParkSpriteCmds.put_food_to_sprite, objName, _dragTrans, _currentBbqType.ToString(), false);
+                    AppCore.Facade.SendNotification(HlParkSpriteCmds.PUT_FOOD_TO_SPRITE, objName, _dragTrans, _currentBbqType.ToString(), false);
                     ParkProxy.buildingBbqWidget.OnDragFoodSuccess(_currentBbqType);
                     Dispose(false);
                     return true;
@@ -227,7 +228,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     {
                         AppCore.Facade.SendNotification(HomelandCmds.REDUCE_FLOWER_TITLE_FLOWER_COUNT, _price);
                         Log.Info($"CheckChild 检测到目标对象{_hits[j].transform.name} 当前放置食物直接吃掉：{_currentBbqType}");
-                        AppCore.Facade.SendNotification(HlParkSpriteCmds.put_food_to_sprite, objName, _dragTrans, _currentBbqType.ToString(), false);
+                        AppCore.Facade.SendNotification(HlParkSpriteCmds.PUT_FOOD_TO_SPRITE, objName, _dragTrans, _currentBbqType.ToString(), false);
                         ParkProxy.buildingBbqWidget.OnDragFoodSuccess(_currentBbqType);
                         Dispose(false);
                         return true;

@@ -48,7 +48,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
             // Rest pose captured once at init; RemoveDragState tweens back to these values, so
             // they must be read before any drag moves the transform.
-            oao = _dragTrans.localPosition;
+            _oriLocalPos = _dragTrans.localPosition;
             _oriScale = _dragTrans.localScale;
             _oriLocalAngle = _dragTrans.localEulerAngles;
 
@@ -196,7 +196,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             _dragTrans.DOLocalRotate(_oriLocalAngle, 0.25f).SetLink(_dragTrans.gameObject);
 
             _dragTrans.DOScale(_oriScale, 0.25f).SetLink(_dragTrans.gameObject);
-            _dragTrans.DOLocalMove(oao, 0.25f, false).SetLink(_dragTrans.gameObject).OnComplete(() =>
+            _dragTrans.DOLocalMove(_oriLocalPos, 0.25f, false).SetLink(_dragTrans.gameObject).OnComplete(() =>
             {
                 _shadow.SetActive(true);
                 OpenBoxCollider();

@@ -2,6 +2,7 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using ILRuntime.Redstone;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -162,7 +162,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             base.ClickDown(data);
             // Store where the press started so a failed drop can tween back to it.
-            oao = _dragTrans.localPosition;
+            _oriLocalPos = _dragTrans.localPosition;
         }
 
         protected override void OnClickUp(PointerEventData data)
@@ -228,7 +228,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             else
             {
                 _dragTrans.DOScale(_oriScale, 0.125f).SetLink(_dragTrans.gameObject);
-                _dragTrans.DOLocalMove(oao, 0.125f).SetLink(_dragTrans.gameObject).OnComplete(() =>
+                _dragTrans.DOLocalMove(_oriLocalPos, 0.125f).SetLink(_dragTrans.gameObject).OnComplete(() =>
                 {
                     _boxCollider.enabled = true;
                     RemoveDragState(false);

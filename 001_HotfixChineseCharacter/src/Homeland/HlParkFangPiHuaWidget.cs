@@ -55,12 +55,12 @@ namespace Hotfix.ChineseCharacter.Homeland
             if (_isBigSize)
             {
                 // 播放放屁花(⼤)出声
-                Babybus.Evo.Audio.Sound.Play("homelandaudio.seg/homelandpark/audio/sound/sfxcgjld06001.ogg", false);
+                Audio.Sound.Play("homelandaudio.seg/homelandpark/audio/sound/sfxcgjld06001.ogg", false);
             }
             else
             {
                 // 播放放屁花(⼩)出声
-                Babybus.Evo.Audio.Sound.Play("homelandaudio.seg/homelandpark/audio/sound/sfxcgjld06002.ogg", false);
+                Audio.Sound.Play("homelandaudio.seg/homelandpark/audio/sound/sfxcgjld06002.ogg", false);
             }
             //播放气体效果特效
             if (_fartEffectHolder == null)

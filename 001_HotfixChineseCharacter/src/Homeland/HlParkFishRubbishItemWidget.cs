@@ -69,7 +69,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         protected override void ClickDown(PointerEventData data)
         {
             base.ClickDown(data);
-            ori = _dragTrans.localPosition;
+            _oriLocalPos = _dragTrans.localPosition;
         }
         protected override void OnClickUp(PointerEventData data)
         {
@@ -131,7 +131,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             else
             {
                 _dragTrans.DOScale(_oriScale, 0.125f).SetLink(_dragTrans.gameObject);
-                _dragTrans.DOLocalMove(ori, 0.125f).SetLink(_dragTrans.gameObject).OnComplete(() =>
+                _dragTrans.DOLocalMove(_oriLocalPos, 0.125f).SetLink(_dragTrans.gameObject).OnComplete(() =>
                 {
                     _boxCollider.enabled = true;
                     RemoveDragState(false);

@@ -40,7 +40,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             _juiceMeshrender.material.SetFloat("_high", 0.17f);
             _juiceMeshrender.material.SetFloat("amplitude", 0.003f);
             _oriScale = Vector3.one;
-            oao = Vector3.zero;
+            _oriLocalPos = Vector3.zero;
         }
 
 
@@ -77,7 +77,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 _isClicking = false;
                 RemoveDragState(false);
                 transform.SetParent(_oriParent);
-                _dragTrans.localPosition = oao;
+                _dragTrans.localPosition = _oriLocalPos;
                 _dragTrans.localScale = _oriScale;
                 _upCallback?.Invoke(false);
             }
@@ -160,7 +160,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             RemoveDragState(false);
             transform.SetParent(_oriParent);
-            transform.localPosition = oao;
+            transform.localPosition = _oriLocalPos;
             transform.localEulerAngles = Vector3.zero;
             transform.localScale = Vector3.zero;
             transform.DOScale(_oriScale, 0.125f).SetLink(this.gameObject)
@@ -175,7 +175,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             ResetDragLayer();
             gameObject.SetActive(false);
             transform.SetParent(_oriParent);
-            transform.localPosition = oao;
+            transform.localPosition = _oriLocalPos;
             transform.localScale = _oriScale;
             transform.localEulerAngles = Vector3.zero;
         }

@@ -778,7 +778,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             if (currentLimitAreaType != _currentLimitAreaType)
             {
                 _currentLimitAreaType = currentLimitAreaType;
-                AppCore.Facade.SendNotification(HlParkCameraCmds.update_camera_limit, _currentLimitAreaType);
+                AppCore.Facade.SendNotification(HlParkCameraCmds.UPDATE_CAMERA_LIMIT, _currentLimitAreaType);
                 Log.Info(" 当前限制区间更改为 ：" + _currentLimitAreaType, Color.magenta);
             }
         }
@@ -883,7 +883,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 if (isExist==false)
                 {
                     Log.Info("-----删除道具悬停精灵："+removeSpriteName[j],Color.blue);
-                    AppCore.Facade.SendNotification(HlParkSpriteCmds.exit_tool_hanging_state,removeSpriteName[j]);
+                    AppCore.Facade.SendNotification(HlParkSpriteCmds.EXIT_TOOL_HANGING_STATE,removeSpriteName[j]);
                 }
             }
             
@@ -1108,7 +1108,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                             // returns true whether or not the notification was sent.
                             if (isAutoFinishMission)
                             {
-                                AppCore.Facade.SendNotification(HomelandParkCmds.finish_mission,
+                                AppCore.Facade.SendNotification(HomelandParkCmds.FINISH_MISSION,
                                     _currentMissionSprites[i].SpriteId);
                             }
                             return true;

@@ -38,7 +38,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             _isCanClick = true;
             _offsetPos = new Vector3(0, 0.8f, -0.5f);
             // Per-model height tweak for this pop's offset.
-            if (oan.ToLower() == "bo23")
+            if (spriteId.ToLower() == "bo23")
             {
                 _offsetPos.y += 0.2f;
             }
@@ -90,11 +90,11 @@ namespace Hotfix.ChineseCharacter.Homeland
             _showScale = 1;
             _isCanClick = true;
             _offsetPos = new Vector3(0.4f, 0.9f, -0.6f);
-            if (oan.ToLower() == "bo23")
+            if (spriteId.ToLower() == "bo23")
             {
                 _offsetPos.y += 0.25f;
             }
-            else if (oan.ToLower() == "t02")
+            else if (spriteId.ToLower() == "t02")
             {
                 _offsetPos.y -= 0.05f;
             }

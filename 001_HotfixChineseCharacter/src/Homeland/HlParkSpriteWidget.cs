@@ -14,6 +14,7 @@ using static XPI.Aud;
 using static XPI.Res;
 using Random = UnityEngine.Random;
 using Object = UnityEngine.Object;
+using ILRuntime.Redstone.UGUIProxies;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

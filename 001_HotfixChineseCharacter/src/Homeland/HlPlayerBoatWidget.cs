@@ -403,10 +403,10 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             base.PlayNormalEffect(isPlay);
             // The effect holder is created once, and its first child's Animator is cached.
-            if (odr == null)
+            if (_normalEffectAnimator == null)
             {
                 EffectManager.ShowHolders("龙舟行驶特效_EffectHolder", BaseView.FindObject("汉字@龙舟_NOani_0/龙舟行驶特效_EffectHolder", transform));
-                odr = BaseView.FindObject("汉字@龙舟_NOani_0/龙舟行驶特效_EffectHolder", transform)
+                _normalEffectAnimator = BaseView.FindObject("汉字@龙舟_NOani_0/龙舟行驶特效_EffectHolder", transform)
                     .transform.GetChild(0).GetComponent<Animator>();
             }
 
@@ -414,13 +414,13 @@ namespace Hotfix.ChineseCharacter.Homeland
             {
                 // Toggling the object inactive and active again restarts the effect from the
                 // beginning each time it is played.
-                odr.enabled = false;
-                odr.gameObject.SetActive(false);
-                odr.gameObject.SetActive(true);
+                _normalEffectAnimator.enabled = false;
+                _normalEffectAnimator.gameObject.SetActive(false);
+                _normalEffectAnimator.gameObject.SetActive(true);
             }
             else
             {
-                odr.enabled = true;
+                _normalEffectAnimator.enabled = true;
             }
         }
 
@@ -429,19 +429,19 @@ namespace Hotfix.ChineseCharacter.Homeland
             base.PlayBoatOarNormalEffect();
             // Every child holder is created once. After that, each oar animation event restarts
             // the whole group by toggling it inactive and active, which replays the effect.
-            if (ods == null)
+            if (_normalOarEffectHolder == null)
             {
-                ods = BaseView.FindObject("汉字@龙舟_NOani_0/龙舟行驶特效_船桨_EffectHolder", transform);
-                for (int i = 0; i < ods.transform.childCount; i++)
+                _normalOarEffectHolder = BaseView.FindObject("汉字@龙舟_NOani_0/龙舟行驶特效_船桨_EffectHolder", transform);
+                for (int i = 0; i < _normalOarEffectHolder.transform.childCount; i++)
                 {
-                    EffectManager.ShowHolders(ods.transform.GetChild(i).name,
-                        ods.transform.GetChild(i).gameObject);
+                    EffectManager.ShowHolders(_normalOarEffectHolder.transform.GetChild(i).name,
+                        _normalOarEffectHolder.transform.GetChild(i).gameObject);
                 }
             }
 
             Audio.Sound.Play("homelanddragonboat.seg/audio/sound/sfxcgjld08009.ogg", false);
-            ods.SetActive(false);
-            ods.SetActive(true);
+            _normalOarEffectHolder.SetActive(false);
+            _normalOarEffectHolder.SetActive(true);
         }
 
         protected override void PlayFastEffect(bool isPlay)

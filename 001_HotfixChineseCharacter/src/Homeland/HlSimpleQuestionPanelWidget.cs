@@ -38,23 +38,23 @@ namespace Hotfix.ChineseCharacter.Homeland
         _optionWidget[i].InitOption(normal, wrong, right, ClickCallback);
       }
 
-      if (!Hotfix.ChineseCharacter.AppCore.UI.IsShowing(Hotfix.ChineseCharacter.Main.UIs.WndPictogram))
+      if (!AppCore.UI.IsShowing(Hotfix.ChineseCharacter.Main.UIs.WndPictogram))
       {
-        Hotfix.ChineseCharacter.AppCore.UI.ShowAsync(Hotfix.ChineseCharacter.Main.UIs.WndPictogram).SuppressCancellationThrow();
+        AppCore.UI.ShowAsync(Hotfix.ChineseCharacter.Main.UIs.WndPictogram).SuppressCancellationThrow();
       }
     }
 
     public void ShowQuestion(System.Action successCallback)
     {
       _successCallback = successCallback;
-      Hotfix.ChineseCharacter.XPI.Log.Info("显示答题面板");
+      XPI.Log.Info("显示答题面板");
       GenerateQuestion();
       gameObject.SetActive(true);
     }
 
     public void HideQuestion()
     {
-      Hotfix.ChineseCharacter.XPI.Log.Info("隐藏答题面板");
+      XPI.Log.Info("隐藏答题面板");
       gameObject.SetActive(false);
       _barWidget.StopRead();
       HideTipPicture();
@@ -63,7 +63,7 @@ namespace Hotfix.ChineseCharacter.Homeland
     private void GenerateQuestion()
     {
       SetQuestionWord();
-      Hotfix.ChineseCharacter.XPI.Log.Info($"类型：{_targetQuestionType}  目标字：{_targetWord.WORD} ");
+      XPI.Log.Info($"类型：{_targetQuestionType}  目标字：{_targetWord.WORD} ");
       // The number of options never exceeds the widget count, so the indexing below stays in
       // range.
       _options = GetWordItems(_targetWord, _optionWidget.Length);
@@ -71,7 +71,7 @@ namespace Hotfix.ChineseCharacter.Homeland
       _barWidget.ShowBar(_targetQuestionType, _targetWord);
       for (int i = 0; i < _options.Count; i++)
       {
-        Hotfix.ChineseCharacter.XPI.Log.Info($"随机出选项字：{_options[i]}");
+        XPI.Log.Info($"随机出选项字：{_options[i]}");
         _optionWidget[i].ShowOption(_options[i]);
       }
     }
@@ -88,7 +88,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
     private async void ClickCallback(HlSimpleQuestionOptionWidget option)
     {
-      Hotfix.ChineseCharacter.XPI.Log.Info($"点击回调--{option.GetCurrentWord()}", Color.green);
+      XPI.Log.Info($"点击回调--{option.GetCurrentWord()}", Color.green);
       // All input is locked until the feedback voice ends, so double taps cannot score twice.
       SetIsCanInteractive(false);
       var isSuccess = _barWidget.CheckIsRight(option.GetCurrentWord());

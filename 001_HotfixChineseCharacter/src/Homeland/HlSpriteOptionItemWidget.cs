@@ -12,6 +12,7 @@ using UnityEngine.UI;
 using Camera = UnityEngine.Camera;
 using XPI;
 using Babybus.Evo.Gestures;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {
@@ -402,16 +403,16 @@ namespace Hotfix.ChineseCharacter.Homeland
                 }
                 else if (_optionType == SpriteOptionType.衣柜)
                 {
-                    AppCore.Facade.SendNotification(HomelandWardrobeCmds.ClickMaskSwitch, true);
+                    AppCore.Facade.SendNotification(HomelandWardrobeCmds.CLICK_MASK_SWITCH, true);
                 }
                 else if (_optionType == SpriteOptionType.端午节)
                 {
                     AppCore.Facade
-                        .SendNotification(HomelandDragonBoatCmds.ClickMaskSwitch, true);
+                        .SendNotification(HomelandDragonBoatCmds.CLICK_MASK_SWITCH, true);
                 }
                 else if (_optionType == SpriteOptionType.游泳比赛)
                 {
-                    AppCore.Facade.SendNotification(HomelandSwimmingGameCmds.ClickMaskSwitch, true);
+                    AppCore.Facade.SendNotification(HomelandSwimmingGameCmds.CLICK_MASK_SWITCH, true);
                 }
 
                 _isDraging = true;
@@ -633,7 +634,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             // not reset.
             this.SpriteIcon.transform.DOKill();
             this.SpriteIcon.transform.localScale = Vector3.zero;
-            AppCore.Facade.SendNotification(HomelandChallengeTowerCmds.PutSpriteSuccessScene,_spriteId);
+            AppCore.Facade.SendNotification(HomelandChallengeTowerCmds.PUT_SPRITE_SUCCESS_SCENE,_spriteId);
             //自己消失 decorate置灰 解锁可以点击的程度
             _putSuccessCallback?.Invoke(this, null);
         }
@@ -646,7 +647,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             // Wardrobe and event games also always count the drop as placed, but show the icon
             // again in the list.
             ResetState();
-            AppCore.Facade.SendNotification(HomelandWardrobeCmds.PutSpriteSuccessScene, _spriteId);
+            AppCore.Facade.SendNotification(HomelandWardrobeCmds.PUT_SPRITE_SUCCESS_SCENE, _spriteId);
             _putSuccessCallback?.Invoke(this, null);
         }
 
@@ -656,7 +657,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         private void OnUpInDragonBoat()
         {
             ResetState();
-            AppCore.Facade.SendNotification(HomelandDragonBoatCmds.PutSpriteSuccessScene, _spriteId);
+            AppCore.Facade.SendNotification(HomelandDragonBoatCmds.PUT_SPRITE_SUCCESS_SCENE, _spriteId);
             _putSuccessCallback?.Invoke(this, null);
         }
         
@@ -666,7 +667,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         private void OnUpInSwimmingGame()
         {
             ResetState();
-            AppCore.Facade.SendNotification(HomelandSwimmingGameCmds.PutSpriteSuccessScene, _spriteId);
+            AppCore.Facade.SendNotification(HomelandSwimmingGameCmds.PUT_SPRITE_SUCCESS_SCENE, _spriteId);
             _putSuccessCallback?.Invoke(this, null);
         }
 
@@ -695,7 +696,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                         result = true;
                         // The sit area's collider must sit three levels below the object whose
                         // name is sent.
-                        AppCore.Facade.SendNotification(HlHouseSpriteCmds.PutSpriteToSceneSitAreaFromUI, _spriteId, hits[i].transform.parent.parent.parent.name, hits[i].transform.name,this);
+                        AppCore.Facade.SendNotification(HlHouseSpriteCmds.PUT_SPRITE_TO_SCENE_SIT_AREA_FROM_UI, _spriteId, hits[i].transform.parent.parent.parent.name, hits[i].transform.name,this);
                         break;
                     }
                 }
@@ -710,7 +711,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                         {
                             XPI.Log.Info("成功放置在地面上：" + _spriteId);
                             result = true;
-                            AppCore.Facade.SendNotification(HlHouseSpriteCmds.PutSpriteToSceneFromUI, _spriteId, hits[i].point,this);
+                            AppCore.Facade.SendNotification(HlHouseSpriteCmds.PUT_SPRITE_TO_SCENE_FROM_UI, _spriteId, hits[i].point,this);
                             break;
                         }
                     }
@@ -760,7 +761,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     {
                         XPI.Log.Info("成功放置在地面上：" + _spriteId);
                         result = true;
-                        AppCore.Facade.SendNotification(HlParkSpriteCmds.PutSpriteToSceneFromUI, _spriteId, hits[i].point,this);
+                        AppCore.Facade.SendNotification(HlParkSpriteCmds.PUT_SPRITE_TO_SCENE_FROM_UI, _spriteId, hits[i].point,this);
                         break;
                     }
                     //坐骑检测区
@@ -768,7 +769,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     {
                         XPI.Log.Info("成功放置在可坐区域上：" + hits[i].transform.name + _spriteId);
                         result = true;
-                        AppCore.Facade.SendNotification(HlParkSpriteCmds.PutSpriteToSceneSitAreaFromUI, _spriteId, hits[i].transform.parent.parent.parent.name, hits[i].transform.name,this);
+                        AppCore.Facade.SendNotification(HlParkSpriteCmds.PUT_SPRITE_TO_SCENE_SIT_AREA_FROM_UI, _spriteId, hits[i].transform.parent.parent.parent.name, hits[i].transform.name,this);
                         break;
                     }
                 }
@@ -817,7 +818,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     {
                         XPI.Log.Info("成功放置在地面上：" + _spriteId);
                         result = true;
-                        AppCore.Facade.SendNotification(HlSuperMarketSpriteCmds.PutSpriteToSceneFromUI, _spriteId, hits[i].point, this);
+                        AppCore.Facade.SendNotification(HlSuperMarketSpriteCmds.PUT_SPRITE_TO_SCENE_FROM_UI, _spriteId, hits[i].point, this);
                         break;
                     }
                 }
@@ -887,7 +888,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 }
             }
 
-            AppCore.Facade.SendNotification(HlHouseSpriteCmds.PutSpriteToSceneFromUI, _spriteId, pos,this);
+            AppCore.Facade.SendNotification(HlHouseSpriteCmds.PUT_SPRITE_TO_SCENE_FROM_UI, _spriteId, pos,this);
         }
         
         /// <summary>
@@ -925,7 +926,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 }
             }
 
-            AppCore.Facade.SendNotification(HlParkSpriteCmds.PutSpriteToSceneFromUI, _spriteId, pos,this);
+            AppCore.Facade.SendNotification(HlParkSpriteCmds.PUT_SPRITE_TO_SCENE_FROM_UI, _spriteId, pos,this);
         }
         
         /// <summary>
@@ -963,7 +964,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 }
             }
 
-            AppCore.Facade.SendNotification(HlSuperMarketSpriteCmds.PutSpriteToSceneFromUI, _spriteId, pos,this);
+            AppCore.Facade.SendNotification(HlSuperMarketSpriteCmds.PUT_SPRITE_TO_SCENE_FROM_UI, _spriteId, pos,this);
         }
         /// <summary>
         /// Puts the icon back in the list at its original position and scale, and allows the next

@@ -1,6 +1,7 @@
 using UnityEngine;
 using DG.Tweening;
 using static Hotfix.Audio;
+using ILRuntime.Redstone.UGUIProxies;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

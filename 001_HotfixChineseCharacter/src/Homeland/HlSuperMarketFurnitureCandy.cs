@@ -41,7 +41,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             // The candy list and "SugarShow" must exist before base.Init, which can call
             // SetGreyColor and SetNormalColor on them.
             base.Init(newShowUnlockTool, unlockTool);
-            otc = true;
+            _isCanClick = true;
         }
 
         public override bool CheckIsToolIn(string toolName)
@@ -243,12 +243,12 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             if (!CheckIsCanInteractive()) return;
             base.ClickDown(data);
-            Sound.Play("_com/audio/sound/sfxcgty01001.ogg");
+            Audio.Sound.Play("_com/audio/sound/sfxcgty01001.ogg");
         }
 
         protected override void ClickUp(PointerEventData data)
         {
-            if (!otd) return;
+            if (!_isClickDown) return;
             base.ClickUp(data);
             if (CheckIsIgnoreClick(data.position)) return;
             // Unlike the drink shelf, this always goes through the unlock check, even when the
@@ -258,8 +258,8 @@ namespace Hotfix.ChineseCharacter.Homeland
 
         protected override void PlayFlowerEnough()
         {
-            // Clears otc before paying, which blocks further clicks during the cost animation.
-            otc = false;
+            // Clears _isCanClick before paying, which blocks further clicks during the cost animation.
+            _isCanClick = false;
             base.PlayFlowerEnough();
             AppCore.Facade.SendNotification("homelandcmds_reduce_flower_title_flower_count", _flowerTagBaseWight.price);
             // The flower bar position is taken from the scene camera into screen space, then into

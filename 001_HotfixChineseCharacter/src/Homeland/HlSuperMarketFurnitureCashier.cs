@@ -73,7 +73,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             // phone and cash payment.
             ChangePhoneType();
             // Taps on the counter only take effect once Init has finished.
-            otc = true;
+            _isCanClick = true;
         }
         public void ChangePhoneType()//切换支付类型（扫码or放钱）
         {
@@ -117,9 +117,9 @@ namespace Hotfix.ChineseCharacter.Homeland
 
         protected override void ClickUp(PointerEventData data)
         {
-            // otd is checked before the base handler runs, so ignored releases leave the base
+            // _isClickDown is checked before the base handler runs, so ignored releases leave the base
             // click state alone.
-            if (!otd)
+            if (!_isClickDown)
             {
                 return;
             }
@@ -128,7 +128,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 return;
             // The squash tweens pair each axis: 0.2 s out, then 0.2 s back with a 0.2 s delay,
             // about 0.4 s in total. DOKill first keeps quick repeat taps from stacking scales.
-            if (otc)
+            if (_isCanClick)
             {
                 AppCore.Facade.SendNotification("hlsupermarketspritecmds_check_enter_cashier_state");
                 transform.DOKill();
@@ -146,13 +146,13 @@ namespace Hotfix.ChineseCharacter.Homeland
         #region 点击收银台
 
         /// <summary>
-        /// async void: callers cannot await it or observe its exceptions. Clearing otc first blocks
+        /// async void: callers cannot await it or observe its exceptions. Clearing _isCanClick first blocks
         /// re-entry during the 0.8 s wait.
         /// </summary>
         public async void ClickCashier()
         {
             AppCore.Facade.SendNotification("homelandsupermarketcmds_show_click_mask");
-            otc = false;
+            _isCanClick = false;
             Audio.Voice.Play("homelandsupermarket.seg/audio/voice/vjld07133.ogg");
 
             // A cancelled token is suppressed rather than thrown, so the IsDisposed check below is
@@ -185,7 +185,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         /// <param name="isCanClick"></param>
         public void SetCanClick(bool isCanClick)
         {
-            otc = isCanClick;
+            _isCanClick = isCanClick;
         }
         #endregion
 

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Cysharp.Threading.Tasks;
+using XPI;
 namespace Hotfix.ChineseCharacter.Homeland
 {
     /// <summary>

@@ -20,7 +20,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             _isNeedCheckSelf = true;
             base.Init(newShowUnlockTool, unlockTool);
-            otc = true;
+            _isCanClick = true;
         }
         /////////解锁逻辑/////////
         protected override void SetGreyColor()
@@ -94,12 +94,12 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             if (!CheckIsCanInteractive()) return;
             base.ClickDown(data);
-            Sound.Play("_com/audio/sound/sfxcgty01001.ogg");
+            Audio.Sound.Play("_com/audio/sound/sfxcgty01001.ogg");
         }
 
         protected override void ClickUp(PointerEventData data)
         {
-            if (!otd) return;
+            if (!_isClickDown) return;
             base.ClickUp(data);
             if (CheckIsIgnoreClick(data.position)) return;
             // Already unlocked drink shelves ignore taps.
@@ -109,7 +109,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
         protected override void PlayFlowerEnough()
         {
-            otc = false;
+            _isCanClick = false;
             base.PlayFlowerEnough();
             AppCore.Facade.SendNotification("homelandcmds_reduce_flower_title_flower_count", _flowerTagBaseWight.price);
             var trailEndPos = _flowerTagBaseWight.MainCamera.WorldToScreenPoint(_flowerTagBaseWight.flowerBar.position + new Vector3(-0.16f,0.05f, 0));

@@ -18,7 +18,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             _isNeedCheckSelf = true;
             base.Init(newShowUnlockTool,unlockTool);
             //如果需要弱引导的话
-            waitGuideStop = true;
+            _isCanClick = true;
         }
         /// <summary>
         /// Hides the tools and shows the flower price tag; the grey material is applied only when
@@ -105,7 +105,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         protected override void ClickUp(PointerEventData data)
         {
             // ClickUp checks only the flag, while ClickDown runs the full interactive check.
-            if (_canInteractive == false)
+            if (_isClickDown == false)
             {
                 return;
             }
@@ -124,9 +124,9 @@ namespace Hotfix.ChineseCharacter.Homeland
         }
         protected override void PlayFlowerEnough() 
         {
-            // Cleared before the base call so the guide no longer waits once the stall is paid
+            // Cleared before the base call so the stall takes no more clicks once it is paid
             // for.
-            waitGuideStop = false;
+            _isCanClick = false;
             base.PlayFlowerEnough();
              AppCore.Facade.SendNotification("homelandcmds_reduce_flower_title_flower_count", _flowerTagBaseWight.price);
              // The world position of the flower bar, shifted slightly, is moved into UI-camera

@@ -245,12 +245,12 @@ namespace Hotfix.ChineseCharacter.Homeland
 				// or position.
 				_dragTrans.DOKill();
 				_dragTrans.localScale = _oriScale;
-				_dragTrans.DOLocalMove(oao, _removeTime).SetLink(_dragTrans.gameObject);
+				_dragTrans.DOLocalMove(_oriLocalPos, _removeTime).SetLink(_dragTrans.gameObject);
 			}
 			else
 			{
 				_dragTrans.DOKill();
-				_dragTrans.DOLocalMove(oao, _removeTime).SetLink(_dragTrans.gameObject);
+				_dragTrans.DOLocalMove(_oriLocalPos, _removeTime).SetLink(_dragTrans.gameObject);
 				// On success the cart snaps back, shrinks to zero and grows back over 0.3 s, with
 				// dragging blocked until it finishes.
 				_dragTrans.localScale = Vector3.zero;

@@ -62,20 +62,20 @@ namespace Hotfix.ChineseCharacter.Homeland
                 HlSuperMarketSpriteCmds.REMOVE_TOOL_IN_WHEEL_BARROW,
                 HlSuperMarketSpriteCmds.CHECK_IS_ALL_TOOL_OUT,
                 HlSuperMarketSpriteCmds.SHOW_NEW_TOOL_IN_WHEEL_BARROW,
-                HlSuperMarketSpriteCmds.CHANGE_WHEEL_BARROW_OUT_LOOK,
+                HlSuperMarketSpriteCmds.CHANGE_WHEEL_BARROW_OUTLOOK,
                 HlSuperMarketSpriteCmds.FINISH_MISSION,
                 HlSuperMarketCameraCmds.ENTER_CASHIER_CAMERA,
                 HlSuperMarketSpriteCmds.PUT_SPRITE_TO_SCENE_FROM_UI,
                 HlSuperMarketSpriteCmds.CHECK_ENTER_CASHIER_STATE,
                 HlSuperMarketCameraCmds.MOVE_OUT_SIDE_FINISH,
-                HlhouseCameraCmds.CAMERA_DRAG_OVER,
+                HlHouseCameraCmds.CAMERA_DRAG_OVER,
                 HlSuperMarketSpriteCmds.DESTROY_TARGET_SCENE_SPRITE,
                 HlSuperMarketSpriteCmds.UPDATE_FOLLOW_SPRITE,
                 HlSuperMarketSpriteCmds.SHOW_PHONE_GUIDE,
                 HlSuperMarketSpriteCmds.BEGIN_CASHIER_PART_GUIDE,
-                HlSuperMarketSpriteCmds.STOP_CASHIER_PART_GUIDE,
+                HlSuperMarketSpriteCmds.STOP_CHSHIER_PART_GUIDE,
                 HlSuperMarketSpriteCmds.STOP_BUY_MISSION_GUIDE,
-                HlSuperMarketSpriteCmds.STOP_CASHIER_PART_FIRST_GUIDE,
+                HlSuperMarketSpriteCmds.STOP_CHSHIER_PART_FIRST_GUIDE,
                 HlSuperMarketSpriteCmds.STOP_PHONE_GUIDE,
                 HlSuperMarketSpriteCmds.SAVE_MISSION_DATA,
             };
@@ -207,7 +207,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
                     break;
 
-                case HlSuperMarketSpriteCmds.CHANGE_WHEEL_BARROW_OUT_LOOK:
+                case HlSuperMarketSpriteCmds.CHANGE_WHEEL_BARROW_OUTLOOK:
                     int hitIndex2 = (int)args[0];
                     for (int i = 0; i < _spriteList.Count; i++)
                     {
@@ -264,7 +264,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
                     break;
 
-                case HlhouseCameraCmds.CAMERA_DRAG_OVER:
+                case HlHouseCameraCmds.CAMERA_DRAG_OVER:
                     ChooseSpriteToMove();
                     break;
 
@@ -301,10 +301,10 @@ namespace Hotfix.ChineseCharacter.Homeland
 
                     break;
 
-                case HlSuperMarketSpriteCmds.STOP_CASHIER_PART_FIRST_GUIDE:
+                case HlSuperMarketSpriteCmds.STOP_CHSHIER_PART_FIRST_GUIDE:
                     // Stopping the first cashier tutorial switches to normal play only from the
                     // Cashier or PhoneCheckout state. CountCheckout is left as it is.
-                    switch (_hlSuperMarketProxy.state)
+                    switch ((SuperMarketState)_hlSuperMarketProxy.state)
                     {
                         case SuperMarketState.Cashier:
                             if (_cashierCor != null)
@@ -347,7 +347,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
                     break;
 
-                case HlSuperMarketSpriteCmds.STOP_CASHIER_PART_GUIDE:
+                case HlSuperMarketSpriteCmds.STOP_CHSHIER_PART_GUIDE:
                     StopCashierHint();
                     break;
 
@@ -1237,7 +1237,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             XPI.Log.Info("又开始分发新的任务了", Color.green);
 
             // 在做强引导 下面 cashier 或者 checkout 的时候不开启的
-            if (_hlSuperMarketProxy.state != SuperMarketState.None)
+            if ((SuperMarketState)_hlSuperMarketProxy.state != SuperMarketState.None)
             {
                 // Any pending timer is removed first, so only one mission timer is ever queued.
                 if (_waitMission != null)
@@ -1412,7 +1412,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             AppCore.UI.Show(Main.UIs.WndGuide);
 
             // Holds the mission hint until any payment screen is closed.
-            while (_hlSuperMarketProxy.state is SuperMarketState.PhoneCheckout or SuperMarketState.CountCheckout)
+            while ((SuperMarketState)_hlSuperMarketProxy.state is SuperMarketState.PhoneCheckout or SuperMarketState.CountCheckout)
             {
                 yield return null;
             }

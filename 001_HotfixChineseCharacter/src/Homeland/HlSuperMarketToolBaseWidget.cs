@@ -294,7 +294,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     _toolRenderObj.SetActive(false);
                     if (isFull)
                     {
-                        Voice.PlayAsync("homelandsupermarket.seg/audio/voice/vjld07095.ogg", new PlayOptions {PlayPolicy = PlayPolicy.DuckOthers}, Token).AsUniTaskVoid();
+                        Audio.Voice.PlayAsync("homelandsupermarket.seg/audio/voice/vjld07095.ogg", new PlayOptions {PlayPolicy = PlayPolicy.DuckOthers}, Token).AsUniTaskVoid();
                     }
                 }
 
@@ -360,7 +360,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 // A failed drop keeps the enlarged drag scale while the item moves back to its
                 // rest position.
                 _dragTrans.localScale = _oriScale * _dragScale;
-                _dragTrans.DOLocalMove(oao, _removeTime).SetLink(_dragTrans.gameObject);
+                _dragTrans.DOLocalMove(_oriLocalPos, _removeTime).SetLink(_dragTrans.gameObject);
             }
         }
 

@@ -150,9 +150,9 @@ namespace Hotfix.ChineseCharacter.Homeland
                 _guideCor = SGlobal.CurrentScene.Coroutine.Add(SGlobal.CurrentScene, StartGuide());
             }
             SetIsCanDrag(isCanDrag: true);
-            // Starts at the enlarged drag scale and slides to oao over _removeTime.
+            // Starts at the enlarged drag scale and slides to _oriLocalPos over _removeTime.
             _dragTrans.localScale = _oriScale * _dragScale;
-            _dragTrans.DOLocalMove(oao, _removeTime).SetLink(_dragTrans.gameObject);
+            _dragTrans.DOLocalMove(_oriLocalPos, _removeTime).SetLink(_dragTrans.gameObject);
             transform.localEulerAngles = new Vector3(0f, 180f, 0f);
             _boxCollider.enabled = true;
             gameObject.SetActive(value: true);

@@ -6,6 +6,7 @@ using static Hotfix.Audio;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using TMPro;
+using ILRuntime.Redstone.UGUIProxies;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -42,11 +42,11 @@ namespace Hotfix.ChineseCharacter.Homeland {
             var notes = new List<string>();
             notes.Add("homelandcmds_do_hit_npc");
             notes.Add("homelandcmds_npc_hp_bar_switch");
-            notes.Add(HomelandCmds.UpdateNpcInfo);
-            notes.Add(HomelandChallengeTowerCmds.FinishRightCallback);
-            notes.Add(HomelandChallengeTowerCmds.SpawnNpc);
-            notes.Add(HomelandChallengeTowerCmds.ShowBoss);
-            notes.Add(HomelandChallengeTowerCmds.DoBossHappy);
+            notes.Add(HomelandChallengeTowerCmds.UPDATE_NPC_INFO);
+            notes.Add(HomelandChallengeTowerCmds.FINISH_RIGHT_CALLBACK);
+            notes.Add(HomelandChallengeTowerCmds.SPAWN_NPC);
+            notes.Add(HomelandChallengeTowerCmds.SHOW_BOSS);
+            notes.Add(HomelandChallengeTowerCmds.DO_BOSS_HAPPY);
             return notes;
         }
 
@@ -58,20 +58,20 @@ namespace Hotfix.ChineseCharacter.Homeland {
                 case "homelandcmds_npc_hp_bar_switch":
                     HpBarSwitch((bool)args[0]);
                     break;
-                case HomelandCmds.UpdateNpcInfo:
+                case HomelandChallengeTowerCmds.UPDATE_NPC_INFO:
                     _hpBarWidget.UpdateData(_bossWidget.transform);
                     HpBarSwitch(true);
                     break;
-                case HomelandChallengeTowerCmds.FinishRightCallback:
+                case HomelandChallengeTowerCmds.FINISH_RIGHT_CALLBACK:
                     GetHit((int)args[0]);
                     break;
-                case HomelandChallengeTowerCmds.SpawnNpc:
+                case HomelandChallengeTowerCmds.SPAWN_NPC:
                     SpawnNpc();
                     break;
-                case HomelandChallengeTowerCmds.ShowBoss:
+                case HomelandChallengeTowerCmds.SHOW_BOSS:
                     ShowBoss();
                     break;
-                case HomelandChallengeTowerCmds.DoBossHappy:
+                case HomelandChallengeTowerCmds.DO_BOSS_HAPPY:
                     PlayHappy();
                     break;
             }
@@ -153,7 +153,7 @@ namespace Hotfix.ChineseCharacter.Homeland {
             }
 
             yield return Coro.Wait(0.5f);
-            SendNotification(HomelandChallengeTowerCmds.ShowChooseSpriteBar);
+            SendNotification(HomelandChallengeTowerCmds.SHOW_CHOOSE_SPRITE_BAR);
         }
 
         void PlayHappy() {
@@ -188,7 +188,7 @@ namespace Hotfix.ChineseCharacter.Homeland {
         /// </summary>
         void CheckNpcDie() {
             if (_towerProxy.bossHp == 0) {
-                SendNotification(HomelandChallengeTowerCmds.HideAllQuestion, true);
+                SendNotification(HomelandChallengeTowerCmds.HIDE_ALL_QUESTION, true);
                 HpBarSwitch(false);
                 _bossWidget.PlayDie();
                 // _hasSaveReviewTimes limits the review count to one increment for each block,
@@ -199,7 +199,7 @@ namespace Hotfix.ChineseCharacter.Homeland {
                 }
             }
             else {
-                SendNotification(HomelandChallengeTowerCmds.HideAllQuestion, false);
+                SendNotification(HomelandChallengeTowerCmds.HIDE_ALL_QUESTION, false);
             }
         }
 
@@ -309,7 +309,7 @@ namespace Hotfix.ChineseCharacter.Homeland {
             // StartGame is sent only after all seven bosses exist, so later index lookups into
             // _bossWidgets are filled.
             UpdateBoss();
-            AppCore.Facade.SendNotification(HomelandChallengeTowerCmds.StartGame);
+            AppCore.Facade.SendNotification(HomelandChallengeTowerCmds.START_GAME);
         }
 
         /// <summary>

@@ -9,6 +9,7 @@ using UnityEngine.UI;
 using XPI;
 using App.Main;
 using Object = UnityEngine.Object;
+using Babybus.Evo.ScreenAdapter;
 
 
 namespace  Hotfix.ChineseCharacter.Homeland

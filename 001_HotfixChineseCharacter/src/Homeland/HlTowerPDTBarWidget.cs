@@ -53,15 +53,15 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             base.FirstReadQuestion();
             
-            if (_wordAudioClip == null)
+            if (_currentClip == null)
             {
-                _wordAudioClip = (await _towerProxy.LoadWordAudioFormPronunciation(_specialStr).SuppressCancellationThrow()).Item2;
+                _currentClip = (await _towerProxy.LoadWordAudioFormPronunciation(_specialStr).SuppressCancellationThrow()).Item2;
 
                 if (IsDisposed) return;
             }
             
             // A missing clip is only logged; the guide loop still runs and skips the spoken word.
-            if (_wordAudioClip == null)
+            if (_currentClip == null)
             {
                 XPI.Log.Info("未找到目标读音：" + _specialStr, Color.red);
             }
@@ -78,9 +78,9 @@ namespace Hotfix.ChineseCharacter.Homeland
                 // 等待音频播放完成
                 yield return Coro.Wait(_currentInfo.Length);
 
-                if (_wordAudioClip != null)
+                if (_currentClip != null)
                 {
-                    _currentInfo = Audio.Voice.Play(_wordAudioClip.name, _wordAudioClip);
+                    _currentInfo = Audio.Voice.Play(_currentClip.name, _currentClip);
                     // 等待音频播放完成
                     yield return Coro.Wait(_currentInfo.Length);
                 }

@@ -6,6 +6,7 @@ using UnityEngine.UI;
 using XPI;
 using static XPI.Res;
 using Babybus.CodingTools;
+using Babybus.Evo.ScreenAdapter;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -5,6 +5,7 @@ using Cysharp.Threading.Tasks;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
+using XPI;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -143,7 +143,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 for (int i = 0; i < _currentQuestionData.targetWords.Length; i++) {
                     _towerProxy.AddQuestionWord(_currentQuestionData.targetWords[i]);
                 }
-                Sound.Play("homelandchallengetower.seg/audio/sound/sfxcgjld02011.ogg", false);
+                Audio.Sound.Play("homelandchallengetower.seg/audio/sound/sfxcgjld02011.ogg", false);
                 _questionContainer.DOScale(_questionContainerScale, 0.2f).SetLink(_questionContainer.gameObject);
                 // Memory cards leave the lock off here; all other types turn it back on now that
                 // the options exist.

@@ -6,6 +6,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using XPI;
+using ILRuntime.Redstone.UGUIProxies;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

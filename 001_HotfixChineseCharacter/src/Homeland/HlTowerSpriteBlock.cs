@@ -8,6 +8,7 @@ using Babybus.CodingTools;
 using UnityEngine;
 using XPI;
 using static XPI.Res;
+using PureMVC.Interfaces;
 
 namespace Hotfix.ChineseCharacter.Homeland 
 {
@@ -44,20 +45,20 @@ namespace Hotfix.ChineseCharacter.Homeland
         public override List<string> ListenNotices()
         {
             var noticeNames = new List<string>();
-            noticeNames.Add(NotifyName.HomelandCmds.HOMELAND_SHOW_SPRITE_BAR);
-            noticeNames.Add(NotifyName.HomelandCmds.HOMELAND_HIDE_SPRITE_BAR);
-            noticeNames.Add(NotifyName.HomelandCmds.HOMELAND_RESET_SPRITE_TO_UI_BAR);
-            noticeNames.Add(NotifyName.HomelandChallengeTowerCmds.HOMELAND_RESET_SPRITE_TO_UI_BAR_SCENE);
-            noticeNames.Add(NotifyName.HomelandCmds.HOMELAND_RESET_ALL_SPRITE_TO_UI_BAR);
-            noticeNames.Add(NotifyName.HomelandChallengeTowerCmds.HOMELAND_PUT_SPRITE_SUCCESS_SCENE);
-            noticeNames.Add(NotifyName.HomelandChallengeTowerCmds.HOMELAND_PUT_SPRITE_IN_INIT);
-            noticeNames.Add(NotifyName.HomelandCmds.HOMELAND_REBORN_ALL_SPRITE);
-            noticeNames.Add(NotifyName.HomelandChallengeTowerCmds.HOMELAND_PLAY_SPRITE_RIGHT_RECATION);
-            noticeNames.Add(NotifyName.HomelandChallengeTowerCmds.HOMELAND_START_REBORN_SHOW);
-            noticeNames.Add(NotifyName.HomelandCmds.HOMELAND_DO_HIT_SPRITE);
-            noticeNames.Add(NotifyName.HomelandChallengeTowerCmds.HOMELAND_SHOW_END_SETTLEMENT_PANEL);
-            noticeNames.Add(NotifyName.HomelandChallengeTowerCmds.HOMELAND_FINISH_SPAWN_SPRITE);
-            noticeNames.Add(NotifyName.HomelandChallengeTowerCmds.HOMELAND_SPRITE_PLAY_HAPPY);
+            noticeNames.Add(HomelandCmds.SHOW_SPRITEBAR);
+            noticeNames.Add(HomelandCmds.HIDE_SPRITEBAR);
+            noticeNames.Add(HomelandCmds.RESET_SPRITE_TO_UI_BAR);
+            noticeNames.Add(HomelandChallengeTowerCmds.RESET_SPRITE_TO_UI_BAR_SCENE);
+            noticeNames.Add(HomelandChallengeTowerCmds.RESET_ALL_SPRITE_TO_UI_BAR);
+            noticeNames.Add(HomelandChallengeTowerCmds.PUT_SPRITE_SUCCESS_SCENE);
+            noticeNames.Add(HomelandChallengeTowerCmds.PUT_SPRITE_IN_INIT);
+            noticeNames.Add(HomelandChallengeTowerCmds.REBORN_ALL_SPRITE);
+            noticeNames.Add(HomelandChallengeTowerCmds.PLAY_SPRITE_RIGHT_REACTION);
+            noticeNames.Add(HomelandChallengeTowerCmds.START_REBORN_SHOW);
+            noticeNames.Add(HomelandChallengeTowerCmds.DO_HIT_SPRITE);
+            noticeNames.Add(HomelandChallengeTowerCmds.SHOW_END_SETTLEMENT_PANEL);
+            noticeNames.Add(HomelandChallengeTowerCmds.FINISH_SPAWN_SPRITE);
+            noticeNames.Add(HomelandChallengeTowerCmds.SPRITE_PLAY_HAPPY);
             // This notice name is a literal string, so the case label in HandleNotices must stay
             // identical to it.
             noticeNames.Add("homelandchallengetowercmds_sprite_clickmask_switch");
@@ -72,46 +73,46 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             switch (name)
             {
-                case NotifyName.HomelandCmds.HOMELAND_SHOW_SPRITE_BAR:
+                case HomelandCmds.SHOW_SPRITEBAR:
                     Show();
                     break;
-                case NotifyName.HomelandCmds.HOMELAND_HIDE_SPRITE_BAR:
+                case HomelandCmds.HIDE_SPRITEBAR:
                     Hide();
                     break;
-                case NotifyName.HomelandCmds.HOMELAND_RESET_SPRITE_TO_UI_BAR:
+                case HomelandCmds.RESET_SPRITE_TO_UI_BAR:
                     ResetSpriteToUiBar((string)args[0], (string)args[1], (bool)args[2]);
                     break;       
-                case NotifyName.HomelandChallengeTowerCmds.HOMELAND_RESET_SPRITE_TO_UI_BAR_SCENE:
+                case HomelandChallengeTowerCmds.RESET_SPRITE_TO_UI_BAR_SCENE:
                     ResetSpriteToUiBar((string)args[0]);
                     break;
-                case NotifyName.HomelandCmds.HOMELAND_RESET_ALL_SPRITE_TO_UI_BAR:
+                case HomelandChallengeTowerCmds.RESET_ALL_SPRITE_TO_UI_BAR:
                     ResetAllSpriteToUiBar();
                     break;
-                case NotifyName.HomelandChallengeTowerCmds.HOMELAND_PUT_SPRITE_SUCCESS_SCENE:
+                case HomelandChallengeTowerCmds.PUT_SPRITE_SUCCESS_SCENE:
                     GenerateSprite((string)args[0]);
                     break;
-                case NotifyName.HomelandChallengeTowerCmds.HOMELAND_PUT_SPRITE_IN_INIT:
+                case HomelandChallengeTowerCmds.PUT_SPRITE_IN_INIT:
                     GenerateSpriteInInit((string)args[0], (int)args[1]);
                     break;
-                case NotifyName.HomelandCmds.HOMELAND_REBORN_ALL_SPRITE:
+                case HomelandChallengeTowerCmds.REBORN_ALL_SPRITE:
                     ReBorn();
                     break;
-                case NotifyName.HomelandChallengeTowerCmds.HOMELAND_PLAY_SPRITE_RIGHT_RECATION:
+                case HomelandChallengeTowerCmds.PLAY_SPRITE_RIGHT_REACTION:
                     PlaySpriteRightReaction();
                     break;
-                case NotifyName.HomelandChallengeTowerCmds.HOMELAND_START_REBORN_SHOW:
+                case HomelandChallengeTowerCmds.START_REBORN_SHOW:
                     StartShowReBronState((Transform)args[0]);
                     break;
-                case NotifyName.HomelandCmds.HOMELAND_DO_HIT_SPRITE:
+                case HomelandChallengeTowerCmds.DO_HIT_SPRITE:
                     DoHitSprite();
                     break;
-                case NotifyName.HomelandChallengeTowerCmds.HOMELAND_SHOW_END_SETTLEMENT_PANEL:
+                case HomelandChallengeTowerCmds.SHOW_END_SETTLEMENT_PANEL:
                     if (_spriteOptionBarWidget) _spriteOptionBarWidget.SetUnNeedGuide();
                     break;
-                case NotifyName.HomelandChallengeTowerCmds.HOMELAND_FINISH_SPAWN_SPRITE:
+                case HomelandChallengeTowerCmds.FINISH_SPAWN_SPRITE:
                     FinishSpawnSprite();
                     break;
-                case NotifyName.HomelandChallengeTowerCmds.HOMELAND_SPRITE_PLAY_HAPPY:
+                case HomelandChallengeTowerCmds.SPRITE_PLAY_HAPPY:
                     PlayHappy2();
                     break;
                 case "homelandchallengetowercmds_sprite_clickmask_switch":
@@ -214,8 +215,8 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             CloseInteractive();// 关闭精灵交互属性
             Log.Info("全部放置完成 完成精灵准备阶段 开始答题");
-            AppCore.Facade.SendNotification(NotifyName.HomelandCmds.HOMELAND_HIDE_SPRITE_BAR);
-            AppCore.Facade.SendNotification(NotifyName.HomelandChallengeTowerCmds.HOMELAND_START_QUESTION_PROGRESS);
+            AppCore.Facade.SendNotification(HomelandCmds.HIDE_SPRITEBAR);
+            AppCore.Facade.SendNotification(HomelandChallengeTowerCmds.START_QUESTION_PROGRESS);
             for (int i = 0; i < _currentAreaWidgets.Length; i++)
             {
                 // Slot order is saved as the show order, so index i here must match index i on
@@ -253,7 +254,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             _tempCount++;
             if (_tempCount == _currentAreaWidgets.Length)
             {
-                AppCore.Facade.SendNotification(NotifyName.HomelandChallengeTowerCmds.HOMELAND_SHOW_CHOOSE_SPRITE_BAR_END);
+                AppCore.Facade.SendNotification(HomelandChallengeTowerCmds.SHOW_CHOOSE_SPRITE_BAR_END);
             }
           
         }
@@ -409,7 +410,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 if (_moveCount == _currentAreaWidgets.Length)
                 {
                     _moveCount = 0;
-                    SendNotification(NotifyName.HomelandChallengeTowerCmds.HOMELAND_FLOWER_REBORN_CONTIUNE_GAME);
+                    SendNotification(HomelandChallengeTowerCmds.FLOWER_REBORN_CONTINUE_GAME);
                 }
             }, 0.5f, Ease.Linear);
         }
@@ -441,15 +442,15 @@ namespace Hotfix.ChineseCharacter.Homeland
             // true.
             if(index == _currentAreaWidgets.Length - 1) 
             {
-                SendNotification(NotifyName.HomelandChallengeTowerCmds.HOMELAND_DO_BOSS_HAPPY);
-                SendNotification(NotifyName.HomelandCmds.HOMELAND_NPC_HP_BAR_SWITCH,false);
+                SendNotification(HomelandChallengeTowerCmds.DO_BOSS_HAPPY);
+                SendNotification(HomelandChallengeTowerCmds.NPC_HP_BAR_SWITCH,false);
                 SGlobal.CurrentScene.Time.AddTimeout(SGlobal.CurrentScene,()=> 
                 {                   
                     for (int i = 0; i < _currentAreaWidgets.Length; i++)
                     {
                         _currentAreaWidgets[i].HideSprite();
                     }
-                    SendNotification(NotifyName.HomelandChallengeTowerCmds.HOMELAND_DO_QUESTION_FAIL_ANIMATION,true);
+                    SendNotification(HomelandChallengeTowerCmds.DO_QUESTION_FAIL_ANIMATION,true);
 
                 }, _currentAreaWidgets[index].PlayHit());
                 
@@ -460,7 +461,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             // A non-final hit returns play to the question phase, so the failure animation is sent
             // with false.
             _towerProxy.isInQuestionState = true;
-            SendNotification(NotifyName.HomelandChallengeTowerCmds.HOMELAND_DO_QUESTION_FAIL_ANIMATION,false);
+            SendNotification(HomelandChallengeTowerCmds.DO_QUESTION_FAIL_ANIMATION,false);
         }
 
         // 精灵摸摸反馈

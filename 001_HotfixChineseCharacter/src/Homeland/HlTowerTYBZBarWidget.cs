@@ -32,18 +32,18 @@ namespace Hotfix.ChineseCharacter.Homeland {
         
         public override async void FirstReadQuestion() {
             base.FirstReadQuestion();
-            if (_charData == null) {
-                _charData = (await _towerProxy.LoadWordAudioFormPronunciation(_wordStr).SuppressCancellationThrow()).Result;
+            if (_currentClip == null) {
+                _currentClip = (await _towerProxy.LoadWordAudioFormPronunciation(_wordStr).SuppressCancellationThrow()).Result;
                 // The widget can be disposed while the load is awaited; returning here keeps a
                 // coroutine from starting on a dead widget.
                 if (IsDisposed) {
                     return;
                 }
             }
-            if (_charData == null) {
+            if (_currentClip == null) {
                 XPI.Log.Info("未找到目标读音：" + _wordStr, Color.red);
             }
-            // _charData is kept once loaded, so later calls reuse it instead of loading the audio
+            // _currentClip is kept once loaded, so later calls reuse it instead of loading the audio
             // again.
             _questionCor = SGlobal.CurrentScene?.Coroutine.Add(_refSObject, LoopShowGuide(0f));
         }
@@ -57,7 +57,7 @@ namespace Hotfix.ChineseCharacter.Homeland {
                 _currentInfo = Audio.Voice.Play("homelandchallengetower.seg/audio/voice/vjld00016.ogg", false);
                 yield return Coro.Wait(_currentInfo.Length);
                 //播放讲解
-                _currentInfo = Audio.Voice.Play(_charData.name, _charData);
+                _currentInfo = Audio.Voice.Play(_currentClip.name, _currentClip);
                 yield return Coro.Wait(_currentInfo.Length);
                 //循环时间
                 yield return Coro.Wait(_loopIntervalTime);

@@ -34,16 +34,16 @@ namespace Hotfix.ChineseCharacter.Homeland {
         
         public override async void FirstReadQuestion() {
             base.FirstReadQuestion();
-            if (_charData == null) {
+            if (_currentClip == null) {
                 // The third argument is false here, while the word-group bar passes true for the
                 // same loader.
-                _charData = (await AppCore.Facade.GetProxy<HomelandProxy>("HomelandProxy").LoadWordTermAudio(
+                _currentClip = (await AppCore.Facade.GetProxy<HomelandProxy>("HomelandProxy").LoadWordTermAudio(
                     _targetWord, _currentWordGroup, false).SuppressCancellationThrow()).Result;
                 if (IsDisposed) {
                     return;
                 }
             }
-            if (_charData == null) {
+            if (_currentClip == null) {
                 XPI.Log.Info($"未找到目标读音：{_targetWord}   {_currentWordGroup}", Color.red);
             }
             _questionCor = SGlobal.CurrentScene?.Coroutine.Add(_refSObject, LoopShowGuide(0f));
@@ -56,7 +56,7 @@ namespace Hotfix.ChineseCharacter.Homeland {
                 _currentInfo = Audio.Voice.Play("homelandchallengetower.seg/audio/voice/vjld00277.ogg", false);
                 yield return Coro.Wait(_currentInfo.Length);
                 //播放讲解
-                _currentInfo = Audio.Voice.Play(_charData.name, _charData);
+                _currentInfo = Audio.Voice.Play(_currentClip.name, _currentClip);
                 yield return Coro.Wait(_currentInfo.Length);
                 //循环时间
                 yield return Coro.Wait(_loopIntervalTime);

@@ -82,14 +82,14 @@ namespace Hotfix.ChineseCharacter.Homeland {
         
         public override async void FirstReadQuestion() {
             base.FirstReadQuestion();
-            if (_charData == null) {
-                _charData = (await AppCore.Facade.GetProxy<HomelandProxy>("HomelandProxy").LoadWordTermAudio(
+            if (_currentClip == null) {
+                _currentClip = (await AppCore.Facade.GetProxy<HomelandProxy>("HomelandProxy").LoadWordTermAudio(
                     _targetWord, _currentWordGroup, true).SuppressCancellationThrow()).Result;
                 if (IsDisposed) {
                     return;
                 }
             }
-            if (_charData == null) {
+            if (_currentClip == null) {
                 XPI.Log.Info($"未找到目标读音：{_targetWord}   {_currentWordGroup}", Color.red);
                 // Unlike the other bars, no guide loop starts when the audio is missing.
                 return;
@@ -101,7 +101,7 @@ namespace Hotfix.ChineseCharacter.Homeland {
             yield return Coro.Wait(delayTime);
             while (_isInLoop) {
                 // This bar plays only the pronunciation, with no leading prompt line.
-                _currentInfo = Audio.Voice.Play(_charData.name, _charData);
+                _currentInfo = Audio.Voice.Play(_currentClip.name, _currentClip);
                 yield return Coro.Wait(_currentInfo.Length);
                 yield return Coro.Wait(_loopIntervalTime);
                 CheckIsForceChangeQuestionGuide();

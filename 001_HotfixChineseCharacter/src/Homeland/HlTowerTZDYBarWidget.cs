@@ -6,6 +6,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using XPI;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {
@@ -30,16 +31,16 @@ namespace Hotfix.ChineseCharacter.Homeland
         public override async void FirstReadQuestion()
         {
             base.FirstReadQuestion();
-            if (ocu == null)
+            if (_currentClip == null)
             {
                 (bool result, var oc) = await _towerProxy.LoadWordAudioFormPronunciation(_readWord).SuppressCancellationThrow();
-                ocu = oc;
+                _currentClip = oc;
                 // The widget can be disposed while the pronunciation loads, so stop before
                 // starting a coroutine on it.
                 if (IsDisposed == true) return;
             }
 
-            if (ocu == null)
+            if (_currentClip == null)
                 Log.Info("未找到目标读音：" + _readWord, Color.red);
             // The guide loop starts even when no pronunciation was found; it plays only the fixed
             // clip.

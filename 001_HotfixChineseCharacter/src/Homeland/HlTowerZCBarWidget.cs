@@ -3,6 +3,7 @@ using Cysharp.Threading.Tasks;
 using ILRuntime.Redstone;
 using TMPro;
 using UnityEngine;
+using XPI;
 
 namespace Hotfix.ChineseCharacter.Homeland
 { 

@@ -3,6 +3,7 @@ using Cysharp.Threading.Tasks;
 using ILRuntime.Redstone;
 using TMPro;
 using UnityEngine;
+using XPI;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {
@@ -25,16 +26,16 @@ namespace Hotfix.ChineseCharacter.Homeland
         public override async void FirstReadQuestion()
         {
             base.FirstReadQuestion();
-            if (ocu == null)
+            if (_currentClip == null)
             {
                 (bool result, var clip) = await _towerProxy.LoadWordAudioFormPronunciation(_wordText.text).SuppressCancellationThrow();
-                ocu = clip;
+                _currentClip = clip;
             }
 
             // Checked after the load branch too, so a disposed widget never starts the loop even
             // when the clip was cached.
             if (IsDisposed == true) return;
-            if (ocu == null)
+            if (_currentClip == null)
             {
                 Log.Info("未找到目标读音：" + _wordText.text, Color.red);
             }
@@ -52,9 +53,9 @@ namespace Hotfix.ChineseCharacter.Homeland
                     "homelandchallengetower.seg/audio/voice/vjld00021.ogg");
                 yield return Coro.Wait(_currentInfo.Length);
                  //引导需要找得字音频
-                if (ocu != null)
+                if (_currentClip != null)
                 {
-                    _currentInfo = Audio.Voice.Play(ocu.name,ocu);
+                    _currentInfo = Audio.Voice.Play(_currentClip.name,_currentClip);
                     yield return Coro.Wait(_currentInfo.Length);
                 }
                 yield return Coro.Wait(_loopIntervalTime);
@@ -68,8 +69,8 @@ namespace Hotfix.ChineseCharacter.Homeland
         public override void SetRightState()
         {
             //播放目标音频
-            if(ocu!=null)
-                Audio.Voice.Play(ocu.name,ocu);
+            if(_currentClip!=null)
+                Audio.Voice.Play(_currentClip.name,_currentClip);
         }
 
         protected HlTowerZTDYBarWidget(Transform transform) : base(transform)

@@ -100,12 +100,12 @@ namespace Hotfix.ChineseCharacter.Homeland
         
         private void OnBeginDrag()
         {
-            AppCore.Facade.SendNotification(HomelandWardrobeCmds.HomelandWardrobeCmds_decorative_guide_switch,false);
+            AppCore.Facade.SendNotification(HomelandWardrobeCmds.DECORATIVE_GUIDE_SWITCH,false);
         }
 
         private void OnEndDrag()
         {
-            AppCore.Facade.SendNotification(HomelandWardrobeCmds.HomelandWardrobeCmds_decorative_guide_switch,true);
+            AppCore.Facade.SendNotification(HomelandWardrobeCmds.DECORATIVE_GUIDE_SWITCH,true);
             CheckChangeLabel();
         }
 
@@ -156,7 +156,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 case 1:
                     if (_isInBorder)
                     {
-                        AppCore.Facade.SendNotification(HomelandWardrobeCmds.HomelandWardrobeCmds_change_decorative_label,false);
+                        AppCore.Facade.SendNotification(HomelandWardrobeCmds.CHANGE_DECORATIVE_LABEL,false);
                         Log.Info($"切换上一个类型装饰{nowPos}");
                         _isInBorder = false;
                     }
@@ -170,7 +170,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 case 2:
                     if (_isInBorder)
                     {
-                        AppCore.Facade.SendNotification(HomelandWardrobeCmds.HomelandWardrobeCmds_change_decorative_label,true);
+                        AppCore.Facade.SendNotification(HomelandWardrobeCmds.CHANGE_DECORATIVE_LABEL,true);
                         Log.Info($"切换下一个类型装饰{nowPos}");
                         _isInBorder = false;
                     }
@@ -215,12 +215,12 @@ namespace Hotfix.ChineseCharacter.Homeland
             // not re-select the tab.
             if (_isSelected)
             {
-                AppCore.Facade.SendNotification(HomelandCmds.HomelandCmds_show_sprite_bar);
+                AppCore.Facade.SendNotification(HomelandCmds.SHOW_SPRITEBAR);
                 return;
             }
-            AppCore.Facade.SendNotification(HomelandWardrobeCmds.HomelandWardrobeCmds_hide_subtitle);
-            AppCore.Facade.SendNotification(HomelandCmds.HomelandCmds_hide_sprite_bar,true,this);
-            AppCore.Facade.SendNotification(HomelandWardrobeCmds.HomelandWardrobeCmds_decorative_guide_switch,true);
+            AppCore.Facade.SendNotification(HomelandWardrobeCmds.HIDE_SUBTITLE);
+            AppCore.Facade.SendNotification(HomelandCmds.HIDE_SPRITEBAR,true,this);
+            AppCore.Facade.SendNotification(HomelandWardrobeCmds.DECORATIVE_GUIDE_SWITCH,true);
             Audio.Sound.Play("_com/audio/sound/sfxcgty01001.ogg");
         }
         #endregion

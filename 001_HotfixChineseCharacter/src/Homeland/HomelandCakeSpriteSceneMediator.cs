@@ -58,14 +58,14 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             var list = new List<string>();
 
-            list.Add(AppNotice.BACK);
-            list.Add(HomelandNotice.SHOW_TOOL_UI);
-            list.Add(HomelandNotice.HIDE_TOOL_UI);
+            list.Add(AppCmd.BACK);
+            list.Add(HomelandCmds.SHOW_TOOL_UI);
+            list.Add(HomelandCmds.HIDE_TOOL_UI);
             
-            list.Add(HomelandCakeSpriteNotice.SUCCESS_NEXT_LEVEL_GAME);
-            list.Add(HomelandCakeSpriteNotice.SUCCESS_START_GAME);
-            list.Add(HomelandCakeSpriteNotice.FAIL_START_GAME);
-            list.Add(HomelandCakeSpriteNotice.NORMAL_START_GAME);
+            list.Add(HomelandCakeSpriteCmds.SUCCESS_NEXT_LEVEL_GAME);
+            list.Add(HomelandCakeSpriteCmds.SUCCESS_RESTART_GAME);
+            list.Add(HomelandCakeSpriteCmds.FAIL_RESTART_GAME);
+            list.Add(HomelandCakeSpriteCmds.NORMAL_RESTART_GAME);
 
             return list;
         }
@@ -74,29 +74,29 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             switch (name)
             {
-                case AppNotice.BACK:
+                case AppCmd.BACK:
                     // Going back loads the park scene while keeping the segment catalog loaded.
                     AppCore.Facade.GetProxy<AssetUtilityProxy>("AssetUtilityProxy").LoadSceneNotUnloadSegmentCatalog("homelandpark.seg/homelandpark.unity");
                     break;
-                case HomelandNotice.SHOW_TOOL_UI:
+                case HomelandCmds.SHOW_TOOL_UI:
                     Audio.Voice.Play($"{AssetUtility.segHomelandCakeSprite}/audio/voice/vjld04017.ogg");
                     // This is reached through a notice, so the bar must exist first; GameStart
                     // assigns it only after the prefab load finishes.
                     _hlCakeOptionBarWidget.ShowTool();
                     break;
-                case HomelandNotice.HIDE_TOOL_UI:
+                case HomelandCmds.HIDE_TOOL_UI:
                     _hlCakeOptionBarWidget.HideTool();
                     break;
-                case HomelandCakeSpriteNotice.SUCCESS_NEXT_LEVEL_GAME:
+                case HomelandCakeSpriteCmds.SUCCESS_NEXT_LEVEL_GAME:
                     SuccessNextLevelGame();
                     break;
-                case HomelandCakeSpriteNotice.SUCCESS_START_GAME:
+                case HomelandCakeSpriteCmds.SUCCESS_RESTART_GAME:
                     SuccessRestartGame();
                     break;
-                case HomelandCakeSpriteNotice.FAIL_START_GAME:
+                case HomelandCakeSpriteCmds.FAIL_RESTART_GAME:
                     FailRestartGame();
                     break;
-                case HomelandCakeSpriteNotice.NORMAL_START_GAME:
+                case HomelandCakeSpriteCmds.NORMAL_RESTART_GAME:
                     NormalRestartGame();
                     break;
             }
@@ -134,7 +134,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 }),
                 Entry.Button("开启黑夜", () =>
                 {
-                    AppCore.Facade.SendNotification(HomelandNotice.DIRECT_ENTER_NIGHT);
+                    AppCore.Facade.SendNotification(HomelandCmds.DIRECT_ENTER_NIGHT);
                 }),
             };
             // The cheat group is removed in OnRemoved, so the cheats stay only while this scene
@@ -158,7 +158,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             
             XPI.Cheat.RemoveGroup(_group);
             
-            AppCore.Facade.SendNotification(AppNotice.HIDE_GUIDE);
+            AppCore.Facade.SendNotification(AppCmd.HIDE_GUIDE);
             
             // The day-night proxy is fetched in OnInitWidget, so OnRemoved depends on that having
             // run.
@@ -170,7 +170,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             _homelandDayNightProxy = AppCore.Facade.GetProxy<HomelandDayNightProxy>(HomelandDayNightProxy.NAME);
             
             AppCore.Facade.SendNotification(AudioPlayManagerCmds.PLAY_FADE_IN_BGM, $"{AssetUtility.segHomelandCakeSprite}/audio/bgm/bgmcgjld04001.ogg", BgmAudioType.Homeland, 0.5f, 1f);
-            AppCore.Facade.SendNotification(HomelandNotice.ENTER_SCENE_CHECK, _view.Main_Camera);
+            AppCore.Facade.SendNotification(HomelandCmds.ENTER_SCENE_CHECK, _view.Main_Camera);
 
             // During the night the shop stays closed until IsShowNight turns false.
             if (!_homelandDayNightProxy.IsShowNight)
@@ -216,12 +216,12 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             // The three panels open without being awaited, so the tool bar load below runs at the
             // same time.
-            AppCore.UI.ShowAsync(UIs.FrmBack);
-            AppCore.UI.ShowAsync(UIs.FrmHlFlowerTitle);
-            AppCore.UI.ShowAsync(UIs.WndOneFlowerSettlement);
+            AppCore.UI.ShowAsync(Main.UIs.FrmBack);
+            AppCore.UI.ShowAsync(Main.UIs.FrmHlFlowerTitle);
+            AppCore.UI.ShowAsync(Main.UIs.WndOneFlowerSettlement);
             GameStart();
             
-            SendNotification(AppNotice.SEND_ACTIVE_SCENE, ActiveSceneType.蛋糕店);
+            SendNotification(AppCmd.SEND_ACTIVE_SCENE, ActiveSceneType.蛋糕店);
         }
 
         /// <summary>
@@ -243,7 +243,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             if (Destroyed) return;
             
             //游戏开始
-            AppCore.Facade.SendNotification(HomelandCakeSpriteNotice.INIT_SCENE_WAN_TOOL);
+            AppCore.Facade.SendNotification(HomelandCakeSpriteCmds.INIT_SCENE_WAN_TOOL);
         }
 
         /// <summary>
@@ -252,13 +252,13 @@ namespace Hotfix.ChineseCharacter.Homeland
         /// </summary>
         public void SuccessNextLevelGame()
         {
-            AppCore.Facade.SendNotification(HomelandCakeSpriteNotice.EXIT_CAKE_SETTLEMENT);
-            AppCore.Facade.SendNotification(HomelandCakeSpriteNotice.INIT_SCENE_STICK_TOOL);
+            AppCore.Facade.SendNotification(HomelandCakeSpriteCmds.EXIT_CAKE_SETTLEMENT);
+            AppCore.Facade.SendNotification(HomelandCakeSpriteCmds.INIT_SCENE_STICK_TOOL);
         }
 
         public void SuccessRestartGame()
         {
-            AppCore.Facade.SendNotification(HomelandCakeSpriteNotice.EXIT_CAKE_SETTLEMENT);
+            AppCore.Facade.SendNotification(HomelandCakeSpriteCmds.EXIT_CAKE_SETTLEMENT);
 
             // The mask is built on first use and then kept, so repeated restarts reuse one
             // instance.
@@ -271,12 +271,12 @@ namespace Hotfix.ChineseCharacter.Homeland
             // rebuilt out of sight. The second callback starts the wan tool once the mask is gone.
             _maskWidget.StartShowLoadingMask($"{AssetUtility.segHomelandCakeSprite}/ui/甜品背景遮罩.jpg", () =>
             {   
-                AppCore.Facade.SendNotification(HomelandCakeSpriteNotice.DESTORY_SCENE_TOOL_DURING_MASK);
-                AppCore.Facade.SendNotification(HomelandCakeSpriteNotice.REFLESH_SCENE_SPRITE);
+                AppCore.Facade.SendNotification(HomelandCakeSpriteCmds.DESTORY_SCENE_TOOL_DURING_MASK);
+                AppCore.Facade.SendNotification(HomelandCakeSpriteCmds.REFLESH_SCENE_SPRITE);
 
             }, () =>
             {
-                AppCore.Facade.SendNotification(HomelandCakeSpriteNotice.INIT_SCENE_WAN_TOOL);
+                AppCore.Facade.SendNotification(HomelandCakeSpriteCmds.INIT_SCENE_WAN_TOOL);
 
             });
         }
@@ -287,14 +287,14 @@ namespace Hotfix.ChineseCharacter.Homeland
         public void FailRestartGame()
         {
             Audio.Voice.Play($"{AssetUtility.segHomelandCakeSprite}/audio/voice/vjld04009.ogg");
-            AppCore.Facade.SendNotification(HomelandCakeSpriteNotice.EXIT_CAKE_SETTLEMENT);
-            AppCore.Facade.SendNotification(HomelandCakeSpriteNotice.INIT_SCENE_WAN_TOOL);
+            AppCore.Facade.SendNotification(HomelandCakeSpriteCmds.EXIT_CAKE_SETTLEMENT);
+            AppCore.Facade.SendNotification(HomelandCakeSpriteCmds.INIT_SCENE_WAN_TOOL);
         }
 
         public void NormalRestartGame()
         {
-            AppCore.Facade.SendNotification(HomelandCakeSpriteNotice.EXIT_CAKE_SETTLEMENT);
-            AppCore.Facade.SendNotification(HomelandCakeSpriteNotice.INIT_SCENE_STICK_TOOL);
+            AppCore.Facade.SendNotification(HomelandCakeSpriteCmds.EXIT_CAKE_SETTLEMENT);
+            AppCore.Facade.SendNotification(HomelandCakeSpriteCmds.INIT_SCENE_STICK_TOOL);
         }
     }
 }

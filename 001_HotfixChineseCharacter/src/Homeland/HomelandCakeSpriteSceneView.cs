@@ -11,7 +11,7 @@ namespace Hotfix.ChineseCharacter.Homeland
     /// </summary>
     public class HomelandCakeSpriteSceneView : SceneView
     {
-        public new const string AB = $"{AssetUtility.segHomelandCakeSprite}/homelandcakesprite.unity";
+        public new const string AB = AssetUtility.segHomelandCakeSprite + "/homelandcakesprite.unity";
         
         public GameObject Main_Camera
         {

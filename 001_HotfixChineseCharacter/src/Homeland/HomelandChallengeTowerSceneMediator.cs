@@ -67,11 +67,11 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             return new List<string>
             {
-                AppCmds.AppCmd_Back,
-                HomelandChallengeTowerCmds.CmdStartGame,
-                HomelandChallengeTowerCmds.CmdSettlementShowed,
-                HomelandChallengeTowerCmds.CmdShowChooseSpriteBar,
-                HomelandChallengeTowerCmds.ShowChooseSpriteBarEnd
+                AppCmd.BACK,
+                HomelandChallengeTowerCmds.START_GAME,
+                HomelandChallengeTowerCmds.SETTLEMENT_SHOWED,
+                HomelandChallengeTowerCmds.SHOW_CHOOSE_SPRITE_BAR,
+                HomelandChallengeTowerCmds.SHOW_CHOOSE_SPRITE_BAR_END
             };
         }
         
@@ -86,7 +86,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         {     
             switch (name)
             {
-                case AppCmds.AppCmd_Back:
+                case AppCmd.BACK:
                     // If the proxy allows a direct end, back leaves at once. Otherwise the
                     // end-settlement panel is requested instead.
                     if (_towerProxy.CheckDirectEnd())
@@ -95,18 +95,18 @@ namespace Hotfix.ChineseCharacter.Homeland
                     }
                     else
                     {
-                        AppCore.Facade.SendNotification(HomelandChallengeTowerCmds.CmdShowEndSettlementPanel);
+                        AppCore.Facade.SendNotification(HomelandChallengeTowerCmds.SHOW_END_SETTLEMENT_PANEL);
                     }
                     break;
-                case HomelandChallengeTowerCmds.CmdSettlementShowed:
+                case HomelandChallengeTowerCmds.SETTLEMENT_SHOWED:
                     // Settlement tears the scene down. It closes the tower panels, stops every
                     // audio channel, and drops the blocks, timers and coroutines owned by the
                     // current scene so nothing keeps running behind the settlement panel.
-                    AppCore.UI.Close(UIs.FrmTowerBack);
+                    AppCore.UI.Close(Main.UIs.FrmTowerBack);
                     AppCore.UI.Close(UIs.WndGuide);
-                    AppCore.UI.Close(UIs.FrmHlFlowerTitle);
-                    AppCore.UI.Close(UIs.FrmChallengeTower);
-                    AppCore.UI.Close(UIs.WndCombo);
+                    AppCore.UI.Close(Main.UIs.FrmHlFlowerTitle);
+                    AppCore.UI.Close(Main.UIs.FrmChallengeTower);
+                    AppCore.UI.Close(Main.UIs.WndCombo);
                     Audio.Bgm.StopAll();
                     Audio.CharacterVoice.StopAll();
                     Audio.Voice.StopAll();
@@ -117,15 +117,15 @@ namespace Hotfix.ChineseCharacter.Homeland
                     SGlobal.CurrentScene?.Time?.RemoveAll(SGlobal.CurrentScene);
                     SGlobal.CurrentScene?.Coroutine?.RemoveAll(SGlobal.CurrentScene);
                     break;
-                case HomelandChallengeTowerCmds.CmdStartGame:
+                case HomelandChallengeTowerCmds.START_GAME:
                     StartGame();
                     break;
-                case HomelandChallengeTowerCmds.CmdShowChooseSpriteBar:
+                case HomelandChallengeTowerCmds.SHOW_CHOOSE_SPRITE_BAR:
                     // Runs as a coroutine of the current scene, so the settlement RemoveAll stops
                     // a fill that is still in progress.
                     SGlobal.CurrentScene.Coroutine.Add(SGlobal.CurrentScene,ShowChooseSpriteBar());
                     break;
-                case HomelandChallengeTowerCmds.ShowChooseSpriteBarEnd:
+                case HomelandChallengeTowerCmds.SHOW_CHOOSE_SPRITE_BAR_END:
                     ShowChooseSpriteBarEnd();
                     break;
             }
@@ -188,15 +188,15 @@ namespace Hotfix.ChineseCharacter.Homeland
         {  
             var t0 = AppCore.UI.ShowAsync(UIs.WndGuide).SuppressCancellationThrow();
             await t0;  
-            var t = AppCore.UI.ShowAsync(UIs.FrmHlFlowerTitle).SuppressCancellationThrow();
+            var t = AppCore.UI.ShowAsync(Main.UIs.FrmHlFlowerTitle).SuppressCancellationThrow();
             await t;      
-            var t1 = AppCore.UI.ShowAsync(UIs.FrmChallengeTower).SuppressCancellationThrow();
+            var t1 = AppCore.UI.ShowAsync(Main.UIs.FrmChallengeTower).SuppressCancellationThrow();
             await t1;    
-            var t3 = AppCore.UI.ShowAsync(UIs.FrmHlTowerSettlement).SuppressCancellationThrow();
+            var t3 = AppCore.UI.ShowAsync(Main.UIs.FrmHlTowerSettlement).SuppressCancellationThrow();
             await t3;  
-            var t2 = AppCore.UI.ShowAsync(UIs.FrmTowerBack,true).SuppressCancellationThrow();
+            var t2 = AppCore.UI.ShowAsync(Main.UIs.FrmTowerBack,true).SuppressCancellationThrow();
             await t2;
-            var t4 = AppCore.UI.ShowAsync(UIs.WndCombo).SuppressCancellationThrow();
+            var t4 = AppCore.UI.ShowAsync(Main.UIs.WndCombo).SuppressCancellationThrow();
             await t4;
         }
 
@@ -283,7 +283,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     _isDownloading = true;
                     Log.Info($"开始静默下载  {lessons[0]} ~ {lessons[4]} 课程字资源", Color.green);
                     _downloadWidget.Init(catalogNames, null, null, DownloadCompleteCallback);
-                    SendNotification(SegmentDownloadManageCmds.DownloadSegmentSilence, catalogNames);
+                    SendNotification(SegmentDownloadManageCmds.DOWNLOAD_SEGMENT_SILENCE, catalogNames);
                 }
 
                 // The last batch has already been sent when the loop exits. With maxLes 7, lesson
@@ -315,7 +315,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             //背景音乐播放 1s淡入
             AppCore.Facade.SendNotification("audioplaymanagercmds_play_fade_in_bgm","homelandchallengetower.seg/audio/bgm/bgmcgjld03001.ogg", BgmAudioType.Homeland, 0.5f, 1f);
-            AppCore.Facade.SendNotification(HomelandChallengeTowerCmds.CmdShowBoss);
+            AppCore.Facade.SendNotification(HomelandChallengeTowerCmds.SHOW_BOSS);
         }
 
         /// <summary>
@@ -332,11 +332,11 @@ namespace Hotfix.ChineseCharacter.Homeland
             {
                 if (sprites != null && i < sprites.Count)
                 {
-                    SendNotification(HomelandChallengeTowerCmds.CmdPutSpriteInInit, sprites[i], i);
+                    SendNotification(HomelandChallengeTowerCmds.PUT_SPRITE_IN_INIT, sprites[i], i);
                 }
                 else
                 {
-                    SendNotification(HomelandChallengeTowerCmds.CmdPutSpriteInInit, "空", i);
+                    SendNotification(HomelandChallengeTowerCmds.PUT_SPRITE_IN_INIT, "空", i);
                 }
 
                 yield return Coro.Wait(0.15f);
@@ -351,7 +351,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             // completes.
             if (sprites != null && sprites.Count == _currentAreaWidgets.Length)
             {
-                AppCore.Facade.SendNotification(HomelandChallengeTowerCmds.CmdFinishSpawnSprite);
+                AppCore.Facade.SendNotification(HomelandChallengeTowerCmds.FINISH_SPAWN_SPRITE);
             }
             else
             {
@@ -360,7 +360,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 _view.MainCamera.transform.DOLocalMoveY(-0.85f, 0.25f).SetRelative(true).SetLink(_view.MainCamera).OnComplete(
                     () =>
                     {
-                        AppCore.Facade.SendNotification(HomelandCmds.CmdShowSpriteBar);
+                        AppCore.Facade.SendNotification(HomelandCmds.SHOW_SPRITEBAR);
                     });
             }
 

@@ -14,6 +14,7 @@ using GameObject = UnityEngine.GameObject;
 using Image = UnityEngine.UI.Image;
 using Object = UnityEngine.Object;
 using Vector3 = UnityEngine.Vector3;
+using static Hotfix.AppCore;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {
@@ -56,7 +57,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         /// </summary>
         public override void ManualBindUI()
         {
-            UIManager.BindUI(_view.UI_Frm_ScreenMask.transform, typeof(UI_Frm_ScreenMaskView), UIs.FrmScreenMask);
+            UIManager.BindUI(_view.UI_Frm_ScreenMask.transform, typeof(UI_Frm_ScreenMaskView), Main.UIs.FrmScreenMask);
         }
 
         /// <summary>
@@ -93,8 +94,8 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             var res = new List<string>
             {
-                AppCmd.Back,
-                HomelandDragonBoatCmds.CloseDragonBoatScene,
+                AppCmd.BACK,
+                HomelandDragonBoatCmds.CLOSE_DRAGON_BOAT_SCENE,
             };
 
             return res;
@@ -111,7 +112,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             {
                 // The finish event is sent only when the proxy is not in settlement; otherwise
                 // leaving would report the result a second time.
-                case HomelandDragonBoatCmds.CloseDragonBoatScene:
+                case HomelandDragonBoatCmds.CLOSE_DRAGON_BOAT_SCENE:
                     var boatProxy = Facade.GetProxy<HlDragonBoatProxy>();
                     if (!boatProxy.isInSettlement)
                     {
@@ -127,10 +128,10 @@ namespace Hotfix.ChineseCharacter.Homeland
                     }
                     Facade.GetProxy<HomelandProxy>().ClickBackButton();
                     break;
-                case AppCmd.Back:
+                case AppCmd.BACK:
                     // Back does not leave directly; the UI container decides whether to show the
                     // stay prompt or close the scene.
-                    Facade.SendNotification(HomelandDragonBoatCmds.ShowCheatBackPanel);
+                    Facade.SendNotification(HomelandDragonBoatCmds.SHOW_CHEAT_BACK_PANEL);
                     break;
             }
         }
@@ -156,7 +157,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 }),
                 Entry.Button("开启黑夜", () =>
                 {
-                    Facade.SendNotification(HomelandCmds.DirectEnterNight);
+                    Facade.SendNotification(HomelandCmds.DIRECT_ENTER_NIGHT);
                 })
             };
 
@@ -196,7 +197,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
             _blockId = null;
             XPI.Cheat.RemoveGroup(_group);
-            Facade.SendNotification(AppCmd.HideGuide);
+            Facade.SendNotification(AppCmd.HIDE_GUIDE);
             // _homelandDayNightProxy is assigned in OnInitWidget, so this call relies on the
             // widgets having been initialised.
             _homelandDayNightProxy.ExitHomelandScene();
@@ -214,7 +215,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             // The back frame is not awaited; only the container is awaited, because later notices
             // go to its mediator.
-            AppCore.UI.ShowAsync(UIs.FrmBack);
+            AppCore.UI.ShowAsync(Main.UIs.FrmBack);
             await AppCore.UI.ShowAsync(Hotfix.ChineseCharacter.Main.UIs.FrmDragonBoatUiContainer);
             // The scene may have been destroyed during the await; the likes window is then not
             // opened.
@@ -261,7 +262,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 ).transform
             );
             // The two 0.5f values are passed on to the fade-in music call as given.
-            AppCore.Facade.SendNotification(AudioPlayManagerCmds.PlayFadeInBgm,
+            AppCore.Facade.SendNotification(AudioPlayManagerCmds.PLAY_FADE_IN_BGM,
                 "homelanddragonboat.seg/audio/bgm/bgmcgjld08002.ogg", BgmAudioType.Homeland, 0.5f, 0.5f);
             // Painting starts right away; CheckIsNight is not called here.
             StartPaintBoat();
@@ -296,7 +297,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         /// </summary>
         private void StartPaintBoat()
         {
-            Facade.SendNotification(HomelandDragonBoatCmds.StartPrepareStage);
+            Facade.SendNotification(HomelandDragonBoatCmds.START_PREPARE_STAGE);
         }
     }
 }

@@ -550,22 +550,22 @@ namespace Hotfix.ChineseCharacter.Homeland
 
         private async UniTask PreInitUi()
         {
-            await AppCore.UI.ShowAsync(UIs.FrmBack);
+            await AppCore.UI.ShowAsync(Main.UIs.FrmBack);
             if (Destroyed)
             {
                 return;
             }
-            await AppCore.UI.ShowAsync(UIs.WndHlDayNightSetDuartion);
+            await AppCore.UI.ShowAsync(Main.UIs.WndHlDayNightSetDuartion);
             if (Destroyed)
             {
                 return;
             }
-            await AppCore.UI.ShowAsync(UIs.FrmHlFlowerTitle, true);
+            await AppCore.UI.ShowAsync(Main.UIs.FrmHlFlowerTitle, true);
             if (Destroyed)
             {
                 return;
             }
-            await AppCore.UI.ShowAsync(UIs.FrmHlLandMenuContainer);
+            await AppCore.UI.ShowAsync(Main.UIs.FrmHlLandMenuContainer);
             if (Destroyed)
             {
                 return;
@@ -575,7 +575,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             {
                 AppCore.Facade.SendNotification("homelandmainlandcmds_set_button_is_can_click", false);
             }
-            await AppCore.UI.ShowAsync(UIs.FrmHlLandSpriteAtlas);
+            await AppCore.UI.ShowAsync(Main.UIs.FrmHlLandSpriteAtlas);
             if (Destroyed)
             {
                 return;
@@ -610,10 +610,10 @@ namespace Hotfix.ChineseCharacter.Homeland
             // holiday_perform_end arrives. Every other type continues at once.
             switch (type)
             {
-                case HolidayEnterType.预告开始表现:
-                case HolidayEnterType.预告倒计时显示:
-                case HolidayEnterType.结束加时表现:
-                case HolidayEnterType.进行中开始庆典:
+                case HolidayEnterType.端午节开场表演:
+                case HolidayEnterType.端午节预告表演:
+                case HolidayEnterType.游泳比赛开场表演:
+                case HolidayEnterType.游泳比赛预告表演:
                     _view.dayNightProxy.isShowOther = true;
                     AppCore.Facade.SendNotification("homelandmainlandcmds_set_perform_mask_state", true);
                     AppCore.Facade.SendNotification("homelandmainlandcmds_start_holiday_perform");
@@ -690,7 +690,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 Log.Info("展示新道具");
                 // Cancellation is swallowed instead of thrown. Destroyed is still checked because
                 // the scene may be removed while the panel opens.
-                await AppCore.UI.ShowAsync(UIs.FrmHlLandUnlockTool).SuppressCancellationThrow();
+                await AppCore.UI.ShowAsync(Main.UIs.FrmHlLandUnlockTool).SuppressCancellationThrow();
                 if (Destroyed == false)
                 {
                     AppCore.Facade.SendNotification("homelandmainlandcmds_show_unlock_tool");
@@ -790,7 +790,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             {
                 SGlobal.CurrentScene.Time.AddTimeout(SGlobal.CurrentScene, () =>
                 {
-                    AppCore.UI.Close(UIs.FrmHlLandUnlockTool);
+                    AppCore.UI.Close(Main.UIs.FrmHlLandUnlockTool);
                 }, 3);
                 Log.Info("全飞完了 开始精灵环节");
                 AppCore.Facade.SendNotification("homelandmainlandcmds_init_sprite");

@@ -1707,7 +1707,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             {
                 // Signboards are kept only if their name contains "GuideBoard", and lanterns only
                 // if it contains "FlowerPot". All other goods are always kept.
-                if (_homelandLocalData._fishingGoodsDatas[i].goodsType >= HParkLongYuanProxy.FishingGoodsType.指示牌1x1 && _homelandLocalData._fishingGoodsDatas[i].goodsType <= HParkLongYuanProxy.FishingGoodsType.指示牌4x3)
+                if (_homelandLocalData._fishingGoodsDatas[i].goodsType >= NormalFishingGoodsType.Decoration_GuideBoard_1 && _homelandLocalData._fishingGoodsDatas[i].goodsType <= NormalFishingGoodsType.Decoration_GuideBoard_3)
                 {
                     if (_homelandLocalData._fishingGoodsDatas[i].goodsName.Contains("GuideBoard"))
                     {
@@ -1718,7 +1718,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                         needClear = true;
                     }
                 }
-                else if (_homelandLocalData._fishingGoodsDatas[i].goodsType >= HParkLongYuanProxy.FishingGoodsType.花灯_洛神 && _homelandLocalData._fishingGoodsDatas[i].goodsType <= HParkLongYuanProxy.FishingGoodsType.花灯_木兰)
+                else if (_homelandLocalData._fishingGoodsDatas[i].goodsType >= NormalFishingGoodsType.Decoration_FlowerPot_1 && _homelandLocalData._fishingGoodsDatas[i].goodsType <= NormalFishingGoodsType.Decoration_FlowerPot_3)
                 {
                     if (_homelandLocalData._fishingGoodsDatas[i].goodsName.Contains("FlowerPot"))
                     {

@@ -58,10 +58,10 @@ namespace Hotfix.ChineseCharacter.Homeland
             return new List<string>()
             {
                 HomelandSceneToolCardCmds.SHOW_SCENE_TOOL ,
-                HomelandSceneToolCardCmds.CLOSE_QUESTION_PAENL_BY_CLOSE_BUTTON ,
+                HomelandSceneToolCardCmds.CLOSE_QUESTION_PANEL_BY_CLOSE_BUTTON ,
                 HomelandSceneToolCardCmds.FINISH_QUESTION_CARD ,
-                HomelandCmds.OPEN_FURNITURE_INTERACTIVE ,
-                HomelandCmds.FORCE_STOP_FURNITURE_INTERACTIVE ,
+                HomelandSpriteHouseCmds.OPEN_FURNITURE_INTERACTIVE ,
+                HomelandSpriteHouseCmds.FORCE_STOP_FURNITURE_INTERACTIVE ,
                 HomelandParkCmds.OPEN_FURNITURE_INTERACTIVE ,
                 HomelandParkCmds.FORCE_STOP_FURNITURE_INTERACTIVE ,
             };
@@ -90,7 +90,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                         (HlBuildingType)args[0] , 
                         (Transform)args[1]);
                     break;
-                case HomelandSceneToolCardCmds.CLOSE_QUESTION_PAENL_BY_CLOSE_BUTTON:
+                case HomelandSceneToolCardCmds.CLOSE_QUESTION_PANEL_BY_CLOSE_BUTTON:
                     //点击右侧关闭按钮
                     //关闭面板
                     CloseQuestionPanelByCloseButton();
@@ -104,13 +104,13 @@ namespace Hotfix.ChineseCharacter.Homeland
                     break;
                 // Home and park notices share one handler, so either scene can open or stop
                 // interaction for this block.
-                case HomelandCmds.OPEN_FURNITURE_INTERACTIVE:
+                case HomelandSpriteHouseCmds.OPEN_FURNITURE_INTERACTIVE:
                 // Falls through to the same handler as the home-scene open notice.
                 case HomelandParkCmds.OPEN_FURNITURE_INTERACTIVE:
                     //开启建筑交互
                     SetIsCanInteractive(true);
                     break;
-                case HomelandCmds.FORCE_STOP_FURNITURE_INTERACTIVE:
+                case HomelandSpriteHouseCmds.FORCE_STOP_FURNITURE_INTERACTIVE:
                 // Falls through to the same handler as the home-scene stop notice.
                 case HomelandParkCmds.FORCE_STOP_FURNITURE_INTERACTIVE:
                     //停止建筑交互

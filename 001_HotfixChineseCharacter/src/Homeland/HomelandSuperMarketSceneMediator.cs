@@ -70,15 +70,15 @@ namespace Hotfix.ChineseCharacter.Homeland
         public override List<string> ListenNotices()
         {
             List<string> notices = new List<string>();
-            notices.Add(AppConst.BACK);
-            notices.Add(HlSuperMarketCameraCmds.EnterCashierCamera);
-            notices.Add(HlSuperMarketCameraCmds.ExitCashierCamera);
-            notices.Add(HomelandSuperMarketCmds.ShowOutSideShoppingBag);
-            notices.Add(HomelandSuperMarketCmds.AutoEnterCandyRoom);
-            notices.Add(HomelandCmds.IsShowNightPauseGame);
-            notices.Add(HlSuperMarketSpriteCmds.DragItemChangeWallLayer);
-            notices.Add(HomelandSuperMarketCmds.ForceStopFurnitureInteractive);
-            notices.Add(HomelandSuperMarketCmds.OpenFurnitureInteractive);
+            notices.Add(AppCmd.BACK);
+            notices.Add(HlSuperMarketCameraCmds.ENTER_CASHIER_CAMERA);
+            notices.Add(HlSuperMarketCameraCmds.EXIT_CASHIER_CAMERA);
+            notices.Add(HomelandSuperMarketCmds.SHOW_OUT_SIDE_SHOPPING_BAG);
+            notices.Add(HomelandSuperMarketCmds.AUTO_ENTER_CANDY_ROOM);
+            notices.Add(HomelandCmds.IS_SHOW_NIGHT_PAUSE_GAME);
+            notices.Add(HlSuperMarketSpriteCmds.DRAG_ITEM_CHANGE_WALL_LAYER);
+            notices.Add(HomelandSuperMarketCmds.FORCE_STOP_FURNITURE_INTERACTIVE);
+            notices.Add(HomelandSuperMarketCmds.OPEN_FURNITURE_INTERACTIVE);
             return notices;
         }
 
@@ -86,32 +86,32 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             switch (name)
             {
-                case AppConst.BACK:
+                case AppCmd.BACK:
                     Back();
                     break;
-                case HlSuperMarketCameraCmds.EnterCashierCamera:
+                case HlSuperMarketCameraCmds.ENTER_CASHIER_CAMERA:
                     _isInCashierState = true;
                     break;
-                case HlSuperMarketCameraCmds.ExitCashierCamera:
+                case HlSuperMarketCameraCmds.EXIT_CASHIER_CAMERA:
                     _superMarketProxy._cashierWidget.ResetCashierPart();
                     _isInCashierState = false;
                     break;
-                case HomelandSuperMarketCmds.ShowOutSideShoppingBag:
+                case HomelandSuperMarketCmds.SHOW_OUT_SIDE_SHOPPING_BAG:
                     _superMarketProxy.outSideArea.ShowBag((Transform)args[0]);
                     break;
-                case HomelandSuperMarketCmds.AutoEnterCandyRoom:
+                case HomelandSuperMarketCmds.AUTO_ENTER_CANDY_ROOM:
                     ((HlSuperMarketFurnitureCandy)_areaWidgets[HlSuperMarketProxy.SuperMarketAreaType.零食]
                         .GetTargetFurniture("棒棒糖")).AutoClick((string)args[0]);
                     break;
-                case HomelandCmds.IsShowNightPauseGame:
+                case HomelandCmds.IS_SHOW_NIGHT_PAUSE_GAME:
                     break;
-                case HlSuperMarketSpriteCmds.DragItemChangeWallLayer:
+                case HlSuperMarketSpriteCmds.DRAG_ITEM_CHANGE_WALL_LAYER:
                     if (_areaWidgets.Count > 0 && _areaWidgets.ContainsKey(HlSuperMarketProxy.SuperMarketAreaType.收银))
                     {
                         _superMarketProxy._cashierWidget.ChangeWallLayer((int)args[0]);
                     }
                     break;
-                case HomelandSuperMarketCmds.ForceStopFurnitureInteractive:
+                case HomelandSuperMarketCmds.FORCE_STOP_FURNITURE_INTERACTIVE:
                     // Casts the loop index to SuperMarketAreaType. This only reaches every area
                     // while the loaded keys run from 0 to Count-1 without gaps.
                     for (int i = 0; i < _areaWidgets.Count; i++)
@@ -120,7 +120,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     }  
                     _sceneCtrl.SetIsCanInteractive(false);
                     break;
-                case HomelandSuperMarketCmds.OpenFurnitureInteractive:
+                case HomelandSuperMarketCmds.OPEN_FURNITURE_INTERACTIVE:
                     for (int i = 0; i < _areaWidgets.Count; i++)
                     {
                         _areaWidgets[(HlSuperMarketProxy.SuperMarketAreaType)i].SetInteractive(true);
@@ -149,7 +149,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 // that walk-out.
                 if (_superMarketProxy.isFirstInGuide)
                 {
-                    SendNotification(HlSuperMarketSpriteCmds.StopCashierPartFirstGuide);
+                    SendNotification(HlSuperMarketSpriteCmds.STOP_CHSHIER_PART_FIRST_GUIDE);
                     _superMarketProxy.fruitFurniture.SetGuideToolCanBeDrag(true);
                     switch (_superMarketProxy.state)
                     {
@@ -167,7 +167,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                                 _superMarketProxy.CurrentCashierSprite.AutoMoveOutSide();
                             }
                             
-                            AppCore.Facade.SendNotification(HlSuperMarketCameraCmds.ExitCashierCamera);
+                            AppCore.Facade.SendNotification(HlSuperMarketCameraCmds.EXIT_CASHIER_CAMERA);
                             // State 3 marks that the customer is already walking out, so the next
                             // Back only stops that walk-out coroutine.
                             _superMarketProxy.state = 3;
@@ -185,14 +185,14 @@ namespace Hotfix.ChineseCharacter.Homeland
                         // before AutoMoveOutSide runs. CurrentCashierSprite is used without a null
                         // check, so it must exist in states 1 to 3.
                         case 1:
-                            SendNotification(HlSuperMarketSpriteCmds.StopCashierPartGuide);
+                            SendNotification(HlSuperMarketSpriteCmds.STOP_CHSHIER_PART_GUIDE);
                             _superMarketProxy.HideAllToolPop();
                             _superMarketProxy.state = 3;
                             _superMarketProxy.CurrentCashierSprite.AutoMoveOutSide();
-                            AppCore.Facade.SendNotification(HlSuperMarketCameraCmds.ExitCashierCamera);
+                            AppCore.Facade.SendNotification(HlSuperMarketCameraCmds.EXIT_CASHIER_CAMERA);
                             break;
                         case 2:
-                            SendNotification(HlSuperMarketSpriteCmds.StopPhoneGuide);
+                            SendNotification(HlSuperMarketSpriteCmds.STOP_PHONE_GUIDE);
                             // The PhoneWidget or CashWidget coroutines are stopped according to
                             // isPhoneType, so only the widget for the active payment mode is
                             // touched.
@@ -210,7 +210,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                             
                             _superMarketProxy.state = 3;
                             _superMarketProxy.CurrentCashierSprite.AutoMoveOutSide();
-                            AppCore.Facade.SendNotification(HlSuperMarketCameraCmds.ExitCashierCamera);
+                            AppCore.Facade.SendNotification(HlSuperMarketCameraCmds.EXIT_CASHIER_CAMERA);
                             break;
                         case 3:
                             _superMarketProxy.CurrentCashierSprite.StopAutoMoveOutSideCor();
@@ -243,14 +243,14 @@ namespace Hotfix.ChineseCharacter.Homeland
                 RegisterBlock<HomelandQuestionBlock>(_view)
             };
             
-            SendNotification(HomelandQuestionCmds.CreateSuperMarketQuestionPanel);
+            SendNotification(HomelandQuestionCmds.CREATE_SUPER_MARKET_QUESTION_PANEL);
             _superMarketProxy.SetSpriteBornPoints(_view.SpriteBornPoint.transform);
             _superMarketProxy.SetWheelBarrowBornPoints(_view.WheelBarrowPoint.transform);
             List<Entry> cheats = new List<Entry>
             {
                 Entry.Button("开启黑夜", ()=>
                 {
-                    AppCore.Facade.SendNotification(HomelandCmds.DirectEnterNight);
+                    AppCore.Facade.SendNotification(HomelandCmds.DIRECT_ENTER_NIGHT);
                 }),
                 Entry.Button("增加小红花10朵", () =>
                 {
@@ -286,7 +286,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             _blockId.Clear();
             _blockId = null;
             RemoveGroup(_group);
-            AppCore.Facade.SendNotification(AppConst.HIDE_GUIDE);
+            AppCore.Facade.SendNotification(AppCmd.HIDE_GUIDE);
             _homelandDayNightProxy.ExitHomelandScene();
         }
 
@@ -294,22 +294,22 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             InitUI();
             InitData();
-            SendNotification(AppConst.SEND_ACTIVE_SCENE, ActiveSceneType.超市);
+            SendNotification(AppCmd.SEND_ACTIVE_SCENE, ActiveSceneType.超市);
         }
 
         private async void InitUI()
         {
-            AppCore.UI.Show(UIs.FrmHlSuperMarketUiContainer); 
+            AppCore.UI.Show(Main.UIs.FrmHlSuperMarketUiContainer); 
             // Each await can finish after the scene is torn down, so Destroyed is checked before
             // showing more UI.
             if(Destroyed){
                 return;
             }
-            await AppCore.UI.ShowAsync(UIs.FrmBack).SuppressCancellationThrow();
+            await AppCore.UI.ShowAsync(Main.UIs.FrmBack).SuppressCancellationThrow();
             if(Destroyed){
                 return;
             }
-            await AppCore.UI.ShowAsync(UIs.FrmHlFlowerTitle).SuppressCancellationThrow();
+            await AppCore.UI.ShowAsync(Main.UIs.FrmHlFlowerTitle).SuppressCancellationThrow();
         }
 
         private async void InitData()
@@ -408,7 +408,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
         private void CheckIsNight()
         {
-            AppCore.Facade.SendNotification(HomelandCmds.EnterSceneCheck,_view.Main_Camera);
+            AppCore.Facade.SendNotification(HomelandCmds.ENTER_SCENE_CHECK,_view.Main_Camera);
             // While night is showing, the start signal goes out at once but the shop flow waits
             // until night ends.
             if (_homelandDayNightProxy.IsShowNight)
@@ -491,7 +491,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         /// </summary>
         private void MoveToShowCandyPart()
         {
-            AppCore.Facade.SendNotification(HomelandSuperMarketCmds.ShowClickMask);
+            AppCore.Facade.SendNotification(HomelandSuperMarketCmds.SHOW_CLICK_MASK);
             HlSuperMarketFurnitureCandy candyRoomWidget = (HlSuperMarketFurnitureCandy) _areaWidgets[HlSuperMarketProxy.SuperMarketAreaType.零食].GetTargetFurniture("棒棒糖");
             candyRoomWidget.HideFlowerTag();
             List<WheelBarrowAndSpriteWidget> spriteLists = _superMarketProxy.spriteList;
@@ -523,7 +523,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 Log.Info("场景重置 购物袋内有道具 直接生成在外面");
                 sprite.shoppingBag.SetActive(false);
                 sprite.isOutSide = false;
-                AppCore.Facade.SendNotification(HomelandSuperMarketCmds.ShowOutSideShoppingBag, sprite.shoppingBag.transform);
+                AppCore.Facade.SendNotification(HomelandSuperMarketCmds.SHOW_OUT_SIDE_SHOPPING_BAG, sprite.shoppingBag.transform);
             }
             // Places the helper one unit left of and in front of the candy room, turned 90° to
             // face it, before the camera moves there.
@@ -557,19 +557,19 @@ namespace Hotfix.ChineseCharacter.Homeland
             Audio.Voice.Play($"{nameof(AssetPackage.homelandsupermarket)}.seg/audio/voice/vjld07092.ogg");  
             _superMarketProxy.ShowToolPop(tool.ToolName,
                 sprite.ShowToolPoint.transform.position - new Vector3(0.2f, 0.1f, 0f), true, true, true);
-            AppCore.Facade.SendNotification(HlSuperMarketSpriteCmds.AddToolInWheelBarrow, spriteIndex, tool);
+            AppCore.Facade.SendNotification(HlSuperMarketSpriteCmds.ADD_TOOL_IN_WHEEL_BARROW, spriteIndex, tool);
             yield return Coro.Wait(0.5f);
-            AppCore.Facade.SendNotification(HlSuperMarketSpriteCmds.ContinueSpriteMove);
+            AppCore.Facade.SendNotification(HlSuperMarketSpriteCmds.CONTINUE_SPRITE_MOVE);
             // The click mask shown in MoveToShowCandyPart is lifted only here, after the candy is
             // loaded and the helpers move again.
-            AppCore.Facade.SendNotification(HomelandSuperMarketCmds.HideClickMask);
+            AppCore.Facade.SendNotification(HomelandSuperMarketCmds.HIDE_CLICK_MASK);
             furnitureCandy.ShowFlowerTag();
         }
 
         private void NormalInit(bool isCandyBack = false)
         {
-            AppCore.Facade.SendNotification(HlSuperMarketSpriteCmds.FirstInitSceneSprite,isCandyBack);
-            AppCore.Facade.SendNotification(HlSuperMarketWheelBarrowCmds.InitSceneWheelBarrow);
+            AppCore.Facade.SendNotification(HlSuperMarketSpriteCmds.FIRST_INIT_SCENE_SPRITE,isCandyBack);
+            AppCore.Facade.SendNotification(HlSuperMarketWheelBarrowCmds.INIT_SCENE_WHEEL_BARROW);
         }
 
         private IEnumerator ShowNewGetToolCor(List<string> newShowUnlockTool)
@@ -632,7 +632,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             }
 
             NormalInit();
-            AppCore.Facade.SendNotification(HlSuperMarketSpriteCmds.ContinueSpriteMove);
+            AppCore.Facade.SendNotification(HlSuperMarketSpriteCmds.CONTINUE_SPRITE_MOVE);
         }
 
         private void PrintPublicEnumStr()

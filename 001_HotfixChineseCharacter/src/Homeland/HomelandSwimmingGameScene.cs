@@ -146,7 +146,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 AppCore.Caster.Send(HomelandSwimmingGameScene.READY); 
                 XPI.Log.Info("不是从外界拖精灵且当前解锁精灵大于1只 需要UI栏选择精灵");
                 _view.playerWidget.ShowEmptyEffect();
-                AppCore.Facade.SendNotification(HomelandCmds.SHOW_SPRITE_BAR);
+                AppCore.Facade.SendNotification(HomelandCmds.SHOW_SPRITEBAR);
             }
             else
             {
@@ -194,7 +194,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             _view.loadMaskWidget.ShowLoadingMask(() =>
             {
                 AppCore.Facade.SendNotification(HomelandSwimmingGameCmds.CLICK_MASK_SWITCH, false);
-                AppCore.Facade.SendNotification(HomelandCmds.HIDE_SPRITE_BAR);
+                AppCore.Facade.SendNotification(HomelandCmds.HIDE_SPRITEBAR);
                 AppCore.Facade.SendNotification(HomelandSwimmingGameCmds.START_GAME_STAGE,false);
             });
         }
@@ -232,10 +232,10 @@ namespace Hotfix.ChineseCharacter.Homeland
             {
                 HomelandSwimmingGameCmds.START_GAME_STAGE,
                 HomelandSwimmingGameCmds.RE_START_GAME_STAGE,
-                HomelandSwimmingGameCmds.SET_IS_IN_DRAG_GUIDE_STATE,
+                HomelandSwimmingGameCmds.SET_IS_IN_DRAG_GUIDE_PAUSE,
                 HomelandSwimmingGameCmds.ENTER_QUESTION,
                 HomelandSwimmingGameCmds.EXIT_QUESTION,
-                HomelandSwimmingGameCmds.START_SETTLEMENT_SCENE
+                HomelandSwimmingGameCmds.START_SETTLEMENT_SCNNE
             };
         }
 
@@ -251,7 +251,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     ReStartGame((bool)args[0]);
                     break;
                 
-                case HomelandSwimmingGameCmds.SET_IS_IN_DRAG_GUIDE_STATE:
+                case HomelandSwimmingGameCmds.SET_IS_IN_DRAG_GUIDE_PAUSE:
                     _view.playerWidget.SetIsInDragGuidePause((bool)args[0]);
                     _view.aiWidget.SetIsInDragGuidePause((bool)args[0]);
                     break;
@@ -263,7 +263,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 case HomelandSwimmingGameCmds.EXIT_QUESTION:
                     ExitQuestion((bool)args[0],(bool)args[1],(bool)args[2]);
                     break;
-                case HomelandSwimmingGameCmds.START_SETTLEMENT_SCENE:
+                case HomelandSwimmingGameCmds.START_SETTLEMENT_SCNNE:
                     // The coroutine is owned by the current scene, so it stops along with the
                     // scene instead of outliving it.
                     SGlobal.CurrentScene.Coroutine.Add(SGlobal.CurrentScene, StartSettlement((bool)args[0]));
@@ -388,7 +388,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                         AppCore.UI.Show(Main.UIs.FrmBack);
                     }
                     AppCore.Facade.SendNotification(AppCmd.SHOW_BACK);
-                    AppCore.Facade.SendNotification(AudioPlayManagerCmds.AUDIO_PLAY_MANAGER_CMDS_PLAY_FADE_IN_BGM,"homelandswimminggame.seg/audio/bgm/bgmcgjld08004.ogg",BgmAudioType.Homeland,0.5f, 0.5f);
+                    AppCore.Facade.SendNotification(AudioPlayManagerCmds.PLAY_FADE_IN_BGM,"homelandswimminggame.seg/audio/bgm/bgmcgjld08004.ogg",BgmAudioType.Homeland,0.5f, 0.5f);
                     PlayLoopEnvironmentSound();
 
                     _view.playerWidget.StartMove();
@@ -404,7 +404,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             
             // Background music and the looping environment sound are both lowered to 0.4 during a
             // question. ExitQuestion restores them to 1.
-            AppCore.Facade.SendNotification(AudioPlayManagerCmds.AUDIO_PLAY_MANAGER_CMDS_SET_BGM_VOLUME,0.4f, 0.5f);
+            AppCore.Facade.SendNotification(AudioPlayManagerCmds.SET_BGM_VOLUME,0.4f, 0.5f);
             // _loopInfo is null before the loop sound starts and after settlement stops it, so the
             // volume is only set while the loop is playing.
             if (_loopInfo != null)
@@ -429,7 +429,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 }
             }
             
-            AppCore.Facade.SendNotification(AudioPlayManagerCmds.AUDIO_PLAY_MANAGER_CMDS_SET_BGM_VOLUME,1f, 0.5f);
+            AppCore.Facade.SendNotification(AudioPlayManagerCmds.SET_BGM_VOLUME,1f, 0.5f);
             if (_loopInfo != null)
             {
                 ((XPI.Aud.IAudioControl) this._loopInfo).Volume = 1f;
@@ -521,7 +521,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                             isChecking = false;
 
                             _view.playerWidget.PlayBlackLoseProgress(2);
-                            AppCore.Facade.SendNotification(AudioPlayManagerCmds.AUDIO_PLAY_MANAGER_CMDS_STOP_BGM, "homelandswimminggame.seg/audio/bgm/bgmcgjld08004.ogg", BgmAudioType.Homeland, 0.5f, 0.5f);
+                            AppCore.Facade.SendNotification(AudioPlayManagerCmds.STOP_BGM, "homelandswimminggame.seg/audio/bgm/bgmcgjld08004.ogg", BgmAudioType.Homeland, 0.5f, 0.5f);
                             _view.playerWidget.PlayFailSettlement();
                             _view.aiWidget.PlaySuccessSettlement();
 
@@ -545,7 +545,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 {
                     _view.aiWidget.PlayBlackWinProgress();
                     Audio.Sound.Play("homelandaudio.seg/homelandholiday/dagonboat/sound/sfxcgjld08002.ogg");
-                    AppCore.Facade.SendNotification(AudioPlayManagerCmds.AUDIO_PLAY_MANAGER_CMDS_STOP_BGM,"homelandswimminggame.seg/audio/bgm/bgmcgjld08004.ogg",BgmAudioType.Homeland,0.5f,0.5f);
+                    AppCore.Facade.SendNotification(AudioPlayManagerCmds.STOP_BGM,"homelandswimminggame.seg/audio/bgm/bgmcgjld08004.ogg",BgmAudioType.Homeland,0.5f,0.5f);
                     yield return Coro.Wait(1);
                     
                     _view.playerWidget.PlayBlackLoseProgress(4);

@@ -32,7 +32,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
         public override void ManualBindUI()
         {
-            UIManager.BindUI(_view.UI_Frm_ScreenMask.transform, typeof(UI_Frm_ScreenMaskView), UIs.FrmScreenMask);
+            UIManager.BindUI(_view.UI_Frm_ScreenMask.transform, typeof(UI_Frm_ScreenMaskView), Main.UIs.FrmScreenMask);
         }
 
         #region 代理
@@ -62,8 +62,8 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             return new List<string>()
             {
-                DominoEvent.appcmd_back,
-                DominoEvent.homelandswimminggamecmds_close_scene,
+                AppCmd.BACK,
+                HomelandSwimmingGameCmds.CLOSE_SCENE,
             };
         }
 
@@ -71,7 +71,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             switch (name)
             {
-                case DominoEvent.homelandswimminggamecmds_close_scene:
+                case HomelandSwimmingGameCmds.CLOSE_SCENE:
                 {
                     var proxy = AppCore.Facade.GetProxy<HlSwimmingGameProxy>(HlSwimmingGameProxy.NAME);
                     // The festival finish event is sent here only when the settlement flow is not
@@ -94,10 +94,10 @@ namespace Hotfix.ChineseCharacter.Homeland
                     AppCore.Facade.GetProxy<HomelandProxy>(HomelandProxy.NAME).ClickBackButton();
                     break;
                 }
-                case DominoEvent.appcmd_back:
+                case AppCmd.BACK:
                     // The back key does not leave directly; it opens the stay-or-leave prompt, and
                     // leaving goes through close_scene.
-                    AppCore.Facade.SendNotification(DominoEvent.homelandswimminggamecmds_show_cheat_back_panel);
+                    AppCore.Facade.SendNotification(HomelandSwimmingGameCmds.SHOW_CHEAT_BACK_PANEL);
                     break;
             }
         }
@@ -123,7 +123,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 }),
                 XPI.Cheat.Entry.Button("开启黑夜", () =>
                 {
-                    AppCore.Facade.SendNotification(DominoEvent.homelandcmds_direct_enter_night );
+                    AppCore.Facade.SendNotification(HomelandCmds.DIRECT_ENTER_NIGHT );
                 }),
             };
             // The debug group is shared by name and removed in OnRemoved, so the buttons exist
@@ -161,7 +161,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
             _blockId = null;
             XPI.Cheat.RemoveGroup(_group);
-            AppCore.Facade.SendNotification(DominoEvent.appcmd_hide_guide);
+            AppCore.Facade.SendNotification(AppCmd.HIDE_GUIDE);
 
             // _homelandDayNightProxy is only set in OnInitWidget, so removal expects widget init
             // to have happened.
@@ -170,9 +170,9 @@ namespace Hotfix.ChineseCharacter.Homeland
 
         private async void InitUi()
         {
-            AppCore.UI.Show(UIs.FrmBack);
-            AppCore.UI.Show(UIs.FrmSwimmingGameUiContainer);
-            AppCore.UI.ShowAsync(UIs.WndContinuousLikes);
+            AppCore.UI.Show(Main.UIs.FrmBack);
+            AppCore.UI.Show(Main.UIs.FrmSwimmingGameUiContainer);
+            AppCore.UI.ShowAsync(Main.UIs.WndContinuousLikes);
         }
 
         public override void OnInitWidget()
@@ -199,7 +199,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             _view.loadMaskWidget = AddWidget<HlLoadMaskWidget>(GameObject.Instantiate(AppCore.Res.Load<GameObject>("homeland.seg/prefab/hlloadmask.prefab").Result,
                 AppCore.UI.GetLayerTransform(ViewLayer.GuideLayer)).transform);
 
-            AppCore.Facade.SendNotification(DominoEvent.audioplaymanagercmds_play_fade_in_bgm, "homelandswimminggame.seg/audio/bgm/bgmcgjld08004.ogg", BgmAudioType.Homeland, 0.5f, 0.5f);
+            AppCore.Facade.SendNotification(AudioPlayManagerCmds.PLAY_FADE_IN_BGM, "homelandswimminggame.seg/audio/bgm/bgmcgjld08004.ogg", BgmAudioType.Homeland, 0.5f, 0.5f);
             StartChooseSprite();
         }
         
@@ -233,7 +233,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         /// </summary>
         private void StartChooseSprite()
         {
-            AppCore.Facade.SendNotification(DominoEvent.homelandswimminggamecmds_start_prepare_stage);
+            AppCore.Facade.SendNotification(HomelandSwimmingGameCmds.START_PREPARE_STAGE);
         }
     }
 }

@@ -40,7 +40,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         public override void ManualBindUI()
         {
             UIManager.BindUI(_view.UI_Frm_ScreenMask.transform, typeof(UI_Frm_ScreenMaskView),
-                UIs.FrmScreenMask);
+                Main.UIs.FrmScreenMask);
         }
         public override List<IProxy> RegisterProxies()
         {
@@ -59,18 +59,18 @@ namespace Hotfix.ChineseCharacter.Homeland
         public override List<string> ListenNotices()
         {
             List<string> l = new List<string>();
-            l.Add(NotificationCmds.appcmd_back);
+            l.Add(AppCmd.BACK);
             return l;
         }
         public override void HandleNotices(string name, object[] args)
         {
             switch (name)
             {
-                case NotificationCmds.appcmd_back:
+                case AppCmd.BACK:
                     // The sticker save is sent before the outfit data is written and before the
                     // next scene is loaded, so both are persisted while this scene's objects still
                     // exist.
-                    SendNotification(NotificationCmds.homelandwardrobecmds_save_sticker_texture);
+                    SendNotification(HomelandWardrobeCmds.SAVE_STICKER_TEXTURE);
                     _homelandProxy.SaveSpriteWardrobeData();
                     _wardrobeProxy.SetCompleteFirstInGuide();
                     // The entrance type is set before loading so the sprite house scene knows it
@@ -91,7 +91,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             List<Entry> entries = new List<Entry>();
             entries.Add(Entry.Button("开启黑夜", () =>
             {
-                AppCore.Facade.SendNotification(NotificationCmds.homelandcmds_direct_enter_night);
+                AppCore.Facade.SendNotification(HomelandCmds.DIRECT_ENTER_NIGHT);
             }));
             
             entries.Add(Entry.Button("全解锁礼物盒道具", () =>
@@ -118,7 +118,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 Log.Info($"更新当前测试数量：{_cheatClearCount}", Color.green);
             }));
             entries.Add(Entry.Button("贴纸方案", () =>
-                AppCore.Facade.SendNotification(NotificationCmds.homelandwardrobecmds_change_decal_module)));
+                AppCore.Facade.SendNotification(HomelandWardrobeCmds.CHANGE_DECAL_MODULE)));
             // Stored in TempData under "UnlockAllWardrobeItems"; other code reads the same key, so
             // the string must match exactly.
             entries.Add(Entry.BoolField("解锁全部服装", TempData.GetBool("UnlockAllWardrobeItems",false), value =>
@@ -129,7 +129,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             _group = Cheat.GetGroup("精灵岛");
             _group.AddCheats(entries);
 
-            AppCore.Facade.SendNotification(NotificationCmds.homelandcmds_enter_scene_check, _view.MainCamera);
+            AppCore.Facade.SendNotification(HomelandCmds.ENTER_SCENE_CHECK, _view.MainCamera);
             // While night is showing, loading waits; LoadUI runs exactly once, either here or from
             // CheckIsNight.
             if (_homelandDayNightProxy.IsShowNight)
@@ -188,13 +188,13 @@ namespace Hotfix.ChineseCharacter.Homeland
             {
                 return;
             }
-            await AppCore.UI.ShowAsync(UIs.FrmWardrobeUiContainer).SuppressCancellationThrow();
+            await AppCore.UI.ShowAsync(Main.UIs.FrmWardrobeUiContainer).SuppressCancellationThrow();
 
             if (Destroyed)
             {
                 return;
             }
-            await AppCore.UI.ShowAsync(UIs.FrmBack).SuppressCancellationThrow();
+            await AppCore.UI.ShowAsync(Main.UIs.FrmBack).SuppressCancellationThrow();
 
             if (Destroyed)
             {

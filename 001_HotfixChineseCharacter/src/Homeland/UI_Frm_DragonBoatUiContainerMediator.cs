@@ -39,17 +39,17 @@ namespace Hotfix.ChineseCharacter.Homeland
             // ignored.
             var list = new List<string>()
             {
-                HomelandCmds.ResetSpriteToUiBar,
-                HomelandCmds.ShowSpriteBar,
-                HomelandCmds.HideSpriteBar,
-                HomelandDragonBoatCmds.ClickMaskSwitch,
-                HomelandDragonBoatCmds.StartGameBoat,
-                HomelandDragonBoatCmds.ReStartGameDuringMask,
-                HomelandDragonBoatCmds.ShowQuestionPanel,
-                HomelandDragonBoatCmds.HideQuestionPanel,
-                HomelandDragonBoatCmds.StartSettlementUi,
-                HomelandDragonBoatCmds.SendSpriteUi,
-                HomelandDragonBoatCmds.ShowCheatBackPanel,
+                HomelandCmds.RESET_SPRITE_TO_UI_BAR,
+                HomelandCmds.SHOW_SPRITEBAR,
+                HomelandCmds.HIDE_SPRITEBAR,
+                HomelandDragonBoatCmds.CLICK_MASK_SWITCH,
+                HomelandDragonBoatCmds.START_GAME_BOAT,
+                HomelandDragonBoatCmds.RE_START_GAME_DURING_MASK,
+                HomelandDragonBoatCmds.SHOW_QUESTION_PANEL,
+                HomelandDragonBoatCmds.HIDE_QUESTION_PANEL,
+                HomelandDragonBoatCmds.START_SETTLEMENT_UI,
+                HomelandDragonBoatCmds.SEND_SPRITE_UI,
+                HomelandDragonBoatCmds.SHOW_CHEAT_BACK_PANEL,
             };
 
             return list;
@@ -65,7 +65,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             switch (name)
             {
              
-                case HomelandCmds.ResetSpriteToUiBar:
+                case HomelandCmds.RESET_SPRITE_TO_UI_BAR:
                     // The sprite bar is checked for null here, but the other panels are used as
                     // they are.
                     if (_spriteBarWidget != null)
@@ -75,56 +75,56 @@ namespace Hotfix.ChineseCharacter.Homeland
                         _spriteBarWidget.ResetSpriteToUiBar((string)args[0],(string)args[1],(bool)args[2]);
                     }
                     break;
-                case HomelandCmds.HideSpriteBar:
+                case HomelandCmds.HIDE_SPRITEBAR:
                     HideSpriteBar();
                     break;
-                case HomelandCmds.ShowSpriteBar:
+                case HomelandCmds.SHOW_SPRITEBAR:
                     ShowSpriteBar();
                     break;
-                case HomelandDragonBoatCmds.ClickMaskSwitch:
+                case HomelandDragonBoatCmds.CLICK_MASK_SWITCH:
                     _view.ClickMask.SetActive((bool)args[0]);
                     break;
-                case HomelandDragonBoatCmds.StartGameBoat:
+                case HomelandDragonBoatCmds.START_GAME_BOAT:
                     // _questionPanel is set in OnInitData; this notice must arrive after that.
                     _questionPanel.StartGameState();
                     break;
-                case HomelandDragonBoatCmds.ReStartGameDuringMask:
+                case HomelandDragonBoatCmds.RE_START_GAME_DURING_MASK:
                     // A restart during the mask resets both the question panel and the settlement
                     // panel.
                     _questionPanel.ReStartGameState();
                     _settlementPanel.ReStartGameState();
                     break;
-                case HomelandDragonBoatCmds.ShowQuestionPanel:
+                case HomelandDragonBoatCmds.SHOW_QUESTION_PANEL:
                     // The back button is hidden while a question is open and shown again when it
                     // closes.
-                    AppCore.Facade.SendNotification(AppCmd.HideBack);
+                    AppCore.Facade.SendNotification(AppCmd.HIDE_BACK);
                     _questionPanel.ShowQuestion((Vector3)args[0]);
                     break;
-                case HomelandDragonBoatCmds.HideQuestionPanel:
+                case HomelandDragonBoatCmds.HIDE_QUESTION_PANEL:
                     _questionPanel.HideQuestionPanel();
-                    AppCore.Facade.SendNotification(AppCmd.ShowBack);
+                    AppCore.Facade.SendNotification(AppCmd.SHOW_BACK);
                     break;
-                case HomelandDragonBoatCmds.StartSettlementUi:
+                case HomelandDragonBoatCmds.START_SETTLEMENT_UI:
                     // args[0] must be a bool; the container's own EffectPlayer is passed to the
                     // panel.
                     _settlementPanel.ShowSettlement(_view.EffectPlayer.GetComponent<App.Main.Effects.EffectPlayer>(),(bool)args[0]);
                     break;
-                case HomelandDragonBoatCmds.SendSpriteUi:
+                case HomelandDragonBoatCmds.SEND_SPRITE_UI:
                     _settlementPanel.SetSpriteButtonTrans((UnityEngine.Transform)args[0]);
                     break;
-                case HomelandDragonBoatCmds.ShowCheatBackPanel:
+                case HomelandDragonBoatCmds.SHOW_CHEAT_BACK_PANEL:
                     // Once every dragon boat tool is collected, the stay prompt is skipped and the
                     // scene closes at once.
                     if (AppCore.Facade.GetProxy<GameProxy>().CheckIsFinishAllDragonBoatTool())
                     {
                         Log.Info("获得了全部的道具 不出现挽留弹窗了");
-                        AppCore.Facade.SendNotification(HomelandDragonBoatCmds.CloseDragonBoatScene);
+                        AppCore.Facade.SendNotification(HomelandDragonBoatCmds.CLOSE_DRAGON_BOAT_SCENE);
                     }
                     else
                     {
                         // Back is hidden while the stay prompt is up, so it cannot be pressed
                         // again.
-                        AppCore.Facade.SendNotification(AppCmd.HideBack);
+                        AppCore.Facade.SendNotification(AppCmd.HIDE_BACK);
                         Log.Info("道具没有全部获得 触发挽留弹窗");
                         _cheatBackPanel.ShowCheatPanel(HolidayType.端午节,AppCore.Facade.GetProxy<GameProxy>().GetDragonBoatNextTool(),false,"");
                     }

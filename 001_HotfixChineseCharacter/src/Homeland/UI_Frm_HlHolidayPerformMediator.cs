@@ -9,6 +9,7 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 using XPI;
+using Babybus.Evo.ScreenAdapter;
 
 namespace Hotfix.ChineseCharacter.Homeland {
 	/// <summary>

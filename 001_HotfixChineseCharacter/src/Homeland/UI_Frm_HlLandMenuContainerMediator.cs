@@ -49,25 +49,25 @@ namespace Hotfix.ChineseCharacter.Homeland
 
         public override List<string> ListenNotices() => new List<string>
         {
-            HomelandMainlandCmds.SET_BUTTON_IS_CAN_CLICK,
-            HomelandMainlandCmds.SHOW_BUTTON_CONTAINER,
-            HomelandMainlandCmds.HIDE_BUTTON_CONTAINER,
-            HomelandMainlandCmds.SHOW_MASK_CLICK,
-            HomelandMainlandCmds.HIDE_MASK_CLICK,
-            HomelandMainlandCmds.START_DOWNLOAD_BUILDING,
-            HomelandMainlandCmds.AUTO_ENTER_BUILDING,
-            HomelandMainlandCmds.ADD_TEMP_DOWNLOAD_BUILDING,
-            HomelandMainlandCmds.START_TEMP_DOWNLOAD_BUILDING,
-            HomelandMainlandCmds.COMPLETE_HOUSE_VERIFICATION,
-            HomelandMainlandCmds.COMPLETE_PARK_VERIFICATION,
-            HomelandMainlandCmds.COMPLETE_SUPERMARKET_VERIFICATION,
-            HomelandMainlandCmds.COMPLETE_TOWER_VERIFICATION,
-            HomelandMainlandCmds.COMPLETE_HOLIDAY_VERIFICATION,
-            HomelandMainlandCmds.FAIL_HOUSE_VERIFICATION,
-            HomelandMainlandCmds.FAIL_PARK_VERIFICATION,
-            HomelandMainlandCmds.FAIL_SUPERMARKET_VERIFICATION,
-            HomelandMainlandCmds.FAIL_TOWER_VERIFICATION,
-            HomelandMainlandCmds.FAIL_HOLIDAY_VERIFICATION
+            HomelandMainLandCmds.SET_BUTTON_IS_CAN_CLICK,
+            HomelandMainLandCmds.SHOW_BUTTON_CONTAINER,
+            HomelandMainLandCmds.HIDE_BUTTON_CONTAINER,
+            HomelandMainLandCmds.SHOW_MASK_CLICK,
+            HomelandMainLandCmds.HIDE_MASK_CLICK,
+            HomelandMainLandCmds.START_DOWNLOAD_BUILDING,
+            HomelandMainLandCmds.AUTO_ENTER_BUILDING,
+            HomelandMainLandCmds.ADD_TEMP_DOWNLOAD_BUILDING,
+            HomelandMainLandCmds.START_TEMP_DOWNLOAD_BUILDING,
+            HomelandMainLandCmds.COMPLETE_HOUSE_VERIFICATION,
+            HomelandMainLandCmds.COMPLETE_PARK_VERIFICATION,
+            HomelandMainLandCmds.COMPLETE_SUPERMARKET_VERIFICATION,
+            HomelandMainLandCmds.COMPLETE_TOWER_VERIFICATION,
+            HomelandMainLandCmds.COMPLETE_HOLIDAY_VERIFICATION,
+            HomelandMainLandCmds.FAIL_HOUSE_VERIFICATION,
+            HomelandMainLandCmds.FAIL_PARK_VERIFICATION,
+            HomelandMainLandCmds.FAIL_SUPERMARKET_VERIFICATION,
+            HomelandMainLandCmds.FAIL_TOWER_VERIFICATION,
+            HomelandMainLandCmds.FAIL_HOLIDAY_VERIFICATION
         };
 
         /// <summary>
@@ -80,13 +80,13 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             switch (name)
             {
-                case HomelandMainlandCmds.SET_BUTTON_IS_CAN_CLICK:
+                case HomelandMainLandCmds.SET_BUTTON_IS_CAN_CLICK:
                     // The sender must pass a bool in args[0]; any other payload makes the cast
                     // throw.
                     _isButtonCanClick = (bool) args[0];
                     _view.Tu_jian_Button.enabled = _isButtonCanClick;
                     break;
-                case HomelandMainlandCmds.SHOW_BUTTON_CONTAINER:
+                case HomelandMainLandCmds.SHOW_BUTTON_CONTAINER:
                     // Killing the running tween first lets a show that follows a hide (or the
                     // reverse) take over at once instead of fighting the earlier slide.
                     _view.Container_RectTransform.DOKill();
@@ -95,7 +95,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     _view.Container_RectTransform.DOAnchorPosY(102, 0.25f).SetLink(_view.Container)
                         .SetEase(Ease.OutQuart).OnComplete(() => { _view.Tu_jian_Button.enabled = _isButtonCanClick; });
                     break;
-                case HomelandMainlandCmds.HIDE_BUTTON_CONTAINER:
+                case HomelandMainLandCmds.HIDE_BUTTON_CONTAINER:
                     // The button is disabled before the slide-out starts, so it cannot be clicked
                     // on the way down.
                     _view.Tu_jian_Button.enabled = false;
@@ -103,52 +103,52 @@ namespace Hotfix.ChineseCharacter.Homeland
                     _view.Container_RectTransform.DOAnchorPosY(-215, 0.25f).SetLink(_view.Container)
                         .SetEase(Ease.OutQuart).OnComplete(() => { });
                     break;
-                case HomelandMainlandCmds.SHOW_MASK_CLICK:
+                case HomelandMainLandCmds.SHOW_MASK_CLICK:
                     _view.MaskClick.SetActive(true);
                     break;
-                case HomelandMainlandCmds.HIDE_MASK_CLICK:
+                case HomelandMainLandCmds.HIDE_MASK_CLICK:
                     _view.MaskClick.SetActive(false);
                     break;
-                case HomelandMainlandCmds.START_DOWNLOAD_BUILDING:
+                case HomelandMainLandCmds.START_DOWNLOAD_BUILDING:
                     // args[0] must be an HlBuildingType; the next two cases make the same cast.
                     DownloadWidget.StartDownload((HlBuildingType)args[0]);
                     break;
-                case HomelandMainlandCmds.ADD_TEMP_DOWNLOAD_BUILDING:
+                case HomelandMainLandCmds.ADD_TEMP_DOWNLOAD_BUILDING:
                     DownloadWidget.AddTempDownloading((HlBuildingType)args[0]);
                     break;
-                case HomelandMainlandCmds.START_TEMP_DOWNLOAD_BUILDING:
+                case HomelandMainLandCmds.START_TEMP_DOWNLOAD_BUILDING:
                     DownloadWidget.StartDownadlingTempBuilding((HlBuildingType)args[0]);
                     break;
-                case HomelandMainlandCmds.COMPLETE_HOUSE_VERIFICATION:
+                case HomelandMainLandCmds.COMPLETE_HOUSE_VERIFICATION:
                     DownloadWidget.StartDownloadCallback(HlBuildingType.精灵之家);
                     break;
-                case HomelandMainlandCmds.COMPLETE_PARK_VERIFICATION:
+                case HomelandMainLandCmds.COMPLETE_PARK_VERIFICATION:
                     DownloadWidget.StartDownloadCallback(HlBuildingType.公园);
                     break;
-                case HomelandMainlandCmds.COMPLETE_SUPERMARKET_VERIFICATION:
+                case HomelandMainLandCmds.COMPLETE_SUPERMARKET_VERIFICATION:
                     DownloadWidget.StartDownloadCallback(HlBuildingType.超市);
                     break;
-                case HomelandMainlandCmds.COMPLETE_TOWER_VERIFICATION:
+                case HomelandMainLandCmds.COMPLETE_TOWER_VERIFICATION:
                     DownloadWidget.StartDownloadCallback(HlBuildingType.挑战塔);
                     break;
-                case HomelandMainlandCmds.COMPLETE_HOLIDAY_VERIFICATION:
+                case HomelandMainLandCmds.COMPLETE_HOLIDAY_VERIFICATION:
                     DownloadWidget.StartDownloadCallback(HlBuildingType.节日入口);
                     break;
-                case HomelandMainlandCmds.FAIL_HOUSE_VERIFICATION:
+                case HomelandMainLandCmds.FAIL_HOUSE_VERIFICATION:
                     DownloadWidget.FailVerification(HlBuildingType.精灵之家);
                     break;
-                case HomelandMainlandCmds.FAIL_PARK_VERIFICATION:
+                case HomelandMainLandCmds.FAIL_PARK_VERIFICATION:
                     DownloadWidget.FailVerification(HlBuildingType.公园);
                     break;
                 // This maps the supermarket failure to 糖果屋, whereas the matching success case uses
                 // 超市.
-                case HomelandMainlandCmds.FAIL_SUPERMARKET_VERIFICATION:
+                case HomelandMainLandCmds.FAIL_SUPERMARKET_VERIFICATION:
                     DownloadWidget.FailVerification(HlBuildingType.糖果屋);
                     break;
-                case HomelandMainlandCmds.FAIL_TOWER_VERIFICATION:
+                case HomelandMainLandCmds.FAIL_TOWER_VERIFICATION:
                     DownloadWidget.FailVerification(HlBuildingType.挑战塔);
                     break;
-                case HomelandMainlandCmds.FAIL_HOLIDAY_VERIFICATION:
+                case HomelandMainLandCmds.FAIL_HOLIDAY_VERIFICATION:
                     DownloadWidget.FailVerification(HlBuildingType.节日入口);
                     break;
             }
@@ -180,8 +180,8 @@ namespace Hotfix.ChineseCharacter.Homeland
             Audio.Sound.Play("_com/audio/sound/sfxcgty01001.ogg", false);
             _homelandProxy.PlayVoice("homelandmainland.seg/audio/voice/vjld02001.ogg");
             // The back button is hidden before the atlas is shown.
-            AppCore.Facade.SendNotification(AppCmds.HIDE_BACK);
-            AppCore.Facade.SendNotification(HomelandMainlandCmds.SHOW_SPRITE_ATLAS);
+            AppCore.Facade.SendNotification(AppCmd.HIDE_BACK);
+            AppCore.Facade.SendNotification(HomelandMainLandCmds.SHOW_SPRITE_ATLAS);
         }
 
         private HomelandProxy _homelandProxy;

@@ -134,9 +134,9 @@ namespace Hotfix.ChineseCharacter.Homeland
             _isNeedShowSetDurationUI = false;
             // The day/night duration window is hidden while the atlas is open, and the flag
             // restores it on close.
-            if (AppCore.UI != null && AppCore.UI.IsShowing(UIs.WndHlDayNightSetDuartion))
+            if (AppCore.UI != null && AppCore.UI.IsShowing(Main.UIs.WndHlDayNightSetDuartion))
             {
-                AppCore.UI.Hide(UIs.WndHlDayNightSetDuartion);
+                AppCore.UI.Hide(Main.UIs.WndHlDayNightSetDuartion);
                 _isNeedShowSetDurationUI = true;
             }
             _homelandDayNightProxy.isShowOther = true;
@@ -174,7 +174,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     AppCore.Facade.GetProxy<HomelandProxy>("HomelandProxy").CompleteOpenSpriteAtlas();
                     SGlobal.CurrentScene.Time.AddTimeout(SGlobal.CurrentScene, () =>
                     {
-                        Voice.Play("homelandmainland.seg/audio/voice/vjld02023.ogg");
+                        Audio.Voice.Play("homelandmainland.seg/audio/voice/vjld02023.ogg");
                     }, 0.85f);
                 }
                 ShowBar();
@@ -317,12 +317,12 @@ namespace Hotfix.ChineseCharacter.Homeland
         IEnumerator PlayGuideVoice()
         {
             yield return Coro.Wait(0.65f);
-            Voice.StopAll();
-            float inerval = 5 + Voice.Play("homelandmainland.seg/audio/voice/vjld02044.ogg").Length;
+            Audio.Voice.StopAll();
+            float inerval = 5 + Audio.Voice.Play("homelandmainland.seg/audio/voice/vjld02044.ogg").Length;
             while (_isInGuideState)
             {
                 yield return Coro.Wait(inerval);
-                Voice.Play("homelandmainland.seg/audio/voice/vjld02044.ogg");
+                Audio.Voice.Play("homelandmainland.seg/audio/voice/vjld02044.ogg");
             }
         }
 
@@ -1149,10 +1149,10 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             HideBar();
             HideGuideDrag();
-            Voice.StopAll();
+            Audio.Voice.StopAll();
             if (_isNeedShowSetDurationUI)
             {
-                AppCore.UI.Show(UIs.WndHlDayNightSetDuartion);
+                AppCore.UI.Show(Main.UIs.WndHlDayNightSetDuartion);
             }
             _homelandDayNightProxy.ShowOtherFalseCheckIsNight();
             _mainLandProxy.isShowSpriteAtlas = false;

@@ -29,14 +29,14 @@ namespace Hotfix.ChineseCharacter.Homeland
 
         public override List<string> ListenNotices() => new List<string>
         {
-            HomelandMainlandCmds.SHOW_UNLOCK_TOOL
+            HomelandMainLandCmds.SHOW_UNLOCK_TOOL
         };
 
         public override void HandleNotices(string name, object[] args)
         {
             switch (name)
             {
-                case HomelandMainlandCmds.SHOW_UNLOCK_TOOL:
+                case HomelandMainLandCmds.SHOW_UNLOCK_TOOL:
                     ShowTool();
                     break;
             }
@@ -138,7 +138,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 }
 
                 _view.Bg.SetActive(false);
-                AppCore.Facade.SendNotification(HomelandMainlandCmds.COMPLETE_SHOW_UNLOCK_TOOL, _unlockTools);
+                AppCore.Facade.SendNotification(HomelandMainLandCmds.COMPLETE_SHOW_UNLOCK_TOOL, _unlockTools);
             }, showTime + 1f);
         }
 

@@ -1,6 +1,7 @@
 using PureMVC.Patterns;
 using System.Collections.Generic;
 using UnityEngine;
+using Babybus.Evo.ScreenAdapter;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

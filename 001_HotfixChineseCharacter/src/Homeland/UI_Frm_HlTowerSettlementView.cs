@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using Babybus.Evo.ScreenAdapter;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

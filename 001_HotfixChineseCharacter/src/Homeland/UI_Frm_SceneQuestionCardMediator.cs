@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using PureMVC.Patterns;
 using UnityEngine;
 using Hotfix.ChineseCharacter.Main;
+using Babybus.Evo.ScreenAdapter;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {
@@ -119,7 +120,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             // Settlement and close both shut the window, restore the back button and stop voices.
             // They differ only in the notice sent.
-            AppCore.UI.Close(UIs.FrmSceneQuestionCard);
+            AppCore.UI.Close(Main.UIs.FrmSceneQuestionCard);
             AppCore.Facade.SendNotification("appcmd_show_back");
             AppCore.Facade.SendNotification("homelandscenetoolcardcmds_finish_question_card", _sceneToolType);
             Audio.Voice.StopAll(false, true);
@@ -127,7 +128,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
         private void OnClickCloseCallback()
         {
-            AppCore.UI.Close(UIs.FrmSceneQuestionCard);
+            AppCore.UI.Close(Main.UIs.FrmSceneQuestionCard);
             AppCore.Facade.SendNotification("appcmd_show_back");
             AppCore.Facade.SendNotification("homelandscenetoolcardcmds_close_question_paenl_by_close_button");
             Audio.Voice.StopAll(false, true);

@@ -32,20 +32,20 @@ namespace Hotfix.ChineseCharacter.Homeland
 		{
 			var results = new List<string>()
 			{
-				DominoEvent.homelandcmds_reset_sprite_to_ui_bar,
-                DominoEvent.homelandcmds_show_sprite_bar,
-                DominoEvent.homelandcmds_hide_sprite_bar,
-                DominoEvent.homelandswimminggamecmds_click_mask_switch,
-                DominoEvent.homelandswimminggamecmds_start_game_stage,
-                DominoEvent.homelandswimminggamecmds_re_start_game_during_mask,
-                DominoEvent.homelandswimminggamecmds_show_question_panel,
-                DominoEvent.homelandswimminggamecmds_hide_question_panel,
-                DominoEvent.homelandswimminggamecmds_start_settlement_ui,
-                DominoEvent.homelandswimminggamecmds_send_sprite_ui,
-                DominoEvent.homelandswimminggamecmds_show_cheat_back_panel,
+				HomelandCmds.RESET_SPRITE_TO_UI_BAR,
+                HomelandCmds.SHOW_SPRITEBAR,
+                HomelandCmds.HIDE_SPRITEBAR,
+                HomelandSwimmingGameCmds.CLICK_MASK_SWITCH,
+                HomelandSwimmingGameCmds.START_GAME_STAGE,
+                HomelandSwimmingGameCmds.RE_START_GAME_DURING_MASK,
+                HomelandSwimmingGameCmds.SHOW_QUESTION_PANEL,
+                HomelandSwimmingGameCmds.HIDE_QUESTION_PANEL,
+                HomelandSwimmingGameCmds.START_SETTLEMENT_UI,
+                HomelandSwimmingGameCmds.SEND_SPRITE_UI,
+                HomelandSwimmingGameCmds.SHOW_CHEAT_BACK_PANEL,
                 "_segmentsettlementcmds_all_settlement_end",
-                DominoEvent.homelandholidaycmds_open_all_settlement_check,
-                DominoEvent.homelandholidaycmds_close_all_settlement_check
+                HomelandHolidayCmds.OPEN_ALL_SETTLEMENT_CHECK,
+                HomelandHolidayCmds.CLOSE_ALL_SETTLEMENT_CHECK
 			};
 			return results;
         }
@@ -54,44 +54,44 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             switch (name)
             {
-                case DominoEvent.homelandcmds_reset_sprite_to_ui_bar:
+                case HomelandCmds.RESET_SPRITE_TO_UI_BAR:
                     // Args are sprite id, a second string and a flag. The bar may not exist yet,
                     // so the call is skipped when it is null.
                     _spriteBarWidget?.ResetSpriteToUiBar((string)args[0], (string)args[1],(bool)args[2]);
                     break;
-                case DominoEvent.homelandcmds_hide_sprite_bar:
+                case HomelandCmds.HIDE_SPRITEBAR:
                     HideSpriteBar();
                     break;
-                case DominoEvent.homelandcmds_show_sprite_bar:
+                case HomelandCmds.SHOW_SPRITEBAR:
                     ShowSpriteBar();
                     break;
-                case DominoEvent.homelandswimminggamecmds_click_mask_switch:
+                case HomelandSwimmingGameCmds.CLICK_MASK_SWITCH:
                     _view.ClickMask.SetActive((bool)args[0]);
                     break;
-                case DominoEvent.homelandswimminggamecmds_start_game_stage:
+                case HomelandSwimmingGameCmds.START_GAME_STAGE:
                     _questionPanel.StartGameState();
                     break;
-                case DominoEvent.homelandswimminggamecmds_re_start_game_during_mask:
+                case HomelandSwimmingGameCmds.RE_START_GAME_DURING_MASK:
                     _questionPanel.ReStartGameState();
                     _settlementPanel.ReStartGameState();
                     // A restart clears the retry notice until the next lost settlement sets it
                     // again.
                     _cheatBackRetryCmd = "";
                     break;
-                case DominoEvent.homelandswimminggamecmds_show_question_panel:
-                    AppCore.Facade.SendNotification(DominoEvent.appcmd_hide_back);
+                case HomelandSwimmingGameCmds.SHOW_QUESTION_PANEL:
+                    AppCore.Facade.SendNotification(AppCmd.HIDE_BACK);
                     _questionPanel.ShowQuestion((Vector3)args[0]);
                     break;
-                case DominoEvent.homelandswimminggamecmds_hide_question_panel:
-                    AppCore.Facade.SendNotification(DominoEvent.appcmd_show_back);
+                case HomelandSwimmingGameCmds.HIDE_QUESTION_PANEL:
+                    AppCore.Facade.SendNotification(AppCmd.SHOW_BACK);
                     _questionPanel.HideQuestionPanel();
                     break;
-                case DominoEvent.homelandswimminggamecmds_start_settlement_ui:
+                case HomelandSwimmingGameCmds.START_SETTLEMENT_UI:
                     bool isSuccess = (bool)args[0];
                     // Only a lost race arms the retry notice for the prompt.
                     if (!isSuccess)
                     {
-                        _cheatBackRetryCmd = DominoEvent.homelandswimminggamecmds_re_start_game_stage;
+                        _cheatBackRetryCmd = HomelandSwimmingGameCmds.RE_START_GAME_STAGE;
                     }
                     else
                     {
@@ -100,12 +100,12 @@ namespace Hotfix.ChineseCharacter.Homeland
                     _questionPanel.HideProgress();
                     _settlementPanel.ShowSettlement(_view.EffectPlayer.GetComponent<App.Main.Effects.EffectPlayer>(), isSuccess);
                     break;
-                case DominoEvent.homelandswimminggamecmds_send_sprite_ui:
+                case HomelandSwimmingGameCmds.SEND_SPRITE_UI:
                     Transform target = (Transform)args[0];
                     _settlementPanel.SetSpriteButtonTrans(target);
                     break;
-                case DominoEvent.homelandswimminggamecmds_show_cheat_back_panel:
-                    AppCore.Facade.SendNotification(DominoEvent.appcmd_hide_back);
+                case HomelandSwimmingGameCmds.SHOW_CHEAT_BACK_PANEL:
+                    AppCore.Facade.SendNotification(AppCmd.HIDE_BACK);
                     GameProxy proxy = AppCore.Facade.GetProxy<GameProxy>(GameProxy.NAME);
                     bool isGetAllTool = proxy.CheckIsFinishAllSwimmingGameTool();
                     bool todayMax = proxy.CheckGetToolTodayIsMax();
@@ -122,10 +122,10 @@ namespace Hotfix.ChineseCharacter.Homeland
                 case "_segmentsettlementcmds_all_settlement_end":
                     _settlementPanel.AllSettlementEnd();
                     break;
-                case DominoEvent.homelandholidaycmds_open_all_settlement_check:
+                case HomelandHolidayCmds.OPEN_ALL_SETTLEMENT_CHECK:
                     _settlementPanel.OpenSettlementCheck();
                     break;
-                case DominoEvent.homelandholidaycmds_close_all_settlement_check:
+                case HomelandHolidayCmds.CLOSE_ALL_SETTLEMENT_CHECK:
                     _settlementPanel.CloseSettlementCheck();
                     break;
             }

@@ -4,6 +4,7 @@ using ILRuntime.Redstone;
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
+using Babybus.Evo.ScreenAdapter;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {
@@ -36,8 +37,8 @@ namespace Hotfix.ChineseCharacter.Homeland
             notices.Add("homelandwardrobecmds_decorative_guide_switch");
             notices.Add("homelandwardrobecmds_change_decorative_label");
             notices.Add("homelandwardrobecmds_click_mask_switch");
-            notices.Add(NotificationCmds.homelandwardrobecmds_show_subtitle);
-            notices.Add(NotificationCmds.homelandwardrobecmds_hide_subtitle);
+            notices.Add(HomelandWardrobeCmds.SHOW_SUBTITLE);
+            notices.Add(HomelandWardrobeCmds.HIDE_SUBTITLE);
             return notices;
         }
 
@@ -53,7 +54,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 case "homelandcmds_show_sprite_bar":
                     OnClickSpriteButtonShow();
                     break;
-                case NotificationCmds.homelandcmds_hide_sprite_bar:
+                case HomelandCmds.HIDE_SPRITEBAR:
                     // With two args the second names the label to open; with one, the last opened
                     // (or a random) label is reused.
                     if (args.Length > 1)
@@ -63,22 +64,22 @@ namespace Hotfix.ChineseCharacter.Homeland
                     }
                     OnClickSpriteButtonHide((bool) args[0]);
                     break;
-                case NotificationCmds.homelandwardrobecmds_sET_scroll_rect_rate:
+                case HomelandWardrobeCmds.SET_SCROLL_RECT_RATE:
                     SetScrollRectRate((float) args[0]);
                     break;
-                case NotificationCmds.homelandwardrobecmds_decorative_guide_switch:
+                case HomelandWardrobeCmds.DECORATIVE_GUIDE_SWITCH:
                     DecorativeGuideSwitch((bool) args[0]);
                     break;
-                case NotificationCmds.homelandwardrobecmds_change_decorative_label:
+                case HomelandWardrobeCmds.CHANGE_DECORATIVE_LABEL:
                     ChangeDecorativeLabel((bool) args[0]);
                     break;
-                case NotificationCmds.homelandwardrobecmds_click_mask_switch:
+                case HomelandWardrobeCmds.CLICK_MASK_SWITCH:
                     _view.ClickMask.SetActive((bool) args[0]);
                     break;
-                case NotificationCmds.homelandwardrobecmds_show_subtitle:
+                case HomelandWardrobeCmds.SHOW_SUBTITLE:
                     _subTitleMainWidget?.ShowToolPop((string) args[0], (Vector3)args[1], true, false);
                     break;
-                case NotificationCmds.homelandwardrobecmds_hide_subtitle:
+                case HomelandWardrobeCmds.HIDE_SUBTITLE:
                     // With a key only that subtitle pop is hidden; with no args all pops are
                     // hidden.
                     if (args.Length != 0)
@@ -104,7 +105,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
         private void UpdateAdaptiveContainer()
         {
-            AppCore.Facade.SendNotification(ModuleCmds.Common.screenadaptivecmds_adapt_ui,
+            AppCore.Facade.SendNotification(ScreenAdaptiveCmds.ADAPT_UI,
                 _view.DecorativeMenu.transform.parent.GetComponent<SafeAreaAdaptiveContainer>());
         }
 
@@ -117,9 +118,9 @@ namespace Hotfix.ChineseCharacter.Homeland
             _proxy.isShowSpriteBar = isOpenSpriteBar;
             if (isOpenSpriteBar)
             {
-                AppCore.Facade.SendNotification(NotificationCmds.homelandwardrobecmds_change_to_sprite_animation,SpriteAnimationType.通用_待机);
+                AppCore.Facade.SendNotification(HomelandWardrobeCmds.CHANGE_TO_SPRITE_ANIMATION,SpriteAnimationType.通用_待机);
                 _subTitleMainWidget.HideAllPop();
-                SendNotification(NotificationCmds.homelandwardrobecmds_change_to_sprite_view);
+                SendNotification(HomelandWardrobeCmds.CHANGE_TO_SPRITE_VIEW);
                 _spriteBarWidget.ShowSpriteBar();
                 _decorativeMenuWidget.Hide();
                 return;
@@ -206,7 +207,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
         private void OnChangeLabelCallback_View()
         {
-            AppCore.Facade.SendNotification(NotificationCmds.homelandwardrobecmds_change_to_decorative_view,_proxy.decorateType);
+            AppCore.Facade.SendNotification(HomelandWardrobeCmds.CHANGE_TO_DECORATIVE_VIEW,_proxy.decorateType);
         }
         private void OnChangeLabelCallback_SpriteAnima()
         {
@@ -216,10 +217,10 @@ namespace Hotfix.ChineseCharacter.Homeland
             {
                 case SpriteDecorateType.衣服:
                 case SpriteDecorateType.裤子:
-                    AppCore.Facade.SendNotification(NotificationCmds.homelandwardrobecmds_change_to_sprite_animation,SpriteAnimationType.通用_待机);
+                    AppCore.Facade.SendNotification(HomelandWardrobeCmds.CHANGE_TO_SPRITE_ANIMATION,SpriteAnimationType.通用_待机);
                     break;
                 case SpriteDecorateType.贴贴纸:
-                    AppCore.Facade.SendNotification(NotificationCmds.homelandwardrobecmds_change_to_sprite_animation,SpriteAnimationType.衣橱_静止待机);
+                    AppCore.Facade.SendNotification(HomelandWardrobeCmds.CHANGE_TO_SPRITE_ANIMATION,SpriteAnimationType.衣橱_静止待机);
                     break;
             }
         }

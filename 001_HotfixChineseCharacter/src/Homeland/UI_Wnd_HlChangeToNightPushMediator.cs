@@ -11,6 +11,7 @@ using UnityEngine.UI;
 using XPI;
 using static XPI.Aud;
 using static XPI.Res;
+using Babybus.Evo.ScreenAdapter;
 
 
 
@@ -85,7 +86,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 			{
 				case "homelandcmds_open_day_night_duration_set_panel":
 					if (!_homelandDayNightProxy.isShowNightSetPanel) return;
-					AppCore.UI.Show(UIs.WndHLConfigPanel, "homelandcmds_close_homeland");
+					AppCore.UI.Show(Main.UIs.WndHLConfigPanel, "homelandcmds_close_homeland");
 					break;
 				case "homelandcmds_hide_and_exit_night":
 					HideClockAndExitNight();
@@ -346,7 +347,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
 			_isHideNight = false;
 
-			AppCore.UI.Show(UIs.FrmBack);
+			AppCore.UI.Show(Main.UIs.FrmBack);
 			_view.Mask.SetActive(false);
 
 			AppCore.Facade.GetProxy<SharjahEventProxy>("SharjahEventProxy")

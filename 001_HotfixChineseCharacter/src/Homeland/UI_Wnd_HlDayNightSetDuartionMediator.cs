@@ -10,6 +10,7 @@ using UnityEngine.UI;
 using DG.Tweening.Core;
 using DG.Tweening.Plugins.Core.PathCore;
 using Hotfix.ChineseCharacter.Main;
+using Babybus.Evo.ScreenAdapter;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {
@@ -58,7 +59,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     // verification; other callers of the same verification notice are ignored
                     // here.
                     if (!_homelandDayNightProxy.isShowDaySetPanel) return;
-                    AppCore.UI.Show(UIs.WndHLConfigPanel);
+                    AppCore.UI.Show(Main.UIs.WndHLConfigPanel);
                     break;
                 case "homelandcmds_is_set_duration_move_in":
                     bool isMoveIn= (bool)args[0];

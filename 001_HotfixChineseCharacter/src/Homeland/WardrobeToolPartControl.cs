@@ -94,7 +94,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 {
                     if (toolparts.HasItem(t=> t== "头发" ))
                     {
-                        AppCore.Facade.SendNotification(NotificationCmds.homelandwardrobecmds_set_s00_hair_active,false);
+                        AppCore.Facade.SendNotification(HomelandWardrobeCmds.SET_S00_HAIR_ACTIVE,false);
                     }
                 }
             }
@@ -129,7 +129,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     {
                         if (_spriteID == "S00")
                         {
-                            AppCore.Facade.SendNotification(NotificationCmds.homelandwardrobecmds_set_s00_hair_active,true);
+                            AppCore.Facade.SendNotification(HomelandWardrobeCmds.SET_S00_HAIR_ACTIVE,true);
                         }
                     }
                 }
@@ -161,7 +161,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     {
                         if (_spriteID == "S00")
                         {
-                            AppCore.Facade.SendNotification(NotificationCmds.homelandwardrobecmds_set_s00_hair_active,true);
+                            AppCore.Facade.SendNotification(HomelandWardrobeCmds.SET_S00_HAIR_ACTIVE,true);
                         }
                     }
                 }

@@ -539,7 +539,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             if (voiceKey != null)
             {
-                yield return Coro.Wait(Voice.Play(voiceKey).Length + 0.2F);
+                yield return Coro.Wait(Audio.Voice.Play(voiceKey).Length + 0.2F);
             }
             // Clears its own handle, so SetLimitPos can start a new voice only after this one
             // ends.
@@ -1091,7 +1091,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             AppCore.Facade.GetProxy<DravedexEventProxy>("DravedexEventProxy").SendTaskSend(DravedexEventProxy.SpriteHomeTaskModule.超市, "超市_收银");
             if (_superMarketProxy.isFirstInGuide == false)
             {
-                Voice.Play("homelandsupermarket.seg/audio/voice/vjld07135.ogg");
+                Audio.Voice.Play("homelandsupermarket.seg/audio/voice/vjld07135.ogg");
             }
             isWaitingCashier = true;
             // Frames are made under the cart's parent, not the cart, so the cart's drag scale and
@@ -1177,7 +1177,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 }
                 else
                 {
-                    Voice.Play("homelandsupermarket.seg/audio/voice/vjld07099.ogg");
+                    Audio.Voice.Play("homelandsupermarket.seg/audio/voice/vjld07099.ogg");
                 }
 
                 StopAllMove(false);
@@ -1201,7 +1201,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 {
                     if (toolName.Contains("购物车") == true)
                     {
-                        Voice.Play("homelandsupermarket.seg/audio/voice/vjld07099.ogg");
+                        Audio.Voice.Play("homelandsupermarket.seg/audio/voice/vjld07099.ogg");
                         
                         Vector3 pos = Vector3.zero;
                         Vector3 euler = Vector3.zero;
@@ -1720,7 +1720,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             //2.设置摄像机锁定状态，防止摄像机交互
             AppCore.Facade.SendNotification("hlsupermarketcameracmds_open_camera_lock_state", "手推车自动到户外");
             //3.播放语音
-            Voice.Play("homelandsupermarket.seg/audio/voice/vjld07127.ogg");
+            Audio.Voice.Play("homelandsupermarket.seg/audio/voice/vjld07127.ogg");
             //4.更改状态，将各类参数进行对应的修改
             SetListToOutDoorBag();
             ClearAllGoods();
@@ -2136,7 +2136,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 _superMarketProxy._cashierWidget.ChangePhoneType();
                 if (_superMarketProxy.isPhoneType == true)
                 {
-                    Voice.Play("homelandsupermarket.seg/audio/voice/vjld07123.ogg");
+                    Audio.Voice.Play("homelandsupermarket.seg/audio/voice/vjld07123.ogg");
                     _superMarketProxy.PhoneWidget.Show();
                 }
                 else
@@ -2147,7 +2147,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     _superMarketProxy._cashierWidget.OutMoneyBag(true);
                     if (_superMarketProxy.isFirstInGuide == false)
                     {
-                        Voice.Play("homelandsupermarket.seg/audio/voice/vjld07124.ogg");
+                        Audio.Voice.Play("homelandsupermarket.seg/audio/voice/vjld07124.ogg");
                     }
                 }
                 _superMarketProxy._cashierWidget.UpdatePriceAndName("共收款", _superMarketProxy.totalMoney, false);

@@ -331,7 +331,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         /// </summary>
         private async void InitUiPrefab()
         {
-            var resData = await Res.LoadAsync<GameObject>(
+            var resData = await AppCore.Res.LoadAsync<GameObject>(
                 "homelandchallengetower.seg/prefab/hltowerprompter.prefab", Token);
             if (Destroyed || !resData.IsLoaded)
             {
@@ -345,7 +345,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             widget.InitButtonData();
             widget.SetIsCanClick(false);
 
-            resData = await Res.LoadAsync<GameObject>(
+            resData = await AppCore.Res.LoadAsync<GameObject>(
                 "homelandchallengetower.seg/prefab/towerquestion/hltowerquestion.prefab", Token);
             if (!Destroyed && resData.IsLoaded)
             {

@@ -6,7 +6,7 @@ using Sirenix.Utilities;
 using UnityEngine;
 using Random = UnityEngine.Random;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Base for farm-animal obstacles: each child in ChildList is one animal, with a matching

@@ -209,6 +209,15 @@ namespace Hotfix
             return default;
         }
 
+        /// <summary>
+        /// Looks the proxy up by the NAME constant its class declares, else by its class name.
+        /// </summary>
+        public T GetProxy<T>() where T : IProxy
+        {
+            var nameField = typeof(T).GetField("NAME", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static);
+            return GetProxy<T>(nameField?.GetValue(null) as string ?? typeof(T).Name);
+        }
+
         #endregion
 
         #region Command

@@ -4,7 +4,7 @@ using System.Linq;
 using PureMVC.Interfaces;
 using XPI;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Objects gathered from the scene for one area: the buttons that unlock it, the area roots,

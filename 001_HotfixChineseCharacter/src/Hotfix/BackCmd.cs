@@ -1,6 +1,6 @@
 using Babybus.Evo.SubAppSys;
 
-namespace Hotfix {
+namespace Hotfix.VehicleWorld {
     /// <summary>
     /// Back button handler. It does nothing while loading, and otherwise steps back by game state.
     /// </summary>

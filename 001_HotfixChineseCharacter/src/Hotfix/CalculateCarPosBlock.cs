@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using UnityEngine;
 using static XPI.Res;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     public class CalculateCarPosBlock : BlockMediator
     {
@@ -308,7 +308,7 @@ namespace Hotfix
         {
             // ReleasePolicy.Stay keeps the loaded asset so that later EnterMap calls can reuse it.
             // The result is null if the block was removed while loading.
-            var tempRes = await _resProxy.mapResManager.LoadAsync<GameObject>(path, ReleasePolicy.Stay);
+            var tempRes = await _resProxy.mapResManager.LoadAsync<GameObject>(path, releasePolicy: ReleasePolicy.Stay);
             if (tempRes == null || Destroyed)
             {
                 return null;

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using static XPI.Res;
 using Material = UnityEngine.Material;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Campfire obstacle: it loops a crackle while the car is within a trigger sphere of radius 6,
@@ -69,7 +69,7 @@ namespace Hotfix
         private async void PreLoadAudio()
         {
             _audioSource = gameObject.AddComponent<AudioSource>();
-            var res = await _resProxy.mapAudioResManager.LoadAsync<AudioClip>("vehicleworld/audio/sound/map/sfxs6902078.ogg", ReleasePolicy.PackageUnloaded);
+            var res = await _resProxy.mapAudioResManager.LoadAsync<AudioClip>("vehicleworld/audio/sound/map/sfxs6902078.ogg", releasePolicy: ReleasePolicy.PackageUnloaded);
             if (null != res && !IsDisposed)
             {
                 _audioSource.spatialBlend = 1;
@@ -85,7 +85,7 @@ namespace Hotfix
 
         private async void LoadFireMat()
         {
-            var res = await _resProxy.mapObstacleResManager.LoadAsync<Material>("vehicleworld/material/map/宝莎拉蒂-山村-火苗.mat", ReleasePolicy.LimitedByThreshold);
+            var res = await _resProxy.mapObstacleResManager.LoadAsync<Material>("vehicleworld/material/map/宝莎拉蒂-山村-火苗.mat", releasePolicy: ReleasePolicy.LimitedByThreshold);
             if (null != res && !IsDisposed)
             {
                 // A copy of the material is used, so fading it does not change the shared asset.

@@ -62,7 +62,7 @@ namespace Hotfix
             for (int i = 0; i < p.childCount; i++)
             {
                 var agent = AddWidget<ColliderWidget>(p.GetChild(i));
-                agent.SetTriggerEventCallBack(EnterTrigger);
+                agent.SetTriggerEventCallBack(EnterTrigger, null);
             }
         }
 

@@ -2,7 +2,7 @@ using Babybus.Uno;
 using UnityEngine;
 using XPI;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Holds the current vehicle's state, sound keys, texture save folders and navmesh refresh

@@ -12,7 +12,7 @@ using UnityEngine.Events;
 using static XPI.Aud;
 using UnityEngine;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     public class CarWidget : BaseWidget
     {

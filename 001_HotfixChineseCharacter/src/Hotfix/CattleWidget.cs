@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Cattle settings: effect placement tuned to the cattle model, plus its scare delay and

@@ -7,7 +7,7 @@ using XPI;
 using static XPI.Cheat;
 
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Debug menu mediator that fills four cheat groups with buttons for scenes, save data, coins,

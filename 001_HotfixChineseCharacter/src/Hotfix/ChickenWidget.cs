@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Chicken settings: effect placement tuned to the chicken model, plus its scare delay and

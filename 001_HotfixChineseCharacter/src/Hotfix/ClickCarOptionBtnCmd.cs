@@ -2,7 +2,7 @@ using PureMVC.Interfaces;
 using ILRuntime.Redstone;
 using UnityEngine;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     public class ClickCarOptionBtnCmd : BaseCommand
     {

@@ -1,6 +1,6 @@
 using PureMVC.Interfaces;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     public class ClickChangeCarButtonCmd : BaseCommand
     {

@@ -6,7 +6,7 @@ using PureMVC.Patterns;
 using ILRuntime.Redstone;
 
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     public class ClickGotoDIYButtonCmd : BaseCommand
     {

@@ -1,6 +1,6 @@
 using PureMVC.Patterns.Command;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     public class ClickGuideChangeCarOptionCmd : BaseCommand
     {
@@ -15,9 +15,9 @@ namespace Hotfix
             //0不扣费
             if (state < 0)
             {
-                option.Unenable(false);
+                option.Unenable();
                 option.ShakeAndHide();
-                SendNotification(GuideChangeCarCMDs.Select_Car_Option, false);
+                SendNotification(GuideChangeCarCmds.SELECT_CAR_OPTION, false);
             }
             else
             {
@@ -26,13 +26,13 @@ namespace Hotfix
                     //扣费
                     SendNotification("appcmd_minus_coin", state);
                 }
-                SendNotification(GuideChangeCarCMDs.Select_Car_Option, true, guideChangeCarProxy.GetID(option.index), option);
+                SendNotification(GuideChangeCarCmds.SELECT_CAR_OPTION, true, guideChangeCarProxy.GetID(option.index), option);
                 // 拖拽声音
                 Audio.Sound.Play("vehicleworld/audio/sound/map/sfxs6902050.ogg");
             }
             // The option is disabled after any click, whether it was accepted or rejected, so it
             // can't be picked twice.
-            option.Unenable(false);
+            option.Unenable();
         }
     }
 }

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.AI;
 using Object = UnityEngine.Object;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Base class for map contraptions. The child "Common/TriggerObj" detects the car, and the base

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Creates a corner camera widget for each matching child of the corner parent, applies blend

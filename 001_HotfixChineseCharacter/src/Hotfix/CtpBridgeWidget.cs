@@ -2,7 +2,7 @@ using static Hotfix.AppCore;
 using DG.Tweening;
 using UnityEngine;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// A bridge that stays flat until the car enters and then swings to the rotation it was

@@ -3,7 +3,7 @@ using ILRuntime.Redstone;
 using UnityEngine;
 using static XPI.Aud;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Garage. A car entering the trigger is driven in through opening doors, or, on first arrival

@@ -8,7 +8,7 @@ using UnityEngine;
 using Vector3 = UnityEngine.Vector3;
 
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Cloud steps appear one by one ahead of the car as it crosses and disappear behind it when it

@@ -4,7 +4,7 @@ using ILRuntime.Redstone;
 using UnityEngine;
 using Vector3 = UnityEngine.Vector3;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Stairs that unfold when the car arrives from above or is transferred onto them, and fold

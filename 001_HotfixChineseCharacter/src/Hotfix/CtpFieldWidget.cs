@@ -1,7 +1,7 @@
 using static Hotfix.AppCore;
 using UnityEngine;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// A field with straw effects. The field effect shows while the car is inside child 3, and a

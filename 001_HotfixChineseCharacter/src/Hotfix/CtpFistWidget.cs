@@ -2,7 +2,7 @@ using Babybus.Uno;
 using DG.Tweening;
 using UnityEngine;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Fist obstacle that loops a punch cycle and knocks the car back along the fist's forward axis

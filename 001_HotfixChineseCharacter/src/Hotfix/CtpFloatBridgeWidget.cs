@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using static XPI.Sys;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Sunken bridge whose planks rise into place and then bob once the car reaches the entry box.

@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using UnityEngine;
 using static XPI.Aud;
 using static XPI.Res;
-using static Hotfix.MapItemProxy;
+using static Hotfix.VehicleWorld.MapItemProxy;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Coin launcher. A car at F1 flies the coin from P1 through Path1 to P2. A car at F2
@@ -225,7 +225,7 @@ namespace Hotfix
         {
             if (_goldIns == null)
             {
-                _goldIns = await _resProxy.mapResManager.LoadAsync<GameObject>("vehicleworld/prefab/gold/gold.prefab", ReleasePolicy.Chemical);
+                _goldIns = await _resProxy.mapResManager.LoadAsync<GameObject>("vehicleworld/prefab/gold/gold.prefab", releasePolicy: ReleasePolicy.Chemical);
                 if (_goldIns != null)
                 {
                     // The coin is parented under FlyGoldGo so it follows the path tween.

@@ -8,7 +8,7 @@ using UnityEngine;
 using Coro = ILRuntime.Redstone.Coro;
 
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Balloon house that flies the car from StartPos to TargetPos, then on the next entry with

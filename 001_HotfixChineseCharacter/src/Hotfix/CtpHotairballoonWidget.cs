@@ -3,7 +3,7 @@ using DG.Tweening;
 using System.Collections.Generic;
 using UnityEngine;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
 	/// <summary>
 	/// Balloon gadget: driving into the trigger floats the balloon up and away, and an animation

@@ -2,7 +2,7 @@ using App.Main;
 using DG.Tweening;
 using UnityEngine;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
 	/// <summary>
 	/// Jump platform: the car is parented to _jumpTrans and flown along the wps waypoints for 3

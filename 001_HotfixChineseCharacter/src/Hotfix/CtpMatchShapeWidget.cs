@@ -9,7 +9,7 @@ using static Hotfix.AppCore;
 using ILRuntime.Redstone;
 using DG.Tweening;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     public class CtpMatchShapeWidget : ContraptionWidget
     {
@@ -197,7 +197,7 @@ namespace Hotfix
                 _shapes[i] = playTrans.GetChild(i);
 				_shapeColls[i] = _shapes[i].GetComponent<Collider>();
                 _shapeWidgets[i] = AddWidget<ColliderWidget>(_shapes[i]);
-                _shapeWidgets[i].SetTriggerEventCallBack(EnterOption);
+                _shapeWidgets[i].SetTriggerEventCallBack(EnterOption, null);
             }
 
 			_afterCarRebound = new SimpleEvent();

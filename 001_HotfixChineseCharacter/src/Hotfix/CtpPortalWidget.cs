@@ -7,7 +7,7 @@ using UnityEngine.AI;
 using UnityEngine.UI;
 using XPI;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Portal device that sends the car to its paired portal (A↔D, B↔C) once the required areas are

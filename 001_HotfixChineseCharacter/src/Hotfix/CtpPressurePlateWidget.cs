@@ -7,7 +7,7 @@ using App;
 using static Hotfix.AppCore;
 using Babybus.Uno;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Pressure plate that unrolls from the side the car last left by, raising pads that sink and

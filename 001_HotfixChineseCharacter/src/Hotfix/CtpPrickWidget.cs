@@ -3,7 +3,7 @@ using UnityEngine;
 using Cinemachine;
 using DG.Tweening;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Spike trap: the spikes loop down and up forever, and entering the trigger bounces the car

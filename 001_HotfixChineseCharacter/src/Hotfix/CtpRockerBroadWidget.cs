@@ -3,7 +3,7 @@ using DG.Tweening;
 using System;
 using UnityEngine;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// 跷跷板

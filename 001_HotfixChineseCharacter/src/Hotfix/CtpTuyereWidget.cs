@@ -4,7 +4,7 @@ using DG.Tweening;
 using UnityEngine;
 using static XPI.Res;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Blower that carries the car along a child path of points while spinning it, and spins its

@@ -7,7 +7,7 @@ using System;
 using System.Collections.Generic;
 using App.Main;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Parts the waterfall while the car is behind it, that is at local z &lt;= 0, and closes it
@@ -138,14 +138,14 @@ namespace Hotfix
             _carTrans = enterTrans;
 
             // Removing first keeps a repeated enter from registering the same update twice.
-            Facade.SendNotification(MoveCarCmds.RemoveUpdateWithCarMove, _updateWaterfall);
-            Facade.SendNotification(MoveCarCmds.AddUpdateWithCarMove, _updateWaterfall);
+            Facade.SendNotification(MoveCarCmds.REMOVE_UPDATE_WITH_CAR_MOVE, _updateWaterfall);
+            Facade.SendNotification(MoveCarCmds.ADD_UPDATE_WITH_CAR_MOVE, _updateWaterfall);
         }
 
         public override void TriggerExitPerform(Transform exitTrans)
         {
             base.TriggerExitPerform(exitTrans);
-            Facade.SendNotification(MoveCarCmds.RemoveUpdateWithCarMove, _updateWaterfall);
+            Facade.SendNotification(MoveCarCmds.REMOVE_UPDATE_WITH_CAR_MOVE, _updateWaterfall);
         }
 
         private void UpdateWaterfall()
@@ -153,7 +153,7 @@ namespace Hotfix
             // With no car tracked, the per-move update unregisters itself.
             if (null == _carTrans)
             {
-                Facade.SendNotification(MoveCarCmds.RemoveUpdateWithCarMove, _updateWaterfall);
+                Facade.SendNotification(MoveCarCmds.REMOVE_UPDATE_WITH_CAR_MOVE, _updateWaterfall);
                 return; 
             }
             _carLocalPos = transform.InverseTransformPoint(_carTrans.position);

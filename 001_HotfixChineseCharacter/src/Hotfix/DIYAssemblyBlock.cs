@@ -7,8 +7,9 @@ using System.Collections.Generic;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.Playables;
+using static Hotfix.VehicleWorld.GameProxy;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// DIYAssemblyBlock 模块
@@ -86,10 +87,10 @@ namespace Hotfix
             // but fall through to the default case.
             return new List<string>
             {
-                DIYWorkshopCmds.enter_area,
-                DIYWorkshopCmds.exist_area,
-                DIYAssemblyCmds.generate_unselected_shell,
-                DIYAssemblyCmds.generate_unselected_wheel,
+                DIYWorkshopCmds.ENTER_AREA,
+                DIYWorkshopCmds.EXIST_AREA,
+                DIYAssemblyCmds.GENERATE_UNSELECTED_SHELL,
+                DIYAssemblyCmds.GENERATE_UNSELECTED_WHEEL,
             };
         }
 
@@ -102,11 +103,11 @@ namespace Hotfix
         {
             switch (name)
             {
-                case DIYWorkshopCmds.enter_area:
+                case DIYWorkshopCmds.ENTER_AREA:
                     // args[0] is the target area, args[1] the vehicle data, args[2] the entity
                     // widget and args[3] whether the entry comes from another area; any other area
                     // is ignored.
-                    if ((DIYWorkshopProxy.WorkshopArea)args[0] == DIYWorkshopProxy.WorkshopArea.Assembly)
+                    if ((DIYWorkshopProxy.WorkshopArea)args[0] == DIYWorkshopProxy.WorkshopArea.组装区)
                     {
                         EnterToAssembly((VehicleData)args[1], args[2] as DIYVehicleEntityWidget, (bool)args[3]);
                     }
@@ -139,7 +140,7 @@ namespace Hotfix
                 _vehicleEntityWidget.ChangeWheelParent(false);
                 _widget.InitInteraction(_vehicleEntityWidget.transform, true);
                 _vehicleEntityWidget.transform.localPosition = Vector3.zero;
-                SendNotification(CamerasCmds.enable_prop_cam);
+                SendNotification(CamerasCmds.ENABLE_PROP_CAM);
                 _widget.InitCheckTargetName(_vehicleEntityWidget);
                 return;
             }
@@ -171,7 +172,7 @@ namespace Hotfix
         {
             // Declared async void: callers do not wait for it, and the screen appears only after
             // loading finishes.
-            _uiRes = await _resProxy.diyResManager.LoadAsync<GameObject>("vehicleworld/prefab/diyworkshop/assembly/ui_wnd_diyassemblyvehicle.prefab", XPI.Res.ReleasePolicy.Level1);
+            _uiRes = await _resProxy.diyResManager.LoadAsync<GameObject>("vehicleworld/prefab/diyworkshop/assembly/ui_wnd_diyassemblyvehicle.prefab", releasePolicy: XPI.Res.ReleasePolicy.Level1);
 
             // Destroyed is checked after the await because the block may have been removed while
             // the prefab was loading.
@@ -183,7 +184,7 @@ namespace Hotfix
 
         private async void InstanceChangeStepUI()
         {
-            _confirmRes = await _resProxy.diyResManager.LoadAsync<GameObject>("vehicleworld/prefab/diyworkshop/assembly/ui_wnd_diycommonconfirmbtn.prefab", XPI.Res.ReleasePolicy.Level1);
+            _confirmRes = await _resProxy.diyResManager.LoadAsync<GameObject>("vehicleworld/prefab/diyworkshop/assembly/ui_wnd_diycommonconfirmbtn.prefab", releasePolicy: XPI.Res.ReleasePolicy.Level1);
 
             if (_confirmRes != null && !Destroyed)
             {
@@ -198,7 +199,7 @@ namespace Hotfix
             _cancellationTokenSource = new CancellationTokenSource();
             _proxy = AppCore.Facade.GetProxy<DIYWorkshopProxy>(DIYWorkshopProxy.NAME);
             _resProxy = AppCore.Facade.GetProxy<ResManagerProxy>(ResManagerProxy.NAME);
-            _area = SGlobal.CurrentScene.GetArea(DIYWorkShopArea.NAME);
+            _area = SGlobal.CurrentScene.GetArea("DIYWorkShopArea");
         }
 
         protected override void OnRemoved()
@@ -245,7 +246,7 @@ namespace Hotfix
             InstanceAssemblyUI();
             InstanceChangeStepUI();
             _widget.InitInteraction(_vehicleEntityWidget.transform, true);
-            SendNotification(CamerasCmds.enable_prop_cam);
+            SendNotification(CamerasCmds.ENABLE_PROP_CAM);
             _widget.InitCheckTargetName(_vehicleEntityWidget);
             pd.stopped -= StartInteractive;
         }

@@ -12,7 +12,7 @@ using UnityEngine.UI;
 using static XPI.Aud;
 using static XPI.Res;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Part tile in the assembly list. A press can become a long-press highlight, a horizontal
@@ -385,7 +385,7 @@ namespace Hotfix
                     Icon.transform.localEulerAngles = Vector3.zero;
                     Icon.transform.localScale = Vector3.one * _oriIconScale;
                     Icon.transform.DOKill();
-                    Utility.UIShake(Icon.transform);
+                    Utility.UIShake(Icon.transform, null);
                 }
             }
             else
@@ -394,7 +394,7 @@ namespace Hotfix
                 Icon.transform.DOKill();
                 Icon.transform.localEulerAngles = Vector3.zero;
                 Icon.transform.localScale = Vector3.one * _oriIconScale;
-                Utility.UIShake(Icon.transform);
+                Utility.UIShake(Icon.transform, null);
                 Audio.Voice.Play("$voice/vs6902019.ogg");
             }
         }

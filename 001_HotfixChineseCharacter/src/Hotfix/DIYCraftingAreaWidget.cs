@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.Playables;
 using static XPI.Res;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     public class DIYCraftingAreaWidget : DIYAreaBaseWidget
     {

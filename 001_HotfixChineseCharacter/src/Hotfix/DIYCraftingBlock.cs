@@ -9,7 +9,7 @@ using XPI;
 using static XPI.Res;
 using static XPI.Aud;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     public class DIYCraftingBlock : BlockMediator
     {
@@ -216,7 +216,7 @@ namespace Hotfix
         
         async void LoadBackGroundEffect()
         {
-            IRes<GameObject> res = await _resProxy.diyResManager.LoadAsync<GameObject>("vehicleworld/effect/背景流动特效.prefab", ReleasePolicy.Cache);
+            IRes<GameObject> res = await _resProxy.diyResManager.LoadAsync<GameObject>("vehicleworld/effect/背景流动特效.prefab", releasePolicy: ReleasePolicy.Cache);
             // A load that finishes after removal must not instantiate into a widget that is going
             // away.
             if (null != res && !Destroyed)
@@ -227,13 +227,13 @@ namespace Hotfix
 
         async void LoadBulletTailEffect()
         {
-            _bulletTailEffect = await _resProxy.diyResManager.LoadAsync<GameObject>("vehicleworld/effect/大炮发射火焰.prefab", ReleasePolicy.Cache);
+            _bulletTailEffect = await _resProxy.diyResManager.LoadAsync<GameObject>("vehicleworld/effect/大炮发射火焰.prefab", releasePolicy: ReleasePolicy.Cache);
             
         }
         
         async void LoadWaterFlowEffect()
         {
-            _waterFlowEffect = await _resProxy.diyResManager.LoadAsync<GameObject>("vehicleworld/effect/灭火特效_水枪专用.prefab", ReleasePolicy.Cache);
+            _waterFlowEffect = await _resProxy.diyResManager.LoadAsync<GameObject>("vehicleworld/effect/灭火特效_水枪专用.prefab", releasePolicy: ReleasePolicy.Cache);
         }
 
         protected override void OnRemoved()
@@ -401,7 +401,7 @@ namespace Hotfix
 
             // The awaiter's OnCompleted is used here instead of async/await. The three loads for
             // one tool are started without waiting on each other.
-            var res = _resProxy.diyResManager.LoadAsync<GameObject>(resPath, ReleasePolicy.Cache).GetAwaiter();
+            var res = _resProxy.diyResManager.LoadAsync<GameObject>(resPath, releasePolicy: ReleasePolicy.Cache).GetAwaiter();
             res.OnCompleted(() =>
             {
                 // Skip the add after removal. Dictionary.Add throws if the same type is added
@@ -413,7 +413,7 @@ namespace Hotfix
                 _toolDictionary.Add(type, res.GetResult().Result);
             });
 
-            var alphaMatRes = _resProxy.diyResManager.LoadAsync<Material>(matPath, ReleasePolicy.Cache).GetAwaiter();
+            var alphaMatRes = _resProxy.diyResManager.LoadAsync<Material>(matPath, releasePolicy: ReleasePolicy.Cache).GetAwaiter();
             alphaMatRes.OnCompleted(() =>
             {
                 if (Destroyed)
@@ -423,7 +423,7 @@ namespace Hotfix
                 _toolAlphaMatDictionary.Add(type, alphaMatRes.GetResult().Result);
             });
 
-            var shadowMatRes = _resProxy.diyResManager.LoadAsync<Material>(shadowMatPath, ReleasePolicy.Cache).GetAwaiter();
+            var shadowMatRes = _resProxy.diyResManager.LoadAsync<Material>(shadowMatPath, releasePolicy: ReleasePolicy.Cache).GetAwaiter();
             shadowMatRes.OnCompleted(() =>
             {
                 if (Destroyed)
@@ -437,7 +437,7 @@ namespace Hotfix
 
         private async void LoadToolBar()
         {
-            IRes<GameObject> toolBarRes = await _resProxy.diyResManager.LoadAsync<GameObject>("vehicleworld/prefab/diyworkshop/crafting/diycraftingtoolbar.prefab", ReleasePolicy.Cache);
+            IRes<GameObject> toolBarRes = await _resProxy.diyResManager.LoadAsync<GameObject>("vehicleworld/prefab/diyworkshop/crafting/diycraftingtoolbar.prefab", releasePolicy: ReleasePolicy.Cache);
             if (null != toolBarRes && !Destroyed)
             {
                 GameObject diyCraftingToolBar = GameObject.Instantiate(toolBarRes.Result, _widget.transform);
@@ -865,10 +865,10 @@ namespace Hotfix
             switch (resType)
             {
                 case "timeline":
-                    res = await _resProxy.diyResManager.LoadAsync<PlayableAsset>(path, ReleasePolicy.Cache);
+                    res = await _resProxy.diyResManager.LoadAsync<PlayableAsset>(path, releasePolicy: ReleasePolicy.Cache);
                     break;
                 case "obstacle":
-                    res = await _resProxy.diyResManager.LoadAsync<GameObject>(path, ReleasePolicy.Cache);
+                    res = await _resProxy.diyResManager.LoadAsync<GameObject>(path, releasePolicy: ReleasePolicy.Cache);
                     break;
             }
 

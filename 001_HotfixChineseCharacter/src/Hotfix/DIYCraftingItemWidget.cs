@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using static XPI.Res;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     public class DIYCraftingItemWidget : BaseWidget
     {
@@ -224,7 +224,7 @@ namespace Hotfix
         {
             var resMat =
                 await _resProxy.diyResManager.LoadAsync<Material>(
-                    "vehicleworld/material/diy/graymat.mat", ReleasePolicy.Never);
+                    "vehicleworld/material/diy/graymat.mat", releasePolicy: ReleasePolicy.Never);
             // Null when the widget was disposed during the load, so callers must handle a missing
             // material.
             return resMat != null && !IsDisposed ? resMat.Result : null;
@@ -256,7 +256,7 @@ namespace Hotfix
             }
 
             var iRes = await _resProxy.diyResManager.LoadAsync<GameObject>(path,
-                ReleasePolicy.Never);
+                releasePolicy: ReleasePolicy.Never);
             GameObject obj = null;
             if (iRes != null && !IsDisposed)
             {
@@ -285,7 +285,7 @@ namespace Hotfix
             {
                 var resEffect =
                     await _resProxy.diyResManager.LoadAsync<GameObject>(
-                        "vehicleworld/effect/工具栏道具解锁特效02.prefab", ReleasePolicy.Never);
+                        "vehicleworld/effect/工具栏道具解锁特效02.prefab", releasePolicy: ReleasePolicy.Never);
                 if (resEffect != null && !IsDisposed)
                 {
                     UnityEngine.Object.Instantiate(resEffect.Result, transform);

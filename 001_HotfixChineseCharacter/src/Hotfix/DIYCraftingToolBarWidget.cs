@@ -10,7 +10,7 @@ using static XPI.Res;
 using UnityEngine;
 using XPI;
 using UnityEngine.EventSystems;
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Tool bar that slides in from the side, lays out one draggable item per tool and marks locked
@@ -315,10 +315,10 @@ namespace Hotfix
         private async Task<Material> LoadLightMat()
         {
             _darkLightMatRes =
-                await _resProxy.diyResManager.LoadAsync<Material>("vehicleworld/material/diy/tool/灯01.mat", ReleasePolicy.Cached);
+                await _resProxy.diyResManager.LoadAsync<Material>("vehicleworld/material/diy/tool/灯01.mat", releasePolicy: ReleasePolicy.Cached);
 
             _lightMatRes = await _resProxy.diyResManager.LoadAsync<Material>(
-                "vehicleworld/material/diy/tool/灯02.mat", ReleasePolicy.Cached);
+                "vehicleworld/material/diy/tool/灯02.mat", releasePolicy: ReleasePolicy.Cached);
 
 
             if (_darkLightMatRes != null && _lightMatRes != null && !IsDisposed)
@@ -332,7 +332,7 @@ namespace Hotfix
         {
             var itemRes =
                 await _resProxy.diyResManager.LoadAsync<GameObject>("vehicleworld/prefab/diyworkshop/crafting/diycraftingitem.prefab",
-                    ReleasePolicy.Cached);
+                    releasePolicy: ReleasePolicy.Cached);
             if (itemRes != null && !IsDisposed && null != itemRes)
             {
                 return itemRes.Result;

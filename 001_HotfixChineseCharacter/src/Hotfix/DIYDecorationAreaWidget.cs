@@ -7,7 +7,7 @@ using static ILRuntime.Redstone.ILRSCoroutine;
 using Cinemachine;
 using UnityEngine;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Decoration stage; when it leaves for the next stage it turns the vehicle, drives it over and

@@ -10,7 +10,7 @@ using static XPI.Aud;
 using static XPI.Res;
 using Object = UnityEngine.Object;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     public class DIYDecorationBlock : BlockMediator
     {
@@ -249,7 +249,7 @@ namespace Hotfix
             var decalRes =
                 await _resProxy.diyResManager.LoadAsync<GameObject>(
                     "vehicleworld/prefab/diyworkshop/decoration/diydecorationdecal.prefab",
-                    ReleasePolicy.LimitStorageSpace);
+                    releasePolicy: ReleasePolicy.LimitStorageSpace);
             // After the await, a removed block returns null. Ending the decoration also yields
             // null, through the condition below.
             if (Destroyed) return null;
@@ -319,7 +319,7 @@ namespace Hotfix
             var getDecalRes =
                 await _resProxy.diyResManager.LoadAsync<GameObject>(
                     "vehicleworld/prefab/getdecaltextrue.prefab",
-                    ReleasePolicy.LimitStorageSpace);
+                    releasePolicy: ReleasePolicy.LimitStorageSpace);
             // If the decal helper prefab fails to load, entering stops here. In that case the
             // painter and decals are not set up.
             if (Destroyed || getDecalRes == null || null == getDecalRes.Result || _isFinishDecoration) return;
@@ -350,7 +350,7 @@ namespace Hotfix
 
             var carUVRotateTexRes =
                 await _resProxy.diyResManager.LoadAsync<Texture2D>(carUVRotateTexPath,
-                    ReleasePolicy.LimitStorageSpace);
+                    releasePolicy: ReleasePolicy.LimitStorageSpace);
             if (Destroyed || carUVRotateTexRes == null || null == carUVRotateTexRes.Result ||
                 _isFinishDecoration) return;
             _carUVRotateTex = carUVRotateTexRes.Result;
@@ -377,7 +377,7 @@ namespace Hotfix
         {
             var uiRes = await _resProxy.diyResManager.LoadAsync<GameObject>(
                 "vehicleworld/prefab/diyworkshop/decoration/ui_wnd_diydecorationtoolbar.prefab",
-                ReleasePolicy.LimitStorageSpace);
+                releasePolicy: ReleasePolicy.LimitStorageSpace);
             var ui = Object.Instantiate(uiRes.Result,
                 AppCore.UI.GetLayerTransform(ViewLayer.WindowLayer));
             UIManager.BindUI(ui.transform, typeof(UI_Wnd_DIYDecorationToolBarView),
@@ -385,7 +385,7 @@ namespace Hotfix
 
             var decorationToolsRes = await _resProxy.diyResManager.LoadAsync<GameObject>(
                 "vehicleworld/prefab/diyworkshop/decoration/diydecorationtools.prefab",
-                ReleasePolicy.LimitStorageSpace);
+                releasePolicy: ReleasePolicy.LimitStorageSpace);
             var toolsUI = ui = Object.Instantiate(decorationToolsRes?.Result,
                 _widget.transform);
             _toolsWidget = AddWidget<DIYDecorationToolsWidget>(toolsUI.transform);
@@ -422,12 +422,12 @@ namespace Hotfix
 
             var beaconMatRes =
                 await _resProxy.diyResManager.LoadAsync<Material>(toolMatPath,
-                    ReleasePolicy.LimitStorageSpace);
+                    releasePolicy: ReleasePolicy.LimitStorageSpace);
             if (Destroyed || _isFinishDecoration) return;
             _toolAlphaMat = beaconMatRes.Result;
             beaconMatRes =
                 await _resProxy.diyResManager.LoadAsync<Material>(
-                    shadowMatPath, ReleasePolicy.LimitStorageSpace);
+                    shadowMatPath, releasePolicy: ReleasePolicy.LimitStorageSpace);
             if (Destroyed || _isFinishDecoration) return;
             _toolShadowMat = beaconMatRes.Result;
         }
@@ -818,7 +818,7 @@ namespace Hotfix
                     AddDecalData(decal.type, uv, trans.localEulerAngles);
                     _decalTrans.Add(trans);
                     isDecalHit = true;
-                    XPI.Aud.Audio.Sound.Play(
+                    Audio.Sound.Play(
                         "vehicleworld/audio/sound/diy/sfxs6903033.ogg");
                     _eventStatisticsProxy.SendCollectChangeItem(DIYDecorationToolBarProxy.DecorationType.Decal);
                     break;
@@ -937,7 +937,7 @@ namespace Hotfix
                 }
 
                 _removeDecal = null;
-                XPI.Aud.Audio.Sound.Play(
+                Audio.Sound.Play(
                     "vehicleworld/audio/sound/diy/sfxs6903034.ogg");
             }
 
@@ -995,7 +995,7 @@ namespace Hotfix
             {
                 // When not saving, decals are still baked for display, and the decal list is still
                 // passed on without writing any files.
-                if (_getDecalWidget != null) _carMat.SetTexture("_Decals", _getDecalWidget.GetDecalPng());
+                if (_getDecalWidget != null) _carMat.SetTexture("_Decals", _getDecalWidget.GetDecalPng(false, null, null));
                 if (carDecalDataList != null)
                     SendNotification("diydecorationcmds_save_decal_data", carDecalDataList);
             }

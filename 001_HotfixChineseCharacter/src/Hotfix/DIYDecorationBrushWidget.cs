@@ -14,7 +14,7 @@ using Action = System.Action;
 using Behaviour = UnityEngine.Behaviour;
 using Time = UnityEngine.Time;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
 	/// <summary>
 	/// Paint-roller item: tints its own material copy per brush type, spins the roller as it is
@@ -246,14 +246,14 @@ namespace Hotfix
 
         private async Task LoadBrushTex()
         {
-            var ires = await _resProxy.diyResManager.LoadAsync<Texture>("vehicleworld/textures/diy/brushtex/brushtex.png", ReleasePolicy.Tick);
+            var ires = await _resProxy.diyResManager.LoadAsync<Texture>("vehicleworld/textures/diy/brushtex/brushtex.png", releasePolicy: ReleasePolicy.Tick);
             if (IsDisposed) { return; }
             brushTex = ires?.Result;
         }
         
         private async Task LoadTex()
         {
-            var res = await _resProxy.diyResManager.LoadAsync<Texture>(_baseTexPath, ReleasePolicy.Tick);
+            var res = await _resProxy.diyResManager.LoadAsync<Texture>(_baseTexPath, releasePolicy: ReleasePolicy.Tick);
             if (IsDisposed) { return; }
             // Unlike LoadBrushTex, a null result here throws.
             baseTex = res.Result;

@@ -12,7 +12,7 @@ using Sirenix.Utilities;
 using Action = System.Action;
 using Behaviour = UnityEngine.Behaviour;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
 	/// <summary>
 	/// Sticker item: all ten sticker materials are built up front, so starting a drag only swaps
@@ -53,7 +53,7 @@ namespace Hotfix
 		}
         public async Task SetDecalTex(int type)
         {
-            var ires = await _resProxy.diyResManager.LoadAsync<Texture>(GetTexPath(type), ReleasePolicy.Tick);
+            var ires = await _resProxy.diyResManager.LoadAsync<Texture>(GetTexPath(type), releasePolicy: ReleasePolicy.Tick);
             if (!IsDisposed && null != ires && null != ires.Result)
             {
                 // Loading can finish before the renderers are cached, so they are fetched here on
@@ -73,7 +73,7 @@ namespace Hotfix
 	        // and as the slot in _allMats.
 	        for (int i = 0; i < 10; i++)
 	        {
-		        var ires = await _resProxy.diyResManager.LoadAsync<Texture>(GetTexPath(i), ReleasePolicy.Tick);
+		        var ires = await _resProxy.diyResManager.LoadAsync<Texture>(GetTexPath(i), releasePolicy: ReleasePolicy.Tick);
 		        // Each slot gets its own clone of the current material, so setting one texture
 		        // leaves the other stickers untouched.
 		        _allMats[i] = UnityEngine.Object.Instantiate(_renderers[0].material);

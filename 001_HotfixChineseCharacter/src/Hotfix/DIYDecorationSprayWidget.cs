@@ -8,7 +8,7 @@ using static XPI.Log;
 using ILRuntime.Redstone;
 using UnityEngine;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
 
 	/// <summary>
@@ -192,8 +192,8 @@ namespace Hotfix
 		private bool _isHit;
 		private ITimeHandler _waitToHideHitEffect;
 		private SArea _area;
-		private ISequencePlaybackInfo _sprayAudInfo;
-		private ISequencePlaybackInfo _hitAudInfo;
+		private IAudioPlaybackInfo _sprayAudInfo;
+		private IAudioPlaybackInfo _hitAudInfo;
 
 		public override void SetSelect(bool isOffset = true, bool isFadeTool = true)
 		{
@@ -248,9 +248,9 @@ namespace Hotfix
 				_hitEffect.SetActive(false);
 			}
 			if (_sprayAudInfo != null)
-				_sprayAudInfo.StopSequence(SequenceStopStrategy.FadeOut);
+				_sprayAudInfo.Stop(fade: true);
 			if (_hitAudInfo != null)
-				_hitAudInfo.StopSequence(SequenceStopStrategy.FadeOut);
+				_hitAudInfo.Stop(fade: true);
 			_isHit = false;
 			upSpray?.Invoke();
 		}
@@ -351,7 +351,7 @@ namespace Hotfix
 					 _hitEffect.SetActive(false);
 				 }, 0.5f);
 				if (_hitAudInfo != null)
-					_hitAudInfo.StopSequence(SequenceStopStrategy.FadeOut);
+					_hitAudInfo.Stop(fade: true);
 			}
 		}
 		#endregion

@@ -9,7 +9,7 @@ using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
 	/// <summary>
 	/// Stamp tool widget: shows the child model for its stamp type, loads the stamp texture when

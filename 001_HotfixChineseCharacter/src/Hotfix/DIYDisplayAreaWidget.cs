@@ -6,7 +6,7 @@ using static ILRuntime.Redstone.ILRSCoroutine;
 using XPI;
 using static XPI.Res;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Display stage that adds nothing to the base stage.

@@ -1,4 +1,4 @@
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
 	using System;
 	using System.Collections;
@@ -146,7 +146,7 @@ namespace Hotfix
 			_director.time = 14;
 			
 			//终止 wait input 的音效
-			_soundInfo?.Stop(restart: false);
+			_soundInfo?.Stop();
 			//继续播放diy展示三（请选择盒子放到车的后面吧）的语音
 			Audio.Voice.Play("$voice/vs6902027.ogg", false);
 			_soundDelayT?.Kill();
@@ -314,7 +314,7 @@ namespace Hotfix
 		/// </summary>
 		private async void PreLoadDisPlayPart()
 		{
-			_res = await _resProxy.diyResManager.LoadAsync<GameObject>("vehicleworld/prefab/diyworkshop/display/展示prefab.prefab", XPI.Res.ReleasePolicy.ManagerCollect);
+			_res = await _resProxy.diyResManager.LoadAsync<GameObject>("vehicleworld/prefab/diyworkshop/display/展示prefab.prefab", releasePolicy: XPI.Res.ReleasePolicy.ManagerCollect);
 			if (_isNeedShow)
 			{
 				ShowDisPlayPart();
@@ -365,7 +365,7 @@ namespace Hotfix
 				_animTrans.SetParent(_oriAnimParent);
 				_animTrans.Reset();
 			}
-			_soundInfo?.Stop(restart:false);
+			_soundInfo?.Stop();
 
 			if (!_widget.MainCamera.gameObject.activeSelf)
 			{

@@ -10,7 +10,7 @@ using ILRuntime.Redstone.UGUIProxies;
 using UnityEngine.Rendering;
 using static XPI.Res;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     ///     载具diy快速组装区域 场景逻辑。

@@ -1,7 +1,7 @@
 using DG.Tweening;
 using UnityEngine;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
 	/// <summary>
 	/// Siren tool. The action only shows the siren effect and plays a sound, then reports done
@@ -30,7 +30,7 @@ namespace Hotfix
 		protected override void InitFinder()
         {
 			base.InitFinder();
-			this.ToolObject = this.BaseView.FindObject("宝莎拉蒂-装备-警笛", this.transform);
+			this.ToolObject = BaseView.FindObject("宝莎拉蒂-装备-警笛", this.transform);
 			this.ToolObject_MeshRenderer = this.ToolObject.GetComponent<MeshRenderer>();
             _effect = App.Main.EffectManager.Load("vehicleworld/effect/警笛特效.prefab", transform);
             _effect.gameObject.SetActive(false);

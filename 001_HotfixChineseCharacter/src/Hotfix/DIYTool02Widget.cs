@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Rendering;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
 	/// <summary>
 	/// Digging arm. A CCD IK target follows a path through the local positions of the children of
@@ -42,7 +42,7 @@ namespace Hotfix
             // SphereCollider.
             _checkCol = transform.GetChild(1).GetComponent<CCDIK>().solver.bones[3].transform.gameObject.GetComponent<SphereCollider>();
 
-			this.ToolObject = this.BaseView.FindObject("宝莎拉蒂@挖掘臂_NOani_0/宝莎拉蒂-装备-挖掘臂", this.transform);
+			this.ToolObject = BaseView.FindObject("宝莎拉蒂@挖掘臂_NOani_0/宝莎拉蒂-装备-挖掘臂", this.transform);
 			this.ToolObject_SkinnedMeshRenderer = this.ToolObject.GetComponent<SkinnedMeshRenderer>();
 		}
 

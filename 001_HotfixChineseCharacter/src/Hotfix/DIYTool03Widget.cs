@@ -6,7 +6,7 @@ using ILRuntime.Redstone;
 using UnityEngine;
 using static XPI.Res;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
 	/// <summary>
 	/// Water cannon. Three flow effects, from small to large, are chosen by distance. An "up"
@@ -46,7 +46,7 @@ namespace Hotfix
             for (int i = 0; i < 3; i++)
                 LoadWaterFlowEffect(i);
 
-			this.ToolObject = this.BaseView.FindObject("宝莎拉蒂@水枪_NOani_0/宝莎拉蒂-装备-水枪", this.transform);
+			this.ToolObject = BaseView.FindObject("宝莎拉蒂@水枪_NOani_0/宝莎拉蒂-装备-水枪", this.transform);
 			this.ToolObject_SkinnedMeshRenderer = this.ToolObject.GetComponent<SkinnedMeshRenderer>();
 		}
 

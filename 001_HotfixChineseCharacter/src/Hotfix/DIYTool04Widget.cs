@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
 	/// <summary>
 	/// Vacuum. "openwind" keeps the animation and wind running until StopAnim. Any other trigger
@@ -33,10 +33,10 @@ namespace Hotfix
         protected override void InitFinder()
         {
 			base.InitFinder();
-			this.ToolObject = this.BaseView.FindObject("宝莎拉蒂@清扫器_NOani_0/qsq", this.transform);
+			this.ToolObject = BaseView.FindObject("宝莎拉蒂@清扫器_NOani_0/qsq", this.transform);
 			this.ToolObject_SkinnedMeshRenderer = this.ToolObject.GetComponent<SkinnedMeshRenderer>();
             _effectParentList = new List<Transform>();
-            _effectParentList.Add(this.BaseView.FindObject("宝莎拉蒂@清扫器_NOani_0/qsq_1/qsq_2", this.transform).transform);
+            _effectParentList.Add(BaseView.FindObject("宝莎拉蒂@清扫器_NOani_0/qsq_1/qsq_2", this.transform).transform);
             _windEffect = App.Main.EffectManager.Load("vehicleworld/effect/吸东西特效.prefab", _effectParentList[0]).gameObject;
             _windEffect.SetActive(false);
 		}

@@ -4,7 +4,7 @@ using Babybus.CodingTools;
 using UnityEngine;
 using XPI;
 using static XPI.Res;
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
 	/// <summary>
 	/// Cannon tool. It blinks and fades both the barrel and the shell, and fires a cloned shell
@@ -140,7 +140,7 @@ namespace Hotfix
 		private async void PreLoadTailEffect()
 		{
 			_tailEffect = await _resProxy.mapResManager.LoadAsync<GameObject>("vehicleworld/effect/大炮发射火焰.prefab",
-				ReleasePolicy.AppFocus);
+				releasePolicy: ReleasePolicy.AppFocus);
 		}
 		/// <summary>
 		/// 发射子弹

@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using DG.Tweening;
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
 	/// <summary>
 	/// Base for workshop tools. Each hook is empty by default, so a tool overrides only what it

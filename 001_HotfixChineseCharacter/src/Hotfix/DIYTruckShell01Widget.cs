@@ -1,6 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
 	/// <summary>
 	/// Fire-truck shell. It switches between the normal materials, shared alpha materials and
@@ -31,7 +31,7 @@ namespace Hotfix
 		protected override void Initialize()
 		{
 			base.Initialize();
-			shellType = LoadAssetsDataProxy.ShellType.卡车;
+			shellType = 0;
 			// The parts found in InitFinder must already exist here. The materials read now become
 			// the normal set that SetNormalMat restores.
 			carRootModel = CarModel.transform;

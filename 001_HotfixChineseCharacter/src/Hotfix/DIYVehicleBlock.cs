@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine.EventSystems;
 using ILRuntime.Redstone.UGUIProxies;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     public class DIYVehicleBlock : BlockMediator
     {

@@ -6,8 +6,9 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.Animations;
 using static XPI.Res;
+using static Hotfix.VehicleWorld.GameProxy;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     public class DIYVehicleEntityWidget : VehicleEntityWidget
     {
@@ -174,7 +175,7 @@ namespace Hotfix
             string path = _loadAssetsDataProxy.GetUnselectVehicleShell(type);
             // ReleasePolicy.Persist is used for every asset here, so the preload methods fill the
             // cache that later swaps read from.
-            IRes<GameObject> go = await _resProxy.diyResManager.LoadAsync<GameObject>(path, ReleasePolicy.Persist);
+            IRes<GameObject> go = await _resProxy.diyResManager.LoadAsync<GameObject>(path, releasePolicy: ReleasePolicy.Persist);
             if (IsDisposed) { return; }
             if (shell != null)//（1）如果当前有壳子，那删除当前壳子。
             {
@@ -217,7 +218,7 @@ namespace Hotfix
         /// <returns></returns>
         public async Task<GameObject> LoadShellObj(string path)
         {
-            IRes<GameObject> shellOri = await _resProxy.diyResManager.LoadAsync<GameObject>(path, ReleasePolicy.Persist);
+            IRes<GameObject> shellOri = await _resProxy.diyResManager.LoadAsync<GameObject>(path, releasePolicy: ReleasePolicy.Persist);
             if (IsDisposed) { return null; }
             // A null handle gives null, and callers then skip the instantiation.
             if (shellOri != null && !IsDisposed) { return shellOri.Result; }
@@ -347,7 +348,7 @@ namespace Hotfix
 
         private async Task<Material> LoadMaterial(string path)
         {
-            IRes<Material> shellOri = await _resProxy.diyResManager.LoadAsync<Material>(path, ReleasePolicy.Persist);
+            IRes<Material> shellOri = await _resProxy.diyResManager.LoadAsync<Material>(path, releasePolicy: ReleasePolicy.Persist);
             if (IsDisposed) { return null; }
             if (shellOri != null && !IsDisposed) { return shellOri.Result; }
             return null;
@@ -511,7 +512,7 @@ namespace Hotfix
             List<LoadAssetsDataProxy.WheelType> wheelType = Utility.GetEnumTypeValues<LoadAssetsDataProxy.WheelType>();
             for (int i = 0; i < wheelType.Count; i++)
             {
-                shellTasks.Add(_resProxy.diyResManager.LoadAsync<GameObject>(_loadAssetsDataProxy.GetWheelAssetsName(wheelType[i]), ReleasePolicy.Persist));
+                shellTasks.Add(_resProxy.diyResManager.LoadAsync<GameObject>(_loadAssetsDataProxy.GetWheelAssetsName(wheelType[i]), releasePolicy: ReleasePolicy.Persist));
             }
 
             await Task.WhenAll(shellTasks);
@@ -528,7 +529,7 @@ namespace Hotfix
             if (isAlphamat) { LoadAphlaWheelMatiral(); }
 
             string path = _loadAssetsDataProxy.GetWheelAssetsName(type);
-            IRes<GameObject> go = await _resProxy.diyResManager.LoadAsync<GameObject>(path, ReleasePolicy.Persist);
+            IRes<GameObject> go = await _resProxy.diyResManager.LoadAsync<GameObject>(path, releasePolicy: ReleasePolicy.Persist);
             if (IsDisposed) { return; }
             if (go != null && !IsDisposed)
             {
@@ -616,7 +617,7 @@ namespace Hotfix
         public async Task LoadUnselectedWheel(LoadAssetsDataProxy.VehicleType type)
         {
             string path = _loadAssetsDataProxy.GetUnselectVehicleWheel(type);
-            IRes<GameObject> go = await _resProxy.diyResManager.LoadAsync<GameObject>(path, ReleasePolicy.Persist);
+            IRes<GameObject> go = await _resProxy.diyResManager.LoadAsync<GameObject>(path, releasePolicy: ReleasePolicy.Persist);
 
             if (IsDisposed) { return; }
             if (go != null && !IsDisposed)
@@ -888,7 +889,7 @@ namespace Hotfix
                     break;
             }
 
-            IRes<GameObject> go = await _resProxy.diyResManager.LoadAsync<GameObject>(path, ReleasePolicy.Persist);
+            IRes<GameObject> go = await _resProxy.diyResManager.LoadAsync<GameObject>(path, releasePolicy: ReleasePolicy.Persist);
             if (IsDisposed) { return; }
             if (go != null && !IsDisposed)
             {
@@ -968,9 +969,9 @@ namespace Hotfix
         private async Task AddDecals(Material carMat, List<DecalInfo> list)
         {
             if (list == null) { return; }
-            IRes<GameObject> getDecalPre = await _resProxy.diyResManager.LoadAsync<GameObject>("vehicleworld/prefab/getdecaltextrue.prefab", ReleasePolicy.Persist);
+            IRes<GameObject> getDecalPre = await _resProxy.diyResManager.LoadAsync<GameObject>("vehicleworld/prefab/getdecaltextrue.prefab", releasePolicy: ReleasePolicy.Persist);
             if (IsDisposed) { return; }
-            IRes<GameObject> decalPre = await _resProxy.diyResManager.LoadAsync<GameObject>("vehicleworld/prefab/diyworkshop/decoration/diydecorationdecal.prefab", ReleasePolicy.Persist);
+            IRes<GameObject> decalPre = await _resProxy.diyResManager.LoadAsync<GameObject>("vehicleworld/prefab/diyworkshop/decoration/diydecorationdecal.prefab", releasePolicy: ReleasePolicy.Persist);
             if (IsDisposed) { return; }
             // Both prefabs must load; otherwise no decals are applied and the material keeps its
             // current _Decals texture.
@@ -1211,7 +1212,7 @@ namespace Hotfix
                     path = "_com/material/wheelmatonmap/wheel6.mat";
                     break;
             }
-            IRes<Material> m = await _resProxy.diyResManager.LoadAsync<Material>(path, ReleasePolicy.Persist);
+            IRes<Material> m = await _resProxy.diyResManager.LoadAsync<Material>(path, releasePolicy: ReleasePolicy.Persist);
 
             if (IsDisposed) { return; }
             if (m != null && null != m.Result)

@@ -11,7 +11,7 @@ using static XPI.Aud;
 using static XPI.Res;
 
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Mediator for the DIY workshop scene. It walks the car through an ordered list of areas,
@@ -311,7 +311,7 @@ namespace Hotfix
 
         private async Task LoadWidget()
         {
-            var res = await _resProxy.diyResManager.LoadAsync<GameObject>("vehicleworld/prefab/diyworkshop/diyworkshop.prefab", ReleasePolicy.Auto);
+            var res = await _resProxy.diyResManager.LoadAsync<GameObject>("vehicleworld/prefab/diyworkshop/diyworkshop.prefab", releasePolicy: ReleasePolicy.Auto);
 
             // Destroyed is checked after the await because the block may have been removed while
             // the load was pending.
@@ -474,7 +474,7 @@ namespace Hotfix
                     break;
             }
             
-            var res = await _resProxy.diyResManager.LoadAsync<GameObject>(path, ReleasePolicy.Auto);
+            var res = await _resProxy.diyResManager.LoadAsync<GameObject>(path, releasePolicy: ReleasePolicy.Auto);
             DIYAreaBaseWidget widget = null;
             if (res != null && res.Result != null && !Destroyed)
             {
@@ -554,7 +554,7 @@ namespace Hotfix
 
         private async Task LoadVehicleEntity()
         {
-            var res = await _resProxy.diyResManager.LoadAsync<GameObject>("vehicleworld/prefab/diyworkshop/diyvehicleentity.prefab", ReleasePolicy.Auto);
+            var res = await _resProxy.diyResManager.LoadAsync<GameObject>("vehicleworld/prefab/diyworkshop/diyvehicleentity.prefab", releasePolicy: ReleasePolicy.Auto);
 
             if (res != null && !Destroyed)
             {
@@ -572,7 +572,7 @@ namespace Hotfix
         }
 
         private async Task InstanceChoiceUIAsync() {
-            var res = await _resProxy.diyResManager.LoadAsync<GameObject>("vehicleworld/prefab/diyworkshop/assembly/ui_wnd_diychoicevehicletype.prefab", ReleasePolicy.Auto);
+            var res = await _resProxy.diyResManager.LoadAsync<GameObject>("vehicleworld/prefab/diyworkshop/assembly/ui_wnd_diychoicevehicletype.prefab", releasePolicy: ReleasePolicy.Auto);
 
             if (res != null && !Destroyed)
             {

@@ -4,7 +4,7 @@ using System.Threading;
 using UnityEngine;
 
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Holds the vehicle being edited in the workshop and its session flags. It also builds the

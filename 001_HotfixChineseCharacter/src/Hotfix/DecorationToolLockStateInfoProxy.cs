@@ -1,4 +1,4 @@
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
 	using System;
 	using System.Collections.Generic;

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Dog settings: effect placement tuned to the dog model, plus its scare delay and sounds.

@@ -5,7 +5,7 @@ using XPI;
 using static Hotfix.AppCore;
 using Object = UnityEngine.Object;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// 障碍物元素

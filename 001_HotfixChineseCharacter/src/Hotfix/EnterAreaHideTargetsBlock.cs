@@ -93,7 +93,7 @@ namespace Hotfix
         async void LoadHideMat()
         {
             // Loaded with manual release, so this handle is never released automatically.
-            IRes<Material> hideMat = await _resProxy.mapResManager.LoadAsync<Material>("vehicleworld/material/hidemat.mat", ReleasePolicy.Manual);
+            IRes<Material> hideMat = await _resProxy.mapResManager.LoadAsync<Material>("vehicleworld/material/hidemat.mat", releasePolicy: ReleasePolicy.Manual);
 
             // The block may be removed before the load completes; in that case the result is
             // dropped instead of stored on a dead mediator.

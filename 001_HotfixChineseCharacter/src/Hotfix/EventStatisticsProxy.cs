@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using XPI;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     public class EventStatisticsProxy : BaseProxy
     {

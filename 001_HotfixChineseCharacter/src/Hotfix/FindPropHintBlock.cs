@@ -8,7 +8,7 @@ using static ILRuntime.Redstone.ILRSCoroutine;
 using static Hotfix.AppCore;
 using static Hotfix.Audio;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// On registration, points the player at the nearest prop with a voice hint, or finishes at

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     public class FindPropHintProxy : BaseProxy
     {

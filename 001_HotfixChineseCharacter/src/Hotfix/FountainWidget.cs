@@ -7,7 +7,7 @@ using ILRuntime.Redstone;
 using UnityEngine;
 using static XPI.Res;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
 	/// <summary>
 	/// 喷泉

@@ -9,7 +9,7 @@ using static XPI.Aud;
 using static XPI.Res;
 using UnityEngine;
 using UnityEngine.EventSystems;
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// 车库
@@ -123,7 +123,7 @@ namespace Hotfix
                 {
                     isForceFisnishPlay = true;
                 }
-                SendNotification(CamerasCMDs.Set_Cam_Blend_Time, 0f);//直接切换摄像机
+                SendNotification(CamerasCmds.SET_CAM_BLEND_TIME, 0f);//直接切换摄像机
                 _widget.InitCamera(isForceFisnishPlay);
             }
 
@@ -155,9 +155,9 @@ namespace Hotfix
                 }
             }
             //加载车辆选择框
-            var handle = await _resProxy.garageResManager.LoadAsync<GameObject>("vehicleworld/prefab/garage/garagecaroption.prefab", ReleasePolicy.AfterSceneClose);
+            var handle = await _resProxy.garageResManager.LoadAsync<GameObject>("vehicleworld/prefab/garage/garagecaroption.prefab", releasePolicy: ReleasePolicy.AfterSceneClose);
 
-            if (!Destroyed && Null.NotNull(handle) && null != handle.Result)
+            if (!Destroyed && null != handle && null != handle.Result)
             {
                 _optionList = new List<GarageCarOptionWidget>();
                 var allVehicleIds = gameProxy.GetAllVehicleIds();
@@ -179,12 +179,12 @@ namespace Hotfix
 
         private async void LoadBGM()
         {
-            var handle = await AppCore.Res.LoadAsync<AudioClip>("vehicleworld/audio/bgm/bgms6900005.ogg", ReleasePolicy.Auto);
+            var handle = await AppCore.Res.LoadAsync<AudioClip>("vehicleworld/audio/bgm/bgms6900005.ogg", releasePolicy: ReleasePolicy.Auto);
             if (Destroyed)
             {
                 return;
             }
-            if (Null.NotNull(handle) && null != handle.Result)
+            if (null != handle && null != handle.Result)
             {
                 // The clip may arrive before or after Ready. Ready plays the BGM itself when the
                 // clip is missing, and this plays it when the clip arrives later.
@@ -206,7 +206,7 @@ namespace Hotfix
         {
             _isReady = true;
             SendNotification("garagecmds_garage_ready");
-            SendNotification(CamerasCMDs.Set_Cam_Blend_Time, 0f);//直接切换摄像机     
+            SendNotification(CamerasCmds.SET_CAM_BLEND_TIME, 0f);//直接切换摄像机     
 
             //进入车库场景 播放BGM
             {
@@ -276,7 +276,7 @@ namespace Hotfix
             if (!_firstVehicleData.isShowed)
             {
                 _firstVehicleData.isShowed = true;
-                AppCore.Facade.GetProxy<GameProxy>(GameProxy.NAME).SaveVehicleData(_firstVehicleData);
+                AppCore.Facade.GetProxy<GameProxy>(GameProxy.NAME).SaveVehicleData(_firstVehicleData, false);
                 _optionList[1].SetEnable(false);
                 _optionList[1].PlayShow(() =>
                 {
@@ -307,9 +307,9 @@ namespace Hotfix
         private IEnumerator PlayGuideToAddNewCar()
         {
             var pos = _view.MainCamera_Camera.WorldToScreenPoint(_optionList[0].transform.position);
-            SendNotification(AppCMDs.Show_Mask_Guide, pos, 5f, 0.4f);
+            SendNotification(AppCmd.SHOW_MASK_GUIDE, pos, 5f, 0.4f);
             yield return Coro.Wait(0.4f);
-            SendNotification(AppCMDs.Show_Click_Guide, pos);
+            SendNotification(AppCmd.SHOW_CLICK_GUIDE, pos);
             _optionList[0].SetClickCallback(ClickOption);
             /**设置只能点击+号按钮 */
             _optionList[0].isOnlyClick = true;
@@ -331,7 +331,7 @@ namespace Hotfix
             // Re-enables the car move limit on leaving, once the player has learned to drag cars.
             if (SaveDataProxy.IsLearnedToDragCar)
             {
-                SendNotification(VehicleWorldCMDs.Car_Move_Limit, true);
+                SendNotification(VehicleWorldCmds.CAR_MOVE_LIMIT, true);
             }
             if (null != _platFormParent)
             {
@@ -395,10 +395,10 @@ namespace Hotfix
         /// </summary>
         private async System.Threading.Tasks.Task<GameObject> LoadGaragePrefab()
         {
-            var handle = await _resProxy.garageResManager.LoadAsync<GameObject>("vehicleworld/prefab/garage/garageblock.prefab", ReleasePolicy.AfterSceneClose);
+            var handle = await _resProxy.garageResManager.LoadAsync<GameObject>("vehicleworld/prefab/garage/garageblock.prefab", releasePolicy: ReleasePolicy.AfterSceneClose);
             if (!Destroyed)
             {
-                if (Null.NotNull(handle) && null != handle.Result)
+                if (null != handle && null != handle.Result)
                 {
                     return handle.Result;
                 }
@@ -407,10 +407,10 @@ namespace Hotfix
         }
         private async System.Threading.Tasks.Task<GameObject> LoadLiftingPlatform()
         {
-            var handle = await _resProxy.garageResManager.LoadAsync<GameObject>("vehicleworld/prefab/garage/garageliftingplatform.prefab", ReleasePolicy.AfterSceneClose);
+            var handle = await _resProxy.garageResManager.LoadAsync<GameObject>("vehicleworld/prefab/garage/garageliftingplatform.prefab", releasePolicy: ReleasePolicy.AfterSceneClose);
             if (!Destroyed)
             {
-                if (Null.NotNull(handle) && null != handle.Result)
+                if (null != handle && null != handle.Result)
                 {
                     return handle.Result;
                 }
@@ -668,7 +668,7 @@ namespace Hotfix
             op.name = texName;
             if (isAddNewCar)
             {
-                var handle = await _resProxy.garageResManager.LoadAsync<Texture>("vehicleworld/textures/garage/addnewcar.png", ReleasePolicy.AfterSceneClose);
+                var handle = await _resProxy.garageResManager.LoadAsync<Texture>("vehicleworld/textures/garage/addnewcar.png", releasePolicy: ReleasePolicy.AfterSceneClose);
                 if (Destroyed)
                 {
                     return;
@@ -692,8 +692,8 @@ namespace Hotfix
             // flag.
             if (_isGuideToAddNewCar)
             {
-                SendNotification(AppCMDs.Hide_Guide);
-                SendNotification(AppCMDs.Hide_Mask_Guide);
+                SendNotification(AppCmd.HIDE_GUIDE);
+                SendNotification(AppCmd.HIDE_MASK_GUIDE);
                 AppCore.Facade.GetProxy<GameProxy>(GameProxy.NAME).isGuideDiyNewCar = false;
                 _isGuideToAddNewCar = false;
             }

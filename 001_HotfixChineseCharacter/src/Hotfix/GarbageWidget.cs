@@ -2,7 +2,7 @@ using static Hotfix.AppCore;
 using UnityEngine;
 using DG.Tweening;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
 	/// <summary>
 	/// 垃圾堆

@@ -3,7 +3,7 @@ using Animancer;
 using DG.Tweening;
 using PureMVC.Interfaces;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// 去快速组装界面

@@ -83,7 +83,7 @@ namespace Hotfix
         private async void PreLoadGroupEffect()
         {
             _goldGroupEffectRes = await _resProxy.mapResManager
-                .LoadAsync<GameObject>("vehicleworld/effect/金币消失特效01.prefab",ReleasePolicy.NoReference);
+                .LoadAsync<GameObject>("vehicleworld/effect/金币消失特效01.prefab",releasePolicy: ReleasePolicy.NoReference);
         }
 
         private void OnTriggerEnter(object obj, ColliderWidget colWidget)
@@ -115,7 +115,7 @@ namespace Hotfix
             {
                 _groupCount = 1;
                 var col = AddWidget<ColliderWidget>(transform);
-                col.SetTriggerEventCallBack(OnTriggerEnter);
+                col.SetTriggerEventCallBack(OnTriggerEnter, null);
                 _colliderWidgetList.Add(col);
             }
             else
@@ -123,7 +123,7 @@ namespace Hotfix
                 for (int i = 0; i < _groupCount; i++)
                 {
                     var col = AddWidget<ColliderWidget>(_goldGroups[i].transform);
-                    col.SetTriggerEventCallBack(OnTriggerEnter);
+                    col.SetTriggerEventCallBack(OnTriggerEnter, null);
                     _colliderWidgetList.Add(col);
                 }
                 // Only the first set starts touchable; the second stays off until UpdateFallCoin

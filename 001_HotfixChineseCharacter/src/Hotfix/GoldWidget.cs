@@ -3,7 +3,7 @@ using App.Main;
 using DG.Tweening;
 using UnityEngine;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// A single coin that spins, shows with one of several animations, and pays 1 coin when a car

@@ -31,19 +31,19 @@ namespace Hotfix
         public override List<string> ListenNotices()
         {
             return new List<string>{ 
-                MapCMDs.Update_Fall_Seq,
-                GoldsMountainCMDs.Instance_Gold_Mountain,
+                GoldsMountainCmds.UPDATE_FALL_SEQ,
+                GoldsMountainCmds.INSTANCE_GOLD_MOUNTAIN,
             };
         }
 
         public override void HandleNotices(string name, params object[] args)
         {
-            if(name == MapCMDs.Update_Fall_Seq)
+            if(name == GoldsMountainCmds.UPDATE_FALL_SEQ)
             {
                 var gold = args[0] as GoldGroupWidget;
                 gold.CheckFallingState();
             }
-            else if(name == GoldsMountainCMDs.Instance_Gold_Mountain)
+            else if(name == GoldsMountainCmds.INSTANCE_GOLD_MOUNTAIN)
             {
                 // args[0] is the key and args[1] holds the anchor transforms. An anchor named like
                 // x_N gives the gold count N. A name without an underscore defaults to 4, and a
@@ -70,7 +70,7 @@ namespace Hotfix
             {
                 path = "vehicleworld/prefab/goldgroup/goldgroup8.prefab";
             }
-            var handle = await _resProxy.mapResManager.LoadAsync<GameObject>(path, ReleasePolicy.AfterSceneClose);
+            var handle = await _resProxy.mapResManager.LoadAsync<GameObject>(path, releasePolicy: ReleasePolicy.AfterSceneClose);
             // The handle is checked after the await, but a null Result is not. The Destroyed check
             // stops widgets being added after removal.
             if (null != handle && !Destroyed)

@@ -9,7 +9,7 @@ using Hotfix;
 using UnityEngine;
 
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Mediator for the guide sequence: stops the car, plays the helper's talk, takes the player's
@@ -63,7 +63,7 @@ namespace Hotfix
         public override Dictionary<string, Type> RegisterCommandTypes()
         {
             Dictionary<string, Type> noticeCommands = new Dictionary<string, Type>();
-            noticeCommands.Add("guidechangecarcmds_click_guide_change_car_option", typeof(Hotfix.ClickGuideChangeCarOptionCmd));
+            noticeCommands.Add("guidechangecarcmds_click_guide_change_car_option", typeof(Hotfix.VehicleWorld.ClickGuideChangeCarOptionCmd));
             noticeCommands.Add("guidechangecarcmds_change_car", typeof(Hotfix.ChangeCarCmd));
             return noticeCommands;
         }

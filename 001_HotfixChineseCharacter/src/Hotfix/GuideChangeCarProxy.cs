@@ -4,7 +4,7 @@ using UnityEngine;
 using ILRuntime.Redstone;
 
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Builds the vehicle options for the current obstacle and checks which pick is right.

@@ -2,7 +2,7 @@ using Cinemachine;
 using DG.Tweening;
 using UnityEngine;
 
-namespace Hotfix {
+namespace Hotfix.VehicleWorld {
     public class GuideChangeCarWidget : BaseWidget {
 
         public const string AB = "vehicleworld/prefab/map/guidechangecar.prefab";

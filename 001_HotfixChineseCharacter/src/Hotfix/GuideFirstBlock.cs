@@ -5,7 +5,7 @@ using static ILRuntime.Redstone.ILRSCoroutine;
 using PureMVC.Interfaces;
 using UnityEngine;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Mediator for the first-time tutorial. It shows the guide and the gift box, opens the first
@@ -122,7 +122,7 @@ namespace Hotfix
                 SGlobal.CurrentScene.Coroutine.Remove(_currentCor);
             _currentCor = SGlobal.CurrentScene.Coroutine.Add(SGlobal.CurrentScene, PlayGuideCor());
             EventStatisticsTool.EventStatisticsCount("YXQC0001");
-            Audio.Bgm.PlayAsync("vehicleworld/audio/bgm/bgms6900001.ogg");
+            Audio.Bgm.PlayAsync("vehicleworld/audio/bgm/bgms6900001.ogg", Token);
         }
 
         private IEnumerator PlayGuideCor()

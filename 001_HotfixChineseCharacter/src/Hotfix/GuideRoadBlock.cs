@@ -10,7 +10,7 @@ using static XPI.Aud;
 using DG.Tweening;
 using ILRuntime.Redstone;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     public class GuideRoadBlock : BlockMediator
     {

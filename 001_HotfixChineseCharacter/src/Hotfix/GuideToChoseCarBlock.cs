@@ -7,7 +7,7 @@ using static ILRuntime.Redstone.ILRSCoroutine;
 using System;
 using Sirenix.Utilities;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// 点击回家时，引导到换车按钮上

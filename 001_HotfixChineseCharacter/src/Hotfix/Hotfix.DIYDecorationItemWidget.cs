@@ -9,7 +9,7 @@ using UnityEngine.UI;
 using ILRuntime.Redstone;
 using TMPro;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Toolbar tile for one brush, stamp or sticker. It shows the locked, coin-priced or unlocked
@@ -19,7 +19,7 @@ namespace Hotfix
     public class DIYDecorationItemWidget: BaseWidget
     {
         private UI_Wnd_DIYDecorationToolBarView _view;
-        private Hotfix.UI_Wnd_DIYDecorationToolBarMediator _mediator;
+        private Hotfix.VehicleWorld.UI_Wnd_DIYDecorationToolBarMediator _mediator;
         private ScrollRect _scrollRect;
         
         private Action<DIYDecorationItemWidget> _onBeginDragCallback;
@@ -185,7 +185,7 @@ namespace Hotfix
             }
         }
 
-        public void SetMediator(UI_Wnd_DIYDecorationToolBarView view, Hotfix.UI_Wnd_DIYDecorationToolBarMediator mediator)
+        public void SetMediator(UI_Wnd_DIYDecorationToolBarView view, Hotfix.VehicleWorld.UI_Wnd_DIYDecorationToolBarMediator mediator)
         {
             _view = view;
             _mediator = mediator;
@@ -364,7 +364,7 @@ namespace Hotfix
                 Icon.transform.DOKill();
                 Icon.transform.localEulerAngles = Vector3.zero;
                 Icon.transform.localScale = Vector3.one * _oriIconScale;
-                Utility.UIShake(Icon.transform);
+                Utility.UIShake(Icon.transform, null);
                 Audio.Voice.Play("$voice/vs6902019.ogg");
                 return;
             }
@@ -376,7 +376,7 @@ namespace Hotfix
                 Icon.transform.localEulerAngles = Vector3.zero;
                 Icon.transform.localScale = Vector3.one * _oriIconScale;
                 Icon.transform.DOKill();
-                Utility.UIShake(Icon.transform);
+                Utility.UIShake(Icon.transform, null);
                 return;
             }
             

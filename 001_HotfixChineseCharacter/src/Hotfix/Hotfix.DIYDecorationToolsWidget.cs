@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Holds the brush, stamp and sticker tools and sends drag phases to the one chosen at drag

@@ -47,7 +47,7 @@ namespace Hotfix
 
         public static T[] ToArrayReadOnly<T>(this IReadOnlyList<T> list)
         {
-            return list.ToArray();
+            return System.Linq.Enumerable.ToArray(list);
         }
 
         /// <summary>

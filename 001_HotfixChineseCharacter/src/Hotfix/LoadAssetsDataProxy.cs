@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// 加载路径管理

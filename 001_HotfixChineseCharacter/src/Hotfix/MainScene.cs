@@ -1,7 +1,7 @@
 using ILRuntime.Redstone;
 using static XPI.Scene;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
 	/// <summary>
 	/// Building the view in OnInit is what creates and registers the mediator for this scene.

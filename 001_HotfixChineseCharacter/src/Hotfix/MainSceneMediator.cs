@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System;
 using PureMVC.Interfaces;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
 	public class MainSceneMediator : SceneMediator
 	{

@@ -1,7 +1,7 @@
 using ILRuntime.Redstone;
 using UnityEngine;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     public class MainSceneView : SceneView
     {

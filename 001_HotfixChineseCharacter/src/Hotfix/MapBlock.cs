@@ -8,7 +8,7 @@ using ILRuntime.Redstone;
 using PureMVC.Interfaces;
 using UnityEngine;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     public class MapBlock : BlockMediator
     {
@@ -337,7 +337,7 @@ namespace Hotfix
             {
                 // The mixer loads once, on the first switch, and is cached for later ones.
                 if(_audioMixerRes == null){
-                    _audioMixerRes = await _resProxy.mapAudioResManager.LoadAsync<UnityEngine.Audio.AudioMixer>("vehicleworld/audiomixers/mapbgmmixer.mixer", XPI.Res.ReleasePolicy.Instance);
+                    _audioMixerRes = await _resProxy.mapAudioResManager.LoadAsync<UnityEngine.Audio.AudioMixer>("vehicleworld/audiomixers/mapbgmmixer.mixer", releasePolicy: XPI.Res.ReleasePolicy.Instance);
                 }
 
                 // Track 0 sends the BGM through the mixer's first "Master" group. Any other value
@@ -798,7 +798,7 @@ namespace Hotfix
         private async Task<GameObject> LoadAreaObj(string path)
         {
             XPI.Res.IRes<GameObject> res = await _resProxy.mapResManager.LoadAsync<GameObject>(path,
-                XPI.Res.ReleasePolicy.Dependent);
+                releasePolicy: XPI.Res.ReleasePolicy.Dependent);
             // Returns null when the load fails or the mediator was destroyed while waiting.
             // Callers skip null results.
             if (res != null && !Destroyed) return res.Result;
@@ -870,7 +870,7 @@ namespace Hotfix
         {
             XPI.Res.IRes<GameObject> ch =
                 await _resProxy.mapResManager.LoadAsync<GameObject>("vehicleworld/prefab/map/guidechangecar.prefab",
-                    XPI.Res.ReleasePolicy.Dependent);
+                    releasePolicy: XPI.Res.ReleasePolicy.Dependent);
             // _blockGuids is null after OnRemoved, so late loads finishing after removal do
             // nothing.
             if (!Destroyed && ch != null && _blockGuids != null)
@@ -885,7 +885,7 @@ namespace Hotfix
         {
             XPI.Res.IRes<GameObject> gr =
                 await _resProxy.mapResManager.LoadAsync<GameObject>("vehicleworld/prefab/guideroad.prefab",
-                    XPI.Res.ReleasePolicy.Dependent);
+                    releasePolicy: XPI.Res.ReleasePolicy.Dependent);
             if (!Destroyed && gr != null && _blockGuids != null)
             {
                 GameObject gameObject = Object.Instantiate(gr.Result, _view.Map.transform);
@@ -897,7 +897,7 @@ namespace Hotfix
         {
             XPI.Res.IRes<GameObject> fo =
                 await _resProxy.mapResManager.LoadAsync<GameObject>("vehicleworld/prefab/map/falloffareas.prefab",
-                    XPI.Res.ReleasePolicy.Dependent);
+                    releasePolicy: XPI.Res.ReleasePolicy.Dependent);
             if (!Destroyed && fo != null && _blockGuids != null)
             {
                 GameObject gameObject = Object.Instantiate(fo.Result, _view.Map.transform);

@@ -1,14 +1,15 @@
 using Hotfix;
+using ILRuntime.Redstone;
 using PureMVC.Interfaces;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using static Hotfix.MapContraptionProxy;
+using static Hotfix.VehicleWorld.MapContraptionProxy;
 using System.Collections;
 using System.Linq;
 using static XPI.Res;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Turns map props into contraption widgets, keyed by prop name, and shows the bound ones when
@@ -38,13 +39,13 @@ namespace Hotfix
         public override List<string> ListenNotices()
         {
             var notices = new List<string>();
-            notices.Add(MapContraptionCommands.CONTRAPTION_INSTANTIATED);
-            notices.Add(MapContraptionCommands.SHOW_BINDING_CTP);
-            notices.Add(MapContraptionCommands.TRIGGER_ENTER);
-            notices.Add(MapContraptionCommands.TRIGGER_EXIT);
-            notices.Add(MapContraptionCommands.ADD_CTP_BINDING_CTP);
-            notices.Add(VehicleWorldCommands.ENTER_MAP);
-            notices.Add(MapCommands.CAR_LANDED);
+            notices.Add(MapCmds.CONTRAPTION_INSTANTIATED);
+            notices.Add(MapContraptionCmds.SHOWBINDINGCTP);
+            notices.Add(MapContraptionCmds.TRIGGER_ENTER);
+            notices.Add(MapContraptionCmds.TRIGGER_EXIT);
+            notices.Add(MapContraptionCmds.ADDCTPBINDINGCTP);
+            notices.Add(VehicleWorldCmds.ENTER_MAP);
+            notices.Add(MapCmds.CAR_LANDED);
 
             return notices;
         }
@@ -52,7 +53,7 @@ namespace Hotfix
         {
             switch (name)
             {
-                case MapContraptionCommands.CONTRAPTION_INSTANTIATED:
+                case MapCmds.CONTRAPTION_INSTANTIATED:
                     // The posData table must be loaded before the walk below calls
                     // IsBindingContraption, which reads the list built from it.
                     _contraptionProxy.GetBindingConstraption();
@@ -62,11 +63,11 @@ namespace Hotfix
                     // in one frame.
                     SGlobal.CurrentScene.Coroutine.Add(this,InitAreaConstraptions(constraptions));
                     break;
-                case MapContraptionCommands.SHOW_BINDING_CTP:
+                case MapContraptionCmds.SHOWBINDINGCTP:
                     ElementWidget pointWidget = args[0] as ElementWidget;
                     ShowContraption(pointWidget);
                     break;
-                case MapContraptionCommands.TRIGGER_ENTER:
+                case MapContraptionCmds.TRIGGER_ENTER:
                     Transform enter_tf = args[1] as Transform;
                     // Only objects whose name contains "Car" start a contraption; other colliders
                     // are ignored.
@@ -75,20 +76,20 @@ namespace Hotfix
                         (args[0] as ContraptionWidget).TriggerEnterPerform(enter_tf);
                     }
                     break;
-                case MapContraptionCommands.TRIGGER_EXIT:
+                case MapContraptionCmds.TRIGGER_EXIT:
                     Transform exit_tf = args[1] as Transform;
                     if (exit_tf.name.Contains("Car"))
                     {
                         (args[0] as ContraptionWidget).TriggerExitPerform(exit_tf);
                     }
                     break;
-                case MapContraptionCommands.ADD_CTP_BINDING_CTP:
+                case MapContraptionCmds.ADDCTPBINDINGCTP:
                     AddCtpWidget(args[0] as Transform);
                     break;
-                case VehicleWorldCommands.ENTER_MAP:
+                case VehicleWorldCmds.ENTER_MAP:
                     ResetEnterMap();
                     break;
-                case MapCommands.CAR_LANDED:  
+                case MapCmds.CAR_LANDED:  
                         // Null until a prop named with "CtpTuyere_A1" has been added.
                         _flyHouseCtpTuyere?.Fall();
                     break;

@@ -4,10 +4,10 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using static XPI.Res;
-using static Hotfix.MapItemProxy;
+using static Hotfix.VehicleWorld.MapItemProxy;
 using System.Linq;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Holds the contraption type names and the widget for each prop name, plus the pos-data rows

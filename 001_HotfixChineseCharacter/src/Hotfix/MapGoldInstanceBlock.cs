@@ -4,10 +4,10 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using static XPI.Res;
-using static Hotfix.MapItemProxy;
+using static Hotfix.VehicleWorld.MapItemProxy;
 using System.Linq;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Creates gold coins from one resident prefab. Requests that arrive before the prefab has
@@ -47,23 +47,23 @@ namespace Hotfix
         public override List<string> ListenNotices()
         {
             var notices = new List<string>();
-            notices.Add(MapGoldInstanceCommands.TRIGGER_ENTER);
-            notices.Add(MapGoldInstanceCommands.INSTANCE);
-            notices.Add(MapGoldInstanceCommands.SHOW);
+            notices.Add(MapGoldInstanceCmds.TRIGGER_ENTER);
+            notices.Add(MapGoldInstanceCmds.INSTANCE);
+            notices.Add(MapGoldInstanceCmds.SHOW);
             return notices;
         }
         public override void HandleNotices(string name, object[] args)
         {
             switch (name)
             {
-                case MapGoldInstanceCommands.TRIGGER_ENTER:
+                case MapGoldInstanceCmds.TRIGGER_ENTER:
                     {
                         string key = (string)args[0];
                         GoldShowType goldShowType = (GoldShowType)args[1];
                         TriggerEnter(key, goldShowType);
                         break;
                     }
-                case MapGoldInstanceCommands.INSTANCE:
+                case MapGoldInstanceCmds.INSTANCE:
                     string instanceKey = (string)args[0];
                     List<Transform> transforms = (List<Transform>)args[1];
                     GoldDisType disType = (GoldDisType)args[2];
@@ -93,7 +93,7 @@ namespace Hotfix
                     }
                     break;
                 
-                case MapGoldInstanceCommands.SHOW:
+                case MapGoldInstanceCmds.SHOW:
                     string showKey = (string)args[0];
                     GoldShowType goldType = (GoldShowType)args[1];
                     // The key must already have come through INSTANCE, or the indexer throws.
@@ -183,7 +183,7 @@ namespace Hotfix
         {
             if (_goldIns == null)
             {
-                _goldIns = await _resProxy.mapResManager.LoadAsync<GameObject>("vehicleworld/prefab/gold/gold.prefab", ReleasePolicy.Resident);
+                _goldIns = await _resProxy.mapResManager.LoadAsync<GameObject>("vehicleworld/prefab/gold/gold.prefab", releasePolicy: ReleasePolicy.Resident);
                 // The block may have been removed while the load was pending; the Destroyed flag
                 // stops work on a dead block.
                 if (_goldIns != null && !Destroyed)

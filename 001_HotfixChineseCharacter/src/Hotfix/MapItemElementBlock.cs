@@ -9,7 +9,7 @@ using ILRuntime.Redstone;
 using PureMVC.Interfaces;
 using UnityEngine;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     public class MapItemElementBlock : BlockMediator
     {

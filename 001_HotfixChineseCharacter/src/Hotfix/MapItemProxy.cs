@@ -4,7 +4,7 @@ using Hotfix.Table;
 using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Proxy for collectible props. Each outer list in this class holds one inner list per prop
@@ -689,7 +689,7 @@ namespace Hotfix
         /// chance (rolls 0 to 5 out of 0 to 9) of an obstacle that this tool clears. Otherwise the
         /// pick comes from the unlocked tools.
         /// </summary>
-        public (string, int) GetPosGenerateObstacle(string posName)
+        public (string name, int num) GetPosGenerateObstacle(string posName)
         {
             SettingGeneratePosData data = Finder.Get<SettingGeneratePosData>(posName.ToLower());
             string[] dealToolName = data.DealObsToolType.Split('|');

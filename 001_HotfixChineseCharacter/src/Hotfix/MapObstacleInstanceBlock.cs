@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     public class MapObstacleInstanceBlock : BlockMediator
     {
@@ -141,7 +141,7 @@ namespace Hotfix
                     if (result)
                     {
                         AppCore.Facade.SendNotification("camerascmds_disable_prop_cam");
-                        itemWidget.HideGuideIcon(isCloseSignalCollider: true, _view.MainCamera.transform.position);
+                        itemWidget.HideGuideIcon(true, _view.MainCamera.transform.position);
                         SendNotification("mapcmds_hide_change_car_btn");
                         SendNotification("appcmd_cancel_shielding_all_operation");
                         SendNotification("mapcmds_hide_map_menu_guide_btn");
@@ -608,7 +608,7 @@ namespace Hotfix
 
             var assetName = _loadAssetsDataProxy.GetObstacleAssetsName(posName, obstacleType, num);
             var result = await _resProxy.mapObstacleResManager
-                .LoadAsync<GameObject>(assetName, XPI.Res.ReleasePolicy.Type_B);
+                .LoadAsync<GameObject>(assetName, releasePolicy: XPI.Res.ReleasePolicy.Type_B);
             if (result != null)
             {
                 obstaclePrefab = result.Result;

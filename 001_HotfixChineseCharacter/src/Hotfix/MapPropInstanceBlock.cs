@@ -13,8 +13,9 @@ using System.Linq;
 using Babybus.CodingTools;
 using DG.Tweening;
 using UnityEngine.AI;
+using static Hotfix.VehicleWorld.MapItemProxy;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// --模块--
     public class MapPropInstanceBlock : BlockMediator

@@ -7,7 +7,7 @@ using Babybus.Uno;
 using System.Collections;
 using ILRuntime.Redstone;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     public class MoveCarBlock : BlockMediator
     {
@@ -58,36 +58,36 @@ namespace Hotfix
         public override List<string> ListenNotices()
         {
             var list = new List<string>();
-            list.Add(MoveCarKey.START_MOVE_CAR);
-            list.Add(VehicleWorldKey.CAR_MOVE_LIMIT);
-            list.Add(MapKey.UPDATE_NAV_MESH);
-            list.Add(MoveCarKey.ADD_UPDATE_WITH_CAR_MOVE);
-            list.Add(MoveCarKey.REMOVE_UPDATE_WITH_CAR_MOVE);
-            list.Add(MoveCarKey.SET_CAR_WHEEL_COLLIDER);
-            list.Add(MoveCarKey.SET_CAR_COLLIDER);
-            list.Add(MoveCarKey.CAR_REBOUND);
-            list.Add(MoveCarKey.CAR_JUMP_ON_PLANE);
-            list.Add(MapKey.LEAVE_MAP);
-            list.Add(MapKey.CAR_FALL_OFF);
-            list.Add(MapKey.CAR_LANDED);
-            list.Add(MoveCarKey.ALWAYS_UPDATE_VEHICLE_ROTATE);
-            list.Add(MoveCarKey.MOVE_CAR_TO);
-            list.Add(MoveCarKey.PLAY_HONK);
-            list.Add(FindPropHintKey.FIND_PROP_HINT_COMPLETE);
-            list.Add(MapPropInstanceKey.PROP_TRIGGER_ENTER);
-            list.Add(MapPropInstanceKey.PROP_SHOW_COMPLETE);
-            list.Add(MapPropInstanceKey.PROP_BOX_SHOW);
-            list.Add(MapPropInstanceKey.PROP_BOX_SHOW_COMPLETE);
-            list.Add(MoveCarKey.CAR_TRANSFER);
-            list.Add(MoveCarKey.CAR_TRANSFER_END);
-            list.Add(VehicleWorldKey.CAR_DISPLAY);
+            list.Add(MoveCarCmds.START_MOVE_CAR);
+            list.Add(VehicleWorldCmds.CAR_MOVE_LIMIT);
+            list.Add(MapCmds.UPDATE_NAV_MESH);
+            list.Add(MoveCarCmds.ADD_UPDATE_WITH_CAR_MOVE);
+            list.Add(MoveCarCmds.REMOVE_UPDATE_WITH_CAR_MOVE);
+            list.Add(MoveCarCmds.SET_CAR_WHEEL_COLLIDER);
+            list.Add(MoveCarCmds.SET_CAR_COLLIDER);
+            list.Add(MoveCarCmds.CAR_REBOUND);
+            list.Add(MoveCarCmds.CAR_JUMP_ON_PLANE);
+            list.Add(MapCmds.LEAVE_MAP);
+            list.Add(MapCmds.CAR_FALL_OFF);
+            list.Add(MapCmds.CAR_LANDED);
+            list.Add(MoveCarCmds.ALWAYS_UPDATE_VEHICLE_ROTATE);
+            list.Add(MoveCarCmds.MOVE_CAR_TO);
+            list.Add(MoveCarCmds.PLAY_HONK);
+            list.Add(FindPropHintCmds.FIND_PROP_HINT_COMPLETE);
+            list.Add(MapPropInstanceCmds.PROP_TRIGGER_ENTER);
+            list.Add(MapPropInstanceCmds.PROP_SHOW_COMPLETE);
+            list.Add(MapPropInstanceCmds.PROP_BOX_SHOW);
+            list.Add(MapPropInstanceCmds.PROP_BOX_SHOW_COMPLETE);
+            list.Add(MoveCarCmds.CAR_TRANSFER);
+            list.Add(MoveCarCmds.CAR_TRANSFER_END);
+            list.Add(VehicleWorldCmds.CAR_DISPLAY);
             return list;
         }
         public override void HandleNotices(string name, object[] args)
         {
             switch (name)
             {
-                case MoveCarKey.START_MOVE_CAR:
+                case MoveCarCmds.START_MOVE_CAR:
                     // Only the first start sets _isWorking; CAR_MOVE_LIMIT is ignored until then.
                     if (!_isWorking) _isWorking = true;
                     _isUpdateInput = true;
@@ -98,30 +98,30 @@ namespace Hotfix
                     _carWidget.SetUpdate(true);
                     _carProxy.isCarInteractive = true;
                     break;
-                case VehicleWorldKey.CAR_MOVE_LIMIT:
+                case VehicleWorldCmds.CAR_MOVE_LIMIT:
                     if (_isWorking)
                     {
                         SetInteractive((bool)args[0]);
                     }
                     break;
-                case MapKey.UPDATE_NAV_MESH:
+                case MapCmds.UPDATE_NAV_MESH:
                     CheckUpdateNavMesh();
                     break;
-                case MoveCarKey.ADD_UPDATE_WITH_CAR_MOVE:
+                case MoveCarCmds.ADD_UPDATE_WITH_CAR_MOVE:
                     // The listener is the Trigger of the passed event, so REMOVE must pass the
                     // same SimpleEvent instance for RemoveListener to match it.
                     _carWidget.moved.AddListener((args[0] as SimpleEvent).Trigger);
                     break;
-                case MoveCarKey.REMOVE_UPDATE_WITH_CAR_MOVE:
+                case MoveCarCmds.REMOVE_UPDATE_WITH_CAR_MOVE:
                     _carWidget.moved.RemoveListener((args[0] as SimpleEvent).Trigger);
                     break;
-                case MoveCarKey.SET_CAR_WHEEL_COLLIDER:
+                case MoveCarCmds.SET_CAR_WHEEL_COLLIDER:
                     _carWidget.SetWheelCollider((bool)args[0]);
                     break;
-                case MoveCarKey.SET_CAR_COLLIDER:
+                case MoveCarCmds.SET_CAR_COLLIDER:
                     _carWidget.SetCarCollider((bool)args[0]);
                     break;
-                case MoveCarKey.CAR_REBOUND:
+                case MoveCarCmds.CAR_REBOUND:
                     // With a callback, the sender owns interaction; without one, input is locked
                     // for the rebound and unlocked when it ends.
                     if (args != null && args.Length > 0)
@@ -140,14 +140,14 @@ namespace Hotfix
                     }
                     else //无回调
                     {
-                        SendNotification(VehicleWorldKey.CAR_MOVE_LIMIT, new object[] { false });
-                        _carWidget.PlayRebound(() => { SendNotification(VehicleWorldKey.CAR_MOVE_LIMIT, new object[] { true }); });
+                        SendNotification(VehicleWorldCmds.CAR_MOVE_LIMIT, new object[] { false });
+                        _carWidget.PlayRebound(() => { SendNotification(VehicleWorldCmds.CAR_MOVE_LIMIT, new object[] { true }); });
                     }
                     break;
-                case MoveCarKey.CAR_JUMP_ON_PLANE:
+                case MoveCarCmds.CAR_JUMP_ON_PLANE:
                     _carWidget.PlayFall();
                     break;
-                case MapKey.LEAVE_MAP:
+                case MapCmds.LEAVE_MAP:
                     _isUpdateInput = false;
                     _carProxy.isCarInteractive = false;
                     // The coroutine must not fire UpdateNavMesh after the map is left.
@@ -156,12 +156,12 @@ namespace Hotfix
                     if (_carWidget != null)
                         _carWidget.StopCurAud();
                     break;
-                case MapKey.CAR_FALL_OFF:
+                case MapCmds.CAR_FALL_OFF:
                     SetInteractive(false);
                     AppCore.Facade.GetProxy<CarProxy>(CarProxy.NAME).isCarFalling = true;
                     _carWidget.FallOff();
                     break;
-                case MapKey.CAR_LANDED:
+                case MapCmds.CAR_LANDED:
                     CheckUpdateNavMesh();
                     // args[0] true keeps the car non-interactive after landing; false hands
                     // control back.
@@ -169,36 +169,36 @@ namespace Hotfix
                         SetInteractive(true);
                     AppCore.Facade.GetProxy<CarProxy>(CarProxy.NAME).isCarFalling = false;
                     break;
-                case MoveCarKey.ALWAYS_UPDATE_VEHICLE_ROTATE:
+                case MoveCarCmds.ALWAYS_UPDATE_VEHICLE_ROTATE:
                     _carWidget.isAlwaysUpdateRotete = (bool)args[0];
                     break;
-                case MoveCarKey.MOVE_CAR_TO:
+                case MoveCarCmds.MOVE_CAR_TO:
                     _carWidget.AutoMoveToPos((Vector3)args[0], (Vector3)args[1]);
                     break;
-                case MoveCarKey.PLAY_HONK:
+                case MoveCarCmds.PLAY_HONK:
                     _carWidget.PlayHonk();
                     break;
-                case FindPropHintKey.FIND_PROP_HINT_COMPLETE:
+                case FindPropHintCmds.FIND_PROP_HINT_COMPLETE:
                     CheckDragCarGuide();
                     break;
-                case MapPropInstanceKey.PROP_TRIGGER_ENTER:
-                case MapPropInstanceKey.PROP_BOX_SHOW:
+                case MapPropInstanceCmds.PROP_TRIGGER_ENTER:
+                case MapPropInstanceCmds.PROP_BOX_SHOW:
                     // Landing is forced before updates stop so the car is not frozen in mid-fall
                     // while the prop or box plays.
                     _carWidget.ForceFallLand();
                     _carWidget.SetUpdate(false);
                     break;
-                case MapPropInstanceKey.PROP_SHOW_COMPLETE:
-                case MapPropInstanceKey.PROP_BOX_SHOW_COMPLETE:
+                case MapPropInstanceCmds.PROP_SHOW_COMPLETE:
+                case MapPropInstanceCmds.PROP_BOX_SHOW_COMPLETE:
                     _carWidget.SetUpdate(true);
                     break;
-                case MoveCarKey.CAR_TRANSFER:
+                case MoveCarCmds.CAR_TRANSFER:
                     _carProxy.isTransfering = true;
                     break;
-                case MoveCarKey.CAR_TRANSFER_END:
+                case MoveCarCmds.CAR_TRANSFER_END:
                     _carProxy.isTransfering = false;
                     break;
-                case VehicleWorldKey.CAR_DISPLAY:
+                case VehicleWorldCmds.CAR_DISPLAY:
                     _carWidget.SetCarDisplay((bool)args[0]);
                     break;
                 default:
@@ -214,7 +214,7 @@ namespace Hotfix
                 AppCore.UI.Show(UIs.WndGuideDragCar);
                 var p = _carWidget.transform.position + new Vector3(0, .3f, 0);
                 // Screen start is 0.3 above the car, end is 1.7 units to its right.
-                SendNotification(AppKey.SHOW_DRAG_GUIDE, _playerCam.WorldToScreenPoint(p), _playerCam.WorldToScreenPoint(p + Vector3.right * 1.7f));
+                SendNotification(AppCmd.SHOW_DRAG_GUIDE, _playerCam.WorldToScreenPoint(p), _playerCam.WorldToScreenPoint(p + Vector3.right * 1.7f));
                 _isShowingGuide = true;
                 _isReadyToShowGuide = true;
             }
@@ -252,7 +252,7 @@ namespace Hotfix
             {
                 _isUpdateInput = false;
                 _carProxy.isCarInteractive = false;
-                _carWidget.StopMove();
+                _carWidget.StopMove(true);
                 _carWidget.DoStopMove();
                 // Stored so re-enabling can tell whether the car was moved while input was locked.
                 _lastCarPos = _carWidget.transform.position;
@@ -278,7 +278,7 @@ namespace Hotfix
             _update.AddListener(UpdateMove);
             // UpdateMove is driven by the map's update event rather than by a MonoBehaviour
             // Update.
-            SendNotification(MapKey.ADD_UPDATE_LISTENER, args:_update);
+            SendNotification(MapCmds.ADD_UPDATE_LISTENER, args:_update);
             _carWidget.SetUpdateCar();
             _pointerProxy = AppCore.Facade.GetProxy<DragCarPointerProxy>(DragCarPointerProxy.NAME);
             _isPointerDown = false;
@@ -347,7 +347,7 @@ namespace Hotfix
                             {
                                 if (_isShowingGuide)
                                 {
-                                    SendNotification(AppKey.HIDE_GUIDE);
+                                    SendNotification(AppCmd.HIDE_GUIDE);
                                     _isShowingGuide = false;
                                     AppCore.UI.Close(UIs.WndGuideDragCar);
                                 }
@@ -392,13 +392,13 @@ namespace Hotfix
                     // Any frame without press or held move ends the drag and may re-show the
                     // guide.
                     _isPointerDown = false;
-                    _carWidget.StopMove();
+                    _carWidget.StopMove(true);
                     _pointerProxy.isDraging = false;
                     if (_isNeedGuide && _isReadyToShowGuide && !_isShowingGuide)
                     {
                         AppCore.UI.Show(UIs.WndGuideDragCar);
                         var p = _carWidget.transform.position + new Vector3(0, .3f, 0);
-                        SendNotification(AppKey.SHOW_DRAG_GUIDE, _playerCam.WorldToScreenPoint(p), _playerCam.WorldToScreenPoint(p + Vector3.right * 1.7f));
+                        SendNotification(AppCmd.SHOW_DRAG_GUIDE, _playerCam.WorldToScreenPoint(p), _playerCam.WorldToScreenPoint(p + Vector3.right * 1.7f));
                         _isShowingGuide = true;
                     }
                 }

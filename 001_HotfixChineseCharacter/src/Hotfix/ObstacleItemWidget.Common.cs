@@ -8,7 +8,7 @@ using UnityEngine.Events;
 using static XPI.Aud;
 using Random = UnityEngine.Random;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     public partial class ObstacleItemWidget : BaseWidget
     {
@@ -272,7 +272,7 @@ namespace Hotfix
             //实例化引导图标
             string path = "vehicleworld/prefab/obstacle/obstacleicon.prefab";
             var res = await _resProxy.mapObstacleResManager.LoadAsync<GameObject>(
-                path, XPI.Res.ReleasePolicy.KeepStrongReference);
+                path, releasePolicy: XPI.Res.ReleasePolicy.KeepStrongReference);
             // The load is awaited, so the widget may be disposed meanwhile; a disposed widget must
             // not instantiate the icon.
             if (null != res && !IsDisposed)
@@ -339,7 +339,7 @@ namespace Hotfix
             // keeps the normal icon.
             _isConstGuideIcon = !isHasTool;
             var res = await _resProxy.mapObstacleResManager.LoadAsync<Sprite>(
-                path, XPI.Res.ReleasePolicy.KeepStrongReference);
+                path, releasePolicy: XPI.Res.ReleasePolicy.KeepStrongReference);
             if (null != res && !IsDisposed)
             {
                 _toolIconTex = res.Result;
@@ -424,7 +424,7 @@ namespace Hotfix
             }
             //加载材质
             var res = await _resProxy.mapObstacleResManager.LoadAsync<Texture>(
-                   path, XPI.Res.ReleasePolicy.KeepStrongReference);
+                   path, releasePolicy: XPI.Res.ReleasePolicy.KeepStrongReference);
             if (null != res && !IsDisposed)
             {
                 mat.mainTexture = res.Result;

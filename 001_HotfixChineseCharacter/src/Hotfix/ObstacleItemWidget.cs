@@ -2,7 +2,7 @@ using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     public partial class ObstacleItemWidget : BaseWidget
     {

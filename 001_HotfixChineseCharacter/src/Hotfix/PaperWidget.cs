@@ -5,7 +5,7 @@ using DG.Tweening;
 using UnityEngine;
 using static XPI.Aud;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// 纸

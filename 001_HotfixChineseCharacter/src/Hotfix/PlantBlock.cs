@@ -32,9 +32,9 @@ namespace Hotfix
         public override List<string> ListenNotices()
         {
             var list = new List<string>();
-            list.Add(MapKey.PLANT_INSTANTIATED);
-            list.Add(PlantKey.ENTER_PLANT);
-            list.Add(PlantKey.EXIT_PLANT);
+            list.Add(MapCmds.PLANT_INSTANTIATED);
+            list.Add(PlantCmds.ENTER_PLANT);
+            list.Add(PlantCmds.EXIT_PLANT);
             return list;
         }
 
@@ -42,12 +42,12 @@ namespace Hotfix
         {
             switch (name)
             {
-                case MapKey.PLANT_INSTANTIATED:
+                case MapCmds.PLANT_INSTANTIATED:
                     var a = SGlobal.CurrentScene.GetArea("MapArea");
                     // Run as a coroutine on MapArea so widget creation is spread over frames.
                     a.Coroutine.Add(a,InitPlants(args[0] as Transform));
                     break;
-                case PlantKey.ENTER_PLANT:
+                case PlantCmds.ENTER_PLANT:
                     // Only the object named exactly "Car" bends or restores a plant; args[1] must
                     // be the plant's widget.
                     if ((args[0] as Transform).name.Equals("Car"))
@@ -55,7 +55,7 @@ namespace Hotfix
                         (args[1] as PlantWidget).GetPressed();
                     }
                     break;
-                case PlantKey.EXIT_PLANT:
+                case PlantCmds.EXIT_PLANT:
                     if ((args[0] as Transform).name.Equals("Car"))
                     {
                         (args[1] as PlantWidget).Recovery();

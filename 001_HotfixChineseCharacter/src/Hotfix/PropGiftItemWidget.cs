@@ -12,7 +12,7 @@ using Babybus.CodingTools;
 using XPI;
 using static XPI.Aud;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     public class PropGiftItemWidget : PropBaseWidget
     {
@@ -115,7 +115,7 @@ namespace Hotfix
             // null for them.
             if (!_pointTypeName.Contains("Z"))
             {
-                _showEffect = Main.EffectManager.Load("vehicleworld/effect/道具光效_礼盒.prefab", transform.parent);
+                _showEffect = App.Main.EffectManager.Load("vehicleworld/effect/道具光效_礼盒.prefab", transform.parent);
                 AppCore.Facade.SendNotification("mappropinstancecmds_set_prop_light_effect", _showEffect,
                     posData.posInMapName, this);
             }
@@ -273,7 +273,7 @@ namespace Hotfix
             AppCore.Facade.SendNotification("mappropinstancecmds_prop_box_show", null, pointPos.name);
             if (!_isMichelinTire)
             {
-                _propBoxEF = Main.EffectManager.Load("vehicleworld/effect/高级道具获得特效.prefab", transform);
+                _propBoxEF = App.Main.EffectManager.Load("vehicleworld/effect/高级道具获得特效.prefab", transform);
             }
 
             if (!_isMichelinTire)
@@ -398,7 +398,7 @@ namespace Hotfix
             }
             _view = view;
 
-            _propShowObj = Instantiate(displayPre);
+            _propShowObj = UnityEngine.Object.Instantiate(displayPre);
             _propBoxEF.gameObject.SetActive(false);
             // The main camera is turned off during the reveal and turned back on in OnStop.
             _view.MainCamera_Camera.enabled = false;
@@ -531,7 +531,7 @@ namespace Hotfix
         {
             var targetPos = AppCore.UI.uiCamera.WorldToScreenPoint(mp.garagePos);
             targetPos = Utility.GetScreenPos2WorldPos(propTF.position, targetPos, cam);
-            var dragEffect = Main.EffectManager.Load("vehicleworld/effect/道具收集特效_拖尾_高级道具.prefab",
+            var dragEffect = App.Main.EffectManager.Load("vehicleworld/effect/道具收集特效_拖尾_高级道具.prefab",
                 _propShowObj.transform);
             dragEffect.SetParent(propTF);
             dragEffect.localPosition = Vector3.zero;
@@ -616,7 +616,7 @@ namespace Hotfix
             }
             // Widgets and timers are released before the reveal object is destroyed.
             RemoveSomething();
-            Destroy(_propShowObj);
+            UnityEngine.Object.Destroy(_propShowObj);
         }
 
         /// <summary>
@@ -810,7 +810,7 @@ namespace Hotfix
 
         private void LoadAnimator()
         {
-            _propAnimTF = Main.EffectManager.Load("vehicleworld/effect/道具.prefab", _propTF);
+            _propAnimTF = App.Main.EffectManager.Load("vehicleworld/effect/道具.prefab", _propTF);
             _anim = _propAnimTF.GetComponent<Animator>();
             // The box model moves under the animated root with its local transform kept, so the
             // animation drives it.
@@ -841,7 +841,7 @@ namespace Hotfix
             _carOriLayer = carTrans.gameObject.layer;
             _propItemLayer = gameObject.layer;
             _carAnim.SetTrigger("GetProp");
-            var getShowEffect = Main.EffectManager.Load("vehicleworld/effect/普通道具展示特效.prefab", _propTF);
+            var getShowEffect = App.Main.EffectManager.Load("vehicleworld/effect/普通道具展示特效.prefab", _propTF);
             _anim.gameObject.SetActive(true);
             _anim.enabled = true;
             carTrans.ChangeLayer(8);
@@ -874,7 +874,7 @@ namespace Hotfix
             var mp = AppCore.Facade.GetProxy<MapProxy>("MapProxy");
             var targetPos = AppCore.UI.uiCamera.WorldToScreenPoint(mp.garagePos);
             targetPos = Utility.ScreenPos2WorldPos(_propTF.position, targetPos, _viewCamera);
-            var dragEffect = Main.EffectManager.Load("vehicleworld/effect/道具收集特效_拖尾.prefab", _propAnimTF);
+            var dragEffect = App.Main.EffectManager.Load("vehicleworld/effect/道具收集特效_拖尾.prefab", _propAnimTF);
             var t = 0.5f;
             _flySfx2 = Audio.Sound.Play("vehicleworld/audio/sound/common/sfxs6900019.ogg");
             
@@ -946,7 +946,7 @@ namespace Hotfix
                 _waitCollectEffectStop = null;
             }
 
-            Destroy(gameObject);
+            UnityEngine.Object.Destroy(gameObject);
         }
 
         protected override void InitFinder()

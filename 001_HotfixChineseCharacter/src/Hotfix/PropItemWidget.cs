@@ -5,7 +5,7 @@ using Sirenix.Utilities;
 using UnityEngine;
 using static XPI.Aud;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// 障碍物道具
@@ -227,7 +227,7 @@ namespace Hotfix
         {
             if (_decW.transform.name.Contains("DIYDecorationDecal"))
             {
-                var rsc = await _resProxy.mapPropResManager.LoadAsync<RuntimeAnimatorController>("vehicleworld/animator/map/prop/道具_无旋转.controller",XPI.Res.ReleasePolicy.MemoryCache);
+                var rsc = await _resProxy.mapPropResManager.LoadAsync<RuntimeAnimatorController>("vehicleworld/animator/map/prop/道具_无旋转.controller",releasePolicy: XPI.Res.ReleasePolicy.MemoryCache);
                 // The load can finish after this widget is disposed; the controller is applied
                 // only while the widget is alive.
                 if (rsc != null && !IsDisposed)

@@ -1,4 +1,4 @@
-namespace Hotfix {
+namespace Hotfix.VehicleWorld {
     /// <summary>
     /// Sent from the scene's destroy event, so coins are saved when the scene goes away.
     /// </summary>

@@ -38,9 +38,9 @@ namespace Hotfix
         public override List<string> ListenNotices()
         {
             var list = new List<string>();
-            list.Add(RoadSignKey.START_SHINE);
-            list.Add(RoadSignKey.STOP_SHINE);
-            list.Add(MapKey.ROAD_SIGN_INSTANTIATED);
+            list.Add(RoadSignCmds.START_SHINE);
+            list.Add(RoadSignCmds.STOP_SHINE);
+            list.Add(MapCmds.ROAD_SIGN_INSTANTIATED);
             return list;
         }
 
@@ -48,17 +48,17 @@ namespace Hotfix
         {
             switch (name)
             {
-                case RoadSignKey.START_SHINE:
+                case RoadSignCmds.START_SHINE:
                     // Only one StartShine coroutine runs at a time; _signStart is never reset
                     // here, so later START_SHINE notices do not start another.
                     if (_signStart == null)
                         _signStart = SGlobal.CurrentScene.Coroutine.Add(SGlobal.CurrentScene, StartShine());
                     break;
-                case RoadSignKey.STOP_SHINE:
+                case RoadSignCmds.STOP_SHINE:
                     StopShine();
                  
                     break;
-                case MapKey.ROAD_SIGN_INSTANTIATED:
+                case MapCmds.ROAD_SIGN_INSTANTIATED:
                     UpdateSigns(args[0] as Transform);
                     break;
             }
@@ -108,7 +108,7 @@ namespace Hotfix
                     {
                         if (null == _signMat)
                         {
-                            _signMat = s.GetMat();
+                            _signMat = s.GetMat(false);
                             _signMat.color = fadeColor;
                         }
                     }

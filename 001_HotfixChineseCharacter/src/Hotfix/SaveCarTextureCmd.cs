@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 using UnityEngine;
 using System;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     public class SaveCarTextureCmd : BaseCommand
     {

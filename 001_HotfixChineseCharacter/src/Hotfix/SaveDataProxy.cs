@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using static XPI.Save;
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// This keeps one sub-app's save data. Everything stored goes through the static _region picked
@@ -73,7 +73,7 @@ namespace Hotfix
             // key.
             if (!_region.Has("UnlockAreas"))
             {
-                _region.TListValue(typeof(string))["UnlockAreas"] = new List<string>();
+                _region.TListValue<string>()["UnlockAreas"] = new List<string>();
             }
             return GetDataList<string>("UnlockAreas");
         }
@@ -81,7 +81,7 @@ namespace Hotfix
         {
             if (!_region.Has("UnlockAreas"))
             {
-                _region.TListValue(typeof(string))["UnlockAreas"] = new List<string>();
+                _region.TListValue<string>()["UnlockAreas"] = new List<string>();
             }
             return GetDataList<string>("UnlockAreas").Contains(areaName);
         }
@@ -96,12 +96,12 @@ namespace Hotfix
             {
                 List<string> locals_ = GetDataList<string>("UnlockAreas");
                 locals_.Add(area);
-                _region.TListValue(typeof(string))["UnlockAreas"] = locals_;
+                _region.TListValue<string>()["UnlockAreas"] = locals_;
             }
         }
         public static void ResetArea()
         {
-            _region.TListValue(typeof(string))["UnlockAreas"] = new List<string>();
+            _region.TListValue<string>()["UnlockAreas"] = new List<string>();
         }
         public static void AddGuideObstacle(MapItemProxy.ObstacleType obt)
         {
@@ -111,18 +111,18 @@ namespace Hotfix
                 // duplicate obstacle is skipped.
                 List<MapItemProxy.ObstacleType> locals_ = GetDataList<MapItemProxy.ObstacleType>("GuideObstacles");
                 locals_.Add(obt);
-                _region.TListValue(typeof(MapItemProxy.ObstacleType))["GuideObstacles"] = locals_;
+                _region.TListValue<MapItemProxy.ObstacleType>()["GuideObstacles"] = locals_;
             }
         }
         public static void ResetGuideObstacle()
         {
-            _region.TListValue(typeof(MapItemProxy.ObstacleType))["GuideObstacles"] = new List<string>();
+            _region.TListValue<MapItemProxy.ObstacleType>()["GuideObstacles"] = new List<MapItemProxy.ObstacleType>();
         }
         public static bool ContainGuideObstacle(MapItemProxy.ObstacleType obt)
         {
             if (!_region.Has("GuideObstacles"))
             {
-                _region.TListValue(typeof(MapItemProxy.ObstacleType))["GuideObstacles"] = new List<string>();
+                _region.TListValue<MapItemProxy.ObstacleType>()["GuideObstacles"] = new List<MapItemProxy.ObstacleType>();
             }
             return GetDataList<MapItemProxy.ObstacleType>("GuideObstacles").Contains(obt);
         }
@@ -295,7 +295,7 @@ namespace Hotfix
         private static List<T> GetDataList<T>(string keyName)
         {
             List<T> list = new List<T>();
-            IList listRegionProperty = _region.TListValue(typeof(T))[keyName];
+            IList listRegionProperty = _region.TListValue<T>()[keyName];
             for (int i = 0; i < listRegionProperty.Count; i++)
             {
                 // The cast to T requires the stored list to hold T values. A key written with
@@ -313,7 +313,7 @@ namespace Hotfix
             string keyName_ = GetCombineKeyName<T>(isLose).ToString();
             if (!_region.Has(keyName_))
             {
-                _region.TListValue(typeof(T))[keyName_] = new List<T>();
+                _region.TListValue<T>()[keyName_] = new List<T>();
             }
             return GetDataList<T>(keyName_).Contains(prop);
         }
@@ -321,7 +321,7 @@ namespace Hotfix
         {
             if (!_region.Has(keyName))
             {
-                _region.TListValue(typeof(T))[keyName] = new List<T>();
+                _region.TListValue<T>()[keyName] = new List<T>();
             }
             return GetDataList<T>(keyName).Contains(prop);
         }
@@ -335,7 +335,7 @@ namespace Hotfix
             {
                 List<T> locals_ = GetDataList<T>(keyName_);
                 locals_.Add(prop);
-                _region.TListValue(typeof(T))[keyName_] = locals_;
+                _region.TListValue<T>()[keyName_] = locals_;
                 // Only a newly added prop is marked for the unlock notice. Adding a duplicate
                 // changes nothing.
                 if (isNeedShowUnlock)
@@ -351,7 +351,7 @@ namespace Hotfix
             {
                 List<T> locals_ = GetDataList<T>(keyName_);
                 locals_.Remove(prop);
-                _region.TListValue(typeof(T))[keyName_] = locals_;
+                _region.TListValue<T>()[keyName_] = locals_;
                 // Removing an unlocked prop also drops any pending unlock notice for it, so the
                 // two lists stay in step.
                 RemoveNeedShowUnlockProp(prop);
@@ -362,7 +362,7 @@ namespace Hotfix
             string keyName_ = GetCombineKeyName<T>().ToString();
             // Unlike Contains, this checks for null rather than calling Has, and it never creates
             // the key.
-            if (_region.TListValue(typeof(T))[keyName_] != null)
+            if (_region.TListValue<T>()[keyName_] != null)
             {
                 return GetDataList<T>(keyName_);
             }
@@ -376,10 +376,10 @@ namespace Hotfix
             // This reuses the builder returned for the plain key. The first ToString must happen
             // before the Append, or the wrong key is reset.
             StringBuilder sb_ = GetCombineKeyName<T>();
-            _region.TListValue(typeof(T))[sb_.ToString()] = new List<T>();
+            _region.TListValue<T>()[sb_.ToString()] = new List<T>();
             //  resetUnlockInfo
             sb_.Append("NeedShowUnlock");
-            _region.TListValue(typeof(T))[sb_.ToString()] = new List<T>();
+            _region.TListValue<T>()[sb_.ToString()] = new List<T>();
         }
 
         public static bool IsNeedShowUnlock<T>(T prop)
@@ -389,7 +389,7 @@ namespace Hotfix
             string keyName_ = sb_.ToString();
             if (!_region.Has(keyName_))
             {
-                _region.TListValue(typeof(T))[keyName_] = new List<T>();
+                _region.TListValue<T>()[keyName_] = new List<T>();
             }
             return GetDataList<T>(keyName_).Contains(prop);
         }
@@ -400,7 +400,7 @@ namespace Hotfix
             string keyName_ = sb_.ToString();
             if (!_region.Has(keyName_))
             {
-                _region.TListValue(typeof(T))[keyName_] = new List<T>();
+                _region.TListValue<T>()[keyName_] = new List<T>();
             }
             return GetDataList<T>(keyName_);
         }
@@ -415,7 +415,7 @@ namespace Hotfix
             {
                 List<T> locals_ = GetDataList<T>(keyName_);
                 locals_.Add(prop);
-                _region.TListValue(typeof(T))[keyName_] = locals_;
+                _region.TListValue<T>()[keyName_] = locals_;
             }
         }
 
@@ -428,7 +428,7 @@ namespace Hotfix
             {
                 List<T> locals_ = GetDataList<T>(keyName_);
                 locals_.Remove(prop);
-                _region.TListValue(typeof(T))[keyName_] = locals_;
+                _region.TListValue<T>()[keyName_] = locals_;
             }
         }
         /// <summary>
@@ -442,7 +442,7 @@ namespace Hotfix
             string keyName_ = sb_.ToString();
             if (_region.Has(keyName_))
             {
-                _region.TListValue(typeof(T))[keyName_] = new List<T>();
+                _region.TListValue<T>()[keyName_] = new List<T>();
             }
         }
         #endregion
@@ -868,7 +868,7 @@ namespace Hotfix
             {
                 List<LoadAssetsDataProxy.VehicleType> types = new List<LoadAssetsDataProxy.VehicleType>();
                 types.Add(LoadAssetsDataProxy.VehicleType.小汽车);
-                _region.TListValue(typeof(LoadAssetsDataProxy.VehicleType))["UnlockedVehicleTypes"] = types;
+                _region.TListValue<LoadAssetsDataProxy.VehicleType>()["UnlockedVehicleTypes"] = types;
             }
             return GetDataList<LoadAssetsDataProxy.VehicleType>("UnlockedVehicleTypes").Contains(type);
         }
@@ -879,7 +879,7 @@ namespace Hotfix
             {
                 List<LoadAssetsDataProxy.VehicleType> locals_ = GetDataList<LoadAssetsDataProxy.VehicleType>("UnlockedVehicleTypes");
                 locals_.Add(type);
-                _region.TListValue(typeof(LoadAssetsDataProxy.VehicleType))["UnlockedVehicleTypes"] = locals_;
+                _region.TListValue<LoadAssetsDataProxy.VehicleType>()["UnlockedVehicleTypes"] = locals_;
             }
         }
 
@@ -887,7 +887,7 @@ namespace Hotfix
         {
             // This reads the key without creating it; it returns an empty list when the key was
             // never written.
-            if (_region.TListValue(typeof(LoadAssetsDataProxy.VehicleType))["UnlockedVehicleTypes"] != null)
+            if (_region.TListValue<LoadAssetsDataProxy.VehicleType>()["UnlockedVehicleTypes"] != null)
             {
                 return GetDataList<LoadAssetsDataProxy.VehicleType>("UnlockedVehicleTypes");
             }
@@ -910,7 +910,7 @@ namespace Hotfix
             {
                 List<LoadAssetsDataProxy.VehicleType> types = new List<LoadAssetsDataProxy.VehicleType>();
                 types.Add(LoadAssetsDataProxy.VehicleType.小汽车);
-                _region.TListValue(typeof(LoadAssetsDataProxy.VehicleType))["ShowOverVehicleTypes"] = types;
+                _region.TListValue<LoadAssetsDataProxy.VehicleType>()["ShowOverVehicleTypes"] = types;
 
             }
             return GetDataList<LoadAssetsDataProxy.VehicleType>("ShowOverVehicleTypes").Contains(type);
@@ -922,12 +922,12 @@ namespace Hotfix
             {
                 List<LoadAssetsDataProxy.VehicleType> locals_ = GetDataList<LoadAssetsDataProxy.VehicleType>("ShowOverVehicleTypes");
                 locals_.Add(type);
-                _region.TListValue(typeof(LoadAssetsDataProxy.VehicleType))["ShowOverVehicleTypes"] = locals_;
+                _region.TListValue<LoadAssetsDataProxy.VehicleType>()["ShowOverVehicleTypes"] = locals_;
             }
         }
         public static List<LoadAssetsDataProxy.VehicleType> GetShowOverUnlockVehicleType()
         {
-            if (_region.TListValue(typeof(LoadAssetsDataProxy.VehicleType))["ShowOverVehicleTypes"] != null)
+            if (_region.TListValue<LoadAssetsDataProxy.VehicleType>()["ShowOverVehicleTypes"] != null)
             {
                 return GetDataList<LoadAssetsDataProxy.VehicleType>("ShowOverVehicleTypes");
             }
@@ -945,10 +945,10 @@ namespace Hotfix
             // list.
             List<LoadAssetsDataProxy.VehicleType> types = new List<LoadAssetsDataProxy.VehicleType>();
             types.Add(LoadAssetsDataProxy.VehicleType.小汽车);
-            _region.TListValue(typeof(LoadAssetsDataProxy.VehicleType))["UnlockedVehicleTypes"] = types;
+            _region.TListValue<LoadAssetsDataProxy.VehicleType>()["UnlockedVehicleTypes"] = types;
             List<LoadAssetsDataProxy.VehicleType> showOverTypes = new List<LoadAssetsDataProxy.VehicleType>();
             showOverTypes.Add(LoadAssetsDataProxy.VehicleType.小汽车);
-            _region.TListValue(typeof(LoadAssetsDataProxy.VehicleType))["ShowOverVehicleTypes"] = showOverTypes;
+            _region.TListValue<LoadAssetsDataProxy.VehicleType>()["ShowOverVehicleTypes"] = showOverTypes;
 
         }
 
@@ -968,9 +968,9 @@ namespace Hotfix
             // needed.
             if (!_region.Has("UnLockAreaBindPos"))
             {
-                _region.TListValue(typeof(string))["UnLockAreaBindPos"] = new List<string>();
+                _region.TListValue<string>()["UnLockAreaBindPos"] = new List<string>();
             }
-            return _region.TListValue(typeof(string))["UnLockAreaBindPos"].Contains(posName);
+            return _region.TListValue<string>()["UnLockAreaBindPos"].Contains(posName);
 
 
         }
@@ -985,7 +985,7 @@ namespace Hotfix
             {
                 List<string> locals_ = GetDataList<string>("UnLockAreaBindPos");
                 locals_.Add(posName);
-                _region.TListValue(typeof(string))["UnLockAreaBindPos"] = locals_;
+                _region.TListValue<string>()["UnLockAreaBindPos"] = locals_;
             }
         }
 
@@ -995,7 +995,7 @@ namespace Hotfix
         /// <returns></returns>
         public static List<string> GetUnlockBindAreaCZFPos()
         {
-            if (_region.TListValue(typeof(string))["UnLockAreaBindPos"] != null)
+            if (_region.TListValue<string>()["UnLockAreaBindPos"] != null)
             {
                 return GetDataList<string>("UnLockAreaBindPos");
             }
@@ -1046,7 +1046,7 @@ namespace Hotfix
             {
                 List<T> locals_ = GetDataList<T>(keyName_);
                 locals_.Add(prop);
-                _region.TListValue(typeof(T))[keyName_] = locals_;
+                _region.TListValue<T>()[keyName_] = locals_;
             }
         }
 
@@ -1054,7 +1054,7 @@ namespace Hotfix
         {
             string keyName_ = GetCombineKeyName<T>(true).ToString();
             // A null check, not Has, so a missing lose list is not created here.
-            if (_region.TListValue(typeof(T))[keyName_] != null)
+            if (_region.TListValue<T>()[keyName_] != null)
             {
                 return GetDataList<T>(keyName_);
             }
@@ -1075,7 +1075,7 @@ namespace Hotfix
         {
             // This writes an empty list under the lose key, whether or not the key existed before.
             string keyName_ = GetCombineKeyName<T>(true).ToString();
-            _region.TListValue(typeof(T))[keyName_] = new List<T>();
+            _region.TListValue<T>()[keyName_] = new List<T>();
         }
 
 
@@ -1215,7 +1215,7 @@ namespace Hotfix
         /// </summary>
         public void ResetUnlockBindAreaCZFPos()
         {
-            _region.TListValue(typeof(string))["UnLockAreaBindPos"] = new List<string>();
+            _region.TListValue<string>()["UnLockAreaBindPos"] = new List<string>();
         }
         #endregion
         #region  解锁所有属性 按需解锁需要寻找的属性

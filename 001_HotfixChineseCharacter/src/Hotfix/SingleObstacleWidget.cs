@@ -190,7 +190,7 @@ namespace Hotfix
         private async void PreLoadExclamationMark()
         {
             // Loaded in the background; until the load finishes, InitExclamationMark does nothing.
-            this._exclamationMarkRes = await _resProxy.mapObstacleResManager.LoadAsync<GameObject>("vehicleworld/prefab/obstacle/exclamationmark.prefab", ReleasePolicy.Area);
+            this._exclamationMarkRes = await _resProxy.mapObstacleResManager.LoadAsync<GameObject>("vehicleworld/prefab/obstacle/exclamationmark.prefab", releasePolicy: ReleasePolicy.Area);
         }
         #endregion
         protected override void InitFinder()

@@ -3,7 +3,7 @@ using Babybus.Uno;
 using Cinemachine;
 using UnityEngine;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Corner camera for slopes with a second virtual camera. While a car is on the slope, the

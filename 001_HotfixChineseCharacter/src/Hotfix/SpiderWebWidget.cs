@@ -3,7 +3,7 @@ using DG.Tweening;
 using UnityEngine;
 using static XPI.Aud;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// 蜘蛛网

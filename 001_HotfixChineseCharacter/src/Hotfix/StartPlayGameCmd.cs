@@ -1,6 +1,6 @@
 using Babybus.Evo.Product;
 
-namespace Hotfix {
+namespace Hotfix.VehicleWorld {
     public class StartPlayGameCmd : BaseCommand {
         public override void OnExecute(string name, object[] args) {
             Welcome.Leave();

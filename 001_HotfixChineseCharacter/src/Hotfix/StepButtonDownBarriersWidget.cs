@@ -5,7 +5,7 @@ using Babybus.Uno;
 using DG.Tweening;
 using UnityEngine;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Two pressure plates share one trigger. Pressing them lowers the barriers under a cutscene
@@ -79,9 +79,9 @@ namespace Hotfix
 
         private IEnumerator PlayBarriersDown()
         {
-            Facade.SendNotification(MapCmds.HideMapMenu);
-            Facade.SendNotification(VehicleworldCmds.CarMoveLimit, false);
-            Facade.SendNotification(CamerasCmds.SetCamBlendTime, 1.2f);
+            Facade.SendNotification(MapCmds.HIDE_MAP_MENU);
+            Facade.SendNotification(VehicleWorldCmds.CAR_MOVE_LIMIT, false);
+            Facade.SendNotification(CamerasCmds.SET_CAM_BLEND_TIME, 1.2f);
             vcam.SetActive(true);
             HideBtn();
             _buttonTrans2.gameObject.SetActive(false);
@@ -89,24 +89,24 @@ namespace Hotfix
             // The wait of 1.3 s covers the 1.2 s camera blend, so the barriers start moving once
             // the camera has arrived.
             yield return Coro.Wait(1.3f);
-            Facade.SendNotification(CamerasCmds.ShakeCamera,2f,1f,1.5f);
+            Facade.SendNotification(CamerasCmds.SHAKE_CAMERA,2f,1f,1.5f);
             barriers.DOLocalMoveY(_downY, 1.2f).SetEase(Ease.Linear).SetLink(barriers.gameObject);
             effect.SetActive(true);
             // This wait matches the 1.2 s tween, so the blocking collider is removed only after
             // the barriers are fully down.
             yield return Coro.Wait(1.2f);
             block.SetActive(false);
-            Facade.SendNotification(CamerasCmds.SetCamBlendTime, 1.2f);
+            Facade.SendNotification(CamerasCmds.SET_CAM_BLEND_TIME, 1.2f);
             vcam.SetActive(false);
 
             // Car control and the menu come back only after the 1.2 s blend back to the gameplay
             // camera has finished.
             yield return Coro.Wait(1.3f);
-            Facade.SendNotification(VehicleworldCmds.CarMoveLimit, true);
-            Facade.SendNotification(MapCmds.ShowMapMenu);
+            Facade.SendNotification(VehicleWorldCmds.CAR_MOVE_LIMIT, true);
+            Facade.SendNotification(MapCmds.SHOW_MAP_MENU);
             // The first argument is the name of the grandparent object, so the contraption must
             // stay nested two levels under it.
-            Facade.SendNotification(GuideRoadCmds.FinishOneTimeContraption, transform.parent.parent.gameObject.name, gameObject.name, true);
+            Facade.SendNotification(GuideRoadCmds.FINISH_ONE_TIME_CONTRAPTION, transform.parent.parent.gameObject.name, gameObject.name, true);
             
             effect.SetActive(false);
             Object.Destroy(effect);

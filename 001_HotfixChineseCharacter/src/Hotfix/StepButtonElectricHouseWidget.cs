@@ -7,7 +7,7 @@ using DG.Tweening;
 using UnityEngine;
 using App.Main;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// The button opens the house, and a virtual camera follows the car until it drives onto the
@@ -64,11 +64,11 @@ namespace Hotfix
         {
             base.TriggerEnterPerform(enterTrans);
 
-            Facade.SendNotification(VehicleworldCmds.CarMoveLimit, false);
+            Facade.SendNotification(VehicleWorldCmds.CAR_MOVE_LIMIT, false);
             
             BtnPress();
             
-            Facade.SendNotification(CamerasCmds.SetCamBlendTime, .5f);
+            Facade.SendNotification(CamerasCmds.SET_CAM_BLEND_TIME, .5f);
             camObj.SetActive(true);
             _vcam = camObj.GetComponent<CinemachineVirtualCamera>();
             SArea sArea = SGlobal.CurrentScene.GetArea("MapArea");
@@ -98,7 +98,7 @@ namespace Hotfix
         {
             _meshObj.SetActive(true);
 
-            Facade.SendNotification(VehicleworldCmds.CarMoveLimit, true);
+            Facade.SendNotification(VehicleWorldCmds.CAR_MOVE_LIMIT, true);
         }
 
         private void UptoPlatform(object obj)
@@ -120,7 +120,7 @@ namespace Hotfix
         private void StopCameraFollow()
         {
             _vcam.Follow = null;
-            Facade.SendNotification(CamerasCmds.SetCamBlendTime, 0.8f);
+            Facade.SendNotification(CamerasCmds.SET_CAM_BLEND_TIME, 0.8f);
             camObj.SetActive(false);
             // Handlers are registered only once the house has opened, so they are removed only in
             // that case.

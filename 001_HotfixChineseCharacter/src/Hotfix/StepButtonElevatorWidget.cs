@@ -8,7 +8,7 @@ using UnityEngine;
 using Object = UnityEngine.Object;
 using Vector3 = UnityEngine.Vector3;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// A two-way elevator. Each button press carries the car to the other level. The side boxes
@@ -81,10 +81,10 @@ namespace Hotfix
                 _leftBox.gameObject.SetActive(true);
                 _rightBox.gameObject.SetActive(true);
             }
-            Facade.SendNotification(AppCmd.ShieldingAllOperation);
-            Facade.SendNotification(VehicleworldCmds.CarMoveLimit, false);
+            Facade.SendNotification(AppCmd.SHIELDING_ALL_OPERATION);
+            Facade.SendNotification(VehicleWorldCmds.CAR_MOVE_LIMIT, false);
             // The car is parented to the button so that it moves with the platform.
-            Facade.SendNotification(VehicleworldCmds.CarSetParent, _buttonTrans);
+            Facade.SendNotification(VehicleWorldCmds.CAR_SET_PARENT, _buttonTrans);
             
             
             base.TriggerEnterPerform(enterTrans);
@@ -182,10 +182,10 @@ namespace Hotfix
         private void AnimEndAction()
         {
             _isEnter = false;
-            Facade.SendNotification(VehicleworldCmds.CarSetParent);
-            Facade.SendNotification(MapCmds.UpdateNavMesh);
-            Facade.SendNotification(VehicleworldCmds.CarMoveLimit, true);
-            Facade.SendNotification(AppCmd.CancelShieldingAllOperation);
+            Facade.SendNotification(VehicleWorldCmds.CAR_SET_PARENT);
+            Facade.SendNotification(MapCmds.UPDATE_NAV_MESH);
+            Facade.SendNotification(VehicleWorldCmds.CAR_MOVE_LIMIT, true);
+            Facade.SendNotification(AppCmd.CANCEL_SHIELDING_ALL_OPERATION);
 
         }
         

@@ -3,7 +3,7 @@ using ILRuntime.Redstone;
 using Babybus.Uno;
 using UnityEngine;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// A one-shot button that removes the curtain and makes the hidden cave path walkable.

@@ -6,7 +6,7 @@ using DG.Tweening;
 using System.Collections.Generic;
 using UnityEngine;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// A one-shot button that raises the platform from the bottom marker to its placed height.

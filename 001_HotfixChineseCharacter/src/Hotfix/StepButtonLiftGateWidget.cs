@@ -5,7 +5,7 @@ using Babybus.Uno;
 using DG.Tweening;
 using UnityEngine;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// A one-shot button that drops the gate under a cutscene camera and then removes its blocker.
@@ -46,13 +46,13 @@ namespace Hotfix
         private IEnumerator PlayGateDown()
         {
             _triggerObj.SetActive(false);
-            Facade.SendNotification(VehicleworldCmds.CarMoveLimit, false);
-            Facade.SendNotification(CamerasCmds.SetCamBlendTime, 1.2f);
+            Facade.SendNotification(VehicleWorldCmds.CAR_MOVE_LIMIT, false);
+            Facade.SendNotification(CamerasCmds.SET_CAM_BLEND_TIME, 1.2f);
             vcam.SetActive(true);
             
             // The wait of 1.3 s lets the 1.2 s camera blend finish before the gate moves.
             yield return Coro.Wait(1.3f);
-            Facade.SendNotification(CamerasCmds.ShakeCamera,2f,1f,1.5f);
+            Facade.SendNotification(CamerasCmds.SHAKE_CAMERA,2f,1f,1.5f);
             // The gate drops 8.35 units to local y -8.35 over 2 s. The next wait matches that
             // length, so the blocker clears only once the gate is down.
             gate.transform.DOLocalMoveY(-8.35f, 2f).SetEase(Ease.Linear).SetLink(gate);
@@ -60,12 +60,12 @@ namespace Hotfix
             yield return Coro.Wait(2);
             
             block.SetActive(false);
-            Facade.SendNotification(CamerasCmds.SetCamBlendTime, 1.2f);
+            Facade.SendNotification(CamerasCmds.SET_CAM_BLEND_TIME, 1.2f);
             vcam.SetActive(false);
 
             // Car control comes back only after the 1.2 s blend back has finished.
             yield return Coro.Wait(1.3f);
-            Facade.SendNotification(VehicleworldCmds.CarMoveLimit, true);
+            Facade.SendNotification(VehicleWorldCmds.CAR_MOVE_LIMIT, true);
         }
         
         

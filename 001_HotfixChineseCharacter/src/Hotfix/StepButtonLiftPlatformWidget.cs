@@ -7,7 +7,7 @@ using static XPI.Res;
 using Object = UnityEngine.Object;
 
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// 电梯平台升降按钮

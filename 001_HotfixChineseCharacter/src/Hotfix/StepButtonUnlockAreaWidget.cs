@@ -6,7 +6,7 @@ using static XPI.Res;
 using Object = UnityEngine.Object;
 
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// 用于解锁区域的踏板按钮 提供名字和 热区两个变量  其中热区是触发按钮一进入的

@@ -4,7 +4,7 @@ using static XPI.Res;
 using Object = UnityEngine.Object;
 
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// 踏板按钮抽象，主要用于各不同按钮进入/退出时的方法调用
@@ -52,7 +52,7 @@ namespace Hotfix
         /// </summary>
         private async void LoadPressedTex()
         {
-            var pressedTex = await _resProxy.mapResManager.LoadAsync<Texture>("vehicleworld/textures/map/stepbuttonpressed.png", ReleasePolicy.CACHED_FACADE);
+            var pressedTex = await _resProxy.mapResManager.LoadAsync<Texture>("vehicleworld/textures/map/stepbuttonpressed.png", releasePolicy: ReleasePolicy.CACHED_FACADE);
             // The widget may have been disposed while loading, and a failed load leaves the button
             // on its up texture.
             if (IsDisposed || null == pressedTex || null == pressedTex.Result)

@@ -3,7 +3,7 @@ using static Hotfix.AppCore;
 using DG.Tweening;
 using UnityEngine;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// 石头

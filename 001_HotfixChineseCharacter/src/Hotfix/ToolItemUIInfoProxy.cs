@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Holds the tool-item UI info list and announces every replacement of it.

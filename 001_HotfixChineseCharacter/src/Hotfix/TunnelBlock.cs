@@ -1,4 +1,4 @@
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     //--------------------------#AUTO_CODE_HEAD#-------------------------
 

@@ -147,7 +147,7 @@ namespace Hotfix
         private bool DoShow(UIProfile uiProfile, params object[] data)
         {
             // 引导时弹出界面不关闭已经存在的浮窗
-            if (!_isGuideStatus && uiProfile.uiMaskType != UIMaskType.NoShow)
+            if (!_isGuideStatus && uiProfile.uiMaskType != UIMaskType.None)
             {
                 ClosePopViewNoMask(uiProfile);
             }
@@ -428,7 +428,7 @@ namespace Hotfix
 
         private void AddMaskLayer(UIProfile uiInfo)
         {
-            if (uiInfo.uiMaskType == UIMaskType.NoShow)
+            if (uiInfo.uiMaskType == UIMaskType.None)
             {
                 return;
             }
@@ -519,7 +519,7 @@ namespace Hotfix
         private void LoadView(string assetName, UIProfile uiInfo, Type typeName, IResourceManager manager, object[] data)
         {
             // After the hotfix assembly is unloaded, no view is loaded and nothing is cached.
-            if (HotfixStartup.Status >= Status.UnloadHotfixAssembly)
+            if (HotfixStartup.Status >= HotfixStatus.Disposing)
             {
                 XPI.Log.Error("热更程序集已卸载");
                 return;
@@ -561,7 +561,7 @@ namespace Hotfix
         /// </summary>
         private async UniTask LoadViewAsync(string assetName, UIProfile uiInfo, Type typeName, IResourceManager manager, object[] data)
         {
-            if (HotfixStartup.Status >= Status.UnloadHotfixAssembly)
+            if (HotfixStartup.Status >= HotfixStatus.Disposing)
             {
                 XPI.Log.Error("热更程序集已卸载");
                 return;
@@ -687,7 +687,7 @@ namespace Hotfix
             }
 
             var layerType = (int)uiInfo.schema.attachLayer;
-            if (uiInfo.schema.attachMode == UIAttachMode.Normal)
+            if (uiInfo.schema.attachMode == UIAttachMode.Replace)
             {
                 if (_layerStack.TryGetValue(layerType, out var views) && views.Count > 0)
                 {

@@ -6,7 +6,7 @@ using UnityEngine;
 using static XPI.Aud;
 using Object = UnityEngine.Object;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     public class UI_Frm_CommonMediator : ViewMediator
     {

@@ -5,7 +5,7 @@ using DG.Tweening;
 using App.Main;
 using Object = UnityEngine.Object;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     using Main = App;
 

@@ -8,7 +8,7 @@ using DG.Tweening;
 using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
 
     /// <summary>

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     // UI层
     /// <summary>

@@ -6,7 +6,7 @@ using Babybus.Evo.Gestures;
 using Object = UnityEngine.Object;
 
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     // 遮罩界面
     public class UI_Frm_ShieldOprationPanelMediator : ViewMediator

@@ -10,7 +10,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using Object = UnityEngine.Object;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
 	public class UI_Wnd_ChoseCarMediator : ViewMediator
 	{

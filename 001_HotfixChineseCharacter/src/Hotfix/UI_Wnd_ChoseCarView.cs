@@ -1,4 +1,4 @@
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     public class UI_Wnd_ChoseCarView : WindowView
     {

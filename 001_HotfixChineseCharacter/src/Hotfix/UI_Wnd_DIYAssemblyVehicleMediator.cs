@@ -8,7 +8,7 @@ using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Mediator for the vehicle assembly screen. It switches between the shell and wheel trays,

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
 /// <summary>
 /// View for the assembly window. It finds child objects by path and creates the mediator.

@@ -11,7 +11,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Mediator for the vehicle-type carousel: seven fixed slots that scroll horizontally as one
@@ -270,7 +270,7 @@ namespace Hotfix
 
         private async Task<GameObject> LoadItem()
         {
-            var res = await _resProxy.diyResManager.LoadAsync<GameObject>("vehicleworld/prefab/diyworkshop/assembly/diychoicetypeitem.prefab",XPI.Res.ReleasePolicy.Standard);
+            var res = await _resProxy.diyResManager.LoadAsync<GameObject>("vehicleworld/prefab/diyworkshop/assembly/diychoicetypeitem.prefab",releasePolicy: XPI.Res.ReleasePolicy.Standard);
             return res?.Result;
         }
 

@@ -1,5 +1,5 @@
 using UnityEngine;
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// View for the vehicle-type carousel window: finds its child objects by path and creates the

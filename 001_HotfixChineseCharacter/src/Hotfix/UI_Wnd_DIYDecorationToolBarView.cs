@@ -1,5 +1,5 @@
 using UnityEngine;
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// View for the decoration toolbar: a scrolling item list plus paint, stamp and decal type
@@ -33,7 +33,7 @@ namespace Hotfix
         /// </summary>
         protected override void InitMediator()
         {
-            global::Hotfix.UI_Wnd_DIYDecorationToolBarMediator mediator = new global::Hotfix.UI_Wnd_DIYDecorationToolBarMediator(this);
+            global::Hotfix.VehicleWorld.UI_Wnd_DIYDecorationToolBarMediator mediator = new global::Hotfix.VehicleWorld.UI_Wnd_DIYDecorationToolBarMediator(this);
             // The widgets are attached to the mediator before it is initialised, so they exist
             // when the mediator starts up.
             PaintBtn_Widget = mediator.AddWidget<DIYDecorationTypeBtnWidget>(PaintBtn.transform);

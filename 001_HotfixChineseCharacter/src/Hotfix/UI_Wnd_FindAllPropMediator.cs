@@ -14,7 +14,7 @@ using XPI;
 using Animator = UnityEngine.Animator;
 using static XPI.Res;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Mediator for the hidden-item hunt screen: plays a sad reaction when the hunt starts and a

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using PureMVC.Interfaces;
 using XPI;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// View for the hunt reaction window; it finds child objects by name inside the prefab at AB.

@@ -12,7 +12,7 @@ using UnityEngine.UI;
 using XPI;
 using static XPI.Res;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Mediator for the bubble that follows the car and shows the sought item's icon.

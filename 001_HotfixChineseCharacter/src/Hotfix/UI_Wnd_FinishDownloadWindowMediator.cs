@@ -6,7 +6,7 @@ using Babybus.Evo.InformationSave;
 using UnityEngine;
 using static XPI.Aud;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Drives the finish-download window: a three second countdown that opens the item, an icon tap

@@ -2,7 +2,7 @@ using Babybus.Evo.InformationSave;
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
 	/// <summary>
 	/// View for the finish-download window; the mediator reads every widget found here.

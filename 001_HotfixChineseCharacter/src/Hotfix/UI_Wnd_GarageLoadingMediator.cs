@@ -11,7 +11,7 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using XPI;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Mediator for the garage loading screen that shows the chosen car texture and fades out on

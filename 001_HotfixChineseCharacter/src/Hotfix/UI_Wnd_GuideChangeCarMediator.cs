@@ -13,7 +13,7 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using XPI;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Mediator for the panel that offers up to four cars against an obstacle, with a bubble

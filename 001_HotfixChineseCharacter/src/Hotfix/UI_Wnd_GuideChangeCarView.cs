@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using PureMVC.Interfaces;
 using XPI;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// View for the car choice panel; the first four children are panels for one to four options.

@@ -3,7 +3,7 @@ using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Mediator for the shared guide overlay: click pointer, drag pointer and a dimming mask around

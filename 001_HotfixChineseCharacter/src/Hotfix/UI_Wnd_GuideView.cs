@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// View holding the pointer, its finger child, the mask and the pointer's Animator.

@@ -12,7 +12,7 @@ using UnityEngine.UI;
 using static XPI.Res;
 using Object = UnityEngine.Object;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Home screen mediator: lays out both panels side by side in one horizontal scroll, tracks

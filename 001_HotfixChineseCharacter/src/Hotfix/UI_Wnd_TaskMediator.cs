@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using static XPI.Aud;
 using static XPI.Res;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Side panel of items to find on the map; each loaded icon slot is keyed by prop type plus

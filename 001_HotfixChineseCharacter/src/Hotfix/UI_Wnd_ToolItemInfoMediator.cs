@@ -6,7 +6,7 @@ using UnityEngine;
 using static XPI.Aud;
 using static XPI.Res;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Places lock and price badges over workshop tool items and plays unlock effects at screen

@@ -1,4 +1,4 @@
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Its mediator builds the badges in code, so no children are looked up here.

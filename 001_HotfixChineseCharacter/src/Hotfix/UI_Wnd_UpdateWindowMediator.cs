@@ -12,7 +12,7 @@ using DG.Tweening;
 using Babybus.Evo.InformationSave;
 using UnityEngine.Events;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
 	/// <summary>
 	/// Plays the new-content reveal: the gift box opens and the icon flies onto its target item.
@@ -76,12 +76,12 @@ namespace Hotfix
 		public override async void OnInitData()
 		{
 			// Awaited so that _boxAni exists before ShowWindow uses it in ShowBox.
-			var prefabResult = await AppCore.Res.LoadAsync<GameObject>("main/prefab/ui/newsubpackagebox.prefab", ReleasePolicy.OnDestroy);
+			var prefabResult = await AppCore.Res.LoadAsync<GameObject>("main/prefab/ui/newsubpackagebox.prefab", releasePolicy: ReleasePolicy.OnDestroy);
 			_boxAni = UnityEngine.Object.Instantiate(prefabResult.Result, _view.rtNewSubpackageBG.transform).GetComponent<Animator>();
 			_boxAni.gameObject.OnDown(OnDownBox);
 			// Both effect prefabs start loading now but are only awaited when first played.
-			_openBoxEffectPrefabTask = AppCore.Res.LoadAsync<GameObject>("main/prefab/effect/newsubpackage/newsubpackageopenboxeffect.prefab", ReleasePolicy.OnDestroy);
-			_showNewSubpackageEffectPrefabTask = AppCore.Res.LoadAsync<GameObject>("main/prefab/effect/newsubpackage/newsubpackageshoweffect.prefab", ReleasePolicy.OnDestroy);
+			_openBoxEffectPrefabTask = AppCore.Res.LoadAsync<GameObject>("main/prefab/effect/newsubpackage/newsubpackageopenboxeffect.prefab", releasePolicy: ReleasePolicy.OnDestroy);
+			_showNewSubpackageEffectPrefabTask = AppCore.Res.LoadAsync<GameObject>("main/prefab/effect/newsubpackage/newsubpackageshoweffect.prefab", releasePolicy: ReleasePolicy.OnDestroy);
 			_newSubpackageIconProxy = AppCore.Facade.GetProxy<NewSubpackageIconProxy>("NewSubpackageIconProxy");
 			ShowWindow(_newSubpackageIconProxy.panelType, _newSubpackageIconProxy.panelItemID);
 		}
@@ -97,7 +97,7 @@ namespace Hotfix
 			// Input is masked for the whole reveal; the mask is lifted only after the icon reaches
 			// its target.
 			await AppCore.Facade.SendNotificationAsync("change_u_i_mask_state", true);
-			var spriteResult = await AppCore.Res.LoadAsync<Sprite>("main/ui/newsubpackage/newsubpackageicon.png", ReleasePolicy.OnDestroy);
+			var spriteResult = await AppCore.Res.LoadAsync<Sprite>("main/ui/newsubpackage/newsubpackageicon.png", releasePolicy: ReleasePolicy.OnDestroy);
 			NewSubpackageImage.sprite = spriteResult.Result;
 			NewSubpackageImage.SetNativeSize();
 			Audio.GetSoundChannel().Play("main/audio/sound/sfxczy001.ogg", false);

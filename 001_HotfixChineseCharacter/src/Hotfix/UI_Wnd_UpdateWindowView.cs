@@ -2,7 +2,7 @@ using Babybus.Evo.InformationSave;
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
 	/// <summary>
 	/// View for the new-content reveal window; each icon object carries an Image, a Canvas and an

@@ -1,4 +1,4 @@
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Static registry of UI window profiles: prefab path, view class, layer schema, mask type,

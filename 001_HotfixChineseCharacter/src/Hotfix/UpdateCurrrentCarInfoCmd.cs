@@ -1,4 +1,4 @@
-namespace Hotfix {
+namespace Hotfix.VehicleWorld {
     public class UpdateCurrrentCarInfoCmd : BaseCommand {
         public override void OnExecute(string name, object[] args) {
             // Command form of CarProxy.UpdateCurrentCarInfo, run by notification.

@@ -104,6 +104,26 @@ namespace Hotfix
         }
 
         /// <summary>
+        /// 获取数组中排除指定数据后的新列表（保持原顺序）
+        /// </summary>
+        /// <typeparam name="T"></typeparam>
+        /// <param name="list">数组</param>
+        /// <param name="exclude">排除的数据</param>
+        /// <returns></returns>
+        public static List<T> GetExpect<T>(T[] list, T[] exclude)
+        {
+            List<T> newList = new List<T>();
+            for (int i = 0; i < list.Length; i++)
+            {
+                if (Array.IndexOf(exclude, list[i]) < 0)
+                {
+                    newList.Add(list[i]);
+                }
+            }
+            return newList;
+        }
+
+        /// <summary>
         /// 从数组中随机几个数  可重复随机
         /// </summary>
         /// <typeparam name="T"></typeparam>

@@ -154,7 +154,7 @@ namespace Hotfix
             {
                 // Music and button input start only after the pop-in, so taps during the tween are
                 // ignored.
-                Audio.Bgm.PlayAsync("vehicleworld/audio/bgm/bgms6900001.ogg");
+                Audio.Bgm.PlayAsync("vehicleworld/audio/bgm/bgms6900001.ogg", Token);
                 if (this != null)
                 {
                 //增加放大缩小的效果

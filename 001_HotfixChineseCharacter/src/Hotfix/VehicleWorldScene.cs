@@ -5,7 +5,7 @@ using XPI;
 using static XPI.Res;
 using static XPI.Sys;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     public sealed class VehicleWorldScene : HotfixScene
     {

@@ -18,7 +18,7 @@ using DG.Tweening;
 using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
 
-namespace Hotfix {
+namespace Hotfix.VehicleWorld {
     /// <summary>
     /// Mediator for the vehicle world scene. It swaps the garage, DIY workshop and first-car guide
     /// blocks in and out, and it gates the loading window on readiness flags and timers.
@@ -273,7 +273,7 @@ namespace Hotfix {
         }
 
         private void LoadWelcomePlayFrame() {
-            AppCore.UI.Show(UIs.FrmWelcomePlay, null);
+            AppCore.UI.Show(UIs.FrmWelcomePlay, (object[])null);
         }
 
         private async void LoadShieldOprationPanel() {
@@ -297,7 +297,7 @@ namespace Hotfix {
         private async void LoadFirstGuide() {
             _guideFirstManager = Res.GetManager("GuideFirst");
             var resLoad = await _guideFirstManager.LoadAsync<GameObject>(
-                "vehicleworld/prefab/map/guidefirst.prefab", ReleasePolicy.Dependence);
+                "vehicleworld/prefab/map/guidefirst.prefab", releasePolicy: ReleasePolicy.Dependence);
 
             if (Destroyed || resLoad == null) {
                 return;

@@ -3,7 +3,7 @@ using ILRuntime.Redstone;
 using UnityEngine;
 using Cinemachine;
 
-namespace Hotfix {
+namespace Hotfix.VehicleWorld {
     /// <summary>
     /// Looks up the scene objects by hierarchy path at construction. A missing path will fail here,
     /// before the mediator is created.

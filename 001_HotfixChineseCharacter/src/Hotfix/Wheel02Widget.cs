@@ -1,7 +1,7 @@
 using UnityEngine;
 using DG.Tweening;
 using UnityEngine.Animations;
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     public class Wheel02Widget : WheelBaseWidget
     {

@@ -2,7 +2,7 @@ using UnityEngine;
 using DG.Tweening;
 using UnityEngine.Animations;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     public class Wheel03Widget : WheelBaseWidget
     {

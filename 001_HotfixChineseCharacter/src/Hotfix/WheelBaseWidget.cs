@@ -1,6 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Shared wheel behaviour: swaps between the normal, see-through and unselected materials and

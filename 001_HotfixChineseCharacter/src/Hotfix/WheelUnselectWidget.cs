@@ -1,6 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Grey placeholder wheel that shows one of three sizes and blinks by changing the colour

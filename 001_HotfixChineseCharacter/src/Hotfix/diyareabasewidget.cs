@@ -3,12 +3,13 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Cinemachine;
 using DG.Tweening;
+using ILRuntime.Redstone.UGUIProxies;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using static XPI.Aud;
 using Task = System.Threading.Tasks.Task;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Base for workshop areas: touch rotates the vehicle or drags hit parts, and ExitThisArea

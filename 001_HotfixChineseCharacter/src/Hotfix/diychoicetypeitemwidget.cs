@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using static XPI.Res;
 
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
 	/// <summary>
 	/// One card in the sliding vehicle-type row; its scale, offset and selected state come only
@@ -265,7 +265,7 @@ namespace Hotfix
             }
 
             // Persistent policy keeps these sprites loaded for reuse by other cards.
-            var handle = await _resProxy.diyResManager.LoadAsync<Sprite>(path, ReleasePolicy.Persistent);
+            var handle = await _resProxy.diyResManager.LoadAsync<Sprite>(path, releasePolicy: ReleasePolicy.Persistent);
             if (handle != null && handle.Result != null)
             {
                 Vehicle_Image.sprite = handle.Result;

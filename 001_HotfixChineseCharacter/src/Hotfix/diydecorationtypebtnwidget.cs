@@ -1,6 +1,6 @@
 using Babybus.Evo.Gestures;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// DIYDecorationTypeBtnWidget
@@ -62,7 +62,7 @@ namespace Hotfix
     }
 }
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// DIYDecorationTypeBtnWidget_Generate

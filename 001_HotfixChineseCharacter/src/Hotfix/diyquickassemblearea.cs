@@ -5,7 +5,7 @@ using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// DIYQuickAssembleAreaWidget
@@ -74,7 +74,7 @@ namespace Hotfix
         IEnumerator EndTalk(System.Action cb,string v )
         {
             _guiderAnim.SetTrigger("Talk");
-            SPlayingVoice voice = Audio.Voice.Play(v, false);
+            XPI.Aud.IAudioPlaybackInfo voice = Audio.Voice.Play(v, false);
             // Waits for the whole voice line, then returns to Idle and pauses 0.3 s before cb
             // runs, so cb must not be null.
             yield return Coro.Wait(voice.Length);
@@ -86,7 +86,7 @@ namespace Hotfix
         IEnumerator GuideTalk(System.Action cb)
         {
             _guiderAnim.SetTrigger("Talk");
-            SPlayingVoice voice = Audio.Voice.Play("$voice/vs6901008.ogg", false);
+            XPI.Aud.IAudioPlaybackInfo voice = Audio.Voice.Play("$voice/vs6901008.ogg", false);
             yield return Coro.Wait(voice.Length);
             _guiderAnim.SetTrigger("Idle");
             yield return Coro.Wait(0.3f);
@@ -179,7 +179,7 @@ namespace Hotfix
     }
 }
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// DIYQuickAssembleAreaWidget_Generate

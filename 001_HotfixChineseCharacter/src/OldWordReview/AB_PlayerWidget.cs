@@ -105,7 +105,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
             MoveAniSwitch(true);
             // Walks through the children of parent in sibling order, taking one second for the
             // whole path whatever its length.
-            transform.DOPath(points, 1f, mode: PathMode.Full3D).SetEase(Ease.Linear)
+            transform.DOPath(points, 1f, pathMode: PathMode.Full3D).SetEase(Ease.Linear)
                 .OnComplete(() =>
                 {
                     MoveAniSwitch(false);
@@ -417,7 +417,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
             }
             // The TV input window must be shown before its proxy holds a widget to bind callbacks
             // to.
-            await AppCore.UI.ShowAsync(UIs.WndPlayerInput, true);
+            await AppCore.UI.ShowAsync(Main.UIs.WndPlayerInput, true);
             // The widget may have been disposed during the await, so binding is skipped then.
             if (IsDisposed)
             {

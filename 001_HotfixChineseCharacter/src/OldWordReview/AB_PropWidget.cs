@@ -46,7 +46,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
             _props = new List<Transform>();
             foreach (Transform item in transform)
             {
-                item.OnClick(() => { Audio.Sound.Play(R.Main.OldWordReview.oldwordreviewavoidbears_seg.audio.sound.sfxcgfx01077); });
+                item.OnClick(() => { Audio.Sound.Play(R.Main.OldWordReview.oldwordreviewavoidbears_seg.audio.sound.sfxcgfx01077_ogg); });
                 _props.Add(item);
             }
 
@@ -74,10 +74,10 @@ namespace Hotfix.ChineseCharacter.OldWordReview
             _currentProp = proc;
             proc.localScale = Vector3.zero;
             proc.gameObject.SetActive(true);
-            Audio.Sound.Play(R.Main.OldWordReview.oldwordreviewavoidbears_seg.audio.sound.sfxcgfx01076);
+            Audio.Sound.Play(R.Main.OldWordReview.oldwordreviewavoidbears_seg.audio.sound.sfxcgfx01076_ogg);
             // The finger is only shown once the prop has finished growing, so it points at a
             // visible prop.
-            proc.DOScale(Vector3.one, 0.25f).OnComplete(() => { AppCore.Facade.SendNotification(AppCommands.OldWordReviewCmds.FINGER_SWITCH, true); }).SetLink(proc.gameObject);
+            proc.DOScale(Vector3.one, 0.25f).OnComplete(() => { AppCore.Facade.SendNotification(OldWordReviewCmds.FINGER_SWITCH, true); }).SetLink(proc.gameObject);
             //切换一下
             _props.Remove(proc);
             _props.Add(proc);
@@ -98,7 +98,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
         /// </summary>
         public void DoHideProp()
         {
-            AppCore.Facade.SendNotification(AppCommands.OldWordReviewCmds.FINGER_SWITCH, false);
+            AppCore.Facade.SendNotification(OldWordReviewCmds.FINGER_SWITCH, false);
             var prop = _currentProp;
             _currentProp = null;
             prop.DOScale(Vector3.zero, 0.25f).OnComplete(() => { prop.gameObject.SetActive(false); }).SetLink(prop.gameObject);

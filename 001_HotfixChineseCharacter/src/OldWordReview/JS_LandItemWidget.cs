@@ -147,7 +147,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
             }).AppendInterval(0.45f).AppendCallback(() =>
             {
                 meshRenderer.enabled = false;
-                Babybus.Evo.Audio.Sound.Play("oldwordreviewjumpsandpit.seg/audio/sound/sfxcgfx01030.ogg");
+                Audio.Sound.Play("oldwordreviewjumpsandpit.seg/audio/sound/sfxcgfx01030.ogg");
                 App.Main.EffectManager.ShowHolders(_brokenEffect.name, _brokenEffect);
             }).AppendInterval(0.5f).AppendCallback(() =>
             {

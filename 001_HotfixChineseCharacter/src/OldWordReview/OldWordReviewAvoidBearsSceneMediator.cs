@@ -40,12 +40,12 @@ namespace Hotfix.ChineseCharacter.OldWordReview
         public override List<string> ListenNotices()
         {
             List<string> notices = base.ListenNotices();
-            notices.Add(AppCommands.OldWordReviewCmds.GUIDE_SWITCH);
-            notices.Add(AppCommands.OldWordReviewCmds.FINGER_SWITCH);
-            notices.Add(AppCommands.OldWordReviewCmds.OLD_QUESTION_ANSWER);
-            notices.Add(AppCommands.OldWordReviewCmds.OLD_SHOW_QUEST);
-            notices.Add(AppCommands.OldWordReviewAvoidBearsCmds.OA_HIDE_PROP);
-            notices.Add(AppCommands.OldWordReviewAvoidBearsCmds.OA_SPAWN_PROP);
+            notices.Add(OldWordReviewCmds.GUIDE_SWITCH);
+            notices.Add(OldWordReviewCmds.FINGER_SWITCH);
+            notices.Add(OldWordReviewCmds.QUESTION_ANSWER);
+            notices.Add(OldWordReviewCmds.SHOW_QUEST);
+            notices.Add(OldWordReviewAvoidBearsCmds.HIDE_PROP);
+            notices.Add(OldWordReviewAvoidBearsCmds.SPAWN_PROP);
             return notices;
         }
 
@@ -54,7 +54,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
             base.HandleNotices(name, args);
             switch (name)
             {
-                case AppCommands.OldWordReviewCmds.GUIDE_SWITCH:
+                case OldWordReviewCmds.GUIDE_SWITCH:
                 {
                     bool isShow = (bool)args[0];
                     if (isShow)
@@ -63,7 +63,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
                         StopGuide();
                     break;
                 }
-                case AppCommands.OldWordReviewCmds.FINGER_SWITCH:
+                case OldWordReviewCmds.FINGER_SWITCH:
                 {
                     bool isShow = (bool)args[0];
                     if (isShow)
@@ -72,24 +72,24 @@ namespace Hotfix.ChineseCharacter.OldWordReview
                         HideFinger();
                     break;
                 }
-                case AppCommands.OldWordReviewAvoidBearsCmds.OA_HIDE_PROP:
+                case OldWordReviewAvoidBearsCmds.HIDE_PROP:
                 {
                     _propWidget.DoHideProp();
                     break;
                 }
-                case AppCommands.OldWordReviewAvoidBearsCmds.OA_SPAWN_PROP:
+                case OldWordReviewAvoidBearsCmds.SPAWN_PROP:
                 {
                     _propWidget.SpawnProp(_bearMainWidget.GetBearPositions());
                     break;
                 }
-                case AppCommands.OldWordReviewCmds.OLD_QUESTION_ANSWER:
+                case OldWordReviewCmds.QUESTION_ANSWER:
                 {
                     CheckAnswer((bool)args[0]);
                     break;
                 }
                 // Opening a question freezes the bears, hides the prop and lowers the music until
                 // an answer arrives.
-                case AppCommands.OldWordReviewCmds.OLD_SHOW_QUEST:
+                case OldWordReviewCmds.SHOW_QUEST:
                 {
                     StopGuide();
                     _propType = (PropType)args[0];
@@ -97,7 +97,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
                     _playerWidget.SetQuestionState(true);
                     _propWidget.HideProp();
                     // Lowered to 0.6 here and restored to 1 only on a right answer in CheckAnswer.
-                    facade.SendNotification(AppCommands.AudioPlayManagerCmds.SET_BGM_VOLUME, 0.6f, 0.5f);
+                    AppCore.Facade.SendNotification(AudioPlayManagerCmds.SET_BGM_VOLUME, 0.6f, 0.5f);
                     break;
                 }
             }
@@ -108,8 +108,8 @@ namespace Hotfix.ChineseCharacter.OldWordReview
             // The game type must be set before the question panel loads, since both go through the
             // shared proxy.
             _oldWordReviewProxy.SetGameType(OldWordGameType.躲避小熊);
-            SendNotification(AppCommands.AudioPlayManagerCmds.PLAY_BGM, BgmAddress, BgmAudioType.None);
-            SendNotification(AppCommands.OldWordReviewCmds.LOAD_QUESTION_PANEL);
+            SendNotification(AudioPlayManagerCmds.PLAY_BGM, BgmAddress, BgmAudioType.None);
+            SendNotification(OldWordReviewCmds.LOAD_QUESTION_PANEL);
             //加载widget界面
             _bossWidget = AddWidget<AB_BossWidget>(_view.Boss.transform);
             _playerWidget = AddWidget<AB_PlayerWidget>(_view.Player.transform);
@@ -130,7 +130,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
             if (Destroyed) return;
             await AppCore.UI.ShowAsync(Hotfix.ChineseCharacter.Main.UIs.WndGuide).SuppressCancellationThrow();
             //隐藏问题面板右边的按钮
-            SendNotification(AppCommands.OldWordReviewCmds.LOAD_QUESTION_PANEL, 1);
+            SendNotification(OldWordReviewCmds.LOAD_QUESTION_PANEL, 1);
         }
 
         /// <summary>
@@ -184,7 +184,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
             var talkTime = _bossWidget.DoTalk();
             yield return Coro.Wait(2.6f);
             //想念幻影
-            Audio.Sound.Play(R.Main.OldWordReview.oldwordreviewavoidbears_seg.audio.sound.sfxcgfx01072);
+            Audio.Sound.Play(R.Main.OldWordReview.oldwordreviewavoidbears_seg.audio.sound.sfxcgfx01072_ogg);
             // The sound fires 2.6 s into the talk, so this waits out the rest; it assumes the talk
             // lasts at least 2.6 s.
             yield return Coro.Wait(talkTime - 2.6f);
@@ -206,7 +206,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
             _isInGuide = true;
             ShowFinger();
             _playerWidget.DragSwitch(true);
-            var clip = Audio.Voice.Play(R.Main.OldWordReview.oldwordreviewavoidbears_seg.audio.voice.vfx13003);
+            var clip = Audio.Voice.Play(R.Main.OldWordReview.oldwordreviewavoidbears_seg.audio.voice.vfx13003_ogg);
             yield return Coro.Wait(clip.Length);
             _bossWidget.gameObject.SetActive(false);
         }
@@ -220,7 +220,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
             if (isRight)
             {
                 DoAttack();
-                facade.SendNotification(AppCommands.AudioPlayManagerCmds.SET_BGM_VOLUME, 1f, 0.5f);
+                AppCore.Facade.SendNotification(AudioPlayManagerCmds.SET_BGM_VOLUME, 1f, 0.5f);
             }
         }
 
@@ -234,7 +234,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
             if (_oldWordReviewProxy.CheckFinish())
             {
                 _playerWidget.DoHappy();
-                var clip = Audio.Voice.Play(R.Main.OldWordReview.oldwordreviewavoidbears_seg.audio.voice.vfx13004);
+                var clip = Audio.Voice.Play(R.Main.OldWordReview.oldwordreviewavoidbears_seg.audio.voice.vfx13004_ogg);
                 // Results appear 0.25 s after the praise voice ends.
                 DOTween.Sequence().AppendInterval(clip.Length + 0.25f).AppendCallback(ShowSettlement).SetLink(_view.gameObject);
             }
@@ -256,16 +256,16 @@ namespace Hotfix.ChineseCharacter.OldWordReview
             switch (_propType)
             {
                 case PropType.红辣椒:
-                    Audio.Sound.Play(R.Main.OldWordReview.oldwordreviewavoidbears_seg.audio.voice.vfx13007);
+                    Audio.Sound.Play(R.Main.OldWordReview.oldwordreviewavoidbears_seg.audio.voice.vfx13007_ogg);
                     break;
                 case PropType.绿辣椒:
-                    Audio.Sound.Play(R.Main.OldWordReview.oldwordreviewavoidbears_seg.audio.voice.vfx13008);
+                    Audio.Sound.Play(R.Main.OldWordReview.oldwordreviewavoidbears_seg.audio.voice.vfx13008_ogg);
                     break;
                 case PropType.闪电:
-                    Audio.Sound.Play(R.Main.OldWordReview.oldwordreviewavoidbears_seg.audio.voice.vfx13009);
+                    Audio.Sound.Play(R.Main.OldWordReview.oldwordreviewavoidbears_seg.audio.voice.vfx13009_ogg);
                     break;
                 case PropType.锤子:
-                    Audio.Sound.Play(R.Main.OldWordReview.oldwordreviewavoidbears_seg.audio.voice.vfx13010);
+                    Audio.Sound.Play(R.Main.OldWordReview.oldwordreviewavoidbears_seg.audio.voice.vfx13010_ogg);
                     break;
             }
 
@@ -326,12 +326,12 @@ namespace Hotfix.ChineseCharacter.OldWordReview
             if (pos == Vector3.zero) return;
             //电视上不播放引导
             if (ChineseCharacterUtility.IsTV()) return;
-            facade.SendNotification(AppCommands.GuidanceCmds.SHOW_CLICK_GUIDE, WordToUIPosition(pos));
+            AppCore.Facade.SendNotification(AppCmd.SHOW_CLICK_GUIDE, WordToUIPosition(pos));
         }
 
         private void HideFinger()
         {
-            facade.SendNotification(AppCommands.GuidanceCmds.HIDE_GUIDE);
+            AppCore.Facade.SendNotification(AppCmd.HIDE_GUIDE);
         }
 
         protected override void StopGuide()

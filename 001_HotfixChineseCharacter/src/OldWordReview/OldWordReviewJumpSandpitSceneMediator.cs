@@ -7,6 +7,7 @@ using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
 using static XPI.Aud;
+using static Hotfix.Audio;
 
 namespace Hotfix.ChineseCharacter.OldWordReview
 {

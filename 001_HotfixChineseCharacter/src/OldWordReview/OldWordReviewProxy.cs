@@ -10,6 +10,7 @@ using Hotfix.ChineseCharacter.Main;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Random = UnityEngine.Random;
+using XPI;
 
 namespace Hotfix.ChineseCharacter.OldWordReview
 {
@@ -247,7 +248,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
                     .GetFlowers(settId.rightCount, settId.sum);
             if (settId.flowerSum > 0)
             {
-                storageGameData.AddSpriteBall(settId.flowerSum,showDetail:true);
+                storageGameData.AddSpriteBall(settId.flowerSum,true);
             }
 
             // Only the plain review entry records the review as finished; the map and AR entries
@@ -268,7 +269,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
 
             if (_isAR)
             {
-                AppCore.UI.Close(UIs.WndQuestionPanelAR);
+                AppCore.UI.Close(Main.UIs.WndQuestionPanelAR);
             }
 
             // The waiting UI stays up while the scene photo is taken and the settlement window
@@ -276,7 +277,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
             // cancelled.
             SendNotification("appcmd_open_waiting_ui");
             Sprite photo = ChineseCharacterUtility.TakeScenePhoto(_mainCamera, "旧字复习");
-            await AppCore.UI.ShowAsync(UIs.WndAllSettlement, new object[] { settId, photo }).SuppressCancellationThrow();
+            await AppCore.UI.ShowAsync(Main.UIs.WndAllSettlement, new object[] { settId, photo }).SuppressCancellationThrow();
             SendNotification("appcmd_close_waiting_ui");
             _mainCamera.enabled = false;
         }
@@ -358,7 +359,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
             ConfigProxy config = AppCore.Facade.GetProxy<ConfigProxy>("CommonProxy");
             var hasImage = AppCore.Facade.GetProxy<GameProxy>("GameProxy").IsLessonWithFeedbackProp(lessonId);
             // Puzzle lessons are excluded even when the lesson has a feedback prop.
-            return hasImage && config.GetLearnType(lessonId) != LearnStep.LearnType.拼图;
+            return hasImage && config.GetLearnType(lessonId) != CharacterLearning.LearnStep.LearnType.拼图;
         }
 
         private void SetAnswerQuestionTypes()

@@ -34,12 +34,12 @@ namespace Hotfix.ChineseCharacter.OldWordReview
             // right, the second is the other button's label.
             _wordList = _proxy.GetRandomWord(2, true);
             trans = Laba.transform;
-            // Child 0 of the speaker is skipped; only the children after it go into mad.
+            // Child 0 of the speaker is skipped; only the children after it go into _extraObjects.
             count = trans.childCount - 1;
-            mad = new GameObject[count];
+            _extraObjects = new GameObject[count];
             for (var i = 0; i < count; i++)
             {
-                mad[i] = trans.GetChild(i + 1).gameObject;
+                _extraObjects[i] = trans.GetChild(i + 1).gameObject;
             }
             Laba.OnClick(OnClick);
             SetOption();
@@ -82,18 +82,18 @@ namespace Hotfix.ChineseCharacter.OldWordReview
             TitleText_TextMeshProUGUI.text = _currentCharacterData.WORD;
             // Both clips are loaded before the title and panel are shown, so a cancel or dispose
             // during either load leaves the panel hidden.
-            var (isCancel,clipOne) = await lzz.LoadWordAudio(_readSound).SuppressCancellationThrow();
+            var (isCancel,clipOne) = await _resourceUtilityProxy.LoadWordAudio(_readSound).SuppressCancellationThrow();
             {
                 // The clip is stored before the cancel check, so it is kept even when the method
                 // returns early.
-                mab = clipOne;
+                _titleVoiceClip = clipOne;
                 if (isCancel || IsDisposed)
                 {
                     return;
                 }
-                var (isCan, clipTwo) = await lzz.LoadWordAudio(_currentCharacterData.WORD).SuppressCancellationThrow();
+                var (isCan, clipTwo) = await _resourceUtilityProxy.LoadWordAudio(_currentCharacterData.WORD).SuppressCancellationThrow();
                 {
-                    maa = clipTwo;
+                    _voiceClip = clipTwo;
                     if (isCan || IsDisposed)
                     {
                         return;
@@ -111,7 +111,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
         {
             isNotClick = true;
             _clipLength = 2.1f;
-            if (mab == null)
+            if (_titleVoiceClip == null)
                 return false;
             // A fresh token is taken so that a replay cancels any prompt still running.
             ResetCancellationToken();
@@ -125,15 +125,15 @@ namespace Hotfix.ChineseCharacter.OldWordReview
         /// </summary>
         private async UniTaskVoid PlayQution()
         {
-            var firstLength = Audio.Voice.Play(LocalAudio.oldwordreviewcommon_seg.voice.Key.vboss01028).Length;
+            var firstLength = Audio.Voice.Play(R.Main.OldWordReview.oldwordreviewcommon_seg.audio.voice.vboss01028_ogg).Length;
             var a = await UniTask.DelaySeconds(firstLength, false, PlayerLoopTiming.Update, _cancellationTokenSource.Token).SuppressCancellationThrow();
             {
                 if (a || IsDisposed)
                     return;
                 var secondLength = 0f;
-                if (mab != null)
+                if (_titleVoiceClip != null)
                 {
-                    secondLength = Audio.CharacterVoice.Play(mab.name, mab).Length;
+                    secondLength = Audio.CharacterVoice.Play(_titleVoiceClip.name, _titleVoiceClip).Length;
                 }
                 
                 var b = await UniTask.DelaySeconds(secondLength, false, PlayerLoopTiming.Update, _cancellationTokenSource.Token).SuppressCancellationThrow();
@@ -141,7 +141,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
                     if (b || IsDisposed)
                         return;
                     
-                    var thirdLength = Audio.Voice.Play(LocalAudio.oldwordreviewcommon_seg.voice.Key.vboss01029).Length;
+                    var thirdLength = Audio.Voice.Play(R.Main.OldWordReview.oldwordreviewcommon_seg.audio.voice.vboss01029_ogg).Length;
                     var c = await UniTask.DelaySeconds(thirdLength, false, PlayerLoopTiming.Update, _cancellationTokenSource.Token).SuppressCancellationThrow();
                     {
                         if (c || IsDisposed)

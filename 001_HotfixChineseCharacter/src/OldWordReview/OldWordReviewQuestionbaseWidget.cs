@@ -60,13 +60,13 @@ namespace Hotfix.ChineseCharacter.OldWordReview
         
             tempTrans = Laba.transform;
             // Child 0 of the speaker holds no animated part. Children 1 and up are the animated
-            // parts. PlaySpeakerAnimation uses mad[0] and mad[1], so the speaker needs at least
+            // parts. PlaySpeakerAnimation uses _extraObjects[0] and _extraObjects[1], so the speaker needs at least
             // three children.
             numberOfOptions = tempTrans.childCount - 1;
-            mad = new GameObject[numberOfOptions];
+            _extraObjects = new GameObject[numberOfOptions];
             for (int i = 0; i < numberOfOptions; i++)
             {
-                mad[i] = tempTrans.GetChild(i + 1).gameObject;
+                _extraObjects[i] = tempTrans.GetChild(i + 1).gameObject;
             }
             Bg.OnClick(OnClick);
         
@@ -156,7 +156,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
 
         private async UniTask ShowMatchingQuest()
         {
-            var (hintFailed,hintTexture) = await lzz.LoadWordHintTexture(_currentCharacterData.WORD).SuppressCancellationThrow();
+            var (hintFailed,hintTexture) = await _resourceUtilityProxy.LoadWordHintTexture(_currentCharacterData.WORD).SuppressCancellationThrow();
             // Stops if the widget was disposed while the load was awaited, so no destroyed objects
             // are touched.
             if (hintFailed||IsDisposed)
@@ -166,30 +166,30 @@ namespace Hotfix.ChineseCharacter.OldWordReview
             
             TitleImage.GetComponent<RawImage>().texture = hintTexture;
 
-            var (loadAudioF,audioClip) = await lzz.LoadWordAudio(_currentCharacterData.WORD).SuppressCancellationThrow();
-            // maa and mab are assigned even on failure, but each method returns before activating
+            var (loadAudioF,audioClip) = await _resourceUtilityProxy.LoadWordAudio(_currentCharacterData.WORD).SuppressCancellationThrow();
+            // _voiceClip and _titleVoiceClip are assigned even on failure, but each method returns before activating
             // the card if any load failed or the widget was disposed. A failed load therefore
             // leaves the card hidden.
-            maa = audioClip;
+            _voiceClip = audioClip;
             if (loadAudioF ||IsDisposed)
             {
                 return;
             }
-            // This prompt has a single clip, so mab reuses maa.
-            mab = maa;
+            // This prompt has a single clip, so _titleVoiceClip reuses _voiceClip.
+            _titleVoiceClip = _voiceClip;
             gameObject.SetActive(true);
         }
 
         private async UniTask ShowListenQuest()
         {
             TitleText_TextMeshProUGUI.text = _currentCharacterData.Pinyin;
-            var (loadAudioF,audioClip) = await lzz.LoadWordAudio(_currentCharacterData.WORD).SuppressCancellationThrow();
-            maa = audioClip;
+            var (loadAudioF,audioClip) = await _resourceUtilityProxy.LoadWordAudio(_currentCharacterData.WORD).SuppressCancellationThrow();
+            _voiceClip = audioClip;
             if (loadAudioF ||IsDisposed)
             {
                 return;
             }
-            mab = maa;
+            _titleVoiceClip = _voiceClip;
             TitleText.gameObject.SetActive(true);
             gameObject.SetActive(true);
         }
@@ -211,14 +211,14 @@ namespace Hotfix.ChineseCharacter.OldWordReview
             }
             TitleImage.GetComponent<Image>().sprite = termSprite;
 
-            var (loadAudioFail,audioClip) = await lzz.LoadWordTermAudio(_currentCharacterData.WORD,_currentTerm).SuppressCancellationThrow();
-            maa = audioClip;
+            var (loadAudioFail,audioClip) = await _resourceUtilityProxy.LoadWordTermAudio(_currentCharacterData.WORD,_currentTerm).SuppressCancellationThrow();
+            _voiceClip = audioClip;
             if (loadAudioFail ||IsDisposed)
             {
                 return;
             }
-            var (loadAudioF,audioClip1) = await lzz.LoadWordCombineTermAudio(_currentCharacterData.WORD,_currentTerm).SuppressCancellationThrow();
-            mab = audioClip1;
+            var (loadAudioF,audioClip1) = await _resourceUtilityProxy.LoadWordCombineTermAudio(_currentCharacterData.WORD,_currentTerm).SuppressCancellationThrow();
+            _titleVoiceClip = audioClip1;
             if (loadAudioF ||IsDisposed)
             {
                 return;
@@ -246,14 +246,14 @@ namespace Hotfix.ChineseCharacter.OldWordReview
 
             var pinyinList = AppCore.Facade.GetProxy<TableDataProxy>("TableDataProxy").GetTermPinyins(_currentCharacterData.WORD, _currentTerm);
             var index = _currentTerm.IndexOf(_currentCharacterData.WORD);
-            var (loadAudioF,termClip) = await lzz.LoadWordTermAudio(_currentCharacterData.WORD,_currentTerm).SuppressCancellationThrow();
-            maa = termClip;
+            var (loadAudioF,termClip) = await _resourceUtilityProxy.LoadWordTermAudio(_currentCharacterData.WORD,_currentTerm).SuppressCancellationThrow();
+            _voiceClip = termClip;
             if (loadAudioF ||IsDisposed)
             {
                 return;
             }
-            var (loadAudioFailed,combineClip) = await lzz.LoadWordCombineTermAudio(_currentCharacterData.WORD,_currentTerm).SuppressCancellationThrow();
-            mab = combineClip;
+            var (loadAudioFailed,combineClip) = await _resourceUtilityProxy.LoadWordCombineTermAudio(_currentCharacterData.WORD,_currentTerm).SuppressCancellationThrow();
+            _titleVoiceClip = combineClip;
             if (loadAudioFailed ||IsDisposed)
             {
                 return;
@@ -335,22 +335,22 @@ namespace Hotfix.ChineseCharacter.OldWordReview
         {
             // Kills any running flash first, so rapid clicks or guide ticks restart the animation
             // instead of stacking sequences.
-            mae?.Kill();
+            _extraTween?.Kill();
             AppCore.Facade.SendNotification("opengiftcommoncmds_play_word_clip");
             // Flashes the parts off, on one at a time, off, then both on, at 0.2 s steps. The
             // sequence always ends with both visible.
-            mae = DOTween.Sequence().AppendCallback(() => { mad[0].SetActive(false); mad[1].SetActive(false); })
-                .AppendInterval(0.2f).AppendCallback(()=>mad[0].SetActive(true)).AppendInterval(0.2f).AppendCallback(()=>mad[1].SetActive(true))
-                .AppendInterval(0.2f).AppendCallback(() => { mad[0].SetActive(false); mad[1].SetActive(false); })
-                .AppendInterval(0.2f).AppendCallback(()=> { mad[0].SetActive(true);mad[1].SetActive(true); })
-                .SetLink(mad[0]).SetLink(mad[1]);
+            _extraTween = DOTween.Sequence().AppendCallback(() => { _extraObjects[0].SetActive(false); _extraObjects[1].SetActive(false); })
+                .AppendInterval(0.2f).AppendCallback(()=>_extraObjects[0].SetActive(true)).AppendInterval(0.2f).AppendCallback(()=>_extraObjects[1].SetActive(true))
+                .AppendInterval(0.2f).AppendCallback(() => { _extraObjects[0].SetActive(false); _extraObjects[1].SetActive(false); })
+                .AppendInterval(0.2f).AppendCallback(()=> { _extraObjects[0].SetActive(true);_extraObjects[1].SetActive(true); })
+                .SetLink(_extraObjects[0]).SetLink(_extraObjects[1]);
         }
 
         protected override void OnDispose()
         {
             base.OnDispose();
-            // Kills the speaker flash explicitly, since it is linked only to the mad children.
-            mae?.Kill();
+            // Kills the speaker flash explicitly, since it is linked only to the _extraObjects children.
+            _extraTween?.Kill();
         }
     }
 }

@@ -41,52 +41,52 @@ namespace Hotfix.ChineseCharacter.OldWordReview {
 
         public override List<string> ListenNotices() {
             var list = base.ListenNotices();
-            list.Add(ChineseCharacterCmds.OldWordReviewTreadMonsterCmds_Fire_Move);
-            list.Add(ChineseCharacterCmds.OldWordReviewCmds_Question_Answer);
-            list.Add(ChineseCharacterCmds.OldWordReviewCmds_Stop_Guide);
-            list.Add(ChineseCharacterCmds.OldWordReviewCmds_Start_Guide);
+            list.Add(OldWordReviewTreadMonsterCmds.FIRE_MOVE);
+            list.Add(OldWordReviewCmds.QUESTION_ANSWER);
+            list.Add(OldWordReviewCmds.STOP_GUIDE);
+            list.Add(OldWordReviewCmds.START_GUIDE);
             return list;
         }
 
         public override void HandleNotices(string name, object[] args) {
             base.HandleNotices(name, args);
             switch (name) {
-                case ChineseCharacterCmds.OldWordReviewTreadMonsterCmds_Fire_Move:
+                case OldWordReviewTreadMonsterCmds.FIRE_MOVE:
                     _playerWidget.FireMove();
                     break;
-                case ChineseCharacterCmds.OldWordReviewCmds_Question_Answer:
+                case OldWordReviewCmds.QUESTION_ANSWER:
                     // args[0] is the answer result and args[1] is the option widget that was
                     // chosen.
                     CheckAnswer((bool)args[0], (TM_OptionItemWidget)args[1]);
                     break;
-                case ChineseCharacterCmds.OldWordReviewCmds_Stop_Guide:
+                case OldWordReviewCmds.STOP_GUIDE:
                     StopGuide();
                     break;
-                case ChineseCharacterCmds.OldWordReviewCmds_Start_Guide:
+                case OldWordReviewCmds.START_GUIDE:
                     StartGuide();
                     break;
             }
         }
 
         protected override async UniTask MainUILoaded() {
-            await UI.ShowAsync(UIs.FrmOldWordReviewTreadMonster).SuppressCancellationThrow();
+            await UI.ShowAsync(Main.UIs.FrmOldWordReviewTreadMonster).SuppressCancellationThrow();
             // The mediator can be torn down while the UI loads. Returning here avoids touching a
             // destroyed view.
             if (Destroyed) return;
             if (_isAR) {
-                await UI.ShowAsync(UIs.WndQuestionPanelAR).SuppressCancellationThrow();
+                await UI.ShowAsync(Main.UIs.WndQuestionPanelAR).SuppressCancellationThrow();
             }
             else {
                 await UI.ShowAsync(UIs.WndGuide).SuppressCancellationThrow();
                 // The same check runs again after the guide window's await.
                 if (Destroyed) return;
-                SendNotification(ChineseCharacterCmds.OldWordReviewCmds_Load_Listen_Button);
+                SendNotification(OldWordReviewCmds.LOAD_LISTEN_BUTTON);
             }
         }
 
         protected override async UniTask AddWidget() {
             _oldWordReviewProxy.SetGameType(OldWordGameType.爬梯踩怪);
-            SendNotification(ChineseCharacterCmds.AudioPlayManagerCmds_Play_Bgm, "oldwordreviewtreadmonster.seg/audio/bgmcgfx01059.ogg", BgmAudioType.None);
+            SendNotification(AudioPlayManagerCmds.PLAY_BGM, "oldwordreviewtreadmonster.seg/audio/bgmcgfx01059.ogg", BgmAudioType.None);
             _bossWidget   = AddWidget<TM_BossWidget>(_view.Boss.transform);
             _playerWidget = AddWidget<TM_PlayerWidget>(_view.Player.transform);
             await _playerWidget.CreateCharacter();
@@ -122,7 +122,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview {
         }
 
         private async void ShowQuestion() {
-            AppCore.Facade.SendNotification(AudioPlayManagerCmds.AudioPlayManagerCmds_Set_Bgm_Volume, 0.6f, 0.5f);
+            AppCore.Facade.SendNotification(AudioPlayManagerCmds.SET_BGM_VOLUME, 0.6f, 0.5f);
             if (_isAR) {
                 string word = _oldWordReviewProxy.GetCurrentWord();
                 if (_oldWordReviewProxy.CompleteCount > 0) {
@@ -132,14 +132,14 @@ namespace Hotfix.ChineseCharacter.OldWordReview {
                     _itemWidgets.OutOfOrder();
                 }
 
-                _itemWidgets[0].Show(word);
-                SendNotification(ChineseCharacterCmds.ARQuestionAdditionCmds_Show_Question,
+                _itemWidgets[0].Show(word, true);
+                SendNotification(ArQuestionAdditionCmds.SHOW_QUESTION,
                     _oldWordReviewProxy.GetCurrentQuestionType(), _oldWordReviewProxy.GetCurrentWordData(),
                     WordToUIPosition(_itemWidgets[0].GetARShowPoint()));
                 OpenARScanResult();
             }
             else {
-                SendNotification(ChineseCharacterCmds.OldWordReviewCmds_Listen_Button_Switch, true, (Action)(() => {
+                SendNotification(OldWordReviewCmds.LISTEN_BUTTON_SWITCH, true, (Action)(() => {
                     string word = _oldWordReviewProxy.GetCurrentWord();
                     if (_oldWordReviewProxy.GetCurrentQuestionType() == AnswerQuestionType.听音辫字判断) {
                         if (_view.ItemGroup.transform.childCount > 2) {
@@ -164,7 +164,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview {
                             // Each child gets different ShowText flags. Child 1 passes false for
                             // the second argument, and child 0 passes isFloat false.
                             for (var i = 0; i < _view.ItemGroup.transform.childCount; i++) {
-                                _optionItemWidgetsDic[_view.ItemGroup.transform.GetChild(i).gameObject].ShowText(showEffect: false, i != 1, isFloat: i != 0).Forget();
+                                _optionItemWidgetsDic[_view.ItemGroup.transform.GetChild(i).gameObject].ShowText(false, i != 1, i != 0).Forget();
                             }
                         }
                     }
@@ -173,7 +173,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview {
                             _itemWidgets.OutOfOrder();
                         }
 
-                        _itemWidgets[0].Show(word);
+                        _itemWidgets[0].Show(word, true);
 
                         // Four wrong words are requested, and slots 1 onward read words[i - 1].
                         // The option group therefore needs no more than five children.
@@ -218,7 +218,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview {
                                           // The click hint appears only until the first correct
                                           // answer marks the proxy as guided, and never on TV.
                                           if (!_oldWordReviewProxy.CheckIsGuided() && !ChineseCharacterUtility.IsTV()) {
-                                              SendNotification(AppCmds.ShowClickGuideCmd, WordToUIPosition(_itemWidgets[0].transform.position));
+                                              SendNotification(AppCmd.SHOW_CLICK_GUIDE, WordToUIPosition(_itemWidgets[0].transform.position));
                                           }
 
                                           _oldWordReviewProxy.PlayCurrentWordClip();
@@ -232,7 +232,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview {
                                      .AppendInterval(5f)
                                      .AppendCallback(() => {
                                           if (!_oldWordReviewProxy.CheckIsGuided() && !ChineseCharacterUtility.IsTV()) {
-                                              SendNotification(AppCmds.ShowClickGuideCmd, WordToUIPosition(_itemWidgets[0].transform.position));
+                                              SendNotification(AppCmd.SHOW_CLICK_GUIDE, WordToUIPosition(_itemWidgets[0].transform.position));
                                           }
 
                                           _oldWordReviewProxy.PlayCurrentWordClip();
@@ -253,7 +253,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview {
             // The hint is hidden only once guided. Before that, a shown hint stays up between
             // guide loops.
             if (_oldWordReviewProxy.CheckIsGuided()) {
-                SendNotification(AppCmds.HideGuideCmd);
+                SendNotification(AppCmd.HIDE_GUIDE);
             }
         }
 
@@ -295,19 +295,19 @@ namespace Hotfix.ChineseCharacter.OldWordReview {
 
         private void CheckAnswer(bool isRight, TM_OptionItemWidget item, string word = null) {
             if (isRight) {
-                AppCore.Facade.SendNotification(AudioPlayManagerCmds.AudioPlayManagerCmds_Set_Bgm_Volume, 1f, 0.5f);
+                AppCore.Facade.SendNotification(AudioPlayManagerCmds.SET_BGM_VOLUME, 1f, 0.5f);
                 UnbindTVButton();
                 if (_isAR) {
-                    SendNotification(ChineseCharacterCmds.ARQuestionAdditionCmds_Hide_Question);
-                    SendNotification(ChineseCharacterCmds.ARQuestionAdditionCmds_Show_Question_Result, word, true);
+                    SendNotification(ArQuestionAdditionCmds.HIDE_QUESTION);
+                    SendNotification(ArQuestionAdditionCmds.SHOW_QUESTION_RESULT, word, true);
                     // The AR result overlay hides itself after 1 s. SetLink kills the tween if the
                     // view is destroyed first.
                     DOTween.Sequence().AppendInterval(1f).AppendCallback(() => {
-                        SendNotification(ChineseCharacterCmds.ARQuestionAdditionCmds_Hide_Question_Result);
+                        SendNotification(ArQuestionAdditionCmds.HIDE_QUESTION_RESULT);
                     }).SetLink(_view.gameObject);
                 }
                 else {
-                    SendNotification(ChineseCharacterCmds.OldWordReviewCmds_Listen_Button_Switch, false);
+                    SendNotification(OldWordReviewCmds.LISTEN_BUTTON_SWITCH, false);
                     _oldWordReviewProxy.SetIsGuided();
                     // Question types whose name contains 词 hide the tips image after 1.4 s. All
                     // others hide it after 0.1 s.
@@ -336,7 +336,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview {
                     _bossWidget.DoFire();
                 
                 if (_isAR) {
-                    SendNotification(ChineseCharacterCmds.ARQuestionAdditionCmds_Show_Question_Result, word, false);
+                    SendNotification(ArQuestionAdditionCmds.SHOW_QUESTION_RESULT, word, false);
                     // After a wrong scan, scanning reopens once the 1 s result display has passed.
                     DOTween.Sequence().AppendInterval(1f).AppendCallback(OpenARScanResult).SetLink(_view.gameObject);
                 }
@@ -372,7 +372,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview {
             // This is checked right after the count goes up, so the scan UI hides as soon as the
             // last word is answered, before the attack animation runs.
             if (_oldWordReviewProxy.CheckFinish()) {
-                SendNotification(ChineseCharacterCmds.ARQuestionAdditionCmds_Hide_Scan);
+                SendNotification(ArQuestionAdditionCmds.HIDE_SCAN);
             }
 
             // One wait object is built once and reused on every poll of the distance loop.
@@ -407,7 +407,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview {
             yield return _playerWidget.BulletMove(_bossWidget.GetHeadPos()).Wait();
             yield return _bossWidget.GetHit().Wait();
             if (_oldWordReviewProxy.CheckFinish()) {
-                AppCore.Facade.SendNotification(ChineseCharacterCmds.OldWordReviewTreadMonsterCmds_Hide_Hp_Bar);
+                AppCore.Facade.SendNotification(OldWordReviewTreadMonsterCmds.HIDE_HP_BAR);
                 float time = Audio.Voice.Play("oldwordreviewtreadmonster.seg/audio/voice/vfx12004.ogg").Length;
                 _playerWidget.DoHappy();
                 _bossWidget.DoDie();
@@ -502,12 +502,12 @@ namespace Hotfix.ChineseCharacter.OldWordReview {
                     config.configs.Add(cfgInfo);
                 }
 
-                AppCore.Facade.SendNotification(TVRemoteCmds.TVRemoteController_Add_Buttons, TVRemoteProxy.DefaultManifestName, configObjs);
-                AppCore.Facade.SendNotification(TVRemoteCmds.TVRemoteController_Add_Item_Config, TVRemoteProxy.DefaultManifestName, config);
-                AppCore.Facade.SendNotification(TVRemoteCmds.TVRemoteController_Set_Default_Item, TVRemoteProxy.DefaultManifestName,
+                AppCore.Facade.SendNotification(TVRemoteControllerCmds.ADD_BUTTONS, TVRemoteProxy.DefaultManifestName, configObjs);
+                AppCore.Facade.SendNotification(TVRemoteControllerCmds.ADD_ITEM_CONFIG, TVRemoteProxy.DefaultManifestName, config);
+                AppCore.Facade.SendNotification(TVRemoteControllerCmds.SET_DEFAULT_ITEM, TVRemoteProxy.DefaultManifestName,
                     _defaultObj != null ? _defaultObj : configObjs[0]);
-                AppCore.Facade.SendNotification(TVRemoteCmds.TVRemoteController_Set_Navigation_Mode, TVRemoteProxy.DefaultManifestName, 0, RemoteControlNavigation.Mode.Vertical);
-                AppCore.Facade.SendNotification(TVRemoteCmds.TVRemoteController_Set_Warp_Around, TVRemoteProxy.DefaultManifestName, 0, true);
+                AppCore.Facade.SendNotification(TVRemoteControllerCmds.SET_NAVIGATION_MODE, TVRemoteProxy.DefaultManifestName, 0, RemoteControlNavigation.Mode.Vertical);
+                AppCore.Facade.SendNotification(TVRemoteControllerCmds.SET_WRAP_AROUND, TVRemoteProxy.DefaultManifestName, 0, true);
 
                 RemoteControlManager.IsShowCursor = true;
             }
@@ -523,11 +523,11 @@ namespace Hotfix.ChineseCharacter.OldWordReview {
                         bindButtons.Add(_itemWidgets[i].GetBindButton());
                     }
 
-                    AppCore.Facade.SendNotification(TVRemoteCmds.TVRemoteController_Remove_Buttons, TVRemoteProxy.DefaultManifestName, bindButtons.ToArray());
+                    AppCore.Facade.SendNotification(TVRemoteControllerCmds.REMOVE_BUTTONS, TVRemoteProxy.DefaultManifestName, bindButtons.ToArray());
                 }
 
                 if (isRemoveConfig) {
-                    AppCore.Facade.SendNotification(TVRemoteCmds.TVRemoteController_Remove_Item_Config, TVRemoteProxy.DefaultManifestName);
+                    AppCore.Facade.SendNotification(TVRemoteControllerCmds.REMOVE_ITEM_CONFIG, TVRemoteProxy.DefaultManifestName);
                 }
 
                 RemoteControlManager.IsShowCursor = false;
@@ -536,7 +536,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview {
 
         private void UnbindTVButton(GameObject buttonObj) {
             if (ChineseCharacterUtility.IsTV()) {
-                AppCore.Facade.SendNotification(TVRemoteCmds.TVRemoteController_Remove_Button, TVRemoteProxy.DefaultManifestName, buttonObj);
+                AppCore.Facade.SendNotification(TVRemoteControllerCmds.REMOVE_BUTTON, TVRemoteProxy.DefaultManifestName, buttonObj);
             }
         }
 

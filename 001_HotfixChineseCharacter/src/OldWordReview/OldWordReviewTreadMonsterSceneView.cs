@@ -43,20 +43,20 @@ namespace Hotfix.ChineseCharacter.OldWordReview
         protected override void InitFinder()
         {
             base.InitFinder();
-            Boss = this.BaseView.FindObject("Boss");
-            Player = this.BaseView.FindObject("Player");
-            ItemGroup = this.BaseView.FindObject("ItemGroup");
+            Boss = BaseView.FindObject("Boss");
+            Player = BaseView.FindObject("Player");
+            ItemGroup = BaseView.FindObject("ItemGroup");
 
             // Looked up by its exact object name in the scene, so renaming the object in the scene
             // breaks this lookup.
-            SceneFireEffect = this.BaseView.FindObject("地板燃烧特效");
+            SceneFireEffect = BaseView.FindObject("地板燃烧特效");
 
             // Stages are kept in the order 1, 2, 3, so index 0 is the first stage.
             SceneObjs = new GameObject[]
             {
-                this.BaseView.FindObject("场景1"),
-                this.BaseView.FindObject("场景2"),
-                this.BaseView.FindObject("场景3"),
+                BaseView.FindObject("场景1"),
+                BaseView.FindObject("场景2"),
+                BaseView.FindObject("场景3"),
             };
         }
     }

@@ -81,7 +81,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
             {
                 _itemWidgets[i].SetInfo(interfaceSprite, list[i - 1], AnswerError);
             }
-            Audio.Sound.Play(LocalAudio.oldwordreviewcommon_seg.sound.Key.sfxcgfx01007);
+            Audio.Sound.Play(R.Main.OldWordReview.oldwordreviewcommon_seg.audio.sound.sfxcgfx01007_ogg);
             // TV buttons are bound only after the pop-in finishes, so input cannot start
             // mid-animation.
             transform.DOScale(Vector3.one, 0.3f).SetEase(Ease.OutBack).SetLink(gameObject).OnComplete(BindTVButton);
@@ -93,7 +93,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
             transform.DOScale(Vector3.zero, 0.3f).SetEase(Ease.InBack).SetLink(gameObject).OnComplete(() =>
             {
                 // The result is reported only after the panel has shrunk away.
-                AppCore.Facade.SendNotification(OldWordReviewCmds.OldWordreviewcmds_question_answer, true);
+                AppCore.Facade.SendNotification(OldWordReviewCmds.QUESTION_ANSWER, true);
             });
 
         }
@@ -103,11 +103,11 @@ namespace Hotfix.ChineseCharacter.OldWordReview
         protected override void AnswerRight(QuestionPanelItemWidget itemWidget)
         {
             base.AnswerRight(itemWidget);
-            Audio.Sound.Play(LocalAudio.oldwordreviewcommon_seg.sound.Key.sfxcgfx01008);
+            Audio.Sound.Play(R.Main.OldWordReview.oldwordreviewcommon_seg.audio.sound.sfxcgfx01008_ogg);
             _word.text = $"（{_proxy.GetCurrentWord()}）";
             // Set after base.AnswerRight in case the base handling changes the sprite.
             itemWidget.Image.sprite = _sprites[0];
-            AppCore.Facade.SendNotification(OldWordReviewCmds.OldWordreviewcmds_progress_up, itemWidget.transform.position);
+            AppCore.Facade.SendNotification(OldWordReviewCmds.PROGRESS_UP, itemWidget.transform.position);
             PlaySpeakerAnimation();
             // Unbound so no other option can be chosen during the one-second wait before closing.
             UnbindTVButton();
@@ -120,11 +120,11 @@ namespace Hotfix.ChineseCharacter.OldWordReview
         protected override void AnswerError(QuestionPanelItemWidget itemWidget)
         {
             base.AnswerError(itemWidget);
-            Audio.Sound.Play(LocalAudio.oldwordreviewcommon_seg.sound.Key.sfxcgfx01009);
-            Audio.Voice.Play(LocalAudio.oldwordreviewcommon_seg.voice.Key.vjld00015);
+            Audio.Sound.Play(R.Main.OldWordReview.oldwordreviewcommon_seg.audio.sound.sfxcgfx01009_ogg);
+            Audio.Voice.Play(R.Main.OldWordReview.oldwordreviewcommon_seg.audio.voice.vjld00015_ogg);
             // A wrong option shrinks away and stays out of the round.
             itemWidget.Hide();
-            AppCore.Facade.SendNotification(OldWordReviewCmds.OldWordreviewcmds_question_answer, false);
+            AppCore.Facade.SendNotification(OldWordReviewCmds.QUESTION_ANSWER, false);
             itemWidget.Image.sprite = _sprites[1];
         }
         private void OnClick()
@@ -139,7 +139,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
             {
                 _speakerTween.Kill();
             }
-            AppCore.Facade.SendNotification(OpenGiftCommonCmds.Opengiftcommoncmds_play_word_clip);
+            AppCore.Facade.SendNotification(SegmentCmds.PLAY_WORD_CLIP);
             // Steps through hidden, first bar, both bars, hidden, both bars at 0.2 s each, about
             // 0.8 s in all, ending fully shown.
             _speakerTween = DOTween.Sequence()

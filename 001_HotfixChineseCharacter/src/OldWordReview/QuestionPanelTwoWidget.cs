@@ -144,7 +144,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
             // The pinyin is written at once, while the audio load below is awaited; the panel may
             // be disposed meanwhile, hence the IsDisposed check.
             _listenTitleTmp.text = _proxy.GetCurrentWordData().Pinyin;
-            (bool _, _audioClip) = await _resourceUtilityProxy.LoadWordAudio(_character).SuppressCancellationThrow();
+            (_, _audioClip) = await _resourceUtilityProxy.LoadWordAudio(_character).SuppressCancellationThrow();
            
             if (IsDisposed)
             {
@@ -207,14 +207,14 @@ namespace Hotfix.ChineseCharacter.OldWordReview
             // the character second, pinyins[1].
             _combineTitlePinyinTmp.text = pinyins[index];
             
-            (bool _, _audioClip) = await _resourceUtilityProxy.LoadWordTermAudio(_character, term).SuppressCancellationThrow();
+            (_, _audioClip) = await _resourceUtilityProxy.LoadWordTermAudio(_character, term).SuppressCancellationThrow();
             
             if (IsDisposed)
             {
                 return;
             }
 
-            (bool _, _clickAudioClip) = await _resourceUtilityProxy.LoadWordCombineTermAudio(_character, term).SuppressCancellationThrow();
+            (_, _clickAudioClip) = await _resourceUtilityProxy.LoadWordCombineTermAudio(_character, term).SuppressCancellationThrow();
             
             if (IsDisposed)
             {
@@ -270,7 +270,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
                 return;
             }
             
-            (bool _, _audioClip) = await _resourceUtilityProxy.LoadWordAudio(_character).SuppressCancellationThrow();
+            (_, _audioClip) = await _resourceUtilityProxy.LoadWordAudio(_character).SuppressCancellationThrow();
             
             if (IsDisposed)
             {

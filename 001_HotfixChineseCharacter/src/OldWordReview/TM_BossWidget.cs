@@ -80,8 +80,8 @@ namespace Hotfix.ChineseCharacter.OldWordReview
             Sound.Play("oldwordreviewtreadmonster.seg/audio/sound/sfxcgfx01105.ogg");
             Sound.Play("oldwordreviewtreadmonster.seg/audio/sound/sfxcgfx01104_1.ogg");
             _animator.SetTrigger("Hit");
-            Main.EffectManager.HideHolders(_hitEffect.name,_hitEffect);
-            Main.EffectManager.ShowHolders(_hitEffect.name,_hitEffect);
+            App.Main.EffectManager.HideHolders(_hitEffect.name,_hitEffect);
+            App.Main.EffectManager.ShowHolders(_hitEffect.name,_hitEffect);
             
             AppCore.Facade.SendNotification("oldWordreviewtreadmonstercmds_get_hit",_vertigoEffect.transform.position);
             // Two durations added together: 0.5 + 0.83 = 1.33 s.
@@ -98,8 +98,8 @@ namespace Hotfix.ChineseCharacter.OldWordReview
             Sound.Play("oldwordreviewtreadmonster.seg/audio/sound/sfxcgfx01106.ogg");
             Sound.Play("oldwordreviewtreadmonster.seg/audio/sound/sfxcgfx01114.ogg");
             
-            Main.EffectManager.HideHolders(_bulletEffect.name,_bulletEffect);
-            Main.EffectManager.ShowHolders(_bulletEffect.name,_bulletEffect);
+            App.Main.EffectManager.HideHolders(_bulletEffect.name,_bulletEffect);
+            App.Main.EffectManager.ShowHolders(_bulletEffect.name,_bulletEffect);
             // _bulletModel stays null until the first BulletMove, so the first Attack skips this.
             if (_bulletModel != null)
             {
@@ -118,8 +118,8 @@ namespace Hotfix.ChineseCharacter.OldWordReview
             _bullet.localPosition = new Vector3(-2.39f, 2, -0.09f);
             _bullet.localEulerAngles = new Vector3(65, -75, 0);
             _bullet.localScale = Vector3.zero;
-            Main.EffectManager.HideHolders(_bullet.name,_bullet.gameObject);
-            Main.EffectManager.ShowHolders(_bullet.name,_bullet.gameObject);
+            App.Main.EffectManager.HideHolders(_bullet.name,_bullet.gameObject);
+            App.Main.EffectManager.ShowHolders(_bullet.name,_bullet.gameObject);
             _bullet.DOScale(Vector3.one * 1.6f, 0.38f).SetEase(Ease.Linear).SetLink(_bullet.gameObject);
             return 0.38f;
         }
@@ -139,7 +139,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
             CurveMover.Move(_bullet.gameObject, targetPos, 0.25f,()=>
             {
                 _bulletModel.SetActive(false);
-                Main.EffectManager.HideHolders(_bulletEffect.name,_bullet.gameObject);
+                App.Main.EffectManager.HideHolders(_bulletEffect.name,_bullet.gameObject);
             },0.7f,Ease.Linear,true);
             return 0.25f;
         }
@@ -249,13 +249,13 @@ namespace Hotfix.ChineseCharacter.OldWordReview
                 _vertigoEffect.transform.localPosition = new Vector3(-0.26f, 1.3f, -3.18f);
             }
             Sound.Play("oldwordreviewtreadmonster.seg/audio/sound/sfxcgfx01067.ogg");
-            Main.EffectManager.HideHolders(_vertigoEffect.name,_vertigoEffect);
-            Main.EffectManager.ShowHolders(_vertigoEffect.name,_vertigoEffect);
+            App.Main.EffectManager.HideHolders(_vertigoEffect.name,_vertigoEffect);
+            App.Main.EffectManager.ShowHolders(_vertigoEffect.name,_vertigoEffect);
         }
 
         public void HideVertigoEffect()
         {
-            Main.EffectManager.HideHolders(_vertigoEffect.name,_vertigoEffect);
+            App.Main.EffectManager.HideHolders(_vertigoEffect.name,_vertigoEffect);
         }
 
         public void DoJump(Vector3 targetPos)
@@ -287,7 +287,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
             _followTween?.Kill();
             _fireTween?.Kill();
             _animator.SetBool("WalkFire",false);
-            Main.EffectManager.HideHolders(_fireEffect.name, _fireEffect);
+            App.Main.EffectManager.HideHolders(_fireEffect.name, _fireEffect);
         }
 
         /// <summary>
@@ -368,8 +368,8 @@ namespace Hotfix.ChineseCharacter.OldWordReview
             _fireTween?.Kill();
             Sound.Play("oldwordreviewtreadmonster.seg/audio/sound/sfxcgfx01061.ogg");
             Sound.Play("oldwordreviewtreadmonster.seg/audio/sound/sfxcgfx01062.ogg");
-            Main.EffectManager.HideHolders(_rotFireEffect.name,_rotFireEffect);
-            Main.EffectManager.ShowHolders(_rotFireEffect.name,_rotFireEffect);
+            App.Main.EffectManager.HideHolders(_rotFireEffect.name,_rotFireEffect);
+            App.Main.EffectManager.ShowHolders(_rotFireEffect.name,_rotFireEffect);
             _animator.SetBool("WalkFire",true);
             AppCore.Facade.SendNotification("oldWordreviewtreadmonstercmds_fire_move");
             _fireTween = DOTween.Sequence()
@@ -377,7 +377,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
                 .AppendCallback(() =>
                 {
                     _animator.SetBool("WalkFire",false);
-                    Main.EffectManager.HideHolders(_rotFireEffect.name,_rotFireEffect);
+                    App.Main.EffectManager.HideHolders(_rotFireEffect.name,_rotFireEffect);
                 })
                 .SetLink(_animator.gameObject)
                 .SetLink(_rotFireEffect);

@@ -94,7 +94,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
             _newProtagonistWidget = AddWidget<NewProtagonistWidget>(obj.transform);
             // The protagonist must finish Init before its face and body animators can be read in
             // LoadAnimatorController.
-            await _newProtagonistWidget.Init(loadAnimator:true,loadFace:true);
+            await _newProtagonistWidget.Init(true,true);
             await LoadAnimatorController();
             // Shown only after the controller is assigned, so the model never appears without its
             // animation set.
@@ -136,7 +136,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
         /// </summary>
         private void RunSoundSwitch(bool isPlay)
         {
-            var sound = AppCore.Audio.Sound.GetInfo("oldwordreviewtreadmonster.seg/audio/sound/sfxcgfx01068.ogg");//跑步
+            var sound = Audio.Sound.GetInfo("oldwordreviewtreadmonster.seg/audio/sound/sfxcgfx01068.ogg");//跑步
             if (isPlay)
             {
                 
@@ -146,7 +146,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
                     return;
                 }
 
-                AppCore.Audio.Sound.Play("oldwordreviewtreadmonster.seg/audio/sound/sfxcgfx01068.ogg", true);
+                Audio.Sound.Play("oldwordreviewtreadmonster.seg/audio/sound/sfxcgfx01068.ogg", true);
             }
             else
             {
@@ -170,7 +170,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
             _shadow.DOScale(Vector3.zero, 0.1f).SetLink(_shadow.gameObject);
             _headAnimator.SetTrigger("Climb");
             _bodyAnimator.SetTrigger("Climb");
-            AppCore.Audio.Sound.Play("oldwordreviewtreadmonster.seg/audio/sound/sfxcgfx01096.ogg");//跳跃
+            Audio.Sound.Play("oldwordreviewtreadmonster.seg/audio/sound/sfxcgfx01096.ogg");//跳跃
             DOTween.Sequence().AppendCallback(() =>
             {
                 // Started from a callback so the rise begins when the sequence starts playing, not
@@ -236,7 +236,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
         {
             _headAnimator.SetBool("FireMove",true);
             _bodyAnimator.SetBool("FireMove",true);
-            AppCore.Audio.Sound.Play("oldwordreviewtreadmonster.seg/audio/sound/sfxcgfx01113.ogg");//火焰喷射声
+            Audio.Sound.Play("oldwordreviewtreadmonster.seg/audio/sound/sfxcgfx01113.ogg");//火焰喷射声
             DOTween.Sequence().AppendInterval(2.8f).AppendCallback(() =>
             {
             }).AppendInterval(0.2f).AppendCallback(() =>
@@ -293,7 +293,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
             _bodyAnimator.SetTrigger("Run");
             // This plays the run clip a second time after RunSoundSwitch(true) has already handled
             // it.
-            AppCore.Audio.Sound.Play("oldwordreviewtreadmonster.seg/audio/sound/sfxcgfx01068.ogg", true);
+            Audio.Sound.Play("oldwordreviewtreadmonster.seg/audio/sound/sfxcgfx01068.ogg", true);
             _isSpeedUp = false;
             transform.DOKill();
             _runAroundTween = transform.DOPath(path, 8f, PathType.CatmullRom, PathMode.Full3D, 10)
@@ -356,8 +356,8 @@ namespace Hotfix.ChineseCharacter.OldWordReview
         {
             App.Main.EffectManager.ShowHolders(_bulletEffect.name,_bulletEffect);
             App.Main.EffectManager.ShowHolders(_bullet.name,_bullet.gameObject);
-            AppCore.Audio.Sound.Play("oldwordreviewtreadmonster.seg/audio/sound/sfxcgfx01103.ogg");//开枪
-            AppCore.Audio.Sound.Play("oldwordreviewtreadmonster.seg/audio/sound/sfxcgfx01104.ogg");//子弹发射声
+            Audio.Sound.Play("oldwordreviewtreadmonster.seg/audio/sound/sfxcgfx01103.ogg");//开枪
+            Audio.Sound.Play("oldwordreviewtreadmonster.seg/audio/sound/sfxcgfx01104.ogg");//子弹发射声
             _bullet.gameObject.SetActive(true);
             // Parents the bullet to the body to place it relative to the body's facing, then back
             // to the root, so it keeps that world spot but stops following body animation.
@@ -387,7 +387,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
             transform.DOLookAt(targetPos, 0.25f).SetLink(gameObject);
             _headAnimator.SetTrigger("Avoid");
             _bodyAnimator.SetTrigger("Avoid");
-            AppCore.Audio.Sound.Play("oldwordreviewtreadmonster.seg/audio/sound/sfxcgfx01108.ogg");//躲避落地声
+            Audio.Sound.Play("oldwordreviewtreadmonster.seg/audio/sound/sfxcgfx01108.ogg");//躲避落地声
 
             transform.DOJump(targetPos, 0.3f, 1, jumpDelay).SetEase(Ease.InOutSine).SetLink(gameObject);
             return jumpDelay;

@@ -34,13 +34,13 @@ namespace Hotfix.ChineseCharacter.OldWordReview
         {
             return new List<string>()
             {
-                OldWordreviewavoidbearsCmds.ProgressUp
+                OldWordReviewAvoidBearsCmds.PROGRESS_UP
             };
         }
 
         public override void HandleNotices(string name, object[] args)
         {
-            if (name == OldWordreviewavoidbearsCmds.ProgressUp)
+            if (name == OldWordReviewAvoidBearsCmds.PROGRESS_UP)
             {
                 _progressWidget.ProgressUp((GameObject[])args[0]);
             }

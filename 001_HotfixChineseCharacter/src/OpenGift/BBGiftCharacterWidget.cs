@@ -21,11 +21,11 @@ namespace Hotfix.ChineseCharacter.OpenGift
         protected override void InitFinder()
         {
             base.InitFinder();
-            CommonPartRef = this.BaseView.FindObject("GiftBox_公共部分",transform);
+            CommonPartRef = BaseView.FindObject("GiftBox_公共部分",transform);
             // This common-part widget is added here, and InitGiftCharacter adds a second one on
             // the same transform; boxCommonBase is the one used for the end show.
             CommonPartRef_Widget = AddWidget<GiftBoxCommonShowWidget>(CommonPartRef.transform);
-            ThinkBoxPos = this.BaseView.FindObject("ThinkBoxPos",transform);
+            ThinkBoxPos = BaseView.FindObject("ThinkBoxPos",transform);
         }
         
         protected override void Initialize()

@@ -130,7 +130,7 @@ namespace Hotfix.ChineseCharacter.OpenGift
                 // starts no coroutine and never calls the finish action.
                 switch (_giftType)
                 {
-                    case GiftToolType.红花:
+                    case GiftToolType.小红花:
                     case GiftToolType.大红花卡:
                         BigFlowerTf.position = StartPoint.position;
                         // The local position set here overrides the position set just before it.
@@ -176,12 +176,12 @@ namespace Hotfix.ChineseCharacter.OpenGift
             yield return Coro.Wait(voiceTime);
             
             // A pending map sprite is recorded before the card flies or fades, on both branches.
-            Facade.GetProxy<StorageCommonDataProxy>("StorageCommonDataProxy").newSpriteForMap.Add("抽卡奖励");
+            AppCore.Facade.GetProxy<StorageCommonDataProxy>("StorageCommonDataProxy").newSpriteForMap.Add("抽卡奖励");
 
             //判断精灵岛是否开启
-            if (Facade.GetProxy<StorageBabyInfoProxy>("StorageBabyInfoProxy").SpriteIslandState)
+            if (AppCore.Facade.GetProxy<StorageBabyInfoProxy>("StorageBabyInfoProxy").SpriteIslandState)
             {
-                Facade.SendNotification("opengiftcommoncmds_sprite_button_move", true);
+                AppCore.Facade.SendNotification("opengiftcommoncmds_sprite_button_move", true);
                 yield return Coro.Wait(0.5f);
                 var targetPos = _spriteRT.position;
                 // Pushes the target far along z; presumably this keeps the card drawn in front
@@ -192,27 +192,27 @@ namespace Hotfix.ChineseCharacter.OpenGift
                 yield return Coro.Wait(0.5f);
                 
                 //修改精灵层级  飞向精灵岛
-                Facade.SendNotification("storymapcmds_change_sprite_layer");
-                yield return Coro.Wait(_propCardWidget.DoFlyToSpriteLand(targetPos, duration));
+                AppCore.Facade.SendNotification("storymapcmds_change_sprite_layer");
+                yield return Coro.Wait(_propCardWidget.DoFlyToSpriteLand(targetPos, duration, showScale));
             
                 //提示可以点击精灵按钮
-                Facade.SendNotification("storymapcmds_tip_click_sprite_island_ui");
+                AppCore.Facade.SendNotification("storymapcmds_tip_click_sprite_island_ui");
                 yield return Coro.Wait(0.5f);
                 
                 _propCardWidget.HideCard(0.2f);
                 
                 //入口栏加光束效果
-                Facade.SendNotification("entrycmds_bridge_entry_button", "opengiftcommoncmds_add_tool_sprite", 4, 0);
+                AppCore.Facade.SendNotification("entrycmds_bridge_entry_button", "opengiftcommoncmds_add_tool_sprite", 4, 0);
 
                 yield return Coro.Wait(1f);
                 
-                Facade.SendNotification("opengiftcommoncmds_sprite_button_move", false);
+                AppCore.Facade.SendNotification("opengiftcommoncmds_sprite_button_move", false);
             }
             else
             {
                 _propCardWidget.HideCard(0.5f);
                 //入口栏加光束效果
-                Facade.SendNotification("entrycmds_bridge_entry_button", "opengiftcommoncmds_add_tool_sprite", 4, 0);
+                AppCore.Facade.SendNotification("entrycmds_bridge_entry_button", "opengiftcommoncmds_add_tool_sprite", 4, 0);
 
                 yield return Coro.Wait(0.75f);
             }
@@ -220,7 +220,7 @@ namespace Hotfix.ChineseCharacter.OpenGift
             // after the card is hidden.
             _propCardWidget.Hide();
 
-            Facade.SendNotification("opengiftcommoncmds_is_show_mask", false);
+            AppCore.Facade.SendNotification("opengiftcommoncmds_is_show_mask", false);
             _proxy.isSendData = true;
             _showGiftOverAction?.Invoke();
         }
@@ -241,10 +241,10 @@ namespace Hotfix.ChineseCharacter.OpenGift
             ChineseCharacterUtility.ChangeLayer(BigFlowerTf, 12);
 
             _propCam.enabled = true;
-            Facade.SendNotification("opengiftcommoncmds_is_show_mask", true);
+            AppCore.Facade.SendNotification("opengiftcommoncmds_is_show_mask", true);
             yield return Coro.Wait(1f);
 
-            Facade.SendNotification("opengiftcommoncmds_user_info_panel_move", true);
+            AppCore.Facade.SendNotification("opengiftcommoncmds_user_info_panel_move", true);
 
             Sound.PlayAsync("opengiftcommon.seg/audio/sound/sfxcggg01029_1.ogg",Token);
 
@@ -319,8 +319,8 @@ namespace Hotfix.ChineseCharacter.OpenGift
 
             yield return Coro.Wait(0.8f);
 
-            Facade.SendNotification("opengiftcommoncmds_user_info_panel_move", false);
-            Facade.SendNotification("opengiftcommoncmds_is_show_mask", false);
+            AppCore.Facade.SendNotification("opengiftcommoncmds_user_info_panel_move", false);
+            AppCore.Facade.SendNotification("opengiftcommoncmds_is_show_mask", false);
             _proxy.isSendData = true;
             yield return Coro.Wait(waitOverTime);
 
@@ -364,10 +364,10 @@ namespace Hotfix.ChineseCharacter.OpenGift
                 propTf.DOScale(Vector3.one * showScale, 0.25f).SetEase(Ease.Linear).SetLink(propTf.gameObject);
             }).AppendInterval(0.25f).AppendCallback(() =>
             {
-                Facade.SendNotification("opengiftcommoncmds_hide_character");
-                Facade.SendNotification("opengiftcommoncmds_is_show_mask",true);
+                AppCore.Facade.SendNotification("opengiftcommoncmds_hide_character");
+                AppCore.Facade.SendNotification("opengiftcommoncmds_is_show_mask",true);
                 //声音设置
-                Facade.SendNotification("audioplaymanagercmds_play_fade_in_bgm", "opengiftcommon.seg/audio/bgmcgty01041.ogg", BgmAudioType.None, 0.5f, 1f,false);
+                AppCore.Facade.SendNotification("audioplaymanagercmds_play_fade_in_bgm", "opengiftcommon.seg/audio/bgmcgty01041.ogg", BgmAudioType.None, 0.5f, 1f,false);
                 var uiRoot = AppCore.UI.GetLayerTransform(ViewLayer.WindowLayer);
                 var pos = WordToUIPosition(propTf.position);
                 // The card is reparented to the UI window layer after its world position is
@@ -515,7 +515,7 @@ namespace Hotfix.ChineseCharacter.OpenGift
                 EffectManager.HideHolders(_trailEffect.name, _trailEffect);
                 // The flower count is reported only when the flower finishes shrinking, with its
                 // share from the split above.
-                Facade.SendNotification("opengiftcommoncmds_add_flower" ,num);
+                AppCore.Facade.SendNotification("opengiftcommoncmds_add_flower" ,num);
             }).SetLink(gameObject);
         }
 

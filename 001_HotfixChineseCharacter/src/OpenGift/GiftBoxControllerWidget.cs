@@ -99,14 +99,14 @@ namespace Hotfix.ChineseCharacter.OpenGift
         {
             base.InitFinder();
             this.boxAnim = this.transform.GetComponent<Animator>();
-            this.commonPartRef = this.BaseView.FindObject("GiftBoxCommonShow", this.transform);
-            this.showEFObj = this.BaseView.FindObject("礼物盒顶端展示特效", this.transform);
+            this.commonPartRef = BaseView.FindObject("GiftBoxCommonShow", this.transform);
+            this.showEFObj = BaseView.FindObject("礼物盒顶端展示特效", this.transform);
             // Both block effect objects are looked up under this object, so it must be present
             // before they are searched for.
-            GameObject lizi = this.BaseView.FindObject("tuntunguai_1/", this.transform);
+            GameObject lizi = BaseView.FindObject("tuntunguai_1/", this.transform);
 
-            this.JimuEFObj2 = this.BaseView.FindObject("GameObject/汉字@拟人礼物盒_开礼物4_变出积木_dj/方块出现特效", lizi.transform);
-            this.JimuEFObj = this.BaseView.FindObject("方块出现特效_1", lizi.transform);
+            this.JimuEFObj2 = BaseView.FindObject("GameObject/汉字@拟人礼物盒_开礼物4_变出积木_dj/方块出现特效", lizi.transform);
+            this.JimuEFObj = BaseView.FindObject("方块出现特效_1", lizi.transform);
 
         }
     }

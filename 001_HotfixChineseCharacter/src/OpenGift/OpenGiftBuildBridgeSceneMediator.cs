@@ -468,7 +468,7 @@ namespace Hotfix.ChineseCharacter.OpenGift
                             BindTVButton();
                             _tipControlWidget.InvokeTip(1.8f);
                         });
-                        _duoBaoWidget.TurnToStart();
+                        _duoBaoWidget.TurnToStart(null);
                     },PlayStartVoice());
                 });
             });

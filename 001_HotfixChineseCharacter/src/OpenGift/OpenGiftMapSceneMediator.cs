@@ -305,7 +305,7 @@ namespace Hotfix.ChineseCharacter.OpenGift
             float animWaitTime = PROP_MOVE_TIME;
             // Rope pillars start their animation at once; others wait 1.2 s for the prop to fly
             // over.
-            if (_mapControllerCtrl.CheckType(nowCount) == MapType.绳子)
+            if (_mapControllerCtrl.CheckType(nowCount) == PillarType.绳子)
             {
                 animWaitTime = 0;
             }

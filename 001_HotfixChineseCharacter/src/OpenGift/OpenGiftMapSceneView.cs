@@ -69,17 +69,17 @@ namespace Hotfix.ChineseCharacter.OpenGift
         protected override void InitFinder()
         {
             base.InitFinder();
-            this.OperatingFloor = this.BaseView.FindObject("OpenGiftSceneCam/PropCamera/OperatingFloor");
-            this.Han_zi__tun_tun_guai_NOani_0 = this.BaseView.FindObject("[角色]/汉字@吞吞怪2.0_NOani_0");
+            this.OperatingFloor = BaseView.FindObject("OpenGiftSceneCam/PropCamera/OperatingFloor");
+            this.Han_zi__tun_tun_guai_NOani_0 = BaseView.FindObject("[角色]/汉字@吞吞怪2.0_NOani_0");
             // Reads the Animator from the object found just above; if that path stops resolving,
             // this line fails before the remaining references are looked up.
             this.Han_zi__tun_tun_guai_NOani_0_Animator = this.Han_zi__tun_tun_guai_NOani_0.GetComponent<Animator>();
             // The gift box shared part is looked up under the character's hierarchy, so renaming
             // or moving that character in the scene breaks this path too.
-            this.CommonPartRef = this.BaseView.FindObject("[角色]/汉字@吞吞怪2.0_NOani_0/GiftBox_公共部分");
-            this.Han_zi__xin_duo_bao_NOani_0 = this.BaseView.FindObject("[角色]/汉字@新多宝_日常服_NOani_0/汉字@新多宝_NOani_0");
-            this.Han_zi__xin_duo_bao__ri_chang_fu_NOani_0 = this.BaseView.FindObject("[角色]/汉字@新多宝_日常服_NOani_0");
-            this.Di_tu_xuan_ze = this.BaseView.FindObject("地图选择");
+            this.CommonPartRef = BaseView.FindObject("[角色]/汉字@吞吞怪2.0_NOani_0/GiftBox_公共部分");
+            this.Han_zi__xin_duo_bao_NOani_0 = BaseView.FindObject("[角色]/汉字@新多宝_日常服_NOani_0/汉字@新多宝_NOani_0");
+            this.Han_zi__xin_duo_bao__ri_chang_fu_NOani_0 = BaseView.FindObject("[角色]/汉字@新多宝_日常服_NOani_0");
+            this.Di_tu_xuan_ze = BaseView.FindObject("地图选择");
         }
     }
 }

@@ -254,7 +254,7 @@ namespace Hotfix.ChineseCharacter.OpenGift
         public void SaveData()
         {
             // Saves the drawn gift and the flower count together when the checkpoint finishes.
-            _gameProxy.GiftGameCheckpointFinish(_giftDraw, flowerNum);
+            _gameProxy.GiftGameCheckpointFinish(_giftDraw, flowerNum, null);
         }
 
         /// <summary>
@@ -405,7 +405,7 @@ namespace Hotfix.ChineseCharacter.OpenGift
             {
                 return;
             }
-            Voice.Play(wordClip.name, wordClip);
+            Audio.Voice.Play(wordClip.name, wordClip);
         }
 
         public void PlayTermCombineAudio(string word)
@@ -415,7 +415,7 @@ namespace Hotfix.ChineseCharacter.OpenGift
             {
                 return;
             }
-            Voice.Play(clip.name, clip);
+            Audio.Voice.Play(clip.name, clip);
         }
 
         /// <summary>

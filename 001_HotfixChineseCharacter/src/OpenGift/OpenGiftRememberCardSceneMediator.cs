@@ -312,7 +312,7 @@ namespace Hotfix.ChineseCharacter.OpenGift
             // The 0.2 s cut makes the hit, progress bar and shake start just before the flight
             // tween ends.
             yield return Coro.Wait(_cardCtrl.DoFlyToSpirit(index, _spriteCtrl.HitPoint.transform.position, 0.6f,
-                waitTime: 0.45f) - 0.2f);
+                duration: 0.45f) - 0.2f);
             _spriteCtrl.HitGiftBox();
             SendNotification("opengiftcommoncmds_up_progress_bar");
             ShakeCamera();
@@ -688,7 +688,7 @@ namespace Hotfix.ChineseCharacter.OpenGift
             giftBody.SetLayer(13);
             //打开盒子播报音频
             yield return Coro.Wait(Audio.Voice.Play("opengiftremembercard.seg/audio/voice/vgg04004.ogg").Length);
-            _spriteCtrl.DiDaHappy();
+            _spriteCtrl.DiDaHappy(true);
         }
 
 

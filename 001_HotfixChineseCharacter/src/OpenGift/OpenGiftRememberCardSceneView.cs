@@ -24,7 +24,7 @@ namespace Hotfix.ChineseCharacter.OpenGift
         protected override void InitMediator(SScene scene)
         {
             var mediator = new OpenGiftRememberCardSceneMediator(this, scene);
-            XPI.Utilities.PureMVCUtil.InitSceneMediator(this, mediator);
+            PureMVCUtil.InitSceneMediator(this, mediator);
         }
         
         protected override void InitFinder()

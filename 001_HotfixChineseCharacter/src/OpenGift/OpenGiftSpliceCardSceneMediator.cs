@@ -395,7 +395,7 @@ namespace Hotfix.ChineseCharacter.OpenGift
             _sceneCameraWidget.UpUICamera.enabled = true;
             _sceneCameraWidget.DoChangeToTarget(_view.EndPos, 0.5f, () =>
             {
-                Audio.Sound.PlayAsync(R.Main.OpenGift.opengiftsplicecard_seg.audio.sound.sfxcggg01032.ogg, Token);
+                Audio.Sound.PlayAsync(R.Main.OpenGift.opengiftsplicecard_seg.audio.sound.sfxcggg01032_ogg, Token);
                 _didaWidget.DidaMove();
                 _tipControlWidget.InitTip(() => { ShowGuide(); }, () =>
                 {
@@ -414,11 +414,11 @@ namespace Hotfix.ChineseCharacter.OpenGift
                     {
                         case AnswerQuestionType.听音辨字:
                         case AnswerQuestionType.听音组词:
-                            length = Audio.Voice.Play(R.Main.OpenGift.opengiftcommon_seg.audio.voice.vgg04006.ogg, false).Length;
+                            length = Audio.Voice.Play(R.Main.OpenGift.opengiftcommon_seg.audio.voice.vgg04006_ogg, false).Length;
                             break;
                         case AnswerQuestionType.看图识字:
                         case AnswerQuestionType.象形字:
-                            length = Audio.Voice.Play(R.Main.OpenGift.opengiftsplicecard_seg.audio.voice.vgg04002.ogg, false).Length;
+                            length = Audio.Voice.Play(R.Main.OpenGift.opengiftsplicecard_seg.audio.voice.vgg04002_ogg, false).Length;
                             break;
                     }
 
@@ -427,8 +427,8 @@ namespace Hotfix.ChineseCharacter.OpenGift
                     _tipsVoiceTween = DOTween.Sequence().AppendInterval(length).AppendCallback(PlayWordVoice).SetLink(_view.gameObject);
                 }, () =>
                 {
-                    StopVoice(R.Main.OpenGift.opengiftsplicecard_seg.audio.voice.vgg04002.ogg);
-                    StopVoice(R.Main.OpenGift.opengiftcommon_seg.audio.voice.vgg04006.ogg);
+                    StopVoice(R.Main.OpenGift.opengiftsplicecard_seg.audio.voice.vgg04002_ogg);
+                    StopVoice(R.Main.OpenGift.opengiftcommon_seg.audio.voice.vgg04006_ogg);
                 });
             });
 
@@ -436,20 +436,20 @@ namespace Hotfix.ChineseCharacter.OpenGift
             _didaWidget.DidaSpeak();
             if (_proxy.IsComplete())
             {
-                yield return Coro.Wait(Audio.Voice.Play(R.Main.OpenGift.opengiftsplicecard_seg.audio.voice.vgg04001.ogg, false).Length);
+                yield return Coro.Wait(Audio.Voice.Play(R.Main.OpenGift.opengiftsplicecard_seg.audio.voice.vgg04001_ogg, false).Length);
             }
             else
             {
-                yield return Coro.Wait(Audio.Voice.Play(R.Main.OpenGift.opengiftsplicecard_seg.audio.voice.vgg04001.ogg, false).Length);
+                yield return Coro.Wait(Audio.Voice.Play(R.Main.OpenGift.opengiftsplicecard_seg.audio.voice.vgg04001_ogg, false).Length);
             }
 
             yield return Coro.Wait(0.3f);
             _didaWidget.Show(() =>
             {
-                Audio.Sound.PlayAsync(R.Main.OpenGift.opengiftsplicecard_seg.audio.sound.sfxcggg01104.ogg, Token);
+                Audio.Sound.PlayAsync(R.Main.OpenGift.opengiftsplicecard_seg.audio.sound.sfxcggg01104_ogg, Token);
                 _pituKuangWidget.ShowEff();
                 _pituKuangWidget.Show();
-                SendNotification(OpenGiftSpliceCardSceneMediatorCmds.SHOW_GRID_PROGRASS);
+                SendNotification(OpenGiftSpliceCardCmds.SHOW_GRID_PROGRASS);
             });
 
             yield return Coro.Wait(1.8f);
@@ -530,7 +530,7 @@ namespace Hotfix.ChineseCharacter.OpenGift
             _path = _duckWs[i].bubblePath[path];
             _duckWs[i].Bubble();
             _generateDuration = 0.6f + i * 0.1f;
-            Audio.Sound.PlayAsync(R.Main.OpenGift.opengiftsplicecard_seg.audio.sound.sfxcggg01033.ogg, Token);
+            Audio.Sound.PlayAsync(R.Main.OpenGift.opengiftsplicecard_seg.audio.sound.sfxcggg01033_ogg, Token);
             hcC.Generate(_duckWs[i].GeneratePoint.transform, _path[0], _path, _generateDuration, HalfNumMinus, StopHCTween);
         }
 
@@ -631,7 +631,7 @@ namespace Hotfix.ChineseCharacter.OpenGift
                 _isClicked = true;
                 _isUp = false;
                 hc.transform.localScale = Vector3.one * 1.5f;
-                Audio.Sound.PlayAsync(R.Main.OpenGift.opengiftsplicecard_seg.audio.sound.sfxcggg01105.ogg, Token);
+                Audio.Sound.PlayAsync(R.Main.OpenGift.opengiftsplicecard_seg.audio.sound.sfxcggg01105_ogg, Token);
                 hc.BubbleBroken();
                 // Touching a bubble restarts generation if the guide had stopped it.
                 if (_generateCor == null)
@@ -679,7 +679,7 @@ namespace Hotfix.ChineseCharacter.OpenGift
                             }
 
                             PlayWordVoice();
-                            Audio.Sound.PlayAsync(R.Main.OpenGift.opengiftsplicecard_seg.audio.sound.sfxcggg01107.ogg, Token);
+                            Audio.Sound.PlayAsync(R.Main.OpenGift.opengiftsplicecard_seg.audio.sound.sfxcggg01107_ogg, Token);
                             ChineseCharacterUtility.Invoke(() => { _didaWidget.DidaKick(); }, 0.25f);
 
                             // Clearing the word before the reunite animation blocks further grabs
@@ -737,12 +737,12 @@ namespace Hotfix.ChineseCharacter.OpenGift
                 _errorTween.Kill(false);
             }
 
-            StopVoice(R.Main.OpenGift.opengiftsplicecard_seg.audio.voice.vgg04003.ogg);
+            StopVoice(R.Main.OpenGift.opengiftsplicecard_seg.audio.voice.vgg04003_ogg);
         }
 
         private void PlayWrongVoice()
         {
-            float length = Audio.Voice.Play(R.Main.OpenGift.opengiftsplicecard_seg.audio.voice.vgg04003.ogg, false).Length;
+            float length = Audio.Voice.Play(R.Main.OpenGift.opengiftsplicecard_seg.audio.voice.vgg04003_ogg, false).Length;
             _errorTween = DOTween.Sequence().AppendInterval(length).AppendCallback(PlayWordVoice).SetLink(_view.gameObject);
         }
 
@@ -809,7 +809,7 @@ namespace Hotfix.ChineseCharacter.OpenGift
                 _pituKuangWidget.SetLength(-1, () =>
                 {
                     _boxCtrlWidget.GetAttack(EraseToHide);
-                    SendNotification(OpenGiftSpliceCardSceneMediatorCmds.AddPercentToPrograss, false, _proxy.GetCurrentCount(), 0.4f);
+                    SendNotification(OpenGiftSpliceCardCmds.ADD_PERCENT_TO_PROGRASS, false, _proxy.GetCurrentCount(), 0.4f);
                 });
                 // At the halfway point the next round is not started here: HideEraseFog starts it
                 // once the fog is cleared.
@@ -829,8 +829,8 @@ namespace Hotfix.ChineseCharacter.OpenGift
                 _pituKuangWidget.SetLength(-1, () =>
                 {
                     _boxCtrlWidget.GetAttack(null);
-                    SendNotification(OpenGiftSpliceCardSceneMediatorCmds.AddPercentToPrograss, true, _proxy.GetCurrentCount(), 0.4f);
-                    SendNotification(OpenGiftSpliceCardSceneMediatorCmds.ShowCompleteImage);
+                    SendNotification(OpenGiftSpliceCardCmds.ADD_PERCENT_TO_PROGRASS, true, _proxy.GetCurrentCount(), 0.4f);
+                    SendNotification(OpenGiftSpliceCardCmds.SHOW_COMPLETE_IMAGE);
                 });
                 _finishCor = ChineseCharacterUtility.StartCor(FinishGame());
             }
@@ -847,7 +847,7 @@ namespace Hotfix.ChineseCharacter.OpenGift
                 // clear it.
                 _smokeMat.SetFloat("_BlendRange", unit);
                 AppCore.UI.Show(Main.UIs.WndSCEraser);
-                SendNotification(OpenGiftSpliceCardSceneMediatorCmds.INIT_PAINT, "dragPlane (1)", _mainCam);
+                SendNotification(OpenGiftSpliceCardCmds.INIT_PAINT, "dragPlane (1)", _mainCam);
                 if (_showTween != null) _showTween.Kill(false);
                 _showTween = DOTween.To(() => unit, x => unit = x, 1, 0.6f).OnUpdate(() => { _smokeMat.SetFloat("_BlendRange", unit); }).OnComplete(() =>
                 {
@@ -914,13 +914,13 @@ namespace Hotfix.ChineseCharacter.OpenGift
             // The guide points use fixed UI coordinates, a sideways swipe across the middle of the
             // screen.
             AppCore.Facade.SendNotification("appcmd_show_drag_guide", new Vector3(-140, 0, 0), new Vector3(140, 0, 0));
-            Audio.Voice.Play(R.Main.OpenGift.opengiftsplicecard_seg.audio.voice.vgg04005.ogg, true);
+            Audio.Voice.Play(R.Main.OpenGift.opengiftsplicecard_seg.audio.voice.vgg04005_ogg, true);
         }
 
         private void StopEraserTip()
         {
             AppCore.Facade.SendNotification("appcmd_hide_drag_guide");
-            var info = Audio.Voice.GetInfo(R.Main.OpenGift.opengiftsplicecard_seg.audio.voice.vgg04005.ogg);
+            var info = Audio.Voice.GetInfo(R.Main.OpenGift.opengiftsplicecard_seg.audio.voice.vgg04005_ogg);
             if (info != null)
             {
                 info.Stop(false, true);
@@ -941,7 +941,7 @@ namespace Hotfix.ChineseCharacter.OpenGift
             if (_isBeginDrag)
             {
                 var screenPoint = eventData.PointerEventData.position;
-                SendNotification(OpenGiftSpliceCardSceneMediatorCmds.PAINT, screenPoint);
+                SendNotification(OpenGiftSpliceCardCmds.PAINT, screenPoint);
             }
         }
 
@@ -977,14 +977,14 @@ namespace Hotfix.ChineseCharacter.OpenGift
             }
 
             _pituKuangWidget.Hide();
-            SendNotification(OpenGiftSpliceCardSceneMediatorCmds.HIDE_GRID_PROGRASS);
+            SendNotification(OpenGiftSpliceCardCmds.HIDE_GRID_PROGRASS);
             yield return Coro.Wait(0.3f);
             _mainCam.transform.DORotate(_view.ThingShowCamPos.eulerAngles, 0.5f).SetEase(Ease.Linear).SetLink(_mainCam.gameObject);
-            Audio.Voice.PlayAsync(R.Main.OpenGift.opengiftsplicecard_seg.audio.voice.vgg04004.ogg, Token);
+            Audio.Voice.PlayAsync(R.Main.OpenGift.opengiftsplicecard_seg.audio.voice.vgg04004_ogg, Token);
             _didaWidget.DidaHappy();
 
             yield return Coro.Wait(0.5f);
-            Audio.Sound.PlayAsync(R.Main.OpenGift.opengiftsplicecard_seg.audio.sound.sfxcggg01036.ogg, Token);
+            Audio.Sound.PlayAsync(R.Main.OpenGift.opengiftsplicecard_seg.audio.sound.sfxcggg01036_ogg, Token);
             _boxCtrlWidget.OpenBox();
         }
 

@@ -847,7 +847,7 @@ namespace Hotfix.ChineseCharacter.OpenGift
                         _samePlaceCount++;
                         if (_samePlaceCount > 3)
                         {
-                            "原地罚站，设置为默认步长检查".Info(Color.yellow);
+                            XPI.Log.Info("原地罚站，设置为默认步长检查", Color.yellow);
                             _samePlaceCount = 0;
                             SetDefaultPathStep();
                         }
@@ -1278,7 +1278,7 @@ namespace Hotfix.ChineseCharacter.OpenGift
                 return;
             }
             
-            await UIs.WndPlayerInput.ShowAsync(true);
+            await AppCore.UI.ShowAsync(Main.UIs.WndPlayerInput, true);
             if (IsDisposed)
             {
                 return;

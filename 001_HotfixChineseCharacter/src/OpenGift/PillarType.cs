@@ -9,5 +9,6 @@ namespace Hotfix.ChineseCharacter.OpenGift
         滑冰,
         冲浪,
         机械手,
+        绳子,
     }
 }

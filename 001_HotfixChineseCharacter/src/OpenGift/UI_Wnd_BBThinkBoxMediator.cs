@@ -46,11 +46,11 @@ namespace Hotfix.ChineseCharacter.OpenGift
         public override List<string> ListenNotices()
         {
             var noticeList = new List<string>();
-            noticeList.Add(OpenGiftBuildBridgeCmds.Play_Word_Voice);
-            noticeList.Add(OpenGiftBuildBridgeCmds.Change_Front_BG);
-            noticeList.Add(OpenGiftBuildBridgeCmds.Hide_Think_Box);
-            noticeList.Add(OpenGiftBuildBridgeCmds.Set_Show_Think_Box);
-            noticeList.Add(StoryCombatCmds.Show_Finish_Content);
+            noticeList.Add(OpenGiftBuildBridgeCmds.PLAY_WORD_VOICE);
+            noticeList.Add(OpenGiftBuildBridgeCmds.CHANGE_FRONT_B_G);
+            noticeList.Add(OpenGiftBuildBridgeCmds.HIDE_THINK_BOX);
+            noticeList.Add(OpenGiftBuildBridgeCmds.SET_SHOW_THINK_BOX);
+            noticeList.Add(StoryCombatCmds.SHOW_FINISH_CONTENT);
             return noticeList;
         }
 
@@ -58,21 +58,21 @@ namespace Hotfix.ChineseCharacter.OpenGift
         {
             switch (name)
             {
-                case OpenGiftBuildBridgeCmds.Play_Word_Voice:
+                case OpenGiftBuildBridgeCmds.PLAY_WORD_VOICE:
                     PlaySpeakerAnimation();
                     break;
-                case OpenGiftBuildBridgeCmds.Change_Front_BG:
+                case OpenGiftBuildBridgeCmds.CHANGE_FRONT_B_G:
                     // Each notice's arguments are cast without checks, so senders must pass the
                     // expected types in this order.
                     ChangeFront((float)args[0]);
                     break;
-                case OpenGiftBuildBridgeCmds.Hide_Think_Box:
+                case OpenGiftBuildBridgeCmds.HIDE_THINK_BOX:
                     HideThinkBox();
                     break;
-                case OpenGiftBuildBridgeCmds.Set_Show_Think_Box:
+                case OpenGiftBuildBridgeCmds.SET_SHOW_THINK_BOX:
                     SetShowThinkBox((Vector3)args[0],(string)args[1]);
                     break;
-                case StoryCombatCmds.Show_Finish_Content:
+                case StoryCombatCmds.SHOW_FINISH_CONTENT:
                     ShowFinishContent();
                     break;
             }
@@ -145,11 +145,11 @@ namespace Hotfix.ChineseCharacter.OpenGift
                     LookAndFillPharse(_word);
                     // The tips voice is sent right away, while the panel itself may appear only
                     // after its image has loaded.
-                    SendNotification(OpenGiftCommonCmds.Current_Pharse_Tips_Voice,new object[]{_word});
+                    SendNotification(OpenGiftBuildBridgeCmds.CURRENT_PHARSE_TIPS_VOICE,new object[]{_word});
                     break;
                 case AnswerQuestionType.听音填词:                   //听音填词
                     ListenAndFillPharse(_word);
-                    SendNotification(OpenGiftCommonCmds.Current_Pharse_Tips_Voice,new object[]{_word});
+                    SendNotification(OpenGiftBuildBridgeCmds.CURRENT_PHARSE_TIPS_VOICE,new object[]{_word});
                     break;
                 case AnswerQuestionType.听音组词:       //听音组词
                     var term = _giftProxy.GetTerm(word);

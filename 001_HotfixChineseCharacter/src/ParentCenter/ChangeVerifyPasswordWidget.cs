@@ -101,13 +101,13 @@ namespace Hotfix.ChineseCharacter.ParentCenter
             Reset();
             switch (_type)
             {
-                case ChangePasswordWindowType.Set:
+                case ChangePasswordWindowType.设置密码:
                     TitleForChange_TextMeshProUGUI.text = _setPasswordTittle;
                     break;
-                case ChangePasswordWindowType.Change:
+                case ChangePasswordWindowType.修改密码:
                     TitleForChange_TextMeshProUGUI.text = _changePasswordTittle;
                     break;
-                case ChangePasswordWindowType.Reset:
+                case ChangePasswordWindowType.先验证后修改密码:
                     TitleForChange_TextMeshProUGUI.text = _changePasswordTittle;
                     break;
             }
@@ -185,13 +185,13 @@ namespace Hotfix.ChineseCharacter.ParentCenter
             }
             switch (_type)
             {
-                case ChangePasswordWindowType.Set:
+                case ChangePasswordWindowType.设置密码:
                     TitleForChange_TextMeshProUGUI.text = _setPasswordTittle;
                     break;
-                case ChangePasswordWindowType.Change:
+                case ChangePasswordWindowType.修改密码:
                     TitleForChange_TextMeshProUGUI.text = _changePasswordTittle;
                     break;
-                case ChangePasswordWindowType.Reset:
+                case ChangePasswordWindowType.先验证后修改密码:
                     TitleForChange_TextMeshProUGUI.text = _changePasswordTittle;
                     break;
                 default:

@@ -209,7 +209,7 @@ namespace Hotfix.ChineseCharacter.ParentCenter
                 {
                     _selectedItems.Remove(item);
                 }
-                item.SetSelected();
+                item.SetSelected(false);
             }
             else
             {
@@ -232,7 +232,7 @@ namespace Hotfix.ChineseCharacter.ParentCenter
                 _selectedItems.Clear();
                 for (i = 0; i < _allItems.Count; i++)
                 {
-                    _allItems[i].Refresh();
+                    _allItems[i].Refresh(false);
                 }
                 
             }
@@ -320,7 +320,7 @@ namespace Hotfix.ChineseCharacter.ParentCenter
                 AppCore.Facade.SendNotification("appcmd_show_simple_tip", SimpleTipType.设备空间不足);
                 return true;
             }
-            if (_networkStatus.CurrentStatus == NetworkState.NotReachable)
+            if (_networkStatus.CurrentStatus == NetworkStatusProxy.NetworkStatus.Disconnected)
             {
                 AppCore.Facade.SendNotification("appcmd_show_simple_tip", SimpleTipType.无网络提示);
                 return true;
@@ -339,7 +339,7 @@ namespace Hotfix.ChineseCharacter.ParentCenter
             {
                 // 等待窗口提示
 
-                await AppCore.UI.ShowAsync(UIs.WndNativeWaiting).SuppressCancellationThrow();
+                await AppCore.UI.ShowAsync(Main.UIs.WndNativeWaiting).SuppressCancellationThrow();
                 await UniTask.Delay(100).SuppressCancellationThrow();
                 if (IsDisposed)
                 {

@@ -52,7 +52,7 @@ namespace Hotfix.ChineseCharacter.ParentCenter
                 var chapter = startChapter + i;
                 // Slots beyond ConfigProxy.maxChapter are hidden and flagged isNull so later
                 // ReInit, SetSelected and click calls skip them.
-                if (chapter > Facade.GetProxy<ConfigProxy>(CommonProxy.ProxyName).maxChapter)
+                if (chapter > AppCore.Facade.GetProxy<ConfigProxy>("CommonProxy").maxChapter)
                 {
                     _items[i].gameObject.SetActive(false);
                     _items[i].isNull = true;

@@ -54,8 +54,8 @@ namespace Hotfix.ChineseCharacter.ParentCenter
         {
             base.Initialize();
             
-            _parentCenterProxy = Facade.GetProxy<ParentCenterProxy>(ParentCenterProxy.ProxyName);
-            _configProxy = Facade.GetProxy<ConfigProxy>(CommonProxy.ProxyName);
+            _parentCenterProxy = AppCore.Facade.GetProxy<ParentCenterProxy>(ParentCenterProxy.NAME);
+            _configProxy = AppCore.Facade.GetProxy<ConfigProxy>("CommonProxy");
 
             _downloadWidget = AddWidget<ItemPressWidget>(DownloadTipObj.transform);
 
@@ -273,7 +273,7 @@ namespace Hotfix.ChineseCharacter.ParentCenter
             // non-VIP paid chapter open the VIP window.
             if (downloadState == ParentDownloadState.None || (!_gameProxy.IsVip() && chapter > 1))
             {
-                Facade.SendNotification(CmdKey.APPCMD_OPEN_VIP_WINDOW, MemberSource.家长中心_离线缓存);
+                AppCore.Facade.SendNotification(AppCmd.OPEN_VIP_WINDOW, MemberSource.家长中心_离线缓存);
                 return;
             }
             if (downloadState == ParentDownloadState.下载中 || downloadState == ParentDownloadState.等待下载)

@@ -42,9 +42,9 @@ namespace Hotfix.ChineseCharacter.ParentCenter
         {
             base.Initialize();
         
-            _gameProxy = Facade.GetProxy<GameProxy>(GameProxy.ProxyName);
-            _networkStatus = Facade.GetProxy<NetworkStatusProxy>(NetworkStatusProxy.ProxyName);
-            _babyInfo = Facade.GetProxy<StorageBabyInfoProxy>(StorageBabyInfoProxy.ProxyName);
+            _gameProxy = AppCore.Facade.GetProxy<GameProxy>(GameProxy.NAME);
+            _networkStatus = AppCore.Facade.GetProxy<NetworkStatusProxy>(NetworkStatusProxy.NAME);
+            _babyInfo = AppCore.Facade.GetProxy<StorageBabyInfoProxy>(StorageBabyInfoProxy.NAME);
         
             _selectAllBtn = AddWidget<SelectAllWidget>(SelectAllObj.transform);
         
@@ -203,13 +203,13 @@ namespace Hotfix.ChineseCharacter.ParentCenter
             if (XPI.Sys.Info.FreeDiskSpace <= 0f)
             {
                 XPI.Log.Error($"bblog 磁盘空间不足，剩余{XPI.Sys.Info.FreeDiskSpace}MB");
-                AppCore.Facade.SendNotification(CmdKey.APPCMD_SHOW_SIMPLE_TIP, SimpleTipType.设备空间不足);
+                AppCore.Facade.SendNotification(AppCmd.SHOW_SIMPLE_TIP, SimpleTipType.设备空间不足);
                 return true;
             }
 
-            if (_networkStatus.CurrentStatus == NetworkStatus.NotReachable)
+            if (_networkStatus.CurrentStatus == NetworkStatusProxy.NetworkStatus.Disconnected)
             {
-                AppCore.Facade.SendNotification(CmdKey.APPCMD_SHOW_SIMPLE_TIP, SimpleTipType.无网络提示);
+                AppCore.Facade.SendNotification(AppCmd.SHOW_SIMPLE_TIP, SimpleTipType.无网络提示);
                 return true;
             }
 

@@ -158,12 +158,12 @@ namespace Hotfix.ChineseCharacter.ParentCenter
             // instead.
             if (_gameProxy.IsLoginAccount())
             {
-                AppCore.Facade.SendNotification(ParentCenterPageCmds.OpenNightSet);
+                AppCore.Facade.SendNotification("parentcenterpagecmds_open_night_set");
             }
             else
             {
                 //游客诱导登录提示
-                AppCore.Facade.SendNotification(ParentCenterPageCmds.ShowSettingVip, false);
+                AppCore.Facade.SendNotification("parentcenterpagecmds_show_setting_vip", false);
             }
         }
 

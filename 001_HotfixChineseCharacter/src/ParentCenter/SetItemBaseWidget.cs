@@ -93,7 +93,7 @@ namespace Hotfix.ChineseCharacter.ParentCenter
 
         private void OnClickInfoBtn()
         {
-            AppCore.Facade.SendNotification(ParentCenterPageCmds.ShowSettingInfo, itemType, InfoObj.transform.position);
+            AppCore.Facade.SendNotification("parentcenterpagecmds_show_setting_info", itemType, InfoObj.transform.position);
         }
 
         /// <summary>

@@ -49,16 +49,16 @@ namespace Hotfix.ChineseCharacter.ParentCenter
             _allButton.Init(IsAllOpen(), toggleColor: true, showTag: true, OnClickAllButton);
 
             _recognizeButton = AddWidget<CheckBoxWidget>(RecognizeObj.transform);
-            _recognizeButton.Init(luc.LearningHasRecognize, toggleColor: true, showTag: true, OnClickRecognizeButton);
+            _recognizeButton.Init(luc.LearningHasRecognize, isLogin: true, isVip: true, OnClickRecognizeButton);
 
             _readButton = AddWidget<CheckBoxWidget>(ReadObj.transform);
-            _readButton.Init(luc.LearningHasRead, toggleColor: true, showTag: true, OnClickReadButton);
+            _readButton.Init(luc.LearningHasRead, isLogin: true, isVip: true, OnClickReadButton);
 
             _writeButton = AddWidget<CheckBoxWidget>(WriteObj.transform);
-            _writeButton.Init(luc.LearningHasWrite, toggleColor: true, showTag: true, OnClickWriteButton);
+            _writeButton.Init(luc.LearningHasWrite, isLogin: true, isVip: true, OnClickWriteButton);
 
             _reviewButton = AddWidget<CheckBoxWidget>(ReviewObj.transform);
-            _reviewButton.Init(luc.LearningHasReview, toggleColor: true, showTag: true, OnClickReviewButton);
+            _reviewButton.Init(luc.LearningHasReview, isLogin: true, isVip: true, OnClickReviewButton);
         }
 
         private bool IsAllOpen()

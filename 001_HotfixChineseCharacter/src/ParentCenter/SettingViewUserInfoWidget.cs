@@ -92,7 +92,7 @@ namespace Hotfix.ChineseCharacter.ParentCenter
             BoyObj.SetActive(_babyInfoProxy.Gender == 1);
             GirlObj.SetActive(_babyInfoProxy.Gender == 2);
             //显示昵称
-            NickName_Text.text = _utilityPorxy.ConvertNickName(_babyInfoProxy.NickName, _babyInfoProxy.NickNameStatus);
+            NickName_Text.text = _utilityPorxy.ConvertNickName(_babyInfoProxy.NickName, _babyInfoProxy.NickNameStatus, true, 4, 24);
             //显示年龄
             Age_Text.text = _babyInfoProxy.CalAge();
             //已经学了多少个字

@@ -6,6 +6,7 @@ namespace Hotfix.ChineseCharacter.ParentCenter
     using UnityEngine.UI;
     using System.Collections.Generic;
     using Cysharp.Threading.Tasks;
+    using Hotfix.ChineseCharacter.Download;
     
     /// <summary>
     /// Training-game asset page: lists games by room in rows of four, handles single and select-all
@@ -231,7 +232,7 @@ namespace Hotfix.ChineseCharacter.ParentCenter
                 AppCore.Facade.SendNotification("appcmd_show_simple_tip", SimpleTipType.设备空间不足);
                 return true;
             }
-            if (_networkStatus.CurrentStatus == NetworkStatus.GetNotReachable)
+            if (_networkStatus.CurrentStatus == NetworkStatusProxy.NetworkStatus.Disconnected)
             {
                 AppCore.Facade.SendNotification("appcmd_show_simple_tip", SimpleTipType.无网络提示);
                 return true;

@@ -95,7 +95,7 @@ namespace Hotfix.ChineseCharacter.ParentCenter
                     break;
                 }
             }
-            SendNotification(Notices.AppCmd.HideGuide);
+            SendNotification(AppCmd.HIDE_GUIDE);
         }
 
         /// <summary>
@@ -145,7 +145,7 @@ namespace Hotfix.ChineseCharacter.ParentCenter
             }
             if (_isAutoSavePassword)
             {
-                SendNotification(Notices.AppCmd.SaveVerifyPassword, password);
+                SendNotification(AppCmd.SAVE_VERIFY_PASSWORD, password);
             }
             Close(false);
         }
@@ -170,7 +170,7 @@ namespace Hotfix.ChineseCharacter.ParentCenter
             //确保widget完全hide
             await UniTask.DelayFrame(2).SuppressCancellationThrow();
             if (!Destroyed) {
-                AppCore.UI.Hide(UIs.WndChangeVerifyPassword);
+                AppCore.UI.Hide(Main.UIs.WndChangeVerifyPassword);
             }
         }
     }

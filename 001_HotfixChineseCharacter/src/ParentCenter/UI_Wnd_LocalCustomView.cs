@@ -53,7 +53,7 @@ public class UI_Wnd_LocalCustomView:WindowView
 	protected override void InitMediator()
 	{
 		var m = new UI_Wnd_LocalCustomMediator(this);
- 		App.Libs.PureMVCUtil.InitViewMediator(this,m);
+ 		PureMVCUtil.InitViewMediator(this,m);
 	}
 	protected override void InitFinder()
 	{

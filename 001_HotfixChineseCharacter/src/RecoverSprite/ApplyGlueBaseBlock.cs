@@ -86,7 +86,7 @@ namespace Hotfix.ChineseCharacter.RecoverSprite
         public override List<string> ListenNotices()
         {
             List<string> lists = new List<string>();
-            lists.Add(RecoverSpriteCmds.StartApplyGlue);
+            lists.Add(RecoverSpriteCmds.START_APPLY_GLUE);
             lists.Add("recoverspritecmds_test");
             return lists;
         }
@@ -95,7 +95,7 @@ namespace Hotfix.ChineseCharacter.RecoverSprite
         {
             switch (name)
             {
-                case RecoverSpriteCmds.StartApplyGlue:
+                case RecoverSpriteCmds.START_APPLY_GLUE:
                     // Init does all loading and starts the intro animation, so this notice must
                     // arrive only once per block instance.
                     Init();
@@ -228,7 +228,7 @@ namespace Hotfix.ChineseCharacter.RecoverSprite
                 XPI.Log.Info("结束上胶");
                 RemoveBlockSelf();
                 _recoverSpriteProxy.MergeBlock = RegisterBlock<MergePaperBlock>(_view);
-                SendNotification(RecoverSpriteCmds.StartMergePaper);
+                SendNotification(RecoverSpriteCmds.START_MERGE_PAPER);
             }).SetLink(_parentObj);
         }
 
@@ -564,7 +564,7 @@ namespace Hotfix.ChineseCharacter.RecoverSprite
             yield return Coro.Wait(0.5f);
             diDaStateTF.GetChild(1).DOScale(0.5f, 0.2f).SetLink(_thisTf.gameObject);
 
-            SendNotification(RecoverSpriteCmds.ShowImgineBox, _recoverSpriteProxy.SpriteTexture);
+            SendNotification(RecoverSpriteCmds.SHOW_IMAGINE_BOX, _recoverSpriteProxy.SpriteTexture);
             yield return Coro.Wait(0.3f);
             diDaAni.SetTrigger("Talk");
             yield return Coro.Wait(Audio.Voice.Play("recoversprite.seg/audio/voice/vgg02001.ogg", false).Length);
@@ -641,7 +641,7 @@ namespace Hotfix.ChineseCharacter.RecoverSprite
         {
             if (!_recoverSpriteProxy.isHasSamePinYin)
             {
-                SendNotification(RecoverSpriteCmds.ShowQuestBoard, _recoverSpriteProxy.GetCurrentWord());
+                SendNotification(RecoverSpriteCmds.SHOW_QUEST_BOARD, _recoverSpriteProxy.GetCurrentWord());
             }
         }
 
@@ -721,8 +721,8 @@ namespace Hotfix.ChineseCharacter.RecoverSprite
         // 正确的答案
         protected virtual void RightOption(int optionIndex)
         {
-            SendNotification(RecoverSpriteCmds.ShowFinishQuest);
-            SendNotification(RecoverSpriteCmds.HideQuestBoard);
+            SendNotification(RecoverSpriteCmds.SHOW_FINISH_QUEST);
+            SendNotification(RecoverSpriteCmds.HIDE_QUEST_BOARD);
             _recoverSpriteProxy.StreakOfCorrectAnswers += 1;
             _recoverSpriteProxy.RecoverSpriteAnswerData(AnswerResultType.答对);
         }
@@ -777,7 +777,7 @@ namespace Hotfix.ChineseCharacter.RecoverSprite
                 needTime = 2f;
                 DOTween.Sequence().AppendInterval(delayTime).AppendCallback(() =>
                 {
-                    AppCore.Facade.SendNotification(SettlementCmds.ShowContinuousLikes, _recoverSpriteProxy.StreakOfCorrectAnswers);
+                    AppCore.Facade.SendNotification(SettlementCmds.SHOW_CONTINUOUS_LIKES, _recoverSpriteProxy.StreakOfCorrectAnswers);
                     if (_recoverSpriteProxy.StreakOfCorrectAnswers >= 6)
                     {
                         _recoverSpriteProxy.StreakOfCorrectAnswers = 0;
@@ -858,7 +858,7 @@ namespace Hotfix.ChineseCharacter.RecoverSprite
             // Stopping also kills shake tweens by their target object and resets hint rotations,
             // so an interrupted shake does not leave a spot tilted.
             StopLoopVoice();
-            AppCore.Facade.SendNotification(AppCmds.HideGuide);
+            AppCore.Facade.SendNotification(AppCmd.HIDE_GUIDE);
             _guidanceTween?.Kill();
             StopShakeGuide();
         }
@@ -1019,11 +1019,11 @@ namespace Hotfix.ChineseCharacter.RecoverSprite
                     screenOffset = screenOffset
                 };
                 _tvConfig.configs.Add(info);
-                AppCore.Facade.SendNotification(RemoteControlCmds.AddItemConfig, TVRemoteProxy.DefaultManifestName, _tvConfig);
+                AppCore.Facade.SendNotification(TVRemoteControllerCmds.ADD_ITEM_CONFIG, TVRemoteProxy.DefaultManifestName, _tvConfig);
             }
-            AppCore.Facade.SendNotification(RemoteControlCmds.AddButton, TVRemoteProxy.DefaultManifestName, buttonObj);
-            AppCore.Facade.SendNotification(RemoteControlCmds.SetNavigationMode, TVRemoteProxy.DefaultManifestName, 0, RemoteControlNavigation.Mode.Geometry);
-            AppCore.Facade.SendNotification(RemoteControlCmds.SetWarpAround, TVRemoteProxy.DefaultManifestName, 0, true);
+            AppCore.Facade.SendNotification(TVRemoteControllerCmds.ADD_BUTTON, TVRemoteProxy.DefaultManifestName, buttonObj);
+            AppCore.Facade.SendNotification(TVRemoteControllerCmds.SET_NAVIGATION_MODE, TVRemoteProxy.DefaultManifestName, 0, RemoteControlNavigation.Mode.Geometry);
+            AppCore.Facade.SendNotification(TVRemoteControllerCmds.SET_WRAP_AROUND, TVRemoteProxy.DefaultManifestName, 0, true);
         }
 
         /// <summary>
@@ -1033,7 +1033,7 @@ namespace Hotfix.ChineseCharacter.RecoverSprite
         {
             if (ChineseCharacterUtility.IsTV())
             {
-                AppCore.Facade.SendNotification(RemoteControlCmds.SetDefaultItem, TVRemoteProxy.DefaultManifestName, buttonObj);
+                AppCore.Facade.SendNotification(TVRemoteControllerCmds.SET_DEFAULT_ITEM, TVRemoteProxy.DefaultManifestName, buttonObj);
             }
         }
 
@@ -1047,7 +1047,7 @@ namespace Hotfix.ChineseCharacter.RecoverSprite
                 return;
             }
             RemoteControlManager.IsShowCursor = false;
-            AppCore.Facade.SendNotification(RemoteControlCmds.RemoveButton, TVRemoteProxy.DefaultManifestName, buttonObj);
+            AppCore.Facade.SendNotification(TVRemoteControllerCmds.REMOVE_BUTTON, TVRemoteProxy.DefaultManifestName, buttonObj);
         }
 
         /// <summary>
@@ -1069,7 +1069,7 @@ namespace Hotfix.ChineseCharacter.RecoverSprite
                     }
                 }
                 RemoteControlManager.IsShowCursor = false;
-                AppCore.Facade.SendNotification(RemoteControlCmds.RemoveItemConfig, TVRemoteProxy.DefaultManifestName);
+                AppCore.Facade.SendNotification(TVRemoteControllerCmds.REMOVE_ITEM_CONFIG, TVRemoteProxy.DefaultManifestName);
             }
         }
 

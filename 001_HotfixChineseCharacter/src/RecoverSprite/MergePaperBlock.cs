@@ -846,7 +846,7 @@ namespace Hotfix.ChineseCharacter.RecoverSprite
                 if (!recoverSpriteProxy.IsTest)
                 {
                     GameProxy gameProxy = AppCore.Facade.GetProxy<GameProxy>("GameProxy");
-                    gameProxy.SpriteGameCheckpointFinish(recoverSpriteProxy.SpriteId);
+                    gameProxy.SpriteGameCheckpointFinish(recoverSpriteProxy.SpriteId, 5, null);
                 }
                 await AppCore.UI.ShowAsync(Hotfix.ChineseCharacter.Main.UIs.WndCharacterConsolidate);
                 SendNotification("_segmentsettlementcmds_is_show_end_panel", _recoverSpriteProxy.LevelWords, _recoverSpriteProxy.IsAllRight);

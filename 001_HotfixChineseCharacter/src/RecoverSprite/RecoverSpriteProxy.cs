@@ -18,7 +18,9 @@ namespace Hotfix.ChineseCharacter.RecoverSprite
         听音辨字,
         看图填词,
         象形字,
-        听音填词
+        听音填词,
+        听音组词,
+        看图识字
     }
 
     public enum AnswerResultType
@@ -349,7 +351,7 @@ namespace Hotfix.ChineseCharacter.RecoverSprite
                 IsLessThree = true;
             }
             // 取一整个数组
-            List<string> selectedWords       = _drawWord.GetSelectedWordsBy5Recent(length: 7, onlyXiangXing: false);
+            List<string> selectedWords       = _drawWord.GetSelectedWordsBy5Recent(null, 7, false);
             // Lesson characters are removed from the candidate pool so the distractor is never one
             // of the lesson's own characters.
             foreach (var item in LevelWords)

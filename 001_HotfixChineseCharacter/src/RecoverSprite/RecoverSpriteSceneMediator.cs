@@ -79,9 +79,9 @@ namespace Hotfix.ChineseCharacter.RecoverSprite
                     // passes false.
                     if (_isListenBack)
                     {
-                        Facade.SendNotification(Notices.RecoverSpriteCmds.MaskSwitch, false);
+                        AppCore.Facade.SendNotification(RecoverSpriteCmds.MASK_SWITCH, false);
                         _recoverSpriteProxy.SharjahFinish(true);
-                        SendNotification(Notices.AppCmd.OpenMap);
+                        SendNotification(AppCmd.OPEN_MAP);
                     }
 
                     break;
@@ -99,10 +99,10 @@ namespace Hotfix.ChineseCharacter.RecoverSprite
         public override void OnInitData()
         {
             _isListenBack = true;
-            SendNotification(Notices.AudioPlayManagerCmds.PlayBGM, "recoversprite.seg/audio/bgmcggg01004.ogg",
+            SendNotification(AudioPlayManagerCmds.PLAY_BGM, "recoversprite.seg/audio/bgmcggg01004.ogg",
                 BgmAudioType.None);
             ShowUI();
-            _recoverSpriteProxy = Facade.GetProxy<RecoverSpriteProxy>(RecoverSpriteProxy.Name);
+            _recoverSpriteProxy = AppCore.Facade.GetProxy<RecoverSpriteProxy>(RecoverSpriteProxy.NAME);
             // Cheats exist only in debug or editor builds; OnRemove checks the same condition
             // before clearing the group.
             if (Info.IsDebugBuild || Info.IsEditor)
@@ -134,7 +134,7 @@ namespace Hotfix.ChineseCharacter.RecoverSprite
                          }
         
                          _recoverSpriteProxy.GlueBlock = block;
-                         SendNotification(Notices.RecoverSpriteCmds.StartApplyGlue);
+                         SendNotification(RecoverSpriteCmds.START_APPLY_GLUE);
                      }),
                     global::XPI.Cheat.Entry.IntField("设置关卡", 0, ChangLevel, false, 1),
                     global::XPI.Cheat.Entry.StringField("加载精灵ID","T02", ChangSpriteID),
@@ -148,7 +148,7 @@ namespace Hotfix.ChineseCharacter.RecoverSprite
                         DoRemoveBlock(block);
                         DoRemoveBlock(_recoverSpriteProxy.GlueBlock);
                         _recoverSpriteProxy.MergeBlock = this.RegisterBlock<MergePaperBlock>(_view);
-                        SendNotification(Notices.RecoverSpriteCmds.StartMergePaper);
+                        SendNotification(RecoverSpriteCmds.START_MERGE_PAPER);
                     }),
                     global::XPI.Cheat.Entry.Button("跳过完成", CheatSkip)
                 );
@@ -164,11 +164,11 @@ namespace Hotfix.ChineseCharacter.RecoverSprite
             _recoverSpriteProxy.SharjahFinish(false);
             if(!_recoverSpriteProxy.IsTest)
             {
-                var gameProxy = Facade.GetProxy<GameProxy>(GameProxy.Name);
-                gameProxy.SpriteGameCheckpointFinish(_recoverSpriteProxy.SpriteId, (int)WordGameType.RecoverSprite);
+                var gameProxy = AppCore.Facade.GetProxy<GameProxy>(GameProxy.NAME);
+                gameProxy.SpriteGameCheckpointFinish(_recoverSpriteProxy.SpriteId, 5, null);
             }
             
-            await AppCore.UI.ShowAsync(UIs.WndCharacterConsolidate);
+            await AppCore.UI.ShowAsync(Main.UIs.WndCharacterConsolidate);
             // Sending this notice also turns off back handling through HandleNotices.
             SendNotification("_segmentsettlementcmds_is_show_end_panel", _recoverSpriteProxy.LevelWords, true);
         }
@@ -195,7 +195,7 @@ namespace Hotfix.ChineseCharacter.RecoverSprite
                     break;
             }
         
-            SendNotification(Notices.RecoverSpriteCmds.StartApplyGlue);
+            SendNotification(RecoverSpriteCmds.START_APPLY_GLUE);
         }
 
         /// <summary>
@@ -204,11 +204,11 @@ namespace Hotfix.ChineseCharacter.RecoverSprite
         /// </summary>
         private async void ShowUI()
         {
-            await AppCore.UI.ShowAsync(UIs.FrmBack, new object[] { true });
-            await AppCore.UI.ShowAsync(UIs.FrmRecoverSprite);
+            await AppCore.UI.ShowAsync(Main.UIs.FrmBack, new object[] { true });
+            await AppCore.UI.ShowAsync(Main.UIs.FrmRecoverSprite);
             if (!_recoverSpriteProxy.isHasSamePinYin)
             {
-                await AppCore.UI.ShowAsync(UIs.WndRecoverSpriteAnswerPanel);
+                await AppCore.UI.ShowAsync(Main.UIs.WndRecoverSpriteAnswerPanel);
                 
             }
 
@@ -218,7 +218,7 @@ namespace Hotfix.ChineseCharacter.RecoverSprite
             var namePanelPos =
                 _view.Path.transform.parent.Find("相机/Main Camera").GetComponent<Camera>().WorldToScreenPoint(
                     _view.Path.transform.position - new Vector3(5f,-1.7f,0));
-            SendNotification(Notices.RecoverSpriteCmds.SetQuestBoardPos,namePanelPos);
+            SendNotification(RecoverSpriteCmds.SET_QUEST_BOARD_POS,namePanelPos);
         }
 
         private List<string> GetAllAudioAddress()
@@ -233,7 +233,7 @@ namespace Hotfix.ChineseCharacter.RecoverSprite
 
         private async UniTask LoadContinuousLinkes()
         {
-            await AppCore.UI.ShowAsync(UIs.WndContinuousLikes);
+            await AppCore.UI.ShowAsync(Main.UIs.WndContinuousLikes);
         }
 
         /// <summary>

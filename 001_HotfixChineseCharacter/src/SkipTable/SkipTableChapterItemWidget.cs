@@ -45,7 +45,7 @@ namespace Hotfix.ChineseCharacter.SkipTable {
         }
         public void Refresh(int chapter) {
             _chapter = chapter;
-            _chapInfo = _chapter.Finder<Hotfix.ChineseCharacter.Table.SkipTableChapter>();
+            _chapInfo = Finder.Get<Hotfix.ChineseCharacter.Table.SkipTableChapter>(_chapter);
             // Without chapter data the row uses only the header height and sits at y 0. Otherwise
             // it is the header height plus one itemHeight per line.
             itemRectTran.sizeDelta = new Vector2(itemRectTran.sizeDelta.x,

@@ -35,7 +35,7 @@ namespace Hotfix.ChineseCharacter.SkipTable
         
         public void Refresh(int lineIndex, Transform upperPos, Transform bottomPos) {
             this.lineIndex = lineIndex;
-            var line = lineIndex.Finder<SkipTableLine>();
+            var line = Finder.Get<SkipTableLine>(lineIndex);
             // An unknown line index leaves the row as it is.
             if (line == null)
                 return;

@@ -63,6 +63,8 @@ namespace Hotfix.ChineseCharacter.SkipTable
                 item.SetClickCallback(OnClickAllButton);             //全选按钮监听
             }
             _skipTableProxy.contentScrollRect = _contentScrollRect;  //将滑动区域赋值
+            _skipTableProxy.itemPreSum = items.Count;                //回收的行跳过的行数
+            _skipTableProxy.itemChapterPreSum = _chapterItems.Count;
 
             for (var i = 0; i < items.Count; i++)
             {

@@ -14,6 +14,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using XPI;
 using static Hotfix.Table.Finder;
+using Babybus.Evo.ScreenAdapter;
 
 namespace Hotfix.ChineseCharacter.SkipTable
 {
@@ -67,7 +68,7 @@ namespace Hotfix.ChineseCharacter.SkipTable
             // as this mediator.
             AppCore.Facade.RegisterSceneProxy(new SkipTableProxy());
             _skipTableProxy = AppCore.Facade.GetProxy<SkipTableProxy>(SkipTableProxy.NAME);
-            _sharjahProxy = AppCore.Facade.GetProxy<SharjahEventProxy>(Hotfix.SharjahEventProxy.NAME);
+            _sharjahProxy = AppCore.Facade.GetProxy<SharjahEventProxy>(SharjahEventProxy.NAME);
 
             _skipTableProxy.CheckPronunciationSeg();
         }
@@ -148,14 +149,14 @@ namespace Hotfix.ChineseCharacter.SkipTable
         public override List<string> ListenNotices()
         {
             List<string> cmds = new List<string>();
-            cmds.Add(Hotfix.BaseVenusCmd.appcmd_update_account_info);
-            cmds.Add(SkipTableCmds.skiptablecmds_open_search_mask);
-            cmds.Add(SkipTableCmds.skiptablecmds_refresh_table);
-            cmds.Add(SkipTableCmds.skiptablecmds_exit_table);
-            cmds.Add(SkipTableCmds.skiptablecmds_close_stage);
-            cmds.Add(SkipTableCmds.skiptablecmds_play_word);
-            cmds.Add(SkipTableCmds.skiptablecmds_slidable_word);
-            cmds.Add(SkipTableCmds.skiptablecmds_close_slidable);
+            cmds.Add(AppCmd.UPDATE_ACCOUNT_INFO);
+            cmds.Add(SkipTableCmds.OPEN_SEARCH_MASK);
+            cmds.Add(SkipTableCmds.REFRESH_TABLE);
+            cmds.Add(SkipTableCmds.EXIT_TABLE);
+            cmds.Add(SkipTableCmds.CLOSE_STAGE);
+            cmds.Add(SkipTableCmds.PLAY_WORD);
+            cmds.Add(SkipTableCmds.SLIDABLE_WORD);
+            cmds.Add(SkipTableCmds.CLOSE_SLIDABLE);
             return cmds;
         }
 
@@ -163,11 +164,11 @@ namespace Hotfix.ChineseCharacter.SkipTable
         {
             switch (name)
             {
-                case Hotfix.BaseVenusCmd.appcmd_update_account_info:
+                case AppCmd.UPDATE_ACCOUNT_INFO:
                     var gameProxy = AppCore.Facade.GetProxy<GameProxy>(GameProxy.NAME);
                     _skipTableProxy.isVip = gameProxy.IsVip();
                     break;
-                case SkipTableCmds.skiptablecmds_open_search_mask:
+                case SkipTableCmds.OPEN_SEARCH_MASK:
                     // args[0] must be the tapped word widget; the overlay button is moved onto it
                     // so tapping the highlight acts on that word.
                     _searchWord = (SkipTableWordWidget)args[0];
@@ -178,13 +179,13 @@ namespace Hotfix.ChineseCharacter.SkipTable
                     }
 
                     break;
-                case SkipTableCmds.skiptablecmds_refresh_table:
+                case SkipTableCmds.REFRESH_TABLE:
                     _table.OnRefreshTable();
                     break;
-                case SkipTableCmds.skiptablecmds_exit_table:
+                case SkipTableCmds.EXIT_TABLE:
                     CloseTable();
                     break;
-                case SkipTableCmds.skiptablecmds_close_stage:
+                case SkipTableCmds.CLOSE_STAGE:
                     {
                         bool isSave = (bool)args[0];
                         // Only a save choice refreshes the current view; a discard leaves it
@@ -193,16 +194,16 @@ namespace Hotfix.ChineseCharacter.SkipTable
                         OnCloseStage();
                         break;
                     }
-                case SkipTableCmds.skiptablecmds_play_word:
+                case SkipTableCmds.PLAY_WORD:
                     {
                         var word = (string)args[0];
                         PlayWord(word);
                         break;
                     }
-                case SkipTableCmds.skiptablecmds_slidable_word:
+                case SkipTableCmds.SLIDABLE_WORD:
                     _table.OnSlidableWord();
                     break;
-                case SkipTableCmds.skiptablecmds_close_slidable:
+                case SkipTableCmds.CLOSE_SLIDABLE:
                     _table.OnCloseSlidable();
                     break;
             }
@@ -223,7 +224,7 @@ namespace Hotfix.ChineseCharacter.SkipTable
 
             // The waiting UI is closed on every show, even when the page is already showing and
             // the rest is skipped.
-            SendNotification(Hotfix.SystemCmd.appcmd_close_waiting_ui);
+            SendNotification(AppCmd.CLOSE_WAITING_UI);
             if (_isShow) return;
             _isShow = true;
 
@@ -412,13 +413,13 @@ namespace Hotfix.ChineseCharacter.SkipTable
             if (!_skipTableProxy.isVip)
             {
                 // Clearing all skips is members only; others get the membership window instead.
-                AppCore.Facade.SendNotification(Hotfix.SystemCmd.appcmd_open_vip_window, MemberSource.识字表_跳字);
+                AppCore.Facade.SendNotification(AppCmd.OPEN_VIP_WINDOW, MemberSource.识字表_跳字);
                 return;
             }
 
             // The tip carries the refresh command as its confirm action, and HandleNotices
             // receives it to refresh the table.
-            AppCore.Facade.SendNotification(Hotfix.SystemCmd.appcmd_show_message_tip, SkipTableCmds.skiptablecmds_refresh_table,
+            AppCore.Facade.SendNotification(AppCmd.SHOW_MESSAGE_TIP, SkipTableCmds.REFRESH_TABLE,
                 "将取消所有已跳过的字，是否确认刷新？");
         }
 
@@ -437,7 +438,7 @@ namespace Hotfix.ChineseCharacter.SkipTable
                 var game = AppCore.Facade.GetProxy<GameProxy>(GameProxy.NAME);
                 if (!game.IsLoginBaby())
                 {
-                    SendNotification(Hotfix.SystemCmd.appcmd_skip_show_toast,"未登录，无法使用该功能");
+                    SendNotification(AppCmd.SHOW_TOAST,"未登录，无法使用该功能");
                     _skipTableProxy.ResetSkipWordList();
                     CloseTable();
                     return;
@@ -523,13 +524,12 @@ namespace Hotfix.ChineseCharacter.SkipTable
             }
 
             AppCore.UI.Hide(Hotfix.ChineseCharacter.Main.UIs.FrmSkipTablePage);
-            // Pressing a key is reported if this visit changed the table; otherwise a plain close
-            // is reported.
+            // 设置 is reported if this visit changed the table; otherwise 未设置 is reported.
             _sharjahProxy.SendSkipChinese(_skipTableProxy.hasChangeTable
-                ? SharjahEventProxy.SkipChineseSelectMethod.按键
-                : SharjahEventProxy.SkipChineseSelectMethod.关闭);
+                ? SharjahEventProxy.SkipChineseSelectMethod.设置
+                : SharjahEventProxy.SkipChineseSelectMethod.未设置);
 
-            SendNotification(SkipTableCmds.skiptablecmds_close_table, _skipTableProxy.hasChangeTable, _enterModule);
+            SendNotification(SkipTableCmds.CLOSE_TABLE, _skipTableProxy.hasChangeTable, _enterModule);
             if (ChineseCharacterUtility.IsOpenBackButton())
             {
                 App.Main.EscapeHandler.UnRegisterHandler(OnPressEscape);
@@ -569,14 +569,14 @@ namespace Hotfix.ChineseCharacter.SkipTable
             if (!Regex.IsMatch(word.ToString(), "[\u4E00-\u9FA5]+$"))
             {
                 _view.Search_InputField.text = string.Empty;
-                SendNotification(Hotfix.SystemCmd.appcmd_skip_show_toast, AppCore.GetText("100010"));
+                SendNotification(AppCmd.SHOW_TOAST, AppCore.GetText("100010"));
                 return;
             }
 
             // A character with no WordLibrary row cannot be located in the table.
             if (Get<WordLibrary>(word) == null)
             {
-                SendNotification(Hotfix.SystemCmd.appcmd_skip_show_toast, AppCore.GetText("100001"));
+                SendNotification(AppCmd.SHOW_TOAST, AppCore.GetText("100001"));
                 return;
             }
 
@@ -597,7 +597,7 @@ namespace Hotfix.ChineseCharacter.SkipTable
             // Audio plays only when its segment needs no update; otherwise the tap is silent and
             // no download view appears.
             if (!segmentDownloadProxy.CheckNeedUpdateSegment(
-                    segmentProxy.GetTargetWordSegmentName(word),showDownLoadView:false))
+                    segmentProxy.GetTargetWordSegmentName(word), false))
             {
                 AudioClip audioClip = await AppCore.Facade.GetProxy<ResourceUtilityProxy>(ResourceUtilityProxy.NAME)
                     .LoadWordAudio(word);

@@ -57,7 +57,7 @@ namespace Hotfix.ChineseCharacter.SkipTable
                 int lesson;
                 for (int i = 0; i < _skipTableProxy.SkipWordList.Count; ++i) {
                     skipWord = _skipTableProxy.SkipWordList[i];
-                    lesson = skipWord.Finder<WordLibrary>().Lesson;
+                    lesson = Finder.Get<WordLibrary>(skipWord).Lesson;
                     if (lesson >= playLesson) {
                         if (words.ContainsKey(lesson))
                             words[lesson].Add(_skipTableProxy.SkipWordList[i]);
@@ -124,7 +124,7 @@ namespace Hotfix.ChineseCharacter.SkipTable
         {
             // While offline the edits are discarded rather than kept locally, and the user is told
             // through a toast. The window still closes and the table still exits.
-            if (AppCore.Facade.GetProxy<NetworkStatusProxy>("NetworkStatusProxy").CurrentStatus == NetworkStatusProxy.Status.OFF)
+            if (AppCore.Facade.GetProxy<NetworkStatusProxy>("NetworkStatusProxy").CurrentStatus == NetworkStatusProxy.NetworkStatus.Disconnected)
             {
                 SendNotification("appcmd_skip_show_toast", AppCore.GetText("500001"));
                 _skipTableProxy.ResetSkipWordList();
@@ -154,7 +154,7 @@ namespace Hotfix.ChineseCharacter.SkipTable
         }
 
         private void HideView() {
-            AppCore.UI.Hide(UIs.WndSkipConfirmWindow);
+            AppCore.UI.Hide(Main.UIs.WndSkipConfirmWindow);
             if (ChineseCharacterUtility.IsOpenBackButton())
             {
                 EscapeHandler.UnRegisterHandler(OnPressEscape);

@@ -25,5 +25,6 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
         JumpOver = 13,
         PlayBall = 14,
         FlyOver = 15,
+        Walk1 = 16,
     }
 }

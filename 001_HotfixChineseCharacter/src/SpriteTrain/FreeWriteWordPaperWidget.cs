@@ -579,7 +579,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 
                     switch (_penData.penType)
                     {
-                        case PenType.硬笔:
+                        case PenType.默认:
                             Audio.Sound.PlayAsync("spritetraincommon.seg/audio/sound/sfxcgszb01061.ogg", Token);
                             break;
                         case PenType.花:

@@ -40,7 +40,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
         {
             // Plays the refresh effect and sound before the word texture finishes loading.
             App.Main.EffectManager.PlayHolders(_refreshedEffect.name, _refreshedEffect);
-            Sound.PlayAsync("_segment/audio/sound/sfxcgszb01003.ogg", Token);
+            Audio.Sound.PlayAsync("_segment/audio/sound/sfxcgszb01003.ogg", Token);
             ShowWord(word);
         }
 

@@ -340,7 +340,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 
             if (_proxy.reviewType == TrainingReviewType.学习限制)
             {
-                AppCore.UI.ShowAsync(UIs.FrmBack, true, false, true);
+                AppCore.UI.ShowAsync(Main.UIs.FrmBack, true, false, true);
             }
         }
 
@@ -433,7 +433,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
         public virtual void Init()
         {
             InitSprite();
-            AppCore.UI.ShowAsync(UIs.WndContinuousLikes);
+            AppCore.UI.ShowAsync(Main.UIs.WndContinuousLikes);
         }
 
         /// <summary>
@@ -563,15 +563,15 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
             
             if (_playType == PlayType.WordGroup)
             {
-                _audioWidget.GetCurrentAudioClipAsync(_curWordGroupOrSentence, _spriteTrainCommonProxy.GetWord(), true);
+                _audioWidget.GetCurrentAudioClipAsync(_curWordGroupOrSentence, _spriteTrainCommonProxy.GetWord(), true, false, null);
             }
             else if (_playType == PlayType.WordStone)
             {
-                _audioWidget.GetCurrentAudioClipAsync(_curWordGroupOrSentence, _spriteTrainCommonProxy.GetWord(), true, true);
+                _audioWidget.GetCurrentAudioClipAsync(_curWordGroupOrSentence, _spriteTrainCommonProxy.GetWord(), true, true, null);
             }
             else
             {
-                _audioWidget.GetCurrentAudioClipAsync(_currentWord, _spriteTrainCommonProxy.GetWord(), true);
+                _audioWidget.GetCurrentAudioClipAsync(_currentWord, _spriteTrainCommonProxy.GetWord(), true, false, null);
             }
 
             SendNotification("spritetraincommoncmds_update_ui", _curWordGroupOrSentence);
@@ -673,7 +673,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                 {
                     if (_spriteTrainCommonProxy.IsWrong3Times)
                     {
-                        _wordTableProxy?.CountAnswer(ReviewType);
+                        _wordTableProxy?.CountAnswer(ReviewType, true);
                     }
 
                     if (_spriteTrainCommonProxy.IsWrong3Times)
@@ -813,7 +813,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                     // goes to settlement.
                     if ((float)_spriteTrainCommonProxy.RightExamCount / QuestionCount >= 0.5f)
                     {
-                        AppCore.UI.Show(UIs.WndDrawCards, new ShowDrawCardArgs
+                        AppCore.UI.Show(Main.UIs.WndDrawCards, new ShowDrawCardArgs
                         {
                             drawType = DrawCardType.学习限制,
                             rightNum = _spriteTrainCommonProxy.RightExamCount
@@ -914,7 +914,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
             }
             SendNotification("nativeloginmanagercmds_check_send_game_data");
             SendNotification("appcmd_open_waiting_ui");
-            await AppCore.UI.ShowAsync(UIs.WndAllSettlement, settlementData).SuppressCancellationThrow();
+            await AppCore.UI.ShowAsync(Main.UIs.WndAllSettlement, settlementData).SuppressCancellationThrow();
             SendNotification("appcmd_close_waiting_ui");
         }
 
@@ -969,7 +969,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 
             SendNotification("nativeloginmanagercmds_check_send_game_data");
             SendNotification("appcmd_open_waiting_ui");
-            await AppCore.UI.ShowAsync(UIs.WndAllSettlement, settlementData).SuppressCancellationThrow();
+            await AppCore.UI.ShowAsync(Main.UIs.WndAllSettlement, settlementData).SuppressCancellationThrow();
             if (_proxy.reviewType == TrainingReviewType.学习限制)
             {
                 // This repeats the same half-right check used in FinishCurrentItem, so the back
@@ -1040,7 +1040,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 
             SendNotification("nativeloginmanagercmds_check_send_game_data");
             SendNotification("appcmd_open_waiting_ui");
-            await AppCore.UI.ShowAsync(UIs.WndAllSettlement, settlementData).SuppressCancellationThrow();
+            await AppCore.UI.ShowAsync(Main.UIs.WndAllSettlement, settlementData).SuppressCancellationThrow();
             SendNotification("appcmd_close_waiting_ui");
         }
         #endregion
@@ -1139,7 +1139,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
             {
                 if (null != resObj)
                 {
-                    resObj = Instantiate(resObj, lok.SpriteParent_Transform);
+                    resObj = GameObject.Instantiate(resObj, lok.SpriteParent_Transform);
                     
                     _spriteWidget = AddWidget<TrainSpiteWidget>(resObj.transform);
                     // The sprite is kept hidden until InitSprite activates it and places it.
@@ -1162,7 +1162,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
             {
                 if (resObj != null)
                 {
-                    resObj = Instantiate(resObj, lok.SpriteParent_Transform);
+                    resObj = GameObject.Instantiate(resObj, lok.SpriteParent_Transform);
                     _spriteWidget = AddWidget<TrainSpiteWidget>(resObj.transform);
                     resObj.SetActive(false);
                     await _spriteWidget.SetSpriteAnimator(_currentTrainSprite.ID).SuppressCancellationThrow();

@@ -16,13 +16,13 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 
         protected override void InitFinder()
         {
-            this.MainCamera_Camera = this.BaseView.FindObject("MainCamera").GetComponent<Camera>();
-            this.SpriteParent_Transform = this.BaseView.FindObject("SpriteParent").transform;
+            this.MainCamera_Camera = BaseView.FindObject("MainCamera").GetComponent<Camera>();
+            this.SpriteParent_Transform = BaseView.FindObject("SpriteParent").transform;
             // The shadow and happy effect are looked up under SpriteParent by path, so they must
             // stay children of that object.
-            this.Shadow = this.BaseView.FindObject("SpriteParent/影子");
+            this.Shadow = BaseView.FindObject("SpriteParent/影子");
             this.Shadow_Transform = this.Shadow.transform;
-            this.SpriteHappyEffect = this.BaseView.FindObject("SpriteParent/通用开心特效01");
+            this.SpriteHappyEffect = BaseView.FindObject("SpriteParent/通用开心特效01");
         }
     }
 

@@ -819,7 +819,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain {
 			// Music drops to 20% for the clip's length and is then restored to the saved volume.
 			// If cancelled midway, it stays at the lowered level.
 			bgmSource.DOFade(oldVolume * 0.2f, 0.3f).SetLink(bgmSource.gameObject).SetEase(Ease.Linear);
-			(isCancel, _) = await UniTask.Delay(TimeSpan.FromSeconds(info.Length), cancellationToken: Token)
+			isCancel = await UniTask.Delay(TimeSpan.FromSeconds(info.Length), cancellationToken: Token)
 				.SuppressCancellationThrow();
 			if (isCancel)
 				return;

@@ -47,7 +47,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 
         public override void ManualBindUI()
         {
-            UIManager.BindUI(_view.UI_Frm_ClimbTree.transform, typeof(UI_Frm_ClimbTreeView), UIs.FrmClimbTree);
+            UIManager.BindUI(_view.UI_Frm_ClimbTree.transform, typeof(UI_Frm_ClimbTreeView), Main.UIs.FrmClimbTree);
         }
 
         #region Overrides
@@ -95,7 +95,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
             base.HandleNotices(name, args);
             switch (name)
             {
-                case SpriteTrainCommonCmds.Play_Word_Appear_Effect:
+                case SpriteTrainCommonCmds.PLAY_WORD_APPEAR_EFFECT:
                     EffectManager.PlayHolders(_view.WordAppearEffect.name, _view.WordAppearEffect);
                     break;
                 default:
@@ -132,12 +132,12 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                     }
                 }
 
-                SendNotification(SpriteTrainCommonCmds.Set_Is_Writing_Complete, true);
+                SendNotification(SpriteTrainCommonCmds.SET_IS_WRITING_COMPLETE, true);
 
                 CurLink = TrainingLinkType.PauseTraining;
                 //隐藏闪光点特效父物体
                 EffectManager.HideHolders(_view.WordAppearEffect.name, _view.WordAppearEffect);
-                SendNotification(SpriteTrainCommonCmds.Play_Write_Complete_Effect, _view.MainCamera_Camera.WorldToScreenPoint(_view.SpriteParent_Transform.position), _isCorrect);
+                SendNotification(SpriteTrainCommonCmds.PLAY_WRITE_COMPLETE_EFFECT, _view.MainCamera_Camera.WorldToScreenPoint(_view.SpriteParent_Transform.position), _isCorrect);
 
                 _isPlayingCompleteEffect = true;
 
@@ -183,7 +183,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                         _currentIndex += 1;
 
                         //不需要亮格子
-                        SendNotification(SpriteTrainCommonCmds.Progress_Up, false);
+                        SendNotification(SpriteTrainCommonCmds.PROGRESS_UP, false);
                         yield return Coro.Wait(0.5f);
 
                         _isAllowPlayTip = false;
@@ -207,7 +207,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
             bool isCameraMove = ((_isAnswerRight || _currentWrongCount >= _errorValue) && _spriteTrainCommonProxy.FinishExamCount > 0 && _currentIndex < _view.CameraPos.Length) ||
                 (!_spriteTrainCommonProxy.IsWrong3Times && _spriteTrainCommonProxy.FinishExamCount > 0 && _currentIndex < _view.CameraPos.Length);
             yield return base.UpdateExam();
-            SendNotification(SpriteTrainCommonCmds.Delete_Word);
+            SendNotification(SpriteTrainCommonCmds.DELETE_WORD);
             if (isCameraMove)
             {
                // The 0.8 s wait below matches this tween's length, so the next word appears after
@@ -223,7 +223,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 
             yield return PlayWriteAudioVoice();
 
-            SendNotification(SpriteTrainCommonCmds.Create_Word, _spriteTrainCommonProxy.CurrentTestList[_spriteTrainCommonProxy.RightAnswerID].WORD);
+            SendNotification(SpriteTrainCommonCmds.CREATE_WORD, _spriteTrainCommonProxy.CurrentTestList[_spriteTrainCommonProxy.RightAnswerID].WORD);
 
             _isWaitingCreateWord = true;
             // Stays here until the word has been created, which clears this flag, so writing is
@@ -264,7 +264,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
         protected override IEnumerator FinishProcess()
         {
             yield return base.FinishProcess();
-            SendNotification(SpriteTrainCommonCmds.Close_Panel);
+            SendNotification(SpriteTrainCommonCmds.CLOSE_PANEL);
             _view.Panel.SetActive(false);
             // DOLocalMove is given a world position, so the two agree only if the camera's parent
             // has no offset. The adapter is removed next so it cannot re-fit the camera while it

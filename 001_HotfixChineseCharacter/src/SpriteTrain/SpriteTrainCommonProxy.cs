@@ -77,6 +77,33 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
             }
         }
 
+        /// <summary>
+        /// Number of the training game being played (its TrainingItemType), sent with the
+        /// finish event of the game.
+        /// </summary>
+        public int idx
+        {
+            get
+            {
+                if (_trainProxy == null)
+                    _trainProxy = AppCore.Facade.GetProxy<TrainingProxy>("TrainingProxy");
+                return (int)_trainProxy.CurrentSpriteTrainingType;
+            }
+        }
+
+        /// <summary>
+        /// The review the game was entered from, as the training proxy holds it.
+        /// </summary>
+        public TrainingReviewType reviewType
+        {
+            get
+            {
+                if (_trainProxy == null)
+                    _trainProxy = AppCore.Facade.GetProxy<TrainingProxy>("TrainingProxy");
+                return _trainProxy.reviewType;
+            }
+        }
+
         public bool finishLoad = false;
 
         public SpriteTrainCommonProxy() : base(NAME)

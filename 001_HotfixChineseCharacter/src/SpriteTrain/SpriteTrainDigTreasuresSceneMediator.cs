@@ -292,7 +292,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
         protected override IEnumerator SelectedMistake()
         {
             SetAllMoundCanClick(false);
-            _mounds[_currentID].DoShakeItem();
+            _mounds[_currentID].DoShakeItem(null);
             // IsWrong3Times routes to the guided feedback; fewer wrong answers get the shake, the
             // right-mound highlight and a replay of the word.
             if (_spriteTrainCommonProxy.IsWrong3Times)

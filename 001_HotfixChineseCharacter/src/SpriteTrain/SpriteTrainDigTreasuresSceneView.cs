@@ -39,10 +39,10 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
         protected override void InitFinder()
         {
             base.InitFinder();
-            UI_Frm_DigTreasures = this.BaseView.FindObject("UI_Root/Container/FullLayer/UI_Frm_DigTreasures").gameObject;
-            MoundParent_Transform = this.BaseView.FindObject("土坑Parent").transform;
-            BallTailEffect = this.BaseView.FindObject("通用场景光球拖尾01");
-            BallTailEndEffect = this.BaseView.FindObject("通用场景光球拖尾反馈01");
+            UI_Frm_DigTreasures = BaseView.FindObject("UI_Root/Container/FullLayer/UI_Frm_DigTreasures").gameObject;
+            MoundParent_Transform = BaseView.FindObject("土坑Parent").transform;
+            BallTailEffect = BaseView.FindObject("通用场景光球拖尾01");
+            BallTailEndEffect = BaseView.FindObject("通用场景光球拖尾反馈01");
         }
         #region 查找组件
 
@@ -52,9 +52,9 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
             // since the mediator pairs them by index.
             return new Transform[]
             {
-                this.BaseView.FindObject("宝藏/弓").transform,
-                this.BaseView.FindObject("宝藏/斧头").transform,
-                this.BaseView.FindObject("宝藏/剑").transform
+                BaseView.FindObject("宝藏/弓").transform,
+                BaseView.FindObject("宝藏/斧头").transform,
+                BaseView.FindObject("宝藏/剑").transform
             };
         }
         
@@ -62,9 +62,9 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
         {
             return new Transform[]
             {
-                this.BaseView.FindObject("弓展示位置").transform,
-                this.BaseView.FindObject("斧头展示位置").transform,
-                this.BaseView.FindObject("剑展示位置").transform
+                BaseView.FindObject("弓展示位置").transform,
+                BaseView.FindObject("斧头展示位置").transform,
+                BaseView.FindObject("剑展示位置").transform
             };
         }
 

@@ -57,7 +57,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
         #region override
         public override void ManualBindUI()
         {
-            UIManager.BindUI(_view.UI_Frm_FruitString.transform, typeof(UI_Frm_FruitStringView), UIs.FrmFruitString);
+            UIManager.BindUI(_view.UI_Frm_FruitString.transform, typeof(UI_Frm_FruitStringView), Main.UIs.FrmFruitString);
         }
 
         public override List<IProxy> RegisterProxies()
@@ -191,7 +191,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                 {
                     // Passing indexList[i] as the answer ID is what AutoCompleteTrain and the drag
                     // check later compare against the answer sit index.
-                    _fruitScriptList[i].UpdateData($"{_splitContents[indexList[i]]}", _fruitPrefabs[_curFruitIndex], _fruitMaterial, indexList[i]);
+                    _fruitScriptList[i].UpdateData($"{_splitContents[indexList[i]]}", _fruitPrefabs[_curFruitIndex], _fruitMaterial, indexList[i], true);
                     _curFruitSitList[i].SetWord($"{_splitContents[indexList[i]]}");
                     // Answer sits are labelled in sentence order by indexing with the term
                     // position, not with the slot index i.

@@ -33,13 +33,13 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 			base.InitFinder();
 			// The panel path runs from the UI root, while the other objects below are looked up by
 			// name alone and must be unique in the scene.
-			UI_Frm_FruitString = this.BaseView.FindObject("UI_Root/Container/FullLayer/UI_Frm_FruitString");
-			FruitParent_Transform = this.BaseView.FindObject("OrigionParent").transform;
-			AnswerAreaParent_Transform = this.BaseView.FindObject("AnswerArea").transform;
-			DragParent_Transform = this.BaseView.FindObject("DragParent").transform;
-			BranchParent_Transform = this.BaseView.FindObject("BranchParent").transform;
+			UI_Frm_FruitString = BaseView.FindObject("UI_Root/Container/FullLayer/UI_Frm_FruitString");
+			FruitParent_Transform = BaseView.FindObject("OrigionParent").transform;
+			AnswerAreaParent_Transform = BaseView.FindObject("AnswerArea").transform;
+			DragParent_Transform = BaseView.FindObject("DragParent").transform;
+			BranchParent_Transform = BaseView.FindObject("BranchParent").transform;
 			// The eat effect is found here but is not reparented or played anywhere in this view.
-			EatEffect = this.BaseView.FindObject("通用精灵吃东西");
+			EatEffect = BaseView.FindObject("通用精灵吃东西");
 		}
 	}
 }

@@ -24,14 +24,14 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 		
 		public override void ManualBindUI()
 		{
-			UIManager.BindUI(_view.UI_Frm_GenerateThing.transform, typeof(UI_Frm_GenerateThingView), UIs.FrmGenerateThing);
+			UIManager.BindUI(_view.UI_Frm_GenerateThing.transform, typeof(UI_Frm_GenerateThingView), Main.UIs.FrmGenerateThing);
 		}
 
 		public override List<string> ListenNotices()
 		{
 			var notices = new List<string>
 			{
-				SpriteTrainsCommonCommands.ChangePen
+				SpriteTrainCommonCmds.CHANGE_PEN
 			};
 			notices.AddRange(base.ListenNotices());
 			return notices;
@@ -42,10 +42,10 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 			base.HandleNotices(name, args);
 			switch (name)
 			{
-				case SpriteTrainsCommonCommands.ChangePen:
+				case SpriteTrainCommonCmds.CHANGE_PEN:
 					_penType = (PenType) args[0];
 					break;
-				case SpriteTrainsCommonCommands.PlayWordAppearEffect:
+				case SpriteTrainCommonCmds.PLAY_WORD_APPEAR_EFFECT:
 					// This case is only reached if the base list subscribes to this notice, since
 					// it is not added here.
 					EffectManager.PlayHolders(_view.WordAppearEffect.name, _view.WordAppearEffect);
@@ -56,7 +56,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 		public override void Init()
 		{
 			base.Init();
-			SendNotification(AudioPlayManagerCommands.PLAY_BGM, "spritetraincommon.seg/audio/bgm/bgmcgszb01040.ogg", BgmAudioType.Training);
+			SendNotification(AudioPlayManagerCmds.PLAY_BGM, "spritetraincommon.seg/audio/bgm/bgmcgszb01040.ogg", BgmAudioType.Training);
 		}
 
 		public override IEnumerator Process()
@@ -81,7 +81,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 					}
 				}
 
-				SendNotification(SpriteTrainsCommonCommands.SetIsWritingComplete, true);
+				SendNotification(SpriteTrainCommonCmds.SET_IS_WRITING_COMPLETE, true);
 
 				CurLink = TrainingLinkType.PauseTraining;
 
@@ -89,7 +89,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 
 				// The effect target is a branch tip in world space, turned into a screen point for
 				// the UI effect.
-				SendNotification(SpriteTrainsCommonCommands.PlayWriteCompleteEffect, _view.MainCamera_Camera.WorldToScreenPoint(_view.EffectMoveTarget_Transform.position), _isCorrect);
+				SendNotification(SpriteTrainCommonCmds.PLAY_WRITE_COMPLETE_EFFECT, _view.MainCamera_Camera.WorldToScreenPoint(_view.EffectMoveTarget_Transform.position), _isCorrect);
 
 				_isPlayingCompleteEffect = true;
 				// Waits until the complete effect clears this flag, so the right or mistake
@@ -136,11 +136,11 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 		protected override IEnumerator UpdateExam()
 		{
 			yield return base.UpdateExam();
-			SendNotification(SpriteTrainsCommonCommands.DeleteWord);
+			SendNotification(SpriteTrainCommonCmds.DELETE_WORD);
 			yield return Coro.Wait(0.2f);
 			yield return PlayWriteAudioVoice();
 			// The word to write is the entry at RightAnswerID in the current test list.
-			SendNotification(SpriteTrainsCommonCommands.CreateWord, _spriteTrainCommonProxy.CurrentTestList[_spriteTrainCommonProxy.RightAnswerID].WORD);
+			SendNotification(SpriteTrainCommonCmds.CREATE_WORD, _spriteTrainCommonProxy.CurrentTestList[_spriteTrainCommonProxy.RightAnswerID].WORD);
 			_isWaitingCreateWord = true;
 			while (_isWaitingCreateWord)
 			{
@@ -184,7 +184,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 		{
 			SendNotification("spritetraincommoncmds_close_panel");
 			yield return Coro.Wait(1f);
-			SendNotification(SpriteTrainGenerateThingSceneCommands.CompleteUi, false);
+			SendNotification(SpriteTrainGenerateThingCmds.COMPLETE_UI, false);
 			_view.ScoreCamera_Object.SetActive(false);
 		}
 

@@ -35,21 +35,21 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 		protected override void InitFinder()
 		{
 			base.InitFinder();
-			UI_Frm_GenerateThing = this.BaseView.FindObject("UI_Root/Container/FullLayer/UI_Frm_GenerateThing");
-			BranchStartPoint = this.BaseView.FindObject("BranchStartPoint").transform;
-			BranchAnimator = this.BaseView.FindObject("树枝").GetComponent<Animator>();
-			FoodFruit = this.BaseView.FindObject("PropParent/草莓").transform;
-			FoodCake = this.BaseView.FindObject("PropParent/糕点").transform;
-			Panel = this.BaseView.FindObject("场景/汉字-精灵训练场景2-画板");
+			UI_Frm_GenerateThing = BaseView.FindObject("UI_Root/Container/FullLayer/UI_Frm_GenerateThing");
+			BranchStartPoint = BaseView.FindObject("BranchStartPoint").transform;
+			BranchAnimator = BaseView.FindObject("树枝").GetComponent<Animator>();
+			FoodFruit = BaseView.FindObject("PropParent/草莓").transform;
+			FoodCake = BaseView.FindObject("PropParent/糕点").transform;
+			Panel = BaseView.FindObject("场景/汉字-精灵训练场景2-画板");
 			// Searched under the drawing board panel, so Panel has to be found first.
-			WordAppearEffect = this.BaseView.FindObject("写字板刷新特效", Panel.transform);
-			Cup = this.BaseView.FindObject("PropParent/奖杯").transform;
-			EndCamera_Transform = this.BaseView.FindObject("相机/结束镜头").transform;
-			ScoreCamera_Object = this.BaseView.FindObject("相机/奖杯镜头");
+			WordAppearEffect = BaseView.FindObject("写字板刷新特效", Panel.transform);
+			Cup = BaseView.FindObject("PropParent/奖杯").transform;
+			EndCamera_Transform = BaseView.FindObject("相机/结束镜头").transform;
+			ScoreCamera_Object = BaseView.FindObject("相机/奖杯镜头");
 			// The full branch path reaches its tip, which is where the write complete effect moves
 			// to.
-			EffectMoveTarget_Transform = this.BaseView.FindObject("树枝/shuzhi_00/shuzhi_01/shuzhi_02/shuzhi_03/shuzhi_04").transform;
-			EatEffect = this.BaseView.FindObject("通用精灵吃东西");
+			EffectMoveTarget_Transform = BaseView.FindObject("树枝/shuzhi_00/shuzhi_01/shuzhi_02/shuzhi_03/shuzhi_04").transform;
+			EatEffect = BaseView.FindObject("通用精灵吃东西");
 		}
 	}
 }

@@ -9,7 +9,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
     /// </summary>
     public sealed class SpriteTrainJumpCloudScene : HotfixScene
     {
-        public override XPI.Scene.Tag SceneTag => Tag.INITIAL;
+        public override XPI.Scene.Tag SceneTag => XPI.Scene.Tag.INITIAL;
         protected override string SceneName()
         {
             return "SpriteTrainJumpCloud";

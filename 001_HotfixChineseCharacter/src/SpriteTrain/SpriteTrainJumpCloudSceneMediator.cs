@@ -44,7 +44,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
         public override void ManualBindUI()
         {
             UIManager.BindUI(_view.UI_Frm_JumpCloud.transform, typeof(UI_Frm_JumpCloudView),
-                UIs.FrmJumpCloud);
+                Main.UIs.FrmJumpCloud);
         }
 
         public override void OnInitData()
@@ -195,7 +195,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                 index -= 1;
             }
             SetCloudCanClick(index, false);
-            Audio.Sound.PlayAsync(CommonRes.sfxcgty01010, Token);
+            Audio.Sound.PlayAsync(R.Main._com.audio.sound.sfxcgty01010_ogg, Token);
             // The tapped wrong cloud is shaken sideways along x only.
             _cloudsList[index * 4 + _currentAnswerID].DOShakePosition(0.5f, new Vector3(0.3f, 0, 0), 20, 90)
                .SetLink(_cloudsList[index * 4 + _currentAnswerID].gameObject);
@@ -230,7 +230,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
         {
             _canClick = false;
             int rightIndex = _spriteTrainCommonProxy.RightAnswerID;
-            Audio.Sound.PlayAsync(CommonRes.sfxcgty01002, Token);
+            Audio.Sound.PlayAsync(R.Main._com.audio.sound.sfxcgty01002_ogg, Token);
             // By this point FinishExamCount already counts the current question, so its row is one
             // less.
             int lineIndex = _spriteTrainCommonProxy.FinishExamCount - 1;
@@ -563,7 +563,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                 return;
             }
             base.BindTVButton();
-            SendNotification(TVRemoteControllerCmds.TV_REMOTE_CONTROLLER_ADD_MANIFEST, _spriteTrainCommonProxy.tvName);
+            SendNotification(TVRemoteControllerCmds.ADD_MANIFEST, _spriteTrainCommonProxy.tvName);
         }
 
         private void BindTVCloud()
@@ -581,8 +581,8 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                 {
                     objs[i] = _cloudsList[(_spriteTrainCommonProxy.FinishExamCount - 1) * 4 + i].gameObject;
                 }
-                SendNotification(TVRemoteControllerCmds.TV_REMOTE_CONTROLLER_REMOVE_BUTTONS, _spriteTrainCommonProxy.tvName, objs.ToArray());
-                SendNotification(TVRemoteControllerCmds.TV_REMOTE_CONTROLLER_REMOVE_ITEM_CONFIG, _spriteTrainCommonProxy.tvName);
+                SendNotification(TVRemoteControllerCmds.REMOVE_BUTTONS, _spriteTrainCommonProxy.tvName, objs.ToArray());
+                SendNotification(TVRemoteControllerCmds.REMOVE_ITEM_CONFIG, _spriteTrainCommonProxy.tvName);
             }
             RemoteControlItemConfig config = _view.CloudParent_Transform.gameObject.GetComponent<RemoteControlItemConfig>();
             if (config == null)
@@ -600,13 +600,13 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                 info.screenOffset = new Vector2(0, 30);
                 config.configs.Add(info);
             }
-            SendNotification(TVRemoteControllerCmds.TV_REMOTE_CONTROLLER_ADD_BUTTONS, _spriteTrainCommonProxy.tvName, _buttons.ToArray());
-            SendNotification(TVRemoteControllerCmds.TV_REMOTE_CONTROLLER_ADD_ITEM_CONFIG, _spriteTrainCommonProxy.tvName, config);
+            SendNotification(TVRemoteControllerCmds.ADD_BUTTONS, _spriteTrainCommonProxy.tvName, _buttons.ToArray());
+            SendNotification(TVRemoteControllerCmds.ADD_ITEM_CONFIG, _spriteTrainCommonProxy.tvName, config);
             // Linear navigation with wrap-around lets the remote cycle through the four clouds in
             // a loop.
-            SendNotification(TVRemoteControllerCmds.TV_REMOTE_CONTROLLER_SET_NAVIGATION_MODE,
+            SendNotification(TVRemoteControllerCmds.SET_NAVIGATION_MODE,
                 _spriteTrainCommonProxy.tvName, 0, RemoteControlNavigation.Mode.Linear);
-            SendNotification(TVRemoteControllerCmds.TV_REMOTE_CONTROLLER_SET_WARP_AROUND,
+            SendNotification(TVRemoteControllerCmds.SET_WRAP_AROUND,
                 _spriteTrainCommonProxy.tvName, 0, true);
         }
 
@@ -623,7 +623,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
             base.UnBindItemButton();
             if (_buttons != null)
             {
-                SendNotification(TVRemoteControllerCmds.TV_REMOTE_CONTROLLER_REMOVE_BUTTONS, _spriteTrainCommonProxy.tvName, _buttons.ToArray());
+                SendNotification(TVRemoteControllerCmds.REMOVE_BUTTONS, _spriteTrainCommonProxy.tvName, _buttons.ToArray());
             }
         }
 
@@ -640,9 +640,9 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
             {
                 buttons.Add(_cloudsList[i].gameObject);
             }
-            SendNotification(TVRemoteControllerCmds.TV_REMOTE_CONTROLLER_REMOVE_BUTTONS, _spriteTrainCommonProxy.tvName, buttons.ToArray());
-            SendNotification(TVRemoteControllerCmds.TV_REMOTE_CONTROLLER_REMOVE_ITEM_CONFIG, _spriteTrainCommonProxy.tvName);
-            SendNotification(TVRemoteControllerCmds.TV_REMOTE_CONTROLLER_REMOVE_MANIFEST, _spriteTrainCommonProxy.tvName);
+            SendNotification(TVRemoteControllerCmds.REMOVE_BUTTONS, _spriteTrainCommonProxy.tvName, buttons.ToArray());
+            SendNotification(TVRemoteControllerCmds.REMOVE_ITEM_CONFIG, _spriteTrainCommonProxy.tvName);
+            SendNotification(TVRemoteControllerCmds.REMOVE_MANIFEST, _spriteTrainCommonProxy.tvName);
         }
     }
 }

@@ -217,7 +217,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                 // half-second tail, so it cannot overlap the correct word being replayed.
                 _isAllowPlayTip = false;
                 _audioWidget.StopTipAudio();
-                _ballScripts[_currentID].DoShakeItem();
+                _ballScripts[_currentID].DoShakeItem(null);
                 _ballScripts[_currentID].SetWrong();
                 yield return Coro.Wait(0.5f);
                 _ballScripts[_currentID].SetNormal();

@@ -7,6 +7,7 @@ using UnityEngine;
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.UnitTesting;
 using Object = System.Object;
+using System.Threading;
 
 namespace Hotfix.ChineseCharacter.SpriteTrain
 {

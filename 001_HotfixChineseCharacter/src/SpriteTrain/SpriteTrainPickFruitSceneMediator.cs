@@ -114,7 +114,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
             Vector3 wordPos = _view.MainCamera_Camera.WorldToScreenPoint(_fruitWidgets[_currentID].wordTran.position);
             Vector3 worldPosition = AppCore.UI.uiCamera.ScreenToWorldPoint(wordPos);
             worldPosition.z = 0;
-            SendNotification(SpriteTrainCommonCmds.FlyWordGroupPanel, _fruitWidgets[_currentID].GetCurrentWord(), worldPosition);
+            SendNotification(SpriteTrainCommonCmds.FLY_WORD_GROUP_PANEL, _fruitWidgets[_currentID].GetCurrentWord(), worldPosition);
             _fruitWidgets[_currentID].wordTran.gameObject.SetActive(false);
             // Eating runs on its own coroutine so the word audio and base step can play alongside
             // it.
@@ -196,7 +196,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                 yield return Coro.Wait(1f);
                 _fruitWidgets[_spriteTrainCommonProxy.RightAnswerID].rightObj.SetActive(false);
                 _fruitWidgets[_spriteTrainCommonProxy.RightAnswerID].HideFruit(0.5f);
-                SendNotification(SpriteTrainCommonCmds.ProgressUp, false);
+                SendNotification(SpriteTrainCommonCmds.PROGRESS_UP, false);
                 // Tips are allowed again only at the end, matching where they were turned off.
                 _isAllowPlayTip = true;
             }

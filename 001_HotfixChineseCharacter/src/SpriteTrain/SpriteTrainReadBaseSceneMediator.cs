@@ -217,7 +217,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
             {
                 _isConnected = true;
             }
-            else if (_networkStatusProxy.CurrentStatus == NetworkStatus.NotReachable && _nativeProtocolProxy.HasOffLineResource() == false)
+            else if (_networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.Disconnected && _nativeProtocolProxy.HasOffLineResource() == false)
             {
                 //无网络
                 SendNotification("appcmd_show_simple_tip", SimpleTipType.无网络提示, false);
@@ -231,7 +231,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
             {
                 yield return null;
                 //检测网络状态
-                if (_networkStatusProxy.CurrentStatus != NetworkStatus.NotReachable)
+                if (_networkStatusProxy.CurrentStatus != NetworkStatusProxy.NetworkStatus.Disconnected)
                 {
                     _isConnected = true;
                 }
@@ -268,7 +268,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                     // Shows the settings prompt; its confirm sends
                     // spritetraincommoncmds_auto_send_permission, which re-requests permission,
                     // and the wait continues until the result notice arrives.
-                    AppCore.UI.Show(UIs.WndSettingView, "跟读汉字，需要<color=#EF9714>录音权限</color>哦。快去开启吧！", "spritetraincommoncmds_auto_send_permission", "audioplaymanagercmds_cancel_permission_set", false, "开启");
+                    AppCore.UI.Show(Main.UIs.WndSettingView, "跟读汉字，需要<color=#EF9714>录音权限</color>哦。快去开启吧！", "spritetraincommoncmds_auto_send_permission", "audioplaymanagercmds_cancel_permission_set", false, "开启");
                 }
             }
 

@@ -33,7 +33,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 
         public override void ManualBindUI()
         {
-            UIManager.BindUI(_view.UI_Frm_RoastChicken.transform, typeof(UI_Frm_RoastChickenView), UIs.FrmRoastChicken);
+            UIManager.BindUI(_view.UI_Frm_RoastChicken.transform, typeof(UI_Frm_RoastChickenView), Main.UIs.FrmRoastChicken);
         }
 
         public override void OnInitData()
@@ -70,7 +70,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
             }
 
             SendNotification(SpriteTrainRoastChickenCmds.SET_ITEM_WORD, _chickenItems);
-            SendNotification(AudioPlayManagerCmds.PlayBgm, "spritetraincommon.seg/audio/bgm/bgmcgszb01009.ogg", BgmAudioType.Training);
+            SendNotification(AudioPlayManagerCmds.PLAY_BGM, "spritetraincommon.seg/audio/bgm/bgmcgszb01009.ogg", BgmAudioType.Training);
         }
 
         protected override IEnumerator UpdateExam()
@@ -359,7 +359,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
             }
 
             base.BindTVButton();
-            SendNotification(TVRemoteControllerCmds.AddManifest, _spriteTrainCommonProxy.tvName);
+            SendNotification(TVRemoteControllerCmds.ADD_MANIFEST, _spriteTrainCommonProxy.tvName);
             // Each chicken's rack object is registered as its remote-navigation button, in the
             // same order as the items.
             _buttons = new GameObject[_chickenItems.Length];
@@ -374,7 +374,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
             base.BindItemButton();
 
             if (_buttons != null)
-                SendNotification(TVRemoteControllerCmds.AddButtons, _spriteTrainCommonProxy.tvName, _buttons);
+                SendNotification(TVRemoteControllerCmds.ADD_BUTTONS, _spriteTrainCommonProxy.tvName, _buttons);
         }
 
         protected override void SetDefaultButton()
@@ -389,7 +389,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
         {
             base.UnBindItemButton();
             if (_buttons != null)
-                SendNotification(TVRemoteControllerCmds.RemoveButtons, _spriteTrainCommonProxy.tvName, _buttons);
+                SendNotification(TVRemoteControllerCmds.REMOVE_BUTTONS, _spriteTrainCommonProxy.tvName, _buttons);
         }
 
         protected override void UnBindTVButton()
@@ -401,7 +401,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 
             base.UnBindTVButton();
             UnBindItemButton();
-            SendNotification(TVRemoteControllerCmds.RemoveManifest, _spriteTrainCommonProxy.tvName);
+            SendNotification(TVRemoteControllerCmds.REMOVE_MANIFEST, _spriteTrainCommonProxy.tvName);
         }
     }
 }

@@ -6,6 +6,7 @@ using App.Main;
 using DG.Tweening;
 using static Hotfix.Audio;
 using Babybus.Evo.ScreenAdapter;
+using ILRuntime.Redstone;
 
 namespace Hotfix.ChineseCharacter.SpriteTrain
 {
@@ -35,7 +36,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 
         public override void ManualBindUI()
         {
-            UIManager.BindUI(_view.UI_Frm_Unlocking.transform, typeof(UI_Frm_UnlockingView), UIs.FrmUnlocking);
+            UIManager.BindUI(_view.UI_Frm_Unlocking.transform, typeof(UI_Frm_UnlockingView), Main.UIs.FrmUnlocking);
         }
 
         public override void HandleNotices(string name, params object[] args)
@@ -43,7 +44,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
             base.HandleNotices(name, args);
             switch (name)
             {
-                case SpriteTrainCommonCmds.CMD_PLAY_WORD_APPEAR_EFFECT:
+                case SpriteTrainCommonCmds.PLAY_WORD_APPEAR_EFFECT:
                     EffectManager.PlayHolders(_view.WordAppearEffect.name, _view.WordAppearEffect);
                     break;
             }
@@ -52,7 +53,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
         public override void Init()
         {
             base.Init();
-            SendNotification(AudioPlayManagerCmds.CMD_PLAY_BGM, "spritetraincommon.seg/audio/bgm/bgmcgszb01040.ogg", BgmAudioType.Training);
+            SendNotification(AudioPlayManagerCmds.PLAY_BGM, "spritetraincommon.seg/audio/bgm/bgmcgszb01040.ogg", BgmAudioType.Training);
         }
 
         /// <summary>
@@ -81,7 +82,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                     }
                 }
 
-                SendNotification(SpriteTrainCommonCmds.CMD_SET_IS_WRITING_COMPLETE, true);
+                SendNotification(SpriteTrainCommonCmds.SET_IS_WRITING_COMPLETE, true);
 
                 CurLink = TrainingLinkType.PauseTraining;
 
@@ -90,7 +91,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 
                 // The lock's world position is turned into screen space, so the completion effect
                 // can be placed over that lock.
-                SendNotification(SpriteTrainCommonCmds.CMD_PLAY_WRITE_COMPLETE_EFFECT, _view.MainCamera_Camera.WorldToScreenPoint(_view.Locks[_lockIndex].position), _isCorrect);
+                SendNotification(SpriteTrainCommonCmds.PLAY_WRITE_COMPLETE_EFFECT, _view.MainCamera_Camera.WorldToScreenPoint(_view.Locks[_lockIndex].position), _isCorrect);
 
                 _isPlayingCompleteEffect = true;
                 // Waits for _isPlayingCompleteEffect to be cleared elsewhere, so the lock is not
@@ -136,7 +137,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                         _audioWidget.StopTipAudio();
                         _view.Locks[_lockIndex].parent.gameObject.SetActive(true);
                         _lockIndex++;
-                        SendNotification(SpriteTrainCommonCmds.CMD_PROGRESS_UP, false);
+                        SendNotification(SpriteTrainCommonCmds.PROGRESS_UP, false);
                         yield return Coro.Wait(0.5f);
                         _isAllowPlayTip = true;
                     }
@@ -156,13 +157,13 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 
             // The old character is deleted and there is a short pause before the prompt, so the
             // new word is not created over the previous one.
-            SendNotification(SpriteTrainCommonCmds.CMD_DELETE_WORD);
+            SendNotification(SpriteTrainCommonCmds.DELETE_WORD);
 
             yield return Coro.Wait(0.2f);
 
             yield return PlayWriteAudioVoice();
 
-            SendNotification(SpriteTrainCommonCmds.CMD_CREATE_WORD, _spriteTrainCommonProxy.CurrentTestList[_spriteTrainCommonProxy.RightAnswerID].WORD);
+            SendNotification(SpriteTrainCommonCmds.CREATE_WORD, _spriteTrainCommonProxy.CurrentTestList[_spriteTrainCommonProxy.RightAnswerID].WORD);
             _isWaitingCreateWord = true;
             // Waits until word creation is confirmed elsewhere; only then is the write flag reset
             // for the new question.
@@ -192,7 +193,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
         {
             yield return base.FinishProcess();
 
-            SendNotification(SpriteTrainCommonCmds.CMD_CLOSE_PANEL);
+            SendNotification(SpriteTrainCommonCmds.CLOSE_PANEL);
 
             _view.Panel.SetActive(false);
             // The camera move and ortho zoom both run for 0.8 s and are tied to the camera object;

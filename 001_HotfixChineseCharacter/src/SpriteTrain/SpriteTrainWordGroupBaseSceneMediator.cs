@@ -76,7 +76,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                 _audioWidget.isPlayTipAudio = false;
                 _isPlayingBeginVoice = false;
             });
-            SpriteTrainCommonProxy proxy = AppCore.Facade.GetProxy<SpriteTrainCommonProxy>(SpriteTrainCommonProxy.SpriteTrainCommonProxyName);
+            SpriteTrainCommonProxy proxy = AppCore.Facade.GetProxy<SpriteTrainCommonProxy>(SpriteTrainCommonProxy.NAME);
             if (proxy != null)
             {
                 proxy.finishLoad = true;

@@ -39,7 +39,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
         {
             List<string> notices = new List<string>();
 
-            notices.Add(SpriteTrainCommonCommands.CLICK_SENTENCE_SURE_BUTTON);
+            notices.Add(SpriteTrainCommonCmds.CLICK_SENTENCE_SURE_BUTTON);
 
             notices.AddRange(base.ListenNotices());
 
@@ -53,7 +53,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
             base.HandleNotices(name, args);
             switch (name)
             {
-                case SpriteTrainCommonCommands.CLICK_SENTENCE_SURE_BUTTON:
+                case SpriteTrainCommonCmds.CLICK_SENTENCE_SURE_BUTTON:
                 {
                     OnClickSureButton();
                     break;  
@@ -102,7 +102,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                 _audioWidget.isPlayTipAudio = false;
                 _isPlayingBeginVoice = false;
             }); 
-            SpriteTrainCommonProxy proxy = AppCore.Facade.GetProxy<SpriteTrainCommonProxy>(SpriteTrainCommonProxy.SpriteTrainCommonProxyName);
+            SpriteTrainCommonProxy proxy = AppCore.Facade.GetProxy<SpriteTrainCommonProxy>(SpriteTrainCommonProxy.NAME);
             if (proxy != null)
             {
                 proxy.finishLoad = true;

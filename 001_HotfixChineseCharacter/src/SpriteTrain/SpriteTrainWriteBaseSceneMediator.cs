@@ -42,8 +42,8 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
             notices.Add("spritetraincommoncmds_write_end");
             notices.Add("spritetraincommoncmds_finish_write_process");
             notices.Add("spritetraincommoncmds_write_complete_effect_end");
-            notices.Add(SpriteTrainCommonCommands.FINISH_CREATE_WORD);
-            notices.Add(SpriteTrainCommonCommands.PLAY_WORD_APPEAR_EFFECT);
+            notices.Add(SpriteTrainCommonCmds.FINISH_CREATE_WORD);
+            notices.Add(SpriteTrainCommonCmds.PLAY_WORD_APPEAR_EFFECT);
             
             notices.AddRange(base.ListenNotices());
 
@@ -79,7 +79,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                     _isPlayingCompleteEffect = false;
                     break;  
                 }
-                case SpriteTrainCommonCommands.FINISH_CREATE_WORD:
+                case SpriteTrainCommonCmds.FINISH_CREATE_WORD:
                 {
                     _isWaitingCreateWord = false;
                     break;
@@ -124,10 +124,10 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
             {
                 // Writing-complete is flagged true for the length of the prompt and set false at
                 // the end on both paths.
-                SendNotification(SpriteTrainCommonCommands.SET_IS_WRITING_COMPLETE,true);
+                SendNotification(SpriteTrainCommonCmds.SET_IS_WRITING_COMPLETE,true);
                 yield return _audioWidget.PlayVoiceCoroutineID(_audioWidget.GetStartWriteVoicePath(), () =>
                 {
-                    SpriteTrainCommonProxy proxy = AppCore.Facade.GetProxy<SpriteTrainCommonProxy>(SpriteTrainCommonProxy.SpriteTrainCommonProxyName);
+                    SpriteTrainCommonProxy proxy = AppCore.Facade.GetProxy<SpriteTrainCommonProxy>(SpriteTrainCommonProxy.NAME);
                     if (proxy != null)
                     {
                         proxy.finishLoad = true;
@@ -141,7 +141,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                 _audioWidget.ForcePlayWord(_currentWord,true);
             }
 
-            SendNotification(SpriteTrainCommonCommands.SET_IS_WRITING_COMPLETE,false);
+            SendNotification(SpriteTrainCommonCmds.SET_IS_WRITING_COMPLETE,false);
         }
     }
 

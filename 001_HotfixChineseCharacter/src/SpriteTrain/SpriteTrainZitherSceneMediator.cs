@@ -6,6 +6,7 @@ using App.Main;
 using DG.Tweening;
 using static Hotfix.Audio;
 using Babybus.Evo.ScreenAdapter;
+using ILRuntime.Redstone;
 
 namespace Hotfix.ChineseCharacter.SpriteTrain
 {
@@ -41,7 +42,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 
         public override void ManualBindUI()
         {
-            UIManager.BindUI(_view.UI_Frm_Zither.transform, typeof(UI_Frm_ZitherView), UIs.FrmZither);
+            UIManager.BindUI(_view.UI_Frm_Zither.transform, typeof(UI_Frm_ZitherView), Main.UIs.FrmZither);
         }
 
         public override void OnInitData()
@@ -62,7 +63,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
             _view.BallTailEffect.SetActive(true);
             _view.BallTailEndEffect.SetActive(true);
 
-            SendNotification(AudioPlayManagerCmds.CMD_PLAY_BGM, "spritetraincommon.seg/audio/bgm/bgmcgszb01040.ogg", BgmAudioType.Training);
+            SendNotification(AudioPlayManagerCmds.PLAY_BGM, "spritetraincommon.seg/audio/bgm/bgmcgszb01040.ogg", BgmAudioType.Training);
         }
 
         /// <summary>
@@ -105,9 +106,9 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                     yield return null;
                 }
 
-                SendNotification(SpriteTrainCommonCmds.CMD_MICROPHONE_HIDE);
+                SendNotification(SpriteTrainCommonCmds.MICROPHONE_HIDE);
 
-                SendNotification(SpriteTrainCommonCmds.CMD_CLOSE_PANEL);
+                SendNotification(SpriteTrainCommonCmds.CLOSE_PANEL);
 
                 if (_isCorrect)
                 {
@@ -129,12 +130,12 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
             _isLastError = false;
 
             // Playback of the recording is skipped only when cheat mode is on in the editor.
-            if (!Sys.Info.IsEditor || !_spriteTrainCommonProxy.isCheat)
+            if (!XPI.Sys.Info.IsEditor || !_spriteTrainCommonProxy.isCheat)
             {
                 if (!_isC006)
                 {
-                    SendNotification(SpriteTrainCommonCmds.CMD_READ_SPEAKER_SHOW);
-                    SendNotification(AudioPlayManagerCmds.CMD_PAUSE_BGM);
+                    SendNotification(SpriteTrainCommonCmds.READ_SPEAKER_SHOW);
+                    SendNotification(AudioPlayManagerCmds.PAUSE_BGM);
 
                     yield return Coro.Wait(0.3f);
 
@@ -161,8 +162,8 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 
                     yield return Coro.Wait(voiceTime);
 
-                    SendNotification(SpriteTrainCommonCmds.CMD_READ_SPEAKER_HIDE);
-                    SendNotification(AudioPlayManagerCmds.CMD_UNPAUSE_BGM);
+                    SendNotification(SpriteTrainCommonCmds.READ_SPEAKER_HIDE);
+                    SendNotification(AudioPlayManagerCmds.UNPAUSE_BGM);
 
                     yield return Coro.Wait(0.3f);
 
@@ -227,12 +228,12 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
         {
             yield return base.SelectedMistake();
 
-            if (!Sys.Info.IsEditor || !_spriteTrainCommonProxy.isCheat)
+            if (!XPI.Sys.Info.IsEditor || !_spriteTrainCommonProxy.isCheat)
             {
                 if (!_isC006)
                 {
-                    SendNotification(SpriteTrainCommonCmds.CMD_READ_SPEAKER_SHOW);
-                    SendNotification(AudioPlayManagerCmds.CMD_PAUSE_BGM);
+                    SendNotification(SpriteTrainCommonCmds.READ_SPEAKER_SHOW);
+                    SendNotification(AudioPlayManagerCmds.PAUSE_BGM);
 
                     yield return Coro.Wait(0.3f);
 
@@ -257,8 +258,8 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 
                     yield return Coro.Wait(voiceTime);
 
-                    SendNotification(SpriteTrainCommonCmds.CMD_READ_SPEAKER_HIDE);
-                    SendNotification(AudioPlayManagerCmds.CMD_UNPAUSE_BGM);
+                    SendNotification(SpriteTrainCommonCmds.READ_SPEAKER_HIDE);
+                    SendNotification(AudioPlayManagerCmds.UNPAUSE_BGM);
 
                     yield return Coro.Wait(0.3f);
                 }
@@ -301,7 +302,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                 _audioWidget.StopTipAudio();
 
                 yield return PlaySpriteDespair();
-                SendNotification(SpriteTrainCommonCmds.CMD_PROGRESS_UP, false);
+                SendNotification(SpriteTrainCommonCmds.PROGRESS_UP, false);
                 _isAllowPlayTip = true;
             }
         }

@@ -114,10 +114,10 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 
 		protected override void InitFinder()
 		{
-			spriteHidePos = this.BaseView.FindObject("SpritePos", transform).transform;
-			cameraPos = this.BaseView.FindObject("CameraPos", transform).transform;
-			stone = this.BaseView.FindObject("石头", transform).transform;
-			_shadow = this.BaseView.FindObject("影子", transform);
+			spriteHidePos = BaseView.FindObject("SpritePos", transform).transform;
+			cameraPos = BaseView.FindObject("CameraPos", transform).transform;
+			stone = BaseView.FindObject("石头", transform).transform;
+			_shadow = BaseView.FindObject("影子", transform);
 		}
 	}
 }

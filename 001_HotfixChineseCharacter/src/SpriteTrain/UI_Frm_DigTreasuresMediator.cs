@@ -33,8 +33,8 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 		    
 		    // Bind and unbind are exposed as notices so other parts can take the options out of
 		    // remote navigation while they are not selectable and put them back later.
-		    notices.Add(SpriteTrainCommonCommands.SET_DEFAULT_BUTTON);
-		    notices.Add(SpriteTrainCommonCommands.BIND_ITEM_BUTTON);
+		    notices.Add(SpriteTrainCommonCmds.SET_DEFAULT_BUTTON);
+		    notices.Add(SpriteTrainCommonCmds.BIND_ITEM_BUTTON);
 		    notices.Add("spritetraincommoncmds_un_bind_item_button");
 		    
 		    notices.AddRange(base.ListenNotices());
@@ -48,12 +48,12 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 
 		    switch (name)
 		    {
-			    case SpriteTrainCommonCommands.SET_DEFAULT_BUTTON:
+			    case SpriteTrainCommonCmds.SET_DEFAULT_BUTTON:
 			    {
 				    SetDefaultButton();
 				    break;
 			    }
-			    case SpriteTrainCommonCommands.BIND_ITEM_BUTTON:
+			    case SpriteTrainCommonCmds.BIND_ITEM_BUTTON:
 			    {
 				    BindItemButton();
 				    break;
@@ -83,7 +83,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 			    itemButtons[i] = itemTran.GetChild(i).gameObject;
 			    tempTrans[i] = itemTran.GetChild(i);
 		    }
-		    SendNotification(SpriteTrainCommonCommands.SET_PINYIN_BUTTON,tempTrans);
+		    SendNotification(SpriteTrainCommonCmds.SET_PINYIN_BUTTON,tempTrans);
 		   	// Called after the pinyin transforms are sent, so base setup already has them.
 		   	base.LoadOtherUI();
 			BindTVButton(itemButtons);
@@ -108,11 +108,11 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 			_buttons = buttons;
 		    // Order matters: the manifest has to exist before buttons are added and the navigation
 		    // options are set on group 0.
-		    SendNotification(TvRemotecontrollerCommands.AddManifest,_commonProxy.tvName);
+		    SendNotification(TVRemoteControllerCmds.ADD_MANIFEST,_commonProxy.tvName);
 		    BindItemButton();
-		    SendNotification(TvRemotecontrollerCommands.SetNavigationMode,_commonProxy.tvName,0,RemoteControlNavigation.Mode.Cycle);
-		    SendNotification(TvRemotecontrollerCommands.SetWarpAround,_commonProxy.tvName,0,true);
-		    SendNotification(TvRemotecontrollerCommands.SetNavigationDot,_commonProxy.tvName,0,true);
+		    SendNotification(TVRemoteControllerCmds.SET_NAVIGATION_MODE,_commonProxy.tvName,0,RemoteControlNavigation.Mode.Cycle);
+		    SendNotification(TVRemoteControllerCmds.SET_WRAP_AROUND,_commonProxy.tvName,0,true);
+		    SendNotification(TVRemoteControllerCmds.SET_NAVIGATION_DOT,_commonProxy.tvName,0,true);
 		    
 	    }
 
@@ -120,7 +120,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 	    {
 		    if (_buttons != null)
 		    {
-			    SendNotification(TvRemotecontrollerCommands.AddButtons,_commonProxy.tvName,_buttons);
+			    SendNotification(TVRemoteControllerCmds.ADD_BUTTONS,_commonProxy.tvName,_buttons);
 		    }
 	    }
 	    
@@ -135,7 +135,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 	    {
 		    if (_buttons != null)
 		    {
-			    SendNotification(TvRemotecontrollerCommands.RemoveButtons,_commonProxy.tvName,_buttons);
+			    SendNotification(TVRemoteControllerCmds.REMOVE_BUTTONS,_commonProxy.tvName,_buttons);
 		    }
 	    }
 
@@ -147,7 +147,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 			}
 		    UnBindItemButton();
 		    // Buttons are removed before the manifest that holds them.
-		    SendNotification(TvRemotecontrollerCommands.RemoveManifest,_commonProxy.tvName);
+		    SendNotification(TVRemoteControllerCmds.REMOVE_MANIFEST,_commonProxy.tvName);
 	    }
 
 	    #endregion

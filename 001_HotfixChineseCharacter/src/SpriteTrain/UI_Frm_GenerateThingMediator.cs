@@ -28,7 +28,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 		{
 			var notices = new List<string>
 			{
-				SpriteTrainGenerateThingSceneCommands.CompleteUi
+				SpriteTrainGenerateThingCmds.COMPLETE_UI
 			};
 			// Own notices come first and base notices are added after, so the subclass keeps the
 			// base subscriptions.
@@ -41,7 +41,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 			base.HandleNotices(name, args);
 			switch (name)
 			{
-				case SpriteTrainGenerateThingSceneCommands.CompleteUi:
+				case SpriteTrainGenerateThingCmds.COMPLETE_UI:
 					// args[0] must be a bool; any other type throws on the cast.
 					_view.Complete_Object.SetActive((bool)args[0]);
 					break;

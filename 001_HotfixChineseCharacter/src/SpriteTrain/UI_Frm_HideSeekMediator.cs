@@ -18,10 +18,10 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 		{
 			List<string> notices = new List<string>()
 			{
-				SpriteTrainHideSeekSceneCommands.SetItemWord,
-				SpriteTrainsCommonCommands.SetDefaultButton,
-				SpriteTrainsCommonCommands.BindItemButton,
-				SpriteTrainsCommonCommands.UnBindItemButton,
+				SpriteTrainHideSeekCmds.SET_ITEM_WORD,
+				SpriteTrainCommonCmds.SET_DEFAULT_BUTTON,
+				SpriteTrainCommonCmds.BIND_ITEM_BUTTON,
+				SpriteTrainCommonCmds.UN_BIND_ITEM_BUTTON,
 			};
 			notices.AddRange(base.ListenNotices());
 			return notices;
@@ -32,18 +32,18 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 			base.HandleNotices(name, args);
 			switch (name)
 			{
-				case SpriteTrainHideSeekSceneCommands.SetItemWord:
+				case SpriteTrainHideSeekCmds.SET_ITEM_WORD:
 					// Each item gets the child of 工具 at the same index, so that node needs at
 					// least as many children as there are items.
 					OnSetItemWord(args[0] as THideSeekItemWidget[]);
 					break;
-				case SpriteTrainsCommonCommands.SetDefaultButton:
+				case SpriteTrainCommonCmds.SET_DEFAULT_BUTTON:
 					SetDefaultButton();
 					break;
-				case SpriteTrainsCommonCommands.BindItemButton:
+				case SpriteTrainCommonCmds.BIND_ITEM_BUTTON:
 					BindItemButton();
 					break;
-				case SpriteTrainsCommonCommands.UnBindItemButton:
+				case SpriteTrainCommonCmds.UN_BIND_ITEM_BUTTON:
 					UnBindItemButton();
 					break;
 			}
@@ -78,7 +78,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 			if (!_commonProxy.isTV)
 				return;
 			_buttons = buttons;
-			SendNotification(TVRemoteControllerCommands.AddManifest, _commonProxy.tvName);
+			SendNotification(TVRemoteControllerCmds.ADD_MANIFEST, _commonProxy.tvName);
 			BindItemButton();
 		}
 
@@ -86,7 +86,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 		{
 			if (_buttons != null)
 			{
-				SendNotification(TVRemoteControllerCommands.AddButtons, _commonProxy.tvName, _buttons);
+				SendNotification(TVRemoteControllerCmds.ADD_BUTTONS, _commonProxy.tvName, _buttons);
 			}
 		}
 
@@ -101,7 +101,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 		{
 			if (_buttons != null)
 			{
-				SendNotification(TVRemoteControllerCommands.RemoveButtons, _commonProxy.tvName, _buttons);
+				SendNotification(TVRemoteControllerCmds.REMOVE_BUTTONS, _commonProxy.tvName, _buttons);
 			}
 		}
 
@@ -111,7 +111,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 				return;
 			// Buttons are removed before the manifest they were added to.
 			UnBindItemButton();
-			SendNotification(TVRemoteControllerCommands.RemoveManifest, _commonProxy.tvName);
+			SendNotification(TVRemoteControllerCmds.REMOVE_MANIFEST, _commonProxy.tvName);
 		}
 	}
 }

@@ -100,19 +100,19 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                 return;
             
             this._buttons = buttons;
-            SendNotification(TvRemoteControllerCmds.ADD_MANIFEST, _commonProxy.tvName);
+            SendNotification(TVRemoteControllerCmds.ADD_MANIFEST, _commonProxy.tvName);
             BindItemButton();
             // Line mode with wrap-around lets the remote cycle through the options from last back
             // to first.
-            SendNotification(TvRemoteControllerCmds.SET_NAVIGATION_MODE, _commonProxy.tvName, (int)0, Babybus.Evo.RemoteControl.RemoteControlNavigation.Mode.Line);
-            SendNotification(TvRemoteControllerCmds.SET_WARP_AROUND, _commonProxy.tvName, (int)0, true);
-            SendNotification(TvRemoteControllerCmds.SET_NAVIGATION_DOT, _commonProxy.tvName, (int)0, true);
+            SendNotification(TVRemoteControllerCmds.SET_NAVIGATION_MODE, _commonProxy.tvName, (int)0, Babybus.Evo.RemoteControl.RemoteControlNavigation.Mode.Line);
+            SendNotification(TVRemoteControllerCmds.SET_WRAP_AROUND, _commonProxy.tvName, (int)0, true);
+            SendNotification(TVRemoteControllerCmds.SET_NAVIGATION_DOT, _commonProxy.tvName, (int)0, true);
         }
 
         private void BindItemButton()
         {
             if(_buttons != null)
-                SendNotification(TvRemoteControllerCmds.ADD_BUTTONS, _commonProxy.tvName, _buttons);
+                SendNotification(TVRemoteControllerCmds.ADD_BUTTONS, _commonProxy.tvName, _buttons);
         }
         
         /// <summary>
@@ -127,7 +127,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
         private void UnBindItemButton()
         {
             if(_buttons != null)
-                SendNotification(TvRemoteControllerCmds.REMOVE_BUTTONS, _commonProxy.tvName, _buttons);
+                SendNotification(TVRemoteControllerCmds.REMOVE_BUTTONS, _commonProxy.tvName, _buttons);
         }
 
         private void UnBindTVButton()
@@ -137,7 +137,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 
             // Buttons are removed before the manifest they belong to.
             UnBindItemButton();
-            SendNotification(TvRemoteControllerCmds.REMOVE_MANIFEST, _commonProxy.tvName);
+            SendNotification(TVRemoteControllerCmds.REMOVE_MANIFEST, _commonProxy.tvName);
         }
     }
 }

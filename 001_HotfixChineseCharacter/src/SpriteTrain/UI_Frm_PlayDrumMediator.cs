@@ -22,10 +22,10 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
         {
             System.Collections.Generic.List<string> notices = new System.Collections.Generic.List<string>
             {
-                SpriteTrainPlayDrumCmds.SetItemWord,
-                SpriteTrainCommonCmds.SetDefaultButton,
-                SpriteTrainCommonCmds.BindItemButton,
-                SpriteTrainCommonCmds.UnBindItemButton
+                SpriteTrainPlayDrumCmds.SET_ITEM_WORD,
+                SpriteTrainCommonCmds.SET_DEFAULT_BUTTON,
+                SpriteTrainCommonCmds.BIND_ITEM_BUTTON,
+                SpriteTrainCommonCmds.UN_BIND_ITEM_BUTTON
             };
             notices.AddRange(base.ListenNotices());
             return notices;
@@ -37,17 +37,17 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
             base.HandleNotices(name, args);
             switch (name)
             {
-                case SpriteTrainPlayDrumCmds.SetItemWord:
+                case SpriteTrainPlayDrumCmds.SET_ITEM_WORD:
                     // The first argument is the item widget array sent by the scene.
                     OnSetItemWord(args[0] as TPlayDrumItemWidget[]);
                     break;
-                case SpriteTrainCommonCmds.SetDefaultButton:
+                case SpriteTrainCommonCmds.SET_DEFAULT_BUTTON:
                     SetDefaultButton();
                     break;
-                case SpriteTrainCommonCmds.BindItemButton:
+                case SpriteTrainCommonCmds.BIND_ITEM_BUTTON:
                     BindItemButton();
                     break;
-                case SpriteTrainCommonCmds.UnBindItemButton:
+                case SpriteTrainCommonCmds.UN_BIND_ITEM_BUTTON:
                     UnBindItemButton();
                     break;
             }

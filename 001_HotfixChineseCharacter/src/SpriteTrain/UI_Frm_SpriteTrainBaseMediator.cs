@@ -8,7 +8,8 @@ using DG.Tweening;
 using static XPI.Res;
 using static Hotfix.ChineseCharacter.SpriteTrain.SpriteTrainCommonProxy;
 using Hotfix.ChineseCharacter.Table;
-using static Hotfix.ChineseCharacter.Main;
+using Hotfix.ChineseCharacter.Main;
+using Babybus.Evo.ScreenAdapter;
 
 namespace Hotfix.ChineseCharacter.SpriteTrain
 {
@@ -109,7 +110,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                 item.shareType = ShareType.新字测试;
                 SGlobal.CurrentScene.Time.AddTimeout(SGlobal.CurrentScene, () =>
                 {
-                    AppCore.UI.ShowAsync(UIs.WndAllSettlement, item);
+                    AppCore.UI.ShowAsync(Main.UIs.WndAllSettlement, item);
                 }, 2);
             }));
         }
@@ -134,7 +135,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                 case "spritetraincommoncmds_progress_up":
                     // The practice mode drives the number bar; every other mode drives the circle
                     // bar.
-                    if (_commonProxy.Progress == Progress.练习进度)
+                    if (_commonProxy.Progress == ProgressType.数字进度条)
                     {
                         _numberProgress?.ProgressUp(_commonProxy.FinishExamCount, _proxy.questionCount);
                         return;
@@ -177,7 +178,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                     break;
                 case "spritetraincommoncmds_show_report":
                     // Assumes the back button has already loaded.
-                    AppCore.UI.ShowAsync(UIs.WndWordTableReport, _backButton.transform);
+                    AppCore.UI.ShowAsync(Main.UIs.WndWordTableReport, _backButton.transform);
                     break;
                 case "appcmd_back":
                     OnClickBackButton();
@@ -197,7 +198,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
             Vector3 temp = AppCore.UI.uiCamera.ScreenToWorldPoint(beginPos);
             // Starts the trail one world unit above the converted point.
             lns.ProgressTailEffect.transform.position = temp + new Vector3(0, 1, 0);
-            if (_commonProxy.Progress == Progress.练习进度)
+            if (_commonProxy.Progress == ProgressType.数字进度条)
             {
                 if (_numberProgress == null) return;
                 lns.ProgressTailEffect.transform.DOMove(_numberProgress.effectProgress.transform.position, 0.6f).SetLink(lns.ProgressTailEffect).OnComplete(() =>
@@ -250,7 +251,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
         /// </summary>
         async void LoadProgress()
         {
-            if (_commonProxy.Progress == Progress.练习进度)
+            if (_commonProxy.Progress == ProgressType.数字进度条)
             {
                 IRes<GameObject> res = await AppCore.Res.LoadAsync<GameObject>("spritetraincommon.seg/prefab/numberprogress.prefab", Token);
                 // The mediator may have been destroyed during the await; instantiating after that
@@ -347,7 +348,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                             while (!spriteTrainCommonProxy.finishLoad) { await UniTask.DelaySeconds(0.1f, false, PlayerLoopTiming.Update, Token); }
                         }
                         // The first flag is false only for the in-class practice review type.
-                        await AppCore.UI.ShowAsync(UIs.FrmBack, trainingProxy.reviewType != TrainingReviewType.随堂练习, false, false);
+                        await AppCore.UI.ShowAsync(Main.UIs.FrmBack, trainingProxy.reviewType != TrainingReviewType.随堂练习, false, false);
                     }
                 }
             }
@@ -370,7 +371,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
             {
                 // On TV the back key also arrives as appcmd_back, so it is ignored while the
                 // settlement window is open or while the button is disabled.
-                if (AppCore.UI.IsShowing(UIs.WndAllSettlement)) return;
+                if (AppCore.UI.IsShowing(Main.UIs.WndAllSettlement)) return;
                 if (!_backButton.BackButton_Button.interactable) return;
             }
             // Disabled before routing so a repeated press cannot trigger a second navigation.

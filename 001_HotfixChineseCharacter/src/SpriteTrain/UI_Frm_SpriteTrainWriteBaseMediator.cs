@@ -31,7 +31,7 @@ namespace  Hotfix.ChineseCharacter.SpriteTrain
             set
             {
                 _currentPen = value;
-                SendNotification(UI_Frm_SpriteTrainBaseMediator.CommonCmds.change_pen,_currentPen.penType);
+                SendNotification(SpriteTrainCommonCmds.CHANGE_PEN,_currentPen.penType);
             } 
         }
 
@@ -52,11 +52,11 @@ namespace  Hotfix.ChineseCharacter.SpriteTrain
         public override List<string> ListenNotices()
         {
             List<string> initInterests = new List<string>();
-            initInterests.Add(CommonCmds.set_is_writing_complete);//重做
-            initInterests.Add(CommonCmds.play_write_complete_effect);//播放各种效果
-            initInterests.Add(CommonCmds.delete_word);//擦除
-            initInterests.Add(CommonCmds.create_word);//展示图片sdf切换笔刷材质为图片材质
-            initInterests.Add(CommonCmds.set_system_is_writing);
+            initInterests.Add(SpriteTrainCommonCmds.SET_IS_WRITING_COMPLETE);//重做
+            initInterests.Add(SpriteTrainCommonCmds.PLAY_WRITE_COMPLETE_EFFECT);//播放各种效果
+            initInterests.Add(SpriteTrainCommonCmds.DELETE_WORD);//擦除
+            initInterests.Add(SpriteTrainCommonCmds.CREATE_WORD);//展示图片sdf切换笔刷材质为图片材质
+            initInterests.Add(SpriteTrainCommonCmds.SET_SYSTEM_IS_WRITING);
             initInterests.AddRange(base.ListenNotices());
             return initInterests;
         }
@@ -68,21 +68,21 @@ namespace  Hotfix.ChineseCharacter.SpriteTrain
             base.HandleNotices(name, args);
             switch (name)
             {
-                case CommonCmds.set_is_writing_complete:
+                case SpriteTrainCommonCmds.SET_IS_WRITING_COMPLETE:
                     _writePanel.freeWriteSystem.IsWritingComplete = (bool)args[0];
                     break;
-                case CommonCmds.play_write_complete_effect:
+                case SpriteTrainCommonCmds.PLAY_WRITE_COMPLETE_EFFECT:
                     // args[0] is the effect position and args[1] a flag for the panel; the effect
                     // runs as a coroutine owned by the current scene.
                     SGlobal.CurrentScene.Coroutine.Add(SGlobal.CurrentScene, _writePanel.PlayCompleteEffect((Vector3)args[0],(bool)args[1]));
                     break;
-                case CommonCmds.delete_word:
+                case SpriteTrainCommonCmds.DELETE_WORD:
                     _writePanel.freeWriteSystem.DeleteWord();
                     break;
-                case CommonCmds.create_word:
+                case SpriteTrainCommonCmds.CREATE_WORD:
                     OnCreateWord((string)args[0]);
                     break;
-                case CommonCmds.set_system_is_writing:
+                case SpriteTrainCommonCmds.SET_SYSTEM_IS_WRITING:
                     _writePanel.freeWriteSystem.IsWriting = (bool)args[0];
                     break;
                 default:
@@ -166,7 +166,7 @@ namespace  Hotfix.ChineseCharacter.SpriteTrain
             {
                 abPath = "spritetraincommon.seg/material/写字笔刷_草莓.mat";
             }
-            else if (data.penType == PenType.Normal)
+            else if (data.penType == PenType.默认)
             {
                 abPath = "spritetraincommon.seg/material/写字笔刷.mat";
             }

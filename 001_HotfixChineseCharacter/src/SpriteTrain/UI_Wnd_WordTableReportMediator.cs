@@ -152,7 +152,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                 _view.Advice_Text.text = $"宝宝各项能力都较为优秀，通过《{AppCore.GetText("100004")}》进行学习，让宝宝的各项能力更上一层楼吧！";
             }
             _view.gameObject.SetActive(true);
-            _view.data[0].SetParent(_view.transform);
+            ((Transform)_view.data[0]).SetParent(_view.transform);
         }
 
         private string GetItemName(PlayType playType)

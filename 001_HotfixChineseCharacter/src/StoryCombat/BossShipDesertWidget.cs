@@ -28,7 +28,7 @@ namespace Hotfix.ChineseCharacter.StoryCombat
         protected override void Initialize()
         {
             base.Initialize();
-            _refSObject = new();
+            _refSObject = new ILRuntime.Redstone.SObjectInternal();
             _emitterAnimator = Han_zi__fei_xing_qi1__NOani_0.GetComponent<Animator>();
             _bearSpawnTf = Xiao_ben_xiong_sheng_cheng_jie_dian.transform;
             // The hit effect must be a direct child named "通用受击02" under the animator's object, or

@@ -426,7 +426,7 @@ namespace Hotfix.ChineseCharacter.StoryCombat
             Audio.Bgm.StopAll();
             Audio.Sound.StopAll();
             Audio.Voice.StopAll();
-            _proxy.SharJahFinish();
+            _proxy.SharJahFinish(false);
             AppCore.UI.Close(Main.UIs.FrmBack);
             AppCore.UI.Close(Main.UIs.WndStoryCombat);
             await AppCore.UI.ShowAsync(Main.UIs.WndCharacterConsolidate);

@@ -27,7 +27,7 @@ namespace Hotfix.ChineseCharacter.StoryCombat
 		{
 			Init();
 
-			if (Sys.Info.IsDebugBuild || Sys.Info.IsEditor)
+			if (Outer::Sys.Info.IsDebugBuild || Outer::Sys.Info.IsEditor)
 			{
 				_iCheatGroup = Outer::Cheat.GetGroup("RecoverSpriteGroup");
 				_iCheatGroup.AddCheats(
@@ -42,7 +42,7 @@ namespace Hotfix.ChineseCharacter.StoryCombat
 							Audio.Voice.StopAll();
 							
 							SharJahFinish(false);
-							AppCore.UI.Close(UIs.WndStoryCombat);
+							AppCore.UI.Close(Main.UIs.WndStoryCombat);
 							AppCore.Facade.SendNotification("storycombatcmds_cheat_finish");
 						}
 					)
@@ -52,7 +52,7 @@ namespace Hotfix.ChineseCharacter.StoryCombat
 
 		protected override void OnRemoved()
 		{
-			if (Sys.Info.IsDebugBuild || Sys.Info.IsEditor)
+			if (Outer::Sys.Info.IsDebugBuild || Outer::Sys.Info.IsEditor)
 			{
 				// This mirrors the registration guard, because _iCheatGroup is assigned only in
 				// debug or editor builds.
@@ -62,8 +62,8 @@ namespace Hotfix.ChineseCharacter.StoryCombat
 
 			// The token may already have been cancelled elsewhere, so it is cancelled only if it
 			// is not already cancelled, then disposed.
-			if (kua is not null && !kua.IsCancellationRequested) kua.Cancel();
-			kua?.Dispose();
+			if (_tokenSource is not null && !_tokenSource.IsCancellationRequested) _tokenSource.Cancel();
+			_tokenSource?.Dispose();
 		}
 
 		///测试入口

@@ -25,7 +25,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             StorageCommonDataProxy storageCommon = AppCore.Facade.GetProxy<StorageCommonDataProxy>("StorageCommonDataProxy");
             NetworkStatusProxy networkProxy = AppCore.Facade.GetProxy<NetworkStatusProxy>("NetworkStatusProxy");
             SegmentProxy segmentProxy = AppCore.Facade.GetProxy<SegmentProxy>("SegmentProxy");
-            DravedexEventProxy dravedexProxy = AppCore.Facade.GetProxy<DravedexEventProxy>("DravedexEventProxy");
+            SharjahEventProxy dravedexProxy = AppCore.Facade.GetProxy<SharjahEventProxy>(SharjahEventProxy.NAME);
             int nextLessonID = storageCommon.CurrentLessonId;
             int mapId = mapProxy.mapId;
             // When the map is not in the learning state, the last story map ID is used instead of
@@ -62,7 +62,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 }
                 SendNotification("appcmd_open_waiting_ui");
                 SendNotification("appcmd_count_waiting_ui","展示首充弹窗");
-                await AppCore.UI.ShowAsync(UIs.WndSuperVip, StoryMapCmds.OPEN_MEMBER_CENTER);
+                await AppCore.UI.ShowAsync(Main.UIs.WndSuperVip, StoryMapCmds.OPEN_MEMBER_CENTER);
                 return;
             }
 
@@ -133,7 +133,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 if (type == StoryMapProxy.CheckpointType.普通关卡)
                 {
                     SendNotification(StoryMapCmds.OPEN_LESSON_INFO, nextLessonID);
-                    dravedexProxy.SendClickLevel(nextLessonID, DravedexEventProxy.LevelType.课程, false, DravedexEventProxy.LevelState.已解锁已下载);
+                    dravedexProxy.SendClickLevel(nextLessonID, SharjahEventProxy.LevelType.课程, false, SharjahEventProxy.LevelState.已解锁已下载);
                 }
                 else if(type == StoryMapProxy.CheckpointType.Boss关卡)
                 {
@@ -144,7 +144,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                             segmentProxy.GetFinalFightSegment().ToArray(),
                             ProjectID.Main
                         );
-                    dravedexProxy.SendClickLevel(mapId, DravedexEventProxy.LevelType.boss, false, DravedexEventProxy.LevelState.已解锁已下载);
+                    dravedexProxy.SendClickLevel(mapId, SharjahEventProxy.LevelType.boss, false, SharjahEventProxy.LevelState.已解锁已下载);
                 }
                 else
                 {
@@ -156,13 +156,13 @@ namespace Hotfix.ChineseCharacter.StoryMap
                     // opened.
                     if (testReport != null)
                     {
-                        AppCore.UI.Show(UIs.WndTestingReport, nextLessonID - 1);
+                        AppCore.UI.Show(Main.UIs.WndTestingReport, nextLessonID - 1);
                     }
                     else
                     {
                         SendNotification(StoryMapCmds.OPEN_WORD_TESTING, nextLessonID - 1);
                     }
-                    dravedexProxy.SendClickLevel(nextLessonID, DravedexEventProxy.LevelType.测试, false, DravedexEventProxy.LevelState.已解锁已下载);
+                    dravedexProxy.SendClickLevel(nextLessonID, SharjahEventProxy.LevelType.测试, false, SharjahEventProxy.LevelState.已解锁已下载);
                 }
             }
         }

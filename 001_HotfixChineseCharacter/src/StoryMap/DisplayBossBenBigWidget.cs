@@ -39,28 +39,28 @@ namespace Hotfix.ChineseCharacter.StoryMap
         protected override void InitFinder()
         {
             base.InitFinder();
-            Boss_Object = this.BaseView.FindObject("汉字@新笨笨大魔王_NOani_0", this.transform);
-            _backGround = this.BaseView.FindObject("汉字@装饰_大地图_巨熊_NOani_0", this.transform);
-            _tool = this.BaseView.FindObject("辣椒_NOani_0", this.transform);
-            _mask = this.BaseView.FindObject("遮罩", this.transform);
+            Boss_Object = BaseView.FindObject("汉字@新笨笨大魔王_NOani_0", this.transform);
+            _backGround = BaseView.FindObject("汉字@装饰_大地图_巨熊_NOani_0", this.transform);
+            _tool = BaseView.FindObject("辣椒_NOani_0", this.transform);
+            _mask = BaseView.FindObject("遮罩", this.transform);
             _bossAnim = Boss_Object.GetComponent<Animator>();
             _bossBGAnim = _backGround.GetComponent<Animator>();
             _toolAnim = _tool.GetComponent<Animator>();
 
             _littleBearArr = new Transform[3];
-            _littleBearArr[0] = this.BaseView.FindObject("汉字@小笨熊5_NOani_0", this.transform).transform;
-            _littleBearArr[1] = this.BaseView.FindObject("汉字@小笨熊4_NOani_0", this.transform).transform;
-            _littleBearArr[2] = this.BaseView.FindObject("汉字@小笨熊3_NOani_0", this.transform).transform;
+            _littleBearArr[0] = BaseView.FindObject("汉字@小笨熊5_NOani_0", this.transform).transform;
+            _littleBearArr[1] = BaseView.FindObject("汉字@小笨熊4_NOani_0", this.transform).transform;
+            _littleBearArr[2] = BaseView.FindObject("汉字@小笨熊3_NOani_0", this.transform).transform;
 
             // Renderer.materials returns instanced materials, so fading this one leaves the shared
             // asset unchanged.
-            _bgMat = this.BaseView.FindObject("汉字@装饰_大地图_巨熊_NOani_0/背景", this.transform)
+            _bgMat = BaseView.FindObject("汉字@装饰_大地图_巨熊_NOani_0/背景", this.transform)
                 .GetComponent<SkinnedMeshRenderer>()
                 .materials[0];
-            _hugeBearSceneEffect= this.BaseView.FindObject("汉字@装饰_大地图_巨熊_NOani_0/jux_07/jux_06/jux_pointx07/HugeBearSceneEffect", this.transform);
-            _hugeBearVolcanoEffect= this.BaseView.FindObject("汉字@装饰_大地图_巨熊_NOani_0/jux_07/jux_06/jux_pointx06/HugeBearVolcanoEffect", this.transform);
-            _hugeBearDisappearLandedEffect= this.BaseView.FindObject("HugeBearDisappearLandedEffect", this.transform);
-            _hugeBearDisappearTailEffect= this.BaseView.FindObject("HugeBearDisappearTailEffect", this.transform);
+            _hugeBearSceneEffect= BaseView.FindObject("汉字@装饰_大地图_巨熊_NOani_0/jux_07/jux_06/jux_pointx07/HugeBearSceneEffect", this.transform);
+            _hugeBearVolcanoEffect= BaseView.FindObject("汉字@装饰_大地图_巨熊_NOani_0/jux_07/jux_06/jux_pointx06/HugeBearVolcanoEffect", this.transform);
+            _hugeBearDisappearLandedEffect= BaseView.FindObject("HugeBearDisappearLandedEffect", this.transform);
+            _hugeBearDisappearTailEffect= BaseView.FindObject("HugeBearDisappearTailEffect", this.transform);
             gameObject.SetActive(true);
             // Eleven points: ten offsets from the effect's origin are filled here, and the last
             // one is filled in Show from TailEndPos.

@@ -109,7 +109,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
         {
             // With no network the video cannot be opened. _isClicked is reset so the button works
             // again after the tip.
-            if (_networkStatusProxy.CurrentStatus == NetworkStatus.None)
+            if (_networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.Disconnected)
             {
                 AppCore.Facade.SendNotification("appcmd_show_simple_tip", SimpleTipType.无网络提示);
                 _isClicked = false;

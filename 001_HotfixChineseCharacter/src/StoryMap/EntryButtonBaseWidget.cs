@@ -391,10 +391,10 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
         protected void ClearGuideState()
         {
-            var StoryMapGuideProxy =
+            var storyMapGuideProxy =
                 AppCore.Facade.GetProxy<StoryMapGuideProxy>(nameof(StoryMapGuideProxy));
-            if (StoryMapGuideProxy is { GuideState: StoryMapGuideProxy.GuideType.引导去精灵岛 })
-                StoryMapGuideProxy.SetGuideState(StoryMapGuideProxy.GuideType.None);
+            if (storyMapGuideProxy is { GuideState: StoryMapGuideProxy.GuideType.引导去精灵岛 })
+                storyMapGuideProxy.SetGuideState(StoryMapGuideProxy.GuideType.None);
         }
 
         private void FinishHomeGuide()

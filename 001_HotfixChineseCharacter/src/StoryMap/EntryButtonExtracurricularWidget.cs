@@ -17,7 +17,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
         protected override async void EnterScene()
         {
-            if (_networkStatusProxy.CurrentStatus == NetworkStatus.None)
+            if (_networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.Disconnected)
             {
                 AppCore.Facade.SendNotification("appcmd_show_simple_tip", SimpleTipType.无网络提示);
                 _isClicked = false;
@@ -33,7 +33,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 playback.MarkAsCrossSceneAudio();
             }
 
-            _assetUtility.LoadScene("agereading.seg/agereading.unity", _segmentProxy.GetAgeReadingSegmentName());
+            _assetUtility.LoadScene("agereading.seg/agereading.unity", _segmentProxy.GetAgeReadingSegmentName(), ProjectID.Main);
         }
         
         protected override void ButtonOnClick()

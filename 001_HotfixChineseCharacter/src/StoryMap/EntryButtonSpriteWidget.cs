@@ -46,7 +46,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
         void LoadSuccess()
         {
-            _gameProxy.SetLastEnterScene(SceneState.精灵岛);
+            _gameProxy.SetLastEnterScene(SceneState.精灵岛, 0);
         }
 
         /// <summary>
@@ -141,24 +141,24 @@ namespace Hotfix.ChineseCharacter.StoryMap
             {
                 return false;
             }
-            StoryMapGuideProxy _guideProxy = (StoryMapGuideProxy)AppCore.Facade.GetProxy("StoryMapGuideProxy");
+            StoryMapGuideProxy _guideProxy = AppCore.Facade.GetProxy<StoryMapGuideProxy>("StoryMapGuideProxy");
             if(_guideProxy!=null && _guideProxy.GuideState == StoryMapGuideProxy.GuideType.引导去精灵岛)
             {
                 return false;
             }
-            var mapProxy = (StoryMapProxy)AppCore.Facade.GetProxy(nameof(StoryMapProxy));
+            var mapProxy = AppCore.Facade.GetProxy<StoryMapProxy>(nameof(StoryMapProxy));
             if(mapProxy.CheckHomeLandIsNeedGuide()|| mapProxy.CheckHomelandIsForceGuide())
             {
                 return false;
             }
-            var babyInfoProxy = ( StorageBabyInfoProxy)AppCore.Facade.GetProxy(nameof( StorageBabyInfoProxy));
+            var babyInfoProxy = AppCore.Facade.GetProxy<StorageBabyInfoProxy>(nameof( StorageBabyInfoProxy));
             // Any enter state other than 1 skips the daily task check and counts as unlocked.
             if (babyInfoProxy.HomelandEnterState != 1)
             {
                 // 如果是强制引导,则不检查当日任务
                 return false;
             }
-            var extensionProxy = (StorageExtensionDataProxy)AppCore.Facade.GetProxy(nameof(StorageExtensionDataProxy));
+            var extensionProxy = AppCore.Facade.GetProxy<StorageExtensionDataProxy>(nameof(StorageExtensionDataProxy));
             {
                 var review = extensionProxy.TodayReviewLessons(false);
                 // A null lessons list counts as nothing done, since the null-conditional
@@ -180,7 +180,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 }
             }
 
-            var commonProxy = (StorageCommonDataProxy)AppCore.Facade.GetProxy(nameof(StorageCommonDataProxy));
+            var commonProxy = AppCore.Facade.GetProxy<StorageCommonDataProxy>(nameof(StorageCommonDataProxy));
             bool isLimit = false;
             // The learning limit only applies to a logged-in VIP baby; everyone else gets the
             // locked-checkpoint window.

@@ -65,7 +65,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
         
         void LoadSuccess()
         {
-            AppCore.Facade.GetProxy<HomelandCommonProxy>(nameof(HomelandCommonProxy)).SetTempIsFormMapToHomeland();
+            AppCore.Facade.GetProxy<HomelandCommonProxy>(nameof(HomelandCommonProxy)).SetTempIsFormMapToHomeland(1);
         }
 
         void LoadFail()

@@ -108,15 +108,15 @@ namespace Hotfix.ChineseCharacter.StoryMap
             // The hashes from the profile must be stored before CheckLoadData. CanDownloadData is
             // called on these proxies right after, and this is the only earlier step where their
             // hashes are set.
-            _commonDataProxy.UpdateHash(info.GetDataHash((int)StorageData.DataType.CommonData));
-            _learningDataProxy.UpdateHash(info.GetDataHash((int)StorageData.DataType.LearningCourseData));
-            _guideDataProxy.UpdateHash(info.GetDataHash((int)StorageData.DataType.GuideData));
-            _gameDataProxy.UpdateHash(info.GetDataHash((int)StorageData.DataType.GameData));
-            _homelandDataProxy.UpdateHash(info.GetDataHash((int)StorageData.DataType.HomeLandData));
-            _newHomelandDataProxy.UpdateHash(info.GetDataHash((int)StorageData.DataType.NewHomeLandData));
-            _trainDataProxy.UpdateHash(info.GetDataHash((int)StorageData.DataType.TrainData));
-            _extensionDataProxy.UpdateHash(info.GetDataHash((int)StorageData.DataType.ExtensionData));
-            _cCoursesDataProxy.UpdateHash(info.GetDataHash((int) StorageData.DataType.CCourses));
+            _commonDataProxy.UpdateHash(info.GetDataHash((int)EHashType.Common));
+            _learningDataProxy.UpdateHash(info.GetDataHash((int)EHashType.VocabularyAndCalendar));
+            _guideDataProxy.UpdateHash(info.GetDataHash((int)EHashType.Guide));
+            _gameDataProxy.UpdateHash(info.GetDataHash((int)EHashType.Game));
+            _homelandDataProxy.UpdateHash(info.GetDataHash((int)EHashType.Homeland));
+            _newHomelandDataProxy.UpdateHash(info.GetDataHash((int)EHashType.NewHomeland));
+            _trainDataProxy.UpdateHash(info.GetDataHash((int)EHashType.TrainStation));
+            _extensionDataProxy.UpdateHash(info.GetDataHash((int)EHashType.ExtensionCodeAdrGoogle));
+            _cCoursesDataProxy.UpdateHash(info.GetDataHash((int) EHashType.CCourses));
             // Every storage proxy, including course and lesson, gets the same checkpoint, which is
             // the baby's current lesson id.
             _commonDataProxy.serverCheckpoint = _gameDataProxy.serverCheckpoint = _learningDataProxy.serverCheckpoint = _guideDataProxy.serverCheckpoint = _trainDataProxy.serverCheckpoint = _extensionDataProxy.serverCheckpoint =
@@ -228,28 +228,28 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 {
                     switch(babyGameDataResult.gameDataList[i].HashType)
                     {
-                        case (int)Func.Storage.StorageData.DataType.LearningCourseData:
+                        case (int)EHashType.VocabularyAndCalendar:
                             _learningDataProxy.UpdateData(babyGameDataResult.gameDataList[i]);
                             break;
-                        case (int)Func.Storage.StorageData.DataType.GuideData:
+                        case (int)EHashType.Guide:
                             _guideDataProxy.UpdateData(babyGameDataResult.gameDataList[i]);
                             break;
-                        case (int)Func.Storage.StorageData.DataType.GameData:
+                        case (int)EHashType.Game:
                             _gameDataProxy.UpdateData(babyGameDataResult.gameDataList[i]);
                             break;
-                        case (int)Func.Storage.StorageData.DataType.HomeLandData:
+                        case (int)EHashType.Homeland:
                             _homelandDataProxy.UpdateData(babyGameDataResult.gameDataList[i]);
                             break;
-                        case (int) StorageData.DataType.NewHomeLandData:
+                        case (int) EHashType.NewHomeland:
                             _newHomelandDataProxy.UpdateData(babyGameDataResult.gameDataList[i]);
                             break;
-                        case (int)Func.Storage.StorageData.DataType.TrainData:
+                        case (int)EHashType.TrainStation:
                             _trainDataProxy.UpdateData(babyGameDataResult.gameDataList[i]);
                             break;
-                        case (int)Func.Storage.StorageData.DataType.ExtensionData:
+                        case (int)EHashType.ExtensionCodeAdrGoogle:
                             _extensionDataProxy.UpdateData(babyGameDataResult.gameDataList[i]);
                             break;
-                        case (int) StorageData.DataType.CCourses:
+                        case (int) EHashType.CCourses:
                             _cCoursesDataProxy.UpdateData(babyGameDataResult.gameDataList[i]);
                             break;
                     }

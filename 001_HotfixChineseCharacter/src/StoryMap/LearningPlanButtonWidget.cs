@@ -55,11 +55,11 @@ namespace Hotfix.ChineseCharacter.StoryMap
         
         protected override void Initialize()
         {
-            _mapProxy = AppCore.Facade.GetProxy<StoryMapProxy>(ProxyName.StoryMapProxy);
-            _downloadProxy = AppCore.Facade.GetProxy<SegmentDownloadProxy>(ProxyName.SegmentDownloadProxy);
-            _segmentProxy = AppCore.Facade.GetProxy<SegmentProxy>(ProxyName.SegmentProxy);
-            _guideProxy = AppCore.Facade.GetProxy<StoryMapGuideProxy>(ProxyName.StoryMapGuideProxy);
-            _gameProxy = AppCore.Facade.GetProxy<GameProxy>(ProxyName.GameProxy);
+            _mapProxy = AppCore.Facade.GetProxy<StoryMapProxy>(StoryMapProxy.NAME);
+            _downloadProxy = AppCore.Facade.GetProxy<SegmentDownloadProxy>(SegmentDownloadProxy.NAME);
+            _segmentProxy = AppCore.Facade.GetProxy<SegmentProxy>(SegmentProxy.NAME);
+            _guideProxy = AppCore.Facade.GetProxy<StoryMapGuideProxy>(StoryMapGuideProxy.NAME);
+            _gameProxy = AppCore.Facade.GetProxy<GameProxy>(GameProxy.NAME);
             // Read once when the widget is set up; afterwards only ClearForceState changes it.
             _isForceGuideHomeland = _mapProxy.CheckHomeLandIsNeedGuide();
             
@@ -112,7 +112,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 AppCore.Facade.SendNotification("storymappopupcmds_check_map_ui_addition", "storymapcmds_download_courseplan_finish");
             }
             // Reports whether the content still needed downloading when the button was pressed.
-            AppCore.Facade.GetProxy<SharjahEventProxy>(ProxyName.SharjahEventProxy).SendOnClickModule(SharjahEventProxy.ModuleType.学习阶段,state);
+            AppCore.Facade.GetProxy<SharjahEventProxy>(SharjahEventProxy.NAME).SendOnClickModule(SharjahEventProxy.ModuleType.学习阶段,state);
         }
         
         public void ShowCoursePlan()
@@ -129,9 +129,9 @@ namespace Hotfix.ChineseCharacter.StoryMap
             }
             
             // Reuses an existing course plan window instead of loading its assets again.
-            if (AppCore.UI.Exists(UIs.WndCoursePlan))
+            if (AppCore.UI.Exists(Main.UIs.WndCoursePlan))
             {
-                AppCore.UI.Show(UIs.WndCoursePlan);
+                AppCore.UI.Show(Main.UIs.WndCoursePlan);
             }
             else
             {
@@ -175,8 +175,8 @@ namespace Hotfix.ChineseCharacter.StoryMap
             AppCore.Facade.SendNotification("appcmd_count_waiting_ui", "展示学习计划");
             var assetProxy = AppCore.Facade.GetProxy<AssetUtilityProxy>("AssetUtilityProxy");
             assetProxy.CheckLoadKaiFont();
-            await assetProxy.LoadSegmentCatalog("storymapuiaddition");
-            await AppCore.UI.ShowAsync(UIs.WndCoursePlan).SuppressCancellationThrow();
+            await assetProxy.LoadSegmentCatalog("storymapuiaddition", ProjectID.Main);
+            await AppCore.UI.ShowAsync(Main.UIs.WndCoursePlan).SuppressCancellationThrow();
             // The widget may be disposed during the awaits; the waiting UI is then left for its
             // owner to close.
             if (!IsDisposed)
@@ -202,7 +202,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             _grade = grade;
             var stage = Hotfix.Table.Finder.Get<StageWordsNumLimit>(_grade);
             // 如果点击当前阶段，弹toast
-            var configProxy = AppCore.Facade.GetProxy<ConfigProxy>(ProxyName.CommonProxy);
+            var configProxy = AppCore.Facade.GetProxy<ConfigProxy>(ConfigProxy.NAME);
             // The stage's first checkpoint is converted to a chapter. If it equals the current
             // map, the child is already there and only a toast is shown.
             if (configProxy.ConvertToChapter(stage.MinCheckpoint) == _gameProxy.CurrentMapID)

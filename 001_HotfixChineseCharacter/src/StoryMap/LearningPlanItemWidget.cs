@@ -56,8 +56,8 @@ namespace Hotfix.ChineseCharacter.StoryMap
         protected override void Initialize()
         {
             base.Initialize();
-            _gameProxy = AppCore.Facade.GetProxy<GameProxy>(ProxyName.GameProxy);
-            _commonDataProxy = AppCore.Facade.GetProxy<StorageCommonDataProxy>(ProxyName.StorageCommonDataProxy);
+            _gameProxy = AppCore.Facade.GetProxy<GameProxy>(GameProxy.NAME);
+            _commonDataProxy = AppCore.Facade.GetProxy<StorageCommonDataProxy>(StorageCommonDataProxy.NAME);
             _selfButton.onClick.AddListener(OnClickButton);
         }
 

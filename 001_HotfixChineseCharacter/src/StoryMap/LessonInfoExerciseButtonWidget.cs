@@ -102,7 +102,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 return;
             }
 
-            var checkpointConfigData = AppCore.Facade.GetProxy<ConfigProxy>(ProxyName.CommonProxy).GetCheckpointGame(_courseInfo.CourseIndex);
+            var checkpointConfigData = AppCore.Facade.GetProxy<ConfigProxy>(ConfigProxy.NAME).GetCheckpointGame(_courseInfo.CourseIndex);
             _trainStr = checkpointConfigData.TrainStr;
             _itemType = TrainingItemType.RoastChicken;
             _trainingCourseInfo = new TrainingCourseInfo
@@ -201,12 +201,12 @@ namespace Hotfix.ChineseCharacter.StoryMap
             {
                 if (_segmentProxy == null)
                 {
-                    _segmentProxy = AppCore.Facade.GetProxy<SegmentProxy>(ProxyName.SegmentProxy);
+                    _segmentProxy = AppCore.Facade.GetProxy<SegmentProxy>(SegmentProxy.NAME);
                 }
                 _segments = null;
                 if (_isSpriteTrain)
                 {
-                    _segments = _segmentProxy.GetSpriteTrainSegmentName(_itemType).ToArray();
+                    _segments = _segmentProxy.GetSpriteTrainSegmentName(new[] { _itemType }).ToArray();
                 }
                 // Non-sprite training, or a type with no segments, enters without downloading.
                 // EnterExercise then only records the checkpoint.
@@ -218,14 +218,14 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 {
                     if (_downloadProxy == null)
                     {
-                        _downloadProxy = AppCore.Facade.GetProxy<SegmentDownloadProxy>(ProxyName.SegmentDownloadProxy);
+                        _downloadProxy = AppCore.Facade.GetProxy<SegmentDownloadProxy>(SegmentDownloadProxy.NAME);
                     }
 
                     if (_downloadProxy.CheckNeedUpdateSegmentAll(new List<string>(_segments),false))
                     {
                         if (_netProxy == null)
                         {
-                            _netProxy = AppCore.Facade.GetProxy<NetworkStatusProxy>(ProxyName.NetworkStatusProxy);
+                            _netProxy = AppCore.Facade.GetProxy<NetworkStatusProxy>(NetworkStatusProxy.NAME);
                         }
                         // Download starts only when the network check returns true;
                         // OpenNetVerification is passed in as its callback.
@@ -243,7 +243,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
             // Sent on every click that passes the checks above, whether the exercise opened, a
             // download started, or the network check held it back.
-            AppCore.Facade.GetProxy<SharjahEventProxy>(ProxyName.SharjahEventProxy).SendProgress("随堂练习");
+            AppCore.Facade.GetProxy<SharjahEventProxy>(SharjahEventProxy.NAME).SendProgress("随堂练习");
         }
 
         private void OpenNetVerification()
@@ -358,7 +358,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
         {
             // Without a network only a toast is shown. Otherwise the tip audio is stopped, a tip
             // is shown if the error has one, and the error is logged.
-            if (_netProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.NoNetwork)
+            if (_netProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.Disconnected)
             {
                 AppCore.Facade.SendNotification("appcmd_skip_show_toast",AppCore.GetText("100003"));
             }
@@ -380,7 +380,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
         
         private void EnterExercise()
         {
-            var gameProxy = AppCore.Facade.GetProxy<GameProxy>(ProxyName.GameProxy);
+            var gameProxy = AppCore.Facade.GetProxy<GameProxy>(GameProxy.NAME);
             // The last entered checkpoint is recorded even when no training scene is started.
             gameProxy.SetLastEnterCheckpoint(new StoryMapProxy.CheckpointData{checkpointType = StoryMapProxy.CheckpointType.普通关卡,lessonId = _courseInfo.CourseIndex});
             if (_isSpriteTrain)

@@ -295,7 +295,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 CurrentWordItem.transform.localScale = Vector3.one;
             }
             
-            if (item.State == WordLearnState.没学)
+            if (item.State == WordLearnState.未解锁)
             {
                 item.transform.DOShakePosition(0.3f, new Vector3(30, 30), 30, 90, false, true).SetLink(item.gameObject);
             }
@@ -331,7 +331,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             
             for (int i = 0; i < _currentWordList.Count; i++)
             {
-                if (hasUnStudyWord && _currentWordList[i].State != WordLearnState.没学)
+                if (hasUnStudyWord && _currentWordList[i].State != WordLearnState.未解锁)
                 {
                     hasUnStudyWord = false;
                 }
@@ -505,7 +505,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 for (int i = _currentWordList.Count - 1; i >= 0; i--)
                 {
                     if (_currentWordList[i].State != WordLearnState.跳过
-                        && _currentWordList[i].State != WordLearnState.没学)
+                        && _currentWordList[i].State != WordLearnState.未解锁)
                     {
                         nextWord = _currentWordList[i];
                         break;

@@ -94,7 +94,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 // leaves duplicates in the list.
                 for (var i = 0; i < _sceneTypes.Count; i++)
                 {
-                    _segments.AddRange(segProxy.GetSpriteTrainSegmentName(_sceneTypes[i]));
+                    _segments.AddRange(segProxy.GetSpriteTrainSegmentName(new[] { _sceneTypes[i] }));
                 }
 
                 _segments.Add("homelandaudio");
@@ -179,7 +179,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             {
                 var scenePath = "homelandchallengetower.seg/homelandchallengetower.unity";
                 AppCore.Facade.GetProxy<GameProxy>("GameProxy").EnterScene(EntranceType.学习限制, scenePath,
-                    _segments.ToArray(), callBack: () =>
+                    _segments.ToArray(), successCallback: () =>
                     {
                         AppCore.Facade.SendNotification("appcmd_close_waiting_ui");
                         _isEnter = false;

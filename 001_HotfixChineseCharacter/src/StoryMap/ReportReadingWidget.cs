@@ -247,7 +247,7 @@ namespace Hotfix.ChineseCharacter.StoryMap {
             _stroageKeyProxy.SaveHasSetRead();
             // The first flag is always true, since reading was just enabled; the write and review
             // flags keep their stored values.
-            var learningLink = new j<bool, bool, bool>(true, storageBabyInfoProxy.LearningHasWrite,
+            var learningLink = new Tuple<bool, bool, bool>(true, storageBabyInfoProxy.LearningHasWrite,
                 storageBabyInfoProxy.LearningHasReview);
             
             var paramMap= new Dictionary<string, object>();

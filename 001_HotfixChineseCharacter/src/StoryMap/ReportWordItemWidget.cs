@@ -45,8 +45,8 @@ public UnityEngine.UI.Image Mark_Image { get; private set; }
             _word = word;
             SetWord(word);
             
-            // Only optionOne counts as right; every other answer type is shown as wrong.
-            if (answerType == AnswerResultType.optionOne) {
+            // Only 答对 counts as right; every other answer type is shown as wrong.
+            if (answerType == AnswerResultType.答对) {
                 SetRight();
             } else {
                 SetWrong();

@@ -13,7 +13,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
         public StoryMap23SceneMediator(object viewComponent, SScene scene) : base(NAME, viewComponent)
         {
-            _sceneView = viewComponent as StoryMap23SceneView;
+            llh = viewComponent as StoryMap23SceneView;
             _sscene = scene;
         }
         public override void OnInitData()

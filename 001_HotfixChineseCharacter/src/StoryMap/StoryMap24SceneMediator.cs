@@ -13,7 +13,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
         public StoryMap24SceneMediator(object viewComponent, SScene scene) : base(NAME, viewComponent)
         {
-            _sceneView = viewComponent as StoryMap24SceneView;
+            llh = viewComponent as StoryMap24SceneView;
             _sscene = scene;
         }
         public override void OnInitData()

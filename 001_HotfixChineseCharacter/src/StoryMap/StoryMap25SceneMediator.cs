@@ -13,7 +13,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
         public StoryMap25SceneMediator(object viewComponent, SScene scene) : base(NAME, viewComponent)
         {
-            _sceneView = viewComponent as StoryMap25SceneView;
+            llh = viewComponent as StoryMap25SceneView;
             _sscene = scene;
         }
         public override void OnInitData()

@@ -13,7 +13,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
         public StoryMap26SceneMediator(object viewComponent, SScene scene) : base(NAME, viewComponent)
         {
-            _sceneView = viewComponent as StoryMap26SceneView;
+            llh = viewComponent as StoryMap26SceneView;
             _sscene = scene;
         }
         public override void OnInitData()

@@ -13,7 +13,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
         public StoryMap27SceneMediator(object viewComponent, SScene scene) : base(NAME, viewComponent)
         {
-            _sceneView = viewComponent as StoryMap27SceneView;
+            llh = viewComponent as StoryMap27SceneView;
             _sscene = scene;
         }
         public override void OnInitData()

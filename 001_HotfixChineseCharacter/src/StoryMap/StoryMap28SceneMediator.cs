@@ -13,7 +13,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
         public StoryMap28SceneMediator(object viewComponent, SScene scene) : base(NAME, viewComponent)
         {
-            _sceneView = viewComponent as StoryMap28SceneView;
+            llh = viewComponent as StoryMap28SceneView;
             _sscene = scene;
         }
         public override void OnInitData()

@@ -13,7 +13,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
         public StoryMap29SceneMediator(object viewComponent, SScene scene) : base(NAME, viewComponent)
         {
-            _sceneView = viewComponent as StoryMap29SceneView;
+            llh = viewComponent as StoryMap29SceneView;
             _sscene = scene;
         }
         public override void OnInitData()

@@ -13,7 +13,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
         public StoryMap31SceneMediator(object viewComponent, SScene scene) : base(NAME, viewComponent)
         {
-            _sceneView = viewComponent as StoryMap31SceneView;
+            llh = viewComponent as StoryMap31SceneView;
             _sscene = scene;
         }
         public override void OnInitData()

@@ -13,7 +13,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
         public StoryMap32SceneMediator(object viewComponent, SScene scene) : base(NAME, viewComponent)
         {
-            _sceneView = viewComponent as StoryMap32SceneView;
+            llh = viewComponent as StoryMap32SceneView;
             _sscene = scene;
         }
         public override void OnInitData()

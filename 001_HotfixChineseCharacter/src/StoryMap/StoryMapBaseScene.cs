@@ -24,7 +24,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             var gameProxy = AppCore.Facade.GetProxy<GameProxy>(GameProxy.NAME);
             // When returning from a course test checkpoint or a finished AR card game, auto ready
             // is turned off and the scene waits for the READY broadcast.
-            if ((gameProxy.MapEnterType == SceneState.识字通关_测试模块 && gameProxy.CourseExerciseCheckpoint > 0) || acProxy.IsFinishGame)
+            if ((gameProxy.MapEnterType == MapForceEnterType.识字通关_测试模块 && gameProxy.CourseExerciseCheckpoint > 0) || acProxy.IsFinishGame)
             {
                 #region ARCard
 

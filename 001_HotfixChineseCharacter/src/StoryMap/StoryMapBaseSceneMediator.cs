@@ -25,7 +25,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
         public override void ManualBindUI()
         {
-            UIManager.BindUI(llh.UI_Frm_StoryMap.transform, typeof(UI_Frm_StoryMapView), UIs.FrmStoryMap);
+            UIManager.BindUI(llh.UI_Frm_StoryMap.transform, typeof(UI_Frm_StoryMapView), Main.UIs.FrmStoryMap);
         }
 
         public override List<IProxy> RegisterProxies()
@@ -115,25 +115,25 @@ namespace Hotfix.ChineseCharacter.StoryMap
             // the first always load the addition segment.
             if (!segmentProxy.CheckNeedUpdateSegment("storymapboss")) //检查从服务端更新
             {
-                await _assetUtilityProxy.LoadSegmentCatalog("storymapboss");
+                await _assetUtilityProxy.LoadSegmentCatalog("storymapboss", ProjectID.Main);
                 if (Destroyed) return;
             }
 
             if (!segmentProxy.CheckNeedUpdateSegment("storymapuiaddition"))
             {
-                await _assetUtilityProxy.LoadSegmentCatalog("storymapuiaddition");
+                await _assetUtilityProxy.LoadSegmentCatalog("storymapuiaddition", ProjectID.Main);
                 if (Destroyed) return;
             }
 
             if (!segmentProxy.CheckNeedUpdateSegment("storymapfloatingframeui"))
             {
-                await _assetUtilityProxy.LoadSegmentCatalog("storymapfloatingframeui");
+                await _assetUtilityProxy.LoadSegmentCatalog("storymapfloatingframeui", ProjectID.Main);
                 if (Destroyed) return;
             }
 
             if (_proxy.mapId > 1)
             {
-                await _assetUtilityProxy.LoadSegmentCatalog("storymapaddition");
+                await _assetUtilityProxy.LoadSegmentCatalog("storymapaddition", ProjectID.Main);
                 if (Destroyed) return;
             }
 
@@ -218,7 +218,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             // runs.
             if (lesson > 1)
             {
-                await _assetUtilityProxy.LoadSegmentCatalog("storymapuiaddition").SuppressCancellationThrow();
+                await _assetUtilityProxy.LoadSegmentCatalog("storymapuiaddition", ProjectID.Main).SuppressCancellationThrow();
                 LessonConfig lessonConfig = AppCore.Facade.GetProxy<TableDataProxy>(nameof(TableDataProxy)).GetLesson(lesson);
                 voicePath = $"storymapuiaddition.seg/audio/voice/{lessonConfig.LessonType}.ogg";
             }

@@ -51,7 +51,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
         protected override void Initialize()
         {
             base.Initialize();
-            _configProxy = AppCore.Facade.GetProxy<ConfigProxy>(nameof(CommonProxy));
+            _configProxy = AppCore.Facade.GetProxy<ConfigProxy>(ConfigProxy.NAME);
             _resourceUtilityProxy = AppCore.Facade.GetProxy<ResourceUtilityProxy>(nameof(ResourceUtilityProxy));
             
             // This must run before LoadSprite, because LoadSprite instantiates under

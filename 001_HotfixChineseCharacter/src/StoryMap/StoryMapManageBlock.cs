@@ -14,6 +14,7 @@ using PureMVC.Patterns.Observer;
 using XPI;
 using static XPI.Res;
 using Notification = PureMVC.Patterns.Observer.Notification;
+using PureMVC.Interfaces;
 
 namespace Hotfix.ChineseCharacter.StoryMap
 {
@@ -77,46 +78,46 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
         public override List<string> ListenNotices() => new()
         {
-            StoryMapProxy.CMD_INIT_CHECKPOINT_FINISH,
-            StoryMapProxy.CMD_MOVE_CHARACTER,
-            StoryMapProxy.CMD_SET_CAMERA_VISIBLE,
-            StoryMapProxy.CMD_CAMERA_LOOK_TO_CHARACTER,
-            StoryMapProxy.CMD_CAMERA_LOOK_TO_TARGET,
-            StoryMapProxy.CMD_CAMERA_TWEEN_TO_CHARACTER,
-            StoryMapProxy.CMD_CAMERA_TWEEN_TO_TARGET,
-            StoryMapProxy.CMD_FIRST_DISPLAY_BOSS_AND_SPRITE_END,
-            StoryMapProxy.CMD_DISPLAY_MAP_BOSS_FINISH,
-            StoryMapProxy.CMD_CHARACTER_TALK,
-            StoryMapProxy.CMD_STOP_CHARACTER_TALK,
-            StoryMapProxy.CMD_CHARACTER_HAPPY,
-            StoryMapProxy.CMD_CHARACTER_STOP_HAPPY,
-            StoryMapProxy.CMD_AUTO_MOVE_CHARACTER_END,
-            StoryMapProxy.CMD_PLAY_CHARACTER_ENTER_EFFECT,
-            StoryMapProxy.CMD_SET_ENABLE_CONTORL,
-            StoryMapProxy.CMD_GUIDE_CLICK_SPRITE_ISLAND_STOP,
-            StoryMapProxy.CMD_SCRENE_ON_PREPARE_DISPOSE,
-            StoryMapProxy.CMD_CAMERA_SHAKE,
-            StoryMapProxy.CMD_AUTO_SUPER_VIP_POP_CLOSED,
-            StoryMapProxy.CMD_ON_ENTER_CUSTOMER,
-            StoryMapProxy.CMD_ON_EXIT_CUSTOMER,
-            StoryMapProxy.CMD_ON_ENTER_AWARD_WALL,
-            StoryMapProxy.CMD_ON_EXIT_AWARD_WALL,
-            StoryMapProxy.CMD_ON_CLICK_GOTO_LEARNING,
-            StoryMapProxy.CMD_MAP_UI_SET_AGE_FINISH,
-            StoryMapProxy.CMD_APP_ENTER_PARENT_CENTER,
-            StoryMapProxy.CMD_APP_EXIT_PARENT_CENTER,
-            StoryMapProxy.DISPLAY_FIRST_ENTER_MAP,
-            StoryMapProxy.BEG_MAP_BOSS_UI_POS,
-            StoryMapProxy.BEGIN_MOVE_CHARACTER_TO_VIP_BOSS,
-            StoryMapProxy.CMD_BEGIN_VIP_BOSS_SHOW,
-            AwardEncouragementProxy.AWARD_ENCOURAGEMENT_CLOSED
+            StoryMapCmds.INIT_CHECKPOINT_FINISH,
+            StoryMapCmds.MOVE_CHARACTER,
+            StoryMapCmds.SET_CAMERA_VISIBLE,
+            StoryMapCmds.CAMERA_LOOK_TO_CHARACTER,
+            StoryMapCmds.CAMERA_LOOK_TO_TARGET,
+            StoryMapCmds.CAMERA_TWEEN_TO_CHARACTER,
+            StoryMapCmds.CAMERA_TWEEN_TO_TARGET,
+            StoryMapCmds.FIRST_DISPLAY_BOSS_AND_SPRITE_END,
+            StoryMapCmds.DISPLAY_MAP_BOSS_FINISH,
+            StoryMapCmds.CHARACTER_TALK,
+            StoryMapCmds.CHARACTER_STOP_TALK,
+            StoryMapCmds.CHARACTER_HAPPY,
+            StoryMapCmds.CHARACTER_STOP_HAPPY,
+            StoryMapCmds.AUTO_MOVE_CHARACTER_END,
+            StoryMapCmds.PLAY_CHARACTER_ENTER_EFFECT,
+            StoryMapCmds.SET_ENABLE_CONTORL,
+            StoryMapCmds.GUIDE_CLICK_SPRITE_ISLAND_STOP,
+            StoryMapCmds.SCRENE_ON_PREPARE_DISPOSE,
+            StoryMapCmds.CAMERA_SHAKE,
+            StoryMapCmds.AUTO_SUPER_VIP_POP_CLOSED,
+            StoryMapUICmd.ON_ENTER_CUSTOMER,
+            StoryMapUICmd.ON_EXIT_CUSTOMER,
+            StoryMapUICmd.ON_ENTER_AWARD_WALL,
+            StoryMapUICmd.ON_EXIT_AWARD_WALL,
+            StoryMapUICmd.ON_CLICK_GOTO_LEARNING,
+            StoryMapUICmd.SETAGE_FINISH,
+            AppCmd.ENTER_PARENT_CENTER,
+            AppCmd.EXIT_PARENT_CENTER,
+            DisplayMapBossCmd.DISPLAY_FIRST_ENTER_MAP,
+            DisplayMapBossCmd.BEG_MAP_BOSS_UI_POS,
+            DisplayMapBossCmd.BEGIN_MOVE_CHARACTER_TO_VIP_BOSS,
+            StoryMapCmds.BEGIN_VIP_BOSS_SHOW,
+            AwardEncouragementCmds.AWARD_ENCAOURAGEMENT_CLOSED
         };
 
         public override void HandleNotices(string name, object[] args)
         {
             switch (name)
             {
-                case StoryMapProxy.CMD_INIT_CHECKPOINT_FINISH:
+                case StoryMapCmds.INIT_CHECKPOINT_FINISH:
                     // When a rating prompt is pending, checkpoint init is deferred until the
                     // prompt finishes or times out.
                     if (_gameProxy.isNeedOpenAppReview)
@@ -129,10 +130,10 @@ namespace Hotfix.ChineseCharacter.StoryMap
                     }
 
                     break;
-                case StoryMapProxy.CMD_MOVE_CHARACTER:
+                case StoryMapCmds.MOVE_CHARACTER:
                     MoveCharacter(args[0] as StoryMapProxy.CheckpointData);
                     break;
-                case StoryMapProxy.CMD_AUTO_MOVE_CHARACTER_END:
+                case StoryMapCmds.AUTO_MOVE_CHARACTER_END:
                     // At the first paid lesson a non-VIP gets the super VIP popup; its close
                     // notice (CMD_AUTO_SUPER_VIP_POP_CLOSED) resumes the guide check, so the guide
                     // check is not started twice.
@@ -142,25 +143,25 @@ namespace Hotfix.ChineseCharacter.StoryMap
                     }
 
                     break;
-                case StoryMapProxy.CMD_AUTO_SUPER_VIP_POP_CLOSED:
+                case StoryMapCmds.AUTO_SUPER_VIP_POP_CLOSED:
                     StartGuideCheck();
                     break;
-                case StoryMapProxy.CMD_SET_CAMERA_VISIBLE:
+                case StoryMapCmds.SET_CAMERA_VISIBLE:
                     _view.MapCamera_Widget.SetCameraEnable((bool)args[0]);
                     break;
-                case StoryMapProxy.CMD_CAMERA_LOOK_TO_CHARACTER:
+                case StoryMapCmds.CAMERA_LOOK_TO_CHARACTER:
                     _view.MapCamera_Widget.LookToCharacter();
                     break;
-                case StoryMapProxy.CMD_CAMERA_LOOK_TO_TARGET:
+                case StoryMapCmds.CAMERA_LOOK_TO_TARGET:
                     _view.MapCamera_Widget.LookToTarget((Vector3)args[0]);
                     break;
-                case StoryMapProxy.CMD_CAMERA_TWEEN_TO_CHARACTER:
+                case StoryMapCmds.CAMERA_TWEEN_TO_CHARACTER:
                     _view.MapCamera_Widget.TweenToCharacter();
                     break;
-                case StoryMapProxy.CMD_CAMERA_TWEEN_TO_TARGET:
+                case StoryMapCmds.CAMERA_TWEEN_TO_TARGET:
                     _view.MapCamera_Widget.TweenToTarget((Vector3)args[0], (float)args[1]);
                     break;
-                case StoryMapProxy.CMD_CAMERA_SHAKE:
+                case StoryMapCmds.CAMERA_SHAKE:
                     var cameraRoot = _view.MapCamera;
                     // The Cinemachine brain and virtual camera are turned off during the shake
                     // because they would overwrite the shaken transform every frame; both are
@@ -182,44 +183,44 @@ namespace Hotfix.ChineseCharacter.StoryMap
                                 .enabled = true;
                         });
                     break;
-                case StoryMapProxy.CMD_FIRST_DISPLAY_BOSS_AND_SPRITE_END:
+                case StoryMapCmds.FIRST_DISPLAY_BOSS_AND_SPRITE_END:
                     RegisterBlock<SpriteManageBlock>(_view);
                     ShowCharacterAndPartner(!ChineseCharacterUtility.IsPreinstall());
                     break;
-                case StoryMapProxy.CMD_DISPLAY_MAP_BOSS_FINISH:
+                case StoryMapCmds.DISPLAY_MAP_BOSS_FINISH:
                     DisplayMapBossFinish();
                     break;
-                case StoryMapProxy.CMD_CHARACTER_TALK:
+                case StoryMapCmds.CHARACTER_TALK:
                     _leadingCharacterWidget?.Talk();
                     break;
-                case StoryMapProxy.CMD_STOP_CHARACTER_TALK:
+                case StoryMapCmds.CHARACTER_STOP_TALK:
                     _leadingCharacterWidget?.StopTalk();
                     break;
-                case StoryMapProxy.CMD_CHARACTER_HAPPY:
+                case StoryMapCmds.CHARACTER_HAPPY:
                     _leadingCharacterWidget?.PlayHappy();
                     break;
-                case StoryMapProxy.CMD_CHARACTER_STOP_HAPPY:
+                case StoryMapCmds.CHARACTER_STOP_HAPPY:
                     _leadingCharacterWidget?.StopHappy();
                     break;
-                case StoryMapProxy.CMD_PLAY_CHARACTER_ENTER_EFFECT:
+                case StoryMapCmds.PLAY_CHARACTER_ENTER_EFFECT:
                     _leadingCharacterWidget?.PlayEnterEffect();
                     break;
-                case StoryMapProxy.CMD_SET_ENABLE_CONTORL:
+                case StoryMapCmds.SET_ENABLE_CONTORL:
                     _view.MapCamera_Widget.SetControlEnable((bool)args[0]);
                     break;
-                case StoryMapProxy.CMD_SCRENE_ON_PREPARE_DISPOSE:
+                case StoryMapCmds.SCRENE_ON_PREPARE_DISPOSE:
                     UnBindTVRemoteAction();
                     break;
-                case StoryMapProxy.CMD_APP_ENTER_PARENT_CENTER:
-                case StoryMapProxy.CMD_ON_ENTER_CUSTOMER:
-                case StoryMapProxy.CMD_ON_ENTER_AWARD_WALL:
+                case AppCmd.ENTER_PARENT_CENTER:
+                case StoryMapUICmd.ON_ENTER_CUSTOMER:
+                case StoryMapUICmd.ON_ENTER_AWARD_WALL:
                     _view?.MapCamera_Widget?.SetCameraEnable(false);
                     break;
-                case StoryMapProxy.CMD_ON_EXIT_CUSTOMER:
-                case StoryMapProxy.CMD_ON_EXIT_AWARD_WALL:
+                case StoryMapUICmd.ON_EXIT_CUSTOMER:
+                case StoryMapUICmd.ON_EXIT_AWARD_WALL:
                     _view?.MapCamera_Widget?.SetCameraEnable(true);
                     break;
-                case StoryMapProxy.CMD_APP_EXIT_PARENT_CENTER:
+                case AppCmd.EXIT_PARENT_CENTER:
                     _view?.MapCamera_Widget?.SetCameraEnable(true);
                     // Returning from the parent center re-arms the rating check. When args[0] is
                     // true the check is skipped and Init runs only if the map was force-entered
@@ -242,13 +243,13 @@ namespace Hotfix.ChineseCharacter.StoryMap
                     }
 
                     break;
-                case StoryMapProxy.CMD_MAP_UI_SET_AGE_FINISH:
+                case StoryMapUICmd.SETAGE_FINISH:
                     InitFinish();
                     break;
-                case StoryMapProxy.CMD_GUIDE_CLICK_SPRITE_ISLAND_STOP:
+                case StoryMapCmds.GUIDE_CLICK_SPRITE_ISLAND_STOP:
                     CheckCharacterMove();
                     break;
-                case StoryMapProxy.DISPLAY_FIRST_ENTER_MAP:
+                case DisplayMapBossCmd.DISPLAY_FIRST_ENTER_MAP:
                     // Same 7.72 x shift as SetCameraPos, applied to every camera child before the
                     // start performance block runs.
                     var childCount = _view.MapCamera.transform.childCount;
@@ -258,7 +259,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                     }
                     RegisterBlock<StoryMapStartPerformanceBlock>(_view);
                     break;
-                case StoryMapProxy.BEG_MAP_BOSS_UI_POS:
+                case DisplayMapBossCmd.BEG_MAP_BOSS_UI_POS:
                     var bossMapPos = Vector3.zero;
                     // Searches from the end, so the last Boss checkpoint on the path wins; if none
                     // exists the position stays Vector3.zero.
@@ -276,12 +277,12 @@ namespace Hotfix.ChineseCharacter.StoryMap
                     // world through the UI camera, so the boss tail can be placed on the UI layer.
                     var bossUIPos =
                         AppCore.UI.UICamera.ScreenToWorldPoint(_view.MapCamera_Widget.Camera_Camera.WorldToScreenPoint(bossMapPos));
-                    SendNotification(StoryMapProxy.CMD_SET_MAP_BOSS_TAIL_END_POS, bossUIPos);
+                    SendNotification(DisplayMapBossCmd.SET_MAP_BOSS_UI_TAIL_END_POS, bossUIPos);
                     break;
-                case StoryMapProxy.CMD_ON_CLICK_GOTO_LEARNING:
+                case StoryMapUICmd.ON_CLICK_GOTO_LEARNING:
                     OnClickGotoLearn();
                     break;
-                case StoryMapProxy.BEGIN_MOVE_CHARACTER_TO_VIP_BOSS:
+                case DisplayMapBossCmd.BEGIN_MOVE_CHARACTER_TO_VIP_BOSS:
                     // Widget 0 is lowered before the move; this assumes the path has at least one
                     // checkpoint widget.
                     _pathProxy.CheckpointWidgets[0].LowerBoard();
@@ -289,11 +290,11 @@ namespace Hotfix.ChineseCharacter.StoryMap
                         _pathProxy.GetCheckpoint(_mapProxy.GetShowingBossLesson(),
                             StoryMapProxy.CheckpointType.普通关卡);
                     _leadingCharacterWidget.MoveCharacter(vipBossCheckpoint.Data.pathPercent,
-                        StoryMapProxy.CMD_AUTO_MOVE_CHARACTER_END);
-                    SendNotification(StoryMapProxy.CMD_AUTO_MOVE_CHARACTER, vipBossCheckpoint);
+                        StoryMapCmds.AUTO_MOVE_CHARACTER_END);
+                    SendNotification(StoryMapCmds.AUTO_MOVE_CHARACTER, vipBossCheckpoint);
                     _gameProxy.SetLastEnterCheckpoint(vipBossCheckpoint.Data);
                     break;
-                case StoryMapProxy.CMD_BEGIN_VIP_BOSS_SHOW:
+                case StoryMapCmds.BEGIN_VIP_BOSS_SHOW:
                     var isOwnSprite =
                         _commonDataProxy.HasGotSprite(_configProxy.GetCheckpointGame(_mapProxy.GetShowingBossLesson())
                             .SpriteOrGiftID);
@@ -307,9 +308,9 @@ namespace Hotfix.ChineseCharacter.StoryMap
                             .IsVipDisplayBoss)
                         break;
 
-                    UI.Show(nameof(UIs.WndStoryMapVipDisplayBoss));
+                    UI.Show(Main.UIs.WndStoryMapVipDisplayBoss);
                     break;
-                case AwardEncouragementProxy.AWARD_ENCOURAGEMENT_CLOSED:
+                case AwardEncouragementCmds.AWARD_ENCAOURAGEMENT_CLOSED:
                     if (!MoveToNextCheckPoint())
                     {
                         StartGuideCheck();
@@ -366,7 +367,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             }
         }
 
-        private async void ShowCharacterLocation() => await UI.ShowAsync(nameof(UIs.WndCharacterLocation));
+        private async void ShowCharacterLocation() => await UI.ShowAsync(Main.UIs.WndCharacterLocation);
 
         protected override void OnRemoved()
         {
@@ -392,7 +393,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 !guideDataProxy.HasSetAge && !ChineseCharacterUtility.IsTV())
             {
                 // 设置年龄
-                UI.Show(nameof(UIs.WndSettingAgeView));
+                UI.Show(Main.UIs.WndSettingAgeView);
             }
             else
             {
@@ -402,7 +403,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
         private void InitFinish()
         {
-            SendNotification(StoryMapProxy.CMD_PLAY_BGM);
+            SendNotification(StoryMapCmds.PLAY_BGM);
 
             Log.Info("storymap 关卡初始化完成", Color.cyan);
             if (Sys.Perf.Overall != Sys.PerfLevel.Low)
@@ -434,7 +435,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 // auto-advance in CheckCharacterMove does not run again after the boss.
                 _pathProxy.isSkipToEnd = true;
                 _gameProxy.isFirstFinishLearned = false;
-                SendNotification(StoryMapProxy.CMD_DISPLAY_MAP_BOSS);
+                SendNotification(StoryMapCmds.DISPLAY_MAP_BOSS);
             }
             else
             {
@@ -559,21 +560,21 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 _isForceEnterParentCenter = true;
                 if (_arCardCommonProxy.IsFinishGame)
                 {
-                    Caster.Send(ArProxy.READY);
+                    Caster.Send(StoryMapBaseScene.READY);
                 }
 
                 // The entry type is reset after handling so the next map entry takes the normal
                 // path.
-                SendNotification(GlobalEventHandleProxy.CMD_OPEN_PARENT_CENTER_NOT_VER, 1, false);
+                SendNotification(GlobalEventHandleCmds.OPEN_PARENT_CENTER_NOT_VER, 1, false);
                 _gameProxy.SetMapForceEnterType(MapForceEnterType.None);
             }
             else if (_gameProxy.MapEnterType == MapForceEnterType.重新选择宝宝登录)
             {
-                SendNotification(AppProxy.CMD_OPEN_WAITING_UI, "获取宝宝数据中...", true);
-                Caster.Send(ArProxy.READY);
+                SendNotification(AppCmd.OPEN_WAITING_UI, "获取宝宝数据中...", true);
+                Caster.Send(StoryMapBaseScene.READY);
                 _gameProxy.SetMapForceEnterType(MapForceEnterType.None);
                 _gameProxy.loginState = LoginState.手动登录中;
-                SendNotification(AppProxy.CMD_AUTO_LOGIN_CACHE);
+                SendNotification(AppCmd.AUTO_LOGIN_CACHE);
             }
             else if (_arCardCommonProxy.IsFinishGame)
             {
@@ -581,7 +582,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             }
             else if (_gameProxy.CourseExerciseCheckpoint > 0)
             {
-                SendNotification(StoryMapProxy.CMD_OPEN_LESSON_INFO, _gameProxy.CourseExerciseCheckpoint);
+                SendNotification(StoryMapCmds.OPEN_LESSON_INFO, _gameProxy.CourseExerciseCheckpoint);
             }
             else
             {
@@ -602,13 +603,13 @@ namespace Hotfix.ChineseCharacter.StoryMap
             // normally, so the user does not stay stuck.
             if (!result)
             {
-                Caster.Send(ArProxy.READY);
+                Caster.Send(StoryMapBaseScene.READY);
                 Init();
                 return;
             }
 
             _arCardCommonProxy.BackArCardChoose();
-            Caster.Send(ArProxy.READY);
+            Caster.Send(StoryMapBaseScene.READY);
         }
 
         private bool IsFirstUnlockMap()
@@ -667,7 +668,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 return;
             }
 
-            SendNotification(StoryMapProxy.CHARACTER_CREAED, _leadingCharacterWidget.transform);
+            SendNotification(StoryMapCmds.CHARACTER_CREATED, _leadingCharacterWidget.transform);
             _leadingCharacterWidget.InitPath(_pathProxy.PathPoints, _pathProxy.PathLength);
             var position = _pathProxy.GetCharacterPosition(isStandStart);
             // On the last map, while the VIP boss has not been shown and the current lesson is at
@@ -694,11 +695,11 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
             if (position.Data.checkpointType == StoryMapProxy.CheckpointType.Boss关卡)
             {
-                SendNotification(StoryMapProxy.CMD_SET_BOSS_VISIBLE, false);
+                SendNotification(StoryMapCmds.SET_BOSS_VISIBLE, false);
             }
             else
             {
-                SendNotification(StoryMapProxy.CMD_SET_BOSS_VISIBLE, true);
+                SendNotification(StoryMapCmds.SET_BOSS_VISIBLE, true);
             }
 
             _leadingCharacterWidget.PutCharacter(position.Data.pathPercent);
@@ -716,7 +717,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
             position.HideSprite();
 
-            SendNotification(StoryMapProxy.CMD_SHOW_SELECTED_WORD_BOARD);
+            SendNotification(StoryMapPathCmds.SHOW_SELECTED_WORD_BOARD);
             _view.MapCamera_Widget.LookToCharacter();
 
             if (isStandStart && _mapProxy.mapId > StoryMapProxy.HEIGHT_MAP)
@@ -739,7 +740,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
         private async UniTask CreateCharacter()
         {
-            var tokenSource = ReferencePool.Get<CancelTokenSource>().Init();
+            var tokenSource = CreateTokenSource();
             try
             {
                 var getTask = AppCore.Res.LoadAsync<GameObject>("_com/prefab/character/newprotagonist.prefab",
@@ -783,7 +784,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             }
             finally
             {
-                ReferencePool.Release(tokenSource);
+                tokenSource.Dispose();
             }
         }
 
@@ -802,7 +803,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
         private void MoveCharacter(StoryMapProxy.CheckpointData data)
         {
-            _leadingCharacterWidget.MoveCharacter(data.pathPercent, StoryMapProxy.CMD_MOVE_CHARACTER_END);
+            _leadingCharacterWidget.MoveCharacter(data.pathPercent, StoryMapCmds.MOVE_CHARACTER_END);
         }
 
         private async void OnEnterMap()
@@ -861,14 +862,14 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 {
                     Log.Error(e.Message);
                     Log.Info(e.StackTrace);
-                    SendNotification(StoryMapProxy.CMD_OPEN_CONTROL);
+                    SendNotification(StoryMapCmds.OPEN_CONTROL);
                 }
             }
             else
             {
                 try
                 {
-                    await UI.ShowAsync(nameof(UIs.WndStoryMapVipDisplayBoss));
+                    await UI.ShowAsync(Main.UIs.WndStoryMapVipDisplayBoss);
                 }
                 catch (Exception e)
                 {
@@ -916,7 +917,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
         private async void SpriteIslandGuide()
         {
             _view.MapCamera_Widget.FreeCamera();
-            SendNotification(StoryMapProxy.CMD_OPEN_CONTROL);
+            SendNotification(StoryMapCmds.OPEN_CONTROL);
             var clip = await AppCore.Res.LoadAsync<AudioClip>("_com#storymap/audio/voice/vdt00020.ogg", Token);
             if (Destroyed)
             {
@@ -932,7 +933,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             }
 
             Voice.Play("_com#storymap/audio/voice/vdt00020.ogg", clip.Result);
-            SendNotification(StoryMapProxy.CMD_GUIDE_CLICK_SPRITE_ISLAND_UI);
+            SendNotification(StoryMapCmds.GUIDE_CLICK_SPRITE_ISLAND_UI);
             clip = null;
         }
 
@@ -941,7 +942,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             // 相机锁回角色身上
             _view.MapCamera_Widget.LockAtCharacter();
             // Control is closed here; the move-end or guide flow that follows must reopen it.
-            SendNotification(StoryMapProxy.CMD_CLOSE_CONTROL);
+            SendNotification(StoryMapCmds.CLOSE_CONTROL);
 
             if (_gameProxy.isFirstFinishLearned)
             {
@@ -979,8 +980,8 @@ namespace Hotfix.ChineseCharacter.StoryMap
                     _pathProxy.CurrentCheckpoint.LowerBoard();
                 }
 
-                _leadingCharacterWidget.MoveCharacter(check.Data.pathPercent, StoryMapProxy.CMD_AUTO_MOVE_CHARACTER_END);
-                SendNotification(StoryMapProxy.CMD_AUTO_MOVE_CHARACTER, check);
+                _leadingCharacterWidget.MoveCharacter(check.Data.pathPercent, StoryMapCmds.AUTO_MOVE_CHARACTER_END);
+                SendNotification(StoryMapCmds.AUTO_MOVE_CHARACTER, check);
                 _gameProxy.SetLastEnterCheckpoint(check.Data);
 
                 return true;
@@ -1001,9 +1002,9 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
             if (!_gameProxy.IsVipExpiry())
             {
-                SendNotification(AppProxy.CMD_OPEN_WAITING_UI);
-                SendNotification(AppProxy.CMD_COUNT_WAITING_UI, "展示首充弹窗");
-                UI.ShowAsync(nameof(UIs.WndSuperVip), "storymapcmds_open_member_center", false,
+                SendNotification(AppCmd.OPEN_WAITING_UI);
+                SendNotification(AppCmd.COUNT_WAITING_UI, "展示首充弹窗");
+                UI.ShowAsync(Main.UIs.WndSuperVip, "storymapcmds_open_member_center", false,
                     "storymapcmds_auto_super_vip_pop_closed").AsVoid();
                 return true;
             }
@@ -1023,7 +1024,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 _gameProxy.isFirstFinishLearned = false;
             }
 
-            SendNotification(StoryMapProxy.CMD_START_GUIDE_CHECK);
+            SendNotification(StoryMapCmds.START_GUIDE_CHECK);
         }
 
         private async void DisplayMapBossFinish()
@@ -1101,10 +1102,10 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
         private void OnClickGotoLearn()
         {
-            SendNotification(StoryMapProxy.CMD_CAMERA_TWEEN_TO_CHARACTER);
-            SendNotification(StoryMapProxy.CMD_SHOW_MAP_ACTIVITY);
-            SendNotification(StoryMapProxy.CMD_HIDE_CLICK_GUIDE);
-            SendNotification(StoryMapProxy.CMD_AUTO_TRIGGER_CHECKPOINT);
+            SendNotification(StoryMapCmds.CAMERA_TWEEN_TO_CHARACTER);
+            SendNotification(StoryMapCmds.SHOW_MAP_ACTIVITY);
+            SendNotification(AppCmd.HIDE_CLICK_GUIDE);
+            SendNotification(StoryMapCmds.AUTO_TRIGGER_CHECKPOINT);
         }
 
         private void UseAntiAliasing()
@@ -1184,20 +1185,20 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
         private async void LoadPlanCheck()
         {
-            AppCore.Facade.SendNotification(AppProxy.CMD_OPEN_WAITING_UI);
-            AppCore.Facade.SendNotification(AppProxy.CMD_COUNT_WAITING_UI, "展示学习计划");
+            AppCore.Facade.SendNotification(AppCmd.OPEN_WAITING_UI);
+            AppCore.Facade.SendNotification(AppCmd.COUNT_WAITING_UI, "展示学习计划");
             await AppCore.Facade.GetProxy<AssetUtilityProxy>(AssetUtilityProxy.NAME)
                 .LoadSegmentCatalog(AssetConfig.STORYMAP_UI_ADDITION_PACKAGE, ProjectID.Main);
             // ShowAsync with SuppressCancellationThrow yields true when the show was cancelled; in
             // that case the waiting UI is left for whoever cancelled it, and only a completed show
             // closes it here.
-            if (await UI.ShowAsync(nameof(UIs.WndPlanCheck), XPI.TempData.GetInt(PageSettingLearningPlanBuilder.KEY_PLAN, (int)PlanCheckState.Default))
+            if (await UI.ShowAsync(Main.UIs.WndPlanCheck, XPI.TempData.GetInt(PageSettingLearningPlanBuilder.KEY_PLAN, (int)PlanCheckState.Default))
                     .SuppressCancellationThrow())
             {
                 return;
             }
 
-            AppCore.Facade.SendNotification(AppProxy.CMD_CLOSE_WAITING_UI);
+            AppCore.Facade.SendNotification(AppCmd.CLOSE_WAITING_UI);
         }
     }
 }

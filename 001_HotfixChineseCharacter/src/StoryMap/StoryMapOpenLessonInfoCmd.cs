@@ -24,10 +24,10 @@ namespace Hotfix.ChineseCharacter.StoryMap
             LessonUIInfo data = new LessonUIInfo();
             data.SetBaseInfo(courseIndex);
 
-            GameProxy gameProxy = Facade.GetProxy<GameProxy>(GameProxy.PROXY_NAME);
+            GameProxy gameProxy = Facade.GetProxy<GameProxy>(GameProxy.NAME);
             // The daily limit applies only to a course that is neither finished nor before the
             // current lesson, so reviewing earlier courses is never blocked.
-            if (!(data.IsFinish || data.CourseIndex < Facade.GetProxy<StorageCommonDataProxy>(StorageCommonDataProxy.PROXY_NAME).CurrentLessonId))
+            if (!(data.IsFinish || data.CourseIndex < Facade.GetProxy<StorageCommonDataProxy>(StorageCommonDataProxy.NAME).CurrentLessonId))
             {
                 // Only a logged-in VIP baby is checked against the limit; everyone else falls
                 // through to learning.
@@ -37,8 +37,8 @@ namespace Hotfix.ChineseCharacter.StoryMap
             if (isLock)
             {
                 if (ChineseCharacterUtility.IsTV()) RemoteControlManager.IsShowCursor = false;
-                SendNotification(AppCmd.OPENWAITINGUI);
-                AppCore.UI.Show(UIs.WndLearnedLimit, new object[] { courseIndex });
+                SendNotification(AppCmd.OPEN_WAITING_UI);
+                AppCore.UI.Show(Main.UIs.WndLearnedLimit, new object[] { courseIndex });
                 // Clears the last entered checkpoint so nothing resumes into a course the limit
                 // screen just refused.
                 gameProxy.SetLastEnterCheckpoint(null);
@@ -53,8 +53,8 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 
                 if (!data.IsFinishWord && !data.IsFinish)
                 {
-                    Facade.GetProxy<StorageGuideDataProxy>(StorageGuideDataProxy.PROXY_NAME).SetFirstCoursePanelCheckpoint(data.CourseIndex);
-                    StorageCommonDataProxy storageCommonDataProxy = Facade.GetProxy<StorageCommonDataProxy>(StorageCommonDataProxy.PROXY_NAME);
+                    Facade.GetProxy<StorageGuideDataProxy>(StorageGuideDataProxy.NAME).SetFirstCoursePanelCheckpoint(data.CourseIndex);
+                    StorageCommonDataProxy storageCommonDataProxy = Facade.GetProxy<StorageCommonDataProxy>(StorageCommonDataProxy.NAME);
                     List<string> finishWords = new List<string>();
                     // Collects finished words so the next loop can skip them; Contains is a linear
                     // search, fine for a single course's word list.
@@ -72,8 +72,8 @@ namespace Hotfix.ChineseCharacter.StoryMap
                         //开始学习
                         gameProxy.EnterCharacterLearning(data.CourseIndex,data.CourseWords[i], 
                             () => {
-                                Facade.GetProxy<SharjahEventProxy>(SharjahEventProxy.PROXY_NAME).SendEnterLevel(data.CourseIndex, SharjahEventProxy.LevelType.课程, data.IsFinish);
-                            });
+                                Facade.GetProxy<SharjahEventProxy>(SharjahEventProxy.NAME).SendEnterLevel(data.CourseIndex, SharjahEventProxy.LevelType.课程, data.IsFinish);
+                            }, null);
                         // If every word is skipped or finished, the loop ends without returning
                         // and the details panel opens instead.
                         return;
@@ -81,8 +81,8 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 }
                 
                 if (ChineseCharacterUtility.IsTV()) RemoteControlManager.IsShowCursor = false;
-                SendNotification(AppCmd.OPENWAITINGUI);
-                AppCore.UI.Show(UIs.WndLessonInfo, data);
+                SendNotification(AppCmd.OPEN_WAITING_UI);
+                AppCore.UI.Show(Main.UIs.WndLessonInfo, data);
             }
         }
     }

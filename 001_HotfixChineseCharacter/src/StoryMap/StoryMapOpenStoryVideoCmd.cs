@@ -15,8 +15,8 @@ namespace Hotfix.ChineseCharacter.StoryMap
         /// </summary>
         public override void OnExecute(string name, object[] args)
         {
-            if (_protocolProxy == null) _protocolProxy = AppCore.Facade.GetProxy<NativeProtocolProxy>(NativeProtocolProxy.PROXY_NAME);
-            if(_sharjahEventProxy == null) _sharjahEventProxy = Facade.GetProxy<SharjahEventProxy>(SharjahEventProxy.PROXY_NAME);
+            if (_protocolProxy == null) _protocolProxy = AppCore.Facade.GetProxy<NativeProtocolProxy>(NativeProtocolProxy.NAME);
+            if(_sharjahEventProxy == null) _sharjahEventProxy = Facade.GetProxy<SharjahEventProxy>(SharjahEventProxy.NAME);
 
             _sharjahEventProxy.SendEnterModule(SharjahEventProxy.ModuleType.汉字动画);
             _protocolProxy.OpenNativeVideos();

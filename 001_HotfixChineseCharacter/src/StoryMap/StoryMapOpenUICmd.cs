@@ -21,22 +21,22 @@ namespace Hotfix.ChineseCharacter.StoryMap
         {
 
             //初始化准备工作
-            SendNotification(AppCmd.OPENWAITINGUI);
+            SendNotification(AppCmd.OPEN_WAITING_UI);
 
             UIProfile profile = args[0] as UIProfile;
             // profile is dereferenced here, so args[0] must be a UIProfile; null or another type
             // throws.
-            SendNotification(AppCmd.COUNTWAITINGUI, "展示" + profile.assetName);
+            SendNotification(AppCmd.COUNT_WAITING_UI, "展示" + profile.assetName);
 
             // Only the locked-checkpoint screen gets extra handling; any other profile just opens
             // and closes the waiting bar.
-            if (profile == UIs.WndCheckpointLocked)
+            if (profile == Main.UIs.WndCheckpointLocked)
             {
                 await OpenLockedUi();
             }
             
             //初始化完毕，关闭等待条
-            SendNotification(AppCmd.CLOSEWAITINGUI);
+            SendNotification(AppCmd.CLOSE_WAITING_UI);
         }
 
         /// <summary>
@@ -60,7 +60,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
         private async UniTask CheckCheckpointLocked()
         {
-            SegmentDownloadProxy downloadProxy = Facade.GetProxy<SegmentDownloadProxy>(SegmentDownloadProxy.PROXY_NAME);
+            SegmentDownloadProxy downloadProxy = Facade.GetProxy<SegmentDownloadProxy>(SegmentDownloadProxy.NAME);
             // While the segment still needs an update, the built-in guide and message tip are
             // shown instead of the locked screen.
             if (downloadProxy.CheckNeedUpdateSegment("storymapuiaddition", false))
@@ -69,8 +69,8 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 return;
             }
 
-            var (isCanceled, isLoaded) = await AppCore.Facade.GetProxy<AssetUtilityProxy>(AssetUtilityProxy.PROXY_NAME)
-                .LoadSegmentCatalog("storymapuiaddition", Babybus.Evo.Art.ProjectID.Main).SuppressCancellationThrow();
+            var (isCanceled, isLoaded) = await AppCore.Facade.GetProxy<AssetUtilityProxy>(AssetUtilityProxy.NAME)
+                .LoadSegmentCatalog("storymapuiaddition", ProjectID.Main).SuppressCancellationThrow();
             // A cancelled or failed catalog load also falls back to the default guide.
             if (!isCanceled && isLoaded)
             {
@@ -84,8 +84,8 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
         private async UniTask ShowNormalGoto()
         {
-            int courseIndex = Facade.GetProxy<StorageCommonDataProxy>(StorageCommonDataProxy.PROXY_NAME).CurrentLessonId;
-            GameProxy gameProxy = Facade.GetProxy<GameProxy>(GameProxy.PROXY_NAME);
+            int courseIndex = Facade.GetProxy<StorageCommonDataProxy>(StorageCommonDataProxy.NAME).CurrentLessonId;
+            GameProxy gameProxy = Facade.GetProxy<GameProxy>(GameProxy.NAME);
             bool reachLimit = gameProxy.IsReachLessonLimit();
             var isTest = gameProxy.CheckIsFinishedBeforeTesting(courseIndex);
 
@@ -94,13 +94,13 @@ namespace Hotfix.ChineseCharacter.StoryMap
             if (isTest && reachLimit)
             {
                 if (ChineseCharacterUtility.IsTV()) RemoteControlManager.IsShowCursor = false;
-                SendNotification(AppCmd.OPENWAITINGUI);
-                await AppCore.UI.ShowAsync(UIs.WndLearnedLimit, new object[] { courseIndex });
+                SendNotification(AppCmd.OPEN_WAITING_UI);
+                await AppCore.UI.ShowAsync(Main.UIs.WndLearnedLimit, new object[] { courseIndex });
                 gameProxy.SetLastEnterCheckpoint(null);
             }
             else
             {
-                await AppCore.UI.ShowAsync(UIs.WndCheckpointLocked).SuppressCancellationThrow();
+                await AppCore.UI.ShowAsync(Main.UIs.WndCheckpointLocked).SuppressCancellationThrow();
             }
         }
 
@@ -111,7 +111,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
             // The tip's button raises ON_CLICK_GOTO_LEARNING and SHOW_MAP_ACTIVITY is passed with
             // it, undoing the hide sent before the guide opens.
-            SendNotification(AppCmd.SHOWMESSAGETIP, StoryMapUICmd.ON_CLICK_GOTO_LEARNING, "前面的关卡还没完成哦", StoryMapCmds.SHOW_MAP_ACTIVITY, true,
+            SendNotification(AppCmd.SHOW_MESSAGE_TIP, StoryMapUICmd.ON_CLICK_GOTO_LEARNING, "前面的关卡还没完成哦", StoryMapCmds.SHOW_MAP_ACTIVITY, true,
                                         "去学习", 52f, true);
             // The voice is not awaited, so the method returns while it plays.
             Audio.Voice.PlayAsync("_com#storymap/audio/voice/vdt00002.ogg", AppCore.Token, false);

@@ -16,21 +16,21 @@ namespace Hotfix.ChineseCharacter.StoryMap
         public override async void OnExecute(string name, object[] args)
         {
             int lessonId = (int)args[0];
-            StorageLessonTaskDataProxy storageLessonTaskDataProxy = Facade.GetProxy<StorageLessonTaskDataProxy>(StorageLessonTaskDataProxy.PROXY_NAME);
+            StorageLessonTaskDataProxy storageLessonTaskDataProxy = Facade.GetProxy<StorageLessonTaskDataProxy>(StorageLessonTaskDataProxy.NAME);
             var testData = storageLessonTaskDataProxy.GetTestData(lessonId);
             // On TV, saved test data is ignored and the test always starts directly.
             if (testData != null && !ChineseCharacterUtility.IsTV())
             {
-                SendNotification(AppCmd.OPENWAITINGUI);
-                SendNotification(AppCmd.COUNTWAITINGUI, "展示测试");
+                SendNotification(AppCmd.OPEN_WAITING_UI);
+                SendNotification(AppCmd.COUNT_WAITING_UI, "展示测试");
                 //存在关卡测试数据则打开测试数据
-                await AppCore.UI.ShowAsync(UIs.WndLearningTesting, args);
-                SendNotification(AppCmd.CLOSEWAITINGUI);
+                await AppCore.UI.ShowAsync(Main.UIs.WndLearningTesting, args);
+                SendNotification(AppCmd.CLOSE_WAITING_UI);
             }
             else
             {
                 //不存在或在电视端直接开始测试
-                Facade.GetProxy<GameProxy>(GameProxy.PROXY_NAME).EnterUnitTest(lessonId);
+                Facade.GetProxy<GameProxy>(GameProxy.NAME).EnterUnitTest(lessonId, null, null);
             }
         }
     }

@@ -89,8 +89,8 @@ namespace Hotfix.ChineseCharacter.StoryMap
             return new List<string>
             {
                 StoryMapPathCmds.CLICK_CHECKPOINT,
-                StoryMapCmds.CHECKPOINT_DOWNLOAD_DONE,
-                StoryMapCmds.SHOW_SELECTED_WORD_BOARD,
+                StoryMapPathCmds.CHECKPOINT_DOWNLOAD_DONE,
+                StoryMapPathCmds.SHOW_SELECTED_WORD_BOARD,
                 StoryMapCmds.ENTER_MAP,
                 StoryMapCmds.MOVE_CHARACTER_END,
                 StoryMapCmds.AUTO_MOVE_CHARACTER,
@@ -99,13 +99,13 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 StoryMapCmds.CHARACTER_INVISIBLE,
                 StoryMapCmds.CHECKPOINT_VERIFY,
                 StoryMapCmds.MAP_DOWNLOAD_VERIFY,
-                StoryMapCmds.SCREEN_ON_PREPARE_DISPOSE,
+                StoryMapCmds.SCRENE_ON_PREPARE_DISPOSE,
                 StoryMapCmds.START_VIDEO_VERIFY,
                 StoryMapCmds.START_VIDEO_DOWNLOAD,
-                StoryMapCmds.CHEAT_SHOW_SPRITE_BOX_EFFECT,
-                StoryMapCmds.SHOW_TELEVISION_CURSOR,
-                StoryMapCmds.SHOW_VIP_DISPLAY_BOSS_FINISH,
-                StoryMapCmds.BEGIN_MOVE_CHARACTER_TO_VIP_BOSS
+                StoryMapPathCmds.CHEAT_SHOW_SPRITE_BOX_EFFECT,
+                StoryMapPathCmds.SHOW_TELEVISION_CURSOR,
+                DisplayMapBossCmd.SHOW_VIP_DISPLAY_BOSS_FINISH,
+                DisplayMapBossCmd.BEGIN_MOVE_CHARACTER_TO_VIP_BOSS
             };
         }
 
@@ -136,12 +136,12 @@ namespace Hotfix.ChineseCharacter.StoryMap
                     }
                     break;
                 }
-                case StoryMapCmds.CHECKPOINT_DOWNLOAD_DONE:
+                case StoryMapPathCmds.CHECKPOINT_DOWNLOAD_DONE:
                 {
                     CheckpointDownloadDone(args[0] as StoryMapCheckpointWidget);
                     break;
                 }
-                case StoryMapCmds.SHOW_SELECTED_WORD_BOARD:
+                case StoryMapPathCmds.SHOW_SELECTED_WORD_BOARD:
                 {
                     ShowSelectedWordBoard();
                     break;
@@ -173,7 +173,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                         // map is being learned. Otherwise it is the current checkpoint.
                         if (!_mapProxy.isAppFirstUnlock)
                         {
-                            Babybus.Evo.ScriptEngine.AppCore.Facade.SendNotification(
+                            AppCore.Facade.SendNotification(
                                 TVRemoteControllerCmds.SET_CURSOR_LOCK_CONFIG, TVRemoteProxy.DefaultManifestName, 2);
                             //最后一个物体是boss
                             if (_configProxy.CheckIsChapterFinishUnitTest(_commonDataProxy.CurrentLessonId - 1)
@@ -205,7 +205,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                     MoveCharacterEnd();
                     break;
                 }
-                case StoryMapCmds.SHOW_VIP_DISPLAY_BOSS_FINISH:
+                case DisplayMapBossCmd.SHOW_VIP_DISPLAY_BOSS_FINISH:
                 {
                     var lesson = _mapProxy.GetShowingBossLesson();
                     // The first boss lesson uses widget index 1, and every other boss uses index
@@ -225,12 +225,12 @@ namespace Hotfix.ChineseCharacter.StoryMap
                     }
                     else
                     {
-                        Babybus.Evo.ScriptEngine.AppCore.Facade.SendNotification(StoryMapCmds.AUTO_MOVE_CHARACTER_END);
+                        AppCore.Facade.SendNotification(StoryMapCmds.AUTO_MOVE_CHARACTER_END);
                     }
 
                     break;
                 }
-                case StoryMapCmds.BEGIN_MOVE_CHARACTER_TO_VIP_BOSS:
+                case DisplayMapBossCmd.BEGIN_MOVE_CHARACTER_TO_VIP_BOSS:
                 {
                     // Widget index 2 is assumed to be the VIP boss checkpoint, matching index 2 in
                     // SHOW_VIP_DISPLAY_BOSS_FINISH.
@@ -277,21 +277,21 @@ namespace Hotfix.ChineseCharacter.StoryMap
                     SendLoadMap();
                     break;
                 }
-                case StoryMapCmds.SCREEN_ON_PREPARE_DISPOSE:
+                case StoryMapCmds.SCRENE_ON_PREPARE_DISPOSE:
                 {
                     UnBindTVButton();
                     break;
                 }
-                case StoryMapCmds.CHEAT_SHOW_SPRITE_BOX_EFFECT:
+                case StoryMapPathCmds.CHEAT_SHOW_SPRITE_BOX_EFFECT:
                 {
                     // This looks up lesson 2's normal checkpoint by id.
                     var widget = _pathProxy.GetCheckpoint(2, StoryMapProxy.CheckpointType.普通关卡);
                     widget.SpriteBox.Show(true);
                     break;
                 }
-                case StoryMapCmds.SHOW_TELEVISION_CURSOR:
+                case StoryMapPathCmds.SHOW_TELEVISION_CURSOR:
                 {
-                    Babybus.Evo.ScriptEngine.AppCore.Facade.SendNotification(TVRemoteControllerCmds.SET_DEFAULT_ITEM , TVRemoteProxy.DefaultManifestName, _pathProxy.CurrentCheckpoint.gameObject);
+                    AppCore.Facade.SendNotification(TVRemoteControllerCmds.SET_DEFAULT_ITEM , TVRemoteProxy.DefaultManifestName, _pathProxy.CurrentCheckpoint.gameObject);
                     break;
                 }
             }
@@ -304,7 +304,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             _pathProxy = AppCore.Facade.GetProxy<StoryMapPathProxy>(StoryMapPathProxy.NAME);
             _commonDataProxy = AppCore.Facade.GetProxy<StorageCommonDataProxy>(StorageCommonDataProxy.NAME);
             _segmentProxy = AppCore.Facade.GetProxy<SegmentProxy>(SegmentProxy.NAME);
-            _segmentDownloadProxy = AppCore.Facade.GetProxy<Download.SegmentDownloadProxy>(Download.SegmentDownloadProxy.PROXY_NAME);
+            _segmentDownloadProxy = AppCore.Facade.GetProxy<Download.SegmentDownloadProxy>(Download.SegmentDownloadProxy.NAME);
             _configProxy = AppCore.Facade.GetProxy<ConfigProxy>(ConfigProxy.NAME);
             _networkStatusProxy = AppCore.Facade.GetProxy<NetworkStatusProxy>(NetworkStatusProxy.NAME);
             _sharjahEventProxy = AppCore.Facade.GetProxy<SharjahEventProxy>(SharjahEventProxy.NAME);
@@ -593,7 +593,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 {
                     if (gameProxy.IsVip())
                     {
-                        SendNotification(StoryMapCmds.OPEN_UI, UIs.WndCheckpointLocked);
+                        SendNotification(StoryMapCmds.OPEN_UI, Main.UIs.WndCheckpointLocked);
                     }
                     else
                     {
@@ -603,18 +603,18 @@ namespace Hotfix.ChineseCharacter.StoryMap
                         }
                         else
                         {
-                            SendNotification(AppCmds.OPEN_WAITING_UI);
-                            SendNotification(AppCmds.COUNT_WAITING_UI, "展示首充弹窗");
+                            SendNotification(AppCmd.OPEN_WAITING_UI);
+                            SendNotification(AppCmd.COUNT_WAITING_UI, "展示首充弹窗");
                             // The last argument is true only for the first lesson after the free
                             // limit.
-                            AppCore.UI.ShowAsync(UIs.WndSuperVip, StoryMapCmds.OPEN_MEMBER_CENTER,
+                            AppCore.UI.ShowAsync(Main.UIs.WndSuperVip, StoryMapCmds.OPEN_MEMBER_CENTER,
                                 widget.Data.lessonId == gameProxy.GetFreeMaxCheckpointNum() + 1);
                         }
                     }
                 }
                 else
                 {
-                    SendNotification(StoryMapCmds.OPEN_UI, UIs.WndCheckpointLocked);
+                    SendNotification(StoryMapCmds.OPEN_UI, Main.UIs.WndCheckpointLocked);
                 }
                 if (widget.Data.checkpointType == StoryMapProxy.CheckpointType.普通关卡)
                 {
@@ -682,13 +682,13 @@ namespace Hotfix.ChineseCharacter.StoryMap
         {
             long size = _segmentDownloadProxy.GetSegmentSize(_segmentProxy.GetStoryMapSegment(_targetMapId, true));
 
-            AppCore.Facade.SendNotification(AppCmds.OPEN_DOWNLOAD_VERIFICATION,
+            AppCore.Facade.SendNotification(AppCmd.OPEN_DOWNLOAD_VERIFICATION,
                 StoryMapCmds.MAP_DOWNLOAD_VERIFY, size);
         }
 
         private void SendLoadMap()
         {
-            SendNotification(AppCmds.LOAD_MAP, _targetMapId);
+            SendNotification(AppCmd.LOAD_MAP, _targetMapId);
         }
 
         private void LoadStartVideoCheck()
@@ -713,7 +713,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
         {
             long size = _segmentDownloadProxy.GetSegmentSize(_segmentProxy.GetStartVideoSegments().ToArray());
 
-            AppCore.Facade.SendNotification(AppCmds.OPEN_DOWNLOAD_VERIFICATION,
+            AppCore.Facade.SendNotification(AppCmd.OPEN_DOWNLOAD_VERIFICATION,
                 StoryMapCmds.START_VIDEO_VERIFY, size);
         }
 
@@ -863,7 +863,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             {
                 if (!_networkStatusProxy.CheckNetworkConnected())
                 {
-                    SendNotification(AppCmds.SHOW_SIMPLE_TIP, SimpleTipType.无网络提示);
+                    SendNotification(AppCmd.SHOW_SIMPLE_TIP, SimpleTipType.无网络提示);
                     return;
                 }
             }
@@ -956,9 +956,9 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 {
                     if (!gameProxy.IsLoginAccount())
                     {
-                        SendNotification(AppCmds.OPEN_WAITING_UI);
-                        SendNotification(AppCmds.COUNT_WAITING_UI, "展示首充弹窗");
-                        AppCore.UI.ShowAsync(UIs.WndSuperVip, StoryMapCmds.OPEN_MEMBER_CENTER);
+                        SendNotification(AppCmd.OPEN_WAITING_UI);
+                        SendNotification(AppCmd.COUNT_WAITING_UI, "展示首充弹窗");
+                        AppCore.UI.ShowAsync(Main.UIs.WndSuperVip, StoryMapCmds.OPEN_MEMBER_CENTER);
                         return true;
                     }
                     else
@@ -970,9 +970,9 @@ namespace Hotfix.ChineseCharacter.StoryMap
                         {
                             if (!storageLessonTaskDataProxy.IsFinishLesson(lessonID))
                             {
-                                SendNotification(AppCmds.OPEN_WAITING_UI);
-                                SendNotification(AppCmds.COUNT_WAITING_UI, "展示续费弹窗");
-                                AppCore.UI.ShowAsync(UIs.WndRenewVip, StoryMapCmds.OPEN_MEMBER_CENTER);
+                                SendNotification(AppCmd.OPEN_WAITING_UI);
+                                SendNotification(AppCmd.COUNT_WAITING_UI, "展示续费弹窗");
+                                AppCore.UI.ShowAsync(Main.UIs.WndRenewVip, StoryMapCmds.OPEN_MEMBER_CENTER);
                                 return true;
                             }
                         }
@@ -980,9 +980,9 @@ namespace Hotfix.ChineseCharacter.StoryMap
                         {
                             if (storageLessonTaskDataProxy.GetTestData(lessonID) == null && !_commonDataProxy.IsReplay)
                             {
-                                SendNotification(AppCmds.OPEN_WAITING_UI);
-                                SendNotification(AppCmds.COUNT_WAITING_UI, "展示续费弹窗");
-                                AppCore.UI.ShowAsync(UIs.WndRenewVip, StoryMapCmds.OPEN_MEMBER_CENTER);
+                                SendNotification(AppCmd.OPEN_WAITING_UI);
+                                SendNotification(AppCmd.COUNT_WAITING_UI, "展示续费弹窗");
+                                AppCore.UI.ShowAsync(Main.UIs.WndRenewVip, StoryMapCmds.OPEN_MEMBER_CENTER);
                                 return true;
                             }
                         }
@@ -997,7 +997,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
         {
             long size = _segmentDownloadProxy.GetSegmentSize(_segments.ToArray());
 
-            AppCore.Facade.SendNotification(AppCmds.OPEN_DOWNLOAD_VERIFICATION,
+            AppCore.Facade.SendNotification(AppCmd.OPEN_DOWNLOAD_VERIFICATION,
                 StoryMapCmds.CHECKPOINT_VERIFY, size);
         }
 
@@ -1119,9 +1119,9 @@ namespace Hotfix.ChineseCharacter.StoryMap
             if (testingData!=null)
             {
                 SendNotification(StoryMapCmds.HIDE_MAP_ACTIVITY);
-                SendNotification(AppCmds.OPEN_WAITING_UI);
-                SendNotification(AppCmds.COUNT_WAITING_UI, "展示测试报告");
-                await AppCore.UI.ShowAsync(UIs.WndTestingReport,lessonId);
+                SendNotification(AppCmd.OPEN_WAITING_UI);
+                SendNotification(AppCmd.COUNT_WAITING_UI, "展示测试报告");
+                await AppCore.UI.ShowAsync(Main.UIs.WndTestingReport,lessonId);
             }
             else
             {
@@ -1183,7 +1183,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 // The cursor lock is set to 1 while the map is bound, and UnBindTVButton sets it
                 // back to 2.
                 RemoteControlManager.IsShowCursor = false;
-                Babybus.Evo.ScriptEngine.AppCore.Facade.SendNotification(
+                AppCore.Facade.SendNotification(
                     TVRemoteControllerCmds.SET_CURSOR_LOCK_CONFIG, TVRemoteProxy.DefaultManifestName, 1);
             }
         }
@@ -1207,7 +1207,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                     
                 }
 
-                Babybus.Evo.ScriptEngine.AppCore.Facade.SendNotification(
+                AppCore.Facade.SendNotification(
                     TVRemoteControllerCmds.SET_CURSOR_LOCK_CONFIG, TVRemoteProxy.DefaultManifestName, 2);
                 RemoteControlManager.IsShowCursor = false;
             }

@@ -51,12 +51,12 @@ namespace Hotfix.ChineseCharacter.StoryMap
         public override List<string> ListenNotices()
         {
             List<string> mList = new List<string>();
-            mList.Add(StoryMapCmd.StoryMapPopupCmds.open_set);
-            mList.Add(StoryMapCmd.StoryMapPopupCmds.open_renew_ui);
-            mList.Add(StoryMapCmd.StoryMapPopupCmds.check_map_ui_addition);
-            mList.Add(StoryMapCmd.StoryMapPopupCmds.check_map_ui_headicon);
-            mList.Add(StoryMapCmd.StoryMapPopupCmds.download_map_ui_addition);
-            mList.Add(StoryMapCmd.StoryMapPopupCmds.download_map_ui_addition_finish);
+            mList.Add(StoryMapPopupCmds.OPEN_SET);
+            mList.Add(StoryMapPopupCmds.OPEN_RENEW_UI);
+            mList.Add(StoryMapPopupCmds.CHECK_MAP_UI_ADDITION);
+            mList.Add(StoryMapPopupCmds.CHECK_MAP_UI_HEADICON);
+            mList.Add(StoryMapPopupCmds.DOWNLOAD_MAP_UI_ADDITION);
+            mList.Add(StoryMapPopupCmds.DOWNLOAD_MAP_UI_ADDITION_FINISH);
             return mList;
         }
 
@@ -64,26 +64,26 @@ namespace Hotfix.ChineseCharacter.StoryMap
         {
             switch (name)
             {
-                case StoryMapCmd.StoryMapPopupCmds.open_set:
+                case StoryMapPopupCmds.OPEN_SET:
                     OpenSettingView();
                     break;
-                case StoryMapCmd.StoryMapPopupCmds.open_renew_ui:
+                case StoryMapPopupCmds.OPEN_RENEW_UI:
                     LoadRenewVipPop();
                     break;
-                case StoryMapCmd.StoryMapPopupCmds.check_map_ui_addition:
+                case StoryMapPopupCmds.CHECK_MAP_UI_ADDITION:
                     _segment = _segmentProxy.GetMapUIAdditionSegments().ToArray();
                     CheckMapUIAdditioin(args);
                     break;
-                case StoryMapCmd.StoryMapPopupCmds.check_map_ui_headicon:
+                case StoryMapPopupCmds.CHECK_MAP_UI_HEADICON:
                     // The head icon check downloads only the "parentcenter" segment rather than
                     // the full map UI addition set.
                     _segment = new string[] { "parentcenter" };
                     CheckMapUIAdditioin(args);
                     break;
-                case StoryMapCmd.StoryMapPopupCmds.download_map_ui_addition:
+                case StoryMapPopupCmds.DOWNLOAD_MAP_UI_ADDITION:
                     DownloadAddtion();
                     break;
-                case StoryMapCmd.StoryMapPopupCmds.download_map_ui_addition_finish:
+                case StoryMapPopupCmds.DOWNLOAD_MAP_UI_ADDITION_FINISH:
                     DownloadAddtionSuccess();
                     break;
             }
@@ -114,8 +114,8 @@ namespace Hotfix.ChineseCharacter.StoryMap
         private void FreeControl()
         {
             _view.MapCamera_Widget.FreeCamera();
-            SendNotification(StoryMapCmd.StoryMapCmds.enter_map);
-            SendNotification(StoryMapCmd.StoryMapCmds.open_control);
+            SendNotification(StoryMapCmds.ENTER_MAP);
+            SendNotification(StoryMapCmds.OPEN_CONTROL);
         }
 
         private async void StartGenerateGuide()
@@ -128,7 +128,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             // The block may be removed during the 500 ms delay; sending after that would start the
             // guide on a map that is gone.
             if (Destroyed) return;
-            SendNotification(StoryMapCmd.StoryMapCmds.popup_check_finish);
+            SendNotification(StoryMapCmds.POPUP_CHECK_FINISH);
         }
 
         //检查是否强制进入地图做的特殊处理
@@ -140,7 +140,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             {
                 _gameProxy.SetMapForceEnterType(MapForceEnterType.None);
                 FreeControl();
-                SendNotification(StoryMapCmd.StoryMapCmds.auto_trigger_checkpoint);//直接进入学习
+                SendNotification(StoryMapCmds.AUTO_TRIGGER_CHECKPOINT);//直接进入学习
             }
             else
             {
@@ -223,7 +223,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 SendNotification("appcmd_count_waiting_ui", "展示续费弹窗");//统计UI出现
                 
                 FreeControl();
-                await AppCore.UI.ShowAsync(UIs.WndRenewVip, StoryMapCmd.StoryMapCmds.open_member_center);
+                await AppCore.UI.ShowAsync(Main.UIs.WndRenewVip, StoryMapCmds.OPEN_MEMBER_CENTER);
                 // The show date is written only after the window has loaded, so a failed ShowAsync
                 // leaves today unmarked and the prompt can show again.
                 AppCore.DataSave.StringValue[_keyProxy.lastShowRenewVipTime] = ChineseCharacterUtility.GetCurrentDateString();
@@ -278,7 +278,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                     if (_mapProxy.IsOpenAnyUI() == false)
                     {
                         //播前复习界面
-                        await AppCore.UI.ShowAsync(UIs.WndOldDataPanel);
+                        await AppCore.UI.ShowAsync(Main.UIs.WndOldDataPanel);
                      }
                     FreeControl();
                     // Once review is chosen, control is freed and the guide starts even if another
@@ -345,7 +345,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                             WaitUiLoaded();
                             try
                             {
-                                await AppCore.UI.ShowAsync(UIs.WndSpecialuserPush, pushConfig);
+                                await AppCore.UI.ShowAsync(Main.UIs.WndSpecialuserPush, pushConfig);
                             }
                             catch (Exception exception)
                             {
@@ -397,7 +397,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             // follow-up, so only one of them frees control and continues the chain.
             if (_isLoaded) return;
             _isLoaded = true;
-            AppCore.UI.Close(UIs.WndSpecialuserPush);
+            AppCore.UI.Close(Main.UIs.WndSpecialuserPush);
             SendNotification("appcmd_close_waiting_ui");
             ShowMapActivity();
         }
@@ -508,7 +508,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             {
                 if (_mapProxy.IsOpenAnyUI() == false)
                 {
-                    SendNotification(StoryMapCmd.StoryMapCmds.show_map_activity);
+                    SendNotification(StoryMapCmds.SHOW_MAP_ACTIVITY);
                 }
                 FreeControl();
                 StartGenerateGuide();
@@ -555,7 +555,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             long size = _downloadProxy.GetSegmentSize(_segment);
             // The confirmation is passed the byte size of the pending segments and the command
             // that starts the download once confirmed.
-            AppCore.Facade.SendNotification("appcmd_open_download_verification", StoryMapCmd.StoryMapPopupCmds.download_map_ui_addition, size);
+            AppCore.Facade.SendNotification("appcmd_open_download_verification", StoryMapPopupCmds.DOWNLOAD_MAP_UI_ADDITION, size);
         }
 
         private void DownloadAddtion()

@@ -15,6 +15,24 @@ namespace Hotfix.ChineseCharacter.StoryMap
     {
         public const string NAME = "StoryMapProxy";
 
+        /// <summary>
+        /// The first map: its first unlock shifts the camera and plays the opening show, while
+        /// later maps get the first-enter block instead.
+        /// </summary>
+        public const int HEIGHT_MAP = 1;
+
+        /// <summary>
+        /// The map whose boss the VIP guide shows; StoryMapPathProxy checks map 2 for the same
+        /// fake boss move.
+        /// </summary>
+        public const int LAST_MAPINDEX = 2;
+
+        /// <summary>
+        /// Lesson of the first boss, whose boss widget sits at index 1 (StoryMapPathProxy puts
+        /// the character at checkpoint 1 for boss lesson 7).
+        /// </summary>
+        public const int FIRST_BOSS_LESSON_ID = 7;
+
         public int mapId;
         public bool isFirstEnter;
         public StoryMapConfig config;
@@ -163,7 +181,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             GameProxy gp = AppCore.Facade.GetProxy<GameProxy>(nameof(GameProxy));
             LastEnterScene =  new LastEnterSceneState(gp.lastEnterScene);
             gp.lastEnterScene = new LastEnterSceneState();
-            gp.SetLastEnterScene(SceneState.其他模块);
+            gp.SetLastEnterScene(SceneState.其他模块, 0);
             // The map id is cached locally only once every lesson is learned.
             if (!gp.IsAllFinishLearn()) return;
             var proxy = AppCore.Facade.GetProxy<StorageLocalBabyConfigProxy>(nameof(StorageLocalBabyConfigProxy));
@@ -256,7 +274,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
         public bool IsIgnoreDownloadView()
         {
             if(!ChineseCharacterUtility.IsPreinstall()) return true;
-            return !AppCore.UI.IsShowing(UIs.WndDownloadView);
+            return !AppCore.UI.IsShowing(Main.UIs.WndDownloadView);
         }
 
         /// <summary>
@@ -266,72 +284,72 @@ namespace Hotfix.ChineseCharacter.StoryMap
         public bool IsOpenAnyUI()
         {
             var pub = AppCore.UI;
-            if (pub.IsShowing(UIs.WndDownloadView))
+            if (pub.IsShowing(Main.UIs.WndDownloadView))
                 return true;
-            if (pub.IsShowing(UIs.WndParentCenter))
+            if (pub.IsShowing(Main.UIs.WndParentCenter))
                 return true;
-            if (pub.IsShowing(UIs.WndNativeWaiting))
+            if (pub.IsShowing(Main.UIs.WndNativeWaiting))
                 return true;
-            if (pub.IsShowing(UIs.WndLessonInfo))
+            if (pub.IsShowing(Main.UIs.WndLessonInfo))
                 return true;
-            if (pub.IsShowing(UIs.WndLessonReport))
+            if (pub.IsShowing(Main.UIs.WndLessonReport))
                 return true;
-            if (pub.IsShowing(UIs.WndVerification))
+            if (pub.IsShowing(Main.UIs.WndVerification))
                 return true;
-            if (pub.IsShowing(UIs.WndChangeVerifyPassword))
+            if (pub.IsShowing(Main.UIs.WndChangeVerifyPassword))
                 return true;
-            if (pub.IsShowing(UIs.WndDownloadVc))
+            if (pub.IsShowing(Main.UIs.WndDownloadVc))
                 return true;
-            if (pub.IsShowing(UIs.WndTvQrCodeView))
+            if (pub.IsShowing(Main.UIs.WndTvQrCodeView))
                 return true;
-            if (pub.IsShowing(UIs.FrmMapDownload) 
-                || pub.IsShowing(UIs.FrmDownloadFull)
-                || pub.IsShowing(UIs.WndDownloadTip))
+            if (pub.IsShowing(Main.UIs.FrmMapDownload) 
+                || pub.IsShowing(Main.UIs.FrmDownloadFull)
+                || pub.IsShowing(Main.UIs.WndDownloadTip))
                 return true;
-            if (pub.IsShowing(UIs.WndCheckpointLocked))
+            if (pub.IsShowing(Main.UIs.WndCheckpointLocked))
                 return true;
-            if (pub.IsShowing(UIs.WndCoursePlan) || pub.IsShowing(UIs.WndPlanCheck))
+            if (pub.IsShowing(Main.UIs.WndCoursePlan) || pub.IsShowing(Main.UIs.WndPlanCheck))
                 return true;
-            if (pub.IsShowing(UIs.WndAwardEncouragement))
+            if (pub.IsShowing(Main.UIs.WndAwardEncouragement))
                 return true;
-            if (pub.IsShowing(UIs.WndAwardWall))
+            if (pub.IsShowing(Main.UIs.WndAwardWall))
                 return true;
-            if (pub.IsShowing(UIs.FrmSkipTablePage))
+            if (pub.IsShowing(Main.UIs.FrmSkipTablePage))
                 return true;
-            if (pub.IsShowing(UIs.WndOldDataPanel))
+            if (pub.IsShowing(Main.UIs.WndOldDataPanel))
                 return true;
-            if (pub.IsShowing(UIs.WndRenewVip) || pub.IsShowing(UIs.WndSuperVip))
+            if (pub.IsShowing(Main.UIs.WndRenewVip) || pub.IsShowing(Main.UIs.WndSuperVip))
                 return true;
-            if (pub.IsShowing(UIs.WndSettingAgeView))
+            if (pub.IsShowing(Main.UIs.WndSettingAgeView))
                 return true;
-            if (pub.IsShowing(UIs.WndMessageTip))
+            if (pub.IsShowing(Main.UIs.WndMessageTip))
                 return true;
-            if (pub.IsShowing(UIs.WndParentTip))
+            if (pub.IsShowing(Main.UIs.WndParentTip))
                 return true;
-            if (pub.IsShowing(UIs.WndOfflineTip))
+            if (pub.IsShowing(Main.UIs.WndOfflineTip))
                 return true;
-            if (pub.IsShowing(UIs.WndChooseBaby))
+            if (pub.IsShowing(Main.UIs.WndChooseBaby))
                 return true;
-            if (pub.IsShowing(UIs.WndShareResult))
+            if (pub.IsShowing(Main.UIs.WndShareResult))
                 return true;
-            if (pub.IsShowing(UIs.WndSharePushPop))
+            if (pub.IsShowing(Main.UIs.WndSharePushPop))
                 return true;
-            if (pub.IsShowing(UIs.FrmUnitTest) || pub.IsShowing(UIs.WndTestingReport))
+            if (pub.IsShowing(Main.UIs.FrmUnitTest) || pub.IsShowing(Main.UIs.WndTestingReport))
                 return true;
-            if (pub.IsShowing(UIs.WndHeadSelect))
+            if (pub.IsShowing(Main.UIs.WndHeadSelect))
                 return true;
-            if (pub.IsShowing(UIs.FrmCustomerCenter))
+            if (pub.IsShowing(Main.UIs.FrmCustomerCenter))
                 return true;
-            if (pub.IsShowing(UIs.WndLearningTesting))
+            if (pub.IsShowing(Main.UIs.WndLearningTesting))
                 return true;
-            if(pub.IsShowing(UIs.WndArCardShowing) || pub.IsShowing(UIs.WndArCardScan) || pub.IsShowing(UIs.WndArCardChoose))
+            if(pub.IsShowing(Main.UIs.WndArCardShowing) || pub.IsShowing(Main.UIs.WndArCardScan) || pub.IsShowing(Main.UIs.WndArCardChoose))
                 return true;
-            if (pub.IsShowing(UIs.WndStoryMapVipDisplayBoss))
+            if (pub.IsShowing(Main.UIs.WndStoryMapVipDisplayBoss))
                 return true;
-            if(pub.IsShowing(UIs.WndLearnedLimit))
+            if(pub.IsShowing(Main.UIs.WndLearnedLimit))
                 return true;
             //开通VIP按钮
-            if (pub.IsShowing(UIs.WndSpecialuserPush))
+            if (pub.IsShowing(Main.UIs.WndSpecialuserPush))
                 return true;
             return false;
         }
@@ -358,7 +376,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
         /// </summary>
         public string GetTipAudio()
         {
-            int value = AppCore.TempData.GetInt(_lastEnterPlayAudioIndexKey);
+            int value = AppCore.TempData.GetInt(_lastEnterPlayAudioIndexKey, 0);
             string path = _tipAudios[value];
             value++;
             if(value >= _tipAudios.Length)

@@ -15,6 +15,7 @@ using XPI;
 using static XPI.Res;
 using Hotfix.Table;
 using Object = UnityEngine.Object;
+using Babybus.Evo.ScreenAdapter;
 
 
 namespace Hotfix.ChineseCharacter.StoryMap
@@ -124,7 +125,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 case "appcmd_check_force_transition_data_success":
                     //重新加载
                     _isNeedRefresh = true;
-                    AppCore.UI.Hide(UIs.WndHelpContent);
+                    AppCore.UI.Hide(Main.UIs.WndHelpContent);
                     OnClickBackButton();
                     break;
                 case "appcmd_force_logout":
@@ -325,7 +326,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
         private async void LoadBackButton()
         {
-            IRes<GameObject> res = await App.Main.AppCore.Res.LoadAsync<GameObject>("_com/prefab/backbutton.prefab",
+            IRes<GameObject> res = await AppCore.Res.LoadAsync<GameObject>("_com/prefab/backbutton.prefab",
                 this.Token)!;
             if (!Destroyed)
             {
@@ -354,7 +355,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             {
                 if (_picConfig.PicData.VideoUrl.IsNotNullAndEmpty())
                 {
-                    _view.VideoButton_Widget.Init(_picConfig.PicData.VideoUrl, OnClickActivity);
+                    _view.VideoButton_Widget.Init(_picConfig.PicData.VideoUrl, OnClickActivity, null);
                 }
                 else if (_picConfig.PicData.ImageUrl.IsNullOrEmpty())
                     return;
@@ -405,7 +406,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
         private void OnClickOtherWay()
         {
-            AppCore.UI.Show(UIs.WndLocalCustom);
+            AppCore.UI.Show(Main.UIs.WndLocalCustom);
         }
 
         private void OnClickFeedback()
@@ -448,7 +449,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
             _isShow = false;
             _view.VideoButton_Widget.Cancel();
-            AppCore.UI.Hide(UIs.FrmCustomerCenter);
+            AppCore.UI.Hide(Main.UIs.FrmCustomerCenter);
             _timeHandler?.Stop();
             SendNotification("storymapcmds_character_tip_show", true);
             _sharjahEventProxy.SendFinishModule(SharjahEventProxy.ModuleType.客服中心);
@@ -478,7 +479,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
         {
             if (_serviceItemPrefab == null)
             {
-                var seviceRes = await App.Main.AppCore.Res
+                var seviceRes = await AppCore.Res
                     .LoadAsync<GameObject>("storymapuiaddition.seg/prefab/customerservice/autoserviceitem.prefab",
                         this.Token)!;
                 if (!Destroyed && seviceRes.IsLoaded)
@@ -489,7 +490,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
             if (_menuItemPrefab == null)
             {
-                var menuItemRes = await App.Main.AppCore.Res
+                var menuItemRes = await AppCore.Res
                     .LoadAsync<GameObject>("storymapuiaddition.seg/prefab/customerservice/csmenuitem.prefab",
                         this.Token)!;
                 if (!Destroyed && menuItemRes.IsLoaded)
@@ -500,7 +501,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
             if (_contentItemPrefab == null)
             {
-                var contentItemRes = await App.Main.AppCore.Res
+                var contentItemRes = await AppCore.Res
                     .LoadAsync<GameObject>("storymapuiaddition.seg/prefab/customerservice/cscontentitem.prefab",
                         this.Token)!;
                 if (!Destroyed && contentItemRes.IsLoaded)
@@ -664,7 +665,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                     break;
                 default:
                     SendNotification("appcmd_open_waiting_ui");
-                    await AppCore.UI.ShowAsync(UIs.WndHelpContent, item.Data.localQuestion).SuppressCancellationThrow();
+                    await AppCore.UI.ShowAsync(Main.UIs.WndHelpContent, item.Data.localQuestion).SuppressCancellationThrow();
                     break;
             }
         }
@@ -834,7 +835,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                     return;
                 }
 
-                App.Main.AppCore.UI.Show(UIs.WndDeleteBabyData);
+                AppCore.UI.Show(Main.UIs.WndDeleteBabyData);
             }
         }
 

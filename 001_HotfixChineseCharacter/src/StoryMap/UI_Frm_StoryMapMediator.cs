@@ -90,7 +90,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 		{
 			if (ChineseCharacterUtility.IsPreviewMode())
 			{
-				SendNotification(AppEvent.appcmd_open_enable_full_mode);
+				SendNotification(AppCmd.OPEN_ENABLE_FULL_MODE);
 				return;
 			}
 			if (CheckIsGuideSprite())
@@ -135,40 +135,40 @@ namespace Hotfix.ChineseCharacter.StoryMap
 		public override System.Collections.Generic.List<string> ListenNotices()
 		{
 			var result = new System.Collections.Generic.List<string>();
-			result.Add(AppEvent.appcmd_enter_parent_center);
-			result.Add(AppEvent.appcmd_exit_parent_center);
-			result.Add(AppEvent.appcmd_need_refresh_scene);
-			result.Add(AppEvent.appcmd_open_verification);
-			result.Add(AppEvent.appcmd_close_verification);
-			result.Add(AppEvent.appcmd_update_online_msg);
-			result.Add(AppEvent.appcmd_clear_online_msg);
-			result.Add(AppEvent.appcmd_open_map_download_view);
-			result.Add(AppEvent.appcmd_close_download_view);
-			result.Add(AppEvent.appcmd_set_audio_session_active);
-			result.Add(AppEvent.appcmd_application_pause);
-			result.Add(StoryMapEvent.StoryMapEvent.storymapcmds_open_member_center);
-			result.Add(StoryMapEvent.StoryMapEvent.storymapcmds_show_map_activity);
-			result.Add(StoryMapEvent.StoryMapEvent.storymapcmds_hide_map_activity);
-			result.Add(StoryMapEvent.StoryMapEvent.storymapcmds_set_enable_contorl);
-			result.Add(StoryMapEvent.StoryMapEvent.storymapcmds_enter_member_center);
-			result.Add(StoryMapEvent.StoryMapEvent.storymapcmds_hide_map_menu_ui);
-			result.Add(StoryMapEvent.StoryMapEvent.storymapcmds_show_map_menu_ui);
-			result.Add(StoryMapEvent.StoryMapEvent.storymapcmds_open_custom_service);
-			result.Add(StoryMapEvent.StoryMapEvent.storymapcmds_guide_click_sprite_island_STOP);
-			result.Add(StoryMapEvent.StoryMapEvent.storymapcmds_on_enter_customer);
-			result.Add(StoryMapEvent.StoryMapEvent.storymapcmds_on_exit_customer);
-			result.Add(StoryMapEvent.StoryMapEvent.storymapcmds_plan_verify);
-			result.Add(StoryMapEvent.StoryMapEvent.storymapcmds_start_guide_check);
-			result.Add(StoryMapEvent.StoryMapEvent.storymapcmds_download_custom_finish);
-			result.Add(StoryMapEvent.StoryMapEvent.storymapcmds_download_courseplan_finish);
-			result.Add(StoryMapEvent.StoryMapEvent.storymapuicmds_plan_download_verify);
-			result.Add(AppEvent.arcardcmds_enter_arcard);
-			result.Add(AppEvent.arcardcmds_exit_arcard);
-			result.Add(AppEvent.arcardcmds_need_refresh_scene);
-			result.Add(AppEvent.screenadaptivecmds_adapt_change_ui);
-			result.Add(StoryMapEvent.StoryMapEvent.storymapcmds_download_connect_course);
-			result.Add(AppEvent.networkstatuscmds_network_connected);
-			result.Add(AppEvent.networkstatuscmds_network_disconnected); 
+			result.Add(AppCmd.ENTER_PARENT_CENTER);
+			result.Add(AppCmd.EXIT_PARENT_CENTER);
+			result.Add(AppCmd.NEED_REFRESH_SCENE);
+			result.Add(AppCmd.OPEN_VERIFICATION);
+			result.Add(AppCmd.CLOSE_VERIFICATION);
+			result.Add(AppCmd.UPDATE_ONLINE_MSG);
+			result.Add(AppCmd.CLEAR_ONLINE_MSG);
+			result.Add(AppCmd.OPEN_MAP_DOWNLOAD_VIEW);
+			result.Add(AppCmd.CLOSE_MAP_DOWNLOAD_VIEW);
+			result.Add(AppCmd.SET_AUDIO_SESSION_ACTIVE);
+			result.Add(AppCmd.APPLICATION_PAUSE);
+			result.Add(StoryMapCmds.OPEN_MEMBER_CENTER);
+			result.Add(StoryMapCmds.SHOW_MAP_ACTIVITY);
+			result.Add(StoryMapCmds.HIDE_MAP_ACTIVITY);
+			result.Add(StoryMapCmds.SET_ENABLE_CONTORL);
+			result.Add(StoryMapCmds.ENTER_MEMBER_CENTER);
+			result.Add(StoryMapCmds.HIDE_MAP_MENU_UI);
+			result.Add(StoryMapCmds.SHOW_MAP_MENU_UI);
+			result.Add(StoryMapCmds.OPEN_CUSTOM_SERVICE);
+			result.Add(StoryMapCmds.GUIDE_CLICK_SPRITE_ISLAND_STOP);
+			result.Add(StoryMapUICmd.ON_ENTER_CUSTOMER);
+			result.Add(StoryMapUICmd.ON_EXIT_CUSTOMER);
+			result.Add(StoryMapUICmd.PLAN_VERIFY);
+			result.Add(StoryMapCmds.START_GUIDE_CHECK);
+			result.Add(StoryMapUICmd.DOWNLOAD_CUSTOM_FINISH);
+			result.Add(StoryMapUICmd.DOWNLOAD_COURSEPLAN_FINISH);
+			result.Add(StoryMapUICmd.PLAN_DOWNLOAD_VERIFY);
+			result.Add(ArCardCmds.ENTER_ARCARD);
+			result.Add(ArCardCmds.EXIT_ARCARD);
+			result.Add(ArCardCmds.NEED_REFRESH_SCENE);
+			result.Add(ScreenAdaptiveCmds.ADAPT_CHANGE_UI);
+			result.Add(StoryMapUICmd.DOWNLOAD_CONNECT_COURSE);
+			result.Add("networkstatuscmds_network_connected");
+			result.Add("networkstatuscmds_network_disconnected"); 
 			return result;
 		}
 
@@ -181,8 +181,8 @@ namespace Hotfix.ChineseCharacter.StoryMap
 		{
 			switch (name)
 			{
-				case AppEvent.appcmd_need_refresh_scene:
-				case AppEvent.arcardcmds_need_refresh_scene:
+				case AppCmd.NEED_REFRESH_SCENE:
+				case ArCardCmds.NEED_REFRESH_SCENE:
 					// While the parent center, AR card or customer service is open, a map reload
 					// is skipped; the exit cases clear the flag, so a refresh sent during that
 					// time is dropped, not queued.
@@ -192,18 +192,18 @@ namespace Hotfix.ChineseCharacter.StoryMap
 					}
 					RefreshScene();
 					break;
-				case AppEvent.appcmd_enter_parent_center:
-				case AppEvent.arcardcmds_enter_arcard:
-				case StoryMapEvent.StoryMapEvent.storymapcmds_on_enter_customer:
+				case AppCmd.ENTER_PARENT_CENTER:
+				case ArCardCmds.ENTER_ARCARD:
+				case StoryMapUICmd.ON_ENTER_CUSTOMER:
 					// One flag covers three overlays: parent center, AR card and customer service.
 					// Entering any of them sets it and exiting any of them clears it.
 					_isOpenParentCenter = true;
 					//如果有引导，先隐藏引导
-					SendNotification(AppEvent.appcmd_hide_guide);
+					SendNotification(AppCmd.HIDE_GUIDE);
 					break;
-				case AppEvent.appcmd_exit_parent_center:
-				case AppEvent.arcardcmds_exit_arcard:
-				case StoryMapEvent.StoryMapEvent.storymapcmds_on_exit_customer:
+				case AppCmd.EXIT_PARENT_CENTER:
+				case ArCardCmds.EXIT_ARCARD:
+				case StoryMapUICmd.ON_EXIT_CUSTOMER:
 					_isOpenParentCenter = false;
 					if (!_mapProxy.isInitMap)
 					{
@@ -219,7 +219,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 					}
 					ShowMapActivity();
 					break;
-				case StoryMapEvent.StoryMapEvent.storymapcmds_open_member_center:
+				case StoryMapCmds.OPEN_MEMBER_CENTER:
 					string source = "";
 					if (args != null && args.Length > 0)
 					{
@@ -227,59 +227,59 @@ namespace Hotfix.ChineseCharacter.StoryMap
 					}
 					CheckEnterMember(source);
 					break;
-				case AppEvent.appcmd_close_verification:
-				case AppEvent.appcmd_close_download_view:
-				case StoryMapEvent.StoryMapEvent.storymapcmds_show_map_activity:
+				case AppCmd.CLOSE_VERIFICATION:
+				case AppCmd.CLOSE_MAP_DOWNLOAD_VIEW:
+				case StoryMapCmds.SHOW_MAP_ACTIVITY:
 					ShowMapActivity();
 					break;
-				case AppEvent.appcmd_open_verification:
-				case AppEvent.appcmd_open_map_download_view:
-				case StoryMapEvent.StoryMapEvent.storymapcmds_hide_map_activity:
+				case AppCmd.OPEN_VERIFICATION:
+				case AppCmd.OPEN_MAP_DOWNLOAD_VIEW:
+				case StoryMapCmds.HIDE_MAP_ACTIVITY:
 					HideMapActivity();
 					break;
-				case StoryMapEvent.StoryMapEvent.storymapcmds_set_enable_contorl:
+				case StoryMapCmds.SET_ENABLE_CONTORL:
 					SetButtonInteractable((bool)args[0]);
 					break;
-				case StoryMapEvent.StoryMapEvent.storymapcmds_enter_member_center:
+				case StoryMapCmds.ENTER_MEMBER_CENTER:
 					EnterMemberCenter();
 					break;
-				case StoryMapEvent.StoryMapEvent.storymapcmds_hide_map_menu_ui:
+				case StoryMapCmds.HIDE_MAP_MENU_UI:
 					_view.MemberCenterEntrance_Widget.PauseVideo();
 					_view.gameObject.SetActive(false);
 					break;
-				case StoryMapEvent.StoryMapEvent.storymapcmds_show_map_menu_ui:
+				case StoryMapCmds.SHOW_MAP_MENU_UI:
 					_view.gameObject.SetActive(true);
 					_view.MemberCenterEntrance_Widget.PlayVideo();
 					break;
-				case StoryMapEvent.StoryMapEvent.storymapcmds_open_custom_service:
+				case StoryMapCmds.OPEN_CUSTOM_SERVICE:
 					EnterCustomerServiceCenter();
 					break;
-				case StoryMapEvent.StoryMapEvent.storymapcmds_guide_click_sprite_island_STOP:
+				case StoryMapCmds.GUIDE_CLICK_SPRITE_ISLAND_STOP:
 					//退出去精灵岛
 					_view.LearningPlan_Widget.ClearForceState();
 					break;
-				case StoryMapEvent.StoryMapEvent.storymapcmds_start_guide_check:
-				case AppEvent.appcmd_update_online_msg:
+				case StoryMapCmds.START_GUIDE_CHECK:
+				case AppCmd.UPDATE_ONLINE_MSG:
 					CheckShowServerMsg();
 					break;
-				case AppEvent.appcmd_clear_online_msg:
+				case AppCmd.CLEAR_ONLINE_MSG:
 					HideServerMsg();
 					break;
-				case StoryMapEvent.StoryMapEvent.storymapcmds_download_custom_finish:
+				case StoryMapUICmd.DOWNLOAD_CUSTOM_FINISH:
 					EnterCustomerVerification();
 					break;
-				case StoryMapEvent.StoryMapEvent.storymapcmds_download_courseplan_finish:
+				case StoryMapUICmd.DOWNLOAD_COURSEPLAN_FINISH:
 					_view.LearningPlan_Widget.ShowCoursePlan();
 					break;
-				case StoryMapEvent.StoryMapEvent.storymapcmds_plan_verify:
+				case StoryMapUICmd.PLAN_VERIFY:
 					// The grade comes in as a boxed int; a different type throws on this unboxing.
 					_grade = (int)args[0];
 					LoadMapCheck();
 					break;
-				case StoryMapEvent.StoryMapEvent.storymapuicmds_plan_download_verify:
+				case StoryMapUICmd.PLAN_DOWNLOAD_VERIFY:
 					SendLoadMap();
 					break;
-				case AppEvent.screenadaptivecmds_adapt_change_ui:
+				case ScreenAdaptiveCmds.ADAPT_CHANGE_UI:
 					// After a screen layout change, the activity is shown again only if it was
 					// showing, so its layout is rebuilt without opening it when it was hidden.
 					if (!_isActivityShowing)
@@ -288,23 +288,23 @@ namespace Hotfix.ChineseCharacter.StoryMap
 					}
 					ShowMapActivity();
 					break;
-				case AppEvent.appcmd_set_audio_session_active:
+				case AppCmd.SET_AUDIO_SESSION_ACTIVE:
 					_view.MemberCenterEntrance_Widget.ReplayVideo();
 					break;
-				case AppEvent.appcmd_application_pause:
+				case AppCmd.APPLICATION_PAUSE:
 					if ((bool)args[0])
 					{
 						return;
 					}
 					_view.MemberCenterEntrance_Widget.RefreshLeftTime();
 					break;
-				case AppEvent.networkstatuscmds_network_connected:
+				case "networkstatuscmds_network_connected":
 					_view.MemberCenterEntrance_Widget.ReConnectNet();
 					break;
-				case AppEvent.networkstatuscmds_network_disconnected:
+				case "networkstatuscmds_network_disconnected":
 					_view.MemberCenterEntrance_Widget.DisConnectNet();
 					break;
-				case StoryMapEvent.StoryMapEvent.storymapcmds_download_connect_course:
+				case StoryMapUICmd.DOWNLOAD_CONNECT_COURSE:
 					_view.ConnectCourse_Widget.OnClick();
 					break;
 			}
@@ -320,7 +320,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 			_segmentProxy = AppCore.Facade.GetProxy<SegmentProxy>();
 			_networkStatusProxy = AppCore.Facade.GetProxy<NetworkStatusProxy>();
 			_segmentDownloadProxy = AppCore.Facade.GetProxy<SegmentDownloadProxy>();
-			this.RegisterBlock<StoryMapUIEntryManageBlock.StoryMapUIEntryManageBlock>(_view);
+			this.RegisterBlock<StoryMapUIEntryManageBlock>(_view);
 		}
 
 		public override void OnInitWidget()
@@ -355,7 +355,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 		private void RefreshScene()
 		{
 			int pageId = _gameProxy.GetLastMap();
-			SendNotification(AppEvent.appcmd_load_map, pageId, true);
+			SendNotification(AppCmd.LOAD_MAP, pageId, true);
 		}
 
 		private void BindButton()
@@ -394,8 +394,8 @@ namespace Hotfix.ChineseCharacter.StoryMap
 		{
 			string content = jsonObject.AsString();
 			Log.Info($"关闭会员中心回调: {content}");
-			SendNotification(AppEvent.appcmd_send_active_scene, ActiveSceneType.大地图);
-			SendNotification(AppEvent.audioplaymanagercmds_check_audio);
+			SendNotification(AppCmd.SEND_ACTIVE_SCENE, ActiveSceneType.大地图);
+			SendNotification(AudioPlayManagerCmds.CHECK_AUDIO);
 
 			// The "jump" content means the next map entry is forced into the learning mode.
 			if (content.Equals("jump"))
@@ -407,7 +407,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 		{
 			if (ChineseCharacterUtility.IsPreviewMode())
 			{
-				SendNotification(AppEvent.appcmd_open_enable_full_mode);
+				SendNotification(AppCmd.OPEN_ENABLE_FULL_MODE);
 				return;
 			}
 			if (CheckIsGuideSprite())
@@ -422,11 +422,11 @@ namespace Hotfix.ChineseCharacter.StoryMap
 			_nativeProtocolProxy.LoadParentCenterInfix();
 			if (_gameProxy.IsLoginBaby())
 			{
-				SendNotification(AppEvent.globaleventhandlecmds_open_parent_center, 1, true);
+				SendNotification(GlobalEventHandleCmds.OPEN_PARENT_CENTER, 1, true);
 			}
 			else
 			{
-				SendNotification(AppEvent.globaleventhandlecmds_open_parent_center, 0, true);
+				SendNotification(GlobalEventHandleCmds.OPEN_PARENT_CENTER, 0, true);
 			}
 			_sharjahProxy.SendOnClickModule(SharjahEventProxy.ModuleType.家长中心, SharjahEventProxy.ClickState.已下载);
 		}
@@ -435,7 +435,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 		{
 			if (ChineseCharacterUtility.IsPreviewMode())
 			{
-				SendNotification(AppEvent.appcmd_open_enable_full_mode);
+				SendNotification(AppCmd.OPEN_ENABLE_FULL_MODE);
 				return;
 			}
 			if (CheckIsGuideSprite())
@@ -460,7 +460,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 			// center opens at once. The store click event is sent in both cases.
 			if (_nativeProtocolProxy.GetAuditState())
 			{
-				SendNotification(AppEvent.appcmd_open_verification, StoryMapEvent.StoryMapEvent.storymapcmds_enter_member_center);
+				SendNotification(AppCmd.OPEN_VERIFICATION, StoryMapCmds.ENTER_MEMBER_CENTER);
 			}
 			else
 			{
@@ -478,14 +478,14 @@ namespace Hotfix.ChineseCharacter.StoryMap
 				_source = "商城按钮";
 			}
 
-			_gameProxy.ToMemberCenter(_source);
+			_gameProxy.ToMemberCenter(_source, "VIP中心", null);
 		}
 
 		private void ParentGuideOnClick()
 		{
 			if (ChineseCharacterUtility.IsPreviewMode())
 			{
-				SendNotification(AppEvent.appcmd_open_enable_full_mode);
+				SendNotification(AppCmd.OPEN_ENABLE_FULL_MODE);
 				return;
 			}
 			if (CheckIsGuideSprite())
@@ -498,7 +498,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 			}
 			if (ChineseCharacterUtility.IsTV())
 			{
-				SendNotification(AppEvent.appcmd_tv_not_support_tip);
+				SendNotification(AppCmd.TV_NOT_SUPPORT_TIP);
 				return;
 			}
 
@@ -514,7 +514,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 			}
 			else
 			{
-				SendNotification(AppEvent.storymappopupcmds_check_map_ui_addition, StoryMapEvent.StoryMapEvent.storymapcmds_download_custom_finish);
+				SendNotification(StoryMapPopupCmds.CHECK_MAP_UI_ADDITION, StoryMapUICmd.DOWNLOAD_CUSTOM_FINISH);
 			}
 			// The click is reported as downloaded only when no segment update was needed at click
 			// time.
@@ -522,18 +522,18 @@ namespace Hotfix.ChineseCharacter.StoryMap
 		}
 		private void EnterCustomerVerification()
 		{
-			SendNotification(AppEvent.appcmd_open_verification, StoryMapEvent.StoryMapEvent.storymapcmds_open_custom_service);
+			SendNotification(AppCmd.OPEN_VERIFICATION, StoryMapCmds.OPEN_CUSTOM_SERVICE);
 		}
 		private async void EnterCustomerServiceCenter()
 		{
-			SendNotification(AppEvent.appcmd_open_waiting_ui);
-			AppCore.Facade.SendNotification(AppEvent.appcmd_count_waiting_ui, "展示客服中心");
+			SendNotification(AppCmd.OPEN_WAITING_UI);
+			AppCore.Facade.SendNotification(AppCmd.COUNT_WAITING_UI, "展示客服中心");
 			var assetProxy = AppCore.Facade.GetProxy<AssetUtilityProxy>();
 			assetProxy.CheckLoadKaiFont();
 			// The segment catalog must be loaded before the customer center form is shown, because
 			// its assets live in that segment.
-			await assetProxy.LoadSegmentCatalog("storymapuiaddition");
-			await AppCore.UI.ShowAsync(UIs.FrmCustomerCenter);
+			await assetProxy.LoadSegmentCatalog("storymapuiaddition", ProjectID.Main);
+			await AppCore.UI.ShowAsync(Main.UIs.FrmCustomerCenter);
 		}
 		
 		private void ShowMapActivity()
@@ -570,9 +570,9 @@ namespace Hotfix.ChineseCharacter.StoryMap
 			// The learning plan, parent center, parent guide and member entrance go into group 0.
 			// PlayerInfo goes into group 3. UnBindTVButton must remove the same objects from the
 			// same groups.
-			SendNotification(AppEvent.tvremotecontrollercmds_add_button,TVRemoteProxy.DefaultManifestName,0,
+			SendNotification(TVRemoteControllerCmds.ADD_BUTTON,TVRemoteProxy.DefaultManifestName,0,
 				_view.LearningPlan, _view.ParentCenterButton, _view.ParentGuideButton, _view.MemberCenterEntrance);
-			SendNotification(AppEvent.tvremotecontrollercmds_add_button, TVRemoteProxy.DefaultManifestName, 3, _view.PlayerInfo);
+			SendNotification(TVRemoteControllerCmds.ADD_BUTTON, TVRemoteProxy.DefaultManifestName, 3, _view.PlayerInfo);
 			
 			// The component is added each time this runs. Its reference is kept on the map proxy
 			// for later use there.
@@ -584,10 +584,10 @@ namespace Hotfix.ChineseCharacter.StoryMap
 				screenOffset = new Vector2(80, 40)
 			};
 			remoteControlItemConfig.configs.Add(info);
-			SendNotification(AppEvent.tvremotecontrollercmds_add_item_config, TVRemoteProxy.DefaultManifestName, remoteControlItemConfig);
+			SendNotification(TVRemoteControllerCmds.ADD_ITEM_CONFIG, TVRemoteProxy.DefaultManifestName, remoteControlItemConfig);
 
-			SendNotification(AppEvent.tvremotecontrollercmds_set_navigation_mode,TVRemoteProxy.DefaultManifestName,0, RemoteControlNavigation.Mode.Vertical);
-			SendNotification(AppEvent.tvremotecontrollercmds_set_navigation_mode,TVRemoteProxy.DefaultManifestName,3, RemoteControlNavigation.Mode.Vertical);
+			SendNotification(TVRemoteControllerCmds.SET_NAVIGATION_MODE,TVRemoteProxy.DefaultManifestName,0, RemoteControlNavigation.Mode.Vertical);
+			SendNotification(TVRemoteControllerCmds.SET_NAVIGATION_MODE,TVRemoteProxy.DefaultManifestName,3, RemoteControlNavigation.Mode.Vertical);
 		}
 
 		private void OnSelected(object o)
@@ -602,13 +602,13 @@ namespace Hotfix.ChineseCharacter.StoryMap
 				case "家长中心":
 
 					info = false;
-					SendNotification(AppEvent.appcmd_change_television_cursor,
+					SendNotification(AppCmd.CHANGE_TELEVISON_CURSOR,
 						TelevisionCursorGlobal.CursorChangeType.Horizontal,
 						new Vector3(1f, 1f, 1f));
 					break;
 				case "PlayerInfo":
 					info = false;
-					SendNotification(AppEvent.appcmd_change_television_cursor,
+					SendNotification(AppCmd.CHANGE_TELEVISON_CURSOR,
 						TelevisionCursorGlobal.CursorChangeType.Vertical,
 						new Vector3(1f, 1f, 1f));
 					break;
@@ -616,7 +616,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
 			if (info)
 			{
-				SendNotification(AppEvent.appcmd_change_television_cursor,
+				SendNotification(AppCmd.CHANGE_TELEVISON_CURSOR,
 					TelevisionCursorGlobal.CursorChangeType.None,
 					new Vector3(1f, 1f, 1f));
 			}
@@ -624,9 +624,9 @@ namespace Hotfix.ChineseCharacter.StoryMap
 		
 		private void UnBindTVButton()
 		{
-			SendNotification(AppEvent.tvremotecontrollercmds_remove_button,TVRemoteProxy.DefaultManifestName,0,
+			SendNotification(TVRemoteControllerCmds.REMOVE_BUTTON,TVRemoteProxy.DefaultManifestName,0,
 				_view.LearningPlan, _view.ParentCenterButton, _view.ParentGuideButton, _view.MemberCenterEntrance);
-			SendNotification(AppEvent.tvremotecontrollercmds_remove_button, TVRemoteProxy.DefaultManifestName, 3, _view.PlayerInfo);
+			SendNotification(TVRemoteControllerCmds.REMOVE_BUTTON, TVRemoteProxy.DefaultManifestName, 3, _view.PlayerInfo);
 		}
 		#endregion
 
@@ -699,7 +699,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 			// SendLoadMap run, because both read it.
 			var cfg = Finder.Get<StageWordsNumLimit>(_grade);
 			_targetMapId = AppCore.Facade.GetProxy<ConfigProxy>("CommonProxy").ConvertToChapter(cfg.MinCheckpoint);
-			string[] segments = _segmentProxy.GetStoryMapSegment(_targetMapId);
+			string[] segments = _segmentProxy.GetStoryMapSegment(_targetMapId, true);
 			if (segments != null && segments.Length > 0)
 			{
 				// When this returns false, the network check is expected to call
@@ -716,7 +716,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 			{
 				// With no segments to download, the chosen grade is stored in TempData before the
 				// map loads. This is not done on the download path.
-				TempData.SetInt("ClickLearningPlanButton", _grade, false);
+				AppCore.TempData.SetInt("ClickLearningPlanButton", _grade, false);
 				SendLoadMap();
 			}
 		}
@@ -725,8 +725,8 @@ namespace Hotfix.ChineseCharacter.StoryMap
 		{
 			// Reuses the same segment list for the target map that LoadMapCheck checked, so the
 			// size shown matches what will be downloaded.
-			long segmentSize = _segmentDownloadProxy.GetSegmentSize(_segmentProxy.GetStoryMapSegment(_targetMapId));
-            AppCore.Facade.SendNotification(AppEvent.appcmd_open_download_verification, StoryMapEvent.StoryMapEvent.storymapuicmds_plan_download_verify,
+			long segmentSize = _segmentDownloadProxy.GetSegmentSize(_segmentProxy.GetStoryMapSegment(_targetMapId, true));
+            AppCore.Facade.SendNotification(AppCmd.OPEN_DOWNLOAD_VERIFICATION, StoryMapUICmd.PLAN_DOWNLOAD_VERIFY,
                 segmentSize);
 		}
 		private void SendLoadMap()
@@ -734,7 +734,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 			// The grade is read from the field, so a plan_download_verify that arrives later still
 			// plays the voice for the last grade that was verified.
 			PlayGradeAudio(_grade);
-			SendNotification(AppEvent.appcmd_load_map, _targetMapId);
+			SendNotification(AppCmd.LOAD_MAP, _targetMapId);
 		}
 	}
 }

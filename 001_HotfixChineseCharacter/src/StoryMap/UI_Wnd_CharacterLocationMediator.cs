@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Babybus.Evo.RemoteControl;
 using UnityEngine.Events;
+using Babybus.Evo.ScreenAdapter;
 namespace Hotfix.ChineseCharacter.StoryMap
 {
     /// <summary>
@@ -407,7 +408,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                         }
 
                         //这里有个奇怪的特性，当角色走到这个位置时，ui会强制角色向boss的方向移动，所以这里取消显示
-                        if (_commonDataProxy.CurrentLessonId == 07 && _pathProxy.GetCheckpoint(07).IsLock())
+                        if (_commonDataProxy.CurrentLessonId == 07 && _pathProxy.GetCheckpoint(07, StoryMapProxy.CheckpointType.普通关卡).IsLock())
                         {
                             isVisible = false;
                         }
@@ -472,7 +473,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             //学完前测
             if (_gameProxy.CheckIsFinishedBeforeTesting(_commonDataProxy.CurrentLessonId))
             {
-                checkpoint = _pathProxy.GetCheckpoint(_commonDataProxy.CurrentLessonId);
+                checkpoint = _pathProxy.GetCheckpoint(_commonDataProxy.CurrentLessonId, StoryMapProxy.CheckpointType.普通关卡);
             }
             //没学前测
             else

@@ -404,8 +404,8 @@ namespace Hotfix.ChineseCharacter.StoryMap
                     BindTvButtons();
 
                 SendNotification("tvremotecontrollercmds_set_default_item", NAME, _view.GoToLearn);
-                RemoteControlManager.Caster.Add<object>("HandlePress", OnPressTVButton);
-                RemoteControlManager.Caster.Add<object>("HandleRelease", OnReleaseTVButton);
+                RemoteControlManager.Caster.Add("HandlePress", OnPressTVButton);
+                RemoteControlManager.Caster.Add("HandleRelease", OnReleaseTVButton);
             }
 
             if (ChineseCharacterUtility.IsTV() || ChineseCharacterUtility.IsOpenBackButton())
@@ -420,8 +420,8 @@ namespace Hotfix.ChineseCharacter.StoryMap
             {
                 RemoteControlManager.IsShowCursor = false;
                 SendNotification("tvremotecontrollercmds_close_manifest", NAME);
-                RemoteControlManager.Caster.Remove<object>("HandlePress", OnPressTVButton);
-                RemoteControlManager.Caster.Remove<object>("HandleRelease", OnReleaseTVButton);
+                RemoteControlManager.Caster.Remove("HandlePress", OnPressTVButton);
+                RemoteControlManager.Caster.Remove("HandleRelease", OnReleaseTVButton);
             }
             
             if (ChineseCharacterUtility.IsTV() || ChineseCharacterUtility.IsOpenBackButton())

@@ -13,6 +13,7 @@ using UnityEngine.EventSystems;
 using System.Collections;
 using System.Collections.Generic;
 using System;
+using Babybus.Evo.ScreenAdapter;
 
 namespace Hotfix.ChineseCharacter.StoryMap
 {
@@ -33,7 +34,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
         private AnimationCurve _clickCurve;
         private ITimeHandler _updateTimeHnadler;
         private GameProxy _gameProxy;
-        private DravedexEventProxy _dravedexProxy;
+        private SharjahEventProxy _dravedexProxy;
 
         private int _enterChapter;
         /// <summary>
@@ -139,7 +140,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 _clickCurve = AnimationCurve.Constant(0, 1, 0);
             }
             _gameProxy = AppCore.Facade.GetProxy<GameProxy>("GameProxy");
-            _dravedexProxy = AppCore.Facade.GetProxy<DravedexEventProxy>("DravedexEventProxy");
+            _dravedexProxy = AppCore.Facade.GetProxy<SharjahEventProxy>(SharjahEventProxy.NAME);
             // This must run in OnInitData, before OnInitWidget reads _isTV to decide whether to
             // hook drag callbacks on the tip.
             InitDataOnTV();
@@ -241,7 +242,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             SendNotification("appcmd_hide_guide");
             SendNotification("storymapcmds_set_character_can_clcik", false);
             SendNotification("storymapcmds_hide_map_activity");
-            _dravedexProxy.SendEnterModule(DravedexEventProxy.ModuleType.学习阶段);
+            _dravedexProxy.SendEnterModule(SharjahEventProxy.ModuleType.学习阶段);
             SendNotification("appcmd_send_active_scene", ActiveSceneType.学习阶段);
             // Resets the index before scanning, so a stale index from an earlier show cannot win.
             CurrentIndex = 0;
@@ -517,7 +518,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             _tip.gameObject.SetActive(false);
             Hide();
             SendNotification("storymapcmds_show_map_activity");
-            _dravedexProxy.SendFinishModule(DravedexEventProxy.ModuleType.学习阶段);
+            _dravedexProxy.SendFinishModule(SharjahEventProxy.ModuleType.学习阶段);
             SendNotification("appcmd_send_active_scene", ActiveSceneType.大地图);
         }
 

@@ -9,6 +9,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using static XPI.Aud;
 using static XPI.Res;
+using Babybus.Evo.ScreenAdapter;
 
 namespace Hotfix.ChineseCharacter.StoryMap
 {
@@ -117,13 +118,13 @@ namespace Hotfix.ChineseCharacter.StoryMap
             {
                 _isShowTipText = (bool)_view.data[1];
             }
-            SendNotification(CommandNameID.appcmd_hide_guide);
+            SendNotification(AppCmd.HIDE_GUIDE);
             RefreshLearnedSpeed();
-            SendNotification(CommandNameID.appcmd_close_waiting_ui);
-            SendNotification(CommandNameID.storymapcmds_hide_map_activity);
+            SendNotification(AppCmd.CLOSE_WAITING_UI);
+            SendNotification(StoryMapCmds.HIDE_MAP_ACTIVITY);
             _isShow = true;
             if (_backButton != null)
-                SendNotification(CommandNameID.screenadaptivecmds_adapt_ui, _backButton.transform.GetComponent<SafeAreaAdaptiveContainer>());
+                SendNotification(ScreenAdaptiveCmds.ADAPT_UI, _backButton.transform.GetComponent<SafeAreaAdaptiveContainer>());
             if (_isShowTipText)
             {
                 if (_gameProxy.GetMaxSpeed() > 0)
@@ -309,7 +310,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 return;
             // The scene is not entered while the parental check or the limit-setting window is
             // open over this one.
-            if (AppCore.UI.IsShowing(UIs.WndVerification) || AppCore.UI.IsShowing(UIs.WndLessonLimit))
+            if (AppCore.UI.IsShowing(Main.UIs.WndVerification) || AppCore.UI.IsShowing(Main.UIs.WndLessonLimit))
                 return;
             _currentReviewItemWidget?.EnterScene();
             _sharjahEventProxy.SendLevelRestrictions("跳转");
@@ -339,19 +340,19 @@ namespace Hotfix.ChineseCharacter.StoryMap
             if (_gameProxy.IsVip())
             {
                 Audio.Voice.StopAll();
-                AppCore.Facade.SendNotification(CommandNameID.appcmd_open_verification,
+                AppCore.Facade.SendNotification(AppCmd.OPEN_VERIFICATION,
                     "storymapcmds_show_set_learn_speed");
             }
             else
             {
-                SendNotification(CommandNameID.appcmd_skip_show_toast, "还不是会员哦，无法进行会员权益修改");
+                SendNotification(AppCmd.SHOW_TOAST, "还不是会员哦，无法进行会员权益修改");
             }
         }
 
         private void ShowLearnedSpeedWnd()
         {
             _sharjahEventProxy.SendLevelRestrictions(SharjahDataSend.去设置);
-            AppCore.UI.Show(UIs.WndLessonLimit, _lessonId);
+            AppCore.UI.Show(Main.UIs.WndLessonLimit, _lessonId);
         }
 
         private void LoadBackButton()
@@ -378,10 +379,10 @@ namespace Hotfix.ChineseCharacter.StoryMap
             _view.Finger.SetActive(false);
             // Clearing the widget makes later clicks and download-finished callbacks do nothing.
             _currentReviewItemWidget = null;
-            SendNotification(CommandNameID.storymapcmds_show_map_activity);
+            SendNotification(StoryMapCmds.SHOW_MAP_ACTIVITY);
             _audioPlaybackInfo?.Stop();
             _sharjahEventProxy.SendLevelRestrictions(SharjahDataSend.关闭);
-            AppCore.UI.Close(UIs.WndLearnedLimit);
+            AppCore.UI.Close(Main.UIs.WndLearnedLimit);
             if (ChineseCharacterUtility.IsOpenBackButton())
             {
                 EscapeHandler.UnRegisterHandler(OnPressEscape);

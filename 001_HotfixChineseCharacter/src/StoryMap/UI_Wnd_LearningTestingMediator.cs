@@ -112,7 +112,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             if(Destroyed)return;
             StartButtonOnClick();
             // Reports the test level for this lesson once the start sequence has been triggered.
-            AppCore.Facade.GetProxy<DravedexEventProxy>("DravedexEventProxy").SendLevelSchedule(_lessonId, DravedexEventProxy.LevelType.测试,true);
+            AppCore.Facade.GetProxy<SharjahEventProxy>(SharjahEventProxy.NAME).SendLevelSchedule(_lessonId, SharjahEventProxy.LevelType.测试,true, false);
         }
 
         private async UniTask CreateItems(int count)

@@ -5,6 +5,8 @@ namespace Hotfix.ChineseCharacter.StoryMap
     using System.Collections.Generic;
     using System.Runtime.CompilerServices;
     using Babybus.Evo.RemoteControl;
+    using Babybus.Evo.ScreenAdapter;
+    using Hotfix.ChineseCharacter.Download;
     using Cysharp.Threading.Tasks;
     using ILRuntime.Redstone;
     using UnityEngine;
@@ -225,7 +227,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 SendNotification("storymapcmds_init_checkpoint_finish");
             }
             SendNotification("storymapcmds_set_camera_visible", true);
-            AppCore.UI.Hide(UIs.WndLessonInfo);
+            AppCore.UI.Hide(Main.UIs.WndLessonInfo);
             _exerciseButton.SetIsEnterAfterDownloading(false);
             if (isShowActivity)
             {
@@ -272,7 +274,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
         {
             SendNotification("appcmd_open_waiting_ui");
             SendNotification("appcmd_count_waiting_ui", "展示学习报告");
-            await AppCore.UI.ShowAsync(UIs.WndLessonReport, _courseInfo).SuppressCancellationThrow();
+            await AppCore.UI.ShowAsync(Main.UIs.WndLessonReport, _courseInfo).SuppressCancellationThrow();
             if (!Destroyed)
             {
                 SendNotification("appcmd_close_waiting_ui");
@@ -441,7 +443,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             }
             // If the report window already exists it is reopened by notification instead of being
             // loaded again.
-            if (AppCore.UI.Exists(UIs.WndLessonReport))
+            if (AppCore.UI.Exists(Main.UIs.WndLessonReport))
             {
                 AppCore.Facade.SendNotification("storymapcmds_open_lesson_report", _courseInfo);
                 _view.gameObject.SetActive(false);
@@ -782,19 +784,19 @@ namespace Hotfix.ChineseCharacter.StoryMap
             {
                 return true;
             }
-            if (AppCore.UI.IsShowing(UIs.WndLessonLimit))
+            if (AppCore.UI.IsShowing(Main.UIs.WndLessonLimit))
             {
                 return true;
             }
-            if (AppCore.UI.IsShowing(UIs.WndTvQrCodeView))
+            if (AppCore.UI.IsShowing(Main.UIs.WndTvQrCodeView))
             {
                 return true;
             }
-            if (AppCore.UI.IsShowing(UIs.WndVerification))
+            if (AppCore.UI.IsShowing(Main.UIs.WndVerification))
             {
                 return true;
             }
-            if (AppCore.UI.IsShowing(UIs.WndChangeVerifyPassword))
+            if (AppCore.UI.IsShowing(Main.UIs.WndChangeVerifyPassword))
             {
                 return true;
             }

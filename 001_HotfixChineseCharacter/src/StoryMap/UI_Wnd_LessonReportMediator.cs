@@ -13,6 +13,7 @@ using JetBrains.Annotations;
 using TMPro;
 using XPI;
 using static XPI.Res;
+using Babybus.Evo.ScreenAdapter;
 
 namespace Hotfix.ChineseCharacter.StoryMap
 {
@@ -88,17 +89,17 @@ namespace Hotfix.ChineseCharacter.StoryMap
         public override List<string> ListenNotices()
         {
             List<string> noticeList = new List<string>();
-            noticeList.Add(StoryMapCmds.OpenLessonReport);      // 打开学习报告（data：学习的词）
-            noticeList.Add(StoryMapCmds.LessonReportEnterParent); // 打开家长中心
-            noticeList.Add(StoryMapCmds.StopVoiceEffect);       // 听写情况播放读音时其他读音停止
-            noticeList.Add(StoryMapCmds.ReportOpenRead);        // 打开跟读
+            noticeList.Add(StoryMapCmds.OPEN_LESSON_REPORT);      // 打开学习报告（data：学习的词）
+            noticeList.Add(StoryMapCmds.LESSON_REPORT_ENTER_PARENT); // 打开家长中心
+            noticeList.Add(StoryMapCmds.STOP_VOICE_EFFECT);       // 听写情况播放读音时其他读音停止
+            noticeList.Add(StoryMapCmds.REPORT_OPEN_READ);        // 打开跟读
 
-            noticeList.Add(StoryMapCmds.ReportSendRequest);     // 发送申请
-            noticeList.Add(StoryMapCmds.ReportCancelRequest);   // 关闭
+            noticeList.Add(StoryMapCmds.REPORT_SEND_REQUEST_PERMISSION);     // 发送申请
+            noticeList.Add(StoryMapCmds.REPORT_CANCEL_REQUEST_PERMISSION);   // 关闭
 
-            noticeList.Add(ShareInformationCmds.ShowShare);//显示分享
+            noticeList.Add(ShareInformationCmds.SHOW_SHARE);//显示分享
 
-            noticeList.Add(AppCmd.ApplicationRequestPermissionResult);	//获取麦克风权限
+            noticeList.Add(AppCmd.REQUEST_PERMISSION_RESULT);	//获取麦克风权限
 
             return noticeList;
         }
@@ -112,23 +113,23 @@ namespace Hotfix.ChineseCharacter.StoryMap
         {
             switch (name)
             {
-                case StoryMapCmds.OpenLessonReport:
+                case StoryMapCmds.OPEN_LESSON_REPORT:
                 {
                     Show((LessonUIInfo)args[0]);
                     break;
                 }
-                case StoryMapCmds.LessonReportEnterParent:
+                case StoryMapCmds.LESSON_REPORT_ENTER_PARENT:
                 {
                     HideReport();
-                    SendNotification(GlobalEventHandleCmds.OpenParentCenterNotVer, 1, false);
+                    SendNotification(GlobalEventHandleCmds.OPEN_PARENT_CENTER_NOT_VER, 1, false);
                     break;
                 }
-                case StoryMapCmds.StopVoiceEffect:
+                case StoryMapCmds.STOP_VOICE_EFFECT:
                 {
                     _reading.OnStopItemVoiceEffect((ReportReadingItemWidget)args[0]);
                     break;
                 }
-                case ShareInformationCmds.ShowShare:
+                case ShareInformationCmds.SHOW_SHARE:
                 {
                     // 判定2   防止销毁时，再运行
                     if (Destroyed || (ShareType)args[0] != ShareType.学习报告)
@@ -137,24 +138,24 @@ namespace Hotfix.ChineseCharacter.StoryMap
                     ShowShare();
                     break;
                 }
-                case StoryMapCmds.ReportOpenRead:
+                case StoryMapCmds.REPORT_OPEN_READ:
                 {
                     Show(_courseInfo, true);
                     break;
                 }
-                case StoryMapCmds.ReportSendRequest:
+                case StoryMapCmds.REPORT_SEND_REQUEST_PERMISSION:
                 {
                     PermissionProxy permissionProxy = Facade.GetProxy<PermissionProxy>(PermissionProxy.NAME);
-                    SendNotification(AppCmd.ApplicationRequestPermission, permissionProxy.microphonePermission, true, true);
+                    SendNotification(AppCmd.REQUEST_PERMISSION, permissionProxy.microphonePermission, true, true);
                     break;
                 }
-                case StoryMapCmds.ReportCancelRequest:
+                case StoryMapCmds.REPORT_CANCEL_REQUEST_PERMISSION:
                 {
                     string permissionName = Facade.GetProxy<PermissionProxy>(PermissionProxy.NAME).microphonePermission;
-                    SendNotification(AudioPlayManagerCmds.CancelPermissionSet, permissionName);
+                    SendNotification(PermissionCheckCmds.CANCEL_PERMISSION_SET, permissionName);
                     break;
                 }
-                case AppCmd.ApplicationRequestPermissionResult:
+                case AppCmd.REQUEST_PERMISSION_RESULT:
                 {
                     _reading.SetAllowMicrophonePermission((bool)args[0]);
                     break;
@@ -251,7 +252,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                     _view.ShareButton.SetActive(false);
 
                     //初始化分享UI
-                    SendNotification(ShareInformationCmds.InitShare, ShareType.学习报告, _courseIndex);
+                    SendNotification(ShareInformationCmds.INIT_SHARE, ShareType.学习报告, _courseIndex);
                 }
             }
             else
@@ -265,11 +266,11 @@ namespace Hotfix.ChineseCharacter.StoryMap
             // read-aloud (isAgain) leaves them as they are.
             if (!isAgain)
             {
-                SendNotification(AudioPlayManagerCmds.PauseBgm);
-                SendNotification(AudioPlayManagerCmds.PauseSound);
+                SendNotification(AudioPlayManagerCmds.PAUSE_BGM);
+                SendNotification(AudioPlayManagerCmds.PAUSE_SOUND);
 
                 if (_backButton != null)
-                    SendNotification(ScreenadaptiveCmds.AdaptScreen, _backButton.transform.GetComponent<SafeAreaAdaptiveContainer>());
+                    SendNotification(ScreenAdaptiveCmds.ADAPT_UI, _backButton.transform.GetComponent<SafeAreaAdaptiveContainer>());
             }
             
             // The escape handler is registered on every Show. Repeated shows may register it more
@@ -308,15 +309,15 @@ namespace Hotfix.ChineseCharacter.StoryMap
             
             if (_isBackMap)
             {
-                SendNotification(AppCmd.OpenMapPage);
+                SendNotification(AppCmd.OPEN_MAP);
             }
             else
             {
-                AppCore.UI.Show(UIs.WndLessonInfo);
+                AppCore.UI.Show(Main.UIs.WndLessonInfo);
                 Audio.Voice.StopAll(false, true);
                 
                 //关闭学习报告
-                SendNotification(ShareInformationCmds.GiveUpShare, ShareType.学习报告);
+                SendNotification(ShareInformationCmds.GIVE_UP_SHARE, ShareType.学习报告);
             }
         }
 
@@ -339,7 +340,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
             if (_gameProxy.IsLoginBaby())
             {
-                if (_networkStatusProxy.CurrentStatus == Babybus.Uno.NetworkStatus.NotReachable)
+                if (_networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.Disconnected)
                 {
                     _info = new ReportDataResult();
                     SetReport(true);
@@ -372,7 +373,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                     request.words = words;
                     lesson = this._courseInfo.CourseIndex;
 
-                    SendNotification(AppCmd.OpenWaitingUi);
+                    SendNotification(AppCmd.OPEN_WAITING_UI);
                     //发送报告请求
                     Log.Info("dbg 请求学习报告", Color.green);
                     // The callbacks capture the local lesson index instead of reading _courseInfo
@@ -416,7 +417,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             {
                 return;
             }
-            SendNotification(AppCmd.CloseWaitingUi);
+            SendNotification(AppCmd.CLOSE_WAITING_UI);
             Log.Info("dbg学习报告数据:" + BBJson.Serialize(jsonObject),Color.cyan);
             _info = new ReportDataResult(jsonObject);
             if (_info == null)
@@ -435,7 +436,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             {
                 return;
             }
-            SendNotification(AppCmd.CloseWaitingUi);
+            SendNotification(AppCmd.CLOSE_WAITING_UI);
 
             Log.Info("用户获取学习报告失败",Color.cyan);
             SetReport(true);
@@ -674,7 +675,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             _backButton = AddWidget<BackButtonWidget>(backBtn.transform);
             _backButton.SetClickCallBack(OnClickBackButton);
 
-            SendNotification(ScreenadaptiveCmds.AdaptScreen, _backButton.transform.GetComponent<SafeAreaAdaptiveContainer>());
+            SendNotification(ScreenAdaptiveCmds.ADAPT_UI, _backButton.transform.GetComponent<SafeAreaAdaptiveContainer>());
         }
 
         /// <summary>
@@ -684,8 +685,8 @@ namespace Hotfix.ChineseCharacter.StoryMap
         {
             // Hide first, then resume the audio that Show paused.
             HideReport();
-            SendNotification(AudioPlayManagerCmds.UnPauseBgm);
-            SendNotification(AudioPlayManagerCmds.UnPauseSound);
+            SendNotification(AudioPlayManagerCmds.UNPAUSE_BGM);
+            SendNotification(AudioPlayManagerCmds.UNPAUSE_SOUND);
             
             if (ChineseCharacterUtility.IsOpenBackButton())
             {
@@ -718,7 +719,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 var shareProxy = AppCore.Facade.GetProxy<ShareInformationProxy>(ShareInformationProxy.NAME);
 
                 ShowShareButton();
-                SendNotification(ScreenadaptiveCmds.AdaptScreen, _view.SafeArea.GetComponent<SafeAreaAdaptiveContainer>());
+                SendNotification(ScreenAdaptiveCmds.ADAPT_UI, _view.SafeArea.GetComponent<SafeAreaAdaptiveContainer>());
             }
         }
 
@@ -729,7 +730,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
         private void Share()
         {
-            SendNotification(ShareInformationCmds.ShareInformation, LoginSource.学习报告);
+            SendNotification(ShareInformationCmds.SHARE_INFORMATION, LoginSource.学习报告);
         }
 
         #endregion

@@ -91,7 +91,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             arr.Add(StoryMapCmds.SURE_CLOSE_OLD_DATA_PANEL);
             arr.Add(StoryMapCmds.OLD_DATA_PANEL_VERIFY);
             arr.Add(AppCmd.CLOSE_VERIFICATION);
-            arr.Add(NetWorkStatusCmds.NETWORK_DISCONNECTED);
+            arr.Add("networkstatuscmds_network_disconnected");
             return arr;
         }
 
@@ -109,12 +109,12 @@ namespace Hotfix.ChineseCharacter.StoryMap
                     StartDownload();
                     break;
                 
-                case NetWorkStatusCmds.NETWORK_DISCONNECTED:
+                case "networkstatuscmds_network_disconnected":
                     StopDownload();
                     // A dropped network stops the local download state and any tip audio, then
                     // shows a toast.
                     SendNotification(SegmentDownloadManageCmds.STOP_TIP_AUDIO);
-                    SendNotification(AppCmd.SKIP_SHOW_TOAST, AppCore.GetText("100003"));
+                    SendNotification(AppCmd.SHOW_TOAST, AppCore.GetText("100003"));
                     break;
                 // The close confirmation was cancelled, so the idle timer starts counting again
                 // from zero.
@@ -190,10 +190,10 @@ namespace Hotfix.ChineseCharacter.StoryMap
             PlayVoice();
             // When the common segment needs an update, it is downloaded silently and the preview
             // picture is not loaded. Only the prompt voice follows once the download completes.
-            if (_downloadProxy.CheckNeedUpdateSegment(SegmentNameConstant.OLD_WORD_REVIEW_COMMON))
+            if (_downloadProxy.CheckNeedUpdateSegment(R.Main.segments.oldwordreviewcommon))
             {
                 var segments =
-                    new string[] {SegmentNameConstant.OLD_WORD_REVIEW_COMMON};
+                    new string[] {R.Main.segments.oldwordreviewcommon};
                 var widget = AddWidget<SegmentDownloadWidget>(_view.transform);
                 // Only a successful download unblocks the picture prompt. On failure,
                 // _isDownLoadCommon stays false and the prompt never plays.
@@ -286,7 +286,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             }
 
             UnBindTVButton();
-            AppCore.UI.Close(UIs.WndOldDataPanel);
+            AppCore.UI.Close(Main.UIs.WndOldDataPanel);
             _tweener?.Kill();
            
             if (_waitCoroutineID != null)
@@ -307,7 +307,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
         {
             // The catalog must be loaded before any path inside the common segment can be
             // resolved, whether for audio or a prefab.
-            await AppCore.Facade.GetProxy<AssetUtilityProxy>("AssetUtilityProxy").LoadSegmentCatalog(SegmentNameConstant.OLD_WORD_REVIEW_COMMON).SuppressCancellationThrow();
+            await AppCore.Facade.GetProxy<AssetUtilityProxy>("AssetUtilityProxy").LoadSegmentCatalog(R.Main.segments.oldwordreviewcommon).SuppressCancellationThrow();
             if (Destroyed)
             {
                 return;
@@ -361,7 +361,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 allSegments.AddRange(segmentProxy.GetOldReviewSeg(gameType, false));
                 // The list is the game-type segments, then the study window, then each word's
                 // segments. It is sent as one batch for the size check and the download.
-                allSegments.Add(SegmentNameConstant.STUDY_WINDOW);
+                allSegments.Add(R.Main.segments.studywindow);
 
                 allSegments.AddRange(segmentProxy.GetWordAllSegmentName(_exDataProxy.reviewWords.ToArray(), false));
                 _segments = allSegments.ToArray();
@@ -560,9 +560,9 @@ namespace Hotfix.ChineseCharacter.StoryMap
         {
             SendNotification(SegmentDownloadManageCmds.STOP_TIP_AUDIO);
             // With no network, only the generic toast is shown and the exception is not logged.
-            if (_networkStatusProxy.CurrentStatus == NetworkStatus.None)
+            if (_networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.Disconnected)
             {
-                SendNotification(AppCmd.SKIP_SHOW_TOAST, AppCore.GetText("100003"));
+                SendNotification(AppCmd.SHOW_TOAST, AppCore.GetText("100003"));
                 return;
             }
             string tipStr = ChineseCharacterUtility.GetDownloadExTip(exception);
@@ -625,7 +625,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 _isPlayVoice = true;
                 if (isLoadCatalog)
                 {
-                    await AppCore.Facade.GetProxy<AssetUtilityProxy>("AssetUtilityProxy").LoadSegmentCatalog(SegmentNameConstant.OLD_WORD_REVIEW_COMMON);
+                    await AppCore.Facade.GetProxy<AssetUtilityProxy>("AssetUtilityProxy").LoadSegmentCatalog(R.Main.segments.oldwordreviewcommon);
                     if (Destroyed)
                     {
                         return;
@@ -634,7 +634,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 
                 // The prompt is skipped while a verification window is open, but the repeat timer
                 // below is still scheduled.
-                if (!AppCore.UI.IsShowing(UIs.WndVerification) && !AppCore.UI.IsShowing(UIs.WndChangeVerifyPassword))
+                if (!AppCore.UI.IsShowing(Main.UIs.WndVerification) && !AppCore.UI.IsShowing(Main.UIs.WndChangeVerifyPassword))
                 {
                     IAudioPlaybackInfo info = null;
                     var gameType = _exDataProxy.GetCurItemType();
@@ -829,7 +829,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 return;
             }
 
-            if (AppCore.UI.IsShowing(UIs.WndVerification) || AppCore.UI.IsShowing(UIs.WndChangeVerifyPassword))
+            if (AppCore.UI.IsShowing(Main.UIs.WndVerification) || AppCore.UI.IsShowing(Main.UIs.WndChangeVerifyPassword))
             {
                 return;
             }

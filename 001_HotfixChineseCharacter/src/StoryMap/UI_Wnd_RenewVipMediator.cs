@@ -5,6 +5,8 @@ using Hotfix.ChineseCharacter.Main;
 using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.UI;
+using Babybus.Evo.ScreenAdapter;
+using App.Main;
 
 namespace Hotfix.ChineseCharacter.StoryMap
 {
@@ -93,7 +95,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             // The lesson after maxLesson gives the totals for the whole course. SetInfo divides by
             // these per-type counts, so a zero count there makes that star ratio come from a float
             // division by zero.
-            _classifyData = _tableDataProxy.GetLessonClassifyCount(_gameProxy.Config.maxLesson + 1u);
+            _classifyData = _tableDataProxy.GetLessonClassifyCount(_gameProxy.Config.maxLesson + 1);
         }
 
         public override void OnInitWidget()
@@ -573,7 +575,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
         private void OnClickCloseBtn()
         {
             _view.ShareButtonWidget.Cancel();
-            AppCore.UI.Hide(UIs.WndRenewVip);
+            AppCore.UI.Hide(Main.UIs.WndRenewVip);
             SendNotification("storymapcmds_show_map_activity");
             SendNotification("storymapcmds_check_learning_icon_state");
             _sharjahEvent.SendMapPopResults(SharjahEventProxy.WindowType.续费弹窗, SharjahEventProxy.WindowCloseType.关闭);

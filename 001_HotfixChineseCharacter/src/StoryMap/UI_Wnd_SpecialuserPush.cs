@@ -9,6 +9,7 @@ using Hotfix.ChineseCharacter.Main;
 using UnityEngine;
 using UnityEngine.UI;
 using static XPI.Aud;
+using Babybus.Evo.ScreenAdapter;
 
 namespace Hotfix.ChineseCharacter.StoryMap
 {
@@ -442,11 +443,11 @@ namespace Hotfix.ChineseCharacter.StoryMap
         // A load failure only hides the window, while a user action closes it.
         if (isFail)
         {
-            AppCore.UI.Hide(UIs.WndSpecialuserPush);
+            AppCore.UI.Hide(Main.UIs.WndSpecialuserPush);
         }
         else
         {
-            AppCore.UI.Close(UIs.WndSpecialuserPush);
+            AppCore.UI.Close(Main.UIs.WndSpecialuserPush);
         }
 
         // Restores the map activity that OnShowed hid.

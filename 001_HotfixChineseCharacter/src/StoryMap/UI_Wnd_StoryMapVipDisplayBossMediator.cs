@@ -13,6 +13,7 @@ using UnityEngine.Video;
 using static XPI.Sys;
 using EventType = RenderHeads.Media.AVProVideo.MediaPlayerEvent.EventType;
 using MediaPlayer = RenderHeads.Media.AVProVideo.MediaPlayer;
+using XPI;
 
 namespace Hotfix.ChineseCharacter.StoryMap
 {
@@ -420,7 +421,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
         {
             _view.Mask.SetActive(false);
             SendNotification("audioplaymanagercmds_unpause_bgm");
-            AppCore.UI.Close(UIs.WndStoryMapVipDisplayBoss);
+            AppCore.UI.Close(Main.UIs.WndStoryMapVipDisplayBoss);
         }
 
         private void LoadFail()

@@ -8,6 +8,7 @@ using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.Main;
 using XPI.Impl;
 using Object = UnityEngine.Object;
+using Babybus.Evo.ScreenAdapter;
 
 namespace Hotfix.ChineseCharacter.StoryMap
 {
@@ -144,7 +145,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             OpenTvManifest();
             // data[1] is an optional bool that selects the parent-paid popup type; when data has
             // one element, or data[1] is false, the first-charge type is used.
-            PopUpType type = _view.data.Length > 1 && (bool)_view.data[1] ? PopUpType.首IP家长付费 : PopUpType.首充付费;
+            PopUpType type = _view.data.Length > 1 && (bool)_view.data[1] ? PopUpType.首充家长 : PopUpType.首充付费;
             _popUpConfig = _gameProxy.GetPopUpConfig(type);
             // Runs before _defaultLink is read from data[0], so nothing inside CheckShowInfo may
             // rely on _defaultLink for the new show.
@@ -547,7 +548,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 _audioPlaybackInfo.Stop(false, true);
             }
 
-            AppCore.UI.Hide(UIs.WndSuperVip);
+            AppCore.UI.Hide(Main.UIs.WndSuperVip);
             if (_view.data.Length > 2)
             {
                 SendNotification((string)_view.data[2]);

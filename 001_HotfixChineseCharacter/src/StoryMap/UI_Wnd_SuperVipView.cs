@@ -21,7 +21,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
         public UnityEngine.UI.Button Mask_Button { get; private set; }
 
         public UnityEngine.GameObject VideoPop { get; private set; }
-        public Hotfix.ChineseCharacter.StoryMap.VideoPopWidget VideoPop_Widget { get; private set; }
+        public Hotfix.ChineseCharacter.VideoPopWidget VideoPop_Widget { get; private set; }
 
         public UnityEngine.GameObject DefaultLong { get; private set; }
         public UnityEngine.GameObject LocalLong { get; private set; }
@@ -36,7 +36,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
         public UnityEngine.GameObject ConfigLong { get; private set; }
 
         public UnityEngine.GameObject ShareButton { get; private set; }
-        public Hotfix.ChineseCharacter.StoryMap.ShareButtonWidget ShareButton_Widget { get; private set; }
+        public Hotfix.ChineseCharacter.ShareButtonWidget ShareButton_Widget { get; private set; }
 
         public UnityEngine.GameObject ButtonScale { get; private set; }
 

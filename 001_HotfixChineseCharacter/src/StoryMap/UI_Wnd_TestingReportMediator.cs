@@ -140,7 +140,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             if (_gameProxy.IsLoginBaby())
             {
                 //登陆无网直接显示无互动
-                if (_networkStatusProxy.CurrentStatus ==NetworkStatus.Unreachable)
+                if (_networkStatusProxy.CurrentStatus ==NetworkStatusProxy.NetworkStatus.Disconnected)
                 {
                     ShowFailReportState();
                     return;

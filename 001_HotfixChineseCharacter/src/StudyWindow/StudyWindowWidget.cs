@@ -68,13 +68,13 @@ namespace Hotfix.ChineseCharacter.StudyWindow
         {
             // A proxy that is already registered is reused and left in place on dispose. Only a
             // proxy this window registered itself is removed.
-            if (!Facade.HasProxy(StudyWindowProxy.Name))
+            if (!Facade.HasProxy(StudyWindowProxy.NAME))
             {
                 Facade.RegisterSceneProxy(new StudyWindowProxy());
                 _isRegisterProxy = true;
             }
 
-            _proxy = Facade.GetProxy<StudyWindowProxy>(StudyWindowProxy.Name);
+            _proxy = Facade.GetProxy<StudyWindowProxy>(StudyWindowProxy.NAME);
         }
 
         protected override void OnDispose()
@@ -87,9 +87,9 @@ namespace Hotfix.ChineseCharacter.StudyWindow
             // The flag keeps a shared proxy from being removed by this window.
             if (_isRegisterProxy)
             {
-                if (Facade.HasProxy(StudyWindowProxy.Name))
+                if (Facade.HasProxy(StudyWindowProxy.NAME))
                 {
-                    Facade.RemoveProxy(StudyWindowProxy.Name);
+                    Facade.RemoveProxy(StudyWindowProxy.NAME);
                     _isRegisterProxy = false;
                 }
             }

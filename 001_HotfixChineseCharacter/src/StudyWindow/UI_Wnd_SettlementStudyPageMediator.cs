@@ -67,7 +67,7 @@ namespace Hotfix.ChineseCharacter.StudyWindow
 
         public override void OnInitData()
         {
-            App.Main.AppCore.Facade.RegisterSceneProxy(new StudyWindowProxy());
+            AppCore.Facade.RegisterSceneProxy(new StudyWindowProxy());
         }
 
         public override void OnInitWidget()
@@ -105,7 +105,7 @@ namespace Hotfix.ChineseCharacter.StudyWindow
             this._view.NextButton_Button.onClick.RemoveAllListeners();
             this._view.LastButton_Button.onClick.RemoveAllListeners();
 
-            App.Main.AppCore.Facade.RemoveProxy("StudyWindowProxy");
+            AppCore.Facade.RemoveProxy("StudyWindowProxy");
 
             if (ChineseCharacterUtility.IsOpenBackButton())
             {
@@ -144,7 +144,7 @@ namespace Hotfix.ChineseCharacter.StudyWindow
             // closing so the caller can continue.
             if (this._words == null || this._words.Length == 0)
             {
-                AppCore.UI.Hide(UIs.WndSettlementStudyPage);
+                AppCore.UI.Hide(Main.UIs.WndSettlementStudyPage);
                 this.SendNotification("_segmentsettlementcmds_close_settlement_study_window");
                 return;
             }
@@ -326,9 +326,9 @@ namespace Hotfix.ChineseCharacter.StudyWindow
 
             // Hides first, then opens the follow-up checks, then tells the settlement flow this
             // window has closed.
-            AppCore.UI.Hide(UIs.WndSettlementStudyPage);
+            AppCore.UI.Hide(Main.UIs.WndSettlementStudyPage);
             // 开启新的自然拼读和笔顺检查窗口
-            App.Main.AppCore.Facade.SendNotification("homelandholidaycmds_open_all_settlement_check");
+            AppCore.Facade.SendNotification("homelandholidaycmds_open_all_settlement_check");
 
             this.SendNotification("_segmentsettlementcmds_close_settlement_study_window");
 

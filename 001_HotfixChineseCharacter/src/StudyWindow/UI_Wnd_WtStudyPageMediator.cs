@@ -124,12 +124,12 @@ namespace Hotfix.ChineseCharacter.StudyWindow
         public override List<string> ListenNotices()
         {
             List<string> list = new List<string>();
-            list.Add(WordTableCmds.ShowStudyWindow);
-            list.Add(WordTableCmds.DownloadStudyWindowVerify);
-            list.Add(NetworkStatusCmds.NetworkDisconnected);
-            list.Add(AppCmd.HideDownloadView);
-            list.Add(AppCmd.FinishDownloadView);
-            list.Add(StudyWindowCmds.CourseVerification);
+            list.Add(WordTableCmds.SHOW_STUDY_WINDOW);
+            list.Add(WordTableCmds.DOWNLOAD_SYUDY_WINDOW_VERIFY);
+            list.Add("networkstatuscmds_network_disconnected");
+            list.Add(AppCmd.HIDE_MAP_DOWNLOAD_VIEW);
+            list.Add(AppCmd.FINISH_MAP_DOWNLOAD_VIEW);
+            list.Add(StudyWindowCmds.COURSE_VERIFICATION);
             return list;
         }
 
@@ -138,29 +138,29 @@ namespace Hotfix.ChineseCharacter.StudyWindow
             switch (name)
             {
                 
-                case WordTableCmds.ShowStudyWindow:
+                case WordTableCmds.SHOW_STUDY_WINDOW:
                     ShowStudyWindow((string)args[0],(WordType)args[1]);
                     break;
-                case WordTableCmds.DownloadStudyWindowVerify:
+                case WordTableCmds.DOWNLOAD_SYUDY_WINDOW_VERIFY:
                     _currentPanel.downloadPanel.StartDownload();
                     break;
-                case NetworkStatusCmds.NetworkDisconnected:
+                case "networkstatuscmds_network_disconnected":
                     _currentPanel.downloadPanel.StopDownload();
                     break;
-                case AppCmd.HideDownloadView:
+                case AppCmd.HIDE_MAP_DOWNLOAD_VIEW:
                     _isDownloading = false;
                     _currentPanel.gameObject.SetActive(true);
                     break;
                 // Clearing the flag after EnterCourse means a repeated finish notice cannot enter
                 // the lesson twice.
-                case AppCmd.FinishDownloadView:
+                case AppCmd.FINISH_MAP_DOWNLOAD_VIEW:
                     if (_isDownloading)
                     {
                         EnterCourse(_currentPanel.currentWord,_lesson);
                         _isDownloading = false;
                     }
                     break;
-                case StudyWindowCmds.CourseVerification:
+                case StudyWindowCmds.COURSE_VERIFICATION:
                     StartDownload();
                     break;
                
@@ -329,7 +329,7 @@ namespace Hotfix.ChineseCharacter.StudyWindow
             _isMoving = true;
 
             _proxy.OpenMask();
-            Voice.StopAll(false, true);
+            Audio.Voice.StopAll(false, true);
             // Reports the end of the current study before its content is replaced.
             _currentPanel.SendSharjaOver(_currentPanel.currentStudyType);
             _currentPanel.ClosePen();
@@ -417,7 +417,7 @@ namespace Hotfix.ChineseCharacter.StudyWindow
                 _studyPanels[i].SetDefaultState();
             }
 
-            Voice.StopAll(false, true);
+            Audio.Voice.StopAll(false, true);
 
             var segmentProxy = AppCore.Facade.GetProxy<SegmentProxy>(SegmentProxy.NAME);
             var assetUtilityProxy = AppCore.Facade.GetProxy<AssetUtilityProxy>(AssetUtilityProxy.NAME);
@@ -436,7 +436,7 @@ namespace Hotfix.ChineseCharacter.StudyWindow
             if (_proxy.CheckNeedShowDownloadAllTips())
             {
                 _proxy.SetNeedShowDownloadAllTips(false);
-                AppCore.Facade.SendNotification(WordTableCmds.ShowAllDownloadTip);
+                AppCore.Facade.SendNotification(WordTableCmds.SHOW_ALL_DOWNLOAD_TIP);
             }
             
             _proxy.CloseMask();
@@ -553,9 +553,9 @@ namespace Hotfix.ChineseCharacter.StudyWindow
             else
             {
                 var networkStatusProxy = AppCore.Facade.GetProxy<NetworkStatusProxy>(NetworkStatusProxy.NAME);
-                if (networkStatusProxy.CurrentStatus == NetworkStatus.None)
+                if (networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.Disconnected)
                 {
-                    AppCore.Facade.SendNotification(AppCmd.ShowSimpleTip,SimpleTipType.无网络提示);
+                    AppCore.Facade.SendNotification(AppCmd.SHOW_SIMPLE_TIP,SimpleTipType.无网络提示);
                     return;
                 }
 
@@ -563,7 +563,7 @@ namespace Hotfix.ChineseCharacter.StudyWindow
                 // FreeDiskSpace reports.
                 if (XPI.Sys.Info.FreeDiskSpace <= 5)
                 {
-                    AppCore.Facade.SendNotification(AppCmd.ShowSimpleTip,SimpleTipType.设备空间不足, true, false);
+                    AppCore.Facade.SendNotification(AppCmd.SHOW_SIMPLE_TIP,SimpleTipType.设备空间不足, true, false);
                     return;
                 }
 
@@ -573,8 +573,8 @@ namespace Hotfix.ChineseCharacter.StudyWindow
                 if (networkStatusProxy.DownloadNetworkCheck(segArr, () =>
                     {
                         var fileSize = segmentDownloadProxy.GetSegmentSize(segArr);
-                        AppCore.Facade.SendNotification(AppCmd.OpenDownloadVerification,
-                            StudyWindowCmds.CourseVerification,fileSize);
+                        AppCore.Facade.SendNotification(AppCmd.OPEN_DOWNLOAD_VERIFICATION,
+                            StudyWindowCmds.COURSE_VERIFICATION,fileSize);
                     }))
                 {
                     StartDownload();
@@ -592,11 +592,11 @@ namespace Hotfix.ChineseCharacter.StudyWindow
         private async void StartDownload()
         {
             _isDownloading = true;
-            SendNotification(AppCmd.OpenWaitingUi);
+            SendNotification(AppCmd.OPEN_WAITING_UI);
             await AppCore.Facade.GetProxy<AssetUtilityProxy>(AssetUtilityProxy.NAME).LoadSegmentCatalog("comaddition", ProjectID.Main).SuppressCancellationThrow();
             
-            await AppCore.UI.ShowAsync(UIs.FrmMapDownload,
-                AppCore.Facade.GetProxy<ConfigProxy>(CommonProxy.NAME).ConvertToChapter(_lesson),
+            await AppCore.UI.ShowAsync(Main.UIs.FrmMapDownload,
+                AppCore.Facade.GetProxy<ConfigProxy>("CommonProxy").ConvertToChapter(_lesson),
                 false,
                 _segs.ToArray(), SharjahEventProxy.DownloadModule.识字表);
             
@@ -607,7 +607,7 @@ namespace Hotfix.ChineseCharacter.StudyWindow
         {
             var wordCommonProxy = AppCore.Facade.GetProxy<WordTableCommonProxy>(WordTableCommonProxy.NAME);
             _proxy.OpenMask();
-            SendNotification(WordTableCmds.SaveTableState);
+            SendNotification(WordTableCmds.SAVE_TABLE_STATE);
             wordCommonProxy.studyWord = word;
             // Short pause after saving the table state before switching scenes; a cancelled token
             // throws here instead of reaching the Destroyed check.

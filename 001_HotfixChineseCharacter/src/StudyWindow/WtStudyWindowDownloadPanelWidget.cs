@@ -223,7 +223,7 @@ namespace Hotfix.ChineseCharacter.StudyWindow
         /// </summary>
         private void OnClickButton()
         {
-            if (_networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.NoNetwork)
+            if (_networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.Disconnected)
             {
                 AppCore.Facade.SendNotification("appcmd_show_simple_tip", SimpleTipType.无网络提示);
                 return;

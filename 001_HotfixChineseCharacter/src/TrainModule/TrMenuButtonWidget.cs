@@ -132,7 +132,7 @@ namespace Hotfix.ChineseCharacter.TrainModule
                 break;
             }
 
-            var res = await AppCore.Res.LoadAsync<Sprite>(name, cancellationToken: Token);
+            var res = await AppCore.Res.LoadAsync<Sprite>(name, Token);
             // Stops after disposal so neither the notification nor the image is touched on a dead
             // widget.
             if (IsDisposed) return;

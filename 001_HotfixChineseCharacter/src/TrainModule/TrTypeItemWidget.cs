@@ -36,7 +36,7 @@ namespace Hotfix.ChineseCharacter.TrainModule
             {
                 SegmentProxy segmentProxy = AppCore.Facade.GetProxy<SegmentProxy>("SegmentProxy");
                 // Segments are appended, so calling Init twice would add duplicate names.
-                _downloadData.segNames.AddRange(segmentProxy.GetSpriteTrainSegmentName(_selfTrainingItemType));
+                _downloadData.segNames.AddRange(segmentProxy.GetSpriteTrainSegmentName(new[] { _selfTrainingItemType }));
 
                 if (_downloadData.IsDownload() && _moduleProxy.IsDownloadBaseAsset)
                 {

@@ -10,7 +10,7 @@ using static XPI.Res;
 namespace Hotfix.ChineseCharacter.TrainModule
 {
     /// <summary>
-    /// Tile for one mixed-practice game. Games in the range 损坏的海洋..飞出太空 go through the old-word
+    /// Tile for one mixed-practice game. Games in the range 救小滴答..躲避小熊 go through the old-word
     /// review flow; every other type goes through the unit-test flow with scene types from
     /// TrainingProxy.
     /// </summary>
@@ -49,7 +49,7 @@ namespace Hotfix.ChineseCharacter.TrainModule
                 // This range check relies on the enum's declared order, so new members placed
                 // between these two bounds join the old-word branch. Enum.Parse needs
                 // OldWordGameType to have a member with the same name, or it throws.
-                if (itemType >= RoomStageTrainType.损坏的海洋 && itemType <= RoomStageTrainType.飞出太空)
+                if (itemType >= RoomStageTrainType.救小滴答 && itemType <= RoomStageTrainType.躲避小熊)
                 {
                     _downloadData.segNames.AddRange(segProxy.GetOldReviewSeg((OldWordGameType)Enum.Parse(typeof(OldWordGameType), itemType.ToString()), false));
                 }
@@ -208,7 +208,7 @@ namespace Hotfix.ChineseCharacter.TrainModule
                     return;
                 }
             }
-            if (_unitType >= RoomStageTrainType.损坏的海洋 && _unitType <= RoomStageTrainType.飞出太空)
+            if (_unitType >= RoomStageTrainType.救小滴答 && _unitType <= RoomStageTrainType.躲避小熊)
             {
                 _proxy.questionCount = 6;
                 _proxy.SetRoomTrainWords();

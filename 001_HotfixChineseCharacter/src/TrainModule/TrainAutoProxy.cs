@@ -62,7 +62,7 @@ namespace Hotfix.ChineseCharacter.TrainModule
             WrongWords = new List<string>();
             SkipWords = new List<string>();
             
-            WordList = AppCore.Facade.GetProxy<TableDataProxy>(TableDataProxy.NAME).GetWordList();
+            WordList = AppCore.Facade.GetProxy<TableDataProxy>(TableDataProxy.NAME).GetWordList(null);
             
             // This is the number of rows when all words are laid out six per row. For example, 100
             // words give ceil(16.67) = 17.

@@ -101,7 +101,7 @@ namespace Hotfix.ChineseCharacter.TrainModule
         {
             switch (_networkStatusProxy.CurrentStatus)
             {
-                case NetworkStatusProxy.NetworkStatus.NotReachable:
+                case NetworkStatusProxy.NetworkStatus.Disconnected:
                     SendNotification("appcmd_show_simple_tip", SimpleTipType.无网络提示);
                     return;
             }
@@ -181,7 +181,7 @@ namespace Hotfix.ChineseCharacter.TrainModule
 
             // With no network the item is reset to ready-to-start and skipped instead of blocking
             // the queue.
-            if (_networkStatusProxy.CurrentStatus != NetworkStatusProxy.NetworkStatus.NotReachable)
+            if (_networkStatusProxy.CurrentStatus != NetworkStatusProxy.NetworkStatus.Disconnected)
             {
                 _isDownloading = true;
                 string[] segs = _currentSegNames.ToArray();
@@ -269,7 +269,7 @@ namespace Hotfix.ChineseCharacter.TrainModule
 
         private void DownloadFail(Exception exception)
         {
-            if (_networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.NotReachable)
+            if (_networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.Disconnected)
             {
                 ShowDisconnectedTip();
             }

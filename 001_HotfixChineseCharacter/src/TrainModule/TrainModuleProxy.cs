@@ -21,6 +21,16 @@ namespace Hotfix.ChineseCharacter.TrainModule
             练习库
         }
 
+        /// <summary>
+        /// TV-remote button groups of the review pages. The exercise top bar and content blocks
+        /// register their buttons under groups 0 and 1, so the exercise page's own settings button
+        /// gets a group of its own.
+        /// </summary>
+        public enum UIType
+        {
+            Exercise = 2,
+        }
+
         public bool isTV,isVip, isEnter;
         private Dictionary<int, int> _scoreDic;
         public int stageDis;
@@ -136,7 +146,7 @@ namespace Hotfix.ChineseCharacter.TrainModule
         {
             switch (type)
             {
-                case RoomStageTrainType.拍炸虫:
+                case RoomStageTrainType.射击:
                     return "trainmodule.seg/audio/voice/vfx01033.ogg";
                 case RoomStageTrainType.找食物:
                     return "trainmodule.seg/audio/voice/vfx01032.ogg";

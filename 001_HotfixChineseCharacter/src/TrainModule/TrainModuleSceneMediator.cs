@@ -6,6 +6,7 @@ namespace Hotfix.ChineseCharacter.TrainModule
     using System.Linq;
     using Babybus.Evo.Product;
     using Babybus.Evo.RemoteControl;
+    using Babybus.Evo.ScreenAdapter;
     using Babybus.Uno;
     using Cysharp.Threading.Tasks;
     using DG.Tweening;
@@ -76,8 +77,8 @@ namespace Hotfix.ChineseCharacter.TrainModule
         public override List<string> ListenNotices()
         {
             List<string> notices = new List<string>();
-            notices.Add(AppCore.Notices.AppCmds.EXIT_PARENT_CENTER);
-            notices.Add(AppCore.Notices.AppCmds.NEED_REFRESH_SCENE);
+            notices.Add(AppCmd.EXIT_PARENT_CENTER);
+            notices.Add(AppCmd.NEED_REFRESH_SCENE);
             notices.Add(ArCardCmds.NEED_REFRESH_SCENE);
             notices.Add(TrainModuleCmds.ENTER_MEMBER_CENTER);
             notices.Add(TrainModuleCmds.START_GAME);
@@ -94,10 +95,10 @@ namespace Hotfix.ChineseCharacter.TrainModule
         {
             switch (name)
             {
-                case AppCore.Notices.AppCmds.EXIT_PARENT_CENTER:
+                case AppCmd.EXIT_PARENT_CENTER:
                     OnExitParentCenter();
                     break;
-                case AppCore.Notices.AppCmds.NEED_REFRESH_SCENE:
+                case AppCmd.NEED_REFRESH_SCENE:
                 case ArCardCmds.NEED_REFRESH_SCENE:
                     ReInitScene();
                     break;
@@ -176,7 +177,7 @@ namespace Hotfix.ChineseCharacter.TrainModule
 
         private void MemberCenterCallback(BBJsonObject jsonObject)
         {
-            SendNotification(AppCore.Notices.AppCmds.SEND_ACTIVE_SCENE, ActiveSceneType.汉字复习);
+            SendNotification(AppCmd.SEND_ACTIVE_SCENE, ActiveSceneType.汉字复习);
         }
         
         /// <summary>
@@ -186,13 +187,13 @@ namespace Hotfix.ChineseCharacter.TrainModule
         public override void OnFinalCall()
         {
             LoadOtherUI();
-            AppCore.Facade.SendNotification(AppCore.Notices.AppCmds.SEND_ACTIVE_SCENE, ActiveSceneType.汉字复习);
+            AppCore.Facade.SendNotification(AppCmd.SEND_ACTIVE_SCENE, ActiveSceneType.汉字复习);
             OpenCursorCheck();
         }
 
         private async void LoadOtherUI()
         {
-            await AppCore.UI.ShowAsync(MainUIs.FrmMask).SuppressCancellationThrow();
+            await AppCore.UI.ShowAsync(Main.UIs.FrmMask).SuppressCancellationThrow();
             // The scene may be torn down during any await; each resume checks Destroyed before
             // touching state.
             if (Destroyed)
@@ -233,7 +234,7 @@ namespace Hotfix.ChineseCharacter.TrainModule
             if (_currentPageType == TrainModuleProxy.PageType.主界面)
             {
                 AppCore.Facade.SendNotification(TrainModuleCmds.STOP_DOWNLOAD);
-                SendNotification(AppCore.Notices.AppCmds.OPEN_MAP, true);
+                SendNotification(AppCmd.OPEN_MAP, true);
                 var model = AppCore.Facade.GetProxy<TrainingProxy>(TrainingProxy.NAME);
                 _sharjahProxy.SendFinishModule(SharjahEventProxy.ModuleType.汉字复习);
                 model.ReSet();
@@ -248,7 +249,7 @@ namespace Hotfix.ChineseCharacter.TrainModule
             {
                 // Leaving self-pick stops voice, drops the auto data and reports the pick step as
                 // abandoned.
-                Voice.StopAll(false, true);
+                Audio.Voice.StopAll(false, true);
                 AppCore.Facade.GetProxy<TrainingProxy>(TrainingProxy.NAME).autoData = null;
                 SendNotification(TrainModuleCmds.SHOW_PAGE,TrainModuleProxy.PageType.主界面);
                 _sharjahProxy.SendReviewLoss(SharjahEventProxy.AutoReivewLink.选字, false);
@@ -310,7 +311,7 @@ namespace Hotfix.ChineseCharacter.TrainModule
             }
             else
             {
-                AppCore.Facade.SendNotification(AppCore.Notices.AppCmds.SEND_ACTIVE_SCENE, ActiveSceneType.汉字复习);
+                AppCore.Facade.SendNotification(AppCmd.SEND_ACTIVE_SCENE, ActiveSceneType.汉字复习);
             }
         }
 
@@ -319,7 +320,7 @@ namespace Hotfix.ChineseCharacter.TrainModule
             bool isNeedShow = false;
             // With no network, or a popup config missing or switched off, the upsell window is
             // skipped and the member center opens behind verification.
-            if (_networkStatusProxy.CurrentStatus != NetworkStatus.Not_Connected)
+            if (_networkStatusProxy.CurrentStatus != NetworkStatusProxy.NetworkStatus.Disconnected)
             {
                 PopUpConfig config =  _gameProxy.GetPopUpConfig(type);
                 if (config != null && config.DisplaySwitch)
@@ -333,13 +334,13 @@ namespace Hotfix.ChineseCharacter.TrainModule
                 switch (type)
                 {
                     case PopUpType.汉字复习_自选复习:
-                        SendNotification(AppCore.Notices.AppCmds.OPEN_VIP_WINDOW,MemberSource.汉字复习_自选复习);
+                        SendNotification(AppCmd.OPEN_VIP_WINDOW,MemberSource.汉字复习_自选复习);
                         break;
                     case PopUpType.汉字复习_专题练习:
-                        SendNotification(AppCore.Notices.AppCmds.OPEN_VIP_WINDOW,MemberSource.汉字复习_专题练习);
+                        SendNotification(AppCmd.OPEN_VIP_WINDOW,MemberSource.汉字复习_专题练习);
                         break;
                     default:
-                        SendNotification(AppCore.Notices.AppCmds.OPEN_VIP_WINDOW,MemberSource.汉字复习);
+                        SendNotification(AppCmd.OPEN_VIP_WINDOW,MemberSource.汉字复习);
                         break;
                 }
             }
@@ -358,7 +359,7 @@ namespace Hotfix.ChineseCharacter.TrainModule
                 // check.
                 if (_nativeProxy.GetAuditState())
                 {
-                    AppCore.Facade.SendNotification(AppCore.Notices.AppCmds.OPEN_VERIFICATION, TrainModuleCmds.ENTER_MEMBER_CENTER, false);
+                    AppCore.Facade.SendNotification(AppCmd.OPEN_VERIFICATION, TrainModuleCmds.ENTER_MEMBER_CENTER, false);
                 }
                 else
                 {
@@ -397,7 +398,7 @@ namespace Hotfix.ChineseCharacter.TrainModule
                 // scene's own loading covers it.
                 if (SGlobal.CurrentScene.IsReady)
                 {
-                    AppCore.Facade.SendNotification(AppCore.Notices.AppCmds.OPEN_WAITING_UI);
+                    AppCore.Facade.SendNotification(AppCmd.OPEN_WAITING_UI);
                 }
 
                 await AppCore.UI.ShowAsync(newUIProfile).SuppressCancellationThrow();
@@ -439,7 +440,7 @@ namespace Hotfix.ChineseCharacter.TrainModule
                     SendNotification(TrainModuleCmds.HIDE_PAGE,_currentPageType);
                 }
                 _currentPageType = page;
-                AppCore.Facade.SendNotification(AppCore.Notices.AppCmds.CLOSE_WAITING_UI);
+                AppCore.Facade.SendNotification(AppCmd.CLOSE_WAITING_UI);
                 _moduleProxy.CloseMask();
             }
             else
@@ -455,9 +456,9 @@ namespace Hotfix.ChineseCharacter.TrainModule
         
         private void ReInitScene()
         {
-            bool isShowing = AppCore.UI.IsShowing(MainUIs.WndArCardScan) 
-                             || AppCore.UI.IsShowing(MainUIs.WndArCardChoose) 
-                             || AppCore.UI.IsShowing(MainUIs.WndArCardShowing);
+            bool isShowing = AppCore.UI.IsShowing(Main.UIs.WndArCardScan) 
+                             || AppCore.UI.IsShowing(Main.UIs.WndArCardChoose) 
+                             || AppCore.UI.IsShowing(Main.UIs.WndArCardShowing);
             // A reload is skipped while any AR card window is open so that flow is not torn down.
             if (isShowing)
             {
@@ -481,11 +482,11 @@ namespace Hotfix.ChineseCharacter.TrainModule
             switch (page)
             {
                 case TrainModuleProxy.PageType.自选:
-                    return MainUIs.FrmTrainAutoPage;
+                    return Main.UIs.FrmTrainAutoPage;
                 case TrainModuleProxy.PageType.练习库:
-                    return MainUIs.FrmTrainExercisePage;
+                    return Main.UIs.FrmTrainExercisePage;
                 default:
-                    return MainUIs.FrmTrainMainPage;
+                    return Main.UIs.FrmTrainMainPage;
             }
         }
         
@@ -534,7 +535,7 @@ namespace Hotfix.ChineseCharacter.TrainModule
             {
                 var names = sprites.ToArray();
                 _downloadWidget.Init(names, null, null, DownloadAllSpritesDone);
-                SendNotification(AppCore.Notices.SegmentDownloadManageCmds.DOWNLOAD_SEGMENT, names);
+                SendNotification(SegmentDownloadManageCmds.DOWNLOAD_SEGMENT, names);
             }
             else
             {
@@ -550,7 +551,7 @@ namespace Hotfix.ChineseCharacter.TrainModule
             }
             else
             {
-                SendNotification(AppCore.Notices.AppCmds.SKIP_SHOW_TOAST,
+                SendNotification(AppCmd.SHOW_TOAST,
                     ChineseCharacterUtility.GetDownloadExTip(exception));
             }
         }
@@ -598,7 +599,7 @@ namespace Hotfix.ChineseCharacter.TrainModule
 
             if (!isDispose)
             {
-                SendNotification(AppCore.Notices.TVRemoteControllerCmds.SET_CURSOR_LOCK_CONFIG, TVRemoteProxy.DefaultManifestName, CursorLockConfig.ShouldHide);
+                SendNotification(TVRemoteControllerCmds.SET_CURSOR_LOCK_CONFIG, TVRemoteProxy.DefaultManifestName, CursorLockConfig.ShouldHide);
             }
         }
 
@@ -626,7 +627,7 @@ namespace Hotfix.ChineseCharacter.TrainModule
             var flag = _moduleProxy.IsDownloadBaseAsset;
             // Index 0 gives the back button the first slot in the default remote manifest;
             // UnBindTVButton removes the same slot.
-            SendNotification(AppCore.Notices.TVRemoteControllerCmds.ADD_BUTTON, TVRemoteProxy.DefaultManifestName, 0, _backButton.BackButton.gameObject);
+            SendNotification(TVRemoteControllerCmds.ADD_BUTTON, TVRemoteProxy.DefaultManifestName, 0, _backButton.BackButton.gameObject);
         }
 
         private void UnBindTVButton()
@@ -635,7 +636,7 @@ namespace Hotfix.ChineseCharacter.TrainModule
             {
                 return;
             }
-            SendNotification(AppCore.Notices.TVRemoteControllerCmds.REMOVE_BUTTON, TVRemoteProxy.DefaultManifestName, 0, _backButton.BackButton.gameObject);
+            SendNotification(TVRemoteControllerCmds.REMOVE_BUTTON, TVRemoteProxy.DefaultManifestName, 0, _backButton.BackButton.gameObject);
         }
         
         /// <summary>
@@ -650,22 +651,22 @@ namespace Hotfix.ChineseCharacter.TrainModule
                 return true;
             }
 
-            if (AppCore.UI.IsShowing(MainUIs.WndTrainSettingWindow))
+            if (AppCore.UI.IsShowing(Main.UIs.WndTrainSettingWindow))
             {
                 return true;
             }
 
-            if (AppCore.UI.IsShowing(MainUIs.WndTvQrCodeView))
+            if (AppCore.UI.IsShowing(Main.UIs.WndTvQrCodeView))
             {
                 return true;
             }
             
-            if (AppCore.UI.IsShowing(MainUIs.WndVerification))
+            if (AppCore.UI.IsShowing(Main.UIs.WndVerification))
             {
                 return true;
             }
             
-            if (AppCore.UI.IsShowing(MainUIs.WndChangeVerifyPassword))
+            if (AppCore.UI.IsShowing(Main.UIs.WndChangeVerifyPassword))
             {
                 return true;
             }

@@ -41,7 +41,7 @@ namespace Hotfix.ChineseCharacter.TrainModule
 
         private async void LoadClip()
         {
-            var res = await AppCore.Res.LoadAsync<AudioClip>("trainmodule.seg/audio/voice/vfx09002.ogg", cancellationToken: Token);
+            var res = await AppCore.Res.LoadAsync<AudioClip>("trainmodule.seg/audio/voice/vfx09002.ogg", Token);
             if (IsDisposed) return;
             if (res == null) return;
             _clip = res.Result;
@@ -63,7 +63,7 @@ namespace Hotfix.ChineseCharacter.TrainModule
                 transform.DOScale(transform.localScale * 1.05f, 0.2f).SetEase(_clickCurve).SetLink(gameObject).OnComplete(() =>
                     {
                         AppCore.Facade.SendNotification("trainmodulecmds_show_page", TrainModuleProxy.PageType.自选);
-                        AppCore.Facade.GetProxy<DravedexEventProxy>("DravedexEventProxy").SendReviewModuleEntry(DravedexEventProxy.ReviewEnter.自选复习);
+                        AppCore.Facade.GetProxy<SharjahEventProxy>(SharjahEventProxy.NAME).SendReviewModuleEntry(SharjahEventProxy.ReviewEnter.自选复习);
                     }
                 );
             }

@@ -100,7 +100,7 @@ namespace Hotfix.ChineseCharacter.TrainModule
         {
              switch (_networkStatusProxy.CurrentStatus)
              {
-                case NetworkStatusProxy.NetworkStatus.NotReachable:
+                case NetworkStatusProxy.NetworkStatus.Disconnected:
                     SendNotification("appcmd_show_simple_tip", SimpleTipType.无网络提示);
                     return;
              }
@@ -188,7 +188,7 @@ namespace Hotfix.ChineseCharacter.TrainModule
                 return;
             }
             
-            if (_networkStatusProxy.CurrentStatus != NetworkStatusProxy.NetworkStatus.NotReachable)
+            if (_networkStatusProxy.CurrentStatus != NetworkStatusProxy.NetworkStatus.Disconnected)
             {
                 _isDownloading = true;
                 string[] segs = _currentSegNames.ToArray();
@@ -284,7 +284,7 @@ namespace Hotfix.ChineseCharacter.TrainModule
 
         private void DownloadFail(Exception exception)
         {
-            if (_networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.NotReachable)
+            if (_networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.Disconnected)
             {
                 ShowDisconnectedTip();
             }

@@ -10,6 +10,7 @@ using UnityEngine.InputSystem;
 using UnityEngine.UI;
 using XPI;
 using static XPI.Res;
+using ILRuntime.Redstone;
 
 namespace Hotfix.ChineseCharacter.TrainModule
 {
@@ -80,10 +81,10 @@ namespace Hotfix.ChineseCharacter.TrainModule
         {
             List<string> notices = new List<string>();
 
-            notices.Add(TrainModuleCmds.AutoEnterStagePlayPart);
-            notices.Add(TrainModuleCmds.StartGame);
-            notices.Add(TrainModuleCmds.ShowPageFinish);
-            notices.Add(TrainModuleCmds.HidePage);
+            notices.Add(TrainModuleCmds.AUTO_ENTER_STAGE_PLAY_PART);
+            notices.Add(TrainModuleCmds.START_GAME);
+            notices.Add(TrainModuleCmds.SHOW_PAGE_FINISH);
+            notices.Add(TrainModuleCmds.HIDE_PAGE);
 
             return notices;
         }
@@ -92,10 +93,10 @@ namespace Hotfix.ChineseCharacter.TrainModule
         {
             switch (name)
             {
-                case TrainModuleCmds.AutoEnterStagePlayPart: AutoEnter((int)args[0]); break;
+                case TrainModuleCmds.AUTO_ENTER_STAGE_PLAY_PART: AutoEnter((int)args[0]); break;
 
                 // 加载完成图片后刷新item
-                case TrainModuleCmds.StartGame:
+                case TrainModuleCmds.START_GAME:
                     for (int i = 0; i < _items.Length; i++)
                     {
                         _items[i].SetItemSprites(_itemSprites);
@@ -109,22 +110,22 @@ namespace Hotfix.ChineseCharacter.TrainModule
         protected override void OnRegistered()
         {
             _view = ViewComponent as UI_Frm_TrainMainPageView;
-            _trainData = AppCore.Facade.GetProxy<StorageTrainDataProxy>(ProxyDefine.StorageTrainDataProxy).TrainData;
-            _moduleProxy = AppCore.Facade.GetProxy<TrainModuleProxy>(ProxyDefine.TrainModuleProxy);
+            _trainData = AppCore.Facade.GetProxy<StorageTrainDataProxy>(StorageTrainDataProxy.NAME).TrainData;
+            _moduleProxy = AppCore.Facade.GetProxy<TrainModuleProxy>(TrainModuleProxy.NAME);
 
-            _maxLesson = AppCore.Facade.GetProxy<ConfigProxy>(ProxyDefine.CommonProxy).maxLesson;
+            _maxLesson = AppCore.Facade.GetProxy<ConfigProxy>(ConfigProxy.NAME).maxLesson;
             // Number of stage cards needed, rounded up so a partial last group still gets a card.
             // Example: maxLesson 50 with stageDistance 4 gives 50/4 = 12.5, so 13 cards.
             _sum = Mathf.CeilToInt(_maxLesson / (_trainData.stageDistance * 1f)); // 一共有多少个item
-            _currentCheckpoint = AppCore.Facade.GetProxy<StorageCommonDataProxy>(ProxyDefine.StorageCommonDataProxy).CurrentLessonId;
+            _currentCheckpoint = AppCore.Facade.GetProxy<StorageCommonDataProxy>(StorageCommonDataProxy.NAME).CurrentLessonId;
             // Zero-based card index of the current lesson. Example: lesson 9 with stageDistance 4
             // gives ceil(2.25) - 1 = 2, the third card; lesson 8 gives ceil(2) - 1 = 1.
             _currentIndex = Mathf.CeilToInt(_currentCheckpoint / (_trainData.stageDistance * 1f)) - 1;
 
-            GameProxy gameProxy = AppCore.Facade.GetProxy<GameProxy>(ProxyDefine.GameProxy);
+            GameProxy gameProxy = AppCore.Facade.GetProxy<GameProxy>(GameProxy.NAME);
             // The scroll-back buttons stay hidden only when the current lesson is past the last
             // one and the last chapter's map is complete.
-            if (_currentCheckpoint > _maxLesson && gameProxy.GetMapLearnState(gameProxy.Config.maxChapter) == StorageFileEnum.Complete)
+            if (_currentCheckpoint > _maxLesson && gameProxy.GetMapLearnState(gameProxy.Config.maxChapter) == MapState.已完成)
             {
                 _isLearnedAll = true;
             }
@@ -221,7 +222,7 @@ namespace Hotfix.ChineseCharacter.TrainModule
                 _itemSprites[index] = spriteKey.Result;
             }
 
-            AppCore.Facade.SendNotification(TrainModuleCmds.MainPageLoadFinish, path);
+            AppCore.Facade.SendNotification(TrainModuleCmds.MAIN_PAGE_LOAD_FINISH, path);
         }
 
         //计算content宽度
@@ -430,7 +431,7 @@ namespace Hotfix.ChineseCharacter.TrainModule
 
         private void AutoEnter(int checkpoint)
         {
-            if (!AppCore.UI.IsShowing(UIs.FrmTrainMainPage))
+            if (!AppCore.UI.IsShowing(Main.UIs.FrmTrainMainPage))
             {
                 return;
             }
@@ -462,15 +463,15 @@ namespace Hotfix.ChineseCharacter.TrainModule
 
             switch (name)
             {
-                case TrainModuleCmds.ShowPageFinish:
+                case TrainModuleCmds.SHOW_PAGE_FINISH:
                     if ((TrainModuleProxy.PageType)args[0] == TrainModuleProxy.PageType.主界面)
                     {
                         // Focus jumps to the studying card only when no exercise room is open.
-                        BindTVButton(AppCore.Facade.GetProxy<TrainingProxy>(ProxyDefine.TrainingProxy).trainExerciseRoom == null);
+                        BindTVButton(AppCore.Facade.GetProxy<TrainingProxy>(TrainingProxy.NAME).trainExerciseRoom == null);
                     }
                     break;
 
-                case TrainModuleCmds.HidePage:
+                case TrainModuleCmds.HIDE_PAGE:
                     if ((TrainModuleProxy.PageType)args[0] == TrainModuleProxy.PageType.主界面)
                     {
                         UnBindTVButton();
@@ -507,8 +508,8 @@ namespace Hotfix.ChineseCharacter.TrainModule
             {
                 objs.Add(_items[i].gameObject);
             }
-            SendNotification(TVRemoteControllerCmds.AddButtons, TVRemoteProxy.DefaultManifestName, 1, objs.ToArray());
-            SendNotification(TVRemoteControllerCmds.SetNavigationMode, TVRemoteProxy.DefaultManifestName, 1, RemoteControlNavigation.Mode.Horizontal);
+            SendNotification(TVRemoteControllerCmds.ADD_BUTTONS, TVRemoteProxy.DefaultManifestName, 1, objs.ToArray());
+            SendNotification(TVRemoteControllerCmds.SET_NAVIGATION_MODE, TVRemoteProxy.DefaultManifestName, 1, RemoteControlNavigation.Mode.Horizontal);
 
             // Removed in UnBindTVButton, which also runs from OnRemoved, so a handler is not left
             // registered.
@@ -537,7 +538,7 @@ namespace Hotfix.ChineseCharacter.TrainModule
             {
                 objs.Add(_items[i].gameObject);
             }
-            SendNotification(TVRemoteControllerCmds.RemoveButtons, TVRemoteProxy.DefaultManifestName, 1, objs.ToArray());
+            SendNotification(TVRemoteControllerCmds.REMOVE_BUTTONS, TVRemoteProxy.DefaultManifestName, 1, objs.ToArray());
 
             RemoteControlManager.Caster.Remove("OnReachBorder", TvButtonReachBorder);
         }
@@ -579,14 +580,14 @@ namespace Hotfix.ChineseCharacter.TrainModule
                 {
                     // The cursor is locked for the 0.5 s scroll, matching the tween length, so it
                     // does not move off the card mid-animation.
-                    SendNotification(TVRemoteControllerCmds.SetCursorLockConfig, TVRemoteProxy.DefaultManifestName, CursorLockConfig.LockInRect);
+                    SendNotification(TVRemoteControllerCmds.SET_CURSOR_LOCK_CONFIG, TVRemoteProxy.DefaultManifestName, CursorLockConfig.LockInRect);
                     _content.DOAnchorPos3DX(targetPosx, 0.5f).SetLink(_content.gameObject);
                     await UniTask.DelaySeconds(0.5f).SuppressCancellationThrow();
                     if (Destroyed)
                     {
                         return;
                     }
-                    SendNotification(TVRemoteControllerCmds.SetCursorLockConfig, TVRemoteProxy.DefaultManifestName, CursorLockConfig.None);
+                    SendNotification(TVRemoteControllerCmds.SET_CURSOR_LOCK_CONFIG, TVRemoteProxy.DefaultManifestName, CursorLockConfig.None);
                 }
             }
         }

@@ -122,7 +122,7 @@ namespace Hotfix.ChineseCharacter.TrainModule
             _questionPanel.StopDownload();
             if(_currnetPage == Page.选汉字)
             {
-                _wordPanel.SetDafaultState();
+                _wordPanel.SetDafaultState(false);
                 _questionPanel.SetDafaultState();
                 _view.Mask.SetActive(false);
                 _view.QuestionPanel_Transform.SetAsLastSibling();
@@ -132,7 +132,7 @@ namespace Hotfix.ChineseCharacter.TrainModule
             else if(_currnetPage == Page.选题型)
             {
                 _questionPanel.SetDafaultState();
-                _wordPanel.SetDafaultState();
+                _wordPanel.SetDafaultState(false);
                 _view.Mask.SetActive(false);
                 _view.QuestionPanel_Transform.SetAsLastSibling();
                 _view.WordPanel_Transform.SetAsLastSibling();
@@ -148,8 +148,8 @@ namespace Hotfix.ChineseCharacter.TrainModule
         public override List<string> ListenNotices()
         {
             var list = new List<string>();
-            list.Add(TrainModuleProxy.TrainModuleCmds.CMD_AUTO_DOWNLOAD_VERIFY);        //下载验证事件
-            list.Add(NetworkStatusCmds.NetworkDisconnected); //         切网信号 
+            list.Add(TrainModuleCmds.AUTO_DOWNLOAD_VERIFY);        //下载验证事件
+            list.Add("networkstatuscmds_network_disconnected"); //         切网信号 
             
             return list;
         }
@@ -160,10 +160,10 @@ namespace Hotfix.ChineseCharacter.TrainModule
             {
                 // Starting and stopping the download check is driven only by these notices, not by
                 // page changes.
-                case TrainModuleProxy.TrainModuleCmds.CMD_AUTO_DOWNLOAD_VERIFY:           //资源未验证  - 开始验证
+                case TrainModuleCmds.AUTO_DOWNLOAD_VERIFY:           //资源未验证  - 开始验证
                     _questionPanel.StartDownload();
                     break;
-                case NetworkStatusCmds.NetworkDisconnected:                    //资源未验证  - 关闭验证
+                case "networkstatuscmds_network_disconnected":                    //资源未验证  - 关闭验证
                     _questionPanel.StopDownload();
                     break;
             }
@@ -233,7 +233,7 @@ namespace Hotfix.ChineseCharacter.TrainModule
         /// </summary>
         private  void ShowTable()
         {
-            SendNotification(TrainModuleProxy.TrainModuleCmds.CMD_SHOW_PAGE_FINISH,TrainModuleProxy.PageType.自选,_view.transform);
+            SendNotification(TrainModuleCmds.SHOW_PAGE_FINISH,TrainModuleProxy.PageType.自选,_view.transform);
             _moduleProxy.OpenMask();
             _view.Mask.SetActive(true);
             _view.WordPanel_Transform.gameObject.SetActive(true);
@@ -271,7 +271,7 @@ namespace Hotfix.ChineseCharacter.TrainModule
         private  void OnClickSureButton()
         {
             _moduleProxy.OpenMask();
-            _wordPanel.CloseSelectedPanel();
+            _wordPanel.CloseSelectedPanel(true);
             // The sibling swap is delayed 0.3 s, halfway through the 0.6 s tweens, so the panels
             // swap draw order as they cross.
             SGlobal.CurrentScene.Time.AddTimeout(SGlobal.CurrentScene, () =>

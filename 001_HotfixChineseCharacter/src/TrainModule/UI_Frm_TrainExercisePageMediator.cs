@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using Hotfix.ChineseCharacter.Main;
 using Babybus.Evo.RemoteControl;
+using Babybus.Evo.ScreenAdapter;
 
 namespace Hotfix.ChineseCharacter.TrainModule
 {
@@ -43,16 +44,16 @@ namespace Hotfix.ChineseCharacter.TrainModule
 		public override List<string> ListenNotices()
 		{
 			var list = new List<string>();
-            list.Add(TrainModuleProxy.TrainModuleCmds.CMD_EXERCISE_PAGE_LOAD_FINISH);
-            list.Add(TrainModuleProxy.TrainModuleCmds.CMD_SHOW_PAGE_FINISH);
-            list.Add(TrainModuleProxy.TrainModuleCmds.CMD_HIDE_PAGE);
+            list.Add(TrainModuleCmds.EXERCISE_PAGE_LOAD_FINISH);
+            list.Add(TrainModuleCmds.SHOW_PAGE_FINISH);
+            list.Add(TrainModuleCmds.HIDE_PAGE);
 
             return list;
 		}
 
 		public override void HandleNotices(string name, object[] args)
 		{
-			if (name == TrainModuleProxy.TrainModuleCmds.CMD_EXERCISE_PAGE_LOAD_FINISH)       //ui加载通知
+			if (name == TrainModuleCmds.EXERCISE_PAGE_LOAD_FINISH)       //ui加载通知
             {
                 // Reports arriving after loading has finished are ignored; a duplicate or unknown
                 // asset name leaves the list unchanged.
@@ -111,7 +112,7 @@ namespace Hotfix.ChineseCharacter.TrainModule
             // load list instead.
             if(_isLoadFinshed)
             {
-                SendNotification(TrainModuleProxy.TrainModuleCmds.CMD_SHOW_PAGE_FINISH,TrainModuleProxy.PageType.练习库,_view.transform);
+                SendNotification(TrainModuleCmds.SHOW_PAGE_FINISH,TrainModuleProxy.PageType.练习库,_view.transform);
             }
             else
             { //冷启动
@@ -135,9 +136,9 @@ namespace Hotfix.ChineseCharacter.TrainModule
                 {
                     // Cleared before sending so the start-game request is sent at most once.
                     _isSendStartGame = false;
-                    SendNotification(TrainModuleProxy.TrainModuleCmds.CMD_START_GAME);
+                    SendNotification(TrainModuleCmds.START_GAME);
                 }
-                SendNotification(TrainModuleProxy.TrainModuleCmds.CMD_SHOW_PAGE_FINISH,TrainModuleProxy.PageType.练习库,_view.transform);
+                SendNotification(TrainModuleCmds.SHOW_PAGE_FINISH,TrainModuleProxy.PageType.练习库,_view.transform);
             }
         }
 
@@ -148,7 +149,7 @@ namespace Hotfix.ChineseCharacter.TrainModule
             {
                 return;
             }
-            AppCore.Facade.SendNotification("appcmd_open_verification", new object[] { TrainModuleProxy.TrainModuleCmds.CMD_SHOW_SETTING_PANEL });
+            AppCore.Facade.SendNotification("appcmd_open_verification", new object[] { TrainModuleCmds.SHOW_SETTING_PANEL });
             LoadSettingUI();
         }
 
@@ -171,11 +172,11 @@ namespace Hotfix.ChineseCharacter.TrainModule
             if (!_moduleProxy.isTV) return;
             // args[0] must be a PageType; only notices for this exercise page change the TV button
             // binding.
-            if (name == TrainModuleProxy.TrainModuleCmds.CMD_SHOW_PAGE_FINISH && (TrainModuleProxy.PageType)args[0] == TrainModuleProxy.PageType.练习库)
+            if (name == TrainModuleCmds.SHOW_PAGE_FINISH && (TrainModuleProxy.PageType)args[0] == TrainModuleProxy.PageType.练习库)
             {
                 BindTVButton();
             }
-            else if (name == TrainModuleProxy.TrainModuleCmds.CMD_HIDE_PAGE && (TrainModuleProxy.PageType)args[0] == TrainModuleProxy.PageType.练习库)
+            else if (name == TrainModuleCmds.HIDE_PAGE && (TrainModuleProxy.PageType)args[0] == TrainModuleProxy.PageType.练习库)
             {
                 UnBindTVButton();
             }
@@ -183,15 +184,15 @@ namespace Hotfix.ChineseCharacter.TrainModule
         private void BindTVButton()
         {
             if (!_moduleProxy.isTV) return;
-            SendNotification(TVRemoteControllerCmds.AddButton, new object[] { TVRemoteProxy.DefaultManifestName, (int)TrainModuleProxy.UIType.Exercise, _view.Setting_Button.gameObject });
+            SendNotification(TVRemoteControllerCmds.ADD_BUTTON, new object[] { TVRemoteProxy.DefaultManifestName, (int)TrainModuleProxy.UIType.Exercise, _view.Setting_Button.gameObject });
             // Navigation starts from the settings button, which is registered under the Exercise
             // UI type.
-            SendNotification(TVRemoteControllerCmds.SetNavigationMode, new object[] { TVRemoteProxy.DefaultManifestName, (int)TrainModuleProxy.UIType.Exercise, RemoteControlNavigation.Mode.Begin});
+            SendNotification(TVRemoteControllerCmds.SET_NAVIGATION_MODE, new object[] { TVRemoteProxy.DefaultManifestName, (int)TrainModuleProxy.UIType.Exercise, RemoteControlNavigation.Mode.Begin});
         }
         private void UnBindTVButton()
         {
             if (!_moduleProxy.isTV) return;
-            SendNotification(TVRemoteControllerCmds.RemoveButton, new object[] { TVRemoteProxy.DefaultManifestName, (int)TrainModuleProxy.UIType.Exercise, _view.Setting_Button.gameObject });
+            SendNotification(TVRemoteControllerCmds.REMOVE_BUTTON, new object[] { TVRemoteProxy.DefaultManifestName, (int)TrainModuleProxy.UIType.Exercise, _view.Setting_Button.gameObject });
         }
     }
 }

@@ -3,6 +3,7 @@ using Babybus.Evo.RemoteControl;
 using Cysharp.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
+using Babybus.Evo.ScreenAdapter;
 
 namespace Hotfix.ChineseCharacter.TrainModule
 {

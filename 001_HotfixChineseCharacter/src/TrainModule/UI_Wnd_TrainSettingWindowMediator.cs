@@ -61,7 +61,7 @@ namespace Hotfix.ChineseCharacter.TrainModule
             for (int i = 0; i < root.childCount; i++)
             {
                 this._rangeToggles[i] = this.AddWidget<TrainRangeToggleWidget>(root.GetChild(i));
-                _rangeToggles[i].Init(i == root.childCount - 1 ? RoomWordRange.全部 : (RoomWordRange)(i + 1),
+                _rangeToggles[i].Init(i == root.childCount - 1 ? RoomWordRange.所有已学字 : (RoomWordRange)(i + 1),
                     OnClickRangeToggle);
             }
         }

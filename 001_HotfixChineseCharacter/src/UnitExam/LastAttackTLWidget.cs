@@ -59,7 +59,7 @@ namespace Hotfix.ChineseCharacter.UnitExam
         {
             AppCore.Facade.SendNotification("audioplaymanagercmds_stop_bgm");
 
-            Sound.Play("unitexam.seg/audio/bgm/bgmcgboss01061.ogg");
+            Audio.Sound.Play("unitexam.seg/audio/bgm/bgmcgboss01061.ogg");
             if (!_unitExamProxy.isHasClothObtained)
             {
                 for (int i = 0; i < _suitFragments.transform.childCount; i++)

@@ -12,6 +12,7 @@ using XPI;
 using App.Main;
 using ILRuntime.Redstone;
 using static XPI.Aud;
+using Babybus.Evo.ScreenAdapter;
 
 /// <summary>
 /// Mediator for UI_Frm_ExamBackView.

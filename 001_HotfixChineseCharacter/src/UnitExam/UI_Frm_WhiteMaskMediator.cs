@@ -56,7 +56,7 @@ namespace Hotfix.ChineseCharacter.UnitExam
                 .Append(_view.Bg_Image.DOFade(0f, 0.5f).SetLink(_view.Bg)) //恢复
                 .AppendCallback(() =>
                 {
-                    AppCore.UI.Close(UIs.FrmWhiteMask);
+                    AppCore.UI.Close(Main.UIs.FrmWhiteMask);
                 });
         }
 

@@ -76,7 +76,7 @@ namespace Hotfix.ChineseCharacter.UnitExam
         {
             SetBtnScale(_view.CloseBtn.transform, ()=>
             {
-                AppCore.UI.Close(UIs.WndAnswerFail);
+                AppCore.UI.Close(Main.UIs.WndAnswerFail);
                 SendNotification("appcmd_back");
             });
         }
@@ -90,7 +90,7 @@ namespace Hotfix.ChineseCharacter.UnitExam
             SetBtnScale(_view.AgainBtn.transform, ()=>
             {
                 Audio.Voice.StopAll(false, true);
-                AppCore.UI.Close(UIs.WndAnswerFail);
+                AppCore.UI.Close(Main.UIs.WndAnswerFail);
                 SendNotification("unitexamcmds_game_restart");
             });
         }

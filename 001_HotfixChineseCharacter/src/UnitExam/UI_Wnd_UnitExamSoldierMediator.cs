@@ -81,7 +81,7 @@ namespace Hotfix.ChineseCharacter.UnitExam
         {
             _monster = monster;
 
-            _dataProxy = Facade.GetProxy<UnitExamProxy>("UnitExamProxy");
+            _dataProxy = AppCore.Facade.GetProxy<UnitExamProxy>("UnitExamProxy");
 
             _monsterHeartNum = _dataProxy.soldierHeartNum;
 

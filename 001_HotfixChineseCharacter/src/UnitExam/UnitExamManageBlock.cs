@@ -61,7 +61,7 @@ namespace Hotfix.ChineseCharacter.UnitExam
             // 奖章界面
             return new Dictionary<string, Type>
             {
-                {Hotfix.ChineseCharacter.UnitExam.AwardEncouragementCmds.SHOW_AWARD_ENCOURAGEMENT, typeof(ShowAwardEncouragementCmd)},
+                {AwardEncouragementCmds.SHOW_AWARD_ENCAOURAGEMENT, typeof(ShowAwardEncouragementCmd)},
             };
         }
 
@@ -69,16 +69,16 @@ namespace Hotfix.ChineseCharacter.UnitExam
         {
             return new List<string>
             {
-                Hotfix.ChineseCharacter.UnitExam.UnitExamCmds.INIT_GAME_SCENE,
-                Hotfix.ChineseCharacter.UnitExam.UnitExamCmds.ENEMY_DIE,
-                Hotfix.ChineseCharacter.UnitExam.UnitExamCmds.UNIT_EXAM_GAME_OVER,
-                Hotfix.ChineseCharacter.UnitExam.UnitExamCmds.GAME_RESTART,
-                Hotfix.ChineseCharacter.UnitExam.UnitExamCmds.BACK_MAP,
+                UnitExamCmds.INIT_GAME_SCENE,
+                UnitExamCmds.ENEMY_DIE,
+                UnitExamCmds.UNIT_EXAM_GAME_OVER,
+                UnitExamCmds.GAME_RESTART,
+                UnitExamCmds.BACK_MAP,
                 "appcmd_back",
 
                 //奖章界面
-                Hotfix.ChineseCharacter.UnitExam.AwardEncouragementCmds.AWARD_ENCOURAGEMENT_CLOSED,
-                Hotfix.ChineseCharacter.UnitExam.AwardEncouragementCmds.AWARD_ENCOURAGEMENT_SHARE
+                AwardEncouragementCmds.AWARD_ENCAOURAGEMENT_CLOSED,
+                AwardEncouragementCmds.AWARD_ENCAOURAGEMENT_SHARE
             };
         }
 
@@ -86,26 +86,26 @@ namespace Hotfix.ChineseCharacter.UnitExam
         {
             switch (name)
             {
-                case Hotfix.ChineseCharacter.UnitExam.UnitExamCmds.INIT_GAME_SCENE:
+                case UnitExamCmds.INIT_GAME_SCENE:
                     InitScene();
                     break;
 
-                case Hotfix.ChineseCharacter.UnitExam.UnitExamCmds.ENEMY_DIE:
+                case UnitExamCmds.ENEMY_DIE:
                     LastAttack();
                     break;
 
-                case Hotfix.ChineseCharacter.UnitExam.UnitExamCmds.UNIT_EXAM_GAME_OVER:
+                case UnitExamCmds.UNIT_EXAM_GAME_OVER:
                     GameOver();
                     // The fail window opens only after the battle UI and the characters have been
                     // cleared.
-                    AppCore.UI.Show(UIs.WndAnswerFail);
+                    AppCore.UI.Show(Main.UIs.WndAnswerFail);
                     break;
 
-                case Hotfix.ChineseCharacter.UnitExam.UnitExamCmds.GAME_RESTART:
+                case UnitExamCmds.GAME_RESTART:
                     GameRestart();
                     break;
 
-                case Hotfix.ChineseCharacter.UnitExam.UnitExamCmds.BACK_MAP:
+                case UnitExamCmds.BACK_MAP:
                     DisplayCertificate();
                     break;
 
@@ -119,14 +119,14 @@ namespace Hotfix.ChineseCharacter.UnitExam
 
                     break;
 
-                case  Hotfix.ChineseCharacter.UnitExam.AwardEncouragementCmds.AWARD_ENCOURAGEMENT_CLOSED:
+                case  AwardEncouragementCmds.AWARD_ENCAOURAGEMENT_CLOSED:
                     // The pending auto-close timer is killed first, so that it cannot send a
                     // second close once the player has closed the screen.
                     _delayColse?.Kill();
                     FinishUnitExam();
                     break;
 
-                case  Hotfix.ChineseCharacter.UnitExam.AwardEncouragementCmds.AWARD_ENCOURAGEMENT_SHARE:
+                case  AwardEncouragementCmds.AWARD_ENCAOURAGEMENT_SHARE:
                     _delayColse?.Kill();
                     break;
             }
@@ -207,10 +207,10 @@ namespace Hotfix.ChineseCharacter.UnitExam
 
         private void GameOver()
         {
-            AppCore.UI.Hide(UIs.FrmExamBack);
-            AppCore.UI.Close(UIs.WndUnitExamPanel);
-            AppCore.UI.Close(UIs.WndUnitExamSoldier);
-            AppCore.UI.Close(UIs.WndUnitExamEnemy);
+            AppCore.UI.Hide(Main.UIs.FrmExamBack);
+            AppCore.UI.Close(Main.UIs.WndUnitExamPanel);
+            AppCore.UI.Close(Main.UIs.WndUnitExamSoldier);
+            AppCore.UI.Close(Main.UIs.WndUnitExamEnemy);
             // This assumes LoadSoldierPart and LoadEnemyPart have already set both transforms.
             _soldierTrans.gameObject.SetActive(false);
             _enemyTrans.gameObject.SetActive(false);
@@ -244,7 +244,7 @@ namespace Hotfix.ChineseCharacter.UnitExam
         {
             // The common data proxy is fetched lazily, the first time progress is saved.
             if (_commonDataProxy == null)
-                _commonDataProxy = AppCore.Facade.GetProxy<StorageCommonDataProxy>(Hotfix.ChineseCharacter.UnitExam.StorageCommonDataProxy.NAME);
+                _commonDataProxy = AppCore.Facade.GetProxy<StorageCommonDataProxy>(StorageCommonDataProxy.NAME);
             //是否跳过，就解锁下一个路牌
             if (_commonDataProxy.IsSkipCourse(_commonDataProxy.CurrentLessonId))
             {
@@ -273,7 +273,7 @@ namespace Hotfix.ChineseCharacter.UnitExam
             {
                 AppCore.Facade.GetProxy<StorageCommonDataProxy>(StorageCommonDataProxy.NAME)
                     .SetAwardDate(1, ChineseCharacterUtility.GetCurrentTime());
-                SendNotification(AwardEncouragementCmds.AWARD_ENCOURAGEMENT_CLOSED);
+                SendNotification(AwardEncouragementCmds.AWARD_ENCAOURAGEMENT_CLOSED);
                 return;
             }
 
@@ -283,7 +283,7 @@ namespace Hotfix.ChineseCharacter.UnitExam
 
             // The medal index is the map id, plus one when the course proxy's DisplayCertificate
             // flag is set. For example, map 4 with the flag set sends 5.
-            SendNotification(AwardEncouragementCmds.SHOW_AWARD_ENCOURAGEMENT,
+            SendNotification(AwardEncouragementCmds.SHOW_AWARD_ENCAOURAGEMENT,
                 _unitExamProxy.GetCurrentMapId() + (_condition ? 1:0 ));
 
             SendNotification("audioplaymanagercmds_play_bgm", "unitexam.seg/audio/bgm/bgmcgboss01107.ogg");
@@ -365,10 +365,10 @@ namespace Hotfix.ChineseCharacter.UnitExam
         async UniTaskVoid LoadCallBack()
         {
             SendNotification("audioplaymanagercmds_play_fade_in_bgm", "unitexam.seg/audio/bgm/bgmcgboss01060.ogg", BgmAudioType.Battle, 0f, 0.5f);
-            AppCore.UI.Show(UIs.FrmExamBack, true);
+            AppCore.UI.Show(Main.UIs.FrmExamBack, true);
             // The camera starts at the "entrance" mark for the boss entrance. It moves to "fight"
             // only once the white mask has been showing for 0.4 s.
-            _unitExamProxy.MainCam.transform.SetPosition("entrance");
+            _unitExamProxy.MainCam.transform.SetTransformInfo("entrance");
 
             // Each step of the intro waits on Token and checks Destroyed again, because the block
             // can be removed partway through the sequence. The waits add up to 1 + 0.17 + 0.53 +
@@ -403,10 +403,10 @@ namespace Hotfix.ChineseCharacter.UnitExam
             canceled = await UniTask.DelaySeconds(0.8f, false, PlayerLoopTiming.Update, Token).SuppressCancellationThrow();
             if (canceled || Destroyed) return;
 
-            AppCore.UI.Show(UIs.FrmWhiteMask);
+            AppCore.UI.Show(Main.UIs.FrmWhiteMask);
             canceled = await UniTask.DelaySeconds(0.4f, false, PlayerLoopTiming.Update, Token).SuppressCancellationThrow();
             if (canceled || Destroyed) return;
-            _unitExamProxy.MainCam.transform.SetPosition("fight");
+            _unitExamProxy.MainCam.transform.SetTransformInfo("fight");
             SendNotification(UnitExamCmds.PREPARING_TO_ANSWER);
             await ShowQuestPanel();
 
@@ -459,7 +459,7 @@ namespace Hotfix.ChineseCharacter.UnitExam
         {
             // The panel must finish showing before SHOW_ANSWER_PANEL is sent, or the notice would
             // reach a panel that is not ready.
-            await AppCore.UI.ShowAsync(UIs.WndUnitExamPanel);
+            await AppCore.UI.ShowAsync(Main.UIs.WndUnitExamPanel);
             AppCore.Facade.SendNotification(UnitExamCmds.SHOW_ANSWER_PANEL);
         }
 

@@ -134,7 +134,8 @@ namespace Hotfix.ChineseCharacter.UnitExam
             _currentTerm = terms[terms.Length >= 2 ? UnityEngine.Random.Range(0, 2) : 0];
             var isError = false;
             var cache = _unitExamProxy.GetTermSprite(_currentCharacter, _currentTerm).SuppressCancellationThrow();
-            (isError,Sprite sprite)= await cache;
+            Sprite sprite;
+            (isError,sprite)= await cache;
             // Every await is followed by a cancellation and disposal check, because the widget may
             // be torn down while assets load. It must not touch UI objects after that.
             if (isError || IsDisposed) return;
@@ -167,7 +168,8 @@ namespace Hotfix.ChineseCharacter.UnitExam
         {
             RawImage image = _matchingIcon.GetComponent<RawImage>();
             _titleTmp.text = _unitExamProxy.GetCurrentWordData(_currentCharacter).Pinyin;
-            (var isCancel, _audioClip) = await _resourceUtilityProxy.LoadWordAudio(_currentCharacter).SuppressCancellationThrow();          
+            bool isCancel;
+            (isCancel, _audioClip) = await _resourceUtilityProxy.LoadWordAudio(_currentCharacter).SuppressCancellationThrow();          
             
             if (isCancel || IsDisposed)
             {
@@ -204,7 +206,8 @@ namespace Hotfix.ChineseCharacter.UnitExam
             }
             image.texture = texture;
 
-            (var isCancel2, _audioClip) = await _resourceUtilityProxy.LoadWordAudio(_currentCharacter).SuppressCancellationThrow();
+            bool isCancel2;
+            (isCancel2, _audioClip) = await _resourceUtilityProxy.LoadWordAudio(_currentCharacter).SuppressCancellationThrow();
             if (isCancel2 || IsDisposed)
             {
                 return;
@@ -227,7 +230,8 @@ namespace Hotfix.ChineseCharacter.UnitExam
             string[] wordPinyins = AppCore.Facade.GetProxy<TableDataProxy>(nameof(TableDataProxy))
                 .GetTermPinyins(_currentCharacter, _currentTerm);
             int index = _currentTerm.IndexOf(_currentCharacter);
-            (var isError, _audioClip) = await _resourceUtilityProxy.LoadWordTermAudio(_currentCharacter, _currentTerm)
+            bool isError;
+            (isError, _audioClip) = await _resourceUtilityProxy.LoadWordTermAudio(_currentCharacter, _currentTerm)
                 .SuppressCancellationThrow();
             if (isError || IsDisposed) return;
             (isError, _clickAudioClip) = await _resourceUtilityProxy

@@ -150,7 +150,7 @@ namespace Hotfix.ChineseCharacter.UnitExam
         {
             _tableDataProxy = AppCore.Facade.GetProxy<TableDataProxy>(TableDataProxy.NAME);
             _gameProxy = AppCore.Facade.GetProxy<GameProxy>(GameProxy.NAME);
-            _configProxy = AppCore.Facade.GetProxy<ConfigProxy>(Hotfix.Define.CommonProxy.NAME);
+            _configProxy = AppCore.Facade.GetProxy<ConfigProxy>(ConfigProxy.NAME);
             _commonDataProxy = AppCore.Facade.GetProxy<StorageCommonDataProxy>(StorageCommonDataProxy.NAME);
             _wordLevel1 = new List<UnitExamQuestionType>()
             {
@@ -178,7 +178,7 @@ namespace Hotfix.ChineseCharacter.UnitExam
             // builds always play the normal exam.
             if (Sys.Info.IsEditor || Sys.Info.IsDebugBuild)
             {
-                IsTest = AppCore.TempData.GetBool("单元考作弊进入");
+                IsTest = AppCore.TempData.GetBool("单元考作弊进入", false);
             }
         }
 
@@ -740,7 +740,7 @@ namespace Hotfix.ChineseCharacter.UnitExam
         /// <returns></returns>
         public bool AddAnswerData(AnswerResultType type)
         {
-            if (type == AnswerResultType.Right)
+            if (type == AnswerResultType.答对)
             {
                 //此时改变状态
                 _answerCount++;
@@ -916,7 +916,7 @@ namespace Hotfix.ChineseCharacter.UnitExam
             var type = (UnitExamQuestionType) System.Enum.Parse(typeof(UnitExamQuestionType),
                 AppCore.TempData.GetString("单元考作弊题型", UnitExamQuestionType.听音辨字.ToString()));
 
-            var unit = AppCore.TempData.GetInt("单元考单元号作弊");
+            var unit = AppCore.TempData.GetInt("单元考单元号作弊", 0);
             var lessonList = new List<int>();
 
             // A unit number outside 1..41 loads lessons from every chapter from 1 to 41.
@@ -966,7 +966,7 @@ namespace Hotfix.ChineseCharacter.UnitExam
                         picLst.Add(word);
                         Log.Info("word=======" + word, Color.red);
                     }
-                    if (_configProxy.GetLearnType(lesson) != LearnStep.LearnType.拼图 && !termLst.Contains(word))
+                    if (_configProxy.GetLearnType(lesson) != CharacterLearning.LearnStep.LearnType.拼图 && !termLst.Contains(word))
                         termLst.Add(word);
                 }
             }

@@ -38,7 +38,7 @@ namespace Hotfix.ChineseCharacter.UnitExam
         public override void ManualBindUI()
         {
             UIManager.BindUI(_view.UI_Frm_ScreenMask.transform, typeof(UI_Frm_ScreenMaskView),
-                UIs.FrmScreenMask);
+                Main.UIs.FrmScreenMask);
         }
 
         public override List<IProxy> RegisterProxies()

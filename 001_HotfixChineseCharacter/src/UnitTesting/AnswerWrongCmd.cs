@@ -15,7 +15,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         private async UniTaskVoid OnAnswerWrong(int optionIndex)
         {
             // 先停路标,避免卡顿
-            AppCore.Facade.SendNotification(UnitTestingDrivingBaseCmds.StopGuide);
+            AppCore.Facade.SendNotification(UnitTestingDrivingBaseCmds.STOP_GUIDE);
             
             var drivingProxy = AppCore.Facade.GetProxy<UnitTestingDrivingProxy>(UnitTestingDrivingProxy.NAME);
             var token = drivingProxy.tokenRing.GetToken(nameof(OnAnswerWrong));
@@ -32,21 +32,21 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             baseProxy.continuousCorrectCounter = 0;
 
             PlayErrorEffectArgs args = new PlayErrorEffectArgs(){optionIndex = optionIndex};
-            AppCore.Facade.SendNotification(UnitTestingDrivingBaseCmds.PlayErrorEffect, args);
+            AppCore.Facade.SendNotification(UnitTestingDrivingBaseCmds.PLAY_ERROR_EFFECT, args);
             await args.resTask;
 
             await UniTask.Delay(TimeSpan.FromSeconds(1), cancellationToken: token);
             
             // 隐藏答题面板
-            AppCore.Facade.SendNotification(UnitTestingDrivingBaseCmds.CloseCurrentQuestionUI);
+            AppCore.Facade.SendNotification(UnitTestingDrivingBaseCmds.CLOSE_CURRENT_QUESTION_U_I);
             baseProxy.LoadNextAnswerInfo();
 
             // false here versus true on a correct answer; the car then continues instead of using
             // an item.
-            AppCore.Facade.SendNotification(UnitTestingDrivingBaseCmds.HideWayBox, false);
+            AppCore.Facade.SendNotification(UnitTestingDrivingBaseCmds.HIDE_WAY_BOX, false);
             await UniTask.Delay(TimeSpan.FromSeconds(0.5f), cancellationToken: token);
             drivingProxy.carWidget.ContinueDrive();
-            AppCore.Facade.SendNotification(UnitTestingDrivingBaseCmds.OnEndAnswer);
+            AppCore.Facade.SendNotification(UnitTestingDrivingBaseCmds.ON_END_ANSWER);
         }
         
     }

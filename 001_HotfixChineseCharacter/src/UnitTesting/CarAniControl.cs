@@ -67,7 +67,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         public void PlayDrive()
         {
             PlayNormalAni(0);
-            _driveSound = ChineseCharacter.Audio.Sound.Play(UnitTesting_DrivingAudioConst.sfxcgcs132, new PlayOptions()
+            _driveSound = Audio.Sound.Play(R.Main.UnitTesting.unittestingdriving_seg.audio.sound.sfxcgcs132_ogg, new PlayOptions()
             {
                 Loop = true,
                 FadeOptions = new FadeOptions(fadeInTime: 0.3f, fadeOutTime: 0.3f)
@@ -80,12 +80,12 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             _itemTokenRing?.Dispose();
             _itemTokenRing = TokenRing.Create();
             PlayNormalAni(1);
-            _driveSound?.Stop(pause: true);
+            _driveSound?.Pause();
         }
 
         public void PlayHappy()
         {
-            ChineseCharacter.Audio.Sound.Play(UnitTesting_DrivingAudioConst.sfxcgcs145);
+            Audio.Sound.Play(R.Main.UnitTesting.unittestingdriving_seg.audio.sound.sfxcgcs145_ogg);
             PlayNormalAni(3);
         }
 
@@ -99,8 +99,8 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         }
         public float PlayEndShowIn()
         {
-            _driveSound?.Stop(pause: true);
-            ChineseCharacter.Audio.Sound.Play(UnitTesting_DrivingAudioConst.sfxcgcs142);
+            _driveSound?.Pause();
+            Audio.Sound.Play(R.Main.UnitTesting.unittestingdriving_seg.audio.sound.sfxcgcs142_ogg);
 
             return PlayNormalAni(10);
         }
@@ -117,9 +117,9 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             // item.
             _itemTokenRing?.Dispose();
             _itemTokenRing = TokenRing.Create();
-            var token = _itemTokenRing.GetToken();
-            ChineseCharacter.Audio.Sound.Play(UnitTesting_DrivingAudioConst.sfxcgcs135);
-            _driveSound?.Stop(pause: true);
+            var token = _itemTokenRing.Token;
+            Audio.Sound.Play(R.Main.UnitTesting.unittestingdriving_seg.audio.sound.sfxcgcs135_ogg);
+            _driveSound?.Pause();
             _effectPlayer.Play("通用变身效果01_场景层");
             switch (_currentItemType)
             {
@@ -148,10 +148,10 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         {
             // Uses the ring made by ChangeToItem, so the spring-shoe sound loop and wing tween end
             // at the next stop or idle.
-            var token = _itemTokenRing.GetToken();
+            var token = _itemTokenRing.Token;
             if (Perf.Overall != PerfLevel.Low)
             {
-                AppCore.Facade.SendNotification(UnitTesting_DrivingBaseCmds.ShowUIEffect, new object[] { "全屏加速特效" });
+                AppCore.Facade.SendNotification(UnitTestingDrivingBaseCmds.SHOW_UI_EFFECT, new object[] { "全屏加速特效" });
             }
             switch (driveItemType)
             {
@@ -159,7 +159,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                     PlayNormalAni(2);
                     _effectPlayer.Play("车子加速特效");
                     PlayAni(_carWidget.SuperCar.GetComponentInChildren<NamedAnimancerComponent>(), 0, true);
-                    _itemSound = ChineseCharacter.Audio.Sound.Play(UnitTesting_DrivingAudioConst.sfxcgcs144, new PlayOptions()
+                    _itemSound = Audio.Sound.Play(R.Main.UnitTesting.unittestingdriving_seg.audio.sound.sfxcgcs144_ogg, new PlayOptions()
                     {
                         Loop = true,
                         FadeOptions = new FadeOptions(fadeInTime: 0.3f, fadeOutTime: 0.3f)
@@ -167,7 +167,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                     break;
                 case DriveItemType.Wing:
                     PlayNormalAni(5);
-                    _itemSound = ChineseCharacter.Audio.Sound.Play(UnitTesting_DrivingAudioConst.sfxcgcs140,
+                    _itemSound = Audio.Sound.Play(R.Main.UnitTesting.unittestingdriving_seg.audio.sound.sfxcgcs140_ogg,
                         new PlayOptions()
                         {
                             Loop = true,
@@ -180,7 +180,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 case DriveItemType.Rocket:
                     PlayNormalAni(2);
                     _effectPlayer.Play("火箭筒喷火特效");
-                    _itemSound = ChineseCharacter.Audio.Sound.Play(UnitTesting_DrivingAudioConst.sfxcgcs139,
+                    _itemSound = Audio.Sound.Play(R.Main.UnitTesting.unittestingdriving_seg.audio.sound.sfxcgcs139_ogg,
                         new PlayOptions()
                         {
                             Loop = true,
@@ -208,7 +208,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         {
             while (true)
             {
-                _itemSound = ChineseCharacter.Audio.Sound.Play(UnitTesting_DrivingAudioConst.sfxcgcs141);
+                _itemSound = Audio.Sound.Play(R.Main.UnitTesting.unittestingdriving_seg.audio.sound.sfxcgcs141_ogg);
                 //这里的时间为 声音长度减去一帧的时间
                 await UniTask.Delay(TimeSpan.FromSeconds(0.8f), cancellationToken: token);
             }
@@ -229,16 +229,16 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             // fresh token.
             _itemTokenRing?.Dispose();
             _itemTokenRing = TokenRing.Create();
-            var token = _itemTokenRing.GetToken();
+            var token = _itemTokenRing.Token;
             if (Perf.Overall != PerfLevel.Low)
             {
-                AppCore.Facade.SendNotification(UnitTesting_DrivingBaseCmds.HideUIEffect, new object[] { "全屏加速特效" });
+                AppCore.Facade.SendNotification(UnitTestingDrivingBaseCmds.HIDE_UI_EFFECT, new object[] { "全屏加速特效" });
             }
             _effectPlayer.Hide("车子加速特效");
             _effectPlayer.Hide("火箭筒喷火特效");
             _effectPlayer.Play("通用变身效果01_场景层");
-            ChineseCharacter.Audio.Sound.Play(UnitTesting_DrivingAudioConst.sfxcgcs135);
-            _itemSound?.Stop(pause: true);
+            Audio.Sound.Play(R.Main.UnitTesting.unittestingdriving_seg.audio.sound.sfxcgcs135_ogg);
+            _itemSound?.Pause();
             switch (lastItemType)
             {
                 case DriveItemType.SuperCar:

@@ -6,6 +6,7 @@ using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.Serialization;
 using Random = UnityEngine.Random;
+using App.Main;
 
 namespace Hotfix.ChineseCharacter.UnitTesting
 {

@@ -19,7 +19,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             var proxy = AppCore.Facade.GetProxy<UnitTestingDrivingProxy>(UnitTestingDrivingProxy.NAME);
             var token = proxy.tokenRing.GetToken(nameof(FinishGame));
 
-            AppCore.Facade.SendNotification(UnitTestingDrivingBaseCmds.ShowFinishEffect);
+            AppCore.Facade.SendNotification(UnitTestingDrivingBaseCmds.SHOW_FINISH_EFFECT);
 
             // 汽车淡出,小嘟嘟退出闯入镜头
             float carDuration = proxy.carWidget.carAniControl.PlayEndShowIn();
@@ -35,13 +35,13 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             // screen by the same amount.
             await UniTask.Delay(TimeSpan.FromSeconds(Audio.Voice.Play(AssetUtility.Segment.Voice("vcs07003")).Length + 0.5f), cancellationToken: token);
             
-            AppCore.Facade.SendNotification(UnitTestingDrivingBaseCmds.HideFinishEffect);
+            AppCore.Facade.SendNotification(UnitTestingDrivingBaseCmds.HIDE_FINISH_EFFECT);
             // Animations are paused and all sounds stopped before the result notification, so none
             // carry over into the result screen.
             proxy.carWidget.carAniControl.SetPause(true);
             proxy.driveXiaoDiDaWidget.SetPause(true);
             Audio.Sound.StopAll();
-            AppCore.Facade.SendNotification(UnitTestingBaseCmds.FinishGame, new FinishGameArgs());
+            AppCore.Facade.SendNotification(UnitTestingBaseCmds.FINISH_GAME, new FinishGameArgs());
         }
     }
 }

@@ -39,7 +39,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             firstStar.SetActive(false);
             for (int index = 0; index < _length; index++)
             {
-                Transform heartStar = (index + 1) == _length ? firstStar.transform : Instantiate(firstStar, transform).transform;
+                Transform heartStar = (index + 1) == _length ? firstStar.transform : GameObject.Instantiate(firstStar, transform).transform;
                 HeartStarWidget heartStarWidget = AddWidget<HeartStarWidget>(heartStar);
                 // Each later star flies 0.1 s longer, e.g. 0.1, 0.2, 0.3 s for three stars, so
                 // they arrive in turn.

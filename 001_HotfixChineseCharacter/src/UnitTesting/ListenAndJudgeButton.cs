@@ -7,6 +7,7 @@ using TMPro;
 using UnityEngine;
 using static XPI.Aud;
 using static XPI.Res;
+using Babybus.Uno;
 
 namespace Hotfix.ChineseCharacter.UnitTesting
 {

@@ -3,7 +3,7 @@ using App.Main;
 using DG.Tweening;
 using UnityEngine;
 using static XPI.Aud;
-using Audio = XPI.Aud.Audio;
+using Audio = Hotfix.Audio;
 
 namespace Hotfix.ChineseCharacter.UnitTesting
 {

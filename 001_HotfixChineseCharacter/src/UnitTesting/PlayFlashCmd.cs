@@ -10,11 +10,11 @@ namespace Hotfix.ChineseCharacter.UnitTesting
 
             // Shows the flash window only if it is not open yet, so repeated flashes reuse one
             // window.
-            if (!AppCore.UI.Exists(UIs.WndFlash))
+            if (!AppCore.UI.Exists(Main.UIs.WndFlash))
             {
-                AppCore.UI.Show(UIs.WndFlash);
+                AppCore.UI.Show(Main.UIs.WndFlash);
             }
-            AppCore.Facade.SendNotification(UnitTestingDrivingBaseCmds.PlayFlashPrivate, arg);
+            AppCore.Facade.SendNotification(UnitTestingDrivingBaseCmds.PLAY_FLASH_PRIVATE, arg);
         }
     }
 }

@@ -35,7 +35,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 pinYinTextLength = 35,
                 charTextLength = 60
             };
-            AppCore.Facade.SendNotification(UnittestingBaseCmds.load_sentence_voice_info, _loadSentenceVoiceInfoArgs);
+            AppCore.Facade.SendNotification(UnitTestingBaseCmds.LOAD_SENTENCE_VOICE_INFO, _loadSentenceVoiceInfoArgs);
             // The text is read only after the load completes, so it holds the filled-in sentence
             // that the star animation and error handling rely on.
             await _loadSentenceVoiceInfoArgs.resTask;
@@ -69,7 +69,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
 
         public async UniTask PlayQuestion(CancellationToken token)
         {
-            Horn_Widget.PlaySpeakerAni().Forget();
+            Horn_Widget.PlaySpeakerAni(false).Forget();
             // The clip can be missing if nothing is loaded yet, so the sentence info is requested
             // again, replacing the earlier load arguments.
             if (_loadSentenceVoiceInfoArgs.resSentenceAudioClip == null)
@@ -81,7 +81,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                     pinYinTextLength = 35,
                     charTextLength = 60
                 };
-                AppCore.Facade.SendNotification(UnittestingBaseCmds.load_sentence_voice_info, _loadSentenceVoiceInfoArgs);
+                AppCore.Facade.SendNotification(UnitTestingBaseCmds.LOAD_SENTENCE_VOICE_INFO, _loadSentenceVoiceInfoArgs);
                 await _loadSentenceVoiceInfoArgs.resTask;
             }
 

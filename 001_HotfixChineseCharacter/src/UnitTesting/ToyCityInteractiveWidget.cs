@@ -3,7 +3,6 @@ using DG.Tweening;
 using UnityEngine;
 namespace Hotfix.ChineseCharacter.UnitTesting
 {
-	using static Audio.Sound;
 
 	/// <summary>
 	/// One widget class drives every toy-city prop; the GameObject name picks the behaviour, so
@@ -79,22 +78,22 @@ namespace Hotfix.ChineseCharacter.UnitTesting
 				switch (_collider.name)
 				{
 				case "琴键01":
-					Play("unittestingfindrabbittoycity.seg/audio/sound/sfxcgcs071.ogg");
+					Audio.Sound.Play("unittestingfindrabbittoycity.seg/audio/sound/sfxcgcs071.ogg");
 					break;
 				case "琴键02":
-					Play("unittestingfindrabbittoycity.seg/audio/sound/sfxcgcs072.ogg");
+					Audio.Sound.Play("unittestingfindrabbittoycity.seg/audio/sound/sfxcgcs072.ogg");
 					break;
 				case "琴键03":
-					Play("unittestingfindrabbittoycity.seg/audio/sound/sfxcgcs073.ogg");
+					Audio.Sound.Play("unittestingfindrabbittoycity.seg/audio/sound/sfxcgcs073.ogg");
 					break;
 				case "琴键04":
-					Play("unittestingfindrabbittoycity.seg/audio/sound/sfxcgcs074.ogg");
+					Audio.Sound.Play("unittestingfindrabbittoycity.seg/audio/sound/sfxcgcs074.ogg");
 					break;
 				case "琴键05":
-					Play("unittestingfindrabbittoycity.seg/audio/sound/sfxcgcs075.ogg");
+					Audio.Sound.Play("unittestingfindrabbittoycity.seg/audio/sound/sfxcgcs075.ogg");
 					break;
 				default:
-					Play("unittestingfindrabbittoycity.seg/audio/sound/sfxcgcs076.ogg");
+					Audio.Sound.Play("unittestingfindrabbittoycity.seg/audio/sound/sfxcgcs076.ogg");
 					break;
 				}
 				// Any running press or release tween is killed first, so the new press always
@@ -132,12 +131,12 @@ namespace Hotfix.ChineseCharacter.UnitTesting
 				// repeats until ExitMethod kills it.
 				_jumpTween = DOTween.Sequence().AppendInterval(0.16f).AppendCallback(delegate
 				{
-					Play("unittestingfindrabbittoycity.seg/audio/sound/sfxcgcs070.ogg");
+					Audio.Sound.Play("unittestingfindrabbittoycity.seg/audio/sound/sfxcgcs070.ogg");
 				})
 					.AppendInterval(0.53f)
 					.AppendCallback(delegate
 					{
-						Play("unittestingfindrabbittoycity.seg/audio/sound/sfxcgcs070.ogg");
+						Audio.Sound.Play("unittestingfindrabbittoycity.seg/audio/sound/sfxcgcs070.ogg");
 					})
 					.AppendInterval(0.59f)
 					.SetLoops(-1)
@@ -149,7 +148,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
 					break;
 				}
 				_isInInteractive = true;
-				Play("unittestingfindrabbittoycity.seg/audio/sound/sfxcgcs078.ogg");
+				Audio.Sound.Play("unittestingfindrabbittoycity.seg/audio/sound/sfxcgcs078.ogg");
 				_animator.SetBool("Walk", value: true);
 				_animator.transform.DOMove(_movePoints[1], 0.8f).OnComplete(delegate
 				{
@@ -164,7 +163,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
 					}
 					else
 					{
-						Play("unittestingfindrabbittoycity.seg/audio/sound/sfxcgcs078.ogg");
+						Audio.Sound.Play("unittestingfindrabbittoycity.seg/audio/sound/sfxcgcs078.ogg");
 						_animator.transform.DOMove(_movePoints[0], 0.5f).OnComplete(delegate
 						{
 							_isInInteractive = false;
@@ -201,7 +200,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
 					break;
 				}
 				_isInInteractive = true;
-				Play("unittestingfindrabbittoycity.seg/audio/sound/sfxcgcs078.ogg");
+				Audio.Sound.Play("unittestingfindrabbittoycity.seg/audio/sound/sfxcgcs078.ogg");
 				_animator.SetBool("Walk", value: true);
 				// This stops the endless pacing loop, which would otherwise fight the walk back.
 				_animator.transform.DOKill();

@@ -604,7 +604,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             StopIdleGuide();
             // A new ring is needed each time because StopIdleGuide disposes the old one.
             _idleGuideTokenRing = TokenRing.Create();
-            var token = _idleGuideTokenRing.GetToken();
+            var token = _idleGuideTokenRing.Token;
             await UniTask.DelaySeconds(5f + delay, cancellationToken:token);
             if (_currentQuest == AnswerQuestionType.听音辫字判断)
             {
@@ -840,7 +840,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         private async UniTaskVoid ShowSentenceQuest()
         {
             // The token comes from _tokenRing, so OnRemoved cancels the sentence loading.
-            var tokenRing = _tokenRing.GetToken();
+            var tokenRing = _tokenRing.Token;
             var tf = _view.Xuan_zi_tian_ju_ti_mu.transform.Find("题目");
             var titleTmp = tf.Find("TitleTmp").GetComponent<TextMeshProUGUI>();
             var audioIcon = tf.Find("喇叭");

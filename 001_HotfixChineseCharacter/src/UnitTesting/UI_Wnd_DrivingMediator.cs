@@ -124,7 +124,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             {
                 token = token
             };
-            AppCore.Facade.SendNotification(UnitTestingBaseCmds.PlayCorrectVoice, args);
+            AppCore.Facade.SendNotification(UnitTestingBaseCmds.PLAY_CORRECT_VOICE, args);
             await args.resTask;
         }
 
@@ -139,7 +139,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             {
                 token = token
             };
-            AppCore.Facade.SendNotification(UnitTestingBaseCmds.PlayErrorVoice, args);
+            AppCore.Facade.SendNotification(UnitTestingBaseCmds.PLAY_ERROR_VOICE, args);
             await args.resTask;
         }
 

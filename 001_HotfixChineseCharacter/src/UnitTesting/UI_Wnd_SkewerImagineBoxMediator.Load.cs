@@ -88,7 +88,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             var index = term.IndexOf(word);
             var pinYin = pinYins[index];
             var tuple = _proxy.GetFontColor();
-            var colorValue = Convert.ToInt32(tuple.Item1);
+            var colorValue = tuple.Item1;
             var fontValue = tuple.Item2;
             // The character is swapped for bracketed pinyin in rich-text colour and font tags.
             // This makes the string much longer than the term, so font size is chosen from the
@@ -197,7 +197,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             var index = term.IndexOf(word);
             var pinYin = pinYins[index];
             var tuple = _proxy.GetFontColor();
-            var colorValue = Convert.ToInt32(tuple.Item1);
+            var colorValue = tuple.Item1;
             var fontValue = tuple.Item2;
             var pinYinStr =
                 $"( <color=#{colorValue}><font={fontValue}>{pinYin}</font></color> )";
@@ -289,7 +289,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             var index = term.IndexOf(word);
             var pinYin = pinYins[index];
             var tuple = _proxy.GetFontColor();
-            var colorValue = Convert.ToInt32(tuple.Item1);
+            var colorValue = tuple.Item1;
             var fontValue = tuple.Item2;
             var pinYinStr =
                 $"( <color=#{colorValue}><font={fontValue}>{pinYin}</font></color> )";

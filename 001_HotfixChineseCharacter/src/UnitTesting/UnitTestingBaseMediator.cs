@@ -63,10 +63,10 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         {
             _listenNotices = new List<string>
             {
-                CmdAppExtend.appcmd_back,
-                CmdSegmentSettlementExtend._segmentsettlementcmds_all_settlement_end,
-                CmdCommonExtend.arquestionadditioncmds_send_ar_scan_result,
-                CmdCommonExtend.arquestionadditioncmds_ar_request_permission_fail
+                AppCmd.BACK,
+                SegmentSettlementCmds.ALL_SETTLEMENT_END,
+                ArQuestionAdditionCmds.SEND_AR_SCAN_RESULT,
+                ArQuestionAdditionCmds.AR_REQUEST_PERMISSION_FAIL
             };
             return _listenNotices;
         }
@@ -75,18 +75,18 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         {
             switch (name)
             {
-                case CmdAppExtend.appcmd_back:
+                case AppCmd.BACK:
                     FinishGame(true);
                     break;
-                case CmdSegmentSettlementExtend._segmentsettlementcmds_all_settlement_end:
+                case SegmentSettlementCmds.ALL_SETTLEMENT_END:
                     OnSettlementPanelEnd();
                     break;
-                case CmdCommonExtend.arquestionadditioncmds_send_ar_scan_result:
+                case ArQuestionAdditionCmds.SEND_AR_SCAN_RESULT:
                     // The scanned word is the first argument; it is ignored unless
                     // OpenARScanResult was called, and each opening accepts only one result.
                     SetArScanResult((string) args[0]);
                     break;
-                case CmdCommonExtend.arquestionadditioncmds_ar_request_permission_fail:
+                case ArQuestionAdditionCmds.AR_REQUEST_PERMISSION_FAIL:
                     FinishGame(true);
                     break;
                 default:
@@ -142,7 +142,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             }
 
             _refSObject = new SObjectInternal();
-            _trainingProxy = AppCore.Facade.GetProxy<TrainingProxy>(PrCommon.TrainingProxy);
+            _trainingProxy = AppCore.Facade.GetProxy<TrainingProxy>(TrainingProxy.NAME);
 
             BaseInit();
         }
@@ -173,7 +173,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                     break;
 
             }
-            AppCore.UI.ShowAsync(UIs.WndContinuousLikes);
+            AppCore.UI.ShowAsync(Main.UIs.WndContinuousLikes);
         }
 
         //------------------------------------------------------------------- 基础
@@ -214,16 +214,16 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         // 加载UI 的实际逻辑
         protected async UniTask LoadUI()
         {
-            await AppCore.UI.ShowAsync(UIs.FrmUnitTest);
+            await AppCore.UI.ShowAsync(Main.UIs.FrmUnitTest);
             // Each await in this chain is followed by a Destroyed check so no further UI is shown
             // for a removed scene.
             if (Destroyed)
                 return;
-            SendNotification(CmdUnitTestingExtend.segmentunittestingcmds_init_progress_bar, (int)_unitTestingProxy.TestCount);
+            SendNotification(SegmentUnitTestingCmds.INIT_PROGRESS_BAR, (int)_unitTestingProxy.TestCount);
             await AppCore.UI.ShowAsync(UIs.WndGuide);
             if (Destroyed)
                 return;
-            await AppCore.UI.ShowAsync(UIs.WndPlayerInfo);
+            await AppCore.UI.ShowAsync(Main.UIs.WndPlayerInfo);
             if (Destroyed)
                 return;
             if (AppCore.Facade.GetProxy<GameProxy>().isFromConnectCourse)
@@ -232,7 +232,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             }
             else
             {
-                await AppCore.UI.ShowAsync(UIs.FrmBack, true, false, IsDrawCard());
+                await AppCore.UI.ShowAsync(Main.UIs.FrmBack, true, false, IsDrawCard());
             }
             if (Destroyed)
                 return;
@@ -246,7 +246,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             // course catalog.
             if (AppCore.Facade.GetProxy<GameProxy>().RepeatPlay())
             {
-                AppCore.UI.ShowAsync(UIs.FrmBack, true, false);
+                AppCore.UI.ShowAsync(Main.UIs.FrmBack, true, false);
                 return;
             }
             var (isCanceled, loadSuccess) = await AppCore.Facade.GetProxy<AssetUtilityProxy>()
@@ -256,11 +256,11 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 return;
             if (loadSuccess)
             {
-                await AppCore.UI.ShowAsync(UIs.FrmConnectingCoursesBack, true);
+                await AppCore.UI.ShowAsync(Main.UIs.FrmConnectingCoursesBack, true);
             }
             else
             {
-                AppCore.UI.ShowAsync(UIs.FrmBack, true, false);
+                AppCore.UI.ShowAsync(Main.UIs.FrmBack, true, false);
             }
         }
 
@@ -272,27 +272,27 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         // 加载答题面板
         protected async void LoadAnsPanel()
         {
-            await AppCore.UI.ShowAsync(UIs.WndAnswerPanel);
-            SendNotification(CmdUnitTestingExtend.segmentunittestingcmds_init_answer_panel, (Action<bool>) EndQuestionCallback);
+            await AppCore.UI.ShowAsync(Main.UIs.WndAnswerPanel);
+            SendNotification(SegmentUnitTestingCmds.INIT_ANSWER_PANEL, (Action<bool>) EndQuestionCallback);
         }
 
         // 展示答题界面
         protected virtual void ShowUnitTest()
         {
-            AppCore.Facade.SendNotification(CmdSingAudioPlayExtend.audioplaymanagercmds_set_bgm_volume, 0.6f, 0.5f);
-            SendNotification(CmdUnitTestingExtend.segmentunittestingcmds_show_answer_panel);
+            AppCore.Facade.SendNotification(AudioPlayManagerCmds.SET_BGM_VOLUME, 0.6f, 0.5f);
+            SendNotification(SegmentUnitTestingCmds.SHOW_ANSWER_PANEL);
         }
 
         // 关闭答题界面
         protected virtual void HideUnitTest()
         {
-            SendNotification(CmdUnitTestingExtend.segmentunittestingcmds_hide_answer_panel);
+            SendNotification(SegmentUnitTestingCmds.HIDE_ANSWER_PANEL);
         }
 
         // 答题结果回调
         protected virtual void EndQuestionCallback(bool isSuccess)
         {
-            SendNotification(CmdUnitTestingExtend.segmentunittestingcmds_update_progress_bar, isSuccess);
+            SendNotification(SegmentUnitTestingCmds.UPDATE_PROGRESS_BAR, isSuccess);
         }
 
         protected virtual void ClickReturnButton()
@@ -381,7 +381,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 case EntranceType.学习限制:
                     if (isClickBack)
                     {
-                        AppCore.Facade.SendNotification(CmdAppExtend.appcmd_open_map);
+                        AppCore.Facade.SendNotification(AppCmd.OPEN_MAP);
                     }
                     else
                     {
@@ -429,9 +429,9 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                             var isLearning =
                                 gameProxy.GetMapLearnState(AppCore.Facade.GetProxy<ConfigProxy>("CommonProxy").ConvertToChapter(_unitTestingProxy.CurrentLessonId)) ==
                                 MapState.学习中;
-                            data.FinishUnitTest(isLearning, _unitTestingProxy.CurrentLessonId);
+                            data.FinishUnitTest(isLearning, _unitTestingProxy.CurrentLessonId, 0);
                         }
-                        AppCore.Facade.SendNotification(CmdAppExtend.appcmd_open_map);
+                        AppCore.Facade.SendNotification(AppCmd.OPEN_MAP);
                     }
                     else
                     {
@@ -477,7 +477,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 case EntranceType.精灵之家_衣柜:
                 case EntranceType.挑战塔:
                 default:
-                    AppCore.Facade.SendNotification(CmdAppExtend.appcmd_open_map);
+                    AppCore.Facade.SendNotification(AppCmd.OPEN_MAP);
                     break;
             }
         }
@@ -514,17 +514,17 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             // route.
             _isShowSettlement = true;
             // 关闭单元测试界面
-            AppCore.UI.Close(UIs.FrmUnitTest);
+            AppCore.UI.Close(Main.UIs.FrmUnitTest);
             // 关闭"返回"
-            AppCore.UI.Close(UIs.FrmBack);
-            AppCore.UI.Close(UIs.FrmConnectingCoursesBack);
+            AppCore.UI.Close(Main.UIs.FrmBack);
+            AppCore.UI.Close(Main.UIs.FrmConnectingCoursesBack);
             // 断开“答题按钮”
-            AppCore.UI.Close(UIs.WndAnswerPanel);
+            AppCore.UI.Close(Main.UIs.WndAnswerPanel);
             AppCore.UI.Close(UIs.WndGuide);
-            AppCore.UI.Close(UIs.WndContinuousLikes);
+            AppCore.UI.Close(Main.UIs.WndContinuousLikes);
             if (_isAR)
             {
-                AppCore.UI.Close(UIs.WndQuestionPanelAR);
+                AppCore.UI.Close(Main.UIs.WndQuestionPanelAR);
             }
             SettlementData data = new SettlementData();
             switch (_unitTestingProxy.EntranceType)
@@ -655,7 +655,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 {
                     ShowSettlement(data, DrawCardType.新字测试);
                 };
-                AppCore.UI.Show(UIs.WndDrawCards, new ShowDrawCardArgs
+                AppCore.UI.Show(Main.UIs.WndDrawCards, new ShowDrawCardArgs
                 {
                     drawType = DrawCardType.新字测试,
                     drawFinishAction = drawFinish,
@@ -672,7 +672,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 // of 0 gives NaN, which fails the test and goes straight to settlement.
                 if (data.rightCount / (float)data.sum >= 0.5f)
                 {
-                    AppCore.UI.Show(UIs.WndDrawCards, new ShowDrawCardArgs
+                    AppCore.UI.Show(Main.UIs.WndDrawCards, new ShowDrawCardArgs
                     {
                         drawType = DrawCardType.精灵岛推送,
                         drawFinishAction = drawFinish,
@@ -691,19 +691,19 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         }
         private async void ShowSettlement(SettlementData data, DrawCardType drawCardType = DrawCardType.Null)
         {
-            SendNotification(CmdCommonExtend.appcmd_open_waiting_ui);
+            SendNotification(AppCmd.OPEN_WAITING_UI);
             // 截图
             Sprite screenShotResult = ChineseCharacterUtility.TakeScenePhoto(_mainCamera, "测试");
-            await AppCore.UI.ShowAsync(UIs.WndAllSettlement, data, screenShotResult).SuppressCancellationThrow();
+            await AppCore.UI.ShowAsync(Main.UIs.WndAllSettlement, data, screenShotResult).SuppressCancellationThrow();
             // The back mask is only hidden when coming from a card draw.
             if (drawCardType != DrawCardType.Null) // 当抽到卡牌后再show且关闭遮罩
             {
                 // 关闭遮罩
-                SendNotification(CmdSegmentSettlementExtend.settlementcmds_hide_backmask);
+                SendNotification(SettlementCmds.HIDE_BACKMASK);
             }
 
             // 最后show的 UI要等结算界面show完毕后再关闭
-            SendNotification(CmdCommonExtend.appcmd_close_waiting_ui);
+            SendNotification(AppCmd.CLOSE_WAITING_UI);
             _mainCamera.enabled = false;
         }
 
@@ -771,7 +771,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             {
                 stdata.SetStageAccuracys(_unitTestingProxy.MinCheckpoint, rightCount, true);
             }
-            SendNotification(CmdLoginExtend.nativeloginmanagercmds_check_send_game_data);
+            SendNotification(NativeLoginManagerCmds.CHECK_SEND_GAME_DATA);
         }
 
         // 隐藏场景对象
@@ -791,7 +791,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             Audio.Sound.StopAll(false, true);
             Audio.Bgm.StopAll(false, true);
             Audio.Voice.StopAll(false, true);
-            AppCore.Facade.SendNotification(CmdAppExtend.appcmd_hide_guide);
+            AppCore.Facade.SendNotification(AppCmd.HIDE_GUIDE);
             StopGame();
         }
 
@@ -824,14 +824,14 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                     configInfo.camera = camera;
                     config.configs.Add(configInfo);
                 }
-                AppCore.Facade.SendNotification(CmdTVRemoteProxy.tvremotecontrollercmds_add_item_config, TVRemoteProxy.DefaultManifestName,config);
+                AppCore.Facade.SendNotification(TVRemoteControllerCmds.ADD_ITEM_CONFIG, TVRemoteProxy.DefaultManifestName,config);
             }
         }
         protected virtual void RemoveTVConfig()
         {
             if (ChineseCharacterUtility.IsTV())
             {
-                AppCore.Facade.SendNotification(CmdTVRemoteProxy.tvremotecontrollercmds_remove_item_config, TVRemoteProxy.DefaultManifestName);
+                AppCore.Facade.SendNotification(TVRemoteControllerCmds.REMOVE_ITEM_CONFIG, TVRemoteProxy.DefaultManifestName);
                 // Hides the remote cursor once item configs are removed so it does not stay on
                 // screen after finishing.
                 RemoteControlManager.IsShowCursor = false;
@@ -843,15 +843,15 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             if (!ChineseCharacterUtility.IsTV() || buttonObj == null)
                 return;
 
-            AppCore.Facade.SendNotification(CmdTVRemoteProxy.tvremotecontrollercmds_add_button, TVRemoteProxy.DefaultManifestName, buttonObj);
+            AppCore.Facade.SendNotification(TVRemoteControllerCmds.ADD_BUTTON, TVRemoteProxy.DefaultManifestName, buttonObj);
             // Only the default item sets the starting focus, shows the cursor, switches to arrow
             // navigation and turns on wrap-around for group 0.
             if(isDefaultItem)
             {
-                AppCore.Facade.SendNotification(CmdTVRemoteProxy.tvremotecontrollercmds_set_default_item, TVRemoteProxy.DefaultManifestName, buttonObj);
+                AppCore.Facade.SendNotification(TVRemoteControllerCmds.SET_DEFAULT_ITEM, TVRemoteProxy.DefaultManifestName, buttonObj);
                 RemoteControlManager.IsShowCursor = true;
-                AppCore.Facade.SendNotification(CmdTVRemoteProxy.tvremotecontrollercmds_set_navigation_mode, TVRemoteProxy.DefaultManifestName, 0, RemoteControlNavigation.Mode.Arrow);
-                AppCore.Facade.SendNotification(CmdTVRemoteProxy.tvremotecontrollercmds_set_warp_around, TVRemoteProxy.DefaultManifestName, 0, true);
+                AppCore.Facade.SendNotification(TVRemoteControllerCmds.SET_NAVIGATION_MODE, TVRemoteProxy.DefaultManifestName, 0, RemoteControlNavigation.Mode.Arrow);
+                AppCore.Facade.SendNotification(TVRemoteControllerCmds.SET_WRAP_AROUND, TVRemoteProxy.DefaultManifestName, 0, true);
             }
            
         }
@@ -862,14 +862,14 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             if (buttonObjs == null || buttonObjs[0].gameObject==null)
                 return;
                 
-            AppCore.Facade.SendNotification(CmdTVRemoteProxy.tvremotecontrollercmds_remove_buttons, TVRemoteProxy.DefaultManifestName, buttonObjs);
+            AppCore.Facade.SendNotification(TVRemoteControllerCmds.REMOVE_BUTTONS, TVRemoteProxy.DefaultManifestName, buttonObjs);
         }
         protected virtual void UnbindTVButton(GameObject buttonObj)
         {
             if (buttonObj == null)
                 return;
                 
-            AppCore.Facade.SendNotification(CmdTVRemoteProxy.tvremotecontrollercmds_remove_button, TVRemoteProxy.DefaultManifestName, buttonObj);
+            AppCore.Facade.SendNotification(TVRemoteControllerCmds.REMOVE_BUTTON, TVRemoteProxy.DefaultManifestName, buttonObj);
         }
         protected virtual void OnPressTVButton(object buttonObject) { }
 
@@ -883,11 +883,11 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             {
                 if (enable)
                 {
-                    RemoteControlManager.Caster.Add(CmdCommon.HandlePress, OnPressTVButton);
+                    RemoteControlManager.Caster.Add(RemoteControlManager.HandlePress, OnPressTVButton);
                 }
                 else 
                 {
-                    RemoteControlManager.Caster.Remove(CmdCommon.HandlePress, OnPressTVButton);
+                    RemoteControlManager.Caster.Remove(RemoteControlManager.HandlePress, OnPressTVButton);
                 }
             }
         }

@@ -58,7 +58,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
 
             if (_isAR)
             {
-                AppCore.UI.Show(UIs.WndQuestionPanelAR);
+                AppCore.UI.Show(Main.UIs.WndQuestionPanelAR);
                 _view.WordCamera.gameObject.SetActive(false);
                 return;
             }
@@ -71,7 +71,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
 
             SendNotification("audioplaymanagercmds_play_bgm",
                 "unittestingcatchfish.seg/audio/bgm/bgmcgcs098.ogg",
-                lbu.EntranceType == EntranceType.大地图 ? BgmAudioType.ScratchFromBegin : BgmAudioType.FromCurrentTime);
+                _unitTestingProxy.EntranceType == EntranceType.大地图 ? BgmAudioType.None : BgmAudioType.Training);
         }
 
         protected override void OnRemoved()
@@ -84,10 +84,10 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         {
             if (_isAR)
             {
-                AppCore.UI?.Hide(UIs.WndQuestionPanelAR);
+                AppCore.UI?.Hide(Main.UIs.WndQuestionPanelAR);
             }
 
-            AppCore.UI?.Hide(UIs.WndUnitCatchFish);
+            AppCore.UI?.Hide(Main.UIs.WndUnitCatchFish);
             RemoveEvent();
         }
 
@@ -225,7 +225,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
 
         private void StartQuestion()
         {
-            if (_finishCount >= lbu.TestCount)
+            if (_finishCount >= _unitTestingProxy.TestCount)
             {
                 SendNotification("unittestingcatchfishcmds_hide_item_word", true);
                 // _hasSucceeded stays true once any answer was right. The success path here
@@ -372,7 +372,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
 
                     // Hides the scanner as soon as the last answer is given, not after the
                     // animation.
-                    if (_finishCount >= lbu.TestCount)
+                    if (_finishCount >= _unitTestingProxy.TestCount)
                     {
                         SendNotification("arquestionadditioncmds_hide_scan");
                     }
@@ -380,8 +380,8 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                     return;
                 }
 
-                lbu.AddAnswerData(AnswerResultType.答错, false);
-                lbu.StreakOfCorrectAnswers = 0;
+                _unitTestingProxy.AddAnswerData(AnswerResultType.答错, false);
+                _unitTestingProxy.StreakOfCorrectAnswers = 0;
                 _duobaoWidget.PlayWrong();
                 SendNotification("arquestionadditioncmds_show_question_result", word, false);
                 // A wrong scan keeps the same question. The scanner reopens after 1 second and
@@ -399,7 +399,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 StopTip();
                 // Any tap counts toward _finishCount, right or wrong. A single right answer is
                 // enough to end in success.
-                bool isRight = fish.Word == lbu.GetCurrentWord();
+                bool isRight = fish.Word == _unitTestingProxy.GetCurrentWord();
                 if (isRight)
                 {
                     _hasSucceeded = true;
@@ -466,37 +466,37 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 SendNotification("segmentunittestingcmds_update_progress_bar", true, true);
                 Audio.Sound.Play("unittestingcommon.seg/audio/sound/sfxcgcs004.ogg");
                 float waitTime = 0.5f;
-                lbu.StreakOfCorrectAnswers += 1;
+                _unitTestingProxy.StreakOfCorrectAnswers += 1;
                 // Shows the streak praise at streaks of 3 and 6 and holds longer for it. At 6 the
                 // streak resets, so the next praise comes at 3 again rather than 9.
-                if (lbu.StreakOfCorrectAnswers > 0 && lbu.StreakOfCorrectAnswers % 3 == 0)
+                if (_unitTestingProxy.StreakOfCorrectAnswers > 0 && _unitTestingProxy.StreakOfCorrectAnswers % 3 == 0)
                 {
-                    SendNotification("settlementcmds_show_continuous_likes", lbu.StreakOfCorrectAnswers);
+                    SendNotification("settlementcmds_show_continuous_likes", _unitTestingProxy.StreakOfCorrectAnswers);
                     waitTime = 1.8f;
-                    if(lbu.StreakOfCorrectAnswers >= 6)
+                    if(_unitTestingProxy.StreakOfCorrectAnswers >= 6)
                     {
-                        lbu.StreakOfCorrectAnswers = 0;
+                        _unitTestingProxy.StreakOfCorrectAnswers = 0;
                     }
                 }
                 yield return Coro.Wait(waitTime);
                 // The answer is recorded only after the wait. StartQuestion below reads
                 // _finishCount, which OnClickFish has already raised, so the end check does not
                 // depend on this call.
-                lbu.AddAnswerData(AnswerResultType.答对);
+                _unitTestingProxy.AddAnswerData(AnswerResultType.答对);
                 // Toggles on every right answer and is cleared by a wrong one, so the talk
                 // reaction in CatchFishOnRight plays on every second right answer in a row.
                 _isNextPlayRight = !_isNextPlayRight;
             }
             else
             {
-                lbu.StreakOfCorrectAnswers = 0;
+                _unitTestingProxy.StreakOfCorrectAnswers = 0;
                 _duobaoWidget.TakeBackLine();
                 yield return CatchFishOnWrong(fish);
                 SendNotification("unittestingcatchfishcmds_play_pharse_voice");
                 SendNotification("unittestingcatchfishcmds_set_question_answer_state");
                 
                 float waitTime = 1;
-                AnswerQuestionType ty = lbu.GetCurrentQuest();
+                AnswerQuestionType ty = _unitTestingProxy.GetCurrentQuest();
                 if (ty == AnswerQuestionType.听音辫字判断)
                 {
                     waitTime = 1.7f;
@@ -527,7 +527,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 SendNotification("segmentunittestingcmds_update_progress_bar", false);
                 // In AR mode wrong answers are recorded in OnClickFish, and this passes false
                 // there as well.
-                lbu.AddAnswerData(AnswerResultType.答错, !_isAR);
+                _unitTestingProxy.AddAnswerData(AnswerResultType.答错, !_isAR);
                 _isNextPlayRight = false;
             }
 
@@ -592,7 +592,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 _duobaoWidget.PlayRight();
                 // After the last question the talk is skipped and a fixed wait is used, so the end
                 // sequence is not held up by the talk callback.
-                if (_finishCount < lbu.TestCount)
+                if (_finishCount < _unitTestingProxy.TestCount)
                 {
                     bool IsPlay = true;
                     _xiaodidaWidget.PlayTalk(()=> { IsPlay = false; });
@@ -626,7 +626,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
 
         protected override void ArScanResult(string word)
         {
-            if (lbu.GetCurrentWord().Equals(word))
+            if (_unitTestingProxy.GetCurrentWord().Equals(word))
             {
                 OnClickFish(_rightFishItem, word);
             }
@@ -649,7 +649,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         /// </summary>
         async void LoadObj()
         {
-            await AppCore.UI.ShowAsync(UIs.WndUnitCatchFish).SuppressCancellationThrow();
+            await AppCore.UI.ShowAsync(Main.UIs.WndUnitCatchFish).SuppressCancellationThrow();
             await LoadTaiyi().SuppressCancellationThrow();
             StartGame();
         }

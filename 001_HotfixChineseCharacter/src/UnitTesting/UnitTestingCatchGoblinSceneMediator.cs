@@ -148,7 +148,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         {
             base.OnInitWidget();
             LoadAllAudioClip(GetAllAudioAddress());
-            if (lbu.EntranceType == EntranceType.大地图)
+            if (_unitTestingProxy.EntranceType == EntranceType.大地图)
             {
                 SendNotification("audioplaymanagercmds_play_bgm", "unittestingcatchgoblin.seg/audio/bgmcgcs017.ogg", BgmAudioType.None);
             }
@@ -180,7 +180,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             Loadboom();
             // 加载出所有坑
             LoadHole();
-            if (lbu.EntranceType == EntranceType.阶段复习)
+            if (_unitTestingProxy.EntranceType == EntranceType.阶段复习)
             {
                 _isFromStageReview = true;
             }
@@ -292,7 +292,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         public void StartGame()
         {
             // 设置难度数据
-            _targetCount = lbu.TestCount;
+            _targetCount = _unitTestingProxy.TestCount;
             
             SetLevelInfo();
 
@@ -778,7 +778,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             this._isSuccess = isSuccess;
             if (isSuccess == false)
             {
-                lbu.StreakOfCorrectAnswers = 0;
+                _unitTestingProxy.StreakOfCorrectAnswers = 0;
                 // A wrong answer throws mud at the attack point, and erasing it calls the callback
                 // set in Init.
                 _goblinWidget.Attack(_attackPoint.position, _eraseCtrl.StartDraw);
@@ -786,16 +786,16 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             else
             {
                 float addTime = 0;
-                lbu.StreakOfCorrectAnswers++;
+                _unitTestingProxy.StreakOfCorrectAnswers++;
                 // Every third correct answer in a row shows the praise and delays the goblin by
                 // 1.3 s more. The streak is reset once it reaches 6, so praise appears at 3 and 6.
-                if (lbu.StreakOfCorrectAnswers > 0  && lbu.StreakOfCorrectAnswers % 3 == 0)
+                if (_unitTestingProxy.StreakOfCorrectAnswers > 0  && _unitTestingProxy.StreakOfCorrectAnswers % 3 == 0)
                 {
                     addTime = 1.3f;
-                    SendNotification("settlementcmds_show_continuous_likes", lbu.StreakOfCorrectAnswers);
-                    if (lbu.StreakOfCorrectAnswers >= 6)
+                    SendNotification("settlementcmds_show_continuous_likes", _unitTestingProxy.StreakOfCorrectAnswers);
+                    if (_unitTestingProxy.StreakOfCorrectAnswers >= 6)
                     {
-                        lbu.StreakOfCorrectAnswers = 0;
+                        _unitTestingProxy.StreakOfCorrectAnswers = 0;
                     }
                 }
 
@@ -815,7 +815,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             {
                 return;
             }
-            if ((RemoteControlButton)buttonObject == (RemoteControlButton)Babybus.CodingTools.RemoteControlButton.Ok)
+            if ((RemoteControlButton)buttonObject == (RemoteControlButton)RemoteControlButton.Ok)
             {
                 var widget = GetUpMonster();
                 if (widget != null)

@@ -55,25 +55,25 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         public override Dictionary<string, Type> RegisterCommandTypes()
         {
             var types = new Dictionary<string, Type>();
-            types.Add(Notice.UnitTestingDrivingBaseBlock.AnswerCorrect, typeof(AnswerCorrectCmd));
-            types.Add(Notice.UnitTestingDrivingBaseBlock.AnswerWrong,typeof(AnswerWrongCmd));
-            types.Add(Notice.UnitTestingDrivingBaseBlock.PlayFlash,typeof(PlayFlashCmd));
-            types.Add(Notice.UnitTestingDrivingBaseBlock.FinishGame,typeof(FinishGameCmd));
+            types.Add(UnitTestingDrivingBaseCmds.ANSWER_CORRECT, typeof(AnswerCorrectCmd));
+            types.Add(UnitTestingDrivingBaseCmds.ANSWER_WRONG,typeof(AnswerWrongCmd));
+            types.Add(UnitTestingDrivingBaseCmds.PLAY_FLASH,typeof(PlayFlashCmd));
+            types.Add(UnitTestingDrivingBaseCmds.FINISH_GAME,typeof(FinishGameCmd));
             return types;
         }
 
         public override List<string> ListenNotices()
         {
             var list = new List<string>();
-            list.Add(Notice.UnitTestingBaseBlock.OnUILoaded);
-            list.Add(Notice.UnitTestingDrivingBaseBlock.ShowWayBubble);
-            list.Add(Notice.UnitTestingDrivingBaseBlock.HideWayBubble);
-            list.Add(Notice.UnitTestingDrivingBaseBlock.ShowCurrentQuestionUI);
-            list.Add(Notice.UnitTestingDrivingBaseBlock.OnEndAnswer);
-            list.Add(Notice.UnitTestingDrivingBaseBlock.OnShowAnswerFinish);
-            list.Add(Notice.UnitTestingDrivingBaseBlock.ArrivePointJudge);
-            list.Add(Notice.AppBlock.ClickPauseButton);
-            list.Add(Notice.AppBlock.ClickContinueButton);
+            list.Add(UnitTestingBaseCmds.ON_UI_LOADED);
+            list.Add(UnitTestingDrivingBaseCmds.SHOW_WAY_BOX);
+            list.Add(UnitTestingDrivingBaseCmds.HIDE_WAY_BOX);
+            list.Add(UnitTestingDrivingBaseCmds.SHOW_CURRENT_QUESTION_U_I);
+            list.Add(UnitTestingDrivingBaseCmds.ON_END_ANSWER);
+            list.Add(UnitTestingDrivingBaseCmds.ON_SHOW_ANSWER_FINISH);
+            list.Add(UnitTestingDrivingBaseCmds.ARRIVE_POINT_JUDGE);
+            list.Add(AppCmd.CLICK_PAUSE_BUTTON);
+            list.Add(AppCmd.CLICK_CONTINUE_BUTTON);
             return list;
         }
 
@@ -82,34 +82,34 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             switch (name)
             {
 
-                case Notice.UnitTestingBaseBlock.OnUILoaded:
+                case UnitTestingBaseCmds.ON_UI_LOADED:
                     Init().Forget();
                     break;
-                case Notice.UnitTestingDrivingBaseBlock.ShowWayBubble:
+                case UnitTestingDrivingBaseCmds.SHOW_WAY_BOX:
                     _wayBubbleGroup.Show().Forget();
                     break;
-                case Notice.UnitTestingDrivingBaseBlock.HideWayBubble:
+                case UnitTestingDrivingBaseCmds.HIDE_WAY_BOX:
                     var hasEffect = (bool)args[0];
                     _wayBubbleGroup.Hide(hasEffect);
                     break;
-                case Notice.UnitTestingDrivingBaseBlock.ShowCurrentQuestionUI:
+                case UnitTestingDrivingBaseCmds.SHOW_CURRENT_QUESTION_U_I:
                     _wayBubbleGroup.PlayHit();
                     break;
-                case Notice.UnitTestingDrivingBaseBlock.OnEndAnswer:
+                case UnitTestingDrivingBaseCmds.ON_END_ANSWER:
                     OnEndAnswer();
                     break;
-                case Notice.UnitTestingDrivingBaseBlock.OnShowAnswerFinish:
+                case UnitTestingDrivingBaseCmds.ON_SHOW_ANSWER_FINISH:
                     SetAllSceneAniPauseState(true);
                     break;
-                case Notice.UnitTestingDrivingBaseBlock.ArrivePointJudge:
+                case UnitTestingDrivingBaseCmds.ARRIVE_POINT_JUDGE:
                     ArrivePoint();
                     break;
-                case Notice.AppBlock.ClickPauseButton:
+                case AppCmd.CLICK_PAUSE_BUTTON:
 
                     if (_opPlayableDirector != null && _opPlayableDirector.enabled)
                         _opPlayableDirector.Pause();
                     break;
-                case Notice.AppBlock.ClickContinueButton:
+                case AppCmd.CLICK_CONTINUE_BUTTON:
                     if (_opPlayableDirector != null && _opPlayableDirector.enabled)
                         _opPlayableDirector.Resume();
                     break;
@@ -132,7 +132,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 // A debug option for forcing the item type. Picking an entry parses its name back
                 // into DriveItemType and stores it on the proxy.
                 _cheatGroup.AddCheats(
-                    Entry.ListOptionsField("道具类型", DriveItemType.Null.ToString(), new List<string>()
+                    Entry.ListOptionsField("道具类型", DriveItemType.Null.ToString(), new string[]
                     {
                         DriveItemType.Null.ToString(),
                         DriveItemType.SuperCar.ToString(),
@@ -165,12 +165,12 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             // with the same clip.
             if (AppCore.Facade.GetProxy<UnitTestingProxy>(UnitTestingProxy.NAME).EntranceType == EntranceType.大地图)
             {
-                SendNotification(Notice.AudioPlayManager.PlayBgm,R.Main.UnitTesting.unittestingdriving_seg.audio.bgm.bgmcgcs07001_path.url,
+                SendNotification(AudioPlayManagerCmds.PLAY_BGM,R.Main.UnitTesting.unittestingdriving_seg.audio.bgm.bgmcgcs07001_ogg,
                     BgmAudioType.None);
             }
             else
             {
-                SendNotification(Notice.AudioPlayManager.PlayBgm,R.Main.UnitTesting.unittestingdriving_seg.audio.bgm.bgmcgcs07001_path.url,
+                SendNotification(AudioPlayManagerCmds.PLAY_BGM,R.Main.UnitTesting.unittestingdriving_seg.audio.bgm.bgmcgcs07001_ogg,
                     BgmAudioType.Training);
             }
             //动画
@@ -183,7 +183,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             _updateHolder.HandleFixedUpdateEvent(OnUpdate);
 
             var sceneReadyArgs = new SceneReadyArgs { token = token };
-            AppCore.Facade.SendNotification(Notice.UnitTestingDrivingBaseBlock.SceneReady, sceneReadyArgs);
+            AppCore.Facade.SendNotification(UnitTestingDrivingBaseCmds.SCENE_READY, sceneReadyArgs);
             await sceneReadyArgs.afterReadyTask;
             // The task is stored, not awaited. WaitOtherAssetsTask later holds the opening flash
             // until it completes.
@@ -197,11 +197,11 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         {
             var filesToLoad = new List<string>()
             {
-                R.Main.UnitTesting.unittestingdriving_seg.audio.bgm.bgmcgcs07001_path.url,
+                R.Main.UnitTesting.unittestingdriving_seg.audio.bgm.bgmcgcs07001_ogg,
             };
             filesToLoad.AddRange(R.Main.UnitTesting.unittestingdriving_seg.audio.voice.all);
             filesToLoad.AddRange(R.Main.UnitTesting.unittestingdriving_seg.audio.sound.all);
-            AppCore.Facade.SendNotification(Notice.UnitTestingBaseBlock.LoadAllAudioClip, filesToLoad);
+            AppCore.Facade.SendNotification(UnitTestingBaseCmds.LOAD_ALL_AUDIO_CLIP, filesToLoad);
         }
 
         private async UniTask LoadNecessaryAssets(System.Threading.CancellationToken token)
@@ -213,7 +213,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
 
         private async UniTask LoadXiaoDiDa(System.Threading.CancellationToken token)
         {
-            var r = await AppCore.Res.LoadAsync<GameObject>(R.Main.UnitTesting.unittestingdriving_seg.prefab.drivexiaodida_path.url, token);
+            var r = await AppCore.Res.LoadAsync<GameObject>(R.Main.UnitTesting.unittestingdriving_seg.prefab.drivexiaodida_prefab, token);
             if (r.Result != null)
             {
                 _unitTestingDrivingProxy.driveXiaoDiDaWidget = AddWidget<DriveXiaoDiDaWidget>(Object.Instantiate(r.Result).transform);
@@ -238,7 +238,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         /// </summary>
         private async UniTask LoadOtherAssets(System.Threading.CancellationToken token)
         {
-            AppCore.UI.ShowAsync(UIs.WndDriving).Forget();
+            AppCore.UI.ShowAsync(Main.UIs.WndDriving).Forget();
             await LoadPath(token);
             await LoadStartPoint(token);
             LoadEndingLine(token).Forget();
@@ -300,7 +300,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
 
         private async UniTask LoadCar(System.Threading.CancellationToken token)
         {
-            var r = await AppCore.Res.LoadAsync<GameObject>(R.Main.UnitTesting.unittestingdriving_seg.prefab.car_path.url,token);
+            var r = await AppCore.Res.LoadAsync<GameObject>(R.Main.UnitTesting.unittestingdriving_seg.prefab.car_prefab,token);
             if (r.Result != null)
             {
                 _unitTestingDrivingProxy.carWidget = AddWidget<CarWidget>(Object.Instantiate(r.Result).transform);
@@ -394,8 +394,8 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 waitTask = WaitOtherAssetsTask(token),
                 onlyClose = true
             };
-            AppCore.Facade.SendNotification(Notice.UnitTestingDrivingBaseBlock.PlayFlash, flashArgs);
-            Audio.Sound.Play(R.Main.UnitTesting.unittestingdriving_seg.audio.sound.sfxcgcs131_path.url);
+            AppCore.Facade.SendNotification(UnitTestingDrivingBaseCmds.PLAY_FLASH, flashArgs);
+            Audio.Sound.Play(R.Main.UnitTesting.unittestingdriving_seg.audio.sound.sfxcgcs131_ogg);
 
             await UniTask.Delay(TimeSpan.FromSeconds(0.5f), cancellationToken: token);
             // 先飞完
@@ -408,7 +408,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             _unitTestingDrivingProxy.carWidget.carAniControl.PlayTalk();
             // Waits for the full length of the voice clip before returning the car to idle.
             await UniTask.Delay(TimeSpan.FromSeconds(Audio.Voice
-                    .Play(R.Main.UnitTesting.unittestingdriving_seg.audio.voice.vcs07002_path.url).Length),
+                    .Play(R.Main.UnitTesting.unittestingdriving_seg.audio.voice.vcs07002_ogg).Length),
                 cancellationToken: token);
             _unitTestingDrivingProxy.carWidget.carAniControl.PlayIdle();
             _unitTestingDrivingProxy.carWidget.CarAndDuoBao.transform.DOLocalRotate(Vector3.zero, 0.5f).SetToken(token).GetAwaiter(true);
@@ -432,8 +432,8 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             // Way bubbles come back after an answer only when a question type is set.
             if (AppCore.Facade.GetProxy<UnitTestingBaseProxy>(UnitTestingBaseProxy.NAME).AnswerQuestionType !=
                 AnswerQuestionType.NULL)
-                AppCore.Facade.SendNotification(Notice.UnitTestingDrivingBaseBlock.ShowWayBubble);
-            AppCore.Facade.SendNotification(Notice.UnitTestingDrivingBaseBlock.StopGuide);
+                AppCore.Facade.SendNotification(UnitTestingDrivingBaseCmds.SHOW_WAY_BOX);
+            AppCore.Facade.SendNotification(UnitTestingDrivingBaseCmds.STOP_GUIDE);
             SetAllSceneAniPauseState(false);
         }
 
@@ -459,7 +459,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             _tokenRing?.Dispose();
             _updateHolder.UnHandleFixedUpdateEvent(OnUpdate);
             if (_wayBubbleGroup != null)
-                _wayBubbleGroup.Dispose();
+                _wayBubbleGroup.Dispose(false);
             // The cheat group exists only in debug builds, so it is cleared only there.
             if (Sys.Info.IsDebugBuild)
             {
@@ -550,7 +550,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         {
             _unitTestingDrivingProxy.moveSpeed = 0;
             _unitTestingDrivingProxy.carWidget.carAniControl.StopPlayUseItem(true).Forget();
-            AppCore.Facade.SendNotification(Notice.UnitTestingDrivingBaseBlock.FinishGame);
+            AppCore.Facade.SendNotification(UnitTestingDrivingBaseCmds.FINISH_GAME);
         }
 
         private void ArriveGiftPoint()
@@ -566,7 +566,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             // Stops the car at the gift point. The question UI then opens after a 0.3 second
             // delay.
             _unitTestingDrivingProxy.moveSpeed = 0;
-            AppCore.Facade.SendNotification(Notice.UnitTestingDrivingBaseBlock.ShowCurrentQuestionUI,
+            AppCore.Facade.SendNotification(UnitTestingDrivingBaseCmds.SHOW_CURRENT_QUESTION_U_I,
                 new ShowCurrentQuestionUIArgs() { delayShowUISeconds = 0.3f });
             AppCore.Facade.GetProxy<UnitTestingDrivingProxy>(UnitTestingDrivingProxy.NAME).SetNextRandomItem();
             _unitTestingDrivingProxy.carWidget.carAniControl.PlayIdle();
@@ -580,7 +580,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         private void ArriveHalfPoint()
         {
             _hasPlayedHalfVoice = true;
-            Audio.Voice.Play(R.Main.UnitTesting.unittestingdriving_seg.audio.voice.vcs07005_path.url);
+            Audio.Voice.Play(R.Main.UnitTesting.unittestingdriving_seg.audio.voice.vcs07005_ogg);
         }
     }
 }

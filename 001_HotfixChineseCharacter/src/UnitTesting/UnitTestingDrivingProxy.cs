@@ -81,7 +81,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         /// </summary>
         public void SetNextRandomItem()
         {
-            if (testItemType != DriveItemType.None)
+            if (testItemType != DriveItemType.Null)
             {
                 NextItemType = testItemType;
                 return;

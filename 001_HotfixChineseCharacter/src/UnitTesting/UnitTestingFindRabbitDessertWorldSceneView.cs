@@ -24,7 +24,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             // The mediator registers itself with this view through InitSceneMediator; nothing here
             // keeps a reference to it.
             var mediator = new UnitTestingFindRabbitDessertWorldSceneMediator(this, scene);
-            mediator.InitSceneMediator(this);
+            PureMVCUtil.InitSceneMediator(this, mediator);
         }
 
         protected override void InitFinder() => base.InitFinder();

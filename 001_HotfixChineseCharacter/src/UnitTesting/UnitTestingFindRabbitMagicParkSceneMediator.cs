@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using ILRuntime.Redstone;
 using App.Main;
-using Audio = XPI.Aud.Audio;
+using Audio = Hotfix.Audio;
 using System.Threading.Tasks;using System.Linq;
 using XPI;using static XPI.Res;using static XPI.Log;using static XPI.Aud;using static XPI.Scene;using PureMVC.Interfaces;using PureMVC.Patterns.Observer;using PureMVC.Patterns.Mediator;
 using DG.Tweening;using Cinemachine;
@@ -40,7 +40,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 return;
             }
             var result = await AppCore.Res
-                .LoadAsync<GameObject>(R.Main.UnitTesting.unittestingfindrabbitmagicpark_seg.prefab.magicparkhidepoint_prefab, Token, ReleasePolicy.HotfixRef).ToTask();
+                .LoadAsync<GameObject>(R.Main.UnitTesting.unittestingfindrabbitmagicpark_seg.prefab.magicparkhidepoint_prefab, Token, ReleasePolicy.HotfixRef).AsUniTask();
 
             if (Destroyed)
             {

@@ -21,7 +21,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         protected override void InitMediator(SScene scene)
         {
             var mediator = new UnitTestingFindRabbitMagicParkSceneMediator(this, scene);
-            mediator.InitSceneMediator(this);
+            PureMVCUtil.InitSceneMediator(this, mediator);
         }
 
         protected override void InitFinder() => base.InitFinder();

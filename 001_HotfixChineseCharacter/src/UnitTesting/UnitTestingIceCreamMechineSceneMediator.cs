@@ -130,9 +130,9 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         {
             base.ListenNotices();
             _listenNotices.Add(UnitTestingIceCreamMechineCmds.CLICK_OPTION);
-            _listenNotices.Add(UnitTestingIceCreamMechineCmds.SHOW_JUDGE_PANEL);
+            _listenNotices.Add(UnitTestingIceCreamMechineCmds.SHOW_JUGDGE_PANEL);
             _listenNotices.Add(UnitTestingIceCreamMechineCmds.CLICK_JUDGE_OPTION);
-            _listenNotices.Add(UnitTestingIceCreamMechineCmds.UNIT_TESTING_ICE_CREAM_MECHINE_START_ROUND);
+            _listenNotices.Add(UnitTestingIceCreamMechineCmds.START_ROUND);
             _listenNotices.Add(AppCmd.CLICK_PAUSE_BUTTON);
             _listenNotices.Add(AppCmd.CLICK_CONTINUE_BUTTON);
             return _listenNotices;
@@ -151,7 +151,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                         StopTips();
                         break;
                     }
-                case UnitTestingIceCreamMechineCmds.SHOW_JUDGE_PANEL:
+                case UnitTestingIceCreamMechineCmds.SHOW_JUGDGE_PANEL:
                     _view.IceCreamMechine_Widget.ShowJudgPanel();
                     break;
                 case UnitTestingIceCreamMechineCmds.CLICK_JUDGE_OPTION:
@@ -159,7 +159,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                     HandleJudgeOptionClick(args, -1);
                     StopTips();
                     break;
-                case UnitTestingIceCreamMechineCmds.UNIT_TESTING_ICE_CREAM_MECHINE_START_ROUND:
+                case UnitTestingIceCreamMechineCmds.START_ROUND:
                     SetupRound();
                     break;
                 case AppCmd.CLICK_PAUSE_BUTTON:
@@ -170,7 +170,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                         // 第一题未点击过时重新显示引导
                         if (_currentRound == 1 && !AppCore.DataSave.BoolValue[_iceCreamproxy.disfirstEnter])
                         {
-                            var (foundCorrectOption, guidePosition) = TryFindCorrectOptionPosition(lbu.GetCurrentWord(-1));
+                            var (foundCorrectOption, guidePosition) = TryFindCorrectOptionPosition(_unitTestingProxy.GetCurrentWord(-1));
                             if (foundCorrectOption)
                             {
                                 ShowClickGuide(guidePosition);
@@ -185,12 +185,12 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         {
             base.OnInitWidget();
             _iceCreamproxy = AppCore.Facade.GetProxy<IceCreamProxy>("IceCreamProxy");
-            lbu = AppCore.Facade.GetProxy<UnitTestingProxy>("UnitTestingProxy");
+            _unitTestingProxy = AppCore.Facade.GetProxy<UnitTestingProxy>("UnitTestingProxy");
             _duobaoWidget = this.AddWidget<DuoBaoWidget>(_view.Duo_bao.transform);
             _taiyiWidget = this.AddWidget<TaiYiWidget>(_view.Tai_yi.transform);
-            _totalrounds = lbu.TestCount;
+            _totalrounds = _unitTestingProxy.TestCount;
             _iceCreamproxy.LoadFeedbackMaterials();
-            lbu.IsIceCreamMechine = true;
+            _unitTestingProxy.IsIceCreamMechine = true;
             _mainCameraRaycaster = _view.MainCamera.GetComponent<PhysicsRaycaster>();
             SendNotification("audioplaymanagercmds_play_bgm", "unittestingicecreammechine.seg/audio/bgmcgcs06001.ogg");
         }
@@ -204,7 +204,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
 
         private void InitializeDrop(GameObject iceCream, GameObject dropEffect)
         {
-            SendNotification(UnitTestingIceCreamMechineCmds.HIDE_ICE_CREAM_MECHINE_IMAGINE_BOX);
+            SendNotification(UnitTestingIceCreamMechineCmds.HIDE__ICE_CREAM_MECHINE_IMAGINE_BOX);
             _iceCreamproxy.ShowIceCreamEffect(_randomIndex);
             _view.IceCreamMechine_Widget.PlayProduceAnimation();
             iceCream.SetActive(true);
@@ -287,7 +287,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 // 如果未达到总轮次，显示冰淇淋机的想象框
                 if (_currentRound < _totalrounds)
                 {
-                    SendNotification(UnitTestingIceCreamMechineCmds.SHOW_ICE_CREAM_MECHINE_IMAGINE_BOX, true);
+                    SendNotification(UnitTestingIceCreamMechineCmds.SHOW__ICE_CREAM_MECHINE_IMAGINE_BOX, true);
                 }
             }
         }
@@ -415,7 +415,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 onComplete?.Invoke();
                 if (_currentRound < _totalrounds)
                 {
-                    SendNotification(UnitTestingIceCreamMechineCmds.SHOW_ICE_CREAM_MECHINE_IMAGINE_BOX, true);
+                    SendNotification(UnitTestingIceCreamMechineCmds.SHOW__ICE_CREAM_MECHINE_IMAGINE_BOX, true);
                 }
             }
         }
@@ -479,7 +479,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             if (_currentRound == 2) _isSecondAnswer = true;
 
             //播放读字音效
-            if (lbu.GetCurrentQuest() != AnswerQuestionType.听音辫字判断 && brandIndex > 0)
+            if (_unitTestingProxy.GetCurrentQuest() != AnswerQuestionType.听音辫字判断 && brandIndex > 0)
             {
                 PlayCharacterVoiceArgs args = new PlayCharacterVoiceArgs();
                 SendNotification(UnitTestingIceCreamMechineCmds.PLAY_CHARACTER_VOICE, args);
@@ -496,18 +496,18 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             //水果球出现动画和音效
             _duobaoWidget.PlayHappyAnimation();
             // 记录连续答对次数
-            lbu.StreakOfCorrectAnswers += 1;
+            _unitTestingProxy.StreakOfCorrectAnswers += 1;
             
             //判断是否显示连赞特效
-            if (lbu.StreakOfCorrectAnswers > 0 && lbu.StreakOfCorrectAnswers % 3 == 0)
+            if (_unitTestingProxy.StreakOfCorrectAnswers > 0 && _unitTestingProxy.StreakOfCorrectAnswers % 3 == 0)
             {
                 //连续播放连赞出现特效
-                SendNotification(SettlementCmds.SHOW_CONTINUOUS_LIKES,lbu.StreakOfCorrectAnswers);
+                SendNotification(SettlementCmds.SHOW_CONTINUOUS_LIKES,_unitTestingProxy.StreakOfCorrectAnswers);
 
                 //判断是否需要重置
-                if(lbu.StreakOfCorrectAnswers >= 6)
+                if(_unitTestingProxy.StreakOfCorrectAnswers >= 6)
                 {
-                    lbu.StreakOfCorrectAnswers = 0;
+                    _unitTestingProxy.StreakOfCorrectAnswers = 0;
                 }
             }
 
@@ -545,7 +545,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             SendNotification(UnitTestingIceCreamMechineCmds.PLAY_PHARSE_VOICE);
 
             SendNotification(UnitTestingIceCreamMechineCmds.SET_QUESTION_ANSWER_STATE);
-            AnswerQuestionType currentQuest = lbu.GetCurrentQuest();
+            AnswerQuestionType currentQuest = _unitTestingProxy.GetCurrentQuest();
             //根据答案类型调整延迟时间
             float delayTime = GetDelayTimeByQuestionType(currentQuest);
 
@@ -625,7 +625,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
 
             // 冰淇淋抖动动画
             _view.IceCreamMechine_Widget.ApplyShakeEffect(_iceCreamproxy.GetBrandObject(brandIndex));
-            string correctAnswer = lbu.GetCurrentWord(-1);
+            string correctAnswer = _unitTestingProxy.GetCurrentWord(-1);
             var correctOptionIndex = _iceCreamproxy.GetCorrectOptionIndex(correctAnswer);
             // 依次隐藏所有错误选项
             yield return _view.IceCreamMechine_Widget.HideAllWrongOptionsExcept(correctOptionIndex);
@@ -643,7 +643,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             GameObject currentIceCream = _iceCreamproxy.GetIceCreamBall(_currentIceCreamIndex);
 
             // 重置连赞次数
-            lbu.StreakOfCorrectAnswers = 0;
+            _unitTestingProxy.StreakOfCorrectAnswers = 0;
 
             //换成包菜球
             ReplaceWithCabbageBall(_currentIceCreamIndex, currentIceCream);
@@ -662,7 +662,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             StartCabbageDrop(_cabbageBallInstances[_currentIceCreamIndex], normalDrop, cabbageDrop, () =>
             {
                 // 重置为普通材质并创建下一轮
-                lbu.AddAnswerData(AnswerResultType.答错, true);
+                _unitTestingProxy.AddAnswerData(AnswerResultType.答错, true);
                 _iceCreamproxy.ResetJudgeBrandMaterials();
                 SetupRound();
             });
@@ -723,7 +723,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             StartIdleDetection();//开始空闲检测
 
             // 清除判断题选项文本
-            if (lbu.GetCurrentQuest() == AnswerQuestionType.听音辫字判断)
+            if (_unitTestingProxy.GetCurrentQuest() == AnswerQuestionType.听音辫字判断)
                 for (int i = 1; i <= 4; i++)
                 {
                     _view.IceCreamMechine_Widget.SetOptionText(i, "");
@@ -734,7 +734,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
 
             _isAnimating = true;
 
-            Debug.Log($"当前EntranceType: {lbu.EntranceType}");
+            Debug.Log($"当前EntranceType: {_unitTestingProxy.EntranceType}");
 
             //激活选项
             _view.IceCreamMechine_Widget.Select.SetActive(true);
@@ -742,10 +742,10 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             _view.IceCreamMechine_Widget.Judge.SetActive(false);
 
             // 获取正确答案和错误选项
-            string correctAnswer = lbu.GetCurrentWord(-1);
+            string correctAnswer = _unitTestingProxy.GetCurrentWord(-1);
             // The correct word is taken out of the option list and put back in once, so it appears
             // only once even if the list already had it.
-            _wrongAnswers = new List<string>(lbu.GetCurrentOptionWords(4));
+            _wrongAnswers = new List<string>(_unitTestingProxy.GetCurrentOptionWords(4));
             if (_wrongAnswers.Contains(correctAnswer))
             {
                 _wrongAnswers.Remove(correctAnswer);
@@ -811,7 +811,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
 
         private void HandleRaycasterBasedOnQuestionType()
         {
-            if (lbu.GetCurrentQuest() == AnswerQuestionType.听音辫字判断)
+            if (_unitTestingProxy.GetCurrentQuest() == AnswerQuestionType.听音辫字判断)
             {
                 //延时启用检测器
                 ChineseCharacterUtility.StartCor(DelayedEnableRaycaster(2f));
@@ -826,7 +826,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         private void HandleFirstQuestionGuide()
         {
             // 通知展示相应文本选项的提示
-            var (foundCorrectOption, guidePosition) = TryFindCorrectOptionPosition(lbu.GetCurrentWord(-1));
+            var (foundCorrectOption, guidePosition) = TryFindCorrectOptionPosition(_unitTestingProxy.GetCurrentWord(-1));
             if (foundCorrectOption)
             {
                 // The guide and first idle prompt show only on the first visit; the saved flag is
@@ -956,7 +956,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                     _duobaoWidget.PlayWaitAnimation();// 播放等待动画
 
                     //题句模式，播放语音。其余模式播放选项提示动效
-                    if (lbu.GetCurrentQuest() == AnswerQuestionType.听音辫字判断)
+                    if (_unitTestingProxy.GetCurrentQuest() == AnswerQuestionType.听音辫字判断)
                         SendNotification(UnitTestingIceCreamMechineCmds.PLAY_CHARACTER_VOICE, new PlayCharacterVoiceArgs());
                     else
                         _view.IceCreamMechine_Widget.PlayIdlePrompt();
@@ -969,7 +969,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                     yield return Wait(4f);
 
                     // 再判断一次用户是否已经做出操作 如果没有，再次发送提示语音
-                    if (_isWaitingForInput && !_isstopTipVoice && lbu.GetCurrentQuest() != AnswerQuestionType.听音辫字判断)
+                    if (_isWaitingForInput && !_isstopTipVoice && _unitTestingProxy.GetCurrentQuest() != AnswerQuestionType.听音辫字判断)
                     {
                         SendNotification(UnitTestingIceCreamMechineCmds.PLAY_CHARACTER_VOICE, new PlayCharacterVoiceArgs());
                     }
@@ -1003,7 +1003,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                     _duobaoWidget.PlayEatAnimation();
 
                     // 根据入口类型播放不同语音
-                    if (lbu.EntranceType == EntranceType.大地图)
+                    if (_unitTestingProxy.EntranceType == EntranceType.大地图)
                     {
                         //选择game的语音
                         Audio.Sound.Play("unittestingicecreammechine.seg/audio/vcs06003.ogg", false);
@@ -1068,7 +1068,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
 
             //判断分支
             string wordText = _iceCreamproxy.currentWord;
-            string correctAnswer = lbu.GetCurrentWord(-1);
+            string correctAnswer = _unitTestingProxy.GetCurrentWord(-1);
             //这是正确分支
             var IsRight = (wordText == correctAnswer ? isCorrect : !isCorrect);
             //这是正确与错误图标标记
@@ -1128,7 +1128,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             _lastClickPosition = (Vector3)args[1];
 
             // 获取正确答案
-            string correctAnswer = lbu.GetCurrentWord(-1);
+            string correctAnswer = _unitTestingProxy.GetCurrentWord(-1);
 
             // 判断是否是正确选项
             bool isRealCorrect = false;
@@ -1260,7 +1260,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 // 如果未达到总轮次，显示冰淇淋机的想象框
                 if (_currentRound < _totalrounds)
                 {
-                    SendNotification(UnitTestingIceCreamMechineCmds.SHOW_ICE_CREAM_MECHINE_IMAGINE_BOX, true);
+                    SendNotification(UnitTestingIceCreamMechineCmds.SHOW__ICE_CREAM_MECHINE_IMAGINE_BOX, true);
                 }
             });
         }
@@ -1282,7 +1282,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             StartIceCreamDrop(iceCream, dropEffect, () =>
             {
                 //添加答对数据
-                lbu.AddAnswerData(AnswerResultType.答对, true);
+                _unitTestingProxy.AddAnswerData(AnswerResultType.答对, true);
                 //进入下一轮
                 SetupRound();
             });

@@ -96,7 +96,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         {
             base.OnInitWidget();
             LoadAllAudioClip(GetAllAudioAddress());
-            if (lbu.EntranceType == EntranceType.大地图)
+            if (_unitTestingProxy.EntranceType == EntranceType.大地图)
             {
                 SendNotification("audioplaymanagercmds_play_bgm", "unittestingmagicpotionbase.seg/audio/bgmcgcs026.ogg", BgmAudioType.None);
             }
@@ -341,7 +341,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             _monsterHouseWidget.UnPauseAllMonster();
             if (isSuccess)
             {
-                lbu.StreakOfCorrectAnswers++;
+                _unitTestingProxy.StreakOfCorrectAnswers++;
                 _batteryWidget.FireShoot();
             }
 
@@ -350,13 +350,13 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 var delay = 0f;
                 // Every third straight right answer shows likes and delays the finish by 1.3 s; at
                 // 6 or more the streak resets, so it can be shown again at 3.
-                if (lbu.StreakOfCorrectAnswers > 0 && lbu.StreakOfCorrectAnswers % 3 == 0)
+                if (_unitTestingProxy.StreakOfCorrectAnswers > 0 && _unitTestingProxy.StreakOfCorrectAnswers % 3 == 0)
                 {
                     delay = 1.3f;
-                    SendNotification("settlementcmds_show_continuous_likes", lbu.StreakOfCorrectAnswers);
-                    if (lbu.StreakOfCorrectAnswers >= 6)
+                    SendNotification("settlementcmds_show_continuous_likes", _unitTestingProxy.StreakOfCorrectAnswers);
+                    if (_unitTestingProxy.StreakOfCorrectAnswers >= 6)
                     {
-                        lbu.StreakOfCorrectAnswers = 0;
+                        _unitTestingProxy.StreakOfCorrectAnswers = 0;
                     }
                 }
                 DOVirtual.DelayedCall(delay, () =>
@@ -403,12 +403,12 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                         {
                             // CheckCount was false to reach this branch, so the same streak check
                             // here covers the non-final questions.
-                            if (lbu.StreakOfCorrectAnswers > 0 && lbu.StreakOfCorrectAnswers % 3 == 0 &&  !_magicPotionProxy.CheckCount())
+                            if (_unitTestingProxy.StreakOfCorrectAnswers > 0 && _unitTestingProxy.StreakOfCorrectAnswers % 3 == 0 &&  !_magicPotionProxy.CheckCount())
                             {
-                                SendNotification("settlementcmds_show_continuous_likes", lbu.StreakOfCorrectAnswers);
-                                if (lbu.StreakOfCorrectAnswers >= 6)
+                                SendNotification("settlementcmds_show_continuous_likes", _unitTestingProxy.StreakOfCorrectAnswers);
+                                if (_unitTestingProxy.StreakOfCorrectAnswers >= 6)
                                 {
-                                    lbu.StreakOfCorrectAnswers = 0;
+                                    _unitTestingProxy.StreakOfCorrectAnswers = 0;
                                 }
                             }
                             OpenNoInjuryState();
@@ -417,7 +417,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                         {
                             // A wrong answer breaks the streak and returns control straight away,
                             // with no shield.
-                            lbu.StreakOfCorrectAnswers = 0;
+                            _unitTestingProxy.StreakOfCorrectAnswers = 0;
                             BatteryCtrlSwitch(true);
                         }
                     }).SetLink(_viewMagicPotionBase.gameObject);

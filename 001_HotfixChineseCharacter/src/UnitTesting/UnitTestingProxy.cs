@@ -525,7 +525,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         {
             _serveData = new CoursePlayData();
             _answerWrongWords = new List<string>();
-            var UnitTestingCommonProxy = AppCore.Facade.GetProxy<UnitTestingCommonProxy>(ChineseCharacter.UnitTesting.UnitTestingCommonProxy.NAME);
+            var UnitTestingCommonProxy = AppCore.Facade.GetProxy<Hotfix.ChineseCharacter.UnitTestingCommonProxy>(Hotfix.ChineseCharacter.UnitTestingCommonProxy.NAME);
             EntranceType = UnitTestingCommonProxy.CurrentEnterType;
             var tableProxy = AppCore.Facade.GetProxy<TableDataProxy>(TableDataProxy.NAME);
             CurrentLessonId = AppCore.Facade.GetProxy<GameProxy>(GameProxy.NAME).CurrentCheckpointId;
@@ -688,13 +688,13 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                     var flag1 = Random.Range(0, 2);
                     var flag2 = Random.Range(0, 2);
                     typeArray = new AnswerQuestionType[]{
-                        (AnswerQuestionType)(flag1 ==0?AnswerQuestionType.听音辨字:AnswerQuestionType.看图填字),
-                        (AnswerQuestionType)(flag2 ==0?AnswerQuestionType.听音填词:AnswerQuestionType._0124答题),
-                        (AnswerQuestionType)(flag1 ==0?AnswerQuestionType.看图填字:AnswerQuestionType.听音辨字),
-                        (AnswerQuestionType)(flag2 ==0?AnswerQuestionType._0124答题:AnswerQuestionType.听音填词),
-                        (AnswerQuestionType)(flag1 ==0?AnswerQuestionType.听音辨字:AnswerQuestionType.看图填字),
-                        (AnswerQuestionType)(flag2 ==0?AnswerQuestionType.听音填词:AnswerQuestionType._0124答题),
-                        (AnswerQuestionType)(flag2 ==0?AnswerQuestionType._0124答题:AnswerQuestionType.听音填词),
+                        (AnswerQuestionType)(flag1 ==0?AnswerQuestionType.听音辨字:AnswerQuestionType.看图填词),
+                        (AnswerQuestionType)(flag2 ==0?AnswerQuestionType.听音填词:AnswerQuestionType.听音辫字判断),
+                        (AnswerQuestionType)(flag1 ==0?AnswerQuestionType.看图填词:AnswerQuestionType.听音辨字),
+                        (AnswerQuestionType)(flag2 ==0?AnswerQuestionType.听音辫字判断:AnswerQuestionType.听音填词),
+                        (AnswerQuestionType)(flag1 ==0?AnswerQuestionType.听音辨字:AnswerQuestionType.看图填词),
+                        (AnswerQuestionType)(flag2 ==0?AnswerQuestionType.听音填词:AnswerQuestionType.听音辫字判断),
+                        (AnswerQuestionType)(flag2 ==0?AnswerQuestionType.听音辫字判断:AnswerQuestionType.听音填词),
                         AnswerQuestionType.选字填句};
                     break;
                 case EntranceType.AR字卡:
@@ -966,6 +966,21 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         public string GetCurrentWordPinYin(string word)
         {
             return AppCore.Facade.GetProxy<TableDataProxy>(TableDataProxy.NAME).GetWordData(word).Pinyin;
+        }
+
+        public string[] GetTermPinyins(string word, string term)
+        {
+            return AppCore.Facade.GetProxy<TableDataProxy>(TableDataProxy.NAME).GetTermPinyins(word, term);
+        }
+
+        /// <summary>
+        /// Colour (hex RGB, without '#') and font index of the pinyin written into a term in
+        /// place of the tested character; the unit tests use the orange of their other question
+        /// cards (LookAndFillButton, LoadTermVoiceInfoCmd).
+        /// </summary>
+        public (string, int) GetFontColor()
+        {
+            return ("FB9532", 0);
         }
         
         public void UnitTestMainReviewEnter(AnswerQuestionType answerQuestionType)

@@ -87,7 +87,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         {
             base.OnInitWidget();
             LoadAllAudioClip(GetAllAudioAddress());
-            if(lbu.EntranceType == EntranceType.大地图)
+            if(_unitTestingProxy.EntranceType == EntranceType.大地图)
                 SendNotification("audioplaymanagercmds_play_bgm", "unittestingskewer.seg/audio/bgmcgcs002.ogg", BgmAudioType.None);
             else
                 SendNotification("audioplaymanagercmds_play_bgm", "unittestingskewer.seg/audio/bgmcgcs002.ogg", BgmAudioType.Training);
@@ -112,7 +112,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             _duobaoAni.SetTrigger("Idle");
             _duobaoHeadAni.SetTrigger("Idle");
             SpawnSkewer();
-            if (lbu.GetCurrentQuestionTypes() == AnswerQuestionType.听音组词)
+            if (_unitTestingProxy.GetCurrentQuestionTypes() == AnswerQuestionType.听音组词)
             {
                 DoTips(4);
             }
@@ -178,7 +178,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             // Shuffling before filling the pool varies which skewer types come up in each round;
             // this reorders only the working array, not the transform children.
             SortRandomArray(_skewerItems);
-            _targetCount = lbu.TestCount;
+            _targetCount = _unitTestingProxy.TestCount;
             // Each round consumes four consecutive slots, so the pool holds 4 * TestCount entries;
             // widgets repeat cyclically when there are fewer than that. Example: 6 widgets and
             // TestCount 3 give 12 slots using widgets 0-5, 0-5.
@@ -219,10 +219,10 @@ namespace Hotfix.ChineseCharacter.UnitTesting
 
             _duobaoAni = _view.Duo_bao_NOani_0.GetComponent<Animator>();
             _duobaoHeadAni = _view.Duo_bao_NOani_0.transform.Find("汉字@新多宝_NOani_0").GetComponent<Animator>();
-            _powerTime = lbu.GetAnimatorLength(_duobaoAni, "多宝_烤串测试_变强动画");
-            _runTime = lbu.GetAnimatorLength(_duobaoAni, "多宝_烤串测试_开心跑");
-            _waveTime = lbu.GetAnimatorLength(_duobaoAni, "多宝_烤串测试_波浪手");
-            _burpTime = lbu.GetAnimatorLength(_duobaoAni, "多宝_烤串测试_打嗝");
+            _powerTime = _unitTestingProxy.GetAnimatorLength(_duobaoAni, "多宝_烤串测试_变强动画");
+            _runTime = _unitTestingProxy.GetAnimatorLength(_duobaoAni, "多宝_烤串测试_开心跑");
+            _waveTime = _unitTestingProxy.GetAnimatorLength(_duobaoAni, "多宝_烤串测试_波浪手");
+            _burpTime = _unitTestingProxy.GetAnimatorLength(_duobaoAni, "多宝_烤串测试_打嗝");
 
 
             //播放开始音效
@@ -258,7 +258,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         /// </summary>
         private async void LoadWndFinishEffect()
         {
-            await AppCore.UI.ShowAsync(UIs.WndFinishEffect);
+            await AppCore.UI.ShowAsync(Main.UIs.WndFinishEffect);
         }
 
         /// <summary>
@@ -267,9 +267,9 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         private void LoadWndSkewerImagineBox()
         {
             if (_isAR)
-                AppCore.UI.Show(UIs.WndQuestionPanelAR);
+                AppCore.UI.Show(Main.UIs.WndQuestionPanelAR);
             else
-                AppCore.UI.Show(UIs.WndSkewerImagineBox);
+                AppCore.UI.Show(Main.UIs.WndSkewerImagineBox);
         }
 
         #region 核心烤串流程
@@ -310,7 +310,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             //剔除烤盘影响，重新计算下标
             int index = _count * 4;
 
-            var word = lbu.GetCurrentWord();
+            var word = _unitTestingProxy.GetCurrentWord();
             SkewerItemWidget rightItem = null;
 
             List<string> errorWords = null;
@@ -319,7 +319,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 // The option list is requested with five entries and the correct word is then
                 // removed, so errorWords is expected to keep at least four for the loop below to
                 // index 0-3.
-                errorWords = new List<string>(lbu.GetCurrentOptionWords(5));
+                errorWords = new List<string>(_unitTestingProxy.GetCurrentOptionWords(5));
                 errorWords.Remove(word);
             }
 
@@ -339,14 +339,14 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 }
                 var tf = item.transform;
                 tf.parent = points[i];
-                if (lbu.CheckIsAREnter())
+                if (_unitTestingProxy.CheckIsAREnter())
                     tf.localPosition = Vector3.up * -0.2f;
                 else
                     tf.localPosition = Vector3.zero;
                 tf.localEulerAngles = Vector3.zero;
                 tf.localScale = Vector3.one;
                 item.Effect.transform.localScale = points[i].localScale;
-                lbu.ChangeLayer(tf.gameObject, layer, false);
+                _unitTestingProxy.ChangeLayer(tf.gameObject, layer, false);
                 item.gameObject.SetActive(true);
             }
             ListenAndJudgeQuest(index, _isBack, errorWords);
@@ -365,7 +365,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 {
                     var item = _allSkewerItems[index + i];
                     //匹配上一次不同的动画
-                    if (GetAniIndex(item.SkewerType) != _lastAniIndex && lbu.GetCurrentQuestionTypes() != AnswerQuestionType.听音辫字判断)
+                    if (GetAniIndex(item.SkewerType) != _lastAniIndex && _unitTestingProxy.GetCurrentQuestionTypes() != AnswerQuestionType.听音辫字判断)
                     {
                         item.SetCharacter(word);
                         rightItem = item;
@@ -429,7 +429,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                     {
                         // In AR the question panel is placed over the correct skewer, so rightItem
                         // must be set by this point.
-                        SendNotification("arquestionadditioncmds_show_question", lbu.GetCurrentQuestionTypes(), lbu.GetCurrentWordData(), WordToUIPosition(rightItem.GetShowQuestionPos()));
+                        SendNotification("arquestionadditioncmds_show_question", _unitTestingProxy.GetCurrentQuestionTypes(), _unitTestingProxy.GetCurrentWordData(), WordToUIPosition(rightItem.GetShowQuestionPos()));
 
                         OpenARScanResult();
                     }
@@ -472,13 +472,13 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         {
             // Only the listen-and-judge type uses this layout. It runs after the main loop and
             // overwrites the characters that loop set.
-            if (lbu.GetCurrentQuestionTypes() != AnswerQuestionType.听音辫字判断)
+            if (_unitTestingProxy.GetCurrentQuestionTypes() != AnswerQuestionType.听音辫字判断)
                 return;
-            string word = lbu.GetCurrentWord();
+            string word = _unitTestingProxy.GetCurrentWord();
 
             // The first of the two options is the character read aloud; it may or may not equal
             // the correct word, and the child judges which it is.
-            _readCharacter = lbu.GetTwoOptions()[0];
+            _readCharacter = _unitTestingProxy.GetTwoOptions()[0];
             SendNotification("unittestingskewercmds_set_current_read_character", _readCharacter);
             var points = isBack ? _backPoint : _frontPoint;
             List<SkewerItemWidget> frontItems = new List<SkewerItemWidget>();
@@ -651,7 +651,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 Audio.Sound.Play("unittestingskewer.seg/audio/sound/sfxcgcs006.ogg");
 
             //吃完后多保的动画
-            lbu.StreakOfCorrectAnswers += 1;
+            _unitTestingProxy.StreakOfCorrectAnswers += 1;
 
             //显示连赞
             var offsetTime = CheckStreakShow();
@@ -725,11 +725,11 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         private float CheckStreakShow()
         {
             var offsetTime = 0f;
-            if (lbu.StreakOfCorrectAnswers > 0 && lbu.StreakOfCorrectAnswers % 3 == 0)
+            if (_unitTestingProxy.StreakOfCorrectAnswers > 0 && _unitTestingProxy.StreakOfCorrectAnswers % 3 == 0)
             {
                 var offsetTimeDA = 0.5f;
                 offsetTime = 0.6f;
-                var quest = lbu.GetCurrentQuest();
+                var quest = _unitTestingProxy.GetCurrentQuest();
                 if (quest == AnswerQuestionType.听音组词 || quest == AnswerQuestionType.看图填词 || quest == AnswerQuestionType.听音填词 || quest == AnswerQuestionType.选字填句)
                 {
                     offsetTime = 1.5f;
@@ -738,11 +738,11 @@ namespace Hotfix.ChineseCharacter.UnitTesting
 
                 DOVirtual.DelayedCall(offsetTimeDA, () =>
                 {
-                    SendNotification("settlementcmds_show_continuous_likes", lbu.StreakOfCorrectAnswers);
+                    SendNotification("settlementcmds_show_continuous_likes", _unitTestingProxy.StreakOfCorrectAnswers);
                     //重新赋值重置
-                    if (lbu.StreakOfCorrectAnswers >= 6)
+                    if (_unitTestingProxy.StreakOfCorrectAnswers >= 6)
                     {
-                        lbu.StreakOfCorrectAnswers = 0;
+                        _unitTestingProxy.StreakOfCorrectAnswers = 0;
                     }
                 }).SetLink(_view.gameObject);
             }
@@ -777,7 +777,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             _isCheckItemEd = true;
             StopTips();
 
-            var rightWord = lbu.GetCurrentWord();
+            var rightWord = _unitTestingProxy.GetCurrentWord();
 
             // A null item (an AR scan that matched no skewer) counts as a wrong answer.
             if (item != null && item.GetCharacter() == rightWord)
@@ -796,15 +796,15 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 else
                 {
                     float time = 0;
-                    if (lbu.GetCurrentQuestionTypes() == AnswerQuestionType.看图填词 || lbu.GetCurrentQuestionTypes() == AnswerQuestionType.听音填词 || lbu.GetCurrentQuestionTypes() == AnswerQuestionType.听音组词 || lbu.GetCurrentQuestionTypes() == AnswerQuestionType.选字填句)
+                    if (_unitTestingProxy.GetCurrentQuestionTypes() == AnswerQuestionType.看图填词 || _unitTestingProxy.GetCurrentQuestionTypes() == AnswerQuestionType.听音填词 || _unitTestingProxy.GetCurrentQuestionTypes() == AnswerQuestionType.听音组词 || _unitTestingProxy.GetCurrentQuestionTypes() == AnswerQuestionType.选字填句)
                     {
                         time = 0.3f;
                         SendNotification("unittestingskewercmds_show_complete_pharse");
                     }
-                    if (lbu.GetCurrentQuestionTypes() == AnswerQuestionType.听音辫字判断)
+                    if (_unitTestingProxy.GetCurrentQuestionTypes() == AnswerQuestionType.听音辫字判断)
                     {
                         SendNotification("unittestingskewercmds_play_judge_tips_voice");
-                        if (_readCharacter.Equals(lbu.GetCurrentWord()))
+                        if (_readCharacter.Equals(_unitTestingProxy.GetCurrentWord()))
                         {
                             time = 0.5f;
                         }
@@ -816,7 +816,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                     }
                     DOTween.Sequence().AppendInterval(time).AppendCallback(() =>
                     {
-                        if (lbu.GetCurrentQuestionTypes() != AnswerQuestionType.选字填句)
+                        if (_unitTestingProxy.GetCurrentQuestionTypes() != AnswerQuestionType.选字填句)
                         {
                             SendNotification("unittestingskewercmds_hide_imagine_box");
                         }
@@ -825,9 +825,9 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                             SendNotification("unittestingskewercmds_play_chaacter_voice", new Args.PlayCharacterVoiceArgs());
                         }
 
-                    }).AppendInterval(lbu.GetCurrentQuestionTypes() == AnswerQuestionType.选字填句 ? 2.5f : time).AppendCallback(() =>
+                    }).AppendInterval(_unitTestingProxy.GetCurrentQuestionTypes() == AnswerQuestionType.选字填句 ? 2.5f : time).AppendCallback(() =>
                     {
-                        if (lbu.GetCurrentQuestionTypes() == AnswerQuestionType.选字填句)
+                        if (_unitTestingProxy.GetCurrentQuestionTypes() == AnswerQuestionType.选字填句)
                         {
                             SendNotification("unittestingskewercmds_hide_imagine_box", false);
                         }
@@ -836,7 +836,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                     PlayAnimation(item);
                 }
                 _isSucceeded = true;
-                lbu.AddAnswerData(AnswerResultType.答对, true);
+                _unitTestingProxy.AddAnswerData(AnswerResultType.答对, true);
                 SendNotification("segmentunittestingcmds_update_progress_bar", true, true);
                 Audio.Sound.Play("unittestingcommon.seg/audio/sound/sfxcgcs004.ogg");
                 // Both branches increment _count except a wrong answer in AR. There the round is
@@ -849,7 +849,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             }
             else
             {
-                lbu.StreakOfCorrectAnswers = 0;
+                _unitTestingProxy.StreakOfCorrectAnswers = 0;
                 //测试多宝惊吓
                 if (_isAR)
                 {
@@ -863,7 +863,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 }
                 else
                 {
-                    if (lbu.GetCurrentQuest() == AnswerQuestionType.听音辫字判断 || lbu.GetCurrentQuest() == AnswerQuestionType.选字填句)
+                    if (_unitTestingProxy.GetCurrentQuest() == AnswerQuestionType.听音辫字判断 || _unitTestingProxy.GetCurrentQuest() == AnswerQuestionType.选字填句)
                     {
                         SendNotification("unittestingskewercmds_set_quest_answer_state");
                     }
@@ -877,20 +877,20 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                     {
                         HideOtherOption(item, rightWord);
                         ShakeDuoBaoHead();
-                        lbu.ChangeLayer(tf.gameObject, 0, false);
+                        _unitTestingProxy.ChangeLayer(tf.gameObject, 0, false);
                         tf.DOMoveZ(-0.45f, 0.5f).SetLink(tf.gameObject);
                         tf.DOMoveY(0, 0.5f).OnComplete(() =>
                       {
                           tf.DOScale(0, 0.5f).SetLink(tf.gameObject);
                           item.Effect.SetActive(true);
-                          lbu.ChangeLayer(tf.gameObject, tf.parent.gameObject.layer, false);
+                          _unitTestingProxy.ChangeLayer(tf.gameObject, tf.parent.gameObject.layer, false);
                           var voice = "unittestingcommon.seg/audio/voice/vcs05007.ogg";
-                          if (lbu.GetCurrentQuest() == AnswerQuestionType.听音辫字判断)
+                          if (_unitTestingProxy.GetCurrentQuest() == AnswerQuestionType.听音辫字判断)
                           {
                               voice = "unittestingcommon.seg/audio/voice/vcs04006.ogg";
                           }
                           var playCharacterVoiceArgs = new Args.PlayCharacterVoiceArgs();
-                          if (lbu.GetCurrentQuest() == AnswerQuestionType.选字填句)
+                          if (_unitTestingProxy.GetCurrentQuest() == AnswerQuestionType.选字填句)
                           {
                               SendNotification("unittestingskewercmds_show_complete_pharse");
                           }
@@ -901,15 +901,15 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                               RightOptionTips(rightWord);
                               SendNotification("unittestingskewercmds_play_chaacter_voice", playCharacterVoiceArgs);
                           })
-                          .AppendInterval(lbu.GetCurrentQuest() == AnswerQuestionType.选字填句 ? 2.5f : 0).AppendCallback(() =>
+                          .AppendInterval(_unitTestingProxy.GetCurrentQuest() == AnswerQuestionType.选字填句 ? 2.5f : 0).AppendCallback(() =>
                           {
-                              if (lbu.GetCurrentQuest() == AnswerQuestionType.听音辫字判断 || lbu.GetCurrentQuest() == AnswerQuestionType.选字填句)
+                              if (_unitTestingProxy.GetCurrentQuest() == AnswerQuestionType.听音辫字判断 || _unitTestingProxy.GetCurrentQuest() == AnswerQuestionType.选字填句)
                               {
                                   SendNotification("unittestingskewercmds_hide_imagine_box", false);
                               }
                           })
                           //听读音判断距离不一样，需要单独延迟
-                          .AppendInterval(lbu.GetCurrentQuest() == AnswerQuestionType.听音辫字判断 || lbu.GetCurrentQuest() == AnswerQuestionType.选字填句 ? 0.3f : 2).AppendCallback(() =>
+                          .AppendInterval(_unitTestingProxy.GetCurrentQuest() == AnswerQuestionType.听音辫字判断 || _unitTestingProxy.GetCurrentQuest() == AnswerQuestionType.选字填句 ? 0.3f : 2).AppendCallback(() =>
                           {
 
                               // Only one of these calls does work for a given _count:
@@ -926,7 +926,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 }
                 // In AR, a wrong answer is recorded with false as the second argument, and the
                 // round is retried instead of advanced.
-                lbu.AddAnswerData(AnswerResultType.答错, !_isAR);
+                _unitTestingProxy.AddAnswerData(AnswerResultType.答错, !_isAR);
             }
         }
         #region 多宝惊吓表情
@@ -1068,7 +1068,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         private IEnumerator Tips(float delay)
         {
             yield return Coro.Wait(delay);
-            _currentQuest = lbu.GetCurrentQuest();
+            _currentQuest = _unitTestingProxy.GetCurrentQuest();
             // For the listen-and-judge type there is no spoken prompt, only a minimal wait.
             var waitTimeOne = Coro.Wait(0.01f);
             if (_currentQuest != AnswerQuestionType.听音辫字判断)
@@ -1132,11 +1132,11 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         {
             if (_isAR)
             {
-                AppCore.UI?.Hide(UIs.WndQuestionPanelAR);
+                AppCore.UI?.Hide(Main.UIs.WndQuestionPanelAR);
             }
             else
             {
-                AppCore.UI?.Hide(UIs.WndSkewerImagineBox);
+                AppCore.UI?.Hide(Main.UIs.WndSkewerImagineBox);
             }
         }
         protected override void HideSceneObj()

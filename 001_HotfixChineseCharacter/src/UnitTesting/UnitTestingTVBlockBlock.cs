@@ -122,7 +122,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting {
                 AppCore.Facade.SendNotification(TVRemoteControllerCmds.SET_NAVIGATION_MODE, TVRemoteProxy.DefaultManifestName, 0,
                                                 RemoteControlNavigation.Mode.Explicit);
                 //开启模块去默认清单绕回功能
-                AppCore.Facade.SendNotification(TVRemoteControllerCmds.SET_WARP_AROUND, TVRemoteProxy.DefaultManifestName, 0, true);
+                AppCore.Facade.SendNotification(TVRemoteControllerCmds.SET_WRAP_AROUND, TVRemoteProxy.DefaultManifestName, 0, true);
             }
         }
 
@@ -137,10 +137,10 @@ namespace Hotfix.ChineseCharacter.UnitTesting {
                 if (enable) {
                     // Add and Remove must use the same method group, or the later Remove will not
                     // detach the handler and presses keep firing.
-                    RemoteControlManager.Caster.Add<object>("HandlePress", OnPressTVButton);
+                    RemoteControlManager.Caster.Add("HandlePress", OnPressTVButton);
                 }
                 else {
-                    RemoteControlManager.Caster.Remove<object>("HandlePress", OnPressTVButton);
+                    RemoteControlManager.Caster.Remove("HandlePress", OnPressTVButton);
                 }
             }
         }

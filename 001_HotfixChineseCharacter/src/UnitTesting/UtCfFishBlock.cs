@@ -291,8 +291,8 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 var fish = _swimmingFishs[UnityEngine.Random.Range(0, _swimmingFishs.Count)];
                 fish.UpdateWord(_proxy.GetCurrentWord());
                 SendNotification(UnitTestingCatchFishCmds.RIGHT_FISH_ITEM, fish);
-                SendNotification(ARQuestionAdditionCmds.SET_QUESTION_FOLLOW_TARGET, _view.MainCamera_Camera, fish.transform, new Vector3(0, 200f, 0));
-                SendNotification(ARQuestionAdditionCmds.SHOW_QUESTION, _proxy.GetCurrentQuestionTypes(), _proxy.GetCurrentWordData());
+                SendNotification(ArQuestionAdditionCmds.SET_QUESTION_FOLLOW_TARGET, _view.MainCamera_Camera, fish.transform, new Vector3(0, 200f, 0));
+                SendNotification(ArQuestionAdditionCmds.SHOW_QUESTION, _proxy.GetCurrentQuestionTypes(), _proxy.GetCurrentWordData());
             }
             else
             {

@@ -6,7 +6,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
     using TMPro;
     using static XPI.Res;
     using UnityEngine;
-    using Audio = XPI.Aud.Audio;
+    using Audio = Hotfix.Audio;
     using Babybus.Evo.Gestures;
 	
 	/// <summary>

@@ -9,7 +9,6 @@ using DG.Tweening;
 using Babybus.Uno;
 using Cysharp.Threading.Tasks;
 using PlayerLoopTiming = Cysharp.Threading.Tasks.PlayerLoopTiming;
-using Resources = XPI.Res.Resources;
 using TMPro;
 using Vector3 = UnityEngine.Vector3;
 

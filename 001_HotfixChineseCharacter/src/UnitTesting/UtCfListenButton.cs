@@ -6,7 +6,6 @@ using System;
 using DG.Tweening;
 using Cysharp.Threading.Tasks;
 using TMPro;
-using Resources = XPI.Res.Resources;
 using Vector3 = UnityEngine.Vector3;
 
 namespace Hotfix.ChineseCharacter.UnitTesting

@@ -394,7 +394,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             _swimmingFishs.Remove(fish);
             _fishs.Add(fish);
             _targetPoints.Add(fish.Target);
-            fish.ResetFish();
+            fish.ResetFish(true);
             var position = new[] { 1, 3 };
             int index = position[Random.Range(0, position.Length)];
             fish.SetPosition(_startPoints[index].position);

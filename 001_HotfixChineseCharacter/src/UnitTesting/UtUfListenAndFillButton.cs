@@ -68,10 +68,12 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             _term = terms.Length >= 2
                 ? terms[UnityEngine.Random.Range(0, 2)]
                 : terms[0];
-            (bool termCanceled, _clip) =
+            bool termCanceled;
+            (termCanceled, _clip) =
                 await  _resourceUtility.LoadWordTermAudio(_word, _term, null).SuppressCancellationThrow();
             if (termCanceled || IsDisposed) return;
-            (bool canceled, _clickAudioClip) = await _resourceUtility
+            bool canceled;
+            (canceled, _clickAudioClip) = await _resourceUtility
                 .LoadWordCombineTermAudio(_word, _term, null).SuppressCancellationThrow();
             if (!canceled && !IsDisposed)
             {
@@ -140,7 +142,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
 
         async void SetClip(string word)
         {
-            (bool _, _clickAudioClip) = await _resourceUtility
+            (_, _clickAudioClip) = await _resourceUtility
                 .LoadWordCombineTermAudio(word, _term, null).SuppressCancellationThrow();
         }
 

@@ -7,6 +7,8 @@ using UnityEngine;
 using static XPI.Aud;
 using static XPI.Res;
 using PlayerLoopTiming = Cysharp.Threading.Tasks.PlayerLoopTiming;
+using Babybus.Evo.Gestures;
+using Babybus.Uno;
 
 namespace Hotfix.ChineseCharacter.UnitTesting
 {

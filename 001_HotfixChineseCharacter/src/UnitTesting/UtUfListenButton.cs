@@ -5,6 +5,7 @@ using TMPro;
 using UnityEngine;
 using static XPI.Aud;
 using static XPI.Res;
+using Babybus.Evo.Gestures;
 
 namespace Hotfix.ChineseCharacter.UnitTesting
 {

@@ -79,7 +79,8 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             text = text.Insert(idx, pinyin);
             _pharseText.text = text;
 
-            (bool gettingCancelled, _clip) = await _resourceUtility.LoadWordTermAudio(_word, _term, null)
+            bool gettingCancelled;
+            (gettingCancelled, _clip) = await _resourceUtility.LoadWordTermAudio(_word, _term, null)
                 .SuppressCancellationThrow();
 
             // Stop before touching disposed UI or showing with a missing clip; the widget then
@@ -163,7 +164,8 @@ namespace Hotfix.ChineseCharacter.UnitTesting
 
         private async void SetClip(string word)
         {
-            (var getCancel, _clip) = await _resourceUtility.LoadWordAudio(word).SuppressCancellationThrow();
+            bool getCancel;
+            (getCancel, _clip) = await _resourceUtility.LoadWordAudio(word).SuppressCancellationThrow();
         }
 
         public void HideLookAndFillButton()

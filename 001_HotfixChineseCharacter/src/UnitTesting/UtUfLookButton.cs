@@ -53,7 +53,8 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             {
                 _word = word;
 
-                (bool gettingCancelled, _clip) = await _resourceUtility.LoadWordAudio(_word)
+                bool gettingCancelled;
+                (gettingCancelled, _clip) = await _resourceUtility.LoadWordAudio(_word)
                     .SuppressCancellationThrow();
 
                 // Cancellation is not checked, so _clip may be null here; PlayWord then reloads it

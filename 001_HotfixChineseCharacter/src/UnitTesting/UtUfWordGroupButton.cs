@@ -57,7 +57,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting {
             _word = word;
             _term = wordGroup;
             _wordGruop = wordGroup;
-            _clip = (await _resourceUtility.LoadWordCombineTermAudio(word, wordGroup).SuppressCancellationThrow()).value;
+            _clip = (await _resourceUtility.LoadWordCombineTermAudio(word, wordGroup).SuppressCancellationThrow()).Result;
             
             if (IsDisposed) {
                 return;
@@ -145,7 +145,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting {
         }
 
         private async void SetClip(string word,string wordGroup) {
-            _clip = (await _resourceUtility.LoadWordCombineTermAudio(word, wordGroup).SuppressCancellationThrow()).value;
+            _clip = (await _resourceUtility.LoadWordCombineTermAudio(word, wordGroup).SuppressCancellationThrow()).Result;
         }
 
         public void ReplaceVoice() {

@@ -32,9 +32,9 @@ namespace Hotfix.ChineseCharacter.WordTable
 
         public void Init()
         {
-            // Takes the first type, in enum order from 全部 to 成语, whose name appears in the object
+            // Takes the first type, in enum order from 全部 to 已跳过, whose name appears in the object
             // name; with no match wordType stays at its default.
-            for (var wt = WordType.全部; wt <= WordType.成语; wt++)
+            for (var wt = WordType.全部; wt <= WordType.已跳过; wt++)
             {
                 if (transform.name.Contains(wt.ToString()))
                 {

@@ -63,7 +63,7 @@ namespace Hotfix.ChineseCharacter.WordTable
             _lastIndex = index - 1;
             _nextIndex = index + 1;
             _wordStrList.Clear();
-            if (type == WordType.汉字表)
+            if (type == WordType.全部)
             {
                 for (int i = 0; i < 6; i++)
                 {
@@ -143,7 +143,7 @@ namespace Hotfix.ChineseCharacter.WordTable
 
         private void CompareNextItem(WordType wordType)
         {
-            if (wordType == WordType.汉字表)
+            if (wordType == WordType.全部)
             {
                 // The full list compares against the proxy's row total instead of its word count.
                 if (_nextIndex > _proxy.Max6LineSum)

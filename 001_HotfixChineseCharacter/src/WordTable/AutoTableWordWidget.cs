@@ -105,7 +105,7 @@ namespace Hotfix.ChineseCharacter.WordTable
                 tickTran.localScale = proxy.SelectedWords != null && proxy.SelectedWords.Contains(word) ? Vector3.one : Vector3.zero;
             }
             //练习界面 隐藏掉不满足练习条件的单字
-            if (compareType != WordType.未选择 && compareType != _theType)
+            if (compareType != WordType.全部 && compareType != _theType)
             {
                 gameObject.SetActive(false);
             }

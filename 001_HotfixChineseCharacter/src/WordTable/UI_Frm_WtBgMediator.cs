@@ -143,7 +143,7 @@ namespace Hotfix.ChineseCharacter.WordTable
 				return;
 			}
 			_sharjahProxy.SendChineseTable(SharjahEventProxy.ChineseTableModule.自选复习);
-			AppCore.Facade.GetProxy<WordTableCommonProxy>("WordTableCommonProxy").ResetData();
+			AppCore.Facade.GetProxy<WordTableCommonProxy>("WordTableCommonProxy").ResetData(false);
 			// Clearing autoWord before the page switch keeps an earlier automatic word from
 			// carrying into self-chosen review.
 			AppCore.Facade.GetProxy<WordTableProxy>("WordTableProxy").autoWord = null;

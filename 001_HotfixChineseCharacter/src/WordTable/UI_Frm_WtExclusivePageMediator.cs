@@ -42,7 +42,7 @@ namespace Hotfix.ChineseCharacter.WordTable
 		{
 			_questionPanel = AddWidget<WtExclusiveQuestionPanelWidget>(_view.QuestionPanel_Transform);
 			_wordPanel = AddWidget<AutoTableWordPanelWidget>(_view.WordPanel_Transform);
-			List<string> wordList = AppCore.Facade.GetProxy<TableDataProxy>("TableDataProxy").GetWordList();
+			List<string> wordList = AppCore.Facade.GetProxy<TableDataProxy>("TableDataProxy").GetWordList(null);
 			_wordPanel.SetProxy(wordList,
 				_proxy.skipWordList,
 				_proxy.learnedWordsList,
@@ -226,7 +226,7 @@ namespace Hotfix.ChineseCharacter.WordTable
 		
 		private void OnClickSelfButton()
 		{
-			if (!_proxy.IsInClickTime())
+			if (!_proxy.IsInClickTime(0.2f))
 				return;
 			
 			// Entering the self step waits for the press animation to finish; SetLink ends the

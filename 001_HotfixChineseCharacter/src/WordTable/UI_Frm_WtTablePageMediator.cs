@@ -99,7 +99,7 @@ namespace Hotfix.ChineseCharacter.WordTable
 				case "wordtablecmds_open_search_mask":
 					// Other page types share these notices, so only the word table page acts on
 					// them.
-					if ((WordTableProxy.WordTablePageType)args[0] != WordTableProxy.WordTablePageType.WordTable)
+					if ((WordTableProxy.WordTablePageType)args[0] != WordTableProxy.WordTablePageType.字表)
 					{
 						return;
 					}
@@ -141,7 +141,7 @@ namespace Hotfix.ChineseCharacter.WordTable
 				case "wordtablecmds_table_to_study_window":
 					// Ignored until the table is initialised and the word table page is current,
 					// since the study window needs the table's word type.
-					if (_table == null || !_table.hasInit || _proxy.currentPageType != WordTableProxy.WordTablePageType.WordTable)
+					if (_table == null || !_table.hasInit || _proxy.currentPageType != WordTableProxy.WordTablePageType.字表)
 					{
 						return;
 					}
@@ -300,7 +300,7 @@ namespace Hotfix.ChineseCharacter.WordTable
 
 		private void OnShowPage(WordTableProxy.WordTablePageType pageType)
 		{
-			if (pageType != WordTableProxy.WordTablePageType.WordTable)
+			if (pageType != WordTableProxy.WordTablePageType.字表)
 			{
 				return;
 			}
@@ -316,7 +316,7 @@ namespace Hotfix.ChineseCharacter.WordTable
 
 		private void OnClosePage(WordTableProxy.WordTablePageType pageType)
 		{
-			if (pageType != WordTableProxy.WordTablePageType.WordTable)
+			if (pageType != WordTableProxy.WordTablePageType.字表)
 			{
 				return;
 			}

@@ -47,9 +47,9 @@ namespace Hotfix.ChineseCharacter.WordTable
         {
             return new List<string>
             {
-                NetworkStatusCmds.NETWORK_DISCONNECTED,
-                WordTableCommands.STOP_AUTO_DOWNLOAD,
-                AppCmd.APP_CMD_NEED_REFRESH_SCENE
+                "networkstatuscmds_network_disconnected",
+                WordTableCmds.STOP_AUTO_DOWNLOAD,
+                AppCmd.NEED_REFRESH_SCENE
             };
         }
 
@@ -57,13 +57,13 @@ namespace Hotfix.ChineseCharacter.WordTable
         {
             switch (name)
             {
-                case NetworkStatusCmds.NETWORK_DISCONNECTED:
+                case "networkstatuscmds_network_disconnected":
                     StopDownload(false);
                     break;
-                case WordTableCommands.STOP_AUTO_DOWNLOAD:
+                case WordTableCmds.STOP_AUTO_DOWNLOAD:
                     StopDownload(true);
                     break;
-                case AppCmd.APP_CMD_NEED_REFRESH_SCENE:
+                case AppCmd.NEED_REFRESH_SCENE:
                     StopDownload(false);
                     break;
             }
@@ -87,10 +87,10 @@ namespace Hotfix.ChineseCharacter.WordTable
             // Downloads are not started on low disk space or with no network. The shared list is
             // dropped and the block asks to be removed straight away.
             if (Sys.Info.FreeDiskSpace <= 5 || 
-                _networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.None)
+                _networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.Disconnected)
             {
                 _commonProxy.downloadWordList = null;
-                SendNotification(WordTableCommands.REMOVE_AUTO_DOWNLOAD);
+                SendNotification(WordTableCmds.REMOVE_AUTO_DOWNLOAD);
                 return;
             }
             DownloadItem();
@@ -103,7 +103,7 @@ namespace Hotfix.ChineseCharacter.WordTable
             if (Sys.Info.FreeDiskSpace <= 5 || _commonProxy.downloadWordList.Count == 0)
             {
                 _commonProxy.downloadWordList = null;
-                SendNotification(WordTableCommands.REMOVE_AUTO_DOWNLOAD);
+                SendNotification(WordTableCmds.REMOVE_AUTO_DOWNLOAD);
                 return;
             }
             // Blank entries are skipped by recursion, so a long run of blanks costs one stack
@@ -125,7 +125,7 @@ namespace Hotfix.ChineseCharacter.WordTable
                 DownloadItem();
                 return;
             }
-            if (_networkStatusProxy.CurrentStatus != NetworkStatusProxy.NetworkStatus.None)
+            if (_networkStatusProxy.CurrentStatus != NetworkStatusProxy.NetworkStatus.Disconnected)
             {
                 // This must be set before the download is triggered, because OnFinishDownload
                 // ignores callbacks while it is false. That is how a stop silences a late
@@ -183,7 +183,7 @@ namespace Hotfix.ChineseCharacter.WordTable
                 _commonProxy.downloadWordList = null;
             }
             _currentWord = null;
-            SendNotification(WordTableCommands.REMOVE_AUTO_DOWNLOAD);
+            SendNotification(WordTableCmds.REMOVE_AUTO_DOWNLOAD);
         }
     }
 }

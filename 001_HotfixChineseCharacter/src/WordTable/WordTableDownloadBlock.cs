@@ -62,14 +62,14 @@ namespace Hotfix.ChineseCharacter.WordTable
         {
             return new List<string>
             {
-                WordTableCommands.START_DOWNLOAD,
-                WordTableCommands.START_DOWNLOAD_ALL,
-                WordTableCommands.STOP_DOWNLOAD,
-                WordTableCommands.DOWNLOAD_VERIFY,
-                WordTableCommands.DOWNLOAD_ALL_VERIFY,
-                NetworkStatusCmds.NETWORK_DISCONNECTED,
-                NetworkStatusCmds.NETWORK_STATUS_CHANGED,
-                WordTableCommands.DOWNLOAD_STUDY_WINDOW_SUCCESS,
+                WordTableCmds.START_DOWNLOAD,
+                WordTableCmds.START_DOWNLOAD_ALL,
+                WordTableCmds.STOP_DOWNLOAD,
+                WordTableCmds.DOWNLOAD_VERIFY,
+                WordTableCmds.DOWNLOAD_ALL_VERIFY,
+                "networkstatuscmds_network_disconnected",
+                "networkstatuscmds_network_status_changed",
+                WordTableCmds.DOWNLOAD_SYUDY_WINDOW_SUCCESS,
             };
         }
 
@@ -77,27 +77,27 @@ namespace Hotfix.ChineseCharacter.WordTable
         {
             switch (name)
             {
-                case WordTableCommands.START_DOWNLOAD:
+                case WordTableCmds.START_DOWNLOAD:
                     StartDown((string)args[0]);
                     break;
-                case WordTableCommands.START_DOWNLOAD_ALL:
+                case WordTableCmds.START_DOWNLOAD_ALL:
                     DownloadAll();
                     break;
-                case WordTableCommands.STOP_DOWNLOAD:
+                case WordTableCmds.STOP_DOWNLOAD:
                     StopDownload();
                     break;
-                case WordTableCommands.DOWNLOAD_VERIFY:
+                case WordTableCmds.DOWNLOAD_VERIFY:
                     AddDownloadList(_verifyDownloadWord);
                     break;
-                case WordTableCommands.DOWNLOAD_ALL_VERIFY:
+                case WordTableCmds.DOWNLOAD_ALL_VERIFY:
                     if(_verifyDownloadWordList == null) break;
                     StartDownloadAll();
                     break;
-                case NetworkStatusCmds.NETWORK_DISCONNECTED:
+                case "networkstatuscmds_network_disconnected":
                     ShowDisconnectedTip();
                     StopDownload();
                     break;
-                case NetworkStatusCmds.NETWORK_STATUS_CHANGED:
+                case "networkstatuscmds_network_status_changed":
                     // Downloading stops only on a switch from Wifi to mobile data, and the state
                     // is measured against the one saved when the queue started. Going from mobile
                     // to wifi does not stop it.
@@ -105,7 +105,7 @@ namespace Hotfix.ChineseCharacter.WordTable
                         && (NetworkStatusProxy.NetworkStatus)args[0] ==  NetworkStatusProxy.NetworkStatus.MobileNetwork)
                         StopDownload();
                     break;
-                case WordTableCommands.DOWNLOAD_STUDY_WINDOW_SUCCESS:
+                case WordTableCmds.DOWNLOAD_SYUDY_WINDOW_SUCCESS:
                     // Once the study window has downloaded a lesson, every other word of that
                     // lesson is pending for nothing. Those words are dropped from the queue, their
                     // progress state and their timing entry. The word being downloaded is left
@@ -145,7 +145,7 @@ namespace Hotfix.ChineseCharacter.WordTable
             // The background block is stopped with isAuto true, so its shared list survives. One
             // frame later the timeout adopts that list, keeping only the words that still need an
             // update. It then nulls the shared list so neither block works from it again.
-            SendNotification(WordTableCommands.STOP_AUTO_DOWNLOAD);
+            SendNotification(WordTableCmds.STOP_AUTO_DOWNLOAD);
             SGlobal.CurrentScene.Time.AddTimeout(SGlobal.CurrentScene, () =>
             {
                 var proxy = AppCore.Facade.GetProxy<WordTableCommonProxy>(WordTableCommonProxy.NAME);
@@ -179,7 +179,7 @@ namespace Hotfix.ChineseCharacter.WordTable
                 var proxy = AppCore.Facade.GetProxy<WordTableCommonProxy>(WordTableCommonProxy.NAME);
                 proxy.downloadWordList = new List<string>();
                 proxy.downloadWordList.AddRange(downloadWordList);
-                SendNotification(WordTableCommands.REGISTER_AUTO_DOWNLOAD);
+                SendNotification(WordTableCmds.REGISTER_AUTO_DOWNLOAD);
             }
             StopDownload();
         }
@@ -230,12 +230,12 @@ namespace Hotfix.ChineseCharacter.WordTable
         {
             if (Sys.Info.FreeDiskSpace <= 5)
             {
-                SendNotification(AppCmd.APP_CMD_SHOW_SIMPLE_TIP, SimpleTipType.设备空间不足);
+                SendNotification(AppCmd.SHOW_SIMPLE_TIP, SimpleTipType.设备空间不足);
                 return;
             }
-            if (_networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.None)
+            if (_networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.Disconnected)
             {
-                SendNotification(AppCmd.APP_CMD_SHOW_SIMPLE_TIP, SimpleTipType.无网络提示);
+                SendNotification(AppCmd.SHOW_SIMPLE_TIP, SimpleTipType.无网络提示);
                 return;
             }
 
@@ -273,7 +273,7 @@ namespace Hotfix.ChineseCharacter.WordTable
                 ()=>
                 {
                     var size = _downloadProxy.GetSegmentSize(segNames);
-                    AppCore.Facade.SendNotification(AppCmd.APP_CMD_OPEN_DOWNLOAD_VERIFICATION, WordTableCommands.DOWNLOAD_ALL_VERIFY,size);
+                    AppCore.Facade.SendNotification(AppCmd.OPEN_DOWNLOAD_VERIFICATION, WordTableCmds.DOWNLOAD_ALL_VERIFY,size);
                 });
             if (canStart)
                 StartDownloadAll();
@@ -301,12 +301,12 @@ namespace Hotfix.ChineseCharacter.WordTable
         {
             if (Sys.Info.FreeDiskSpace <= 5)
             {
-                SendNotification(AppCmd.APP_CMD_SHOW_SIMPLE_TIP, SimpleTipType.设备空间不足);
+                SendNotification(AppCmd.SHOW_SIMPLE_TIP, SimpleTipType.设备空间不足);
                 return;
             }
-            if (_networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.None)
+            if (_networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.Disconnected)
             {
-                SendNotification(AppCmd.APP_CMD_SHOW_SIMPLE_TIP, SimpleTipType.无网络提示);
+                SendNotification(AppCmd.SHOW_SIMPLE_TIP, SimpleTipType.无网络提示);
                 return;
             }
             
@@ -319,7 +319,7 @@ namespace Hotfix.ChineseCharacter.WordTable
                 () =>
                 {
                     var size = _downloadProxy.GetSegmentSize(segNames);
-                    AppCore.Facade.SendNotification(AppCmd.APP_CMD_OPEN_DOWNLOAD_VERIFICATION, WordTableCommands.DOWNLOAD_VERIFY,size);
+                    AppCore.Facade.SendNotification(AppCmd.OPEN_DOWNLOAD_VERIFICATION, WordTableCmds.DOWNLOAD_VERIFY,size);
                 });
             if (canStart) 
                 AddDownloadList(_verifyDownloadWord);
@@ -349,13 +349,13 @@ namespace Hotfix.ChineseCharacter.WordTable
             if (downloadWordList.Count == 0) return;
             if (Sys.Info.FreeDiskSpace <= 5)
             {
-                SendNotification(AppCmd.APP_CMD_SHOW_SIMPLE_TIP, SimpleTipType.设备空间不足);
+                SendNotification(AppCmd.SHOW_SIMPLE_TIP, SimpleTipType.设备空间不足);
                 StopDownload();
                 return;
             }
-            if (_networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.None)
+            if (_networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.Disconnected)
             {
-                SendNotification(AppCmd.APP_CMD_SHOW_SIMPLE_TIP, SimpleTipType.无网络提示);
+                SendNotification(AppCmd.SHOW_SIMPLE_TIP, SimpleTipType.无网络提示);
                 StopDownload();
                 return;
             }
@@ -389,7 +389,7 @@ namespace Hotfix.ChineseCharacter.WordTable
                 }).SetLink(_gameObject);
                 return;
             }
-            if (_networkStatusProxy.CurrentStatus != NetworkStatusProxy.NetworkStatus.None)
+            if (_networkStatusProxy.CurrentStatus != NetworkStatusProxy.NetworkStatus.Disconnected)
             {
                 _wordTableProxy.isDownloading = true;
                 if(ChineseCharacterUtility.IsPreinstall())
@@ -461,7 +461,7 @@ namespace Hotfix.ChineseCharacter.WordTable
             // then cleared so this happens only once.
             if (_wordTableProxy.autoWord != null)
             {
-                AppCore.Facade.SendNotification(WordTableCommands.TABLE_TO_STUDY_WINDOW, _wordTableProxy.autoWord);
+                AppCore.Facade.SendNotification(WordTableCmds.TABLE_TO_STUDY_WINDOW, _wordTableProxy.autoWord);
                 _wordTableProxy.autoWord = null;
             }
             
@@ -481,7 +481,7 @@ namespace Hotfix.ChineseCharacter.WordTable
         {
             // Without a network, only the throttled disconnect toast is shown, not the exception
             // tip.
-            if (_networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.None)
+            if (_networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.Disconnected)
             {
                 ShowDisconnectedTip();
             }
@@ -490,8 +490,8 @@ namespace Hotfix.ChineseCharacter.WordTable
                 SendNotification(SegmentDownloadManageCmds.STOP_TIP_AUDIO);
                 if (exception != null)
                 {
-                    string exTip = exception.GetDownloadExTip();
-                    if(exTip != null) AppCore.Facade.SendNotification(AppCmd.APP_CMD_SKIP_SHOW_TOAST, exTip);
+                    string exTip = ChineseCharacterUtility.GetDownloadExTip(exception);
+                    if(exTip != null) AppCore.Facade.SendNotification(AppCmd.SHOW_TOAST, exTip);
                     XPI.Log.Error(exception.Message);
                 }
             }
@@ -539,7 +539,7 @@ namespace Hotfix.ChineseCharacter.WordTable
             // Because NETWORK_DISCONNECTED calls this before StopDownload, that flag is still set.
             if(_isInDisconnectedTip) return;
             if(!_wordTableProxy.isDownloading) return;
-            SendNotification(AppCmd.APP_CMD_SKIP_SHOW_TOAST, AppCore.GetText("100003"));
+            SendNotification(AppCmd.SHOW_TOAST, AppCore.GetText("100003"));
             _isInDisconnectedTip = true;
             SGlobal.CurrentScene.Time.AddTimeout(SGlobal.CurrentScene, () =>
             {

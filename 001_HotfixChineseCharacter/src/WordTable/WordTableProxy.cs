@@ -101,7 +101,7 @@ namespace Hotfix.ChineseCharacter.WordTable
                 }
 
                 // 单字介绍页打开状态下不可点击
-                if (AppCore.UI.IsShowing(UIs.WndWtStudyPage)) return false;
+                if (AppCore.UI.IsShowing(Main.UIs.WndWtStudyPage)) return false;
             }
 
             return true;
@@ -165,7 +165,7 @@ namespace Hotfix.ChineseCharacter.WordTable
         /// </summary>
         public void SetGradeWordDic()
         {
-            for (var i = GradeType.识字启蒙; i <= GradeType.年级五与六; i++)
+            for (var i = GradeType.识字启蒙; i <= GradeType.识字拓展; i++)
             {
                 GetGradeWord(i);
             }
@@ -238,7 +238,7 @@ namespace Hotfix.ChineseCharacter.WordTable
             wrongWordsList.Clear();
             unLearnedWordsList.Clear();
             skipWordList.Clear();
-            for (var i = GradeType.识字启蒙; i <= GradeType.年级五与六; i++)
+            for (var i = GradeType.识字启蒙; i <= GradeType.识字拓展; i++)
             {
                 learnedWordsList.AddRange(GetGradeWord(i).learnedWords);
                 wrongWordsList.AddRange(GetGradeWord(i).wrongWords);

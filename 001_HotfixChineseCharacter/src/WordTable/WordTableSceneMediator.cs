@@ -11,6 +11,7 @@ using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
 using static XPI.Aud;
+using Babybus.Evo.ScreenAdapter;
 
 namespace Hotfix.ChineseCharacter.WordTable
 {
@@ -76,14 +77,14 @@ namespace Hotfix.ChineseCharacter.WordTable
         public override List<string> ListenNotices()
         {
             var notices = new List<string>();
-            notices.Add(WordTableCmds.ShowPage);
-            notices.Add(WordTableCmds.BackButtonNewParent);
-            notices.Add(WordTableCmds.BackButtonOldParent);
-            notices.Add(WordTableCmds.EnterExclusiveExercise);
-            notices.Add(WordTableCmds.LoadFinish);
-            notices.Add(SkipTableCmds.CloseTable);
-            notices.Add(AppCmd.NeedRefreshScene);
-            notices.Add(AppCmd.ExitParentCenter);
+            notices.Add(WordTableCmds.SHOW_PAGE);
+            notices.Add(WordTableCmds.BACK_BUTTON_NEW_PARENT);
+            notices.Add(WordTableCmds.BACK_BUTTON_ORIGINAL_PARENT);
+            notices.Add(WordTableCmds.ENTER_EXCLUSIVE_EXERCISE);
+            notices.Add(WordTableCmds.LOAD_FINISH);
+            notices.Add(SkipTableCmds.CLOSE_TABLE);
+            notices.Add(AppCmd.NEED_REFRESH_SCENE);
+            notices.Add(AppCmd.EXIT_PARENT_CENTER);
             return notices;
         }
         
@@ -91,23 +92,23 @@ namespace Hotfix.ChineseCharacter.WordTable
         {
             switch (name)
             {
-                case WordTableCmds.ShowPage:
+                case WordTableCmds.SHOW_PAGE:
                     OnShowPage((WordTableProxy.WordTablePageType)args[0]);
                     break;
-                case WordTableCmds.BackButtonOldParent:
+                case WordTableCmds.BACK_BUTTON_ORIGINAL_PARENT:
                     _backButton.transform.SetParent(_view.UI_Frm_WtBg.transform);
                     _backButton.transform.SetAsLastSibling();
                     break;
-                case WordTableCmds.BackButtonNewParent:
+                case WordTableCmds.BACK_BUTTON_NEW_PARENT:
                     _backButton.transform.SetParent((Transform)args[0]);
                     _backButton.transform.SetAsLastSibling();
                     _backButton.transform.localPosition = new Vector3(0,0,-5);
                     break;
-                case SkipTableCmds.CloseTable:
+                case SkipTableCmds.CLOSE_TABLE:
                     if ((SharjahEventProxy.ModuleType)args[1] == SharjahEventProxy.ModuleType.识字表)
                     {
                         _proxy.currentPageType = WordTableProxy.WordTablePageType.字表;
-                        SendNotification(WordTableCmds.ShowPage, new object[]{WordTableProxy.WordTablePageType.字表});
+                        SendNotification(WordTableCmds.SHOW_PAGE, new object[]{WordTableProxy.WordTablePageType.字表});
                         // args[0] says whether the skip page changed the table, and the word lists
                         // are only rebuilt then. args[1] must be a ModuleType, or the cast throws.
                         if ((bool)args[0])
@@ -119,7 +120,7 @@ namespace Hotfix.ChineseCharacter.WordTable
                     // only this one.
                     _backButton.gameObject.SetActive(true);
                     break;
-                case WordTableCmds.EnterExclusiveExercise:
+                case WordTableCmds.ENTER_EXCLUSIVE_EXERCISE:
                     // With no argument the exercise uses the default review type, 识字表.
                     if (args.Length != 0)
                     {
@@ -130,7 +131,7 @@ namespace Hotfix.ChineseCharacter.WordTable
                         SGlobal.CurrentScene.Coroutine.Add(SGlobal.CurrentScene,EnterExercise());
                     }
                     break;
-                case WordTableCmds.LoadFinish:
+                case WordTableCmds.LOAD_FINISH:
                     var assetPath = (string)args[0];
                     // The load list starts with four paths, but only the back button path is ever
                     // reported here. So with just that notice the count stays above zero and
@@ -145,17 +146,17 @@ namespace Hotfix.ChineseCharacter.WordTable
                     if (_loadAsset.Count == 0)
                     {
                         AppCore.Caster.Send("WordTableScene.Ready", null);
-                        SendNotification(WordTableCmds.GameBegin);
+                        SendNotification(WordTableCmds.GAME_BRGIN);
                         // Stopping the check coroutine lets the cursor show again once loading is
                         // done. Until then the cursor is kept hidden on every frame.
                         CloseCursorCheck();
                     }
                     break;
-                case AppCmd.NeedRefreshScene:
+                case AppCmd.NEED_REFRESH_SCENE:
                     ReInitScene();
                     break;
-                case AppCmd.ExitParentCenter:
-                    SendNotification(AppCmd.SendActiveScene, new object[]{ActiveSceneType.识字表});
+                case AppCmd.EXIT_PARENT_CENTER:
+                    SendNotification(AppCmd.SEND_ACTIVE_SCENE, new object[]{ActiveSceneType.识字表});
                     break;
             }
         }
@@ -184,7 +185,7 @@ namespace Hotfix.ChineseCharacter.WordTable
             }
             _proxy.studyingWord = AppCore.Facade.GetProxy<TableDataProxy>(nameof(TableDataProxy)).GetLesson(lessonId).Words[0];
             //灵性值范围
-            for (GradeType type = GradeType.识字启蒙; type <= GradeType.识字四级表; type++)
+            for (GradeType type = GradeType.识字启蒙; type <= GradeType.识字拓展; type++)
             {
                 var table = Hotfix.Table.Finder.Get<Table.StageWordsNumLimit>((int)type);
                 // The first grade whose checkpoint range holds the lesson wins. If none matches,
@@ -216,7 +217,7 @@ namespace Hotfix.ChineseCharacter.WordTable
             {
                 _sharjahProxy.SendEnterModule(SharjahEventProxy.ModuleType.识字表);
             }
-            SendNotification(AppCmd.SendActiveScene, new object[]{ActiveSceneType.识字表});
+            SendNotification(AppCmd.SEND_ACTIVE_SCENE, new object[]{ActiveSceneType.识字表});
             //启动光标检测
             OpenCursorCheck();
         }
@@ -227,12 +228,12 @@ namespace Hotfix.ChineseCharacter.WordTable
         {
             BindTVButton();
             this.RegisterBlock<WordTableDownloadBlock>(_view);
-            NativeCallbackInterface.RegisterHandler(CommonNativeCallback.MEMBER_CENTER_CALLBACK, MemberCenterCallback);
+            NativeCallbackInterface.RegisterHandler("MEMBER_CENTER_CALLBACK", MemberCenterCallback);
         }
         protected override void OnRemoved()
         {
             base.OnRemoved();
-            NativeCallbackInterface.UnRegisterHandler(CommonNativeCallback.MEMBER_CENTER_CALLBACK, MemberCenterCallback);
+            NativeCallbackInterface.UnRegisterHandler("MEMBER_CENTER_CALLBACK", MemberCenterCallback);
         }
         
         /// <summary>
@@ -249,7 +250,7 @@ namespace Hotfix.ChineseCharacter.WordTable
         
         private void MemberCenterCallback(BBJsonObject jsonObject)
         {
-            SendNotification(AppCmd.SendActiveScene, new object[]{ActiveSceneType.识字表});
+            SendNotification(AppCmd.SEND_ACTIVE_SCENE, new object[]{ActiveSceneType.识字表});
         }
         #endregion
         
@@ -257,7 +258,7 @@ namespace Hotfix.ChineseCharacter.WordTable
         
         private void ReInitScene()
         {
-            SendNotification(WordTableCmds.StopDownload);
+            SendNotification(WordTableCmds.STOP_DOWNLOAD);
             AppCore.Facade.GetProxy<AssetUtilityProxy>(nameof(AssetUtilityProxy))
                 .LoadSceneNotUnloadSegmentCatalog(WordTableSceneView.AB);
         }
@@ -289,7 +290,7 @@ namespace Hotfix.ChineseCharacter.WordTable
             {
                 // Finishing is reported even when the load failed, so the ready gate is not
                 // blocked by a null template.
-                SendNotification(WordTableCmds.LoadFinish, WBResPath.WtBackButton);
+                SendNotification(WordTableCmds.LOAD_FINISH, WBResPath.WtBackButton);
                 if (template != null)
                 {
                     var obj = GameObject.Instantiate(template.Result, _view.UI_Frm_WtBg.transform);
@@ -302,7 +303,7 @@ namespace Hotfix.ChineseCharacter.WordTable
                     SendNotification("screenadaptivecmds_adapt_ui", _backButton.transform.GetComponent<SafeAreaAdaptiveContainer>());
                     if (_proxy.isTV)
                     {
-                        SendNotification(TVRemoteControllerCmds.AddButton, _proxy.tvName,0,_backButton.BackButton);
+                        SendNotification(TVRemoteControllerCmds.ADD_BUTTON, _proxy.tvName,0,_backButton.BackButton);
                     }
                 }
             }
@@ -336,7 +337,7 @@ namespace Hotfix.ChineseCharacter.WordTable
                 // The argument is true when offline, which lets the proxy choose a map that can be
                 // reached without a network.
                 var lastMap = AppCore.Facade.GetProxy<GameProxy>(nameof(GameProxy)).GetLastMap(!networkProxy.CheckNetworkConnected());
-                SendNotification(AppCmd.LoadMap, lastMap);
+                SendNotification(AppCmd.LOAD_MAP, lastMap);
                 _sharjahProxy.SendFinishModule(SharjahEventProxy.ModuleType.识字表);
             }
             // 当前是跳字表选择界面
@@ -346,8 +347,8 @@ namespace Hotfix.ChineseCharacter.WordTable
                 IAudioControl info = Audio.Voice.GetInfo("_com/audio/voice/vhzty00003.ogg");
                 info?.Stop(true, true);
                 // 直接跳转到自选复习界面
-                SendNotification(WordTableCmds.ClosePage, WordTableProxy.WordTablePageType.自选复习);
-                SendNotification(WordTableCmds.ShowPage, WordTableProxy.WordTablePageType.字表);
+                SendNotification(WordTableCmds.CLOSE_PAGE, WordTableProxy.WordTablePageType.自选复习);
+                SendNotification(WordTableCmds.SHOW_PAGE, WordTableProxy.WordTablePageType.字表);
             }
         }
         
@@ -372,8 +373,8 @@ namespace Hotfix.ChineseCharacter.WordTable
                     LoadPage(Main.UIs.FrmWtExclusivePage, null, () =>
                     {
                         // 直接跳转到自选复习界面
-                        SendNotification(WordTableCmds.ClosePage, WordTableProxy.WordTablePageType.自选复习);
-                        SendNotification(WordTableCmds.ShowPage, WordTableProxy.WordTablePageType.字表);
+                        SendNotification(WordTableCmds.CLOSE_PAGE, WordTableProxy.WordTablePageType.自选复习);
+                        SendNotification(WordTableCmds.SHOW_PAGE, WordTableProxy.WordTablePageType.字表);
                     });
                 }
             }
@@ -385,7 +386,7 @@ namespace Hotfix.ChineseCharacter.WordTable
                     LoadPage(Main.UIs.FrmSkipTablePage, () =>
                     {
                         //关闭界面
-                        SendNotification(WordTableCmds.ClosePage, WordTableProxy.WordTablePageType.字表);
+                        SendNotification(WordTableCmds.CLOSE_PAGE, WordTableProxy.WordTablePageType.字表);
                         _proxy.CloseMask();
                         // The back button is hidden while the skip table is open. It comes back
                         // when CloseTable is received.
@@ -403,7 +404,7 @@ namespace Hotfix.ChineseCharacter.WordTable
                 else
                 {
                     AppCore.UI.Show(Main.UIs.FrmSkipTablePage,SharjahEventProxy.ModuleType.识字表);
-                    SendNotification(WordTableCmds.ClosePage, WordTableProxy.WordTablePageType.字表);
+                    SendNotification(WordTableCmds.CLOSE_PAGE, WordTableProxy.WordTablePageType.字表);
                     _backButton.gameObject.SetActive(false);
                 }
             }
@@ -457,7 +458,7 @@ namespace Hotfix.ChineseCharacter.WordTable
             yield return null;
             _proxy.SetWordOrderList();
             yield return null;
-            SendNotification(WordTableCmds.RefreshTable);
+            SendNotification(WordTableCmds.REFRESH_TABLE);
             _proxy.CloseMask();
         }
         
@@ -475,7 +476,7 @@ namespace Hotfix.ChineseCharacter.WordTable
             WordTableCommonProxy commonProxy = AppCore.Facade.GetProxy<WordTableCommonProxy>(nameof(WordTableCommonProxy));
             _proxy.OpenMask();
             //保存表状态
-            SendNotification(WordTableCmds.SaveTableState);
+            SendNotification(WordTableCmds.SAVE_TABLE_STATE);
             //表示后面加载的练习是从识字表进入的
             commonProxy.isBackFromSpite = true;
             yield return null;
@@ -512,7 +513,7 @@ namespace Hotfix.ChineseCharacter.WordTable
                 return;
             }
 
-            SendNotification(TVRemoteControllerCmds.AddManifest, _proxy.tvName);
+            SendNotification(TVRemoteControllerCmds.ADD_MANIFEST, _proxy.tvName);
             var manifest = RemoteControlManager.GetManifest<RemoteControlListManifest>(_proxy.tvName);
             if (manifest != null)
             {
@@ -538,8 +539,8 @@ namespace Hotfix.ChineseCharacter.WordTable
             {
                 // This expects the back button to have loaded. If disposal comes before
                 // LoadOtherUI is done, _backButton is null at this point.
-                SendNotification(TVRemoteControllerCmds.RemoveButton, _proxy.tvName, 0, _backButton.BackButton);
-                SendNotification(TVRemoteControllerCmds.RemoveManifest, _proxy.tvName);
+                SendNotification(TVRemoteControllerCmds.REMOVE_BUTTON, _proxy.tvName, 0, _backButton.BackButton);
+                SendNotification(TVRemoteControllerCmds.REMOVE_MANIFEST, _proxy.tvName);
             }
             RemoteControlManager.Caster.Remove(RemoteControlManager.HandleRelease, OnReleaseTVButton);
         }

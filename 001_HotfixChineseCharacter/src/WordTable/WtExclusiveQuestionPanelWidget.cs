@@ -5,6 +5,7 @@ namespace Hotfix.ChineseCharacter.WordTable
     using UnityEngine;
     using UnityEngine.UI;
     using XPI;
+    using Hotfix.ChineseCharacter.Download;
 
     public class WtExclusiveQuestionPanelWidget : BaseWidget
     {
@@ -332,7 +333,7 @@ namespace Hotfix.ChineseCharacter.WordTable
         {
             // With no network only a general toast shows and nothing is logged; otherwise the tip
             // audio stops, a matching tip appears when one exists, and the error is logged.
-            if (_networkStatusProxy.CurrentStatus == NetworkReachability.NotReachable)
+            if (_networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.Disconnected)
             {
                 AppCore.Facade.SendNotification("appcmd_skip_show_toast", AppCore.GetText("100003"));
             }

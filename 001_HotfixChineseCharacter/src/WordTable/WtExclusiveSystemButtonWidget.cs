@@ -74,7 +74,7 @@ namespace Hotfix.ChineseCharacter.WordTable
 			{
 				return;
 			}
-            if (!_proxy.IsInClickTime())
+            if (!_proxy.IsInClickTime(0.2f))
             {
                 return;
             }
@@ -247,7 +247,7 @@ namespace Hotfix.ChineseCharacter.WordTable
 		{
 			// Offline gets a fixed toast and no error log; other failures get a mapped tip, if
 			// any, and a logged message.
-			if (_networkStatusProxy.CurrentStatus == NetworkStatus.NotReachable)
+			if (_networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.Disconnected)
 			{
 				AppCore.Facade.SendNotification("appcmd_skip_show_toast", AppCore.GetText("100003"));
 			}

@@ -62,7 +62,7 @@ namespace Hotfix.ChineseCharacter.WordTable
 			
 			itemRectTran.name = indexBook.ToString();
 			var wordTableLine = Hotfix.Table.Finder.Get<WordTableLine>(indexAll);
-			if (wordType == WordType.生字表)
+			if (wordType == WordType.全部)
 			{
 				if (wordTableLine != null)
 				{
@@ -154,7 +154,7 @@ namespace Hotfix.ChineseCharacter.WordTable
 		
 		private void CompareNextItem(TableInfo info)
 		{
-			if (info.wordType == WordType.生字表)
+			if (info.wordType == WordType.全部)
 			{
 				// Stops once the target row would pass info.maxline, offset by info.minline.
 				if (indexInBook + _infoProxy.itemPreSum + info.minline - 1 > info.maxline)
@@ -195,7 +195,7 @@ namespace Hotfix.ChineseCharacter.WordTable
 				}
 			}
 
-			if (info.wordType == WordType.生字表)
+			if (info.wordType == WordType.全部)
 			{
 				Refresh((indexInAll + _infoProxy.itemPreSum), indexInBook + _infoProxy.itemPreSum, info.gradeWord,info.wordType);
 			}
@@ -213,7 +213,7 @@ namespace Hotfix.ChineseCharacter.WordTable
 			{
 				return;
 			}
-			if (info.wordType == WordType.生字表)
+			if (info.wordType == WordType.全部)
 			{
 				Refresh(indexInAll - _infoProxy.itemPreSum, indexInBook - _infoProxy.itemPreSum, info.gradeWord,info.wordType);
 			}

@@ -208,7 +208,7 @@ namespace Hotfix.ChineseCharacter.WordTable
                 SetContentHeigh(false);
                 for (var i = 0; i < _items.Count; i++)
                 {
-                    _items[i].Refresh(tableInfo.minline + i, i + 1, tableInfo.gradeWord);
+                    _items[i].Refresh(tableInfo.minline + i, i + 1, tableInfo.gradeWord, WordType.全部);
                 }
 
                 for (int i = 0; i < _chapterItems.Count; i++)
@@ -294,7 +294,7 @@ namespace Hotfix.ChineseCharacter.WordTable
                         // The display number is derived from the absolute row. For row 15 with
                         // minline 11 it is 5.
                         _items[i].Refresh(itemState.indexInAll, itemState.indexInAll - tableInfo.minline + 1,
-                            tableInfo.gradeWord);
+                            tableInfo.gradeWord, WordType.全部);
                         _items[i].gameObject.SetActive(itemState.isActive);
                     }
                 }
@@ -563,7 +563,7 @@ namespace Hotfix.ChineseCharacter.WordTable
         void SearchBar()
         {
             if (_searchInput.text == string.Empty) return;
-            if (AppCore.UI.IsShowing(UIs.WndWtStudyPage))
+            if (AppCore.UI.IsShowing(Main.UIs.WndWtStudyPage))
             {
                 _searchInput.text = string.Empty;
                 return; // 学习弹框打开禁止搜索
@@ -662,7 +662,7 @@ namespace Hotfix.ChineseCharacter.WordTable
                 int tempI = tableInfo.maxline;
                 for (var i = _items.Count - 1; i >= 0; i--)
                 {
-                    _items[i].Refresh(tempI, tempI - tableInfo.minline + 1, tableInfo.gradeWord);
+                    _items[i].Refresh(tempI, tempI - tableInfo.minline + 1, tableInfo.gradeWord, WordType.全部);
                     tempI--;
                 }
 
@@ -677,7 +677,7 @@ namespace Hotfix.ChineseCharacter.WordTable
                 int tempI = tableInfo.minline;
                 for (var i = 0; i < _items.Count; i++)
                 {
-                    _items[i].Refresh(tempI, tempI - tableInfo.minline + 1, tableInfo.gradeWord);
+                    _items[i].Refresh(tempI, tempI - tableInfo.minline + 1, tableInfo.gradeWord, WordType.全部);
                     tempI++;
                 }
 
@@ -691,7 +691,7 @@ namespace Hotfix.ChineseCharacter.WordTable
                 int i = tableInfo.minline + currentIndex - 1;
                 for (var index = 0; index < _items.Count; index++)
                 {
-                    _items[index].Refresh(i, i - tableInfo.minline + 1, tableInfo.gradeWord);
+                    _items[index].Refresh(i, i - tableInfo.minline + 1, tableInfo.gradeWord, WordType.全部);
                     i++;
                 }
 
@@ -856,7 +856,7 @@ namespace Hotfix.ChineseCharacter.WordTable
 
         #region 设置样式
 
-        private List<EgSegment<Sprite>> _segments;
+        private List<IRes<Sprite>> _segments;
 
         /// <summary>
         /// Loads the three backing sprites in order: learned, wrong, skip. A failed load leaves

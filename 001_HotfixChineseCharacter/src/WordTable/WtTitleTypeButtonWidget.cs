@@ -32,7 +32,7 @@ namespace Hotfix.ChineseCharacter.WordTable
         {
             // First grade whose name occurs in the transform name wins; with no match gradeType
             // keeps its default value.
-            for (var grade = GradeType.识字启蒙; grade <= GradeType.二年级下册; grade++)
+            for (var grade = GradeType.识字启蒙; grade <= GradeType.识字拓展; grade++)
                 if (transform.name.Contains(grade.ToString()))
                 {
                     gradeType = grade;

@@ -89,8 +89,8 @@ namespace Hotfix.ChineseCharacter.WordTable
                 TheType = WordType.已学习;
             else
                 TheType = WordType.未学习;
-            // compareType 无 shows every cell; any other value shows only cells of that state.
-            if (compareType == WordType.无 || compareType == _theType)
+            // compareType 全部 shows every cell; any other value shows only cells of that state.
+            if (compareType == WordType.全部 || compareType == _theType)
                 this.gameObject.SetActive(true);
             else
                 this.gameObject.SetActive(false);
@@ -240,7 +240,7 @@ namespace Hotfix.ChineseCharacter.WordTable
             SetFillValue(0);
             // The download widget reports completion to DownloadFinish, which removes the word
             // from the queue and refreshes the cell.
-            _downloadWidget?.Init(new[] { _segmentProxy.GetTargetWordSegmentName(word) },onCompleted:DownloadFinish);
+            _downloadWidget?.Init(new[] { _segmentProxy.GetTargetWordSegmentName(word) }, null, null, DownloadFinish);
         }
 
         private void DownloadFinish(Exception ex)

@@ -1,5 +1,5 @@
-// Stand-in for the shell's animation-event helper: calls back when the animator's current clip
-// passes the given time, checked each frame after the animators ran.
+// Stand-in for the shell's animator helpers: calls back when the animator's current clip passes
+// the given time (checked each frame after the animators ran); finds a controller's clip by name.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -19,11 +19,38 @@ namespace App.Main
             }
             hook.Events.Add((clipName, time, callback));
         }
+
+        /// <summary>Calls onStart each time the clip named clipName starts.</summary>
+        public static void AddAnimationStartEvent(this Animator animator, string clipName, Action onStart) => AddAnimationEvent(animator, clipName, 0f, onStart);
+
+        /// <summary>Calls onEnd each time the clip named clipName reaches its end.</summary>
+        public static void AddAnimationEndEvent(this Animator animator, string clipName, Action onEnd) => AddAnimationEvent(animator, clipName, AnimationEventHook.AtEnd, onEnd);
+
+        /// <summary>The clip of that name among the animator's controller's clips, or null.</summary>
+        public static AnimationClip GetClip(this Animator animator, string clipName)
+        {
+            var controller = animator.runtimeAnimatorController;
+            if (controller == null)
+            {
+                return null;
+            }
+            foreach (var clip in controller.animationClips)
+            {
+                if (clip != null && clip.name == clipName)
+                {
+                    return clip;
+                }
+            }
+            return null;
+        }
     }
 
     /// <summary>Watches one animator's current state time and fires the events it passes.</summary>
     public class AnimationEventHook : MonoBehaviour
     {
+        /// <summary>An event time that stands for the clip's end, whatever its length.</summary>
+        internal const float AtEnd = -1f;
+
         internal Animator Animator;
         internal readonly List<(string clip, float time, Action callback)> Events = new List<(string, float, Action)>();
         float _previous = -1f;
@@ -52,7 +79,8 @@ namespace App.Main
                 {
                     continue;
                 }
-                bool passed = wrapped ? e.time > _previous || e.time <= now : e.time > _previous && e.time <= now;
+                float time = e.time == AtEnd ? state.length : e.time;
+                bool passed = wrapped ? time > _previous || time <= now : time > _previous && time <= now;
                 if (passed)
                 {
                     e.callback?.Invoke();

@@ -15,6 +15,9 @@ namespace App.Main
 
         /// <summary>The text as an int; defaultValue when it is no number.</summary>
         public static int ToInt(this string s, int defaultValue = 0) => int.TryParse(s, out var value) ? value : defaultValue;
+
+        /// <summary>The text as a float (invariant culture); 0 when it is no number.</summary>
+        public static float ToFloat(this string s) => float.TryParse(s, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var value) ? value : 0f;
     }
 
     public static class ListExtension
@@ -111,6 +114,9 @@ namespace App.Main
             Babybus.CodingTools.CurveMover.Move(go, target, duration, onComplete, multiplier, ease);
         }
 
+        /// <summary>True when the object is null or destroyed, as the engine's == null says.</summary>
+        public static bool IsNull(this Object obj) => obj == null;
+
         public static void DestroySelf(this Object obj)
         {
             if (obj)
@@ -161,6 +167,12 @@ namespace App.Main
         {
             var p = t.localPosition;
             t.localPosition = new Vector3(p.x, p.y, z);
+        }
+
+        public static void SetLocalAngleY(this Transform t, float y)
+        {
+            var e = t.localEulerAngles;
+            t.localEulerAngles = new Vector3(e.x, y, e.z);
         }
 
         public static void SetWidth(this RectTransform t, float width)

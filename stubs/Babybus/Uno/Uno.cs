@@ -53,6 +53,19 @@ namespace Babybus.Uno
         public static CancellationTokenSource CreateSource(CancellationToken token1, CancellationToken token2) => CancellationTokenSource.CreateLinkedTokenSource(token1, token2);
     }
 
+    public static class CancellationTokenSourceExtension
+    {
+        /// <summary>Cancels the source if it is not cancelled yet, then disposes it.</summary>
+        public static void Terminate(this CancellationTokenSource cts)
+        {
+            if (!cts.IsCancellationRequested)
+            {
+                cts.Cancel();
+            }
+            cts.Dispose();
+        }
+    }
+
     /// <summary>Unix time stamps (seconds or milliseconds, UTC) to and from local time.</summary>
     public static class TimeUtil
     {

@@ -10,7 +10,7 @@ namespace RootMotion.FinalIK
         internal override void OnCopied()
         {
             // The copy gets its own solver; its bones still name the transforms the original names.
-            var copy = new IKSolverCCD { bones = new IKSolver.Bone[solver.bones.Length] };
+            var copy = new IKSolverCCD { bones = new IKSolver.Bone[solver.bones.Length], target = solver.target };
             for (var i = 0; i < copy.bones.Length; i++)
             {
                 copy.bones[i] = new IKSolver.Bone { transform = solver.bones[i]?.transform };
@@ -22,6 +22,8 @@ namespace RootMotion.FinalIK
     public class IKSolverCCD
     {
         public IKSolver.Bone[] bones = new IKSolver.Bone[0];
+        /// <summary>The transform the chain's end reaches for; none unless one is set.</summary>
+        public Transform target;
     }
 
     public class IKSolver

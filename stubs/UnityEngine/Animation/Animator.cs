@@ -68,6 +68,9 @@ namespace UnityEngine
             }
         }
 
+        // The names hashed so far, so that a state asked for by its hash can be found.
+        static readonly Dictionary<int, string> _hashedNames = new Dictionary<int, string>();
+
         /// <summary>A stable id of a name; the same name always gives the same id.</summary>
         public static int StringToHash(string name)
         {
@@ -78,6 +81,7 @@ namespace UnityEngine
                 {
                     hash = (hash ^ b) * 16777619u;
                 }
+                _hashedNames[(int)hash] = name ?? "";
                 return (int)hash;
             }
         }
@@ -116,6 +120,18 @@ namespace UnityEngine
             _stateName = stateName;
             _stateTime = normalizedTime * StateLength;
             Track();
+        }
+
+        /// <summary>The state of that hash (0: the current state) at normalizedTime; a hash of no name seen here plays nothing.</summary>
+        public void Play(int stateNameHash, int layer, float normalizedTime)
+        {
+            var stateName = stateNameHash == 0 ? _stateName : _hashedNames.TryGetValue(stateNameHash, out var name) ? name : null;
+            if (stateName == null)
+            {
+                Debug.LogWarning($"[Animator] {this.name}: no state of hash {stateNameHash} known here");
+                return;
+            }
+            Play(stateName, layer, normalizedTime);
         }
 
         public void CrossFade(string stateName, float normalizedTransitionDuration) => Play(stateName, -1, 0f);

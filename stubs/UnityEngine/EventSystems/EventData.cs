@@ -26,6 +26,8 @@ namespace UnityEngine.EventSystems
         public RaycastResult pointerCurrentRaycast { get; set; }
         public RaycastResult pointerPressRaycast { get; set; }
         public GameObject rawPointerPress { get; set; }
+        /// <summary>Set while a drag is in progress; the host's clicks never drag.</summary>
+        public bool dragging { get; set; }
 
         /// <summary>The camera of the raycaster that hit the pressed object (none for screen-space overlay UI).</summary>
         public Camera pressEventCamera => pointerPressRaycast.module != null ? pointerPressRaycast.module.eventCamera : null;
@@ -35,5 +37,7 @@ namespace UnityEngine.EventSystems
     {
         public GameObject gameObject { get; set; }
         public BaseRaycaster module;
+        /// <summary>The hit point in world space.</summary>
+        public Vector3 worldPosition;
     }
 }

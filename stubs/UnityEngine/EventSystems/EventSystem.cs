@@ -96,7 +96,8 @@ namespace UnityEngine.EventSystems
                 Debug.LogWarning($"Click on {target.name}: a CanvasGroup above it lets raycasts through.");
                 return;
             }
-            var hit = new RaycastResult { gameObject = target, module = RaycasterFor(target) };
+            // There is no mesh to hit, so the hit point is the object's own position.
+            var hit = new RaycastResult { gameObject = target, module = RaycasterFor(target), worldPosition = target.transform.position };
             var data = new PointerEventData(system)
             {
                 button = PointerEventData.InputButton.Left,

@@ -5,7 +5,7 @@ namespace UnityEngine
 {
     public struct LayerMask
     {
-        static readonly string[] Names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "", "", "", "", "Layer12" };
+        static readonly string[] Names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "", "", "", "", "Layer12", "InteractionTop", "Magic_DotObjectFall" };
 
         /// <summary>The layer's index, or -1 for a name the table does not hold.</summary>
         public static int NameToLayer(string layerName) => string.IsNullOrEmpty(layerName) ? -1 : Array.IndexOf(Names, layerName);

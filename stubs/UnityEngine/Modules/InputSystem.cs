@@ -65,15 +65,23 @@ namespace UnityEngine.InputSystem
         public TouchPhase value => TouchPhase.None;
     }
 
+    public class AxisControl
+    {
+        public float value => 0f;
+    }
+
     public class Vector2Control
     {
         public Vector2 value => Vector2.zero;
+        public AxisControl x { get; } = new AxisControl();
+        public AxisControl y { get; } = new AxisControl();
     }
 
     public class TouchControl
     {
         public TouchPhaseControl phase { get; } = new TouchPhaseControl();
         public Vector2Control position { get; } = new Vector2Control();
+        public Vector2Control delta { get; } = new Vector2Control();
     }
 
     /// <summary>No touchscreen is attached: current is null.</summary>

@@ -56,6 +56,11 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>A steady force on the object's Rigidbody; the code only finds and removes it, and nothing is simulated.</summary>
+    public class ConstantForce : Behaviour
+    {
+    }
+
     public enum ForceMode
     {
         Force = 0,

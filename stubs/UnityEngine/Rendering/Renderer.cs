@@ -10,6 +10,8 @@ namespace UnityEngine
         // The renderer that made the instanced materials; a copy made by Instantiate makes its own.
         Renderer _materialsOwner;
         MaterialPropertyBlock _block;
+        // Blocks given for one material slot, by slot index.
+        Dictionary<int, MaterialPropertyBlock> _slotBlocks = new Dictionary<int, MaterialPropertyBlock>();
 
         public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
@@ -72,6 +74,7 @@ namespace UnityEngine
         internal override void OnCopied()
         {
             _materialsOwner = null;
+            _slotBlocks = new Dictionary<int, MaterialPropertyBlock>(_slotBlocks);
         }
 
         public void SetMaterials(List<Material> materials) => sharedMaterials = materials.ToArray();
@@ -83,6 +86,20 @@ namespace UnityEngine
         }
 
         public void GetPropertyBlock(MaterialPropertyBlock dest) => dest.CopyFrom(_block);
+
+        /// <summary>A block for one material slot only; it is kept apart from the whole-renderer block.</summary>
+        public void SetPropertyBlock(MaterialPropertyBlock properties, int materialIndex)
+        {
+            var block = new MaterialPropertyBlock();
+            block.CopyFrom(properties);
+            _slotBlocks[materialIndex] = block;
+        }
+
+        public void GetPropertyBlock(MaterialPropertyBlock dest, int materialIndex)
+        {
+            _slotBlocks.TryGetValue(materialIndex, out var block);
+            dest.CopyFrom(block);
+        }
     }
 
     public class MeshRenderer : Renderer

@@ -64,7 +64,13 @@ namespace UnityEngine.Video
         public bool isPrepared { get; private set; }
         public bool isPlaying { get; private set; }
         public double time { get; set; }
-        public long frame => 0;
+        /// <summary>The video has no frames here, so a seek to any frame lands at the start.</summary>
+        public long frame
+        {
+            get => 0;
+            set => time = 0d;
+        }
+
         public ulong frameCount => 0;
         public float frameRate => 0f;
         public double length => 0d;

@@ -40,7 +40,7 @@ namespace XPI.Impl
             var cacheKey = typeof(T).FullName + ":" + assetUrl;
             if (_loaded.TryGetValue(cacheKey, out var cached) && cached.asset != null)
             {
-                return new LoadResult<T>(assetUrl, (T)cached.asset, null);
+                return new LoadResult<T>(this, assetUrl, (T)cached.asset, null);
             }
             T asset;
             try
@@ -49,14 +49,14 @@ namespace XPI.Impl
             }
             catch (IOException e)
             {
-                return new LoadResult<T>(assetUrl, null, e);
+                return new LoadResult<T>(this, assetUrl, null, e);
             }
             if (asset == null)
             {
-                return new LoadResult<T>(assetUrl, null, new FileNotFoundException($"[Res {_name}] no {typeof(T).Name} asset for {assetUrl}", assetUrl));
+                return new LoadResult<T>(this, assetUrl, null, new FileNotFoundException($"[Res {_name}] no {typeof(T).Name} asset for {assetUrl}", assetUrl));
             }
             _loaded[cacheKey] = (asset, releasePolicy);
-            return new LoadResult<T>(assetUrl, asset, null);
+            return new LoadResult<T>(this, assetUrl, asset, null);
         }
 
         /// <summary>Completes on a later frame, as a bundle load does.</summary>
@@ -191,8 +191,11 @@ namespace XPI.Impl
 
         sealed class LoadResult<T> : IRes<T> where T : Object
         {
-            public LoadResult(string assetName, T result, Exception exception)
+            FolderResourceManager _owner;
+
+            public LoadResult(FolderResourceManager owner, string assetName, T result, Exception exception)
             {
+                _owner = owner;
                 AssetName = assetName;
                 Result = result;
                 Exception = exception;
@@ -202,6 +205,16 @@ namespace XPI.Impl
             public T Result { get; }
             public bool IsLoaded => Result != null;
             public Exception Exception { get; }
+
+            /// <summary>Unloads the asset from its manager, once.</summary>
+            public void Dispose()
+            {
+                if (_owner != null && IsLoaded)
+                {
+                    _owner.Unload(this);
+                }
+                _owner = null;
+            }
         }
     }
 }

@@ -23,6 +23,8 @@ namespace XPI
             public static class ChannelInfo
             {
                 public static bool IsForeignChannel => false;
+
+                public static bool IsMainlandChannelOversea => false;
             }
 
             public static bool IsEditor => false;

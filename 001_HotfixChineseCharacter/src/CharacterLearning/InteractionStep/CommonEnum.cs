@@ -47,4 +47,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep
         通用UI光球拖尾反馈02,
         通用UI拖尾反馈01,
     }
+
+    //选项栏中选项的类型
+    public enum OptionItemType
+    {
+        AlwaysInScreen,
+    }
 }

@@ -34,7 +34,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep
         protected       Vector3              _oriLocalPos;
         protected       Vector3              _oriScale;
         protected       Coroutine            _waitToActionCor;
-        private         const string         WndName      = UIs.WndPlayerInput;
+        private static readonly UIProfile   WndName      = UIs.WndPlayerInput;
         protected       Action<Collider>     _hitCallback; //目标碰撞回调
         protected       string               _hitTargetName;
         protected       Transform            _eventCamTrans;
@@ -114,8 +114,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep
         /// <param name="targetName">目标碰撞体名称</param>
         /// <param name="isUseTvInput">是否可使用Tv方向输入操作</param>
         /// <param name="hitCallback">目标碰撞体命中回调</param>
-        public virtual void InitTool(Camera eventCamera, string targetName, bool isUseTvInput,
-            Action<Collider> hitCallback)
+        public virtual void InitTool(Camera eventCamera, string targetName, bool isUseTvInput = false,
+            Action<Collider> hitCallback = null)
         {
             _noOperationHint = AddWidget<NoOperationHintControlWidget>(transform);
             _noOperationHint.hintTrans    = hintTrans;

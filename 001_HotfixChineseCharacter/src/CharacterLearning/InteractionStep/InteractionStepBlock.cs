@@ -133,7 +133,7 @@ public class InteractionStepBlock : BlockMediator
         GameObject interactionPre = _proxy.GetInterctionPre(index);
         if (null == interactionPre)
         {
-            SendNotification(AppNoticeCmds.OPEN_WAITING_UI);
+            SendNotification(AppCmd.OPEN_WAITING_UI);
             while (null == interactionPre)
             {
                 await UniTask.DelaySeconds(0.1f).SuppressCancellationThrow();
@@ -142,7 +142,7 @@ public class InteractionStepBlock : BlockMediator
                 interactionPre = _proxy.GetInterctionPre(index);
             }
 
-            SendNotification(AppNoticeCmds.CLOSE_WAITING_UI);
+            SendNotification(AppCmd.CLOSE_WAITING_UI);
         }
 
         _curInteractionBlockGuid = RegisterInteractionBlock(_proxy.GetInteractionBlockType(index));
@@ -237,7 +237,7 @@ public class InteractionStepBlock : BlockMediator
         if (_isFirstStep)
         {
             SendNotification(InteractionStepCmds.READY_INTERACTION_PAGE_TEX);
-            SendNotification(CharacterLearningCmds.FirstStepBaseLoaded);
+            SendNotification(CharacterLearningCmds.FIRST_STEP_BASE_LOADED);
         }
 
         LoadInteraction();

@@ -1,3 +1,4 @@
+using Babybus.Evo.Gestures;
 using DG.Tweening;
 using UnityEngine;
 

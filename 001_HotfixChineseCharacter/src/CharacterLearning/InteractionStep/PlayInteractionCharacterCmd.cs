@@ -14,7 +14,7 @@ public class PlayInteractionCharacterCmd : BaseCommand
 {
     public override void OnExecute(string name, object[] args)
     {
-        SendNotification(CharacterLearningCmds.PLAY_CHARACTER_PRONUNCIATION);
+        SendNotification(CharacterLearningCmds.PLAY_CHARACTER_PROUNUNCIATION);
         SendNotification(InteractionStepCmds.INTERACTION_CHARACTER_FEEDBACK);
     }
 }

@@ -67,22 +67,22 @@ namespace  Hotfix.ChineseCharacter.CharacterLearning.InteractionStep
         {
             return new List<string>
             {
-                InteractionStepCmds.ShowCommonOptionBar,
-                InteractionStepCmds.HideCommonOptionBar,
-                InteractionStepCmds.SetCommonOptionBar,
-                InteractionStepCmds.HintCommonOptionOnce,
-                InteractionStepCmds.StartHintCommonOption,
-                InteractionStepCmds.StopHintCommonOption,
-                InteractionStepCmds.CommonOptionMoveBack,
-                InteractionStepCmds.DisableCommonOptions,
-                InteractionStepCmds.EnableCommonOptions,
-                InteractionStepCmds.DisableCommonOption,
-                InteractionStepCmds.EnableCommonOption,
-                InteractionStepCmds.HideCommonOption,
-                InteractionStepCmds.ShowAllCommonOptions,
-                InteractionStepCmds.ShakeCommonOption,
-                InteractionStepCmds.SetOutCommonOptionBar,
-                InteractionStepCmds.SetHintTransform
+                InteractionStepCmds.SHOW_COMMON_OPTION_BAR,
+                InteractionStepCmds.HIDE_COMMON_OPTION_BAR,
+                InteractionStepCmds.SET_COMMON_OPTION_BAR,
+                InteractionStepCmds.HINT_COMMON_OPTION_ONCE,
+                InteractionStepCmds.START_HINT_COMMON_OPTION,
+                InteractionStepCmds.STOP_HINT_COMMON_OPTION,
+                InteractionStepCmds.COMMON_OPTION_MOVE_BACK,
+                InteractionStepCmds.DISABLE_COMMON_OPTIONS,
+                InteractionStepCmds.ENABLE_COMMON_OPTIONS,
+                InteractionStepCmds.DISABLE_COMMON_OPTION,
+                InteractionStepCmds.ENABLE_COMMON_OPTION,
+                InteractionStepCmds.HIDE_COMMON_OPTION,
+                InteractionStepCmds.SHOW_ALL_COMMON_OPTIONS,
+                InteractionStepCmds.SHAKE_COMMON_OPTION,
+                InteractionStepCmds.SET_OUT_COMMON_OPTION_BAR,
+                InteractionStepCmds.SET_HINT_TRANSFORM
             };
         }
 
@@ -91,18 +91,18 @@ namespace  Hotfix.ChineseCharacter.CharacterLearning.InteractionStep
         {
             switch (name)
             {
-                case InteractionStepCmds.ShowCommonOptionBar:
+                case InteractionStepCmds.SHOW_COMMON_OPTION_BAR:
                     Show();
                     break;
-                case InteractionStepCmds.HideCommonOptionBar:
+                case InteractionStepCmds.HIDE_COMMON_OPTION_BAR:
                     Hide();
                     break;
-                case InteractionStepCmds.SetCommonOptionBar:
+                case InteractionStepCmds.SET_COMMON_OPTION_BAR:
                     // Notice arguments are cast without checks, so a wrong type or a missing
                     // argument throws.
                     SetBar((OptionUsedType)args[0]);
                     break;
-                case InteractionStepCmds.HintCommonOptionOnce:
+                case InteractionStepCmds.HINT_COMMON_OPTION_ONCE:
                     if (args.Length > 0)
                     {
                         HintOptionOnce((int)args[0]);
@@ -112,7 +112,7 @@ namespace  Hotfix.ChineseCharacter.CharacterLearning.InteractionStep
                         HintOptionOnce();
                     }
                     break;
-                case InteractionStepCmds.StartHintCommonOption:
+                case InteractionStepCmds.START_HINT_COMMON_OPTION:
                     if (args.Length > 0)
                     {
                         StartHint((int)args[0]);
@@ -122,7 +122,7 @@ namespace  Hotfix.ChineseCharacter.CharacterLearning.InteractionStep
                         StartHint();
                     }
                     break;
-                case InteractionStepCmds.StopHintCommonOption:
+                case InteractionStepCmds.STOP_HINT_COMMON_OPTION:
                     if (args.Length > 0)
                     {
                         StopHint((int)args[0]);
@@ -132,7 +132,7 @@ namespace  Hotfix.ChineseCharacter.CharacterLearning.InteractionStep
                         StopHint();
                     }
                     break;
-                case InteractionStepCmds.CommonOptionMoveBack:
+                case InteractionStepCmds.COMMON_OPTION_MOVE_BACK:
                     int backIndex = (int)args[0];
                     OptionUsedType backOptionUsedType = OptionUsedType.移回选项栏;
                     if (args.Length > 1)
@@ -144,27 +144,27 @@ namespace  Hotfix.ChineseCharacter.CharacterLearning.InteractionStep
                     _options[backIndex].OptionBackMethod(backOptionUsedType, () =>
                     {
                         SetUseableOptions(true);
-                        SendNotification(InteractionStepCmds.CommonOptionBackAction);
+                        SendNotification(InteractionStepCmds.COMMON_OPTION_BACK_ACTION);
                     });
                     break;
-                case InteractionStepCmds.DisableCommonOptions:
+                case InteractionStepCmds.DISABLE_COMMON_OPTIONS:
                     SetUseableOptions(false);
                     break;
-                case InteractionStepCmds.EnableCommonOptions:
+                case InteractionStepCmds.ENABLE_COMMON_OPTIONS:
                     SetUseableOptions(true);
                     break;
-                case InteractionStepCmds.DisableCommonOption:
+                case InteractionStepCmds.DISABLE_COMMON_OPTION:
                     SetOptionInteractive((int)args[0], false);
                     break;
-                case InteractionStepCmds.EnableCommonOption:
+                case InteractionStepCmds.ENABLE_COMMON_OPTION:
                     SetOptionInteractive((int)args[0], true);
                     break;
-                case InteractionStepCmds.HideCommonOption:
+                case InteractionStepCmds.HIDE_COMMON_OPTION:
                     int index = (int)args[0];
                     _options[index].HideOption();
                     SetUseableOptions(true);
                     break;
-                case InteractionStepCmds.ShowAllCommonOptions:
+                case InteractionStepCmds.SHOW_ALL_COMMON_OPTIONS:
                     for (int i = 0; i < _options.Length; i++)
                     {
                         if (_options[i] != null)
@@ -174,21 +174,21 @@ namespace  Hotfix.ChineseCharacter.CharacterLearning.InteractionStep
                     }
                     SetUseableOptions(true);
                     break;
-                case InteractionStepCmds.ShakeCommonOption:
+                case InteractionStepCmds.SHAKE_COMMON_OPTION:
                     int shakeIndex = (int)args[0];
                     _options[shakeIndex].OptionTranShake(() =>
                     {
-                        SendNotification(InteractionStepCmds.ShakeCommonOptionEnd, shakeIndex);
+                        SendNotification(InteractionStepCmds.SHAKE_COMMON_OPTION_END, shakeIndex);
                     });
                     break;
-                case InteractionStepCmds.SetOutCommonOptionBar:
+                case InteractionStepCmds.SET_OUT_COMMON_OPTION_BAR:
                     _exceptIndex = (int)args[0];
                     // Reparenting to the window root lifts this card out of the bar content so it
                     // draws above the other cards. It is then also excluded from bulk enable and
                     // disable.
                     _options[_exceptIndex].optionTran.SetParent(_view.transform);
                     break;
-                case InteractionStepCmds.SetHintTransform:
+                case InteractionStepCmds.SET_HINT_TRANSFORM:
                     int hintIndex = (int)args[0];
                     Transform hintTran = (Transform)args[1];
                     SetHintTran(hintIndex, hintTran);
@@ -311,7 +311,7 @@ namespace  Hotfix.ChineseCharacter.CharacterLearning.InteractionStep
                 }
                 
                 SetBar(optionUsedType);
-                SendNotification(InteractionStepCmds.FinishInitCommonBar);
+                SendNotification(InteractionStepCmds.FINISH_INIT_COMMON_BAR);
                 // The ready flag is set last, after SetBar and the finish notice, so Show and
                 // StartHint only act on a fully built array.
                 _isOptionReady = true;
@@ -423,7 +423,7 @@ namespace  Hotfix.ChineseCharacter.CharacterLearning.InteractionStep
             {
                 _options[i].RegisterDragEvent(_optionScreenPosLimit);
             }
-            SendNotification(InteractionStepCmds.ShowCommonBarAction);
+            SendNotification(InteractionStepCmds.SHOW_COMMON_BAR_ACTION);
             // Input is opened only after every card has its drag limits registered.
             _canvasGroup.blocksRaycasts = true;
             
@@ -452,7 +452,7 @@ namespace  Hotfix.ChineseCharacter.CharacterLearning.InteractionStep
         {
             // Every other card is locked while one is held, so only one card is dragged at a time.
             SetUseableOptions(false, id);
-            SendNotification(InteractionStepCmds.DownCommonOptionItem, event2D, id);
+            SendNotification(InteractionStepCmds.DOWN_COMMON_OPTION_ITEM, event2D, id);
         }
 
         /// <summary>
@@ -462,7 +462,7 @@ namespace  Hotfix.ChineseCharacter.CharacterLearning.InteractionStep
         /// <param name="id"></param>
         private void DragMethod(DragEvent2D event2D, int id)
         {
-            SendNotification(InteractionStepCmds.DragCommonOptionItem, event2D, id);
+            SendNotification(InteractionStepCmds.DRAG_COMMON_OPTION_ITEM, event2D, id);
         }
 
         /// <summary>
@@ -478,7 +478,7 @@ namespace  Hotfix.ChineseCharacter.CharacterLearning.InteractionStep
                 // release.
                 SetUseableOptions(true);
             });
-            SendNotification(InteractionStepCmds.UpCommonOptionItem, event2D, id);
+            SendNotification(InteractionStepCmds.UP_COMMON_OPTION_ITEM, event2D, id);
         }
         
 
@@ -656,12 +656,12 @@ namespace  Hotfix.ChineseCharacter.CharacterLearning.InteractionStep
                 config.configs.Add(info);
             }
             
-            SendNotification(TVRemoteControllerCmds.AddItemConfig, TVRemoteProxy.DefaultManifestName, config);
-            Facade.SendNotification(TVRemoteControllerCmds.AddButtons, TVRemoteProxy.DefaultManifestName, itemList.ToArray());
+            SendNotification(TVRemoteControllerCmds.ADD_ITEM_CONFIG, TVRemoteProxy.DefaultManifestName, config);
+            Facade.SendNotification(TVRemoteControllerCmds.ADD_BUTTONS, TVRemoteProxy.DefaultManifestName, itemList.ToArray());
             // The row-first navigation mode and wrap-around apply to group 0 of the default
             // manifest.
-            Facade.SendNotification(TVRemoteControllerCmds.SetNavigationMode, TVRemoteProxy.DefaultManifestName, 0, RemoteControlNavigation.Mode.MoveRowFirst);
-            Facade.SendNotification(TVRemoteControllerCmds.SetWrapAround, TVRemoteProxy.DefaultManifestName, 0, true);
+            Facade.SendNotification(TVRemoteControllerCmds.SET_NAVIGATION_MODE, TVRemoteProxy.DefaultManifestName, 0, RemoteControlNavigation.Mode.MoveRowFirst);
+            Facade.SendNotification(TVRemoteControllerCmds.SET_WRAP_AROUND, TVRemoteProxy.DefaultManifestName, 0, true);
         }
         
         /// <summary>
@@ -675,7 +675,7 @@ namespace  Hotfix.ChineseCharacter.CharacterLearning.InteractionStep
             {
                 return;
             }
-            Facade.SendNotification(TVRemoteControllerCmds.SetDefaultItem, TVRemoteProxy.DefaultManifestName, itemObj);
+            Facade.SendNotification(TVRemoteControllerCmds.SET_DEFAULT_ITEM, TVRemoteProxy.DefaultManifestName, itemObj);
         }
         
         /// <summary>
@@ -700,8 +700,8 @@ namespace  Hotfix.ChineseCharacter.CharacterLearning.InteractionStep
                     itemList.Add(_options[i].optionTran.gameObject);
                 }
             }
-            SendNotification(TVRemoteControllerCmds.RemoveItemConfig, TVRemoteProxy.DefaultManifestName);
-            Facade.SendNotification(TVRemoteControllerCmds.RemoveButtons, TVRemoteProxy.DefaultManifestName, itemList.ToArray());
+            SendNotification(TVRemoteControllerCmds.REMOVE_ITEM_CONFIG, TVRemoteProxy.DefaultManifestName);
+            Facade.SendNotification(TVRemoteControllerCmds.REMOVE_BUTTONS, TVRemoteProxy.DefaultManifestName, itemList.ToArray());
             // The cursor is hidden once the buttons are removed, so it does not stay over an empty
             // bar.
             RemoteControlManager.IsShowCursor = false;

@@ -237,7 +237,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep
             _options = new ScrollOptionItemWidget[_length];
             for (int i = 0; i < _length; i++)
             {
-                ScrollOptionItemWidget optionItem = AddWidget<ScrollOptionItemWidget>(Instantiate(optionObjRes.Result, _view.Content.transform).transform);
+                ScrollOptionItemWidget optionItem = AddWidget<ScrollOptionItemWidget>(GameObject.Instantiate(optionObjRes.Result, _view.Content.transform).transform);
                 // Option centres sit half an option in from the content's left edge, then one slot
                 // apart each.
                 float targetX = _optionWidth / 2 + i * _optionWidthInteraval;
@@ -673,9 +673,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep
             // cursor movement at the border.
             _tempButton = _options[0].optionTran.gameObject;
 
-            AppCore.Facade.SendNotification(TVRemoteControllerCMDS.ADD_MANIFEST, TVRemoteProxy.DefaultManifestName);
-            AppCore.Facade.SendNotification(TVRemoteControllerCMDS.ADD_BUTTONS, TVRemoteProxy.DefaultManifestName, list.ToArray());
-            AppCore.Facade.SendNotification(TVRemoteControllerCMDS.SET_NAVIGATION_MODE, TVRemoteProxy.DefaultManifestName, 0, RemoteControlNavigation.Mode.Mixed);
+            AppCore.Facade.SendNotification(TVRemoteControllerCmds.ADD_MANIFEST, TVRemoteProxy.DefaultManifestName);
+            AppCore.Facade.SendNotification(TVRemoteControllerCmds.ADD_BUTTONS, TVRemoteProxy.DefaultManifestName, list.ToArray());
+            AppCore.Facade.SendNotification(TVRemoteControllerCmds.SET_NAVIGATION_MODE, TVRemoteProxy.DefaultManifestName, 0, RemoteControlNavigation.Mode.Mixed);
 
             RemoteControlManager.Caster.Add(RemoteControlManager.RemoteCallback.OnReachBorder, TVButtonReachBorder);
 
@@ -691,7 +691,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep
                 return;
             }
 
-            AppCore.Facade.SendNotification(TVRemoteControllerCMDS.SET_DEFAULT_ITEM, TVRemoteProxy.DefaultManifestName, itemObj);
+            AppCore.Facade.SendNotification(TVRemoteControllerCmds.SET_DEFAULT_ITEM, TVRemoteProxy.DefaultManifestName, itemObj);
         }
 
         private void SetCursorDefaultButton(GameObject itemObj)
@@ -701,7 +701,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep
                 return;
             }
 
-            AppCore.Facade.SendNotification(TVRemoteControllerCMDS.SET_CURSOR_DEFAULT_ITEM, TVRemoteProxy.DefaultManifestName, itemObj);
+            AppCore.Facade.SendNotification(TVRemoteControllerCmds.SET_CURSOR_DEFAULT_ITEM, TVRemoteProxy.DefaultManifestName, itemObj);
         }
 
         private void UnbindTVButton()
@@ -719,9 +719,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep
                 list.Add(_options[i].optionTran.gameObject);
             }
 
-            AppCore.Facade.SendNotification(TVRemoteControllerCMDS.REMOVE_BUTTONS, TVRemoteProxy.DefaultManifestName, list.ToArray());
+            AppCore.Facade.SendNotification(TVRemoteControllerCmds.REMOVE_BUTTONS, TVRemoteProxy.DefaultManifestName, list.ToArray());
             RemoteControlManager.Caster.Remove(RemoteControlManager.RemoteCallback.OnReachBorder, TVButtonReachBorder);
-            AppCore.Facade.SendNotification(TVRemoteControllerCMDS.REMOVE_MANIFEST, TVRemoteProxy.DefaultManifestName);
+            AppCore.Facade.SendNotification(TVRemoteControllerCmds.REMOVE_MANIFEST, TVRemoteProxy.DefaultManifestName);
             RemoteControlManager.IsShowCursor = false;
         }
 
@@ -763,7 +763,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep
         private void StartAutoScroll()
         {
             //设置光标是否可以跳跃
-            AppCore.Facade.SendNotification(TVRemoteControllerCMDS.SET_CURSOR_LOCK_CONFIG, TVRemoteProxy.DefaultManifestName, CursorLockConfig.SoftLock);
+            AppCore.Facade.SendNotification(TVRemoteControllerCmds.SET_CURSOR_LOCK_CONFIG, TVRemoteProxy.DefaultManifestName, CursorLockConfig.SoftLock);
 
             // Moving right scrolls to the left limit, which reveals the last options, and moving
             // left scrolls back to x = 0. Any earlier auto-scroll tween is killed first so two
@@ -782,7 +782,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep
                                      _isAutoScroll = false;
 
                                      //设置光标是否可以跳跃
-                                     AppCore.Facade.SendNotification(TVRemoteControllerCMDS.SET_CURSOR_LOCK_CONFIG, TVRemoteProxy.DefaultManifestName, CursorLockConfig.HardLock);
+                                     AppCore.Facade.SendNotification(TVRemoteControllerCmds.SET_CURSOR_LOCK_CONFIG, TVRemoteProxy.DefaultManifestName, CursorLockConfig.HardLock);
                                  });
         }
 

@@ -12,6 +12,7 @@ using TMPro;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
+using XPI;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
 {

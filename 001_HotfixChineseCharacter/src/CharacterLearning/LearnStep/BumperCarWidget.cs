@@ -584,9 +584,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
         protected override void InitFinder()
         {
             base.InitFinder();
-            this.CardItemGroup = this.BaseView.FindObject("CardItemGroup", transform);
-            this.Areole = this.BaseView.FindObject("Areole", transform);
-            this.TopCollider = this.BaseView.FindObject("TopCollider", transform).GetComponent<BoxCollider>();
+            this.CardItemGroup = BaseView.FindObject("CardItemGroup", transform);
+            this.Areole = BaseView.FindObject("Areole", transform);
+            this.TopCollider = BaseView.FindObject("TopCollider", transform).GetComponent<BoxCollider>();
         }
     }
 }

@@ -10,6 +10,7 @@ using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
 using XPI;
+using PureMVC.Interfaces;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
 {

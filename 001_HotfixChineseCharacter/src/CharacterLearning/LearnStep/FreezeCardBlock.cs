@@ -54,7 +54,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
             System.Collections.Generic.List<string> notifyConst =
                 new System.Collections.Generic.List<string>
                 {
-                    LearnStepCmds.LearnInteractionStart
+                    LearnStepCmds.LEARN_INTERACTION_START
                 };
             return notifyConst;
         }
@@ -68,7 +68,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
         {
             switch (name)
             {
-                case LearnStepCmds.LearnInteractionStart: //学习交互开始
+                case LearnStepCmds.LEARN_INTERACTION_START: //学习交互开始
                     Init(args);
                     break;
             }
@@ -123,7 +123,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
             _targetCount = 3;
             _count = 0;
             _startAnimationCor = ILRSTunnel.CurrentScene?.Coroutine.Add(_refObj, FreezeAnimation());
-            await AppCore.Facade.GetProxy<LearnStepProxy>(LearnStepProxy.NAME).LoadAllAudioClip("learnstepfreezecard.seg/audio/sound/sfxcgxzty033.ogg").SuppressCancellationThrow();
+            await AppCore.Facade.GetProxy<LearnStepProxy>(LearnStepProxy.NAME).LoadAllAudioClip(new[] { "learnstepfreezecard.seg/audio/sound/sfxcgxzty033.ogg" }).SuppressCancellationThrow();
         }
 
         private IEnumerator FreezeAnimation()
@@ -164,7 +164,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
             {
                 // GetHintCard can return null if every frozen card has already been tapped during
                 // the wait, which would make this call fail.
-                AppCore.Facade.SendNotification(GuideCmds.ShowClickGuideWithCamera, GetHintCard().transform.position, _camera);
+                AppCore.Facade.SendNotification(GuideCmds.SHOW_CLICK_GUIDE_WITH_CAMERA, GetHintCard().transform.position, _camera);
             }
 
             BindTVButton();
@@ -190,7 +190,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
             for (int i = 0; i < _cardItems.Length; i++)
             {
                 var card = _cardItems[i];
-                if (card.GetCardType() != CardObjectType.Sentence)
+                if (card.GetCardType() != CardType.句子卡)
                 {
                     card.FlipOver();
                     yield return Coro.Wait(0.25f);
@@ -198,7 +198,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
             }
 
             yield return Coro.Wait(1);
-            SendNotification(LearnStepCmds.LearnInteractionOver); //关卡交互结束
+            SendNotification(LearnStepCmds.LEARN_INTERACTION_OVER); //关卡交互结束
         }
 
         #endregion
@@ -230,7 +230,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
             if (!IsLearnStepFirstFreezeCardEd)
             {
                 IsLearnStepFirstFreezeCardEd = true;
-                AppCore.Facade.SendNotification(GuideCmds.HideGuide);
+                AppCore.Facade.SendNotification(GuideCmds.HIDE_GUIDE);
             }
 
             // The tapped card leaves the remote's navigation so focus cannot return to a thawed
@@ -271,13 +271,13 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
                     info.item = target;
                     info.camera = _camera;
                     config.configs.Add(info);
-                    AppCore.Facade.SendNotification(TVRemoteControllerCmds.AddButton, TVRemoteProxy.DefaultManifestName, target);
+                    AppCore.Facade.SendNotification(TVRemoteControllerCmds.ADD_BUTTON, TVRemoteProxy.DefaultManifestName, target);
                 }
 
-                AppCore.Facade.SendNotification(TVRemoteControllerCmds.AddItemConfig, TVRemoteProxy.DefaultManifestName, config);
-                AppCore.Facade.SendNotification(TVRemoteControllerCmds.SetDefaultItem, TVRemoteProxy.DefaultManifestName, _freezeCardArray[0].gameObject);
+                AppCore.Facade.SendNotification(TVRemoteControllerCmds.ADD_ITEM_CONFIG, TVRemoteProxy.DefaultManifestName, config);
+                AppCore.Facade.SendNotification(TVRemoteControllerCmds.SET_DEFAULT_ITEM, TVRemoteProxy.DefaultManifestName, _freezeCardArray[0].gameObject);
                 // Turns on wrap-around for the remote's navigation in the default manifest.
-                AppCore.Facade.SendNotification(TVRemoteControllerCmds.SetWarpAround, TVRemoteProxy.DefaultManifestName, 0, true);
+                AppCore.Facade.SendNotification(TVRemoteControllerCmds.SET_WRAP_AROUND, TVRemoteProxy.DefaultManifestName, 0, true);
                 RemoteControlManager.IsShowCursor = true;
             }
         }
@@ -295,8 +295,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
                         btn.Add(_freezeCardArray[i].gameObject);
                     }
 
-                    AppCore.Facade.SendNotification(TVRemoteControllerCmds.RemoveButtons, TVRemoteProxy.DefaultManifestName, btn.ToArray());
-                    AppCore.Facade.SendNotification(TVRemoteControllerCmds.RemoveItemConfig, TVRemoteProxy.DefaultManifestName);
+                    AppCore.Facade.SendNotification(TVRemoteControllerCmds.REMOVE_BUTTONS, TVRemoteProxy.DefaultManifestName, btn.ToArray());
+                    AppCore.Facade.SendNotification(TVRemoteControllerCmds.REMOVE_ITEM_CONFIG, TVRemoteProxy.DefaultManifestName);
                 }
 
                 RemoteControlManager.IsShowCursor = false;
@@ -312,7 +312,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
 
             if (!RemoteControlManager.MouseMode)
             {
-                AppCore.Facade.SendNotification(TVRemoteControllerCmds.SetDefaultItem, TVRemoteProxy.DefaultManifestName);
+                AppCore.Facade.SendNotification(TVRemoteControllerCmds.SET_DEFAULT_ITEM, TVRemoteProxy.DefaultManifestName);
             }
         }
 
@@ -323,7 +323,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
                 return;
             }
 
-            AppCore.Facade.SendNotification(TVRemoteControllerCmds.RemoveButton, TVRemoteProxy.DefaultManifestName, buttonObj);
+            AppCore.Facade.SendNotification(TVRemoteControllerCmds.REMOVE_BUTTON, TVRemoteProxy.DefaultManifestName, buttonObj);
         }
 
         private void OnPressTVButton(object buttonObject)
@@ -340,13 +340,13 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
             {
                 case RemoteControlButton.Up:
                 case RemoteControlButton.Down:
-                    AppCore.Facade.SendNotification(TVRemoteControllerCmds.SetNavigationMode, TVRemoteProxy.DefaultManifestName, 0,
+                    AppCore.Facade.SendNotification(TVRemoteControllerCmds.SET_NAVIGATION_MODE, TVRemoteProxy.DefaultManifestName, 0,
                         RemoteControlNavigation.Mode.Vertical);
                     break;
 
                 case RemoteControlButton.Left:
                 case RemoteControlButton.Right:
-                    AppCore.Facade.SendNotification(TVRemoteControllerCmds.SetNavigationMode, TVRemoteProxy.DefaultManifestName, 0,
+                    AppCore.Facade.SendNotification(TVRemoteControllerCmds.SET_NAVIGATION_MODE, TVRemoteProxy.DefaultManifestName, 0,
                         RemoteControlNavigation.Mode.Horizontal);
                     break;
             }

@@ -799,7 +799,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
             if (null != _curAudInfo && _curAudInfo.IsPlaying)
             {
                 //滑动的音效
-                _curAudInfo.Stop(force: true);
+                _curAudInfo.Stop(false, true);
             }
         }
 
@@ -973,7 +973,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
             ChineseCharacterUtility.CancelInvoke(_tipInvoke);
             ChineseCharacterUtility.CancelInvokeRepeating(_audioTipITHandler);
             // Stops the tip voice currently selected, if it is playing.
-            Audio.Voice.GetInfo(_tipAudioName)?.Stop(force: true);
+            Audio.Voice.GetInfo(_tipAudioName)?.Stop(false, true);
         }
 
         /// <summary>

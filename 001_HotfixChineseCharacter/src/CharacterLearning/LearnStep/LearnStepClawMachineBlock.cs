@@ -35,11 +35,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
         {
             return new List<string>()
             {
-                LearnStepDisplayCmds.display_panel_finish,
-                LearnStepCmds.learn_interaction_init,
-                LearnStepCmds.learn_interaction_start,
-                LearnStepCmds.learn_step_over,
-                LearnStepCmds.skip_learn_step,
+                LearnStepDisplayCmds.DISPLAY_PANEL_FINISH,
+                LearnStepCmds.LEARN_INTERACTION_INIT,
+                LearnStepCmds.LEARN_INTERACTION_START,
+                LearnStepCmds.LEARN_STEP_OVER,
+                LearnStepCmds.SKIP_LEARN_STEP,
             };
         }
 
@@ -49,26 +49,26 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
             {
                 // This uses no null check, so the card finish notice must come only after
                 // learn_interaction_init has set the widget.
-                case LearnStepDisplayCmds.display_panel_finish:
+                case LearnStepDisplayCmds.DISPLAY_PANEL_FINISH:
                     {
                         _clawMachineWidget.DisplayCardFinish();
                     }
                     break;
-                case LearnStepCmds.learn_interaction_init:
+                case LearnStepCmds.LEARN_INTERACTION_INIT:
                     {
                         // The widget is passed as the first argument of the init notice, and a new
                         // init replaces the one held before.
                         _clawMachineWidget = (LearnStepClawMachineWidget)args[0];
                     }
                     break;
-                case LearnStepCmds.learn_interaction_start:
+                case LearnStepCmds.LEARN_INTERACTION_START:
                     {
                         _clawMachineWidget?.Start();
                     }
                     break;
-                case LearnStepCmds.learn_step_over:
+                case LearnStepCmds.LEARN_STEP_OVER:
                 // Finishing the step and skipping it both tear down the widget the same way.
-                case LearnStepCmds.skip_learn_step:
+                case LearnStepCmds.SKIP_LEARN_STEP:
                     {
                         // The reference is kept after destroy, so a later display_panel_finish
                         // would reach a destroyed widget.

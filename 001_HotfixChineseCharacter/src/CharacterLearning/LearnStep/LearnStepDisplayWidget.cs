@@ -14,6 +14,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
     using UnityEngine.UI;
     using XPI;
     using Object=UnityEngine.Object;
+    using Hotfix.ChineseCharacter.Table;
 
     public class LearnStepDisplayWidget : BaseWidget
     {

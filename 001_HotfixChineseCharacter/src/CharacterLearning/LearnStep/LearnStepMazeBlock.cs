@@ -45,18 +45,18 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
                 new System.Collections.Generic.List<string>
                 {
                     //通知、消息
-                    LearnStepDisplayCmds.DisplayPanelFinish, //获得关卡资源
-                    LearnStepCmds.LearnInteractionInit, //初始化
-                    LearnStepCmds.LearnInteractionStart, //开始玩法
-                    LearnStepDisplayCmds.KillOtherShakeTween, //杀掉其他障碍的震动动画
-                    LearnStepDisplayCmds.DoMerge, //开始融合
-                    LearnStepMazeCmds.PropObstacleSwitch, //道具障碍开关
-                    LearnStepMazeCmds.OtherObstacleSwitch, //其他障碍开关
-                    LearnStepDisplayCmds.MergeWrong, //融合失败
-                    LearnStepMazeCmds.GuideSwitch, //引导开关
-                    LearnStepMazeCmds.MoveSwitch, //玩具移动开关
-                    LearnStepCmds.LearnStepOver, //关卡结束
-                    LearnStepCmds.SkipLearnStep, //跳关卡
+                    LearnStepDisplayCmds.DISPLAY_PANEL_FINISH, //获得关卡资源
+                    LearnStepCmds.LEARN_INTERACTION_INIT, //初始化
+                    LearnStepCmds.LEARN_INTERACTION_START, //开始玩法
+                    LearnStepMazeCmds.KILL_OTHER_SHAKE_TWEEN, //杀掉其他障碍的震动动画
+                    LearnStepMazeCmds.DO_MERGE, //开始融合
+                    LearnStepMazeCmds.PROP_OBSTACLE_SWITCH, //道具障碍开关
+                    LearnStepMazeCmds.OTHER_OBSTACLE_SWITCH, //其他障碍开关
+                    LearnStepMazeCmds.MERGE_WRONG, //融合失败
+                    LearnStepMazeCmds.GUIDE_SWITCH, //引导开关
+                    LearnStepMazeCmds.MOVE_SWITCH, //玩具移动开关
+                    LearnStepCmds.LEARN_STEP_OVER, //关卡结束
+                    LearnStepCmds.SKIP_LEARN_STEP, //跳关卡
                 };
             return notifyConst;
         }
@@ -70,38 +70,38 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
         {
             switch (name)
             {
-                case LearnStepDisplayCmds.DisplayPanelFinish:
+                case LearnStepDisplayCmds.DISPLAY_PANEL_FINISH:
                     // This can arrive before LearnInteractionInit, so the map may still be null
                     // here.
                     _mazeMapWidget?.CheckFinish();
                     break;
-                case LearnStepCmds.LearnInteractionInit:
+                case LearnStepCmds.LEARN_INTERACTION_INIT:
                     _mazeMapWidget = (LearnStepMazeWidget)args[0];
                     break;
-                case LearnStepCmds.LearnInteractionStart:
+                case LearnStepCmds.LEARN_INTERACTION_START:
                     Start();
                     break;
-                case LearnStepDisplayCmds.KillOtherShakeTween:
+                case LearnStepMazeCmds.KILL_OTHER_SHAKE_TWEEN:
                     // These cases assume the map has already been set; any of them arriving before
                     // Init would throw.
                     _mazeMapWidget.KillOtherShakeTween((MazeItemWidget)args[0]);
                     break;
-                case LearnStepMazeCmds.OtherObstacleSwitch:
+                case LearnStepMazeCmds.OTHER_OBSTACLE_SWITCH:
                     _mazeMapWidget.OtherObstacleSwitch((MazeItemWidget)args[0], (bool)args[1]);
                     break;
-                case LearnStepMazeCmds.PropObstacleSwitch:
+                case LearnStepMazeCmds.PROP_OBSTACLE_SWITCH:
                     _mazeMapWidget.PropObstacleSwitch((bool)args[0]);
                     break;
-                case LearnStepDisplayCmds.MergeWrong:
+                case LearnStepMazeCmds.MERGE_WRONG:
                     _mazeMapWidget.ShowWrongOutlineEffect((MazeItemWidget)args[0]);
                     break;
-                case LearnStepDisplayCmds.DoMerge:
+                case LearnStepMazeCmds.DO_MERGE:
                     _mazeMapWidget.DoMerge();
                     break;
-                case LearnStepMazeCmds.MoveSwitch:
+                case LearnStepMazeCmds.MOVE_SWITCH:
                     _mazeMapWidget.MoveSwitch((Transform)args[0], (bool)args[1]);
                     break;
-                case LearnStepMazeCmds.GuideSwitch:
+                case LearnStepMazeCmds.GUIDE_SWITCH:
                     if (_mazeMapWidget != null)
                     {
                         if ((bool)args[0])
@@ -115,8 +115,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
                     }
 
                     break;
-                case LearnStepCmds.LearnStepOver:
-                case LearnStepCmds.SkipLearnStep:
+                case LearnStepCmds.LEARN_STEP_OVER:
+                case LearnStepCmds.SKIP_LEARN_STEP:
                     // Both ending and skipping the step only hide the map; it is destroyed in
                     // OnRemoved.
                     if (_mazeMapWidget != null)

@@ -14,9 +14,9 @@ using static XPI.Log;
 using static XPI.Res;
 using static XPI.Sys;
 using Color = UnityEngine.Color;
-using Debug = XPI.Log.Debug;
 using Info = XPI.Sys.Info;
 using Screen = UnityEngine.Screen;
+using static Hotfix.Audio;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
 {
@@ -378,7 +378,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
         
         public WordLibrary GetWordDataFormLibrary(string word)
         {
-            return Table.Finder.Get<WordLibrary>(word);
+            return Hotfix.Table.Finder.Get<WordLibrary>(word);
         }
 
         /// <summary>
@@ -424,7 +424,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
         public void SetLearnType()
         {
             // The proxy is fetched under the CommonProxy name and then used as ConfigProxy.
-            ConfigProxy configProxy = AppCore.Facade.GetProxy<ConfigProxy>(nameof(CommonProxy));
+            ConfigProxy configProxy = AppCore.Facade.GetProxy<ConfigProxy>(ConfigProxy.NAME);
             int lesson = GetCurrentWordData().Lesson;
             LearnType = configProxy.GetLearnType(lesson);
             LearnTypeName = LearnType.ToString();

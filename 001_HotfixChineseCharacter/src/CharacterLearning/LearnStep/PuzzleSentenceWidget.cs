@@ -91,7 +91,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
                 {
                     // Child i maps to distractor i-1 because child 0 is the answer, so
                     // interferenceSentenceTerms needs at least childCount-1 entries.
-                    psoWidget.Init(withBgType, interferenceSentenceTerms[i-1]);
+                    psoWidget.Init(withBgType, interferenceSentenceTerms[i-1], null, -1, null);
                 }
 
                 _sentenceOptionWidgets[i] = psoWidget;

@@ -115,7 +115,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
                 }
                 else
                 {
-                    widget.Init(interferenceTerms[i - 2]);
+                    widget.Init(interferenceTerms[i - 2], null, null);
                 }
 
                 _optionWidgets[i] = widget;

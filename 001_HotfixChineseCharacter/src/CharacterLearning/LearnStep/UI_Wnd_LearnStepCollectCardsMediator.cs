@@ -41,11 +41,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
         public override List<string> ListenNotices()
         {
             var list = new List<string>();
-            list.Add(LearnStepDisplayCmds.learnstepdisplaycmds_display_panel_finish);
-            list.Add(LearnStepCmds.learnstepcmds_learn_interaction_over);
-            list.Add(LearnStepCmds.learnstepcmds_learn_interaction_start);
-            list.Add(LearnStepCmds.learnstepcmds_learn_step_over);
-            list.Add(LearnStepCmds.learnstepcmds_skip_learn_step);
+            list.Add(LearnStepDisplayCmds.DISPLAY_PANEL_FINISH);
+            list.Add(LearnStepCmds.LEARN_INTERACTION_OVER);
+            list.Add(LearnStepCmds.LEARN_INTERACTION_START);
+            list.Add(LearnStepCmds.LEARN_STEP_OVER);
+            list.Add(LearnStepCmds.SKIP_LEARN_STEP);
             return list;
         }
 
@@ -53,21 +53,21 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
         {
             switch (name)
             {
-                case LearnStepDisplayCmds.learnstepdisplaycmds_display_panel_finish:
+                case LearnStepDisplayCmds.DISPLAY_PANEL_FINISH:
                     // The detail panel has closed, so its bar step is added with no delay and
                     // clicks resume through CheckFinish.
-                    AppCore.Facade.SendNotification(LearnStepDisplayCmds.learnstepdisplaycmds_hide_mask);
+                    AppCore.Facade.SendNotification(LearnStepDisplayCmds.HIDE_MASK);
                     _isInTermPanel = false;
                     UpPresent(args[0] as GameObject, 0f);
                     break;
-                case LearnStepCmds.learnstepcmds_learn_interaction_start:
+                case LearnStepCmds.LEARN_INTERACTION_START:
                     Start();
                     break;
-                case LearnStepCmds.learnstepcmds_learn_interaction_over:
+                case LearnStepCmds.LEARN_INTERACTION_OVER:
                     Hide();
                     break;
-                case LearnStepCmds.learnstepcmds_learn_step_over:
-                case LearnStepCmds.learnstepcmds_skip_learn_step:
+                case LearnStepCmds.LEARN_STEP_OVER:
+                case LearnStepCmds.SKIP_LEARN_STEP:
                     AppCore.UI.Close(UIs.WndLearnStepCollectCards);
                     break;
             }
@@ -86,8 +86,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
 
         public bool IsLearnStepFirstCollectCardsEd
         {
-            get => AppCore.Facade.GetProxy<StorageGuideDataProxy>(AppProxys.StorageGuideDataProxy).IsLearnStepFirstCollectCardsEd;
-            set => AppCore.Facade.GetProxy<StorageGuideDataProxy>(AppProxys.StorageGuideDataProxy).IsLearnStepFirstCollectCardsEd = value;
+            get => AppCore.Facade.GetProxy<StorageGuideDataProxy>(StorageGuideDataProxy.NAME).IsLearnStepFirstCollectCardsEd;
+            set => AppCore.Facade.GetProxy<StorageGuideDataProxy>(StorageGuideDataProxy.NAME).IsLearnStepFirstCollectCardsEd = value;
         }
 
         private async void Init()
@@ -232,7 +232,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
                         // The first time through, the click-hand guide points at the card. After
                         // that, StartGuide replaces the looping hint with a 5 second idle timer.
                         if (!IsLearnStepFirstCollectCardsEd)
-                            AppCore.Facade.SendNotification(ChineseCharacterGuideCmds.guidecmds_show_click_guide, item.GetGuidePos(), true, false);
+                            AppCore.Facade.SendNotification(GuideCmds.SHOW_CLICK_GUIDE, item.GetGuidePos(), true, false);
                         else
                             StartGuide();
                     });
@@ -294,7 +294,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
             {
                 StopGuide();
                 _barWidget.Hide();
-                AppCore.Facade.SendNotification(LearnStepCmds.learnstepcmds_learn_interaction_over);
+                AppCore.Facade.SendNotification(LearnStepCmds.LEARN_INTERACTION_OVER);
             }
         }
 
@@ -309,7 +309,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
                 RemoteControlManager.IsShowCursor = false;
                 StopGuide();
                 var key = item.GetKey();
-                SendNotification(LearnStepDisplayCmds.learnstepdisplaycmds_show_display_panel, _data.WORD, key, GetSentence(key));
+                SendNotification(LearnStepDisplayCmds.SHOW_DISPLAY_PANEL, _data.WORD, key, GetSentence(key));
             }
             else
             {
@@ -366,7 +366,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
             // During the first-time run the click-hand guide is left on screen, since it is only
             // hidden after the flag is set.
             if(IsLearnStepFirstCollectCardsEd)
-                AppCore.Facade.SendNotification(ChineseCharacterGuideCmds.guidecmds_hide_guide);
+                AppCore.Facade.SendNotification(GuideCmds.HIDE_GUIDE);
         }
 
         private void StartGuide()
@@ -418,7 +418,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
                 {
                     guideCount++;
                     if (guideCount > 1)
-                        AppCore.Facade.SendNotification(ChineseCharacterGuideCmds.guidecmds_show_click_guide, item.GetGuidePos(), true, false);
+                        AppCore.Facade.SendNotification(GuideCmds.SHOW_CLICK_GUIDE, item.GetGuidePos(), true, false);
                     callback?.Invoke();
                 }).AppendInterval(5).SetLoops(-1).SetLink(_view.gameObject);
         }
@@ -482,12 +482,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
                             config.configs.Add(configInfo);
                             if (defaultItem == null)
                                 defaultItem = temp;
-                            AppCore.Facade.SendNotification(TvRemoteControllerCmds.tvremotecontrollercmds_add_button,manifestName, temp);
+                            AppCore.Facade.SendNotification(TVRemoteControllerCmds.ADD_BUTTON,manifestName, temp);
                         }
                     }
-                    AppCore.Facade.SendNotification(TvRemoteControllerCmds.tvremotecontrollercmds_add_item_config, manifestName, config);
-                    AppCore.Facade.SendNotification(TvRemoteControllerCmds.tvremotecontrollercmds_set_navigation_mode, manifestName, 0, RemoteControlNavigation.Mode.Matrix);
-                    AppCore.Facade.SendNotification(TvRemoteControllerCmds.tvremotecontrollercmds_set_default_item, manifestName, defaultItem);
+                    AppCore.Facade.SendNotification(TVRemoteControllerCmds.ADD_ITEM_CONFIG, manifestName, config);
+                    AppCore.Facade.SendNotification(TVRemoteControllerCmds.SET_NAVIGATION_MODE, manifestName, 0, RemoteControlNavigation.Mode.Matrix);
+                    AppCore.Facade.SendNotification(TVRemoteControllerCmds.SET_DEFAULT_ITEM, manifestName, defaultItem);
                 }
                 else
                 {
@@ -502,7 +502,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
                             configInfo.screenOffset = new Vector2(0,-30);
                             if (defaultItem == null)
                                 defaultItem = temp;
-                            AppCore.Facade.SendNotification(TvRemoteControllerCmds.tvremotecontrollercmds_add_button,manifestName, temp);
+                            AppCore.Facade.SendNotification(TVRemoteControllerCmds.ADD_BUTTON,manifestName, temp);
                             if (!RemoteControlManager.MouseMode)
                             {
                                 RemoteControlManager.IsShowCursor = true;
@@ -520,7 +520,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
                 string manifestName = TVRemoteProxy.DefaultManifestName;
                 for (int i = 0; i < _itemWidgets.Length; i++)
                 {
-                    AppCore.Facade.SendNotification(TvRemoteControllerCmds.tvremotecontrollercmds_remove_button,
+                    AppCore.Facade.SendNotification(TVRemoteControllerCmds.REMOVE_BUTTON,
                         manifestName, _itemWidgets[i].GetButtonObj());
                 }
             }
@@ -529,7 +529,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
             // as on the final lock and on removal.
             if (isNeedRemoveConfig)
             {
-                AppCore.Facade.SendNotification(TvRemoteControllerCmds.tvremotecontrollercmds_remove_item_config,
+                AppCore.Facade.SendNotification(TVRemoteControllerCmds.REMOVE_ITEM_CONFIG,
                     TVRemoteProxy.DefaultManifestName);
             }
             // The cursor is hidden even outside TV mode.

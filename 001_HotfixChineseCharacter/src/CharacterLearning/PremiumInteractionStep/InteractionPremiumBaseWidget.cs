@@ -45,11 +45,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep
             
             if (StepProxy.GetCurPrefabStepState() == StepState.练)
             {
-                DravedexEventProxy.SendLearnStoryOver(PremiumProxy.CurLessonIndex, $"练习{StepProxy.exerciseNum:D2}", DravedexEventProxy.FinishInfo.完成);
+                DravedexEventProxy.SendLearnStoryOver(PremiumProxy.CurLessonIndex, $"练习{StepProxy.exerciseNum:D2}", SharjahEventProxy.FinishInfo.完成);
             }
             else
             {
-                DravedexEventProxy.SendLearnStoryOver(PremiumProxy.CurLessonIndex, $"互动{StepProxy.gameNum:D2}", DravedexEventProxy.FinishInfo.完成);
+                DravedexEventProxy.SendLearnStoryOver(PremiumProxy.CurLessonIndex, $"互动{StepProxy.gameNum:D2}", SharjahEventProxy.FinishInfo.完成);
             }
 
             Facade.SendNotification("premiuminteractionbasecmds_interaction_or_timeline_complete", false);
@@ -61,11 +61,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep
             
             if (StepProxy.GetCurPrefabStepState() == StepState.练)
             {
-                DravedexEventProxy.SendLearnStoryOver(PremiumProxy.CurLessonIndex, $"练习{StepProxy.exerciseNum:D2}", DravedexEventProxy.FinishInfo.跳过);
+                DravedexEventProxy.SendLearnStoryOver(PremiumProxy.CurLessonIndex, $"练习{StepProxy.exerciseNum:D2}", SharjahEventProxy.FinishInfo.跳过);
             }
             else
             {
-                DravedexEventProxy.SendLearnStoryOver(PremiumProxy.CurLessonIndex, $"互动{StepProxy.gameNum:D2}", DravedexEventProxy.FinishInfo.跳过);
+                DravedexEventProxy.SendLearnStoryOver(PremiumProxy.CurLessonIndex, $"互动{StepProxy.gameNum:D2}", SharjahEventProxy.FinishInfo.跳过);
             }
             
             Facade.SendNotification("premiuminteractionbasecmds_interaction_or_timeline_complete", true);

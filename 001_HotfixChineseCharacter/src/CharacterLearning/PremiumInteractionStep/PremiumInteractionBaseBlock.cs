@@ -59,7 +59,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep
 
         #endregion
 
-        private DravedexEventProxy _dravedexEventProxy;
+        private SharjahEventProxy _dravedexEventProxy;
         private int _loadWriteNum;
         protected RenderTexture _shadowRT;
 
@@ -208,7 +208,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep
             _view = ViewComponent as PremiumInteractionStepWidget;
 
             RefSObject = new SObjectInternal();
-            _dravedexEventProxy = AppCore.Facade.GetProxy<DravedexEventProxy>("DravedexEventProxy");
+            _dravedexEventProxy = AppCore.Facade.GetProxy<SharjahEventProxy>(SharjahEventProxy.NAME);
             _premiumProxy = AppCore.Facade.GetProxy<CharacterLearningPremiumProxy>("CharacterLearningPremiumProxy");
             _stepProxy = AppCore.Facade.GetProxy<PremiumInteractionStepProxy>("PremiumInteractionProxy");
             // -1 means no segment has played yet. MoveToNext and MoveToNextTimeOrInteraction both
@@ -836,11 +836,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep
             
             if (_premiumProxy.LearningHasRead())
             {
-                _dravedexEventProxy.SendLearnStoryOver(_premiumProxy.CurLessonIndex, $"跟读{_stepProxy.readPanelShowNum:D2}", isSkip ? DravedexEventProxy.FinishInfo.退出 : DravedexEventProxy.FinishInfo.完成);
+                _dravedexEventProxy.SendLearnStoryOver(_premiumProxy.CurLessonIndex, $"跟读{_stepProxy.readPanelShowNum:D2}", isSkip ? SharjahEventProxy.FinishInfo.退出 : SharjahEventProxy.FinishInfo.完成);
             }
             else
             {
-                _dravedexEventProxy.SendLearnStoryOver(_premiumProxy.CurLessonIndex, $"写字{_stepProxy.writePanelShowNum + 1:D2}", isSkip ? DravedexEventProxy.FinishInfo.退出 : DravedexEventProxy.FinishInfo.完成);
+                _dravedexEventProxy.SendLearnStoryOver(_premiumProxy.CurLessonIndex, $"写字{_stepProxy.writePanelShowNum + 1:D2}", isSkip ? SharjahEventProxy.FinishInfo.退出 : SharjahEventProxy.FinishInfo.完成);
             }
 
             // The segment behind the panel is destroyed before the next one is instantiated.
@@ -1046,11 +1046,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep
                     if (_stepProxy.IsReadStep)
                     {
                         //当前处于跟读状态
-                        _dravedexEventProxy.SendLearnStoryOver(_premiumProxy.CurLessonIndex, $"跟读{_stepProxy.readPanelShowNum:D2}", DravedexEventProxy.FinishInfo.退出);
+                        _dravedexEventProxy.SendLearnStoryOver(_premiumProxy.CurLessonIndex, $"跟读{_stepProxy.readPanelShowNum:D2}", SharjahEventProxy.FinishInfo.退出);
                     }
                     else
                     {
-                        _dravedexEventProxy.SendLearnStoryOver(_premiumProxy.CurLessonIndex, $"写字{_stepProxy.writePanelShowNum + 1:D2}", DravedexEventProxy.FinishInfo.退出);
+                        _dravedexEventProxy.SendLearnStoryOver(_premiumProxy.CurLessonIndex, $"写字{_stepProxy.writePanelShowNum + 1:D2}", SharjahEventProxy.FinishInfo.退出);
                     }
                 }
                 else if (_curWidget != null && _premiumProxy != null && _dravedexEventProxy != null)
@@ -1060,20 +1060,20 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep
                     {
                         if (_stepProxy.GetCurPrefabStepState() == StepState.练)
                         {
-                            _dravedexEventProxy.SendLearnStoryOver(_premiumProxy.CurLessonIndex, $"练习{_stepProxy.exerciseNum:D2}", DravedexEventProxy.FinishInfo.退出);
+                            _dravedexEventProxy.SendLearnStoryOver(_premiumProxy.CurLessonIndex, $"练习{_stepProxy.exerciseNum:D2}", SharjahEventProxy.FinishInfo.退出);
                         }
                         else
                         {
-                            _dravedexEventProxy.SendLearnStoryOver(_premiumProxy.CurLessonIndex, $"互动{_stepProxy.gameNum:D2}", DravedexEventProxy.FinishInfo.退出);
+                            _dravedexEventProxy.SendLearnStoryOver(_premiumProxy.CurLessonIndex, $"互动{_stepProxy.gameNum:D2}", SharjahEventProxy.FinishInfo.退出);
                         }
                     }
                     else if (_curWidget.transform.name.EndsWith("Interaction"))
                     {
-                        _dravedexEventProxy.SendLearnStoryOver(_premiumProxy.CurLessonIndex, $"互动{_stepProxy.gameNum:D2}", DravedexEventProxy.FinishInfo.退出);
+                        _dravedexEventProxy.SendLearnStoryOver(_premiumProxy.CurLessonIndex, $"互动{_stepProxy.gameNum:D2}", SharjahEventProxy.FinishInfo.退出);
                     }
                     else if (_curWidget.transform.name.Contains("Timeline_"))
                     {
-                        _dravedexEventProxy.SendLearnStoryOver(_premiumProxy.CurLessonIndex, $"剧情{_stepProxy.storyNum:D2}", DravedexEventProxy.FinishInfo.退出);
+                        _dravedexEventProxy.SendLearnStoryOver(_premiumProxy.CurLessonIndex, $"剧情{_stepProxy.storyNum:D2}", SharjahEventProxy.FinishInfo.退出);
                     }
                 }
             }

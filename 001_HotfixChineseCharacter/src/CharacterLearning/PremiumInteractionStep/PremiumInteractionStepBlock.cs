@@ -33,17 +33,17 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep
         public override Dictionary<string, Type> RegisterCommandTypes()
         {
             Dictionary<string, Type> list = new Dictionary<string, Type>();
-            list.Add(PremiumInteractionStepNotification.PremiumInteractionStepCmds_PlayCharaterPronounciation, typeof(PremiumPlayCharacterPronunciationCmd));
+            list.Add(PremiumInteractionStepCmds.PLAY_CHARACTER_PRONOUNCIATION, typeof(PremiumPlayCharacterPronunciationCmd));
             return list;
         }
 
         public override List<string> ListenNotices()
         {
             List<string> list = new List<string>();
-            list.Add(PremiumInteractionStepNotification.PremiumInteractionStepCmds_PremiumInteractionStepPrepare);
-            list.Add(PremiumInteractionStepNotification.PremiumInteractionStepCmds_InteractionEnvironmentReady);
-            list.Add(PremiumInteractionStepNotification.PremiumInteractionStepCmds_PartPrefabAndBookpageLOaded);
-            list.Add(PremiumInteractionStepNotification.PremiumInteractionStepCmds_PremiumInteractionStepFinish);
+            list.Add(PremiumInteractionStepCmds.PREMIUM_INTERACTION_STEP_PREPARE);
+            list.Add(PremiumInteractionStepCmds.INTERACTION_ENVIRONMENT_READY);
+            list.Add(PremiumInteractionStepCmds.PART_PREFAB_AND_BOOKPAGE_LOADED);
+            list.Add(PremiumInteractionStepCmds.PREMIUM_INTERACTION_STEP_FINISH);
             return list;
         }
 
@@ -55,21 +55,21 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep
         {
             switch (name)
             {
-                case PremiumInteractionStepNotification.PremiumInteractionStepCmds_PremiumInteractionStepPrepare:
+                case PremiumInteractionStepCmds.PREMIUM_INTERACTION_STEP_PREPARE:
                     _stepProxy.IsPremiumStoryStep = true;
-                    SendNotification(PremiumInteractionBaseNotification.PremiumInteractionBaseCmds_TimelineAndInteractionPrepare);
+                    SendNotification(PremiumInteractionBaseCmds.TIMELINE_AND_INTERACTION_PREPARE);
                     break;
-                case PremiumInteractionStepNotification.PremiumInteractionStepCmds_InteractionEnvironmentReady:
-                    SendNotification(PremiumInteractionBaseNotification.PremiumInteractionBaseCmds_StartTimelineOrInteraction);
+                case PremiumInteractionStepCmds.INTERACTION_ENVIRONMENT_READY:
+                    SendNotification(PremiumInteractionBaseCmds.START_TIMELINE_OR_INTERACTION);
                     break;
-                case PremiumInteractionStepNotification.PremiumInteractionStepCmds_PartPrefabAndBookpageLOaded:
+                case PremiumInteractionStepCmds.PART_PREFAB_AND_BOOKPAGE_LOADED:
                     SendNotification("characterlearningpremiumcmds_first_premium_interaction_ready");
                     break;
                 // The interaction block is removed and the default BGM restored before the camera
                 // moves back and learning moves on.
-                case PremiumInteractionStepNotification.PremiumInteractionStepCmds_PremiumInteractionStepFinish:
+                case PremiumInteractionStepCmds.PREMIUM_INTERACTION_STEP_FINISH:
                     RemovePremiumInteractionBlock();
-                    AppCore.Facade.SendNotification(SceneCameraNotification.SceneCameraCmds_SetToPosAndRotation,new object[]{_endCameraLocalPos,_endCameraLocalRotation});
+                    AppCore.Facade.SendNotification(SceneCameraCmds.SET_TO_POS_AND_ROTATION,new object[]{_endCameraLocalPos,_endCameraLocalRotation});
                     _characterLearningPremiumProxy.MoveOnLearning();
                     break;
             }
@@ -119,8 +119,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep
                 RemoveBlock(_curPremiumInteractionBlockGuid);
                 _curPremiumInteractionBlockGuid = null;
             }
-            SendNotification(GuideNotification.GuideCmds_HideGuide);
-            SendNotification(AudioPlayManagerNotification.AudioPlayManagerCmds_PlayBgm,_characterLearningPremiumProxy.BgmKey,BgmAudioType.None);
+            SendNotification(GuideCmds.HIDE_GUIDE);
+            SendNotification(AudioPlayManagerCmds.PLAY_BGM,_characterLearningPremiumProxy.BgmKey,BgmAudioType.None);
             _stepProxy.IsPremiumStoryStep = false;
         }
 

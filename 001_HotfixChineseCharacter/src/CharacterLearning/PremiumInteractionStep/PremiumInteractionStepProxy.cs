@@ -114,7 +114,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep
                     else if (showNum == writeIndexList[i] + 1)
                     {
                         showNum--;
-                        AppCore.Facade.SendNotification(PremiumInteractionBaseNotification.PremiumInteractionBaseCmds_PremiumWriteReadComplete,true);
+                        AppCore.Facade.SendNotification(PremiumInteractionBaseCmds.PREMIUM_WRITE_READ_COMPLETE,true);
                     }
                 }
 
@@ -223,7 +223,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep
                 {
                     curShowStepIndex += 1;
                     XPI.Log.Info($"==进度条步骤：={curShowStepIndex}==={showStepIndexs[curShowStepIndex]}====",Color.yellow);
-                    SendNotification(CharacterLearningPremiumNotification.CharacterLearningPremiumCmds_UpdateStepProgressBar);
+                    SendNotification(CharacterLearningPremiumCmds.UPDATE_STEP_PROGRESS_BAR);
                     break;
                 }
             }
@@ -288,7 +288,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep
             set
             {
                 _isInWriteStep = value;
-                SendNotification(CharacterLearningPremiumNotification.CharacterLearningPremiumCmds_PremiumSettingButtonTip,LearningState.写,_isInWriteStep);
+                SendNotification(CharacterLearningPremiumCmds.PREMIUM_SETTING_BUTTON_TIP,LearningState.写,_isInWriteStep);
             }
             get=>_isInWriteStep;
         }
@@ -297,7 +297,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep
             set
             {
                 _isInReadStep=value;
-                SendNotification(CharacterLearningPremiumNotification.CharacterLearningPremiumCmds_PremiumSettingButtonTip,LearningState.读,_isInReadStep);
+                SendNotification(CharacterLearningPremiumCmds.PREMIUM_SETTING_BUTTON_TIP,LearningState.读,_isInReadStep);
             }
             get=>_isInReadStep;
         }

@@ -20,7 +20,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep
         protected string _name;
         #endregion Component
         
-        protected DravedexEventProxy DravedexEventProxy => Facade.GetProxy<DravedexEventProxy>("DravedexEventProxy");
+        protected SharjahEventProxy DravedexEventProxy => Facade.GetProxy<SharjahEventProxy>(SharjahEventProxy.NAME);
         protected CharacterLearningPremiumProxy PremiumProxy => Facade.GetProxy<CharacterLearningPremiumProxy>("CharacterLearningPremiumProxy");
         protected PremiumInteractionStepProxy StepProxy => Facade.GetProxy<PremiumInteractionStepProxy>("PremiumInteractionProxy");
 

@@ -147,11 +147,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep
             // A forced open is reported as skipped, a timed one as completed.
             if (isForceOpen)
             {
-                DravedexEventProxy.SendLearnStoryOver(PremiumProxy.CurLessonIndex,$"剧情{StepProxy.storyNum:D2}", DravedexEventProxy.FinishInfo.跳过);
+                DravedexEventProxy.SendLearnStoryOver(PremiumProxy.CurLessonIndex,$"剧情{StepProxy.storyNum:D2}", SharjahEventProxy.FinishInfo.跳过);
             }
             else
             {
-                DravedexEventProxy.SendLearnStoryOver(PremiumProxy.CurLessonIndex,$"剧情{StepProxy.storyNum:D2}", DravedexEventProxy.FinishInfo.完成);
+                DravedexEventProxy.SendLearnStoryOver(PremiumProxy.CurLessonIndex,$"剧情{StepProxy.storyNum:D2}", SharjahEventProxy.FinishInfo.完成);
             }
             AppCore.Facade.SendNotification("premiuminteractionbasecmds_next_to_write_panel",timeToWrite,isForceOpen);
             if (isForceOpen)
@@ -223,7 +223,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep
             // not reported twice.
             if (_isNextWrite == false)
             {
-                DravedexEventProxy.SendLearnStoryOver(PremiumProxy.CurLessonIndex,$"剧情{StepProxy.storyNum:D2}", DravedexEventProxy.FinishInfo.完成);
+                DravedexEventProxy.SendLearnStoryOver(PremiumProxy.CurLessonIndex,$"剧情{StepProxy.storyNum:D2}", SharjahEventProxy.FinishInfo.完成);
                 AppCore.Facade.SendNotification("premiuminteractionbasecmds_interaction_or_timeline_complete",false);
             }
         }
@@ -243,7 +243,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep
             
             if (_isNextWrite == false)
             {
-                DravedexEventProxy.SendLearnStoryOver(PremiumProxy.CurLessonIndex,$"剧情{StepProxy.storyNum:D2}", DravedexEventProxy.FinishInfo.跳过);
+                DravedexEventProxy.SendLearnStoryOver(PremiumProxy.CurLessonIndex,$"剧情{StepProxy.storyNum:D2}", SharjahEventProxy.FinishInfo.跳过);
                 AppCore.Facade.SendNotification("premiuminteractionbasecmds_interaction_or_timeline_complete",true);
                 return;
             }

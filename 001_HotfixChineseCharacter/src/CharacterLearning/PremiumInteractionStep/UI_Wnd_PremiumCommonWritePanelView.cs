@@ -4,7 +4,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep
     /// Holds the write panel's child objects. The mediator is created in InitMediator and
     /// registered through PureMVCUtil, so notices reach it only after the view is set up.
     /// </summary>
-    public class UI_Wnd_PremiumCommonWritePanelView : AppCore.WindowView
+    public class UI_Wnd_PremiumCommonWritePanelView : WindowView
     {
         #region Identity
         public const string AB = "premiuminteractionstep.seg/prefab/ui_wnd_premiumcommonwritepanel.prefab";

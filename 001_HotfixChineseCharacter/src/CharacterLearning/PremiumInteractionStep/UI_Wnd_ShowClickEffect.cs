@@ -8,7 +8,7 @@ using UnityEngine;
 using UnityEngine.UI;
 namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep
 {
-    public class UI_Wnd_ShowClickEffectMediator : AppCore.ViewMediator
+    public class UI_Wnd_ShowClickEffectMediator : ViewMediator
     {
         #region Identity
         public const string NAME = "UI_Wnd_ShowClickEffectMediator";
@@ -138,7 +138,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep
         #endregion Services
     }
 
-    public class UI_Wnd_ShowClickEffectView : AppCore.WindowView
+    public class UI_Wnd_ShowClickEffectView : WindowView
     {
         #region Identity
         public const string AB = "premiuminteractionstep.seg/prefab/ui_wnd_showclickeffect.prefab";

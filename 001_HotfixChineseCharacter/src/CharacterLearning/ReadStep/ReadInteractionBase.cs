@@ -189,7 +189,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.ReadStep
                     // past it.
                     for (int i = 0; i < 3; i++)
                     {
-                        tasks.Add(Res.LoadAsync<AudioClip>(audioKeyList[index], Token).AsUniTask());
+                        tasks.Add(AppCore.Res.LoadAsync<AudioClip>(audioKeyList[index], Token).AsUniTask());
                         index++;
                         if (index >= audioKeyList.Count)
                         {

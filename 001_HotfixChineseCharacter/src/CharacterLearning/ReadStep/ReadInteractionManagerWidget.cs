@@ -72,7 +72,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.ReadStep
                 _isloading = true;
                 if (null == _interactionPre)
                 {
-                    var res = await Res.LoadAsync<GameObject>(str, Token);
+                    var res = await AppCore.Res.LoadAsync<GameObject>(str, Token);
 
                     if (IsDisposed == false && null != res.Result)
                     {
@@ -101,7 +101,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.ReadStep
                     
                     _isloading = true;
 
-                    var res = await Res.LoadAsync<GameObject>(str, Token);
+                    var res = await AppCore.Res.LoadAsync<GameObject>(str, Token);
 
                     // If the load fails or the widget is disposed, OnGetInteraction is never
                     // called. _isloading then stays true and later loads return early.

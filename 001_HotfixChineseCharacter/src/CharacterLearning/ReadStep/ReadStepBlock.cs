@@ -4,7 +4,7 @@ using ILRuntime.Redstone;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Audio = XPI.Aud.Audio;
+using Audio = Hotfix.Audio;
 using DG.Tweening;
 using UnityEngine.UI;
 
@@ -229,7 +229,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.ReadStep
             else
             {
                 _readStepProxy.IsWaitingCheckPermission = false;
-                _readStepProxy.permissionState = (int)WndMicPermCheckPanelController.MicPermState.DontNeedGo;
+                _readStepProxy.permissionState = (int)READSTEP_PERMISSION_STATE.apply;
                 PlayStartTalkAndStartRead();
             }
         }
@@ -313,7 +313,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.ReadStep
         /// </summary>
         protected override async void FollowReadGood()
         {
-            _readStatus = DravedexEventProxy.ReadStatus.读对;
+            _readStatus = SharjahEventProxy.ReadStatus.读对;
             _readStepProxy.IsReadingSuccess = true;
             // This path skips VoiceReadBySelf and the TV effects and goes straight to the level-2
             // feedback.
@@ -496,7 +496,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.ReadStep
             
             // _maxReadTime is in seconds; 5 gives a 5000 ms wait, the same value sent to
             // show_progress.
-            await UniTask.Delay(_maxReadTime * 1000, false, PlayerLoopTiming.Update, _fakeReadTokenSource.Token);
+            await UniTask.Delay((int)(_maxReadTime * 1000), false, PlayerLoopTiming.Update, _fakeReadTokenSource.Token);
             if (Destroyed || !_readStepProxy.IsShowStep)
             {
                 return;

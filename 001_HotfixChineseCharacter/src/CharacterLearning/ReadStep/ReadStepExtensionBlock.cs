@@ -18,6 +18,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.ReadStep
     /// </summary>
     public class ReadStepExtensionBlock : BlockMediator
     {
+        public const string NAME = "ReadStepExtensionBlock";
+
         private ReadStepProxy _readStepProxy;
         /// <summary>
         /// 等待后台上传后的wordaudiodatas
@@ -25,26 +27,30 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.ReadStep
         private List<WordAudioData> _waittingWordAudioDatas = new List<WordAudioData>();
         private string _speechEvalBlock;
 
+        public ReadStepExtensionBlock() : base(NAME)
+        {
+        }
+
         public override List<string> ListenNotices()
         {
             var notices = new List<string>();
-            notices.Add(READSTEP_NOTICE_CMD.readstepcmd_close_rest_sys);
-            notices.Add(READSTEP_NOTICE_CMD.readstepcmd_open_rest_sys);
-            notices.Add(READSTEP_NOTICE_CMD.readstepcmd_precheck);
-            notices.Add(READSTEP_NOTICE_CMD.readstepcmd_check_microphone_permission);
-            notices.Add(APPNOTICE.appcmd_application_request_permission_result);
-            notices.Add(APPNOTICE.appcmd_show_verification);
-            notices.Add(APPNOTICE.appcmd_hide_verification);
+            notices.Add(ReadStepCmds.CLOSE_REST_SYS);
+            notices.Add(ReadStepCmds.OPEN_REST_SYS);
+            notices.Add(ReadStepCmds.PRECHECK);
+            notices.Add(ReadStepCmds.CHECK_MICROPHONE_PERMISSION);
+            notices.Add(AppCmd.REQUEST_PERMISSION_RESULT);
+            notices.Add(AppCmd.SHOW_VERIFICATION);
+            notices.Add(AppCmd.HIDE_VERIFICATION);
             //speechevalcmds
-            notices.Add(SPEECHEVALCMDS.RESULT_FILE_NAME);
-            notices.Add(SPEECHEVALCMDS.ONEND);
-            notices.Add(SPEECHEVALCMDS.ONRESULT);
-            notices.Add(SPEECHEVALCMDS.UPLOAD_SUCCESS);
-            notices.Add(SPEECHEVALCMDS.UPLOAD_FAIL);
-            notices.Add(READSTEP_NOTICE_CMD.readstepcmd_auto_send_permission);
-            notices.Add(READSTEP_NOTICE_CMD.readstepcmd_cancel_request_permission);
-            notices.Add(READSTEP_NOTICE_CMD.readstepcmd_click_read_permission_tip);
-            notices.Add(READSTEP_NOTICE_CMD.readstepcmd_show_read_permission_setting);
+            notices.Add(SpeechEvalCmds.RESULT_FILENAME);
+            notices.Add(SpeechEvalCmds.ON_END);
+            notices.Add(SpeechEvalCmds.ON_RESULT);
+            notices.Add(SpeechEvalCmds.UPLOAD_SUCCESS);
+            notices.Add(SpeechEvalCmds.UPLOAD_FAIL);
+            notices.Add(ReadStepCmds.AUTO_SEND_REQUEST_PERMISSION);
+            notices.Add(ReadStepCmds.CANCEL_REQUEST_PERMISSION);
+            notices.Add(ReadStepCmds.CLICK_READ_PERMISSION_TIP);
+            notices.Add(ReadStepCmds.SHOW_READ_PERMISSION_SETTING);
             return notices;
         }
 
@@ -52,54 +58,54 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.ReadStep
         {
             switch (name)
             {
-                case READSTEP_NOTICE_CMD.readstepcmd_close_rest_sys:
+                case ReadStepCmds.CLOSE_REST_SYS:
                     _readStepProxy.NativeProtocolProxy.SetRestSwitch(false);
                     break;    
-                case READSTEP_NOTICE_CMD.readstepcmd_open_rest_sys:
+                case ReadStepCmds.OPEN_REST_SYS:
                     _readStepProxy.NativeProtocolProxy.SetRestSwitch(true);
                     break;
-                case READSTEP_NOTICE_CMD.readstepcmd_precheck:
+                case ReadStepCmds.PRECHECK:
                     PreCheck();
                     break;
-                case READSTEP_NOTICE_CMD.readstepcmd_check_microphone_permission:
+                case ReadStepCmds.CHECK_MICROPHONE_PERMISSION:
                     CheckMicrophonePermission();
                     break;
-                case APPNOTICE.appcmd_application_request_permission_result:
+                case AppCmd.REQUEST_PERMISSION_RESULT:
                     RequestPermissionResult((bool)args[0]);
                     break;
-                case SPEECHEVALCMDS.RESULT_FILE_NAME:
+                case SpeechEvalCmds.RESULT_FILENAME:
                     OnResultFileName((string)args[0]);
                     break;
-                case SPEECHEVALCMDS.ONEND:
+                case SpeechEvalCmds.ON_END:
                     this.RecognizeFail((int)args[0],(string)args[1]);
                     break;
-                case SPEECHEVALCMDS.ONRESULT:
+                case SpeechEvalCmds.ON_RESULT:
                     // args[0] is not used; score, result type and JSON are read from indexes 1 to
                     // 3, so the sender's argument order must match.
                     this.RecognizeComplete((int)args[1], (AsrResultType)args[2], (string) args[3]);
                     break;
-                case SPEECHEVALCMDS.UPLOAD_SUCCESS:
+                case SpeechEvalCmds.UPLOAD_SUCCESS:
                     UploadSuccess((BBJsonObject)args[0]);
                     break;
-                case SPEECHEVALCMDS.UPLOAD_FAIL:
+                case SpeechEvalCmds.UPLOAD_FAIL:
                     UploadFail();
                     break;
-                case READSTEP_NOTICE_CMD.readstepcmd_auto_send_permission:
+                case ReadStepCmds.AUTO_SEND_REQUEST_PERMISSION:
                     AutoReQuestPermission();
                     break;
-                case READSTEP_NOTICE_CMD.readstepcmd_cancel_request_permission:
+                case ReadStepCmds.CANCEL_REQUEST_PERMISSION:
                     CancelRequestPermission();
                     break;
-                case READSTEP_NOTICE_CMD.readstepcmd_click_read_permission_tip:
+                case ReadStepCmds.CLICK_READ_PERMISSION_TIP:
                     ShowVerification();
                     break;
-                case READSTEP_NOTICE_CMD.readstepcmd_show_read_permission_setting:
+                case ReadStepCmds.SHOW_READ_PERMISSION_SETTING:
                     OpenReadPermissionSetting();
                     break;
-                case APPNOTICE.appcmd_show_verification:
+                case AppCmd.SHOW_VERIFICATION:
                     _readStepProxy.IsShowVerification = true;
                     break;
-                case APPNOTICE.appcmd_hide_verification:
+                case AppCmd.HIDE_VERIFICATION:
                     _readStepProxy.IsShowVerification = false;
                     break;
             }
@@ -120,10 +126,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.ReadStep
                 // before reading starts.
                 if ((int)_readStepProxy.NetworkStatusProxy.CurrentStatus != 0 || _readStepProxy.NativeProtocolProxy.HasOffLineResource())
                 {
-                    AppCore.UI.Show(UIs.WndSettingView,
+                    AppCore.UI.Show(Main.UIs.WndSettingView,
                         "跟读汉字，需要<color=#EF9714>录音权限</color>哦。快去开启吧！",
-                        READSTEP_NOTICE_CMD.readstepcmd_auto_send_permission,
-                        READSTEP_NOTICE_CMD.readstepcmd_cancel_request_permission,
+                        ReadStepCmds.AUTO_SEND_REQUEST_PERMISSION,
+                        ReadStepCmds.CANCEL_REQUEST_PERMISSION,
                         false,
                         "开启");
                 }                
@@ -131,18 +137,18 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.ReadStep
         }
         private void ShowVerification()
         {
-            AppCore.Facade.SendNotification(READSTEP_NOTICE_CMD.appcmd_open_verification, new object[] { READSTEP_NOTICE_CMD.readstepcmd_show_read_permission_setting });
+            AppCore.Facade.SendNotification(AppCmd.OPEN_VERIFICATION, new object[] { ReadStepCmds.SHOW_READ_PERMISSION_SETTING });
         }
 
         private void OpenReadPermissionSetting()
         {
-            SendNotification(HANZICHARACTERCMDS.HIDE_READ_PERMISSION_INFO);
-            SendNotification(HANZICHARACTERPREMIUMCMDS.HIDE_READ_PERMISSION_INFO);
+            SendNotification(CharacterLearningCmds.HIDE_READ_PERMISSION_INFO);
+            SendNotification(CharacterLearningPremiumCmds.HIDE_READ_PERMISSION_INFO);
             if (_readStepProxy.IsInReading)
             {
                 _readStepProxy.IsOpenPermissionWindow = true;
             }
-            SendNotification(READSTEP_NOTICE_CMD.readstepcmd_auto_send_permission);
+            SendNotification(ReadStepCmds.AUTO_SEND_REQUEST_PERMISSION);
         }
 
         /// <summary>
@@ -169,12 +175,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.ReadStep
                 {
                     _readStepProxy.IsOpenPermissionWindow = true;
                 }
-                SendNotification(HANZICHARACTERCMDS.HIDE_READ_PERMISSION_INFO);
-                SendNotification(HANZICHARACTERPREMIUMCMDS.HIDE_READ_PERMISSION_INFO);
-                AppCore.UI.Show(UIs.WndSettingView,
+                SendNotification(CharacterLearningCmds.HIDE_READ_PERMISSION_INFO);
+                SendNotification(CharacterLearningPremiumCmds.HIDE_READ_PERMISSION_INFO);
+                AppCore.UI.Show(Main.UIs.WndSettingView,
                     "跟读汉字，需要<color=#EF9714>录音权限</color>哦。快去开启吧！",
-                    READSTEP_NOTICE_CMD.readstepcmd_auto_send_permission,
-                    READSTEP_NOTICE_CMD.readstepcmd_cancel_request_permission,
+                    ReadStepCmds.AUTO_SEND_REQUEST_PERMISSION,
+                    ReadStepCmds.CANCEL_REQUEST_PERMISSION,
                     false,
                     "开启");
             }
@@ -183,7 +189,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.ReadStep
                 //提示过但是没有授权还在发送检查权限
                 _readStepProxy.IsWaitingCheckPermission = false;
                 _readStepProxy.permissionState = (int)READSTEP_PERMISSION_STATE.unapply;
-                SendNotification(READSTEP_NOTICE_CMD.readstepcmd_has_no_permission_to_read_word);
+                SendNotification(ReadStepCmds.HAS_NO_PREMISSION_TO_READ_WORD);
             }
         }
 
@@ -196,7 +202,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.ReadStep
             // The second flag is the opposite of isTianMao, so the request behaves differently on
             // that build; its meaning is set by the handler of
             // appcmd_application_request_permission.
-            SendNotification(APPNOTICE.appcmd_application_request_permission, _readStepProxy.PermissionProxy.microphonePermission,
+            SendNotification(AppCmd.REQUEST_PERMISSION, _readStepProxy.PermissionProxy.microphonePermission,
                 !_readStepProxy.ConfigProxy.isTianMao,true);
         }
 
@@ -228,9 +234,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.ReadStep
             // on both the standard and premium character screens.
             if (!isHasPermission && _readStepProxy.IsShowPermissionTip())
             {
-                SendNotification(LEARNINGSETTINGCMDS.HIDE_TIP);
-                SendNotification(HANZICHARACTERCMDS.SHOW_READ_PERMISSION_INFO);
-                SendNotification(HANZICHARACTERPREMIUMCMDS.SHOW_READ_PERMISSION_INFO);
+                SendNotification(LearningSettingCmds.HIDE_TIP);
+                SendNotification(CharacterLearningCmds.SHOW_READ_PERMISSION_INFO);
+                SendNotification(CharacterLearningPremiumCmds.SHOW_READ_PERMISSION_INFO);
             }
             // Without the auto-opened window, a result that arrives while not reading or while
             // paused only updates the state; reading never starts by itself. The auto flag is used
@@ -253,17 +259,17 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.ReadStep
                 // sent so the step moves on.
                 if (ChineseCharacterUtility.IsCloseSingsoundRead() || ((int)_readStepProxy.NetworkStatusProxy.CurrentStatus == 0 && !_readStepProxy.NativeProtocolProxy.HasOffLineResource()))
                 {
-                    SendNotification(APPNOTICE.appcmd_show_simple_toast,"网络中断，请检查网络稍后再试");
-                    SendNotification(READSTEP_NOTICE_CMD.readstepcmd_has_no_permission_to_read_word);
+                    SendNotification(AppCmd.SHOW_SIMPLE_TOAST,"网络中断，请检查网络稍后再试");
+                    SendNotification(ReadStepCmds.HAS_NO_PREMISSION_TO_READ_WORD);
                     return;
                 }
                 //有权限，修复跟读时不能录音问题
                 Audio.Voice.StopAll();
-                SendNotification(READSTEP_NOTICE_CMD.readstepcmd_start_talk_and_read);
+                SendNotification(ReadStepCmds.START_TALK_AND_READ);
             }
             else
             {
-                SendNotification(READSTEP_NOTICE_CMD.readstepcmd_has_no_permission_to_read_word);
+                SendNotification(ReadStepCmds.HAS_NO_PREMISSION_TO_READ_WORD);
             }
         }
         
@@ -323,7 +329,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.ReadStep
 
         private void RecognizeComplete(int score,AsrResultType type,string resultJson)
         {
-            SendNotification(READSTEP_NOTICE_CMD.readstepcmds_hide_progress);
+            SendNotification(ReadStepCmds.HIDE_PROGRESS);
             XPI.Log.Info("跟读==RecognizeComplete====IsShowStep:" + _readStepProxy.IsShowStep + "===IsPausing:" + _readStepProxy.IsPausing +
                          "=====IsFollowReading:" + _readStepProxy.IsFollowReading,Color.green);
             if (_readStepProxy.IsShowStep)
@@ -360,7 +366,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.ReadStep
         private void RecognizeFail(int errorCode,string msg)
         {
             XPI.Log.Info($"跟读=======RecognizeFail======{errorCode}", Color.green);
-            SendNotification(READSTEP_NOTICE_CMD.readstepcmds_hide_progress);
+            SendNotification(ReadStepCmds.HIDE_PROGRESS);
             // An error code of 0 is not treated as a failure. A real error force-skips the word,
             // but not while Time.timeScale is 0, so a paused game is not advanced.
             if (errorCode != 0)
@@ -368,7 +374,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.ReadStep
                 //只有识别错误停止识别
                 if (Time.timeScale != 0)
                 {
-                    SendNotification(READSTEP_NOTICE_CMD.readstepcmd_force_skip);
+                    SendNotification(ReadStepCmds.FORCE_SKIP);
                 }
             }
         }
@@ -488,7 +494,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.ReadStep
             if (_readStepProxy.IsFollowReading)
             {
                 if(isResetReading)_readStepProxy.IsFollowReading = false;
-                SendNotification(READSTEP_NOTICE_CMD.readstepcmd_interrupt_tween_coroutine);
+                SendNotification(ReadStepCmds.INTERRUPT_TWEEN_COROUTINE);
             }
         }
 
@@ -502,10 +508,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.ReadStep
             if (_readStepProxy.IsFollowReading)
             {
                 if(_readStepProxy.IsFollowReading)_readStepProxy.IsFollowReading = false;
-                SendNotification(READSTEP_NOTICE_CMD.readstepcmd_interrupt_tween_coroutine);
+                SendNotification(ReadStepCmds.INTERRUPT_TWEEN_COROUTINE);
                 if (_readStepProxy.IsShowStep)
                 {
-                    SendNotification(READSTEP_NOTICE_CMD.readstepcmd_read_word_end,score);
+                    SendNotification(ReadStepCmds.READ_WORD_END,score);
                 }
             }
         }

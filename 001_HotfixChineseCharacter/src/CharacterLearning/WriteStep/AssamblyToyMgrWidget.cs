@@ -161,7 +161,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
                 toys[i].SetGrayToy();
                 toys[i].IsShowEffect(false);
                 toys[i].gameObject.SetActive(false);
-                toys[i].gameObject.SetLayer((int)Layer.Layer0, true);
+                toys[i].gameObject.SetLayer(ChineseCharacterLayerType.Default, true);
             }
 
             // The first toy to build is the first entry in toyTypeList, not index 0.
@@ -249,7 +249,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
             var endPos = targetTF.transform.position;
             targetTF.position = startPos;
 
-            targetTF.gameObject.SetLayer((int)Layer.Layer13, true);
+            targetTF.gameObject.SetLayer(13, true);
 
             // The smallest scale among the flying parts is used for the pop-in, so one scale fits
             // the whole batch.
@@ -293,7 +293,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
             {
                 // Switches back to layer 0 at the end of the growth tween, when the flight is
                 // close to the toy.
-                curFlyTF.gameObject.SetLayer((int)Layer.Layer0, true);
+                curFlyTF.gameObject.SetLayer(ChineseCharacterLayerType.Default, true);
             }, 0.65f);
 
             CurveMover.Move(curFlyTF.gameObject, flyEndPos, 0.8f, null, 0.7f, Ease.InOutQuart, false, false);
@@ -392,7 +392,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
             Vector3 oriPos = toy.position;
             Vector3 oriScale = toy.localScale;
 
-            toy.gameObject.SetLayer((int)Layer.Layer13,true);
+            toy.gameObject.SetLayer(13, true);
 
             Vector3 targetPos = UIPosToWorldPos(toy, uiTf,_mainCam, AppCore.UI.UICamera);
             toy.DOScale(toyBaseWidget.flyToUIDScale, 0.5f).SetLink(toy.gameObject);
@@ -402,7 +402,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
                 //玩具飞行结束要销毁
                 if (_curveMover == null) return;
                 toyBaseWidget.gameObject.SetActive(false);
-                toy.gameObject.SetLayer((int)Layer.Layer0, true);
+                toy.gameObject.SetLayer(ChineseCharacterLayerType.Default, true);
                 // The toy's parent is put back to its starting position and scale after it
                 // arrives, so the same toy can be shown again later.
                 toy.position = oriPos;
@@ -584,7 +584,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
         /// </summary>
         public void ToyPlayShow(int toyIndex)
         {
-            toys[toyIndex].gameObject.SetLayer((int)Layer.Layer13, true);
+            toys[toyIndex].gameObject.SetLayer(13, true);
             Animator animator = toys[toyIndex].transform.GetComponent<Animator>();
 
             animator.SetTrigger("Play");

@@ -35,9 +35,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
         protected override void InitFinder()
         {
             base.InitFinder();
-            IceEffectObj = base.BaseView.FindObject("冰块生成特效", this.transform);
-            IcePopEffectObj = base.BaseView.FindObject("冰块破裂特效", this.transform);
-            EatItem = base.BaseView.FindObject("冰淇淋", this.transform);
+            IceEffectObj = BaseView.FindObject("冰块生成特效", this.transform);
+            IcePopEffectObj = BaseView.FindObject("冰块破裂特效", this.transform);
+            EatItem = BaseView.FindObject("冰淇淋", this.transform);
         }
         #endregion
 

@@ -36,8 +36,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
         protected override void InitFinder()
         {
             base.InitFinder();
-            FireEffect = base.BaseView.FindObject("辣椒喷火特效", this.transform);
-            EatItem = base.BaseView.FindObject("辣椒", this.transform);
+            FireEffect = BaseView.FindObject("辣椒喷火特效", this.transform);
+            EatItem = BaseView.FindObject("辣椒", this.transform);
         }
         #endregion
 

@@ -38,7 +38,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
         protected override void InitFinder()
         {
             base.InitFinder();
-            EatItem = base.BaseView.FindObject("汽水", this.transform);
+            EatItem = BaseView.FindObject("汽水", this.transform);
         }
 
         /// <summary>
@@ -49,7 +49,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
         {
             // FindOutside must run before ResetItem or Feedback, because both use ScaleAnimator
             // without a null check.
-            this.ScaleAnimator = base.BaseView.FindObject("SpritePoint", outParent).GetComponent<Animator>();
+            this.ScaleAnimator = BaseView.FindObject("SpritePoint", outParent).GetComponent<Animator>();
         }
         #endregion
 

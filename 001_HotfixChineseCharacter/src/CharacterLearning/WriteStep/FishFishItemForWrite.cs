@@ -264,7 +264,7 @@ public class FishFishItemForWrite : FishItemForWriteBase
     protected override void InitFinder()
     {
         base.InitFinder();
-        this.Carp = this.BaseView.FindObject("鲤鱼", this.transform).transform;
+        this.Carp = BaseView.FindObject("鲤鱼", this.transform).transform;
     }
 
     public void FindOutside(Transform outParent)

@@ -62,18 +62,18 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
     protected override void InitFinder()
     {
       base.InitFinder();
-      this.CakeParent = this.BaseView.FindObject("拼蛋糕", this.transform);
-      this.CakeFloor0 = this.BaseView.FindObject("拼蛋糕/第1层/蛋糕块", this.transform);
-      this.CakeFloor1 = this.BaseView.FindObject("拼蛋糕/第2层/蛋糕块", this.transform);
-      this.CakeFloor2 = this.BaseView.FindObject("拼蛋糕/第3层/蛋糕块", this.transform);
-      this.FruitDecorate = this.BaseView.FindObject("拼蛋糕/第3层/水果装饰", this.transform);
-      this.CakeModel0 = this.BaseView.FindObject("蛋糕块", this.transform);
-      this.CakeModel1 = this.BaseView.FindObject("蛋糕块 (1)", this.transform);
-      this.CakeModel2 = this.BaseView.FindObject("蛋糕块 (2)", this.transform);
-      this.CakeModel3 = this.BaseView.FindObject("蛋糕块 (3)", this.transform);
-      this.CakeModel4 = this.BaseView.FindObject("蛋糕块 (4)", this.transform);
-      this.StrawberryParent = this.BaseView.FindObject("水果", this.transform);
-      this.EatEffects = this.BaseView.FindObject("EatEffects", this.transform);
+      this.CakeParent = BaseView.FindObject("拼蛋糕", this.transform);
+      this.CakeFloor0 = BaseView.FindObject("拼蛋糕/第1层/蛋糕块", this.transform);
+      this.CakeFloor1 = BaseView.FindObject("拼蛋糕/第2层/蛋糕块", this.transform);
+      this.CakeFloor2 = BaseView.FindObject("拼蛋糕/第3层/蛋糕块", this.transform);
+      this.FruitDecorate = BaseView.FindObject("拼蛋糕/第3层/水果装饰", this.transform);
+      this.CakeModel0 = BaseView.FindObject("蛋糕块", this.transform);
+      this.CakeModel1 = BaseView.FindObject("蛋糕块 (1)", this.transform);
+      this.CakeModel2 = BaseView.FindObject("蛋糕块 (2)", this.transform);
+      this.CakeModel3 = BaseView.FindObject("蛋糕块 (3)", this.transform);
+      this.CakeModel4 = BaseView.FindObject("蛋糕块 (4)", this.transform);
+      this.StrawberryParent = BaseView.FindObject("水果", this.transform);
+      this.EatEffects = BaseView.FindObject("EatEffects", this.transform);
     }
 
     protected override void Initialize()

@@ -4,12 +4,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
     using System.Collections;
     using System.Collections.Generic;
     using App.Main;
-    using AppCore.UtilityKits;
     using Cysharp.Threading.Tasks;
     using DG.Tweening;
     using ILRuntime.Redstone;
     using UnityEngine;
     using Coro = ILRuntime.Redstone.Coro;
+    using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.WriteStep;
 
     /// <summary>
     /// Writing-step mini-game where each stroke flies into a toy part; the finished toy then shows

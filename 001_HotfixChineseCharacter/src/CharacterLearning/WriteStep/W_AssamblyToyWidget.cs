@@ -69,7 +69,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
             _spriteLoadedPreDic = new Dictionary<string, GameObject>();
 
             // 1. 加载芒种角色预制体
-            var mangZhongSprite = await AppCore.Res.LoadAsync<GameObject>(R.CharacterLearning.CharacterLearning.WriteStep.writestep_assamblytoy_seg.prefab.s_mangzhong_prefab.PATH, Token);
+            var mangZhongSprite = await AppCore.Res.LoadAsync<GameObject>(R.CharacterLearning.CharacterLearning.WriteStep.writestep_assamblytoy_seg.prefab.s_mangzhong_prefab, Token);
             if (!IsDisposed && mangZhongSprite != null && mangZhongSprite.Result != null)
             {
                 // TryAdd keeps the first entry if the key is already in the dictionary.
@@ -128,8 +128,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
             _garyToyPic.Clear();
             _toyPic.Clear();
             XPI.Res.IRes<Sprite>[] temRes;
-            var t1 = AppCore.Res.LoadAsync<Sprite>(R.CharacterLearning.CharacterLearning.WriteStep.writestep_assamblytoy_seg.ui.bear_png.PATH, Token).AsUniTask();
-            var t2 = AppCore.Res.LoadAsync<Sprite>(R.CharacterLearning.CharacterLearning.WriteStep.writestep_assamblytoy_seg.ui.bear_black_png.PATH, Token).AsUniTask();
+            var t1 = AppCore.Res.LoadAsync<Sprite>(R.CharacterLearning.CharacterLearning.WriteStep.writestep_assamblytoy_seg.ui.bear_png, Token).AsUniTask();
+            var t2 = AppCore.Res.LoadAsync<Sprite>(R.CharacterLearning.CharacterLearning.WriteStep.writestep_assamblytoy_seg.ui.bear_black_png, Token).AsUniTask();
             // Each colour image and its grey version load in parallel, one toy at a time, in the
             // fixed order bear, jean, robot, police car, airplane. On cancellation the results are
             // read as they stand and only IsDisposed stops the method.
@@ -141,32 +141,32 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
             _toyPic.Add(temRes[0].Result);
             _garyToyPic.Add(temRes[1].Result);
 
-            t1 = AppCore.Res.LoadAsync<Sprite>(R.CharacterLearning.CharacterLearning.WriteStep.writestep_assamblytoy_seg.ui.jean_png.PATH, Token).AsUniTask();
-            t2 = AppCore.Res.LoadAsync<Sprite>(R.CharacterLearning.CharacterLearning.WriteStep.writestep_assamblytoy_seg.ui.jean_black_png.PATH, Token).AsUniTask();
+            t1 = AppCore.Res.LoadAsync<Sprite>(R.CharacterLearning.CharacterLearning.WriteStep.writestep_assamblytoy_seg.ui.jean_png, Token).AsUniTask();
+            t2 = AppCore.Res.LoadAsync<Sprite>(R.CharacterLearning.CharacterLearning.WriteStep.writestep_assamblytoy_seg.ui.jean_black_png, Token).AsUniTask();
             result = await UniTask.WhenAll(t1, t2).SuppressCancellationThrow();
             temRes = result.Item2;
             if (IsDisposed) return;
             _toyPic.Add(temRes[0].Result);
             _garyToyPic.Add(temRes[1].Result);
 
-            t1 = AppCore.Res.LoadAsync<Sprite>(R.CharacterLearning.CharacterLearning.WriteStep.writestep_assamblytoy_seg.ui.robot_png.PATH, Token).AsUniTask();
-            t2 = AppCore.Res.LoadAsync<Sprite>(R.CharacterLearning.CharacterLearning.WriteStep.writestep_assamblytoy_seg.ui.robot_black_png.PATH, Token).AsUniTask();
+            t1 = AppCore.Res.LoadAsync<Sprite>(R.CharacterLearning.CharacterLearning.WriteStep.writestep_assamblytoy_seg.ui.robot_png, Token).AsUniTask();
+            t2 = AppCore.Res.LoadAsync<Sprite>(R.CharacterLearning.CharacterLearning.WriteStep.writestep_assamblytoy_seg.ui.robot_black_png, Token).AsUniTask();
             result = await UniTask.WhenAll(t1, t2).SuppressCancellationThrow();
             temRes = result.Item2;
             if (IsDisposed) return;
             _toyPic.Add(temRes[0].Result);
             _garyToyPic.Add(temRes[1].Result);
 
-            t1 = AppCore.Res.LoadAsync<Sprite>(R.CharacterLearning.CharacterLearning.WriteStep.writestep_assamblytoy_seg.ui.policecar_png.PATH, Token).AsUniTask();
-            t2 = AppCore.Res.LoadAsync<Sprite>(R.CharacterLearning.CharacterLearning.WriteStep.writestep_assamblytoy_seg.ui.policecar_black_png.PATH, Token).AsUniTask();
+            t1 = AppCore.Res.LoadAsync<Sprite>(R.CharacterLearning.CharacterLearning.WriteStep.writestep_assamblytoy_seg.ui.policecar_png, Token).AsUniTask();
+            t2 = AppCore.Res.LoadAsync<Sprite>(R.CharacterLearning.CharacterLearning.WriteStep.writestep_assamblytoy_seg.ui.policecar_black_png, Token).AsUniTask();
             result = await UniTask.WhenAll(t1, t2).SuppressCancellationThrow();
             temRes = result.Item2;
             if (IsDisposed) return;
             _toyPic.Add(temRes[0].Result);
             _garyToyPic.Add(temRes[1].Result);
 
-            t1 = AppCore.Res.LoadAsync<Sprite>(R.CharacterLearning.CharacterLearning.WriteStep.writestep_assamblytoy_seg.ui.airplane_png.PATH, Token).AsUniTask();
-            t2 = AppCore.Res.LoadAsync<Sprite>(R.CharacterLearning.CharacterLearning.WriteStep.writestep_assamblytoy_seg.ui.airplane_black_png.PATH, Token).AsUniTask();
+            t1 = AppCore.Res.LoadAsync<Sprite>(R.CharacterLearning.CharacterLearning.WriteStep.writestep_assamblytoy_seg.ui.airplane_png, Token).AsUniTask();
+            t2 = AppCore.Res.LoadAsync<Sprite>(R.CharacterLearning.CharacterLearning.WriteStep.writestep_assamblytoy_seg.ui.airplane_black_png, Token).AsUniTask();
             result = await UniTask.WhenAll(t1, t2).SuppressCancellationThrow();
             temRes = result.Item2;
             if (IsDisposed) return;
@@ -177,19 +177,19 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
 
         IEnumerator StartGame()
         {
-            AppCore.Facade.SendNotification(Library.CmdNames.CharacterLearningCmds.HideCharacterProgressBar);
+            AppCore.Facade.SendNotification(CharacterLearningCmds.HIDE_CHARACTER_PROGRESS_BAR);
             yield return Coro.Wait(0.5f);
             ScaleShowSprite();
             mgrWidget.ResetToyAndShowUI();
             yield return Coro.Wait(0.200f);
             AppCore.UI.Show(UIs.WndWriteStepPanel);
-            AppCore.Facade.SendNotification(Library.CmdNames.WriteStepCmds.SetCompleteAStrokeDelayTime);
-            AppCore.Facade.SendNotification(Library.CmdNames.WriteStepCmds.IsShowCommonWriteUI, true);
+            AppCore.Facade.SendNotification(WriteStepCmds.SET_COMPLETE_A_STROKE_DELAY_TIME);
+            AppCore.Facade.SendNotification(WriteStepCmds.IS_SHOW_COMMON_WRITE_UI, true);
             // The opening voice length is the wait, so FlyIdle and the character pronunciation
             // start only after the spoken line ends.
             yield return Coro.Wait(PlayOpenPrologue());
             _spriteAnimator.SetTrigger("FlyIdle");
-            AppCore.Facade.SendNotification(Library.CmdNames.CharacterLearningCmds.PlayCharacterPronunciation);
+            AppCore.Facade.SendNotification(CharacterLearningCmds.PLAY_CHARACTER_PROUNUNCIATION);
         }
 
 

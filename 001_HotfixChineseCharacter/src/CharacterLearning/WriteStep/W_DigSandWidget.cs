@@ -615,7 +615,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
             EffectManager.HideHolders(ChangeEffect.name,ChangeEffect);
             EffectManager.HideHolders(ChangeBrushEffect.name,ChangeBrushEffect);
             
-            AppCore.UI.Close(Hotfix.ChineseCharacter.UIs.WndCharacterCards);
+            AppCore.UI.Close(UIs.WndCharacterCards);
             if (_currentModelBaseWidget != null)
             {
                 _currentModelBaseWidget.Stop();
@@ -626,7 +626,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
             base.Skip();
             // The card window is closed again after base.Skip, in case the base handling reopened
             // it.
-            AppCore.UI.Close(Hotfix.ChineseCharacter.UIs.WndCharacterCards);
+            AppCore.UI.Close(UIs.WndCharacterCards);
         }
     }
 }

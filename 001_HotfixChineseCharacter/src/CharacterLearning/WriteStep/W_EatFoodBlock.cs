@@ -4,6 +4,7 @@ using UnityEngine;
 using PureMVC.Interfaces;
 using Cysharp.Threading.Tasks;
 using Hotfix;
+using ILRuntime.Redstone;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
 {

@@ -99,20 +99,20 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
         }
         IEnumerator StartCor()
         {
-            sApp.Facade.SendNotification(CharacterLearningCmds.hide_character_progress_bar);
+            AppCore.Facade.SendNotification(CharacterLearningCmds.HIDE_CHARACTER_PROGRESS_BAR);
             // This half-second wait runs after the progress bar is hidden and before the UI camera
             // and bowls are shown.
             yield return Coro.Wait(0.5f);
-            sApp.Facade.SendNotification(SceneCameraCmds.enable_up_ui_camera);
+            AppCore.Facade.SendNotification(SceneCameraCmds.ENABLE_UP_UI_CAMERA);
             bowlsManagerForWrite?.ShowBowls();
             ScaleShowSprite();
-            sApp.UI.Show(UIs.WndWriteStepPanel);
-            sApp.Facade.SendNotification(WritestepCmds.set_complete_a_stroke_delay_time);
-            sApp.Facade.SendNotification(WritestepCmds.is_show_common_write_ui, true);
+            AppCore.UI.Show(UIs.WndWriteStepPanel);
+            AppCore.Facade.SendNotification(WriteStepCmds.SET_COMPLETE_A_STROKE_DELAY_TIME);
+            AppCore.Facade.SendNotification(WriteStepCmds.IS_SHOW_COMMON_WRITE_UI, true);
             // The character's pronunciation only plays after the opening voice prompt has
             // finished.
             yield return Coro.Wait((PlayOpenPrologue()));
-            sApp.Facade.SendNotification(CharacterLearningCmds.play_character_pronunciation);
+            AppCore.Facade.SendNotification(CharacterLearningCmds.PLAY_CHARACTER_PROUNUNCIATION);
         }
         /// <summary>
         /// 缩放显示Sprite动画
@@ -463,42 +463,42 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
             // Three opening and three ending voice keys are registered for the base class to
             // choose from.
             _openAudioKeys = new string[3];
-            _openAudioKeys[0] = writestep_eatfood_seg.audio.voice.vxzty0101.ogg;
-            _openAudioKeys[1] = writestep_eatfood_seg.audio.voice.vxzty0102.ogg;
-            _openAudioKeys[2] = writestep_eatfood_seg.audio.voice.vxzty0103.ogg;
+            _openAudioKeys[0] = writestep_eatfood_seg.audio.voice.vxzty0101_ogg;
+            _openAudioKeys[1] = writestep_eatfood_seg.audio.voice.vxzty0102_ogg;
+            _openAudioKeys[2] = writestep_eatfood_seg.audio.voice.vxzty0103_ogg;
             _endingAudioKeys = new string[3];
-            _endingAudioKeys[0] = writestep_eatfood_seg.audio.voice.vxzty0104.ogg;
-            _endingAudioKeys[1] = writestep_eatfood_seg.audio.voice.vxzty0105.ogg;
-            _endingAudioKeys[2] = writestep_eatfood_seg.audio.voice.vxzty0106.ogg;
+            _endingAudioKeys[0] = writestep_eatfood_seg.audio.voice.vxzty0104_ogg;
+            _endingAudioKeys[1] = writestep_eatfood_seg.audio.voice.vxzty0105_ogg;
+            _endingAudioKeys[2] = writestep_eatfood_seg.audio.voice.vxzty0106_ogg;
         }
 
         protected override async UniTask LoadSprites()
         {
             _spriteLoadedPreDic = new Dictionary<string, GameObject>();
 
-            var temp_TaiYi = await sApp.Res.LoadAsync<UnityEngine.GameObject>("writestep_eatfood.seg/prefab/s_taiyi.prefab", Token);
+            var temp_TaiYi = await AppCore.Res.LoadAsync<UnityEngine.GameObject>("writestep_eatfood.seg/prefab/s_taiyi.prefab", Token);
             // Each load returns early if the widget is disposed or the asset is missing. Any later
             // models are then left unloaded, and the dictionary holds only those loaded so far.
             if (IsDisposed || temp_TaiYi == null || null == temp_TaiYi.Result) return;
             _spriteLoadedPreDic.TryAdd("太一", temp_TaiYi.Result);
 
 
-            var temp_XinYueHu = await sApp.Res.LoadAsync<UnityEngine.GameObject>("writestep_eatfood.seg/prefab/s_xinyuehu.prefab", Token);
+            var temp_XinYueHu = await AppCore.Res.LoadAsync<UnityEngine.GameObject>("writestep_eatfood.seg/prefab/s_xinyuehu.prefab", Token);
             if (IsDisposed || temp_XinYueHu == null || null == temp_XinYueHu.Result) return;
             _spriteLoadedPreDic.TryAdd("心月狐", temp_XinYueHu.Result);
 
 
-            var temp_FangRiTu = await sApp.Res.LoadAsync<UnityEngine.GameObject>("writestep_eatfood.seg/prefab/s_fangritu.prefab", Token);
+            var temp_FangRiTu = await AppCore.Res.LoadAsync<UnityEngine.GameObject>("writestep_eatfood.seg/prefab/s_fangritu.prefab", Token);
             if (IsDisposed || temp_FangRiTu == null || null == temp_FangRiTu.Result) return;
             _spriteLoadedPreDic.TryAdd("房日兔", temp_FangRiTu.Result);
 
 
-            var temp_MengBao = await sApp.Res.LoadAsync<UnityEngine.GameObject>("writestep_eatfood.seg/prefab/s_mengbao.prefab", Token);
+            var temp_MengBao = await AppCore.Res.LoadAsync<UnityEngine.GameObject>("writestep_eatfood.seg/prefab/s_mengbao.prefab", Token);
             if (IsDisposed || temp_MengBao == null || null == temp_MengBao.Result) return;
             _spriteLoadedPreDic.TryAdd("猛豹", temp_MengBao.Result);
 
 
-            var temp_DongZhi = await sApp.Res.LoadAsync<UnityEngine.GameObject>("writestep_eatfood.seg/prefab/s_dongzhi.prefab", Token);
+            var temp_DongZhi = await AppCore.Res.LoadAsync<UnityEngine.GameObject>("writestep_eatfood.seg/prefab/s_dongzhi.prefab", Token);
             if (IsDisposed || temp_DongZhi == null || null == temp_DongZhi.Result) return;
             _spriteLoadedPreDic.TryAdd("冬至", temp_DongZhi.Result);
 

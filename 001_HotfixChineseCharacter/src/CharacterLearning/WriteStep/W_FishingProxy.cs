@@ -9,7 +9,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
     {
         public new const string NAME = "W_FishingProxy";
     
-        public W_FishingProxy() : base(NAME, null) {}
+        public W_FishingProxy() : base(NAME) {}
 
         protected override void OnRegistered() {}
 

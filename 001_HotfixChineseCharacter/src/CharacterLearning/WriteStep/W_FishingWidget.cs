@@ -157,7 +157,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
                 _itemList[i].isFinish = false;
                 _itemList[i].spriteName = _spriteName;
                 _itemList[i].spriteIndex = _spriteId;
-                _itemList[i].InitData(_uiCamera, _spritePrefab, _spriteAnimator, Paw, BasketPoint, null, null, WaterEffect);
+                _itemList[i].InitData(_uiCamera, _spritePrefab, _spriteAnimator, Paw, BasketPoint, null, null, WaterEffect, null, null);
                 _itemList[i].Init();
                 _itemList[i].bowlsManagerForWrite = _bowlsManagerForWrite;
                 _typeIndexes[i] = i;

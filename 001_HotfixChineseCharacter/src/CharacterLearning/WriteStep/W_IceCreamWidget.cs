@@ -157,7 +157,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
 
 			PlaySpriteAnim(IceCreamSpriteAnimType.Idle);
             ChangeSpritePrefabLayer(0);
-            AppCore.Facade.SendNotification(CharacterLearningCmds.PLAY_CHARACTER_PRONUNCIATION);
+            AppCore.Facade.SendNotification(CharacterLearningCmds.PLAY_CHARACTER_PROUNUNCIATION);
         }
 
         protected override void ScaleShowSprite()
@@ -217,25 +217,25 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
             if (_playWriteTrueSoundIndex % 2 == 0)
             {
                 IAudioPlaybackInfo sfxcgxie010 =
-                    XPI.Aud.Audio.Sound.GetInfo("writestep_icecream.seg/audio/sound/sfxcgxie010.ogg");
+                    Audio.Sound.GetInfo("writestep_icecream.seg/audio/sound/sfxcgxie010.ogg");
                 // Stops the other clip first so the two alternating sounds never overlap.
                 if (sfxcgxie010 is {IsPlaying: true})
                 {
                     sfxcgxie010.Stop(false, true);
                 }
 
-                XPI.Aud.Audio.Sound.Play("writestep_icecream.seg/audio/sound/sfxcgxie011.ogg");
+                Audio.Sound.Play("writestep_icecream.seg/audio/sound/sfxcgxie011.ogg");
             }
             else
             {
                 IAudioPlaybackInfo sfxcgxie011 =
-                    XPI.Aud.Audio.Sound.GetInfo("writestep_icecream.seg/audio/sound/sfxcgxie011.ogg");
+                    Audio.Sound.GetInfo("writestep_icecream.seg/audio/sound/sfxcgxie011.ogg");
                 if (sfxcgxie011 is {IsPlaying: true})
                 {
                     sfxcgxie011.Stop(false, true);
                 }
 
-                XPI.Aud.Audio.Sound.Play("writestep_icecream.seg/audio/sound/sfxcgxie010.ogg");
+                Audio.Sound.Play("writestep_icecream.seg/audio/sound/sfxcgxie010.ogg");
             }
         }
 
@@ -304,7 +304,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
                     break;
                 //有点冷，2个
                 case 2:
-                    XPI.Aud.Audio.Sound.Play("writestep_icecream.seg/audio/sound/sfxcgxie013.ogg");
+                    Audio.Sound.Play("writestep_icecream.seg/audio/sound/sfxcgxie013.ogg");
                     PlaySpriteAnim(IceCreamSpriteAnimType.Shiver);
                     EffectManager.PlayHolders(_shiverEffect.name, _shiverEffect);
                     Audio.Voice.Play(_endingAudioKeys[1]);
@@ -312,7 +312,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
                     break;
                 //太冷了，3个
                 default:
-                    XPI.Aud.Audio.Sound.Play("writestep_icecream.seg/audio/sound/sfxcgxie014.ogg");
+                    Audio.Sound.Play("writestep_icecream.seg/audio/sound/sfxcgxie014.ogg");
                     PlaySpriteAnim(IceCreamSpriteAnimType.Freeze);
                     EffectManager.PlayHolders(_freezeEffect.name, _freezeEffect);
                     Audio.Voice.Play(_endingAudioKeys[2]);

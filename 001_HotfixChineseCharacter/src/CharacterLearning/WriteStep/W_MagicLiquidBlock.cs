@@ -35,7 +35,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
 
         protected override void InitPageItem()
         {
-            SendNotification(WriteStepCmds.PageItemsConfigurationComplete, new PageItemInfo_MagicLiquid().pageItemInfoDic,
+            SendNotification(WriteStepCmds.PAGE_ITEMS_CONFIGURATION_COMPLETE, new PageItemInfo_MagicLiquid().pageItemInfoDic,
                 _interactionWidget.PageItems);
         }
 

@@ -53,7 +53,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
         {
             _spriteLoadedPreDic = new Dictionary<string, GameObject>();
             IRes<GameObject> res = await AppCore.Res.LoadAsync<GameObject>(
-                R.CharacterLearning.CharacterLearning.WriteStep.writestep_magicliquid_seg.prefab.taiyi, Token).AsUniTask();
+                R.CharacterLearning.CharacterLearning.WriteStep.writestep_magicliquid_seg.prefab.taiyi_prefab, Token).AsUniTask();
             // The widget may be disposed while the load is in flight, so the result is not stored
             // then, and "太一" stays absent from the dictionary.
             if (IsDisposed || res == null || null == res.Result)
@@ -67,8 +67,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
         protected override void AddOpenAndEndingAudioKeys()
         {
             _openAudioKeys = new string[2];
-            _openAudioKeys[0] = R.CharacterLearning.CharacterLearning.WriteStep.writestep_magicliquid_seg.audio.voice.vxzty2201;
-            _openAudioKeys[1] = R.CharacterLearning.CharacterLearning.WriteStep.writestep_magicliquid_seg.audio.voice.vxzty2202;
+            _openAudioKeys[0] = R.CharacterLearning.CharacterLearning.WriteStep.writestep_magicliquid_seg.audio.voice.vxzty2201_ogg;
+            _openAudioKeys[1] = R.CharacterLearning.CharacterLearning.WriteStep.writestep_magicliquid_seg.audio.voice.vxzty2202_ogg;
             _endingAudioKeys = new string[1];
             _endingAudioKeys[0] = MagicLiquidProxy.IsFixedGift ? null : WriteStepProxy.SentenceAudio(_character);
         }
@@ -158,7 +158,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
                 }
             }
 
-            AppCore.Facade.SendNotification(CMDs.WriteStepCMDsReinitCards, _character, LearningState.写);
+            AppCore.Facade.SendNotification(WriteStepCmds.REINIT_CARDS, _character, LearningState.写);
             (bool, AudioClip) gq = await WriteStepProxy.GetEndShowAudioName(_character).SuppressCancellationThrow();
             if (IsDisposed || !gameObject.activeSelf)
             {
@@ -194,11 +194,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
 
         private IEnumerator StartGame()
         {
-            AppCore.Facade.SendNotification(CMDs.SceneCameraCMDsMoveToPoint, CameraPoint.transform);
-            AppCore.Facade.SendNotification(CMDs.CharacterLearningCMDsHideCharacterProgressBar);
+            AppCore.Facade.SendNotification(SceneCameraCmds.MOVE_TO_POINT, CameraPoint.transform);
+            AppCore.Facade.SendNotification(CharacterLearningCmds.HIDE_CHARACTER_PROGRESS_BAR);
             yield return Coro.Wait(0.3f);
             Tween tweener = MagicMgrWidget.MagicPot.transform.DOScale(1f, 0.3f).SetLink(MagicMgrWidget.MagicPot);
-            AppCore.Facade.SendNotification(CMDs.SceneCameraCMDsEnableUpUICamera);
+            AppCore.Facade.SendNotification(SceneCameraCmds.ENABLE_UP_UI_CAMERA);
             ScaleShowSprite();
             yield return Coro.Wait(0.3f);
             ShowAndSetReadyToWriteUI();
@@ -260,8 +260,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
             spriteTf.localEulerAngles = new Vector3(-8f, 5f, 0f);
             spriteTf.localScale = spriteScale;
             yield return Coro.Wait(0.1f);
-            AppCore.Facade.SendNotification(CMDs.CharacterLearningCMDsPlayCharacterPronunciation);
-            AppCore.Facade.SendNotification(CMDs.WriteStepCMDsSetCanWriteCharacter);
+            AppCore.Facade.SendNotification(CharacterLearningCmds.PLAY_CHARACTER_PROUNUNCIATION);
+            AppCore.Facade.SendNotification(WriteStepCmds.SET_CAN_WRITE_CHARACTER);
         }
 
         private void SetSpriteAnimator(string animName)
@@ -306,7 +306,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
             // records it.
             WriteStepProxy.StorageGuideDataProxy.IsFirstWriteStepMagicLiquid = true;
             _saveWordPicture?.Invoke();
-            AppCore.Facade.SendNotification(CMDs.WriteStepCMDsIsDirectShowCommonWriteUI, false);
+            AppCore.Facade.SendNotification(WriteStepCmds.IS_DIRECT_SHOW_COMMON_WRITE_UI, false);
             PlaySpriteChangeEffect(ChangeEffect, _spritePrefab.transform);
             yield return Coro.Wait(0.1f);
             _spritePrefab.transform.localScale = _spriteScale;
@@ -326,7 +326,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
                 // goes main world to screen to UI world.
                 Vector3 worldToScreenPoint = _mainCamera.WorldToScreenPoint(_currentModelBaseWidget.CardsPos.transform.position);
                 Vector3 uiP = AppCore.UI.UICamera.ScreenToWorldPoint(worldToScreenPoint);
-                AppCore.Facade.SendNotification(CMDs.WriteStepCMDsShowCards, uiP);
+                AppCore.Facade.SendNotification(WriteStepCmds.SHOW_CARDS, uiP);
                 yield return Coro.Wait(0.3f);
                 SetSpriteAnimator("Speak");
                 // This is the fallback duration for the card read and scale when the terms clip is
@@ -341,14 +341,14 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
                     t = Audio.Voice.Play(_termsAudioClip.name, _termsAudioClip).Length;
                 }
 
-                AppCore.Facade.SendNotification(CMDs.WriteStepCMDsReadAndScaleCards, t);
+                AppCore.Facade.SendNotification(WriteStepCmds.READ_AND_SCALE_CARDS, t);
                 yield return Coro.Wait(t);
                 SetSpriteAnimator("Idle");
             }
             else
             {
                 SetSpriteAnimator("Speak");
-                float t = Audio.Voice.Play(R.WriteStepCommon.writestep_seg.audio.voice.vxzty0803).Length;
+                float t = Audio.Voice.Play(R.CharacterLearning.CharacterLearning.WriteStep.writestep_seg.audio.voice.vxzty0803_ogg).Length;
                 yield return Coro.Wait(t);
                 SetSpriteAnimator("Idle");
             }
@@ -408,7 +408,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
             EffectManager.HideHolders(ChangeEffect.name, ChangeEffect);
             EffectManager.HideHolders(ChangeBrushEffect.name, ChangeBrushEffect);
             MagicMgrWidget?.CompleteGame();
-            AppCore.Facade.SendNotification(CMDs.WriteStepCMDsStopAndResetCards);
+            AppCore.Facade.SendNotification(WriteStepCmds.STOP_AND_RESET_CARDS);
             // Cards are stopped and reset before base Skip, and the window is closed last.
             base.Skip();
             AppCore.UI.Close(UIs.WndCharacterCards);

@@ -146,7 +146,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
         protected override async UniTask LoadSprites()
         {
             _spriteLoadedPreDic = new Dictionary<string, GameObject>();
-            var task1 = AppCore.Res.LoadAsync<GameObject>("writestep_makecake.seg/prefab/s_feifei.prefab", Token, ReleasePolicy.UntilSceneChange).GetAwaiter();
+            var task1 = AppCore.Res.LoadAsync<GameObject>("writestep_makecake.seg/prefab/s_feifei.prefab", Token, ReleasePolicy.UntilSceneChange);
             var result1 = await task1;
             // A failed or cancelled load stops further loading, so the dictionary may hold only
             // 腓腓.
@@ -155,7 +155,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
                 return;
             }
             _spriteLoadedPreDic.TryAdd("腓腓", result1.Result);
-            var task2 = AppCore.Res.LoadAsync<GameObject>("writestep_makecake.seg/prefab/s_taiyi.prefab", Token, ReleasePolicy.UntilSceneChange).GetAwaiter();
+            var task2 = AppCore.Res.LoadAsync<GameObject>("writestep_makecake.seg/prefab/s_taiyi.prefab", Token, ReleasePolicy.UntilSceneChange);
             var result2 = await task2;
             if (IsDisposed || result2 == null || null == result2.Result)
             {
@@ -233,7 +233,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
             AppCore.Facade.SendNotification("writestepcmds_is_show_common_write_ui", true);
             yield return Coro.Wait(PlayOpenShow());
             PlaySpriteAnim(SpriteAnimType.Fly);
-            ChangeSpritePrefabLayer(LayerMgr.LayerRole.Default);
+            ChangeSpritePrefabLayer(ChineseCharacterLayerType.Default);
             AppCore.Facade.SendNotification("characterlearningcmds_play_character_pronunciation");
         }
         protected override void ScaleShowSprite()
@@ -271,7 +271,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
                 info.Stop();
             }
             PlaySpriteAnim(SpriteAnimType.Fly);
-            ChangeSpritePrefabLayer(LayerMgr.LayerRole.Default);
+            ChangeSpritePrefabLayer(ChineseCharacterLayerType.Default);
         }
         /// <summary>
         /// 小怪物飞到蛋糕上
@@ -340,7 +340,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
             }
             // Cake pieces start hiding alongside the eat animation, not after it.
             SetHideCake(floorNum);
-            ChangeSpritePrefabLayer(LayerMgr.LayerRole.Default);
+            ChangeSpritePrefabLayer(ChineseCharacterLayerType.Default);
             yield return Coro.Wait(spriteEatAnimTime);
             switch (floorNum)
             {

@@ -54,7 +54,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
 
         private W_PaintingProxy PaintingProxy
         {
-            get { return Facade.GetProxy<W_PaintingProxy>("W_PaintingProxy"); }
+            get { return AppCore.Facade.GetProxy<W_PaintingProxy>("W_PaintingProxy"); }
         }
 
         protected W_PaintingWidget(Transform transform) : base(transform)
@@ -219,8 +219,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
 
         private IEnumerator StartGame()
         {
-            Facade.SendNotification("scenecameracmds_enable_up_ui_camera");
-            Facade.SendNotification("characterlearningcmds_hide_character_progress_bar");
+            AppCore.Facade.SendNotification("scenecameracmds_enable_up_ui_camera");
+            AppCore.Facade.SendNotification("characterlearningcmds_hide_character_progress_bar");
             yield return Coro.Wait(0.3f);
             ScaleShowDida();
             yield return Coro.Wait(0.3f);
@@ -295,8 +295,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
             didaTf.localEulerAngles = new Vector3(-5, -165, 0);
             didaTf.localScale = new Vector3(1.6f, 1.6f, 1.6f);
             yield return Coro.Wait(0.1f);
-            Facade.SendNotification("characterlearningcmds_play_character_pronunciation");
-            Facade.SendNotification("writestepcmds_set_can_write_character");
+            AppCore.Facade.SendNotification("characterlearningcmds_play_character_pronunciation");
+            AppCore.Facade.SendNotification("writestepcmds_set_can_write_character");
         }
 
         /// <summary>
@@ -551,7 +551,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
             // Marks the first painting as done before the ending plays.
             WriteStepProxy.StorageGuideDataProxy.IsWFirstPainting = true;
             _saveWordPicture?.Invoke();
-            Facade.SendNotification("writestepcmds_is_direct_show_common_write_ui", false);
+            AppCore.Facade.SendNotification("writestepcmds_is_direct_show_common_write_ui", false);
             PlaySpriteChangeEffect(ChangeEffect, DiDaSprite.transform);
             yield return Coro.Wait(0.1f);
             SetSpriteAnimator("Idle");
@@ -568,7 +568,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
                 // screen space to the UI camera.
                 Vector3 screenWF = _mainCamera.WorldToScreenPoint(_currentModelBaseWidget.CardsPos.transform.position);
                 Vector3 uiPos = AppCore.UI.UICamera.ScreenToWorldPoint(screenWF);
-                Facade.SendNotification("writestepcmds_show_cards", uiPos);
+                AppCore.Facade.SendNotification("writestepcmds_show_cards", uiPos);
                 yield return Coro.Wait(0.3f);
                 if (IsDiDaVoice())
                 {
@@ -589,7 +589,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
                 {
                     termsAudioLen = Audio.Voice.Play(_termsAudioClip.name, _termsAudioClip).Length;
                 }
-                Facade.SendNotification("writestepcmds_read_and_scale_cards", termsAudioLen);
+                AppCore.Facade.SendNotification("writestepcmds_read_and_scale_cards", termsAudioLen);
                 yield return Coro.Wait(termsAudioLen);
                 if (IsDiDaVoice())
                 {

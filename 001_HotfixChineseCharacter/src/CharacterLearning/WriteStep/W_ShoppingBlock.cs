@@ -15,7 +15,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
 
         W_ShoppingWidget _shoppingWidget;
 
-        public W_ShoppingBlock(string mediatorName): base(name: mediatorName)
+        public W_ShoppingBlock(string mediatorName): base(mediatorName)
         {
 
         }

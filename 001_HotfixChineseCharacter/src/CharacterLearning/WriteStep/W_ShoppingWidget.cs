@@ -10,6 +10,7 @@ using UnityEngine;
 using UnityRandom = UnityEngine.Random;
 using ILRuntime.Redstone;
 using App.Main;
+using static ILRuntime.Redstone.ILRSCoroutine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
 {

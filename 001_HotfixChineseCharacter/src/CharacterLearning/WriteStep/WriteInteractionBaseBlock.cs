@@ -69,19 +69,19 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
         {
             _listenNotices = new List<string>
             {
-                WriteStepNotice.LoadWriteInteraction,
-                WriteStepNotice.ResetInitInteraction,
-                WriteStepNotice.ResetPageItems,
-                WriteStepNotice.StartInteraction,
-                WriteStepNotice.SkipWriteStep,
-                WritingCharacterNotice.AutoPlayFeedBack,
-                WritingCharacterNotice.AutoWriteWordFinish,
-                WritingCharacterNotice.WritingHidePen,
-                WritingCharacterNotice.CharacterStrokenStart,
-                WritingCharacterNotice.StopOpenPrologue,
-                WritingCharacterNotice.WritingTrueCallBack,
-                WriteStepNotice.InitCourseSetting,
-                WriteStepNotice.ClickScreenAndSetToWrite,
+                WriteStepCmds.LOAD_WRITE_INTERACTION,
+                WriteStepCmds.RESET_INIT_INTERACTION,
+                WriteStepCmds.RESET_PAGEITEMS,
+                WriteStepCmds.START_INTERACTION,
+                WriteStepCmds.SKIP_WRITE_STEP,
+                WritingCharacterCmds.AUTO_PLAY_FEED_BACK,
+                WritingCharacterCmds.AUTO_WRITE_WORD_FINISH,
+                WritingCharacterCmds.WRITING_HIDE_PEN,
+                WritingCharacterCmds.CHARACTER_STROKEN_START,
+                WritingCharacterCmds.STOP_OPEN_PROLOGUE,
+                WritingCharacterCmds.WRITING_TRUE_CALL_BACK,
+                WriteStepCmds.INIT_COURSE_SETTING,
+                WriteStepCmds.CLICK_SCREEN_AND_SET_TO_WRITE,
             };
             return _listenNotices;
         }
@@ -91,59 +91,59 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
             switch (name)
             {
                 //加载并注册互动
-                case WriteStepNotice.LoadWriteInteraction:
+                case WriteStepCmds.LOAD_WRITE_INTERACTION:
                     // args[0] must be the parent Transform; the interaction is loaded
                     // asynchronously and announced with CompleteLoadWriteInteraction when ready.
                     RegisterAndInit(args[0] as Transform);
                     break;
                 //重置每次写字的道具
-                case WriteStepNotice.ResetPageItems:
+                case WriteStepCmds.RESET_PAGEITEMS:
                     ResetPageItems();
                     break;
                 //编写字时的重置初始化
-                case WriteStepNotice.ResetInitInteraction:
+                case WriteStepCmds.RESET_INIT_INTERACTION:
                     ResetInitInteraction();
                     break;
                 //开始互动
-                case WriteStepNotice.StartInteraction:
+                case WriteStepCmds.START_INTERACTION:
                     Start();
                     break;
                 //有三个按钮时强制完成
-                case WriteStepNotice.SkipWriteStep:
+                case WriteStepCmds.SKIP_WRITE_STEP:
                     ForceFinish();
                     break;
-                case WritingCharacterNotice.AutoWriteWordFinish:
+                case WritingCharacterCmds.AUTO_WRITE_WORD_FINISH:
                     _interactionWidget.PlayFinishFeedback(CompleteShow);
                     break;
  
-                case WritingCharacterNotice.AutoPlayFeedBack:
+                case WritingCharacterCmds.AUTO_PLAY_FEED_BACK:
                     // args[2] may be null or another type; the null-conditional call then skips
                     // the auto-write finish check.
                     WritingCombineWidget cw1 = args[2] as WritingCombineWidget; 
                     _interactionWidget.PlayFeedback((Vector3)args[0], (Vector3)args[1], null,
                         () => cw1?.CheckAutoWriteCanFinish());
                     break;
-                case WritingCharacterNotice.WritingHidePen:
+                case WritingCharacterCmds.WRITING_HIDE_PEN:
                     WritingCombineWidget cw = args[2] as WritingCombineWidget;
                     _interactionWidget.PlayFeedback((Vector3)args[0], (Vector3)args[1],
                         () => cw?.SetWaitForWaitFeedbackFalse()
                         , () => _interactionWidget.PlayFinishFeedback(CompleteShow));
                     break;
-                case WritingCharacterNotice.CharacterStrokenStart:
+                case WritingCharacterCmds.CHARACTER_STROKEN_START:
                     // Only the first point of the stroke array is used; an empty array would throw
                     // here.
                     _interactionWidget.SetCharacterFirstPointData((Transform)args[0], ((Vector3[])args[1])[0]);
                     break;
-                case WritingCharacterNotice.StopOpenPrologue:
+                case WritingCharacterCmds.STOP_OPEN_PROLOGUE:
                     _interactionWidget.StopOpenPrologue();
                     break;
-                case WritingCharacterNotice.WritingTrueCallBack:
+                case WritingCharacterCmds.WRITING_TRUE_CALL_BACK:
                     _interactionWidget.WriteTrueFeedback();
                     break;
-                case WriteStepNotice.InitCourseSetting:
+                case WriteStepCmds.INIT_COURSE_SETTING:
                     SetCourseInitInteraction();
                     break;
-                case WriteStepNotice.ClickScreenAndSetToWrite:
+                case WriteStepCmds.CLICK_SCREEN_AND_SET_TO_WRITE:
                     _interactionWidget.SpriteFlyToWrite();
                     break;
             }
@@ -185,7 +185,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
                 if (!Destroyed)
                 {
                     InitWidget();
-                    SendNotification(WriteStepNotice.CompleteLoadWriteInteraction);
+                    SendNotification(WriteStepCmds.COMPLETE_LOAD_WRITE_INTERACTION);
                 }
             }
         }
@@ -196,7 +196,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
             // These fields are only created on first use, so a second LoadWriteInteraction reuses
             // the same coroutine holder and proxy instead of orphaning running coroutines.
             _refSObject ??= new SObjectInternal();
-            _wProxy ??= AppCore.Facade.GetProxy<WriteStepProxy>(ProxyNames.WriteStepProxy);
+            _wProxy ??= AppCore.Facade.GetProxy<WriteStepProxy>(WriteStepProxy.NAME);
             _interactionPrefabPath = _wProxy.GetInteractionPrePath();
         }
 
@@ -235,10 +235,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
             InitPageItem();
             // The argument order here (color, pen, guide, free pen) is what receivers of
             // ChangeWriteNeedThings read, so it must match them.
-            SendNotification(WriteStepNotice.ChangeWriteNeedThings, _penColor, _penSprite, _guideSprite, _penFreeSprite);
+            SendNotification(WriteStepCmds.CHANGE_WRITE_NEED_THINGS, _penColor, _penSprite, _guideSprite, _penFreeSprite);
             _interactionWidget.SaveWriteWordPicture(() =>
             {
-                AppCore.Facade.SendNotification(WriteStepNotice.FreeSaveWriteWordTex);
+                AppCore.Facade.SendNotification(WriteStepCmds.FREE_SAVE_WRITE_WORD_TEX);
             });
 
             _interactionTrans.gameObject.SetActive(true);
@@ -313,7 +313,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
         {
             _interactionWidget.SetFinishAndPlayHappy();
             yield return Coro.Wait(1);
-            AppCore.Facade.SendNotification(CharacterLearningNotice.PlayCharacterPronunciation);
+            AppCore.Facade.SendNotification(CharacterLearningCmds.PLAY_CHARACTER_PROUNUNCIATION);
             yield return Coro.Wait(0.5f);
             // Waits for the full length of the ending voice; with no ending key the length is 0
             // and the effect follows straight after the 1.5 s of pronunciation lead-in.
@@ -364,23 +364,23 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
         {
             // The sprite prefab is moved to a layer above the blind area before the prop camera is
             // disabled, so it stays visible through the final effect.
-            _interactionWidget.ChangeSpritePrefabLayer((int)WritingInteractLayer.BlindAreaAboveOne);
-            AppCore.Facade.SendNotification(SceneCameraNotice.DisablePropCamera);
+            _interactionWidget.ChangeSpritePrefabLayer(13);
+            AppCore.Facade.SendNotification(SceneCameraCmds.DISABLE_PROP_CAMERA);
             _interactionWidget.OnShowTotalFinalEffect();
             yield return Coro.Wait(0.2f);
-            AppCore.Facade.SendNotification(CharacterLearningNotice.ShowFinishEffect);
+            AppCore.Facade.SendNotification(CharacterLearningCmds.SHOW_FINISH_EFFECT);
             // Total delay before hiding is 0.2 s plus 1.5 s, letting the finish effect start
             // playing before the write panel goes away.
             yield return Coro.Wait(1.5f);
 
-            GameProxy gameProxy = AppCore.Facade.GetProxy<GameProxy>(ProxyNames.GameProxy);
+            GameProxy gameProxy = AppCore.Facade.GetProxy<GameProxy>(GameProxy.NAME);
             bool isFromConnectCourse = gameProxy.isFromConnectCourse;
             //从衔接课入口进来的不需要隐藏面板
             //刺绣、挖沙隐藏写字面板是在最后彩带爆炸结束再隐藏。
             if (!isFromConnectCourse && _wProxy.curType != WritingInteractionType.Embroider &&
                 _wProxy.curType != WritingInteractionType.DigSand)
             {
-                AppCore.Facade.SendNotification(WriteStepNotice.IsShowCommonWriteUI,false);
+                AppCore.Facade.SendNotification(WriteStepCmds.IS_SHOW_COMMON_WRITE_UI,false);
             }
 
             // finishCallback runs whether or not the panel was hidden above, so courses entered
@@ -396,7 +396,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
             if (_isFinished)
                 return;
             CommonFinish();
-            AppCore.Facade.SendNotification(WriteStepNotice.CompleteInteraction);
+            AppCore.Facade.SendNotification(WriteStepCmds.COMPLETE_INTERACTION);
         }
 
         /// <summary>
@@ -420,9 +420,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
             _interactionWidget?.Skip();
             _interactionWidget?.FinishResetInteraction();
             _interactionTrans?.gameObject.SetActive(false);
-            SendNotification(SceneCameraNotice.DisablePropCamera);
-            SendNotification(SceneCameraNotice.DisableUpUICamera);
-            SendNotification(GuideNotice.HideGuide);
+            SendNotification(SceneCameraCmds.DISABLE_PROP_CAMERA);
+            SendNotification(SceneCameraCmds.DISABLE_UP_UI_CAMERA);
+            SendNotification(GuideCmds.HIDE_GUIDE);
             // AppCore.UI is checked because finishing can happen when no UI manager is available,
             // and the panel is only hidden when it is actually showing.
             if (AppCore.UI != null && AppCore.UI.IsShowing(UIs.WndWriteStepPanel))
@@ -433,7 +433,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
             // The writing-type button is only hidden outside TV builds.
             if (!ChineseCharacterUtility.IsTV())
             {
-                SendNotification(WritingCharacterNotice.IsShowWriteTypeButton,false);
+                SendNotification(WritingCharacterCmds.IS_SHOW_WRITE_TYPE_BUTTON,false);
             }
 
             Log.Info($"=====CommonFinish:=============", Color.magenta);

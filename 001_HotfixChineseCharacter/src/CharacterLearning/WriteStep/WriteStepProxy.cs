@@ -132,7 +132,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
                 _prefabDictionary = new Dictionary<WritingInteractionType, GameObject>();
             TableDataProxy tableDataProxy = AppCore.Facade.GetProxy<TableDataProxy>(TableDataProxy.NAME);
             CharacterLearningProxy characterLearningProxy = AppCore.Facade.GetProxy<CharacterLearningProxy>(CharacterLearningProxy.NAME);
-            ConfigProxy configProxy = AppCore.Facade.GetProxy<ConfigProxy>(CommonProxy.NAME);
+            ConfigProxy configProxy = AppCore.Facade.GetProxy<ConfigProxy>(ConfigProxy.NAME);
             var chs = characterLearningProxy.Characters;
             List<WritingInteractionType> wt = new List<WritingInteractionType>();
             // In a connected course every character may come from a different lesson, so types are
@@ -201,7 +201,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
 
         public void SetInteractionType(int lessonId)
         {
-            curType = AppCore.Facade.GetProxy<ConfigProxy>(CommonProxy.NAME).GetWriteType(lessonId);
+            curType = AppCore.Facade.GetProxy<ConfigProxy>(ConfigProxy.NAME).GetWriteType(lessonId);
         }
 
         /// <summary>
@@ -448,13 +448,13 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
         
         public string GetInterferenceTermAudio(string character)
         {
-            return character.Get<WordLibrary>().WTerm;
+            return Finder.Get<WordLibrary>(character).WTerm;
         }
 
         public string[] GetInterferenceTerm(string character)
         {
             // Splits WTerm into one-char strings; surrogate pairs would be split into halves.
-            var terms = character.Get<WordLibrary>().WTerm.ToCharArray();
+            var terms = Finder.Get<WordLibrary>(character).WTerm.ToCharArray();
             List<string> list = new List<string>();
             for (int i = 0; i < terms.Length; i++)
             {
@@ -466,7 +466,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
         
         public string[] GetPinYin(string character)
         {
-            var pinyin = character.Get<WordLibrary>().WPinyin;
+            var pinyin = Finder.Get<WordLibrary>(character).WPinyin;
             // Pinyin syllables in the table are separated by single spaces; a double space yields
             // an empty entry.
             return pinyin.Split(" ");
@@ -491,7 +491,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
 
         private string GetSentenceAudio(string character)
         {
-            return character.Get<WordLibrary>().WSentenceAudio;
+            return Finder.Get<WordLibrary>(character).WSentenceAudio;
         }
 
         public string SentenceAudio(string character)

@@ -13,8 +13,10 @@ using static XPI.Res;
 using Coro = ILRuntime.Redstone.Coro;
 using CoroutineID = ILRuntime.Redstone.ILRSCoroutine.CoroutineID;
 using Task = System.Threading.Tasks.Task;
+using static Hotfix.VehicleWorld.DIYDecorationToolBarProxy;
+using static Hotfix.VehicleWorld.LoadAssetsDataProxy;
 
-namespace Hotfix
+namespace Hotfix.VehicleWorld
 {
     /// <summary>
     /// Mediator for the decoration toolbar: switches between brush, stamp and decal lists, reuses

@@ -27,7 +27,7 @@ namespace Hotfix.Table
         /// RowCount and PropertyCount must follow the sheet layout; values are read by fixed column
         /// index.
         /// </summary>
-        public override int RowCount() => 9;
+        public int RowCount() => 9;
         public override int PropertyCount() => 3;
 
         public override void SetValues(IReadOnlyList<string> values)

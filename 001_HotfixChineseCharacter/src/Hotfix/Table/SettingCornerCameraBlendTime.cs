@@ -44,7 +44,7 @@ namespace Hotfix.Table
         /// <summary>
         /// 22 rows matches the 22 key constants above.
         /// </summary>
-        public override int RowCount() => 22;
+        public int RowCount() => 22;
         public override int PropertyCount() => 3;
 
         public override void SetValues(IReadOnlyList<string> values)

@@ -110,7 +110,7 @@ namespace Hotfix.Table
         /// The 88 rows go beyond the key constants listed here, so some rows can only be found by
         /// their raw key string.
         /// </summary>
-        public override int RowCount() => 88;
+        public int RowCount() => 88;
         public override int PropertyCount() => 9;
 
         /// <summary>

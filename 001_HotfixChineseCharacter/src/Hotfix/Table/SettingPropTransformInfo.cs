@@ -30,7 +30,7 @@ namespace Hotfix.Table
 		public const string k17 = "17";
 		public int KEY { get; private set; }
 
-		public override int RowCount() => 17;
+		public int RowCount() => 17;
 		public override int PropertyCount() => 8;
 
 		public override void SetValues(IReadOnlyList<string> values)

@@ -37,7 +37,7 @@ namespace Hotfix.Table
         /// <summary>
         /// 15 rows matches the 15 key constants above.
         /// </summary>
-        public override int RowCount() => 15;
+        public int RowCount() => 15;
         public override int PropertyCount() => 5;
 
         public override void SetValues(IReadOnlyList<string> values)

@@ -178,6 +178,18 @@ namespace Babybus.Evo.InformationSave
             return new LocalPositionEulerAngles.Information { name = infoName, localPosition = c.transform.localPosition, localEulerAngles = c.transform.localEulerAngles };
         }
 
+        /// <summary>The saved local position of that name; the object's current one when there is none.</summary>
+        public static Vector3 GetLocalPosition(this Component c, string infoName)
+        {
+            var info = c.GetComponent<LocalPosition>()?.informations.Find(i => i.name == infoName);
+            if (info == null)
+            {
+                Missing(c, "local position", infoName);
+                return c.transform.localPosition;
+            }
+            return info.localPosition;
+        }
+
         public static void SetLocalPosition(this Component c, string infoName)
         {
             var info = c.GetComponent<LocalPosition>()?.informations.Find(i => i.name == infoName);

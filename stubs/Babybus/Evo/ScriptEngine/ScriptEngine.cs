@@ -1,5 +1,5 @@
 // Stand-in for the platform's script engine side: the domain shell (the host reaches the hot-fix
-// domain by name instead) and the complex data asset (named curves made in the editor).
+// domain by name instead), the hot-fix type mark and the complex data asset (named curves made in the editor).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -7,6 +7,12 @@ namespace Babybus.Evo.ScriptEngine
 {
     /// <summary>The platform's handle of a hot-fix domain.</summary>
     public interface IDomainShell
+    {
+    }
+
+    /// <summary>Marks a hot-fix type for the platform; nothing reads it here.</summary>
+    [System.AttributeUsage(System.AttributeTargets.Class)]
+    public sealed class HotfixTypeAttribute : System.Attribute
     {
     }
 

@@ -97,6 +97,13 @@ namespace Babybus.Evo.SubAppSys
         }
     }
 
+    /// <summary>Names of the sub-app system's messages on the caster bus.</summary>
+    public static class MessageNames
+    {
+        /// <summary>Asks to close the current sub-app; only the running app is here, so nothing listens for it.</summary>
+        public const string Back = "Back";
+    }
+
     public static class SubAppManUtil
     {
         public static string BuildSegmentIdentifier(string segment) => (segment ?? "").ToLowerInvariant() + ".seg";

@@ -526,7 +526,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // pronunciation and pops the character again from the brush tip.
             while (true)
             {
-                AppCore.Facade.SendNotification(CharacterLearningCmds.PLAY_CHARACTER_PRONUNCIATION);
+                AppCore.Facade.SendNotification(CharacterLearningCmds.PLAY_CHARACTER_PROUNUNCIATION);
                 CharacterEffect2.SetActive(false);
                 CharacterEffect2.transform.position = brush.rayPoint.position + Vector3.forward * (-0.25f);
                 _character.DOKill();
@@ -758,7 +758,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             if (isTV)
             {
-                AppCore.Facade.SendNotification(TVRemoteControllerCMDs.ADD_BUTTON, TVRemoteProxy.DefaultManifestName, brush.gameObject);
+                AppCore.Facade.SendNotification(TVRemoteControllerCmds.ADD_BUTTON, TVRemoteProxy.DefaultManifestName, brush.gameObject);
             }
         }
 
@@ -768,7 +768,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // the skewer step.
             if (isTV && brush != null)
             {
-                AppCore.Facade.SendNotification(TVRemoteControllerCMDs.REMOVE_BUTTON, TVRemoteProxy.DefaultManifestName, brush.gameObject);
+                AppCore.Facade.SendNotification(TVRemoteControllerCmds.REMOVE_BUTTON, TVRemoteProxy.DefaultManifestName, brush.gameObject);
             }
         }
 
@@ -786,7 +786,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     itemObjList.Add(itemList[i].gameObject);
                 }
 
-                AppCore.Facade.SendNotification(TVRemoteControllerCMDs.REMOVE_BUTTONS, TVRemoteProxy.DefaultManifestName, itemObjList.ToArray());
+                AppCore.Facade.SendNotification(TVRemoteControllerCmds.REMOVE_BUTTONS, TVRemoteProxy.DefaultManifestName, itemObjList.ToArray());
             }
         }
 
@@ -794,7 +794,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             if (isTV)
             {
-                AppCore.Facade.SendNotification(TVRemoteControllerCMDs.ADD_BUTTON, TVRemoteProxy.DefaultManifestName, itemObj);
+                AppCore.Facade.SendNotification(TVRemoteControllerCmds.ADD_BUTTON, TVRemoteProxy.DefaultManifestName, itemObj);
             }
         }
 
@@ -802,7 +802,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             if (isTV)
             {
-                AppCore.Facade.SendNotification(TVRemoteControllerCMDs.REMOVE_BUTTON, TVRemoteProxy.DefaultManifestName, itemObj);
+                AppCore.Facade.SendNotification(TVRemoteControllerCmds.REMOVE_BUTTON, TVRemoteProxy.DefaultManifestName, itemObj);
                 // Hides the remote cursor once an item is taken, so it does not linger during the
                 // animation.
                 RemoteControlManager.IsShowCursor = false;
@@ -812,7 +812,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             if (isTV)
             {
-                AppCore.Facade.SendNotification(TVRemoteControllerCMDs.SET_DEFAULT_ITEM, TVRemoteProxy.DefaultManifestName, itemObj);
+                AppCore.Facade.SendNotification(TVRemoteControllerCmds.SET_DEFAULT_ITEM, TVRemoteProxy.DefaultManifestName, itemObj);
             }
         }
 

@@ -80,8 +80,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitWidget();
             
-            pfy = AddWidget<Interaction_0x4e00_Widget>(_interactionTrans);
-            var interactionWidget = pfy as Interaction_0x4e00_Widget;
+            _interactionWidget = AddWidget<Interaction_0x4e00_Widget>(_interactionTrans);
+            var interactionWidget = _interactionWidget as Interaction_0x4e00_Widget;
             
             eatInteractionControl = AddWidget<EatBBQControl>(interactionWidget.EatBBQ.transform);
             eatInteractionControl.FindOutside(interactionWidget.transform);
@@ -105,7 +105,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification("interactionstepcmds_page_items_configuration_complete",new PageItemInfo_0x4e00().pageItemInfoDic,pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete",new PageItemInfo_0x4e00().pageItemInfoDic,_interactionWidget.PageItems);
         }
         #endregion
 
@@ -155,7 +155,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             SendNotification("characterlearningcmds_show_finish_effect");
             // The one-second wait lets the finish effect play before Finish ends the step; the
             // camera move and the hide are not waited on.
-            yield return Redstone.Coro.Wait(1);
+            yield return Coro.Wait(1);
             Finish();
         }
 

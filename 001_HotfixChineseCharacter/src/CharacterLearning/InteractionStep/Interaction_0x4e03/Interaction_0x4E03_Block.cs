@@ -24,16 +24,16 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitWidget();    
             
-            // pfy must be set before InitPageItem, which reads pfy.PageItems.
-            pfy = this.AddWidget<Interaction_0x4e03_Widget>(_interactionTrans);
-            var pfy_temp = (Interaction_0x4e03_Widget)pfy;
+            // _interactionWidget must be set before InitPageItem, which reads _interactionWidget.PageItems.
+            _interactionWidget = this.AddWidget<Interaction_0x4e03_Widget>(_interactionTrans);
+            var pfy_temp = (Interaction_0x4e03_Widget)_interactionWidget;
             _gameCtrl = this.AddWidget<TangramController>(pfy_temp.Pin_qi_qiao_ban.transform);
             _gameCtrl.Init(_character, _view.MainCam, pfy_temp.PageItems.transform, Finish);
         }
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x4e03().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x4e03().pageItemInfoDic, _interactionWidget.PageItems);
         }
         protected override void GetAudioReady()
         {

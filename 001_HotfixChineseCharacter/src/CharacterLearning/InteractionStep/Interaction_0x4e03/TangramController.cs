@@ -11,6 +11,7 @@ using static Hotfix.AppCore;
 using App.Main;
 using ILRuntime.Redstone;
 using Babybus.Evo.RemoteControl;
+using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x540e;
 
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4e03
@@ -153,7 +154,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     // The first guide only shows if no piece was touched within the first second.
                     if (_isNeedFirstGuide)
                     {
-                        var tf1 = GetRandom(_tangrams);
+                        var tf1 = Utils_0x540e.GetRandom(_tangrams);
                         var tf2 = _showTangrams.Find(x => x.name == tf1.name).transform;
                         ShowGuide(tf1, tf2);
                     }
@@ -381,7 +382,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // Nothing is left to hint once every piece is placed.
             if (_tangrams.Count == 0)
                 yield break;
-            var tf1 = GetRandom(_tangrams);
+            var tf1 = Utils_0x540e.GetRandom(_tangrams);
             var tf2 = _showTangrams.Find(x => x.name == tf1.name).transform;
             DoTips(_showTangrams.Find(x => x.name == tf2.name));
             ShowGuide(tf1, tf2);

@@ -61,8 +61,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         private Action _stopHintCallback;
         private Tween _duangTween;
         private Tween _hintLRCTween;
-        private Tween _oeDuangTween;
-        private Tween _ourOEDuangTween;
+        private Sequence _oeDuangTween;
+        private Sequence _ourOEDuangTween;
         private Tween _putDownTween;
 
         protected DragShakeTipHint(Transform transform) : base(transform)

@@ -27,9 +27,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = AddWidget<Interaction_0x4e07_Widget>(_interactionTrans);
+            _interactionWidget = AddWidget<Interaction_0x4e07_Widget>(_interactionTrans);
 
-            var f = pfy as Interaction_0x4e07_Widget;
+            var f = _interactionWidget as Interaction_0x4e07_Widget;
             _wanGameManager = AddWidget<WanGameManager>(f.WanInteraction.transform);
             _wanGameManager.character = _character;
             _wanGameManager.propParent = new Transform[5];
@@ -46,7 +46,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x4e07().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x4e07().pageItemInfoDic, _interactionWidget.PageItems);
         }
         protected override void GetAudioReady()
         {
@@ -89,7 +89,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             // The player moves over 0.5 s, and the 1.3 s wait lets it arrive before the closing
             // voice.
-            _wanGameManager.PlayerMoveToEnd(0.5f, ((pfy as Interaction_0x4e07_Widget).CameraPoint.transform));
+            _wanGameManager.PlayerMoveToEnd(0.5f, ((_interactionWidget as Interaction_0x4e07_Widget).CameraPoint.transform));
             yield return Coro.Wait(1.3f);
             yield return Coro.Wait(Audio.Voice.Play("z_0x4e07.seg/audio/voice/vxzwan002.ogg").Length + 0.3f);
             AppCore.Facade.SendNotification("characterlearningcmds_show_finish_effect");

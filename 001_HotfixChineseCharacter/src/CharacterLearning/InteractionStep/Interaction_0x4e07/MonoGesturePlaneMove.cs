@@ -55,7 +55,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             GuideImage.transform.DOKill();
             // Loops forever and restarts at the first point each time. SetLink stops the tween
             // when this widget's object is destroyed; otherwise only HideDragPath ends it.
-            GuideImage.transform.DOPath(pathList.ToArray(), time, mode: PathMode.Full3D)
+            GuideImage.transform.DOPath(pathList.ToArray(), time, pathMode: PathMode.Full3D)
                 .SetDelay(.2f)
                 .SetEase(DG.Tweening.Ease.Linear)
                 .SetLoops(-1, LoopType.Restart)

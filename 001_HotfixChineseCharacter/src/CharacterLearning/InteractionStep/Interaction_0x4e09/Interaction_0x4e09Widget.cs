@@ -62,7 +62,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         /// </summary>
         void Finish()
         {
-            pge?.Invoke();
+            _finishCallBack?.Invoke();
         }
     }
 } 

@@ -29,7 +29,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             switch (name)
             {
                 case "screendowncmds_down_screen_event_triggered":
-                    (pfy as Interaction_0x4e09Widget).DownScreen();
+                    (_interactionWidget as Interaction_0x4e09Widget).DownScreen();
                     break;
             }
         }
@@ -37,7 +37,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = AddWidget<Interaction_0x4e09Widget>(_interactionTrans);
+            _interactionWidget = AddWidget<Interaction_0x4e09Widget>(_interactionTrans);
         }
 
         protected override void InitPageItem()
@@ -48,7 +48,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             SendNotification(
                 "interactionstepcmds_page_items_configuration_complete",
                 pageItemInfoDic,
-                pfy.PageItems);
+                _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()
@@ -69,10 +69,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void StartInteraction()
         {
             base.StartInteraction();
-            Interaction_0x4e09Widget pfy = this.pfy as Interaction_0x4e09Widget;
+            Interaction_0x4e09Widget _interactionWidget = this._interactionWidget as Interaction_0x4e09Widget;
             // Finish is handed over as the callback the widget uses to end the step.
-            pfy.Init(Finish);
-            pfy.Start();
+            _interactionWidget.Init(Finish);
+            _interactionWidget.Start();
         }
 
         /// <summary>
@@ -86,7 +86,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             if(Destroyed) return;
 
             // Created far below the view at y = -100 so it is not seen while it is being set up.
-            GameObject characterEffect = GameObject.Instantiate(prefab.Result, Vector3.up * -100, Quaternion.identity, this.pfy.transform);
+            GameObject characterEffect = GameObject.Instantiate(prefab.Result, Vector3.up * -100, Quaternion.identity, this._interactionWidget.transform);
             var comp = this.AddWidget<CharacterEffectWidget>(characterEffect.transform);
             comp.GetCharacterEffect(_character, CharacterEffectType.叠字);
             comp.SetFaceColor(ColorType.粉色);
@@ -98,7 +98,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             if(Destroyed) return;
             characterEffect.SetActive(false);
             
-            (pfy as Interaction_0x4e09Widget).InitCharacterEffect(characterEffect);
+            (_interactionWidget as Interaction_0x4e09Widget).InitCharacterEffect(characterEffect);
         }
     }
 }

@@ -25,10 +25,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = AddWidget<Interaction_0x4e0a_Widget>(_interactionTrans);
+            _interactionWidget = AddWidget<Interaction_0x4e0a_Widget>(_interactionTrans);
             // The controller is attached to the widget's mini-game node, so the widget must be
             // created first.
-            _gameCtrl=AddWidget<Shang_GameController>(((Interaction_0x4e0a_Widget)pfy).Shang__xiao_you_xi.transform);
+            _gameCtrl=AddWidget<Shang_GameController>(((Interaction_0x4e0a_Widget)_interactionWidget).Shang__xiao_you_xi.transform);
             // Finish is handed over as the completion callback, so ending the step depends on the
             // controller's sequence.
             _gameCtrl.Init(_character,Finish);
@@ -37,7 +37,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification("interactionstepcmds_page_items_configuration_complete",new PageItemInfo_0x4e0a().pageItemInfoDic,pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete",new PageItemInfo_0x4e0a().pageItemInfoDic,_interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

@@ -32,15 +32,15 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = AddWidget<Interaction_0x4e0b_Widget>(_interactionTrans);
-            _gameCtrl = AddWidget<Xia_GameController>((pfy as Interaction_0x4e0b_Widget).Xia__xiao_you_xi.transform);
+            _interactionWidget = AddWidget<Interaction_0x4e0b_Widget>(_interactionTrans);
+            _gameCtrl = AddWidget<Xia_GameController>((_interactionWidget as Interaction_0x4e0b_Widget).Xia__xiao_you_xi.transform);
             _gameCtrl.Init(_character, Finish);
         }
 
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x4e0b().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x4e0b().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

@@ -70,7 +70,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitWidget();
 
             _theInteractionWidget = AddWidget<Interaction_0x4e1c_Widget>(_interactionTrans);
-            pfy = _theInteractionWidget;
+            _interactionWidget = _theInteractionWidget;
 
             mapPageItemList = new List<Transform>();
             Transform item = _theInteractionWidget.PageItems.transform;
@@ -121,7 +121,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             SendNotification(
                 "interactionstepcmds_page_items_configuration_complete",
                 _pageItemInfo.pageItemInfoDic,
-                pfy.PageItems
+                _interactionWidget.PageItems
             );
         }
 
@@ -230,7 +230,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             SendNotification(
                 "interactionstepcmds_page_items_configuration_complete",
                 _pageItemInfo.pageItemInfoDic,
-                pfy.PageItems
+                _interactionWidget.PageItems
             );
             SendNotification("interactionstepcmds_flip_book_forward", nextTex);
             AppCore.Facade.SendNotification("scenecameracmds_move_to_ori_point");

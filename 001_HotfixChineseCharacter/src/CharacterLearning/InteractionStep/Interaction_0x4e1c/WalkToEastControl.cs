@@ -194,7 +194,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 _obstacleTypeList.Add(i);
             }
-            OutOfOrder(_obstacleTypeList);
+            ChineseCharacterUtility.OutOfOrder(_obstacleTypeList);
             _obstacleTypeIndex = 0;
             _oriMoveParentPos = MoveParent.position;
             // Keeps the renderer's material instances, so the texture offset set on element 1
@@ -246,7 +246,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         /// </summary>
         public void StartInteraction()
         {
-            StartCor(RefSObject, GetReady());
+            ChineseCharacterUtility.StartCor(RefSObject, GetReady());
         }
 
         /// <summary>
@@ -256,7 +256,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         private IEnumerator GetReady()
         {
             boy.Show();
-            AddUpdate(RefSObject, Update);
+            ChineseCharacterUtility.AddUpdate(RefSObject, Update);
             gameObject.HandleFixedUpdateEvent(FixedUpdate);
             AppCore.Facade.SendNotification("interactionstepcmds_show_cursor_progress_bar");
             AppCore.Facade.SendNotification("characterlearningcmds_hide_character_progress_bar");
@@ -452,7 +452,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             if (_obstacleTypeIndex >= _obstacleTypeList.Count)
             {
                 var lastOut = _obstacleTypeList[_obstacleTypeIndex - 1];
-                OutOfOrder(_obstacleTypeList);
+                ChineseCharacterUtility.OutOfOrder(_obstacleTypeList);
                 if (lastOut == _obstacleTypeList[0])
                 {
                     _obstacleTypeList[0] = _obstacleTypeList[_obstacleTypeIndex - 1];
@@ -493,7 +493,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 _isCheckTouch = false;
                 isMoveToTree = true;
-                StartCor(RefSObject, MoveToTree());
+                ChineseCharacterUtility.StartCor(RefSObject, MoveToTree());
                 AppCore.UI.Close(UIs.FrmScreenDownCheck);
                 RemoveRemoteControlButtonListen();
             }
@@ -537,7 +537,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         private ILRSCoroutine.CoroutineID WaitToFireAciton(float d, Action ac)
         {
-            return StartCor(RefSObject, WaitToActon(d, ac));
+            return ChineseCharacterUtility.StartCor(RefSObject, WaitToActon(d, ac));
         }
 
         private IEnumerator WaitToActon(float d, Action ac)

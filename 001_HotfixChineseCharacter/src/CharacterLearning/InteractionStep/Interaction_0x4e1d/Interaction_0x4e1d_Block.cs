@@ -42,8 +42,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = AddWidget<Interaction_0x4e1d_Widget>(_interactionTrans);
-            var p = pfy as Interaction_0x4e1d_Widget;
+            _interactionWidget = AddWidget<Interaction_0x4e1d_Widget>(_interactionTrans);
+            var p = _interactionWidget as Interaction_0x4e1d_Widget;
             // The widget must be added before anything below, since every other lookup reads its
             // found objects.
             sewMachine = p.WeaveClothMachine.transform;
@@ -82,7 +82,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x4e1d().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x4e1d().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()
@@ -102,7 +102,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.StartInteraction();
             SendNotification("scenecameracmds_enable_prop_camera");
-            RefSObject.StartCor(StartTalk());
+            ChineseCharacterUtility.StartCor(RefSObject, StartTalk());
         }
 
         /// <summary>
@@ -145,7 +145,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         void OnFinish()
         {
-            RefSObject.StartCor(EndTalk());
+            ChineseCharacterUtility.StartCor(RefSObject, EndTalk());
         }
 
         /// <summary>

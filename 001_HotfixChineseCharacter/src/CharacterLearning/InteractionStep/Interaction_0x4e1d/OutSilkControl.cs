@@ -88,7 +88,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.OnDispose();
             Bgm.UnPause();
             AppCore.Facade.SendNotification("characterlearningcmds_play_default_bgm");
-            gameObject?.UnHandUpdateEvent(Update);
+            gameObject?.UnHandleUpdateEvent(Update);
         }
 
         /// <summary>
@@ -136,7 +136,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // The music loops; its length is kept so the knot schedule can restart in step with
             // each loop.
             _bgmLeangth = Bgm.Play("z_0x4e1d.seg/audio/sound/bgmxz011.ogg", true).Length;
-            _timeHandle = RefSObject.StartCor(ShowKnot());
+            _timeHandle = ChineseCharacterUtility.StartCor(RefSObject, ShowKnot());
 
             Ball.transform.DOBlendableRotateBy(new Vector3(0, 0, 360), 2, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1).SetLink(gameObject);
         }

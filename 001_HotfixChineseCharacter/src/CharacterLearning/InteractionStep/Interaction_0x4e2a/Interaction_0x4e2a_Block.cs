@@ -26,7 +26,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.ListenNotices();
             // Screen-down presses reach the widget only after StartTalk registers them, and that
             // happens after the intro voice.
-            _listenNotices.Add(ScreenDownCmds.DownScreenEventTriggered);
+            _listenNotices.Add(ScreenDownCmds.DOWN_SCREEN_EVENT_TRIGGERED);
             return _listenNotices;
         }
 
@@ -35,7 +35,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.HandleNotices(name, args);
             switch (name)
             {
-                case ScreenDownCmds.DownScreenEventTriggered:
+                case ScreenDownCmds.DOWN_SCREEN_EVENT_TRIGGERED:
                     _interaction_0X4E2A_Widget.DownEvent();
                     break;
             }
@@ -53,8 +53,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _sceneCameraProxy = AppCore.Facade.GetProxy<SceneCameraProxy>(nameof(SceneCameraProxy));
             _mainCam = _sceneCameraProxy.mainCameraWidget.Self_Camera;
             _interaction_0X4E2A_Widget = AddWidget<Interaction_0x4e2a_Widget>(_interactionTrans);
-            // pfy must be set before InitPageItem reads pfy.PageItems.
-            pfy = _interaction_0X4E2A_Widget;
+            // _interactionWidget must be set before InitPageItem reads _interactionWidget.PageItems.
+            _interactionWidget = _interaction_0X4E2A_Widget;
             GetTextureAndInit();
         }
 
@@ -78,7 +78,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitPageItem();
             PageItemInfo_0x4e2a pageItemInfo_0X4E2A = new PageItemInfo_0x4e2a();
-            SendNotification(InteractionStepCmds.PageItemsConfigurationComplete,pageItemInfo_0X4E2A.pageItemInfoDic, pfy.PageItems);
+            SendNotification(InteractionStepCmds.PAGE_ITEMS_CONFIGURATION_COMPLETE,pageItemInfo_0X4E2A.pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()
@@ -96,10 +96,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void StartInteraction()
         {
             base.StartInteraction();
-            SendNotification(SceneCameraCmds.EnablePropCamera);
+            SendNotification(SceneCameraCmds.ENABLE_PROP_CAMERA);
             // The camera glides to the widget's point over 0.5s; the 0.6s wait in StartTalk lets
             // that move finish first.
-            SendNotification(SceneCameraCmds.MoveToPoint, _interaction_0X4E2A_Widget.CameraPoint.transform, 0.5f);
+            SendNotification(SceneCameraCmds.MOVE_TO_POINT, _interaction_0X4E2A_Widget.CameraPoint.transform, 0.5f);
             ChineseCharacterUtility.StartCor(RefSObject, StartTalk());
         }
         
@@ -125,11 +125,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _interaction_0X4E2A_Widget.IsShowMushroom(true);
             AppCore.UI.Show(UIs.WndGuide);
             AppCore.UI.Show(UIs.FrmScreenDownCheck);
-            AppCore.Facade.SendNotification(ScreenDownCmds.RegisterDownScreenEvent);
-            AppCore.Facade.SendNotification(ScreenDownCmds.RegisterDownScreenEventTVEnter);
+            AppCore.Facade.SendNotification(ScreenDownCmds.REGISTER_DOWN_SCREEN_EVENT);
+            AppCore.Facade.SendNotification(ScreenDownCmds.REGISTER_DOWN_SCREEN_EVENT_TV_ENTER);
             yield return Coro.Wait(0.5f);
             _interaction_0X4E2A_Widget.isStartGame = true;
-            SendNotification(GuideCmds.ShowClickGuide,_interaction_0X4E2A_Widget.GuidePos.transform.position);
+            SendNotification(GuideCmds.SHOW_CLICK_GUIDE,_interaction_0X4E2A_Widget.GuidePos.transform.position);
         }
 
         /// <summary>
@@ -158,7 +158,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             yield return Coro.Wait(Audio.Voice.Play("z_0x4e2a.seg/audio/voice/vxzge002.ogg").Length + 0.3f);
             _interaction_0X4E2A_Widget.Rabbit_Animator.SetBool("Idle", true);
             _interaction_0X4E2A_Widget.Rabbit_Animator.SetBool("InterationIdle", false);
-            AppCore.Facade.SendNotification(CharacterLearningCmds.ShowFinishEffect);
+            AppCore.Facade.SendNotification(CharacterLearningCmds.SHOW_FINISH_EFFECT);
             yield return Coro.Wait(1.0f);
             Finish();
         }
@@ -181,7 +181,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.CommonFinish();
             AppCore.UI.Close(UIs.WndNormalBarWithoutIcon);
-            SendNotification(SceneCameraCmds.DisablePropCamera);
+            SendNotification(SceneCameraCmds.DISABLE_PROP_CAMERA);
             AppCore.UI.Close(UIs.FrmScreenDownCheck);
             _interaction_0X4E2A_Widget.OnDisable();
         }

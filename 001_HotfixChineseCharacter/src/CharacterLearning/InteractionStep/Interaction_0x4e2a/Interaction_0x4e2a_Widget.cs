@@ -8,7 +8,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
     /// <summary>
     /// Rhythm mini-game widget. Beat times drive lamp flashes and mushroom pops, a tap in the
     /// mushroom window counts a catch, and reaching _completeNum catches ends the game and calls
-    /// pge.
+    /// _finishCallBack.
     /// </summary>
     public class Interaction_0x4e2a_Widget : InteractionBaseWidget
     {
@@ -424,9 +424,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     Rabbit_Animator.SetBool("Idle", false);
                     App.Main.EffectManager.PlayHolders("通用开心特效", Rabbit_Animator.gameObject);
                     Audio.Sound.Play("globalassets.seg/audio/sound/sfxcgxzty017.ogg");
-                    if (pge != null)
+                    if (_finishCallBack != null)
                     {
-                        pge();
+                        _finishCallBack();
                     }
                 }, 0.5f);
             }

@@ -449,7 +449,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 Audio.Sound.Play("z_0x4e2d.seg/audio/sound/sfxcgxzzhong08203.ogg");
                 Dog.SetActive(true);
                 // Callback set outside this class; it is skipped when null.
-                pge?.Invoke();
+                _finishCallBack?.Invoke();
             }, 0.5f);
         }
 

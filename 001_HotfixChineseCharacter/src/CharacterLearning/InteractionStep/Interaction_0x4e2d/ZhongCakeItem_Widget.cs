@@ -238,7 +238,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         /// </summary>
         private void PlayCharacterEFandAudio()
         {
-            AppCore.Facade.SendNotification(CharacterLearningCmds.PlayCharacterPronunciation);
+            AppCore.Facade.SendNotification(CharacterLearningCmds.PLAY_CHARACTER_PROUNUNCIATION);
             // Turning the effect off before turning it on again restarts it when a second
             // placement happens while it is still showing.
             if (_characterEffect.activeInHierarchy)

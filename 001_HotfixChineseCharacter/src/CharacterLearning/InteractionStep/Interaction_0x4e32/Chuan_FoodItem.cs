@@ -89,22 +89,22 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 switch (_interaction0X4E32Widget.succeedCount)
                 {
                     case 1:
-                        Babybus.Audio.Audio.Voice.Play("z_0x4e32.seg/audio/voice/vxzchuan003.ogg");
+                        Audio.Voice.Play("z_0x4e32.seg/audio/voice/vxzchuan003.ogg");
                         break;
                     case 2:
-                        Babybus.Audio.Audio.Voice.Play("z_0x4e32.seg/audio/voice/vxzchuan001.ogg");
+                        Audio.Voice.Play("z_0x4e32.seg/audio/voice/vxzchuan001.ogg");
                         break;
                     case 3:
-                        Babybus.Audio.Audio.Voice.Play("z_0x4e32.seg/audio/voice/vxzchuan004.ogg");
+                        Audio.Voice.Play("z_0x4e32.seg/audio/voice/vxzchuan004.ogg");
                         break;
                     case 4:
-                        Babybus.Audio.Audio.Voice.Play("z_0x4e32.seg/audio/voice/vxzchuan008.ogg");
+                        Audio.Voice.Play("z_0x4e32.seg/audio/voice/vxzchuan008.ogg");
                         break;
                     case 5:
-                        Babybus.Audio.Audio.Voice.Play("z_0x4e32.seg/audio/voice/vxzchuan002.ogg");
+                        Audio.Voice.Play("z_0x4e32.seg/audio/voice/vxzchuan002.ogg");
                         break;
                     default:
-                        Babybus.Audio.Audio.Voice.Play("z_0x4e32.seg/audio/voice/vxzchuan006.ogg");
+                        Audio.Voice.Play("z_0x4e32.seg/audio/voice/vxzchuan006.ogg");
                         break;
                 }
 
@@ -117,7 +117,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         /// </summary>
         void Ripe()
         {
-            var newMat = Instantiate(changeMaterial);
+            var newMat = GameObject.Instantiate(changeMaterial);
             for (int i = 0; i < renderers.Length; i++)
             {
                 renderers[i].material = newMat;

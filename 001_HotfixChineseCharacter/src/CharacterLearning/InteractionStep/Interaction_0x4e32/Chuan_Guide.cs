@@ -28,7 +28,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             AppCore.Facade.SendNotification("guidecmds_show_click_guide",transform.position);
             // The clip length returned by Play is passed on, so the hint manager is timed by the
             // clip's own duration.
-            _audioHintManagerWidget.StartHint("z_0x4e32.seg/audio/voice/vxzchuan005.ogg", Babybus.Audio.Audio.Voice.Play("z_0x4e32.seg/audio/voice/vxzchuan005.ogg").Length);
+            _audioHintManagerWidget.StartHint("z_0x4e32.seg/audio/voice/vxzchuan005.ogg", Audio.Voice.Play("z_0x4e32.seg/audio/voice/vxzchuan005.ogg").Length);
         }
 
         void Update()

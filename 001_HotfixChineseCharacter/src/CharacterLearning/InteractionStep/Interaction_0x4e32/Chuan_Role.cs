@@ -22,7 +22,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 AppCore.Facade.SendNotification("characterlearningcmds_show_finish_effect");
                 // Happy is delayed by the voice clip's length, so the celebration starts when the
                 // line has finished.
-                ChineseCharacterUtility.Invoke(RefSObject, ()=> Happy(),Babybus.Audio.Audio.Voice.Play("z_0x4e32.seg/audio/voice/vxzchuan009.ogg").Length);
+                ChineseCharacterUtility.Invoke(RefSObject, ()=> Happy(),Audio.Voice.Play("z_0x4e32.seg/audio/voice/vxzchuan009.ogg").Length);
             });
         }
 

@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using static Hotfix.AppCore;
+using ILRuntime.Redstone;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4e32
 {

@@ -286,7 +286,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // Runs at most once per candy, because the effect is destroyed 0.5s later.
             if (null == _flyEf || null == _candyCollectPos)
                 return;
-            Main.EffectManager.ShowHolders("糖果飞起", _flyEf);
+            App.Main.EffectManager.ShowHolders("糖果飞起", _flyEf);
             // The effect is moved under the collection spot so it outlives the candy, which is
             // destroyed after its flight.
             _flyEf.transform.SetParent(_candyCollectPos);
@@ -367,11 +367,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             if (isShow == true)
             {
-                Main.EffectManager.ShowHolders("糖果选中", _selectEf);
+                App.Main.EffectManager.ShowHolders("糖果选中", _selectEf);
             }
             else
             {
-                Main.EffectManager.HideHolders("糖果选中", _selectEf);
+                App.Main.EffectManager.HideHolders("糖果选中", _selectEf);
             }
         }
 

@@ -37,13 +37,13 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public override List<string> ListenNotices()
         {
             base.ListenNotices();
-            _listenNotices.Add(Interaction_0x4e5dCmds.ResetCandyBoxCollect);
-            _listenNotices.Add(Interaction_0x4e5dCmds.FlyToCandyBox);
-            _listenNotices.Add(Interaction_0x4e5dCmds.VoiceTipInvokeRepeating);
-            _listenNotices.Add(Interaction_0x4e5dCmds.CancelVoiceTipInvokeRepeating);
-            _listenNotices.Add(Interaction_0x4e5dCmds.CandyTipInvoke);
-            _listenNotices.Add(Interaction_0x4e5dCmds.CancelCandyTipInvoke);
-            _listenNotices.Add(Interaction_0x4e5dCmds.InstantiteCandyModel);
+            _listenNotices.Add(Interaction_0x4e5dCmds.RESET_CANDY_BOX_COLLECT);
+            _listenNotices.Add(Interaction_0x4e5dCmds.FLY_TO_CANDY_BOX);
+            _listenNotices.Add(Interaction_0x4e5dCmds.VOICE_TIP_INVOKE_REPEATING);
+            _listenNotices.Add(Interaction_0x4e5dCmds.CANCEL_VOICE_TIP_INVOKE_REPEATING);
+            _listenNotices.Add(Interaction_0x4e5dCmds.CANDY_TIP_INVOKE);
+            _listenNotices.Add(Interaction_0x4e5dCmds.CANCEL_CANDY_TIP_INVOKE);
+            _listenNotices.Add(Interaction_0x4e5dCmds.INSTANTITE_CANDY_MODEL);
             return _listenNotices;
         }
 
@@ -52,10 +52,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.HandleNotices(name, args);
             switch (name)
             {
-                case Interaction_0x4e5dCmds.ResetCandyBoxCollect:
+                case Interaction_0x4e5dCmds.RESET_CANDY_BOX_COLLECT:
                     _interaction_0X4E5DWidget.GetCurBoxCandyListPos();
                     break;
-                case Interaction_0x4e5dCmds.FlyToCandyBox:
+                case Interaction_0x4e5dCmds.FLY_TO_CANDY_BOX:
                     // The args order is fixed by the sender: candies to fly, flight time,
                     // closeEvent flag, and the completion callback.
                     var target1 = args[0] as CandyAI_Widget[];
@@ -64,7 +64,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     var completeEvent = args[3] as System.Action;
                     _interaction_0X4E5DWidget.StartFilledCandyBox(target1, time1, closeEvent, completeEvent);
                     break;
-                case Interaction_0x4e5dCmds.VoiceTipInvokeRepeating:
+                case Interaction_0x4e5dCmds.VOICE_TIP_INVOKE_REPEATING:
                     // With one argument, the second value passed to InvokePlayVoiceTip defaults to
                     // 5 seconds. Any other argument count is ignored.
                     if (args.Length == 1)
@@ -76,16 +76,16 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                         _interaction_0X4E5DWidget.InvokePlayVoiceTip((float)args[0], (float)args[1]);
                     }
                     break;
-                case Interaction_0x4e5dCmds.CancelVoiceTipInvokeRepeating:
+                case Interaction_0x4e5dCmds.CANCEL_VOICE_TIP_INVOKE_REPEATING:
                     _interaction_0X4E5DWidget.CancelVoiceTip();
                     break;
-                case Interaction_0x4e5dCmds.CandyTipInvoke:
+                case Interaction_0x4e5dCmds.CANDY_TIP_INVOKE:
                     _interaction_0X4E5DWidget.InvokeTip((float)args[0]);
                     break;
-                case Interaction_0x4e5dCmds.CancelCandyTipInvoke:
+                case Interaction_0x4e5dCmds.CANCEL_CANDY_TIP_INVOKE:
                     _interaction_0X4E5DWidget.HideNoOperateGuideTip();
                     break;
-                case Interaction_0x4e5dCmds.InstantiteCandyModel:
+                case Interaction_0x4e5dCmds.INSTANTITE_CANDY_MODEL:
                     var type = (CandyType)args[0];
                     _interaction_0X4E5DWidget.InstantiteCandyModel(type, args[1] as Transform);
                     break;
@@ -96,16 +96,16 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         protected override void SetInteractionInfo()
         {
-            _interactionPrefabPath = Interaction_0x4e5d_Path.interaction_0x4e5d;
+            _interactionPrefabPath = z_0x4e5d_seg.prefab.interaction_0x4e5d_prefab;
         }
 
         protected override void InitWidget()
         {
             base.InitWidget();
             _interaction_0X4E5DWidget = AddWidget<Interaction_0x4e5d_Widget>(_interactionTrans);
-            // pfy must be set before Init and before InitPageItem, which reads pfy.PageItems.
-            pfy = _interaction_0X4E5DWidget;
-            pfy.Init(CompleteGame);
+            // _interactionWidget must be set before Init and before InitPageItem, which reads _interactionWidget.PageItems.
+            _interactionWidget = _interaction_0X4E5DWidget;
+            _interactionWidget.Init(CompleteGame);
             _cameraProxy = AppCore.Facade.GetProxy<SceneCameraProxy>(SceneCameraProxy.NAME);
             _interactionProxy = AppCore.Facade.GetProxy<Interaction_0x4e5d_Proxy>(Interaction_0x4e5d_Proxy.NAME);
             _interaction_0X4E5DWidget.InitGame(_character, _cameraProxy.SceneCamera, _interactionProxy);
@@ -114,8 +114,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification(InteractionStepCmds.PageItemsConfigurationComplete,
-                new PageItemInfo_0x4e5d().pageItemInfoDic, pfy.PageItems);
+            SendNotification(InteractionStepCmds.PAGE_ITEMS_CONFIGURATION_COMPLETE,
+                new PageItemInfo_0x4e5d().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()
@@ -134,7 +134,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void StartInteraction()
         {
             base.StartInteraction();
-            RefSObject.StartCor(StartTalk());
+            ChineseCharacterUtility.StartCor(RefSObject, StartTalk());
         }
 
         /// <summary>
@@ -150,21 +150,21 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _interaction_0X4E5DWidget.Girl_Animator.SetTrigger("Speak");
             // The wait lasts as long as the returned clip, so the Idle trigger comes when the line
             // ends.
-            yield return Coro.Wait(Audio.Voice.Play(AudioClip.z_0x4e5d_seg_audio_voice_vxzjiu001).Length);
+            yield return Coro.Wait(Audio.Voice.Play(z_0x4e5d_seg.audio.voice.vxzjiu001_ogg).Length);
             _interaction_0X4E5DWidget.Girl_Animator.SetTrigger("Idle");
             _interaction_0X4E5DWidget.Girl_Animator.transform.DOScale(0, 0.3f).SetLink(_interaction_0X4E5DWidget.Girl);
             yield return Coro.Wait(0.3f);
-            SendNotification(SceneCameraCmds.MoveToPoint, _interaction_0X4E5DWidget.CameraPos.transform, 0.5f);
+            SendNotification(SceneCameraCmds.MOVE_TO_POINT, _interaction_0X4E5DWidget.CameraPos.transform, 0.5f);
             yield return Coro.Wait(0.5f);
             // The prop camera is turned on only after the 0.5 second camera move. CommonFinish
             // turns it off again.
-            SendNotification(SceneCameraCmds.EnablePropCamera);
+            SendNotification(SceneCameraCmds.ENABLE_PROP_CAMERA);
             ShowGridUI();
         }
 
         private void CompleteGame()
         {
-            RefSObject.StartCor(EndTalk());
+            ChineseCharacterUtility.StartCor(RefSObject, EndTalk());
         }
 
         private IEnumerator EndTalk()
@@ -173,15 +173,15 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // The grid window is closed here and again in CommonFinish, so a forced finish still
             // closes it.
             AppCore.UI.Close(UIs.WndNineGrid);
-            SendNotification(SceneCameraCmds.MoveToPoint, _interaction_0X4E5DWidget.CameraPoint.transform, 0.6f);
+            SendNotification(SceneCameraCmds.MOVE_TO_POINT, _interaction_0X4E5DWidget.CameraPoint.transform, 0.6f);
             yield return Coro.Wait(.5f);
             _interaction_0X4E5DWidget.ShowAllBox();
             _interaction_0X4E5DWidget.Girl_Animator.transform.DOScale(1.8f * Vector3.one, 0.3f).SetLink(_interaction_0X4E5DWidget.Girl);
             yield return Coro.Wait(0.3f);
             _interaction_0X4E5DWidget.Girl_Animator.SetTrigger("Speak");
-            yield return Coro.Wait(Audio.Voice.Play(AudioClip.z_0x4e5d_seg_audio_voice_vxzjiu002).Length);
+            yield return Coro.Wait(Audio.Voice.Play(z_0x4e5d_seg.audio.voice.vxzjiu002_ogg).Length);
             _interaction_0X4E5DWidget.Girl_Animator.SetTrigger("Idle");
-            AppCore.Facade.SendNotification(CharacterLearningCmds.ShowFinishEffect);
+            AppCore.Facade.SendNotification(CharacterLearningCmds.SHOW_FINISH_EFFECT);
             yield return Coro.Wait(0.8f);
             // The 0.8 second wait lets the finish effect play before the step ends.
             Finish();
@@ -201,7 +201,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.CommonFinish();
             AppCore.UI.Close(UIs.WndNineGrid);
-            SendNotification(SceneCameraCmds.DisablePropCamera);
+            SendNotification(SceneCameraCmds.DISABLE_PROP_CAMERA);
         }
 
         /// <summary>
@@ -354,7 +354,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                                     // This empty one-second tween is used only as a delay. It sets
                                     // isCandyFilled and sends SelectCandyToMoveOnTv afterwards,
                                     // and SetLink(obj) stops it if obj is destroyed first.
-                                    DOTween.To(() => 0, x => { }, 0.3f, 1).OnComplete(() => { isCandyFilled = true; AppCore.Facade.SendNotification(Interaction_0x4e5dCmds.SelectCandyToMoveOnTv); }).SetLink(obj);
+                                    DOTween.To(() => 0, x => { }, 0.3f, 1).OnComplete(() => { isCandyFilled = true; AppCore.Facade.SendNotification(Interaction_0x4e5dCmds.SELECT_CANDY_TO_MOVE_ON_TV); }).SetLink(obj);
                                     return true;
                                 }
                             }

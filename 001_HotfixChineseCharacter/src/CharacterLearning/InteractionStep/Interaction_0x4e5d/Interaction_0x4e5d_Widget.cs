@@ -307,7 +307,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     AppCore.Facade.SendNotification(Interaction_0x4e5dCmds.CANCEL_CANDY_TIP_INVOKE);
                     ChineseCharacterUtility.Invoke(RefSObject, ()=> {
                         AppCore.Facade.SendNotification(Interaction_0x4e5dCmds.HIDE_NINE_GRID_UI);
-                        onInteractionFinish?.Invoke();
+                        _finishCallBack?.Invoke();
                     }, 0.1f);
                 }
             }, action);

@@ -14,7 +14,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
         }
 
-        public Interaction_0x4e66_Block(string mediatorName, global::XPI.BaseView view) : base(mediatorName, view)
+        public Interaction_0x4e66_Block(string mediatorName, BaseView view) : base(mediatorName, view)
         {
         }
 
@@ -35,17 +35,17 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 RemoteControlManager.IsShowCursor = false;
             }
 
-            pfy = AddWidget<Interaction_0x4e66_Widget>(_interactionTrans);
-            // The game root is read from the widget, so pfy must be added first; Finish is passed
+            _interactionWidget = AddWidget<Interaction_0x4e66_Widget>(_interactionTrans);
+            // The game root is read from the widget, so _interactionWidget must be added first; Finish is passed
             // as the game's finish callback.
-            _gameCtrl = AddWidget<Shu_GameController>((pfy as Interaction_0x4e66_Widget).Shu__xiao_you_xi.transform);
+            _gameCtrl = AddWidget<Shu_GameController>((_interactionWidget as Interaction_0x4e66_Widget).Shu__xiao_you_xi.transform);
             _gameCtrl.Init(_character, Finish);
         }
 
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification(InteractionStepCmds.PageItemsConfigurationComplete, new PageItemInfo_0x4e66().pageItemInfoDic, pfy.PageItems);
+            SendNotification(InteractionStepCmds.PAGE_ITEMS_CONFIGURATION_COMPLETE, new PageItemInfo_0x4e66().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()
@@ -67,9 +67,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void StartInteraction()
         {
             base.StartInteraction();
-            SendNotification(SceneCameraCmds.EnablePropCamera);
-            AppCore.UI.Show(UI.UIs.FrmScreenDownCheck);
-            AppCore.Facade.SendNotification(ScreenDownCmds.RegisterDownScreenEvent);
+            SendNotification(SceneCameraCmds.ENABLE_PROP_CAMERA);
+            AppCore.UI.Show(UIs.FrmScreenDownCheck);
+            AppCore.Facade.SendNotification(ScreenDownCmds.REGISTER_DOWN_SCREEN_EVENT);
             _gameCtrl.StartGame();
         }
 
@@ -86,7 +86,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void CommonFinish()
         {
             base.CommonFinish();
-            AppCore.UI.Close(UI.UIs.FrmScreenDownCheck);
+            AppCore.UI.Close(UIs.FrmScreenDownCheck);
         }
 
         public override List<string> ListenNotices()
@@ -94,7 +94,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // The base list is filled first and the screen-down notice is added after it; each
             // DownScreenEventTriggered is forwarded to the game.
             base.ListenNotices();
-            _listenNotices.Add(ScreenDownCmds.DownScreenEventTriggered);
+            _listenNotices.Add(ScreenDownCmds.DOWN_SCREEN_EVENT_TRIGGERED);
             return _listenNotices;
         }
 
@@ -103,7 +103,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.HandleNotices(name, args);
             switch (name)
             {
-                case ScreenDownCmds.DownScreenEventTriggered:
+                case ScreenDownCmds.DOWN_SCREEN_EVENT_TRIGGERED:
                     _gameCtrl.DownScreen();
                     break;
 

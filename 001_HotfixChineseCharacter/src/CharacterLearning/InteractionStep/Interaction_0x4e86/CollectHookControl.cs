@@ -130,7 +130,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         public void StartInteraction()
         {
-            RefSObject.StartCor(ShowAllHookHidePoint());
+            ChineseCharacterUtility.StartCor(RefSObject, ShowAllHookHidePoint());
             AppCore.Facade.SendNotification("scenecameracmds_enable_prop_camera");
         }
 
@@ -219,7 +219,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         private void OnGetHook(HookHideBase hh, Transform hook)
         {
             hook.SetParent(transform);
-            RefSObject.StartCor(FindHook(hh, hook));
+            ChineseCharacterUtility.StartCor(RefSObject, FindHook(hh, hook));
         }
 
         /// <summary>
@@ -269,7 +269,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _currentCollectCount++;
             if (_currentCollectCount >= targetHook)
             {
-                RefSObject.StartCor(Finish());
+                ChineseCharacterUtility.StartCor(RefSObject, Finish());
             }
             else
             {

@@ -55,8 +55,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = AddWidget<Interaction_0x4e86_Widget>(_interactionTrans);
-            var pfWg = pfy as Interaction_0x4e86_Widget;
+            _interactionWidget = AddWidget<Interaction_0x4e86_Widget>(_interactionTrans);
+            var pfWg = _interactionWidget as Interaction_0x4e86_Widget;
             // The sprite is found under the widget and hidden right away; it is shown only when
             // the talk begins.
             sprite = AddWidget<LeSpriteForLeControl>(pfWg.LeSprite.transform);
@@ -69,7 +69,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x4e86().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x4e86().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()
@@ -84,7 +84,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // This is set after base.InitInteraction, so it does not affect anything the base
             // method does.
             _isNeedInteractionCharacter = false;
-            var pfWg = pfy as Interaction_0x4e86_Widget;
+            var pfWg = _interactionWidget as Interaction_0x4e86_Widget;
             collectControl = AddWidget<CollectHookControl>(pfWg.FindHook.transform);
             collectControl.hookHideList = pfWg.hookHideList;
             collectControl.extraHide = pfWg.extraHide;

@@ -1,3 +1,4 @@
+using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x4e8c;
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4e8c
 {
 
@@ -23,15 +24,15 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget ()
         {
             base.InitWidget ();
-            // The widget is stored in pfy, which InitPageItem and StartInteraction read, so this
+            // The widget is stored in _interactionWidget, which InitPageItem and StartInteraction read, so this
             // has to run before them.
-            pfy = AddWidget<Interaction_0x4e8cWidget> (_interactionTrans);
+            _interactionWidget = AddWidget<Interaction_0x4e8cWidget> (_interactionTrans);
         }
         protected override void InitPageItem ()
         {
             base.InitPageItem ();
             SendNotification ("interactionstepcmds_page_items_configuration_complete",
-                new PageItemInfo_0x4e8c ().pageItemInfoDic, pfy.PageItems);
+                new PageItemInfo_0x4e8c ().pageItemInfoDic, _interactionWidget.PageItems);
         }
         protected override void GetAudioReady ()
         {
@@ -42,7 +43,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void StartInteraction ()
         {
             base.StartInteraction ();
-            Interaction_0x4e8cWidget widget = pfy as Interaction_0x4e8cWidget;
+            Interaction_0x4e8cWidget widget = _interactionWidget as Interaction_0x4e8cWidget;
             // PreInit passes every scene part on to the widget before the camera moves and before
             // Init runs.
             widget.PreInit (widget.HoleParent, widget.DragPart, widget.MRArr, widget.RowArr, widget.ToolArr,

@@ -80,7 +80,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         private void InitBar()
         {
-            AppCore.UI.Show(_0x4e91_mod_cg03.UIs.WndNormalBar);
+            AppCore.UI.Show(UIs.WndNormalBar);
             AppCore.Facade.SendNotification("interactionstepcmds_init_progress_bar", new Vector3(0, 310, 0), "z_0x4e91.seg/texture/进度条-云朵图标.png", _totalTargetCount,true);
         }
         public void StartInteraction()
@@ -108,7 +108,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 yield return Coro.Wait(0.3f);
                 if (_isNeedGuide && !_isTv)
                 {
-                    XPI.Aud.Audio.Voice.Play("z_0x4e91.seg/audio/voice/vxzyun002.ogg");
+                    Audio.Voice.Play("z_0x4e91.seg/audio/voice/vxzyun002.ogg");
                     AppCore.Facade.SendNotification("guidecmds_show_click_guide", guidePos);
                 }
             }

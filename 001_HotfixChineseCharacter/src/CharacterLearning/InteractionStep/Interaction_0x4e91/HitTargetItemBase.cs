@@ -112,7 +112,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             itemTrans.SetParent(point);
             itemTrans.localScale = Vector3.zero;
             itemTrans.position = point.position;
-            XPI.Aud.Audio.Sound.Play("z_0x4e91.seg/audio/sound/sfxcgxzyun02001.ogg", new XPI.Aud.PlayOptions
+            Audio.Sound.Play("z_0x4e91.seg/audio/sound/sfxcgxzyun02001.ogg", new XPI.Aud.PlayOptions
             {
                 MaxNumAllowed = 2
             });

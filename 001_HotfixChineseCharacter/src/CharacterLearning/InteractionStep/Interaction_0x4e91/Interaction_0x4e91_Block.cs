@@ -27,9 +27,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitWidget();
             
-            pfy = AddWidget<Interaction_0x4e91_Widget>(_interactionTrans);
+            _interactionWidget = AddWidget<Interaction_0x4e91_Widget>(_interactionTrans);
             
-            var widget = pfy as Interaction_0x4e91_Widget;
+            var widget = _interactionWidget as Interaction_0x4e91_Widget;
             cloud = AddWidget<CloudControl>(widget.Cloud.transform);
             
             hitCloudContrl = AddWidget<HitCloudControl>(widget.HitCloud.transform);
@@ -67,7 +67,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             
             var info = new PageItemInfo_0x4e91().pageItemInfoDic;
             
-            SendNotification("interactionstepcmds_page_items_configuration_complete", info, (pfy as Interaction_0x4e91_Widget).PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", info, (_interactionWidget as Interaction_0x4e91_Widget).PageItems);
             
         }
         

@@ -86,8 +86,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitWidget();
 
-            pfy = AddWidget<Interaction_0x4e94_Widget>(_interactionTrans);
-            Interaction_0x4e94_Widget interaction_0x4e94 = pfy as Interaction_0x4e94_Widget;
+            _interactionWidget = AddWidget<Interaction_0x4e94_Widget>(_interactionTrans);
+            Interaction_0x4e94_Widget interaction_0x4e94 = _interactionWidget as Interaction_0x4e94_Widget;
 
             interactionControl = AddWidget<StampHandControl>(interaction_0x4e94.StampHand.transform);
             interactionControl.FindOutside(interaction_0x4e94.transform);
@@ -110,7 +110,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitPageItem();
 
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x4e94().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x4e94().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

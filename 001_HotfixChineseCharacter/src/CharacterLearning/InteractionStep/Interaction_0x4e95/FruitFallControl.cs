@@ -129,8 +129,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 characterEffect[i] = effectParent.GetChild(i).gameObject;
                 var itemRes = await AppCore.Res.LoadAsync<GameObject>(
-                    ResPath.SegPrefabPath(ref SObject,
-                        $"{R.SegPath.CharacterLearning.InteractionStep.Interaction_0x4e95.z_0x4e95_seg}/prefab/charactereffect.prefab"),
+                    "z_0x4e95.seg/prefab/charactereffect.prefab",
                     Token);
 
                 // The widget can be disposed during the await; stop here so nothing is

@@ -39,10 +39,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            // pfy is set here and used by InitPageItem, so the base sequence must run InitWidget
+            // _interactionWidget is set here and used by InitPageItem, so the base sequence must run InitWidget
             // first.
-            pfy = AddWidget<Interaction_0x4e95_Widget>(_interactionTrans);
-            _interaction0X4E95Widget = pfy as Interaction_0x4e95_Widget;
+            _interactionWidget = AddWidget<Interaction_0x4e95_Widget>(_interactionTrans);
+            _interaction0X4E95Widget = _interactionWidget as Interaction_0x4e95_Widget;
         }
 
         protected override void InitPageItem()
@@ -50,7 +50,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitPageItem();
             // The page table comes from PageItemInfo_0x4e95, which is a separate type from the
             // PageItemInfo_0x4eba class in this lesson folder.
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x4e95().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x4e95().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

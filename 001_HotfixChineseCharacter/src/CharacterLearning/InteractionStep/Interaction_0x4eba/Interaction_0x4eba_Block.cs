@@ -26,13 +26,13 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = AddWidget<Interaction_0x4ebaWidget>(_interactionTrans);
+            _interactionWidget = AddWidget<Interaction_0x4ebaWidget>(_interactionTrans);
         }
 
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new Interaction_0x4eba.PageItemInfo_0x4eba().pageItemInfoDic, pfy.PageItems, "z_0x4eba.seg/audio/sound/sfxcgxzren00120.ogg");
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new Interaction_0x4eba.PageItemInfo_0x4eba().pageItemInfoDic, _interactionWidget.PageItems, "z_0x4eba.seg/audio/sound/sfxcgxzren00120.ogg");
         }
 
         protected override void GetAudioReady()
@@ -54,7 +54,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _mainCtrl = AddWidget<MainCtrl>(_interactionTrans);
             // The prop camera is enabled here and disabled in Finish; the two must stay paired.
             SendNotification("scenecameracmds_enable_prop_camera");
-            _mainCtrl.Init(pfy as Interaction_0x4ebaWidget, _character, Finish);
+            _mainCtrl.Init(_interactionWidget as Interaction_0x4ebaWidget, _character, Finish);
         }
 
         public override void Finish()

@@ -35,8 +35,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = AddWidget<Interaction_0x4eca_Widget>(_interactionTrans);
-            var widget = pfy as Interaction_0x4eca_Widget;
+            _interactionWidget = AddWidget<Interaction_0x4eca_Widget>(_interactionTrans);
+            var widget = _interactionWidget as Interaction_0x4eca_Widget;
             gameStepTick = AddWidget<Today_GameTick>(widget.Jin_interaction.transform);
             gameStepTick.starCtrl = AddWidget<StarCtrl>(widget.StarPoints.transform);
             gameStepTick.spriteCtrl = AddWidget<SpriteController_037>(widget.JinPlayer.transform);
@@ -50,7 +50,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitPageItem();
             SendNotification("interactionstepcmds_page_items_configuration_complete",
-                new PageItemInfo_0x4eca().pageItemInfoDic, pfy.PageItems);
+                new PageItemInfo_0x4eca().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

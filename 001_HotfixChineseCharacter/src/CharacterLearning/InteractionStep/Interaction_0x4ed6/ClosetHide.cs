@@ -62,17 +62,17 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 // doors.
                 if (_isHide1 == false && _isHide2 == false)
                 {
-                    RefSObject.StartCor(ShowClothes());
+                    ChineseCharacterUtility.StartCor(RefSObject, ShowClothes());
                     return;
                 }
                 else if (_isHide1 == false && _isHide2 == true)
                 {
-                    RefSObject.StartCor(ShowBoy1());
+                    ChineseCharacterUtility.StartCor(RefSObject, ShowBoy1());
                     return;
                 }
                 else
                 {
-                    RefSObject.StartCor(ShowBoy2());
+                    ChineseCharacterUtility.StartCor(RefSObject, ShowBoy2());
                 }
             }
         }

@@ -10,6 +10,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         /// </summary>
         蹲下,
         蹲下待机,
-        站立待机
+        站立待机,
+        None
     }
 }

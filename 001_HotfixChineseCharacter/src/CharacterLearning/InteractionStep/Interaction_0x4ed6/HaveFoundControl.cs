@@ -115,14 +115,14 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         /// </summary>
         public void StartInteraction()
         {
-            RefSObject.StartCor(ShowAllHookHidePoint());
+            ChineseCharacterUtility.StartCor(RefSObject, ShowAllHookHidePoint());
         }
 
         private IEnumerator ShowAllHookHidePoint()
         {
             // The one-frame yield lets the progress bar show before the hiding places start taking
             // taps.
-            AppCore.Facade.SendNotification(InteractionStepCmds.CMD_SHOW_PROGRESS_BAR);
+            AppCore.Facade.SendNotification(InteractionStepCmds.SHOW_PROGRESS_BAR);
             yield return null;
             for (int i = 0; i < boyHideList.Count; i++)
             {
@@ -159,7 +159,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 // With nothing found yet, only slot 0 is bound, so only that button is removed.
                 if (_currentCollectCount == 0)
                 {
-                    AppCore.Facade.SendNotification(TVRemoteControllerCmds.CMD_REMOVE_BUTTON, TVRemoteProxy.DefaultManifestName, boyHideList[0].gameObject);
+                    AppCore.Facade.SendNotification(TVRemoteControllerCmds.REMOVE_BUTTON, TVRemoteProxy.DefaultManifestName, boyHideList[0].gameObject);
                     RemoteControlManager.IsShowCursor = false;
                 }
                 else
@@ -172,7 +172,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             if (hh.isBoyBeenFound == false && _currentCollectCount != 0)
             {
                 StopHint();
-                AppCore.Facade.SendNotification(GuideCmds.CMD_HIDE_GUIDE);
+                AppCore.Facade.SendNotification(GuideCmds.HIDE_GUIDE);
                 _audioHintManager.StopHint();
                 _audioHintManager.StartHint(null, 0.0f);
             }
@@ -188,7 +188,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 if (boyHideList[i].isBoyBeenFound == false)
                 {
-                    AppCore.Facade.SendNotification(GuideCmds.CMD_SHOW_CLICK_GUIDE, boyHideList[i].guidePoint.position);
+                    AppCore.Facade.SendNotification(GuideCmds.SHOW_CLICK_GUIDE, boyHideList[i].guidePoint.position);
                     break;
                 }
             }
@@ -231,12 +231,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         void OnFindBoy(Transform boy)
         {
             StopHint();
-            AppCore.Facade.SendNotification(GuideCmds.CMD_HIDE_GUIDE);
+            AppCore.Facade.SendNotification(GuideCmds.HIDE_GUIDE);
             _audioHintManager.StopHint();
             _audioHintManager.StartHint(null, 0.0f);
             // Reparenting keeps the boy alive when his hiding place changes or is hidden.
             boy.SetParent(transform);
-            RefSObject.StartCor(FindBoy(boy));
+            ChineseCharacterUtility.StartCor(RefSObject, FindBoy(boy));
         }
 
         IEnumerator FindBoy(Transform boy)
@@ -266,13 +266,13 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             BoyUIEF.Hide();
             // These are sent before the increment, so the bar and portrait use the zero-based
             // index of this boy.
-            AppCore.Facade.SendNotification(InteractionStepCmds.CMD_UPPRECENT_PROGRESS_BAR, _currentCollectCount);
-            AppCore.Facade.SendNotification(InteractionStepCmds.CMD_SHOW_PROGRESS_BAR_REACTION_EFFECT, ProgressBarReactionEffectType.通用UI光球拖尾反馈01);
+            AppCore.Facade.SendNotification(InteractionStepCmds.UPPRECENT_PROGRESS_BAR, _currentCollectCount);
+            AppCore.Facade.SendNotification(InteractionStepCmds.SHOW_PROGRESS_BAR_REACTION_EFFECT, ProgressBarReactionEffectType.通用UI光球拖尾反馈01);
             _currentCollectCount++;
             // Reaching targetBoy (4) ends the step. The mask stays up so no more taps get through.
             if (_currentCollectCount >= targetBoy)
             {
-                RefSObject.StartCor(Finish());
+                ChineseCharacterUtility.StartCor(RefSObject, Finish());
                 AppCore.Facade.SendNotification("z_0x4ed6cmds_click_mask", true);
             }
             else
@@ -323,7 +323,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // Waits the full length of the closing voice before the finish effect.
             yield return Coro.Wait(Audio.Voice.Play("z_0x4ed6.seg/audio/voice/vxzta003.ogg").Length);
             StopAnimation();
-            AppCore.Facade.SendNotification(CharacterLearningCmds.CMD_SHOW_FINISH_EFFECT);
+            AppCore.Facade.SendNotification(CharacterLearningCmds.SHOW_FINISH_EFFECT);
             yield return Coro.Wait(1.0f);
             // _finish runs before the TV unbind and the guide hide.
             _finish.Invoke();
@@ -332,7 +332,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 RemoteControlManager.IsShowCursor = false;
                 UnBindTvButton();
             }
-            AppCore.Facade.SendNotification(GuideCmds.CMD_HIDE_GUIDE);
+            AppCore.Facade.SendNotification(GuideCmds.HIDE_GUIDE);
         }
 
         /// <summary>
@@ -355,8 +355,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             if (isFirst)
             {
                 boyHideList[0].box.enabled = true;
-                AppCore.Facade.SendNotification(TVRemoteControllerCmds.CMD_ADD_BUTTON, TVRemoteProxy.DefaultManifestName, boyHideList[0].gameObject);
-                AppCore.Facade.SendNotification(TVRemoteControllerCmds.CMD_SET_DEFAULT_ITEM, TVRemoteProxy.DefaultManifestName, boyHideList[0].gameObject);
+                AppCore.Facade.SendNotification(TVRemoteControllerCmds.ADD_BUTTON, TVRemoteProxy.DefaultManifestName, boyHideList[0].gameObject);
+                AppCore.Facade.SendNotification(TVRemoteControllerCmds.SET_DEFAULT_ITEM, TVRemoteProxy.DefaultManifestName, boyHideList[0].gameObject);
             }
             else
             {
@@ -365,7 +365,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     if (boyHideList[i].gameObject.name != "床")
                     {
                         boyHideList[i].box.enabled = true;
-                        AppCore.Facade.SendNotification(TVRemoteControllerCmds.CMD_ADD_BUTTON, TVRemoteProxy.DefaultManifestName, boyHideList[i].gameObject);
+                        AppCore.Facade.SendNotification(TVRemoteControllerCmds.ADD_BUTTON, TVRemoteProxy.DefaultManifestName, boyHideList[i].gameObject);
                     }
                 }
                 // 配置配置关系方便跳转指针
@@ -378,9 +378,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     cfg.configs.Add(info);
                 }
 
-                AppCore.Facade.SendNotification(TVRemoteControllerCmds.CMD_ADD_ITEM_CONFIG, TVRemoteProxy.DefaultManifestName, cfg);
+                AppCore.Facade.SendNotification(TVRemoteControllerCmds.ADD_ITEM_CONFIG, TVRemoteProxy.DefaultManifestName, cfg);
                 // 进度条下不走出的男孩为默认交互
-                AppCore.Facade.SendNotification(TVRemoteControllerCmds.CMD_SET_DEFAULT_ITEM, TVRemoteProxy.DefaultManifestName, boyHideList[1].gameObject);
+                AppCore.Facade.SendNotification(TVRemoteControllerCmds.SET_DEFAULT_ITEM, TVRemoteProxy.DefaultManifestName, boyHideList[1].gameObject);
             }
 
         }
@@ -402,12 +402,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 // on become the default and keep the cursor visible.
                 if (boyHideList[i].box.enabled == false)
                 {
-                    AppCore.Facade.SendNotification(TVRemoteControllerCmds.CMD_REMOVE_BUTTON, TVRemoteProxy.DefaultManifestName, boyHideList[i].gameObject);
+                    AppCore.Facade.SendNotification(TVRemoteControllerCmds.REMOVE_BUTTON, TVRemoteProxy.DefaultManifestName, boyHideList[i].gameObject);
                 }
                 else
                 {
                     bFinish = false;
-                    AppCore.Facade.SendNotification(TVRemoteControllerCmds.CMD_SET_DEFAULT_ITEM, TVRemoteProxy.DefaultManifestName, boyHideList[i].gameObject);
+                    AppCore.Facade.SendNotification(TVRemoteControllerCmds.SET_DEFAULT_ITEM, TVRemoteProxy.DefaultManifestName, boyHideList[i].gameObject);
                 }
             }
             if (bFinish == true)

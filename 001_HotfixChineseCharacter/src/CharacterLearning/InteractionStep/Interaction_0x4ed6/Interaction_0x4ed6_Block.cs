@@ -19,7 +19,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 		{ 
 						
 		}
-		public Interaction_0x4ed6_Block(string mediatorName, Babybus.Evo.ScriptEngine.BaseView view) : base(mediatorName, view)
+		public Interaction_0x4ed6_Block(string mediatorName, BaseView view) : base(mediatorName, view)
 		{
 			
 		}
@@ -42,10 +42,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 		protected override void InitWidget()
 		{
 			base.InitWidget();
-			pfy = AddWidget<Interaction_0x4ed6_Widget>(_interactionTrans);
+			_interactionWidget = AddWidget<Interaction_0x4ed6_Widget>(_interactionTrans);
 
-			// The cast works only because pfy was just created as this widget type.
-			Interaction_0x4ed6_Widget v = pfy as Interaction_0x4ed6_Widget;
+			// The cast works only because _interactionWidget was just created as this widget type.
+			Interaction_0x4ed6_Widget v = _interactionWidget as Interaction_0x4ed6_Widget;
 
 			// fourBoy and fourBoyAni must stay in the same order: the guide boy first, then
 			// children 0 to 2 of the boy model.
@@ -146,7 +146,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 		{
 			base.InitPageItem();
 
-			SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x4ed6().pageItemInfoDic, pfy.PageItems);
+			SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x4ed6().pageItemInfoDic, _interactionWidget.PageItems);
 		}
 
 		void LoadCharacterEffect(string character, Transform pos)

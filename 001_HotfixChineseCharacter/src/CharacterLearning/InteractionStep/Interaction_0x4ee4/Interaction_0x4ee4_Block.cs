@@ -4,10 +4,7 @@ using UnityEngine;
 using static XPI.Aud;
 
 
-#if HOTFIX_ENABLE
 using CharacterZSeg = Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x4ee4.z_0x4ee4_seg;
-#else
-#endif
 
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4ee4
@@ -35,17 +32,17 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitWidget();
 
-            pfy = this.AddWidget<Interaction_0x4ee4_Widget>(_interactionTrans);
-            var widget = pfy as Interaction_0x4ee4_Widget;
+            _interactionWidget = this.AddWidget<Interaction_0x4ee4_Widget>(_interactionTrans);
+            var widget = _interactionWidget as Interaction_0x4ee4_Widget;
             
             lingGameControl = this.AddWidget<LingGameControl>(widget.Lin_interaction.transform);
             lingGameControl.playerControl = this.AddWidget<LingPlayerControl>(widget.Jing_ling_men.transform.GetChild(0));
             lingGameControl.playerControl.lingGameControl = lingGameControl;
-            lingGameControl.playerControl.FindOutside(pfy.transform);
+            lingGameControl.playerControl.FindOutside(_interactionWidget.transform);
             lingGameControl.playerControl.Init();
             lingGameControl.npcControl = this.AddWidget<LingNpcControl>(widget.Jing_ling_men.transform.GetChild(1));
             lingGameControl.npcControl.lingGameControl = lingGameControl;
-            lingGameControl.npcControl.FindOutside(pfy.transform);
+            lingGameControl.npcControl.FindOutside(_interactionWidget.transform);
             lingGameControl.npcControl.Init();
 
             lingGameControl.pencilPools = new ItemPoolWidget[3];
@@ -64,7 +61,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitPageItem();
 
-            SendNotification(InteractionStepCmds.PAGE_ITEMS_CONFIGURATION_COMPLETE, new PageItemInfo_0x4ee4().pageItemInfoDic, pfy.PageItems);
+            SendNotification(InteractionStepCmds.PAGE_ITEMS_CONFIGURATION_COMPLETE, new PageItemInfo_0x4ee4().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()
@@ -84,7 +81,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.StartInteraction();
             
             SendNotification(SceneCameraCmds.ENABLE_PROP_CAMERA);
-            RefSObject.StartCor(StartTalk());
+            ChineseCharacterUtility.StartCor(RefSObject, StartTalk());
         }
         
         private IEnumerator StartTalk()
@@ -99,7 +96,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             lingGameControl.finishAction = () =>
             {
-                RefSObject.StartCor(EndTalk());
+                ChineseCharacterUtility.StartCor(RefSObject, EndTalk());
             };
             lingGameControl.StartGame();
         }
@@ -108,7 +105,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             yield return Coro.Wait(Audio.Voice.Play("z_0x4ee4.seg/audio/voice/vxzling003.ogg").Length);
             
-            AppCore.Facade.SendNotification(CharacterLearningCMDs.SHOW_FINISH_EFFECT);
+            AppCore.Facade.SendNotification(CharacterLearningCmds.SHOW_FINISH_EFFECT);
             lingGameControl.HideMask();
             yield return Coro.Wait(0.8f);
             Finish();

@@ -52,8 +52,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitFinder()
         {
             base.InitFinder();
-            CameraPos = this.BaseView.FindObject("CameraPos", transform).transform;
-            PencilPosParent = this.BaseView.FindObject("PencilPos", transform).transform;
+            CameraPos = BaseView.FindObject("CameraPos", transform).transform;
+            PencilPosParent = BaseView.FindObject("PencilPos", transform).transform;
         }
 
         /// <summary>
@@ -374,7 +374,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 _mainCamera.transform.forward);
             Vector3 appearSliderPos =
                 AppCore.Facade
-                .GetProxy<App.Manager.ProgressBarProxy>("ProgressBarProxy").
+                .GetProxy<ProgressBarProxy>("ProgressBarProxy").
                     GetMarkImagePos(isPlayer);
             appearSliderPos = new Vector3(appearSliderPos.x,appearSliderPos.y,dir.magnitude);
             

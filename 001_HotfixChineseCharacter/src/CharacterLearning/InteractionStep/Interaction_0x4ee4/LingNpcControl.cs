@@ -150,7 +150,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             ShadowObj.SetActive(false);
             MagnetEF.Hide();
             SetCurTargetNull();
-            _judgeBothBookDis.RemoveCor();
+            ChineseCharacterUtility.RemoveCor(_judgeBothBookDis);
         }
         public void HideGameOverShow()
         {
@@ -172,7 +172,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             isGamePlaying = true;
             FlyEF.SetActive(false);
             JudgeIsLookForProp();
-            _judgeBothBookDis = RefSObject.StartCor(JudgeBothBookDis());
+            _judgeBothBookDis = ChineseCharacterUtility.StartCor(RefSObject, JudgeBothBookDis());
         }
 
         #endregion
@@ -229,7 +229,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // Path clearing happens immediately; the next decision runs after time seconds through
             // RefSObject.Invoke.
             _agent.ResetPath();
-            RefSObject.Invoke(() =>
+            ChineseCharacterUtility.Invoke(RefSObject, () =>
             {
                 JudgeIsLookForProp();
             }, time);
@@ -245,7 +245,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 // If no pencil can be taken, the rival polls every frame until one appears, then
                 // asks for a target again.
-                _waitAppearPropCo = RefSObject.StartCor(WaitPropAppear(() =>
+                _waitAppearPropCo = ChineseCharacterUtility.StartCor(RefSObject, WaitPropAppear(() =>
                 {
                     _curTargetTF = lingGameControl.GetNpcTargetPos();
                     MoveToTargetProp();
@@ -263,7 +263,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             _agent.isStopped = false;
             _agent.SetDestination(_curTargetTF.transform.position);
-            _movingJudgePropCo = RefSObject.StartCor(MovingJudgeProp());
+            _movingJudgePropCo = ChineseCharacterUtility.StartCor(RefSObject, MovingJudgeProp());
         }
 
         // 等待有可吸的铅笔出现
@@ -436,7 +436,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 {
                     ShowPencilEF();
                     SetTriggerAnim("IdleMove");
-                    RefSObject.Invoke(() =>
+                    ChineseCharacterUtility.Invoke(RefSObject, () =>
                     {
                         // Clearing the flag only after the delay lets the inhale effect finish
                         // before another pencil can be taken.
@@ -461,11 +461,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             if (null != _waitAppearPropCo)
             {
-                _waitAppearPropCo.RemoveCor();
+                ChineseCharacterUtility.RemoveCor(_waitAppearPropCo);
             }
             if (null != _movingJudgePropCo)
             {
-                _movingJudgePropCo.RemoveCor();
+                ChineseCharacterUtility.RemoveCor(_movingJudgePropCo);
             }
             _curTargetTF = null;
         }

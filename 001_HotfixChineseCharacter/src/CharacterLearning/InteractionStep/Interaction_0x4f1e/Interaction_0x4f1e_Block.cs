@@ -37,7 +37,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = AddWidget<Interaction_0x4f1e_Widget>(_interactionTrans);
+            _interactionWidget = AddWidget<Interaction_0x4f1e_Widget>(_interactionTrans);
 
             WatiProgressBar();
         }
@@ -60,7 +60,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitPageItem();
             // The page item table is built fresh for each call and sent together with the widget's
             // page items.
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x4f1e().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x4f1e().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()
@@ -74,7 +74,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitInteraction();
             // This step does not use the interaction character.
             _isNeedInteractionCharacter = false;
-            Interaction_0x4f1e_Widget W = pfy as Interaction_0x4f1e_Widget;
+            Interaction_0x4f1e_Widget W = _interactionWidget as Interaction_0x4f1e_Widget;
             helpControl = AddWidget<HelpMouseOpenUmbrellaControl>(W.HoldUmbrella.transform);
         }
 
@@ -114,7 +114,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // has finished.
             mousePool = helpControl.pool;
             MouseHoldUmbrellaControl m = mousePool.GetItemByType<MouseHoldUmbrellaControl>();
-            Interaction_0x4f1e_Widget W = pfy as Interaction_0x4f1e_Widget;
+            Interaction_0x4f1e_Widget W = _interactionWidget as Interaction_0x4f1e_Widget;
             m.PlayIdle();
             Transform target = W.MousePoint.transform;
             // The mouse takes the position, rotation and scale of MousePoint; the 0.3 s From tween

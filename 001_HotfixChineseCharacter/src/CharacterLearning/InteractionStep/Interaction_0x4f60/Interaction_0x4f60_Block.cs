@@ -35,15 +35,15 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            // pfy must be set here because InitPageItem reads pfy.PageItems.
-            pfy = AddWidget<Interaction_0x4f60_Widget>(_interactionTrans);
-            _interaction = pfy as Interaction_0x4f60_Widget;
+            // _interactionWidget must be set here because InitPageItem reads _interactionWidget.PageItems.
+            _interactionWidget = AddWidget<Interaction_0x4f60_Widget>(_interactionTrans);
+            _interaction = _interactionWidget as Interaction_0x4f60_Widget;
         }
 
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x4f60().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x4f60().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()
@@ -62,7 +62,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void StartInteraction()
         {
             base.StartInteraction();
-            SendNotification(SceneCameraCmds.EnablePropCamera);
+            SendNotification(SceneCameraCmds.ENABLE_PROP_CAMERA);
             ChineseCharacterUtility.StartCor(RefSObject, StartTalk(_character));
         }
 
@@ -102,7 +102,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             // The 0.3 s wait matches the camera move duration, so the effects start once the
             // camera has arrived.
-            SendNotification(SceneCameraCmds.MoveToPoint, _interaction.NiGameManager_Widget.CameraPosTF.transform, 0.3f);
+            SendNotification(SceneCameraCmds.MOVE_TO_POINT, _interaction.NiGameManager_Widget.CameraPosTF.transform, 0.3f);
             yield return Coro.Wait(0.3f);
             _interaction.NiGameManager_Widget.ShowAllFly();
             _interaction.NiGameManager_Widget.ShowHappyEf();
@@ -111,12 +111,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             yield return Coro.Wait(Voice.Play("z_0x4f60.seg/audio/voice/vxzni002.ogg").Length + 0.3f);
             yield return Coro.Wait(0.3f);
             yield return Coro.Wait(1.3f);
-            SendNotification(CharacterLearningCmds.ShowFinishEffect);
+            SendNotification(CharacterLearningCmds.SHOW_FINISH_EFFECT);
             _interaction.NiGameManager_Widget.HideAllElf();
             yield return Coro.Wait(1.1f);
             UI.Close(UIs.WndInteraction0x4f60);
-            SendNotification(SceneCameraCmds.DisableUpUiCamera);
-            SendNotification(SceneCameraCmds.DisablePropCamera);
+            SendNotification(SceneCameraCmds.DISABLE_UP_UI_CAMERA);
+            SendNotification(SceneCameraCmds.DISABLE_PROP_CAMERA);
             Finish();
         }
 
@@ -129,8 +129,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.ForceFinish();
             _interaction.NiGameManager_Widget?.UnbindTVButton();
             _interaction.NiGameManager_Widget?.UnbindEatTVButton();
-            SendNotification(SceneCameraCmds.DisableUpUiCamera);
-            SendNotification(SceneCameraCmds.DisablePropCamera);
+            SendNotification(SceneCameraCmds.DISABLE_UP_UI_CAMERA);
+            SendNotification(SceneCameraCmds.DISABLE_PROP_CAMERA);
             UI.Close(UIs.WndInteraction0x4f60);
         }
     }

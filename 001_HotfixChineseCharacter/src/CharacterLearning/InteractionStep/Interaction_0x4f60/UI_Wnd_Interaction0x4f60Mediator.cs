@@ -36,13 +36,13 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             return new List<string>
             {
-                Z_0x4f60Cmds.InitThinkBox,
-                Z_0x4f60Cmds.ShowThinkBox,
-                Z_0x4f60Cmds.HideThinkBox,
-                Z_0x4f60Cmds.ShowThinkContext,
-                Z_0x4f60Cmds.IsShowArrowImage,
-                Z_0x4f60Cmds.DisableShowArrowImage,
-                Z_0x4f60Cmds.ShowTips
+                Z_0x4f60Cmds.INIT_THINK_BOX,
+                Z_0x4f60Cmds.SHOW_THINK_BOX,
+                Z_0x4f60Cmds.HIDE_THINK_BOX,
+                Z_0x4f60Cmds.SHOW_THINK_CONTEXT,
+                Z_0x4f60Cmds.IS_SHOW_ARROW_IMAGE,
+                Z_0x4f60Cmds.DISABLE_SHOW_ARROW_IMAGE,
+                Z_0x4f60Cmds.SHOW_TIPS
             };
         }
         
@@ -54,7 +54,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             switch (name)
             {
-                case Z_0x4f60Cmds.InitThinkBox:
+                case Z_0x4f60Cmds.INIT_THINK_BOX:
                 
                     switch ((int)args[0])
                     {
@@ -72,7 +72,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                             break;
                     }
                     break;
-                case Z_0x4f60Cmds.ShowThinkBox:
+                case Z_0x4f60Cmds.SHOW_THINK_BOX:
                     switch ((int)args[0])
                     {
                         case 1:
@@ -89,7 +89,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                             break;
                     }
                     break;
-                case Z_0x4f60Cmds.HideThinkBox:
+                case Z_0x4f60Cmds.HIDE_THINK_BOX:
                     switch ((int)args[0])
                     {
                         case 1:
@@ -107,7 +107,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     }
                     break;
                     
-                case Z_0x4f60Cmds.ShowThinkContext:
+                case Z_0x4f60Cmds.SHOW_THINK_CONTEXT:
                     // args[1] must be a boxed NiFruitType, otherwise the unbox throws.
                     NiFruitType type = (NiFruitType)args[1];
                     switch ((int)args[0])
@@ -126,7 +126,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                             break;
                     }
                     break;
-                 case Z_0x4f60Cmds.IsShowArrowImage:
+                 case Z_0x4f60Cmds.IS_SHOW_ARROW_IMAGE:
                      if (_isArrowShow1 == false)
                          ShowArrow(_view.Arrow1.gameObject, ref _hintTween1, (bool)args[1]);
                      if (_isArrowShow2 == false)
@@ -136,7 +136,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                      if (_isArrowShow4 == false)
                          ShowArrow(_view.Arrow4.gameObject, ref _hintTween4, (bool)args[1]);
                      break;
-                 case Z_0x4f60Cmds.DisableShowArrowImage:
+                 case Z_0x4f60Cmds.DISABLE_SHOW_ARROW_IMAGE:
                      switch ((int)args[0])
                      {
                          case 1:
@@ -154,7 +154,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                      }
                      break;
                     
-                case Z_0x4f60Cmds.ShowTips:
+                case Z_0x4f60Cmds.SHOW_TIPS:
                     switch ((int)args[0])
                     {
                         case 1:

@@ -49,8 +49,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
             // The widget must be created before anything below, since every lookup after this goes
             // through it.
-            pfy = AddWidget<Interaction_0x513f_Widget>(_interactionTrans);
-            Interaction_0x513f_Widget temPfy = pfy as Interaction_0x513f_Widget;
+            _interactionWidget = AddWidget<Interaction_0x513f_Widget>(_interactionTrans);
+            Interaction_0x513f_Widget temPfy = _interactionWidget as Interaction_0x513f_Widget;
 
             gameStepTick = AddWidget<Son_GameTick>(temPfy.SonGame.transform);
             gameStepTick.InitWidget(temPfy);
@@ -72,7 +72,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitPageItem();
             // The page-item map is rebuilt fresh here, so each init gets its own table.
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x513f().pageItemInfoDic, (pfy as Interaction_0x513f_Widget).PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x513f().pageItemInfoDic, (_interactionWidget as Interaction_0x513f_Widget).PageItems);
         }
 
         protected override void GetAudioReady()

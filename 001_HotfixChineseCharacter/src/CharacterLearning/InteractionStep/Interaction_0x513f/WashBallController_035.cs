@@ -96,10 +96,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             ToolInScreen(delegate
             {
                 box.enabled = true;
-                Guidance(isShow: false);
+                Guidance(false);
                 Finger();
             });
-            _boxTriggerWidget.Init(OnTriggerEnter, OnTriggerExit);
+            _boxTriggerWidget.Init(OnTriggerEnter, OnTriggerExit, null);
         }
 
         /// <summary>
@@ -125,7 +125,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 _showCharacterT = DOTween.Sequence().SetLink(base.gameObject).AppendCallback(delegate
                 {
-                    Facade.SendNotification(InteractionStepCmds.PlayInteractionCharacter);
+                    Facade.SendNotification(InteractionStepCmds.PLAY_INTERACTION_CHARACTER);
                 }).AppendInterval(2f)
                     .SetLoops(-1);
             }

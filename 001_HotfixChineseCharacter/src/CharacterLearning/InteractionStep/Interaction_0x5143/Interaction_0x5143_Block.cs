@@ -23,10 +23,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = this.AddWidget<Interaction_0x5143_Widget>(_interactionTrans);
+            _interactionWidget = this.AddWidget<Interaction_0x5143_Widget>(_interactionTrans);
             // Finish is passed in as the game's completion callback, so the block finishes when
             // the coin control reports it is done.
-            _yuanCoinControl = this.AddWidget<GetYuanCoinControl>((pfy as Interaction_0x5143_Widget).Ding_cun_qian_guan.transform);
+            _yuanCoinControl = this.AddWidget<GetYuanCoinControl>((_interactionWidget as Interaction_0x5143_Widget).Ding_cun_qian_guan.transform);
             _yuanCoinControl.Init(_character, Finish);
         }
         protected override void InitPageItem()
@@ -34,7 +34,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitPageItem();
             // A fresh page item info is built for each call, and each one fills its dictionary in
             // its constructor.
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x5143().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x5143().pageItemInfoDic, _interactionWidget.PageItems);
         }
         protected override void GetAudioReady()
         {

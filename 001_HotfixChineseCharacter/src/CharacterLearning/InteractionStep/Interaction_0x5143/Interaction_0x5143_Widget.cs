@@ -8,7 +8,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
     /// </summary>
     public class Interaction_0x5143_Widget : InteractionBaseWidget
     {
-        public const string AB = ABPath.Ab_interaction_0x5143_Item_Prefab_0x5143_Interaction_prefab;//重写路径
+        public const string AB = R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x5143.z_0x5143_seg.prefab.interaction_0x5143_prefab;//重写路径
         public GameObject Ding_cun_qian_guan { get; private set; }
 
         protected Interaction_0x5143_Widget(Transform transform) : base(transform)

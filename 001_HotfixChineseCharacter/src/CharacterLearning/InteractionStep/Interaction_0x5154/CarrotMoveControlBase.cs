@@ -4,6 +4,7 @@ using static Hotfix.AppCore;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
+using static ILRuntime.Redstone.ILRSCoroutine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5154
 {

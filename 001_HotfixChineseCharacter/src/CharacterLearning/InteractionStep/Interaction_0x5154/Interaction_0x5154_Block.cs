@@ -9,6 +9,7 @@ using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionS
 using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.Video;
+using static ILRuntime.Redstone.ILRSCoroutine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5154
 
@@ -72,8 +73,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = AddWidget<Interaction_0x5154_Widget>(_interactionTrans);
-            var widget = pfy as Interaction_0x5154_Widget;
+            _interactionWidget = AddWidget<Interaction_0x5154_Widget>(_interactionTrans);
+            var widget = _interactionWidget as Interaction_0x5154_Widget;
             // The rabbit and jump controls are built from objects found by the page widget, so the
             // widget must be added first.
             rabbit = AddWidget<RabbitControl>(widget.Rabbit.transform);
@@ -97,7 +98,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitPageItem();
             SendNotification("interactionstepcmds_page_items_configuration_complete",
-                new object[] { new PageItemInfo_0x5154().pageItemInfoDic, pfy.PageItems });
+                new object[] { new PageItemInfo_0x5154().pageItemInfoDic, _interactionWidget.PageItems });
         }
 
         // 添加音频注册信息

@@ -37,7 +37,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // touches it.
             boxTriggerWidget = this.AddWidget<BoxTriggerWidget>(HeadTransform);
             _coll = HeadTransform.GetComponent<Collider>();
-            boxTriggerWidget.Init(OnHitCarrot);
+            boxTriggerWidget.Init(OnHitCarrot, null, null);
         }
         public void Show()
         {
@@ -51,7 +51,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             if (_canJump)
             {
-                _jumpCor = RefSObject.StartCor(Jump());
+                _jumpCor = ChineseCharacterUtility.StartCor(RefSObject, Jump());
             }
         }
         IEnumerator Jump()
@@ -112,7 +112,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public void PlayWorry()
         {
             RabbitAnim.SetTrigger("Worry");
-            RefSObject.Invoke(2.5f, () =>
+            ChineseCharacterUtility.Invoke(RefSObject, 2.5f, () =>
             {
                 Audio.Sound.Play("z_0x5154.seg/audio/sound/sfxcgxztu12004.ogg");
             });
@@ -140,7 +140,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 ChineseCharacterUtility.RemoveCor(_jumpCor);
             }
-            RefSObject.CancelAllInvoke();
+            ChineseCharacterUtility.CancelAllInvoke(RefSObject);
         }
 #pragma warning disable format
         protected override void InitFinder()

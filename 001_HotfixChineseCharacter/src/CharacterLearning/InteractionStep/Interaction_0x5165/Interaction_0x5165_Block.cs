@@ -36,8 +36,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            _interactionBaseWidget = AddWidget<Interaction_0x5165_Widget>(_interactionTrans);
-            _interaction0X5165Widget = _interactionBaseWidget as Interaction_0x5165_Widget;
+            _interactionWidget = AddWidget<Interaction_0x5165_Widget>(_interactionTrans);
+            _interaction0X5165Widget = _interactionWidget as Interaction_0x5165_Widget;
             _house = _interaction0X5165Widget.PageItems.transform.Find("房子");
         }
 
@@ -45,7 +45,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitPageItem();
             SendNotification("interactionstepcmds_page_items_configuration_complete",
-                new PageItemInfo_0x5165().pageItemInfoDic, _interactionBaseWidget.PageItems);
+                new PageItemInfo_0x5165().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

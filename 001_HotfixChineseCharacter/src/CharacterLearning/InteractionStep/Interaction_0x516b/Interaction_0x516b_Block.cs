@@ -86,8 +86,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitWidget();
             _sceneCameraProxy = AppCore.Facade.GetProxy<SceneCameraProxy>("SceneCameraProxy");
             _interaction_0X516BWidget = AddWidget<Interaction_0x516bWidget>(_interactionTrans);
-            // The base class reads pfy in InitPageItem, so it must be set here first.
-            pfy = _interaction_0X516BWidget;
+            // The base class reads _interactionWidget in InitPageItem, so it must be set here first.
+            _interactionWidget = _interaction_0X516BWidget;
             // CompleteGame is passed as the widget's done callback, which starts the closing talk.
             _interaction_0X516BWidget.Init(_sceneCameraProxy.mainCameraWidget.Self_Camera,CompleteGame);
         }
@@ -95,7 +95,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x516b().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x516b().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

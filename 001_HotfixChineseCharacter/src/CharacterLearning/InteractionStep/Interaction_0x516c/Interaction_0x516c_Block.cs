@@ -33,7 +33,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitWidget();
             
-            pfy = this.AddWidget<Interaction_0x516c_Widget>(_interactionTrans);
+            _interactionWidget = this.AddWidget<Interaction_0x516c_Widget>(_interactionTrans);
         }
         
         protected override void InitPageItem()
@@ -42,7 +42,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
             // Sends this page's item timing table together with the widget's item objects, so the
             // two must line up by key.
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x516c().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x516c().pageItemInfoDic, _interactionWidget.PageItems);
             
         }
 
@@ -55,7 +55,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _isNeedInteractionCharacter = false;
             
             //创建小鸡控制器
-            _chickenCtrl= this.AddWidget<Gong_ChickenController>(((object)pfy as Interaction_0x516c_Widget).Ji_qun_ji_he.transform);
+            _chickenCtrl= this.AddWidget<Gong_ChickenController>(((object)_interactionWidget as Interaction_0x516c_Widget).Ji_qun_ji_he.transform);
             // Finish goes to the controller, which ends the step once the right chicken is tapped.
             _chickenCtrl.Init(_character, Finish);
             

@@ -37,8 +37,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = AddWidget<Interaction_0x516d_Widget>(_interactionTrans);
-            var widget = pfy as Interaction_0x516d_Widget;
+            _interactionWidget = AddWidget<Interaction_0x516d_Widget>(_interactionTrans);
+            var widget = _interactionWidget as Interaction_0x516d_Widget;
             interactionControl = AddWidget<JumpToTouchStarControl>(widget.JumpTrampoline.transform);
             interactionControl.FindOutside(widget.transform);
             var boy = AddWidget<JumpBoyControl>(widget.Boy.transform);
@@ -73,7 +73,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitPageItem();
             
             SendNotification("interactionstepcmds_page_items_configuration_complete",
-                new PageItemInfo_0x516d().pageItemInfoDic, pfy.PageItems);
+                new PageItemInfo_0x516d().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

@@ -29,8 +29,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = AddWidget<Interaction_0x5173_Widget>(_interactionTrans);
-            _iw = pfy as Interaction_0x5173_Widget;
+            _interactionWidget = AddWidget<Interaction_0x5173_Widget>(_interactionTrans);
+            _iw = _interactionWidget as Interaction_0x5173_Widget;
 
             //生字获取
             Transform wordTrans = _iw.PageItems.transform.Find("新字教学-第31课场景-汉字关-背景");
@@ -58,7 +58,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitPageItem();
             // Sends this lesson's page item layout to the page item command.
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x5173().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x5173().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

@@ -44,9 +44,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            // pfy is used again in InitPageItem, so this must run first.
-            pfy = this.AddWidget<Interaction0X5199Widget>(_interactionTrans);
-            _interaction = pfy as Interaction0X5199Widget;
+            // _interactionWidget is used again in InitPageItem, so this must run first.
+            _interactionWidget = this.AddWidget<Interaction0X5199Widget>(_interactionTrans);
+            _interaction = _interactionWidget as Interaction0X5199Widget;
             
             AppCore.UI.Show(UIs.Wnd0x5199);
         }
@@ -55,7 +55,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitPageItem();
             // Sends the fixed page-item timing table together with this widget's page items.
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x5199().pageItemInfoDic,pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x5199().pageItemInfoDic,_interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

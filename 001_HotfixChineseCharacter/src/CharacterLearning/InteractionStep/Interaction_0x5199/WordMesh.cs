@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using ChineseCharacters;
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5199
 {
     public class WordMesh : BaseWidgetWithSObject

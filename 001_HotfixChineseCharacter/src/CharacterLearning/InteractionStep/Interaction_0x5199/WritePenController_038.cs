@@ -5,6 +5,7 @@ using DG.Tweening.Core;
 using DG.Tweening.Plugins.Core.PathCore;
 using DG.Tweening.Plugins.Options;
 using UnityEngine.EventSystems;
+using ILRuntime.Redstone.UGUIProxies;
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5199
 {
     /// <summary>

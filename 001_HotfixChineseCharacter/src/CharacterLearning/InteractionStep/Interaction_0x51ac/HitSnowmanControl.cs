@@ -7,6 +7,7 @@ using Cysharp.Threading.Tasks;
 using UnityEngine;
 using XPI;
 using Random = UnityEngine.Random;
+using App.Main;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x51ac
 {
@@ -250,7 +251,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 return;
             }
 
-            RefSObject.StartCor(GetReady());
+            ChineseCharacterUtility.StartCor(RefSObject, GetReady());
         }
 
         /// <summary>
@@ -277,7 +278,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             var forward = Vector3.Project(Vector3.zero - _sceneCamera.transform.position, _sceneCamera.transform.forward);
             pos = new Vector3(pos.x, pos.y, forward.magnitude);
             _flytoPosition = _sceneCamera.ScreenToWorldPoint(pos);
-            _generateCor = RefSObject.StartCor(GenerateSnowman());
+            _generateCor = ChineseCharacterUtility.StartCor(RefSObject, GenerateSnowman());
         }
 
         private void GenerateOneBall(Vector3 p, int laneIndex)
@@ -566,7 +567,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         private void OnSnowmanReach(SnowmanDongItem sm)
         {
             sm.Pop();
-            RefSObject.Invoke(1f, () => sm.Recycle());
+            ChineseCharacterUtility.Invoke(RefSObject, 1f, () => sm.Recycle());
             _snowmanList.Remove(sm);
             // The last snowman leaving after the target is met also ends the step.
             if (_currentCount >= _totalTargetCount && _snowmanList.Count == 0)
@@ -587,7 +588,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                         ChineseCharacterUtility.RemoveCor(_guideEnumerator);
                     }
 
-                    _guideEnumerator = RefSObject.StartCor(ShowGuide());
+                    _guideEnumerator = ChineseCharacterUtility.StartCor(RefSObject, ShowGuide());
                 }
             }
         }
@@ -661,7 +662,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             var ballDongItem = GetCurrentBallWidget(ball);
             int laneIndex = ballDongItem.laneIndex;
             ballDongItem.Disappear();
-            RefSObject.Invoke(1f, () => ballDongItem.Recycle());
+            ChineseCharacterUtility.Invoke(RefSObject, 1f, () => ballDongItem.Recycle());
             _balls.Remove(ballDongItem);
             //重新生成
             if (!_isFinished)
@@ -674,7 +675,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             // Any hit resets the miss streak.
             _missCount = 0;
-            RefSObject.StartCor(PlaySnowmanGethit(ball, sm));
+            ChineseCharacterUtility.StartCor(RefSObject, PlaySnowmanGethit(ball, sm));
         }
 
         /// <summary>

@@ -39,8 +39,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = this.AddWidget<Interaction_0x51ac_Widget>(_interactionTrans);
-            Interaction_0x51ac_Widget widget = pfy as Interaction_0x51ac_Widget;
+            _interactionWidget = this.AddWidget<Interaction_0x51ac_Widget>(_interactionTrans);
+            Interaction_0x51ac_Widget widget = _interactionWidget as Interaction_0x51ac_Widget;
             // The control is attached to Da_xue_ren and needs the character texture widget and the
             // current character before StartInteraction.
             hitControl = this.AddWidget<HitSnowmanControl>(widget.Da_xue_ren.transform);
@@ -52,7 +52,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitPageItem();
             SendNotification("interactionstepcmds_page_items_configuration_complete",
-                new PageItemInfo_0x51ac().pageItemInfoDic, pfy.PageItems);
+                new PageItemInfo_0x51ac().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

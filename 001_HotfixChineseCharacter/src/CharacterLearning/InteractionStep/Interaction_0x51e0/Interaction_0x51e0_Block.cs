@@ -91,17 +91,17 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         protected override void SetInteractionInfo()
         {
-            _interactionPrefabPath = z_0x51e0_seg.prefab.interaction_0x51e0;
-            _bookPageTexturePath = z_0x51e0_seg.texture.bookpage;
+            _interactionPrefabPath = z_0x51e0_seg.prefab.interaction_0x51e0_prefab;
+            _bookPageTexturePath = z_0x51e0_seg.texture.bookpage_png;
         }
 
         protected override void InitWidget()
         {
             base.InitWidget();
 
-            pfy = this.AddWidget<Interaction_0x51e0_Widget>(_interactionTrans);
+            _interactionWidget = this.AddWidget<Interaction_0x51e0_Widget>(_interactionTrans);
 
-            Interaction_0x51e0_Widget wg = (Interaction_0x51e0_Widget)pfy;
+            Interaction_0x51e0_Widget wg = (Interaction_0x51e0_Widget)_interactionWidget;
 
             // Each part gets a back-reference to jiGameControl. For body it is set before Init,
             // while tentacles and face get it after Init, so their Init must not use it.
@@ -138,7 +138,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitPageItem();
             SendNotification("interactionstepcmds_page_items_configuration_complete",
-                new object[] { new PageItemInfo_0x51e0().pageItemInfoDic, pfy.PageItems });
+                new object[] { new PageItemInfo_0x51e0().pageItemInfoDic, _interactionWidget.PageItems });
 
         }
 
@@ -171,7 +171,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             yield return Coro.Wait(0.6f);
             jiGameControl.InitGame();
-            yield return Coro.Wait(Voice.Play(z_0x51e0_seg.audio.voice.vxzji001, false).Length);
+            yield return Coro.Wait(Voice.Play(z_0x51e0_seg.audio.voice.vxzji001_ogg, false).Length);
             StartInteractionGame();
         }
 
@@ -188,7 +188,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         IEnumerator EndTalk()
         {
-            yield return Coro.Wait(Voice.Play(z_0x51e0_seg.audio.voice.vxzji005, false).Length);
+            yield return Coro.Wait(Voice.Play(z_0x51e0_seg.audio.voice.vxzji005_ogg, false).Length);
             AppCore.Facade.SendNotification("characterlearningcmds_show_finish_effect");
             yield return Coro.Wait(1.5f);
             Finish();

@@ -41,8 +41,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 			base.InitWidget();
 			_sugarDic = new System.Collections.Generic.Dictionary<string, SugarController_033>();
 			_caterpillarDic = new System.Collections.Generic.Dictionary<string, CaterpillarController_037>();
-			pfy = AddWidget<Interaction_0x51e1_Widget>(_interactionTrans);
-			Interaction_0x51e1_Widget pfyTemp = pfy as Interaction_0x51e1_Widget;
+			_interactionWidget = AddWidget<Interaction_0x51e1_Widget>(_interactionTrans);
+			Interaction_0x51e1_Widget pfyTemp = _interactionWidget as Interaction_0x51e1_Widget;
 			gameStepTick = AddWidget<Normal_GameTick>(pfyTemp.Fan_interaction.transform);
 			//甘蔗加农炮(拉弓射手)
 			gameStepTick.slingShotCtrl = AddWidget<SlingShotController_033>(pfyTemp.Dan_gong.transform);
@@ -78,14 +78,14 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 			_caterpillarDic.Add(gameStepTick.caterpillarCtrls[0].transform.name, gameStepTick.caterpillarCtrls[0]);
 			// FindOutside looks up effects from the root of the interaction prefab, because they
 			// sit outside the caterpillar's own hierarchy.
-			gameStepTick.caterpillarCtrls[0].FindOutside(pfy.transform);
+			gameStepTick.caterpillarCtrls[0].FindOutside(_interactionWidget.transform);
 			
 			gameStepTick.caterpillarCtrls[1] = AddWidget<CaterpillarController_037>(
 				pfyTemp.Mao_mao_chong.transform.GetChild(1));
 			_caterpillarDic.Add(gameStepTick.caterpillarCtrls[1].transform.name, gameStepTick.caterpillarCtrls[1]);
 			gameStepTick.caterpillarCtrls[1].caterpillarNum = 1;
 			gameStepTick.caterpillarCtrls[1]._sugarDic = _sugarDic;
-			gameStepTick.caterpillarCtrls[1].FindOutside(pfy.transform);
+			gameStepTick.caterpillarCtrls[1].FindOutside(_interactionWidget.transform);
 			gameStepTick.slingShotCtrl.caterpillarDic = _caterpillarDic;
 			
 			// Only the second caterpillar gets a guide egg, so ShowSomeEffectByScript only blinks
@@ -100,7 +100,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 		protected override void InitPageItem()
 		{
 			base.InitPageItem();
-			SendNotification("interactionstepcmds_page_items_configuration_complete",new PageItemInfo_0x51e1().pageItemInfoDic,pfy.PageItems);		
+			SendNotification("interactionstepcmds_page_items_configuration_complete",new PageItemInfo_0x51e1().pageItemInfoDic,_interactionWidget.PageItems);		
 		}
 
 		protected override void GetAudioReady()

@@ -167,7 +167,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // even if it was already active.
             _characterEffect.SetActive(false);
             _characterEffect.SetActive(true);
-            AppCore.Facade.SendNotification(CharacterLearningCmds.PLAY_CHARACTER_PRONUNCIATION);
+            AppCore.Facade.SendNotification(CharacterLearningCmds.PLAY_CHARACTER_PROUNUNCIATION);
         }
 
         private void ShowMilk()
@@ -182,7 +182,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         private void OnTriggerEnter(object obj)
         {
             _isStay = true;
-            RefSObject.StartCor(WaitForFall());
+            ChineseCharacterUtility.StartCor(RefSObject, WaitForFall());
         }
 
         private void OnTVEnter()

@@ -208,7 +208,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         void MilkNext()
         {
             CameraMoveToTarget(CameraPoint.GetChild(2));
-            Invoke(RefSObject,() =>
+            ChineseCharacterUtility.Invoke(RefSObject,() =>
             {
                 _machine.CloseCap();
             },0.5f);
@@ -227,8 +227,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             JamParentTf.gameObject.SetActive(true);
             CameraMoveToTarget(CameraPoint.GetChild(1));
-            Invoke(RefSObject,UIBarShow,0.5f);
-            Invoke(RefSObject,() =>
+            ChineseCharacterUtility.Invoke(RefSObject,UIBarShow,0.5f);
+            ChineseCharacterUtility.Invoke(RefSObject,() =>
             {
                 StartHint(LinkType.倒果酱);
             },0.7f);
@@ -238,7 +238,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             // The finish callback is delayed by the length of the final voice clip so the lesson
             // does not close mid-sentence.
-            Invoke(RefSObject,() =>
+            ChineseCharacterUtility.Invoke(RefSObject,() =>
             {
                 _finishCallBack?.Invoke();
             },Audio.Voice.Play("z_0x51fa.seg/audio/voice/vxzchu002.ogg").Length);
@@ -296,7 +296,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         void StopTips(LinkType type)
         {
             AppCore.Facade.SendNotification("guidecmds_hide_guide");
-            RemoveCor(_tipsCor);
+            ChineseCharacterUtility.RemoveCor(_tipsCor);
             if (type == LinkType.倒果酱)
             {
                 for (int i = 0; i < _optionBaseWidgets.Length; i++)

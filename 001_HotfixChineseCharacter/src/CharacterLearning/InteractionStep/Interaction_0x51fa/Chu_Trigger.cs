@@ -39,7 +39,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // The 0.5s delay lets the contact be seen first.
             if (e.transform.name == "新汉字-新字教学-第29课道具-玻璃杯" || e.transform.name == "新汉字-新字教学-第29课道具-冰激凌球-奶油酱")
             {
-                Invoke(RefSObject, () =>
+                ChineseCharacterUtility.Invoke(RefSObject, () =>
                 {
                     gameObject.SetActive(false);
                 }, 0.5f);

@@ -27,10 +27,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = this.AddWidget<Interaction_0x51fa_Widget>(_interactionTrans);
+            _interactionWidget = this.AddWidget<Interaction_0x51fa_Widget>(_interactionTrans);
             // The widget must be added first, since the controller is placed on the widget's
             // mini-game child.
-            _gameCtrl = this.AddWidget<Chu_Out_GameController>(((Interaction_0x51fa_Widget)pfy).Chu__xiao_you_xi.transform);
+            _gameCtrl = this.AddWidget<Chu_Out_GameController>(((Interaction_0x51fa_Widget)_interactionWidget).Chu__xiao_you_xi.transform);
             // Finish is given as the callback, so the controller ends the step.
             _gameCtrl.Init(_character, _view.MainCam, Finish);
         }
@@ -40,7 +40,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitPageItem();
             // A new table is built on every call and sent together with the widget's page items.
             SendNotification("interactionstepcmds_page_items_configuration_complete",
-                (new PageItemInfo_0x51fa()).pageItemInfoDic, pfy.PageItems);
+                (new PageItemInfo_0x51fa()).pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

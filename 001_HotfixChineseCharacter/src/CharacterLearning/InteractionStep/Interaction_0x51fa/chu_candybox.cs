@@ -1,3 +1,4 @@
+using static Hotfix.Audio;
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x51fa
 {
 

@@ -38,10 +38,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 Babybus.Evo.RemoteControl.RemoteControlManager.IsShowCursor = false;
             }
             SendNotification("scenecameracmds_enable_prop_camera");
-            // pfy is read again in InitPageItem, so this must run before the page items are
+            // _interactionWidget is read again in InitPageItem, so this must run before the page items are
             // configured.
-            pfy = AddWidget<Interaction_0x5200_Widget>(_interactionTrans);
-            var temp = pfy as Interaction_0x5200_Widget;
+            _interactionWidget = AddWidget<Interaction_0x5200_Widget>(_interactionTrans);
+            var temp = _interactionWidget as Interaction_0x5200_Widget;
             _gameController = AddWidget<Dao_Knife_GameController>(temp.KnifeGame.transform);
             // The controller gets the widget root so it can find objects outside the knife-game
             // subtree.
@@ -55,7 +55,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitPageItem();
             SendNotification("interactionstepcmds_page_items_configuration_complete",
                 new PageItemInfo_0x5200().pageItemInfoDic,
-                pfy.PageItems);
+                _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

@@ -31,10 +31,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = this.AddWidget<Interaction_0x5206_Widget>(_interactionTrans);
-            // This needs pfy, which is created on the line above. Finish is passed in as the
+            _interactionWidget = this.AddWidget<Interaction_0x5206_Widget>(_interactionTrans);
+            // This needs _interactionWidget, which is created on the line above. Finish is passed in as the
             // game's completion callback.
-            _gameCtrl = this.AddWidget<Fen_GameController>((pfy as Interaction_0x5206_Widget).Fen__xiao_you_xi.transform);
+            _gameCtrl = this.AddWidget<Fen_GameController>((_interactionWidget as Interaction_0x5206_Widget).Fen__xiao_you_xi.transform);
             _gameCtrl.Init(_character, Finish);
         }
 
@@ -43,7 +43,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitPageItem();
             PageItemInfo_0x5206 pageItemInfo = new PageItemInfo_0x5206();
             SendNotification(InteractionStepCmds.PAGE_ITEMS_CONFIGURATION_COMPLETE,
-                pageItemInfo.pageItemInfoDic, pfy.PageItems);
+                pageItemInfo.pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

@@ -8,7 +8,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         /// <summary>
         /// "new" hides the base AB so this widget loads its own asset bundle.
         /// </summary>
-        public new const string AB = Lan.seg_prefab.interaction_0x5206;
+        public new const string AB = R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x5206.z_0x5206_seg.prefab.interaction_0x5206_prefab;
         protected override void InitFinder()
         {
             base.InitFinder();

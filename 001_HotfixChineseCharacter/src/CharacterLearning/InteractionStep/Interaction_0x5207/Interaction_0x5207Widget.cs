@@ -56,11 +56,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitFinder()
         {
             base.InitFinder();
-            _gameTick = this.BaseView.FindObject("切_小游戏", transform).transform;
-            _conveyer = this.BaseView.FindObject("PageItems/新字教学-第41课场景-汉字切-传送带", transform).transform;
-            _hungryMonster = this.BaseView.FindObject("怪物", _gameTick).transform;
-            _fruits = this.BaseView.FindObject("水果", _gameTick).transform;
-            _cook = this.BaseView.FindObject("厨师", _gameTick).transform;
+            _gameTick = BaseView.FindObject("切_小游戏", transform).transform;
+            _conveyer = BaseView.FindObject("PageItems/新字教学-第41课场景-汉字切-传送带", transform).transform;
+            _hungryMonster = BaseView.FindObject("怪物", _gameTick).transform;
+            _fruits = BaseView.FindObject("水果", _gameTick).transform;
+            _cook = BaseView.FindObject("厨师", _gameTick).transform;
             CharacterEffect = BaseView.FindObject("字特效", transform);
             // Holds four fruits, filled from the children of _fruits.
             _fruitGo = new GameObject[4];
@@ -69,15 +69,15 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 _fruitGo[i] = _fruits.GetChild(i).gameObject;
             }
 
-            _overTrans = this.BaseView.FindObject("结束位置", _gameTick).transform;
-            PlayCameraPoint = this.BaseView.FindObject("PlayCameraPoint", transform).transform;
+            _overTrans = BaseView.FindObject("结束位置", _gameTick).transform;
+            PlayCameraPoint = BaseView.FindObject("PlayCameraPoint", transform).transform;
         }
 
         protected override void Initialize()
         {
             base.Initialize();
             //产生实时相机投影
-            this.AddWidget<CameraShadowWidget>(this.BaseView
+            this.AddWidget<CameraShadowWidget>(BaseView
                 .FindObject("切_小游戏/[实时相机投影]", transform).transform);
         }
 
@@ -116,7 +116,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     // from the last cut.
                     CharacterEffect.SetActive(false);
                     CharacterEffect.SetActive(true);
-                    AppCore.Facade.SendNotification(CharacterLearningCmds.PLAY_CHARACTER_PRONUNCIATION);
+                    AppCore.Facade.SendNotification(CharacterLearningCmds.PLAY_CHARACTER_PROUNUNCIATION);
                     fruitCtrl.CutHalf();
                     ContinueMove();
                 }
@@ -288,7 +288,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                         AppCore.Facade.SendNotification(SceneCameraCmds.MOVE_TO_ORI_POINT);
                         AppCore.Facade.SendNotification(CharacterLearningCmds.SHOW_FINISH_EFFECT);
                         // The last callback fires half a second after the finish effect is sent.
-                        ChineseCharacterUtility.Invoke(this.RefSObject, () => { pge?.Invoke(); }, 0.5f);
+                        ChineseCharacterUtility.Invoke(this.RefSObject, () => { _finishCallBack?.Invoke(); }, 0.5f);
                     },
                     Audio.Voice.Play("z_0x5207.seg/audio/voice/vxzqie003.ogg").Length);
             }

@@ -28,9 +28,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = AddWidget<Interaction_0x5207Widget>(_interactionTrans);
-            // pfy is the base class widget field, and it is cast here to keep the typed reference.
-            _widget = pfy as Interaction_0x5207Widget;
+            _interactionWidget = AddWidget<Interaction_0x5207Widget>(_interactionTrans);
+            // _interactionWidget is the base class widget field, and it is cast here to keep the typed reference.
+            _widget = _interactionWidget as Interaction_0x5207Widget;
         }
 
         protected override void InitPageItem()
@@ -39,7 +39,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // Sends the page item config together with the widget's page items, which are paired
             // by the dictionary index.
             SendNotification("interactionstepcmds_page_items_configuration_complete",
-                new object[] { new PageItemInfo_0x5207().pageItemInfoDic, pfy.PageItems });
+                new object[] { new PageItemInfo_0x5207().pageItemInfoDic, _interactionWidget.PageItems });
         }
 
         protected override void GetAudioReady()

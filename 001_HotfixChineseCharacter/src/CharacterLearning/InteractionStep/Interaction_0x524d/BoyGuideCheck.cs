@@ -53,7 +53,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             //触发检测的gameobject的父级Item组，拿到Item则代表触发
             var item = getItemByTransfrom?.Invoke(other.transform);
             // isTriggerGuide makes the callback fire at most once; following stops at that moment.
-            if (item != null && item.type == SkiItemType.ObstacleCanNotHit && !isTriggerGuide)
+            if (item != null && item.type == ObstacleForSkiType.Rock && !isTriggerGuide)
             {
                 isTriggerGuide = true;
                 isFollow = false;

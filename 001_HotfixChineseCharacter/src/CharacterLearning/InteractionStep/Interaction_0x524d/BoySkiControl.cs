@@ -133,7 +133,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             });
             for (int i = 0; i < TrailEffectsObjArr.Length; i++)
             {
-                Main.EffectManager.HideHolders(TrailEffectsObjArr[i].name, TrailEffectsObjArr[i]);
+                App.Main.EffectManager.HideHolders(TrailEffectsObjArr[i].name, TrailEffectsObjArr[i]);
             }
             // 暂停总进度表
             AppCore.Facade.SendNotification("z_0x524dcmds_hide_progress", true);
@@ -166,7 +166,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 trails[i].Show();
                 trails[i].isUpdate = true;
-                Main.EffectManager.ShowHolders(TrailEffectsObjArr[i].name, TrailEffectsObjArr[i]);
+                App.Main.EffectManager.ShowHolders(TrailEffectsObjArr[i].name, TrailEffectsObjArr[i]);
                 ChineseCharacterUtility.ChangeLayer(TrailEffectsObjArr[i].transform, 12);
             }
         }
@@ -179,7 +179,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             for (int i = 0; i < trails.Length; i++)
             {
                 trails[i].Line.material = mat;
-                Main.EffectManager.HideHolders(TrailEffectsObjArr[i].name, TrailEffectsObjArr[i]);
+                App.Main.EffectManager.HideHolders(TrailEffectsObjArr[i].name, TrailEffectsObjArr[i]);
             }
             var c = mat.GetColor("_TintColor");
             DOTween.To(
@@ -560,7 +560,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public void PlayCrush()
         {
             AppCore.Facade.SendNotification("scenecameracmds_shack_camera");
-            _waitToFinishFix?.CancelInvoke();
+            ChineseCharacterUtility.CancelInvoke(_waitToFinishFix);
             // Locks steering during the dizzy spell. FinishCrush unlocks it. Any pending nudge
             // finish is cancelled first so it cannot unlock early.
             isFixPosition = true;
@@ -573,35 +573,35 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     trails[i].isAddNew = false;
                 }
             }
-            Main.EffectManager.HideHolders(FastEffectObj.name, FastEffectObj);
+            App.Main.EffectManager.HideHolders(FastEffectObj.name, FastEffectObj);
             Anim.SetTrigger("Dizzy");
             // Both dizzy timers are cancelled and the effect hidden before they are restarted, so
             // back-to-back crashes show one fresh 0.4 s delay and a 0.8 s effect.
             if (_dizzyCountDown != null)
             {
-                _dizzyCountDown.CancelInvoke();
+                ChineseCharacterUtility.CancelInvoke(_dizzyCountDown);
                 _dizzyCountDown = null;
             }
             if (_dizzyLifeCountDown != null)
             {
-                _dizzyLifeCountDown.CancelInvoke();
+                ChineseCharacterUtility.CancelInvoke(_dizzyLifeCountDown);
                 _dizzyLifeCountDown = null;
             }
-            Main.EffectManager.HideHolders(DizzyEffect.name, DizzyEffect);
+            App.Main.EffectManager.HideHolders(DizzyEffect.name, DizzyEffect);
             _dizzyCountDown = ChineseCharacterUtility.Invoke(RefSObject, .4f, () =>
             {
-                Main.EffectManager.ShowHolders(DizzyEffect.name, DizzyEffect);
+                App.Main.EffectManager.ShowHolders(DizzyEffect.name, DizzyEffect);
                 ChineseCharacterUtility.ChangeLayer(DizzyEffect.transform.GetChild(0), 12);
                 _dizzyLifeCountDown = ChineseCharacterUtility.Invoke(RefSObject, .8f, () =>
                 {
-                    Main.EffectManager.HideHolders(DizzyEffect.name, DizzyEffect);
+                    App.Main.EffectManager.HideHolders(DizzyEffect.name, DizzyEffect);
                     _dizzyLifeCountDown = null;
                 });
                 _dizzyCountDown = null;
             });
             for (int i = 0; i < TrailEffectsObjArr.Length; i++)
             {
-                Main.EffectManager.HideHolders(TrailEffectsObjArr[i].name, TrailEffectsObjArr[i]);
+                App.Main.EffectManager.HideHolders(TrailEffectsObjArr[i].name, TrailEffectsObjArr[i]);
             }
             StopLoopAudioEffect("z_0x524d.seg/audio/sound/sfxcgxzqian06508.ogg");
             StopLoopAudioEffect("z_0x524d.seg/audio/sound/sfxcgxzqian06501.ogg");
@@ -610,7 +610,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public void FinishCrush()
         {
             PlayStart();
-            _waitToFinishFix?.CancelInvoke();
+            ChineseCharacterUtility.CancelInvoke(_waitToFinishFix);
             isFixPosition = false;
             // Marks that at least one crash has happened. MoveToPos then re-enables trail segments
             // on the next steer.
@@ -620,7 +620,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             }
             for (int i = 0; i < TrailEffectsObjArr.Length; i++)
             {
-                Main.EffectManager.ShowHolders(TrailEffectsObjArr[i].name, TrailEffectsObjArr[i]);
+                App.Main.EffectManager.ShowHolders(TrailEffectsObjArr[i].name, TrailEffectsObjArr[i]);
                 ChineseCharacterUtility.ChangeLayer(TrailEffectsObjArr[i].transform, 12);
             }
         }
@@ -650,7 +650,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             Anim.SetTrigger("FastMode");
             isFastMode = true;
-            Main.EffectManager.ShowHolders(FastEffectObj.name, FastEffectObj);
+            App.Main.EffectManager.ShowHolders(FastEffectObj.name, FastEffectObj);
             // Stopping first lets the fast-mode sound restart even when an earlier one-shot is
             // still tracked under the same key.
             StopLoopAudioEffect("z_0x524d.seg/audio/sound/sfxcgxzqian06508.ogg");
@@ -661,12 +661,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             isFastMode = false;
             PlayStart();
-            Main.EffectManager.HideHolders(FastEffectObj.name, FastEffectObj);
+            App.Main.EffectManager.HideHolders(FastEffectObj.name, FastEffectObj);
         }
 
         public void HideSpeedUp()
         {
-            Main.EffectManager.HideHolders(FastEffectObj.name, FastEffectObj);
+            App.Main.EffectManager.HideHolders(FastEffectObj.name, FastEffectObj);
         }
 
         public float MoveToPointAndTurnOver(Vector3 p, float speed)
@@ -756,7 +756,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             isFastMode = false;
             PlayLoopAudioEffect("z_0x524d.seg/audio/sound/sfxcgxzqian06501.ogg");
-            Main.EffectManager.HideHolders(FastEffectObj.name, FastEffectObj);
+            App.Main.EffectManager.HideHolders(FastEffectObj.name, FastEffectObj);
             Anim.SetTrigger("Finish");
         }
 
@@ -770,7 +770,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             Anim.SetTrigger("ShowMoon");
             MoonAnim.enabled = true;
             LittleMoonPointsParent.parent.GetComponent<Animator>().enabled = true;
-            Main.EffectManager.ShowHolders(MoonEffect.name, MoonEffect);
+            App.Main.EffectManager.ShowHolders(MoonEffect.name, MoonEffect);
             // The spin is delayed 2 s while the coroutine waits only 1.6 s, so the copies below
             // are cloned while the moon is still unspun.
             FinalMoon.DOBlendableLocalRotateBy(Vector3.up * 360 * -3, 1.6f, RotateMode.FastBeyond360).SetDelay(2).SetEase(Ease.InOutCubic).SetLink(FinalMoon.gameObject);
@@ -782,7 +782,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 // Each point gets a clone of the final moon, hidden and scaled to zero, with 0.1 s
                 // between clones.
                 littleMoons[i] = GameObject.Instantiate(FinalMoon, LittleMoonPointsParent.GetChild(i)).transform;
-                Main.EffectManager.HideHolders(littleMoons[i].GetChild(0).name, littleMoons[i].GetChild(0).gameObject);
+                App.Main.EffectManager.HideHolders(littleMoons[i].GetChild(0).name, littleMoons[i].GetChild(0).gameObject);
                 littleMoons[i].localScale = Vector3.zero;
                 yield return Coro.Wait(.1f);
             }
@@ -799,8 +799,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 littleMoons[i].DOScale(1, .2f).SetEase(Ease.OutQuad).SetLink(littleMoons[i].gameObject);
                 var e1 = littleMoons[i].GetChild(0).gameObject;
                 var e2 = littleMoons[i].GetChild(1).gameObject;
-                Main.EffectManager.ShowHolders(e1.name, e1);
-                Main.EffectManager.ShowHolders(e2.name, e2);
+                App.Main.EffectManager.ShowHolders(e1.name, e1);
+                App.Main.EffectManager.ShowHolders(e2.name, e2);
             }
         }
 

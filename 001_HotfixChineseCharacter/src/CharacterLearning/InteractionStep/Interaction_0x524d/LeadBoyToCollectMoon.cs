@@ -132,7 +132,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // Without it, play starts at once.
             if (isNeedGuide)
             {
-                _audioHintManage.StartHint("z_0x524d.seg/audio/voice/vxzqian002.ogg",Hotfix.ChineseCharacter.Audio.Voice.Play("z_0x524d.seg/audio/voice/vxzqian002.ogg").Length);
+                _audioHintManage.StartHint("z_0x524d.seg/audio/voice/vxzqian002.ogg",Audio.Voice.Play("z_0x524d.seg/audio/voice/vxzqian002.ogg").Length);
                 // Projects a point 0.3 in front of the boy into UI space; the hint is drawn 180 UI
                 // units to the right of it.
                 var screenPos=AppCore.UI.uiCamera.ScreenToWorldPoint(_cam.WorldToScreenPoint(boy.transform.position+new Vector3(0,0,0.3f)));
@@ -158,7 +158,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 isGuideDragFromRock = true;
                 mapControl.isMoving = false;
                 mapControl.PauseSpeedChange();
-                _audioHintManage.StartHint("z_0x524d.seg/audio/voice/vxzqian004.ogg",Hotfix.ChineseCharacter.Audio.Voice.Play("z_0x524d.seg/audio/voice/vxzqian004.ogg").Length);
+                _audioHintManage.StartHint("z_0x524d.seg/audio/voice/vxzqian004.ogg",Audio.Voice.Play("z_0x524d.seg/audio/voice/vxzqian004.ogg").Length);
                 
                 var screenPos=AppCore.UI.uiCamera.ScreenToWorldPoint(_cam.WorldToScreenPoint(boy.transform.position+new Vector3(0,0,0.3f)));
                 screenPos.z = 0;
@@ -367,7 +367,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             yield return Coro.Wait(moveTime);
             boy.PlayShowMoon();
             yield return Coro.Wait(1f);
-            yield return Coro.Wait(Hotfix.ChineseCharacter.Audio.Voice.Play("z_0x524d.seg/audio/voice/vxzqian003.ogg").Length+0.3f);
+            yield return Coro.Wait(Audio.Voice.Play("z_0x524d.seg/audio/voice/vxzqian003.ogg").Length+0.3f);
             AppCore.Facade.SendNotification("characterlearningcmds_show_finish_effect");
             // Moves the boy back to layer 0 after the game had placed him on layer 12.
             ChineseCharacterUtility.ChangeLayer(boy.transform, 0);

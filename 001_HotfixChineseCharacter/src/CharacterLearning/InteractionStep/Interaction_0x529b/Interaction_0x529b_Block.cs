@@ -66,10 +66,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = AddWidget<Interaction_0x529b_Widget>(_interactionTrans);
-            _forceManage = AddWidget<LiForceManager>(((Interaction_0x529b_Widget)pfy).GameManage.transform);
+            _interactionWidget = AddWidget<Interaction_0x529b_Widget>(_interactionTrans);
+            _forceManage = AddWidget<LiForceManager>(((Interaction_0x529b_Widget)_interactionWidget).GameManage.transform);
             _cameraProxy = AppCore.Facade.GetProxy<SceneCameraProxy>("SceneCameraProxy");
-            _forceManage.FindOutside(pfy.transform);
+            _forceManage.FindOutside(_interactionWidget.transform);
             _forceManage.Init(_cameraProxy.mainCameraWidget.Self_Camera, _character);
         }
 
@@ -79,7 +79,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             SendNotification("interactionstepcmds_page_items_configuration_complete",
                 new object[]
                 {
-                    new PageItemInfo_0x529b().pageItemInfoDic, pfy.PageItems
+                    new PageItemInfo_0x529b().pageItemInfoDic, _interactionWidget.PageItems
                 });
         }
 
@@ -144,7 +144,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         IEnumerator EndTalk()
         {
             AppCore.Facade.SendNotification("scenecameracmds_move_to_point",
-                new object[] { ((Interaction_0x529b_Widget)pfy).CameraPoint.transform, 0.3f });
+                new object[] { ((Interaction_0x529b_Widget)_interactionWidget).CameraPoint.transform, 0.3f });
             yield return Coro.Wait(0.6f);
             _forceManage.HideAllCharacter();
             yield return Coro.Wait(1.1f);

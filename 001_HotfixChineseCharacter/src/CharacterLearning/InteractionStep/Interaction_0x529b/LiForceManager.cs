@@ -484,9 +484,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitFinder()
         {
             base.InitFinder();
-            CameraPosTF = this.BaseView.FindObject("CameraPos", transform).transform;
-            GuideStart = this.BaseView.FindObject("GuideStart", transform);
-            GuideEnd = this.BaseView.FindObject("GuideEnd", transform);
+            CameraPosTF = BaseView.FindObject("CameraPos", transform).transform;
+            GuideStart = BaseView.FindObject("GuideStart", transform);
+            GuideEnd = BaseView.FindObject("GuideEnd", transform);
         }
 
         /// <summary>
@@ -495,15 +495,15 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         /// </summary>
         public void FindOutside(Transform outParent)
         {
-            ChangeFruitEF = this.BaseView.FindObject("PageItems/Rope/新汉字-新字教学-第32课道具-拔河绳_NOani_0/绳子/绳子01/绳子08/篮子控制器/果篮出现特效", outParent);
-            Monkey1 = this.BaseView.FindObject("PageItems/Rope/新汉字-新字教学-第32课道具-拔河绳_NOani_0/绳子/程序用左3/猴子1/汉字新字教学@新猴子_NOani_0", outParent);
-            Monkey2 = this.BaseView.FindObject("PageItems/Rope/新汉字-新字教学-第32课道具-拔河绳_NOani_0/绳子/程序用左3/猴子3/汉字新字教学@新猴子_NOani_0", outParent);
-            Horse = this.BaseView.FindObject("PageItems/Rope/新汉字-新字教学-第32课道具-拔河绳_NOani_0/绳子/程序用右3/午马/汉字新字教学@午马_NOani_0", outParent);
-            Deer = this.BaseView.FindObject("PageItems/Rope/新汉字-新字教学-第32课道具-拔河绳_NOani_0/绳子/程序用右3/张月鹿/汉字新字教学@张月鹿_NOani_0", outParent);
-            Rope = this.BaseView.FindObject("PageItems/Rope", outParent);
+            ChangeFruitEF = BaseView.FindObject("PageItems/Rope/新汉字-新字教学-第32课道具-拔河绳_NOani_0/绳子/绳子01/绳子08/篮子控制器/果篮出现特效", outParent);
+            Monkey1 = BaseView.FindObject("PageItems/Rope/新汉字-新字教学-第32课道具-拔河绳_NOani_0/绳子/程序用左3/猴子1/汉字新字教学@新猴子_NOani_0", outParent);
+            Monkey2 = BaseView.FindObject("PageItems/Rope/新汉字-新字教学-第32课道具-拔河绳_NOani_0/绳子/程序用左3/猴子3/汉字新字教学@新猴子_NOani_0", outParent);
+            Horse = BaseView.FindObject("PageItems/Rope/新汉字-新字教学-第32课道具-拔河绳_NOani_0/绳子/程序用右3/午马/汉字新字教学@午马_NOani_0", outParent);
+            Deer = BaseView.FindObject("PageItems/Rope/新汉字-新字教学-第32课道具-拔河绳_NOani_0/绳子/程序用右3/张月鹿/汉字新字教学@张月鹿_NOani_0", outParent);
+            Rope = BaseView.FindObject("PageItems/Rope", outParent);
             DisappearEFs = new GameObject[2];
-            DisappearEFs[0] = this.BaseView.FindObject("PageItems/Rope/新汉字-新字教学-第32课道具-拔河绳_NOani_0/绳子/程序用右3/牛消失特效 (2)", outParent);
-            DisappearEFs[1] = this.BaseView.FindObject("PageItems/Rope/新汉字-新字教学-第32课道具-拔河绳_NOani_0/绳子/程序用左3/牛消失特效 (3)", outParent);
+            DisappearEFs[0] = BaseView.FindObject("PageItems/Rope/新汉字-新字教学-第32课道具-拔河绳_NOani_0/绳子/程序用右3/牛消失特效 (2)", outParent);
+            DisappearEFs[1] = BaseView.FindObject("PageItems/Rope/新汉字-新字教学-第32课道具-拔河绳_NOani_0/绳子/程序用左3/牛消失特效 (3)", outParent);
         }
 
         private void InitAnimationEvent()

@@ -170,7 +170,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                             baoPlayerControl.InitPlayer();
                         }, 0.4F);
                         //开启语音
-                        float aduioLength = Babybus.Evo.Product.Audio.Voice.Play("z_0x5305.seg/audio/voice/vxzbao001.ogg", false).Length;
+                        float aduioLength = Audio.Voice.Play("z_0x5305.seg/audio/voice/vxzbao001.ogg", false).Length;
                 
                         _invoke1 = ChineseCharacterUtility.Invoke(RefSObject, () =>
                         {
@@ -245,7 +245,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             if (isFirstGuide)
             {
-                _spawnInvoke = ChineseCharacterUtility.Invoke(RefSObject, SpawnProp);
+                _spawnInvoke = ChineseCharacterUtility.Invoke(RefSObject, SpawnProp, 0f);
             }
             else if (isGuiderOver)
             {

@@ -40,11 +40,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = AddWidget<Interaction_0x5305_Widget>(_interactionTrans);
-            // The game manager takes the bag game node from the interaction widget, so pfy must
+            _interactionWidget = AddWidget<Interaction_0x5305_Widget>(_interactionTrans);
+            // The game manager takes the bag game node from the interaction widget, so _interactionWidget must
             // already be created at this point.
-            _bagGameManager = AddWidget<BagGameManager>((pfy as Interaction_0x5305_Widget).Bao__xiao_you_xi.transform);
-            _bagGameManager.SetData(pfy as Interaction_0x5305_Widget, _character);
+            _bagGameManager = AddWidget<BagGameManager>((_interactionWidget as Interaction_0x5305_Widget).Bao__xiao_you_xi.transform);
+            _bagGameManager.SetData(_interactionWidget as Interaction_0x5305_Widget, _character);
             InitBar();
         }
 
@@ -64,7 +64,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x5305().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x5305().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

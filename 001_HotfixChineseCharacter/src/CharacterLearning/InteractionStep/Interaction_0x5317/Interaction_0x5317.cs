@@ -7,6 +7,7 @@ using UnityEngine;
 using static XPI.Res;
 using Cysharp.Threading.Tasks;
 using Babybus.Evo.RemoteControl;
+using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5341;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5317
 {

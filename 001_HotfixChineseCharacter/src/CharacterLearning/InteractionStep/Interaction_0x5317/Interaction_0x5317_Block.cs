@@ -51,7 +51,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitWidget();
             _theInteractionWidget = AddWidget<Interaction_0x5317_Widget>(_interactionTrans);
-            pfy = _theInteractionWidget;
+            _interactionWidget = _theInteractionWidget;
 
             // Loaded asynchronously; nextTex stays null until the load finishes, and the page flip
             // later sends whatever is there.
@@ -76,7 +76,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitPageItem();
             _pageItemInfo = new PageItemInfo_0x5317();
             SendNotification(InteractionStepCmds.PAGE_ITEMS_CONFIGURATION_COMPLETE,
-                _pageItemInfo.pageItemInfoDic, pfy.PageItems);
+                _pageItemInfo.pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()
@@ -232,7 +232,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 // Items are moved under the page parent so the page-item configuration sent next
                 // covers them.
-                interactionPageItemList[i].SetParent(pfy.PageItems.transform);
+                interactionPageItemList[i].SetParent(_interactionWidget.PageItems.transform);
                 interactionPageItemList[i].gameObject.SetActive(true);
                 
                 if (interactionPageItemList[i].name.Contains("云"))
@@ -243,7 +243,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
             _pageItemInfo.SetInteractionPageInfo();
             SendNotification(InteractionStepCmds.PAGE_ITEMS_CONFIGURATION_COMPLETE,
-                _pageItemInfo.pageItemInfoDic, pfy.PageItems);
+                _pageItemInfo.pageItemInfoDic, _interactionWidget.PageItems);
 
             SendNotification(InteractionStepCmds.FLIP_BOOK_FORWARD, nextTex);
             for (int i = 0; i < mapPageItemList.Count; i++)

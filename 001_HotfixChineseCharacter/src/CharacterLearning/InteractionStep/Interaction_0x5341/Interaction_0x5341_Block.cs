@@ -4,6 +4,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using DG.Tweening;
+using ILRuntime.Redstone;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5341
 {
@@ -54,15 +55,15 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = AddWidget<Interaction_0x5341_Widget>(_interactionTrans);
-            interactionControl = AddWidget<ShootCharacterTargetControl>(((Interaction_0x5341_Widget)pfy).Shoot.transform);
+            _interactionWidget = AddWidget<Interaction_0x5341_Widget>(_interactionTrans);
+            interactionControl = AddWidget<ShootCharacterTargetControl>(((Interaction_0x5341_Widget)_interactionWidget).Shoot.transform);
             _cameraProxy = AppCore.Facade.GetProxy<SceneCameraProxy>("SceneCameraProxy");
         }
 
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x5341().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x5341().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

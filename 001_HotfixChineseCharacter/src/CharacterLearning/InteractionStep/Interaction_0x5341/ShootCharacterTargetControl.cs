@@ -9,6 +9,7 @@ using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
 using UnityEngine.Events;
 using static XPI.Aud;
+using Babybus.Evo.Gestures;
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5341
 {
     /// <summary>

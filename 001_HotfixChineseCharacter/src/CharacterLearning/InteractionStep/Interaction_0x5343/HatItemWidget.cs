@@ -211,7 +211,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             transform.GetChild(0).gameObject.SetActive(false);
             App.Main.EffectManager.HideHolders("帽子光效", _moveLightEF);
             // The listener receives both this hat and the figure's transform.
-            AppCore.Facade.SendNotification(CmdHandleString.interaction_0x5343cmds_hat_item_trigger__enter, this,other.transform);
+            AppCore.Facade.SendNotification(Interaction_0x5343Cmds.HAT_ITEM_TRIGGER_ENTER, this,other.transform);
         }
     }
 }

@@ -43,7 +43,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public override List<string> ListenNotices()
         {
             base.ListenNotices();
-            _listenNotices.Add(Interaction_0x5343Cmds.HAT_ITEM_TRIGGER__ENTER);
+            _listenNotices.Add(Interaction_0x5343Cmds.HAT_ITEM_TRIGGER_ENTER);
             _listenNotices.Add("screendowncmds_down_screen_event_triggered");
             _listenNotices.Add("screendowncmds_up_screen_event_triggered");
             return _listenNotices;
@@ -59,7 +59,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.HandleNotices(name, args);
             switch (name)
             {
-                case Interaction_0x5343Cmds.HAT_ITEM_TRIGGER__ENTER: //帽子进入射击目标
+                case Interaction_0x5343Cmds.HAT_ITEM_TRIGGER_ENTER: //帽子进入射击目标
                     // Expects args[0] to be the hat widget and args[1] the hit target's transform.
                     // A wrong type gives null and then an exception.
                     HatItemWidget hatItemWidget = args[0] as HatItemWidget;
@@ -103,7 +103,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitWidget();
             _cameraProxy = Facade.GetProxy<SceneCameraProxy>("SceneCameraProxy");
             _interaction_0X5343_Widget = AddWidget<Interaction_0x5343_Widget>(_interactionTrans);
-            pfy = _interaction_0X5343_Widget;
+            _interactionWidget = _interaction_0X5343_Widget;
             _interaction_0X5343_Widget.Init(_character,CompleteGame);
         }
 
@@ -114,7 +114,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitPageItem();
             SendNotification(InteractionStepCmds.PAGE_ITEMS_CONFIGURATION_COMPLETE, new PageItemInfo_0x5343().pageItemInfoDic,
-                pfy.PageItems);
+                _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine;
 using DG.Tweening;
+using App.Main;
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5343
 {
     /// <summary> Interaction_0x5343_Widget </summary>
@@ -215,9 +216,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // after a later wave is fully cleared.
             if (curShowTargetList.Count == 0 &&_level >= 1)
             {
-                AppCore.Facade.SendNotification(CmdHandleString.characterlearningcmds_show_finish_effect);
+                AppCore.Facade.SendNotification(CharacterLearningCmds.SHOW_FINISH_EFFECT);
                 EndGameShow();
-                pge?.Invoke();
+                _finishCallBack?.Invoke();
             }
         }
 

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine;
 using DG.Tweening;
+using App.Main;
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5343
 {
     /// <summary> OperaterThrowControl_Widget </summary>
@@ -117,7 +118,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public void CancleGuideTip()
         {
             ChineseCharacterUtility.CancelInvoke(_timeHandler);
-            AppCore.Facade.SendNotification(CmdHandleString.guidecmds_hide_guide);
+            AppCore.Facade.SendNotification(GuideCmds.HIDE_GUIDE);
         }
 
         private void ShowGuideTip()
@@ -142,7 +143,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 Vector3 targetDirection = endPos - pos;
                 endPos = pos + targetDirection.normalized * 150f;
             }
-            AppCore.Facade.SendNotification(CmdHandleString.guidecmds_show_drag_guide, pos, endPos,true);
+            AppCore.Facade.SendNotification(GuideCmds.SHOW_DRAG_GUIDE, pos, endPos,true);
         }
 
         public void OnDownScreen(Vector2 screePos)
@@ -282,7 +283,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 // The flag stops the handler from being added twice and makes the unbind run only
                 // after a bind.
                 _isBindTVButton = true;
-                RemoteControlManager.Caster.Add(RemoteControlConfig.HandlePress, OnEnterTVButton);
+                RemoteControlManager.Caster.Add("HandlePress", OnEnterTVButton);
             }
         }
 
@@ -329,7 +330,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             if (_isTV && _isBindTVButton)
             {
                 _isBindTVButton = false;
-                RemoteControlManager.Caster.Remove(RemoteControlConfig.HandlePress, OnEnterTVButton);
+                RemoteControlManager.Caster.Remove("HandlePress", OnEnterTVButton);
             }
         }
         public void FindOutside(Transform outParent)

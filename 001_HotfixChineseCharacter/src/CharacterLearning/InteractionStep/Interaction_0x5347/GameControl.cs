@@ -48,14 +48,14 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public void StartGame(Camera camera)
         {
             // Runs on the scene coroutine host, so it stops together with RefSObject.
-            CurrentScene.Coroutine.Add(RefSObject, StartCor(camera));
+            ILRSTunnel.CurrentScene.Coroutine.Add(RefSObject, StartCor(camera));
         }
 
         private IEnumerator StartCor(Camera camera)
         {
             Facade.SendNotification("scenecameracmds_move_to_point", CameraPoint);
             yield return Coro.Wait(0.5f);
-            _guideCor = CurrentScene.Coroutine.Add(RefSObject, SetBoolsForHint());
+            _guideCor = ILRSTunnel.CurrentScene.Coroutine.Add(RefSObject, SetBoolsForHint());
             _flagControl.FlagShow();
             yield return Coro.Wait(0.6f);
             // Waits for the intro voice to finish before starting the guide and the UI.
@@ -67,7 +67,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             }
             else
             {
-                CurrentScene.Coroutine.Add(RefSObject, RotateFingle());
+                ILRSTunnel.CurrentScene.Coroutine.Add(RefSObject, RotateFingle());
             }
             
             ShowUI(camera);
@@ -112,7 +112,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 {
                     DragEvent3DWidget rotateDrag = AddWidget<DragEvent3DWidget>(RotateUI.transform);
                     rotateDrag.SetDrag(camera, OnDown, OnDrag, OnUp);
-                    rotateDrag.SetUpdatePositionState(false);
+                    rotateDrag.dragEvent.SetUpdatePositionState(false);
                 }
             });
         }
@@ -157,7 +157,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 if (Arrows.activeSelf)
                 {
-                    CurrentScene.Coroutine.Add(RefSObject, ShowGuidFinger());
+                    ILRSTunnel.CurrentScene.Coroutine.Add(RefSObject, ShowGuidFinger());
                 }
             }
             else
@@ -199,9 +199,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _isGuideEnd = true;
             _isDrag = true;
             _lastPos = eventData.PointerEventData.pointerCurrentRaycast.worldPosition;
-            CurrentScene.Coroutine.Remove(_guideCor);
-            CurrentScene.Coroutine.Remove(_readCor);
-            _readCor = CurrentScene.Coroutine.Add(RefSObject, Read());
+            ILRSTunnel.CurrentScene.Coroutine.Remove(_guideCor);
+            ILRSTunnel.CurrentScene.Coroutine.Remove(_readCor);
+            _readCor = ILRSTunnel.CurrentScene.Coroutine.Add(RefSObject, Read());
             HideGuid();
         }
 
@@ -233,7 +233,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             if (_rotateAngleFull >= 1080 && !_isOver)
             {
                 _isOver = true;
-                CurrentScene.Coroutine.Add(RefSObject, FinishOperation());
+                ILRSTunnel.CurrentScene.Coroutine.Add(RefSObject, FinishOperation());
             }
             // Only clockwise motion (negative z cross product) counts. Backward drags are ignored
             // and never lower the total.
@@ -254,9 +254,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _rotateAudioInfo.Pause();
             // Releasing the crank restarts the 4.7 s hint timer and lets the guide come back.
             _isGuideEnd = false;
-            CurrentScene.Coroutine.Remove(_readCor);
-            CurrentScene.Coroutine.Remove(_guideCor);
-            _guideCor = CurrentScene.Coroutine.Add(RefSObject, SetBoolsForHint());
+            ILRSTunnel.CurrentScene.Coroutine.Remove(_readCor);
+            ILRSTunnel.CurrentScene.Coroutine.Remove(_guideCor);
+            _guideCor = ILRSTunnel.CurrentScene.Coroutine.Add(RefSObject, SetBoolsForHint());
         }
 
         /// <summary>
@@ -265,8 +265,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         /// </summary>
         private IEnumerator FinishOperation()
         {
-            CurrentScene.Coroutine.Remove(_readCor);
-            CurrentScene.Coroutine.Remove(_guideCor);
+            ILRSTunnel.CurrentScene.Coroutine.Remove(_readCor);
+            ILRSTunnel.CurrentScene.Coroutine.Remove(_guideCor);
             _isGuideEnd = false;
             Shadow.SetActive(false);
             RotateUI.transform.DOScale(0, .3f).SetLink(RotateUI);
@@ -286,7 +286,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 _characterEffect.SetActive(false);
                 _characterEffect.SetActive(true);
-                Facade.SendNotification(CharacterLearningCmds.PLAY_CHARACTER_PRONUNCIATION);
+                Facade.SendNotification(CharacterLearningCmds.PLAY_CHARACTER_PROUNUNCIATION);
                 yield return Coro.Wait(1f);
             }
         }
@@ -321,9 +321,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 _isOver = true;
                 _isGuideEnd = true;
                 _isDrag = true;
-                CurrentScene.Coroutine.Remove(_guideCor);
-                CurrentScene.Coroutine.Remove(_readCor);
-                _readCor = CurrentScene.Coroutine.Add(RefSObject, Read());
+                ILRSTunnel.CurrentScene.Coroutine.Remove(_guideCor);
+                ILRSTunnel.CurrentScene.Coroutine.Remove(_readCor);
+                _readCor = ILRSTunnel.CurrentScene.Coroutine.Add(RefSObject, Read());
                 HideGuid();
                 StopTVGuide();
                 _rotateAudioInfo.Play();
@@ -336,8 +336,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 DOTween.Sequence().AppendInterval(3).AppendCallback(() =>
                 {
                     _rotateAudioInfo.Stop();
-                    CurrentScene.Coroutine.Remove(_readCor);
-                    CurrentScene.Coroutine.Add(RefSObject, FinishOperation());
+                    ILRSTunnel.CurrentScene.Coroutine.Remove(_readCor);
+                    ILRSTunnel.CurrentScene.Coroutine.Add(RefSObject, FinishOperation());
                 }).SetLink(FlagController).SetLink(_flagControl.gameObject);
             }
         }

@@ -30,7 +30,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = AddWidget<Interaction_0x5347_Widget>(_interactionTrans);
+            _interactionWidget = AddWidget<Interaction_0x5347_Widget>(_interactionTrans);
         }
 
         protected override void InitPageItem()
@@ -38,7 +38,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitPageItem();
             // Sends a new item config together with the widget's page items. The dictionary keys
             // are expected to index into that list.
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x5347().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x5347().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()
@@ -52,7 +52,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitInteraction();
             // GameControl is hosted on the widget's Sheng_qi object, so that object must exist
             // before InitInteraction runs.
-            _gameCtrl = AddWidget<GameControl>((pfy as Interaction_0x5347_Widget).Sheng_qi.transform);
+            _gameCtrl = AddWidget<GameControl>((_interactionWidget as Interaction_0x5347_Widget).Sheng_qi.transform);
             _gameCtrl.Init(_character, Finish);
             // This step handles its own character display, so the shared interaction character is
             // turned off.

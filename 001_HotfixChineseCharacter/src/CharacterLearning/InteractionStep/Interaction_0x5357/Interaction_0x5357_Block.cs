@@ -53,9 +53,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitWidget();
 
             _theInteraction = AddWidget<Interaction_0x5357_Widget>(_interactionTrans);
-            pfy = _theInteraction;
+            _interactionWidget = _theInteraction;
             mapPageItemList = new List<Transform>();
-            Transform Parents = pfy.PageItems.transform;
+            Transform Parents = _interactionWidget.PageItems.transform;
             for (int i = 0; i < Parents.childCount; i++)
             {
                 mapPageItemList.Add(Parents.GetChild(i));
@@ -72,7 +72,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitPageItem();
             _pageItemInfo = new PageItemInfo_0x5357();
             SendNotification(InteractionStepCmds.PAGE_ITEMS_CONFIGURATION_COMPLETE, _pageItemInfo.pageItemInfoDic,
-                pfy.PageItems);
+                _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()
@@ -136,7 +136,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             float voiceTime = Voice.Play("z_0x5357.seg/audio/voice/vxznan002.ogg").Length;
 
             yield return Coro.Wait(voiceTime);
-            SendNotification(Interaction_0X4E1C_CMDs.SHOW_COMPASS, 1);
+            SendNotification(Interaction_0x5357Cmds.SHOW_COMPASS, 1);
             _theInteraction.HulaAnim.SetTrigger("Idle");
 
             yield return Coro.Wait(3.5f);
@@ -181,7 +181,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 interactionPageItemList.Add(Parents.GetChild(i));
                 // The game items are moved under the shared PageItems parent before the page
                 // configuration is resent. This way the flip treats them as page items.
-                interactionPageItemList[i].SetParent(pfy.PageItems.transform);
+                interactionPageItemList[i].SetParent(_interactionWidget.PageItems.transform);
                 interactionPageItemList[i].gameObject.SetActive(true);
                 if (interactionPageItemList[i].name.Contains("云"))
                 {
@@ -192,7 +192,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // The dictionary is switched to the interaction layout before it is resent.
             _pageItemInfo.SetInteractionPageInfo();
             SendNotification(InteractionStepCmds.PAGE_ITEMS_CONFIGURATION_COMPLETE, _pageItemInfo.pageItemInfoDic,
-                pfy.PageItems);
+                _interactionWidget.PageItems);
             SendNotification(InteractionStepCmds.FLIP_BOOK_FORWARD, nextTex);
         }
 

@@ -8,6 +8,7 @@ using UnityEngine.EventSystems;
 using XPI;
 using static XPI.Res;
 using UnityEngine.AI;
+using static ILRuntime.Redstone.ILRSCoroutine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5357
 {
@@ -258,8 +259,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             // Both the intro coroutine and the per-frame update run on the shared scene object,
             // not on this widget.
-            _ = RefSObject.StartCor(GetReady());
-            _ = RefSObject.AddUpdate(Update);
+            _ = ChineseCharacterUtility.StartCor(RefSObject, GetReady());
+            _ = ChineseCharacterUtility.AddUpdate(RefSObject, Update);
             ExitEffect.SetActive(true);
         }
 
@@ -565,7 +566,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         private CoroutineID WaitToFireAciton(float d, Action ac)
         {
-            return RefSObject.StartCor(WaitToActon(d, ac));
+            return ChineseCharacterUtility.StartCor(RefSObject, WaitToActon(d, ac));
         }
 
         private IEnumerator WaitToActon(float d, Action ac)

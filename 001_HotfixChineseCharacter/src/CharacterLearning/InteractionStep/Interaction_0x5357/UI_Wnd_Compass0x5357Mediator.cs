@@ -20,13 +20,13 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         public override List<string> ListenNotices()
         {
-            List<string> notices = new List<string> {Interaction_0X4E1C_CMDs.SHOW_COMPASS};
+            List<string> notices = new List<string> {Interaction_0x5357Cmds.SHOW_COMPASS};
             return notices;
         }
 
         public override void HandleNotices(string name, object[] args)
         {
-            if (name == Interaction_0X4E1C_CMDs.SHOW_COMPASS)
+            if (name == Interaction_0x5357Cmds.SHOW_COMPASS)
             {
                 // args[0] must be a boxed int, or the cast throws.
                 compass.PlayCompass((int)args[0]);

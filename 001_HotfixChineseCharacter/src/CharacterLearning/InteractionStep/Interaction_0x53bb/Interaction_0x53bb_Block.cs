@@ -27,8 +27,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = this.AddWidget<Interaction_0x53bb_Widget>(_interactionTrans);
-            _iw = pfy as Interaction_0x53bb_Widget;
+            _interactionWidget = this.AddWidget<Interaction_0x53bb_Widget>(_interactionTrans);
+            _iw = _interactionWidget as Interaction_0x53bb_Widget;
             // The conveyor and button controllers are found under PageItems, so they are bound
             // here before Init runs.
             gameStepTick = this.AddWidget<Go_GameTick>(_iw.GameTick.transform);
@@ -41,7 +41,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitPageItem();
             //发送如字帖、字母帖配置信息
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x53bb().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x53bb().pageItemInfoDic, _interactionWidget.PageItems);
         }
         protected override void GetAudioReady()
         {

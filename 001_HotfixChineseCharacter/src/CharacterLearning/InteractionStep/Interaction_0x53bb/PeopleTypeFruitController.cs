@@ -111,7 +111,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             HitEffect.transform.SetParent(_thisTrans.parent);
             HitEffect.SetActive(true);
             
-            AppCore.Facade.SendNotification(CharacterLearningCmds.PLAY_CHARACTER_PRONUNCIATION);
+            AppCore.Facade.SendNotification(CharacterLearningCmds.PLAY_CHARACTER_PROUNUNCIATION);
             // The box is disabled before the callback, so the button ray cannot hit this fruit
             // again while it flies to the basket.
             Box.enabled = false;

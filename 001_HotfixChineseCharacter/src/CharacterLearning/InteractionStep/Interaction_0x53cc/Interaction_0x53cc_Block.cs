@@ -40,8 +40,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitWidget();
             // _interaction0X53CcWidget must be set here, because StartInteraction reads its
             // Shuang__xiao_you_xi and PlayCameraPoint.
-            _widget = AddWidget<Interaction_0x53cc_Widget>(_interactionTrans);
-            _interaction0X53CcWidget = _widget as Interaction_0x53cc_Widget;
+            _interactionWidget = AddWidget<Interaction_0x53cc_Widget>(_interactionTrans);
+            _interaction0X53CcWidget = _interactionWidget as Interaction_0x53cc_Widget;
         }
 
 
@@ -49,7 +49,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitPageItem();
             SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x53cc().pageItemInfoDic,
-                _widget.PageItems);
+                _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

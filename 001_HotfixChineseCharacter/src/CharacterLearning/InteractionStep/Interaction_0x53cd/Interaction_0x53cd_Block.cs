@@ -31,15 +31,15 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = AddWidget<Interaction_0x53cd_Widget>(_interactionTrans);
-            _interaction = pfy as Interaction_0x53cd_Widget;
+            _interactionWidget = AddWidget<Interaction_0x53cd_Widget>(_interactionTrans);
+            _interaction = _interactionWidget as Interaction_0x53cd_Widget;
         }
 
         protected override void InitPageItem()
         {
             base.InitPageItem();
             var pageItemInfoDic = new PageItemInfo_0x53cd().pageItemInfoDic;
-            SendNotification("interactionstepcmds_page_items_configuration_complete", pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

@@ -181,7 +181,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             if (!isRightNow)
                 yield return ILRuntime.Redstone.Coro.Wait(5); //5s后再执行
 
-            while (dragonCtrl.CheckState().Item1 != 1)
+            while (dragonCtrl.CheckState(false).Item1 != 1)
             {
                 yield return new WaitForEndOfFrame();
             }

@@ -28,13 +28,13 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget ();
-            pfy = AddWidget<Interaction_0x53e3Widget>(_interactionTrans);
+            _interactionWidget = AddWidget<Interaction_0x53e3Widget>(_interactionTrans);
         }
 
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x53e3().pageItemInfoDic , pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x53e3().pageItemInfoDic , _interactionWidget.PageItems);
         }
 
         protected override void InitInteraction()
@@ -48,7 +48,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 _explainCharacterKey = "z_0x53e3.seg/audio/voice/vxzkou001.ogg";
             }
 
-            Interaction_0x53e3Widget tempPfy = (Interaction_0x53e3Widget)pfy;
+            Interaction_0x53e3Widget tempPfy = (Interaction_0x53e3Widget)_interactionWidget;
             girl = AddWidget<LittleGirlControlWidget>(tempPfy.Girl.transform);
             treatmentOfOralUlcerCtrl = AddWidget<TreatmentOfOralUlcerControlWidget>(tempPfy.TreatMouth.transform);
             treatmentOfOralUlcerCtrl.FindOutside(tempPfy.transform);

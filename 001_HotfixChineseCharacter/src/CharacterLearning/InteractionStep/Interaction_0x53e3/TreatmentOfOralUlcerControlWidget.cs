@@ -144,7 +144,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
                 sprayTool.StopHint();
                 sprayTool.PlayDown();
-                sprayTool.StartSpray(sfxName: "z_0x53e3.seg/audio/sound/sfxcgxzkou00202.ogg");
+                sprayTool.StartSpray(null, "z_0x53e3.seg/audio/sound/sfxcgxzkou00202.ogg");
 
                 // z is replaced with the tool's current depth, so the tween moves the tool only
                 // across its plane and stops beside the spot.
@@ -332,7 +332,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             }
 
             sprayTool.StopHint();
-            sprayTool.StartSpray(sfxName: "z_0x53e3.seg/audio/sound/sfxcgxzkou00202.ogg");
+            sprayTool.StartSpray(null, "z_0x53e3.seg/audio/sound/sfxcgxzkou00202.ogg");
         }
 
         /// <summary>

@@ -41,15 +41,15 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = this.AddWidget<Interaction_0x53ea_Widget>(_interactionTrans);
-            _interaction0X53EaWidget = pfy as Interaction_0x53ea_Widget;
+            _interactionWidget = this.AddWidget<Interaction_0x53ea_Widget>(_interactionTrans);
+            _interaction0X53EaWidget = _interactionWidget as Interaction_0x53ea_Widget;
             // Three hiding spots are looked up by object name under the page items; renaming them
             // in the prefab makes Find return null.
             _hidDuckCtrls = new Transform[3]
             {
-                pfy.PageItems.transform.Find("饲料箱子"),
-                pfy.PageItems.transform.Find("草垛"),
-                pfy.PageItems.transform.Find("草垛 (1)"),
+                _interactionWidget.PageItems.transform.Find("饲料箱子"),
+                _interactionWidget.PageItems.transform.Find("草垛"),
+                _interactionWidget.PageItems.transform.Find("草垛 (1)"),
             };
         }
 
@@ -58,7 +58,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitPageItem();
             // Sends a fresh dictionary built by PageItemInfo_0x53ea together with the page item
             // root.
-            SendNotification("interactionstepcmds_page_items_configuration_complete",new PageItemInfo_0x53ea().pageItemInfoDic,pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete",new PageItemInfo_0x53ea().pageItemInfoDic,_interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()
@@ -95,7 +95,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // The game widget is created here, before MoveCamera, so gameStepTick exists once the
             // callback runs.
             gameStepTick = this.AddWidget<Single_GameTick>(_interaction0X53EaWidget.Zhi__xiao_you_xi.transform);
-            RefSObject.StartCor(MoveCamera(() =>
+            ChineseCharacterUtility.StartCor(RefSObject, MoveCamera(() =>
             {
                 InitGameStep();
             }));
@@ -112,7 +112,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         private void FinishPlayPart()
         {
-            RefSObject.StartCor(EndTalk());
+            ChineseCharacterUtility.StartCor(RefSObject, EndTalk());
         }
 
         /// <summary>

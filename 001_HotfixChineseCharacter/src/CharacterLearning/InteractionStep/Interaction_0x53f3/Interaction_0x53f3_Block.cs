@@ -66,7 +66,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification(InteractionStepCmds.Page_items_configuration_complete, new Interaction_0x53f3.PageItemInfo_0x53f3().pageItemInfoDic, _interactionWidget.PageItems);
+            SendNotification(InteractionStepCmds.PAGE_ITEMS_CONFIGURATION_COMPLETE, new Interaction_0x53f3.PageItemInfo_0x53f3().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()
@@ -91,14 +91,14 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void StartInteraction()
         {
             base.StartInteraction();
-            SendNotification(SceneCameraCmds.Enable_prop_camera);
+            SendNotification(SceneCameraCmds.ENABLE_PROP_CAMERA);
             AppCore.UI.Show(UIs.Wnd0x53f3Progress);
             // Coroutines run on RefSObject, so they stop with its owner.
-            RefSObject.StartCor(StartTalk());
+            ChineseCharacterUtility.StartCor(RefSObject, StartTalk());
         }
         IEnumerator MoveCamera(Action callBack)
         {
-            AppCore.Facade.SendNotification(SceneCameraCmds.Move_to_point, _interactionWidget.PlayCamera.transform, 0.5f);
+            AppCore.Facade.SendNotification(SceneCameraCmds.MOVE_TO_POINT, _interactionWidget.PlayCamera.transform, 0.5f);
             // This wait matches the 0.5s camera move sent just above, so callBack runs once the
             // camera arrives.
             yield return Coro.Wait(0.5f);
@@ -112,7 +112,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // The overlay is moved back under Grass before the camera is disabled and the window
             // is closed.
             _interactionWidget.Zhe_zhao.transform.SetParent(_interactionWidget.Grass.transform);
-            SendNotification(SceneCameraCmds.Disable_prop_camera);
+            SendNotification(SceneCameraCmds.DISABLE_PROP_CAMERA);
             AppCore.UI.Close(UIs.Wnd0x53f3Progress);
         }
 
@@ -125,9 +125,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _gameStepTick.Init(() =>
             {
                 // The end sequence starts only when the game tick reports completion.
-                RefSObject.StartCor(EndTalk());
+                ChineseCharacterUtility.StartCor(RefSObject, EndTalk());
             });
-            RefSObject.StartCor(MoveCamera(null));
+            ChineseCharacterUtility.StartCor(RefSObject, MoveCamera(null));
 
             
         }

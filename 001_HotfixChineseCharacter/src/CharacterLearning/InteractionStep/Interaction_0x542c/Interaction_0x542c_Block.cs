@@ -29,8 +29,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = this.AddWidget<Interaction_0x542c_Widget>(_interactionTrans);
-            _interaction = pfy as Interaction_0x542c_Widget;
+            _interactionWidget = this.AddWidget<Interaction_0x542c_Widget>(_interactionTrans);
+            _interaction = _interactionWidget as Interaction_0x542c_Widget;
         }
         
         protected override void InitPageItem()
@@ -38,7 +38,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitPageItem();
             // The dictionary comes from PageItemInfo_0x542c, not this step's 0x56db table.
             SendNotification("interactionstepcmds_page_items_configuration_complete",
-                new PageItemInfo_0x542c().pageItemInfoDic, pfy.PageItems);
+                new PageItemInfo_0x542c().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

@@ -379,7 +379,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 // Hits before the fifteenth resume the game, since a guide may have paused it.
                 ContinueGame();
-                Guidance(false);
+                Guidance(false, null);
             }
 
             string animName = flag == 0 ? "小飞象_汉字听_竖左耳" : "小飞象_汉字听_竖右耳";

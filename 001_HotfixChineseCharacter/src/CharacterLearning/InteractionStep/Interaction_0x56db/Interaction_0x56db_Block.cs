@@ -24,7 +24,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
         }
 
-        public Interaction_0x56db_Block(string mediatorName, XPI.BaseView view) : base(mediatorName, view)
+        public Interaction_0x56db_Block(string mediatorName, BaseView view) : base(mediatorName, view)
         {
         }
 
@@ -75,7 +75,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitWidget();
 
             _theWidget = AddWidget<Interaction_0x56db_Widget>(_interactionTrans);
-            pfy = _theWidget;
+            _interactionWidget = _theWidget;
         }
 
         protected override void InitPageItem()
@@ -83,7 +83,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitPageItem();
             SendNotification("interactionstepcmds_page_items_configuration_complete",
                 new PageItemInfo_0x56db().pageItemInfoDic,
-                pfy.PageItems);
+                _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

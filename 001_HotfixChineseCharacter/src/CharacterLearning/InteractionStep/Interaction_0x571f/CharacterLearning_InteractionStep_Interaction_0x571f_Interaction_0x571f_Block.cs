@@ -90,7 +90,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.StartInteraction();
             SendNotification("scenecameracmds_enable_prop_camera");
-            RefSObject.StartCor(StartTalk());
+            ChineseCharacterUtility.StartCor(RefSObject, StartTalk());
         }
 
         /// <summary>
@@ -122,7 +122,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // The finish callback is registered before the guide and the first voice line, so it
             // is in place before play begins.
             interactionControl.Init(()=>{
-                RefSObject.StartCor(EndTalk());
+                ChineseCharacterUtility.StartCor(RefSObject, EndTalk());
             });
 
             interactionControl.ShowGuideMudMonster();
@@ -286,7 +286,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         public void StartMove()
         {
-            _jumpToEggID = RefSObject.StartCor(MoveAndJumpToEgg());
+            _jumpToEggID = ChineseCharacterUtility.StartCor(RefSObject, MoveAndJumpToEgg());
         }
 
         private IEnumerator MoveAndJumpToEgg()
@@ -310,12 +310,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 Anim.SetTrigger("Jump");
                 Monster.DOMove(_endPos, _duration * 0.5f).SetEase(Ease.Linear).SetLink(Monster.gameObject);
                 Audio.Sound.Play("z_0x571f.seg/audio/sound/sfxcgxztu04706.ogg");
-                RefSObject.Invoke(0.15f, () =>
+                ChineseCharacterUtility.Invoke(RefSObject, 0.15f, () =>
                 {
                     // The egg check fires 0.15 s into the jump, and the landing callback follows
                     // 0.5 s later.
                     _checkJumpToEgg(this);
-                    RefSObject.Invoke(0.5f, () =>
+                    ChineseCharacterUtility.Invoke(RefSObject, 0.5f, () =>
                     {
                         _onJumpToEgg?.Invoke(this);
                     });
@@ -377,14 +377,14 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     CharacterEffect.transform.position = Monster.position + Vector3.up * 0.4f;
                     CharacterEffect.SetActive(true);
                     Facade.SendNotification("interactionstepcmds_play_interaction_character");
-                    RefSObject.Invoke(() =>
+                    ChineseCharacterUtility.Invoke(RefSObject, () =>
                     {   
                         // Random.Range with ints excludes the upper bound, so this picks sound 3
                         // or 4.
                         Audio.Sound.Play($"z_0x571f.seg/audio/sound/sfxcgxztu0470{UnityEngine.Random.Range(3, 5)}.ogg");
                         App.Main.EffectManager.ShowHolders(DisapearEffect.name, DisapearEffect);
                         Anim.gameObject.SetActive(false);
-                        RefSObject.Invoke(1, () =>
+                        ChineseCharacterUtility.Invoke(RefSObject, 1, () =>
                         {
                             _onDestroy?.Invoke(this);
                         });

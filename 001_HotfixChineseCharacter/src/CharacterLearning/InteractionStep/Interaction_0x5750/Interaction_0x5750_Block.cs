@@ -37,8 +37,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _sceneCameraProxy = AppCore.Facade.GetProxy<SceneCameraProxy>("SceneCameraProxy");
 
             _interaction_0X5750_Widget = AddWidget<Interaction_0x5750_Widget>(_interactionTrans);
-            // Stores the widget in the base class's pfy field so the base class can reach it.
-            this.pfy                   = _interaction_0X5750_Widget;
+            // Stores the widget in the base class's _interactionWidget field so the base class can reach it.
+            this._interactionWidget                   = _interaction_0X5750_Widget;
 
             // CompleteGame is passed as the finish callback; the widget invokes it from
             // JudgeIsGameOver once isGameOver is set.

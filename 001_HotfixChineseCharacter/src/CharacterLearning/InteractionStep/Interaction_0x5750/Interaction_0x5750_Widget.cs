@@ -421,8 +421,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             if (isGameOver)
             {
-                // pge is the finish callback passed to Init, which is the Block's CompleteGame.
-                pge?.Invoke();
+                // _finishCallBack is the finish callback passed to Init, which is the Block's CompleteGame.
+                _finishCallBack?.Invoke();
                 _commandPanelW.HidePanel();
             }
         }

@@ -153,7 +153,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             }
             // Except leaves the wanted types not yet tapped; an empty result means the round is
             // done.
-            if (showFruitTypeList.ToArray().Except(_clickOverFTypeList).Count == 0)
+            if (ChineseCharacterUtility.Except(showFruitTypeList.ToArray(), _clickOverFTypeList).Count == 0)
             {
                 callback?.Invoke();
             }
@@ -168,7 +168,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _unClickUI.Clear();
             // Icons shown but not yet lit; the first one decides which fruit the voice prompt
             // names.
-            _unClickUI = _showFruitUIList.ToArray().Except(_clickTrueUIList);
+            _unClickUI = ChineseCharacterUtility.Except(_showFruitUIList.ToArray(), _clickTrueUIList);
             if (_unClickUI.Count != 0)
             {
                 Audio.Sound.Play("_segment#characterlearningmanager/audio/sound/sfxcgxzty022.ogg");
@@ -203,7 +203,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 }
             }
             _unClickUI.Clear();
-            _unClickUI = _showFruitUIList.ToArray().Except(_clickTrueUIList);
+            _unClickUI = ChineseCharacterUtility.Except(_showFruitUIList.ToArray(), _clickTrueUIList);
             if (_unClickUI.Count == 0)
             {
                 // Set before the callback so a pending voice prompt sees the panel is finished and
@@ -288,7 +288,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // one.
             if (_fruitUIPosList.Count==1)
             {
-                var tpyeList = _allTpyeList.ToArray().Except(_showOverTypeList);
+                var tpyeList = ChineseCharacterUtility.Except(_allTpyeList.ToArray(), _showOverTypeList);
                 if (tpyeList.Count != 0)
                 {
                     _showFruitUIList.Add(_fruitUIWidgets[(int)tpyeList[0]]);
@@ -324,7 +324,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             }
 
             // Icons are placed 0.1 s later and the callback fires 0.8 s after that.
-            RefSObject.Invoke(() =>
+            ChineseCharacterUtility.Invoke(RefSObject, () =>
             {
                 for (int i = 0; i < _showFruitUIList.Count; i++)
                 {
@@ -335,14 +335,14 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     _showFruitUIList[i].ShowUI();
                 }
 
-                _unClickUI = _showFruitUIList.ToArray().Except(_clickTrueUIList);
+                _unClickUI = ChineseCharacterUtility.Except(_showFruitUIList.ToArray(), _clickTrueUIList);
 
                 if (_interactionW.isGuideOver)
                 {
                     InvokeTip(5);
                 }
                 
-                RefSObject.Invoke(() =>
+                ChineseCharacterUtility.Invoke(RefSObject, () =>
                 {
                     callback?.Invoke();
                 }, 0.8f);
@@ -361,9 +361,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 return;
             }
-            _gestureHandler=RefSObject.Invoke(startTime,ShowGuesture);
-            _showUIHandler = RefSObject.InvokeRepeating(ShowUIShake,startTime,_loopUIShakeTime);
-            _playTipHandler = RefSObject.InvokeRepeating(ShowGuesture,startTime,8);
+            _gestureHandler=ChineseCharacterUtility.Invoke(RefSObject, startTime,ShowGuesture);
+            _showUIHandler = ChineseCharacterUtility.InvokeRepeating(RefSObject, ShowUIShake,startTime,_loopUIShakeTime);
+            _playTipHandler = ChineseCharacterUtility.InvokeRepeating(RefSObject, ShowGuesture,startTime,8);
         }
         
         public void CancleTip()
@@ -388,7 +388,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 return;
             }
-            var posTrans = showFruitTypeList.ToArray().Except(_clickOverFTypeList);
+            var posTrans = ChineseCharacterUtility.Except(showFruitTypeList.ToArray(), _clickOverFTypeList);
             // curFruitItems is indexed by the type value, so its order must match ZuoFruitManType.
             Vector3 guidePos=_interactionW.curFruitItems[(int)posTrans[0]].transform.Find("TipPos").position;
             AppCore.Facade.SendNotification("guidecmds_show_click_guide",guidePos);
@@ -423,7 +423,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
             _isPlayWrongAudio = true;
             var playResult =Audio.Voice.Play("z_0x5750.seg/audio/voice/vxzzuo003.ogg");
-            RefSObject.Invoke(() =>
+            ChineseCharacterUtility.Invoke(RefSObject, () =>
             {
                 if (_interactionW.isOverCurPanel==false)
                 {
@@ -445,7 +445,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                             break;
                     }
 
-                    RefSObject.Invoke(() =>
+                    ChineseCharacterUtility.Invoke(RefSObject, () =>
                     {
                         _isPlayWrongAudio = false;
                     }, playVTime);

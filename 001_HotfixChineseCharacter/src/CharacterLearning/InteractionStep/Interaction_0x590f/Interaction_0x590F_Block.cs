@@ -35,9 +35,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy            = AddWidget<Interaction_0x590f_Widget>(_interactionTrans);
+            _interactionWidget            = AddWidget<Interaction_0x590f_Widget>(_interactionTrans);
             _interactionPageItemList = new List<Transform>();
-            var pageItems  = pfy.PageItems.transform;
+            var pageItems  = _interactionWidget.PageItems.transform;
             // Every direct child of PageItems is kept, in order, and passed to JumpToLotus.Init.
             for (int i = 0; i < pageItems.childCount; i++)
             {
@@ -48,7 +48,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x590f().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x590f().pageItemInfoDic, _interactionWidget.PageItems);
         }
         
 
@@ -90,11 +90,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void StartInteraction()
         {
             base.StartInteraction();
-            ((Interaction_0x590f_Widget)pfy).transform.Find("水面").gameObject.SetActive(true);
+            ((Interaction_0x590f_Widget)_interactionWidget).transform.Find("水面").gameObject.SetActive(true);
             // The prop camera enabled here is disabled again in CommonFinish.
             SendNotification("scenecameracmds_enable_prop_camera");
 
-            var tarWidget = pfy as Interaction_0x590f_Widget;
+            var tarWidget = _interactionWidget as Interaction_0x590f_Widget;
             // The widget is created at start rather than in InitWidget, so jumptoLotus stays null
             // until StartInteraction runs.
             jumptoLotus   = AddWidget<JumpToLotus>(tarWidget.Tiao_he_ye.transform);

@@ -51,8 +51,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = this.AddWidget<Interaction_0x5915_Widget>(_interactionTrans);
-            var prefabScript = pfy as Interaction_0x5915_Widget;
+            _interactionWidget = this.AddWidget<Interaction_0x5915_Widget>(_interactionTrans);
+            var prefabScript = _interactionWidget as Interaction_0x5915_Widget;
 
             sun = this.AddWidget<SunControl>(prefabScript.Sunset.transform);
             changeCloudControl = this.AddWidget<ShootSunToChangeCloudControl>(prefabScript.RhythmSunset.transform);
@@ -65,7 +65,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             var itemInfoDic = new PageItemInfo_0x5915().pageItemInfoDic;
 
             SendNotification("interactionstepcmds_page_items_configuration_complete", itemInfoDic,
-                            pfy.PageItems);
+                            _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

@@ -152,7 +152,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 {
                     // Anything in the list that is not a cloud is assumed to be a bird.
                     var bird = _existItemList[i] as BirdControl;
-                    bird.Hide();
+                    bird.Hide(0);
                 }
                 else
                 {

@@ -133,7 +133,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // 30 s clip leaves 29.45 s of generation.
             yield return Coro.Wait(0.55f);
             shootItemGenerator.totalTime = _bgmLength - 0.55f;
-            shootItemGenerator.StartGenerate(isInit:true);
+            shootItemGenerator.StartGenerate(true);
         }
         #region Input
 

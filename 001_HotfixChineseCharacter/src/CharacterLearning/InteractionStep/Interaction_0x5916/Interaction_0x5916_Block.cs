@@ -48,8 +48,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = AddWidget<Interaction_0x5916_Widget>(_interactionTrans);
-            var widget = pfy as Interaction_0x5916_Widget;
+            _interactionWidget = AddWidget<Interaction_0x5916_Widget>(_interactionTrans);
+            var widget = _interactionWidget as Interaction_0x5916_Widget;
             // The child control is built from the first child of ChildPoint. That child must
             // already exist in the prefab under ChildPoint.
             guessGiftControl = AddWidget<GuessGiftInBoxControl>(widget.GuessGift.transform);
@@ -72,7 +72,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitPageItem();
             // The widget's PageItems are sent with the matching info table. The keys in the
             // dictionary line up with the item order.
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new object[] { new PageItemInfo_0x5916().pageItemInfoDic, (pfy as Interaction_0x5916_Widget).PageItems });
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new object[] { new PageItemInfo_0x5916().pageItemInfoDic, (_interactionWidget as Interaction_0x5916_Widget).PageItems });
         }
 
         #endregion

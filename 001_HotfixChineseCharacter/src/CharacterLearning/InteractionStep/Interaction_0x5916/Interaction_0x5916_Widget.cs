@@ -7,7 +7,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
     /// </summary>
     public class Interaction_0x5916_Widget : InteractionBaseWidget
     {
-        public const string AB = UI.Interaction_0x5916.AB;
+        public const string AB = R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x5916.z_0x5916_seg.prefab.interaction_0x5916_prefab;
         public GameObject GuessGift { get; private set; }
 
         protected Interaction_0x5916_Widget(Transform transform) : base(transform)

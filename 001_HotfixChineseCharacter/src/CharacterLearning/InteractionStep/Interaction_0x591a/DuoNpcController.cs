@@ -285,7 +285,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         /// <param name="playerTF"></param>
         public void ShowNPC(Transform playerTF)
         {
-            _invoe = RefSObject.Invoke(() =>
+            _invoe = ChineseCharacterUtility.Invoke(RefSObject, () =>
             {
                 if (_isGameOver)
                 {
@@ -320,7 +320,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 else
                 {
                     _isWait = true;
-                    _initNpcCor = RefSObject.StartCor(WaitInitNPC(playerTF));
+                    _initNpcCor = ChineseCharacterUtility.StartCor(RefSObject, WaitInitNPC(playerTF));
                 }
             }, waitShowTime);
         }

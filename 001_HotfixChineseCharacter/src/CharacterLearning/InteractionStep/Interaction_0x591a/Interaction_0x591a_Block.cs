@@ -39,9 +39,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 		{
 			base.InitWidget();
 			
-			pfy = AddWidget<Interaction_0x591a_Widget>(_interactionTrans);
+			_interactionWidget = AddWidget<Interaction_0x591a_Widget>(_interactionTrans);
 
-			var widget = pfy as Interaction_0x591a_Widget;
+			var widget = _interactionWidget as Interaction_0x591a_Widget;
 			
 			_duoGameManager = AddWidget<DuoGameManager>(widget.MuchGame.transform);
 			_duoGameManager.InitWidgets(widget);
@@ -62,7 +62,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 		protected override void InitPageItem()
 		{
 			base.InitPageItem();
-			SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x591a().pageItemInfoDic, pfy.PageItems);
+			SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x591a().pageItemInfoDic, _interactionWidget.PageItems);
 		}
 		
 		protected override void GetAudioReady()

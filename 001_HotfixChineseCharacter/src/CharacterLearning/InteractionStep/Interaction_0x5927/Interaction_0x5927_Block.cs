@@ -36,8 +36,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitWidget();
 
-            pfy = AddWidget<Interaction_0x5927_Widget>(_interactionTrans);
-            var temInterction = pfy as Interaction_0x5927_Widget;
+            _interactionWidget = AddWidget<Interaction_0x5927_Widget>(_interactionTrans);
+            var temInterction = _interactionWidget as Interaction_0x5927_Widget;
             // The macaron game is attached to the widget's BigGame object, so InitWidget must run
             // before StartTalk uses bigElfEatMacarons.
             bigElfEatMacarons = AddWidget<BigElfEatMacarons>(temInterction.BigGame.transform);
@@ -47,7 +47,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x5927().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x5927().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

@@ -49,7 +49,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 flyColorType = FlyColorType.Pink;
             }
-            _collider = GetComponent<Collider>();
+            _collider = gameObject.GetComponent<Collider>();
             // Child order is relied on: child 0 holds the copter (0) and the elf seat (1), child 1
             // is the bubble, child 2 the character effect holder.
             _bambooFly = transform.GetChild(0).GetChild(0);

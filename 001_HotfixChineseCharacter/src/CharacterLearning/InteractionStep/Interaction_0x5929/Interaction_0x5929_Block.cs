@@ -3,6 +3,7 @@ using Cysharp.Threading.Tasks;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using ILRuntime.Redstone;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5929
 {
@@ -73,16 +74,16 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _cameraProxy = AppCore.Facade.GetProxy<SceneCameraProxy>(nameof(SceneCameraProxy));
 
             _interaction_0x5929_Widget = AddWidget<Interaction_0x5929_Widget>(_interactionTrans); ;
-            // pfy is read by InitPageItem for PageItems, so InitWidget must run before
+            // _interactionWidget is read by InitPageItem for PageItems, so InitWidget must run before
             // InitPageItem.
-            pfy = _interaction_0x5929_Widget;
+            _interactionWidget = _interaction_0x5929_Widget;
 
             _interaction_0x5929_Widget.Init(_character, CompleteGame);
         }
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x5929().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x5929().pageItemInfoDic, _interactionWidget.PageItems);
         }
         protected override void GetAudioReady()
         {

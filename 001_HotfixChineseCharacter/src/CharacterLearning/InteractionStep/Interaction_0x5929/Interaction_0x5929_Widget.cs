@@ -164,7 +164,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     //最后一个大精灵飞回到岸边
                     flyAI.transformW.DoChangeToTarget(LastElfPos.transform, 0.8f, () =>
                     {
-                        _endAction?.Invoke();
+                        _finishCallBack?.Invoke();
                     });
                 }, 0.3f);
             }
@@ -228,7 +228,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     _currentElf = null;
                     GenerateOneElf();
                     if(!_ejector.isStartRotate)
-                        _ejector.StartRotate();
+                        _ejector.StartRotate(_level);
                 });
             }
         }

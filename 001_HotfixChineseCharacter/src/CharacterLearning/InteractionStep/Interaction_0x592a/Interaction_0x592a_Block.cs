@@ -64,7 +64,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitWidget();
             _cameraProxy = AppCore.Facade.GetProxy<SceneCameraProxy>("SceneCameraProxy");
             _interaction_0x592a_Widget = this.AddWidget<Interaction_0x592a_Widget>(_interactionTrans);
-            pfy = _interaction_0x592a_Widget;
+            _interactionWidget = _interaction_0x592a_Widget;
             // CompleteGame is passed as the widget's completion callback and starts the end talk.
             _interaction_0x592a_Widget.Init(_character, _cameraProxy.mainCameraWidget.Self_Camera, CompleteGame);
         }
@@ -72,7 +72,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x592a().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x592a().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

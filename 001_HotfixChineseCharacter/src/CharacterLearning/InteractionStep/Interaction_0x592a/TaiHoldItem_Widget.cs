@@ -250,10 +250,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
             // This path must match the mole model hierarchy in the prefab exactly; a missing node
             // makes FindObject fail during init.
-            this.MushRoomParent = base.BaseView.FindObject("鼹鼠Parent/汉字新字教学@鼹鼠_汉字太_NOani_0/yanshu_01/yanshu_02/yanshu_03/yanshu_04/yanshu_05/yanshu_06/yanshu_07/yanshu_08/yanshu_09/蘑菇", this.transform).transform;
-            this.BigMushRoom = base.BaseView.FindObject("大蘑菇", this.transform).transform;
-            this.MoleTF = base.BaseView.FindObject("鼹鼠Parent", this.transform).transform;
-            this.StepOnPosTF = base.BaseView.FindObject("StepPos", this.transform).transform;
+            this.MushRoomParent = BaseView.FindObject("鼹鼠Parent/汉字新字教学@鼹鼠_汉字太_NOani_0/yanshu_01/yanshu_02/yanshu_03/yanshu_04/yanshu_05/yanshu_06/yanshu_07/yanshu_08/yanshu_09/蘑菇", this.transform).transform;
+            this.BigMushRoom = BaseView.FindObject("大蘑菇", this.transform).transform;
+            this.MoleTF = BaseView.FindObject("鼹鼠Parent", this.transform).transform;
+            this.StepOnPosTF = BaseView.FindObject("StepPos", this.transform).transform;
 
         }
         #region 公开方法

@@ -44,16 +44,16 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            _cameraProxy = AppCore.Facade.GetProxy<SceneCameraProxy>(ProxyNameStatic.SceneCameraProxy);
+            _cameraProxy = AppCore.Facade.GetProxy<SceneCameraProxy>(SceneCameraProxy.NAME);
             _interaction_0X592B_Widget = this.AddWidget<Interaction_0x592b_Widget>(_interactionTrans);
-            // pfy is needed before InitPageItem, which reads its PageItems.
-            pfy = _interaction_0X592B_Widget;
+            // _interactionWidget is needed before InitPageItem, which reads its PageItems.
+            _interactionWidget = _interaction_0X592B_Widget;
             _interaction_0X592B_Widget.Init(CompleteGame);
         }
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification(Command.Interactionstepcmds_PageItemsConfigurationComplete,new PageItemInfo_0x592b().pageItemInfoDic, pfy.PageItems);
+            SendNotification(InteractionStepCmds.PAGE_ITEMS_CONFIGURATION_COMPLETE,new PageItemInfo_0x592b().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()
@@ -71,7 +71,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void StartInteraction()
         {
             base.StartInteraction();
-            RefSObject.StartCor(StartTalk());
+            ChineseCharacterUtility.StartCor(RefSObject, StartTalk());
         }
 
         /// <summary>
@@ -81,14 +81,14 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         private IEnumerator StartTalk()
         {
             _interaction_0X592B_Widget.InitGame(_character);
-            AppCore.Facade.SendNotification(Command.Scenecameracmds_EnablePropCamera);
-            AppCore.Facade.SendNotification(Command.Scenecameracmds_EnableUpUICamera);
+            AppCore.Facade.SendNotification(SceneCameraCmds.ENABLE_PROP_CAMERA);
+            AppCore.Facade.SendNotification(SceneCameraCmds.ENABLE_UP_UI_CAMERA);
             yield return Coro.Wait(0.8f);
             _interaction_0X592B_Widget.SetSpeak(0.3f);
             yield return Coro.Wait(0.3f);
             // The wait is the voice clip length plus 0.3 s, so the game starts only after the line
             // has finished.
-            yield return Coro.Wait(Audio.Voice.Play(R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x592b.z_0x592b_seg.audio.voice.vxzfu001).Length + 0.3f);
+            yield return Coro.Wait(Audio.Voice.Play(R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x592b.z_0x592b_seg.audio.voice.vxzfu001_ogg).Length + 0.3f);
             _interaction_0X592B_Widget.FallDownStart();
             ShowUI();
             yield return Coro.Wait(1.5f);
@@ -106,32 +106,32 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 return;
             }
-            SendNotification(Command.Interactionstepcmds_InitProgressBar, new Vector3(-815f, 56f, 0f), 
+            SendNotification(InteractionStepCmds.INIT_PROGRESS_BAR, new Vector3(-815f, 56f, 0f), 
                 "z_0x592b.seg/ui/fu.png", _interaction_0X592B_Widget.GetTargetCount(), false);
-            SendNotification(Command.Interactionstepcmds_ShowProgressBar);
-            SendNotification(Command.Interactionstepcmds_InitProgressBarReactionEffect, ProgressBarReactionEffectType.通用UI光球拖尾反馈01);
+            SendNotification(InteractionStepCmds.SHOW_PROGRESS_BAR);
+            SendNotification(InteractionStepCmds.INIT_PROGRESS_BAR_REACTION_EFFECT, ProgressBarReactionEffectType.通用UI光球拖尾反馈01);
             
         }
 
         private void CompleteGame()
         {
-            RefSObject.StartCor( EndTalk());
+            ChineseCharacterUtility.StartCor(RefSObject,  EndTalk());
         }
 
         private IEnumerator EndTalk()
         {
-            SendNotification(Command.Interactionstepcmds_HideProgressBar);
-            SendNotification(Command.Scenecameracmds_MoveToPoint, _interaction_0X592B_Widget.CameraPoint.transform, 0.3f);
+            SendNotification(InteractionStepCmds.HIDE_PROGRESS_BAR);
+            SendNotification(SceneCameraCmds.MOVE_TO_POINT, _interaction_0X592B_Widget.CameraPoint.transform, 0.3f);
             _interaction_0X592B_Widget.FuEndShow(0.3f);
             _interaction_0X592B_Widget.SpeakShowEnd();
 
             // As at the start, the step waits for the closing voice plus 0.3 s before stopping
             // speech and the prop camera.
-            yield return Coro.Wait(Audio.Voice.Play(R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x592b.z_0x592b_seg.audio.voice.vxzfu004).Length + 0.3f);
+            yield return Coro.Wait(Audio.Voice.Play(R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x592b.z_0x592b_seg.audio.voice.vxzfu004_ogg).Length + 0.3f);
             _interaction_0X592B_Widget.StopSpeak(0.2f);
             _cameraProxy.mainCameraWidget.DisablePropCamera();
             yield return Coro.Wait(0.2f);
-            AppCore.Facade.SendNotification(Command.Characterlearningcmds_ShowFinishEffect);
+            AppCore.Facade.SendNotification(CharacterLearningCmds.SHOW_FINISH_EFFECT);
             // 1.8 s lets the finish effect play before Finish.
             yield return Coro.Wait(1.8f);
             Finish();
@@ -142,8 +142,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.CommonFinish();
             // Undoes what this block turned on: the bar window, both cameras and the widget.
             AppCore.UI.Close(UIs.WndNormalBar);
-            AppCore.Facade.SendNotification(Command.Scenecameracmds_DisableUpUICamera);
-            SendNotification(Command.Scenecameracmds_DisablePropCamera);
+            AppCore.Facade.SendNotification(SceneCameraCmds.DISABLE_UP_UI_CAMERA);
+            SendNotification(SceneCameraCmds.DISABLE_PROP_CAMERA);
             _interaction_0X592B_Widget.OnDisable();
         }
     }

@@ -337,7 +337,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             if (lastCasseroleItem==fuCasserole)
             {
                 StopSound("z_0x592b.seg/audio/sound/sfxcgxzfu09401.ogg");
-                pge?.Invoke();
+                _finishCallBack?.Invoke();
             }
         }
 

@@ -73,8 +73,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitWidget();
             #region 1、界面初始化
-            pfy = this.AddWidget<Interaction_0x5934_Widget>(_interactionTrans);
-            Interaction_0x5934_Widget item = pfy as Interaction_0x5934_Widget;
+            _interactionWidget = this.AddWidget<Interaction_0x5934_Widget>(_interactionTrans);
+            Interaction_0x5934_Widget item = _interactionWidget as Interaction_0x5934_Widget;
 
             // The controller needs fluoroscopy assigned before Init, because Init calls
             // fluoroscopy.GetReady.
@@ -87,7 +87,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             touGameController.touCleanWound.touGauzeTool = this.AddWidget<TouGauzeTool>(item.ClearClothes.transform);
             // The gauze finds its target collider from the whole interaction root, not from its
             // own subtree.
-            touGameController.touCleanWound.touGauzeTool.FindOutside(pfy.transform);
+            touGameController.touCleanWound.touGauzeTool.FindOutside(_interactionWidget.transform);
 
             touGameController.touCleanWound.touGameController = touGameController;
 
@@ -102,7 +102,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
             //伤口
             touGameController.woundControl = this.AddWidget<WoundControl>(item.Wound.transform);
-            touGameController.woundControl.FindOutside(pfy.transform);
+            touGameController.woundControl.FindOutside(_interactionWidget.transform);
 
             //贴创可贴
             touGameController.touStickBandaid = this.AddWidget<TouStickBandaid>(item.HeadInteraction.transform);
@@ -119,7 +119,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitPageItem();
             // The page item table comes from PageItemInfo_0x5934, not from the 0x5973 table.
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x5934().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x5934().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()
@@ -141,7 +141,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             SendNotification("scenecameracmds_enable_prop_camera");
 
             touGameController.GameInit();
-            StartCor(RefSObject, StartTalk());
+            ChineseCharacterUtility.StartCor(RefSObject, StartTalk());
         }
         /// <summary>
         /// 开始对话
@@ -160,7 +160,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // sequence calls it.
             touGameController.finishAction = () =>
             {
-                StartCor(RefSObject, EndTalk());
+                ChineseCharacterUtility.StartCor(RefSObject, EndTalk());
             };
             touGameController.StartGame();
         }

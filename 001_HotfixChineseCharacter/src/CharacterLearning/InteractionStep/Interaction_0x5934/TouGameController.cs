@@ -77,7 +77,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         public void StartGame()
         {
-            StartCor(RefSObject, ShowEnterGame());
+            ChineseCharacterUtility.StartCor(RefSObject, ShowEnterGame());
         }
 
         IEnumerator ShowEnterGame()
@@ -111,7 +111,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public void GameOverMethod()
         {
             _manAnim.speed = 1;
-            StartCor(RefSObject, ShowGameOver());
+            ChineseCharacterUtility.StartCor(RefSObject, ShowGameOver());
         }
 
         /// <summary>

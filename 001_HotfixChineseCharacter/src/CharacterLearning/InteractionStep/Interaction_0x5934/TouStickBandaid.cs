@@ -98,22 +98,22 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             await UniTask.Delay(System.TimeSpan.FromSeconds(0.5),cancellationToken: Token)
                 .SuppressCancellationThrow();
             if (IsDisposed) return;
-            AppCore.Facade.SendNotification(Command.Interactionstepcmds_ShowCommonOptionBar);
+            AppCore.Facade.SendNotification(InteractionStepCmds.SHOW_COMMON_OPTION_BAR);
 
             await UniTask.Delay(System.TimeSpan.FromSeconds(0.5),cancellationToken: Token)
                 .SuppressCancellationThrow();
             if (IsDisposed) return;
-            AppCore.Facade.SendNotification(Command.Interactionstepcmds_StartHintCommonOption);
-            AppCore.Facade.SendNotification(Command.Interactionstepcmds_SetCommonOptionBar, OptionUsedType.不自动控制);
+            AppCore.Facade.SendNotification(InteractionStepCmds.START_HINT_COMMON_OPTION);
+            AppCore.Facade.SendNotification(InteractionStepCmds.SET_COMMON_OPTION_BAR, OptionUsedType.不自动控制);
             InvokeTip(0f);
             // Random.Range with ints excludes the upper bound, so the hinted option index is 0, 1
             // or 2.
-            AppCore.Facade.SendNotification(Command.Interactionstepcmds_HintCommonOptionOnce, UnityEngine.Random.Range(0, 3));
+            AppCore.Facade.SendNotification(InteractionStepCmds.HINT_COMMON_OPTION_ONCE, UnityEngine.Random.Range(0, 3));
             TargetCol.enabled = true;
             Audio.Voice.Play("z_0x5934.seg/audio/voice/vxztou005.ogg", loop: false);
             // Repeats the hint every 5 seconds after a 5 second delay; CancelTip stops it together
             // with the voice timer.
-            _timer2 = RefSObject.InvokeRepeating(() => { AppCore.Facade.SendNotification(Command.Interactionstepcmds_HintCommonOptionOnce, UnityEngine.Random.Range(0, 3)); },5, 5);
+            _timer2 = ChineseCharacterUtility.InvokeRepeating(RefSObject, () => { AppCore.Facade.SendNotification(InteractionStepCmds.HINT_COMMON_OPTION_ONCE, UnityEngine.Random.Range(0, 3)); },5, 5);
             await TaskUtil.Delay(0.5f, Token);
             // Buttons are bound only after the delay, and only if the widgets were created, so
             // remote input cannot reach the options while the bar is still appearing.
@@ -138,7 +138,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // been picked up.
             drag.transform.GetChild(0).localEulerAngles = new Vector3(0, 0, -45);
             drag.transform.localScale = Vector3.one * 1.2f;
-            AppCore.Facade.SendNotification(Command.Interactionstepcmds_StopHintCommonOption);
+            AppCore.Facade.SendNotification(InteractionStepCmds.STOP_HINT_COMMON_OPTION);
         }
         
         public void OnHit(DragEvent2D trans)
@@ -157,7 +157,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // Detached from its option slot so that hiding the option bar does not take the
             // bandage with it.
             _bandage.SetParent(null);
-            AppCore.Facade.SendNotification(Command.Interactionstepcmds_HideCommonOptionBar);
+            AppCore.Facade.SendNotification(InteractionStepCmds.HIDE_COMMON_OPTION_BAR);
             for (int i = 0; i < _optionWidgets.Length; i++)
             {
                 _optionWidgets[i].UnbindTVButton();
@@ -177,14 +177,14 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     _bandage.DOScale(isOneScreen ? 0.71f : 1.17f, 0.08f).SetEase(Ease.OutFlash).SetLink(gameObject).SetDelay(0.1f).OnComplete(() =>
                     {
                         //操作 当前的小人
-                        AppCore.Facade.SendNotification(Command.Interactionstepcmds_PlayInteractionCharacter);
+                        AppCore.Facade.SendNotification(InteractionStepCmds.PLAY_INTERACTION_CHARACTER);
                         // The matching bandage on the character is shown and the wound hidden only
                         // once the sticking animation has finished.
                         bandAids[index].gameObject.SetActive(true);
                         Wound.SetActive(false);
                         // The dragged copy is kept for one second after the swap, then removed and
                         // the game ends.
-                        RefSObject.Invoke(()=> {
+                        ChineseCharacterUtility.Invoke(RefSObject, ()=> {
                             Object.Destroy(_bandage.gameObject);
                             touGameController.GameOverMethod();
                         }, 1f);
@@ -215,7 +215,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             CancelTip();
             // The first call passes 0, so the voice hint starts at once and then repeats every 5
             // seconds.
-            _timer = RefSObject.InvokeRepeating(PlayTipSound, time, 5);
+            _timer = ChineseCharacterUtility.InvokeRepeating(RefSObject, PlayTipSound, time, 5);
         }
 
         private void CancelTip()

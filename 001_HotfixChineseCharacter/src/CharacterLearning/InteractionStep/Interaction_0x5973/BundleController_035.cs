@@ -95,7 +95,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitFinder()
         {
             base.InitFinder();
-            this.TailEffect = this.BaseView.FindObject("女音符/女字拖尾特效", this.transform);
+            this.TailEffect = BaseView.FindObject("女音符/女字拖尾特效", this.transform);
         }
         
         public void FindOutside(Transform outParent)

@@ -75,7 +75,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitFinder()
         {
             base.InitFinder();
-            this.Anim = this.BaseView.FindObject("汉字新字教学@新公主2_NOani_0",this.transform).GetComponent<Animator>();
+            this.Anim = BaseView.FindObject("汉字新字教学@新公主2_NOani_0",this.transform).GetComponent<Animator>();
         }
         
         public void FindOutside(Transform outParent)

@@ -100,16 +100,16 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 // texture.
                 if (AppCore.Facade.GetProxy<InteractionStepProxy>(InteractionStepProxy.NAME).CheckIsReuseInteraction(character))
                 {
-                    AppCore.Facade.SendNotification(InteractionStepCmds.InitProgressBar,new Vector3(-717f, 54f, 0f),null,10,false,0.8f);
-                    AppCore.Facade.SendNotification(InteractionStepCmds.InitProgressBarText,character);
+                    AppCore.Facade.SendNotification(InteractionStepCmds.INIT_PROGRESS_BAR,new Vector3(-717f, 54f, 0f),null,10,false,0.8f);
+                    AppCore.Facade.SendNotification(InteractionStepCmds.INIT_PROGRESS_BAR_TEXT,character);
                 }
                 else
                 {
-                    AppCore.Facade.SendNotification(InteractionStepCmds.InitProgressBar,new Vector3(-717f, 54f, 0f),"z_0x5973.seg/texture/icon.png",10,false,0.8f);
+                    AppCore.Facade.SendNotification(InteractionStepCmds.INIT_PROGRESS_BAR,new Vector3(-717f, 54f, 0f),"z_0x5973.seg/texture/icon.png",10,false,0.8f);
                 }
-                AppCore.Facade.SendNotification(InteractionStepCmds.ShowProgressBar);
-                AppCore.Facade.SendNotification(InteractionStepCmds.InitProgressBarReactionEffect,ProgressBarReactionEffectType.通用UI光球拖尾反馈01);
-                AppCore.Facade.SendNotification(SceneCameraCmds.EnableUpUICamera);
+                AppCore.Facade.SendNotification(InteractionStepCmds.SHOW_PROGRESS_BAR);
+                AppCore.Facade.SendNotification(InteractionStepCmds.INIT_PROGRESS_BAR_REACTION_EFFECT,ProgressBarReactionEffectType.通用UI光球拖尾反馈01);
+                AppCore.Facade.SendNotification(SceneCameraCmds.ENABLE_UP_UI_CAMERA);
                 // Gives the bar 0.5 s to lay out before the notes read its icon screen position as
                 // their flight target.
                 ChineseCharacterUtility.Invoke(RefSObject,0.5f, () =>
@@ -186,10 +186,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // Set after the disappear notice; from here on MissCallBack and Finger do nothing.
             _isFinish = true;
             yield return Coro.Wait(1.2f);
-            AppCore.Facade.SendNotification(InteractionStepCmds.HideProgressBar);
+            AppCore.Facade.SendNotification(InteractionStepCmds.HIDE_PROGRESS_BAR);
             _audioHintManager.StopHint(false);
-            AppCore.Facade.SendNotification(GuideCmds.HideGuide);
-            AppCore.Facade.SendNotification(SceneCameraCmds.DisableUpUICamera);
+            AppCore.Facade.SendNotification(GuideCmds.HIDE_GUIDE);
+            AppCore.Facade.SendNotification(SceneCameraCmds.DISABLE_UP_UI_CAMERA);
             ChangeBGM("");
             daughterCtrl.Finish();
             // Waits for the voice clip plus 2.2 s before the girl shrinks and the finish callback
@@ -208,7 +208,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _isBegin = true;
             Audio.Bgm.GetInfo("z_0x5973.seg/audio/bgm/bgmxz015.ogg")?.UnPause();
             _audioHintManager.StopHint(false);
-            AppCore.Facade.SendNotification(GuideCmds.HideGuide);
+            AppCore.Facade.SendNotification(GuideCmds.HIDE_GUIDE);
             AppCore.Facade.SendNotification("interaction_0x5973cmds_continue_wait_t");
             _instanceT.PlayForward();
             float nextTime = -1;
@@ -277,7 +277,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 Audio.Bgm.GetInfo("z_0x5973.seg/audio/bgm/bgmxz015.ogg")?.Pause(false);
                 _instanceT.Pause();
                 _isBegin = false;
-                AppCore.Facade.SendNotification(GuideCmds.ShowClickGuide, pos, true);
+                AppCore.Facade.SendNotification(GuideCmds.SHOW_CLICK_GUIDE, pos, true);
             }
         }
 

@@ -120,7 +120,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         }
         public virtual void StopGuidance()
         {
-            AppCore.Facade.SendNotification(GuideCmds.HideGuide);
+            AppCore.Facade.SendNotification(GuideCmds.HIDE_GUIDE);
             _audioHintManager.StopHint(false);
         }
 

@@ -10,6 +10,17 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         /// 0 idle or hidden, 1 floating and tappable, 2 flying to the bar, 3 missed and shrinking.
         /// </summary>
         public int state;
+
+        /// <summary>
+        /// Values of state that the notes window checks: free to spawn, tappable, flying to the bar.
+        /// </summary>
+        public static class StateType
+        {
+            public const int 入口2 = 0;
+            public const int 按2 = 1;
+            public const int 出口2 = 2;
+        }
+
         public int musicNodeNum;
         public GameObject musicNodeIns;
         private Vector3 _pos;
@@ -63,7 +74,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             // Converts the bar icon's screen point to a world point. It has to run after the bar
             // is shown, or the fly target is wrong.
-            _pos = AppCore.UI.uiCamera.ScreenToWorldPoint(AppCore.Facade.GetProxy<ProgressBarProxy>(ProgressBarProxy.Name).GetBarIconScreenPos());
+            _pos = AppCore.UI.uiCamera.ScreenToWorldPoint(AppCore.Facade.GetProxy<ProgressBarProxy>(ProgressBarProxy.NAME).GetBarIconScreenPos());
         }
 
         public void Instance(string character)
@@ -82,7 +93,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             }
 
             // A new drag widget is added on every Instance.
-            _dragEvent3D = AddWidget<DragEvent3DWidget>(transform).SetDrag(_cam,OnPointerDown);
+            _dragEvent3D = AddWidget<DragEvent3DWidget>(transform).SetDrag(_cam,OnPointerDown, null, null);
             _dragEvent3D.SetUpdatePositionState(false);
             _ins.SetBunddleIcon(true);
             _ins.ShowEffect();
@@ -211,7 +222,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitFinder()
         {
             base.InitFinder();
-            this.BrokenEffect = this.BaseView.FindObject("泡泡点破特效", this.transform);
+            this.BrokenEffect = BaseView.FindObject("泡泡点破特效", this.transform);
             Box = gameObject.GetComponent<BoxCollider>();
         }
         

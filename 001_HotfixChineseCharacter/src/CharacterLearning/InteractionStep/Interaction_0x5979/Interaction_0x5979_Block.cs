@@ -39,19 +39,19 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitWidget();
             // Each princess and monster is taken by child index, so Gong_zhu_men needs at least 6
             // children and Guai_wu at least 3.
-            pfy = this.AddWidget<Interaction_0x5979_Widget>(_interactionTrans);
-            Interaction_0x5979_Widget wid = pfy as Interaction_0x5979_Widget;
+            _interactionWidget = this.AddWidget<Interaction_0x5979_Widget>(_interactionTrans);
+            Interaction_0x5979_Widget wid = _interactionWidget as Interaction_0x5979_Widget;
             gameStepTick = this.AddWidget<She_GameTick>(wid.She_interaction.transform);
 
             gameStepTick.princeCtrl = this.AddWidget<PrinceController_036>(wid.Wang_zi.transform);
-            gameStepTick.princeCtrl.FindOutside(pfy.transform);
+            gameStepTick.princeCtrl.FindOutside(_interactionWidget.transform);
 
             gameStepTick.princesses = new PrincessController_036[6];
             // Princesses get 1-based numbers (1 to 6) while the array stays 0-based.
             for (int i = 0; i < 6; i++)
             {
                 gameStepTick.princesses[i] = this.AddWidget<PrincessController_036>(wid.Gong_zhu_men.transform.GetChild(i));
-                gameStepTick.princesses[i].FindOutside(pfy.transform, i + 1);
+                gameStepTick.princesses[i].FindOutside(_interactionWidget.transform, i + 1);
             }
             
             gameStepTick.monsters = new GameObject[3];
@@ -68,13 +68,13 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             };
             // The character effect is built under 字特效 and that node is hidden at once, so it stays
             // out of view until something turns it on.
-            LoadCharacterEffect(_character, pfy.transform.Find("字特效"));
+            LoadCharacterEffect(_character, _interactionWidget.transform.Find("字特效"));
         }
         protected override void InitPageItem()
         {
             base.InitPageItem();
             SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x5979().pageItemInfoDic,
-                pfy.PageItems);
+                _interactionWidget.PageItems);
         }
         protected override void GetAudioReady()
         {

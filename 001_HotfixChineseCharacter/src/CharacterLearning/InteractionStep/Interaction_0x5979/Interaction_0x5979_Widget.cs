@@ -37,14 +37,14 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitFinder()
         {
             base.InitFinder();
-            PlayCameraPoint = this.BaseView.FindObject("PlayCameraPoint", transform);
-            Zi_te_xiao = this.BaseView.FindObject("字特效", transform);
-            She_interaction = this.BaseView.FindObject("She_interaction", transform);
+            PlayCameraPoint = BaseView.FindObject("PlayCameraPoint", transform);
+            Zi_te_xiao = BaseView.FindObject("字特效", transform);
+            She_interaction = BaseView.FindObject("She_interaction", transform);
             // The princess, monster and prince groups are looked up under She_interaction, so they
             // must stay its children with these names.
-            Gong_zhu_men = this.BaseView.FindObject("She_interaction/公主们", transform);
-            Guai_wu = this.BaseView.FindObject("She_interaction/怪物", transform);
-            Wang_zi = this.BaseView.FindObject("She_interaction/王子", transform);
+            Gong_zhu_men = BaseView.FindObject("She_interaction/公主们", transform);
+            Guai_wu = BaseView.FindObject("She_interaction/怪物", transform);
+            Wang_zi = BaseView.FindObject("She_interaction/王子", transform);
 
         }
         #endregion

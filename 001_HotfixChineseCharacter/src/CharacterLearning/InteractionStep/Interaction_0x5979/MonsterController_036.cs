@@ -26,6 +26,14 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public int State { get {
                 return _state;
             } }
+
+        /// <summary>
+        /// Values of State that the game checks: still walking, so it can be hit.
+        /// </summary>
+        public static class StateType
+        {
+            public const int runingHead = 0;
+        }
         public float[] scale;
         [Header("动作速率 3（大小）*2（转变动作）*2（阶段）")]
         public float[] animSpeed;

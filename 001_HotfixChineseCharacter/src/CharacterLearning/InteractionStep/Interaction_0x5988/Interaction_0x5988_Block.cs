@@ -94,8 +94,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 		protected override void InitWidget()
 		{
 			base.InitWidget();
-			pfy = AddWidget<Interaction_0x5988_Widget>(_interactionTrans);
-			var view = pfy as Interaction_0x5988_Widget;
+			_interactionWidget = AddWidget<Interaction_0x5988_Widget>(_interactionTrans);
+			var view = _interactionWidget as Interaction_0x5988_Widget;
 			// The game tick can only be set up once the interaction widget exists, because it is
 			// attached to view.MotherGame.
 			gameStepTick = AddWidget<Mother_GameTick>(view.MotherGame.transform);
@@ -106,7 +106,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 		{
 			base.InitPageItem();
 			var pageItemInfo_D_0x5988 = new PageItemInfo_0x5988();
-			SendNotification("interactionstepcmds_page_items_configuration_complete", pageItemInfo_D_0x5988.pageItemInfoDic, pfy.PageItems);
+			SendNotification("interactionstepcmds_page_items_configuration_complete", pageItemInfo_D_0x5988.pageItemInfoDic, _interactionWidget.PageItems);
 		}
 		protected override void GetAudioReady()
 		{

@@ -226,7 +226,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     NextPart();
 
                     SetMotherFace();
-                    AppCore.Facade.SendNotification(InteractionStepCommands.SHOW_COMMON_OPTION_BAR);
+                    AppCore.Facade.SendNotification(InteractionStepCmds.SHOW_COMMON_OPTION_BAR);
                     // The voice clip number is _partNum + 2: lipstick uses 002, eyeshadow 003 and
                     // blush 004. The finish sequence plays 005.
                     _audioKey = $"z_0x5988.seg/audio/voice/vxzma00{_partNum + 2}.ogg";
@@ -299,12 +299,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 _invoke=ChineseCharacterUtility.Invoke(RefSObject, 0.3f, () =>
                 {
-                    AppCore.Facade.SendNotification(InteractionStepCommands.HINT_COMMON_OPTION_ONCE, 0);
+                    AppCore.Facade.SendNotification(InteractionStepCmds.HINT_COMMON_OPTION_ONCE, 0);
                     Audio.Voice.Play(audiokey,false);
-                    AppCore.Facade.SendNotification(InteractionStepCommands.START_HINT_COMMON_OPTION, 0);
+                    AppCore.Facade.SendNotification(InteractionStepCmds.START_HINT_COMMON_OPTION, 0);
                 });
             }
-            AppCore.Facade.SendNotification(InteractionStepCommands.START_HINT_COMMON_OPTION);
+            AppCore.Facade.SendNotification(InteractionStepCmds.START_HINT_COMMON_OPTION);
         }
 
         public void HintVoice()
@@ -324,10 +324,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // Resets the per-part stroke state so the next part starts counting from zero.
             _hasColor = false;
             _count = 0;
-            AppCore.Facade.SendNotification(InteractionStepCommands.STOP_HINT_COMMON_OPTION);
+            AppCore.Facade.SendNotification(InteractionStepCmds.STOP_HINT_COMMON_OPTION);
             _isShow = false;
-            AppCore.Facade.SendNotification(InteractionStepCommands.HIDE_CONFIRM_BUTTON);
-            AppCore.Facade.SendNotification(InteractionStepCommands.HIDE_COMMON_OPTION_BAR);
+            AppCore.Facade.SendNotification(InteractionStepCmds.HIDE_CONFIRM_BUTTON);
+            AppCore.Facade.SendNotification(InteractionStepCmds.HIDE_COMMON_OPTION_BAR);
             //妈妈动画
             _invoke2 = ChineseCharacterUtility.Invoke(RefSObject, () =>
             {
@@ -369,7 +369,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                         // so the option bar must not come back.
                         if (_partNum != 3)
                         {
-                            AppCore.Facade.SendNotification(InteractionStepCommands.SHOW_COMMON_OPTION_BAR);
+                            AppCore.Facade.SendNotification(InteractionStepCmds.SHOW_COMMON_OPTION_BAR);
                             _audioKey = $"z_0x5988.seg/audio/voice/vxzma00{_partNum + 2}.ogg";
                             RandomHint(true, _audioKey);
                         }
@@ -475,7 +475,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     meshRenders[_partNum].materials[0].SetTexture(shaderName[_partNum], rts[_partNum]);
                     break;
                 case 3:
-                    AppCore.Facade.SendNotification(InteractionStepCommands.HIDE_COMMON_OPTION_BAR);
+                    AppCore.Facade.SendNotification(InteractionStepCmds.HIDE_COMMON_OPTION_BAR);
                     AppCore.Facade.SendNotification("scenecameracmds_move_to_point", ShowCameraPoint);
                     motherController.PlayAnimState("Finish");
                     _invoke3 = ChineseCharacterUtility.Invoke(RefSObject, Audio.Voice.Play("z_0x5988.seg/audio/voice/vxzma005.ogg",false).Length, () =>
@@ -484,7 +484,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                         _invoke3 = ChineseCharacterUtility.Invoke(RefSObject, 0.5f, () =>
                         {
                             motherController.Dis();
-                            AppCore.Facade.SendNotification(SceneNotes.CHARACTERLEARNINGCMDS_SHOW_FINISH_EFFECT);
+                            AppCore.Facade.SendNotification(CharacterLearningCmds.SHOW_FINISH_EFFECT);
                             GameFinish();
                         });    
                     });
@@ -519,9 +519,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             Material material = Renderpart.materials[0];
             material.SetTexture("_MaskTex", _paintManager.GetResultRenderTexture());
             material.SetTexture("_MainTex", _tempTargetTex[num]);
-            AppCore.Facade.SendNotification(InteractionStepCommands.STOP_HINT_COMMON_OPTION);
+            AppCore.Facade.SendNotification(InteractionStepCmds.STOP_HINT_COMMON_OPTION);
             StopGuidance(); 
-            AppCore.Facade.SendNotification(SceneNotes.INTERACTION_0X5988CMDS_ACTIVE_PARTS, _partNum, true);
+            AppCore.Facade.SendNotification(Interaction_0x5988Cmds.ACTIVE_PARTS, _partNum, true);
             _currentIndex = num;
         }
 
@@ -539,7 +539,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _waitBoxT = DOTween.Sequence().SetLink(gameObject)
                 .AppendCallback(()=>
                 {
-                    AppCore.Facade.SendNotification(InteractionStepCommands.PLAY_INTERACTION_CHARACTER);
+                    AppCore.Facade.SendNotification(InteractionStepCmds.PLAY_INTERACTION_CHARACTER);
                 })
                 .AppendInterval(2).SetLoops(-1);
             _tweenList.Add(_waitBoxT);
@@ -579,7 +579,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     }
 
                     _hasColor = true;
-                    AppCore.Facade.SendNotification(SceneNotes.INTERACTION_0X5988CMDS_SHOW_U_I_PART, _partNum, true);
+                    AppCore.Facade.SendNotification(Interaction_0x5988Cmds.SHOW_U_I_PART, _partNum, true);
                     switch (_partNum)
                     {
                         case 0:
@@ -640,12 +640,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _loopInfo?.Dispose();
             _dropNum = num;
             _waitBoxT?.Pause();
-            AppCore.Facade.SendNotification(InteractionStepCommands.START_HINT_COMMON_OPTION);
+            AppCore.Facade.SendNotification(InteractionStepCmds.START_HINT_COMMON_OPTION);
             // The confirm step is offered only after some colour has been painted. Drops that
             // missed the target just return to hinting.
             if (_hasColor)
             {
-                AppCore.Facade.SendNotification(InteractionStepCommands.STOP_HINT_COMMON_OPTION);
+                AppCore.Facade.SendNotification(InteractionStepCmds.STOP_HINT_COMMON_OPTION);
 
                 //TV端播放完先确定特效，再结束，不需要按确定
                 if (_isTv)
@@ -657,8 +657,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     if (!_isShow)
                     {
                         _isShow = true;
-                        AppCore.Facade.SendNotification(InteractionStepCommands.SHOW_CONFIRM_BUTTON);
-                        AppCore.Facade.SendNotification(InteractionStepCommands.HINT_CONFIRM_BUTTON);
+                        AppCore.Facade.SendNotification(InteractionStepCmds.SHOW_CONFIRM_BUTTON);
+                        AppCore.Facade.SendNotification(InteractionStepCmds.HINT_CONFIRM_BUTTON);
                     }
                     else
                     {
@@ -673,7 +673,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 }
              
             }
-            AppCore.Facade.SendNotification(SceneNotes.INTERACTION_0X5988CMDS_ACTIVE_PARTS, _partNum, false);
+            AppCore.Facade.SendNotification(Interaction_0x5988Cmds.ACTIVE_PARTS, _partNum, false);
             _isdrag = false;
             _currentIndex = -1;
         }
@@ -845,7 +845,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             Vector3 oriOnePos = 
                 _optionItemObjBaseWidgets[num].transform.parent.transform.localPosition;
 
-            AppCore.Facade.SendNotification(InteractionStepCommands.HIDE_COMMON_OPTION_BAR);
+            AppCore.Facade.SendNotification(InteractionStepCmds.HIDE_COMMON_OPTION_BAR);
             _isAutoMove = true;
             switch (_partNum)
             {

@@ -109,7 +109,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                         }
                         t.Kill(false);
                     }
-                    RawImage[] rs = GetComponentsInChildren<RawImage>();
+                    RawImage[] rs = transform.GetComponentsInChildren<RawImage>();
                     for (int i = 0; i < rs.Length; i++)
                     {
                         // Each image gets its own copy of its material before fading, so a fade
@@ -153,7 +153,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         }
         private void SetLoopShineT()
         {
-            RawImage[] rs = GetComponentsInChildren<RawImage>();
+            RawImage[] rs = transform.GetComponentsInChildren<RawImage>();
             for (int i = 0; i < rs.Length; i++)
             {
                 Material m = new Material(rs[i].material);

@@ -65,10 +65,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitWidget();
 
-            pfy = AddWidget<Interaction_0x5b50_Widget>(_interactionTrans);
+            _interactionWidget = AddWidget<Interaction_0x5b50_Widget>(_interactionTrans);
             // The widget is kept in its concrete type so game-specific members such as OnTouch,
             // targetCount and sprite can be reached.
-            _interaction = pfy as Interaction_0x5b50_Widget;
+            _interaction = _interactionWidget as Interaction_0x5b50_Widget;
 
             AppCore.UI.Show(UIs.FrmScreenDownCheck);
             AppCore.UI.Show(UIs.WndPartitionProgressBar);
@@ -90,7 +90,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitPageItem();
 
             SendNotification("interactionstepcmds_page_items_configuration_complete",
-                new PageItemInfo_0x5b50().pageItemInfoDic, pfy.PageItems);
+                new PageItemInfo_0x5b50().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()
@@ -128,7 +128,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // The wait lasts as long as the voice clip, so the talk animation stays on until the
             // line ends.
             yield return ILRuntime.Redstone.Coro.Wait(Audio.Voice
-                .Play("z_0x5b50.seg/audio/voice/vxzzi002.ogg", _done: null).Length);
+                .Play("z_0x5b50.seg/audio/voice/vxzzi002.ogg").Length);
             _interaction.sprite.PlayHookIdle();
             yield return ILRuntime.Redstone.Coro.Wait(0.3f);
 

@@ -6,6 +6,7 @@ using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
 using DG.Tweening;
 using Babybus.Evo.RemoteControl;
+using App.Main;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5b50
 {
@@ -195,7 +196,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             this.pulley.StopMove();
             AppCore.Facade.SendNotification("guidecmds_show_click_guide", this.sprite.Sprite.position + Vector3.up * 0.8f);
             this._audioHintManagerWidget.StartHint("z_0x5b50.seg/audio/voice/vxzzi001.ogg",
-                Babybus.Evo.Audio.Voice.Play("z_0x5b50.seg/audio/voice/vxzzi001.ogg").Length);
+                Audio.Voice.Play("z_0x5b50.seg/audio/voice/vxzzi001.ogg").Length);
         }
 
         /// <summary>
@@ -438,9 +439,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             pos = new Vector3(pos.x, pos.y, dis.magnitude);
             Vector3 pos2 = this._mainCamera.ScreenToWorldPoint(pos);
             fish.FlyToCollect(pos2, 0.4f);
-            Babybus.Evo.Audio.Sound.Play("z_0x5b50.seg/audio/sound/sfxcgxzzi13204.ogg");
+            Audio.Sound.Play("z_0x5b50.seg/audio/sound/sfxcgxzzi13204.ogg");
             yield return Coro.Wait(0.4f);
-            Babybus.Evo.Audio.Sound.Play("globalassets.seg/audio/sound/sfxcgxzty021.ogg");
+            Audio.Sound.Play("globalassets.seg/audio/sound/sfxcgxzty021.ogg");
             AppCore.Facade.SendNotification("interactionstepcmds_upprecent_progress_bar");
             AppCore.Facade.SendNotification("interactionstepcmds_show_progress_bar_reaction_effect", ProgressBarReactionEffectType.通用UI光球拖尾反馈01);
             this._fishList.Remove(fish);
@@ -475,7 +476,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 this.sprite.ShowCharacterShape();
                 yield return Coro.Wait(1.2f);
                 this.sprite.PlayTalk();
-                yield return Coro.Wait(Babybus.Evo.Audio.Voice.Play("z_0x5b50.seg/audio/voice/vxzzi003.ogg").Length);
+                yield return Coro.Wait(Audio.Voice.Play("z_0x5b50.seg/audio/voice/vxzzi003.ogg").Length);
                 AppCore.Facade.SendNotification("characterlearningcmds_show_finish_effect");
                 this.sprite.PlayIdle();
                 yield return Coro.Wait(0.5f);
@@ -513,38 +514,38 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitFinder()
         {
             base.InitFinder();
-            this.LotusLeafTrans = this.BaseView.FindObject("PageItems/前面荷叶", base.transform);
-            this.Pulley = this.BaseView.FindObject(
+            this.LotusLeafTrans = BaseView.FindObject("PageItems/前面荷叶", base.transform);
+            this.Pulley = BaseView.FindObject(
                 "PageItems/新汉字-新字教学-第32课场景-汉字子-藤蔓/滑轮", base.transform);
-            this.FollowPoint = this.BaseView.FindObject(
+            this.FollowPoint = BaseView.FindObject(
                 "PageItems/新汉字-新字教学-第32课场景-汉字子-藤蔓/滑轮/滑轮部件/绳/了精灵点", base.transform);
-            this.Sprite = this.BaseView.FindObject(
+            this.Sprite = BaseView.FindObject(
                 "PageItems/新汉字-新字教学-第32课场景-汉字子-藤蔓/滑轮/了精灵", base.transform);
-            this.PathParent = this.BaseView.FindObject(
+            this.PathParent = BaseView.FindObject(
                 "PageItems/新汉字-新字教学-第32课场景-汉字子-藤蔓/[移动轨迹]", base.transform);
-            this.OriParent = this.BaseView.FindObject(
+            this.OriParent = BaseView.FindObject(
                 "[钓鱼]/鱼池", base.transform);
-            this.FisRenderers0 = this.BaseView.FindObject(
+            this.FisRenderers0 = BaseView.FindObject(
                 "[钓鱼]/鱼池/鱼/汉字新字教学@鱼_NOani_0/右眼", base.transform);
-            this.FisRenderers1 = this.BaseView.FindObject(
+            this.FisRenderers1 = BaseView.FindObject(
                 "[钓鱼]/鱼池/鱼/汉字新字教学@鱼_NOani_0/左眼", base.transform);
-            this.FisRenderers2 = this.BaseView.FindObject(
+            this.FisRenderers2 = BaseView.FindObject(
                 "[钓鱼]/鱼池/鱼/汉字新字教学@鱼_NOani_0/鱼", base.transform);
-            this.FisGeneratePoints1 = this.BaseView.FindObject(
+            this.FisGeneratePoints1 = BaseView.FindObject(
                 "[钓鱼]/生成点/p", base.transform);
-            this.FisGeneratePoints2 = this.BaseView.FindObject(
+            this.FisGeneratePoints2 = BaseView.FindObject(
                 "[钓鱼]/生成点/p (1)", base.transform);
-            this.FisGeneratePoints0 = this.BaseView.FindObject(
+            this.FisGeneratePoints0 = BaseView.FindObject(
                 "[钓鱼]/生成点/p (2)", base.transform);
-            this.SpriteJumpPoint = this.BaseView.FindObject(
+            this.SpriteJumpPoint = BaseView.FindObject(
                 "[钓鱼]/精灵落点", base.transform);
-            this.FishTargetPointParent = this.BaseView.FindObject(
+            this.FishTargetPointParent = BaseView.FindObject(
                 "[钓鱼]/鱼游动点", base.transform);
-            this.SpriteDownPoint = this.BaseView.FindObject(
+            this.SpriteDownPoint = BaseView.FindObject(
                 "[钓鱼]/精灵下落", base.transform);
-            this.DisappearEffect = this.BaseView.FindObject(
+            this.DisappearEffect = BaseView.FindObject(
                 "[钓鱼]/牛消失特效 (2)", base.transform);
-            this.GuideFishTargetPoint = this.BaseView.FindObject(
+            this.GuideFishTargetPoint = BaseView.FindObject(
                 "[钓鱼]/引导鱼游动点", base.transform);
         }
         

@@ -28,8 +28,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitWidget();
             // The widget must exist before anything below, since every door, animal and feeder
             // lookup goes through its found objects.
-            pfy = AddWidget<Interaction_0x5b83_Widget>(_interactionTrans);
-            Interaction_0x5b83_Widget thisWidget = pfy as Interaction_0x5b83_Widget;
+            _interactionWidget = AddWidget<Interaction_0x5b83_Widget>(_interactionTrans);
+            Interaction_0x5b83_Widget thisWidget = _interactionWidget as Interaction_0x5b83_Widget;
             itGameControl = AddWidget<ItGameControl>(thisWidget.It_interaction.transform);
             // Animals are keyed by their GameObject name, so the five children under Animals must
             // have distinct names or Add throws.
@@ -44,7 +44,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             itGameControl.itAnimalItems[0] = AddWidget<ItAnimalItem>(thisWidget.Animals.transform.GetChild(0));
             // Slots 0 to 2 use the left door position and slots 3 and 4 the right one; moving an
             // animal to another door means changing this path too.
-            itGameControl.itAnimalItems[0].DoorTrans = pfy.transform.Find("It_interaction/DoorAnimPos/LeftDoor");
+            itGameControl.itAnimalItems[0].DoorTrans = _interactionWidget.transform.Find("It_interaction/DoorAnimPos/LeftDoor");
             itGameControl.itAnimalItems[0].wantFoodType = ItFoodType.Radish;
             itGameControl.itAnimalItems[0].animalIndex = 0;
             // These bone paths are tied to the model hierarchy; a renamed bone makes Find return
@@ -60,7 +60,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             itGameControl.animalsDic.Add(itGameControl.itAnimalItems[0].gameObject.name, itGameControl.itAnimalItems[0]);
             
             itGameControl.itAnimalItems[1] = AddWidget<ItAnimalItem>(thisWidget.Animals.transform.GetChild(1));
-            itGameControl.itAnimalItems[1].DoorTrans = pfy.transform.Find("It_interaction/DoorAnimPos/LeftDoor");
+            itGameControl.itAnimalItems[1].DoorTrans = _interactionWidget.transform.Find("It_interaction/DoorAnimPos/LeftDoor");
             itGameControl.itAnimalItems[1].wantFoodType = ItFoodType.Grass;
             itGameControl.itAnimalItems[1].animalIndex = 1;
             itGameControl.itAnimalItems[1].MouthPosTF = itGameControl.itAnimalItems[1].transform
@@ -73,7 +73,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             itGameControl.animalsDic.Add(itGameControl.itAnimalItems[1].gameObject.name, itGameControl.itAnimalItems[1]);
             
             itGameControl.itAnimalItems[2] = AddWidget<ItAnimalItem>(thisWidget.Animals.transform.GetChild(2));
-            itGameControl.itAnimalItems[2].DoorTrans = pfy.transform.Find("It_interaction/DoorAnimPos/LeftDoor");
+            itGameControl.itAnimalItems[2].DoorTrans = _interactionWidget.transform.Find("It_interaction/DoorAnimPos/LeftDoor");
             itGameControl.itAnimalItems[2].wantFoodType = ItFoodType.Fish;
             itGameControl.itAnimalItems[2].animalIndex = 2;
             itGameControl.itAnimalItems[2].MouthPosTF = itGameControl.itAnimalItems[2].transform
@@ -86,7 +86,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             itGameControl.animalsDic.Add(itGameControl.itAnimalItems[2].gameObject.name, itGameControl.itAnimalItems[2]);
             
             itGameControl.itAnimalItems[3] = AddWidget<ItAnimalItem>(thisWidget.Animals.transform.GetChild(3));
-            itGameControl.itAnimalItems[3].DoorTrans = pfy.transform.Find("It_interaction/DoorAnimPos/RightDoor");
+            itGameControl.itAnimalItems[3].DoorTrans = _interactionWidget.transform.Find("It_interaction/DoorAnimPos/RightDoor");
             itGameControl.itAnimalItems[3].wantFoodType = ItFoodType.Radish;
             itGameControl.itAnimalItems[3].animalIndex = 3;
             // Slot 3 reuses the rabbit rig paths from slot 0 because it is built from the same
@@ -100,7 +100,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             itGameControl.animalsDic.Add(itGameControl.itAnimalItems[3].gameObject.name, itGameControl.itAnimalItems[3]);
             
             itGameControl.itAnimalItems[4] = AddWidget<ItAnimalItem>(thisWidget.Animals.transform.GetChild(4));
-            itGameControl.itAnimalItems[4].DoorTrans = pfy.transform.Find("It_interaction/DoorAnimPos/RightDoor");
+            itGameControl.itAnimalItems[4].DoorTrans = _interactionWidget.transform.Find("It_interaction/DoorAnimPos/RightDoor");
             itGameControl.itAnimalItems[4].wantFoodType = ItFoodType.Bone;
             itGameControl.itAnimalItems[4].animalIndex = 4;
             itGameControl.itAnimalItems[4].MouthPosTF = itGameControl.itAnimalItems[4].transform
@@ -119,7 +119,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         protected override void InitPageItem() {
             base.InitPageItem(); 
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x5b83().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x5b83().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady() {

@@ -36,8 +36,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitWidget();
             // The widget must exist before the prop camera is enabled and before the character and
             // finish callback are passed to it.
-            pfy = this.AddWidget<Interaction_0x5c0f_Widget>(_interactionTrans);
-            _widget = pfy as Interaction_0x5c0f_Widget;
+            _interactionWidget = this.AddWidget<Interaction_0x5c0f_Widget>(_interactionTrans);
+            _widget = _interactionWidget as Interaction_0x5c0f_Widget;
             SendNotification("scenecameracmds_enable_prop_camera");
             _widget.SetCharacter(_character);
             // The widget calls Finish when its interaction ends, which also turns the prop camera
@@ -51,7 +51,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             //互动物体的配置消息，传中介者配置
             SendNotification("interactionstepcmds_page_items_configuration_complete", 
                 new PageItemInfo_0x5c0f().pageItemInfoDic, 
-                pfy.PageItems);
+                _interactionWidget.PageItems);
         }
         
         protected override void GetAudioReady()

@@ -228,7 +228,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         
         private void BindTvButton()
         {
-            RemoteControlManager.Caster.Add(nameof(TVRemoteProxy.HandlePress), OnPressEnterButton);
+            RemoteControlManager.Caster.Add("HandlePress", OnPressEnterButton);
         }
 
         private void OnPressEnterButton(object o)
@@ -256,7 +256,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         
         private void UnBindTvButton()
         {
-            RemoteControlManager.Caster.Remove(nameof(TVRemoteProxy.HandlePress), OnPressEnterButton);
+            RemoteControlManager.Caster.Remove("HandlePress", OnPressEnterButton);
         }
         
         private void Update(float t)

@@ -39,8 +39,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = this.AddWidget<Interaction_0x5c11_Widget>(_interactionTrans);
-            var wid = pfy as Interaction_0x5c11_Widget;
+            _interactionWidget = this.AddWidget<Interaction_0x5c11_Widget>(_interactionTrans);
+            var wid = _interactionWidget as Interaction_0x5c11_Widget;
 
             // The game and guide widgets are created under the prefab's SmallGame and GuidePostion
             // objects, so InitWidget must run after the base has loaded the prefab.
@@ -58,7 +58,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitPageItem();
             // Passes the page item layout together with the widget's page items so they can be
             // matched by index.
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x5c11().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x5c11().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

@@ -114,7 +114,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     return;
                 }
 
-                var o = Instantiate(prefab.Result, transform);
+                var o = GameObject.Instantiate(prefab.Result, transform);
                 o.transform.ChangeLayer(13);
                 var widget = AddWidget<CharacterEffectWidget>(o.transform);
                 widget.GetCharacterEffect(character, CharacterEffectType.少位移字);
@@ -164,7 +164,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 for (int j = 0; j < stars.Count; j++)
                 {
-                    var star = Instantiate(stars[j]);
+                    var star = GameObject.Instantiate(stars[j]);
                     creatStars.Add(star);
                     var starTf = star.transform;
                     starTf.SetParent(points[pos]);
@@ -293,8 +293,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 shaoGudie.isShowGuide = false;
                 PlayTailingEffect(FirstChose.transform, _sencondChose.transform, () =>
                 {
-                    Destroy(FirstChose);
-                    Destroy(_sencondChose);
+                    GameObject.Destroy(FirstChose);
+                    GameObject.Destroy(_sencondChose);
                     _isClick = true;
                 });
                 // gameCount is only updated through CheckCount, so this branch runs while no pair
@@ -473,7 +473,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 {
                     ChineseCharacterUtility.Invoke(RefSObject, () =>
                     {
-                        Destroy(obj);
+                        GameObject.Destroy(obj);
                         Sound.Play("z_0x5c11.seg/audio/sound/sfxcgxzshao09004.ogg");
                         TailFunction(tf2);
                         TailFunction2(tf1);
@@ -485,7 +485,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         void TailFunction(Transform tf)
         {
-            GameObject obj = Instantiate(TailEffect.gameObject, StarParent);
+            GameObject obj = GameObject.Instantiate(TailEffect.gameObject, StarParent);
             obj.transform.position = tf.position;
             obj.SetActive(true);
             obj.GetComponent<EffectHolder>().Play();
@@ -493,7 +493,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 obj.transform.DOMove(role.transform.position, 0.2f).SetLink(obj).OnComplete(() =>
                 {
-                    Destroy(obj);
+                    GameObject.Destroy(obj);
                     role.PlayEffect();
                 });
             }, 0.01f);
@@ -501,7 +501,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         void TailFunction2(Transform tf)
         {
-            GameObject obj = Instantiate(TailEffect.gameObject, StarParent);
+            GameObject obj = GameObject.Instantiate(TailEffect.gameObject, StarParent);
             obj.transform.position = tf.position;
             obj.SetActive(true);
             obj.GetComponent<EffectHolder>().Play();
@@ -509,7 +509,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 obj.transform.DOMove(role.transform.position, 0.2f).SetLink(obj).OnComplete(() =>
                 {
-                    Destroy(obj);
+                    GameObject.Destroy(obj);
                 });
             }, 0.01f);
         }

@@ -34,9 +34,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         protected override void InitWidget() {
             base.InitWidget();
-            pfy            = AddWidget<Interaction_0x5c3a_Widget>(_interactionTrans);
-            rulerGameManager = AddWidget<RulerGameManager>(((Interaction_0x5c3a_Widget) pfy).RulerGame.transform);
-            rulerGameManager.FindOutside(((Interaction_0x5c3a_Widget) pfy).transform);
+            _interactionWidget            = AddWidget<Interaction_0x5c3a_Widget>(_interactionTrans);
+            rulerGameManager = AddWidget<RulerGameManager>(((Interaction_0x5c3a_Widget) _interactionWidget).RulerGame.transform);
+            rulerGameManager.FindOutside(((Interaction_0x5c3a_Widget) _interactionWidget).transform);
             // Needs _character, which must already be set before InitWidget runs.
             rulerGameManager.InitCharacter(_character);
         }
@@ -44,7 +44,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitPageItem() {
             base.InitPageItem();
             SendNotification("interactionstepcmds_page_items_configuration_complete",
-                             new PageItemInfo_0x5c3a().pageItemInfoDic, pfy.PageItems);
+                             new PageItemInfo_0x5c3a().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady() {

@@ -399,7 +399,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             }
             snakeHead.SetShowSnakePos();
             yield return Coro.Wait(1f * 2f);
-            snakeHead.SetEndShowMat(1,0);
+            snakeHead.SetEndShowMat(1,0, 0.1f);
             for (int i = 0; i < bodyLineList.Length; i++)
             {
                 bodyLineList[i].ChangeMat(material);

@@ -65,7 +65,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             transform.DOLocalMove(pos,0.2f).SetLink(gameObject).OnComplete(()=>
             {
                 endShowEF.SetActive(true);
-                SetEndShowMat(0,1);
+                SetEndShowMat(0,1, 0.1f);
                 base.SetShowSnakePos();
                     
             }).OnUpdate(()=>

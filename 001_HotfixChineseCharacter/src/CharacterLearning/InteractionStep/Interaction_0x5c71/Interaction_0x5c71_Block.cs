@@ -25,8 +25,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = AddWidget<Interaction_0x5c71_Widget>(_interactionTrans);
-            _widget = pfy as Interaction_0x5c71_Widget;
+            _interactionWidget = AddWidget<Interaction_0x5c71_Widget>(_interactionTrans);
+            _widget = _interactionWidget as Interaction_0x5c71_Widget;
             // The character is set 1 second after widget creation, so _widget must not rely on it
             // before then.
             ChineseCharacterUtility.Invoke(RefSObject, () =>
@@ -39,7 +39,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitPageItem();
             // A fresh info object is built each time, so its dictionary is never shared.
-            SendNotification(R.Cmds.UIs.Main.interactionStepCmds.课本内容准备完成, new PageItemInfo_0x5c71().pageItemInfoDic, pfy.PageItems);
+            SendNotification(InteractionStepCmds.PAGE_ITEMS_CONFIGURATION_COMPLETE, new PageItemInfo_0x5c71().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()
@@ -74,7 +74,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void CommonFinish()
         {
             base.CommonFinish();
-            SendNotification(R.Cmds.UIs.Main.sceneCameraCmds.关闭道具相机);
+            SendNotification(SceneCameraCmds.DISABLE_PROP_CAMERA);
             // The sound is stopped only if it is still registered, because the lookup can return
             // null after playback ends.
             if (Audio.Sound.GetInfo("z_0x5c71.seg/audio/sound/sfxcgxzshan07501.ogg") != null)

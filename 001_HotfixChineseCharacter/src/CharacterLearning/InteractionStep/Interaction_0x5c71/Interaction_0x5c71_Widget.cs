@@ -256,17 +256,17 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitFinder()
         {
             base.InitFinder();
-            SpriteTrans = (this.BaseView.FindObject("GameStep/小精灵",transform) as GameObject).transform;
-            EvilTrans = (this.BaseView.FindObject("GameStep/小恶魔",transform) as GameObject).transform;
+            SpriteTrans = (BaseView.FindObject("GameStep/小精灵",transform) as GameObject).transform;
+            EvilTrans = (BaseView.FindObject("GameStep/小恶魔",transform) as GameObject).transform;
             CloudTrans = new Transform[3];
-            var thunderCloud = (this.BaseView.FindObject("GameStep/乌云部分",transform) as GameObject).transform;
+            var thunderCloud = (BaseView.FindObject("GameStep/乌云部分",transform) as GameObject).transform;
             for(int i = 0;i < thunderCloud.childCount;i++)
             {
                 // CloudTrans holds three entries, so more than three cloud children would overflow
                 // the array.
                 CloudTrans[i] = thunderCloud.GetChild(i).GetChild(0);
             }
-            PlayCameraPoint = (this.BaseView.FindObject("PlayCameraPoint",transform) as GameObject).transform;
+            PlayCameraPoint = (BaseView.FindObject("PlayCameraPoint",transform) as GameObject).transform;
         }
 
         protected override void OnDispose()

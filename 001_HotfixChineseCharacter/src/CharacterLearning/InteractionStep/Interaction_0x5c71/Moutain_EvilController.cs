@@ -217,7 +217,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
     {
         base.InitFinder();
         //移动路径
-        var pathsTrans = (this.BaseView.FindObject("小恶魔路径点",transform.parent) as GameObject).transform;
+        var pathsTrans = (BaseView.FindObject("小恶魔路径点",transform.parent) as GameObject).transform;
         // Exactly three path points are expected under the path node.
         transPaths = new Transform[3];
         for (int i = 0; i < pathsTrans.childCount; i++)
@@ -226,10 +226,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         }
 
         //爱心UI跟随
-        UiFollowTrans = (this.BaseView.FindObject("汉字新字教学@小恶魔_NOani_0/小恶魔_1/小恶魔_2/小恶魔_69/Point002/小恶魔_51",transform) as GameObject).transform;
+        UiFollowTrans = (BaseView.FindObject("汉字新字教学@小恶魔_NOani_0/小恶魔_1/小恶魔_2/小恶魔_69/Point002/小恶魔_51",transform) as GameObject).transform;
 
-        DestroyEffect = this.BaseView.FindObject("通用变身效果01_场景层",transform) as GameObject;
-        Anim = (this.BaseView.FindObject("汉字新字教学@小恶魔_NOani_0",transform) as GameObject).GetComponent<Animator>();
+        DestroyEffect = BaseView.FindObject("通用变身效果01_场景层",transform) as GameObject;
+        Anim = (BaseView.FindObject("汉字新字教学@小恶魔_NOani_0",transform) as GameObject).GetComponent<Animator>();
 
     }
 

@@ -17,7 +17,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitFinder()
         {
             base.InitFinder();
-            Blood = (this.BaseView.FindObject("爱心",transform) as GameObject).transform;
+            Blood = (BaseView.FindObject("爱心",transform) as GameObject).transform;
             // The mediator uses this object to scope its per-frame update, and disposes it when
             // removed.
             RefSObject = new SObjectInternal();

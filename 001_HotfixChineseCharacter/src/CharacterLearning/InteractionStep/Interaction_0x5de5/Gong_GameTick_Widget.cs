@@ -5,6 +5,7 @@ using System;
 using Cysharp.Threading.Tasks;
 using ILRuntime.Redstone;
 using Babybus.Evo.RemoteControl;
+using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5de6;
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5de5
 {
     /// <summary>
@@ -246,8 +247,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             if (IsDisposed) return;
 
             //调用显示进度条
-            AppCore.Facade.SendNotification(R.Cmds.UIs.Main.interactionStepCmds.初始化无图的正常进度条, Basket, _targetNum, 0.8f, new Vector3(0, 1.5f, 0));
-            AppCore.Facade.SendNotification(R.Cmds.UIs.Main.interactionStepCmds.显示无图的正常进度条);
+            AppCore.Facade.SendNotification(InteractionStepCmds.INIT_NORMAL_PROGRESS_WITHOUT_ICON, Basket, _targetNum, 0.8f, new Vector3(0, 1.5f, 0));
+            AppCore.Facade.SendNotification(InteractionStepCmds.SHOW_NORMAL_PROGRESS_WITHOUT_ICON);
 
             // Stored last. If the widget is disposed during the intro, the callback is never kept.
             _finishCallBack = finishCallBack;
@@ -295,11 +296,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 // seconds before resetting the belt and calling back.
                 ChineseCharacterUtility.Invoke(RefSObject, () =>
                 {
-                    AppCore.Facade.SendNotification(R.Cmds.UIs.Main.interactionStepCmds.隐藏无图的正常进度条);
+                    AppCore.Facade.SendNotification(InteractionStepCmds.HIDE_NORMAL_PROGRESS_WITHOUT_ICON);
                     //展示完成效果
-                    AppCore.Facade.SendNotification(R.Cmds.UIs.Main.characterLearningCmds.展示完成效果);
+                    AppCore.Facade.SendNotification(CharacterLearningCmds.SHOW_FINISH_EFFECT);
                     //播放默认背景音
-                    AppCore.Facade.SendNotification(R.Cmds.UIs.Main.characterLearningCmds.播放默认BGM);
+                    AppCore.Facade.SendNotification(CharacterLearningCmds.PLAY_DEFAULT_BGM);
                     ChineseCharacterUtility.Invoke(RefSObject, () =>
                     {
                         _conveyerControllerWidget.PauseMoveConveyerBelt();
@@ -369,7 +370,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             Audio.Bgm.Pause();
             // Pauses the spawn timeline, the pieces and the belt together. The next ClickAction
             // resumes all three. Clearing _isNeedGuidance is what makes Update accept taps.
-            AppCore.Facade.SendNotification(R.Cmds.UIs.Main.guideCmds.显示点击引导, _elephantControllerWidget.Anim_R.transform.position + new Vector3(0, 1f, 0));
+            AppCore.Facade.SendNotification(GuideCmds.SHOW_CLICK_GUIDE, _elephantControllerWidget.Anim_R.transform.position + new Vector3(0, 1f, 0));
             Audio.Voice.Play("z_0x5de5.seg/audio/voice/vxzgong003.ogg");
             _tween.Pause();
             _dumbbellControllerWidgets.ForEach(x => { x.StopMove(); });
@@ -423,7 +424,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 {
                     _successNum++;
                     _basketControllerWidget.UpdateDumbbellNum();
-                    AppCore.Facade.SendNotification(R.Cmds.UIs.Main.interactionStepCmds.升级无图的正常进度条);
+                    AppCore.Facade.SendNotification(InteractionStepCmds.UPGRADE_NORMAL_PROGRESS_WITHOUT_ICON);
                     GameFinish();
                 });
         }
@@ -453,7 +454,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // spawn timeline, belt and pieces.
             if (_tween != null && !_tween.IsPlaying())
             {
-                AppCore.Facade.SendNotification(R.Cmds.UIs.Main.guideCmds.隐藏引导);
+                AppCore.Facade.SendNotification(GuideCmds.HIDE_GUIDE);
                 _tween.PlayForward();
                 _conveyerControllerWidget.ContinueMoveConveyerBelt();
                 _dumbbellControllerWidgets.ForEach(x => { x.ContinueMove(); });

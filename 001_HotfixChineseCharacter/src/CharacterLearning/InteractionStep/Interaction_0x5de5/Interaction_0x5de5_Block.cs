@@ -32,10 +32,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = AddWidget<Interaction_0x5de5_Widget>(_interactionTrans);
+            _interactionWidget = AddWidget<Interaction_0x5de5_Widget>(_interactionTrans);
             // The page item info must exist before InitPageItem sends it with the notification.
             _pageItemInfo_0x5de5 = new PageItemInfo_0x5de5();
-            (pfy as Interaction_0x5de5_Widget).PreInit(_character);
+            (_interactionWidget as Interaction_0x5de5_Widget).PreInit(_character);
         }
 
         protected override void InitPageItem()
@@ -44,7 +44,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // The notification carries both the layout dictionary and the widget's page items;
             // keys are expected to line up with item indices.
             SendNotification("interactionstepcmds_page_items_configuration_complete",
-                _pageItemInfo_0x5de5.pageItemInfoDic, pfy.PageItems);
+                _pageItemInfo_0x5de5.pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()
@@ -63,7 +63,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void StartInteraction()
         {
             base.StartInteraction();
-            (pfy as Interaction_0x5de5_Widget).Init(Finish);
+            (_interactionWidget as Interaction_0x5de5_Widget).Init(Finish);
         }
 
         public override void Finish()

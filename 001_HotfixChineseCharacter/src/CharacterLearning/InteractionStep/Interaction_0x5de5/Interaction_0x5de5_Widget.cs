@@ -37,7 +37,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public override void Init(System.Action finishCallBack)
         {
             base.Init(finishCallBack);
-            AppCore.Facade.SendNotification(R.Cmds.UIs.Main.sceneCameraCmds.移动到指定点, PlayCameraPoint);
+            AppCore.Facade.SendNotification(SceneCameraCmds.MOVE_TO_POINT, PlayCameraPoint);
             // The 0.8s delay gives the camera time to move before the intro starts.
             ChineseCharacterUtility.Invoke(RefSObject,()=> { gameTickWidget.Init(finishCallBack); },0.8f);
         }

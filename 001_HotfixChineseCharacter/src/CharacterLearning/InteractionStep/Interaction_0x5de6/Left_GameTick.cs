@@ -475,7 +475,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                         // sheep on the first two free right points.
                         if (!rightInsP.isFull && x.num > 0)
                         {
-                            rightInsP.InstanceSheep(_mainCam, sheepType: x.sheepType);
+                            rightInsP.InstanceSheep(_mainCam, false, x.sheepType);
                             ChangeTextNum(x.sheepType, false);
                             rightInsP.isFull = true;
                             x.num--;
@@ -529,7 +529,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
             bool isGuidance = _progress == 1;
 
-            rightInsPs.ForEach(rightInsP => rightInsP.BeginMove(isGuidance));
+            rightInsPs.ForEach(rightInsP => rightInsP.BeginMove(isGuidance, false));
             leftInsPs.ForEach(leftInsP => leftInsP.BeginMove(isGuidance, true));
             SetTextInfo();
         }

@@ -70,8 +70,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = this.AddWidget<Interaction_0x5df1_Widget>(_interactionTrans);
-            var widget = pfy as Interaction_0x5df1_Widget;
+            _interactionWidget = this.AddWidget<Interaction_0x5df1_Widget>(_interactionTrans);
+            var widget = _interactionWidget as Interaction_0x5df1_Widget;
 
             // LoadOptions runs before InitSprites. LoadOptions3 runs later, in StartTalk.
             interaction = this.AddWidget<FixJiSpriteControl>(widget.FixCharacter.transform);
@@ -85,7 +85,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitPageItem();
             //配置特殊展示的pageItem
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x5df1().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x5df1().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

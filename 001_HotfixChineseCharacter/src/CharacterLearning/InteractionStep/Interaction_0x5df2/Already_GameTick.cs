@@ -175,7 +175,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     _isShowGuide = true;
                     AppCore.Facade.SendNotification("guidecmds_hide_guide");
                     _audioHintManager.StartHint();
-                    _audioHintManager.SetHintCallback();
+                    _audioHintManager.SetHintCallback(null);
                     _audioHintManager.StopHint();
                     hitSprite.Sprite_New.GetComponent<Animator>().SetTrigger("Talk");
                     slingCtrl.canClick = false;

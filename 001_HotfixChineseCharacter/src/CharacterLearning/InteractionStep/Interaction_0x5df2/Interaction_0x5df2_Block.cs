@@ -37,8 +37,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = AddWidget<Interaction_0x5df2_Widget>(_interactionTrans);
-            Interaction_0x5df2_Widget _pfy = pfy as Interaction_0x5df2_Widget;
+            _interactionWidget = AddWidget<Interaction_0x5df2_Widget>(_interactionTrans);
+            Interaction_0x5df2_Widget _pfy = _interactionWidget as Interaction_0x5df2_Widget;
 
             gameStepTick = AddWidget<Already_GameTick>(_pfy.SmallGame.transform);
             playCameraTrans = _pfy.PlayCamera.transform;
@@ -47,8 +47,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification(GameCmdDefine.InteractionStepCmds.PageItemsConfigurationComplete,
-                new PageItemInfo_0x5df2().pageItemInfoDic, pfy.PageItems);
+            SendNotification(InteractionStepCmds.PAGE_ITEMS_CONFIGURATION_COMPLETE,
+                new PageItemInfo_0x5df2().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()
@@ -71,7 +71,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void StartInteraction()
         {
             base.StartInteraction();
-            SendNotification(GameCmdDefine.SceneCameraCmds.EnablePropCamera);
+            SendNotification(SceneCameraCmds.ENABLE_PROP_CAMERA);
             ChineseCharacterUtility.StartCor(RefSObject, StartTalk());
         }
 
@@ -97,7 +97,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             // The 0.5 s wait matches the camera move time, so the callback runs after the move
             // completes.
-            AppCore.Facade.SendNotification(GameCmdDefine.SceneCameraCmds.MoveToPoint, playCameraTrans, 0.5f);
+            AppCore.Facade.SendNotification(SceneCameraCmds.MOVE_TO_POINT, playCameraTrans, 0.5f);
             yield return Coro.Wait(0.5f);
             callBack?.Invoke();
         }

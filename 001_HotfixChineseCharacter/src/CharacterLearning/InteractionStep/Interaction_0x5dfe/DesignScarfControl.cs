@@ -8,6 +8,7 @@ using UnityEngine;
 using UnityEngine.Rendering;
 using Random = UnityEngine.Random;
 using Task = System.Threading.Tasks.Task;
+using static Hotfix.Audio;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5dfe
 {
@@ -76,7 +77,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public void StartInteraction()
         {
             // The camera move takes 0.5 s, and the options start loading 0.2 s into it.
-            AppCore.Facade.SendNotification(GameCmdDefine.SceneCameraCmds.MoveToPoint, CameraPoint, 0.5f);
+            AppCore.Facade.SendNotification(SceneCameraCmds.MOVE_TO_POINT, CameraPoint, 0.5f);
           
             WaitToFireAciton(0.2f, () =>
             {    
@@ -157,8 +158,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 return;
             }
 
-            AppCore.Facade.SendNotification(GameCmdDefine.InteractionStepCmds.ShowCommonOptionBar);
-            AppCore.Facade.SendNotification(GameCmdDefine.InteractionStepCmds.StartHintCommonOption);
+            AppCore.Facade.SendNotification(InteractionStepCmds.SHOW_COMMON_OPTION_BAR);
+            AppCore.Facade.SendNotification(InteractionStepCmds.START_HINT_COMMON_OPTION);
             canHint = true;
             if (index == 0)
             {
@@ -184,7 +185,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                         Voice.Play("z_0x5dfe.seg/audio/voice/vxzyi005.ogg");
                     }
 
-                    AppCore.Facade.SendNotification(GameCmdDefine.InteractionStepCmds.HintCommonOptionOnce);
+                    AppCore.Facade.SendNotification(InteractionStepCmds.HINT_COMMON_OPTION_ONCE);
                 }
             }
 
@@ -202,7 +203,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
             if (state == 0)
             {
-                AppCore.Facade.SendNotification(GameCmdDefine.InteractionStepCmds.PlayInteractionCharacter);
+                AppCore.Facade.SendNotification(InteractionStepCmds.PLAY_INTERACTION_CHARACTER);
                 // On the first pick no coloured scarf is showing yet, so the original orange scarf
                 // is hidden instead.
                 if (_currentSelectIndex >= 0)
@@ -235,7 +236,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     .SetLink(gameObject).OnComplete(() =>
                     {
                         scarfScale.Scale();
-                        AppCore.Facade.SendNotification(GameCmdDefine.InteractionStepCmds.PlayInteractionCharacter);
+                        AppCore.Facade.SendNotification(InteractionStepCmds.PLAY_INTERACTION_CHARACTER);
                     });
                 // In state 1 every hit schedules Finish after 1.2 s. _currentSelectIndex counts
                 // hits here (it starts at 0), and the third hit makes it reach 3.
@@ -252,12 +253,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             if (state == 0)
             {
-                AppCore.Facade.SendNotification(GameCmdDefine.InteractionStepCmds.HideCommonOptionBar);
+                AppCore.Facade.SendNotification(InteractionStepCmds.HIDE_COMMON_OPTION_BAR);
                 WaitToFireAciton(0.3f, StartDecoration);
             }
             else
             {
-                AppCore.Facade.SendNotification(GameCmdDefine.InteractionStepCmds.HideCommonOptionBar);
+                AppCore.Facade.SendNotification(InteractionStepCmds.HIDE_COMMON_OPTION_BAR);
                 WaitToFireAciton(1.2f, Finish);
             }
         }

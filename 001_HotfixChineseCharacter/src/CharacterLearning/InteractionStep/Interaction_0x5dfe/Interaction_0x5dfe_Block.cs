@@ -26,8 +26,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public override List<string> ListenNotices()
         {
             base.ListenNotices();
-            _listenNotices.Add(InteractionStepEvent.UP_COMMON_OPTION_ITEM);
-            _listenNotices.Add(InteractionStepEvent.DOWN_COMMON_OPTION_ITEM);
+            _listenNotices.Add(InteractionStepCmds.UP_COMMON_OPTION_ITEM);
+            _listenNotices.Add(InteractionStepCmds.DOWN_COMMON_OPTION_ITEM);
             return _listenNotices;
         }
 
@@ -38,10 +38,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             switch (name)
             {
                 // Once the child touches an option, hint prompts stop.
-                case InteractionStepEvent.DOWN_COMMON_OPTION_ITEM:
+                case InteractionStepCmds.DOWN_COMMON_OPTION_ITEM:
                     designControl.canHint = false;
                     break;
-                case InteractionStepEvent.UP_COMMON_OPTION_ITEM:
+                case InteractionStepCmds.UP_COMMON_OPTION_ITEM:
                     // The argument is the dragged DragEvent2D component. Its parent's sibling
                     // index selects the decoration.
                     var data = (DragEvent2D)args[0];
@@ -62,8 +62,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            interactionWidget = AddWidget<Interaction_0x5dfe_Widget>(_interactionTrans) as Interaction_0x5dfe_Widget;
-            var wg = interactionWidget as Interaction_0x5dfe_Widget;
+            _interactionWidget = AddWidget<Interaction_0x5dfe_Widget>(_interactionTrans) as Interaction_0x5dfe_Widget;
+            var wg = _interactionWidget as Interaction_0x5dfe_Widget;
             scarf = wg.Scarf.transform;
             designControl = AddWidget<DesignScarfControl>(wg.Makescarf.transform);
             boy = AddWidget<SiGirlControl>(wg.Boy.transform);
@@ -75,7 +75,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification(InteractionStepEvent.PAGE_ITEMS_CONFIGURATION_COMPLETE,new PageItemInfo_0x5dfe().pageItemInfoDic,interactionWidget.PageItems);
+            SendNotification(InteractionStepCmds.PAGE_ITEMS_CONFIGURATION_COMPLETE,new PageItemInfo_0x5dfe().pageItemInfoDic,_interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()
@@ -94,7 +94,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void StartInteraction()
         {
             base.StartInteraction();
-            SendNotification(SceneCameraEvent.ENABLE_PROP_CAMERA);
+            SendNotification(SceneCameraCmds.ENABLE_PROP_CAMERA);
             ChineseCharacterUtility.StartCor(RefSObject,StartTalk());
         }
 
@@ -134,12 +134,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             scarf.Find("展示效果").GetComponent<App.Main.EffectHolder>().Play();
             // Waits the voice length plus 0.5 s before the finish effect.
             yield return Coro.Wait(Audio.Voice.Play("z_0x5dfe.seg/audio/voice/vxzjin002.ogg").Length + 0.5f);
-            AppCore.Facade.SendNotification(CharacterLearningEvent.SHOW_FINISH_EFFECT);
-            SendNotification(InteractionStepEvent.HIDE_INTERACTION_CHARACTER);
+            AppCore.Facade.SendNotification(CharacterLearningCmds.SHOW_FINISH_EFFECT);
+            SendNotification(InteractionStepCmds.HIDE_INTERACTION_CHARACTER);
             // The scarf is hidden and the camera reset before Finish, with 0.8 s for the camera to
             // move back.
             scarf.gameObject.SetActive(false);
-            AppCore.Facade.SendNotification(SceneCameraEvent.MOVE_TO_ORI_POINT);
+            AppCore.Facade.SendNotification(SceneCameraCmds.MOVE_TO_ORI_POINT);
             yield return Coro.Wait(0.8f);
             Finish();
         }

@@ -71,10 +71,10 @@ public class Interaction_0x5e03_Block : InteractionBaseBlock
     protected override void InitWidget()
     {
         base.InitWidget();
-        pfy = AddWidget<Interaction_0x5e03_Widget>(_interactionTrans);
+        _interactionWidget = AddWidget<Interaction_0x5e03_Widget>(_interactionTrans);
         // _widget is null until this runs, so HandleNotices relies on the widget being created
         // before any option notice arrives.
-        _widget = pfy as Interaction_0x5e03_Widget;
+        _widget = _interactionWidget as Interaction_0x5e03_Widget;
     }
 
     protected override void InitPageItem()
@@ -82,7 +82,7 @@ public class Interaction_0x5e03_Block : InteractionBaseBlock
         base.InitPageItem();
         // Sends the 0x5e03 appear settings together with the widget's page items so both can be
         // matched by index.
-        SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x5e03().pageItemInfoDic, pfy.PageItems);
+        SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x5e03().pageItemInfoDic, _interactionWidget.PageItems);
     }
 
     protected override void GetAudioReady()

@@ -79,7 +79,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             Cloth.SetActive(true);
 
             sewUpStepIns.Init(CharacterEffect, OnSewUpFinish);
-            AppCore.Facade.SendNotification(SceneCameraEvent.MOVE_TO_POINT, SewUpCameraTrans, 1f);
+            AppCore.Facade.SendNotification(SceneCameraCmds.MOVE_TO_POINT, SewUpCameraTrans, 1f);
             // Input is held back until the intro voice ends plus 0.3 s. The cloth effect is shown
             // only when the needle reports that sewing is done.
             ChineseCharacterUtility.Invoke(RefSObject, () =>
@@ -93,7 +93,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         private async void LoadCharacterEffect(string character)
         {
-            AppCore.Facade.SendNotification(SceneCameraEvent.ENABLE_PROP_CAMERA);
+            AppCore.Facade.SendNotification(SceneCameraCmds.ENABLE_PROP_CAMERA);
             CharacterEffect.SetActive(true);
             var res = await AppCore.Res.LoadAsync<GameObject>($"{AB}/prefab/charactereffect.prefab",Token);
             // The widget may be disposed while the prefab loads. In that case nothing is
@@ -101,7 +101,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             if (res != null && IsDisposed == false)
             {
                 GameObject characterEffect = GameObject.Instantiate(res.Result,CharacterEffect.transform);
-                var characterEffectWidget = AddWidget<Interaction_0x53e3.CharacterEffectWidget>(characterEffect.transform);
+                var characterEffectWidget = AddWidget<CharacterEffectWidget>(characterEffect.transform);
                 characterEffectWidget.GetCharacterEffect(character, CharacterEffectType.叠字);
                 characterEffectWidget.SetFaceColor(ColorType.黄色);
                 characterEffectWidget.SetOutLineColor(Color.white);
@@ -129,7 +129,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // Each sub-step expects the cloth at its own spot in front of its camera point.
             Cloth.transform.position = new Vector3(0, 0.1f, -0.15f);
             dyeStepIns.Init(CharacterEffect, OnDyeFinish);
-            AppCore.Facade.SendNotification(SceneCameraEvent.MOVE_TO_POINT, DyeCameraTrans, 0.7f);
+            AppCore.Facade.SendNotification(SceneCameraCmds.MOVE_TO_POINT, DyeCameraTrans, 0.7f);
             ChineseCharacterUtility.Invoke(RefSObject, () => { dyeStepIns.StartInteraction(); }, 1f);
         }
 
@@ -139,14 +139,14 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // This is relative to the current local position, so each call shifts the cloth
             // another 0.27 forward.
             Cloth.transform.localPosition += new Vector3(0, 0, 0.27f);
-            AppCore.Facade.SendNotification(SceneCameraEvent.MOVE_TO_POINT,AppliqueCameraTrans,0.7f);
+            AppCore.Facade.SendNotification(SceneCameraCmds.MOVE_TO_POINT,AppliqueCameraTrans,0.7f);
             ChineseCharacterUtility.Invoke(RefSObject, () => { appliqueStepIns.StartInteraction();}, 1f);
         }
 
         private void OnAppliqueFinish()
         {
-            FinishCallBack?.Invoke();
-            AppCore.Facade.SendNotification(SceneCameraEvent.MOVE_TO_ORI_POINT);
+            _finishCallBack?.Invoke();
+            AppCore.Facade.SendNotification(SceneCameraCmds.MOVE_TO_ORI_POINT);
         }
 
         /// <summary>
@@ -156,7 +156,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void OnDispose()
         {
             base.OnDispose();
-            AppCore.Facade?.SendNotification(SceneCameraEvent.MOVE_TO_ORI_POINT);
+            AppCore.Facade?.SendNotification(SceneCameraCmds.MOVE_TO_ORI_POINT);
             if (null != _rt)
             {
                 UnityEngine.Object.Destroy(_rt);

@@ -120,7 +120,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             var second = _targetPoint[_nowPosNum + 1];
             if (!_isTV)
             {
-                AppCore.Facade.SendNotification(GuideEvent.SHOW_DRAG_GUIDE, first, second);
+                AppCore.Facade.SendNotification(GuideCmds.SHOW_DRAG_GUIDE, first, second);
                 Audio.Voice.Play("z_0x5e03.seg/audio/voice/vxzbu002.ogg");
             }
             else
@@ -144,7 +144,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 ChineseCharacterUtility.RemoveCor(_currentCor);
                 _currentCor = null;
             }
-            AppCore.Facade.SendNotification(GuideEvent.HIDE_GUIDE);
+            AppCore.Facade.SendNotification(GuideCmds.HIDE_GUIDE);
         }
         
         public void OnEndDrag(PointerEventData eventData)
@@ -170,7 +170,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 _characterEffect.SetActive(false);
                 // Switching the effect off and on again restarts its playback at the new stitch.
                 _characterEffect.SetActive(true);
-                AppCore.Facade.SendNotification(CharacterLearningEvent.PLAY_CHARACTER_PRONUNCIATION);
+                AppCore.Facade.SendNotification(CharacterLearningCmds.PLAY_CHARACTER_PROUNUNCIATION);
                 // Blocks further drags and Enter presses until AnimPlay finishes its 0.5 s.
                 Col.enabled = false;
                 ChineseCharacterUtility.StartCor(RefSObject, AnimPlay(0.5f));
@@ -247,12 +247,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         public void SetCutTip(int num)
         {
-            AppCore.Facade.SendNotification(InteractionEvent.Interaction_0x5e03.CHANGE_TIP_DATA, num);
+            AppCore.Facade.SendNotification(Interaction_0x5e03Cmds.CHANGE_TIP_DATA, num);
         }
 
         public void HideCutTip()
         {
-            AppCore.Facade.SendNotification(InteractionEvent.Interaction_0x5e03.HIDE_TIP);
+            AppCore.Facade.SendNotification(Interaction_0x5e03Cmds.HIDE_TIP);
         }
         
         private void OnApplicationPause(object obj)

@@ -27,8 +27,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 		protected override void InitWidget()
 		{
 			base.InitWidget();
-			pfy = AddWidget<Interaction_0x5f00_Widget>(_interactionTrans);
-			_iw = pfy as Interaction_0x5f00_Widget;
+			_interactionWidget = AddWidget<Interaction_0x5f00_Widget>(_interactionTrans);
+			_iw = _interactionWidget as Interaction_0x5f00_Widget;
 			_openGameControl = AddWidget<OpenGameControl>(_iw.GameStepTick.transform);
 
 			_flowerTransforms = new List<Transform>();
@@ -51,7 +51,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 		{
 			base.InitPageItem();
 			SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x5f00().pageItemInfoDic,
-				pfy.PageItems);
+				_interactionWidget.PageItems);
 		}
 
 		protected override void GetAudioReady()

@@ -30,7 +30,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         public int enterNum = 0;
 
-        public List<Hotfix.ChineseCharacter.KaiFlowerPitItem> noIrrgateList = new List<KaiFlowerPitItem>();
+        public List<KaiFlowerPitItem> noIrrgateList = new List<KaiFlowerPitItem>();
         private int _showOverNum = 0;
 
         private Transform _curTool;

@@ -68,7 +68,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         protected override void GetAudioReady()
         {
-            _audioType = typeof(R);
+            _audioType = typeof(ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x5f13.z_0x5f13_seg.audio);
             base.GetAudioReady();
         }
 

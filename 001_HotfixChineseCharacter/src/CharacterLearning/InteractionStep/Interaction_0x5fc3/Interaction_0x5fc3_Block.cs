@@ -69,8 +69,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            _pfy = AddWidget<Interaction_0x5fc3_Widget>(_interactionTrans);
-            _widget = _pfy as Interaction_0x5fc3_Widget;
+            _interactionWidget = AddWidget<Interaction_0x5fc3_Widget>(_interactionTrans);
+            _widget = _interactionWidget as Interaction_0x5fc3_Widget;
             // Setup is delayed 2.5 seconds through RefSObject. If the object is gone before then,
             // neither the character nor the finish callback is set.
             ChineseCharacterUtility.Invoke(RefSObject, () =>
@@ -83,7 +83,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x5fc3().pageItemInfoDic, _pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x5fc3().pageItemInfoDic, _interactionWidget.PageItems);
         }
         protected override void GetAudioReady()
         {

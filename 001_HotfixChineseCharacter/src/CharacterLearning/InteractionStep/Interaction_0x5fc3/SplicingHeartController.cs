@@ -180,11 +180,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             if (immediately)
             {
                 _hints[state].HintOnce();
-                App.Main.Audio.Voice.Play("z_0x5fc3.seg/audio/voice/vxzxin003.ogg", false);
+                Audio.Voice.Play("z_0x5fc3.seg/audio/voice/vxzxin003.ogg", false);
             }
             _hints[state].SetHintCallback(() =>
             {
-                App.Main.Audio.Voice.Play("z_0x5fc3.seg/audio/voice/vxzxin003.ogg", false);
+                Audio.Voice.Play("z_0x5fc3.seg/audio/voice/vxzxin003.ogg", false);
             }, null);
             _hints[state].StartHint();
         }

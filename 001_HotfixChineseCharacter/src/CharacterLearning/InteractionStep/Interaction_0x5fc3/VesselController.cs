@@ -71,7 +71,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         public void OnHit()
         {
-            App.Main.Audio.Sound.Play("z_0x5fc3.seg/audio/sound/sfxcgxzxin04101.ogg", false);
+            Audio.Sound.Play("z_0x5fc3.seg/audio/sound/sfxcgxzxin04101.ogg", false);
             VesselLine.SetActive(false);
             // This reports the hit to the controller and then deactivates this vessel's object.
             // The scale widget and the effect placement still run afterwards.

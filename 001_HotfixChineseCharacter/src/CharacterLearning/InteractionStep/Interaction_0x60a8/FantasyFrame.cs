@@ -67,13 +67,13 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             if (null != _target)
             {
-                Destroy(_target);
+                GameObject.Destroy(_target);
             }
 
             GameObject temp = null;
             if (needInstantiate)
             {
-                temp = Instantiate(obj, FantasyPoint);
+                temp = GameObject.Instantiate(obj, FantasyPoint);
             }
             else
             {

@@ -35,8 +35,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 			base.InitWidget();
 			// The widget must be created first, since the gift control is built under its
 			// givingGifts object and the boy is looked up from its transform.
-			pfy = AddWidget<Interaction_0x60a8_Widget>(_interactionTrans);
-			_iw = pfy as Interaction_0x60a8_Widget;
+			_interactionWidget = AddWidget<Interaction_0x60a8_Widget>(_interactionTrans);
+			_iw = _interactionWidget as Interaction_0x60a8_Widget;
 			
 			showTheWayControl = AddWidget<ShowTheWayToGiveGiftControl>(_iw.givingGifts.transform);
 			// Assigned before StartInteraction, so the control has the character when the child
@@ -51,7 +51,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 			base.InitPageItem();
 
 			SendNotification("interactionstepcmds_page_items_configuration_complete",
-				new PageItemInfo_0x60a8().pageItemInfoDic, pfy.PageItems);
+				new PageItemInfo_0x60a8().pageItemInfoDic, _interactionWidget.PageItems);
 		}
 
 		protected override void GetAudioReady()
@@ -71,7 +71,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 			base.StartInteraction();
 
 			SendNotification("scenecameracmds_enable_prop_camera");
-			RefSObject.StartCor(StartTalk());
+			ChineseCharacterUtility.StartCor(RefSObject, StartTalk());
 		}
 
 		/// <summary>
@@ -101,7 +101,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 		void OnFinishTreatment()
 		{
 			// The handle is kept so this closing sequence can be referred to after it starts.
-			_currentCorutine = RefSObject.StartCor(EndTalk());
+			_currentCorutine = ChineseCharacterUtility.StartCor(RefSObject, EndTalk());
 		}
 
 		public override void OnRemove()

@@ -106,21 +106,21 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitFinder()
         {
             base.InitFinder();
-            this.CameraPoint = this.BaseView.FindObject("相机点", transform).transform;
-            this.CellParent = this.BaseView.FindObject("格子", transform).transform;
-            this.HideEffect = this.BaseView.FindObject("角色消失", transform);
-            this.FinishEffect = this.BaseView.FindObject("成功特效大爱心", transform);
-            this.BoyNinTram = this.BaseView.FindObject("小男孩", transform);
-            this.Grandfathers = this.BaseView.FindObject("爷爷们", transform);
-            this.Gifts = this.BaseView.FindObject("礼物", transform);
-            this.Plane = this.BaseView.FindObject("Plane", transform);
-            this.LinePool = this.BaseView.FindObject("[线池]", transform);
-            this.CarpetPool = this.BaseView.FindObject("[地毯池]", transform);
-            this.Cameraprojection = this.BaseView.FindObject("[实时相机投影]", transform);
-            this.Characterdisappearance = this.BaseView.FindObject("角色消失", transform);
-            this.Obstacles = this.BaseView.FindObject("障碍", transform);
-            this.Dao_ju_tuo_wei = this.BaseView.FindObject("道具拖尾", transform);
-            this.CharacterEffect = this.BaseView.FindObject("成功特效大爱心/字特效", transform);
+            this.CameraPoint = BaseView.FindObject("相机点", transform).transform;
+            this.CellParent = BaseView.FindObject("格子", transform).transform;
+            this.HideEffect = BaseView.FindObject("角色消失", transform);
+            this.FinishEffect = BaseView.FindObject("成功特效大爱心", transform);
+            this.BoyNinTram = BaseView.FindObject("小男孩", transform);
+            this.Grandfathers = BaseView.FindObject("爷爷们", transform);
+            this.Gifts = BaseView.FindObject("礼物", transform);
+            this.Plane = BaseView.FindObject("Plane", transform);
+            this.LinePool = BaseView.FindObject("[线池]", transform);
+            this.CarpetPool = BaseView.FindObject("[地毯池]", transform);
+            this.Cameraprojection = BaseView.FindObject("[实时相机投影]", transform);
+            this.Characterdisappearance = BaseView.FindObject("角色消失", transform);
+            this.Obstacles = BaseView.FindObject("障碍", transform);
+            this.Dao_ju_tuo_wei = BaseView.FindObject("道具拖尾", transform);
+            this.CharacterEffect = BaseView.FindObject("成功特效大爱心/字特效", transform);
         }
 
         public void FindOutside(Transform outParent)
@@ -609,7 +609,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             RemoveRemoteControlButtonListen();
 
             AppCore.UI.Close(UIs.WndImageBox0x60a8);
-            RefSObject.RemoveAllCor();
+            ChineseCharacterUtility.RemoveAllCor(RefSObject);
         }
 
         # endregion

@@ -29,9 +29,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            // pfy holds the widget for the base class; _widget keeps the typed reference.
-            pfy = AddWidget<Interaction_0x6211_Widget>(_interactionTrans);
-            _widget = pfy as Interaction_0x6211_Widget;
+            // _interactionWidget holds the widget for the base class; _widget keeps the typed reference.
+            _interactionWidget = AddWidget<Interaction_0x6211_Widget>(_interactionTrans);
+            _widget = _interactionWidget as Interaction_0x6211_Widget;
             // The character must be set before PreInit and Init, which hand it on to the steps.
             _widget.SetCharacter(_character);
             _widget.PreInit();
@@ -44,7 +44,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             SendNotification(
                 "interactionstepcmds_page_items_configuration_complete",
                 new PageItemInfo_0x6211().pageItemInfoDic,
-                pfy.PageItems);
+                _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

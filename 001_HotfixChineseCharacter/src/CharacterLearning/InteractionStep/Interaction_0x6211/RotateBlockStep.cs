@@ -106,7 +106,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         
         private Action _rotateSuccessCallBack;
         private int _successNum = 0;
-        private CoroutineID _guidanceCor; 
+        private ILRSCoroutine.CoroutineID _guidanceCor; 
         private Sequence _sequence;
         private bool _isTv;
         /// <summary>

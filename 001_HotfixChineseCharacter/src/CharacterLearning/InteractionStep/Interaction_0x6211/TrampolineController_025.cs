@@ -11,7 +11,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
     public class TrampolineController_025 : BaseWidgetWithSObject
     {
         public Animator Anim { get; private set; }
-        private CoroutineID _animCor;
+        private ILRSCoroutine.CoroutineID _animCor;
         protected TrampolineController_025(Transform transform) : base(transform)
         {
         }

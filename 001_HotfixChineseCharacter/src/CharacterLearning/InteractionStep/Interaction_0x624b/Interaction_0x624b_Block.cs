@@ -58,9 +58,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            // The widget is stored in the base field pfy and cast to its real type in
+            // The widget is stored in the base field _interactionWidget and cast to its real type in
             // InitInteraction.
-            pfy = AddWidget<Interaction_0x624b_Widget>(_interactionTrans);
+            _interactionWidget = AddWidget<Interaction_0x624b_Widget>(_interactionTrans);
             _pageItemInfo_0x624b = new PageItemInfo_0x624b();
         }
 
@@ -69,13 +69,13 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitPageItem();
             // The page-item layout is sent together with the widget's PageItems so the shared step
             // can animate each item as it appears.
-            SendNotification("interactionstepcmds_page_items_configuration_complete", _pageItemInfo_0x624b.pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", _pageItemInfo_0x624b.pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void InitInteraction()
         {
             base.InitInteraction();
-            _theInteractionWidget = pfy as Interaction_0x624b_Widget;
+            _theInteractionWidget = _interactionWidget as Interaction_0x624b_Widget;
             _theInteractionWidget.Init(Finish);
         }
 

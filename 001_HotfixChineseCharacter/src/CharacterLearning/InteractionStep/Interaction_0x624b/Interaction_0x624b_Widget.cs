@@ -11,6 +11,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using XPI;
 using static XPI.Res;
+using static Hotfix.Audio;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x624b
 {
@@ -53,7 +54,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         private EffectHolder _changeEffectHolder;
 
-        private CoroutineID _hintCor;
+        private ILRSCoroutine.CoroutineID _hintCor;
 
         private int _roundTargetIndex = -1;
 

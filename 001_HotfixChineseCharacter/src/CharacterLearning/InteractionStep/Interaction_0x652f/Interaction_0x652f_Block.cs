@@ -148,7 +148,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
             _interaction_0x652fWidget = this.AddWidget<Interaction_0x652fWidget>(_interactionTrans);
 
-            widget = _interaction_0x652fWidget;
+            _interactionWidget = _interaction_0x652fWidget;
             // CompleteGame is handed to the widget as its completion callback. The widget decides
             // when the puzzle is done.
             _interaction_0x652fWidget.Init(_character, _sceneCameraProxy.mainCameraWidget.Self_Camera, CompleteGame);

@@ -30,15 +30,15 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            // pfy is the lesson view, and later steps cast it to Interaction_0x65e5Widget.
-            pfy = AddWidget<Interaction_0x65e5Widget>(_interactionTrans);
+            // _interactionWidget is the lesson view, and later steps cast it to Interaction_0x65e5Widget.
+            _interactionWidget = AddWidget<Interaction_0x65e5Widget>(_interactionTrans);
         }
 
         protected override void InitPageItem()
         {
             base.InitPageItem();
             // The page items are configured from a fresh PageItemInfo_0x65e5 dictionary.
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x65e5().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x65e5().pageItemInfoDic, _interactionWidget.PageItems);
         }
         protected override void GetAudioReady()
         {
@@ -50,7 +50,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitInteraction();
             // This lesson's interaction does not wait for a tap on the character.
             _isNeedInteractionCharacter = false;/* NO need to click character*/
-            _specificInteraction = pfy as Interaction_0x65e5Widget;
+            _specificInteraction = _interactionWidget as Interaction_0x65e5Widget;
             _sun = AddWidget<SunControlWidget>(_specificInteraction.Tai_yang_Trans);
             _growContrl = AddWidget<SunGrowFlowerControlWidget>(_specificInteraction.ColloctSunGameCtrlTrans);
             //flow clouds

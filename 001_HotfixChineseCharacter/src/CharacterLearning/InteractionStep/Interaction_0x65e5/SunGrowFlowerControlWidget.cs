@@ -58,7 +58,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         public void StartInteraction()
         {
-            RefSObject.StartCor(GetStart());
+            ChineseCharacterUtility.StartCor(RefSObject, GetStart());
         }
 
         IEnumerator GetStart()
@@ -145,7 +145,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // yet full. Both return null when all flowers are full.
             SunFlowerControlWidget flower = _isTv ? FindFlower() :FindNearestFlower(sun.SunTrans.position);
             flower.UpLevel();
-            RefSObject.StartCor(SunGrowFlower(sun, flower));
+            ChineseCharacterUtility.StartCor(RefSObject, SunGrowFlower(sun, flower));
             
             CheckFlowerGrowState();
 
@@ -253,7 +253,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             
             sunGenerator.StopGenerate();
             sunGenerator.HideAllSuns();
-            RefSObject.StartCor(WaitToStop());
+            ChineseCharacterUtility.StartCor(RefSObject, WaitToStop());
         }
 
         /// <summary>

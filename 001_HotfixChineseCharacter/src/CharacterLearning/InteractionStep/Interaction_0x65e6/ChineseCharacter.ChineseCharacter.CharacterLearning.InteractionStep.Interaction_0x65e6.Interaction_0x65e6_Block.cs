@@ -23,8 +23,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = this.AddWidget<Interaction_0x65e6_Widget>(_interactionTrans);
-            var temp = pfy as Interaction_0x65e6_Widget;
+            _interactionWidget = this.AddWidget<Interaction_0x65e6_Widget>(_interactionTrans);
+            var temp = _interactionWidget as Interaction_0x65e6_Widget;
             // The obstacle step runs under the widget's Obstacles object and uses the widget's
             // falling effect; both are set before the character effects load.
             tickInteraction = this.AddWidget<Dawn_TickInteraction>(temp.Obstacles.transform);
@@ -36,7 +36,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x65e6().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x65e6().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

@@ -133,7 +133,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 // Removes every coroutine on this object before the bob starts, so a repeated Show
                 // cannot stack two bob loops.
                 ILRSTunnel.CurrentScene.Coroutine.RemoveAll(this.RefSObject);
-                _shakeCor = this.RefSObject.StartCor(ShakeMove());
+                _shakeCor = ChineseCharacterUtility.StartCor(this.RefSObject, ShakeMove());
             });
         }
 
@@ -155,17 +155,17 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     yield return Coro.Wait(_randomTime);
                     // Each bob cycle starts a fresh coroutine and keeps _shakeCor pointing at the
                     // newest one, so ReStartCor and Falling can stop it.
-                    _shakeCor = this.RefSObject.StartCor(ShakeMove());
+                    _shakeCor = ChineseCharacterUtility.StartCor(this.RefSObject, ShakeMove());
                     break;
                 case ObstacleType.BirdNest:
                     _parentTrans.DOLocalMoveY(_parentTrans.localPosition.y + _randomDis, _randomTime).SetEase(Ease.Linear).SetLink(gameObject);
                     yield return Coro.Wait(_randomTime);
-                    _shakeCor = this.RefSObject.StartCor( ShakeMove());
+                    _shakeCor = ChineseCharacterUtility.StartCor(this.RefSObject, ShakeMove());
                     break;
                 case ObstacleType.RainbowClound:
                     _parentTrans.DOLocalMoveY(_parentTrans.localPosition.y + _randomDis, _randomTime).SetEase(Ease.Linear).SetLink(gameObject);
                     yield return Coro.Wait(_randomTime);
-                    _shakeCor = this.RefSObject.StartCor( ShakeMove());
+                    _shakeCor = ChineseCharacterUtility.StartCor(this.RefSObject, ShakeMove());
                     break;
             }
         }
@@ -207,7 +207,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 ChineseCharacterUtility.RemoveCor(_shakeCor);
             }
-            _shakeCor = this.RefSObject.StartCor( ShakeMove());
+            _shakeCor = ChineseCharacterUtility.StartCor(this.RefSObject, ShakeMove());
         }
 
         public void StopAllCoroutines()
@@ -220,19 +220,19 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             switch (type)
             {
                 case ObstacleType.ThunderClound:
-                    this.RefSObject.StartCor( ThunderCloudTimePasses());
+                    ChineseCharacterUtility.StartCor(this.RefSObject, ThunderCloudTimePasses());
                     break;
                 case ObstacleType.Clound:
-                    this.RefSObject.Invoke(() =>
+                    ChineseCharacterUtility.Invoke(this.RefSObject, () =>
                     {
                         Audio.Sound.Play("z_0x65e6.seg/audio/sound/sfxcgxzdan07901.ogg");
                     }, 0.5f);
                     break;
                 case ObstacleType.Bird:
-                    this.RefSObject.StartCor( BirdTimePasses());
+                    ChineseCharacterUtility.StartCor(this.RefSObject, BirdTimePasses());
                     break;
                 case ObstacleType.BirdNest:
-                    this.RefSObject.StartCor( BirdNestTimePasses());
+                    ChineseCharacterUtility.StartCor(this.RefSObject, BirdNestTimePasses());
                     break;
                 case ObstacleType.RainbowClound:       
                     break;
@@ -247,7 +247,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
             ThunderEffect.GetComponent<EffectHolder>().Play();
             // The thunder effect stops after 1s and is hidden 1s after that.
-            this.RefSObject.StartCor( WaitToSetEffectFalse(ThunderEffect, 1f, true));
+            ChineseCharacterUtility.StartCor(this.RefSObject, WaitToSetEffectFalse(ThunderEffect, 1f, true));
             _thunderCallBack?.Invoke();
             yield return Coro.Wait(0.8f);
             // The 0.8s wait lets the thunder play before the cloud shrinks away. The 0.2s wait
@@ -268,10 +268,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 birdEffect[i].Play();
             }
             PlayTrampled();
-            this.RefSObject.StartCor( WaitToSetOffBirdEffect());
+            ChineseCharacterUtility.StartCor(this.RefSObject, WaitToSetOffBirdEffect());
             // Short delay so the trampled animation starts before the fall.
             yield return Coro.Wait(0.16f);
-            this.RefSObject.StartCor( Falling(PauseTrampled));
+            ChineseCharacterUtility.StartCor(this.RefSObject, Falling(PauseTrampled));
         }
 
         IEnumerator WaitToSetOffBirdEffect()
@@ -289,10 +289,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // BirdNestEffect has no setter call in these files, so it must be assigned before a
             // nest counts down.
             BirdNestEffect.SetActive(true);
-            this.RefSObject.StartCor( WaitToSetEffectFalse(BirdNestEffect, 0.5f));
+            ChineseCharacterUtility.StartCor(this.RefSObject, WaitToSetEffectFalse(BirdNestEffect, 0.5f));
             // Hides the nest visual while it falls. The callback passed to Falling shows it again.
             this.transform.GetChild(0).gameObject.SetActive(false);
-            this.RefSObject.StartCor( Falling(()=>{this.transform.GetChild(0).gameObject.SetActive(true);}));
+            ChineseCharacterUtility.StartCor(this.RefSObject, Falling(()=>{this.transform.GetChild(0).gameObject.SetActive(true);}));
         }
 
         IEnumerator Falling(Action action)
@@ -327,7 +327,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // under the obstacle.
             FallingEffect.transform.position = new Vector3(_parentTrans.position.x, 0.1f, 0f);
             FallingEffect.GetComponent<EffectHolder>().Play();
-            this.RefSObject.StartCor(WaitToSetEffectFalse(FallingEffect, 0.5f));
+            ChineseCharacterUtility.StartCor(this.RefSObject, WaitToSetEffectFalse(FallingEffect, 0.5f));
             yield return Coro.Wait(tempWaitTime+ downTime);
             _thisTrans.localScale = Vector3.zero;
             action?.Invoke();
@@ -453,7 +453,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // next line throws.
             OverEffect = GameObject.Find("到达终点特效");
             OverEffect.GetComponent<EffectHolder>().Play();
-            this.RefSObject.Invoke(() =>
+            ChineseCharacterUtility.Invoke(this.RefSObject, () =>
             {
                 OverEffect.SetActive(false);
             }, 2);

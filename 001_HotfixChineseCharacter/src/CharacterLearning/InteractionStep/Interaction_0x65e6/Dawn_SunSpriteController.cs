@@ -105,7 +105,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 _throughScreenCenter?.Invoke(false);
             }
-            this.RefSObject.StartCor(WaitForMoveToPast());
+            ChineseCharacterUtility.StartCor(this.RefSObject, WaitForMoveToPast());
         }
 
         IEnumerator WaitForMoveToPast()

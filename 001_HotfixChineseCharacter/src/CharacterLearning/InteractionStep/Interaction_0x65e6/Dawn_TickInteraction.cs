@@ -121,7 +121,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             Transform cobjPar = new GameObject("字特效").transform;
             cobjPar.SetParent(transform.parent);
-            var colorArr = new ColorType[1]{ChineseCharacter.ColorType.粉色};
+            var colorArr = new ColorType[1]{ColorType.粉色};
             for (int i = 0; i < 1; i++)
             {
                 var prefab = AppCore.Res.Load<GameObject>("_segment#interaction/prefab/charactereffect.prefab").Result;

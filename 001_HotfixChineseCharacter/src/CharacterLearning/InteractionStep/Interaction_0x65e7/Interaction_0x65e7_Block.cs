@@ -33,8 +33,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = AddWidget<Interaction_0x65e7_Widget>(_interactionTrans);
-            var widget = pfy as Interaction_0x65e7_Widget;
+            _interactionWidget = AddWidget<Interaction_0x65e7_Widget>(_interactionTrans);
+            var widget = _interactionWidget as Interaction_0x65e7_Widget;
             sugarPointCtrl = AddWidget<Past_SugarPointsController>(widget.DjPoints.transform);
             playCameraTrans = widget.PlayCamera.transform;
         }
@@ -43,7 +43,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitPageItem();
             // A new info object is built on each call, so the dictionary is always freshly filled.
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x65e7().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x65e7().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()
@@ -63,7 +63,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.StartInteraction();
             SendNotification("scenecameracmds_enable_prop_camera");
-            RefSObject.StartCor(StartTalk());
+            ChineseCharacterUtility.StartCor(RefSObject, StartTalk());
             // The old panel is shown as the interaction starts. Its image visibility is then
             // switched through the SHOW_OLD_PANEL notice.
             AppCore.UI.Show(UIs.WndOldPanel0x65e7);
@@ -77,7 +77,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         protected void StarGame()
         {
-            RefSObject.StartCor(MoveCamera(()=> {
+            ChineseCharacterUtility.StartCor(RefSObject, MoveCamera(()=> {
                 sugarPointCtrl.Init(AppCore.UI.uiCamera, FinishJumping, _character);
             }));
         }
@@ -94,7 +94,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         }
         private void FinishJumping()
         {
-            RefSObject.StartCor(EndTalk());
+            ChineseCharacterUtility.StartCor(RefSObject, EndTalk());
             
         }
 

@@ -36,7 +36,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         private Camera _cam;
         private PointerEventData _dragEventData;
         private Camera _uIcamera;
-        private CoroutineID _hintCor;
+        private ILRSCoroutine.CoroutineID _hintCor;
         private ProgressBarProxy _barProxy;
         private IAudioPlaybackInfo _endSound;
         private bool _isTv;
@@ -99,7 +99,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // off, so movement comes only from WalkTo calls made in Update and the remote
             // handlers.
             _event = AddWidget<DragEvent3DWidget>(BaseView.FindObject("日精灵", transform.parent).transform)
-                .SetDrag(GetMainCamera(), OnDown, OnDrag);
+                .SetDrag(GetMainCamera(), OnDown, OnDrag, null);
             BaseView.FindObject("日精灵", transform.parent).OnUp(OnUp);
             _event.SetUpdatePositionState(false);
             gameObject.HandleUpdateEvent(Update);

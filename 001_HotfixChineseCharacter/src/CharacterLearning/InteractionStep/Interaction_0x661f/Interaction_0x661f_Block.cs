@@ -30,10 +30,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // The prop camera is turned on when the block starts and turned off again in both
             // Finish and CommonFinish.
             SendNotification("scenecameracmds_enable_prop_camera");
-            pfy = AddWidget<Interaction_0x661f_Widget>(_interactionTrans);
+            _interactionWidget = AddWidget<Interaction_0x661f_Widget>(_interactionTrans);
             _pageItemInfo_0x661f = new PageItemInfo_0x661f();
 
-            var widget = pfy as Interaction_0x661f_Widget;
+            var widget = _interactionWidget as Interaction_0x661f_Widget;
             // The character is set before Init, so the widget has it when it starts; both run
             // after the Invoke delay of 3.
             ChineseCharacterUtility.Invoke(RefSObject, () =>
@@ -46,9 +46,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            // pfy must already exist here, because its PageItems are sent together with the layout
+            // _interactionWidget must already exist here, because its PageItems are sent together with the layout
             // dictionary.
-            SendNotification("interactionstepcmds_page_items_configuration_complete",  _pageItemInfo_0x661f.pageItemInfoDic, pfy. PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete",  _pageItemInfo_0x661f.pageItemInfoDic, _interactionWidget. PageItems);
         }
 
         protected override void GetAudioReady()

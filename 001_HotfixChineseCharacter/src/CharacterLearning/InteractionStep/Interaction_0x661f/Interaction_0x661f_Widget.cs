@@ -78,7 +78,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _dogController.Init(_character, _starController.GetCount(), OnPlayFinish, OnGuidanceFinish, OnDownCallBack
                 , OnUpCallBack, MoveGuidanceStar, AddStarCount);
             _audioHintManagerWidget = AddWidget<AudioHintManagerWidget>(transform);
-            RefSObject.StartCor(BeginShow());
+            ChineseCharacterUtility.StartCor(RefSObject, BeginShow());
         }
         private void AddStarCount()
         {
@@ -178,7 +178,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             _isFinish = true;
             OnDownCallBack();
-            RefSObject.StartCor(SetCameraPos(false,OnSupplicationFinish));
+            ChineseCharacterUtility.StartCor(RefSObject, SetCameraPos(false,OnSupplicationFinish));
             
         }
 
@@ -193,7 +193,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _dogController.ShaftShifting(() =>
             {
                 _wolfController.Init();
-                RefSObject.StartCor(EndTalk());
+                ChineseCharacterUtility.StartCor(RefSObject, EndTalk());
             });
         }
 
@@ -227,7 +227,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // Subscribed before the play camera move, so reaching the last target always ends in
             // the dog's supplication.
             _starController.del_StartSupplication += _dogController.StartSupplication;
-            RefSObject.StartCor(SetCameraPos(true, () =>
+            ChineseCharacterUtility.StartCor(RefSObject, SetCameraPos(true, () =>
             {
                 // Spawn points are shifted only after the camera reaches the play view, because
                 // that step measures against the current camera.
@@ -269,7 +269,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _wolfController.gameObject.SetActive(false);
             yield return Wait(0.8f);
 
-            pge?.Invoke();
+            _finishCallBack?.Invoke();
         }
 
         protected Interaction_0x661f_Widget(Transform transform) : base(transform)

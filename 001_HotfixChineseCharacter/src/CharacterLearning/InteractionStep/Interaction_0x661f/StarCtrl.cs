@@ -208,7 +208,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 if (_progressNum == _starDataList.Count - 1)
                 {
-                    RefSObject.StartCor(WaitForEndPlay());
+                    ChineseCharacterUtility.StartCor(RefSObject, WaitForEndPlay());
                 }
                 else
                 {
@@ -236,7 +236,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public void InstanceStarToMove()
         {
             gameObject.SetActive(true);
-            RefSObject.StartCor(RandomStarBombFalling(true));
+            ChineseCharacterUtility.StartCor(RefSObject, RandomStarBombFalling(true));
         }
         /// <summary>
         /// Each wave chooses djNum distinct points that were not used in the last wave, spawns a
@@ -331,7 +331,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 });
             }
             yield return Wait(_starDataIns.intervalTime);
-            RefSObject.StartCor(RandomStarBombFalling(false));
+            ChineseCharacterUtility.StartCor(RefSObject, RandomStarBombFalling(false));
         }
 
         /// <summary>

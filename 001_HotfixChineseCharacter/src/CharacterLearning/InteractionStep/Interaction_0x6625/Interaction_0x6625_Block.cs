@@ -70,9 +70,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            // pfy is later cast to Interaction_0x6625_Widget in OnClickStartTrigger, so it must be
+            // _interactionWidget is later cast to Interaction_0x6625_Widget in OnClickStartTrigger, so it must be
             // created here with that type.
-            pfy = AddWidget<Interaction_0x6625_Widget>(_interactionTrans);
+            _interactionWidget = AddWidget<Interaction_0x6625_Widget>(_interactionTrans);
         }
 
         protected override void InitPageItem()
@@ -80,7 +80,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitPageItem();
             SendNotification("interactionstepcmds_page_items_configuration_complete",
                 new PageItemInfo_0x6625().pageItemInfoDic,
-                pfy.PageItems);
+                _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()
@@ -103,7 +103,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         /// </summary>
         protected async void OnClickStartTrigger()
         {
-            _interaction0X6625Widget = pfy as Interaction_0x6625_Widget;
+            _interaction0X6625Widget = _interactionWidget as Interaction_0x6625_Widget;
             // The tick is added before the effect load is awaited, so the game can report
             // completion even while loading.
             gameStepTick = AddWidget<Spring_GameTick>(_interaction0X6625Widget.Chun__xiao_you_xi.transform);

@@ -50,8 +50,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitWidget();
 
-            pfy = AddWidget<Interaction_0x6708_Widget>(_interactionTrans);
-            var w = pfy as Interaction_0x6708_Widget;
+            _interactionWidget = AddWidget<Interaction_0x6708_Widget>(_interactionTrans);
+            var w = _interactionWidget as Interaction_0x6708_Widget;
             this.moon = AddWidget<MoonControl>(w.Moon.transform);
             this.chanageMoonCtrl = AddWidget<MoonChangeToThingsInteraction>(w.ChangeMoon.transform);
 
@@ -65,7 +65,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitPageItem();
             SendNotification("interactionstepcmds_page_items_configuration_complete",
-                new PageItemInfo_0x6708().pageItemInfoDic, pfy.PageItems);
+                new PageItemInfo_0x6708().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

@@ -214,7 +214,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // Stops the moon's prompt so it doesn't keep playing over the eating.
             if (_talkInfo != null && _talkInfo.IsPlaying)
             {
-                _talkInfo.Stop(isFadeOut:false, isCancel:true);
+                _talkInfo.Stop(fade:false, immediate:true);
             }
 
             de.enabled = false;

@@ -106,7 +106,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             if (!_isTV)
             {
                 ShowGuide(moonPieceList[_hintIndex].ScalePoint.position);
-                Evo.Audio.Voice.Play("z_0x6708.seg/audio/voice/vxzyue003.ogg");
+                Audio.Voice.Play("z_0x6708.seg/audio/voice/vxzyue003.ogg");
             }
             BindTVButton();
             SetDefaultButton(moonPieceList[0].gameObject);
@@ -164,14 +164,14 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // second.
             if (_putPieceCount == 1)
             {
-                Evo.Audio.Sound.Play("z_0x6708.seg/audio/sound/sfxcgxzyue00811.ogg");
+                Audio.Sound.Play("z_0x6708.seg/audio/sound/sfxcgxzyue00811.ogg");
             }
             else
             {
-                Evo.Audio.Sound.Play("z_0x6708.seg/audio/sound/sfxcgxzyue00812.ogg");
+                Audio.Sound.Play("z_0x6708.seg/audio/sound/sfxcgxzyue00812.ogg");
             }
             piece.PutInPos();
-            AppCore.Facade.SendNotification(InteractionStepCmds.Play_Interaction_Character);
+            AppCore.Facade.SendNotification(InteractionStepCmds.PLAY_INTERACTION_CHARACTER);
             for (int i = 0; i < moonPieceList.Count; i++)
             {
                 moonPieceList[i].StopHint();
@@ -215,7 +215,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             if (!_isTV)
             {
                 ShowGuide(piece.ScalePoint.position);
-                Evo.Audio.Voice.Play("z_0x6708.seg/audio/voice/vxzyue003.ogg");
+                Audio.Voice.Play("z_0x6708.seg/audio/voice/vxzyue003.ogg");
             }
         }
         
@@ -274,8 +274,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             HintCircle.gameObject.SetActive(false);
             PieceParantObj.SetActive(false);
             FullMoon.SetActive(true);
-            Evo.Audio.Sound.Play("z_0x6708.seg/audio/sound/sfxcgxzyue00807.ogg");
-            Evo.Audio.Voice.Play("z_0x6708.seg/audio/voice/vxzyue008.ogg");
+            Audio.Sound.Play("z_0x6708.seg/audio/sound/sfxcgxzyue00807.ogg");
+            Audio.Voice.Play("z_0x6708.seg/audio/voice/vxzyue008.ogg");
             FinishEffect.SetActive(true);
             yield return Coro.Wait(1.4f);
             Finish();

@@ -152,9 +152,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _pathTween.Goto(0, false);
             _percent = 0;
             penControl.ShowPen();
-            Evo.Audio.Sound.Play("z_0x6708.seg/audio/sound/sfxcgxzyue00801.ogg");
+            Audio.Sound.Play("z_0x6708.seg/audio/sound/sfxcgxzyue00801.ogg");
             HintPenOnce();
-            StartHintPen(Evo.Audio.Voice.Play("z_0x6708.seg/audio/voice/vxzyue013.ogg").Length);
+            StartHintPen(Audio.Voice.Play("z_0x6708.seg/audio/voice/vxzyue013.ogg").Length);
             AppCore.Facade.SendNotification(SceneCameraCmds.ENABLE_PROP_CAMERA);
         }
 
@@ -261,7 +261,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         private void DrawOneStroke()
         {
-            AppCore.Facade.SendNotification(InteractionStepCmds.Play_Interaction_Character);
+            AppCore.Facade.SendNotification(InteractionStepCmds.PLAY_INTERACTION_CHARACTER);
             penControl.HidePen(() =>
             {
                 // The pen animation completes before the stroke is set fully filled to y and the
@@ -301,7 +301,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 yield return Coro.Wait(5f);
                 HintPenOnce();
-                yield return Coro.Wait(Evo.Audio.Voice.Play("z_0x6708.seg/audio/voice/vxzyue013.ogg").Length);
+                yield return Coro.Wait(Audio.Voice.Play("z_0x6708.seg/audio/voice/vxzyue013.ogg").Length);
             }
         }
 
@@ -329,8 +329,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 moonStrokeRendererList[i].gameObject.SetActive(false);
             }
 
-            Evo.Audio.Sound.Play("z_0x6708.seg/audio/sound/sfxcgxzyue00807.ogg");
-            Evo.Audio.Voice.Play("z_0x6708.seg/audio/voice/vxzyue008.ogg");
+            Audio.Sound.Play("z_0x6708.seg/audio/sound/sfxcgxzyue00807.ogg");
+            Audio.Voice.Play("z_0x6708.seg/audio/voice/vxzyue008.ogg");
             yield return Coro.Wait(1.6f);
             Finish();
         }

@@ -48,14 +48,14 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = this.AddWidget<Interaction_0x6728_Widget>(_interactionTrans);
-            gameStepTick = this.AddWidget<Wood_GameTick>((pfy as Interaction_0x6728_Widget).GameManage.transform);
+            _interactionWidget = this.AddWidget<Interaction_0x6728_Widget>(_interactionTrans);
+            gameStepTick = this.AddWidget<Wood_GameTick>((_interactionWidget as Interaction_0x6728_Widget).GameManage.transform);
         }
 
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification(InteractionStepCmds.PageItemsConfigurationComplete, new PageItemInfo_0x6728().pageItemInfoDic,pfy.PageItems );
+            SendNotification(InteractionStepCmds.PAGE_ITEMS_CONFIGURATION_COMPLETE, new PageItemInfo_0x6728().pageItemInfoDic,_interactionWidget.PageItems );
         }
 
         protected override void GetAudioReady()
@@ -73,7 +73,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void StartInteraction()
         {
             base.StartInteraction();
-            SendNotification(SceneCameraCmds.EnablePropCamera);
+            SendNotification(SceneCameraCmds.ENABLE_PROP_CAMERA);
             ChineseCharacterUtility.StartCor(RefSObject, StartTalk());
             // On low-end devices physics steps at about 30 Hz and the frame step cap doubles. The
             // original values are saved so CommonFinish can put them back.
@@ -90,7 +90,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void CommonFinish()
         {
             base.CommonFinish();
-            SendNotification(SceneCameraCmds.DisablePropCamera);
+            SendNotification(SceneCameraCmds.DISABLE_PROP_CAMERA);
             // Time settings are restored only if they were changed, and only once.
             if (_isResetTime)
             {
@@ -113,7 +113,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         private IEnumerator MoveCamera(Action callBack = null)
         {
-            AppCore.Facade.SendNotification(SceneCameraCmds.MoveToPoint, (pfy as Interaction_0x6728_Widget).PlayCameraPoint.transform, 0.5f);
+            AppCore.Facade.SendNotification(SceneCameraCmds.MOVE_TO_POINT, (_interactionWidget as Interaction_0x6728_Widget).PlayCameraPoint.transform, 0.5f);
             yield return Coro.Wait(0.5f);
             callBack?.Invoke();
             // Screen input starts only after the 0.5 second camera move has finished.

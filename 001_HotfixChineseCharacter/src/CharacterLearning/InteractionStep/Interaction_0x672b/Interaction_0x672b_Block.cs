@@ -61,8 +61,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
             _isTv = ChineseCharacterUtility.IsTV();
             
-            pfy = AddWidget<Interaction_0x672b_Widget>(_interactionTrans);
-            var w = pfy as Interaction_0x672b_Widget;
+            _interactionWidget = AddWidget<Interaction_0x672b_Widget>(_interactionTrans);
+            var w = _interactionWidget as Interaction_0x672b_Widget;
 
             // interactionControl has to exist before the hats and muSprite are built, because
             // InitHats wires all three together below.
@@ -115,7 +115,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitPageItem();
             
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x672b().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x672b().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

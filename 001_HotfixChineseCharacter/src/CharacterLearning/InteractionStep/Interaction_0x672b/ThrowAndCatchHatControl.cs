@@ -101,7 +101,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _finish = finish;
 
             // Shuffles the hat order so each round starts differently.
-            _hatForMus.OutOfOrder();
+            ChineseCharacterUtility.OutOfOrder(_hatForMus);
 
             muSprite.InitHat(OnGetHat, OnHatEnterGuide);
             InitParams();
@@ -147,13 +147,13 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         private IEnumerator GetReady()
         {
             // Waits out the 0.3 second camera move before the progress bar and input start.
-            AppCore.Facade.SendNotification(SceneCameraCmds.MoveToPoint, CameraPoint, 0.3f);
+            AppCore.Facade.SendNotification(SceneCameraCmds.MOVE_TO_POINT, CameraPoint, 0.3f);
             yield return Coro.Wait(0.3f);
 
-            AppCore.Facade.SendNotification(InteractionStepCmds.InitNormalProgressWithoutIcon, muSprite.Anim.transform, targetCount, 0.8f, new Vector3(0,2.4f,0));
-            AppCore.Facade.SendNotification(InteractionStepCmds.ShowNormalProgressWithoutIcon);
+            AppCore.Facade.SendNotification(InteractionStepCmds.INIT_NORMAL_PROGRESS_WITHOUT_ICON, muSprite.Anim.transform, targetCount, 0.8f, new Vector3(0,2.4f,0));
+            AppCore.Facade.SendNotification(InteractionStepCmds.SHOW_NORMAL_PROGRESS_WITHOUT_ICON);
 
-            AppCore.Facade.SendNotification(ScreenDownCmds.RegisterDownScreenEvent);
+            AppCore.Facade.SendNotification(ScreenDownCmds.REGISTER_DOWN_SCREEN_EVENT);
             _isCanDown = false;
             isGenerate = true;
             isInTheGame = true;
@@ -178,7 +178,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 isPause = true;
                 _currentHat.DOPause();
 
-                AppCore.Facade.SendNotification(GuideCmds.ShowClickGuide, muSprite.MuSprite.position + Vector3.up * 1.2f);
+                AppCore.Facade.SendNotification(GuideCmds.SHOW_CLICK_GUIDE, muSprite.MuSprite.position + Vector3.up * 1.2f);
 
                 var info = Audio.Bgm.GetInfo("z_0x672b.seg/audio/bgm/bgmxz009.ogg");
                 info?.Pause();
@@ -239,7 +239,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             if (_currentHatIndex >= _hatForMus.Length)
             {
                 var lastHat = _hatForMus[_currentHatIndex - 1];
-                _hatForMus.OutOfOrder();
+                ChineseCharacterUtility.OutOfOrder(_hatForMus);
                 if (_hatForMus[0] == lastHat)
                 {
                     _hatForMus[0] = _hatForMus[_currentHatIndex - 1];
@@ -329,7 +329,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 if (isNeedGuide)
                 {
                     isNeedGuide = false;
-                    AppCore.Facade.SendNotification(GuideCmds.HideGuide);
+                    AppCore.Facade.SendNotification(GuideCmds.HIDE_GUIDE);
                     _currentHat.DOPlay();
                     isGenerate = true;
                     isPause = false;
@@ -370,7 +370,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             muSprite.ShowHat(hat.type);
            
             _currentGetHatCount++;
-            AppCore.Facade.SendNotification(InteractionStepCmds.UpgradeNormalProgressWithoutIcon);
+            AppCore.Facade.SendNotification(InteractionStepCmds.UPGRADE_NORMAL_PROGRESS_WITHOUT_ICON);
             // Reaching the target stops throws and the music, then runs the finish callback.
             if (_currentGetHatCount >= targetCount)
             {
@@ -384,7 +384,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         private void Finish()
         {
-            AppCore.Facade.SendNotification(CharacterLearningCmds.PlayDefaultBgm);
+            AppCore.Facade.SendNotification(CharacterLearningCmds.PLAY_DEFAULT_BGM);
             _isCanDown = false;
             isInTheGame = false;
             // The callback is cleared after it runs, so a later catch cannot finish the game

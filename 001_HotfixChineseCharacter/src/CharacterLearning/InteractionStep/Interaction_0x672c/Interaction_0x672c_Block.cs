@@ -34,8 +34,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
 		{
 			base.InitWidget();
-			pfy = AddWidget<Interaction_0x672c_Widget>(_interactionTrans);
-			_iw = (Interaction_0x672c_Widget)pfy;
+			_interactionWidget = AddWidget<Interaction_0x672c_Widget>(_interactionTrans);
+			_iw = (Interaction_0x672c_Widget)_interactionWidget;
 
 			interactionControl = AddWidget<PutSwimRingOnSpriteControl>(_iw.SwimRing.transform);
 			muSprite = interactionControl.SetMuElfs(_iw.WoodElfs.transform, _character);
@@ -44,7 +44,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 		protected override void InitPageItem()
 		{
 			base.InitPageItem();
-			SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x672c().pageItemInfoDic, pfy.PageItems);
+			SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x672c().pageItemInfoDic, _interactionWidget.PageItems);
 		}
 
 		protected override void GetAudioReady()

@@ -6,6 +6,7 @@ using DG.Tweening;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
+using App.Main;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x672f
 {
@@ -119,7 +120,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 _typeOrderList.Add(i);
             }
             
-            _typeOrderList.OutOfOrder();
+            ChineseCharacterUtility.OutOfOrder(_typeOrderList);
             _typeOrderList.Add(4);
             
             

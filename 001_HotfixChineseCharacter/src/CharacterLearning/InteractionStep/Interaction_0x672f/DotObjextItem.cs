@@ -44,7 +44,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public void SetType(DotObjectType type)
         {
             this.type = type;
-            // SnowBall is 0, Orange 1, Feather 2; a type past the child count leaves every child
+            // IceCube is 0 up to Orange 4; a type past the child count leaves every child
             // hidden.
             int index = (int)type;
             for (int i = 0; i < this.objects.Length; i++)
@@ -150,7 +150,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         /// <summary>
         /// 物件类型
         /// </summary>
-        public DotObjectType type = DotObjectType.SnowBall;
+        public DotObjectType type = DotObjectType.IceCube;
         /// <summary>
         /// 不同类型物件
         /// </summary>

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Babybus.Evo.RemoteControl;
 using ILRuntime.Redstone;
+using App.Main;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x672f
 {
@@ -73,14 +74,14 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         }
 
         /// <summary>
-        /// Order matters: FindOutside searches under pfy, and LoadCharacterEffect uses the
+        /// Order matters: FindOutside searches under _interactionWidget, and LoadCharacterEffect uses the
         /// CharacterEffect found when the control widget is created.
         /// </summary>
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = AddWidget<Interaction_0x672f_Widget>(_interactionTrans);
-            var widget = pfy as Interaction_0x672f_Widget;
+            _interactionWidget = AddWidget<Interaction_0x672f_Widget>(_interactionTrans);
+            var widget = _interactionWidget as Interaction_0x672f_Widget;
             interactionControl = AddWidget<ChangeToShuControl>(widget.Magic.transform);
             // This array is replaced on the next line by whatever EffectHolders are under
             // PageItems. PlayFeedback indexes 0..3, so at least four must exist.
@@ -88,7 +89,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             interactionControl.hatOutEffects = widget.PageItems.GetComponentsInChildren<EffectHolder>();
             muSprite = AddWidget<MuChangeToShuSprite>(widget.Wood.transform);
             interactionControl.muSprite = muSprite;
-            interactionControl.FindOutside(pfy.transform);
+            interactionControl.FindOutside(_interactionWidget.transform);
             
             interactionControl.rockerArm = AddWidget<RockerArmControl>(widget.Gua_zhi.transform);
             interactionControl.dotItemPool = AddWidget<ItemPoolWidget>(widget.Dian_wu_jian_chi.transform);
@@ -100,7 +101,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitPageItem();
             SendNotification("interactionstepcmds_page_items_configuration_complete",
-                new PageItemInfo_0x672f().pageItemInfoDic, pfy.PageItems);
+                new PageItemInfo_0x672f().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

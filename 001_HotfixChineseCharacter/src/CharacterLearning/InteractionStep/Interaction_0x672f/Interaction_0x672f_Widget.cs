@@ -35,13 +35,13 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitFinder();
             // Paths are relative to this widget's transform and use the prefab's own node names
             // exactly, including the Chinese names.
-            this.Gua_zhi = this.BaseView.FindObject("PageItems/新汉字-新字教学-第12课场景-汉字术大树/挂枝", this.transform);
-            this.Magic = this.BaseView.FindObject("Magic", this.transform);
-            this.Dian_wu_jian_chi = this.BaseView.FindObject("Magic/点物件池", this.transform);
-            this.Dian_wu_jian = this.BaseView.FindObject("Magic/点物件池/点物件", this.transform);
-            this.CharacterEffect = this.BaseView.FindObject("Magic/CharacterEffect", this.transform);
-            this.Wood = this.BaseView.FindObject("Wood", this.transform);
-            this.Dj = this.BaseView.FindObject("Wood/汉字新字教学@木精灵_汉字-术_耍水/_dj", this.transform);
+            this.Gua_zhi = BaseView.FindObject("PageItems/新汉字-新字教学-第12课场景-汉字术大树/挂枝", this.transform);
+            this.Magic = BaseView.FindObject("Magic", this.transform);
+            this.Dian_wu_jian_chi = BaseView.FindObject("Magic/点物件池", this.transform);
+            this.Dian_wu_jian = BaseView.FindObject("Magic/点物件池/点物件", this.transform);
+            this.CharacterEffect = BaseView.FindObject("Magic/CharacterEffect", this.transform);
+            this.Wood = BaseView.FindObject("Wood", this.transform);
+            this.Dj = BaseView.FindObject("Wood/汉字新字教学@木精灵_汉字-术_耍水/_dj", this.transform);
         }
         #endregion
 

@@ -229,12 +229,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitFinder();
             this.MuSprite = this.transform;
 
-            this.DotPoint = this.BaseView.FindObject("汉字新字教学@木精灵_汉字-术_耍水/12课角色-木精灵_02/12课角色-木精灵_03/12课角色-木精灵_04/12课角色-木精灵_05/12课角色-木精灵_13/12课角色-木精灵_14/12课角色-木精灵_15/点父物体", this.transform).transform;
-            this.Anim = this.BaseView.FindObject("汉字新字教学@木精灵_汉字-术_耍水", this.transform).GetComponent<Animator>();
-            this.DotAnim = this.BaseView.FindObject("汉字新字教学@木精灵_汉字-术_耍水/汉字新字教学@木精灵_汉字-术_丢道具_dj", this.transform).GetComponent<Animator>();
-            this.ShowOrangeRenderer = this.BaseView.FindObject("汉字新字教学@木精灵_汉字-术_耍水/12课角色-木精灵_02/12课角色-木精灵_03/12课角色-木精灵_04/12课角色-木精灵_05/12课角色-木精灵_13/12课角色-木精灵_14/12课角色-木精灵_15/点父物体/橘子 (1)/新汉字-精灵训练场景2-橘子", this.transform).GetComponent<Renderer>();
-            this.SnowRenderer = this.BaseView.FindObject("汉字新字教学@木精灵_汉字-术_耍水/第12课角色-木精灵-雪", this.transform).GetComponent<SkinnedMeshRenderer>();
-            this.OrangeJuiceRenderer = this.BaseView.FindObject("汉字新字教学@木精灵_汉字-术_耍水/第12课角色-木精灵-橙汁", this.transform).GetComponent<SkinnedMeshRenderer>();
+            this.DotPoint = BaseView.FindObject("汉字新字教学@木精灵_汉字-术_耍水/12课角色-木精灵_02/12课角色-木精灵_03/12课角色-木精灵_04/12课角色-木精灵_05/12课角色-木精灵_13/12课角色-木精灵_14/12课角色-木精灵_15/点父物体", this.transform).transform;
+            this.Anim = BaseView.FindObject("汉字新字教学@木精灵_汉字-术_耍水", this.transform).GetComponent<Animator>();
+            this.DotAnim = BaseView.FindObject("汉字新字教学@木精灵_汉字-术_耍水/汉字新字教学@木精灵_汉字-术_丢道具_dj", this.transform).GetComponent<Animator>();
+            this.ShowOrangeRenderer = BaseView.FindObject("汉字新字教学@木精灵_汉字-术_耍水/12课角色-木精灵_02/12课角色-木精灵_03/12课角色-木精灵_04/12课角色-木精灵_05/12课角色-木精灵_13/12课角色-木精灵_14/12课角色-木精灵_15/点父物体/橘子 (1)/新汉字-精灵训练场景2-橘子", this.transform).GetComponent<Renderer>();
+            this.SnowRenderer = BaseView.FindObject("汉字新字教学@木精灵_汉字-术_耍水/第12课角色-木精灵-雪", this.transform).GetComponent<SkinnedMeshRenderer>();
+            this.OrangeJuiceRenderer = BaseView.FindObject("汉字新字教学@木精灵_汉字-术_耍水/第12课角色-木精灵-橙汁", this.transform).GetComponent<SkinnedMeshRenderer>();
         }
         #endregion
 

@@ -351,9 +351,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitFinder();
             this.RotatePoint = transform;
-            this.ObjectPoint = this.BaseView.FindObject("挂点", transform).transform;
-            this.Pointer = this.BaseView.FindObject("提示 (1)", transform);
-            this.PointerRenderer = this.BaseView.FindObject("提示 (1)/箭头", transform).GetComponent<SpriteRenderer>();
+            this.ObjectPoint = BaseView.FindObject("挂点", transform).transform;
+            this.Pointer = BaseView.FindObject("提示 (1)", transform);
+            this.PointerRenderer = BaseView.FindObject("提示 (1)/箭头", transform).GetComponent<SpriteRenderer>();
         }
         #endregion
 

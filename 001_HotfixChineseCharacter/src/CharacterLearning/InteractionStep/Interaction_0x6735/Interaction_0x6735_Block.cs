@@ -49,15 +49,15 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitWidget();
             AppCore.UI.Show(UIs.FrmScreenDownCheck);
-            pfy = AddWidget<Interaction_0x6735_Widget>(_interactionTrans);
-            _interaction = pfy as Interaction_0x6735_Widget;
+            _interactionWidget = AddWidget<Interaction_0x6735_Widget>(_interactionTrans);
+            _interaction = _interactionWidget as Interaction_0x6735_Widget;
         }
 
         protected override void InitPageItem()
         {
             base.InitPageItem();
             SendNotification("interactionstepcmds_page_items_configuration_complete",
-                new PageItemInfo_0x6735().pageItemInfoDic, pfy.PageItems);
+                new PageItemInfo_0x6735().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

@@ -213,7 +213,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
             // Shuffles the flower order so each run plants them in a different sequence; index 0
             // is then whichever flower came first.
-            flowerList.OutOfOrder();
+            ChineseCharacterUtility.OutOfOrder(flowerList);
 
             _currentFlowerIndex = 0;
 

@@ -22,10 +22,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            // pfy must be assigned before the game manager, which is parented under its GameTick
+            // _interactionWidget must be assigned before the game manager, which is parented under its GameTick
             // transform.
-            pfy = this.AddWidget<Interaction_0x6765_Widget>(_interactionTrans);
-            _iw = pfy as Interaction_0x6765_Widget;
+            _interactionWidget = this.AddWidget<Interaction_0x6765_Widget>(_interactionTrans);
+            _iw = _interactionWidget as Interaction_0x6765_Widget;
             _laiComeGameManager=this.AddWidget<LaiComeGameManager>(_iw.GameTick.transform);
             _laiComeGameManager.FindOutside(_iw.PageItems.transform);
             _laiComeGameManager.trainControl.FindOutside(_iw.PageItems.transform);
@@ -34,7 +34,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitPageItem();
             SendNotification("interactionstepcmds_page_items_configuration_complete",
-                new PageItemInfo_0x6765().pageItemInfoDic,pfy.PageItems);
+                new PageItemInfo_0x6765().pageItemInfoDic,_interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

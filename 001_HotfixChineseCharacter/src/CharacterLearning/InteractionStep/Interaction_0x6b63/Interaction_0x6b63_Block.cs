@@ -43,17 +43,17 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             SendNotification("interactionstepcmds_init_progress_bar", new Vector3(-725, 70, 0), "z_0x6b63.seg/texture/汉字正.png");
             AppCore.Facade.SendNotification("interactionstepcmds_init_progress_bar_reaction_effect",
                 ProgressBarReactionEffectType.通用UI拖尾反馈01);
-            // _interaction is the same object as _widget cast to the concrete type; later calls go
+            // _interaction is the same object as _interactionWidget cast to the concrete type; later calls go
             // through it and assume the cast did not yield null.
-            _widget = AddWidget<Interaction_0x6b63_Widget>(_interactionTrans);
-            _interaction = _widget as Interaction_0x6b63_Widget;
+            _interactionWidget = AddWidget<Interaction_0x6b63_Widget>(_interactionTrans);
+            _interaction = _interactionWidget as Interaction_0x6b63_Widget;
             _interaction.SetWord(_character);
         }
 
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x6b63().pageItemInfoDic, _widget.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x6b63().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

@@ -31,10 +31,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitWidget();
             SendNotification("scenecameracmds_enable_prop_camera");
-            // pfy must be set before the gas and orange controls, which look up their roots on
+            // _interactionWidget must be set before the gas and orange controls, which look up their roots on
             // this widget.
-            this.pfy = AddWidget<Interaction_0x6c14_Widget>(this._interactionTrans);
-            var widget = pfy as Interaction_0x6c14_Widget;
+            this._interactionWidget = AddWidget<Interaction_0x6c14_Widget>(this._interactionTrans);
+            var widget = _interactionWidget as Interaction_0x6c14_Widget;
             gas = AddWidget<GasControl>(widget.Qi.transform);
             getOrangeContrl = AddWidget<FireBalloonToGetOrangeControl>(widget.HitOrange.transform);
             // The balloon control needs FindOutside and Init before the page-item list, random
@@ -42,7 +42,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             getOrangeContrl.FindOutside(widget.transform);
             getOrangeContrl.Init();
             getOrangeContrl.isNeedHint = true;
-            getOrangeContrl.InitList(pfy.PageItems.transform);
+            getOrangeContrl.InitList(_interactionWidget.PageItems.transform);
             getOrangeContrl.ShowRandomOranges();
             getOrangeContrl.ShowGas();
         }
@@ -52,7 +52,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitPageItem();
             var pageItemInfo_0x6c14 = new PageItemInfo_0x6c14();
             SendNotification("interactionstepcmds_page_items_configuration_complete",
-                pageItemInfo_0x6c14.pageItemInfoDic, this.pfy.PageItems);
+                pageItemInfo_0x6c14.pageItemInfoDic, this._interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()
@@ -115,7 +115,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         private void StartCollect()
         {
             StartGetOrange();
-            gas.Hide();
+            gas.Hide(false);
         }
 
         private void StartGetOrange()

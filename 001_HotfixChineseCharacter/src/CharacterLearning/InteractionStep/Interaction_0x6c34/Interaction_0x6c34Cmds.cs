@@ -21,7 +21,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         RightAngled,
 
-        ThreeWay
+        ThreeWay,
+
+        Stop
     }
 
     public static class Z_0x6c34Cmds

@@ -65,14 +65,14 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = AddWidget<Interaction_0x6c34_Widget>(_interactionTrans);
+            _interactionWidget = AddWidget<Interaction_0x6c34_Widget>(_interactionTrans);
             // The pipe control is attached to the game object of the widget created just above, so
             // the widget has to exist first.
-            interactionControl = AddWidget<ConnectPipeControl>((pfy as Interaction_0x6c34_Widget).GameMange.transform);
+            interactionControl = AddWidget<ConnectPipeControl>((_interactionWidget as Interaction_0x6c34_Widget).GameMange.transform);
             interactionControl.FindOutside(_interactionTrans);
             // The map setup depends on the interaction widget, and the character effect depends on
             // _character, so both run after the control is added.
-            interactionControl.InitMap(pfy as Interaction_0x6c34_Widget);
+            interactionControl.InitMap(_interactionWidget as Interaction_0x6c34_Widget);
             interactionControl.LoadCharactEffect(_character);
         }
 
@@ -80,7 +80,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitPageItem();
             SendNotification("interactionstepcmds_page_items_configuration_complete",
-                new PageItemInfo_0x6c34().pageItemInfoDic, pfy.PageItems
+                new PageItemInfo_0x6c34().pageItemInfoDic, _interactionWidget.PageItems
                 );
         }
 
@@ -149,7 +149,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             yield return Coro.Wait(Audio.Voice.Play("z_0x6c34.seg/audio/voice/vxzshui003.ogg").Length+0.3f);
             // The control is stopped only after the finish voice has played.
             interactionControl.Stop();
-            AppCore.Facade.SendNotification("scenecameracmds_move_to_point", (pfy as Interaction_0x6c34_Widget).CameraPoint.transform,0.5f);
+            AppCore.Facade.SendNotification("scenecameracmds_move_to_point", (_interactionWidget as Interaction_0x6c34_Widget).CameraPoint.transform,0.5f);
             // This 0.8 s wait covers the 0.5 s camera move plus a margin before finishing.
             yield return Coro.Wait(0.8f);
             Finish();

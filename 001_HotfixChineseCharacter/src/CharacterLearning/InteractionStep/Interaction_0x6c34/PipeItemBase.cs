@@ -98,7 +98,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 switch (type)
                 {
                     // Straight and stop pipes share a single water material on the first child.
-                    case PipeType.Staright:
+                    case PipeType.Straight:
                     case PipeType.Stop:
                         _waterMat = WaterRender.material;
                         _waterMat.SetFloat("_flow", fillRange.x);
@@ -160,7 +160,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             isFilling = true;
             switch (type)
             {
-                case PipeType.Staright:
+                case PipeType.Straight:
                 case PipeType.Stop:
                     // The completion only runs while the object is still active, so hiding the
                     // pipe mid-fill leaves isFilled false.

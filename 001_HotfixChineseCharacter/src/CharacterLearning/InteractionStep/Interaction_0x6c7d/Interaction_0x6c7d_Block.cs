@@ -99,8 +99,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = (Interaction_0x6c7d_Widget)this.AddWidget<Interaction_0x6c7d_Widget>(_interactionTrans);
-            Interaction_0x6c7d_Widget view = pfy as Interaction_0x6c7d_Widget;
+            _interactionWidget = (Interaction_0x6c7d_Widget)this.AddWidget<Interaction_0x6c7d_Widget>(_interactionTrans);
+            Interaction_0x6c7d_Widget view = _interactionWidget as Interaction_0x6c7d_Widget;
             car = this.AddWidget<CarControl>(view.Che.transform);
             car.FindOutside(view.transform);
             interactionControl = this.AddWidget<DecorateCarControl>(view.DecorateChe.transform);
@@ -111,7 +111,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitPageItem();
             // The page-item table handed on here comes from the 0x6c7d namespace, not from the
             // PageItemInfo_0x706b class in this document.
-            SendNotification("interactionstepcmds_page_items_configuration_complete",new Interaction_0x6c7d.PageItemInfo_0x6c7d().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete",new Interaction_0x6c7d.PageItemInfo_0x6c7d().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()
@@ -132,7 +132,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             SendNotification("scenecameracmds_enable_prop_camera");
             // The handle is kept so that ForceFinish can stop the talk sequence if the step is cut
             // short.
-            _curCor = RefSObject.StartCor( StartTalk());
+            _curCor = ChineseCharacterUtility.StartCor(RefSObject, StartTalk());
             // Option loading starts alongside the opening talk;
             // DecorateCarControl.StartInteraction polls until the loading has finished.
             interactionControl.InitOptions();
@@ -160,7 +160,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             // This replaces the stored handle, so ForceFinish stops the end sequence rather than
             // the opening one.
-            _curCor = RefSObject.StartCor( EndTalk());
+            _curCor = ChineseCharacterUtility.StartCor(RefSObject, EndTalk());
         }
 
         private IEnumerator EndTalk()
@@ -539,7 +539,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         
         private CoroutineID WaitToFireAciton(float d, Action ac)
         {
-            return RefSObject.StartCor(WaitToActon(d, ac));
+            return ChineseCharacterUtility.StartCor(RefSObject, WaitToActon(d, ac));
         }
 
         private IEnumerator WaitToActon(float d, Action ac)

@@ -32,18 +32,18 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitWidget();
             // The swallow and worm controls are attached to children of this widget, so it must be
             // added first.
-            pfy = this.AddWidget<Interaction_0x71d5_Widget>(_interactionTrans);
-            var widget = pfy as Interaction_0x71d5_Widget;
+            _interactionWidget = this.AddWidget<Interaction_0x71d5_Widget>(_interactionTrans);
+            var widget = _interactionWidget as Interaction_0x71d5_Widget;
             swallow = this.AddWidget<SwallowControl>(widget.Bird.transform);
             // Gives the swallow the interaction root so it can find objects outside its own
             // subtree.
-            swallow.FindOutside(pfy.transform);
+            swallow.FindOutside(_interactionWidget.transform);
             eatWormControl = this.AddWidget<EatWormControl>(widget.EatWorms.transform);
         }
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x71d5().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x71d5().pageItemInfoDic, _interactionWidget.PageItems);
         }
         protected override void GetAudioReady()
         {

@@ -30,8 +30,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 		protected override void InitWidget()
 		{
 			base.InitWidget();
-			pfy = this.AddWidget<Interaction_0x722a_Widget>(_interactionTrans);
-			_iw = pfy as Interaction_0x722a_Widget;
+			_interactionWidget = this.AddWidget<Interaction_0x722a_Widget>(_interactionTrans);
+			_iw = _interactionWidget as Interaction_0x722a_Widget;
 			gameStepTick =this.AddWidget<Claw_GameTick>(_iw.Game.transform);
 			gameStepTick.character = _character;
 		}
@@ -41,7 +41,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 		{
 			base.InitPageItem();
 			//格式设置
-			SendNotification("interactionstepcmds_page_items_configuration_complete",new PageItemInfo_0x722a().pageItemInfoDic, pfy.PageItems);
+			SendNotification("interactionstepcmds_page_items_configuration_complete",new PageItemInfo_0x722a().pageItemInfoDic, _interactionWidget.PageItems);
 		}
 
 		protected override void GetAudioReady()
@@ -62,7 +62,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 			yield return null;
 			// Waiting one frame lets the base StartInteraction settle before the camera starts to
 			// move.
-			RefSObject.StartCor(MoveCamera(()=>
+			ChineseCharacterUtility.StartCor(RefSObject, MoveCamera(()=>
 			{
 				Audio.Sound.Play("z_0x722a.seg/audio/sound/sfxcgxzzhua16104.ogg");
 
@@ -74,7 +74,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
 		private void FinishPlayPart()
 		{
-			RefSObject.StartCor(EndTalk());
+			ChineseCharacterUtility.StartCor(RefSObject, EndTalk());
 		}
 
 		private IEnumerator MoveCamera(Action callBack)
@@ -103,7 +103,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 			base.StartInteraction();
 			SendNotification("scenecameracmds_enable_prop_camera");
 			SendNotification("scenecameracmds_enable_up_ui_camera");
-			RefSObject.StartCor(StartTalk());
+			ChineseCharacterUtility.StartCor(RefSObject, StartTalk());
 		}
 		
 		public override void Finish()

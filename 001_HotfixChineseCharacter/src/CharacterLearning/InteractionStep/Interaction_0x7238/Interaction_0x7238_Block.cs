@@ -32,8 +32,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitWidget();
 
-            pfy = AddWidget<Interaction_0x7238_Widget>(_interactionTrans);
-            var widget = pfy as Interaction_0x7238_Widget;
+            _interactionWidget = AddWidget<Interaction_0x7238_Widget>(_interactionTrans);
+            var widget = _interactionWidget as Interaction_0x7238_Widget;
             _playCameraTrans = widget.transform.Find("PlayCameraPoint");
             gameStepTick = AddWidget<Father_GameTick>(widget.FatherGame.transform);
             gameStepTick.FindOutside(widget.transform);
@@ -67,7 +67,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitPageItem();
             //初始化PageItem
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x7238().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x7238().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

@@ -6,6 +6,8 @@ using System.Collections;
 using UnityEngine;
 using XPI;
 using UGUtil = Hotfix.ChineseCharacter.ChineseCharacterUtility;
+using static Hotfix.Audio;
+using static Hotfix.AppCore;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x7247
 {
@@ -24,22 +26,22 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         protected override void SetInteractionInfo()
         {
-            _interactionPrefabPath = $"{z_0x7247_seg.prefab.interaction_0x7247}";
-            _bookPageTexturePath = $"{z_0x7247_seg.texture.bookpage}";
+            _interactionPrefabPath = $"{z_0x7247_seg.prefab.interaction_0x7247_prefab}";
+            _bookPageTexturePath = $"{z_0x7247_seg.texture.bookpage_png}";
         }
 
         protected override void InitWidget()
         {
             base.InitWidget();
-            Facade.UI.Show(UIs.Wnd0x7247);
-            pfy = AddWidget<Interaction_0x7247_Widget>(_interactionTrans);
-            _interaction = pfy as Interaction_0x7247_Widget;
+            AppCore.UI.Show(UIs.Wnd0x7247);
+            _interactionWidget = AddWidget<Interaction_0x7247_Widget>(_interactionTrans);
+            _interaction = _interactionWidget as Interaction_0x7247_Widget;
         }
 
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification(InteractionStep_Commands.InteractionBlockCmds.PAGEITEMSCONFIGURATIONCOMPLETE, new PageItemInfo_0x7247().pageItemInfoDic, pfy.PageItems);
+            SendNotification(InteractionStepCmds.PAGE_ITEMS_CONFIGURATION_COMPLETE, new PageItemInfo_0x7247().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()
@@ -59,8 +61,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void StartInteraction()
         {
             base.StartInteraction();
-            SendNotification(SceneCameraModuleCmds.ENABLEPROPCAMERA);
-            SendNotification(SceneCameraModuleCmds.ENABLEUPUICAMERA);
+            SendNotification(SceneCameraCmds.ENABLE_PROP_CAMERA);
+            SendNotification(SceneCameraCmds.ENABLE_UP_UI_CAMERA);
             _ = UGUtil.StartCor(RefSObject, StartTalk());
 
         }
@@ -71,7 +73,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         private IEnumerator StartTalk()
         {
             _interaction.InitGame(_character);
-            yield return Coro.Wait(Voice.Play(z_0x7247_seg.audio.voice.vxzpian004).Length);
+            yield return Coro.Wait(Voice.Play(z_0x7247_seg.audio.voice.vxzpian004_ogg).Length);
             yield return Coro.Wait(0.3f);
             _interaction.finishAction = OnFinish;
             _interaction.StartGame();
@@ -91,16 +93,16 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             yield return Coro.Wait(5f);
 
-            Facade.SendNotification(SceneCameraModuleCmds.MOVETOPOINT, _interaction.CameraPoint.transform, 0.3f);
+            Facade.SendNotification(SceneCameraCmds.MOVE_TO_POINT, _interaction.CameraPoint.transform, 0.3f);
             yield return Coro.Wait(0.3f);
             yield return Coro.Wait(1f);
 
             _interaction.HideAllButterfly(0.3f);
             yield return Coro.Wait(0.3f);
             yield return Coro.Wait(0.8f);
-            Facade.SendNotification(SceneCameraModuleCmds.DISABLEUPUICAMERA);
-            Facade.SendNotification(SceneCameraModuleCmds.DISABLEPROPCAMERA);
-            Facade.UI.Close(UIs.Wnd0x7247);
+            Facade.SendNotification(SceneCameraCmds.DISABLE_UP_UI_CAMERA);
+            Facade.SendNotification(SceneCameraCmds.DISABLE_PROP_CAMERA);
+            AppCore.UI.Close(UIs.Wnd0x7247);
             Finish();
         }
 
@@ -112,9 +114,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.ForceFinish();
             _interaction.HideAllButterfly(0.3f);
-            Facade.SendNotification(SceneCameraModuleCmds.DISABLEUPUICAMERA);
-            Facade.SendNotification(SceneCameraModuleCmds.DISABLEPROPCAMERA);
-            Facade.UI.Close(UIs.Wnd0x7247);
+            Facade.SendNotification(SceneCameraCmds.DISABLE_UP_UI_CAMERA);
+            Facade.SendNotification(SceneCameraCmds.DISABLE_PROP_CAMERA);
+            AppCore.UI.Close(UIs.Wnd0x7247);
         }
     }
 }

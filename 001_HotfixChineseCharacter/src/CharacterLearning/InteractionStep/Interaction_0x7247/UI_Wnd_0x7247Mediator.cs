@@ -24,13 +24,13 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             return new List<string>()
             {
-                CustomNotices.z_0x7247cmds_get_think_box
+                Z_0x7247Cmds.GET_THINK_BOX
             };
         }
 
         public override void HandleNotices(string name, params object[] args)
         {
-            if (name == CustomNotices.z_0x7247cmds_get_think_box)
+            if (name == Z_0x7247Cmds.GET_THINK_BOX)
             {
                 // Expects a boxed int and a PieceCaterpillarItem; any other types make the casts
                 // throw.

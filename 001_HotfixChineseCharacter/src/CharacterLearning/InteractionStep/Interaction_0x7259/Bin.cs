@@ -4,6 +4,7 @@ using Hotfix.ChineseCharacter;
 using UnityEngine;
 using DG.Tweening;
 using ILRuntime.Redstone;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x7259
 {

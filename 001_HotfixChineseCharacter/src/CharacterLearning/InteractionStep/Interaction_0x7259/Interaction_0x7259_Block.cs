@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using static Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x7259.z_0x7259_seg;
 using ILRuntime.Redstone;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x7259
 {
@@ -47,8 +48,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public override List<string> ListenNotices()
         {
             base.ListenNotices();
-            _listenNotices.Add(Interaction_0x7259_Commands.PUT_ON_TOOTH);
-            _listenNotices.Add(InteractionStepCommands.COMMON_OPTION_HINTED);
+            _listenNotices.Add(Interaction_0x7259Cmds.PUT_ON_TOOTH);
+            _listenNotices.Add(InteractionStepCmds.COMMON_OPTION_HINTED);
             return _listenNotices;
         }
         public override void HandleNotices(string name, object[] args)
@@ -56,10 +57,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.HandleNotices(name, args);
             switch (name)
             {
-                case Interaction_0x7259_Commands.PUT_ON_TOOTH:
+                case Interaction_0x7259Cmds.PUT_ON_TOOTH:
                     PutOnTooth();
                     break;
-                case InteractionStepCommands.COMMON_OPTION_HINTED:
+                case InteractionStepCmds.COMMON_OPTION_HINTED:
                     Audio.Voice.Play("z_0x7259.seg/audio/voice/vxzya003.ogg", false);
                     break;
             }
@@ -103,13 +104,13 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // the hint is restarted for the next tooth.
             if (_putCount >= _toothItems.Length)
             {
-                SendNotification(InteractionStepCommands.HIDE_COMMON_OPTION_BAR);
+                SendNotification(InteractionStepCmds.HIDE_COMMON_OPTION_BAR);
                 // Only the latest coroutine ID is kept, so ForceFinish can stop just the one
                 // started most recently.
                 _curCor = ChineseCharacterUtility.StartCor(RefSObject, WaitToFinish());
                 return;
             }
-            AppCore.Facade.SendNotification(InteractionStepCommands.START_HINT_COMMON_OPTION);
+            AppCore.Facade.SendNotification(InteractionStepCmds.START_HINT_COMMON_OPTION);
             
         }
 
@@ -135,8 +136,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitWidget();
             _isTv = ChineseCharacterUtility.IsTV();
-            pfy = AddWidget<Interaction_0x7259_Widget>(_interactionTrans);
-            Interaction_0x7259_Widget _interactionWidget = pfy as Interaction_0x7259_Widget;
+            this._interactionWidget = AddWidget<Interaction_0x7259_Widget>(_interactionTrans);
+            Interaction_0x7259_Widget _interactionWidget = this._interactionWidget as Interaction_0x7259_Widget;
             _characterEffect = _interactionWidget.CharacterEffect;
             // The method is async and returns at once; the effect is still loading while setup
             // continues.
@@ -208,12 +209,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification(InteractionStepCommands.PAGE_ITEMS_CONFIGURATION_COMPLETE, new PageItemInfo_0x7259().pageItemInfoDic, pfy.PageItems);
+            SendNotification(InteractionStepCmds.PAGE_ITEMS_CONFIGURATION_COMPLETE, new PageItemInfo_0x7259().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()
         {
-            _audioType = typeof(z_0x7259_seg.audio);
+            _audioType = typeof(audio);
             base.GetAudioReady();
         }
 
@@ -228,7 +229,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void StartInteraction()
         {
             base.StartInteraction();
-            SendNotification(SceneCameraCommands.ENABLE_PROP_CAMERA);
+            SendNotification(SceneCameraCmds.ENABLE_PROP_CAMERA);
             _curCor = ChineseCharacterUtility.StartCor(RefSObject, StartTalk());
         }
         private IEnumerator StartTalk()
@@ -283,13 +284,13 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         }
         private IEnumerator EndTalk()
         {
-            AppCore.Facade.SendNotification(SceneCameraCommands.MOVE_TO_ORI_POINT, 0.7f);
+            AppCore.Facade.SendNotification(SceneCameraCmds.MOVE_TO_ORI_POINT, 0.7f);
             // The wait matches the 0.7 s camera move sent just before.
             yield return Coro.Wait(0.7f);
             yield return Coro.Wait(boy.PlayHappy());
             boy.PlayHealthyTalk();
             yield return Coro.Wait(Audio.Voice.Play("z_0x7259.seg/audio/voice/vxzya002.ogg", false).Length);
-            SendNotification(CharacterLearningCommands.SHOW_FINISH_EFFECT);
+            SendNotification(CharacterLearningCmds.SHOW_FINISH_EFFECT);
             boy.PlayHealthyIdle();
             yield return Coro.Wait(0.35f);
             boy.Hide();

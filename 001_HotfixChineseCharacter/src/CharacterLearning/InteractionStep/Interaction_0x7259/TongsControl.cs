@@ -10,6 +10,7 @@ using System.Collections;
 using UnityEngine;
 using XPI;
 using Log = XPI.Log;
+using static Hotfix.AppCore;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x7259
 {

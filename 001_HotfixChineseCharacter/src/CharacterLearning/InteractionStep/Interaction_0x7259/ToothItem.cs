@@ -5,6 +5,7 @@ using static ILRuntime.Redstone.ILRSCoroutine;
 using System.Collections;
 using UnityEngine;
 using Log = XPI.Log;
+using static Hotfix.AppCore;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x7259
 {

@@ -123,7 +123,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitWidget();
 
-            pfy = AddWidget<Interaction_0x725b_Widget>(_interactionTrans);
+            _interactionWidget = AddWidget<Interaction_0x725b_Widget>(_interactionTrans);
         }
 
         protected override void InitPageItem()
@@ -134,7 +134,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
             // The page layout comes from PageItemInfo_0x725b, and the widget's PageItems are sent
             // along with it so both are configured together.
-            SendNotification("interactionstepcmds_page_items_configuration_complete", t.pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", t.pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()
@@ -151,7 +151,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
             _isNeedInteractionCharacter = true;
 
-            var widget = (Interaction_0x725b_Widget)pfy;
+            var widget = (Interaction_0x725b_Widget)_interactionWidget;
 
             cow = AddWidget<CowControl_Widget>(widget.Cow.transform);
             cow.Init();

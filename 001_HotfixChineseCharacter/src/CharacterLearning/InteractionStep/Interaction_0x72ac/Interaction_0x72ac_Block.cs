@@ -49,8 +49,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
             _cameraProxy = AppCore.Facade.GetProxy<SceneCameraProxy>("SceneCameraProxy");
             _interaction_0X72Ac_Widget = AddWidget<Interaction_0x72ac_Widget>(_interactionTrans);
-            // pfy must be set before InitPageItem reads pfy.PageItems.
-            pfy = _interaction_0X72Ac_Widget;
+            // _interactionWidget must be set before InitPageItem reads _interactionWidget.PageItems.
+            _interactionWidget = _interaction_0X72Ac_Widget;
             // CompleteGame is handed to the widget as its callback for when all targets are
             // collected.
             _interaction_0X72Ac_Widget.Init(_character, CompleteGame);
@@ -59,7 +59,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x72ac().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x72ac().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

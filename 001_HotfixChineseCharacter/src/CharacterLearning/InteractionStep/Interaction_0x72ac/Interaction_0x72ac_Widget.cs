@@ -429,7 +429,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 					// resumes them together.
 					Bone.transform.DOPause();
 					InvokeTip(0.0f, 7.0f);
-					Audio.Bgm.Pause(false);
+					Audio.Bgm.Pause();
 				}
 			}
 		}
@@ -506,7 +506,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 					 AppCore.Facade.SendNotification("interactionstepcmds_hide_normal_progress_without_icon");
 					 quanBigElf_Widget.MoveToEndPos(() =>
 					 {
-						 pge?.Invoke();
+						 _finishCallBack?.Invoke();
 					 });
 				 }, 1);
 			}

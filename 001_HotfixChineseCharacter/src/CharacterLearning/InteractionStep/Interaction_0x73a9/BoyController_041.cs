@@ -166,7 +166,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // voice line per catch plays, indexed by _hitNum.
             if (Facade.GetProxy<InteractionStepProxy>("InteractionStepProxy").CheckIsReuseInteraction(_character))
             {
-                Facade.SendNotification(CharacterLearningCmds.PLAY_CHARACTER_PRONUNCIATION);
+                Facade.SendNotification(CharacterLearningCmds.PLAY_CHARACTER_PROUNUNCIATION);
             }
             else
             {
@@ -263,7 +263,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 // set.
                 if (Input.GetMouseButtonDown(0) || (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began))
                 {
-                    Facade.SendNotification(GuideCmds.HideGuide);
+                    Facade.SendNotification(GuideCmds.HIDE_GUIDE);
                     CheckHit();
                 }
             }
@@ -292,7 +292,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 if (_canClick)
                 {
-                    Facade.SendNotification(GuideCmds.HideGuide);
+                    Facade.SendNotification(GuideCmds.HIDE_GUIDE);
                     CheckHit();
                 }
             }

@@ -34,8 +34,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitWidget();
 
-            pfy = AddWidget<Interaction_0x73a9_Widget>(_interactionTrans);
-            _widget = pfy as Interaction_0x73a9_Widget;
+            _interactionWidget = AddWidget<Interaction_0x73a9_Widget>(_interactionTrans);
+            _widget = _interactionWidget as Interaction_0x73a9_Widget;
 
             // The camera move goes out before the widget starts, and the widget waits 3 seconds
             // before Init, so the camera has time to settle first.
@@ -57,8 +57,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitPageItem();
 
-            // The keys in PageItemInfo_0x73a9 must line up with the indices of pfy.PageItems.
-            SendNotification(InteractionStepCmds.PAGE_ITEMS_CONFIGURATION_COMPLETE, new PageItemInfo_0x73a9().pageItemInfoDic, pfy.PageItems);
+            // The keys in PageItemInfo_0x73a9 must line up with the indices of _interactionWidget.PageItems.
+            SendNotification(InteractionStepCmds.PAGE_ITEMS_CONFIGURATION_COMPLETE, new PageItemInfo_0x73a9().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
 

@@ -55,7 +55,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         /// </summary>
         public override void Init(Action finishCallBack)
         {
-            this.pge = finishCallBack;
+            this._finishCallBack = finishCallBack;
 
             boyCtrl = AddWidget<BoyController_041>(BoyTrans);
             toyCtrl = AddWidget<ToyController_041>(ToyTrans);
@@ -91,7 +91,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             _audioHintManager.StopHint(true);
 
-            Facade.SendNotification(GuideCmds.HideGuide);
+            Facade.SendNotification(GuideCmds.HIDE_GUIDE);
 
             // CheckState also pauses the ball and opens it on a hit. A miss replays the guidance
             // and plays a jump with no toy.
@@ -136,7 +136,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     ChineseCharacterUtility.Invoke(RefSObject, 0.5f, () =>
                     {
                         boyCtrl.SetDis();
-                        pge?.Invoke();
+                        _finishCallBack?.Invoke();
                     });
                 });
             }
@@ -161,7 +161,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // Later rounds only loop a shorter hint.
             if (_progressNum == 0)
             {
-                Facade.SendNotification(GuideCmds.ShowClickGuide, boyCtrl.transform.position);
+                Facade.SendNotification(GuideCmds.SHOW_CLICK_GUIDE, boyCtrl.transform.position);
 
                 _firstGuideCor = ChineseCharacterUtility.Invoke(RefSObject, Audio.Voice.Play("z_0x73a9.seg/audio/voice/vxzwan002.ogg").Length, () =>
                 {

@@ -42,8 +42,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = this.AddWidget<Interaction_0x74dc_Widget>(_interactionTrans);
-            _iw = pfy as Interaction_0x74dc_Widget;
+            _interactionWidget = this.AddWidget<Interaction_0x74dc_Widget>(_interactionTrans);
+            _iw = _interactionWidget as Interaction_0x74dc_Widget;
             // The first five children of the page items are the clouds.
             for(int i=0;i< 5; i++)
             {
@@ -65,7 +65,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification(InteractionStepCmds.page_items_configuration_complete, new PageItemInfo_0x74dc().pageItemInfoDic, pfy.PageItems);
+            SendNotification(InteractionStepCmds.PAGE_ITEMS_CONFIGURATION_COMPLETE, new PageItemInfo_0x74dc().pageItemInfoDic, _interactionWidget.PageItems);
         }
         protected override void GetAudioReady()
         {
@@ -89,8 +89,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void StartInteraction()
         {
             base.StartInteraction();
-            SendNotification(SceneCameraCmds.enable_prop_camera);
-            SendNotification(SceneCameraCmds.enable_up_ui_camera);
+            SendNotification(SceneCameraCmds.ENABLE_PROP_CAMERA);
+            SendNotification(SceneCameraCmds.ENABLE_UP_UI_CAMERA);
             ChineseCharacterUtility.StartCor(RefSObject, StartTalk());
         }
 
@@ -120,14 +120,14 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             yield return Coro.Wait(0.5f); 
             // The camera returns over 0.7 s, then the big watermelon appears and the finish effect
             // follows 1.2 s later. The step ends half a second after the closing voice.
-            AppCore.Facade.SendNotification(SceneCameraCmds.move_to_ori_point, 0.7f);
+            AppCore.Facade.SendNotification(SceneCameraCmds.MOVE_TO_ORI_POINT, 0.7f);
             yield return Coro.Wait(0.7f);                                                       
             interactionControl.PlayWatermelonShow();
             yield return Coro.Wait(1.2f);
-            AppCore.Facade.SendNotification(CharacterLearningCmds.show_finish_effect);
+            AppCore.Facade.SendNotification(CharacterLearningCmds.SHOW_FINISH_EFFECT);
             yield return Coro.Wait(Audio.Voice.Play("z_0x74dc.seg/audio/voice/vxzgua003.ogg").Length + 0.5f);
             interactionControl.HideWatermelonShow();
-            SendNotification(SceneCameraCmds.disable_up_ui_camera);
+            SendNotification(SceneCameraCmds.DISABLE_UP_UI_CAMERA);
             Finish();
             
         }
@@ -237,7 +237,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             }
             // The bar is sized to targetCount, so each upprecent_progress_bar call fills one step
             // of nine by default.
-            await AppCore.Facade.SendNotificationAsync(InteractionStepCmds.init_progress_bar, new Vector3(-717, 54, 0),
+            await AppCore.Facade.SendNotificationAsync(InteractionStepCmds.INIT_PROGRESS_BAR, new Vector3(-717, 54, 0),
                 "z_0x74dc.seg/texture/汉字瓜.png", targetCount, false);
         }
 
@@ -273,12 +273,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public void MoveCamera()
         {
             PauseClouds();
-            AppCore.Facade.SendNotification(SceneCameraCmds.move_to_point, CameraP, 0.7f);
+            AppCore.Facade.SendNotification(SceneCameraCmds.MOVE_TO_POINT, CameraP, 0.7f);
         }
 
         IEnumerator GetReadyAndShowGuide()
         {
-            AppCore.Facade.SendNotification(InteractionStepCmds.show_progress_bar);
+            AppCore.Facade.SendNotification(InteractionStepCmds.SHOW_PROGRESS_BAR);
             if (isNeedGuide)
             {
                 GenerateAWatermelon();
@@ -368,14 +368,14 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             if(!_isShowingGuide)
             {
-                AppCore.Facade.SendNotification(GuideCmds.show_click_guide, _watermelonList[0].Watermelon.position);
+                AppCore.Facade.SendNotification(GuideCmds.SHOW_CLICK_GUIDE, _watermelonList[0].Watermelon.position);
                 _isShowingGuide = true;
             }
         }
 
         void HideGuide()
         {
-            AppCore.Facade.SendNotification(GuideCmds.hide_guide);
+            AppCore.Facade.SendNotification(GuideCmds.HIDE_GUIDE);
             _isShowingGuide = false;
         }
 
@@ -456,10 +456,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         IEnumerator CollectWatermelon(WatermelonForPick w)
         {
-            AppCore.Facade.SendNotification(InteractionStepCmds.init_progress_bar_reaction_effect, ProgressBarReactionEffectType.通用UI光球拖尾反馈01);
+            AppCore.Facade.SendNotification(InteractionStepCmds.INIT_PROGRESS_BAR_REACTION_EFFECT, ProgressBarReactionEffectType.通用UI光球拖尾反馈01);
             if(AppCore.Facade.GetProxy<InteractionStepProxy>(InteractionStepProxy.NAME).CheckIsReuseInteraction(character))
             {
-                AppCore.Facade.SendNotification(CharacterLearningCmds.play_character_pronunciation);
+                AppCore.Facade.SendNotification(CharacterLearningCmds.PLAY_CHARACTER_PROUNUNCIATION);
             }
             else
             {
@@ -480,8 +480,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             w.MoveTo(pos, 0.5f);
             yield return Coro.Wait(0.5f);
             w.HideSnap();
-            AppCore.Facade.SendNotification(InteractionStepCmds.show_progress_bar_reaction_effect, ProgressBarReactionEffectType.通用UI光球拖尾反馈01);
-            AppCore.Facade.SendNotification(InteractionStepCmds.upprecent_progress_bar);
+            AppCore.Facade.SendNotification(InteractionStepCmds.SHOW_PROGRESS_BAR_REACTION_EFFECT, ProgressBarReactionEffectType.通用UI光球拖尾反馈01);
+            AppCore.Facade.SendNotification(InteractionStepCmds.UPPRECENT_PROGRESS_BAR);
             Audio.Sound.Play("globalassets.seg/audio/sound/sfxcgxzty021.ogg");
             // The one-second wait covers the bar reaction effect before the watermelon is returned
             // to the pool.
@@ -492,7 +492,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 RemoveRemoteControlButtonListen();
                 yield return Coro.Wait(1);
                 // _finish is cleared after use so the celebration sequence runs only once.
-                AppCore.Facade.SendNotification(InteractionStepCmds.hide_progress_bar);
+                AppCore.Facade.SendNotification(InteractionStepCmds.HIDE_PROGRESS_BAR);
                 _finish?.Invoke();
                 _finish = null;
             }
@@ -543,7 +543,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 return;
             }
-            RemoteControlManager.Caster.Add(RemoteControlConst.HandlePress, OnPressTVButton);
+            RemoteControlManager.Caster.Add(RemoteControlManager.HandlePress, OnPressTVButton);
         }
 
         void RemoveRemoteControlButtonListen()
@@ -552,7 +552,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 return;
             }
-            RemoteControlManager.Caster.Remove(RemoteControlConst.HandlePress, OnPressTVButton);
+            RemoteControlManager.Caster.Remove(RemoteControlManager.HandlePress, OnPressTVButton);
         }
 
         void OnPressTVButton(object buttonObject)
@@ -619,7 +619,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 return;
             }
-            AppCore.Facade.SendNotification(SceneCameraCmds.enable_prop_camera);
+            AppCore.Facade.SendNotification(SceneCameraCmds.ENABLE_PROP_CAMERA);
             CharacterEffect.SetActive(true);
             IRes<GameObject> res = await AppCore.Res.LoadAsync<GameObject>("_segment#interaction/prefab/charactereffect.prefab",
                 Token, ReleasePolicy.Never);

@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using static Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x751f.z_0x751f_seg;
 using Babybus.Evo.RemoteControl;
+using Hotfix.ChineseCharacter.CharacterLearning.PageItem;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x751f
 {
@@ -52,7 +53,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitWidget();
             
             //交互区场景区块初始化交互区控件
-            pfy = this.AddWidget<Interaction_0x751f_Widget>(_interactionTrans);
+            _interactionWidget = this.AddWidget<Interaction_0x751f_Widget>(_interactionTrans);
         }
 
 
@@ -64,7 +65,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitPageItem();
             // The page layout table and the widget's PageItems are sent together, and the table's
             // keys are expected to match each item's myIndex.
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x751f().pageItemInfoDic, ((Interaction_0x751f_Widget)pfy).PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x751f().pageItemInfoDic, ((Interaction_0x751f_Widget)_interactionWidget).PageItems);
         }
 
         protected override void GetAudioReady()
@@ -89,7 +90,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             SendNotification("scenecameracmds_enable_prop_camera");
             // Finish is passed in as the completion callback, so the game widget ends the block
             // through the normal finish path.
-            _gameCtrl.Init(pfy as Interaction_0x751f_Widget, _character, _view.MainCam, Finish);
+            _gameCtrl.Init(_interactionWidget as Interaction_0x751f_Widget, _character, _view.MainCam, Finish);
             //如果是TV设备
             if (ChineseCharacterUtility.IsTV())
             {

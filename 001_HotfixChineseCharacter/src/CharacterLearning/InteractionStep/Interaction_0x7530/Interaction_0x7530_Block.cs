@@ -42,10 +42,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitWidget();
             
-            pfy = AddWidget<Interaction_0x7530_Widget>(_interactionTrans);
-            // InitWidget must run before InitPageItem and OnClickStartTrigger, which read pfy,
+            _interactionWidget = AddWidget<Interaction_0x7530_Widget>(_interactionTrans);
+            // InitWidget must run before InitPageItem and OnClickStartTrigger, which read _interactionWidget,
             // sunSpritePCtrl and playCameraTrans set here.
-            var tempPfy = pfy as Interaction_0x7530_Widget;
+            var tempPfy = _interactionWidget as Interaction_0x7530_Widget;
             sunSpritePCtrl = AddWidget<SunSpritePointController>(tempPfy.SunSpritePoint.transform);
             sunSpritePCtrl.character = _character;
             playCameraTrans = tempPfy.PlayCameraPoint.transform;
@@ -55,7 +55,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitPageItem();
             SendNotification("interactionstepcmds_page_items_configuration_complete",
-                new PageItemInfo_0x7530().pageItemInfoDic, pfy.PageItems);
+                new PageItemInfo_0x7530().pageItemInfoDic, _interactionWidget.PageItems);
         }
         
         protected override void GetAudioReady()

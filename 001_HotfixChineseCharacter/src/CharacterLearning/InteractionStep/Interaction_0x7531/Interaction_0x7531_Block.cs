@@ -24,10 +24,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            // pfy holds the base widget and _interaction holds the same object as its concrete
+            // _interactionWidget holds the base widget and _interaction holds the same object as its concrete
             // type, used for the camera point and spriteCtrl.
-            pfy = AddWidget<Interaction_0x7531_Widget>(_interactionTrans);
-            _interaction = pfy as Interaction_0x7531_Widget;
+            _interactionWidget = AddWidget<Interaction_0x7531_Widget>(_interactionTrans);
+            _interaction = _interactionWidget as Interaction_0x7531_Widget;
         }
 
         protected override void InitPageItem()
@@ -35,9 +35,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitPageItem();
             // The prop and upper UI cameras are turned on before the page items are configured, so
             // the items appear with them already rendering.
-            SendNotification(SceneCameraCmds.Enable_Prop_Camera);
-            SendNotification(SceneCameraCmds.Enable_UpUI_Camera);
-            SendNotification(InteractionstepCmds.Page_Items_Configuration_Complete, new PageItemInfo_0x7531().pageItemInfoDic, pfy.PageItems);
+            SendNotification(SceneCameraCmds.ENABLE_PROP_CAMERA);
+            SendNotification(SceneCameraCmds.ENABLE_UP_UI_CAMERA);
+            SendNotification(InteractionStepCmds.PAGE_ITEMS_CONFIGURATION_COMPLETE, new PageItemInfo_0x7531().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()
@@ -57,7 +57,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void StartInteraction()
         {
             base.StartInteraction();
-            SendNotification(SceneCameraCmds.Enable_Prop_Camera);
+            SendNotification(SceneCameraCmds.ENABLE_PROP_CAMERA);
             ChineseCharacterUtility.StartCor(RefSObject, StartTalk());
         }
 
@@ -74,7 +74,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         private IEnumerator MoveCamera(System.Action callBack)
         {
-            Facade.SendNotification(SceneCameraCmds.Move_To_Point, _interaction.PlayCameraPoint.transform, 0.5f);
+            Facade.SendNotification(SceneCameraCmds.MOVE_TO_POINT, _interaction.PlayCameraPoint.transform, 0.5f);
             // The wait matches the 0.5 s camera move, so the callback runs after the move ends.
             yield return Coro.Wait(0.5f);
             callBack?.Invoke();
@@ -87,12 +87,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         private IEnumerator EndTalk()
         {
-            SendNotification(CharacterLearningCmds.ShowFinishEffect);
+            SendNotification(CharacterLearningCmds.SHOW_FINISH_EFFECT);
             // The finish effect plays for 0.8 s before the extra cameras are turned off and the
             // step finishes.
             yield return Coro.Wait(0.8f);
-            Facade.SendNotification(SceneCameraCmds.Disable_UpUI_Camera);
-            Facade.SendNotification(SceneCameraCmds.Disable_Prop_Camera);
+            Facade.SendNotification(SceneCameraCmds.DISABLE_UP_UI_CAMERA);
+            Facade.SendNotification(SceneCameraCmds.DISABLE_PROP_CAMERA);
             Finish();
         }
 
@@ -104,8 +104,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _interaction?.spriteCtrl?.GameFinish();
             // The same cameras are disabled as in EndTalk, so a forced finish leaves the camera
             // state the same as a normal one.
-            Facade.SendNotification(SceneCameraCmds.Disable_UpUI_Camera);
-            Facade.SendNotification(SceneCameraCmds.Disable_Prop_Camera);
+            Facade.SendNotification(SceneCameraCmds.DISABLE_UP_UI_CAMERA);
+            Facade.SendNotification(SceneCameraCmds.DISABLE_PROP_CAMERA);
         }
     }
 }

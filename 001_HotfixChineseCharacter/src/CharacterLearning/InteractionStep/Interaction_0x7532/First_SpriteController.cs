@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using ILRuntime.Redstone;
 using static Hotfix.Audio;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x7532
 {
@@ -377,7 +378,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 PlayEndTalk();
                 Col.enabled = false;
                 _isHitTarget = false;
-                RefSObject.StartCor(PlayPullRadish(() =>
+                ChineseCharacterUtility.StartCor(RefSObject, PlayPullRadish(() =>
                 {
                     PlayIdle();
                     BackToOri();
@@ -414,7 +415,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             if (_isHasDrag)
             {
                 Sound.Play("z_0x7532.seg/audio/sound/sfxcgxzjia09801.ogg", PlayPolicy.全部播放);
-                RefSObject.StartCor(PlayVertigo(() =>
+                ChineseCharacterUtility.StartCor(RefSObject, PlayVertigo(() =>
                 {
                     _isHasDrag = false;
                     dragEvent3D.enabled = true;
@@ -462,14 +463,14 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     FoodDisEffect.SetActive(true);
                     transform.gameObject.SetActive(false);
                 }
-                RefSObject.StartCor(WaitToFinishTalk());
+                ChineseCharacterUtility.StartCor(RefSObject, WaitToFinishTalk());
                 return;
             }
             ProgressEffect.SetActive(false);
             ProgressEffect.SetActive(true);
             _widget.FirRoadCovers0.SetActive(false);
             Sound.Play("z_0x7532.seg/audio/sound/sfxcgxzyou09707.ogg");
-            RefSObject.Invoke(_waitToCoverTime, () =>
+            ChineseCharacterUtility.Invoke(RefSObject, _waitToCoverTime, () =>
             {
                 _widget.FirRoadCovers0.SetActive(true);
                 _finishCallBack?.Invoke();
@@ -517,7 +518,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             var collider = (Collider)obj;
             transform.ChangeLayer(0);
             var music = Sound.Play("z_0x7532.seg/audio/sound/sfxcgxzjia09804.ogg");
-            RefSObject.Invoke(tempTime, () =>
+            ChineseCharacterUtility.Invoke(RefSObject, tempTime, () =>
             {
                 transform.ChangeLayer(12);
             });
@@ -559,10 +560,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             if (_hitNum == 3)
             {
-                RefSObject.Invoke(_waitCharacterTime, () =>
+                ChineseCharacterUtility.Invoke(RefSObject, _waitCharacterTime, () =>
                 {
                     float t = Voice.Play("z_0x7532.seg/audio/voice/vxzjia004.ogg", false).Length;
-                    RefSObject.Invoke(t, () =>
+                    ChineseCharacterUtility.Invoke(RefSObject, t, () =>
                     {
                         _isEndTalkFinish = true;
                     });
@@ -712,7 +713,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         protected void BackToOriNextAction()
         {
-            RefSObject.Invoke(0.1f, () =>
+            ChineseCharacterUtility.Invoke(RefSObject, 0.1f, () =>
             {
                 transform.ChangeLayer(12);
             });

@@ -36,9 +36,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            // pfy must be set before InitPageItem, which sends its PageItems.
-            pfy = this.AddWidget<Interaction_0x7532_Widget>(_interactionTrans);
-            _interaction = pfy as Interaction_0x7532_Widget;
+            // _interactionWidget must be set before InitPageItem, which sends its PageItems.
+            _interactionWidget = this.AddWidget<Interaction_0x7532_Widget>(_interactionTrans);
+            _interaction = _interactionWidget as Interaction_0x7532_Widget;
 
             AppCore.UI.Show(UIs.Wnd0x7532);
         }
@@ -48,7 +48,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitPageItem();
             SendNotification("scenecameracmds_enable_prop_camera");
             SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x7532().pageItemInfoDic,
-                pfy.PageItems);
+                _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

@@ -71,7 +71,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 // Only after the flight ends is the option marked used and the up callback fired,
                 // so listeners see the item already at the pipe.
-                Facade.SendNotification(InteractionstepCmds.COMMON_OPTION_MOVE_BACK, _index, OptionUsedType.消失);
+                Facade.SendNotification(InteractionStepCmds.COMMON_OPTION_MOVE_BACK, _index, OptionUsedType.消失);
                 _upCallBack?.Invoke(hitType);
             }).SetLink(transform.gameObject);
         }

@@ -39,7 +39,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             Col.enabled = false;
             Audio.Sound.Play("z_0x7532.seg/audio/sound/sfxcgxzdian10002.ogg");
-            Facade.SendNotification(GuideCmds.Hide_Guide);
+            Facade.SendNotification(GuideCmds.HIDE_GUIDE);
             _hitCallBack?.Invoke(stoneNum);
             
             // Turning the effect off and on again restarts it even if it was already active.
@@ -86,7 +86,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public void ShowGuidance()
         {
             // The click guide is placed 0.3 units above the stone.
-            Facade.SendNotification(GuideCmds.Show_Click_Guide, _hintTrans.position + _reviseVec3);
+            Facade.SendNotification(GuideCmds.SHOW_CLICK_GUIDE, _hintTrans.position + _reviseVec3);
         }
 
         protected override void OnDispose()

@@ -28,15 +28,15 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 		}
 		protected override void InitWidget() {
 			base.InitWidget();
-			pfy = AddWidget<Interaction_0x7533_Widget>(_interactionTrans);
-			_interaction = pfy as Interaction_0x7533_Widget;
+			_interactionWidget = AddWidget<Interaction_0x7533_Widget>(_interactionTrans);
+			_interaction = _interactionWidget as Interaction_0x7533_Widget;
 		}
 		protected override void InitPageItem() {
 			base.InitPageItem();
 			SendNotification("scenecameracmds_enable_prop_camera");
 			// A new layout object is built for each call, and it must be in place before the page
 			// props animate.
-			SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x7533().pageItemInfoDic, pfy.PageItems);
+			SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x7533().pageItemInfoDic, _interactionWidget.PageItems);
 		}
 		protected override void GetAudioReady() {
 			_audioType = typeof(Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x7533.z_0x7533_seg.audio);
@@ -51,13 +51,13 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 		protected override void StartInteraction() {
 			base.StartInteraction();
 			SendNotification("scenecameracmds_enable_prop_camera");
-			RefSObject.StartCor(StartTalk());
+			ChineseCharacterUtility.StartCor(RefSObject, StartTalk());
 		}
 
 		private IEnumerator StartTalk() {
 			// Waits 0.6 s before moving the camera, so the step's opening can settle.
 			yield return Coro.Wait(0.6f);
-			RefSObject.StartCor(MoveCamera(() => {
+			ChineseCharacterUtility.StartCor(RefSObject, MoveCamera(() => {
 				_interaction.Init(FinishPlayPart,_character);
 			}));
 		}
@@ -71,7 +71,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 		}
 		
 		private void FinishPlayPart() {
-			RefSObject.StartCor(EndTalk());
+			ChineseCharacterUtility.StartCor(RefSObject, EndTalk());
 		}
 		private IEnumerator EndTalk() {
 			SendNotification("characterlearningcmds_show_finish_effect");

@@ -36,14 +36,14 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = AddWidget<Interaction_0x7535_Widget>(_interactionTrans);
-            _interaction = pfy as Interaction_0x7535_Widget;
+            _interactionWidget = AddWidget<Interaction_0x7535_Widget>(_interactionTrans);
+            _interaction = _interactionWidget as Interaction_0x7535_Widget;
         }
 
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x7535().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x7535().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

@@ -2,7 +2,6 @@ using System.Collections;
 using ILRuntime.Redstone;
 using UnityEngine;
 using static XPI.Aud;
-using AudioSettings = XPI.Aud.AudioSettings;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x767d
 {
@@ -30,10 +29,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = AddWidget<Interaction_0x767d_Widget>(_interactionTrans);
-            // pfy was just created as Interaction_0x767d_Widget, so this cast does not give null
+            _interactionWidget = AddWidget<Interaction_0x767d_Widget>(_interactionTrans);
+            // _interactionWidget was just created as Interaction_0x767d_Widget, so this cast does not give null
             // here.
-            var _widget = pfy as Interaction_0x767d_Widget;
+            var _widget = _interactionWidget as Interaction_0x767d_Widget;
             sunSpritePCtrl = AddWidget<White_SunSpritePointController>(_widget.SunSpritePoint.transform);
             sunSpritePCtrl.InitialCharacter(_character);
             playCameraTrans = _widget.PlayCameraPoint.transform;
@@ -42,7 +41,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification("interactionstepcmds_page_items_configuration_complete",new PageItemInfo_0x767d().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete",new PageItemInfo_0x767d().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

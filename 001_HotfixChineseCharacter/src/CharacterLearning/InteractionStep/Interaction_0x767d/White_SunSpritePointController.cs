@@ -175,7 +175,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         IEnumerator ShowGuidance()
         {
             guidanceSunsprite.PlayTalk();
-            yield return Coro.Wait(Audio.Voice.Play(Voice.vxzbai001).Length);
+            yield return Coro.Wait(Audio.Voice.Play(voice.vxzbai001_ogg).Length);
             AppCore.UI.Show(UIs.WndNormalBar);
             // The total passed to the progress bar must equal the number of hits that will arrive,
             // including the guidance sprite.
@@ -344,7 +344,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 AppCore.Facade.SendNotification("guidecmds_show_click_guide", position + new Vector3(0, 0.3f, 0));
             }
 
-            yield return Coro.Wait(Audio.Voice.Play(Voice.vxzbai002).Length);
+            yield return Coro.Wait(Audio.Voice.Play(voice.vxzbai002_ogg).Length);
             // Each pass schedules the next, so hints repeat every 5 s plus the voice length until
             // the handle is removed.
             _hintCor = ChineseCharacterUtility.StartCor(RefSObject, RepeatCoroutine());
@@ -394,7 +394,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                         Ray ray = camera.ScreenPointToRay((new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0)));
                         // 发射射线检测碰撞情况
                         var hitInfos = Physics.RaycastAll(ray);
-                        Audio.Sound.Play(Sound.sfxcgxzbai07801);
+                        Audio.Sound.Play(sound.sfxcgxzbai07801_ogg);
                         // 如果射线击中了任何对象
                         if (hitInfos != null && hitInfos.Length != 0)
                         {

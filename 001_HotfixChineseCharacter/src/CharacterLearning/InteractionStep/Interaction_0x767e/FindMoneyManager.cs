@@ -214,12 +214,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             // The 0.6 second delay below matches the camera move time, so the progress bar appears
             // only once the camera has settled.
-            App.Main.AppCore.Facade.SendNotification("scenecameracmds_move_to_point", CameraPointTF, 0.6f);
+            AppCore.Facade.SendNotification("scenecameracmds_move_to_point", CameraPointTF, 0.6f);
             ChineseCharacterUtility.Invoke(RefSObject, () =>
             {
-                App.Main.AppCore.Facade.SendNotification("interactionstepcmds_show_progress_bar");
-                App.Main.AppCore.Facade.SendNotification("interactionstepcmds_init_progress_bar_reaction_effect",ProgressBarReactionEffectType.通用UI拖尾反馈01);
-                var proxy = App.Main.AppCore.Facade.GetProxy<ProgressBarProxy>("ProgressBarProxy");
+                AppCore.Facade.SendNotification("interactionstepcmds_show_progress_bar");
+                AppCore.Facade.SendNotification("interactionstepcmds_init_progress_bar_reaction_effect",ProgressBarReactionEffectType.通用UI拖尾反馈01);
+                var proxy = AppCore.Facade.GetProxy<ProgressBarProxy>("ProgressBarProxy");
                 OnShowProgressEnd(proxy.GetBarIconScreenPos());
             }, 0.6f); 
         }
@@ -383,8 +383,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     moneyTF.GetChild(0).GetChild(0).gameObject.SetActive(false);
                     EffectManager.HideHolders(tail.name,tail);
                     Audio.Sound.Play("globalassets.seg/audio/sound/sfxcgxzty021.ogg");
-                    App.Main.AppCore.Facade.SendNotification("interactionstepcmds_upprecent_progress_bar");
-                    App.Main.AppCore.Facade.SendNotification("interactionstepcmds_show_progress_bar_reaction_effect",ProgressBarReactionEffectType.通用UI拖尾反馈01);
+                    AppCore.Facade.SendNotification("interactionstepcmds_upprecent_progress_bar");
+                    AppCore.Facade.SendNotification("interactionstepcmds_show_progress_bar_reaction_effect",ProgressBarReactionEffectType.通用UI拖尾反馈01);
                     // The hole counter drops only when the flight completes, so the game cannot
                     // end while a jar is still in the air.
                     JudgeIsGameOver();
@@ -421,7 +421,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         /// </summary>
         public void PlayDisappearDog()
         {
-            App.Main.AppCore.Facade.SendNotification("interactionstepcmds_hide_progress_bar");
+            AppCore.Facade.SendNotification("interactionstepcmds_hide_progress_bar");
             dogControl.ShowDisappearEF();
         }
 
@@ -430,7 +430,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         /// </summary>
         private void PlayCharacterEFandAudio(GameObject chineseEF)
         {
-            App.Main.AppCore.Facade.SendNotification("interactionstepcmds_play_interaction_character");
+            AppCore.Facade.SendNotification("interactionstepcmds_play_interaction_character");
             chineseEF.SetActive(true);
 
             // Needs LoadCharacterEffect to have run first; InitGame loads the prefab.
@@ -608,7 +608,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 _repeatCountDownDragLoopTip = null;
             }
             
-            App.Main.AppCore.Facade.SendNotification("guidecmds_hide_guide");
+            AppCore.Facade.SendNotification("guidecmds_hide_guide");
         }
 
         /// <summary>
@@ -624,7 +624,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         }
         private void LoopDragTip()
         {
-            App.Main.AppCore.Facade.SendNotification("guidecmds_show_drag_guide_from_middle", dogControl.transform.position+new Vector3(0,0.5f,0), dogControl.transform.position+new Vector3(0.8f,0.5f,0));
+            AppCore.Facade.SendNotification("guidecmds_show_drag_guide_from_middle", dogControl.transform.position+new Vector3(0,0.5f,0), dogControl.transform.position+new Vector3(0.8f,0.5f,0));
         }
 
         private void PlayDragLoopVoiceTip()
@@ -649,7 +649,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 _countDownPlayVoiceTip = null;
             }
             
-            App.Main.AppCore.Facade.SendNotification("guidecmds_hide_guide");
+            AppCore.Facade.SendNotification("guidecmds_hide_guide");
         }
 
         /// <summary>
@@ -670,7 +670,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // Both hint callbacks skip when no holes remain and always point at the first listed
             // hole.
             if (currentMoneyPos.Count == 0) return;
-            App.Main.AppCore.Facade.SendNotification("guidecmds_show_drag_guide", dogControl.transform.position+new Vector3(0,0.5f,0), currentMoneyPos[0].position);
+            AppCore.Facade.SendNotification("guidecmds_show_drag_guide", dogControl.transform.position+new Vector3(0,0.5f,0), currentMoneyPos[0].position);
             _countDownGestureTip = null;
         }
         private void PlayVoiceTip()

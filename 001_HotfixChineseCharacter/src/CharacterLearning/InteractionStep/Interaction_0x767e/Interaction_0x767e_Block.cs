@@ -37,9 +37,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = this.AddWidget<Interaction_0x767e_Widget>(_interactionTrans);
+            _interactionWidget = this.AddWidget<Interaction_0x767e_Widget>(_interactionTrans);
         
-            var pf = pfy as Interaction_0x767e_Widget;
+            var pf = _interactionWidget as Interaction_0x767e_Widget;
             _moneyManage = this.AddWidget<FindMoneyManager>(pf.GameManage.transform);
             _moneyManage.FindOutside(_interactionTrans);
             _moneyManage.dogControl = this.AddWidget<OperateDogControl>(_moneyManage.Dog.transform);
@@ -59,7 +59,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitPageItem();
             SendNotification("interactionstepcmds_page_items_configuration_complete", 
-                new PageItemInfo_0x767e().pageItemInfoDic, pfy.PageItems);
+                new PageItemInfo_0x767e().pageItemInfoDic, _interactionWidget.PageItems);
         }
     
         protected override void GetAudioReady()
@@ -82,7 +82,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.StartInteraction();
             SendNotification("scenecameracmds_enable_prop_camera");
             SendNotification("scenecameracmds_enable_up_ui_camera");
-            RefSObject.StartCor(StartTalk());
+            ChineseCharacterUtility.StartCor(RefSObject, StartTalk());
         }
     
         protected override void CommonFinish()
@@ -124,7 +124,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // to EndTalk.
             _moneyManage.finishAction = () =>
             {
-                RefSObject.StartCor(EndTalk());
+                ChineseCharacterUtility.StartCor(RefSObject, EndTalk());
             };
             _moneyManage.SetStartDrag();
         }
@@ -132,7 +132,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         private IEnumerator EndTalk()
         {
             AppCore.Facade.SendNotification("scenecameracmds_move_to_point", 
-                ((pfy as Interaction_0x767e_Widget)!).CameraPoint.transform, 0.7f);
+                ((_interactionWidget as Interaction_0x767e_Widget)!).CameraPoint.transform, 0.7f);
             // The camera move takes 0.7 s; the 1.3 s wait lets it settle before the dog speaks.
             yield return Coro.Wait(1.3f);
             _moneyManage.dogControl.SpeakAnim();

@@ -5,7 +5,6 @@ using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.AI;
 using static XPI.Aud;
-using AudioSettings = XPI.Aud.AudioSettings;
 using Object = UnityEngine.Object;
 using App.Main;
 
@@ -159,7 +158,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             }
         }
 
-        private CoroutineID _countDownCaluateTarget;
+        private ILRSCoroutine.CoroutineID _countDownCaluateTarget;
         
         /// <summary>
         /// Watchdog for unreachable targets: every 0.5 s it checks the dog's progress. Moving 0.2
@@ -574,7 +573,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             }
         }
         
-        public void MoveToShowMoneyPos(Transform tf,float time,TweenCallback callback)
+        public void MoveToShowMoneyPos(Transform tf,float time,TweenCallback callback = null)
         {
             SetBoolDogAnim("DogWalk");
                 _commonWidget.DoChangeToTarget(tf, time, () =>

@@ -429,7 +429,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             ChineseCharacterUtility.RemoveAllCor(RefSObject);
             if (null != _screenRT)
             {
-                Destroy(_screenRT);
+                UnityEngine.Object.Destroy(_screenRT);
             }
             RemoveRemoteControlButtonListen();
         }

@@ -7,6 +7,7 @@ using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
 using static XPI.Aud;
+using Babybus.Evo.ScreenAdapter;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x76ee
 {

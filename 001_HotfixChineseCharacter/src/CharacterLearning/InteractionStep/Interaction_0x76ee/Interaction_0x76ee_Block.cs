@@ -36,9 +36,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitWidget();
 
-            pfy = AddWidget<Interaction_0x76ee_Widget>(_interactionTrans);
+            _interactionWidget = AddWidget<Interaction_0x76ee_Widget>(_interactionTrans);
 
-            var trans = pfy as Interaction_0x76ee_Widget;
+            var trans = _interactionWidget as Interaction_0x76ee_Widget;
 
             boy = AddWidget<LittleBoyControl>(trans.Human.transform);
             dropEyedropsCtrl = AddWidget<DropEyedropsControl>(trans.DropEye.transform);
@@ -52,7 +52,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitPageItem();
 
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x76ee().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x76ee().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()
@@ -77,7 +77,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
             boy.Init();
             // The handle is kept so Finish and ForceFinish can cancel the running talk sequence.
-            _curCor = RefSObject.StartCor(StartTalk());
+            _curCor = ChineseCharacterUtility.StartCor(RefSObject, StartTalk());
         }
 
         private IEnumerator StartTalk()
@@ -110,7 +110,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         private void OnFinishTreatment()
         {
-            _curCor = RefSObject.StartCor(EndTalk());
+            _curCor = ChineseCharacterUtility.StartCor(RefSObject, EndTalk());
         }
 
         private IEnumerator EndTalk()
@@ -142,7 +142,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // Finish is the last statement of EndTalk, so nothing is lost.
             if(_curCor != null)
             {
-                _curCor.RemoveCor();
+                ChineseCharacterUtility.RemoveCor(_curCor);
             }
             base.Finish();
         }
@@ -151,7 +151,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             if (_curCor != null)
             {
-                _curCor.RemoveCor();
+                ChineseCharacterUtility.RemoveCor(_curCor);
             }
             base.ForceFinish();
         }

@@ -32,12 +32,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = AddWidget<Interaction_0x76fe_Widget>(_interactionTrans);
+            _interactionWidget = AddWidget<Interaction_0x76fe_Widget>(_interactionTrans);
             Interaction_0x76fe_Widget 
-                widget = pfy as Interaction_0x76fe_Widget;
+                widget = _interactionWidget as Interaction_0x76fe_Widget;
 
             // The shield and water-ball widgets come from child objects found by the lesson
-            // widget, so InitWidget must run base first to create pfy.
+            // widget, so InitWidget must run base first to create _interactionWidget.
             shield = AddWidget<ShieldControl>(widget.Shields.transform);
             shield.LoadCharacterEffects(_character);
 
@@ -46,7 +46,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x76fe().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x76fe().pageItemInfoDic, _interactionWidget.PageItems);
         }
         protected  override void GetAudioReady()
         {

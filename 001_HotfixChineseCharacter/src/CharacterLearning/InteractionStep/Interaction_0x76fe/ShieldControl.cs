@@ -320,7 +320,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             if (_playerInputWidget == null)
             {
-                AppCore.UI.Show(WndEntry.TelreVo.PlayerInput.UIs.WndPlayerInput);
+                AppCore.UI.Show(UIs.WndPlayerInput);
                 _playerInputProxy = AppCore.Facade.GetProxy<PlayerInputProxy>("PlayerInputProxy");
                 _playerInputWidget = _playerInputProxy.PlayerInputWidget;
                 _playerInputWidget.SetMoveButtonCallBack(OnDownTv, OnUpTv);

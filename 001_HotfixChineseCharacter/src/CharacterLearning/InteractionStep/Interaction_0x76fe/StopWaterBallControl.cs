@@ -141,7 +141,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         public void StartInteraction()
         {
-            RefSObject.StartCor(GetReady());
+            ChineseCharacterUtility.StartCor(RefSObject, GetReady());
         }
 
         private Camera GetMainCamera()
@@ -165,7 +165,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             if (isNeedGuide)
             {
 
-                _generator = RefSObject.StartCor(GenerateWaterBall());
+                _generator = ChineseCharacterUtility.StartCor(RefSObject, GenerateWaterBall());
 
                 yield return Coro.Wait(startGuideDelay);
 
@@ -179,7 +179,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             }
             else
             {
-                _generator = RefSObject.StartCor(GenerateWaterBall());
+                _generator = ChineseCharacterUtility.StartCor(RefSObject, GenerateWaterBall());
             }
         }
 

@@ -45,13 +45,13 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            // pfy must be set here, before the lookups below, since they all read pfy.PageItems.
-            pfy = AddWidget<Interaction_0x77db_Widget>(_interactionTrans);
+            // _interactionWidget must be set here, before the lookups below, since they all read _interactionWidget.PageItems.
+            _interactionWidget = AddWidget<Interaction_0x77db_Widget>(_interactionTrans);
             _treeBranchs = new List<Transform>();
             _arrowBranchs = new List<Transform>();
-            _branchsParent = pfy.PageItems.transform.Find("木棍/新汉字-新字教学-汉字矛-木棍1/树枝们");
+            _branchsParent = _interactionWidget.PageItems.transform.Find("木棍/新汉字-新字教学-汉字矛-木棍1/树枝们");
             Transform arrowsParent =
-                pfy.PageItems.transform.Find("木棍/新汉字-新字教学-汉字矛-木棍1/矛头们");
+                _interactionWidget.PageItems.transform.Find("木棍/新汉字-新字教学-汉字矛-木棍1/矛头们");
             // The prefab must have at least 3 branch children and 4 spearhead children; GetChild
             // throws on a smaller prefab.
             for (int i = 0; i < 3; i++)
@@ -63,7 +63,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 _arrowBranchs.Add(arrowsParent.GetChild(i));
             }
-            _interaction0X77dbWidget = pfy as Interaction_0x77db_Widget;
+            _interaction0X77dbWidget = _interactionWidget as Interaction_0x77db_Widget;
             _maoGameControl = _interaction0X77dbWidget.AddWidget<MaoGameControl>(_interaction0X77dbWidget.transform);
             // Must run before GameOverMethod, which uses the ShowLanceEF found here.
             _maoGameControl.FindOutside(_interaction0X77dbWidget.transform);
@@ -111,7 +111,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitPageItem();
             SendNotification(InteractionStepCmds.PAGE_ITEMS_CONFIGURATION_COMPLETE,
-                new PageItemInfo_0x77db().pageItemInfoDic, pfy.PageItems);
+                new PageItemInfo_0x77db().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()
@@ -130,7 +130,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.StartInteraction();
             SendNotification(SceneCameraCmds.ENABLE_PROP_CAMERA);
-            RefSObject.StartCor(StartTalk());
+            ChineseCharacterUtility.StartCor(RefSObject, StartTalk());
         }
 
 
@@ -160,7 +160,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         private void OnFinish()
         {
-            RefSObject.StartCor(EndTalk());
+            ChineseCharacterUtility.StartCor(RefSObject, EndTalk());
         }
 
         private IEnumerator EndTalk()

@@ -68,7 +68,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 _isSelect = true;
                 _duanGameControl.CancelTip();   //手指开始滑动后取消提示
-                if (duanFoodType == DuanFoodType.Corns)
+                if (duanFoodType == DuanFoodType.Corn)
                 {
                     //把节点置为初始状态
                     transform.DOKill();
@@ -96,7 +96,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             if (!_duanGameControl.isEnable) return;
 
             // Only the corn carriage follows the finger; other food stays put after its shake.
-            if (duanFoodType == DuanFoodType.Corns && _isSelect)
+            if (duanFoodType == DuanFoodType.Corn && _isSelect)
             {
                 _ray = _cam.ScreenPointToRay(eventData.position);
                 // If the ray misses the plane, the distance stays zero and the carriage snaps to
@@ -115,7 +115,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             if (_isSelect)
             {
                 _isSelect = false;
-                if (duanFoodType == DuanFoodType.Corns)
+                if (duanFoodType == DuanFoodType.Corn)
                 {
                     // Input is locked while the put-down plays and unlocked by the 0.3 s timer
                     // below, which also starts the train move.
@@ -153,7 +153,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public void CornFallDown(Transform putPosTf)  //车厢投放玉米方法
         {
             // Does nothing if this carriage has no corn or its food slot is empty.
-            if (duanFoodType == DuanFoodType.Corns && FoodParentTf.childCount > 0)
+            if (duanFoodType == DuanFoodType.Corn && FoodParentTf.childCount > 0)
             {
                 // Incremented before use, so the first corn fills desk slot 0, the second slot 1,
                 // and so on; the desk parent needs at least as many children as corns delivered.

@@ -33,8 +33,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = this.AddWidget<Interaction_0x77ed_Widget>(_interactionTrans);
-            _interaction = pfy as Interaction_0x77ed_Widget;
+            _interactionWidget = this.AddWidget<Interaction_0x77ed_Widget>(_interactionTrans);
+            _interaction = _interactionWidget as Interaction_0x77ed_Widget;
             _interaction.SetWord(_character);
         }
 
@@ -43,7 +43,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitPageItem();
             
             SendNotification("interactionstepcmds_page_items_configuration_complete",
-                new Interaction_0x77ed.PageItemInfo_0x77ed().pageItemInfoDic, pfy.PageItems);
+                new Interaction_0x77ed.PageItemInfo_0x77ed().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

@@ -43,8 +43,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = AddWidget<Interaction_0x77f3_Widget>(_interactionTrans);
-            Interaction_0x77f3_Widget tempWidget = pfy as Interaction_0x77f3_Widget;
+            _interactionWidget = AddWidget<Interaction_0x77f3_Widget>(_interactionTrans);
+            Interaction_0x77f3_Widget tempWidget = _interactionWidget as Interaction_0x77f3_Widget;
             // Save the global physics setting before changing it; Finish and ForceFinish put it
             // back.
             _currentMaxDepenetrationVelocity = Physics.defaultMaxDepenetrationVelocity;
@@ -57,7 +57,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification("interactionstepcmds_page_items_configuration_complete",new PageItemInfo_0x77f3().pageItemInfoDic,pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete",new PageItemInfo_0x77f3().pageItemInfoDic,_interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()
@@ -78,7 +78,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.StartInteraction();
             SendNotification("scenecameracmds_enable_prop_camera");
             // The id is kept so Finish or ForceFinish can stop the talk if it is still running.
-            _currentCorutine = RefSObject.StartCor(StartTalk());
+            _currentCorutine = ChineseCharacterUtility.StartCor(RefSObject, StartTalk());
         }
 
         IEnumerator StartTalk()
@@ -93,7 +93,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         private void OnFinish()
         {
             // This overwrites the StartTalk id, so only the newest coroutine can be stopped.
-            _currentCorutine = RefSObject.StartCor(EndTalk());
+            _currentCorutine = ChineseCharacterUtility.StartCor(RefSObject, EndTalk());
         }
 
         IEnumerator EndTalk()
@@ -120,7 +120,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             AppCore.UI.Close(UIs.WndThinking77f3);
             if (_currentCorutine != null)
             {
-                _currentCorutine.RemoveCor();
+                ChineseCharacterUtility.RemoveCor(_currentCorutine);
             }
             base.Finish();
         }
@@ -131,7 +131,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             AppCore.UI.Close(UIs.WndThinking77f3);
             if (_currentCorutine != null)
             {
-                _currentCorutine.RemoveCor();
+                ChineseCharacterUtility.RemoveCor(_currentCorutine);
             }
             base.ForceFinish();
         }

@@ -60,8 +60,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = this.AddWidget<Interaction_0x79be_Widget>(_interactionTrans);
-            var widget = pfy as Interaction_0x79be_Widget;
+            _interactionWidget = this.AddWidget<Interaction_0x79be_Widget>(_interactionTrans);
+            var widget = _interactionWidget as Interaction_0x79be_Widget;
             _cameraPoint = widget.transform.Find("CameraPoint");
             
             sprite = this.AddWidget<MuChangeToHeSprite>(widget.MuElf.transform);
@@ -76,7 +76,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x79be().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x79be().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()
@@ -111,7 +111,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         private async void StartJump()
         {
-            var sceneCameraProxy = AppCore.Facade.GetProxy<SceneCameraProxy>(AppConsts.PROXY_SCENE_CAMERA);
+            var sceneCameraProxy = AppCore.Facade.GetProxy<SceneCameraProxy>(SceneCameraProxy.NAME);
             jumpCtrl.isNeedGuide = true;
             if (!ChineseCharacterUtility.IsTV())
             {

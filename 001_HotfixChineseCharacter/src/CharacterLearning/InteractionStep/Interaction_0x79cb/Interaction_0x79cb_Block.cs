@@ -57,11 +57,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
            base.InitWidget();
            // The widget must exist before the lookups below, which search its PageItems for the
            // dinosaur and the glass tank.
-           pfy = this.AddWidget<Interaction_0x79cb_Widget>(_interactionTrans);
-           _interaction0X79CbWidget = pfy as Interaction_0x79cb_Widget;
+           _interactionWidget = this.AddWidget<Interaction_0x79cb_Widget>(_interactionTrans);
+           _interaction0X79CbWidget = _interactionWidget as Interaction_0x79cb_Widget;
            
-           _dinoObject = pfy.PageItems.transform.Find("恐龙");
-           _glassObject = pfy.PageItems.transform.Find("玻璃缸");
+           _dinoObject = _interactionWidget.PageItems.transform.Find("恐龙");
+           _glassObject = _interactionWidget.PageItems.transform.Find("玻璃缸");
 
            // SetDinoState runs here, before StartInteraction calls Init, so dinosaurCtrl is
            // already set when Init's delayed Talk callback uses it.
@@ -73,7 +73,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
        {
            base.InitPageItem();
            SendNotification("interactionstepcmds_page_items_configuration_complete",
-               new PageItemInfo_0x79cb().pageItemInfoDic, pfy.PageItems);
+               new PageItemInfo_0x79cb().pageItemInfoDic, _interactionWidget.PageItems);
        }
 
        protected override void GetAudioReady()

@@ -31,8 +31,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitWidget();
 
-            pfy = AddWidget<Interaction_0x7ad9_Widget>(_interactionTrans);
-            _interaction0X7AD9Widget = pfy as Interaction_0x7ad9_Widget;
+            _interactionWidget = AddWidget<Interaction_0x7ad9_Widget>(_interactionTrans);
+            _interaction0X7AD9Widget = _interactionWidget as Interaction_0x7ad9_Widget;
         }
 
         //初始化翻页信息
@@ -42,7 +42,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
             SendNotification(
                 "interactionstepcmds_page_items_configuration_complete",
-                new PageItemInfo_0x7ad9().pageItemInfoDic, pfy.PageItems);
+                new PageItemInfo_0x7ad9().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         //素材获取准备

@@ -1,4 +1,3 @@
-#if ILRuntime
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -77,4 +76,3 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 		}
 	}
 }
-#endif

@@ -1,23 +1,13 @@
-#if ILRuntime
-using Babybus.Evo.Flow;
-using Babybus.Evo.ModelDelegation;
 using Babybus.Evo.RemoteControl;
-using Babybus.Evo.Audio;
 using Cysharp.Threading.Tasks;
-using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x18e2;
-using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x2c99;
-using XPI.ObjectViews;
 using static XPI.Res;
 using Object = UnityEngine.Object;
 using UnityEngine;
-using ILRuntime.Runtime;
 using ILRuntime.Redstone;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using App.Animation;
-using App.Scene.HidingObject;
 using XPI;
 using Random = UnityEngine.Random;
 
@@ -619,4 +609,3 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         }
    }
 }
-#endif

@@ -4,6 +4,7 @@ using Babybus.Evo;
 using ILRuntime.Redstone;
 using UnityEngine;
 using static XPI.Res;
+using RemoteControl = Babybus.Evo.RemoteControl;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x7ea2
 {

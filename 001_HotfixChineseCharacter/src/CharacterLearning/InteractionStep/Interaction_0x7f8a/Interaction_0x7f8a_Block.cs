@@ -41,8 +41,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitWidget();
 
-            pfy = AddWidget<Interaction_0x7f8a_Widget>(_interactionTrans);
-            Interaction_0x7f8a_Widget itw = pfy as Interaction_0x7f8a_Widget;
+            _interactionWidget = AddWidget<Interaction_0x7f8a_Widget>(_interactionTrans);
+            Interaction_0x7f8a_Widget itw = _interactionWidget as Interaction_0x7f8a_Widget;
             sheep = AddWidget<SheepControl>(itw.Sheep.transform);
             sheep.InitSheep();
             cutHairControl = AddWidget<CutSheepHairControl>(itw.CupHair.transform);
@@ -86,7 +86,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitPageItem();
             SendNotification("interactionstepcmds_page_items_configuration_complete",
-                new PageItemInfo_0x7f8a().pageItemInfoDic, pfy.PageItems);
+                new PageItemInfo_0x7f8a().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

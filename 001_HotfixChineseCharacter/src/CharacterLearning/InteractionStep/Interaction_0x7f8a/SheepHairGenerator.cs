@@ -41,7 +41,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         private int _currentRound;
 
-        private CoroutineID _generateCor;
+        private ILRSCoroutine.CoroutineID _generateCor;
 
         private bool _isHairStopAutoHide;
 

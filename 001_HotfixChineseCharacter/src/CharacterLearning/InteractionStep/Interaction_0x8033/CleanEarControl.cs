@@ -4,6 +4,8 @@ using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using static Hotfix.Audio;
+using XPI;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x8033
 {

@@ -59,8 +59,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitWidget();
 
             _isTv = Hotfix.ChineseCharacter.ChineseCharacterUtility.IsTV();
-            pfy = AddWidget<Interaction_0x8033_Widget>(_interactionTrans);
-            var interactionV = pfy as Interaction_0x8033_Widget;
+            _interactionWidget = AddWidget<Interaction_0x8033_Widget>(_interactionTrans);
+            var interactionV = _interactionWidget as Interaction_0x8033_Widget;
 
             girl = AddWidget<LittleGirlControl>(interactionV.Human.transform);
             girl.Init();
@@ -102,8 +102,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             GameObject outBg = GameObject.Instantiate(res.Result, outCharacter.transform);
             GameObject inBg = GameObject.Instantiate(res.Result, inCharacter.transform);
             // Layer 13 is given to the whole effect tree.
-            R.ChineseCharacterUtility.ChangeLayer(outBg.transform, 13);
-            R.ChineseCharacterUtility.ChangeLayer(inBg.transform, 13);
+            ChineseCharacterUtility.ChangeLayer(outBg.transform, 13);
+            ChineseCharacterUtility.ChangeLayer(inBg.transform, 13);
             CharacterEffectWidget widget = AddWidget<CharacterEffectWidget>(outBg.transform);
             CharacterEffectWidget widget2 = AddWidget<CharacterEffectWidget>(inBg.transform);
             widget.GetCharacterEffect(_character, CharacterEffectType.少位移字);
@@ -119,7 +119,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x8033().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x8033().pageItemInfoDic, _interactionWidget.PageItems);
         }
         protected override void GetAudioReady()
         {

@@ -218,7 +218,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 _refObj = new SObjectInternal();
             }
 
-            _clampCor = _refObj.StartCor(ClampTarget(target));
+            _clampCor = ChineseCharacterUtility.StartCor(_refObj, ClampTarget(target));
         }
 
         /// <summary>
@@ -376,7 +376,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void OnDispose()
         {
             base.OnDispose();
-            _refObj.RemoveAllCor();
+            ChineseCharacterUtility.RemoveAllCor(_refObj);
             _refObj?.Dispose();
         }
 

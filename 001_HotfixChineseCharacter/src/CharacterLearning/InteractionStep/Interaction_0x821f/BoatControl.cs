@@ -135,9 +135,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         public async void LoadCharacterEffect(string character)
         {
-            // Mouse input is wired up once the character effect begins to load, and the effect is
-            // then hidden until the first lean shows it.
-            this.AddMouseEventWithoutArgs(AppCore, UIs.WndMousePower, () => { this.SendGesturePowerEvent(); });
+            // The character effect is loaded now and then hidden until the first lean shows it.
             AppCore.Facade.SendNotification("scenecameracmds_enable_prop_camera");
             CharacterEffect.SetActive(true);
             var charEffect = await AppCore.Res.LoadAsync<GameObject>("_segment#interaction/prefab/charactereffect.prefab", Token);

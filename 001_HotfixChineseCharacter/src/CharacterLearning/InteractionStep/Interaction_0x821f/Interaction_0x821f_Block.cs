@@ -38,8 +38,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = AddWidget<Interaction_0x821f_Widget>(_interactionTrans);
-            _iw = pfy as Interaction_0x821f_Widget;
+            _interactionWidget = AddWidget<Interaction_0x821f_Widget>(_interactionTrans);
+            _iw = _interactionWidget as Interaction_0x821f_Widget;
             // Skips the first and last children of PageItems, so a page with two or fewer children
             // gives an empty list.
             for (int i = 1; i < _iw.PageItems.transform.childCount - 1; i++)
@@ -84,7 +84,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x821f().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x821f().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         #region 音频准备
@@ -108,7 +108,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.StartInteraction();
             SendNotification("scenecameracmds_enable_prop_camera");
-            RefSObject.StartCor(StartTalk());
+            ChineseCharacterUtility.StartCor(RefSObject, StartTalk());
         }
         #endregion
 
@@ -149,7 +149,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         private void OnFinish()
         {
-            RefSObject.StartCor(EndTalk());
+            ChineseCharacterUtility.StartCor(RefSObject, EndTalk());
         }
 
         private IEnumerator EndTalk()

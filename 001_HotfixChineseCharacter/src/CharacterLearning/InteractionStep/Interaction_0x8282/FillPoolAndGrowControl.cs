@@ -2,7 +2,6 @@ using UnityEngine;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using System.Collections;
-using Audio = XPI.Aud.Audio;
 using static XPI.Aud;
 using App;
 

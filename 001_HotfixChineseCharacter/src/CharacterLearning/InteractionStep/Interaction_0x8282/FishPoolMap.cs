@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using static XPI.Aud;
 using App;
-using Audio = XPI.Aud.Audio;
 using ILRuntime.Redstone;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x8282

@@ -37,8 +37,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // Pressing an option goes to the control's OnSelect, and a manual return of an option
             // goes to OnDrop.
             _listenNotices.Add("z_0x8282cmds_down_option");
-            _listenNotices.Add(InteractionStepCmds.manual_option_back);
-            _listenNotices.Add(InteractionStepCmds.common_option_hinted);
+            _listenNotices.Add(InteractionStepCmds.MANUAL_OPTION_BACK);
+            _listenNotices.Add(InteractionStepCmds.COMMON_OPTION_HINTED);
             return _listenNotices;
         }
         public override void HandleNotices(string name, object[] args)
@@ -50,10 +50,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     //按下选项
                     interactionControl.OnSelect((OptionItem)args[0]);
                     break;
-                case InteractionStepCmds.manual_option_back:
+                case InteractionStepCmds.MANUAL_OPTION_BACK:
                     interactionControl.OnDrop();
                     break;
-                case InteractionStepCmds.common_option_hinted:
+                case InteractionStepCmds.COMMON_OPTION_HINTED:
                     Audio.Voice.Play("z_0x8282.seg/audio/voice/vxzjie002.ogg");
                     break;
             }
@@ -81,7 +81,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification(InteractionStepCmds.page_items_configuration_complete, new PageItemInfo_0x8282().pageItemInfoDic, _interactionWidget.PageItems);
+            SendNotification(InteractionStepCmds.PAGE_ITEMS_CONFIGURATION_COMPLETE, new PageItemInfo_0x8282().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()
@@ -100,8 +100,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void StartInteraction()
         {
             base.StartInteraction();
-            SendNotification(SceneCameraCmds.enable_prop_camera);
-            RefSObject.StartCor(StartTalk());
+            SendNotification(SceneCameraCmds.ENABLE_PROP_CAMERA);
+            ChineseCharacterUtility.StartCor(RefSObject, StartTalk());
         }
         public override void Finish()
         {
@@ -123,7 +123,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             // The camera move (0.7 s) and the 0.5 s prop moves start together, while the intro
             // voice plays.
-            AppCore.Facade.SendNotification(SceneCameraCmds.move_to_point, interactionControl.CameraPoint, 0.7f);
+            AppCore.Facade.SendNotification(SceneCameraCmds.MOVE_TO_POINT, interactionControl.CameraPoint, 0.7f);
             int count = _itemList.Count;
             for (int i = 0; i < count; i++)
             {
@@ -140,11 +140,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         private void OnFinish()
         {
-            RefSObject.StartCor(EndTalk());
+            ChineseCharacterUtility.StartCor(RefSObject, EndTalk());
         }
         private IEnumerator EndTalk()
         {
-            AppCore.Facade.SendNotification(CharacterLearningCmds.show_finish_effect);
+            AppCore.Facade.SendNotification(CharacterLearningCmds.SHOW_FINISH_EFFECT);
             // Props and camera go back only after the finish voice ends.
             yield return Coro.Wait(Audio.Sound.Play("z_0x8282.seg/audio/voice/vxzjie009.ogg").Length + 0.3f);
             int count = _itemList.Count;
@@ -153,7 +153,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 _itemList[i].ChangeToOri(0.5f);
             }
             interactionControl.Stop();
-            AppCore.Facade.SendNotification(SceneCameraCmds.move_to_point, _interactionWidget.CameraPoint.transform, 0.5f);
+            AppCore.Facade.SendNotification(SceneCameraCmds.MOVE_TO_POINT, _interactionWidget.CameraPoint.transform, 0.5f);
             // The 0.8 s wait covers the 0.5 s camera move before the props are snapped to their
             // original state with zero duration.
             yield return Coro.Wait(0.8f);

@@ -175,7 +175,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         /// </summary>
         public void PlayCharacterEFandAudio(GameObject chineseEF)
         {
-            AppCore.Facade.SendNotification(CharacterLearningCmds.characterlearningcmds_play_character_pronunciation);
+            AppCore.Facade.SendNotification(CharacterLearningCmds.PLAY_CHARACTER_PROUNUNCIATION);
             chineseEF.SetActive(false);
             chineseEF.SetActive(true);
         }
@@ -221,7 +221,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 _isBindTVButton = true;
                 RemoteControlManager.Caster.Add("HandlePress", OnEnterTVButton);
                 SetDefaultButton(flowerPart.GetChild((int)FlowerCutPartType.DragFlower).gameObject);
-                AppCore.Facade.SendNotification(GuideCmds.guidecmds_show_click_guide, flowerPart.GetChild((int)FlowerCutPartType.DragFlower).position);
+                AppCore.Facade.SendNotification(GuideCmds.SHOW_CLICK_GUIDE, flowerPart.GetChild((int)FlowerCutPartType.DragFlower).position);
                 RemoteControlManager.IsShowCursor = true;
             }
         }
@@ -239,7 +239,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             HideAllClickEvent();
             AppCore.Facade.SendNotification("interaction_0x82b1cmds_hide_cut_tip");
             AppCore.Facade.SendNotification("interaction_0x82b1cmds_cancel_play_tip", false);
-            AppCore.Facade.SendNotification(GuideCmds.guidecmds_hide_guide);
+            AppCore.Facade.SendNotification(GuideCmds.HIDE_GUIDE);
             CutFlowerPart();
         }
 
@@ -254,7 +254,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 _isBindTVButton = false;
                 RemoteControlManager.Caster.Remove("HandlePress", OnEnterTVButton);
                 RemoteControlManager.IsShowCursor = false;
-                AppCore.Facade.SendNotification(GuideCmds.guidecmds_hide_guide);
+                AppCore.Facade.SendNotification(GuideCmds.HIDE_GUIDE);
             }
         }
 

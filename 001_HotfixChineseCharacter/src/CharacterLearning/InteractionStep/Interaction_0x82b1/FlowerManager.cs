@@ -49,7 +49,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             _delayHandler = ChineseCharacterUtility.Invoke(RefSObject, () =>
             {
-                AppCore.Facade.SendNotification(SceneCameraCmds.scenecameracmds_move_to_point, CameraPosTF, 0.6f);
+                AppCore.Facade.SendNotification(SceneCameraCmds.MOVE_TO_POINT, CameraPosTF, 0.6f);
                 callback?.Invoke();
             }, 0.2f);
         }

@@ -123,8 +123,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 		protected override void InitWidget()
 		{
 			base.InitWidget();
-			pfy = this.AddWidget<Interaction_0x82b1_Widget>(_interactionTrans);
-			Interaction_0x82b1_Widget interaction_0x82b1_Widget = pfy as Interaction_0x82b1_Widget;
+			_interactionWidget = this.AddWidget<Interaction_0x82b1_Widget>(_interactionTrans);
+			Interaction_0x82b1_Widget interaction_0x82b1_Widget = _interactionWidget as Interaction_0x82b1_Widget;
 			// The count of 4 is fixed. The "花Cut" parent must have at least four children, or
 			// GetChild throws.
 			_flowers = new FlowerItem[4];
@@ -267,7 +267,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 		protected override void InitPageItem()
 		{
 			base.InitPageItem();
-			SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x82b1().pageItemInfoDic, pfy.PageItems);
+			SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x82b1().pageItemInfoDic, _interactionWidget.PageItems);
 		}
 
 		protected override void GetAudioReady()

@@ -123,7 +123,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         public void PlayCharacterEFandAudio(GameObject chineseEF)
         {
-            AppCore.Facade.SendNotification(CharacterLearningCmds.characterlearningcmds_play_character_pronunciation);
+            AppCore.Facade.SendNotification(CharacterLearningCmds.PLAY_CHARACTER_PROUNUNCIATION);
             chineseEF.SetActive(false);
             chineseEF.SetActive(true);
         }

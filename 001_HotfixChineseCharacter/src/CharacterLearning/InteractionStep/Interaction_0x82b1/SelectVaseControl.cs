@@ -59,7 +59,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         public void EnterStep()
         {
-            AppCore.Facade.SendNotification(InteractionStepCmds.show_common_option_bar);
+            AppCore.Facade.SendNotification(InteractionStepCmds.SHOW_COMMON_OPTION_BAR);
             // Assumes InitOption has already filled all four entries of _optionWidgets; if it
             // returned early, this throws.
             for (int i = 0; i < 4; i++)
@@ -69,9 +69,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             }
             // Hint voice starts 0.3 s after entry; the handle is kept so OnDispose can cancel it
             // if the step ends first.
-            _delayHandler = RefSObject.Invoke(() =>
+            _delayHandler = ChineseCharacterUtility.Invoke(RefSObject, () =>
             {
-                AppCore.Facade.SendNotification(InteractionStepCmds.hint_common_option_once, 0);
+                AppCore.Facade.SendNotification(InteractionStepCmds.HINT_COMMON_OPTION_ONCE, 0);
                 _audioHintManager.HintOnce("z_0x82b1.seg/audio/voice/vxzhua006.ogg");
                 // The repeating hint uses the clip length as its interval.
                 _audioHintManager.StartHint("z_0x82b1.seg/audio/voice/vxzhua006.ogg", Audio.Voice.Play("z_0x82b1.seg/audio/voice/vxzhua006.ogg").Length);
@@ -167,8 +167,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         private void ClickSureBtn()
         {
             _audioHintManager.StopHint();
-            AppCore.Facade.SendNotification(InteractionStepCmds.hide_common_option_bar);
-            _clickButtonCor = RefSObject.StartCor(NextStep());
+            AppCore.Facade.SendNotification(InteractionStepCmds.HIDE_COMMON_OPTION_BAR);
+            _clickButtonCor = ChineseCharacterUtility.StartCor(RefSObject, NextStep());
         }
         /// <summary>
         /// Waits 0.5 s after hiding the bar before closing its window, then 0.1 s more before
@@ -179,7 +179,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             yield return Coro.Wait(0.5f);
             AppCore.UI.Close(UIs.WndCommonOptionBar);
             yield return Coro.Wait(0.1f);
-            AppCore.Facade.SendNotification(Interaction_0x82b1Cmds.go_to_next_step, StepType.PutFlower);
+            AppCore.Facade.SendNotification(Interaction_0x82b1Cmds.GO_TO_NEXT_STEP, StepType.PutFlower);
         }
 
         protected override void OnDispose()

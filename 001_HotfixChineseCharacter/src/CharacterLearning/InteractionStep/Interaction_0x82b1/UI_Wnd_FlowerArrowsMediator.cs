@@ -55,7 +55,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 			switch (name)
 			{
 			case "interaction_0x82b1cmds_enter_step":
-				if ((StepType)args[0] == StepType.CutFlower)
+				if ((StepType)args[0] == StepType.CutRepair)
 				{
 					EnterStep();
 				}

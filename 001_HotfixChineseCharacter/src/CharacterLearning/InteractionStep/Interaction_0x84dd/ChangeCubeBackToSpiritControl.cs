@@ -319,7 +319,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             FlyToCollectEffect.SetActive(true);
 
             Audio.Sound.Play("z_0x84dd.seg/audio/sound/sfxcgxzlan16603.ogg");
-            yield return Coro.Wait(s.MoveToPosition(targetPos, actor: transform));
+            yield return Coro.Wait(s.MoveToPosition(targetPos, transform));
             AppCore.Facade.SendNotification("interactionstepcmds_upprecent_progress_bar");
             AppCore.Facade.SendNotification("interactionstepcmds_show_progress_bar_reaction_effect", ProgressBarReactionEffectType.通用UI光球拖尾反馈01);
             Audio.Sound.Play("z_0x84dd.seg/audio/sound/sfxcgxzlan16602.ogg");

@@ -29,10 +29,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            // The widget is kept both as pfy for the base block's page items and as the typed
+            // The widget is kept both as _interactionWidget for the base block's page items and as the typed
             // field used to reach its child objects.
-            pfy = AddWidget<Interaction_0x84dd_Widget>(_interactionTrans);
-            _interaction0X84ddWidget = pfy as Interaction_0x84dd_Widget;
+            _interactionWidget = AddWidget<Interaction_0x84dd_Widget>(_interactionTrans);
+            _interaction0X84ddWidget = _interactionWidget as Interaction_0x84dd_Widget;
         }
 
         public override List<string> ListenNotices()
@@ -63,7 +63,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x84dd().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x84dd().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

@@ -32,8 +32,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = AddWidget<Interaction_0x864e_Widget>(_interactionTrans);
-            var i4Widget = pfy as Interaction_0x864e_Widget;
+            _interactionWidget = AddWidget<Interaction_0x864e_Widget>(_interactionTrans);
+            var i4Widget = _interactionWidget as Interaction_0x864e_Widget;
 
             tigers = new List<TigerControl>();
             tigers.Add(AddWidget<TigerControl>(i4Widget.Tiger1.transform));
@@ -60,7 +60,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitPageItem();
             SendNotification("interactionstepcmds_page_items_configuration_complete",
-                new PageItemInfo_0x864e().pageItemInfoDic, pfy.PageItems);
+                new PageItemInfo_0x864e().pageItemInfoDic, _interactionWidget.PageItems);
         }
         protected override void GetAudioReady()
         {
@@ -130,7 +130,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             // Painting owns the flow from here; the closing dialogue starts only through this
             // completion callback.
-            paintControl.Init(AppCore.UI.uiCamera, tigers, pfy.transform.Find("CameraPoint"), () =>
+            paintControl.Init(AppCore.UI.uiCamera, tigers, _interactionWidget.transform.Find("CameraPoint"), () =>
             {
                 ChineseCharacterUtility.StartCor(RefSObject, EndTalk());
             });

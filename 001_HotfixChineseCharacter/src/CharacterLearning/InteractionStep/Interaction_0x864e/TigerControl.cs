@@ -129,7 +129,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _isShowStroke = true;
         }
 
-        public void AutoPaint(int index,float d)
+        public void AutoPaint(int index,float d = 1f)
         {
             // The collider is disabled first so the part can no longer be hit while it fades in.
             meshCollList[index].enabled = false;

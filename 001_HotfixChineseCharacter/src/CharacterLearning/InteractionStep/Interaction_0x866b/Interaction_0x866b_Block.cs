@@ -34,13 +34,13 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            this.pfy = this.AddWidget<Interaction_0x866b_Widget>(this._interactionTrans);
+            this._interactionWidget = this.AddWidget<Interaction_0x866b_Widget>(this._interactionTrans);
         }
 
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            this.SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x866b().pageItemInfoDic, pfy.PageItems);
+            this.SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x866b().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()
@@ -54,7 +54,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitInteraction();
             // This scene shows the character through its own effects on each tap.
             _isNeedInteractionCharacter = false;
-            Interaction_0x866b_Widget pfy = this.pfy as Interaction_0x866b_Widget;
+            Interaction_0x866b_Widget pfy = this._interactionWidget as Interaction_0x866b_Widget;
             this.glowworm = this.AddWidget<GlowwormControl>(pfy.FireFly.transform);
             this.collectControl = this.AddWidget<CollectGlowwormControl>(pfy.CollectFireFly.transform);
             this.collectControl.FindOutside(pfy.transform);
@@ -300,7 +300,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             // The big firefly moves aside and the camera closes in; the one-second wait lets both
             // settle before any small firefly appears.
-            _glowworm.MoveTo(GlowwormWaitPoint.position, GlowwormWaitPoint.localScale.x);
+            _glowworm.MoveTo(GlowwormWaitPoint.position, GlowwormWaitPoint.localScale.x, 1f);
             AppCore.Facade.SendNotification("scenecameracmds_move_to_point", NearCameraPoint, 1f);
             yield return Coro.Wait(1f);
             // In guide mode one firefly flies from the guidePath start point only halfway towards

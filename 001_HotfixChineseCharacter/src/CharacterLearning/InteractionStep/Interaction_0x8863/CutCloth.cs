@@ -128,7 +128,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             AppCore.Facade.SendNotification("interactionstepcmds_play_interaction_character");
             _isFinish = true;
             Anim.enabled = false;
-            Audio.Sound.GetInfo("z_0x8863.seg/audio/sound/sfxcgxzyi07202.ogg")?.Stop(force: true);
+            Audio.Sound.GetInfo("z_0x8863.seg/audio/sound/sfxcgxzyi07202.ogg")?.Stop(immediate: true);
             Scissors.DOScale(0, 0.3f).SetLink(gameObject).OnComplete(() =>
             {
                 // Finish is skipped if the object was hidden while the shrink tween ran, so the
@@ -264,7 +264,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     events.enabled = false;
                     _isFinish = true;
                     Anim.enabled = false;
-                    Audio.Sound.GetInfo("z_0x8863.seg/audio/sound/sfxcgxzyi07202.ogg")?.Stop(force: true);
+                    Audio.Sound.GetInfo("z_0x8863.seg/audio/sound/sfxcgxzyi07202.ogg")?.Stop(immediate: true);
 
                     Scissors.DOScale(0, 0.3f).SetLink(gameObject).OnComplete(() =>
                     {
@@ -311,7 +311,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 }
             }
 
-            Audio.Sound.GetInfo("z_0x8863.seg/audio/sound/sfxcgxzyi07202.ogg")?.Stop(force: true);
+            Audio.Sound.GetInfo("z_0x8863.seg/audio/sound/sfxcgxzyi07202.ogg")?.Stop(immediate: true);
         }
 
         private void ShowGuide()
@@ -347,7 +347,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
             AppCore.Facade.SendNotification("guidecmds_hide_guide");
 
-            Audio.Voice.GetInfo("z_0x8863.seg/audio/voice/vxzyi003.ogg")?.Stop(force: true);
+            Audio.Voice.GetInfo("z_0x8863.seg/audio/voice/vxzyi003.ogg")?.Stop(immediate: true);
         }
 
         private void Finish()

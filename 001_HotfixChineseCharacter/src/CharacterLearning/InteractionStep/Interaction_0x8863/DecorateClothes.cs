@@ -54,8 +54,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         public void OnSelect()
         {
-            AppCore.Facade.SendNotification(CmdEvents.InteractionStepCmds.Stop_Hint_Confirm_Button);
-            AppCore.Facade.SendNotification(CmdEvents.InteractionStepCmds.Stop_Hint_Common_option);
+            AppCore.Facade.SendNotification(InteractionStepCmds.STOP_HINT_CONFIRM_BUTTON);
+            AppCore.Facade.SendNotification(InteractionStepCmds.STOP_HINT_COMMON_OPTION);
         }
 
         public void OnDrop()
@@ -64,7 +64,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // any choice it replays the voice hint.
             if (_currentSelectIndex > 0)
             {
-                AppCore.Facade.SendNotification(CmdEvents.InteractionStepCmds.Hint_Confirm_Button);
+                AppCore.Facade.SendNotification(InteractionStepCmds.HINT_CONFIRM_BUTTON);
                 return;
             }
 
@@ -89,15 +89,15 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     // Once decoration 1 is showing, it is moved to layer 12 after its bounce.
                     if(decorations[1].gameObject.activeInHierarchy)
                         ChineseCharacterUtility.ChangeLayer(decorations[1].transform, 12);
-                    AppCore.Facade.SendNotification(CmdEvents.InteractionStepCmds.play_interaction_character);
+                    AppCore.Facade.SendNotification(InteractionStepCmds.PLAY_INTERACTION_CHARACTER);
                 });
             
             // Non-TV builds show a confirm button after each choice. TV builds rely on the
             // automatic confirm at three choices.
             if (!isTv)
             {
-                AppCore.Facade.SendNotification(CmdEvents.InteractionStepCmds.Show_Confirm_Button);
-                AppCore.Facade.SendNotification(CmdEvents.InteractionStepCmds.Hint_Confirm_Button);
+                AppCore.Facade.SendNotification(InteractionStepCmds.SHOW_CONFIRM_BUTTON);
+                AppCore.Facade.SendNotification(InteractionStepCmds.HINT_CONFIRM_BUTTON);
             }
 
             // The count goes up on every hit, including repeats of the same index. The third hit
@@ -159,15 +159,15 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 return;
             }
             
-            AppCore.Facade.SendNotification(CmdEvents.InteractionStepCmds.Show_Common_Option_Bar);
-            AppCore.Facade.SendNotification(CmdEvents.InteractionStepCmds.Start_Hint_Common_option);
+            AppCore.Facade.SendNotification(InteractionStepCmds.SHOW_COMMON_OPTION_BAR);
+            AppCore.Facade.SendNotification(InteractionStepCmds.START_HINT_COMMON_OPTION);
         }
         
         public void OnClickConfirm()
         {
-            AppCore.Facade.SendNotification(CmdEvents.InteractionStepCmds.Stop_Hint_Confirm_Button);
-            AppCore.Facade.SendNotification(CmdEvents.InteractionStepCmds.Hide_Confirm_Button);
-            AppCore.Facade.SendNotification(CmdEvents.InteractionStepCmds.Hide_Common_Option_Bar);
+            AppCore.Facade.SendNotification(InteractionStepCmds.STOP_HINT_CONFIRM_BUTTON);
+            AppCore.Facade.SendNotification(InteractionStepCmds.HIDE_CONFIRM_BUTTON);
+            AppCore.Facade.SendNotification(InteractionStepCmds.HIDE_COMMON_OPTION_BAR);
             // The finish callback fires 0.3 s later so the hide notifications above can play
             // first. If no callback was given, nothing is invoked.
             WaitToFireAciton(0.3f, _finish);

@@ -71,8 +71,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 		{
 			base.InitWidget();
 			// 这里创建的交互Widget基类永远都是Interaction_0x8863_Widget
-			this.pfy = this.AddWidget<Interaction_0x8863_Widget>(this._interactionTrans);
-			var pfy = this.pfy as Interaction_0x8863_Widget;
+			this._interactionWidget = this.AddWidget<Interaction_0x8863_Widget>(this._interactionTrans);
+			var pfy = this._interactionWidget as Interaction_0x8863_Widget;
 
 			var isTv = ChineseCharacterUtility.IsTV();
 
@@ -84,12 +84,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 			drawClothesLines.isTv = isTv;
 			// FindOutside is given the whole interaction root, so it can locate objects that sit
 			// outside its own subtree. It runs before Init.
-			drawClothesLines.FindOutside(this.pfy.transform);
+			drawClothesLines.FindOutside(this._interactionWidget.transform);
 			drawClothesLines.Init();
 			interactionControl.steps[0] = drawClothesLines;
 			var cutCloth = this.AddWidget<CutCloth>(pfy.CutClothes.transform);
 			cutCloth.isTv = isTv;
-			cutCloth.FindOutside(this.pfy.transform);
+			cutCloth.FindOutside(this._interactionWidget.transform);
 			cutCloth.Init();
 			interactionControl.steps[1] = cutCloth;
 			var decorateClothes = this.AddWidget<DecorateClothes>(pfy.Decorate.transform);
@@ -111,7 +111,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 			base.InitPageItem();
 			// This sends the PageItemInfo_0x8863 layout with its default entries, because the
 			// constructor runs only SetPageItemInfo.
-			SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x8863().pageItemInfoDic, this.pfy.PageItems);
+			SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x8863().pageItemInfoDic, this._interactionWidget.PageItems);
 		}
 
 		protected override void GetAudioReady()
@@ -167,10 +167,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 		{
 			yield return Coro.Wait(0.3f);
 			Sound.Play("z_0x8863.seg/audio/sound/sfxcgxzjin05603.ogg", false);
-			pfy.transform.Find("MakeClothes/clothes/展示特效").GetComponent<EffectHolder>().Play();
+			_interactionWidget.transform.Find("MakeClothes/clothes/展示特效").GetComponent<EffectHolder>().Play();
 			// The shadow is turned off as the display effect starts, leaving the garment without a
 			// shadow during the effect.
-			pfy.transform.Find("MakeClothes/clothes/影子").gameObject.SetActive(false);
+			_interactionWidget.transform.Find("MakeClothes/clothes/影子").gameObject.SetActive(false);
 			// The extra 0.5s holds the scene briefly after the voice line before the character is
 			// hidden.
 			yield return Coro.Wait(Voice.Play("z_0x8863.seg/audio/voice/vxzyi002.ogg", false).Length + 0.5f);

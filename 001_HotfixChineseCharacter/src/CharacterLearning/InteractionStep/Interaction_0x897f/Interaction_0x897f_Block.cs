@@ -66,7 +66,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitWidget();
 
             _theInteractionWidget = AddWidget<Interaction_0x897f_Widget>(_interactionTrans);
-            pfy = _theInteractionWidget;
+            _interactionWidget = _theInteractionWidget;
 
             //草地|船|云|灯笼|山脉|莲花a|莲花b|莲花c
             if (null == _pointerSprite)
@@ -111,7 +111,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitPageItem();
 
             _pageItemInfo = new PageItemInfo_0x897f();
-            SendNotification("interactionstepcmds_page_items_configuration_complete", _pageItemInfo.pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", _pageItemInfo.pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()
@@ -207,7 +207,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 // Play items must be under the page before the new layout is sent, so the flip
                 // captures them.
-                interactionPageItemList[i].SetParent(pfy.PageItems.transform);
+                interactionPageItemList[i].SetParent(_interactionWidget.PageItems.transform);
                 interactionPageItemList[i].gameObject.SetActive(true);
                 if (interactionPageItemList[i].name.Contains("莲花"))
                 {
@@ -217,7 +217,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
 
             _pageItemInfo.SetInteractionPageInfo();
-            SendNotification("interactionstepcmds_page_items_configuration_complete", _pageItemInfo.pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", _pageItemInfo.pageItemInfoDic, _interactionWidget.PageItems);
 
             SendNotification("interactionstepcmds_flip_book_forward", nextTex);
 
@@ -306,7 +306,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
             for (int i = 0; i < backMapPageItemList.Count; i++)
             {
-                backMapPageItemList[i].SetParent(pfy.PageItems.transform);
+                backMapPageItemList[i].SetParent(_interactionWidget.PageItems.transform);
                 backMapPageItemList[i].gameObject.SetActive(true);
 
                 // Puts the map boy at the target point so the returned page shows him already in
@@ -320,7 +320,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             }
 
             _pageItemInfo.SetPageItemInfo();
-            SendNotification("interactionstepcmds_page_items_configuration_complete", _pageItemInfo.pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", _pageItemInfo.pageItemInfoDic, _interactionWidget.PageItems);
             SendNotification("interactionstepcmds_flip_book_forward", lastTex);
         }
 

@@ -147,28 +147,28 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 if (_dir == 3) return false;
                 _dir = 3;
                 if (d == 0f) SetLookAt(_dir);
-                else AnimTrans.DOKill().DOLocalRotate(new Vector3(0f, 270f, 0f), d).SetLink(gameObject);
+                else { AnimTrans.DOKill(); AnimTrans.DOLocalRotate(new Vector3(0f, 270f, 0f), d).SetLink(gameObject); }
             }
             else if (targetCell.y < startCell.y)
             {
                 if (_dir == 2) return false;
                 _dir = 2;
                 if (d == 0f) SetLookAt(_dir);
-                else AnimTrans.DOKill().DOLocalRotate(new Vector3(0f, 90f, 0f), d).SetLink(gameObject);
+                else { AnimTrans.DOKill(); AnimTrans.DOLocalRotate(new Vector3(0f, 90f, 0f), d).SetLink(gameObject); }
             }
             else if (targetCell.x > startCell.x)
             {
                 if (_dir == 0) return false;
                 _dir = 0;
                 if (d == 0f) SetLookAt(_dir);
-                else AnimTrans.DOKill().DOLocalRotate(new Vector3(0f, 0f, 0f), d).SetLink(gameObject);
+                else { AnimTrans.DOKill(); AnimTrans.DOLocalRotate(new Vector3(0f, 0f, 0f), d).SetLink(gameObject); }
             }
             else if (targetCell.x < startCell.x)
             {
                 if (_dir == 1) return false;
                 _dir = 1;
                 if (d == 0f) SetLookAt(_dir);
-                else AnimTrans.DOKill().DOLocalRotate(new Vector3(0f, 180f, 0f), d).SetLink(gameObject);
+                else { AnimTrans.DOKill(); AnimTrans.DOLocalRotate(new Vector3(0f, 180f, 0f), d).SetLink(gameObject); }
             }
 
             return true;

@@ -43,8 +43,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = this.AddWidget<Interaction_0x89c1_Widget>(_interactionTrans);
-            _iw = pfy as Interaction_0x89c1_Widget;
+            _interactionWidget = this.AddWidget<Interaction_0x89c1_Widget>(_interactionTrans);
+            _iw = _interactionWidget as Interaction_0x89c1_Widget;
             
             interactionControl = this.AddWidget<MeetGirlControl>(_iw.meetGirl.transform);
             // Passes the shared character through to the control before any interaction starts.
@@ -57,7 +57,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             PageItemInfo_0x89c1 pii = new PageItemInfo_0x89c1();
             // Hands this step's page item table and the prefab's page items to the page
             // configuration command.
-            SendNotification("interactionstepcmds_page_items_configuration_complete", pii.pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", pii.pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

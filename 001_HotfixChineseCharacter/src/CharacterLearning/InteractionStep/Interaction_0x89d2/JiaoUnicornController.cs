@@ -12,6 +12,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
     using UnityEngine.AI;
     using UnityEngine.Events;
     using static XPI.Aud;
+    using static Hotfix.Audio;
+    using static Hotfix.AppCore;
 
     /// <summary>
     /// 小独角戏

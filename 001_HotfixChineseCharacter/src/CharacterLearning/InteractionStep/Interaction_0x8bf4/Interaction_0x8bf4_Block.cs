@@ -43,10 +43,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget ()
         {
 			base.InitWidget ();
-			// pfy keeps the base-typed reference that InitPageItem uses. _interaction is the same
+			// _interactionWidget keeps the base-typed reference that InitPageItem uses. _interaction is the same
 			// object, cast so game-specific members can be called.
-			pfy = this.AddWidget<Interaction_0x8bf4_Widget> (_interactionTrans);
-            _interaction = pfy as Interaction_0x8bf4_Widget;
+			_interactionWidget = this.AddWidget<Interaction_0x8bf4_Widget> (_interactionTrans);
+            _interaction = _interactionWidget as Interaction_0x8bf4_Widget;
         }
 
 
@@ -54,7 +54,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitPageItem();
             //UI信息注册
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x8bf4().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x8bf4().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

@@ -273,7 +273,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             parent.gameObject.SetActive(true);
             AppCore.Facade.SendNotification("scenecameracmds_enable_prop_camera");
-            var charactereffect = Res.Load<GameObject>("_segment#interaction/prefab/charactereffect.prefab").Result;
+            var charactereffect = AppCore.Res.Load<GameObject>("_segment#interaction/prefab/charactereffect.prefab").Result;
             GameObject charactereffectInstance = UnityEngine.Object.Instantiate(charactereffect, parent);
             var characterEffectP = AddWidget<CharacterEffectWidget>(charactereffectInstance.transform);
             characterEffectP.GetCharacterEffect(name, CharacterEffectType.叠字);

@@ -18,6 +18,16 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         /// attack started.
         /// </summary>
         public int State => _state;
+
+        /// <summary>
+        /// The values State takes.
+        /// </summary>
+        public static class MonsterState
+        {
+            public const int Move = 0;
+            public const int Hit = 1;
+            public const int Attack = 2;
+        }
         
         public GameObject ChangeEffect { get; private set; }
         public GameObject TailEffect { get; private set; }
@@ -321,7 +331,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 PlayAnimState("Hit");
                 // The model and shadow stay visible until the hit animation has had hitAnimTime to
                 // play.
-                RefSObject.Invoke(hitAnimTime, () =>
+                ChineseCharacterUtility.Invoke(RefSObject, hitAnimTime, () =>
                 {
                     _thisTrans.GetChild(0).gameObject.SetActive(false);
                     Shadow.SetActive(false);
@@ -345,7 +355,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 // Facing is set on the line before, so forward here points at the prince: a 0.2
                 // unit lunge.
                 _thisTrans.DOMove(_thisTrans.position + _thisTrans.forward * 0.2f, animTime).SetEase(Ease.Linear).SetLink(_thisTrans.gameObject);
-                RefSObject.Invoke(animTime, () =>
+                ChineseCharacterUtility.Invoke(RefSObject, animTime, () =>
                 {
                     _moveOverCallBack?.Invoke();
                     int index = 0;

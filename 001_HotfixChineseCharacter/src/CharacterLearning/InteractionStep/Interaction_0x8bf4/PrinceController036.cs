@@ -80,7 +80,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             }
             Audio.Sound.Play("z_0x8bf4.seg/audio/sound/sfxcgxzta13602.ogg");
             PlayAnimState("Magic");
-            RefSObject.Invoke(animWaitTime, () =>
+            ChineseCharacterUtility.Invoke(RefSObject, animWaitTime, () =>
             {
                 if (null != ShiningEffect)
                 {
@@ -95,7 +95,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 if (ishit)
                 {
                     _tempSphere.GetComponent<SphereCollider>().enabled = false;
-                    RefSObject.Invoke(0.4f, () =>
+                    ChineseCharacterUtility.Invoke(RefSObject, 0.4f, () =>
                     {
                         _tempSphere.GetComponent<SphereCollider>().enabled = true;
                     });

@@ -30,8 +30,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitWidget();
 
-            pfy = this.AddWidget<Interaction_0x8bfb_Widget>(_interactionTrans);
-            _interaction = pfy as Interaction_0x8bfb_Widget;
+            _interactionWidget = this.AddWidget<Interaction_0x8bfb_Widget>(_interactionTrans);
+            _interaction = _interactionWidget as Interaction_0x8bfb_Widget;
             AppCore.UI.Show(UIs.Wnd0x8bfb);
         }
 
@@ -39,7 +39,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitPageItem();
             SendNotification(InteractionStepCmds.PAGE_ITEMS_CONFIGURATION_COMPLETE,
-                new PageItemInfo_0x8bfb().pageItemInfoDic, pfy.PageItems);
+                new PageItemInfo_0x8bfb().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()
@@ -59,7 +59,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void StartInteraction()
         {
             base.StartInteraction();
-            SendNotification(SceneCameraCmds.EnablePropCamera);
+            SendNotification(SceneCameraCmds.ENABLE_PROP_CAMERA);
             ChineseCharacterUtility.StartCor(RefSObject, StartTalk());
         }
 
@@ -90,7 +90,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             AppCore.Facade.SendNotification(SceneCameraCmds.MOVE_TO_POINT, _interaction.CameraPoint.transform, 0.5f);
             yield return Coro.Wait(0.5f);
             yield return Coro.Wait(Audio.Voice.Play("z_0x8bfb.seg/audio/voice/vxzdu003.ogg", false).Length);
-            AppCore.Facade.SendNotification(CharacterLearningCmds.ShowFinishEffect);
+            AppCore.Facade.SendNotification(CharacterLearningCmds.SHOW_FINISH_EFFECT);
             // Turning the effect object off and on again restarts it, even if it was still active.
             _interaction.ChineseEF.SetActive(false);
             _interaction.ChineseEF.SetActive(true);
@@ -100,8 +100,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _interaction.HideAllItemMethod();
             yield return Coro.Wait(0.2f);
             AppCore.UI.Close(UIs.Wnd0x8bfb);
-            AppCore.Facade.SendNotification(SceneCameraCmds.DisableUpUICamera);
-            AppCore.Facade.SendNotification(SceneCameraCmds.DisablePropCamera);
+            AppCore.Facade.SendNotification(SceneCameraCmds.DISABLE_UP_UI_CAMERA);
+            AppCore.Facade.SendNotification(SceneCameraCmds.DISABLE_PROP_CAMERA);
             Finish();
         }
 
@@ -113,8 +113,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.ForceFinish();
             _interaction.HideAllItemMethod();
-            AppCore.Facade.SendNotification(SceneCameraCmds.DisableUpUICamera);
-            AppCore.Facade.SendNotification(SceneCameraCmds.DisablePropCamera);
+            AppCore.Facade.SendNotification(SceneCameraCmds.DISABLE_UP_UI_CAMERA);
+            AppCore.Facade.SendNotification(SceneCameraCmds.DISABLE_PROP_CAMERA);
             AppCore.UI.Close(UIs.Wnd0x8bfb);
         }
 

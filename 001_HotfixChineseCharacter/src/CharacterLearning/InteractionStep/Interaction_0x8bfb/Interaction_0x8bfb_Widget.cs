@@ -66,7 +66,7 @@ public class Interaction_0x8bfb_Widget : InteractionBaseWidget
         // The parent is activated only while the effect is built and set up, then hidden again at
         // the end.
         parent.gameObject.SetActive(true);
-        AppCore.Facade.SendNotification(SceneCameraCmds.enable_prop_camera);
+        AppCore.Facade.SendNotification(SceneCameraCmds.ENABLE_PROP_CAMERA);
         GameObject characterEffectGo = GameObject.Instantiate(AppCore.Res.Load<GameObject>("_segment#interaction/prefab/charactereffect.prefab").Result, parent);
         CharacterEffectWidget characterEffectWidget = AddWidget<CharacterEffectWidget>(characterEffectGo.transform);
 
@@ -97,7 +97,7 @@ public class Interaction_0x8bfb_Widget : InteractionBaseWidget
     {
         // The board appears 0.6 s later, the same duration as the camera move, so it shows once
         // the camera arrives.
-        AppCore.Facade.SendNotification(SceneCameraCmds.move_to_point, CameraPoint.transform, 0.6f);
+        AppCore.Facade.SendNotification(SceneCameraCmds.MOVE_TO_POINT, CameraPoint.transform, 0.6f);
 
         ChineseCharacterUtility.Invoke(RefSObject, () =>
         {
@@ -344,16 +344,16 @@ public class Interaction_0x8bfb_Widget : InteractionBaseWidget
                 itemConfig.configs.Add(config);
             }
             
-            AppCore.Facade.SendNotification(TvRemoteControllerCmds.add_buttons, keyName,
+            AppCore.Facade.SendNotification(TVRemoteControllerCmds.ADD_BUTTONS, keyName,
                 buttons);
-            AppCore.Facade.SendNotification(TvRemoteControllerCmds.add_item_config, keyName,
+            AppCore.Facade.SendNotification(TVRemoteControllerCmds.ADD_ITEM_CONFIG, keyName,
                 itemConfig);
         }
     }
 
     void SetDefaultButton(GameObject obj)
     {
-        AppCore.Facade.SendNotification(TvRemoteControllerCmds.set_default_item,
+        AppCore.Facade.SendNotification(TVRemoteControllerCmds.SET_DEFAULT_ITEM,
             TVRemoteProxy.DefaultManifestName, obj);
         
     }
@@ -382,8 +382,8 @@ public class Interaction_0x8bfb_Widget : InteractionBaseWidget
                 buttons[i] = this.fruitManItems[i].gameObject;
             }
 
-            AppCore.Facade.SendNotification(TvRemoteControllerCmds.remove_buttons, keyName, buttons);
-            AppCore.Facade.SendNotification(TvRemoteControllerCmds.remove_item_config, keyName);
+            AppCore.Facade.SendNotification(TVRemoteControllerCmds.REMOVE_BUTTONS, keyName, buttons);
+            AppCore.Facade.SendNotification(TVRemoteControllerCmds.REMOVE_ITEM_CONFIG, keyName);
 
             _isBindTVButton = false;
             // The remote cursor is hidden when the bindings are removed.

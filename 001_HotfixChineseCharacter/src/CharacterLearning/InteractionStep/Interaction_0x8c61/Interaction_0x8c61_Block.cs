@@ -36,8 +36,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
             // The widget has to exist before the elephant and cure controls, because they are
             // looked up through its children.
-            pfy = AddWidget<Interaction_0x8c61_Widget>(_interactionTrans);
-            var widget = pfy as Interaction_0x8c61_Widget;
+            _interactionWidget = AddWidget<Interaction_0x8c61_Widget>(_interactionTrans);
+            var widget = _interactionWidget as Interaction_0x8c61_Widget;
             elephant = AddWidget<ElephantControl>(widget.Elephant.transform);
             cureControl = AddWidget<CureNasalCongestionControl>(widget.TreatNose.transform);
             // The cure control needs the character before Init, because it builds the character
@@ -53,7 +53,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitPageItem();
 
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x8c61().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x8c61().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

@@ -226,11 +226,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitFinder();
 
-            this.Effect = this.BaseView.FindObject("中心父物体/新汉字-新字教学-道具-激光器/激光器照射", this.transform).GetComponent<EffectHolder>();
-            this.HintEffect = this.BaseView.FindObject("中心父物体/新汉字-新字教学-道具-激光器/激光笔提示", this.transform).GetComponent<EffectHolder>();
+            this.Effect = BaseView.FindObject("中心父物体/新汉字-新字教学-道具-激光器/激光器照射", this.transform).GetComponent<EffectHolder>();
+            this.HintEffect = BaseView.FindObject("中心父物体/新汉字-新字教学-道具-激光器/激光笔提示", this.transform).GetComponent<EffectHolder>();
             this.dragTrans = this.transform;
-            this.rayPoint = this.BaseView.FindObject("中心父物体/新汉字-新字教学-道具-激光器/RayPoint", this.transform).transform;
-            this.hintTrans = this.BaseView.FindObject("中心父物体", this.transform).transform;
+            this.rayPoint = BaseView.FindObject("中心父物体/新汉字-新字教学-道具-激光器/RayPoint", this.transform).transform;
+            this.hintTrans = BaseView.FindObject("中心父物体", this.transform).transform;
         }
 
         public void FindOutside(Transform outParent)

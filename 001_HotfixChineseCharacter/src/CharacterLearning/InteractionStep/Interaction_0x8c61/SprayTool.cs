@@ -231,9 +231,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
             // The character texture is built on each In, with the value from SetCharacter, so
             // SetCharacter must be called before In.
-            Transform charTextureTrans = this.BaseView.FindObject("中心父物体/汉字新字教学@喷雾_汉字-口_按压/喷雾字", transform).transform;
+            Transform charTextureTrans = BaseView.FindObject("中心父物体/汉字新字教学@喷雾_汉字-口_按压/喷雾字", transform).transform;
             var widget = this.AddWidget<CreatCharacterTextureWidget>(
-                this.BaseView.FindObject("CreatCharacterTexture", charTextureTrans).transform);
+                BaseView.FindObject("CreatCharacterTexture", charTextureTrans).transform);
             widget.textureName = "_MainTex";
             widget.Create(_character, charTextureTrans.GetComponent<SkinnedMeshRenderer>(), true);
         }
@@ -246,14 +246,14 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitFinder();
 
-            this.Anim = this.BaseView.FindObject("中心父物体/汉字新字教学@喷雾_汉字-口_按压", this.transform).GetComponent<Animator>();
-            this.Effect = this.BaseView.FindObject("中心父物体/汉字新字教学@喷雾_汉字-口_按压/penghu01/penghu02/penghu04/喷雾效果", this.transform).GetComponent<EffectHolder>();
-            this.Renderer = this.BaseView.FindObject("中心父物体/汉字新字教学@喷雾_汉字-口_按压/喷雾字", this.transform).GetComponent<SkinnedMeshRenderer>();
-            this.OriCharacterObj = this.BaseView.FindObject("中心父物体/汉字新字教学@喷雾_汉字-口_按压/象字", this.transform);
+            this.Anim = BaseView.FindObject("中心父物体/汉字新字教学@喷雾_汉字-口_按压", this.transform).GetComponent<Animator>();
+            this.Effect = BaseView.FindObject("中心父物体/汉字新字教学@喷雾_汉字-口_按压/penghu01/penghu02/penghu04/喷雾效果", this.transform).GetComponent<EffectHolder>();
+            this.Renderer = BaseView.FindObject("中心父物体/汉字新字教学@喷雾_汉字-口_按压/喷雾字", this.transform).GetComponent<SkinnedMeshRenderer>();
+            this.OriCharacterObj = BaseView.FindObject("中心父物体/汉字新字教学@喷雾_汉字-口_按压/象字", this.transform);
             this.dragTrans = this.transform;
-            this.rayPoint = this.BaseView.FindObject("中心父物体/汉字新字教学@喷雾_汉字-口_按压/penghu01/penghu02/penghu04/RayPoint", this.transform).transform;
+            this.rayPoint = BaseView.FindObject("中心父物体/汉字新字教学@喷雾_汉字-口_按压/penghu01/penghu02/penghu04/RayPoint", this.transform).transform;
 
-            this.hintTrans = this.BaseView.FindObject("中心父物体", this.transform).transform;
+            this.hintTrans = BaseView.FindObject("中心父物体", this.transform).transform;
         }
 
         public void FindOutside(Transform outParent)

@@ -42,8 +42,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 		protected override void InitWidget()
 		{
 			base.InitWidget();
-			pfy = this.AddWidget<Interaction_0x8d1d_Widget>(_interactionTrans);
-			_iw = pfy as Interaction_0x8d1d_Widget;
+			_interactionWidget = this.AddWidget<Interaction_0x8d1d_Widget>(_interactionTrans);
+			_iw = _interactionWidget as Interaction_0x8d1d_Widget;
 			// The palm-tree island slides 0.8 toward the camera at the start and 1 away at the
 			// end.
 			isLandTF = _iw.PageItems.transform.Find("棕榈树");
@@ -54,7 +54,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 		protected override void InitPageItem()
 		{
 			base.InitPageItem();
-			SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x8d1d().pageItemInfoDic, pfy.PageItems);
+			SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x8d1d().pageItemInfoDic, _interactionWidget.PageItems);
 		}
 
 		protected override void GetAudioReady()

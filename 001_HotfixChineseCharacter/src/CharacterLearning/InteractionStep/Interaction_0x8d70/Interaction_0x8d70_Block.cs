@@ -36,15 +36,15 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
             // The interaction widget has to exist first, because every widget below is found under
             // it.
-            pfy = AddWidget<Interaction_0x8d70_Widget>(_interactionTrans);
+            _interactionWidget = AddWidget<Interaction_0x8d70_Widget>(_interactionTrans);
             
-            var widget = pfy as Interaction_0x8d70_Widget;
+            var widget = _interactionWidget as Interaction_0x8d70_Widget;
             zouGameControl = AddWidget<ZouGameControl>(widget.Zou_interaction.transform);
             // The girl gets her controller reference, her outside objects and the monster objects
             // before Init is called on her.
             zouGameControl.zouGirlControl = AddWidget<ZouGirlControl>(zouGameControl.ZouGirlControlObj.transform);
             zouGameControl.zouGirlControl.zouGameControl = zouGameControl;
-            zouGameControl.zouGirlControl.FindOutside(pfy.transform);
+            zouGameControl.zouGirlControl.FindOutside(_interactionWidget.transform);
             zouGameControl.zouNpcItemObjs = new[] { widget.Fan_qie_guai1, widget.Fan_qie_guai2 };
             zouGameControl.zouGirlControl.Init();
             // The shoes only have to be assigned before InitGame, because InitParamer reads them
@@ -55,7 +55,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x8d70().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x8d70().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

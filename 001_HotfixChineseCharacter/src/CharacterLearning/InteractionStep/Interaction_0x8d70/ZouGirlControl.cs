@@ -554,7 +554,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 			if (animName == "Walk")
 			{
 				_isWalk = true;
-				Sound.Play("z_0x8d70.seg/audio/sound/sfxcgxzzou15401.ogg", PlayPolicy.Loop, async: true);
+				Sound.Play("z_0x8d70.seg/audio/sound/sfxcgxzzou15401.ogg", PlayPolicy.Loop, loop: true);
 				_animWalkNum = 0;
 				// Each switch into Walk starts a new effect coroutine, and the handle is kept for
 				// removal.

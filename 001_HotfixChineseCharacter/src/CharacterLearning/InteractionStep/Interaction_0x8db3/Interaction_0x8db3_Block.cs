@@ -68,8 +68,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitWidget();
 
-            pfy = AddWidget<Interaction_0x8db3_Widget>(_interactionTrans);
-            var res = pfy as Interaction_0x8db3_Widget;
+            _interactionWidget = AddWidget<Interaction_0x8db3_Widget>(_interactionTrans);
+            var res = _interactionWidget as Interaction_0x8db3_Widget;
             
             boyCtrl = AddWidget<LittleBoyControl>(res.Person.transform);
             boyCtrl.Init();
@@ -157,7 +157,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitPageItem();
             var items = new PageItemInfo_0x8db3();
             SendNotification("interactionstepcmds_page_items_configuration_complete",
-                items.pageItemInfoDic, pfy.PageItems);
+                items.pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

@@ -3,6 +3,7 @@ using DG.Tweening;
 using DG.Tweening.Core;
 using DG.Tweening.Plugins.Options;
 using UnityEngine;
+using r = Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x8f66.z_0x8f66_seg;
 
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x8f66
@@ -47,19 +48,19 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitWidget();
 
             //通过AddWidget方法创建生命周期管理交由Body管理
-            pfy = this.AddWidget<Interaction_0x8f66_Widget>(_interactionTrans);
+            _interactionWidget = this.AddWidget<Interaction_0x8f66_Widget>(_interactionTrans);
             // The widget is kept typed so Init and StartGame can be called without casting each
             // time.
-            _theInteractionWidget = pfy as Interaction_0x8f66_Widget;
+            _theInteractionWidget = _interactionWidget as Interaction_0x8f66_Widget;
         }
 
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            // Sent after the base setup so pfy.PageItems already exists when the layout is paired
+            // Sent after the base setup so _interactionWidget.PageItems already exists when the layout is paired
             // with it.
             SendNotification("interactionstepcmds_page_items_configuration_complete",
-                new PageItemInfo_0x8f66().pageItemInfoDic, pfy.PageItems);
+                new PageItemInfo_0x8f66().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

@@ -386,7 +386,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
             for (int i = 0; i < vehicleWidgets.Length; i++) vehicleWidgets[i].Hide(i);
             yield return Coro.Wait(1.3f);
-            onFinished();
+            _finishCallBack();
         }
 
         float ShowGuide()

@@ -30,10 +30,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitWidget();
 
-            // pfy has to be created first, because the two controls below are attached to objects
+            // _interactionWidget has to be created first, because the two controls below are attached to objects
             // found through it.
-            pfy = AddWidget<Interaction_0x91cc_Widget>(_interactionTrans);
-            Interaction_0x91cc_Widget vpfy = pfy as Interaction_0x91cc_Widget;
+            _interactionWidget = AddWidget<Interaction_0x91cc_Widget>(_interactionTrans);
+            Interaction_0x91cc_Widget vpfy = _interactionWidget as Interaction_0x91cc_Widget;
             interactionControl = AddWidget<BoxSwallowAllControl>(vpfy.SmallGame.transform);
             box = AddWidget<BoxForGiftControl>(vpfy.Gift.transform);
             playerCamera = vpfy.CameraPoint.transform;
@@ -45,7 +45,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // Page item settings come from PageItemInfo_0x91cc, not from the 0x91d1 table.
             SendNotification(
                 "interactionstepcmds_page_items_configuration_complete",
-                new PageItemInfo_0x91cc().pageItemInfoDic, pfy.PageItems);
+                new PageItemInfo_0x91cc().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

@@ -261,7 +261,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // The show notification is sent only once until HideGuide resets the flag.
             if (!_isShowGuide)
             {
-                App.Main.AppCore.Facade.SendNotification("guidecmds_show_click_guide", new object[]{p});
+                AppCore.Facade.SendNotification("guidecmds_show_click_guide", new object[]{p});
                 _isShowGuide = true;
             }
         }
@@ -269,7 +269,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public void HideGuide()
         {
             _isShowGuide = false;
-            App.Main.AppCore.Facade.SendNotification("guidecmds_hide_guide");
+            AppCore.Facade.SendNotification("guidecmds_hide_guide");
         }
 
         protected override void OnDispose()

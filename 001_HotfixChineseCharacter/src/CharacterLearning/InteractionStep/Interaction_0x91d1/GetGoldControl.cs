@@ -687,23 +687,23 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 		{
 			base.InitFinder();
 			// Object paths are scene-hierarchy names and must match the prefab exactly.
-			this.Basket = base.BaseView.FindObject("展示点/篮子", base.transform).transform;
-			this.ShowPoint = base.BaseView.FindObject("展示点", base.transform).transform;
-			this.CameraPoint = base.BaseView.FindObject("相机点", base.transform).transform;
-			this.ShowEffect = base.BaseView.FindObject("展示点/篮子/金子展示效果", base.transform);
-			this.Coll = base.BaseView.FindObject("collider", base.transform).GetComponent<Collider>();
-			this.BoomEff = base.BaseView.FindObject("材料/炸弹爆炸效果", base.transform);
+			this.Basket = BaseView.FindObject("展示点/篮子", base.transform).transform;
+			this.ShowPoint = BaseView.FindObject("展示点", base.transform).transform;
+			this.CameraPoint = BaseView.FindObject("相机点", base.transform).transform;
+			this.ShowEffect = BaseView.FindObject("展示点/篮子/金子展示效果", base.transform);
+			this.Coll = BaseView.FindObject("collider", base.transform).GetComponent<Collider>();
+			this.BoomEff = BaseView.FindObject("材料/炸弹爆炸效果", base.transform);
 			// The order here sets each item's type and tuning through the tables in InitItemList.
 			this.ItemArr = new GameObject[7];
-			this.ItemArr[0] = base.BaseView.FindObject("材料/炸弹 (1)", base.transform);
-			this.ItemArr[1] = base.BaseView.FindObject("材料/电池 (1)", base.transform);
-			this.ItemArr[2] = base.BaseView.FindObject("材料/金子 (5)", base.transform);
-			this.ItemArr[3] = base.BaseView.FindObject("材料/金子 (2)", base.transform);
-			this.ItemArr[4] = base.BaseView.FindObject("材料/金子 (4)", base.transform);
-			this.ItemArr[5] = base.BaseView.FindObject("材料/金子 (7)", base.transform);
-			this.ItemArr[6] = base.BaseView.FindObject("材料/金子", base.transform);
+			this.ItemArr[0] = BaseView.FindObject("材料/炸弹 (1)", base.transform);
+			this.ItemArr[1] = BaseView.FindObject("材料/电池 (1)", base.transform);
+			this.ItemArr[2] = BaseView.FindObject("材料/金子 (5)", base.transform);
+			this.ItemArr[3] = BaseView.FindObject("材料/金子 (2)", base.transform);
+			this.ItemArr[4] = BaseView.FindObject("材料/金子 (4)", base.transform);
+			this.ItemArr[5] = BaseView.FindObject("材料/金子 (7)", base.transform);
+			this.ItemArr[6] = BaseView.FindObject("材料/金子", base.transform);
 			this.GoldPonts = new List<Transform>();
-			Transform transform = base.BaseView.FindObject("金子点", this.Basket).transform;
+			Transform transform = BaseView.FindObject("金子点", this.Basket).transform;
 			int childCount = transform.childCount;
 			for (int i = 0; i < childCount; i++)
 			{
@@ -713,10 +713,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
 		public void FindOutside(Transform outParent)
 		{
-			this.Boy = base.BaseView.FindObject("Boy", outParent).transform;
-			this.BoyAnim = base.BaseView.FindObject("Boy", outParent).GetComponent<Animator>();
-			this.MachineAnim = base.BaseView.FindObject("Boy/汉字新字教学@_汉字金机器_NOani_0", outParent).GetComponent<Animator>();
-			this.GetShockEffect = base.BaseView.FindObject("Boy/电池与角色", outParent);
+			this.Boy = BaseView.FindObject("Boy", outParent).transform;
+			this.BoyAnim = BaseView.FindObject("Boy", outParent).GetComponent<Animator>();
+			this.MachineAnim = BaseView.FindObject("Boy/汉字新字教学@_汉字金机器_NOani_0", outParent).GetComponent<Animator>();
+			this.GetShockEffect = BaseView.FindObject("Boy/电池与角色", outParent);
 		}
 	}
 }

@@ -1,6 +1,7 @@
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x91d1
 {
     using System.Collections;
+    using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.InteractionStep.Interaction_0x91d1;
     using ILRuntime.Redstone;
     using TMPro;
     using UnityEngine;
@@ -74,7 +75,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.StartInteraction();
             SendNotification("scenecameracmds_enable_prop_camera");
             SendNotification("scenecameracmds_enable_up_ui_camera");
-            RefSObject.StartCor(StartTalk());
+            ChineseCharacterUtility.StartCor(RefSObject, StartTalk());
         }
 
         public override void Finish()
@@ -112,7 +113,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         private void StartChangeToDoctor()
         {
             interactionControl.Init(
-                () => { RefSObject.StartCor(EndTalk()); },
+                () => { ChineseCharacterUtility.StartCor(RefSObject, EndTalk()); },
                 _cameraProxy.mainCameraWidget.Self_Camera
             );
             interactionControl.StartInteraction();

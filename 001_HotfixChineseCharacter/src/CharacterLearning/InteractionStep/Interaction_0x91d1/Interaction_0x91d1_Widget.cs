@@ -44,20 +44,20 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 		protected override void InitFinder()
 		{
 			base.InitFinder();
-			this.CameraPoint = base.BaseView.FindObject("CameraPoint", base.transform);
-			this.Boy = base.BaseView.FindObject("Boy", base.transform);
-			this.BunningForGold = base.BaseView.FindObject("BunningForGold", base.transform);
+			this.CameraPoint = BaseView.FindObject("CameraPoint", base.transform);
+			this.Boy = BaseView.FindObject("Boy", base.transform);
+			this.BunningForGold = BaseView.FindObject("BunningForGold", base.transform);
 			// Each label path names a specific gold object; renaming a gold node in the scene
 			// breaks the matching lookup.
-			this.Word1 = base.BaseView.FindObject("BunningForGold/材料/金子/Word1", base.transform);
+			this.Word1 = BaseView.FindObject("BunningForGold/材料/金子/Word1", base.transform);
 			this.Word1_TextMeshPro = this.Word1.GetComponent<TextMeshPro>();
-			this.Word2 = base.BaseView.FindObject("BunningForGold/材料/金子 (2)/Word2", base.transform);
+			this.Word2 = BaseView.FindObject("BunningForGold/材料/金子 (2)/Word2", base.transform);
 			this.Word2_TextMeshPro = this.Word2.GetComponent<TextMeshPro>();
-			this.Word3 = base.BaseView.FindObject("BunningForGold/材料/金子 (4)/Word3", base.transform);
+			this.Word3 = BaseView.FindObject("BunningForGold/材料/金子 (4)/Word3", base.transform);
 			this.Word3_TextMeshPro = this.Word3.GetComponent<TextMeshPro>();
-			this.Word4 = base.BaseView.FindObject("BunningForGold/材料/金子 (7)/Word4", base.transform);
+			this.Word4 = BaseView.FindObject("BunningForGold/材料/金子 (7)/Word4", base.transform);
 			this.Word4_TextMeshPro = this.Word4.GetComponent<TextMeshPro>();
-			this.Word5 = base.BaseView.FindObject("BunningForGold/材料/金子 (5)/Word5", base.transform);
+			this.Word5 = BaseView.FindObject("BunningForGold/材料/金子 (5)/Word5", base.transform);
 			this.Word5_TextMeshPro = this.Word5.GetComponent<TextMeshPro>();
 		}
 	}

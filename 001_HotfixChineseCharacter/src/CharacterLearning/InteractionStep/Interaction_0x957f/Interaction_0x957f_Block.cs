@@ -36,9 +36,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitWidget();
             
-            pfy = AddWidget<Interaction_0x957f_Widget>(_interactionTrans);
+            _interactionWidget = AddWidget<Interaction_0x957f_Widget>(_interactionTrans);
             
-            var pf = pfy as Interaction_0x957f_Widget;
+            var pf = _interactionWidget as Interaction_0x957f_Widget;
             // The game control is built on the mini-game node found by the widget, so the widget
             // must be created first.
             longGameControl = AddWidget<LongGameControl>(pf.LongGame.transform);
@@ -51,7 +51,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitPageItem();
             // Sends this step's reveal settings together with the widget's page items; indices in
             // the settings refer to those items.
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x957f().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x957f().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

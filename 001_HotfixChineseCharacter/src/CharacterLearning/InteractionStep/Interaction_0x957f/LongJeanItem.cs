@@ -2,6 +2,7 @@ using DG.Tweening;
 using App.Main;
 using UnityEngine;
 using XPI;
+using ILRuntime.Redstone;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x957f
 {

@@ -59,13 +59,13 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             AppCore.Facade.SendNotification("scenecameracmds_shack_camera");
             // Ends the eruption after the length of the volcano animation clip. The handle is kept
             // so that OnDispose can cancel a pending callback.
-            _invoke = RefSObject.Invoke(
+            _invoke = ChineseCharacterUtility.Invoke(RefSObject, 
                 () =>
                 {
                     IsPlayExploreEF(false);
                     _anim.SetBool("Explore", false);
                 }
-                , _anim.GetAnimatorLength("火山_汉字-长_运行动作")
+                , ChineseCharacterUtility.GetAnimatorLength(_anim, "火山_汉字-长_运行动作")
             );
         }
 

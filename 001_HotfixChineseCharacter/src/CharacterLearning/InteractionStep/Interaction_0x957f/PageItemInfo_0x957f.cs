@@ -20,8 +20,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             PageItemInfo pageItemInfo = null;
             pageItemInfo = new PageItemInfo()
             {
-                side = PageItemInfo.PageItemSide.左面,
-                showType = PageItemInfo.PageItemShowType.缩放,
+                side = PageItemSide.左面,
+                showType = PageItemShowType.缩放,
                 showDelay = 0f,
             };
             // Item 0 shows at once; the others follow after up to 0.25 s.
@@ -30,8 +30,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // 1
             pageItemInfo = new PageItemInfo()
             {
-                side = PageItemInfo.PageItemSide.右面,
-                showType = PageItemInfo.PageItemShowType.缩放,
+                side = PageItemSide.右面,
+                showType = PageItemShowType.缩放,
                 showDelay = 0.25f,
             };
             pageItemInfoDic.Add(1, pageItemInfo);
@@ -39,8 +39,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // 2
             pageItemInfo = new PageItemInfo()
             {
-                side = PageItemInfo.PageItemSide.左面,
-                showType = PageItemInfo.PageItemShowType.缩放,
+                side = PageItemSide.左面,
+                showType = PageItemShowType.缩放,
                 showDelay = 0.1f,
             };
             pageItemInfoDic.Add(2, pageItemInfo);
@@ -48,8 +48,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // 3
             pageItemInfo = new PageItemInfo()
             {
-                side = PageItemInfo.PageItemSide.右面,
-                showType = PageItemInfo.PageItemShowType.缩放,
+                side = PageItemSide.右面,
+                showType = PageItemShowType.缩放,
                 showDelay = 0.25f,
             };
             pageItemInfoDic.Add(3, pageItemInfo);

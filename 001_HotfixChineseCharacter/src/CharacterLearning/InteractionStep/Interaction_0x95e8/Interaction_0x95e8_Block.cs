@@ -80,7 +80,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             //当前交互
             _theInteractionWidget = this.AddWidget<Interaction_0x95e8_Widget>(_interactionTrans);
             //公共控制器赋值
-            pfy = _theInteractionWidget;
+            _interactionWidget = _theInteractionWidget;
             // The original shadow scale is saved before it is collapsed to zero, so the door
             // landing can grow it back to its true size.
             _oriShadowScale = _theInteractionWidget.Shadow.localScale;
@@ -98,7 +98,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitPageItem();
             //开始页面元素配置
             SendNotification("interactionstepcmds_page_items_configuration_complete",
-                new PageItemInfo_0x95e8().pageItemInfoDic, pfy.PageItems);
+                new PageItemInfo_0x95e8().pageItemInfoDic, _interactionWidget.PageItems);
         }
         #endregion
 

@@ -24,8 +24,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             PageItemInfo pageItemInfo = null;
             pageItemInfo = new PageItemInfo()
             {
-                side = PageItemInfo.PageItemSide.右面,
-                showType = PageItemInfo.PageItemShowType.缩放,
+                side = PageItemSide.右面,
+                showType = PageItemShowType.缩放,
                 showDelay = 0.1f,
             };
             pageItemInfoDic.Add(0, pageItemInfo);
@@ -33,8 +33,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // 1
             pageItemInfo = new PageItemInfo()
             {
-                side = PageItemInfo.PageItemSide.右面,
-                showType = PageItemInfo.PageItemShowType.缩放,
+                side = PageItemSide.右面,
+                showType = PageItemShowType.缩放,
                 showDelay = 0.15f,
             };
             pageItemInfoDic.Add(1, pageItemInfo);
@@ -42,8 +42,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // 2
             pageItemInfo = new PageItemInfo()
             {
-                side = PageItemInfo.PageItemSide.左面,
-                showType = PageItemInfo.PageItemShowType.缩放,
+                side = PageItemSide.左面,
+                showType = PageItemShowType.缩放,
                 showDelay = 0.28f,
             };
             // Delays are not in key order: item 2 at 0.28 s shows after item 3 at 0.2 s.
@@ -52,8 +52,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // 3
             pageItemInfo = new PageItemInfo()
             {
-                side = PageItemInfo.PageItemSide.左面,
-                showType = PageItemInfo.PageItemShowType.缩放,
+                side = PageItemSide.左面,
+                showType = PageItemShowType.缩放,
                 showDelay = 0.2f,
             };
             pageItemInfoDic.Add(3, pageItemInfo);
@@ -61,8 +61,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // 4
             pageItemInfo = new PageItemInfo()
             {
-                side = PageItemInfo.PageItemSide.左面,
-                showType = PageItemInfo.PageItemShowType.缩放,
+                side = PageItemSide.左面,
+                showType = PageItemShowType.缩放,
                 showDelay = 0.3f,
             };
             pageItemInfoDic.Add(4, pageItemInfo);

@@ -34,8 +34,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitWidget();
             _isNeedInteractionCharacter = true;
-            pfy = AddWidget<Interaction_0x96e8_Widget>(_interactionTrans);
-            var prefabFinder = pfy as Interaction_0x96e8_Widget;
+            _interactionWidget = AddWidget<Interaction_0x96e8_Widget>(_interactionTrans);
+            var prefabFinder = _interactionWidget as Interaction_0x96e8_Widget;
             this.rainSpirit = AddWidget<RainSpiritControl>(prefabFinder.Rainelf.transform);
             this.rainSpirit.rainCloud = AddWidget<RainCloudControl>(prefabFinder.Cloud.transform);
             this.rainSpirit.Init();
@@ -61,7 +61,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x96e8().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x96e8().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

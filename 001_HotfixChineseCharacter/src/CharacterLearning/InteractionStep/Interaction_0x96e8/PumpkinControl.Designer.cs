@@ -18,7 +18,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public Transform Shadow { get; private set; }
         public GameObject GrownUpEffectObj { get; private set; }// 长成时的特效
 
-        public PumpkinState state = PumpkinState.种子;
+        public PumpkinState state = PumpkinState.未发芽;
         public float enoughWaterTime = 1.0f; // 足够成长的水的时间
         public float enoughWaterTimeGrowOut = 1.0f; // 可以发芽的水的时间
         public float outOfWaterTime = 3.0f; // 说需要多久没水枯萎
@@ -75,7 +75,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         }
         public bool GrowOut()
         {
-            if (state == PumpkinState.种子)
+            if (state == PumpkinState.未发芽)
             {
                 PlayGrowOut();
                 state = PumpkinState.发芽;
@@ -162,7 +162,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             }
             else
             {
-                if (state == PumpkinState.种子 && _isCloudIn)
+                if (state == PumpkinState.未发芽 && _isCloudIn)
                 {
                     _getWaterTime += Time.deltaTime;
                     _notGetWaterTime = 0;

@@ -70,8 +70,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = AddWidget<Interaction_0x975e_Widget>(_interactionTrans);
-            var view = pfy as Interaction_0x975e_Widget;
+            _interactionWidget = AddWidget<Interaction_0x975e_Widget>(_interactionTrans);
+            var view = _interactionWidget as Interaction_0x975e_Widget;
             //交互界面控制类
             interactionControl = AddWidget<StampHandControl>(view.StampLeaf.transform);
 
@@ -96,7 +96,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitPageItem();
             var dic = new Interaction_0x975e.PageItemInfo_0x975e().pageItemInfoDic;
 
-            SendNotification("interactionstepcmds_page_items_configuration_complete", dic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", dic, _interactionWidget.PageItems);
         }
         protected override void GetAudioReady()
         {

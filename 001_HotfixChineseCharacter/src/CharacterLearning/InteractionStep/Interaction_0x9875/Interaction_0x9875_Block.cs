@@ -39,14 +39,14 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             AppCore.UI.Show(UIs.WndPartitionProgressBar);
             SendNotification("interactionstepcmds_init_progress_bar", new Vector3(-725, 70, 0), "z_0x9875.seg/texture/汉字页.png");
             SendNotification("interactionstepcmds_init_progress_bar_reaction_effect", ProgressBarReactionEffectType.通用UI光球拖尾反馈01);
-            pfy = AddWidget<Interaction_0x9875_Widget>(_interactionTrans);
-            _interaction = pfy as Interaction_0x9875_Widget;
+            _interactionWidget = AddWidget<Interaction_0x9875_Widget>(_interactionTrans);
+            _interaction = _interactionWidget as Interaction_0x9875_Widget;
         }
 
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x9875().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x9875().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

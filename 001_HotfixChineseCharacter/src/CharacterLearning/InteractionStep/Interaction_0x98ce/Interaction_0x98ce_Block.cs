@@ -41,8 +41,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            this.pfy = this.AddWidget<Interaction_0x98ce_Widget>(this._interactionTrans);
-            this._widget = this.pfy as Interaction_0x98ce_Widget;
+            this._interactionWidget = this.AddWidget<Interaction_0x98ce_Widget>(this._interactionTrans);
+            this._widget = this._interactionWidget as Interaction_0x98ce_Widget;
             this._widget.SetCharacterInfo(this._character);
             // Finish is passed as the widget's end callback, so the camera returns once the last
             // door sequence completes.
@@ -54,7 +54,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitPageItem();
             // The layout table is built fresh on each call, because its constructor fills the
             // dictionary.
-            this.SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x98ce().pageItemInfoDic, this.pfy.PageItems);
+            this.SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x98ce().pageItemInfoDic, this._interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

@@ -134,7 +134,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     {
                         spriteController.PlayTalk();
                         spriteController.transform.DOLocalRotate(new Vector3(0, 172, 0), 0).SetLink(spriteController.gameObject);
-                        App.Main.Hotfix.ChineseCharacterUtility.Invoke(RefSObject, () =>
+                        ChineseCharacterUtility.Invoke(RefSObject, () =>
                         {
                             Audio.Sound.Play("globalassets.seg/audio/sound/sfxcgxzty017.ogg", false);
                             spriteController.PlayHappy();

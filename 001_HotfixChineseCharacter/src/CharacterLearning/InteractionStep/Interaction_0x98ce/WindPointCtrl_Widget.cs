@@ -76,9 +76,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         private async void LoadCharacterEffect(string character)
         {
 
-            App.Main.AppCore.Facade.SendNotification("scenecameracmds_enable_prop_camera");
+            AppCore.Facade.SendNotification("scenecameracmds_enable_prop_camera");
             CharacterEffect.SetActive(true);
-            var effect = await App.Main.AppCore.Res.LoadAsync<GameObject>("_segment#interaction/prefab/charactereffect.prefab", Token, XPI.Res.ReleasePolicy.Segment);
+            var effect = await AppCore.Res.LoadAsync<GameObject>("_segment#interaction/prefab/charactereffect.prefab", Token, XPI.Res.ReleasePolicy.Segment);
             if (effect == null || IsDisposed) return;
             GameObject characterEffect = GameObject.Instantiate(effect.Result,CharacterEffect.transform);
             var characterWidget = AddWidget<CharacterEffectWidget>(characterEffect.transform);

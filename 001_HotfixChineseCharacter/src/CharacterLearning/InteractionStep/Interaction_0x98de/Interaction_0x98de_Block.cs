@@ -35,13 +35,13 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 Babybus.Evo.RemoteControl.RemoteControlManager.IsShowCursor = false;
             }
-            pfy = this.AddWidget<Interaction_0x98de_Widget>(_interactionTrans);
+            _interactionWidget = this.AddWidget<Interaction_0x98de_Widget>(_interactionTrans);
         }
 
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification("interactionstepcmds_page_items_configuration_complete",new Interaction_0x98de.PageItemInfo_0x98de().pageItemInfoDic,pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete",new Interaction_0x98de.PageItemInfo_0x98de().pageItemInfoDic,_interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()
@@ -57,7 +57,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             
             // This game plays no shared character step at its end.
             _isNeedInteractionCharacter = false;
-            var ctrl = pfy as Interaction_0x98de_Widget;
+            var ctrl = _interactionWidget as Interaction_0x98de_Widget;
             _gameCtrl = this.AddWidget<Niao_Bird_GameController>(ctrl.Niao__xiao_you_xi.transform);
             _gameCtrl.Init(_character,ctrl.PageItems.transform,Finish);
         }

@@ -36,9 +36,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = AddWidget<Interaction_0x9a6c_Widget>(_interactionTrans);
+            _interactionWidget = AddWidget<Interaction_0x9a6c_Widget>(_interactionTrans);
 
-            var dragGrassView = pfy as Interaction_0x9a6c_Widget;
+            var dragGrassView = _interactionWidget as Interaction_0x9a6c_Widget;
 
             horse = AddWidget<HorseControl>(dragGrassView.Horse.transform);
 
@@ -51,7 +51,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x9a6c().pageItemInfoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x9a6c().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

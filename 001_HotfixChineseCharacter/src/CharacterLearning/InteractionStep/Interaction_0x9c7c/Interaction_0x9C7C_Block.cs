@@ -53,8 +53,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitWidget();
 
-            pfy = AddWidget<Interaction_0x9c7c_Widget>(_interactionTrans);
-            var pageItemPar = pfy.PageItems.transform;
+            _interactionWidget = AddWidget<Interaction_0x9c7c_Widget>(_interactionTrans);
+            var pageItemPar = _interactionWidget.PageItems.transform;
 
             var flow = AddWidget<FlowCloudWidget>(pageItemPar.GetChild(2));
             flow.flowDistance = 0.06f;
@@ -84,7 +84,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.InitPageItem();
 
             SendNotification("interactionstepcmds_page_items_configuration_complete",
-                new PageItemInfo_0x9c7c().pageItemInfoDic, pfy.PageItems);
+                new PageItemInfo_0x9c7c().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()
@@ -97,7 +97,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitInteraction();
             _isNeedInteractionCharacter = false;
-            _interactionW = pfy as Interaction_0x9c7c_Widget;
+            _interactionW = _interactionWidget as Interaction_0x9c7c_Widget;
             bigFish = AddWidget<BigFishControl>(_interactionW.BigFish.transform);
             catchFishControl = AddWidget<CatchFishControl>(_interactionW.EatLittleFish.transform);
             AppCore.UI.ShowAsync(UIs.WndCursorProgressBar);

@@ -28,14 +28,14 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = AddWidget<Interaction_0x9e1f_Widget>( _interactionTrans );
+            _interactionWidget = AddWidget<Interaction_0x9e1f_Widget>( _interactionTrans );
         }
         protected override void InitPageItem()
         {
             base.InitPageItem();
-            // Sends the page item timing table with the widget's page items; this relies on pfy
+            // Sends the page item timing table with the widget's page items; this relies on _interactionWidget
             // already being created in InitWidget.
-            SendNotification( "interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x9e1f().pageItemInfoDic, pfy.PageItems );
+            SendNotification( "interactionstepcmds_page_items_configuration_complete", new PageItemInfo_0x9e1f().pageItemInfoDic, _interactionWidget.PageItems );
         }
         protected override void GetAudioReady()
         {
@@ -50,7 +50,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // calling Finish.
             _isNeedInteractionCharacter = false;
 
-            Interaction_0x9e1f_Widget widget = pfy as Interaction_0x9e1f_Widget;
+            Interaction_0x9e1f_Widget widget = _interactionWidget as Interaction_0x9e1f_Widget;
             _gameCtrl = AddWidget<Niao_Bird_GameController>( widget.Niao__xiao_you_xi.transform );
             _gameCtrl.Init( _character, widget.PageItems.transform, Finish );
 

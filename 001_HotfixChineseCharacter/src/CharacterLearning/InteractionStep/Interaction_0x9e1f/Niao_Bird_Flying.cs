@@ -118,7 +118,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             if (transform.localPosition.y < 0.1f)
             {
                 transform.localPosition = new Vector3(transform.localPosition.x, 0.15f, transform.localPosition.z);
-                _crashCor = (RefSObject.StartCor(CrashBackGround()));
+                _crashCor = (ChineseCharacterUtility.StartCor(RefSObject, CrashBackGround()));
             }
             else if (transform.localPosition.y < 0.2f)
             {
@@ -342,7 +342,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // forces during the final flight.
             if (_crashCor != null)
             {
-                _crashCor.RemoveCor();
+                ChineseCharacterUtility.RemoveCor(_crashCor);
             }
 
             gameObject.UnHandleUpdateEvent(Update);

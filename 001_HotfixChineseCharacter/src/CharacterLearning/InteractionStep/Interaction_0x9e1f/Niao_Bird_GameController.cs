@@ -234,7 +234,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 _isLoopVioce = false;
                 StopHint();
-                RefSObject.StartCor(DoubleClick());
+                ChineseCharacterUtility.StartCor(RefSObject, DoubleClick());
                 AppCore.Facade.SendNotification("guidecmds_hide_guide");
                 _isUpdte = true;
                 SetUpdteTrue();
@@ -339,7 +339,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public void StopLoopTips()
         {
             // Assumes StartLoopTips has already run, because _loopTipsCor is never null-checked.
-            _loopTipsCor.RemoveCor();
+            ChineseCharacterUtility.RemoveCor(_loopTipsCor);
             AppCore.Facade.SendNotification("guidecmds_hide_guide");
         }
 
@@ -390,7 +390,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         public void Crash()
         {
-            RefSObject.StartCor(XXXX());
+            ChineseCharacterUtility.StartCor(RefSObject, XXXX());
         }
 
         IEnumerator XXXX()
@@ -444,7 +444,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         public void EnterDeleteTrigger()
         {
-            RefSObject.StartCor(FinishGameCor());
+            ChineseCharacterUtility.StartCor(RefSObject, FinishGameCor());
         }
 
         #endregion

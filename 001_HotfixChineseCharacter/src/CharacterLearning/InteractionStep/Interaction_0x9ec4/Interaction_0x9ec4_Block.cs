@@ -38,8 +38,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitWidget();
             // 0x9ec4_Widget
-            pfy = AddWidget<Interaction_0x9ec4_Widget>(_interactionTrans);
-            _interaction0X9Ec4Widget = pfy as Interaction_0x9ec4_Widget;
+            _interactionWidget = AddWidget<Interaction_0x9ec4_Widget>(_interactionTrans);
+            _interaction0X9Ec4Widget = _interactionWidget as Interaction_0x9ec4_Widget;
             // Exactly four ducks are looked up, by the child names 鸭子0 to 鸭子3 under PageItems; a
             // missing name leaves a null slot in the array.
             _allDucks = new Transform[4];
@@ -66,7 +66,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitPageItem();
             SendNotification("interactionstepcmds_page_items_configuration_complete",
-                new PageItemInfo_0x9ec4().pageItemInfoDic, pfy.PageItems);
+                new PageItemInfo_0x9ec4().pageItemInfoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

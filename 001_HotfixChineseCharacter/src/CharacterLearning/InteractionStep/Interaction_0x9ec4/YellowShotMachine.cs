@@ -1,5 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
+using XPI;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x9ec4
 {

@@ -44,10 +44,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            pfy = AddWidget<Interaction_0x9f99_Widget>(_interactionTrans);
+            _interactionWidget = AddWidget<Interaction_0x9f99_Widget>(_interactionTrans);
             // Dragon and HitDoll must be found by the widget's InitFinder before these child
             // widgets attach.
-            var aa = pfy as Interaction_0x9f99_Widget;
+            var aa = _interactionWidget as Interaction_0x9f99_Widget;
 
 
             dragon = AddWidget<DragonControl>(aa.Dragon.transform);
@@ -61,7 +61,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitPageItem();
             var infoDic = new PageItemInfo_0x9f99().pageItemInfoDic;
-            SendNotification("interactionstepcmds_page_items_configuration_complete", infoDic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", infoDic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

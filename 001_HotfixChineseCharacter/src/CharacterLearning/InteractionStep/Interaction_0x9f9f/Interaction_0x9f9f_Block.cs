@@ -73,9 +73,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void InitWidget()
         {
             base.InitWidget();
-            // pfy and _widget are the same object; the cast gives the typed methods.
-            pfy = AddWidget<Interaction_0x9f9f_Widget>(_interactionTrans);
-            _widget = pfy as Interaction_0x9f9f_Widget;
+            // _interactionWidget and _widget are the same object; the cast gives the typed methods.
+            _interactionWidget = AddWidget<Interaction_0x9f9f_Widget>(_interactionTrans);
+            _widget = _interactionWidget as Interaction_0x9f9f_Widget;
             _widget.character = _character;
         }
 
@@ -108,7 +108,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             info.showDelay = 0.20f;
             dic.Add(2, info);
 
-            SendNotification("interactionstepcmds_page_items_configuration_complete", dic, pfy.PageItems);
+            SendNotification("interactionstepcmds_page_items_configuration_complete", dic, _interactionWidget.PageItems);
         }
 
         protected override void GetAudioReady()

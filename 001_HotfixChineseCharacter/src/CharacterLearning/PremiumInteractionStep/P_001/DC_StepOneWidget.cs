@@ -7,6 +7,8 @@ using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.UI;
+using static ILRuntime.Redstone.ILRSCoroutine;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_001
 {
@@ -277,7 +279,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_001
             // _isDrag true.
             if (_rotateCorID == null)
             {
-                _rotateCorID = SCENE.Coroutine.Add(SCENE,DoRotate());
+                _rotateCorID = ILRSTunnel.CurrentScene.Coroutine.Add(ILRSTunnel.CurrentScene, DoRotate());
             }
         }
 
@@ -346,7 +348,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_001
             // FinishCream can be called by the cake while DoRotate is still looping. Removing the
             // coroutine here stops it from rotating further, and the id is cleared so a later
             // press can start a new one.
-            SCENE.Coroutine.Remove(_rotateCorID);
+            ILRSTunnel.CurrentScene.Coroutine.Remove(_rotateCorID);
             _rotateCorID = null;
             _cakeWidget.StopGuide();
             _diDaWidget.HideCream();
@@ -407,7 +409,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_001
             // The start sequence and any running rotation coroutine are stopped so that neither
             // calls into this widget after disposal.
             _startTween?.Kill();
-            SCENE.Coroutine.Remove(_rotateCorID);
+            ILRSTunnel.CurrentScene.Coroutine.Remove(_rotateCorID);
         }
     }
 }

@@ -4,6 +4,7 @@ using DG.Tweening;
 using System;
 using UnityEngine;
 using UnityEngine.AI;
+using ILRuntime.Redstone;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_001
 {

@@ -430,7 +430,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_001
             }
             // After sorting, the first entry is returned as the time the end sequence waits before
             // the camera leaves.
-            times.Sort((x, y) => { return x < y; });
+            Array.Sort(times);
             return times[0];
         }
 

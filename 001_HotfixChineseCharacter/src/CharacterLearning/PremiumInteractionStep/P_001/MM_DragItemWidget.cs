@@ -6,6 +6,7 @@ using UnityEngine;
 using static Hotfix.Audio;
 using Babybus.Evo.Gestures;
 using App.Main.Effects;
+using App.Main;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_001
 {
@@ -124,7 +125,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_001
         /// </summary>
         private void DoPlay(Collider bucketCollider)
         {
-            gameObject.SetLayer();
+            gameObject.SetLayer(14);
             _shakeTween?.Kill();
             transform.eulerAngles = _oriAngel;
             switch (_itemType)

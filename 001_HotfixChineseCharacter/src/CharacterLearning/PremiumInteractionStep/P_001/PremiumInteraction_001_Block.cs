@@ -7,6 +7,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_001
     using System.Collections.Generic;
     using UnityEngine;
     using XPI;
+    using static Hotfix.Audio;
     /// <summary>
     /// Block for interaction 001: registers its proxy, loads the step's prefabs and book pages, and
     /// creates the matching widget for each loaded prefab.

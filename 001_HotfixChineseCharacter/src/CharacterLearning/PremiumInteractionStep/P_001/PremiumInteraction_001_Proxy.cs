@@ -48,8 +48,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_001
             // belongs to the character beside it.
             _writePanelList = new List<WriteCharacterInfo>()
             {
-                new WriteCharacterInfo("大",BoardMoveType.None,"p_001.seg/audio/voice/vhzjq05006.ogg"),
-                new WriteCharacterInfo("小",BoardMoveType.None,"p_001.seg/audio/voice/vhzjq05019.ogg")
+                new WriteCharacterInfo("大", 0,"p_001.seg/audio/voice/vhzjq05006.ogg"),
+                new WriteCharacterInfo("小", 0,"p_001.seg/audio/voice/vhzjq05019.ogg")
             };
         }
 

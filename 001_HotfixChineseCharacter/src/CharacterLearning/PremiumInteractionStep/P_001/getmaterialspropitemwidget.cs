@@ -110,7 +110,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_001
             // example, from (0,0,0) to (10,0,0) it is (4,2,0).
             _wps[1] = _wps[0] + ( _wps[2] - _wps[0]) * 0.4f + Vector3.up*2;            
             transform.DOScale(GetSize(SizeType), 0.4f).SetLink(gameObject);
-            transform.DOPath(_wps, 0.5f, PathType.CatmullRom, mode: PathMode.Full3D).SetEase(Ease.InQuad).SetLink(gameObject).OnComplete(() =>
+            transform.DOPath(_wps, 0.5f, PathType.CatmullRom, PathMode.Full3D).SetEase(Ease.InQuad).SetLink(gameObject).OnComplete(() =>
             {
                 Audio.Sound.Play("p_001.seg/audio/sound/sfxhzjq05068.ogg");
                 IsInGround = true;
@@ -159,7 +159,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_001
             _wps[1] = _wps[0] + ( _wps[2] - _wps[0]) * 0.4f + Vector3.up * 1f;
             PlayEffect();
             transform.DOScale(1.3f, 0.5f).SetLink(gameObject).SetEase(Ease.InBack);
-            transform.DOPath(_wps, 0.5f,PathType.CatmullRom,mode: PathMode.Full3D).SetEase(Ease.Linear).SetLink(gameObject).OnComplete(() =>
+            transform.DOPath(_wps, 0.5f,PathType.CatmullRom, PathMode.Full3D).SetEase(Ease.Linear).SetLink(gameObject).OnComplete(() =>
             {
                 Audio.Sound.Play("p_001.seg/audio/sound/sfxhzjq05076.ogg");
                 Model.SetActive(false);

@@ -243,8 +243,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_002
             // Two seconds with the train on layer 13, then both trees go back to the game layer
             // and wait two more seconds before finishing.
             await UniTask.DelaySeconds(2f);
-            ChineseCharacterUtility.ChangeLayer(Carriages.transform, MaskLayer.GAME);
-            ChineseCharacterUtility.ChangeLayer(Wheels.transform, MaskLayer.GAME);
+            ChineseCharacterUtility.ChangeLayer(Carriages.transform, ChineseCharacterLayerType.Default);
+            ChineseCharacterUtility.ChangeLayer(Wheels.transform, ChineseCharacterLayerType.Default);
             await UniTask.DelaySeconds(2f);
             // Only this check follows the awaits, so a disposal during the first delay still
             // reaches the two layer changes.

@@ -8,7 +8,7 @@ using TMPro;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_002
 {
-    public partial class CakeStackingGameWidget : Hotfix.Shared.InteractionPremiumBaseWidget
+    public partial class CakeStackingGameWidget : InteractionPremiumBaseWidget
     {
         public UnityEngine.Transform Plate { get; private set; }
         public UnityEngine.Transform Shadows { get; private set; }

@@ -7,6 +7,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_002
     using UnityEngine;
     using XPI;
     using Babybus.Evo.InformationSave;
+    using static Hotfix.Audio;
     /// <summary>
     /// Widget for the candle step: each child of Candles jumps from its "1" pose to its "2" pose on
     /// the cake, one after another, and the step finishes a fixed time after the jumps start.

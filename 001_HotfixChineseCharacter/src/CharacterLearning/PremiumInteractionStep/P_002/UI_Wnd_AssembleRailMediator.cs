@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using App.Main;
 using UnityEngine;
+using Babybus.Evo.ScreenAdapter;
 namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_002
 {
     public class UI_Wnd_AssembleRailMediator : ViewMediator

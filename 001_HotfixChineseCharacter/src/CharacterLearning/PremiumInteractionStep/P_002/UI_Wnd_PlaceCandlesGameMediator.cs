@@ -1,3 +1,12 @@
+using System;
+using System.Collections.Generic;
+using Babybus.Evo.Gestures;
+using Cysharp.Threading.Tasks;
+using DG.Tweening;
+using ILRuntime.Redstone;
+using UnityEngine;
+using UnityEngine.UI;
+
 namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_002
 {
     public class UI_Wnd_PlaceCandlesGameMediator : ViewMediator

@@ -1,4 +1,5 @@
 using App.Main.Effects;
+using UnityEngine;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_002
 {

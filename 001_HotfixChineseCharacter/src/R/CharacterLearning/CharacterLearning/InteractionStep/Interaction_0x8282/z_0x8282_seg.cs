@@ -24,10 +24,10 @@ public static class z_0x8282_seg
         /// <summary>
         /// Both materials are listed here, so a bulk preload brings in both.
         /// </summary>
-        public static readonly string[] all = [
+        public static readonly string[] all = new string[] {
             "z_0x8282.seg/materials/新汉字-新字教学-第17课场景-汉字水-水管.mat",
             "z_0x8282.seg/materials/新汉字-新字教学-第17课场景-汉字水-水管闪烁.mat",
-        ];
+        };
     }
     /// <summary>
     /// The two option-item prefabs sort before the step prefab, both here and in all. Code that
@@ -44,11 +44,11 @@ public static class z_0x8282_seg
         /// <summary>
         /// There are three entries, in the same order as the constants above.
         /// </summary>
-        public static readonly string[] all = [
+        public static readonly string[] all = new string[] {
             "z_0x8282.seg/prefab/interaction0x8282optionitem2.prefab",
             "z_0x8282.seg/prefab/interaction0x8282optionitem3.prefab",
             "z_0x8282.seg/prefab/interaction_0x8282.prefab",
-        ];
+        };
     }
     public static class audio
     {
@@ -71,13 +71,13 @@ public static class z_0x8282_seg
             /// <summary>
             /// The five paths match the constants one for one.
             /// </summary>
-            public static readonly string[] all = [
+            public static readonly string[] all = new string[] {
                 "z_0x8282.seg/audio/sound/sfxcgxzjie15001.ogg",
                 "z_0x8282.seg/audio/sound/sfxcgxzjie15002.ogg",
                 "z_0x8282.seg/audio/sound/sfxcgxzshui04501.ogg",
                 "z_0x8282.seg/audio/sound/sfxcgxzshui04502.ogg",
                 "z_0x8282.seg/audio/sound/sfxcgxzshui04505.ogg",
-            ];
+            };
         }
 
         /// <summary>
@@ -106,7 +106,7 @@ public static class z_0x8282_seg
             /// <summary>
             /// The array has nine entries, one for each voice constant, in the same order.
             /// </summary>
-            public static readonly string[] all = [
+            public static readonly string[] all = new string[] {
                 "z_0x8282.seg/audio/voice/vxzjie001.ogg",
                 "z_0x8282.seg/audio/voice/vxzjie002.ogg",
                 "z_0x8282.seg/audio/voice/vxzjie003.ogg",
@@ -116,7 +116,7 @@ public static class z_0x8282_seg
                 "z_0x8282.seg/audio/voice/vxzjie007.ogg",
                 "z_0x8282.seg/audio/voice/vxzjie008.ogg",
                 "z_0x8282.seg/audio/voice/vxzjie009.ogg",
-            ];
+            };
         }
     }
     /// <summary>

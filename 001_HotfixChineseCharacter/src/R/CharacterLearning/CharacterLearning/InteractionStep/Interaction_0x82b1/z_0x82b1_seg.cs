@@ -23,12 +23,12 @@ public static class z_0x82b1_seg
         /// <summary>
         /// The order here follows the constants above, with the step prefab first.
         /// </summary>
-        public static readonly string[] all = [
+        public static readonly string[] all = new string[] {
             "z_0x82b1.seg/prefab/interaction_0x82b1.prefab",
             "z_0x82b1.seg/prefab/optionitemobjbase_pattern82b1.prefab",
             "z_0x82b1.seg/prefab/optionitemobjbase_vase82b1.prefab",
             "z_0x82b1.seg/prefab/ui_wnd_flowerarrows.prefab",
-        ];
+        };
     }
     /// <summary>
     /// The page texture plus four vase images and four pattern images. The vases are .jpg and the
@@ -65,7 +65,7 @@ public static class z_0x82b1_seg
         /// The array has nine entries: bookpage first, then vases 01 to 04, then patterns 01 to 04,
         /// matching the constants.
         /// </summary>
-        public static readonly string[] all = [
+        public static readonly string[] all = new string[] {
             "z_0x82b1.seg/texture/bookpage.png",
             "z_0x82b1.seg/texture/新汉字-新字教学-第16课道具-花瓶01.jpg",
             "z_0x82b1.seg/texture/新汉字-新字教学-第16课道具-花瓶02.jpg",
@@ -75,7 +75,7 @@ public static class z_0x82b1_seg
             "z_0x82b1.seg/texture/新汉字-新字教学-第16课道具-花纹02.png",
             "z_0x82b1.seg/texture/新汉字-新字教学-第16课道具-花纹03.png",
             "z_0x82b1.seg/texture/新汉字-新字教学-第16课道具-花纹04.png",
-        ];
+        };
     }
     public static class audio
     {
@@ -94,13 +94,13 @@ public static class z_0x82b1_seg
 
             public const string sfxcgxzhua07305_ogg = "z_0x82b1.seg/audio/sound/sfxcgxzhua07305.ogg";
 
-            public static readonly string[] all = [
+            public static readonly string[] all = new string[] {
                 "z_0x82b1.seg/audio/sound/sfxcgxzhua07301.ogg",
                 "z_0x82b1.seg/audio/sound/sfxcgxzhua07302.ogg",
                 "z_0x82b1.seg/audio/sound/sfxcgxzhua07303.ogg",
                 "z_0x82b1.seg/audio/sound/sfxcgxzhua07304.ogg",
                 "z_0x82b1.seg/audio/sound/sfxcgxzhua07305.ogg",
-            ];
+            };
         }
 
         /// <summary>
@@ -124,14 +124,14 @@ public static class z_0x82b1_seg
             /// The six voice paths, in the same order as the constants. The array literals are
             /// separate copies of the constant strings.
             /// </summary>
-            public static readonly string[] all = [
+            public static readonly string[] all = new string[] {
                 "z_0x82b1.seg/audio/voice/vxzhua001.ogg",
                 "z_0x82b1.seg/audio/voice/vxzhua002.ogg",
                 "z_0x82b1.seg/audio/voice/vxzhua003.ogg",
                 "z_0x82b1.seg/audio/voice/vxzhua004.ogg",
                 "z_0x82b1.seg/audio/voice/vxzhua005.ogg",
                 "z_0x82b1.seg/audio/voice/vxzhua006.ogg",
-            ];
+            };
         }
     }
 }

@@ -27,12 +27,12 @@ public static class z_0x84dd_seg
         /// <summary>
         /// There are four entries, in the same order as the constants above.
         /// </summary>
-        public static readonly string[] all = [
+        public static readonly string[] all = new string[] {
             "z_0x84dd.seg/texture/bookpage.png",
             "z_0x84dd.seg/texture/汉字蓝图标.png",
             "z_0x84dd.seg/texture/汉字蓝进度条-图标底.png",
             "z_0x84dd.seg/texture/汉字蓝进度条.png",
-        ];
+        };
     }
     public static class audio
     {
@@ -72,7 +72,7 @@ public static class z_0x84dd_seg
             /// The eleven paths match the constants one for one, with the huang group first and
             /// then the lan group.
             /// </summary>
-            public static readonly string[] all = [
+            public static readonly string[] all = new string[] {
                 "z_0x84dd.seg/audio/sound/sfxcgxzhuang16501.ogg",
                 "z_0x84dd.seg/audio/sound/sfxcgxzhuang16505.ogg",
                 "z_0x84dd.seg/audio/sound/sfxcgxzhuang16506.ogg",
@@ -84,7 +84,7 @@ public static class z_0x84dd_seg
                 "z_0x84dd.seg/audio/sound/sfxcgxzlan16606.ogg",
                 "z_0x84dd.seg/audio/sound/sfxcgxzlan16607.ogg",
                 "z_0x84dd.seg/audio/sound/sfxcgxzlan16608.ogg",
-            ];
+            };
         }
 
         /// <summary>
@@ -102,13 +102,13 @@ public static class z_0x84dd_seg
 
             public const string vxzlan005_ogg = "z_0x84dd.seg/audio/voice/vxzlan005.ogg";
 
-            public static readonly string[] all = [
+            public static readonly string[] all = new string[] {
                 "z_0x84dd.seg/audio/voice/vxzlan001.ogg",
                 "z_0x84dd.seg/audio/voice/vxzlan002.ogg",
                 "z_0x84dd.seg/audio/voice/vxzlan003.ogg",
                 "z_0x84dd.seg/audio/voice/vxzlan004.ogg",
                 "z_0x84dd.seg/audio/voice/vxzlan005.ogg",
-            ];
+            };
         }
     }
     /// <summary>

@@ -19,10 +19,10 @@ public static class z_0x864e_seg
         /// </summary>
         public const string _bi_shua3_png = "z_0x864e.seg/texture/笔刷3.png";
 
-        public static readonly string[] all = [
+        public static readonly string[] all = new string[] {
             "z_0x864e.seg/texture/bookpage.png",
             "z_0x864e.seg/texture/笔刷3.png",
-        ];
+        };
     }
     public static class audio
     {
@@ -39,12 +39,12 @@ public static class z_0x864e_seg
 
             public const string sfxcgxzhu11804_ogg = "z_0x864e.seg/audio/sound/sfxcgxzhu11804.ogg";
 
-            public static readonly string[] all = [
+            public static readonly string[] all = new string[] {
                 "z_0x864e.seg/audio/sound/sfxcgxzhu11801.ogg",
                 "z_0x864e.seg/audio/sound/sfxcgxzhu11802.ogg",
                 "z_0x864e.seg/audio/sound/sfxcgxzhu11803.ogg",
                 "z_0x864e.seg/audio/sound/sfxcgxzhu11804.ogg",
-            ];
+            };
         }
 
         /// <summary>
@@ -73,7 +73,7 @@ public static class z_0x864e_seg
             /// <summary>
             /// The array has nine entries, one for each constant above, in the same order.
             /// </summary>
-            public static readonly string[] all = [
+            public static readonly string[] all = new string[] {
                 "z_0x864e.seg/audio/voice/vxzhu001.ogg",
                 "z_0x864e.seg/audio/voice/vxzhu002.ogg",
                 "z_0x864e.seg/audio/voice/vxzhu003.ogg",
@@ -83,7 +83,7 @@ public static class z_0x864e_seg
                 "z_0x864e.seg/audio/voice/vxzhu007.ogg",
                 "z_0x864e.seg/audio/voice/vxzhu008.ogg",
                 "z_0x864e.seg/audio/voice/vxzhu009.ogg",
-            ];
+            };
         }
     }
     /// <summary>

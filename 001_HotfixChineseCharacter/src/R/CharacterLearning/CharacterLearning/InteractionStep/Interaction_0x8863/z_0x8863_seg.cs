@@ -24,12 +24,12 @@ public static class z_0x8863_seg
         /// The order is the step prefab first, then the option items alphabetically. This matches
         /// the constants above.
         /// </summary>
-        public static readonly string[] all = [
+        public static readonly string[] all = new string[] {
             "z_0x8863.seg/prefab/interaction_0x8863.prefab",
             "z_0x8863.seg/prefab/optionitem_bear.prefab",
             "z_0x8863.seg/prefab/optionitem_collar.prefab",
             "z_0x8863.seg/prefab/optionitem_necktie.prefab",
-        ];
+        };
     }
     /// <summary>
     /// The page texture and the brush texture for this step.
@@ -40,10 +40,10 @@ public static class z_0x8863_seg
 
         public const string brush_png = "z_0x8863.seg/texture/brush.png";
 
-        public static readonly string[] all = [
+        public static readonly string[] all = new string[] {
             "z_0x8863.seg/texture/bookpage.png",
             "z_0x8863.seg/texture/brush.png",
-        ];
+        };
     }
     public static class audio
     {
@@ -66,13 +66,13 @@ public static class z_0x8863_seg
             /// <summary>
             /// There are five sound paths, matching the constants.
             /// </summary>
-            public static readonly string[] all = [
+            public static readonly string[] all = new string[] {
                 "z_0x8863.seg/audio/sound/sfxcgxzjin05603.ogg",
                 "z_0x8863.seg/audio/sound/sfxcgxzyi07201.ogg",
                 "z_0x8863.seg/audio/sound/sfxcgxzyi07202.ogg",
                 "z_0x8863.seg/audio/sound/sfxcgxzyi07203.ogg",
                 "z_0x8863.seg/audio/sound/sfxcgxzyi07204.ogg",
-            ];
+            };
         }
 
         /// <summary>
@@ -94,13 +94,13 @@ public static class z_0x8863_seg
             /// These entries repeat the voice constants as literal strings, so the two lists must
             /// be changed together.
             /// </summary>
-            public static readonly string[] all = [
+            public static readonly string[] all = new string[] {
                 "z_0x8863.seg/audio/voice/vxzyi001.ogg",
                 "z_0x8863.seg/audio/voice/vxzyi002.ogg",
                 "z_0x8863.seg/audio/voice/vxzyi003.ogg",
                 "z_0x8863.seg/audio/voice/vxzyi004.ogg",
                 "z_0x8863.seg/audio/voice/vxzyi005.ogg",
-            ];
+            };
         }
     }
 }

@@ -17,10 +17,10 @@ public static class z_0x897f_seg
 
         public const string ui_wnd_compass0x897f_prefab = "z_0x897f.seg/prefab/ui_wnd_compass0x897f.prefab";
 
-        public static readonly string[] all = [
+        public static readonly string[] all = new string[] {
             "z_0x897f.seg/prefab/interaction_0x897f.prefab",
             "z_0x897f.seg/prefab/ui_wnd_compass0x897f.prefab",
-        ];
+        };
     }
     /// <summary>
     /// This step has a bookpage and a nextpage texture. Both paths are listed in all.
@@ -31,10 +31,10 @@ public static class z_0x897f_seg
 
         public const string nextpage_png = "z_0x897f.seg/texture/nextpage.png";
 
-        public static readonly string[] all = [
+        public static readonly string[] all = new string[] {
             "z_0x897f.seg/texture/bookpage.png",
             "z_0x897f.seg/texture/nextpage.png",
-        ];
+        };
     }
     public static class audio
     {
@@ -60,14 +60,14 @@ public static class z_0x897f_seg
             /// There are six entries, in the same order as the constants. A path added to one place
             /// but not the other is either never preloaded or never reachable by name.
             /// </summary>
-            public static readonly string[] all = [
+            public static readonly string[] all = new string[] {
                 "z_0x897f.seg/audio/sound/sfxcgxzdong04001.ogg",
                 "z_0x897f.seg/audio/sound/sfxcgxzdong04002.ogg",
                 "z_0x897f.seg/audio/sound/sfxcgxzdong04003.ogg",
                 "z_0x897f.seg/audio/sound/sfxcgxzxi04201.ogg",
                 "z_0x897f.seg/audio/sound/sfxcgxzxi04202.ogg",
                 "z_0x897f.seg/audio/sound/sfxcgxzya01509.ogg",
-            ];
+            };
         }
 
         /// <summary>
@@ -83,12 +83,12 @@ public static class z_0x897f_seg
 
             public const string vxzxi004_ogg = "z_0x897f.seg/audio/voice/vxzxi004.ogg";
 
-            public static readonly string[] all = [
+            public static readonly string[] all = new string[] {
                 "z_0x897f.seg/audio/voice/vxzxi001.ogg",
                 "z_0x897f.seg/audio/voice/vxzxi002.ogg",
                 "z_0x897f.seg/audio/voice/vxzxi003.ogg",
                 "z_0x897f.seg/audio/voice/vxzxi004.ogg",
-            ];
+            };
         }
     }
 }

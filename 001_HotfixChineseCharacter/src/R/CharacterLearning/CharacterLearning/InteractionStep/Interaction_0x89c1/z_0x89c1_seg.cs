@@ -25,11 +25,11 @@ public static class z_0x89c1_seg
         /// Three entries, in the same order as the constants above: the step prefab, the JSON file,
         /// and the guide-finger window.
         /// </summary>
-        public static readonly string[] all = [
+        public static readonly string[] all = new string[] {
             "z_0x89c1.seg/prefab/interaction_0x89c1.prefab",
             "z_0x89c1.seg/prefab/scriptsninlistjson.json",
             "z_0x89c1.seg/prefab/ui_wnd_guidefinger0x89c1.prefab",
-        ];
+        };
     }
     /// <summary>
     /// There are two page textures, bookpage and bookpage0. They are different files, so keep both
@@ -41,10 +41,10 @@ public static class z_0x89c1_seg
 
         public const string bookpage0_png = "z_0x89c1.seg/texture/bookpage0.png";
 
-        public static readonly string[] all = [
+        public static readonly string[] all = new string[] {
             "z_0x89c1.seg/texture/bookpage.png",
             "z_0x89c1.seg/texture/bookpage0.png",
-        ];
+        };
     }
     /// <summary>
     /// Sound and voice paths for this step, kept in separate folders.
@@ -68,12 +68,12 @@ public static class z_0x89c1_seg
             /// <summary>
             /// There are four sounds, matching the four constants above one for one.
             /// </summary>
-            public static readonly string[] all = [
+            public static readonly string[] all = new string[] {
                 "z_0x89c1.seg/audio/sound/sfxcgxzjian16701.ogg",
                 "z_0x89c1.seg/audio/sound/sfxcgxzjian16702.ogg",
                 "z_0x89c1.seg/audio/sound/sfxcgxzjian16703.ogg",
                 "z_0x89c1.seg/audio/sound/sfxcgxznin08701.ogg",
-            ];
+            };
         }
 
         public static class voice
@@ -89,12 +89,12 @@ public static class z_0x89c1_seg
             /// <summary>
             /// The voice lines, numbered 001 to 004 in playback-file order.
             /// </summary>
-            public static readonly string[] all = [
+            public static readonly string[] all = new string[] {
                 "z_0x89c1.seg/audio/voice/vxzjian001.ogg",
                 "z_0x89c1.seg/audio/voice/vxzjian002.ogg",
                 "z_0x89c1.seg/audio/voice/vxzjian003.ogg",
                 "z_0x89c1.seg/audio/voice/vxzjian004.ogg",
-            ];
+            };
         }
     }
 }

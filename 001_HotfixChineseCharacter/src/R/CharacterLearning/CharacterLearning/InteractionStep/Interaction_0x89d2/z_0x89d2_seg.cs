@@ -25,10 +25,10 @@ public static class z_0x89d2_seg
         /// This array holds the same literals as the constants above, in the same order. It is what
         /// a caller loops over to preload every texture at once.
         /// </summary>
-        public static readonly string[] all = [
+        public static readonly string[] all = new string[] {
             "z_0x89d2.seg/texture/bookpage.png",
             "z_0x89d2.seg/texture/汉字角.png",
-        ];
+        };
     }
     /// <summary>
     /// Audio splits into sound effects and voice lines, each in its own folder, so a sound and a
@@ -52,13 +52,13 @@ public static class z_0x89d2_seg
             /// The five sound paths, numbered 01 to 05 with no gaps. Adding a sound means adding
             /// both a constant and an array entry.
             /// </summary>
-            public static readonly string[] all = [
+            public static readonly string[] all = new string[] {
                 "z_0x89d2.seg/audio/sound/sfxcgxzjiao10201.ogg",
                 "z_0x89d2.seg/audio/sound/sfxcgxzjiao10202.ogg",
                 "z_0x89d2.seg/audio/sound/sfxcgxzjiao10203.ogg",
                 "z_0x89d2.seg/audio/sound/sfxcgxzjiao10204.ogg",
                 "z_0x89d2.seg/audio/sound/sfxcgxzjiao10205.ogg",
-            ];
+            };
         }
 
         public static class voice
@@ -77,13 +77,13 @@ public static class z_0x89d2_seg
             /// The voice lines, numbered 001 to 005. The array keeps the same order as the
             /// constants.
             /// </summary>
-            public static readonly string[] all = [
+            public static readonly string[] all = new string[] {
                 "z_0x89d2.seg/audio/voice/vxzjiao001.ogg",
                 "z_0x89d2.seg/audio/voice/vxzjiao002.ogg",
                 "z_0x89d2.seg/audio/voice/vxzjiao003.ogg",
                 "z_0x89d2.seg/audio/voice/vxzjiao004.ogg",
                 "z_0x89d2.seg/audio/voice/vxzjiao005.ogg",
-            ];
+            };
         }
     }
     /// <summary>

@@ -1,0 +1,68 @@
+using Cysharp.Threading.Tasks;
+using UnityEngine;
+using XPI;
+using static XPI.Res;
+
+namespace Hotfix.ChineseCharacter.CharacterLearning
+{
+    /// <summary>
+    /// Scene of the character learning lesson. It stays not-ready until the join block casts
+    /// READY, and first replaces any existing UI_Root with a freshly loaded one.
+    /// </summary>
+    public sealed class CharacterLearningManagerScene : HotfixScene
+    {
+        public const string READY = "CharacterLearning_Ready";
+
+        protected override string SceneName()
+        {
+            return "CharacterLearningManager";
+        }
+
+        public override Scene.Tag SceneTag => Scene.Tag.ChineseCharacterLearning;
+
+        protected override void OnInit()
+        {
+            var _ = new CharacterLearningManagerSceneView(this);
+        }
+
+        protected override void Awake()
+        {
+            // Auto ready is turned off so the scene waits for the READY sent from CheckReady.
+            _autoReady = false;
+            AppCore.Caster.Add(READY, Ready);
+            ResetUIRoot();
+        }
+
+        protected override void OnAwake()
+        {
+        }
+
+        private async void ResetUIRoot()
+        {
+            var ui_root = GameObject.Find("/UI_Root");
+            if (null != ui_root)
+            {
+                // Destroyed at once so GameObject.Find cannot return it after the new one exists.
+                GameObject.DestroyImmediate(ui_root);
+            }
+
+            IRes<GameObject> res =
+                await AppCore.Res.LoadAsync<GameObject>("_com/prefab/ui_root.prefab", Token, ReleasePolicy.Scene);
+            if (Destroyed || res.IsLoaded == false)
+            {
+                Log.Error("Load ui root fail: _com/prefab/ui_root.prefab");
+                return;
+            }
+
+            var obj = GameObject.Instantiate(res.Result);
+            obj.name = "UI_Root";
+            // base.Awake runs only once the new UI_Root exists.
+            base.Awake();
+        }
+
+        protected override void OnDispose()
+        {
+            base.OnDispose();
+        }
+    }
+}
