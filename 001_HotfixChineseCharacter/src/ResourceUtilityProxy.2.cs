@@ -28,12 +28,12 @@ namespace Hotfix.ChineseCharacter
             #region rs拷贝的代码逻辑
             // The lesson number is looked up once per interpolation; all three lookups must agree,
             // or the logo video and lesson video would come from different lessons.
-            var path = GetWordVideoPath(word, _pro.TableDataProxy.GetWordLessonNum(word));
+            var path = GetWordVideoPath(word, _tableDataProxy.GetWordLessonNum(word));
             var url = await GetServerPath(path);
             // 每一课的log 需要先加载课的视频
             if (path.Contains("lesson000.seg"))
             {
-                var videoPath = $"lesson{_pro.TableDataProxy.GetWordLessonNum(word):D3}.seg/video/汉字笔顺书写_第{_pro.TableDataProxy.GetWordLessonNum(word):D3}课.mp4";
+                var videoPath = $"lesson{_tableDataProxy.GetWordLessonNum(word):D3}.seg/video/汉字笔顺书写_第{_tableDataProxy.GetWordLessonNum(word):D3}课.mp4";
                 var videoUrl = await GetServerPath(videoPath);
                 mediaPlayer.Play(videoUrl);
                 // The one second wait gives the first Play a moment before the second Play
@@ -60,19 +60,9 @@ namespace Hotfix.ChineseCharacter
 
 #region 字音
 
-        /// <summary>
-        /// Resolves the word's lesson from the table, so a word that is not in the table gets
-        /// whatever lesson number the lookup returns.
-        /// </summary>
-        public async UniTask<AudioClip> LoadWordAudio(string word, XPI.Res.IResourceManager resManager = null)
-        {
-            string url = GetWordAudioPath(word, _pro.TableDataProxy.GetWordLessonNum(word));
-            return await LoadServerAudioClip(url, resManager: resManager);
-        }
-        
         public async UniTask<AudioClip> LoadWordAudio(string word, System.Threading.CancellationToken token, XPI.Res.IResourceManager resManager = null)
         {
-            string url = GetWordAudioPath(word, _pro.TableDataProxy.GetWordLessonNum(word));
+            string url = GetWordAudioPath(word, _tableDataProxy.GetWordLessonNum(word));
             return await LoadServerAudioClip(url, token, resManager: resManager);
         }
 
@@ -106,7 +96,7 @@ namespace Hotfix.ChineseCharacter
         //词音
         public async UniTask<AudioClip> LoadWordTermAudio(string word, string term, XPI.Res.IResourceManager resManager = null)
         {
-            string url = GetWordTermAudioPath(term,  _pro.TableDataProxy.GetWordLessonNum(word));
+            string url = GetWordTermAudioPath(term,  _tableDataProxy.GetWordLessonNum(word));
             return await LoadServerAudioClip(url, resManager: resManager);
         }
         
@@ -119,13 +109,13 @@ namespace Hotfix.ChineseCharacter
         //词音组合
         public async UniTask<AudioClip> LoadWordCombineTermAudio(string word, string term, XPI.Res.IResourceManager resManager = null)
         {
-            string url = GetWordCombineTermAudioPath(word, term, _pro.TableDataProxy.GetWordLessonNum(word));
+            string url = GetWordCombineTermAudioPath(word, term, _tableDataProxy.GetWordLessonNum(word));
             return await LoadServerAudioClip(url, resManager: resManager);
         }
         
         public async UniTask<AudioClip> LoadWordCombineTermAudio(string word, string term, System.Threading.CancellationToken token, XPI.Res.IResourceManager resManager = null)
         {
-            string url = GetWordCombineTermAudioPath(word, term, _pro.TableDataProxy.GetWordLessonNum(word));
+            string url = GetWordCombineTermAudioPath(word, term, _tableDataProxy.GetWordLessonNum(word));
             return await LoadServerAudioClip(url, token, resManager: resManager);
         }
         
@@ -138,13 +128,13 @@ namespace Hotfix.ChineseCharacter
         //句音
         public async UniTask<AudioClip> LoadWordSentenceAudio(string word, string sentence, XPI.Res.IResourceManager resManager = null)
         {
-            string url = GetWordSentenceAudioPath(sentence, _pro.TableDataProxy.GetWordLessonNum(word));
+            string url = GetWordSentenceAudioPath(sentence, _tableDataProxy.GetWordLessonNum(word));
             return await LoadServerAudioClip(url, resManager: resManager);
         }
         
         public async UniTask<AudioClip> LoadWordSentenceAudio(string word, string sentence, System.Threading.CancellationToken token, XPI.Res.IResourceManager resManager = null)
         {
-            string url = GetWordSentenceAudioPath(sentence, _pro.TableDataProxy.GetWordLessonNum(word));
+            string url = GetWordSentenceAudioPath(sentence, _tableDataProxy.GetWordLessonNum(word));
             return await LoadServerAudioClip(url, token, resManager: resManager);
         }
         
@@ -158,7 +148,7 @@ namespace Hotfix.ChineseCharacter
         /// </summary>
         public async UniTask<AudioClip> LoadWordDescriptionAudio(string word, XPI.Res.IResourceManager resManager = null)
         {
-            string url = GetWordDescriptionAudioPath(word, _pro.TableDataProxy.GetWordLessonNum(word));
+            string url = GetWordDescriptionAudioPath(word, _tableDataProxy.GetWordLessonNum(word));
             return await LoadServerAudioClip(url, resManager: resManager);
         }
         
@@ -175,8 +165,8 @@ namespace Hotfix.ChineseCharacter
         {
             //lesson002.seg/audio/term/宫内的黑.ogg
             string url = GetWordCombineTermAudioPath(word,
-                _pro.TableDataProxy.GetWordAdditionTerm(word),
-                _pro.TableDataProxy.GetWordLessonNum(word));
+                _tableDataProxy.GetWordAdditionTerm(word),
+                _tableDataProxy.GetWordLessonNum(word));
             return await LoadServerAudioClip(url, resManager: resManager);
         }
 
@@ -184,13 +174,13 @@ namespace Hotfix.ChineseCharacter
         
         public async UniTask<Texture2D> LoadWordHintTexture(string word, XPI.Res.IResourceManager resManager = null)
         {
-            string url = GetWordHintTexturePath(word, _pro.TableDataProxy.GetWordLessonNum(word));
+            string url = GetWordHintTexturePath(word, _tableDataProxy.GetWordLessonNum(word));
             return await LoadServerTexture(url, resManager: resManager);
         }
         
         public async UniTask<Texture2D> LoadWordHintTexture(string word, System.Threading.CancellationToken token, XPI.Res.IResourceManager resManager = null)
         {
-            string url = GetWordHintTexturePath(word, _pro.TableDataProxy.GetWordLessonNum(word));
+            string url = GetWordHintTexturePath(word, _tableDataProxy.GetWordLessonNum(word));
             return await LoadServerTexture(url, token, resManager: resManager);
         }
         
@@ -217,12 +207,12 @@ namespace Hotfix.ChineseCharacter
         {
             // The overrides start from the shared controller; if it fails to load, the override
             // controller is built on a null base.
-            IRes<RuntimeAnimatorController> runtimeAnimatorController = await _pro.Token.Res.LoadAsync<RuntimeAnimatorController>("homelandcandysprite.seg/animator/hlcandysprite.controller");
+            IRes<RuntimeAnimatorController> runtimeAnimatorController = await AppCore.Res.LoadAsync<RuntimeAnimatorController>("homelandcandysprite.seg/animator/hlcandysprite.controller");
             RuntimeAnimatorController rtAnimatorController = runtimeAnimatorController?.Result;
 
             var animatorOverrideController = new AnimatorOverrideController(rtAnimatorController);
             
-            IRes<AnimationClip> resLoader = await _pro.Token.Res.LoadAsync<AnimationClip>(GetSpriteIdlePath(spriteId));
+            IRes<AnimationClip> resLoader = await AppCore.Res.LoadAsync<AnimationClip>(GetSpriteIdlePath(spriteId));
             // When the idle clip fails to load, the controller keeps the base idle animation.
             if (resLoader.IsLoaded)
             {

@@ -490,6 +490,24 @@ namespace Hotfix.ChineseCharacter
         }
 
         /// <summary>
+        /// 字所在的课
+        /// </summary>
+        public int GetWordLessonNum(string word)
+        {
+            return Finder.Get<Table.WordLibrary>(word).Lesson;
+        }
+
+        /// <summary>
+        /// The term a word's description addition puts before it (宫内 in 宫内的黑); empty for a
+        /// word without one.
+        /// </summary>
+        public string GetWordAdditionTerm(string word)
+        {
+            var addition = GetWordDescriptionAddition(word);
+            return addition == null || addition.WordList.Length == 0 ? string.Empty : addition.WordList[0];
+        }
+
+        /// <summary>
         /// 取得字库中汉字的描写附加
         /// </summary>
         public WordDescriptionAddition GetWordDescriptionAddition(string word)

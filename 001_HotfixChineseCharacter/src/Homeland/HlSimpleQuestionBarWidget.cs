@@ -63,7 +63,7 @@ namespace Hotfix.ChineseCharacter.Homeland
           }
         }
 
-        var py = Hotfix.ChineseCharacter.AppCore.Facade.GetProxy<Hotfix.ChineseCharacter.TableDataProxy>("TableDataProxy").GetTermPinyins(_targetWord, word2);
+        var py = AppCore.Facade.GetProxy<Hotfix.ChineseCharacter.TableDataProxy>("TableDataProxy").GetTermPinyins(_targetWord, word2);
         var index = word2.IndexOf(_targetWord.WORD);
         // The target character sits in the first or second slot of the two-character word, so its
         // pinyin is bracketed there and the other character stays visible. If no two-character
@@ -137,18 +137,18 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
           if (isNeedTip)
           {
-            var (ret,clip) = await Hotfix.ChineseCharacter.AppCore.Facade.GetProxy<Hotfix.ChineseCharacter.Homeland.HomelandProxy>("HomelandProxy").LoadWordTermAudio(_targetWord.WORD, _readWord, true).SuppressCancellationThrow();
+            var (ret,clip) = await AppCore.Facade.GetProxy<Hotfix.ChineseCharacter.Homeland.HomelandProxy>("HomelandProxy").LoadWordTermAudio(_targetWord.WORD, _readWord, true).SuppressCancellationThrow();
             _wordAudioClip = clip;
           }
           else
           {
-            var (ret,clip) = await Hotfix.ChineseCharacter.AppCore.Facade.GetProxy<Hotfix.ChineseCharacter.Homeland.HomelandProxy>("HomelandProxy").LoadWordTermAudio(_targetWord.WORD, _readWord, false).SuppressCancellationThrow();
+            var (ret,clip) = await AppCore.Facade.GetProxy<Hotfix.ChineseCharacter.Homeland.HomelandProxy>("HomelandProxy").LoadWordTermAudio(_targetWord.WORD, _readWord, false).SuppressCancellationThrow();
             _wordAudioClip = clip;
           }
         }
         else
         {
-          var (ret,clip) = await Hotfix.ChineseCharacter.AppCore.Facade.GetProxy<Hotfix.ChineseCharacter.Homeland.HomelandProxy>("HomelandProxy").LoadWordAudio(_readWord).SuppressCancellationThrow();
+          var (ret,clip) = await AppCore.Facade.GetProxy<Hotfix.ChineseCharacter.Homeland.HomelandProxy>("HomelandProxy").LoadWordAudio(_readWord).SuppressCancellationThrow();
           _wordAudioClip = clip;
         }
       }
@@ -158,7 +158,7 @@ namespace Hotfix.ChineseCharacter.Homeland
       if (IsDisposed) return;
       if (_wordAudioClip == null)
       {
-        Hotfix.ChineseCharacter.XPI.Log.Info("未加载到音频：" + _readWord, Color.red);
+        XPI.Log.Info("未加载到音频：" + _readWord, Color.red);
         return;
       }
 

@@ -127,10 +127,10 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             // Started before the 0.5 s wait, so the pillar lasts 1.5 s from here, not 2 s.
             UniTask effectTask = UniTask.DelaySeconds(1.5f, false, PlayerLoopTiming.Update, token);//光柱停留时间1.5秒
             gameObject.GetComponentInChildren<EffectPlayer>().Play("礼物盒能量特效");
-            Audio.Audio.Sound.Play("unittestingdriving.seg/audio/sound/sfxcgcs133.ogg");
+            Audio.Sound.Play("unittestingdriving.seg/audio/sound/sfxcgcs133.ogg");
             //光柱升起
             await UniTask.DelaySeconds(0.5f, false, PlayerLoopTiming.Update, token);
-            Audio.Audio.Sound.Play("unittestingdriving.seg/audio/sound/sfxcgcs134.ogg");
+            Audio.Sound.Play("unittestingdriving.seg/audio/sound/sfxcgcs134.ogg");
             await effectTask;
             Hide(token).Forget();
         }

@@ -292,8 +292,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
                 _maxTermLimit = 2;
                 _termDis = 272;
                 _sentenceLine = -110;
-                _sentenceText.rectTransform.SetSizeHeight(185);
-                _sentenceText.rectTransform.SetSizeWidth(577);
+                _sentenceText.rectTransform.SetHeight(185);
+                _sentenceText.rectTransform.SetWidth(577);
                 _sentenceText.transform.Find("StartPoint").localPosition = new Vector3(-254, 110, 0);
                 _tianzige.localPosition = new Vector3(290.4f,55,0);
                 _tianzige.localScale = Vector3.one;
@@ -314,8 +314,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
                 _maxTermLimit = 3;
                 _termDis = 230;
                 _sentenceLine = -125;
-                _sentenceText.rectTransform.SetSizeHeight(185);
-                _sentenceText.rectTransform.SetSizeWidth(731);
+                _sentenceText.rectTransform.SetHeight(185);
+                _sentenceText.rectTransform.SetWidth(731);
                 _sentenceText.transform.Find("StartPoint").localPosition = new Vector3(-331,117.5f,0);
                 _tianzige.localPosition = new Vector3(277,71,0);
                 _tianzige.localScale = Vector3.one;
