@@ -12,6 +12,8 @@ using UnityEngine.UI;
 using Babybus.Evo.Gestures;
 using Screen = UnityEngine.Screen;
 using Sys = XPI.Sys;
+using Unity.Sentis;
+using Babybus.Evo.SentisYOLO;
 
 namespace Hotfix.ChineseCharacter
 {

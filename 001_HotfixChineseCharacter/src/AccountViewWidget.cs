@@ -320,21 +320,21 @@ namespace Hotfix.ChineseCharacter
         {
             base.InitFinder();
 
-            this.Version = this.BaseView.FindObject("用户隐私协议/版本/版本号", this.transform);
+            this.Version = BaseView.FindObject("用户隐私协议/版本/版本号", this.transform);
             this.Version_TextMeshProUGUI = this.Version.GetComponent<TMPro.TextMeshProUGUI>();
-            this.Bottom = this.BaseView.FindObject("用户隐私协议/底板部", this.transform);
+            this.Bottom = BaseView.FindObject("用户隐私协议/底板部", this.transform);
             this.Bottom_Rect = this.Bottom.GetComponent<UnityEngine.RectTransform>();
-            this.PrivacyPolicy = this.BaseView.FindObject("用户隐私协议/底板部/隐私协议", this.transform);
+            this.PrivacyPolicy = BaseView.FindObject("用户隐私协议/底板部/隐私协议", this.transform);
             this.PrivacyPolicy_Button = this.PrivacyPolicy.GetComponent<UnityEngine.UI.Button>();
-            this.UserAgreement = this.BaseView.FindObject("用户隐私协议/底板部/用户协议", this.transform);
+            this.UserAgreement = BaseView.FindObject("用户隐私协议/底板部/用户协议", this.transform);
             this.UserAgreement_Button = this.UserAgreement.GetComponent<UnityEngine.UI.Button>();
-            this.ChildrenPrivacy = this.BaseView.FindObject("用户隐私协议/底板部/儿童隐私保护指引", this.transform);
+            this.ChildrenPrivacy = BaseView.FindObject("用户隐私协议/底板部/儿童隐私保护指引", this.transform);
             this.ChildrenPrivacy_Button = this.ChildrenPrivacy.GetComponent<UnityEngine.UI.Button>();
-            this.PreinstallBottom = this.BaseView.FindObject("用户隐私协议/预装底板部", this.transform);
-            this.PrivacyCenter_Button = this.BaseView.FindObject("用户隐私协议/预装底板部/法律条款与隐私中心", this.transform).GetComponent<UnityEngine.UI.Button>();
-            this.UnLoginObj = this.BaseView.FindObject("未登录", this.transform);
-            this.LoginedObj = this.BaseView.FindObject("已登录", this.transform);
-            this.UserInfoObj = this.BaseView.FindObject("信息编辑弹窗", this.transform);
+            this.PreinstallBottom = BaseView.FindObject("用户隐私协议/预装底板部", this.transform);
+            this.PrivacyCenter_Button = BaseView.FindObject("用户隐私协议/预装底板部/法律条款与隐私中心", this.transform).GetComponent<UnityEngine.UI.Button>();
+            this.UnLoginObj = BaseView.FindObject("未登录", this.transform);
+            this.LoginedObj = BaseView.FindObject("已登录", this.transform);
+            this.UserInfoObj = BaseView.FindObject("信息编辑弹窗", this.transform);
         }
     }
 }

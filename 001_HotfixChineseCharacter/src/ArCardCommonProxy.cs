@@ -5,6 +5,7 @@ using Hotfix.ChineseCharacter.Table;
 using Hotfix.Table;
 using UnityEngine;
 using XPI;
+using Unity.Sentis;
 
 namespace Hotfix.ChineseCharacter
 {

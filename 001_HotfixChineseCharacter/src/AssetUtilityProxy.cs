@@ -61,7 +61,7 @@ namespace Hotfix.ChineseCharacter
         /// <summary>
         /// 加载片段的 catalog，加载失败则删除对应的片段
         /// </summary>
-        public async UniTask<bool> LoadSegmentCatalog(string segment, ProjectID project)
+        public async UniTask<bool> LoadSegmentCatalog(string segment, ProjectID project = ProjectID.Main)
         {
             var res = await LoadSegmentCatalog(segment, project, AppCore.CreateTokenSource().Token);
             return res;

@@ -54,7 +54,7 @@ namespace Hotfix.ChineseCharacter
                         }
                         else
                         {
-                            SendNotification(AppCmd.AutoLoginCache);
+                            SendNotification(AppCmd.AUTO_LOGIN_CACHE);
                         }
                     }
                     break;
@@ -110,7 +110,7 @@ namespace Hotfix.ChineseCharacter
             {
                 if (_gameProxy.GetLastChooseBabyID() == 0)
                 {
-                    SendNotification(AppCmd.CorvertOldVersionData);
+                    SendNotification(AppCmd.CORVERT_OLD_VERSION_DATA);
                     return;
                 }
 
@@ -141,13 +141,13 @@ namespace Hotfix.ChineseCharacter
             }
             else
             {
-                SendNotification(AppCmd.CorvertOldVersionData);
+                SendNotification(AppCmd.CORVERT_OLD_VERSION_DATA);
             }
         }
 
         private void AutoLoginGetAccountDataFail()
         {
-            SendNotification(AppCmd.SkipShowToast, "读取账户信息失败，请检查网络");
+            SendNotification(AppCmd.SHOW_TOAST, "读取账户信息失败，请检查网络");
             //网络异常,认为账号没有登录,退出帐号，关闭宝宝断开联网
             _protocolProxy.LoginOut();
             _gameProxy.LoginOut(true);
@@ -200,7 +200,7 @@ namespace Hotfix.ChineseCharacter
             }
             
             //暂停存储
-            SendNotification(AppCmd.CloseDataSave);
+            SendNotification(AppCmd.CLOSE_DATA_SAVE);
 
             //缓存获取宝宝信息
             _babyInfoProxy.UpdateBabyInfo(cacheBaby);
@@ -210,7 +210,7 @@ namespace Hotfix.ChineseCharacter
             // is loaded and converted, so that partly loaded data is not written back.
             SendNotification(NativeLoginManagerCmds.AUTO_LOGIN_GET_BABY_GAME_DATA);
             //加载本地数据和转换旧版本数据
-            SendNotification(AppCmd.CorvertOldVersionData, chooseBabyID.ToString(), NativeLoginManagerCmds.AUTO_LOGIN_COMPLETE_CONVERT_OLD_DATA);
+            SendNotification(AppCmd.CORVERT_OLD_VERSION_DATA, chooseBabyID.ToString(), NativeLoginManagerCmds.AUTO_LOGIN_COMPLETE_CONVERT_OLD_DATA);
             //神航设备信息
             var sharjahEventProxy = Facade.GetProxy<SharjahEventProxy>(SharjahEventProxy.NAME);
             sharjahEventProxy.SendBabyInfomation(cacheBaby.GetAgeStr(), cacheBaby.GetSex(), _gameProxy.GetBabyNum());
@@ -308,7 +308,7 @@ namespace Hotfix.ChineseCharacter
             else//网络异常
             {
                 SendNotification(NativeLoginManagerCmds.START_TRANSITION_DATA);
-                TempData.SetBool(_gameProxy.KeyProxy.offlineToLogin, false);
+                XPI.TempData.SetBool(_gameProxy.KeyProxy.offlineToLogin, false);
             }
         }
 
@@ -322,7 +322,7 @@ namespace Hotfix.ChineseCharacter
 
         private void AutoLoginOnGotBabyInfo(BBJsonObject jsonObject)
         {
-            SendNotification(NativeLoginManagerCmds.REST_CHECK_TIME);
+            SendNotification(NativeLoginManagerCmds.RESET_CHECK_TIME);
             Facade.GetProxy<SharjahEventProxy>(SharjahEventProxy.NAME)?.SendAutoLoginFinishRequest("User/GetBabyInfoList", "成功","");
             Log.Info($"bblog + AutoLoginOnGotBabyInfo + 获取宝宝信息成功 {_gameProxy.loginState}");
             if (_gameProxy.loginState == LoginState.登录成功)
@@ -357,7 +357,7 @@ namespace Hotfix.ChineseCharacter
             else
             {
                 SendNotification(NativeLoginManagerCmds.START_TRANSITION_DATA);
-                TempData.SetBool(_gameProxy.KeyProxy.offlineToLogin, false);
+                XPI.TempData.SetBool(_gameProxy.KeyProxy.offlineToLogin, false);
             }
         }
         
@@ -387,7 +387,7 @@ namespace Hotfix.ChineseCharacter
         /// </summary>
         private void AutoLoginCheckHeartSuccess(BBJsonObject jsonObject)
         {
-            SendNotification(NativeLoginManagerCmds.REST_CHECK_TIME);
+            SendNotification(NativeLoginManagerCmds.RESET_CHECK_TIME);
             Facade.GetProxy<SharjahEventProxy>(SharjahEventProxy.NAME)?.SendAutoLoginFinishRequest("User/Heartbeat", "成功","");
             Log.Info($"bblog + AutoLoginCheckHeartSuccess {_gameProxy.loginState}");
             if (_gameProxy.loginState == LoginState.登录成功)
@@ -397,7 +397,7 @@ namespace Hotfix.ChineseCharacter
             else
             {
                 SendNotification(NativeLoginManagerCmds.START_TRANSITION_DATA);
-                TempData.SetBool(_gameProxy.KeyProxy.offlineToLogin, false);
+                XPI.TempData.SetBool(_gameProxy.KeyProxy.offlineToLogin, false);
             }
         }
         /// <summary>
@@ -440,7 +440,7 @@ namespace Hotfix.ChineseCharacter
         /// </summary>
         private void AutoLoginSelectedBabySuccess(BBJsonObject jsonObject)
         {
-            SendNotification(NativeLoginManagerCmds.REST_CHECK_TIME);
+            SendNotification(NativeLoginManagerCmds.RESET_CHECK_TIME);
             Facade.GetProxy<SharjahEventProxy>(SharjahEventProxy.NAME)?.SendAutoLoginFinishRequest("User/SelectBaby", "成功","");
             Log.Info("bblog + AutoLoginSelectedBabySuccess " + _gameProxy.loginState);
             if (_gameProxy.loginState == LoginState.登录成功)
@@ -462,7 +462,7 @@ namespace Hotfix.ChineseCharacter
             else
             {
                 SendNotification(NativeLoginManagerCmds.START_TRANSITION_DATA);
-                TempData.SetBool(_gameProxy.KeyProxy.offlineToLogin, false);
+                XPI.TempData.SetBool(_gameProxy.KeyProxy.offlineToLogin, false);
             }
         }
         /// <summary>
@@ -528,9 +528,9 @@ namespace Hotfix.ChineseCharacter
             if (_gameProxy.loginState != LoginState.登录成功) return;
             //存储当前课程ID
             var commonDataProxy = Facade.GetProxy<StorageCommonDataProxy>(StorageCommonDataProxy.NAME);
-            TempData.SetInt(_gameProxy.KeyProxy.offlineLessonId, commonDataProxy.CurrentLessonId, false);
+            XPI.TempData.SetInt(_gameProxy.KeyProxy.offlineLessonId, commonDataProxy.CurrentLessonId, false);
 
-            TempData.SetBool(_gameProxy.KeyProxy.offlineToLogin, true);
+            XPI.TempData.SetBool(_gameProxy.KeyProxy.offlineToLogin, true);
             //重新获取具体宝宝信息，然后重新加载数据
             AutoLoginUpdateBabyInfo();
         }
@@ -546,13 +546,13 @@ namespace Hotfix.ChineseCharacter
         /// </summary>
         private void CheckIsLoginOut(string errorCode)
         {
-            TempData.SetBool(_gameProxy.KeyProxy.offlineToLogin, false);
+            XPI.TempData.SetBool(_gameProxy.KeyProxy.offlineToLogin, false);
             //请求错误后解析错误
-            if (errorCode.Equals(NetworkErrorCode.Error_ForcedOffline))
+            if (errorCode.Equals("Error_ForcedOffline"))
             {
                 if (_isStartGame)
                 {
-                    SendNotification(AppCmd.AutoLoginCache);
+                    SendNotification(AppCmd.AUTO_LOGIN_CACHE);
                 }
                 else
                 {
@@ -560,9 +560,9 @@ namespace Hotfix.ChineseCharacter
                 }
                 return;
             }
-            else if (    errorCode.Equals(NetworkErrorCode.Error_AccountOffline)    ||
-                      errorCode.Equals(NetworkErrorCode.Error_BabyID)          ||
-                      errorCode.Equals(NetworkErrorCode.Login))
+            else if (    errorCode.Equals("Error_AccountOffline")    ||
+                      errorCode.Equals("Error_BabyID")          ||
+                      errorCode.Equals("Login"))
             {
                 _protocolProxy.LoginOut();
                 _gameProxy.LoginOut(true);

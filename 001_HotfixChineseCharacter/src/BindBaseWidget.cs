@@ -216,7 +216,7 @@ namespace Hotfix.ChineseCharacter
             base.InitFinder();
             
             this.Self_Button = this.transform.GetComponent<UnityEngine.UI.Button>();
-            this.Info = this.BaseView.FindObject("info", this.transform);
+            this.Info = BaseView.FindObject("info", this.transform);
             this.Info_TextMeshProUGUI = this.Info.GetComponent<TMPro.TextMeshProUGUI>();
         }
     }

@@ -174,7 +174,7 @@ namespace Hotfix.ChineseCharacter
                 .5f * (-point[0] + 3 * point[1] - 3 * point[2] + point[3]) * t * t * t;
         }
 
-        public static T GetEnumByString<T>(string str)
+        public static T GetEnumByString<T>(this string str)
         {
             T result = default(T);
             try

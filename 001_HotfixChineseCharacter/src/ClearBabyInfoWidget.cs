@@ -220,19 +220,19 @@ namespace Hotfix.ChineseCharacter
             base.InitFinder();
             
             this.Self_Button = this.transform.GetComponent<UnityEngine.UI.Button>();
-            this.Di_ban = this.BaseView.FindObject("底板", this.transform);
+            this.Di_ban = BaseView.FindObject("底板", this.transform);
             this.Di_ban_Image = this.Di_ban.GetComponent<UnityEngine.UI.Image>();
-            this.Fen_ge_xian = this.BaseView.FindObject("分割线", this.transform);
+            this.Fen_ge_xian = BaseView.FindObject("分割线", this.transform);
             this.Fen_ge_xian_Image = this.Fen_ge_xian.GetComponent<UnityEngine.UI.Image>();
-            this.AvatarInfo = this.BaseView.FindObject("AvatarInfo", this.transform);
+            this.AvatarInfo = BaseView.FindObject("AvatarInfo", this.transform);
             this.AvatarInfo_Widget = this.AddWidget<AvatarInfoWidget>(this.AvatarInfo.transform);
-            this.NickName = this.BaseView.FindObject("NickName", this.transform);
+            this.NickName = BaseView.FindObject("NickName", this.transform);
             this.NickName_TextMeshProUGUI = this.NickName.GetComponent<TMPro.TextMeshProUGUI>();
-            this.Yearsold = this.BaseView.FindObject("Yearsold", this.transform);
+            this.Yearsold = BaseView.FindObject("Yearsold", this.transform);
             this.Yearsold_TextMeshProUGUI = this.Yearsold.GetComponent<TMPro.TextMeshProUGUI>();
-            this.Learned = this.BaseView.FindObject("Learned", this.transform);
+            this.Learned = BaseView.FindObject("Learned", this.transform);
             this.Learned_TextMeshProUGUI = this.Learned.GetComponent<TMPro.TextMeshProUGUI>();
-            this.Da_gou = this.BaseView.FindObject("打钩", this.transform);
+            this.Da_gou = BaseView.FindObject("打钩", this.transform);
             this.Da_gou_Image = this.Da_gou.GetComponent<UnityEngine.UI.Image>();
         }
     }

@@ -547,6 +547,53 @@ namespace Hotfix.ChineseCharacter
 
         #endregion
 
+        #region 分包内的表格
+
+        /// <summary>
+        /// The history story sheets ship in the agereading segment; they are read into Finder
+        /// before the history scenes use them.
+        /// </summary>
+        public void LoadHistoryTable()
+        {
+            LoadSegmentTable<HistoryAnimationData>("agereading.seg/table/historyanimationdata.bytes");
+            LoadSegmentTable<HistoryPrefabData>("agereading.seg/table/historyprefabdata.bytes");
+            LoadSegmentTable<HistorySceneFogData>("agereading.seg/table/historyscenefogdata.bytes");
+            LoadSegmentTable<HistoryStoryData>("agereading.seg/table/historystorydata.bytes");
+            LoadSegmentTable<HistoryTalkingData>("agereading.seg/table/historytalkingdata.bytes");
+        }
+
+        /// <summary>
+        /// The word table's sheets ship in the wordtable segment.
+        /// </summary>
+        public void LoadWordTable()
+        {
+            LoadSegmentTable<StageLineInfo>("wordtable.seg/table/stagelineinfo.bytes");
+            LoadSegmentTable<WordTableChapter>("wordtable.seg/table/wordtablechapter.bytes");
+            LoadSegmentTable<WordTableLine>("wordtable.seg/table/wordtableline.bytes");
+        }
+
+        /// <summary>
+        /// A sheet Finder already holds is kept, so each sheet is read once.
+        /// </summary>
+        private void LoadSegmentTable<T>(string path) where T : BaseSheet
+        {
+            if (Finder.GetSheet<T>(false) != null)
+            {
+                return;
+            }
+            var res = AppCore.Res.Load<UnityEngine.TextAsset>(path, XPI.Res.ReleasePolicy.Application);
+            if (res.IsLoaded)
+            {
+                Finder.Append<T>(res.Result.bytes);
+            }
+            else
+            {
+                Log.Error($"表格加载失败：{path}");
+            }
+        }
+
+        #endregion
+
         #region 奖状
 
         /// <summary>

@@ -11,6 +11,7 @@ using ILRuntime.Redstone;
 using UnityEngine;
 using XPI;
 using Time = UnityEngine.Time;
+using Hotfix.ChineseCharacter.CharacterLearning;
 
 namespace Hotfix.ChineseCharacter
 {
@@ -57,14 +58,13 @@ namespace Hotfix.ChineseCharacter
         public override List<string> ListenNotices()
         {
             var list = new List<string>();
-            list.Add(WriteStepCmds.NAME + WriteStepCmds.LOADED_WRITE_STEP_UI);
-            list.Add(ConnectingCoursesWriteCmds.NAME +
-                     ConnectingCoursesWriteCmds.START_WRITE_STEP);
-            list.Add(WriteStepCmds.NAME + WriteStepCmds.SKIP_WRITE_STEP);
-            list.Add(WriteStepCmds.NAME + WriteStepCmds.COMPLETE_LOAD_WRITE_INTERACTION);
-            list.Add(WriteStepCmds.NAME + WriteStepCmds.INTERACTION_ENVIRONMENT_READY);
-            list.Add(WriteStepCmds.NAME + WriteStepCmds.COMPLETE_INTERACTION);
-            list.Add(WritingCharacterCmds.NAME + WritingCharacterCmds.WRITE_COMPLETE_RADICAL);
+            list.Add(WriteStepCmds.LOADED_WRITE_STEP_UI);
+            list.Add(ConnectingCoursesWriteCmds.START_WRITE_STEP);
+            list.Add(WriteStepCmds.SKIP_WRITE_STEP);
+            list.Add(WriteStepCmds.COMPLETE_LOAD_WRITE_INTERACTION);
+            list.Add(WriteStepCmds.INTERACTION_ENVIRONMENT_READY);
+            list.Add(WriteStepCmds.COMPLETE_INTERACTION);
+            list.Add(WritingCharacterCmds.WRITE_COMPLETE_RADICAL);
             return list;
         }
 
@@ -72,7 +72,7 @@ namespace Hotfix.ChineseCharacter
         {
             switch (name)
             {
-                case WriteStepCmds.NAME + WriteStepCmds.LOADED_WRITE_STEP_UI:
+                case WriteStepCmds.LOADED_WRITE_STEP_UI:
                     _isWritePanelUILoaded = true;
                     // The writing panel can report loaded more than once; the key from the first
                     // registration blocks a second interaction block.
@@ -83,30 +83,30 @@ namespace Hotfix.ChineseCharacter
                         _writeStepTf = new GameObject("WriteInteractionStep").transform;
                     }
 
-                    SendNotification(WriteStepCmds.NAME + WriteStepCmds.LOAD_WRITE_INTERACTION, _writeStepTf);
+                    SendNotification(WriteStepCmds.LOAD_WRITE_INTERACTION, _writeStepTf);
                     break;
-                case WriteStepCmds.NAME + WriteStepCmds.COMPLETE_LOAD_WRITE_INTERACTION:
+                case WriteStepCmds.COMPLETE_LOAD_WRITE_INTERACTION:
                     _isLoadedInteraction = true;
-                    SendNotification(ConnectingCoursesWriteCmds.NAME + ConnectingCoursesWriteCmds.SHOW_SKIP);
+                    SendNotification(ConnectingCoursesWriteCmds.SHOW_SKIP);
                     break;
-                case ConnectingCoursesWriteCmds.NAME + ConnectingCoursesWriteCmds.START_WRITE_STEP:
-                    SendNotification(SceneCameraCmds.NAME + SceneCameraCmds.SET_TO_ORI_POINT);
+                case ConnectingCoursesWriteCmds.START_WRITE_STEP:
+                    SendNotification(SceneCameraCmds.SET_TO_ORI_POINT);
                     ResetInitWriteStep();
-                    SendNotification(LearningSettingCmds.NAME + LearningSettingCmds.SET_CURRENT_STEP_STATE,
+                    SendNotification(LearningSettingCmds.SET_CURRENT_STEP_STATE,
                         CharacterLearning.LearningState.写);
                     SendNotification(LearningSettingCmds.SHOW_SETTING_BUTTON);
                     break;
-                case WriteStepCmds.NAME + WriteStepCmds.SKIP_WRITE_STEP:
+                case WriteStepCmds.SKIP_WRITE_STEP:
                     Skip();
                     break;
-                case WriteStepCmds.NAME + WriteStepCmds.INTERACTION_ENVIRONMENT_READY:
-                    SendNotification(WriteStepCmds.NAME + WriteStepCmds.START_INTERACTION);
+                case WriteStepCmds.INTERACTION_ENVIRONMENT_READY:
+                    SendNotification(WriteStepCmds.START_INTERACTION);
                     break;
-                case WriteStepCmds.NAME + WriteStepCmds.COMPLETE_INTERACTION:
+                case WriteStepCmds.COMPLETE_INTERACTION:
                     SaveData(1);
-                    SendNotification(ConnectingCoursesWriteCmds.NAME + ConnectingCoursesWriteCmds.WRITE_STEP_OVER);
+                    SendNotification(ConnectingCoursesWriteCmds.WRITE_STEP_OVER);
                     break;
-                case WritingCharacterCmds.NAME + WritingCharacterCmds.WRITE_COMPLETE_RADICAL:
+                case WritingCharacterCmds.WRITE_COMPLETE_RADICAL:
                     ResetCourseCharacter().Forget();
                     break;
             }
@@ -191,7 +191,7 @@ namespace Hotfix.ChineseCharacter
                 if (Destroyed) return;
                 XPI.Log.Info($"RegisterForInteraction:------------BookPage:{handle.Result == null}--------------");
                 if (handle.IsLoaded) _wProxy.SetBookPageTexture(handle.Result);
-                SendNotification(WriteStepCmds.NAME + WriteStepCmds.READY_INTERACTION_PAGE_TEX);
+                SendNotification(WriteStepCmds.READY_INTERACTION_PAGE_TEX);
             }
 
             var (_, isLoaded) = await loadUtilityProxy.LoadSegmentCatalog("writestep",
@@ -210,7 +210,7 @@ namespace Hotfix.ChineseCharacter
             {
                 // When the write-step catalog fails to load, the interaction is still reported as
                 // loaded so the skip button is shown.
-                SendNotification(WriteStepCmds.NAME + WriteStepCmds.COMPLETE_LOAD_WRITE_INTERACTION);
+                SendNotification(WriteStepCmds.COMPLETE_LOAD_WRITE_INTERACTION);
             }
         }
 
@@ -226,7 +226,7 @@ namespace Hotfix.ChineseCharacter
 
             _isInWriteStep = true;
 
-            SendNotification(WriteStepCmds.NAME + WriteStepCmds.RESET_PAGEITEMS);
+            SendNotification(WriteStepCmds.RESET_PAGEITEMS);
             _character = _writeProxy.curExampleCharacter; //当前的示范字符
             _wProxy.CurCharacter = _character;
             if (_resourceUtility == null)
@@ -266,8 +266,8 @@ namespace Hotfix.ChineseCharacter
             }
 
             Log.Info("_wProxy.allStrokeCount" + _wProxy.allStrokeCount, Color.cyan);
-            SendNotification(WriteStepCmds.NAME + WriteStepCmds.INIT_COURSE_SETTING);
-            SendNotification(WriteStepCmds.NAME + WriteStepCmds.UPDATE_WRITING_PANEL, _character);
+            SendNotification(WriteStepCmds.INIT_COURSE_SETTING);
+            SendNotification(WriteStepCmds.UPDATE_WRITING_PANEL, _character);
         }
 
         private async UniTask ResetCourseCharacter()
@@ -323,7 +323,7 @@ namespace Hotfix.ChineseCharacter
             var isTimeout = await WaitWithCancellation(0.7f);
             if (isTimeout) return;
 
-            SendNotification(WriteStepCmds.NAME + WriteStepCmds.UPDATE_WRITING_PANEL, _character, true);
+            SendNotification(WriteStepCmds.UPDATE_WRITING_PANEL, _character, true);
         }
 
         private void SetCurrentCharacter()
@@ -338,7 +338,7 @@ namespace Hotfix.ChineseCharacter
             var isTimeout = await WaitWithCancellation(0.5f);
             if (isTimeout) return;
             await PlayWord();
-            AppCore.Facade.SendNotification(WritingCharacterCmds.NAME + WritingCharacterCmds.WRITING_TRUE_CALL_BACK);
+            AppCore.Facade.SendNotification(WritingCharacterCmds.WRITING_TRUE_CALL_BACK);
         }
 
         private async UniTask CheckFinishResetColor()
@@ -350,7 +350,7 @@ namespace Hotfix.ChineseCharacter
             // step now equals the index GameProxy gives, before it is advanced.
             if (_gameProxy.IsExamplecharacter(_character) && _curWriteStrokeStep == _gameProxy.StrokesColorIndex())
             {
-                SendNotification(CourseWriteCmds.NAME + CourseWriteCmds.RESET_STROKE_COLOR, _curWriteStrokeStep);
+                SendNotification(CourseWriteCmds.RESET_STROKE_COLOR, _curWriteStrokeStep);
             }
         }
         
@@ -373,7 +373,7 @@ namespace Hotfix.ChineseCharacter
                 Voice.Play(clip.name, clip);
             }
             
-            SendNotification(CourseWriteCmds.NAME + CourseWriteCmds.READ_STROKE);
+            SendNotification(CourseWriteCmds.READ_STROKE);
         }
 
         private string RegisterInteractionBlock(Type type)
@@ -395,7 +395,7 @@ namespace Hotfix.ChineseCharacter
         {
             // WRITE_STEP_OVER is sent before the flag is cleared and the data saved, so listeners
             // see the step end first.
-            SendNotification(ConnectingCoursesWriteCmds.NAME + ConnectingCoursesWriteCmds.WRITE_STEP_OVER);
+            SendNotification(ConnectingCoursesWriteCmds.WRITE_STEP_OVER);
             // Clearing this stops any stroke-data load still running in ResetInitWriteStep or
             // HandleNewCharacter.
             _isInWriteStep = false;

@@ -76,6 +76,12 @@ namespace Hotfix.ChineseCharacter
         超市 = 5,
         精灵之家 = 6,
         挑战塔 = 7,
+        主题 = 8,
+        /// <summary>
+        /// End of the main-land buildings (餐厅 up to 主题); None lies before them.
+        /// </summary>
+        Max = 9,
+        None = -1,
         蛋糕店 = 20,
         糖果屋 = 21,
         节日入口 = 22,

@@ -7,6 +7,8 @@ using XPI;
 using static XPI.Res;
 using Debug = XPI.Log;
 using Time = UnityEngine.Time;
+using static XPI.Save;
+using Hotfix.ChineseCharacter.WordTable;
 
 namespace Hotfix.ChineseCharacter
 {
@@ -45,10 +47,10 @@ namespace Hotfix.ChineseCharacter
         {
             var list = new List<string>
             {
-                NoticeConfig.WELCOMECMDS_INIT_UI,
-                NoticeConfig.WORDTABLECMDS_REGISTER_AUTO_DOWNLOAD,
-                NoticeConfig.WORDTABLECMDS_REMOVE_AUTO_DOWNLOAD,
-                NoticeConfig.APPCMD_SAVE_GAME_DATA,
+                WelcomeCmds.INIT_UI,
+                WordTableCmds.REGISTER_AUTO_DOWNLOAD,
+                WordTableCmds.REMOVE_AUTO_DOWNLOAD,
+                AppCmd.SAVE_GAME_DATA,
             };
             return list;
         }
@@ -57,10 +59,10 @@ namespace Hotfix.ChineseCharacter
         {
             switch (name)
             {
-                case NoticeConfig.WELCOMECMDS_INIT_UI:
+                case WelcomeCmds.INIT_UI:
                     RegisterBlock<ScreenAdaptiveBlock>();
                     break; 
-                case NoticeConfig.WORDTABLECMDS_REGISTER_AUTO_DOWNLOAD:
+                case WordTableCmds.REGISTER_AUTO_DOWNLOAD:
                     // Guarding on the stored id keeps a repeated register notice from creating a
                     // second auto-download block; the remove case clears it so a later register
                     // works again.
@@ -69,14 +71,14 @@ namespace Hotfix.ChineseCharacter
                         _wordTableId = RegisterBlock<WordTable.WordTableAutoDownloadBlock>();
                     }
                     break; 
-                case NoticeConfig.WORDTABLECMDS_REMOVE_AUTO_DOWNLOAD:
+                case WordTableCmds.REMOVE_AUTO_DOWNLOAD:
                     if (_wordTableId != null)
                     {
                         RemoveBlock(_wordTableId);
                         _wordTableId = null;
                     }
                     break; 
-                case NoticeConfig.APPCMD_SAVE_GAME_DATA:
+                case AppCmd.SAVE_GAME_DATA:
                     // Assumes the first argument is a StorageDataBase; any other type throws an
                     // InvalidCastException here.
                     CheckSave((StorageDataBase)args[0]);
@@ -143,7 +145,7 @@ namespace Hotfix.ChineseCharacter
         private void OnApplicationPause(object obj)
         {
             Debug.Info($"===调用 OnApplicationPause==={(bool)obj}", Color.yellow);
-            SendNotification(NoticeConfig.APPCMD_APPLICATION_PAUSE, obj);
+            SendNotification(AppCmd.APPLICATION_PAUSE, obj);
             // The notice goes out on both pause and resume, but everything queued is written only
             // when pausing, since the app may be killed while in the background.
             if ((bool)obj)

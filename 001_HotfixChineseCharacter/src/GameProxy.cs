@@ -347,7 +347,7 @@ namespace Hotfix.ChineseCharacter
 
             WordTableCommonProxy wordTableCommonProxy =
                 AppCore.Facade.GetProxy<WordTableCommonProxy>("WordTableCommonProxy");
-            wordTableCommonProxy.ResetData();
+            wordTableCommonProxy.ResetData(true);
             HistoryCommonProxy historyCommonProxy =
                 AppCore.Facade.GetProxy<HistoryCommonProxy>("HistoryCommonProxy");
             historyCommonProxy.ResetData();
@@ -4277,7 +4277,7 @@ namespace Hotfix.ChineseCharacter
             if (needRefresh)
             {
                 SegmentProxy segmentProxy = AppCore.Facade.GetProxy<SegmentProxy>("SegmentProxy");
-                var names = segmentProxy.GetStoryMapSegment(id);
+                var names = segmentProxy.GetStoryMapSegment(id, false);
                 SegmentDownloadProxy segmentDownloadProxy =
                     AppCore.Facade.GetProxy<SegmentDownloadProxy>("SegmentDownloadProxy");
                 if (segmentDownloadProxy.CheckNeedUpdateSegmentAll(new List<string>(names), false))
@@ -4285,7 +4285,7 @@ namespace Hotfix.ChineseCharacter
                     while (id != 1)
                     {
                         id--;
-                        names = segmentProxy.GetStoryMapSegment(id);
+                        names = segmentProxy.GetStoryMapSegment(id, false);
                         if (!segmentDownloadProxy.CheckNeedUpdateSegmentAll(new List<string>(names), false))
                         {
                             break;
@@ -4536,13 +4536,13 @@ namespace Hotfix.ChineseCharacter
             if (_configProxy.GetCheckpointGame(lesson).PremiumLessonID > 0)
             {
                 assetUtilityProxy.LoadScene($"{"characterlearningpremiummanager"}.seg/{"characterlearningpremiummanager"}.unity"
-                                , segmentProxy.GetStoryMapCheckpointSegment(lesson), ProjectID.CharacterLearning,
+                                , segmentProxy.GetStoryMapCheckpointSegment(lesson, false, false), ProjectID.CharacterLearning,
                                 successfulCallback,
                                 failCallback);
                 return;
             }
             assetUtilityProxy.LoadScene($"{"characterlearningmanager"}.seg/{"characterlearningmanager"}.unity"
-                                        , segmentProxy.GetStoryMapCheckpointSegment(lesson), ProjectID.CharacterLearning,
+                                        , segmentProxy.GetStoryMapCheckpointSegment(lesson, false, false), ProjectID.CharacterLearning,
                                         successfulCallback,
                                         failCallback);
         }
@@ -4602,7 +4602,7 @@ namespace Hotfix.ChineseCharacter
                 AppCore.Facade.GetProxy<StoryMapProxy>("StoryMapProxy");
             storyMapProxy?.CheckIsLearningMap();
             assetUtilityProxy.LoadScene(scenePath
-                                        , segmentProxy.GetStoryMapCheckpointSegment(lesson), ProjectID.CharacterLearning,
+                                        , segmentProxy.GetStoryMapCheckpointSegment(lesson, false, false), ProjectID.CharacterLearning,
                                         successfulCallback,
                                         failCallback);
         }
@@ -4653,7 +4653,7 @@ namespace Hotfix.ChineseCharacter
                 AppCore.Facade.GetProxy<StoryMapProxy>("StoryMapProxy");
             storyMapProxy?.CheckIsLearningMap();
             assetUtilityProxy.LoadScene(_configProxy.GetUnitTestScenePath(lesson),
-                segmentProxy.GetStoryMapTestingSegment(lesson),
+                segmentProxy.GetStoryMapTestingSegment(lesson, false),
                 ProjectID.Main,
                 () =>
                 {

@@ -1,3 +1,4 @@
+using Babybus.Uno;
 namespace Hotfix.ChineseCharacter
 {
     /// <summary>

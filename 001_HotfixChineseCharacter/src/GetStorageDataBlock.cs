@@ -217,7 +217,7 @@ namespace Hotfix.ChineseCharacter
                 
                 AppCore.Facade.GetProxy<PlayDataProxy>("PlayDataProxy").ClearData(true);
                 _hmHomelandCommonProxy.HomelandClearData(true);
-                SendNotification(AppCmd.TRANSITION_DATA, true);
+                SendNotification(AppCmd.TRANSITIONAL_DATA, true);
 
                 AppCore.Facade.GetProxy<NativeLoginProxy>("NativeLoginProxy")?.CheckNewUserLearningSet();
                 LoginSuccess(true, true);
@@ -492,7 +492,7 @@ namespace Hotfix.ChineseCharacter
                 _gameProxy.RefreshScene();
             }
             if(hasData){
-                SendNotification(SilenceDownloadCmd.RESTART_DAILY_DOWNLOAD);
+                SendNotification(SilenceDownloadCmds.RESTART_DAILY_DOWNLOAD);
             }
         }
 
@@ -843,7 +843,7 @@ namespace Hotfix.ChineseCharacter
             TransitionData(true,true);
             
             SendNotification(NativeLoginManagerCmds.AUTO_LOGIN_SUCCESS);
-            SendNotification(SilenceDownloadCmd.RESTART_DAILY_DOWNLOAD);
+            SendNotification(SilenceDownloadCmds.RESTART_DAILY_DOWNLOAD);
             if (_oldLessonId != _commonDataProxy.CurrentLessonId && _isOpenParentCenter == false)
             {
                 _gameProxy.RefreshScene();
@@ -993,10 +993,10 @@ namespace Hotfix.ChineseCharacter
             // AutoLoginTransitionData call cannot send TRANSITION_DATA a second time.
             RemoveCheckTime();
             
-            SendNotification(AppCmd.TRANSITION_DATA,isGetData);
+            SendNotification(AppCmd.TRANSITIONAL_DATA,isGetData);
             
             //课程任务，转换数据完成才进入游戏
-            bool offlineToLogin = TempData.GetBool(this._gameProxy.KeyProxy.offlineToLogin, false);
+            bool offlineToLogin = XPI.TempData.GetBool(this._gameProxy.KeyProxy.offlineToLogin, false);
             // Offline-login handling below only applies when the session began offline and was
             // then logged in.
             Log.Info("bblog 是否离线登录的：" + offlineToLogin+" 是否获取到数据 "+isGetData, Color.red);
@@ -1007,12 +1007,12 @@ namespace Hotfix.ChineseCharacter
             
             // The offline flag is cleared before the isGetData check, so a failed fetch still uses
             // it up and no later call can act on it.
-            TempData.SetBool(this._gameProxy.KeyProxy.offlineToLogin, false, false);
+            XPI.TempData.SetBool(this._gameProxy.KeyProxy.offlineToLogin, false, false);
             if(!isGetData){
                 return;
             }
             
-            int oldlessonid = TempData.GetInt( this._gameProxy.KeyProxy.offlineLessonId, 0);
+            int oldlessonid = XPI.TempData.GetInt( this._gameProxy.KeyProxy.offlineLessonId, 0);
             Log.Info("bblog 新的课程号：" + _commonDataProxy.CurrentLessonId+" 旧的课程号："+oldlessonid, Color.red);
             // The map is rebuilt only when the server put the child strictly past the lesson saved
             // while offline. For example, offline lesson 12 and server lesson 12 does nothing,
@@ -1064,7 +1064,7 @@ namespace Hotfix.ChineseCharacter
                 return;
             }
             RemoveCheckTime();
-            SendNotification(AppCmd.TRANSITION_DATA, false);
+            SendNotification(AppCmd.TRANSITIONAL_DATA, false);
         }
     }
 }

@@ -52,15 +52,15 @@ namespace Hotfix.ChineseCharacter
     {
       var list = new List<string>();
 
-      list.Add(HomelandCmds.EnterNight);
-      list.Add(HomelandCmds.DirectEnterNight);
-      list.Add(HomelandCmds.ExitNight);
-      list.Add(HomelandCmds.ExitNightFromClickPush);
-      list.Add(HomelandCmds.EnterSceneCheck);
-      list.Add(HomelandCmds.ForceEnterNightCheck);
-      list.Add(HomelandCmds.ExitSceneCheck);
-      list.Add(HomelandCmds.ResetDayNightTime);
-      list.Add(HomelandCmds.SetDayCountPause);
+      list.Add(HomelandCmds.ENTER_NIGHT);
+      list.Add(HomelandCmds.DIRECT_ENTER_NIGHT);
+      list.Add(HomelandCmds.EXIT_NIGHT);
+      list.Add(HomelandCmds.EXIT_NIGHT_FROM_CLICK_PUSH);
+      list.Add(HomelandCmds.ENTER_SCENE_CHECK);
+      list.Add(HomelandCmds.FORCE_ENTER_NIGHT_CHECK);
+      list.Add(HomelandCmds.EXIT_SCENE_CHECK);
+      list.Add(HomelandCmds.RESET_DAY_NIGHT_TIME);
+      list.Add(HomelandCmds.SET_DAY_COUNT_PAUSE);
 
       return list;
     }
@@ -69,7 +69,7 @@ namespace Hotfix.ChineseCharacter
     {
       switch (name)
       {
-        case HomelandCmds.DirectEnterNight:
+        case HomelandCmds.DIRECT_ENTER_NIGHT:
           {
             Log.Info($"白天黑夜--作弊开启黑夜：是否已经是黑夜:{AppCore.UI.IsShowing(UIs.WndHlChangeToNightPush)}==是否展示其它:{_homelandDayNightProxy.isShowOther}", Color.yellow);
             // The debug trigger skips both when night is already shown and when another screen is
@@ -81,22 +81,22 @@ namespace Hotfix.ChineseCharacter
             }
           }
           break;
-        case HomelandCmds.EnterNight:
+        case HomelandCmds.ENTER_NIGHT:
           {
             ReadyEnterNight();
           }
           break;
-        case HomelandCmds.ExitNight:
+        case HomelandCmds.EXIT_NIGHT:
           {
             HideNight((bool)args[0]);
           }
           break;
-        case HomelandCmds.ExitNightFromClickPush:
+        case HomelandCmds.EXIT_NIGHT_FROM_CLICK_PUSH:
           {
             HideNightFromClickPush();
           }
           break;
-        case HomelandCmds.EnterSceneCheck:
+        case HomelandCmds.ENTER_SCENE_CHECK:
           {
             _sceneCameraObj = (GameObject)args[0];
             // Update only runs while this scene camera object is registered; ExitSceneCheck
@@ -105,7 +105,7 @@ namespace Hotfix.ChineseCharacter
             EnterSceneCheck();
           }
           break;
-        case HomelandCmds.ForceEnterNightCheck:
+        case HomelandCmds.FORCE_ENTER_NIGHT_CHECK:
           {
             if (AppCore.UI.IsShowing(UIs.WndHlChangeToNightPush))
             {
@@ -114,14 +114,14 @@ namespace Hotfix.ChineseCharacter
             EnterSceneCheck();
           }
           break;
-        case HomelandCmds.ExitSceneCheck:
+        case HomelandCmds.EXIT_SCENE_CHECK:
           {
             _sceneCameraObj?.UnHandleUpdateEvent(Update);
             RemoveCheckIsLoadNight();
           }
           break;
         //重置白天限制时间-同步家长中心设置
-        case HomelandCmds.ResetDayNightTime:
+        case HomelandCmds.RESET_DAY_NIGHT_TIME:
           {
             int dayTime = (int)args[0];
             int nightTime = (int)args[1];
@@ -152,7 +152,7 @@ namespace Hotfix.ChineseCharacter
 
           break;
         //设置白天计时是否暂停
-        case HomelandCmds.SetDayCountPause:
+        case HomelandCmds.SET_DAY_COUNT_PAUSE:
           {
             bool isPause = (bool)args[0];
             SetPauseDayCount(isPause);
@@ -191,7 +191,7 @@ namespace Hotfix.ChineseCharacter
       }
 
       //进入挑战高塔时单独处理
-      if (AppCore.Facade.sceneName.Contains(HomelandScene.HomelandChallengeTower))
+      if (AppCore.Facade.sceneName.Contains("HomelandChallengeTower"))
       {
         //挑战高塔中不切换到夜晚
         if (!_homelandDayNightProxy.IsShowNight)
@@ -255,7 +255,7 @@ namespace Hotfix.ChineseCharacter
       {
         if (AppCore.UI != null && AppCore.UI.IsShowing(UIs.WndHlChangeToNightPush))
         {
-          AppCore.Facade.SendNotification(HomelandCmds.HideAndExitNight);
+          AppCore.Facade.SendNotification(HomelandCmds.HIDE_AND_EXIT_NIGHT);
         }
         _homelandDayNightProxy.ResetNightParameter();
       }
@@ -353,12 +353,12 @@ namespace Hotfix.ChineseCharacter
       {
         Log.Info($"白天黑夜---ReadyEnterNight：是否在Loading场景：{_assetUtilityProxy.CheckIsLoading()}" +
                  $"=={Input.GetMouseButtonDown(0)}=={Input.GetMouseButton(0)}=={Input.GetMouseButtonUp(0)}" +
-                 $"=={SceneManager.GetActiveScene().name.Contains(HomelandScene.Homeland)}=={Input.touchCount}" , Color.yellow);
+                 $"=={SceneManager.GetActiveScene().name.Contains("Homeland")}=={Input.touchCount}" , Color.yellow);
         // Night is only shown when no mouse button is down, held or released and no finger touches
         // the screen, so it never interrupts an ongoing press; otherwise a 0.2 s poll retries.
         if (!Input.GetMouseButtonDown(0) && !Input.GetMouseButton(0) && !Input.GetMouseButtonUp(0)  && Input.touchCount <= 0)
         {
-          if (SceneManager.GetActiveScene().name.Contains(HomelandScene.Homeland) && !_assetUtilityProxy.CheckIsLoading())
+          if (SceneManager.GetActiveScene().name.Contains("Homeland") && !_assetUtilityProxy.CheckIsLoading())
           {
             LoadShowNight();
             return;
@@ -383,14 +383,14 @@ namespace Hotfix.ChineseCharacter
           }
           if (!Input.GetMouseButtonDown(0) && !Input.GetMouseButton(0) && !Input.GetMouseButtonUp(0)  && Input.touchCount <= 0)
           {
-            if (SceneManager.GetActiveScene().name.Contains(HomelandScene.Homeland) && !_assetUtilityProxy.CheckIsLoading())
+            if (SceneManager.GetActiveScene().name.Contains("Homeland") && !_assetUtilityProxy.CheckIsLoading())
             {
               LoadShowNight();
               return;
             }
           }
           
-          if (!SceneManager.GetActiveScene().name.Contains(HomelandScene.Homeland) || _assetUtilityProxy.CheckIsLoading())
+          if (!SceneManager.GetActiveScene().name.Contains("Homeland") || _assetUtilityProxy.CheckIsLoading())
           {
             RemoveCheckIsLoadNight();
           }
@@ -473,8 +473,8 @@ namespace Hotfix.ChineseCharacter
       }
       _isNeedUnPauseGame = true;
       Time.timeScale = 0;
-      SendNotification(HomelandCmds.IsShowNightPauseGame, true);
-      SendNotification(AudioPlayManagerCmds.PauseAudio);
+      SendNotification(HomelandCmds.IS_SHOW_NIGHT_PAUSE_GAME, true);
+      SendNotification(AudioPlayManagerCmds.PAUSE_AUDIO);
 
       if (null != AppCore.UI.UICamera)
       {
@@ -493,8 +493,8 @@ namespace Hotfix.ChineseCharacter
       // is lost.
       Time.timeScale = 1;
 
-      SendNotification(HomelandCmds.IsShowNightPauseGame, false);
-      SendNotification(AudioPlayManagerCmds.UnPauseAudio);
+      SendNotification(HomelandCmds.IS_SHOW_NIGHT_PAUSE_GAME, false);
+      SendNotification(AudioPlayManagerCmds.UNPAUSE_AUDIO);
 
       if (null != AppCore.UI.UICamera)
       {

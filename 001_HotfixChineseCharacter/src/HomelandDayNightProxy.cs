@@ -267,13 +267,13 @@ namespace Hotfix.ChineseCharacter
             if (isShowDaySetPanel == false)
                 return;
             isShowDaySetPanel = false;
-            AppCore.Facade.SendNotification(HomelandCmds.HomelandCmds_Set_Day_Count_Pause, false);
+            AppCore.Facade.SendNotification(HomelandCmds.SET_DAY_COUNT_PAUSE, false);
         }
 
         public void ExitHomelandScene()
         {
             isShowOther = false;
-            AppCore.Facade.SendNotification(HomelandCmds.HomelandCmds_Exit_Scene_Check);
+            AppCore.Facade.SendNotification(HomelandCmds.EXIT_SCENE_CHECK);
         }
 
         public void ResetNightCount(bool isInHomelandSet, bool isUnLimitUse)
@@ -291,7 +291,7 @@ namespace Hotfix.ChineseCharacter
                         if (AppCore.UI != null && AppCore.UI.IsShowing(Main.UIs.WndHlChangeToNightPush))
                         {
                             ResetNightParameter();
-                            AppCore.Facade.SendNotification(HomelandCmds.HomelandCmds_Hide_And_Exit_Night);    
+                            AppCore.Facade.SendNotification(HomelandCmds.HIDE_AND_EXIT_NIGHT);    
                         }
                     }
                     else
@@ -340,7 +340,7 @@ namespace Hotfix.ChineseCharacter
             // enter-night notification so the scene restores night.
             if (IsShowNight)
             {
-                AppCore.Facade.SendNotification(HomelandCmds.HomelandCmds_Enter_Night);
+                AppCore.Facade.SendNotification(HomelandCmds.ENTER_NIGHT);
             }
 
             return IsShowNight;

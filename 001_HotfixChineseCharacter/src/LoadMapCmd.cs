@@ -62,7 +62,7 @@ namespace Hotfix.ChineseCharacter
                 // Map 1 and lower always open the first map, which needs no segment download.
                 if (mapId > 1)
                 {
-                    var segmentPaths = _segmentProxy.GetStoryMapSegment(mapId);
+                    var segmentPaths = _segmentProxy.GetStoryMapSegment(mapId, false);
                     // No segments left to fetch for this map, so it can open at once.
                     if (segmentPaths == null || segmentPaths.Length == 0)
                     {
@@ -82,7 +82,7 @@ namespace Hotfix.ChineseCharacter
                             LoadFirstMap();
                             return;
                         }
-                        segmentPaths = _segmentProxy.GetStoryMapSegment(_gameProxy.CurrentMapID);
+                        segmentPaths = _segmentProxy.GetStoryMapSegment(_gameProxy.CurrentMapID, false);
                         if (segmentPaths == null || segmentPaths.Length == 0)
                         {
                             LoadOtherMap(_gameProxy.CurrentMapID);

@@ -19,7 +19,7 @@ public class LoadingAnimation : ISwitchSceneAnimation
         // Kills every running tween first so none keeps driving objects that the outgoing scene
         // destroys.
         DG.Tweening.DOTween.KillAll();
-        _loadingRes = await AppCore.Res.LoadAsync<GameObject>("_com/prefab/carloading.prefab", ReleasePolicy.AfterSceneUnload);
+        _loadingRes = await AppCore.Res.LoadAsync<GameObject>("_com/prefab/carloading.prefab", releasePolicy: ReleasePolicy.AfterSceneUnload);
         _loadingView =new LoadingView(_loadingRes.Result);
     }
 

@@ -24,7 +24,7 @@ public class LoadingView
     {
         _loading = GameObject.Instantiate(prefab);
         // Kept alive across scene loads; only Dispose destroys it.
-        _loading.DontDestroyOnLoad();
+        GameObject.DontDestroyOnLoad(_loading);
         _isReady = false;
         // These child paths must match the prefab hierarchy, because Find returns null on a
         // mismatch and .gameObject then throws.

@@ -9,5 +9,6 @@ namespace Hotfix.ChineseCharacter
         重新选择宝宝登录,
         家长中心_学习设置,
         去学习,
+        识字通关_测试模块,
     }
 }

@@ -186,7 +186,7 @@ namespace Hotfix.ChineseCharacter
         protected override void InitFinder()
         {
             base.InitFinder();
-            _time = this.BaseView.FindObject("Time", transform).GetComponent<TextMeshProUGUI>();
+            _time = BaseView.FindObject("Time", transform).GetComponent<TextMeshProUGUI>();
         }
     }
 }

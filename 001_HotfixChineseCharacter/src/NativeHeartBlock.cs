@@ -66,20 +66,20 @@ namespace Hotfix.ChineseCharacter
 		public override System.Collections.Generic.List<string> ListenNotices()
 		{
 			var list = new System.Collections.Generic.List<string>();
-			list.Add(ChineseCharacterConsts.Notice.NativeHeartCmds.ConfirmEnterSetting);//设置中心
-			list.Add(ChineseCharacterConsts.Notice.NativeHeartCmds.CheckSelectBaby);//自动登录选宝宝
-			list.Add(ChineseCharacterConsts.Notice.NativeLoginManagerCmds.AutoLoginUpdateBabyGameData);//自动登录，重新选宝宝
-			list.Add(ChineseCharacterConsts.Notice.AppCmd.LoginSuccess);//登录成功
-			list.Add(ChineseCharacterConsts.Notice.AppCmd.OfflineTip);//断连提示
-			list.Add(ChineseCharacterConsts.Notice.AppCmd.CheatShowOfflineTip);//老师模式静默下线断连提示
+			list.Add(NativeHeartCmds.CONFIRM_ENTER_SETTING);//设置中心
+			list.Add(NativeHeartCmds.CHECK_SELECT_BABY);//自动登录选宝宝
+			list.Add(NativeLoginManagerCmds.AUTO_LOGIN_UPDATE_BABY_GAME_DATA);//自动登录，重新选宝宝
+			list.Add(AppCmd.LOGIN_SUCCESS);//登录成功
+			list.Add(AppCmd.OFFLINE_TIP);//断连提示
+			list.Add(AppCmd.CHEAT_SHOW_OFFLINE_TIP);//老师模式静默下线断连提示
 			
-			list.Add(ChineseCharacterConsts.Notice.AppCmd.EnterParentCenter);//进入家长中心
-			list.Add(ChineseCharacterConsts.Notice.AppCmd.ExitParentCenter);//退出家长中心
+			list.Add(AppCmd.ENTER_PARENT_CENTER);//进入家长中心
+			list.Add(AppCmd.EXIT_PARENT_CENTER);//退出家长中心
 	
 			
-			list.Add(ChineseCharacterConsts.Notice.AppCmd.StopCheatShowOfflineTip);//结束老师模式静默下线
-			list.Add(ChineseCharacterConsts.Notice.AppCmd.StartOfflineTimer);//开始下线补偿时间
-			list.Add(ChineseCharacterConsts.Notice.AppCmd.PauseOfflineTimer);//暂停下线补偿时间
+			list.Add(AppCmd.STOP_CHEAT_SHOW_OFFLINE_TIP);//结束老师模式静默下线
+			list.Add(AppCmd.START_OFFLINE_TIMER);//开始下线补偿时间
+			list.Add(AppCmd.PAUSE_OFFLINE_TIMER);//暂停下线补偿时间
 
 			return list;
 		}
@@ -88,34 +88,34 @@ namespace Hotfix.ChineseCharacter
 		{
 			switch (name)
 			{
-				case ChineseCharacterConsts.Notice.AppCmd.LoginSuccess:
-				case ChineseCharacterConsts.Notice.NativeLoginManagerCmds.AutoLoginUpdateBabyGameData:
+				case AppCmd.LOGIN_SUCCESS:
+				case NativeLoginManagerCmds.AUTO_LOGIN_UPDATE_BABY_GAME_DATA:
 					ResetHeartTime();
 					ResetDisConnectTime();
 					break;
-				case ChineseCharacterConsts.Notice.NativeHeartCmds.ConfirmEnterSetting:
+				case NativeHeartCmds.CONFIRM_ENTER_SETTING:
 					EnterSetting();
 					break;
-				case ChineseCharacterConsts.Notice.AppCmd.OfflineTip:
+				case AppCmd.OFFLINE_TIP:
 					ShowBabyDisConnect();
 					break;
 				// Pausing the offline timer and entering the parents' area share one flag, so
 				// whichever of exit or StartOfflineTimer arrives first resumes the countdown.
-				case ChineseCharacterConsts.Notice.AppCmd.PauseOfflineTimer:
-				case ChineseCharacterConsts.Notice.AppCmd.EnterParentCenter:
+				case AppCmd.PAUSE_OFFLINE_TIMER:
+				case AppCmd.ENTER_PARENT_CENTER:
 					_isOpenParentCenter = true;
 					break;
-				case ChineseCharacterConsts.Notice.AppCmd.ExitParentCenter:
-				case ChineseCharacterConsts.Notice.AppCmd.StartOfflineTimer:
+				case AppCmd.EXIT_PARENT_CENTER:
+				case AppCmd.START_OFFLINE_TIMER:
 					_isOpenParentCenter = false;
 					break;
-				case ChineseCharacterConsts.Notice.NativeHeartCmds.CheckSelectBaby:
+				case NativeHeartCmds.CHECK_SELECT_BABY:
 					OfflineReconnect();
 					break;
-				case ChineseCharacterConsts.Notice.AppCmd.CheatShowOfflineTip:
+				case AppCmd.CHEAT_SHOW_OFFLINE_TIP:
 					SetCheatMode();
 					break;
-				case ChineseCharacterConsts.Notice.AppCmd.StopCheatShowOfflineTip:
+				case AppCmd.STOP_CHEAT_SHOW_OFFLINE_TIP:
 					StopCheatMode();
 					break;
 			}
@@ -209,7 +209,7 @@ namespace Hotfix.ChineseCharacter
 							resultMessage = "宝宝已在其他设备登录";
 						}
 
-						SendNotification(AppCmd.SkipShowToast, resultMessage);
+						SendNotification(AppCmd.SHOW_TOAST, resultMessage);
 						ForceLogout();
 						break;
 					default:
@@ -340,7 +340,7 @@ namespace Hotfix.ChineseCharacter
 		{
 			// ResetHeartTime has an empty body, so this call does nothing.
 			ResetHeartTime();
-			if (!_gameProxy.IsLoginBaby() || _networkStatusProxy.CurrentStatus == EnumNetworkStatus.Offline)
+			if (!_gameProxy.IsLoginBaby() || _networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.Disconnected)
 			{
 				return;
 			}
@@ -394,7 +394,7 @@ namespace Hotfix.ChineseCharacter
 			if (_gameProxy.IsLoginBaby() && !_configProxy.CheckIsInLoadong() )
 			{
 				SendNotification("appcmd_open_waiting_ui");
-				var hide = await AppCore.UI.ShowAsync(Main.UIs.WndOfflineTip, ChineseCharacterConsts.Notice.NativeHeartCmds.ConfirmEnterSetting).SuppressCancellationThrow();
+				var hide = await AppCore.UI.ShowAsync(Main.UIs.WndOfflineTip, NativeHeartCmds.CONFIRM_ENTER_SETTING).SuppressCancellationThrow();
 			}
 		}
 		

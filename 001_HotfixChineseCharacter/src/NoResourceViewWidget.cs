@@ -8,6 +8,7 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using TMPro;
 using Cysharp.Threading.Tasks;
+using XPI;
 
 namespace Hotfix.ChineseCharacter
 {

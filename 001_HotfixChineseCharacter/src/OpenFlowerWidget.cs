@@ -191,6 +191,16 @@ namespace Hotfix.ChineseCharacter
             _smallFlowerTex = smallFlowerTexList[random];
         }
 
+        /// <summary>
+        /// The reading levels set through SetLevel.
+        /// </summary>
+        private static class WordLevel
+        {
+            public const int Bad = 0;
+            public const int OK = 1;
+            public const int Good = 2;
+        }
+
         //调节水的高度
         private float SetWaterHigh(Action callBack)
         {
@@ -234,12 +244,12 @@ namespace Hotfix.ChineseCharacter
                     break;
                 case WordLevel.OK:
                     EffectManager.ShowHolders("中等水流特效", tool);
-                    _soundList.Add(Sound.Play(readstepopenflower_seg.audio.sound.sfxcgxzty131, false));
+                    _soundList.Add(Sound.Play(readstepopenflower_seg.audio.sound.sfxcgxzty131_ogg, false));
                     break;
                 case WordLevel.Bad:
                     EffectManager.ShowHolders("水滴特效", tool);
                     EffectManager.ShowHolders("水滴特效氛围", gameObject);
-                    _soundList.Add(Sound.Play(readstepopenflower_seg.audio.sound.sfxcgxzty134, false));
+                    _soundList.Add(Sound.Play(readstepopenflower_seg.audio.sound.sfxcgxzty134_ogg, false));
                     break;
             }
         }
@@ -260,7 +270,7 @@ namespace Hotfix.ChineseCharacter
             movePath = _waterOutsidePathV3;
             _tempScaleFlower = normalFlowersOutSide;
             isNeedFlowerAnim = true;
-            scaleKey = readstepopenflower_seg.audio.sound.sfxcgxzty132;
+            scaleKey = readstepopenflower_seg.audio.sound.sfxcgxzty132_ogg;
 
             float time = pathTime + 0.5f;//动画总时长
 
@@ -274,7 +284,7 @@ namespace Hotfix.ChineseCharacter
                 {
                     beeAnim.SetTrigger("water1"); toolAnim.SetTrigger("water1");
 
-                    _soundList.Add(Sound.Play(readstepopenflower_seg.audio.sound.sfxcgxzty130, false));
+                    _soundList.Add(Sound.Play(readstepopenflower_seg.audio.sound.sfxcgxzty130_ogg, false));
 
                     WaterFlow();
 
@@ -315,7 +325,7 @@ namespace Hotfix.ChineseCharacter
                         // to start popping, which is 10 * 0.2 = 2 s for the ten outer flowers.
                         ChineseCharacterUtility.Invoke(RefSObject, () =>
                         {
-                            _soundList.Add(Sound.Play(readstepopenflower_seg.audio.sound.sfxcgxzty132, false));
+                            _soundList.Add(Sound.Play(readstepopenflower_seg.audio.sound.sfxcgxzty132_ogg, false));
                             flowerAnim.gameObject.SetActive(true);
                             flowerAnim.enabled = true;
                         }, _tempScaleFlower.Length * 0.2f);
@@ -336,11 +346,11 @@ namespace Hotfix.ChineseCharacter
 
             if (finishAnim == "disapointed")
             {
-                _soundList.Add(Sound.Play(readstepopenflower_seg.audio.sound.sfxcgxzty136, false));
+                _soundList.Add(Sound.Play(readstepopenflower_seg.audio.sound.sfxcgxzty136_ogg, false));
             }
             else
             {
-                _soundList.Add(Sound.Play(readstepopenflower_seg.audio.sound.sfxcgxzty137, false));
+                _soundList.Add(Sound.Play(readstepopenflower_seg.audio.sound.sfxcgxzty137_ogg, false));
             }
         }
 
@@ -353,7 +363,7 @@ namespace Hotfix.ChineseCharacter
             // left toward the bed.
             movePath.Add(beeRole.transform.position + new Vector3(-0.23f, -0.48f, 0));//移动点
 
-            _endVoiceKey = readstepopenflower_seg.audio.voice.vxzty1002;
+            _endVoiceKey = readstepopenflower_seg.audio.voice.vxzty1002_ogg;
 
             // The return value is 1 s plus the fill time, which is zero for Bad. The later
             // look-back (0.2 + 1.8 s) and the 1.5 s seedling grow run past this.
@@ -367,11 +377,11 @@ namespace Hotfix.ChineseCharacter
 
                     XPI.Aud.IAudioPlaybackInfo sound;
 
-                    sound = Sound.Play(readstepopenflower_seg.audio.sound.sfxcgxzty133, false);
+                    sound = Sound.Play(readstepopenflower_seg.audio.sound.sfxcgxzty133_ogg, false);
                     _soundList.Add(sound);
                     EffectManager.ShowHolders("水滴特效", tool);
                     EffectManager.ShowHolders("水滴特效氛围", gameObject);
-                    sound = Sound.Play(readstepopenflower_seg.audio.sound.sfxcgxzty134, false);
+                    sound = Sound.Play(readstepopenflower_seg.audio.sound.sfxcgxzty134_ogg, false);
                     _soundList.Add(sound);
 
                     //角色转头回来                    
@@ -382,7 +392,7 @@ namespace Hotfix.ChineseCharacter
                         toolAnim.SetTrigger("idleBottle");
                         beeAnim.SetTrigger("disapointed");
                         toolAnim.SetTrigger("disapointed");
-                        sound = Sound.Play(readstepopenflower_seg.audio.sound.sfxcgxzty136, false);
+                        sound = Sound.Play(readstepopenflower_seg.audio.sound.sfxcgxzty136_ogg, false);
                         _soundList.Add(sound);
                     });
 
@@ -401,7 +411,7 @@ namespace Hotfix.ChineseCharacter
                         _tempScaleFlower[i].DOScale(tempVecScale, 1.5f).SetDelay(i * 0.2f).SetLink(_tempScaleFlower[i].gameObject);
                     }
 
-                    sound = Sound.Play(readstepopenflower_seg.audio.sound.sfxcgxzty135, false);
+                    sound = Sound.Play(readstepopenflower_seg.audio.sound.sfxcgxzty135_ogg, false);
 
                     _soundList.Add(sound);
                 }).SetLink(beeRole.gameObject);
@@ -426,9 +436,9 @@ namespace Hotfix.ChineseCharacter
 
             XPI.Aud.IAudioPlaybackInfo sound;
 
-            sound = Sound.Play(readstepopenflower_seg.audio.sound.sfxcgxzty124, false);
+            sound = Sound.Play(readstepopenflower_seg.audio.sound.sfxcgxzty124_ogg, false);
             _soundList.Add(sound);
-            sound = Sound.Play(readstepopenflower_seg.audio.sound.sfxcgxzty125, false);
+            sound = Sound.Play(readstepopenflower_seg.audio.sound.sfxcgxzty125_ogg, false);
             _soundList.Add(sound);
 
             yield return Coro.Wait(1.5f);
@@ -452,7 +462,7 @@ namespace Hotfix.ChineseCharacter
 
             // Waits for the whole intro voice clip before returning to idle and handing control
             // back.
-            yield return Coro.Wait(Voice.Play(readstepopenflower_seg.audio.voice.vxzty1001, false).Length);
+            yield return Coro.Wait(Voice.Play(readstepopenflower_seg.audio.voice.vxzty1001_ogg, false).Length);
 
             beeAnim.SetTrigger("idleBottle");
             toolAnim.SetTrigger("idleBottle");

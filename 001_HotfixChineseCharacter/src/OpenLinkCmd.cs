@@ -93,7 +93,7 @@ namespace Hotfix.ChineseCharacter
                     SendNotification(AppCmd.OPEN_LINK_COMPLETE, source, false);
                     // The parent-centre infix is loaded before the parent centre opens.
                     AppCore.Facade.GetProxy<NativeProtocolProxy>().LoadParentCenterInfix();
-                    SendNotification(GlobalCmdConstant.OpenParentCenter, 1, true);
+                    SendNotification(GlobalEventHandleCmds.OPEN_PARENT_CENTER, 1, true);
                     break;
                 case "wordlibrary":
                 {
@@ -116,7 +116,7 @@ namespace Hotfix.ChineseCharacter
                     if (gameProxy.IsLoginAccount())
                     {
                         if(gameProxy.IsLoginBaby())
-                            SendNotification(GlobalCmdConstant.OpenParentCenter, 2, false);
+                            SendNotification(GlobalEventHandleCmds.OPEN_PARENT_CENTER, 2, false);
                         else
                             gameProxy.ReGetBabyInfo();
                     }
@@ -153,7 +153,7 @@ namespace Hotfix.ChineseCharacter
                         break;
                     }
                     
-                    AppCore.Facade.SendNotification(StoryMapCmdConstant.DownloadConnectCourse);
+                    AppCore.Facade.SendNotification(StoryMap.StoryMapUICmd.DOWNLOAD_CONNECT_COURSE);
                     break;
                 }
                 default:

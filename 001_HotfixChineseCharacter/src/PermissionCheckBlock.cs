@@ -60,9 +60,9 @@ namespace Hotfix.ChineseCharacter
                 AppCmd.REQUEST_PERMISSION,
                 AppCmd.REQUEST_PERMISSION_UNCHECK,
                 AppCmd.APPLICATION_PAUSE,
-                PermissionCheckCmds.OpenPermissionsSet,
-                AudioPlayManagerCmds.CancelPermissionSet,
-                AudioPlayManagerCmds.SkipPermission
+                PermissionCheckCmds.OPEN_PERMISSION_SET,
+                PermissionCheckCmds.CANCEL_PERMISSION_SET,
+                PermissionCheckCmds.SKIP_PERMISSION
             };
         }
 
@@ -73,7 +73,7 @@ namespace Hotfix.ChineseCharacter
                 case AppCmd.APPLICATION_PAUSE:
                     OnApplicationPause((bool)args[0]);
                     break;
-                case AudioPlayManagerCmds.CancelPermissionSet:
+                case PermissionCheckCmds.CANCEL_PERMISSION_SET:
                     if (args.Length > 0)
                     {
                         _permission = args[0].ToString();
@@ -85,7 +85,7 @@ namespace Hotfix.ChineseCharacter
                     SendAppRequestResult(false, false);
                     RequestPermissionResult(false);
                     break;
-                case PermissionCheckCmds.OpenPermissionsSet:
+                case PermissionCheckCmds.OPEN_PERMISSION_SET:
                     // Set before leaving for the system settings page so that
                     // OnApplicationPause(false) on return re-checks the permission.
                     _isCheckingPermission = true;
@@ -115,7 +115,7 @@ namespace Hotfix.ChineseCharacter
                     else
                         RequestPermission(_permission, true);
                     break;
-                case AudioPlayManagerCmds.SkipPermission:
+                case PermissionCheckCmds.SKIP_PERMISSION:
                     SkipPermissionCheck();
                     break;
                 default:
@@ -252,7 +252,7 @@ namespace Hotfix.ChineseCharacter
                         }
                         XPI.Log.Info($"录音权限请求是否跳转到设置页======{_isAutoOpenPermissionPage}");
                         if (_isAutoOpenPermissionPage)
-                            SendNotification(PermissionCheckCmds.OpenPermissionsSet);
+                            SendNotification(PermissionCheckCmds.OPEN_PERMISSION_SET);
                         else //Android 可直接再次请求权限
                             SendNotification(AppCmd.REQUEST_PERMISSION_RESULT, false);
                     }
@@ -266,7 +266,7 @@ namespace Hotfix.ChineseCharacter
                         }
                         // With auto-open off, a later camera denial sends no result notice at all.
                         if (_isAutoOpenPermissionPage)
-                            SendNotification(PermissionCheckCmds.OpenPermissionsSet);
+                            SendNotification(PermissionCheckCmds.OPEN_PERMISSION_SET);
                     }
                     else
                     {

@@ -1,3 +1,5 @@
+using Hotfix.ChineseCharacter.CharacterLearning.ReadStep;
+using Hotfix.ChineseCharacter.CharacterLearning;
 namespace Hotfix.ChineseCharacter
 {
     using static XPI.Res;

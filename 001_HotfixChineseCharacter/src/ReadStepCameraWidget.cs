@@ -63,18 +63,18 @@ namespace Hotfix.ChineseCharacter
 		protected override void InitFinder()
 		{
 			base.InitFinder();
-			this.FarCameraPoint = this.BaseView.FindObject("远机位", this.transform);
-			this.PageItem = this.BaseView.FindObject("书页内容", this.transform);
-			this.Character = this.BaseView.FindObject("Character", this.transform);
-			this.HandCamera = this.BaseView.FindObject("Camera", this.transform);
-			this.PhotoCard = this.BaseView.FindObject("PhotoCard", this.transform);
+			this.FarCameraPoint = BaseView.FindObject("远机位", this.transform);
+			this.PageItem = BaseView.FindObject("书页内容", this.transform);
+			this.Character = BaseView.FindObject("Character", this.transform);
+			this.HandCamera = BaseView.FindObject("Camera", this.transform);
+			this.PhotoCard = BaseView.FindObject("PhotoCard", this.transform);
 			// Five path points are taken by child index, so "path" needs at least five children.
 			tailEffectMovePath = new Transform[5];
 			for (int i = 0; i < 5; i++)
 			{
-				tailEffectMovePath[i] = this.BaseView.FindObject("path", this.transform).transform.GetChild(i);
+				tailEffectMovePath[i] = BaseView.FindObject("path", this.transform).transform.GetChild(i);
 			}
-			pageItem = this.BaseView.FindObject("书页内容", this.transform);
+			pageItem = BaseView.FindObject("书页内容", this.transform);
 			infoDic = new Dictionary<int, CharacterLearning.PageItemInfo>();
 			infoDic.Add(0, new CharacterLearning.PageItemInfo() { side = CharacterLearning.PageItemSide.中间, showType = CharacterLearning.PageItemShowType.缩放 });
 			infoDic.Add(1, new CharacterLearning.PageItemInfo() { side = CharacterLearning.PageItemSide.中间, showType = CharacterLearning.PageItemShowType.缩放 });

@@ -250,9 +250,9 @@ namespace Hotfix.ChineseCharacter
         {
             _rInteractionSpecialMeasureword = new Dictionary<string, string>
             {
-                { Words.一, "一个爱心" },
-                { Words.三, "三个爱心" },
-                { Words.四, "四个爱心" }
+                { "一", "一个爱心" },
+                { "三", "三个爱心" },
+                { "四", "四个爱心" }
             };
         }
 
@@ -539,34 +539,34 @@ namespace Hotfix.ChineseCharacter
                     tableAssetPath = R.CharacterLearning.readsteptugofwar_seg.prefab.tugofwar;
                     break;
                 case ReadInteractionType.OpenFlower:
-                    tableAssetPath = R.CharacterLearning.readstepopenflower_seg.prefab.openflower;
+                    tableAssetPath = R.CharacterLearning.readstepopenflower_seg.prefab.openflower_prefab;
                     break;
                 case ReadInteractionType.PlayJet:
-                    tableAssetPath = R.CharacterLearning.readstepplayjet_seg.prefab.playjet;
+                    tableAssetPath = R.CharacterLearning.readstepplayjet_seg.prefab.playjet_prefab;
                     break;
                 case ReadInteractionType.MakeJuice:
-                    tableAssetPath = R.CharacterLearning.readstepmakejuice_seg.prefab.makejuice;
+                    tableAssetPath = R.CharacterLearning.readstepmakejuice_seg.prefab.makejuice_prefab;
                     break;
                 case ReadInteractionType.Firework:
                     tableAssetPath = R.CharacterLearning.readstepfirework_seg.prefab.firework;
                     break;
                 case ReadInteractionType.CottonCandyMachine:
-                    tableAssetPath = R.CharacterLearning.readstepcottoncandymachine_seg.prefab.cottoncandymachine;
+                    tableAssetPath = R.CharacterLearning.readstepcottoncandymachine_seg.prefab.cottoncandymachine_prefab;
                     break;
                 case ReadInteractionType.EggTwistingMachine:
-                    tableAssetPath = R.CharacterLearning.readstepeggtwistingmachine_seg.prefab.eggtwistingmachine;
+                    tableAssetPath = R.CharacterLearning.readstepeggtwistingmachine_seg.prefab.eggtwistingmachine_prefab;
                     break;
                 case ReadInteractionType.Camera:
-                    tableAssetPath = R.CharacterLearning.readstepcamera_seg.prefab.readstepcamera;
+                    tableAssetPath = R.CharacterLearning.readstepcamera_seg.prefab.readstepcamera_prefab;
                     break;
                 case ReadInteractionType.Balloon:
-                    tableAssetPath = R.CharacterLearning.readstepballoon_seg.prefab.readstepballoon;
+                    tableAssetPath = R.CharacterLearning.readstepballoon_seg.prefab.readstepballoon_prefab;
                     break;
                 case ReadInteractionType.Fishing:
-                    tableAssetPath = R.CharacterLearning.readstepfishing_seg.prefab.readstepfishing;
+                    tableAssetPath = R.CharacterLearning.readstepfishing_seg.prefab.readstepfishing_prefab;
                     break;
                 case ReadInteractionType.MagicMirror:
-                    tableAssetPath = R.CharacterLearning.readstepmagicmirror_seg.prefab.readstepmagicmirror;
+                    tableAssetPath = R.CharacterLearning.readstepmagicmirror_seg.prefab.readstepmagicmirror_prefab;
                     break;
             }
 

@@ -35,12 +35,12 @@ namespace Hotfix.ChineseCharacter
             {
                 var videoPath = $"lesson{_tableDataProxy.GetWordLessonNum(word):D3}.seg/video/汉字笔顺书写_第{_tableDataProxy.GetWordLessonNum(word):D3}课.mp4";
                 var videoUrl = await GetServerPath(videoPath);
-                mediaPlayer.Play(videoUrl);
+                mediaPlayer.OpenMedia(MediaPathType.AbsolutePathOrURL, videoUrl, true);
                 // The one second wait gives the first Play a moment before the second Play
                 // replaces it on the same player.
                 await UniTask.Delay(1000);
             } 
-            mediaPlayer.Play(url);
+            mediaPlayer.OpenMedia(MediaPathType.AbsolutePathOrURL, url, true);
             // The method returns about one second after Play is called, not when the video
             // finishes.
             await UniTask.Delay(1000);
@@ -86,8 +86,7 @@ namespace Hotfix.ChineseCharacter
 
         public async UniTask<AudioClip> LoadStrokeAudio(string word, int strokeIndex)
         {
-            string url = GetStrokeAudioPath(word, strokeIndex);
-            return await LoadServerAudioClip(url);
+            return await LoadWordStrokeAudio(word, strokeIndex);
         }
 
         #endregion
@@ -242,6 +241,51 @@ namespace Hotfix.ChineseCharacter
 
         
         #region private
+
+        /// <summary>
+        /// The voice clip of a sprite's voice animation, beside its name and description voices:
+        /// <typeId>.seg/audio/voice/<spriteId>_<animationIndex>.ogg.
+        /// </summary>
+        private string GetSpriteAudioPath(string spriteId, int animationIndex)
+        {
+            var spriteTypeID = _tableDataProxy.GetSpriteTypeID(spriteId);
+            return $"{spriteTypeID}.seg/audio/voice/{spriteId.ToLower()}_{animationIndex}.ogg";
+        }
+
+        /// <summary>
+        /// A word asset of a lesson (or pronunciation) segment: the segment's catalog is loaded
+        /// first, then the asset through the given resource manager, AppCore.Res when none is
+        /// given. Returns null when either load fails.
+        /// </summary>
+        public UniTask<AudioClip> LoadServerAudioClip(string path, IResourceManager resManager)
+        {
+            return LoadSegmentAsset<AudioClip>(path, Token, resManager);
+        }
+
+        public UniTask<AudioClip> LoadServerAudioClip(string path, CancellationToken token, IResourceManager resManager)
+        {
+            return LoadSegmentAsset<AudioClip>(path, token, resManager);
+        }
+
+        public UniTask<Texture2D> LoadServerTexture(string path, IResourceManager resManager)
+        {
+            return LoadSegmentAsset<Texture2D>(path, Token, resManager);
+        }
+
+        public UniTask<Texture2D> LoadServerTexture(string path, CancellationToken token, IResourceManager resManager)
+        {
+            return LoadSegmentAsset<Texture2D>(path, token, resManager);
+        }
+
+        private async UniTask<T> LoadSegmentAsset<T>(string path, CancellationToken token, IResourceManager resManager) where T : Object
+        {
+            if (!await _assetUtilityProxy.LoadSegmentCatalog(ChineseCharacterUtility.GetSegmentName(path), ProjectID.WordAsset, token))
+            {
+                return null;
+            }
+            var res = await (resManager ?? AppCore.Res).LoadAsync<T>(path, token);
+            return res != null && res.IsLoaded ? res.Result : null;
+        }
         
         /// <summary>
         /// Returns null for an empty path, when the disk is full, or when the download fails. The
@@ -308,7 +352,7 @@ namespace Hotfix.ChineseCharacter
             XPI.Log.Info($"load audio Path:{cachedFilePath}");
 
             // 载入音频
-            var tmp = await DL.GetAudioAsync(cachedFilePath.GetWWWPath(),streaming).AsUniTask().SuppressCancellationThrow();
+            var tmp = await DL.GetAudioAsync(ChineseCharacterUtility.GetWWWPath(cachedFilePath),streaming).AsUniTask().SuppressCancellationThrow();
             var (isCanceled,audioClip) = tmp;
             // A cached file that cannot be loaded is treated as broken: it is deleted and the
             // whole load runs again, which downloads it afresh.

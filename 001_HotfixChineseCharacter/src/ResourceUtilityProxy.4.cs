@@ -9,7 +9,7 @@ using static XPI.Sys;
 
 namespace Hotfix.ChineseCharacter
 {
-    public class ResourceUtilityProxy : BaseProxy
+    public partial class ResourceUtilityProxy : BaseProxy
     {
         /// <summary>
         /// Returns null for an empty url, a connection error or content that cannot be decoded, so

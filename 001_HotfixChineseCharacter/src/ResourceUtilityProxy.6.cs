@@ -33,7 +33,7 @@ namespace Hotfix.ChineseCharacter
 								var audioClip = ret.Result;
 								// The message is built inside a lambda, so the string is only
 								// formatted when verbose logging is enabled.
-								Log?.LogConditional(Lib.Logger.LogLevel.Verbose, () => $"[GetWordAudio]: {audioClip?.name}, word:{word}");
+								if (Sys.Info.IsDebugBuild) Log.Info($"[GetWordAudio]: {audioClip?.name}, word:{word}");
 								return audioClip;
 						}
 						return null;
@@ -59,7 +59,7 @@ namespace Hotfix.ChineseCharacter
 						if (ret.IsLoaded)
 						{
 								var audioClip = ret.Result;
-								Log?.LogConditional(Lib.Logger.LogLevel.Verbose, () => $"[GetWordAudio]: {audioClip?.name}, word:{word}");
+								if (Sys.Info.IsDebugBuild) Log.Info($"[GetWordAudio]: {audioClip?.name}, word:{word}");
 								return audioClip;
 						}
 						return null;
@@ -83,7 +83,7 @@ namespace Hotfix.ChineseCharacter
 						if (ret.IsLoaded)
 						{
 								var audioClip = ret.Result;
-								Log?.LogConditional(Lib.Logger.LogLevel.Verbose, () => $"[GetWordAudio]: {audioClip?.name}, word:{word}");
+								if (Sys.Info.IsDebugBuild) Log.Info($"[GetWordAudio]: {audioClip?.name}, word:{word}");
 								return audioClip;
 						}
 						return null;
@@ -106,7 +106,7 @@ namespace Hotfix.ChineseCharacter
 						if (ret.IsLoaded)
 						{
 								var audioClip = ret.Result;
-								Log?.LogConditional(Lib.Logger.LogLevel.Verbose, () => $"[GetWordAudio]: {audioClip?.name}, word:{word}");
+								if (Sys.Info.IsDebugBuild) Log.Info($"[GetWordAudio]: {audioClip?.name}, word:{word}");
 								return audioClip;
 						}
 						return null;
@@ -123,7 +123,7 @@ namespace Hotfix.ChineseCharacter
 						if (ret.IsLoaded)
 						{
 								var image = ret.Result;
-								Log?.LogConditional(Lib.Logger.LogLevel.Verbose, () => $"[GetWordImage]: {image?.name}, word:{word}");
+								if (Sys.Info.IsDebugBuild) Log.Info($"[GetWordImage]: {image?.name}, word:{word}");
 								return image;
 						}
 						return null;
@@ -148,7 +148,7 @@ namespace Hotfix.ChineseCharacter
 						if (ret.IsLoaded)
 						{
 								var image = ret.Result;
-								Log?.LogConditional(Lib.Logger.LogLevel.Verbose, () => $"[GetWordImage]: {image?.name}, word:{word}");
+								if (Sys.Info.IsDebugBuild) Log.Info($"[GetWordImage]: {image?.name}, word:{word}");
 								return image;
 						}
 						return null;
@@ -172,7 +172,7 @@ namespace Hotfix.ChineseCharacter
 						if (ret.IsLoaded)
 						{
 								var audioClip = ret.Result;
-								Log?.LogConditional(Lib.Logger.LogLevel.Verbose, () => $"[GetWordDescriptionAudioByWord]: {audioClip?.name}, word:{word}");
+								if (Sys.Info.IsDebugBuild) Log.Info($"[GetWordDescriptionAudioByWord]: {audioClip?.name}, word:{word}");
 								return audioClip;
 						}
 						return null;
@@ -198,7 +198,7 @@ namespace Hotfix.ChineseCharacter
 						if (ret.IsLoaded)
 						{
 								var audioClip = ret.Result;
-								Log?.LogConditional(Lib.Logger.LogLevel.Verbose, () => $"[GetWordDescriptionAudioByWord]: {audioClip?.name}, word:{word}");
+								if (Sys.Info.IsDebugBuild) Log.Info($"[GetWordDescriptionAudioByWord]: {audioClip?.name}, word:{word}");
 								return audioClip;
 						}
 						return null;
@@ -230,7 +230,7 @@ namespace Hotfix.ChineseCharacter
 						if (ret.IsLoaded)
 						{
 								var audioClip = ret.Result;
-								Log?.LogConditional(Lib.Logger.LogLevel.Verbose, () => $"[补充解说]: {audioClip?.name}, word:{word}");
+								if (Sys.Info.IsDebugBuild) Log.Info($"[补充解说]: {audioClip?.name}, word:{word}");
 								return audioClip;
 						}
 						return null;
@@ -257,7 +257,7 @@ namespace Hotfix.ChineseCharacter
 						if (ret.IsLoaded)
 						{
 								var audioClip = ret.Result;
-								Log?.LogConditional(Lib.Logger.LogLevel.Verbose, () => $"[手绘动画展示音频]: {audioClip?.name}, word:{word}，handDrawnSentence: {handDrawnSentence}");
+								if (Sys.Info.IsDebugBuild) Log.Info($"[手绘动画展示音频]: {audioClip?.name}, word:{word}，handDrawnSentence: {handDrawnSentence}");
 								return audioClip;
 						}
 						return null;

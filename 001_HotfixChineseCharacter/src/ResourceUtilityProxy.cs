@@ -143,15 +143,15 @@ namespace Hotfix.ChineseCharacter
         {
             UnityEngine.Debug.Log($"[LoadServerSprite] url:{path}");
             string url;
-            // Full URLs are used as they are; relative paths are expanded against the resource
-            // server from the file data.
+            // Full URLs are used as they are; the project has no resource-server prefix, so a
+            // relative path is passed on unchanged as well.
             if (path.StartsWith("http"))
             {
                 url = path;
             }
             else
             {
-                url = (await GetFileData())._replaceServerUrl(BabyBusServerType.ResPath, path);
+                url = path;
             }
 
             // Returns null when the disk is full, because server loads go through the disk cache.
@@ -159,8 +159,7 @@ namespace Hotfix.ChineseCharacter
             {
                 return null;
             }
-            var t = AppCore.Res.Load<Sprite>(url, default, token);
-            return await t;
+            return await LoadUrl(url, token);
         }
 
         public async UniTask<Texture2D> LoadServerTexture(string path, CancellationToken token)
@@ -173,15 +172,14 @@ namespace Hotfix.ChineseCharacter
             }
             else
             {
-                url = (await GetFileData())._replaceServerUrl(BabyBusServerType.ResPath, path);
+                url = path;
             }
 
             if (XPI.Sys.Info.HasFreeDiskSpace == false)
             {
                 return null;
             }
-            var t = AppCore.Res.Load<Texture2D>(url, default, token);
-            return await t;
+            return await GetLocalTextureForPath(url, token);
         }
 
         /// <summary>
@@ -219,25 +217,21 @@ namespace Hotfix.ChineseCharacter
             {
                 return null;
             }
-            var t = AppCore.Res.Load<TextAsset>(url);
-            await t;
-            // Null when the loaded asset has no cache entry; t.Result being null would throw here.
-            var path = t.Result.EvoCache?.GetFullPath();
+            // The local path of the cached file; null when it could not be cached.
+            var path = await GetServerPath(url);
 
             return path;
         }
 
         /// <summary>
-        /// 获取ab文件中的文本
+        /// 获取服务器文件中的文本（先缓存到本地）
         /// </summary>
         /// <param name="path">路径</param>
         /// <param name="poolName">池名</param>
         /// <returns></returns>
         public async Task<string> GetFileText(string path, string poolName = null)
         {
-            var res = AppCore.Res.Load<TextAsset>(path, poolName);
-            await res;
-            return res.Result.text;
+            return await GetServerText(path, poolName);
         }
 
 
@@ -247,8 +241,7 @@ namespace Hotfix.ChineseCharacter
             {
                 return null;
             }
-            var res = AppCore.Res.Load<AudioClip>(url, streaming);
-            return await res;
+            return await LoadHostAudioClip(url, streaming);
         }
 
         public async UniTask<AudioClip> GetServerAudio(string path, string md5 = null, bool streaming = false)
@@ -262,7 +255,7 @@ namespace Hotfix.ChineseCharacter
             var audioPath = GetAudioCachePath(path, md5);
             if(File.Exists(audioPath))
             {
-                return await LoadServerAudioClip(audioPath, streaming);
+                return await LoadServerAudioClip(ChineseCharacterUtility.GetWWWPath(audioPath), streaming);
             }
             else
             {
@@ -352,8 +345,8 @@ namespace Hotfix.ChineseCharacter
                 resManager = AppCore.Res;
             }
             var path = GetCcourseWordPrefabPath(word);
-            var loadResult = resManager.Load<GameObject>(path);
-            await loadResult;
+            await _assetUtilityProxy.LoadSegmentCatalog("connectingcoursesstroke", ProjectID.Main);
+            var loadResult = await resManager.LoadAsync<GameObject>(path, Token);
             GameObject prefab = null;
             // The Unity bool check also treats destroyed objects as missing; the method returns
             // null on failure.
@@ -375,13 +368,9 @@ namespace Hotfix.ChineseCharacter
             {
                 resManager = AppCore.Res;
             }
-            string path = GetCcourseWordStrokeDataPath(word);
-            var loadResult = resManager.Load<TextAsset>(path);
-            await loadResult;
-            // Throws when the text asset is missing; the JSON must match the WordStroke fields.
-            string data = loadResult.Result.text;
-            WordStroke wordStroke = JsonUtility.FromJson<WordStroke>(data);
-            return wordStroke;
+            // The stroke file's keys ("Strokes", "Points") are read by the connecting-course
+            // loader; null when the text asset is missing.
+            return await LoadCourseWordStrokeDataAsset(word, resManager);
         }
         public string GetCcourseWordStrokeDataPath(string word)
         {
@@ -394,17 +383,8 @@ namespace Hotfix.ChineseCharacter
             {
                 resManager = AppCore.Res;
             }
-            var path = GetCcourseFreeWriteWordUseDataPath(word);
-            var loadResult = resManager.Load<TextAsset>(path);
-            await loadResult;
-
-            string stringData = loadResult.Result.text;
-            FreeWriteWordData freeWriteWordData = null;
-
-            var unicode = WordParser.ParseWord(stringData);
-            // Each parsed character becomes one entry, in file order.
-            freeWriteWordData = unicode.Select(singleWord => WordParser.GetDataFormWord(singleWord)).ToList();
-            return freeWriteWordData;
+            // Each stroke entry of the file becomes one entry, in file order.
+            return await GetFreeWriteWordData(word, resManager);
         }
         public string GetCcourseFreeWriteWordUseDataPath(string word)
         {
@@ -418,11 +398,7 @@ namespace Hotfix.ChineseCharacter
             {
                 resManager = AppCore.Res;
             }
-            string audioClipPath = GetCcourseWordAudioPath(word);
-            // LoadOnce, unlike Load, is used for clips played a single time.
-            var clip = resManager.LoadOnce<AudioClip>(audioClipPath);
-            await clip;
-            return clip.Result;
+            return await GetCcourseWordAudio(word, resManager);
         }
         public string GetCcourseWordAudioPath(string word)
         {
@@ -431,14 +407,9 @@ namespace Hotfix.ChineseCharacter
 
         public async UniTask<AudioClip> LoadCcourseStrokeAudio(string word, int strokeIndex)
         {
-            // Starts the whole-word audio without waiting for it, so it plays alongside the stroke
-            // audio that loads next.
-            _ = AudioManager.Instance.PlayWordAudio(_ => LoadCcourseWordAudio(word), NormalAudioSource.LessonWordAudio);
-            // strokeIndex must be below the word's stroke count or this throws.
-            var singleStroke = GetCWordStrokes(word)[strokeIndex];
-            var audioClip = 
-            await LoadWritingStrokeAudio(singleStroke);
-            return audioClip;
+            // The clip of the word's stroke at strokeIndex; null when the index is past the
+            // word's stroke count.
+            return await GetStrokeHintAudio(word, strokeIndex);
         }
         #endregion
         public string[] GetCWordStrokes(string word)
@@ -458,13 +429,13 @@ namespace Hotfix.ChineseCharacter
         #region 礼物区页面
         public async UniTask<Sprite> LoadOpenGiftUseToolIcon(string toolId)
         {
-            var tool = Finder.Get<HlCcHouseToolInfo>(toolId);
-            var toolNameStrIndex = tool.ToolNameStrIndex;
-            var toolName = TextLib.获得文本内容(toolNameStrIndex);
+            // The gift's tool ID is the tool's name (an HlToolDes name); its icon lies in the
+            // homelandtool segment.
+            var toolName = toolId;
+            await _assetUtilityProxy.LoadSegmentCatalog("homelandtool", ProjectID.Main);
 
             var loadPath = GetToolUiPath(toolName);
-            var getSpriteResult = AppCore.Res.LoadOnce<Sprite>(loadPath);
-            await getSpriteResult;
+            var getSpriteResult = await AppCore.Res.LoadAsync<Sprite>(loadPath, Token);
 
             if (getSpriteResult.Result == null)
             {
@@ -508,96 +479,17 @@ namespace Hotfix.ChineseCharacter
         #region 精灵系统
         public async UniTask<Sprite> LoadSpriteIcon(string spriteId)
         {
-            var sprite = Finder.Get<TbCharacter>(spriteId);
-            var spriteName = TextLib.获得文本内容(sprite.NameID);
+            // The icon lies in the sprite's own segment: <typeId>.seg/ui/<spriteId>.png.
+            await _assetUtilityProxy.LoadSegmentCatalog(_segmentProxy.GetSpriteSegmentCatalogName(spriteId), ProjectID.WordAsset);
 
-            var loadPath = _tableDataProxy.GetSpriteIconPath(spriteId);
-            var getSpriteResult = AppCore.Res.LoadOnce<Sprite>(loadPath);
-            await getSpriteResult;
+            var loadPath = _tableDataProxy.GetSpriteTypeID(spriteId) + ".seg/ui/" + spriteId.ToLower() + ".png";
+            var getSpriteResult = await AppCore.Res.LoadAsync<Sprite>(loadPath, Token);
 
             if (getSpriteResult.Result == null)
             {
                 Log.Error($"GetSpriteIcon: {loadPath} 加载失败");
             }
 
-            return getSpriteResult.Result;
-        }
-
-        public async UniTask<GameObject> LoadSpriteDefaultPrefab(string spriteId, IResourceManager resManager = null)
-        {
-            return await LoadSpriteDefaultPrefab(spriteId, CancellationToken.None, resManager);
-        }
-
-        public async UniTask<GameObject> LoadSpriteDefaultPrefab(string spriteId, CancellationToken token, IResourceManager resManager = null)
-        {
-            if (resManager == null)
-            {
-                resManager = AppCore.Res;
-            }
-            var path = TableReader.Character.Get(spriteId).ModelsPath;
-            var getSpriteResult = resManager.Load<GameObject>(path, default, token);
-            await getSpriteResult;
-
-            // Models with an empty bundle name wait for any interstitial ad to close before
-            // returning.
-            var assetBundleName = Finder.Instance.GetTable<tbCharacterModel>(spriteId).AssetBundleName.Trim();
-            if(string.IsNullOrEmpty(assetBundleName))
-            {
-                if(AppCore.Ad.IsShowInter)
-                {
-                    // The wait has no timeout and ignores the token, so it lasts as long as the ad
-                    // is showing.
-                    await UniTask.WaitUntil(() => AppCore.Ad.IsShowInter == false);
-                }
-            }
-
-            if (getSpriteResult.Result == null)
-            {
-                Log.Error($"LoadSpriteDefaultPrefab: {path} 加载失败");
-            }
-            return getSpriteResult.Result;
-        }
-
-        private async UniTask<GameObject> LoadSpriteDefaultPrefab(string spriteId, CancellationToken loadSegmentCatalogToken, CancellationToken getSpriteResDefaultPrefabPath, IResourceManager resManager = null)
-        {
-            if (resManager == null)
-            {
-                resManager = AppCore.Res;
-            }
-            var path = GetSpriteResDefaultPrefabPath(spriteId);
-            var getSpriteResult = resManager.Load<GameObject>(path, default, getSpriteResDefaultPrefabPath);
-            await getSpriteResult;
-
-            // The first token cancels the load; the second only drops the result after the load
-            // ends.
-            if(loadSegmentCatalogToken.IsCancellationRequested)
-            {
-                Log.Error($"GetSpriteDefaultPrefab预期取消，断开链接");
-                return null;
-            }
-
-            if (getSpriteResult.Result == null)
-            {
-                Log.Error($"GetSpriteDefaultPrefab: {path} 加载失败");
-                return null;
-            }
-            return getSpriteResult.Result;
-        }
-
-        public async UniTask<GameObject> LoadSpriteLowPrefab(string spriteId, IResourceManager resManager = null)
-        {
-            if (resManager == null)
-            {
-                resManager = AppCore.Res;
-            }
-            var path = GetSpriteResLowPrefabPath(spriteId);
-            var getSpriteResult = resManager.LoadOnce<GameObject>(path);
-            await getSpriteResult;
-
-            if (getSpriteResult.Result == null)
-            {
-                Log.Error($"GetSpriteLowPrefab: {path} 加载失败");
-            }
             return getSpriteResult.Result;
         }
 
@@ -610,30 +502,10 @@ namespace Hotfix.ChineseCharacter
             return _tableDataProxy.GetSpriteResLowPrefabPath(spriteId);
         }
 
-        public async UniTask<GameObject> LoadStoryMapPartnerPrefab()
-        {
-            var segmentName = _segmentProxy.GetCharacterStorySegmentName();
-            var path = $"{segmentName}/prefab/prefabsUI/partner.prefab";
-            var getSpriteResult = AppCore.Res.Load<GameObject>(path);
-            await getSpriteResult;
-
-            if (getSpriteResult.Result == null)
-            {
-                Log.Error($"LoadStoryMapPartnerPrefab: {path} 加载失败");
-                return null;
-            }
-            return getSpriteResult.Result;
-        }
-
         public async UniTask<AnimatorOverrideController> GetSpriteDefaultAnimator(string spriteId)
         {
-            var sprite = Finder.Get<TbCharacter>(spriteId);
-            var spriteName = TextLib.获得文本内容(sprite.NameID);
-
-            var path = _tableDataProxy.GetSpriteResAnimatorPath(spriteId);
-            var getSpriteResult = AppCore.Res.Load<AnimatorOverrideController>(path);
-            await getSpriteResult;
-            return getSpriteResult.Result;
+            // Built from the shared sprite controller with the sprite's own idle and greeting clips.
+            return await GetSpriteAnimatorController(spriteId);
         }
 
         public string GetSpriteIdlePath(string spriteId)
@@ -650,10 +522,7 @@ namespace Hotfix.ChineseCharacter
             {
                 resManager = AppCore.Res;
             }
-            var path = GetSpriteAnimationSoundAudioClipPath(spriteId, animationType);
-            var getAudioClipResult = resManager.LoadOnce<AudioClip>(path);
-            await getAudioClipResult;
-            return getAudioClipResult.Result;
+            return await LoadSpriteAnimationSoundAudioClip(spriteId, animationType, resManager);
         }
 
         public string GetSpriteAnimationSoundAudioClipPath(string spriteId, SpriteAnimationType animationType)
@@ -670,10 +539,7 @@ namespace Hotfix.ChineseCharacter
             {
                 resManager = AppCore.Res;
             }
-            var path = GetSpriteNameVoiceAudioClipPath(spriteId);
-            var getAudioClipResult = resManager.LoadOnce<AudioClip>(path);
-            await getAudioClipResult;
-            return getAudioClipResult.Result;
+            return await GetSpriteNameVoice(spriteId, resManager);
         }
 
         public string GetSpriteNameVoiceAudioClipPath(string spriteId)
@@ -691,10 +557,7 @@ namespace Hotfix.ChineseCharacter
             {
                 resManager = AppCore.Res;
             }
-            var path = GetSpriteDescribeVoiceAudioClipPath(spriteId); ;
-            var getAudioClipResult = resManager.LoadOnce<AudioClip>(path);
-            await getAudioClipResult;
-            return getAudioClipResult.Result;
+            return await GetSpriteDescribeAudioClip(spriteId, resManager);
         }
 
         public string GetSpriteDescribeVoiceAudioClipPath(string spriteId)
@@ -759,7 +622,7 @@ namespace Hotfix.ChineseCharacter
 
         public async UniTask<AnimatorOverrideController> GetHlCandySpriteAnimator(string spriteId)
         {
-            var res = AppCore.Res.Load<RuntimeAnimatorController>(SpriteAnimatorPath);
+            var res = AppCore.Res.Load<RuntimeAnimatorController>(R.Main.Homeland.homelandcandysprite_seg.animator.hlcandysprite_controller);
             AnimatorOverrideController animatorOverrideController = new AnimatorOverrideController(res?.Result);
 
             var spriteTypeID =  _tableDataProxy.GetSpriteTypeID(spriteId)  ;
@@ -779,7 +642,7 @@ namespace Hotfix.ChineseCharacter
                 Log.Info(animationClimPath);
                 // Unlike the cake version, clips are awaited one by one, so this takes longer but
                 // never assigns an unfinished result.
-                animatorOverrideController[animationType.ToString()] = await AppCore.Res.LoadOnce<AnimationClip>(animationClimPath);
+                animatorOverrideController[animationType.ToString()] = (await AppCore.Res.LoadAsync<AnimationClip>(animationClimPath, Token)).Result;
             }
             return animatorOverrideController;
         }
@@ -793,12 +656,8 @@ namespace Hotfix.ChineseCharacter
             {
                 resManager = AppCore.Res;
             }
-            // The word must be in the reading data; its lesson number selects the bundle.
-            WordPaperItem wordPaperItem = ReadingManager.instance.ReadingGetWordData(word);
-            var path = GetWritingWordPrefabPath(word, wordPaperItem.Lesson);
-            var loadResult = resManager.Load<GameObject>(path);
-            await loadResult;
-            return loadResult.Result;
+            // The word must be in the word table; its lesson selects the segment.
+            return await LoadWordPrefabAsync(word, resManager);
         }
         public string GetWritingWordPrefabPath(string word, int lesson)
         {
@@ -819,13 +678,7 @@ namespace Hotfix.ChineseCharacter
             {
                 resManager = AppCore.Res;
             }
-            WordPaperItem wordPaperItem = ReadingManager.instance.ReadingGetWordData(word);
-            string path = GetWordStrokeDataPath(word, wordPaperItem.Lesson);
-            var loadResult = resManager.Load<TextAsset>(path);
-            await loadResult;
-            string data = loadResult.Result.text;
-            WordStroke wordStroke = JsonUtility.FromJson<WordStroke>(data);
-            return wordStroke;
+            return await LoadWordStrokeAsync(word, resManager);
         }
         public string GetWordStrokeDataPath(string word, int lesson)
         {
@@ -839,17 +692,7 @@ namespace Hotfix.ChineseCharacter
             {
                 resManager = AppCore.Res;
             }
-            WordPaperItem wordPaperItem = ReadingManager.instance.ReadingGetWordData(word);
-            string path = GetFreeWriteWordUseDataPath(word, wordPaperItem.Lesson);
-            var loadResult = resManager.Load<TextAsset>(path);
-            await loadResult;
-
-            string stringData = loadResult.Result.text;
-            FreeWriteWordData freeWriteWordData = null;
-
-            var unicode = WordParser.ParseWord(stringData);
-            freeWriteWordData = unicode.Select(singleWord => WordParser.GetDataFormWord(singleWord)).ToList();
-            return freeWriteWordData;
+            return await LoadFreeWriteWordDataDataAsset(word, resManager);
         }
         public string GetFreeWriteWordUseDataPath(string word, int lesson)
         {
@@ -859,32 +702,16 @@ namespace Hotfix.ChineseCharacter
         #region 
         public async UniTask<string> GetWordVideoPathAsync(string word)
         {
-            WordPaperItem wordPaperItem = ReadingManager.instance.ReadingGetWordData(word);
-            string assetbundleName =  $"lesson{wordPaperItem.Lesson:D3}.seg.视频演示";
-            // The file name is not padded: lesson 7 and word X give "7_X_1" in bundle
-            // "lesson007.seg.视频演示".
-            string fileName = $"{wordPaperItem.Lesson}_{word}_1";
-            var getPathResult = AppCore.Res.GetSegResPathAsync(fileName, assetbundleName);
-            await getPathResult;
-            var path = getPathResult.Result;
-            // Keeps the path starting at "Assets/"; when "/Assets/" is absent, IndexOf gives -1
-            // and the whole path is kept.
-            string videoPath = path.Substring(path.IndexOf("/Assets/") + 1);
-            return videoPath;
+            // The segment path of the word's video (lessonNNN.seg/video/<word>_字形动画.mp4),
+            // once the lesson's catalog is loaded; callers map it to the file.
+            return await GetWordVideoPath(word);
         }
 
         public async Task<bool> LoadWordVideo(RenderHeads.Media.AVProVideo.MediaPlayer mediaPlayer, string word, Action failCallback)
         {
-            var videoPath = (await GetWordVideoPathAsync(word));
-            // failCallback runs only when loading fails; the returned bool carries the same
+            // failCallback runs only when opening fails; the returned bool carries the same
             // result.
-            return await mediaPlayer.LoadVideoAsync(videoPath, 0, (success) =>
-            {
-                if(success == false)
-                {
-                    failCallback?.Invoke();
-                }
-            });
+            return await LoadSelfWordVideoAsync(word, mediaPlayer, failCallback);
         }
         #endregion
         #endregion

@@ -8,6 +8,10 @@ namespace Hotfix.ChineseCharacter
     public enum SceneType
     {
         /// <summary>
+        /// No test scene chosen yet; below the saved values.
+        /// </summary>
+        Null = -1,
+        /// <summary>
         /// Several scene kinds share a prefix with a variant suffix, and each variant is its own
         /// value.
         /// </summary>

@@ -20,6 +20,7 @@ namespace Hotfix.ChineseCharacter
         public const string NAME = "SegmentProxy";
         public readonly string pronunciation = "pronunciation";
         public readonly string homeland = "homeland";
+        public readonly string des = "des";
 
         public SegmentProxy() : base("SegmentProxy") { }
 
@@ -772,7 +773,7 @@ namespace Hotfix.ChineseCharacter
                     else
                     {
                         segmentNameList.AddRange(GetLessonLearnStepTermAllWordLessonAssets(lessonId));
-                        AppCore.Facade.GetProxy<StorageLocalBabyConfigProxy>("StorageLocalBabyConfigProxy").UpdateSave();
+                        AppCore.Facade.GetProxy<StorageLocalBabyConfigProxy>("StorageLocalBabyConfigProxy").UpdateSave(lessonId);
 
                         segmentNameList.Add("learnstepbumpercargrass");
                         segmentNameList.Add("learnstepbumpercarice");
@@ -955,7 +956,7 @@ namespace Hotfix.ChineseCharacter
                 case CharacterLearning.ReadStep.ReadInteractionType.MakeJuice:
                     return "readstepmakejuice";
 
-                case CharacterLearning.ReadStep.ReadInteractionType.FireWork:
+                case CharacterLearning.ReadStep.ReadInteractionType.Firework:
                     return "readstepfirework";
 
                 case CharacterLearning.ReadStep.ReadInteractionType.PlayJet:

@@ -314,7 +314,7 @@ namespace Hotfix.ChineseCharacter
 
                         if (isForceSend && !_isSendGame)
                         {
-                            SendNotification(AppCmd.SKIP_SHOW_TOAST, "数据同步失败，请检查网络稍后再试");
+                            SendNotification(AppCmd.SHOW_TOAST, "数据同步失败，请检查网络稍后再试");
                             SendNotification(AppCmd.CLOSE_WAITING_UI);
                         }
                     });
@@ -485,7 +485,7 @@ namespace Hotfix.ChineseCharacter
 
                     if (isForceSend && !_isSendCommon)
                     {
-                        SendNotification(AppCmd.SKIP_SHOW_TOAST, "数据同步失败，请检查网络稍后再试");
+                        SendNotification(AppCmd.SHOW_TOAST, "数据同步失败，请检查网络稍后再试");
                         SendNotification(AppCmd.CLOSE_WAITING_UI);
                     }
                 });

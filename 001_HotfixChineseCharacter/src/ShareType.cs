@@ -20,6 +20,7 @@ namespace Hotfix.ChineseCharacter
         自选复习,
         专项练习,
         AR字卡,
-        奖状
+        奖状,
+        随堂练习
     }
 }

@@ -108,6 +108,7 @@ namespace Hotfix.ChineseCharacter
         public readonly string reviewIn = " review_in";
 
         public readonly string reviewFinish = " review_finish";
+        public readonly string reviewInteractHit = "review_interact_hit";
         public readonly string progress = "progress";
 
         public readonly string chinesetableChineseEnter = "chinesetable_chinese_enter";
@@ -1190,6 +1191,18 @@ namespace Hotfix.ChineseCharacter
             SendSharjahEventJson(GetSharjahJson(reviewFinish, "module", moduleStr, "name", gameName, "progress",
                 finishStr, "user",
                 GetUserType()));
+        }
+
+        /// <summary>
+        /// A training game finished: its name and number, the review it belongs to, and the right
+        /// and finished question counts.
+        /// </summary>
+        public void SendReviewInteractHit(string gameName, int idx, TrainingReviewType reviewType, int rightCount,
+            int finishCount)
+        {
+            SendSharjahEventJson(GetSharjahJson(reviewInteractHit, "name", gameName, "index", idx.ToString(),
+                "module", reviewType.ToString(), "right", rightCount.ToString(), "finish", finishCount.ToString(),
+                "user", GetUserType()));
         }
 
         public void SendProgress(string selectStr)

@@ -40,6 +40,8 @@ namespace Hotfix.ChineseCharacter
         精灵之家_玩球_dj,
         精灵岛_太阳施法,
         精灵岛_下雨施法,
-        衣橱_静止待机
+        衣橱_静止待机,
+        训练_品尝糖果,
+        Normal
     }
 }

@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.Animations;
 using Object = UnityEngine.Object;
 using XPI;
+using static XPI.Aud;
 namespace Hotfix.ChineseCharacter
 {
     /// <summary>

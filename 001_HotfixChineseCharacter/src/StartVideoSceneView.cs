@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.Video;
+using ILRuntime.Redstone;
 
 namespace Hotfix.ChineseCharacter
 {

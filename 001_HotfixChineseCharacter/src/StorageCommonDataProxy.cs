@@ -55,7 +55,7 @@ namespace Hotfix.ChineseCharacter
 
         public void Init()
         {
-            InitDataSave(isSave: true);
+            InitDataSave(true);
         }
 
         public override string SerializeString() { return Babybus.Uno.BBJson.Serialize(_storageCommonData); }

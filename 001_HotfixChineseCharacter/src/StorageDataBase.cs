@@ -210,7 +210,7 @@ namespace Hotfix.ChineseCharacter
         /// 更改用户id
         /// </summary>
         /// <param name="isBind">要么绑定baby，要么绑定游客</param>
-        public void UpdateUserId(bool isBind, bool isLoadCache)
+        public void UpdateUserId(bool isBind, bool isLoadCache = false)
         {
             // Binding: the old guest region is deleted and the file name is switched. The time and
             // checkpoint are kept across SetFileName and written under the new name, then saved to

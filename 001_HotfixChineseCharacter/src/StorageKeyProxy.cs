@@ -904,7 +904,7 @@ namespace Hotfix.ChineseCharacter
             string typeString = type.ToString();
             // 不分享 and 首充家长 are both stored under the same 首充付费 key, so a claim made through either
             // one counts for both.
-            if (type == ShareType.不分享 || type == ShareType.首充家长)
+            if (type == ShareType.无 || type == ShareType.首充家长)
             {
                 typeString = "首充付费";
             }
@@ -914,7 +914,7 @@ namespace Hotfix.ChineseCharacter
         public void AddReward(ShareType type)
         {
             string typeString = type.ToString();
-            if (type == ShareType.不分享 || type == ShareType.首充家长)
+            if (type == ShareType.无 || type == ShareType.首充家长)
             {
                 typeString = "首充付费";
             }

@@ -2,6 +2,7 @@ using App.Main;
 using Hotfix.ChineseCharacter.StoryMap;
 using UnityEngine;
 using XPI;
+using static Hotfix.AppCore;
 
 namespace Hotfix.ChineseCharacter {
     /// <summary>

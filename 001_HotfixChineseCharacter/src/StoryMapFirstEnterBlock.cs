@@ -53,8 +53,8 @@ namespace Hotfix.ChineseCharacter
         {
             // Both the no-boss path and the full sequence end by looking at the first path point
             // and sending the end notice.
-            SendNotification(StoryMapCmds.camera_look_to_target, _pathProxy.PathPoints[0]);
-            SendNotification(StoryMapCmds.first_display_boss_and_sprite_end);
+            SendNotification(StoryMapCmds.CAMERA_LOOK_TO_TARGET, _pathProxy.PathPoints[0]);
+            SendNotification(StoryMapCmds.FIRST_DISPLAY_BOSS_AND_SPRITE_END);
             await UniTask.Delay(System.TimeSpan.FromSeconds(0.5),cancellationToken:Token);
             // The delay is cancelled through Token, but the block may already be destroyed when it
             // resumes, so it stops before touching widgets.
@@ -69,7 +69,7 @@ namespace Hotfix.ChineseCharacter
             foreach(var item in GetSpriteCheckpoint())
             {
                 //移动摄像机
-                SendNotification(StoryMapCmds.camera_tween_to_target, item.Key.transform.position, 1f);
+                SendNotification(StoryMapCmds.CAMERA_TWEEN_TO_TARGET, item.Key.transform.position, 1f);
                 // Each pan is given 1 second, matching the 1 second delay, so the creature appears
                 // once the camera arrives.
                 await UniTask.Delay(System.TimeSpan.FromSeconds(1), cancellationToken: Token);
@@ -89,7 +89,7 @@ namespace Hotfix.ChineseCharacter
             // fall.
             var endCheckpoint = GetEndCheckpoint();
             endCheckpoint.HideBoard();
-            SendNotification(StoryMapCmds.camera_look_to_target, endCheckpoint.transform.position);
+            SendNotification(StoryMapCmds.CAMERA_LOOK_TO_TARGET, endCheckpoint.transform.position);
             await UniTask.Delay(System.TimeSpan.FromSeconds(0.5), cancellationToken: Token);
 
             if (Destroyed)
@@ -117,11 +117,11 @@ namespace Hotfix.ChineseCharacter
                 await Audio.Voice.PlayAsync("_com#storymap/audio/voice/vdt00017.ogg", Token);
                 await CreateAllSprite();
             }
-            SendNotification(StoryMapCmds.camera_tween_to_target,_pathProxy.PathPoints[0],1f);
+            SendNotification(StoryMapCmds.CAMERA_TWEEN_TO_TARGET,_pathProxy.PathPoints[0],1f);
             await UniTask.Delay(System.TimeSpan.FromSeconds(1),cancellationToken:Token);
             if (Destroyed) return;
-            SendNotification(StoryMapCmds.camera_look_to_target, _pathProxy.PathPoints[0]);
-            SendNotification(StoryMapCmds.first_display_boss_and_sprite_end);
+            SendNotification(StoryMapCmds.CAMERA_LOOK_TO_TARGET, _pathProxy.PathPoints[0]);
+            SendNotification(StoryMapCmds.FIRST_DISPLAY_BOSS_AND_SPRITE_END);
         }
 
         private async UniTask CreateAllSprite()

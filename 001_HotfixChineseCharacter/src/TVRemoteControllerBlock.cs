@@ -15,6 +15,15 @@ namespace Hotfix.ChineseCharacter
 
         public static readonly string DefaultManifestName = "Default";
 
+        /// <summary>
+        /// Button groups of the default manifest: the map's checkpoints, then the left, right and
+        /// bottom button columns of the map screen.
+        /// </summary>
+        public static readonly int DefaultGroupId = 0;
+        public static readonly int LeftGroupId = 1;
+        public static readonly int RightGroupId = 2;
+        public static readonly int BottomGroupId = 3;
+
         public TVRemoteProxy() : base(NAME)
         {
         }

@@ -42,7 +42,7 @@ namespace Hotfix.ChineseCharacter
             nameList.Add(AppCmd.BACK);
             nameList.Add(AppCmd.SKIP);
             nameList.Add(LearnStepCmds.LEARN_STEP_OVER);
-            nameList.Add(SegmentSettlementCmds.SPRITE_RESULT_END);
+            nameList.Add(ThrowFlowers.ThrowFlowersCmd.SPRITE_RESULT_END);
             return nameList;
         }
 
@@ -87,7 +87,7 @@ namespace Hotfix.ChineseCharacter
                         CheckContinuousOperation((bool)args[0]);
                     }
                     break;
-                case SegmentSettlementCmds.SPRITE_RESULT_END:
+                case ThrowFlowers.ThrowFlowersCmd.SPRITE_RESULT_END:
                     {
                         if (AppCore.Facade.GetProxy<LearnStepProxy>(LearnStepProxy.NAME).CheckIsContinuousOperation())
                         {
@@ -199,7 +199,7 @@ namespace Hotfix.ChineseCharacter
                 var storageGameDataProxy = AppCore.Facade.GetProxy<StorageGameDataProxy>(StorageGameDataProxy.NAME);
                 // The result is shown with the ball count before adding, then the count is
                 // increased; for 3 balls and 2 flowers it shows 3 plus 2 and stores 5.
-                AppCore.Facade.SendNotification(SegmentSettlementCmds.SHOW_SPRITE_RESULT, storageGameDataProxy.SpriteBall, flowerCount);
+                AppCore.Facade.SendNotification(ThrowFlowers.ThrowFlowersCmd.SHOW_SPRITE_RESULT, storageGameDataProxy.SpriteBall, flowerCount);
                 // Finishing then happens when SPRITE_RESULT_END arrives, not here.
                 storageGameDataProxy.AddSpriteBall(flowerCount, true);
             }

@@ -120,7 +120,7 @@ namespace Hotfix.ChineseCharacter
             _startDownloadTimer = Time.realtimeSinceStartup;
             _sharjahEventProxy.SendStartDownload( _module, SharjahEventProxy.DownloadTimingType.手动下载 );
             _downloadWidget.Init( _segments, null, OnDownloadProgress, OnFinishDownload );
-            SendNotification( SegmentDownloadManageCmds.DownloadSegmentWithTip, _segments, false );
+            SendNotification( SegmentDownloadManageCmds.DOWNLOAD_SEGMENT_WITH_TIP, _segments, false );
         }
 
         private void OnDownloadProgress( float value )

@@ -113,7 +113,7 @@ namespace Hotfix.ChineseCharacter
         protected override void OnRemoved()
         {
             _view.ReturnBtn_Button.onClick.RemoveAllListeners();
-            SendNotification( AudioPlayManagerCmds.UnmuteAll );
+            SendNotification( AudioPlayManagerCmds.UNMUTE_ALL );
             UnBindTvButton();
             if ( ChineseCharacterUtility.IsOpenBackButton() )
                 App.Main.EscapeHandler.UnRegisterHandler( OnPressEscape );
@@ -166,11 +166,11 @@ namespace Hotfix.ChineseCharacter
             }
 
             // Everything muted here is unmuted in Hide and in OnRemoved.
-            SendNotification( AudioPlayManagerCmds.MuteAll );
+            SendNotification( AudioPlayManagerCmds.MUTE_ALL );
             SendNotification( AppCmd.OPEN_MAP_DOWNLOAD_VIEW );
             SendNotification( AppCmd.HIDE_GUIDE );
             StartDownload();
-            SendNotification( ScreenAdapterCmds.AdaptUI, _view.LeftTop.transform.parent.GetComponent<SafeAreaAdaptiveContainer>() );
+            SendNotification( ScreenAdaptiveCmds.ADAPT_UI, _view.LeftTop.transform.parent.GetComponent<SafeAreaAdaptiveContainer>() );
 
             if ( ChineseCharacterUtility.IsOpenBackButton() )
                 App.Main.EscapeHandler.RegisterHandler( OnPressEscape );
@@ -224,7 +224,7 @@ namespace Hotfix.ChineseCharacter
 
             _downloadWidget.Init( _segments, null, OnDownloadProgress, OnFinishDownload );
 
-            SendNotification( SegmentDownloadManageCmds.DownloadSegmentWithTip, _segments, false, true );
+            SendNotification( SegmentDownloadManageCmds.DOWNLOAD_SEGMENT_WITH_TIP, _segments, false, true );
         }
 
         private void OnDownloadProgress( float value )
@@ -260,7 +260,7 @@ namespace Hotfix.ChineseCharacter
             {
                 _sharjahEventProxy.SendFinishDownload( _module, SharjahEventProxy.DownloadTimingType.手动下载, SharjahEventProxy.DownloadResult.失败,
                     time, exception.Message );
-                SendNotification( SegmentDownloadManageCmds.StopTipAudio );
+                SendNotification( SegmentDownloadManageCmds.STOP_TIP_AUDIO );
                 var tip = ChineseCharacterUtility.GetDownloadExTip( exception );
                 if ( tip != null )
                     SendNotification( AppCmd.SHOW_TOAST, tip );
@@ -315,7 +315,7 @@ namespace Hotfix.ChineseCharacter
         {
             _tweener?.Kill();
             AppCore.UI.Hide( UIs.FrmMapDownload );
-            SendNotification( AudioPlayManagerCmds.UnmuteAll );
+            SendNotification( AudioPlayManagerCmds.UNMUTE_ALL );
             SendNotification( AppCmd.HIDE_MAP_DOWNLOAD_VIEW );
             if ( _isTv ) SendNotification( TVRemoteControllerCmds.CLOSE_MANIFEST, NAME );
         }

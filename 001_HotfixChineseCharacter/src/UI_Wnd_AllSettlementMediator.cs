@@ -12,6 +12,7 @@ using UnityEngine.UI;
 using static XPI.Res;
 using Hotfix.ChineseCharacter.Main;
 using Babybus.Evo.ScreenAdapter;
+using BabybusEffectToolkit;
 
 namespace Hotfix.ChineseCharacter
 {

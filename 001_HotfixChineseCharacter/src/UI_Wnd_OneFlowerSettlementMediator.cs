@@ -27,13 +27,13 @@ namespace Hotfix.ChineseCharacter
         public override List<string> ListenNotices()
         {
             List<string> list = new List<string>();
-            list.Add("_segmentsettlementcmds_show_one_flower");
+            list.Add(SegmentSettlementCmds.SHOW_ONE_FLOWER_SETTLEMENT);
             return list;
         }
 
         public override void HandleNotices(string name, object[] args)
         {
-            if (name == "_segmentsettlementcmds_show_one_flower")
+            if (name == SegmentSettlementCmds.SHOW_ONE_FLOWER_SETTLEMENT)
             {
                 // The notice's first argument must be a Vector3 target position, or the cast
                 // throws.
@@ -103,7 +103,7 @@ namespace Hotfix.ChineseCharacter
                 .Join(_view.Bg_Image.DOFade(0, 0.5f))
                 .AppendCallback(() =>
                 {
-                    SendNotification("_segmentsettlementcmds_one_flower_fly_to_target");
+                    SendNotification(SegmentSettlementCmds.ONE_FLOWER_FLY_TO_TARGET);
                     _view.Flower.gameObject.SetActive(false);
                     _view.Taiyi.gameObject.SetActive(false);
                     _view.TrailFeedbackEffect.transform.position = flyEndPos;
@@ -114,7 +114,7 @@ namespace Hotfix.ChineseCharacter
                 .AppendCallback(() =>
                 {
                     _view.Bg.SetActive(false);
-                    SendNotification("_segmentsettlementcmds_one_flower_settlement_finish");
+                    SendNotification(SegmentSettlementCmds.ONE_FLOWER_SETTLEMENT_FINISH);
                 });
 
             Sound.PlayAsync("homelandcakesprite.seg/audio/sound/sfxcgty01022.ogg", Token);

@@ -148,7 +148,7 @@ namespace Hotfix.ChineseCharacter
         private void PauseGame()
         {
             Time.timeScale = 0;
-            base.SendNotification(AudioPlayManagercmds.pause_audio);
+            base.SendNotification(AudioPlayManagerCmds.PAUSE_AUDIO);
             base.SendNotification(AppCmd.CLICK_PAUSE_BUTTON);
         }
         private void ContinueGame()
@@ -159,7 +159,7 @@ namespace Hotfix.ChineseCharacter
         private void ResetProperty()
         {
             Time.timeScale = 1;
-            base.SendNotification(AudioPlayManagercmds.unpause_audio);
+            base.SendNotification(AudioPlayManagerCmds.UNPAUSE_AUDIO);
             if (null != _audioSource)
             {
                 _audioSource.Stop();

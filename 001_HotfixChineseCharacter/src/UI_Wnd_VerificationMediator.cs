@@ -280,11 +280,11 @@ namespace Hotfix.ChineseCharacter
             _view.Verification_Widget.StopVerification();
             if (!_isWaitChangePassword)
             {
-                SendNotification(EGameCommand.AppCmdHideVerification);
+                SendNotification(AppCmd.HIDE_VERIFICATION);
             }
 
             CloseTvManifest();
-            SendNotification(EGameCommand.AppCmdCloseWaitingUI);
+            SendNotification(AppCmd.CLOSE_WAITING_UI);
             await UniTask.DelayFrame(1).SuppressCancellationThrow();
             if (!Destroyed)
             {

@@ -168,13 +168,13 @@ namespace Hotfix.ChineseCharacter
         {
             base.InitFinder();
 
-            this.HeadObj = this.BaseView.FindObject("登录/头像", this.transform);
+            this.HeadObj = BaseView.FindObject("登录/头像", this.transform);
             this.Head_Button = this.HeadObj.GetComponent<UnityEngine.UI.Button>();
-            this.LoginObj = this.BaseView.FindObject("登录/登录按钮", this.transform);
+            this.LoginObj = BaseView.FindObject("登录/登录按钮", this.transform);
             this.Login_Button = this.LoginObj.GetComponent<UnityEngine.UI.Button>();
-            this.GoogleLoginObj = this.BaseView.FindObject("登录/谷歌登录", this.transform);
+            this.GoogleLoginObj = BaseView.FindObject("登录/谷歌登录", this.transform);
             this.GoogleLogin_Button = this.GoogleLoginObj.GetComponent<UnityEngine.UI.Button>();
-            this.GoogleRegisterObj = this.BaseView.FindObject("登录/谷歌注册", this.transform);
+            this.GoogleRegisterObj = BaseView.FindObject("登录/谷歌注册", this.transform);
             this.GoogleRegister_Button = this.GoogleRegisterObj.GetComponent<UnityEngine.UI.Button>();
         }
     }

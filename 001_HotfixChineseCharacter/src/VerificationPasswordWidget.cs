@@ -57,7 +57,7 @@ namespace Hotfix.ChineseCharacter
             ForgetPasswordButton.onClick.AddListener(ClickForgetPassword);
             CloseButton.onClick.AddListener(ClickClose);
             
-            _babyInfoProxy = AppCore.Facade.GetProxy<StorageBabyInfoProxy>(nameof(ProxyNames.StorageBabyInfoProxy));
+            _babyInfoProxy = AppCore.Facade.GetProxy<StorageBabyInfoProxy>(nameof(StorageBabyInfoProxy));
         }
 
         protected override void OnDispose()
@@ -209,7 +209,7 @@ namespace Hotfix.ChineseCharacter
             }
             else
             {
-                var nativeProtocolProxy = AppCore.Facade.GetProxy<NativeProtocolProxy>(nameof(ProxyNames.NativeProtocolProxy));
+                var nativeProtocolProxy = AppCore.Facade.GetProxy<NativeProtocolProxy>(nameof(NativeProtocolProxy));
                 nativeProtocolProxy.ShowPhoneCheckDialog();
             }
         }

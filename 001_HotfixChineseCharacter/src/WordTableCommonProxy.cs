@@ -4,6 +4,7 @@ using App.Main;
 using UnityEngine;
 using XPI;
 using Random = UnityEngine.Random;
+using Hotfix.ChineseCharacter.Table;
 
 namespace Hotfix.ChineseCharacter
 {

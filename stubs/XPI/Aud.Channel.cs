@@ -245,6 +245,7 @@ namespace XPI
             public string Key { get; }
             public float Length { get; }
             public AudioSource Source { get; private set; }
+            public bool IsLoaded => _clip != null;
             public UnityEvent<IAudioPlaybackInfo> PlaybackComplete { get; } = new UnityEvent<IAudioPlaybackInfo>();
             public bool IsPlaying => !_ended && !_paused;
             public bool CrossScene { get; private set; }

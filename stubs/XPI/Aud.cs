@@ -144,6 +144,8 @@ namespace XPI
         {
             string Key { get; }
             AudioSource Source { get; }
+            /// <summary>The playback has its clip.</summary>
+            bool IsLoaded { get; }
             /// <summary>Fired once, when the playback ends or is stopped.</summary>
             UnityEvent<IAudioPlaybackInfo> PlaybackComplete { get; }
             /// <summary>The playback goes on across a scene switch.</summary>

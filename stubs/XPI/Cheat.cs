@@ -24,7 +24,8 @@ namespace XPI
 
             public static Entry Button(string name, Action onClick) => new Entry(name, null, onClick);
 
-            public static Entry StringField(string name, string value, Action<string> onChanged) => new Entry(name, value, onChanged);
+            /// <summary>A read-only field only shows its value on the panel; there is no panel here.</summary>
+            public static Entry StringField(string name, string value, Action<string> onChanged, bool readOnly = false) => new Entry(name, value, onChanged);
 
             /// <summary>The last flag is a display option of the panel's control; there is no panel here.</summary>
             public static Entry BoolField(string name, bool value, Action<bool> onChanged, bool option = false) => new Entry(name, value, onChanged);

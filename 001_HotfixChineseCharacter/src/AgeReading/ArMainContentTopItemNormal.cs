@@ -243,7 +243,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
             }, 0.5f, ignoreTimeScale: false);
         }
 
-        public void FlyToTarget(Transform target, Action action)
+        public void FlyToTarget(Transform target, Action action = null)
         {
             // Relies on _showIdleEffect from ShowNewState; it is null if that was never called.
             App.Main.EffectManager.HideHolders(_showIdleEffect.name, _showIdleEffect);

@@ -4,6 +4,7 @@ using Cysharp.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
 using static Hotfix.ChineseCharacter.AgeReading.AgeReadingProxy;
+using Log = XPI.Log;
 
 namespace Hotfix.ChineseCharacter.AgeReading
 {
@@ -160,7 +161,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
                 _mediaServerResults.CheckHasValue() && _audioServerResults != null &&
                 _audioServerResults.CheckHasValue())
             {
-                types = new[] {PlayModuleType.ChineseRead, PlayModuleType.Media, PlayModuleType.Audio};
+                types = new[] {PlayModuleType.历史故事, PlayModuleType.视频, PlayModuleType.音频};
 
                 randomIndexs = RandomLength(6, 3);
 
@@ -168,7 +169,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
             }
             else if (_mediaServerResults == null && _audioServerResults != null && _audioServerResults.CheckHasValue())
             {
-                types = new[] { PlayModuleType.Audio};
+                types = new[] { PlayModuleType.音频};
                 
                 randomIndexs = RandomLength(3, 2);
 
@@ -177,7 +178,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
             else if (_audioServerResults == null && _mediaServerResults != null &&
                      _mediaServerResults.CheckHasValue())
             {
-                types = new[] { PlayModuleType.ChineseRead,PlayModuleType.Media };
+                types = new[] { PlayModuleType.历史故事,PlayModuleType.视频 };
                 
                 randomIndexs = RandomLength(5, 2);
                 
@@ -187,7 +188,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
                      (_audioServerResults == null || _audioServerResults.CheckHasValue() == false) &&
                      chineseObjects.Length >0)
             {
-                types = new[] { PlayModuleType.ChineseRead };
+                types = new[] { PlayModuleType.历史故事 };
                 
                 randomIndexs = RandomLength(3, 2);
                 
@@ -201,7 +202,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
             await UniTask.NextFrame();
             for (int i = 0; _mediaServerResults != null && i < _mediaServerResults.mediaList.Count; i++)
             {
-                _arSearchResultItemList.Add(BaseView.CreateItem<ArSearchResultItemNormal>());
+                _arSearchResultItemList.Add(CreateItem(ContentItemType.缩小八一四小图_其他));
                 _arSearchResultItemList[_arSearchResultItemList.Count - 1].InitItemData(_mediaServerResults.mediaList[i]);
                 _arSearchResultItemList[_arSearchResultItemList.Count - 1].SetSearchResultTipFlag(keyWord);
                 // Count already includes the new item, so the first item gets display index 3, the
@@ -210,14 +211,16 @@ namespace Hotfix.ChineseCharacter.AgeReading
             }
             for (int i = 0; _audioServerResults != null && i < _audioServerResults.audioList.Count; i++)
             {
-                _arSearchResultItemList.Add(BaseView.CreateItem<ArSearchResultItemNormal>());
+                _arSearchResultItemList.Add(CreateItem(_audioServerResults.audioList[i].audioType == 0
+                    ? ContentItemType.缩小八一四小图_音频
+                    : ContentItemType.缩小八一四小图_绘本));
                 _arSearchResultItemList[_arSearchResultItemList.Count - 1].InitItemData(_audioServerResults.audioList[i]);
                 _arSearchResultItemList[_arSearchResultItemList.Count - 1].SetSearchResultTipFlag(keyWord);
                 _arSearchResultItemList[_arSearchResultItemList.Count - 1].SetResultItemIndex(_arSearchResultItemList.Count + 2);
             }
             for (int i = 0; i < chineseObjects.Length; i++)
             {
-                _arSearchResultItemList.Add(BaseView.CreateItem<ArSearchResultItemNormal>());
+                _arSearchResultItemList.Add(CreateItem(ContentItemType.缩小八一四小图_其他));
                 _arSearchResultItemList[_arSearchResultItemList.Count - 1].InitItemData(chineseObjects[i]);
                 _arSearchResultItemList[_arSearchResultItemList.Count - 1].SetSearchResultTipFlag(keyWord);
                 _arSearchResultItemList[_arSearchResultItemList.Count - 1].SetResultItemIndex(_arSearchResultItemList.Count + 2);
@@ -236,6 +239,31 @@ namespace Hotfix.ChineseCharacter.AgeReading
             }
 
         }
+        /// <summary>
+        /// A result item made from the age reading's small item prefab of the given type, placed in
+        /// the bar's grid.
+        /// </summary>
+        private ArSearchResultItemNormal CreateItem(ContentItemType itemType)
+        {
+            var itemObj = AgeReadingProxy.GetTargetTypeItemPrefabFast(itemType, _moveContent);
+            return AddWidget<ArSearchResultItemNormal>(itemObj.transform);
+        }
+
+        /// <summary>
+        /// count distinct indices drawn at random from 0 to length - 1 (count is capped at length).
+        /// </summary>
+        private int[] RandomLength(int length, int count)
+        {
+            List<int> indexs = new List<int>();
+            for (int i = 0; i < length; i++)
+            {
+                indexs.Add(i);
+            }
+
+            ChineseCharacterUtility.OutOfOrder(indexs);
+            return indexs.GetRange(0, Mathf.Min(count, length)).ToArray();
+        }
+
         protected override void UpdateBarRectTrans()
         {
         }

@@ -24,6 +24,46 @@ namespace Hotfix.ChineseCharacter.AgeReading
         }
         
         /// <summary>
+        /// A searched video, shown as a reading record.
+        /// </summary>
+        public void InitItemData(ArSearchMediaData mediaData)
+        {
+            InitItemData(new ReadHistoryData(PlayModuleType.视频, mediaData.name, mediaData.albumID,
+                mediaData.albumName, mediaData.mediaID, mediaData.coverUrl, mediaData.CheckIsNeedVip()));
+        }
+
+        /// <summary>
+        /// A searched audio; audioType 0 plays as audio, any other value opens as a picture book.
+        /// </summary>
+        public void InitItemData(ArSearchAudioData audioData)
+        {
+            InitItemData(new ReadHistoryData(audioData.audioType == 0 ? PlayModuleType.音频 : PlayModuleType.绘本,
+                audioData.name, audioData.albumID, audioData.albumName, audioData.audioID, audioData.coverUrl,
+                audioData.CheckIsNeedVip()));
+        }
+
+        /// <summary>
+        /// Marks the searched word in the title in the highlight colour.
+        /// </summary>
+        public void SetSearchResultTipFlag(string keyWord)
+        {
+            if (string.IsNullOrEmpty(keyWord) || _titleText == null)
+            {
+                return;
+            }
+
+            _titleText.text = _titleText.text.Replace(keyWord, "<color=#FB5C1E>" + keyWord + "</color>");
+        }
+
+        /// <summary>
+        /// Puts the item at the given place among its siblings in the result grid.
+        /// </summary>
+        public void SetResultItemIndex(int index)
+        {
+            transform.SetSiblingIndex(index);
+        }
+
+        /// <summary>
         /// Returns an empty string when no data has been set.
         /// </summary>
         public string GetItemName()

@@ -23,6 +23,8 @@ using Object = UnityEngine.Object;
 using AsyncOperation = UnityEngine.AsyncOperation;
 using Screen = UnityEngine.Screen;
 using Babybus.Evo.ScreenAdapter;
+using Unity.Sentis;
+using Babybus.Evo.SentisYOLO;
 
 namespace Hotfix.ChineseCharacter.ArCard
 {

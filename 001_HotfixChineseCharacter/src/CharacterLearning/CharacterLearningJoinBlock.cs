@@ -563,7 +563,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
         {
             var (isCanceled, beSuccess) = await AppCore
                 .Facade.GetProxy<AssetUtilityProxy>(AssetUtilityProxy.NAME)
-                .LoadSegmentCatalog(ProjectConstList.ConnectingCoursesProjectName, ProjectID.Main).SuppressCancellationThrow();
+                .LoadSegmentCatalog("connectingcourses", ProjectID.Main).SuppressCancellationThrow();
             if (isCanceled)
             {
                 return;
@@ -790,7 +790,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             _learningSharjah.SendBack();
             if (_learningProxy.IsFromWordTable)
             {
-                AppCore.Facade.GetProxy<WordTableCommonProxy>(WordTableConfigProxy.NAME).BackToWordTable();
+                AppCore.Facade.GetProxy<WordTableCommonProxy>(WordTableCommonProxy.NAME).BackToWordTable();
             }
             else
             {
@@ -819,7 +819,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             if (_learningProxy.IsFromWordTable)
             {
                 AppCore.Facade.GetProxy<StorageExtensionDataProxy>(StorageExtensionDataProxy.NAME).AddReviewTimes();
-                AppCore.Facade.GetProxy<WordTableCommonProxy>(WordTableConfigProxy.NAME).BackToWordTable();
+                AppCore.Facade.GetProxy<WordTableCommonProxy>(WordTableCommonProxy.NAME).BackToWordTable();
             }
             else
             {

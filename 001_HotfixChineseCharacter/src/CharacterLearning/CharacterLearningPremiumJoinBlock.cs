@@ -671,7 +671,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             _learningProxy.IsStopLearning = true;
             if (_learningProxy.IsFromWordTable)
             {
-                AppCore.Facade.GetProxy<WordTableCommonProxy>(WordTableConfigProxy.NAME).BackToWordTable();
+                AppCore.Facade.GetProxy<WordTableCommonProxy>(WordTableCommonProxy.NAME).BackToWordTable();
             }
             else
             {

@@ -305,7 +305,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                 var rp = AppCore.Facade.GetProxy<ResourceUtilityProxy>(ResourceUtilityProxy.NAME);
 
                 string word =
-                    AppCore.Facade.GetProxy<WordTableCommonProxy>(WordTableConfigProxy.NAME).studyWord;
+                    AppCore.Facade.GetProxy<WordTableCommonProxy>(WordTableCommonProxy.NAME).studyWord;
 
                 // A non-null studyWord from the word table means this lesson teaches that single
                 // word instead of the lesson's unlearned set.

@@ -486,7 +486,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             var tableDataProxy = AppCore.Facade.GetProxy<TableDataProxy>(TableDataProxy.NAME);
             var resourceUtilityProxy = AppCore.Facade.GetProxy<ResourceUtilityProxy>(ResourceUtilityProxy.NAME);
 
-            var word = AppCore.Facade.GetProxy<WordTableCommonProxy>(WordTableConfigProxy.NAME).studyWord;
+            var word = AppCore.Facade.GetProxy<WordTableCommonProxy>(WordTableCommonProxy.NAME).studyWord;
             IsFromWordTable = word != null;
             if (IsFromWordTable)
             {
@@ -1209,7 +1209,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             {
                 return null;
             }
-            return await ResourceUtilityProxy.Instance.LoadSpriteIcon(checkPoint.SpriteOrGiftID);
+            return await AppCore.Facade.GetProxy<ResourceUtilityProxy>(ResourceUtilityProxy.NAME).LoadSpriteIcon(checkPoint.SpriteOrGiftID);
         }
 
         /// <summary>

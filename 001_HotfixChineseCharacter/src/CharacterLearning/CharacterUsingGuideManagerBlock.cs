@@ -317,7 +317,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             if (_isFinish || _isSkip || _playerManager.isMoving) return;
             if (_pathArrowGuide == null)
             {
-                var load = AppCore.Res.LoadAsync<GameObject>(ChinessCharPath.Guide.PathArrowGuide);
+                var load = AppCore.Res.LoadAsync<GameObject>(R.CharacterLearning.CharacterLearning.CharacterLearningManager.characterusingmanager_seg.prefab.guide.patharrowguide_prefab, Token);
                 var pathArrowGuidePrefab = await load;
                 // The block may be removed while the prefab loads; returning here keeps a widget
                 // from being attached to a removed mediator.

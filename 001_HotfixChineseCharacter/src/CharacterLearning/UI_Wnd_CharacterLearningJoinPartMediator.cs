@@ -967,10 +967,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
 
             Object.Instantiate(resEffect.Result, _view.CharacterUsing.transform);
             // The transition sound is optional; an empty or null name plays nothing.
-            var s = AppCore.Facade.GetProxy<GameProxy>("GameProxy").GetConfig().GetCheckpointGame(_lesson).CMDPlayTransitionSoundEffect();
+            var s = AppCore.Facade.GetProxy<GameProxy>("GameProxy").Config.GetCheckpointGame(_lesson).CMDPlayTransitionSoundEffect();
             if(!string.IsNullOrEmpty(s))
             {
-                AppCore.Audio.PlayAsync(s + XiChameleonSetting.VoiceMp3).Coroutine();
+                Audio.Sound.PlayAsync(s + XiChameleonSetting.VoiceMp3, Token);
             }
 
             var audioInfo = await Audio.Voice.PlayAsync(

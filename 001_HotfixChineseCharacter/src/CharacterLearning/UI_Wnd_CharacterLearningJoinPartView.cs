@@ -19,6 +19,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
         /// that prefab, so renaming a child there breaks InitFinder.
         /// </summary>
         public const string AB = "characterlearningjoinpart.seg/prefab/ui_wnd_characterlearningjoinpart.prefab";
+
+        /// <summary>
+        /// Root of this window's segment, which other assets of the join part are loaded under.
+        /// </summary>
+        public string ResPath => "characterlearningjoinpart.seg/";
         
 		public UnityEngine.GameObject Characters {get;private set;}
 

@@ -351,18 +351,18 @@ namespace Hotfix.ChineseCharacter.Download
                     break;
                 }
 
-                _segments.AddRange(_segmentProxy.GetStoryMapCheckpointSegment(i));
+                _segments.AddRange(_segmentProxy.GetStoryMapCheckpointSegment(i, true, true));
                 if (_configProxy.CheckIsUnitTest(i))
                 {
-                    _segments.AddRange(_segmentProxy.GetStoryMapTestingSegment(i));
+                    _segments.AddRange(_segmentProxy.GetStoryMapTestingSegment(i, true));
                 }
                 //燃魂之战某乘（章）地图分包
                 int chapter = _configProxy.ConvertToChapter(i);
                 if (chapter > 1 && lastChapter != chapter)
                 {
                     lastChapter = chapter;
-                    _segments.AddRange(_segmentProxy.GetStoryMapSegment(chapter));//地图图片
-                    _segments.AddRange(_segmentProxy.GetFinalFightSegment(chapter));//战斗相关
+                    _segments.AddRange(_segmentProxy.GetStoryMapSegment(chapter, true));//地图图片
+                    _segments.AddRange(_segmentProxy.GetFinalFightSegment(chapter, true));//战斗相关
                 }
             }
             if (lessonId <= 3)
@@ -463,7 +463,7 @@ namespace Hotfix.ChineseCharacter.Download
 
             for (int i = lessonId; i <= targetLessonId; i++)
             {
-                var list = _segmentProxy.GetCheckpointSegment(i);
+                var list = _segmentProxy.GetCheckpointSegment(i, true, true);
                 for (int j = 0; j < list.Count; j++)
                 {
                     if (!_segments.Contains(list[j]))
@@ -478,7 +478,7 @@ namespace Hotfix.ChineseCharacter.Download
             // cap.
             if (targetLessonId >= 3)
             {
-                _segments.AddRange(_segmentProxy.GetStoryMapTestingSegment(3));
+                _segments.AddRange(_segmentProxy.GetStoryMapTestingSegment(3, true));
 
             }
             _segments.Add("shareinformation");//分享界面背景图等
@@ -486,7 +486,7 @@ namespace Hotfix.ChineseCharacter.Download
             _segments.Add("awardencouragementextra");
             if (targetLessonId > 5)
             {
-                _segments.AddRange(_segmentProxy.GetFinalFightSegment(2));
+                _segments.AddRange(_segmentProxy.GetFinalFightSegment(2, true));
             }
         }
 

@@ -27,7 +27,7 @@ namespace Hotfix.ChineseCharacter.History
         protected override void InitMediator(SScene scene)
         {
             var mediator = new HistoryStorySceneMediator(this, scene);
-            GameCMVC.PureMVCUtil.InitSceneMediator(this, mediator);
+            PureMVCUtil.InitSceneMediator(this, mediator);
         }
 
         protected override void InitFinder()

@@ -11,6 +11,7 @@ using int64 = System.Int64;
 using Vector3 = UnityEngine.Vector3;
 using Quaternion = UnityEngine.Quaternion;
 using Random = UnityEngine.Random;
+using BabybusEffectToolkit;
 
 namespace Hotfix.ChineseCharacter.History
 {

@@ -76,7 +76,7 @@ namespace Hotfix.ChineseCharacter.History
             needle.DOMove(_rubPoint.position, 1).SetLink(needle.gameObject).OnComplete((() =>
             {
                 item.RubEffect.SetActive(true);
-                "hscharacterlibai.seg/audio/sound/lb0103001.ogg".PlayAsync(Token);
+                Audio.Sound.PlayAsync("hscharacterlibai.seg/audio/sound/lb0103001.ogg", Token);
                 var seq = DOTween.Sequence();
                 for (int i = 0; i < 8; i++)
                 {

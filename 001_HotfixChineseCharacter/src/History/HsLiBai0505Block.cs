@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using UnityEngine;
+using static XPI.Res;
 
 namespace Hotfix.ChineseCharacter.History
 {

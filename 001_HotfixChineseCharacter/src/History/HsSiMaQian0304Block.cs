@@ -69,7 +69,7 @@ namespace Hotfix.ChineseCharacter.History
         /// </summary>
         private async void LoadBag()
         {
-            IRes<RuntimeAnimatorController> res = await AppCore.Res.Instance.LoadAsync<RuntimeAnimatorController>("historystory.seg/animator/背包.controller",Token);
+            IRes<RuntimeAnimatorController> res = await AppCore.Res.LoadAsync<RuntimeAnimatorController>("historystory.seg/animator/背包.controller",Token);
             if (Destroyed) return;
             if (res != null)
             {

@@ -82,7 +82,7 @@ namespace Hotfix.ChineseCharacter.History
                 _wrongBambooSlips[_currentRoundCount].DOMove(_rightBambooSlips[_currentRoundCount].position, 0.5f).SetDelay(1.8f)
                     .SetLink(_wrongBambooSlips[_currentRoundCount].gameObject).OnStart(() =>
                     {
-                        Sound.Instance.PlayAsync("hscharactersimaqian.seg/audio/sound/smq0304002.ogg",Token, isUseBabyPitch:false);
+                        Sound.PlayAsync("hscharactersimaqian.seg/audio/sound/smq0304002.ogg",Token);
                     }).OnComplete(() =>
                     {
                         _wrongBambooSlips[_currentRoundCount].SetParent(_currentRoundCount % 2 == 0 ? _longBasket : _shortBasket);

@@ -38,7 +38,7 @@ namespace Hotfix.ChineseCharacter.History
 
         protected override async UniTask Load()
         {
-            var itemRes = await AppCore.Res.LoadAsync<GameObject>($"{MetaDefine.Get(NAME).PrefabPath}/item/斧头.prefab");
+            var itemRes = await AppCore.Res.LoadAsync<GameObject>(R.Misc.History.hscharacterwangxizhi_seg.prefab.item._fu_tou_prefab, Token);
             if (Destroyed) return;
             if (itemRes != null && itemRes.Result != null)
                 _itemPre = itemRes.Result;

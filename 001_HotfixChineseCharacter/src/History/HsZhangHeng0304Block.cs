@@ -98,7 +98,7 @@ namespace Hotfix.ChineseCharacter.History
 
         async void LoadBag()
         {
-            IRes<RuntimeAnimatorController> controller = await AppCore.Res.LoadAsync<RuntimeAnimatorController>(GetMoveBagPath(), this.Token);
+            IRes<RuntimeAnimatorController> controller = await AppCore.Res.LoadAsync<RuntimeAnimatorController>(R.Misc.History.historystory_seg.animator._bei_bao_controller, this.Token);
             // The block may be torn down while loading; without this check the controller would be
             // set on a destroyed animator.
             if (Destroyed)

@@ -205,7 +205,7 @@ namespace Hotfix.ChineseCharacter.History
         {
             GameObject effectParent = new GameObject("Item特效");
             effectParent.transform.SetParent(_view.transform);
-            effectParent.Layer(_view.gameObject.layer);
+            effectParent.SetLayer(_view.gameObject.layer);
             RectTransform rectTransform = effectParent.AddComponent<RectTransform>();
             SendNotification("historystorycmds_set_item_effect", effectParent.transform);
         }

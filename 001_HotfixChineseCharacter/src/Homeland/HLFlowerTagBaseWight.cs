@@ -149,7 +149,7 @@ public class HLFlowerTagBaseWight : BaseWidget
     /// 气泡缩放动画
     /// </summary>
     /// <param name="time"></param>
-    public void ReduceFlowerBarScale(float time)
+    public void ReduceFlowerBarScale(float time = 0.15f)
     {
         // The sequence is built once with the scale read at that moment and kept alive, so a later
         // change to _oriScale does not reach it.

@@ -214,7 +214,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
         public void PlayHappyAfterAttack()
         {
-            Scene.Time.AddTimeout(_refObj, () => { PlayIdle(); }, PlayHappy2(true), true);
+            SGlobal.CurrentScene.Time.AddTimeout(_refObj, () => { PlayIdle(); }, PlayHappy2(true), true);
         }
 
         protected override void SetDragState()
@@ -375,11 +375,11 @@ namespace Hotfix.ChineseCharacter.Homeland
 
             if (_moveCoroutine != null)
             {
-                Scene.Coroutine.Remove(_moveCoroutine);
+                SGlobal.CurrentScene.Coroutine.Remove(_moveCoroutine);
                 _moveCoroutine = null;
             }
 
-            _moveCoroutine = Scene.Coroutine.Add(_refObj, SetNextPos(delayTime, forceMove));
+            _moveCoroutine = SGlobal.CurrentScene.Coroutine.Add(_refObj, SetNextPos(delayTime, forceMove));
         }
 
 

@@ -29,7 +29,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 });
             }
         }
-        public void FadeHidePanel(float fadeTime, Action completeCallback)
+        public void FadeHidePanel(float fadeTime = 0.5f, Action completeCallback = null)
         {
             // Shared by all tweens so the callback and deactivation run only once, on the first
             // image to finish.

@@ -132,7 +132,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             }
         }
 
-        public virtual void HideBar(float fadeTime)
+        public virtual void HideBar(float fadeTime = 0.5f)
         {
             // Deactivated before the fades start, so the fade-out is not seen. StopRead(false)
             // keeps other voices playing.
@@ -193,7 +193,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         /// <param name="targetWord"></param>
         /// <param name="isComparePinYin"></param>
         /// <returns></returns>
-        protected List<string> GetNormalWordOptions(int count, WordLibrary targetWord, bool isComparePinYin)
+        protected List<string> GetNormalWordOptions(int count, WordLibrary targetWord, bool isComparePinYin = true)
         {
             var options = new List<string> { targetWord.WORD };
             List<string> pinyins = new List<string> { targetWord.Pinyin };
@@ -311,13 +311,13 @@ namespace Hotfix.ChineseCharacter.Homeland
                     case UI_Frm_HlBossAttackPanelMediator.AttackQuestionType.看图识字:
                     case UI_Frm_HlBossAttackPanelMediator.AttackQuestionType.听音辨字:
                     {
-                        _wordAudioClip = (await AppCore.Facade.GetProxy<HomelandProxy>("HomelandProxy").LoadWordAudio(_targetWord.WORD).SuppressCancellationThrow()).Result.Item2;
+                        _wordAudioClip = (await AppCore.Facade.GetProxy<HomelandProxy>("HomelandProxy").LoadWordAudio(_targetWord.WORD).SuppressCancellationThrow()).Result;
                     }
                         break;
                     case UI_Frm_HlBossAttackPanelMediator.AttackQuestionType.看图选词:
                     case UI_Frm_HlBossAttackPanelMediator.AttackQuestionType.听音选词:
                     {
-                        _wordAudioClip = (await AppCore.Facade.GetProxy<HomelandProxy>("HomelandProxy").LoadWordTermAudio(_targetWord.WORD, _targetWord.Terms[_termsIndex]).SuppressCancellationThrow()).Result.Item2;
+                        _wordAudioClip = (await AppCore.Facade.GetProxy<HomelandProxy>("HomelandProxy").LoadWordTermAudio(_targetWord.WORD, _targetWord.Terms[_termsIndex]).SuppressCancellationThrow()).Result;
                     }
                         break; 
                     case UI_Frm_HlBossAttackPanelMediator.AttackQuestionType.看图填词:
@@ -327,14 +327,14 @@ namespace Hotfix.ChineseCharacter.Homeland
                         // null and only the "audio not loaded" log runs.
                         if (isNeedTip)
                         {
-                            _wordAudioClip = (await AppCore.Facade.GetProxy<HomelandProxy>("HomelandProxy").LoadWordTermAudio(_targetWord.WORD, _targetWord.Terms[_termsIndex],isNeedTip).SuppressCancellationThrow()).Result.Item2;
+                            _wordAudioClip = (await AppCore.Facade.GetProxy<HomelandProxy>("HomelandProxy").LoadWordTermAudio(_targetWord.WORD, _targetWord.Terms[_termsIndex],isNeedTip).SuppressCancellationThrow()).Result;
                         }
                     }
                         break;
                     case UI_Frm_HlBossAttackPanelMediator.AttackQuestionType.选词填句:
                     case UI_Frm_HlBossAttackPanelMediator.AttackQuestionType.选字填句:
                     {
-                        _wordAudioClip = (await AppCore.Facade.GetProxy<HomelandProxy>("HomelandProxy").LoadWordSentenceAudio(_targetWord.WORD, _targetWord.Sentences[_termsIndex]).SuppressCancellationThrow()).Result.Item2;
+                        _wordAudioClip = (await AppCore.Facade.GetProxy<HomelandProxy>("HomelandProxy").LoadWordSentenceAudio(_targetWord.WORD, _targetWord.Sentences[_termsIndex]).SuppressCancellationThrow()).Result;
                     }
                         break;
                 }

@@ -240,7 +240,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             // 读第一次
             yield return Coro.Wait(0.5f);
-            _playAudioIconWidget.Play();
+            _playAudioIconWidget.Play(float.MaxValue);
             yield return Coro.Wait(Audio.Voice.Play("homelandaudio.seg/homelandmainland/audio/voice/vboss01028.ogg").Length);
             yield return Coro.Wait(Audio.Voice.Play(_wordAudioClip.name, _wordAudioClip).Length);
             yield return Coro.Wait(Audio.Voice.Play("homelandaudio.seg/homelandmainland/audio/voice/vboss01029.ogg").Length);

@@ -436,8 +436,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     // Asks the entry menu for the map button. The panel then waits for
                     // _spriteButtonTrans to arrive through SetSpriteButtonTrans.
                     AppCore.Facade.SendNotification("entrycmds_bridge_entry_button",
-                        "homelanddragonboatcmds_send_sprite_ui", (int)(ISpriteUI.BottomOrderLayer.Second),
-                        (int)ISpriteUI.EntryButtonType.小地图按钮);
+                        "homelanddragonboatcmds_send_sprite_ui", 4, 0);
 
 
                     // Polls until SetSpriteButtonTrans supplies the target. There is no timeout,
@@ -577,7 +576,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             moveTool.DOScale(0.5f, duration).SetEase(Ease.Linear).SetLink(moveTool.gameObject);
 
             _curveMover = CurveMover.Move(moveTool.gameObject, targetPos, Vector3.up, duration,
-                moveCompleteCallback: () =>
+                onComplete: () =>
                 {
                     moveTool.SetParent(BaseView.FindObject("展示道具", transform).transform);
                     moveTool.gameObject.SetActive(false);

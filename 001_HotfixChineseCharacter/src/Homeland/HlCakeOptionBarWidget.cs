@@ -9,8 +9,8 @@ using static XPI.Res;
 namespace Hotfix.ChineseCharacter.Homeland
 {
     /// <summary>
-    /// Cake tool bar: one draggable item per row of HlToolTable, with each row's lock state based
-    /// on flower count and unlock points.
+    /// Cake tool bar: one draggable item per cake row of the tool sheet, each locked until the
+    /// child has its flower price.
     /// </summary>
     public class HlCakeOptionBarWidget : HlOptionBarBaseWidget
     {
@@ -42,40 +42,27 @@ namespace Hotfix.ChineseCharacter.Homeland
         
         public override async UniTask InitItems()
         {
+            // ShowTool calls this every time the bar opens, so the items are built only once.
+            if (_hasInit) return;
+            _hasInit = true;
             // The list is created before the await, so the drag and flower checks see an empty
             // list rather than null while loading.
             _currentItemLists = new List<HlCakeOptionItemWidget>();
 
             var tool = await AppCore.Res.LoadAsync<GameObject>($"{AssetUtility.segHomelandCakeSprite}/prefab/hlcakeoptionitem.prefab");
 
-            if (Destroyed || !tool.IsLoaded) return;
+            if (IsDisposed || !tool.IsLoaded) return;
 
-            for (int i = 0; i < Table.HlToolTable.Count; i++)
+            // One item per cake-shop row of the tool sheet, in sheet order. Each item shows the
+            // cake's icon and flower price and is dragged out of the bar's scroll view.
+            var table = Hotfix.Table.Finder.All<Table.HlToolData>();
+            var homelandProxy = AppCore.Facade.GetProxy<HomelandProxy>(HomelandProxy.NAME);
+            for (int i = 0; i < table.Count; i++)
             {
-                // Each item gets its level, the points needed to unlock it, the points already
-                // stored for the cake shop, and the current flower count.
-                var widget = AddItemPrefabToCakePosList(AddWidget<HlCakeOptionItemWidget>(UnityEngine.Object.Instantiate(tool.Result).transform),
-                    Table.HlToolTable[i].Level, Table.HlToolTable[i].UnlockToolPoint,
-                    AppCore.Facade.GetProxy<GameProxy>(GameProxy.NAME).HlGetToolUnlockPoint(HlBuildingType.蛋糕店, Table.HlToolTable[i].ID), GameDataUtils.HlGetFlowerCount()
-                );
-
-                widget.SetToolData(Table.HlToolTable[i].ID);
-                // Index and table are copied into locals so each name callback looks up its own
-                // row and not the last value of the loop.
-                var index = i;
-                var table = Table.HlToolTable;
-                
-                widget.SetItemName(GameDataUtils.HlGetToolShowName(table[index].ToolRes), delegate
-                {
-                   // Finds the list item with this row's ID; before the item is added to the list,
-                   // Find returns null and this throws.
-                   return table[index].ID== _currentItemLists.Find(x => table[index].ID==x.ToolData.ID).ToolData.ID;
-                });
-                
-                // Icons load one at a time, and an item is added to the list only after its icon
-                // is set.
-                await widget.SetIconSprite($"{GameRes.segHomeland}/homelandcakespritemap/{table[index].ToolRes}");
-
+                if (!table[i].ID.StartsWith("蛋糕店_")) continue;
+                var widget = AddWidget<HlCakeOptionItemWidget>(UnityEngine.Object.Instantiate(tool.Result, Container.transform).transform);
+                widget.InitItem(ChineseCharacterUtility.GetEnumByString<HlToolDes>(table[i].ID), table[i].Price, homelandProxy,
+                    ScrollRect_ScrollRect.OnBeginDrag, ScrollRect_ScrollRect.OnDrag, ScrollRect_ScrollRect.OnEndDrag);
                 _currentItemLists.Add(widget);
             }
         }

@@ -11,8 +11,6 @@ namespace Hotfix.ChineseCharacter.Homeland
     using Hotfix;
     using App.Main;
     using static XPI.Res;
-    using FishPlayer = XPI.Aud.IPlayer;
-    using FishPlayByManager = XPI.Aud.PlayByManager;
     using FishPlayOptions = XPI.Aud.PlayOptions;
     using PureMVC.Core;
     using DG.Tweening;

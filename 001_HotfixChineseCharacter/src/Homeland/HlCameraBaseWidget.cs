@@ -136,7 +136,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         /// 0.1–0.6s, so a 5-unit move takes 0.6s. Any running drag is ended first so it cannot
         /// fight the tween.
         /// </summary>
-        public void AutoMoveToTaregt(float x, Action action, float t = -1)
+        public void AutoMoveToTaregt(float x, Action action = null, float t = -1)
         {
             ForceSetCameraEndDrag(true);
             var time = t;
@@ -155,7 +155,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         }
 
         //镜头移动的方法
-        public void SetCameraToTargetArea(float posX, Action action)
+        public void SetCameraToTargetArea(float posX, Action action = null)
         {
             var deleteX = posX;
             var terminal = transform.position;

@@ -114,7 +114,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             _targetLollipop.gameObject.SetActive(true);
         }
 
-        public void UpToLayer(HlCandyLollipopLevelType levelType, float d)
+        public void UpToLayer(HlCandyLollipopLevelType levelType, float d = 1f)
         {
             int layer = 0;
             switch (levelType)

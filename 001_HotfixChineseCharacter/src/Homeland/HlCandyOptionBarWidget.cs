@@ -33,6 +33,31 @@ namespace Hotfix.ChineseCharacter.Homeland
         }
 
         /// <summary>
+        /// Builds one item per candy-land ball row of the tool sheet, in sheet order, the first
+        /// time the bar is filled; ShowTool calls this each time the bar opens.
+        /// </summary>
+        public override async UniTask InitItems()
+        {
+            if (_hasInit) return;
+            _hasInit = true;
+            _currentItemLists = new List<HlCandyOptionItemWidget>();
+
+            var item = await AppCore.Res.LoadAsync<GameObject>(HlCandyOptionItemWidget.AB, Token);
+            if (IsDisposed || !item.IsLoaded) return;
+
+            var table = Hotfix.Table.Finder.All<HlToolData>();
+            var homelandProxy = AppCore.Facade.GetProxy<HomelandProxy>(HomelandProxy.NAME);
+            for (int i = 0; i < table.Count; i++)
+            {
+                if (!table[i].ID.StartsWith("糖果乐园_")) continue;
+                var widget = AddWidget<HlCandyOptionItemWidget>(UnityEngine.Object.Instantiate(item.Result, Container.transform).transform);
+                widget.InitItem(ChineseCharacterUtility.GetEnumByString<HlToolDes>(table[i].ID), table[i].Price, homelandProxy,
+                    ScrollRect_ScrollRect.OnBeginDrag, ScrollRect_ScrollRect.OnDrag, ScrollRect_ScrollRect.OnEndDrag);
+                _currentItemLists.Add(widget);
+            }
+        }
+
+        /// <summary>
         /// Scrolls smoothly to the far left over 0.7 s before running the callback.
         /// </summary>
         public override void ShowToolInScroll(Action action)

@@ -1144,7 +1144,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                         else
                         {
                             // At most five eat sounds play at once. Extra ones replace the oldest.
-                            Sound.Play("homelandcandysprite.seg/audio/sound/sfxcgjld05006.ogg", new() { MaxNumAllowed = 5, MaxNumPlayStrategy = XPI.Aud.MaxNumPlayStrategy.ReplaceOldest }); //音效 吃糖
+                            Sound.Play("homelandcandysprite.seg/audio/sound/sfxcgjld05006.ogg", new XPI.Aud.PlayOptions() { MaxNumAllowed = 5, MaxNumPlayStrategy = XPI.Aud.MaxNumPlayStrategy.ReplaceOldest }); //音效 吃糖
                         }
 
                         if (_isNeedGuide)

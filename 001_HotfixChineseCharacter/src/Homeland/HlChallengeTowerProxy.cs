@@ -401,7 +401,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 _homelandProxy.SetForceReturnToMap();
             }
 
-            _entranceType = _gameProxy.GetEnterType();
+            _entranceType = _gameProxy.GetEnterType(true);
             CheckIsNeedPrompterGuide();
             _chosenQuestionType = new List<HlTowerQuestionType>();
             _allAnswerWordList = new List<string>();
@@ -421,8 +421,8 @@ namespace Hotfix.ChineseCharacter.Homeland
         public void EndBack()
         {
             SaveData();
-            AppCore.Facade.GetProxy<DravedexEventProxy>().SendTowerFinish(_currentFloor, GetDravedexEventBossIndex(), _isDead);
-            AppCore.Facade.GetProxy<DravedexEventProxy>().SendSpriteFinish(DravedexEventProxy.SpriteHomeModule.挑战塔);
+            AppCore.Facade.GetProxy<SharjahEventProxy>().SendTowerFinish(_currentFloor, GetDravedexEventBossIndex(), _isDead);
+            AppCore.Facade.GetProxy<SharjahEventProxy>().SendSpriteFinish(SharjahEventProxy.SpriteHomeModule.挑战塔);
             // Each entrance type returns to its own place: study-limited goes to the map, the
             // sprite house reloads that scene and marks the entry as the tower, and any other type
             // uses the homeland back button.
@@ -431,7 +431,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 case EntranceType.学习限制:
                     SendNotification("nativeloginmanagercmds_check_send_game_data");
                     //派发事件完成
-                    AppCore.Facade.GetProxy<DravedexEventProxy>().SendFinishModule(DravedexEventProxy.ModuleType.精灵岛);
+                    AppCore.Facade.GetProxy<SharjahEventProxy>().SendFinishModule(SharjahEventProxy.ModuleType.精灵岛);
                     SendNotification("appcmd_open_map");
                     break;
                 case EntranceType.精灵之家:
@@ -634,7 +634,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         /// </summary>
         /// <param name="isRight"></param>
         /// <returns></returns>
-        public float PlayPrepareEffect(Vector3 pos, bool isRight)
+        public float PlayPrepareEffect(Vector3 pos, bool isRight = true)
         {
             // Moves the effect 50 units along z to set its depth relative to the scene objects; a
             // wrong answer's charge is also shifted 55 units along x.

@@ -365,7 +365,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             // switches.
             if (_greyMat == null)
             {
-                var res = await AppCore.Res.LoadAsync<Material>("_com#storymap/prefab/b/去色.mat", token, policy: ReleasePolicy.Reset);
+                var res = await AppCore.Res.LoadAsync<Material>("_com#storymap/prefab/b/去色.mat", token, releasePolicy: ReleasePolicy.Reset);
 #pragma warning disable CS8625
                 _greyMat = new Material(res.Result);
 #pragma warning restore CS8625

@@ -189,7 +189,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         /// 缓慢恢复动画区块
         /// </summary>
         /// <param name="targetSpeed"></param>
-        protected void SlowDownAnimatorSpeedClamp(float targetSpeed)
+        protected void SlowDownAnimatorSpeedClamp(float targetSpeed = 1f)
         {
             if (_animatorTween != null)
             {

@@ -20,7 +20,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             // The blocking .Result load runs on the main thread.
             if (Character.name!="汉字@新多宝_日常服_NOani_0")
             {
-                Character.GetComponent<UnityEngine.Animator>().runtimeAnimatorController = Res.Load<UnityEngine.RuntimeAnimatorController>("homelandholiday.seg/animator/汉字@新多宝_日常服_noani_0.controller").Result;
+                Character.GetComponent<UnityEngine.Animator>().runtimeAnimatorController = AppCore.Res.Load<UnityEngine.RuntimeAnimatorController>("homelandholiday.seg/animator/汉字@新多宝_日常服_noani_0.controller").Result;
             }
 
             XPI.Log.Info("节日说话角色加载结束",UnityEngine.Color.yellow);

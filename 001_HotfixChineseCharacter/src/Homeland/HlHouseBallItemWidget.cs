@@ -28,6 +28,33 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
         }
 
+        /// <summary>
+        /// Finds the three copies of the ball (the one the child drags, the one the animancer
+        /// moves while a sprite plays with it, and the one that rides the slide) and its shadow,
+        /// caches the ball's own clip under "待机" for ResetState and makes the dragged copy a
+        /// tool of the garden.
+        /// </summary>
+        public void InitBall()
+        {
+            _moveBallTrans = FindObject("移动球", transform).transform;
+            _animatorBallTrans = FindObject("动画球", transform).transform;
+            _sliderBallTrans = FindObject("滑梯球", transform).transform;
+            _ballShadow = FindObject("阴影", transform);
+            _animancer = _animatorBallTrans.GetComponent<AnimancerComponent>();
+            _ballAnimaDic = new Dictionary<string, AnimationClip>();
+            var idleClip = AppCore.Res.Load<AnimationClip>(R.Main.Homeland.homelandspritehouse_seg.animation._qiu__jing_ling_zhi_jia__diao_luo_anim);
+            if (idleClip.IsLoaded)
+            {
+                _ballAnimaDic.Add("待机", idleClip.Result);
+            }
+
+            _dragTrans = _moveBallTrans;
+            InitNormalData();
+            SetInputLimit(HouseLimitAreaType.花园限制区);
+            _animatorBallTrans.gameObject.SetActive(false);
+            _sliderBallTrans.gameObject.SetActive(false);
+        }
+
         public void SetBallShadow(bool isShow)
         {
             _ballShadow.SetActive(isShow);

@@ -159,7 +159,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 delaySecond = Audio.Voice.Play("homelandaudio.seg/homelandspritehouse/audio/voice/vjld01148.ogg").Length;
             }
 
-            var (isCanceled, _) = await UniTask.DelaySeconds(delaySecond).SuppressCancellationThrow();
+            var isCanceled = await UniTask.DelaySeconds(delaySecond).SuppressCancellationThrow();
             if (IsDisposed) return;
             //修复快速点击连吹多个气球Bug
             AppCore.Facade.SendNotification("hlhousecameracmds_close_camera_lock_state", "气球机 ClickBalloonButton");
@@ -185,7 +185,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
             // The balloon joins the list only after blowing finishes; if the widget is disposed
             // meanwhile it is never added or arranged.
-            var (isCanceled, _) = await balloonWidget.BlowBalloon(BalloonsParent.transform).SuppressCancellationThrow();
+            var isCanceled = await balloonWidget.BlowBalloon(BalloonsParent.transform).SuppressCancellationThrow();
             if (IsDisposed) return;
             _allGenerateBalloonWidgets.Add(balloonWidget);
 

@@ -237,18 +237,18 @@ namespace Hotfix.ChineseCharacter.Homeland
             }
             _interactiveToolWidgets = new HlHouseBathInteractiveToolWidget[3];
             _washToolWidgets = new HlHouseBathWashToolWidget[3];
-            // Walks the BathLittleToolType values from 洗澡区_反馈道具_飞机 to 洗澡区_手套泡沫球 in enum order, so
+            // Walks the BathLittleToolType values from 洗澡区_反馈道具_飞机 to 洗澡区_洗澡道具_毛巾 in enum order, so
             // they must be contiguous. Indices 0-2 fill _interactiveToolWidgets and indices 3
             // onward fill _washToolWidgets, which also has three slots. Child i of "正常/小道具" must
             // be in the same order as the enum.
-            for (int i = 0, toolType = (int)BathLittleToolType.洗澡区_反馈道具_飞机; toolType <= (int)BathLittleToolType.洗澡区_手套泡沫球; toolType++, i++)
+            for (int i = 0, toolType = (int)BathLittleToolType.洗澡区_反馈道具_飞机; toolType <= (int)BathLittleToolType.洗澡区_洗澡道具_毛巾; toolType++, i++)
             {
                 bool isCanShow;
                 bool isNew = false;
                 BathLittleToolType currentType = (BathLittleToolType)toolType;
                 HlSpriteHouseTool hlSpriteHouseTool = tableDataProxy.ToolGetHouseTool(currentType.ToString());
-                //生日道具只能通过礼物展示
-                if(tableDataProxy.ChangeToolGetType(hlSpriteHouseTool.ToolGetType) == HomeLandWashToolGetType.生日界面生成) {
+                //幼小衔接道具只能通过礼物展示
+                if(tableDataProxy.ChangeToolGetType(hlSpriteHouseTool.ToolGetType) == ToolGetType.幼小衔接) {
                     isCanShow = false;
                     isNew = false;
                 }

@@ -30,7 +30,7 @@ namespace Hotfix.ChineseCharacter.Homeland {
         /// </summary>
         public void InitToolData(string tName, ToolGetType getType, int price, bool isLock, bool isNew, bool isHolidayTool = false) {
             toolName = tName;
-            _foodType = toolName.GetEnumByString<FridgeFoodType>();
+            _foodType = ChineseCharacterUtility.GetEnumByString<FridgeFoodType>(toolName);
             _getType = getType;
             _isLock = isLock;
             _price = price;

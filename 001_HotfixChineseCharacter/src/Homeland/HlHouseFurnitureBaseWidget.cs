@@ -1005,7 +1005,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         /// <summary>
         /// 播放幼小衔接/测试塔出现特效
         /// </summary>
-        protected void ShowNewEffect(Vector3 pos, float localScale)
+        protected void ShowNewEffect(Vector3 pos, float localScale = 2f)
         {
             // The effect id is returned so it can be hidden after 1.5 s. An id of -1 means no
             // effect was shown, so there is nothing to hide.

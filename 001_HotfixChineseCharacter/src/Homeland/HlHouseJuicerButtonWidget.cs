@@ -51,7 +51,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         protected override void OnDispose()
         {
             base.OnDispose();
-            transform.gameObject.UnHandUpdateEvent(UpdateDuringDown);
+            transform.gameObject.UnHandleUpdateEvent(UpdateDuringDown);
         }
 
         private bool _hasClick = false;

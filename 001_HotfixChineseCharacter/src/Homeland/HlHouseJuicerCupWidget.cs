@@ -73,7 +73,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             _isCanDrag = true;
         }
 
-        public void PlayFullCup(float delayTime, float duration)
+        public void PlayFullCup(float delayTime, float duration = 1f)
         {
             // Dragging is enabled only when the fill finishes, after delayTime + duration seconds;
             // for example, 0.5 + 1 gives 1.5 s.

@@ -287,7 +287,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 return;
             }
 
-            CheckFlowerUnlock(checkServerData: true);
+            CheckFlowerUnlock(true);
         }
 
         /// <summary>

@@ -27,7 +27,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             }
             base.ClickDown(data);
             _isClicking = true;
-            ILRuntime.Redstone.SGlobal.Audio.Sound.Play("_com/audio/sound/sfxcgty01001.ogg");
+            Audio.Sound.Play("_com/audio/sound/sfxcgty01001.ogg");
         }
 
         protected override void ClickUp(PointerEventData data)

@@ -31,7 +31,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             }
             base.ClickDown(data);
             _isClicking = true;
-            ILRuntime.Redstone.SGlobal.Audio.Sound.Play("_com/audio/sound/sfxcgty01001.ogg");
+            Audio.Sound.Play("_com/audio/sound/sfxcgty01001.ogg");
         }
 
         protected override void ClickUp(PointerEventData data)
@@ -62,7 +62,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             }
             else
             {
-                ILRuntime.Redstone.SGlobal.Audio.Sound.Play("homelandaudio.seg/homelandspritehouse/audio/sound/sfxcgjld01073.ogg");
+                Audio.Sound.Play("homelandaudio.seg/homelandspritehouse/audio/sound/sfxcgjld01073.ogg");
                 _lightOnEffect.SetActive(true);
                 _lightOffEffect.SetActive(false);
                 _isOpen = true;

@@ -69,7 +69,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             base.Initialize();
             InitTool();
             _inputControl = new HlHouseInputControl();
-            _inputControl.SetInputCallback(transform.name);
+            _inputControl.SetInputCallback(transform.name, null, null, null, null);
         }
 
         private HlHouseProxy _houseProxy;

@@ -79,9 +79,9 @@ namespace Hotfix.ChineseCharacter.Homeland
         public float PlantGrowing()
         {
             _sb.Clear();
-            // Seed types ordered before root_000_Mushroom use the fruiting state names, the rest
-            // use the sprouting and maturing ones.
-            if (_seedType < HlHouseProxy.PlantingSeedType.root_000_Mushroom)
+            // Seed types ordered before MushRoom use the fruiting state names, the rest use the
+            // sprouting and maturing ones.
+            if (_seedType < HlHouseProxy.PlantingSeedType.MushRoom)
             {
                 _sb.Append(_houseProxy.GetPlantName(_seedType))
                     .Append("_精灵之家_生长");
@@ -101,7 +101,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         public float PlantRipe()
         {
             _sb.Clear();
-            if (_seedType < HlHouseProxy.PlantingSeedType.root_000_Mushroom)
+            if (_seedType < HlHouseProxy.PlantingSeedType.MushRoom)
             {
                 _sb.Append(_houseProxy.GetPlantName(_seedType))
                     .Append("_精灵之家_结果");

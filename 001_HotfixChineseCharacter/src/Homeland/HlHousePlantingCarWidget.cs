@@ -199,8 +199,8 @@ namespace Hotfix.ChineseCharacter.Homeland
                 // has run.
                 go.SetActive(false);
                 var isNewUnlockTool = false;
-                if (tool.ToolGetType == (int)ToolGetType.NewUnLocked ||
-                    tool.ToolGetType == (int)ToolGetType.AlreadyUnLocked)
+                if (tool.ToolGetType == (int)ToolGetType.小红花解锁 ||
+                    tool.ToolGetType == (int)ToolGetType.礼物盒解锁)
                 {
                     isNewUnlockTool = _newShowUnlockTool.Exists(x => x == toolID); 
                 }
@@ -283,9 +283,9 @@ namespace Hotfix.ChineseCharacter.Homeland
             var unLockHouseTools = _hlGameProxy.GetHlHouseSeedData();
             var toolsKeyValuePairs = _houseProxy.GetSeedData();
             var showTools = new List<HlSpriteHouseTool>();
-            // The enum range is inclusive from Corn to Sunflower, and this order decides the
+            // The enum range is inclusive from Corn to Strawberry, and this order decides the
             // left-to-right order of the bar.
-            for (var i = HlHouseProxy.PlantingSeedType.Corn; i <= HlHouseProxy.PlantingSeedType.Sunflower; i++)
+            for (var i = HlHouseProxy.PlantingSeedType.Corn; i <= HlHouseProxy.PlantingSeedType.Strawberry; i++)
             {
                 var spriteHouseTool = toolsKeyValuePairs[i];
                 // 通过解锁的判断是否增加到车里

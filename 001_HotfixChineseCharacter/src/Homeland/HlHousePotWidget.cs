@@ -532,7 +532,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             }
             if (gameObject!=null)
             {
-                gameObject.UnHandUpdateEvent(CookingCheckUpdate);
+                gameObject.UnHandleUpdateEvent(CookingCheckUpdate);
                 BaseView.FindObject("正常/旋转箭头", transform).SetActive(false);
             }
         }
@@ -637,7 +637,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 if (_allFinishFoodData[i].FoodIngredients != "空" && CheckIsThisFood(_allFinishFoodData[i].FoodIngredients))
                 {
                     isGrantFood = true;
-                    finishType = _allFinishFoodData[i].ID.GetEnumByString<FinishFoodType>();
+                    finishType = ChineseCharacterUtility.GetEnumByString<FinishFoodType>(_allFinishFoodData[i].ID);
                     break;
                 }
             }

@@ -153,7 +153,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             IsEditor = Application.isEditor;
 
-            entranceType = Facade.GetProxy<GameProxy>(GameProxy.NAME).GetEnterType();
+            entranceType = Facade.GetProxy<GameProxy>(GameProxy.NAME).GetEnterType(true);
         }
 
         protected override void OnRemoved()
@@ -631,7 +631,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             _oriWashEffectDic = new Dictionary<WashEffectType, GameObject>();
             // The loop relies on the enum values between these two bounds being contiguous. Each
             // value's name doubles as its prefab file name.
-            for (var washType = WashEffectType.泡沫特效白; washType <= WashEffectType.泡沫特效蓝; washType++)
+            for (var washType = WashEffectType.泡沫特效白; washType <= WashEffectType.泡沫特效黄; washType++)
             {
                 var reference =
                     await AppCore.Res.LoadAsync<GameObject>(
@@ -826,7 +826,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         /// <param name="inputControl"></param>
         /// <param name="parent"></param>
         /// <param name="isForceAttach"></param>
-        public void AddInputControl(HlHouseInputControl inputControl, Transform parent, bool isForceAttach = false)
+        public void AddInputControl(HlHouseInputControl inputControl, Transform parent = null, bool isForceAttach = false)
         {
             // One entry per InputName. A second control with the same name is ignored and gets no
             // touch id.
@@ -1784,7 +1784,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             CurrentGuideSprite = null;
         }
 
-        public bool CheckGuide(HlHouseSpriteWidget houseSpriteWidget, bool isIgnoreCameraMove)
+        public bool CheckGuide(HlHouseSpriteWidget houseSpriteWidget, bool isIgnoreCameraMove = false)
         {
             if (houseSpriteWidget.MissionFurniture != null)
                 if (houseSpriteWidget.MissionFurniture.toolName == FurnitureType.种植区_新家具_种子车.ToString())
@@ -2057,7 +2057,11 @@ namespace Hotfix.ChineseCharacter.Homeland
             Pepper,
             Watermelon,
             Lemon,
-            Strawberry
+            Strawberry,
+            // No seed of this version grows into these two; the plant and plot code still checks
+            // for them.
+            fruit_000_Apple,
+            LiuLianHuaFruit,
         }
 
         public enum PlantingGrowingStateType

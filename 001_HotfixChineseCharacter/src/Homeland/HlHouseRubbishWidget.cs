@@ -34,7 +34,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 return;
             }
             StartInput();
-            ILRuntime.Redstone.SGlobal.Audio.Sound.Play("_com/audio/sound/sfxcgty01001.ogg");
+            Audio.Sound.Play("_com/audio/sound/sfxcgty01001.ogg");
             _isClicking = true;
             _clickDownCallback?.Invoke();
         }

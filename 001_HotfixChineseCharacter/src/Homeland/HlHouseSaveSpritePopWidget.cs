@@ -17,7 +17,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         private string _saveSpriteId;
         private IAudioPlaybackInfo _loopCrySoundInfo;
 
-        public void ShowPop(string saveSpriteId, Action callback, bool hasSaveSpritePopGuide)
+        public void ShowPop(string saveSpriteId, Action callback = null, bool hasSaveSpritePopGuide = false)
         {
             _endCallback = callback;
             _saveSpriteId = saveSpriteId;

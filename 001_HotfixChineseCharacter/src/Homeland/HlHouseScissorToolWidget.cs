@@ -82,7 +82,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             if(!CheckIsCanInteractive() || _isCutting)return;
             StartInput();
             _isClicking = true;
-            base.Audio.Sound.Play("_com/audio/sound/sfxcgty01001.ogg", false); 
+            Audio.Sound.Play("_com/audio/sound/sfxcgty01001.ogg", false); 
             _dragTrans.DOKill();
             _dragTrans.DOScale(_oriScale*_dragScale,0.125f).SetLink(_dragTrans.gameObject);
         }

@@ -392,7 +392,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     }
 
                     var screenPos = _mainCamera.WorldToScreenPoint(wPos);
-                    var uiPos = UICamera.ScreenToWorldPoint(screenPos);
+                    var uiPos = AppCore.UI.UICamera.ScreenToWorldPoint(screenPos);
                     uiPos.z = 0;
                     AppCore.Facade.SendNotification("homelandcmds_play_cost_and_trail_effect", _price, uiPos, "精灵之家二级道具",
                         _flowerTagBaseWight, false);

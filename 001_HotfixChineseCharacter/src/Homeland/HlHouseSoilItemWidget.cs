@@ -218,7 +218,7 @@ public class HlHouseSoilItemWidget : BaseWidget
                 _plantItemWidget = AddWidget<HlHousePlantItemWidget>(objPlant.transform);
                 _plantItemWidget.InitPlant(seedType, this);
                 waitTime = _plantItemWidget.PlantGrowing();
-                Sound.Play("homelandaudio.seg/homelandspritehouse/audio/sound/sfxcgjld01088.ogg");
+                Audio.Sound.Play("homelandaudio.seg/homelandspritehouse/audio/sound/sfxcgjld01088.ogg");
                 // _seedTf comes from the 种子 state, which SetStartPlanting always enters first.
                 // Reaching 生长 without it would throw here.
                 _seedTf.GetChild(0).GetComponent<Animator>().Play("种子_精灵之家_生长", 0, 0);
@@ -541,7 +541,7 @@ public class HlHouseSoilItemWidget : BaseWidget
             scissorToolWidget.PlayCutAnim();
             await UniTask.DelaySeconds(0.2f).SuppressCancellationThrow();
             ResetSoil();
-            Sound.Play("homelandaudio.seg/homelandspritehouse/audio/sound/sfxcgjld01089.ogg");
+            Audio.Sound.Play("homelandaudio.seg/homelandspritehouse/audio/sound/sfxcgjld01089.ogg");
             // Hiding and then showing again restarts the refresh effect even if it is already
             // playing. ResetSoil does this as well, so a cut plays it twice.
             App.Main.EffectManager.HideHolders("RefreshEffect_Holder",

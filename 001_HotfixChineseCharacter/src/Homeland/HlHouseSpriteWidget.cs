@@ -1927,7 +1927,7 @@ namespace Hotfix.ChineseCharacter.Homeland {
         }
 
         // 退出坐着状态
-        public void ExitSitState(Vector3 fallPos,bool hasAnima,float delayMoveTime){
+        public void ExitSitState(Vector3 fallPos,bool hasAnima = true,float delayMoveTime = 0f){
             // Leaving a seat cancels any meal or drink still in progress.
             RemoveFood();
             RemoveDrink();
@@ -2140,9 +2140,9 @@ namespace Hotfix.ChineseCharacter.Homeland {
             if(_washEffectDic == null || _currentShowType == null || _currentShowType.Count == 0){
                 return;
             }
-            // This walks every WashEffectType from the first foam value to the large foam value.
+            // This walks every WashEffectType from the first foam value to the last one.
             // It relies on those enum values being contiguous.
-            for(var i = WashEffectType.泡沫特效白;i<=WashEffectType.泡沫大特效;i++){
+            for(var i = WashEffectType.泡沫特效白;i<=WashEffectType.泡沫特效黄;i++){
                 if(_currentShowType.Contains(i) && _washEffectDic.ContainsKey(i)){
                     for(var j =0;j < _washEffectDic[i].Count;j++){
                         HideTrans(_washEffectDic[i][j]);
@@ -3356,7 +3356,7 @@ namespace Hotfix.ChineseCharacter.Homeland {
             }
         }
 
-        public void StopAllMove(bool isDisEnableNav,bool isFaceCamera = true){
+        public void StopAllMove(bool isDisEnableNav = true,bool isFaceCamera = true){
             // The order matters: leave the follow list, stop the wander, then cancel any forced
             // move.
             _houseProxy.RemoveCurrentFollowSprite(true,this);

@@ -48,7 +48,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             }
             base.ClickDown(data);
             _isClicking = true;
-            ILRuntime.Redstone.SGlobal.Audio.Sound.Play("_com/audio/sound/sfxcgty01001.ogg");
+            Audio.Sound.Play("_com/audio/sound/sfxcgty01001.ogg");
         }
 
         protected override void ClickUp(PointerEventData data)
@@ -73,7 +73,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             // Marks the lamp as pouring before anything else runs, so ClickUp on this or another
             // tool sees the flag during this pour.
             HouseProxy.UpdateTopFlowerPouring(true);
-            ILRuntime.Redstone.SGlobal.Audio.Sound.Play("homelandaudio.seg/homelandspritehouse/audio/sound/sfxcgjld01018.ogg");
+            Audio.Sound.Play("homelandaudio.seg/homelandspritehouse/audio/sound/sfxcgjld01018.ogg");
             _animator.SetTrigger("喷饮料");
             // The callback receives the drink type before PlayEffect advances it, so the callback
             // and the effect refer to the same drink.

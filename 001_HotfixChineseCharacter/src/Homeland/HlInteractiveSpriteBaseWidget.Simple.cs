@@ -342,7 +342,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             StopMove(false);
         }
 
-        protected virtual void StopMove(bool isDisEnableAav)
+        protected virtual void StopMove(bool isDisEnableAav = true)
         {
             // A move is considered running only while _moveCoroutine is set. Stopping it also
             // switches back to idle and halts the agent.
@@ -1121,7 +1121,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         /// 以当前材质颜色脏为目标色进行渐变
         /// </summary>
         /// <param name="lerp">结束时的lerp</param>
-        public void ChangeColor(Color color, float lerp, float duration, float delayTimeChange)
+        public void ChangeColor(Color color, float lerp, float duration, float delayTimeChange = 0f)
         {
             Renderer[] skinnedMeshRenderers = GetSelfAllRenderer();
             foreach (Renderer skinnedMeshRenderer in skinnedMeshRenderers)

@@ -4,6 +4,7 @@ using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.UI;
 using XPI;
+using App.Main;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

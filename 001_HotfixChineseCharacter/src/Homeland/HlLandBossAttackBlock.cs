@@ -166,7 +166,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             _defenceWidget = AddWidget<HlLandDefenceWidget>(_view.ProtectLand.transform);
             _defenceWidget.InitDefence(enemyCount);
 
-            AppCore.Facade.GetProxy<DravedexEventProxy>(DravedexEventProxy.NAME).SendDefendGenerate();
+            AppCore.Facade.GetProxy<SharjahEventProxy>(SharjahEventProxy.NAME).SendDefendGenerate();
         }
 
         //小怪物出现入场结束 开始交互
@@ -250,7 +250,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 AppCore.Facade.SendNotification(HomelandMainLandCmds.SET_BUTTON_IS_CAN_CLICK, true);
             }
 
-            AppCore.Facade.GetProxy<DravedexEventProxy>(DravedexEventProxy.NAME).SendDefendTrigger();
+            AppCore.Facade.GetProxy<SharjahEventProxy>(SharjahEventProxy.NAME).SendDefendTrigger();
 
             
             AppCore.Facade.SendNotification(HomelandMainLandCmds.SHOW_MASK_CLICK);
@@ -349,7 +349,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         //答错题目
         private void DefenceQuestionFail()
         {
-            AppCore.Facade.GetProxy<DravedexEventProxy>(DravedexEventProxy.NAME).SendDefendFinish(false);
+            AppCore.Facade.GetProxy<SharjahEventProxy>(SharjahEventProxy.NAME).SendDefendFinish(false);
             _defenceQuestionPanelWidget.HideQuestion();
             ExitDefenceQuestionState(false);
         }
@@ -469,7 +469,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             {
                 return;
             }
-            AppCore.Facade.GetProxy<DravedexEventProxy>(DravedexEventProxy.NAME).SendVillainTrigger(_view.homelandCommonProxy.GetAttackDay());
+            AppCore.Facade.GetProxy<SharjahEventProxy>(SharjahEventProxy.NAME).SendVillainTrigger(_view.homelandCommonProxy.GetAttackDay());
 
 			Log.Info("开始触发boss进攻");
 			Audio.Sound.Play(UrlDefine.boss_happen());

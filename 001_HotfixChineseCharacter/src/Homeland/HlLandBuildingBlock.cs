@@ -172,7 +172,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             Log.Info($"精灵岛 获取当前节日配置信息：{holidayType}");
             switch (holidayType)
             {
-                case HolidayType.None:
+                case HolidayType.无:
                     break;
                 case HolidayType.春节:
                     IRes<GameObject> res = await AppCore.Res.LoadAsync<GameObject>("homelandholiday.seg/prefab/精灵岛春节对象.prefab", Token);

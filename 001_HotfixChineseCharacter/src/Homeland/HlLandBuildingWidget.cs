@@ -243,17 +243,17 @@ namespace Hotfix.ChineseCharacter.Homeland
                 switch (buildingType)
                 {
                     case HlBuildingType.公园:
-                        AppCore.Facade.GetProxy<SharjahEventProxy>("SharjahEventProxy").SendSpriteEnter(SharjahEventProxy.SpriteHomeModule.公园, SharjahEventProxy.SpriteHomeCondition.不可解锁, SharjahEventProxy.SpriteHomeEntrance.点击建筑);
+                        AppCore.Facade.GetProxy<SharjahEventProxy>("SharjahEventProxy").SendSpriteEnter(SharjahEventProxy.SpriteHomeModule.公园, SharjahEventProxy.SpriteHomeCondition.不可解锁, SharjahEventProxy.SpriteHomeEntrance.点击建筑, AppCore.Facade.GetProxy<GameProxy>(GameProxy.NAME).HlIsAllBuildingUnlock());
                         _homelandProxy.PlayVoice("homelandmainland.seg/audio/voice/vjld02010.ogg");
                         AppCore.Facade.SendNotification(AppCmd.SHOW_BACK_CLICK_GUIDE, false, false);
                         break;
                     case HlBuildingType.超市:
-                        AppCore.Facade.GetProxy<SharjahEventProxy>("SharjahEventProxy").SendSpriteEnter(SharjahEventProxy.SpriteHomeModule.超市, SharjahEventProxy.SpriteHomeCondition.不可解锁, SharjahEventProxy.SpriteHomeEntrance.点击建筑);
+                        AppCore.Facade.GetProxy<SharjahEventProxy>("SharjahEventProxy").SendSpriteEnter(SharjahEventProxy.SpriteHomeModule.超市, SharjahEventProxy.SpriteHomeCondition.不可解锁, SharjahEventProxy.SpriteHomeEntrance.点击建筑, AppCore.Facade.GetProxy<GameProxy>(GameProxy.NAME).HlIsAllBuildingUnlock());
                         _homelandProxy.PlayVoice("homelandmainland.seg/audio/voice/vjld02009.ogg");
                         AppCore.Facade.SendNotification(AppCmd.SHOW_BACK_CLICK_GUIDE, false, false);
                         break;
                     case HlBuildingType.精灵之家:
-                        AppCore.Facade.GetProxy<SharjahEventProxy>("SharjahEventProxy").SendSpriteEnter(SharjahEventProxy.SpriteHomeModule.精灵之家, SharjahEventProxy.SpriteHomeCondition.不可解锁, SharjahEventProxy.SpriteHomeEntrance.点击建筑);
+                        AppCore.Facade.GetProxy<SharjahEventProxy>("SharjahEventProxy").SendSpriteEnter(SharjahEventProxy.SpriteHomeModule.精灵之家, SharjahEventProxy.SpriteHomeCondition.不可解锁, SharjahEventProxy.SpriteHomeEntrance.点击建筑, AppCore.Facade.GetProxy<GameProxy>(GameProxy.NAME).HlIsAllBuildingUnlock());
 
                         // Only 精灵之家 during the guide passes true as the first ShowBackClickGuide
                         // flag. Every other case passes false.
@@ -269,7 +269,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                         _homelandProxy.PlayVoice("homelandmainland.seg/audio/voice/vjld02011.ogg");
                         break;
                     case HlBuildingType.挑战塔:
-                        AppCore.Facade.GetProxy<SharjahEventProxy>("SharjahEventProxy").SendSpriteEnter(SharjahEventProxy.SpriteHomeModule.挑战塔, SharjahEventProxy.SpriteHomeCondition.不可解锁, SharjahEventProxy.SpriteHomeEntrance.点击建筑);
+                        AppCore.Facade.GetProxy<SharjahEventProxy>("SharjahEventProxy").SendSpriteEnter(SharjahEventProxy.SpriteHomeModule.挑战塔, SharjahEventProxy.SpriteHomeCondition.不可解锁, SharjahEventProxy.SpriteHomeEntrance.点击建筑, AppCore.Facade.GetProxy<GameProxy>(GameProxy.NAME).HlIsAllBuildingUnlock());
                         _homelandProxy.PlayVoice("homelandmainland.seg/audio/voice/vjld02012.ogg");
                         AppCore.Facade.SendNotification(AppCmd.SHOW_BACK_CLICK_GUIDE, false, false);
                         break;

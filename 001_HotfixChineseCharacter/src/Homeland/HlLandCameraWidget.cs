@@ -64,7 +64,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 });
         }
 
-        public void MoveToNormalDefenceState(Action action, float moveTime = 0.25f)
+        public void MoveToNormalDefenceState(Action action = null, float moveTime = 0.25f)
         {
             TweenChangeCameraFOV(_defenceInfo.orthographicSize, moveTime);
             transform.DOKill();

@@ -211,7 +211,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             base.InitFinder();
 
-            this._animator = base.FindObject("小笨熊", this.transform).transform.GetChild(0).GetComponent<Animator>();
+            this._animator = FindObject("小笨熊", this.transform).transform.GetChild(0).GetComponent<Animator>();
         }
         #endregion
     }

@@ -31,9 +31,9 @@ namespace Hotfix.ChineseCharacter.Homeland
         }
         public void StartDownload(HlBuildingType buildingType)
         {
-            // Only a tip in the canClick state can start a check; a building already waiting or
+            // Only a tip in the default state can start a check; a building already waiting or
             // downloading is ignored, so one tap never queues it twice.
-            if (_downloadTipsDic[buildingType].DownLoadState != HLBuildingDownLoadState.canClick)
+            if (_downloadTipsDic[buildingType].DownLoadState != HlMainLandProxy.DownloadState.默认状态)
             {
                 XPI.Log.Info($"{buildingType} 下载状态激活：{_downloadTipsDic[buildingType].DownLoadState} 跳出下载判断",Color.green);
                 return;

@@ -135,8 +135,8 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             base.InitFinder();
 
-            this._hpRenderer = base.FindObject("血条", this.transform).GetComponent<SpriteRenderer>();
-            this._disHpRenderer = base.FindObject("扣血", this.transform).GetComponent<SpriteRenderer>();
+            this._hpRenderer = FindObject("血条", this.transform).GetComponent<SpriteRenderer>();
+            this._disHpRenderer = FindObject("扣血", this.transform).GetComponent<SpriteRenderer>();
         }
         #endregion
     }

@@ -79,7 +79,32 @@ namespace Hotfix.ChineseCharacter.Homeland
             _isLoadEnd = true;
         }
 
-        public void ShowBar(Action action)
+        /// <summary>
+        /// Makes one icon per sprite from the template item, hides the template and starts loading
+        /// the icons. The bar only scrolls when its icons are wider than it; dragged icons leave
+        /// the bar for its parent.
+        /// </summary>
+        public void InitBar(List<string> spriteIds)
+        {
+            _items = new List<HlLandSpriteAtlasOptionItemWidget>();
+            _isIgnoreScroll = spriteIds.Count * _itemWidth <= _barRectTrans.rect.width;
+            _scrollRect.enabled = !_isIgnoreScroll;
+            for (int i = 0; i < spriteIds.Count; i++)
+            {
+                var itemGo = UnityEngine.Object.Instantiate(_itemPrefab, _itemPrefab.transform.parent);
+                itemGo.name = spriteIds[i];
+                // LoadItem shows the item once its icon has loaded.
+                itemGo.SetActive(false);
+                var item = AddWidget<HlLandSpriteAtlasOptionItemWidget>(itemGo.transform);
+                item.InitItem(spriteIds[i], transform.parent, _isIgnoreScroll, _scrollRect.OnBeginDrag, _scrollRect.OnDrag, _scrollRect.OnEndDrag);
+                _items.Add(item);
+            }
+
+            _itemPrefab.SetActive(false);
+            LoadItem();
+        }
+
+        public void ShowBar(Action action = null)
         {
             // Starts 50 units below its resting height, then slides up over 0.2 seconds.
             _barRectTrans.anchoredPosition = Vector2.down * (0.5f * _barRectTrans.sizeDelta.y + 50);

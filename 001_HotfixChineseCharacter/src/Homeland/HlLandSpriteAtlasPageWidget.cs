@@ -119,7 +119,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             if (_isNeedUpdateAsset)
             {
                 // 网络状态处理,当前无网络直接退出
-                bool isNoNetwork = _networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.None;
+                bool isNoNetwork = _networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.Disconnected;
                 if (isNoNetwork)
                 {
                     // 显示toast
@@ -297,7 +297,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         /// Every item gets the id, so more than one match would each move the outline, and the last
         /// one wins.
         /// </summary>
-        public void UpdateCurrentItemState(string spriteId, HlLandSpriteAtlasOutlineWidget outlineWidget)
+        public void UpdateCurrentItemState(string spriteId, HlLandSpriteAtlasOutlineWidget outlineWidget = null)
         {
             for (int i = 0; i < items.Length; i++)
             {

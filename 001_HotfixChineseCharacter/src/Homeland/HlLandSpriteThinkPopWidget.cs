@@ -48,7 +48,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             {
                 return;
             }
-            FindObject("浮想框/建筑", transform).GetComponent<MeshRenderer>().material.SetTexture(ShaderCaches.MainTex, res.Result);
+            FindObject("浮想框/建筑", transform).GetComponent<MeshRenderer>().material.SetTexture("_MainTex", res.Result);
         }
 
         protected override void ClickUp(PointerEventData data)

@@ -58,7 +58,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             isShowDayNightSet = isShow;
         }
 
-        public void UpdateHolidayEnterType(HolidayType type, int day)
+        public void UpdateHolidayEnterType(HolidayType type, int day = 0)
         {
             switch (type)
             {

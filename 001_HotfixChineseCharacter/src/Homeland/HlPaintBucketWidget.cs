@@ -55,7 +55,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
             InitNormalData();
 
-            _colorType = transform.name.GetEnumByString<PaintBucketColorType>();
+            _colorType = ChineseCharacterUtility.GetEnumByString<PaintBucketColorType>(transform.name);
             
             _text = BaseView.FindObject("汉字@油漆桶_NOani_0/Text (TMP)", transform).GetComponent<TMP_Text>();
             _text.text = _colorType.ToString();
@@ -74,7 +74,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             
         }
 
-        public void HideDragBucket(Action hideEndCallback)
+        public void HideDragBucket(Action hideEndCallback = null)
         {
             SetIsCanDrag(false);
             _dragTrans.DOScale(0, 0.25f).SetLink(gameObject).OnComplete(() =>

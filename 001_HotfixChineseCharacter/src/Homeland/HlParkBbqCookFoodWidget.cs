@@ -40,10 +40,10 @@ namespace Hotfix.ChineseCharacter.Homeland
             int seasoningTypeCount = this.transform.childCount;
             int efIndex = 0;
             _seasoningDic = new Dictionary<BbqSeasoningType, GameObject[]>();
-            // Walks the seasoning enum from 蜂蜜 to 辣椒_麻辣粉 inclusive, so the enum values in that
+            // Walks the seasoning enum from 蜂蜜 to 黑胡椒粉 inclusive, so the enum values in that
             // range must stay contiguous. Each type takes the child at index efIndex under every
             // skewer-piece child.
-            for (BbqSeasoningType type = BbqSeasoningType.公园_烧烤区_蜂蜜; type <= BbqSeasoningType.公园_烧烤区_辣椒_麻辣粉; type++)
+            for (BbqSeasoningType type = BbqSeasoningType.公园_烧烤区_蜂蜜; type <= BbqSeasoningType.公园_烧烤区_黑胡椒粉; type++)
             {
                 // Child 0 is skipped, so each array has childCount - 1 slots. Slots after the
                 // effect child stay null.

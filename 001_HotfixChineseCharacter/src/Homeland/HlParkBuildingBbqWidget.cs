@@ -446,7 +446,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         /// <summary>
         /// 将鱼放到中央烧烤架子上
         /// </summary>
-        public void PutFishToCook(Transform food, BbqType bbqType,bool isSuccess,bool isForceInitNewFoodTrans)
+        public void PutFishToCook(Transform food, BbqType bbqType,bool isSuccess,bool isForceInitNewFoodTrans = false)
         {
             Log.Info($"PutFishToCook 烧烤架放置食物：{bbqType}  isSuccess:{isSuccess}");
 

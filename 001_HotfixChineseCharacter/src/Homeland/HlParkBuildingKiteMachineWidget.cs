@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.AI;
 using Object = UnityEngine.Object;
 using PointerClickEvent = Babybus.Evo.Gestures.ClickEvent;
+using Babybus.Evo.Gestures;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -76,13 +76,13 @@ namespace Hotfix.ChineseCharacter.Homeland
                     case NormalFishingGoodsType.Decoration_YellowRoad_Left:
                     case NormalFishingGoodsType.Decoration_YellowRoad_Right:
                         ParkProxy.ShowToolPop(HlToolDes.公园_普通钓鱼_路牌.ToString(),
-                            transform.position + Vector3.up * 0.5f + Vector3.left * 0.25f, isNormalPop: true, scale: 1.1f);
+                            transform.position + Vector3.up * 0.5f + Vector3.left * 0.25f, true, 1.1f);
                         break;
                     case NormalFishingGoodsType.Decoration_Flowerpot_Left:
                     case NormalFishingGoodsType.Decoration_Flowerpot_Middle:
                     case NormalFishingGoodsType.Decoration_Flowerpot_Right:
                         ParkProxy.ShowToolPop(HlToolDes.公园_普通钓鱼_花盆.ToString(),
-                            transform.position + Vector3.up * 0.5f + Vector3.left * 0.25f, isNormalPop: true, scale: 1.1f);
+                            transform.position + Vector3.up * 0.5f + Vector3.left * 0.25f, true, 1.1f);
                         break;
                 }
             }

@@ -33,7 +33,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
         public virtual void InitObj(HlParkNormalFishingWidget fishingWidget, NormalFishingGoodsType goodsType,
             Transform fishArea,
-            int index)
+            int index = 0)
         {
             _fishingWidget = fishingWidget;
             GoodsType = goodsType;

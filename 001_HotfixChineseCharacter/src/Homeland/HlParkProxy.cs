@@ -135,7 +135,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             IsDragCamera = dragCamera;
             if (IsDragCamera)
             {
-                if (_currentFollowSprite)
+                if (_currentFollowSprite != null)
                 {
                     RemoveCurrentFollowSprite();
                 }
@@ -283,7 +283,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 // always move to layer 4.
                 if (!isInAnswerQuestion)
                 {
-                    ChineseCharacterUtility.ChineseCharacterUtility.ChangeLayer(_toolNamePop[0].transform, 4);
+                    ChineseCharacterUtility.ChangeLayer(_toolNamePop[0].transform, 4);
                 }
                 
                 _toolNamePop[0].SetActive(false);
@@ -334,7 +334,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 _toolNamePop[_toolNamePop.Count - 1].name = toolName;
                 _toolNamePop[_toolNamePop.Count - 1].transform.localScale = Vector3.zero;
                 _toolNamePop[_toolNamePop.Count - 1].SetActive(true);
-                ChineseCharacterUtility.ChineseCharacterUtility.ChangeLayer(_toolNamePop[_toolNamePop.Count - 1].transform,4);
+                ChineseCharacterUtility.ChangeLayer(_toolNamePop[_toolNamePop.Count - 1].transform,4);
                 _toolNamePop[_toolNamePop.Count - 1].transform.position = pos;
                 if (isExcelName)
                 {
@@ -453,7 +453,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         #region 触碰数据上发
         public void SendInteractive(string toolName,bool isMission = false)
         {
-            AppCore.Facade.GetProxy<DravedexEventProxy>(DravedexEventProxy.NAME).SendParkTrigger(toolName,isMission);
+            AppCore.Facade.GetProxy<SharjahEventProxy>(SharjahEventProxy.NAME).SendParkTrigger(toolName,isMission);
         }
         #endregion
 
@@ -489,7 +489,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     // another layer.
                     if (_newUnlcokToolEffects[i].layer!=4)
                     {
-                        ChineseCharacterUtility.ChineseCharacterUtility.ChangeLayer(_newUnlcokToolEffects[i].transform, 4);
+                        ChineseCharacterUtility.ChangeLayer(_newUnlcokToolEffects[i].transform, 4);
                     }
                     Audio.Sound.Play("homelandaudio.seg/homelandspritehouse/audio/sound/sfxcgjld01043.ogg");
                     return i;
@@ -501,7 +501,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             _newUnlcokToolEffects[_newUnlcokToolEffects.Count - 1].SetActive(true);
             if (_newUnlcokToolEffects[_newUnlcokToolEffects.Count - 1].layer!=4)
             {
-                ChineseCharacterUtility.ChineseCharacterUtility.ChangeLayer(_newUnlcokToolEffects[_newUnlcokToolEffects.Count - 1].transform, 4);
+                ChineseCharacterUtility.ChangeLayer(_newUnlcokToolEffects[_newUnlcokToolEffects.Count - 1].transform, 4);
             }
             Audio.Sound.Play("homelandaudio.seg/homelandspritehouse/audio/sound/sfxcgjld01043.ogg");
             return _newUnlcokToolEffects.Count - 1;
@@ -586,7 +586,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         /// <param name="inputControl"></param>
         /// <param name="parent"></param>
         /// <param name="isForceAttach"></param>
-        public void AddInputControl(HlParkInputControl inputControl, Transform parent,bool isForceAttach= false)
+        public void AddInputControl(HlParkInputControl inputControl, Transform parent = null,bool isForceAttach= false)
         {
             // Registering a name that is already present is ignored, which means the existing
             // control keeps its touch binding.
@@ -956,7 +956,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         /// </summary>
         public void ResetStackTargetToolMission()
         {
-            ChineseCharacterUtility.ChineseCharacterUtility.OutOfOrder(stackToolMissionBuilding);
+            ChineseCharacterUtility.OutOfOrder(stackToolMissionBuilding);
         }
         
         /// <summary>

@@ -199,7 +199,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         //点击下落
         private void ClickRubbishDownCallback()
         {
-            Modules.Audio.Voice.Play("homelandaudio.seg/homelandspritehouse/audio/voice/vjld01094.ogg", false);
+            Audio.Voice.Play("homelandaudio.seg/homelandspritehouse/audio/voice/vjld01094.ogg", false);
             //显示点击mask
             AppCore.Facade.SendNotification("homelandparkcmds_show_click_mask");
             //摄像机锁住
@@ -236,7 +236,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 yield return null;
             }
             
-            Modules.Audio.Sound.Play("homelandaudio.seg/homelandspritehouse/audio/sound/sfxcgjld01016.ogg", false);
+            Audio.Sound.Play("homelandaudio.seg/homelandspritehouse/audio/sound/sfxcgjld01016.ogg", false);
             //关闭垃圾显示
             _rubbishWidget.gameObject.SetActive(false);
             // The reference is cleared right after disposing, so nothing later touches the

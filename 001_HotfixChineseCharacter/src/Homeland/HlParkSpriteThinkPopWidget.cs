@@ -28,7 +28,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         /// 初始化，livetoy使用
         /// </summary>
         /// <returns></returns>
-        public async UniTask InitThinkPop(string spId,string toolName, bool hasGetChangeTool, Action<string> clickCallback, string[]tagWords)
+        public async UniTask InitThinkPop(string spId,string toolName, bool hasGetChangeTool, Action<string> clickCallback, string[]tagWords = null)
         {
             spriteId = spId;
             ToolName = toolName;

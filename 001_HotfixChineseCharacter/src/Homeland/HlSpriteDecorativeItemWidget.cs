@@ -29,7 +29,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 			// Reads spriteID before anything here assigns it, so it must be set before Init is
 			// called.
 			_wardrobeToolPartControl = new WardrobeToolPartControl(spriteID);
-			GetComponent<BoxCollider>().enabled = true;
+			transform.GetComponent<BoxCollider>().enabled = true;
             _spriteParent = spriteParent;
             _proxy = AppCore.Facade.GetProxy<HlWardrobeProxy>("HlWardrobeProxy");
             _mainCamera = _proxy.mainCamera;

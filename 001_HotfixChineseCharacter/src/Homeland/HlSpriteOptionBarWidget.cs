@@ -124,6 +124,54 @@ namespace Hotfix.ChineseCharacter.Homeland
             ClickMask_Image = ClickMask.GetComponent<Image>();
         }
         
+        /// <summary>
+        /// Builds one item per sprite the child has got. Sprites listed in placedSpriteIds are
+        /// already in the scene, so their items start in _hideOptionItems; the others are laid out
+        /// left to right from the first slot, which leftOffset moves right. The callback runs once
+        /// every item exists; the icons keep loading after it.
+        /// </summary>
+        public async UniTask InitBar(SpriteOptionType optionType, float leftOffset = 0f, object[] placedSpriteIds = null,
+            System.Action initEndCallback = null)
+        {
+            _optionType = optionType;
+            _homelandProxy = AppCore.Facade.GetProxy<HomelandProxy>("HomelandProxy");
+            var gameProxy = AppCore.Facade.GetProxy<GameProxy>("GameProxy");
+            // Only the tower reports its first placement, through PutSuccessCallback.
+            _hasGuide = _optionType != SpriteOptionType.挑战塔 || gameProxy.HlHasTowerPutSpriteGuide();
+            _oriItemPosX += (int)leftOffset;
+            _oriMoveContainerX = MoveConatiner.transform.position.x;
+            _currentOptionItems = new List<HlSpriteOptionItemWidget>();
+            _hideOptionItems = new List<HlSpriteOptionItemWidget>();
+
+            var itemRes = await AppCore.Res.LoadAsync<GameObject>(HlSpriteOptionItemWidget.AB, Token);
+            if (IsDisposed || !itemRes.IsLoaded)
+                return;
+
+            var spriteIds = gameProxy.HlGetGotSprite();
+            for (int i = 0; i < spriteIds.Count; i++)
+            {
+                var item = AddWidget<HlSpriteOptionItemWidget>(UnityEngine.Object.Instantiate(itemRes.Result, Container.transform).transform);
+                // ResetSpriteToUiBar finds its target item by this name.
+                item.transform.name = spriteIds[i];
+                bool isPlaced = placedSpriteIds != null && System.Array.IndexOf(placedSpriteIds, spriteIds[i]) >= 0;
+                item.InitItem(spriteIds[i], _oriItemPosX + _currentOptionItems.Count * _itemSizeX, _homelandProxy, _optionType,
+                    PutSuccessCallback, OnDownCallback, OnUpCallback,
+                    ScrollRect_ScrollRect.OnBeginDrag, ScrollRect_ScrollRect.OnDrag, ScrollRect_ScrollRect.OnEndDrag);
+                if (isPlaced)
+                {
+                    item.HideItem(null, false);
+                    _hideOptionItems.Add(item);
+                }
+                else
+                {
+                    _currentOptionItems.Add(item);
+                }
+            }
+
+            GenerateSpriteIcon();
+            initEndCallback?.Invoke();
+        }
+
         public void SetMaskParent(Transform parent)
         {
             this.ClickMask.transform.SetParent(parent);

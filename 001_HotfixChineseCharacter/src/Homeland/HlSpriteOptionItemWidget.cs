@@ -279,7 +279,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         /// <summary>
         /// 展示Item
         /// </summary>
-        public void ShowItem(Action action)
+        public void ShowItem(Action action = null)
         {
             if (transform == null)
             {

@@ -32,7 +32,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         /// Slots are looked up only on the first call; later calls just reset the list. num must be
         /// between 1 and 4 and must not exceed toolNameList.Count, or indexing throws.
         /// </summary>
-        public void Init(int num, List<string> toolNameList, Transform focusTrans, Action<string> callback)
+        public void Init(int num, List<string> toolNameList, Transform focusTrans, Action<string> callback = null)
         {
 
             if (!_hasInit)

@@ -70,7 +70,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
         public Transform waterMelonTrans;
 
-        public (Transform, int) GetSpriteBornPoint()
+        public (Transform targetTrans, int num) GetSpriteBornPoint()
         {
             for (int i = 0; i < spriteBornPoints.Count; i++)
             {
@@ -755,7 +755,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             return false;
         }
 
-        public void AddInputControl(HlSuperMarketInputControl inputControl, Transform parent, bool isForceAttach = false)
+        public void AddInputControl(HlSuperMarketInputControl inputControl, Transform parent = null, bool isForceAttach = false)
         {
             // An input is keyed by InputName, so a second registration under the same name is
             // ignored and keeps the first touch binding.
@@ -1306,7 +1306,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         }
 
         List<GameObject> _oriGoList;
-        public GameObject CreateObject(string toolName, GameObject oriGo, Transform parent)
+        public GameObject CreateObject(string toolName, GameObject oriGo = null, Transform parent = null)
         {
             // A stored original with the same name overrides oriGo. If several match, the last one
             // wins.

@@ -5,6 +5,7 @@ using UnityEngine.EventSystems;
 using Cysharp.Threading.Tasks;
 using static Hotfix.Audio;
 using DG.Tweening;
+using App.Main;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -122,7 +122,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                         // below run only when no cart matched.
                         if (_spriteList[i].transform.name.Contains(hitIndex.ToString()))
                         {
-                            _spriteList[i].PushToolStack(tool, isNeedSelfAnim: true);
+                            _spriteList[i].PushToolStack(tool, isNeedJump: true);
                             _spriteList[i].FinishShopMission(tool.ToolName);
                             _spriteList[i].ShowToolIn();
                             return;

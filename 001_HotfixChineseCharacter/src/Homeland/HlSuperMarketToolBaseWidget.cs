@@ -7,6 +7,7 @@ using ILRuntime.Redstone.UGUIProxies;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using static XPI.Aud;
+using App.Main;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -65,7 +65,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             _clickUpCallBack?.Invoke(_cashierNum);
             _boxCollider.enabled = false;
             SetIsCanDrag(false);
-            RemoveDragState();
+            RemoveDragState(true);
             MoveInCashier();
         }
 
@@ -80,7 +80,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             _clickUpCallBack?.Invoke(_cashierNum);
             _boxCollider.enabled = false;
             SetIsCanDrag(false);
-            RemoveDragState();
+            RemoveDragState(true);
             MoveInCashier();
         }
 

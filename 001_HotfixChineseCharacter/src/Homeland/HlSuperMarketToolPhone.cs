@@ -69,7 +69,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 // The collider is disabled before the finish sequence starts, so the phone cannot
                 // be grabbed again during it.
                 _boxCollider.enabled = false;
-                RemoveDragState(rightOrder: true);
+                RemoveDragState(isSuccess: true);
                 ChineseCharacterUtility.ChangeLayer(transform, 0);
                 ShowCountFinish();
             }
@@ -91,7 +91,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             // The layer changes before the drop below the counter.
             ChineseCharacterUtility.ChangeLayer(transform, 4);
             transform.DOMoveY(-2f, 0.8f).SetEase(Ease.InBack).SetLink(gameObject);
-            _superMarketProxy._cashierWidget.SetCountMachineEffect(show: false);
+            _superMarketProxy._cashierWidget.SetCountMachineEffect(isEnable: false);
             _superMarketProxy._isReadingCashierFinishVoice = true;
             _superMarketProxy.ReadCashierFinishVoice();
             // Polls each frame until the proxy clears the flag set just above; the cashier leaves
@@ -117,7 +117,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             if (_showCountFinishCor != null)
             {
-                _ = SGlobal.CurrentScene.Coroutine.Remove(_showCountFinishCor);
+                SGlobal.CurrentScene.Coroutine.Remove(_showCountFinishCor);
                 _showCountFinishCor = null;
                 _superMarketProxy.StopReadCashierFinishVoice();
             }
@@ -127,7 +127,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             if (_guideCor != null)
             {
-                _ = SGlobal.CurrentScene.Coroutine.Remove(_guideCor);
+                SGlobal.CurrentScene.Coroutine.Remove(_guideCor);
                 _guideCor = null;
                 AppCore.Facade.SendNotification("appcmd_hide_drag_guide");
             }
@@ -157,7 +157,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             _boxCollider.enabled = true;
             gameObject.SetActive(value: true);
             ChineseCharacterUtility.ChangeLayer(transform, 0);
-            _superMarketProxy._cashierWidget.SetCountMachineEffect(show: true);
+            _superMarketProxy._cashierWidget.SetCountMachineEffect(isEnable: true);
         }
     }
 }

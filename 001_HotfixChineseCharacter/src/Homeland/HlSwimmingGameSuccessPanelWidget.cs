@@ -47,8 +47,8 @@ namespace Hotfix.ChineseCharacter.Homeland
             this.nodeIndex = nodeIndex;
             this.toolIndex = toolIndex;
             nodeType = NodeType.节点;
-            _gotNode = BaseView.FindObject("底部0", progress).transform;
-            _emptyNode = BaseView.FindObject("底部1", progress).transform;
+            _gotNode = progress.Find("底部0").gameObject.transform;
+            _emptyNode = progress.Find("底部1").gameObject.transform;
             _gotNode.gameObject.SetActive(false);
             _emptyNode.gameObject.SetActive(true);
             this.toolImage = null;
@@ -65,9 +65,9 @@ namespace Hotfix.ChineseCharacter.Homeland
             this.toolIndex = toolIndex;
             this.finishIndex = fninishIndex;
             nodeType = NodeType.道具;
-            toolImage = BaseView.FindObject("底部0/道具", toolPoint).GetComponent<Image>();
+            toolImage = toolPoint.Find("底部0/道具").gameObject.GetComponent<Image>();
             toolImage.gameObject.SetActive(false);
-            BaseView.FindObject("底部0", toolPoint).GetComponent<Image>().gameObject.SetActive(true);
+            toolPoint.Find("底部0").gameObject.GetComponent<Image>().gameObject.SetActive(true);
         }
 
         /// <summary>
@@ -77,7 +77,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             if (nodeType == NodeType.道具)
             {
-                BaseView.FindObject("底部0", toolImage.transform.parent).GetComponent<Image>().sprite =
+                toolImage.transform.parent.Find("底部0").gameObject.GetComponent<Image>().sprite =
                     currentSprite;
                 toolImage.gameObject.SetActive(true);
             }
@@ -95,7 +95,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             if (nodeType == NodeType.道具)
             {
-                BaseView.FindObject("底部0", toolImage.transform.parent).GetComponent<Image>().sprite =
+                toolImage.transform.parent.Find("底部0").gameObject.GetComponent<Image>().sprite =
                     emptySprite;
                 toolImage.gameObject.SetActive(false);
             }

@@ -37,8 +37,8 @@ namespace  Hotfix.ChineseCharacter.Homeland
         
         protected override void Initialize()
         {
-            _shareInformationProxy = AppCore.Facade.GetProxy<ShareInformationProxy>(ProxyName.ShareInformationProxy);
-            _towerProxy = AppCore.Facade.GetProxy<HlChallengeTowerProxy>(ProxyName.HlChallengeTowerProxy);
+            _shareInformationProxy = AppCore.Facade.GetProxy<ShareInformationProxy>(ShareInformationProxy.NAME);
+            _towerProxy = AppCore.Facade.GetProxy<HlChallengeTowerProxy>(HlChallengeTowerProxy.NAME);
             _backButton.onClick.AddListener(Close);
         }
 
@@ -79,7 +79,7 @@ namespace  Hotfix.ChineseCharacter.Homeland
             AppCore.Facade.SendNotification("homelandchallengetowercmds_hide_question_panel");
             AppCore.Facade.SendNotification("homelandchallengetowercmds_hide_gift_box");
             AppCore.Facade.SendNotification("homelandchallengetowercmds_black_mask_switch",false);
-            if (AppCore.Facade.GetProxy<GameProxy>(ProxyName.GameProxy).IsLoginAccount())
+            if (AppCore.Facade.GetProxy<GameProxy>(GameProxy.NAME).IsLoginAccount())
             {
                 AppCore.Facade.SendNotification("shareinformationcmds_init_share", ShareType.挑战塔结算);
             }

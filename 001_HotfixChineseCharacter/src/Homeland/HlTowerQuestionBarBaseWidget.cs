@@ -5,7 +5,7 @@ using Cysharp.Threading.Tasks;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;
 using UnityEngine;
-using XPI;
+using static XPI.Aud;
 
 namespace Hotfix.ChineseCharacter.Homeland
 {

@@ -9,6 +9,7 @@ using UnityEngine;
 using XPI;
 using static XPI.Res;
 using PureMVC.Interfaces;
+using App.Main;
 
 namespace Hotfix.ChineseCharacter.Homeland 
 {
@@ -107,7 +108,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     DoHitSprite();
                     break;
                 case HomelandChallengeTowerCmds.SHOW_END_SETTLEMENT_PANEL:
-                    if (_spriteOptionBarWidget) _spriteOptionBarWidget.SetUnNeedGuide();
+                    if (_spriteOptionBarWidget != null) _spriteOptionBarWidget.SetUnNeedGuide();
                     break;
                 case HomelandChallengeTowerCmds.FINISH_SPAWN_SPRITE:
                     FinishSpawnSprite();
@@ -139,7 +140,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         /// </summary>
         public override void OnRemove()
         {
-            if (_spriteOptionBarWidget) 
+            if (_spriteOptionBarWidget != null) 
                 UnityEngine.Object.Destroy(_spriteOptionBarWidget.gameObject);
             if (_currentAreaWidgets != null)
             {
@@ -163,11 +164,11 @@ namespace Hotfix.ChineseCharacter.Homeland
             if (!resObj.IsLoaded || Destroyed) return;
             _spriteOptionBarWidget = AddWidget<HlSpriteOptionBarWidget>(UnityEngine.Object.Instantiate
                 (resObj.Result, AppCore.UI.GetLayerTransform(ViewLayer.WindowLayer)).transform);
-            // A saved lineup uses the combined-sprite option type; an empty or null list falls
-            // back to the plain tower bar.
+            // A saved lineup starts with its sprites already placed; an empty or null list gives
+            // the plain tower bar.
             object[] sprites = _towerProxy.GetShowSprites()?.ToArray();
             if(sprites!=null&&sprites.Length>0)
-                await _spriteOptionBarWidget.InitBar(SpriteOptionType.挑战塔_已合成,0,sprites).SuppressCancellationThrow();
+                await _spriteOptionBarWidget.InitBar(SpriteOptionType.挑战塔,0,sprites).SuppressCancellationThrow();
             else
                 await _spriteOptionBarWidget.InitBar(SpriteOptionType.挑战塔).SuppressCancellationThrow();
             if (Destroyed) return;

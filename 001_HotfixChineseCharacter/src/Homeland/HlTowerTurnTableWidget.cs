@@ -186,7 +186,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                         // tool.
                         if (Enum.TryParse(CheatItemName, false, out HlToolDes _))
                         {
-                            itemData.toolType = CheatItemName.GetEnumByString<HlToolDes>();
+                            itemData.toolType = ChineseCharacterUtility.GetEnumByString<HlToolDes>(CheatItemName);
                         }
                         else
                         {

@@ -79,7 +79,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             // Types not listed here start no tween and never call the action.
             switch (type)
             {
-                case SpriteDecorateType.配件:
+                case SpriteDecorateType.头饰:
                 case SpriteDecorateType.帽子:
                     _wardrobeProxy.mainCamera.DOOrthoSize(_decorativeHatViewPos.orthographicSize, 0.25f)
                         .SetLink(gameObject);

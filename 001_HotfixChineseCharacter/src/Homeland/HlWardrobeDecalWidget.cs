@@ -113,13 +113,13 @@ namespace Hotfix.ChineseCharacter.Homeland
             _spriteWardrobeData = null;
             _decalPainters = decalPainters;
             _decalUsedRendererList = decalUsedRendererList;
-            _wardrobeProxy = AppCore.Facade.GetProxy<HlWardrobeProxy>(ProxyName.HlWardrobeProxy);
+            _wardrobeProxy = AppCore.Facade.GetProxy<HlWardrobeProxy>(HlWardrobeProxy.NAME);
             if (_camera == null) _camera = _wardrobeProxy.mainCamera;
             _isOrthographic = _camera.orthographic;
 
             if (_decalMaterial == null)
             {
-                _decalMaterial = await AppCore.Facade.GetProxy<HlWardrobeProxy>(ProxyName.HlWardrobeProxy)
+                _decalMaterial = await AppCore.Facade.GetProxy<HlWardrobeProxy>(HlWardrobeProxy.NAME)
                     .WardrobeAssetsLoader.LoadDecalMaterial();
             }
 
@@ -450,7 +450,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 painter.Record();
 
                 _spriteWardrobeData.stickerTextureBytes = RenderTextureToTexture2D.EncodeToPNG();
-                AppCore.Facade.GetProxy<HomelandProxy>(ProxyName.HomelandProxy).SetSpriteWardrobeData(_spriteWardrobeData);
+                AppCore.Facade.GetProxy<HomelandProxy>(HomelandProxy.NAME).SetSpriteWardrobeData(_spriteWardrobeData);
             }
         }
 

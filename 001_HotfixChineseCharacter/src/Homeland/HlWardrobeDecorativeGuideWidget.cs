@@ -30,7 +30,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             // is cancelled only through the IsDisposed and _isKill checks.
             await UniTask.WaitForSeconds(isFirstGuide ? 0.3f : 10f).SuppressCancellationThrow();
             if (IsDisposed || _isKill) return;
-            HlWardrobeProxy proxy = AppCore.Facade.GetProxy<HlWardrobeProxy>(ProxyName.HlWardrobeProxy);
+            HlWardrobeProxy proxy = AppCore.Facade.GetProxy<HlWardrobeProxy>(HlWardrobeProxy.NAME);
 
             Vector3 targetPos = proxy.GetSpriteUIPosition();
             // A zero position is treated as "no sprite on screen", so no guide is shown.

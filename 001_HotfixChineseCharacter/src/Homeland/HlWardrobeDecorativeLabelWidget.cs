@@ -50,10 +50,11 @@ namespace Hotfix.ChineseCharacter.Homeland
             var container = transform.Find("Scroll View/Viewport/Content");
             // The content height must be set before the items are created, because the scroll
             // limits are derived from it.
-            SetScrollRect(HlWardrobeProxy.W1221EnterHomeData.decorativeToolNameList.Count);
+            var decorativeToolNameList = _proxy.GetUnlockToolsOnName(spriteDecorateType.ToString());
+            SetScrollRect(decorativeToolNameList.Count);
             var count = 0;
-            _itemWidgets = new HlDecorativeItemWidget[HlWardrobeProxy.W1221EnterHomeData.decorativeToolNameList.Count];
-            foreach (var item in HlWardrobeProxy.W1221EnterHomeData.decorativeToolNameList)
+            _itemWidgets = new HlDecorativeItemWidget[decorativeToolNameList.Count];
+            foreach (var item in decorativeToolNameList)
             {
                 var itemTf = Object.Instantiate(_proxy.WardrobeAssetsLoader.DecorationInstantiate.Decorative_item_001,container);
                 itemTf.name = item;

@@ -140,12 +140,12 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             switch (spriteDecorateType)
             {
-                case SpriteDecorateType.头部:
-                case SpriteDecorateType.头发:
+                case SpriteDecorateType.帽子:
+                case SpriteDecorateType.头饰:
                     return DecoratePartType.头;
             }
 
-            // Any type other than head or hair maps to no decorate point.
+            // Any type other than hats and headwear maps to no decorate point.
             return DecoratePartType.无;
         }
 

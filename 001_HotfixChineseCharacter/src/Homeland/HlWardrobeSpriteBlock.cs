@@ -139,8 +139,8 @@ namespace Hotfix.ChineseCharacter.Homeland
             // Decoration types not listed keep the previous animation type.
             switch (decoratePartType)
             {
-                case SpriteDecorateType.无:
-                case SpriteDecorateType.衣物:
+                case SpriteDecorateType.帽子:
+                case SpriteDecorateType.头饰:
                     _spriteAnimationType = SpriteAnimationType.通用_待机;
                     break;
                 case SpriteDecorateType.贴贴纸:

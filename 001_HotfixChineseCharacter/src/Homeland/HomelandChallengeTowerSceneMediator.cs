@@ -167,7 +167,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             var t = LoadUI().SuppressCancellationThrow();
             await t;
             _view.DragCamera.SetActive(true);
-            SendNotification(AppCmds.AppCmd_SendActiveScene,ActiveSceneType.挑战塔);
+            SendNotification(AppCmd.SEND_ACTIVE_SCENE,ActiveSceneType.挑战塔);
             // Blocks are registered only after every panel has been shown, so they start with the
             // UI already present. The ids are kept for RemoveBlock.
             _blockId = new List<string>

@@ -94,15 +94,15 @@ namespace Hotfix.ChineseCharacter.Homeland
             {
                 case "appcmd_back":
                     // Leaving reports the module finish, plus the villain or defence finish that
-                    // matches the current attack type. The return flag is then reset to 0.
-                    AppCore.Facade.GetProxy<DravedexEventProxy>(DravedexEventProxy.NAME).SendFinishModule(DravedexEventProxy.ModuleType.精灵岛);
+                    // matches the current attack type, as not finished and not won. The return flag is then reset to 0.
+                    AppCore.Facade.GetProxy<SharjahEventProxy>(SharjahEventProxy.NAME).SendFinishModule(SharjahEventProxy.ModuleType.精灵岛);
                     if (_view.mainLandProxy.bossAttackType == BossAttackType.boss进攻)
                     {
-                        AppCore.Facade.GetProxy<DravedexEventProxy>(DravedexEventProxy.NAME).SendVillainFinish();
+                        AppCore.Facade.GetProxy<SharjahEventProxy>(SharjahEventProxy.NAME).SendVillainFinish(false, false);
                     }
                     else if (_view.mainLandProxy.bossAttackType == BossAttackType.主动防御)
                     {
-                        AppCore.Facade.GetProxy<DravedexEventProxy>(DravedexEventProxy.NAME).SendDefendFinish();
+                        AppCore.Facade.GetProxy<SharjahEventProxy>(SharjahEventProxy.NAME).SendDefendFinish(false);
                     }
                     _view.homelandProxy.SetTempIsFormInteractiveScene(0);
                     SendNotification("nativeloginmanagercmds_check_send_game_data");
@@ -276,7 +276,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             // module-enter event is not sent again then.
             if (_view.homelandProxy.GetTempIsFormInteractiveScene() != 1) //跳转交互后不在传感器录入新的时间
             {
-                AppCore.Facade.GetProxy<DravedexEventProxy>(DravedexEventProxy.NAME).SendEnterModule(DravedexEventProxy.ModuleType.精灵岛);
+                AppCore.Facade.GetProxy<SharjahEventProxy>(SharjahEventProxy.NAME).SendEnterModule(SharjahEventProxy.ModuleType.精灵岛);
             }
 
             SendNotification("appcmd_send_active_scene", new object[] { ActiveSceneType.精灵岛主场景 });

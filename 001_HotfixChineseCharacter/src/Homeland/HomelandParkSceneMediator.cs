@@ -82,8 +82,8 @@ namespace Hotfix.ChineseCharacter.Homeland
             {
                 case "appcmd_back":
                 {
-                    AppCore.Facade.GetProxy<DravedexEventProxy>("DravedexEventProxy")
-                        .SendSpriteFinish(DravedexEventProxy.SpriteHomeModule.公园);
+                    AppCore.Facade.GetProxy<SharjahEventProxy>("SharjahEventProxy")
+                        .SendSpriteFinish(SharjahEventProxy.SpriteHomeModule.公园);
                     AppCore.Facade.GetProxy<HomelandProxy>("HomelandProxy").ClickBackButton();
                     break;
                 }

@@ -547,7 +547,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         /// </summary>
         /// <param name="lesson"></param>
         /// <returns></returns>
-        public List<string> GetPreviousLessonWord(int lesson)
+        public List<string> GetPreviousLessonWord(int lesson = 5)
         {
             // The "current lesson" here is CurrentLessonId - 1. Example with lesson 3: id 2 (2 <=
             // 3) takes lessons 1..2. Id 7 takes lessons 7, 6, 5.
@@ -917,10 +917,10 @@ namespace Hotfix.ChineseCharacter.Homeland
             _spriteClearAssets.Clear();
             _spriteTypeUsingCountDic.Clear();
             _removeSpriteId.Clear();
-            _spriteRes.UnloadAll();
+            _spriteRes.UnloadAll(ReleasePolicy.Scene);
         }
 
-        public void Clear(bool isRemoveCatalog)
+        public void Clear(bool isRemoveCatalog = false)
         {
             // With nothing pending this returns early, so catalogs in _removeSpriteId are kept
             // even when isRemoveCatalog is true.
@@ -2517,7 +2517,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     SetNotEnoughBackToLand(false);
                 }
 
-                AppCore.Facade.GetProxy<DravedexEventProxy>().SendFinishModule(DravedexEventProxy.ModuleType.精灵岛);
+                AppCore.Facade.GetProxy<SharjahEventProxy>().SendFinishModule(SharjahEventProxy.ModuleType.精灵岛);
                 if (_isForceReturnToMap)
                 {
                     // Marks the guide as done, so ReadFlowerNotEnoughTool does not force the map
@@ -2551,7 +2551,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         /// <param name="isBreakLast">是否打断上一个拼接语音</param>
         /// <param name="firstDelay">首次延迟</param>
         /// <param name="duration">循环间隔</param>
-        public void PlayCombineVoice(string[] voiceKeys, bool isLoop, bool isBreakLast, float firstDelay, float duration)
+        public void PlayCombineVoice(string[] voiceKeys, bool isLoop = false, bool isBreakLast = true, float firstDelay = 0f, float duration = 0f)
         {
             for (int i = 0; i < voiceKeys.Length; i++)
             {

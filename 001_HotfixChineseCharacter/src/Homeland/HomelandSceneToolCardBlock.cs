@@ -69,7 +69,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
         public override void HandleNotices(string name, object[] args)
         {
-            GameProxy gameProxy = AppCore.Facade.GetProxy<GameProxy>(GameProxy.ProxyName);
+            GameProxy gameProxy = AppCore.Facade.GetProxy<GameProxy>(GameProxy.NAME);
             // Free play gates every notice, including the interaction toggles, so before unlock
             // _isCanInteractive keeps whatever value it last had and no scene tool is set up.
             if (!gameProxy.IsFinishFreeCheckpoint())
@@ -125,7 +125,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         protected virtual async void InitSceneTool(HlBuildingType buildingType , Transform transform)
         {
             //临时属性赋值
-            _homelandProxy = AppCore.Facade.GetProxy<HomelandProxy>(HomelandProxy.ProxyName);
+            _homelandProxy = AppCore.Facade.GetProxy<HomelandProxy>(HomelandProxy.NAME);
             // These fields are overwritten on every SHOW_SCENE_TOOL, so they always describe the
             // most recently shown building.
             _buildingSceneToolData = _homelandProxy.GetSceneToolData(buildingType);

@@ -103,8 +103,8 @@ namespace Hotfix.ChineseCharacter.Homeland
                 {
                     // Reports the sprite-home finish before the back click is handled, so the
                     // report goes out while this scene is still active.
-                    var dravedexEventProxy = AppCore.Facade.GetProxy<DravedexEventProxy>(DravedexEventProxy.NAME);
-                    dravedexEventProxy.SendSpriteFinish(DravedexEventProxy.SpriteHomeModule.精灵之家);
+                    var dravedexEventProxy = AppCore.Facade.GetProxy<SharjahEventProxy>(SharjahEventProxy.NAME);
+                    dravedexEventProxy.SendSpriteFinish(SharjahEventProxy.SpriteHomeModule.精灵之家);
                     var homelandProxy = AppCore.Facade.GetProxy<HomelandProxy>(HomelandProxy.NAME);
                     homelandProxy.ClickBackButton();
                     break;

@@ -264,7 +264,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 }),
                 Entry.Button("全解锁礼物盒道具", () =>
                 {
-                    _gameProxy.HlSetAllSuperMarketToolUnlock();
+                    _gameProxy.HlSetAllSuperMarketToolUnlock(2);
                     Log.Info("解锁完成 重新运行！", Color.green);
                 })
             };
@@ -554,7 +554,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             candy.gameObject.AddComponent<BoxCollider>().size = new Vector3(0.5f, 0.5f, 0.5f);
             var tool = AddWidget<HlSuperMarketToolBaseWidget>(candy.transform);
             tool.InitTool();
-            Audio.Voice.Play($"{nameof(AssetPackage.homelandsupermarket)}.seg/audio/voice/vjld07092.ogg");  
+            Audio.Voice.Play($"{R.Main.segments.homelandsupermarket}.seg/audio/voice/vjld07092.ogg");  
             _superMarketProxy.ShowToolPop(tool.ToolName,
                 sprite.ShowToolPoint.transform.position - new Vector3(0.2f, 0.1f, 0f), true, true, true);
             AppCore.Facade.SendNotification(HlSuperMarketSpriteCmds.ADD_TOOL_IN_WHEEL_BARROW, spriteIndex, tool);

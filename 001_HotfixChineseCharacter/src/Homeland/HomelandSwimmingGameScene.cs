@@ -355,12 +355,12 @@ namespace Hotfix.ChineseCharacter.Homeland
             
             if (isSuccess)
             {
-                AppCore.Facade.GetProxy<DravedexEventProxy>(DravedexEventProxy.NAME).SendFestivalEnter(HolidayType.游泳比赛.ToString(),"成功再玩");
+                AppCore.Facade.GetProxy<SharjahEventProxy>(SharjahEventProxy.NAME).SendFestivalEnter(HolidayType.游泳比赛.ToString(),"成功再玩");
                 Audio.Voice.Play("homelandaudio.seg/homelandholiday/swimminggame/audio/voice/vjld10035.ogg");
             }
             else
             {
-                AppCore.Facade.GetProxy<DravedexEventProxy>(DravedexEventProxy.NAME).SendFestivalEnter(HolidayType.游泳比赛.ToString(),"失败重玩");
+                AppCore.Facade.GetProxy<SharjahEventProxy>(SharjahEventProxy.NAME).SendFestivalEnter(HolidayType.游泳比赛.ToString(),"失败重玩");
             }
             AppCore.Facade.GetProxy<GameProxy>(GameProxy.NAME).UpdateEnterSwimmingGameCount();
 
@@ -564,7 +564,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             _view.swimmingGameProxy.UpdateIsFinish(true);
             _view.swimmingGameProxy.UpdateIsSuccess(isSuccess);
             _view.swimmingGameProxy.UpdateIsInSettlement(true);
-            AppCore.Facade.GetProxy<DravedexEventProxy>(DravedexEventProxy.NAME).SendFestivalFinish(HolidayType.端午节.ToString(), _view.swimmingGameProxy.isFinish, _view.swimmingGameProxy.isSuccess);
+            AppCore.Facade.GetProxy<SharjahEventProxy>(SharjahEventProxy.NAME).SendFestivalFinish(HolidayType.端午节.ToString(), _view.swimmingGameProxy.isFinish, _view.swimmingGameProxy.isSuccess);
 
             var settlementTime = 1.5f;
             // A win waits as long as the praise voice lasts. A loss waits a fixed 0.5 s.

@@ -35,7 +35,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             // Killing the running tweens and restoring the scale first stops a replay from
             // building on a half-squashed scale.
             transform.localScale = _oriScale;
-            if (simpleAnimationType == SimpleAnimationType.抖动果冻)
+            if (simpleAnimationType == SimpleAnimationType.果冻效果)
             {
                 PlayJelly(completeCallback);
             }

@@ -332,7 +332,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     case "引导建筑解锁":
                         // widget is dereferenced without a null check here, so these two types
                         // must be sent with a widget (4 or 5 args).
-                        Facade.SendNotification("homelandmainlandcmds_flower_trail_effect_move_end", new object[] { widget.targetName.GetEnumByString<HlBuildingType>() });
+                        Facade.SendNotification("homelandmainlandcmds_flower_trail_effect_move_end", new object[] { ChineseCharacterUtility.GetEnumByString<HlBuildingType>(widget.targetName) });
 
                         // `continue` skips ReduceFlowerCallBack for building unlocks. The loop
                         // then ends because this was the last flower, so those widgets are told
@@ -629,7 +629,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
             // Pausing and then jumping to 0 restarts the shake cleanly even if it is mid-loop.
             _hintTween.Pause();
-            _hintTween.Goto(0, AndPlay: true);
+            _hintTween.Goto(0, andPlay: true);
         }
 
         private void StopShake()

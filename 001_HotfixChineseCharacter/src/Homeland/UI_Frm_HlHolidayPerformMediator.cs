@@ -235,7 +235,7 @@ namespace Hotfix.ChineseCharacter.Homeland {
 			// The entrance's world position goes through the main camera to screen, then the UI
 			// camera back to world, so the trail lands over the entrance on the UI canvas.
 			var movePos = AppCore.Facade.GetProxy<HlMainLandProxy>("HlMainLandProxy").mainCamera.WorldToScreenPoint(_holidayEntrance.GetCurrentObjPos());
-			movePos = UICamera.ScreenToWorldPoint(movePos);
+			movePos = AppCore.UI.UICamera.ScreenToWorldPoint(movePos);
 			movePoint.DOScale(1f, 0.5f).SetLink(movePoint.gameObject);
 			CurveMover.Move(movePoint.gameObject, movePos, 0.5f, () => {
 				isChecking = false;

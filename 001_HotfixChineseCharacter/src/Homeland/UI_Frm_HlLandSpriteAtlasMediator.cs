@@ -951,7 +951,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             }
             if (!_isDown)
             {
-                if (Input.GetMouseButtonDown(0) || (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began))
+                if (Input.GetMouseButtonDown(0) || (Input.touchCount > 0 && Input.GetTouch(0).phase == UnityEngine.TouchPhase.Began))
                 {
                     // A press that starts on the sticker bar is left to the bar's own drag and
                     // never counts as a swipe.
@@ -967,7 +967,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             }
             if (_isDown)
             {
-                if (Input.GetMouseButtonUp(0) || (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Ended))
+                if (Input.GetMouseButtonUp(0) || (Input.touchCount > 0 && Input.GetTouch(0).phase == UnityEngine.TouchPhase.Ended))
                 {
                     _isDown = false;
                     Vector2 posEnd = Input.mousePosition;
@@ -1156,7 +1156,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             }
             _homelandDayNightProxy.ShowOtherFalseCheckIsNight();
             _mainLandProxy.isShowSpriteAtlas = false;
-            AppCore.Facade.GetProxy<DravedexEventProxy>("DravedexEventProxy").SendSpriteFinish(DravedexEventProxy.SpriteHomeModule.精灵图鉴);
+            AppCore.Facade.GetProxy<SharjahEventProxy>("SharjahEventProxy").SendSpriteFinish(SharjahEventProxy.SpriteHomeModule.精灵图鉴);
             Audio.Sound.Play("_com/audio/sound/sfxcgty01001.ogg");
             _isDown = false;
             _view.Panel.SetActive(false);

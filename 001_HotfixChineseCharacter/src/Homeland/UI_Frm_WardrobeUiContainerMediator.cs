@@ -211,12 +211,12 @@ namespace Hotfix.ChineseCharacter.Homeland
         }
         private void OnChangeLabelCallback_SpriteAnima()
         {
-            // Tops and trousers use the normal idle pose; stickers use the still idle pose. Other
+            // Hats and headwear use the normal idle pose; stickers use the still idle pose. Other
             // types keep the current animation.
             switch (_proxy.decorateType)
             {
-                case SpriteDecorateType.衣服:
-                case SpriteDecorateType.裤子:
+                case SpriteDecorateType.帽子:
+                case SpriteDecorateType.头饰:
                     AppCore.Facade.SendNotification(HomelandWardrobeCmds.CHANGE_TO_SPRITE_ANIMATION,SpriteAnimationType.通用_待机);
                     break;
                 case SpriteDecorateType.贴贴纸:

@@ -19,8 +19,13 @@ namespace Hotfix.ChineseCharacter.Homeland
         }
 
         /// <summary>
-        /// Loads the item prefab, selection sprite and decal material one after another and
-        /// discards the results.
+        /// Decoration assets kept by Preload; null until it has run.
+        /// </summary>
+        public WardrobeDecorationAssets DecorationInstantiate { get; private set; }
+
+        /// <summary>
+        /// Loads the item prefab, selection sprite and decal material one after another, then the
+        /// decoration tab images, and keeps the decoration assets in DecorationInstantiate.
         /// </summary>
         public async UniTask Preload()
         {
@@ -29,6 +34,16 @@ namespace Hotfix.ChineseCharacter.Homeland
             var select = await LoadSelectItemSprite();
             var openButton = await LoadDecalMaterial();
 
+            DecorationInstantiate = new WardrobeDecorationAssets
+            {
+                Decorative_item_001 = prefab != null ? prefab.transform : null,
+                Decorative_ToolSelectImage = select,
+                Decorative_labelSelect = await LoadAsset<Sprite>("homelandwardrobe.seg/ui/resui/标签_选中.png"),
+                Decorative_labelUnSelect = await LoadAsset<Sprite>("homelandwardrobe.seg/ui/resui/标签_未选中.png"),
+                DecorarativeWidgetBg_Hat = await LoadAsset<Sprite>("homelandwardrobe.seg/ui/resui/底板_帽子.png"),
+                DecorarativeWidgetBg_HeadGear = await LoadAsset<Sprite>("homelandwardrobe.seg/ui/resui/底板_头饰.png"),
+                DecorarativeWidgetBg_BrandedAffixed = await LoadAsset<Sprite>("homelandwardrobe.seg/ui/resui/底板_贴贴纸.png"),
+            };
         }
 
         public async UniTask<GameObject> LoadDecorativeItemPrefab()
@@ -62,7 +77,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         /// </summary>
         private async UniTask PreLoadToolSprites()
         {
-            var token = this._tokenRing.GetToken();
+            var token = this._tokenRing.GetToken(new object());
             var list = AppCore.Facade.GetProxy<HlWardrobeProxy>().unlockTools;
 
             foreach (var toolName in list)
@@ -96,7 +111,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         /// </summary>
         private async UniTask<T> LoadAsset<T>(string url) where T : UnityEngine.Object
         {
-            var result = await AppCore.Res.LoadAsync<T>(url,this._tokenRing.GetToken());
+            var result = await AppCore.Res.LoadAsync<T>(url,this._tokenRing.GetToken(new object()));
             return result.Result;
         }
         /// <summary>

@@ -365,7 +365,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         /// 得到购物任务数据
         /// </summary>
         /// <returns>返回bool,true:true,false,string,vector3 </returns>
-        public (bool, string, Vector3) GetBuyMission()
+        public (bool flag, string type, Vector3 toolPos) GetBuyMission()
         {
             if (_superMarketMission != null)
             {
@@ -963,7 +963,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             {
                 // Destroying the frame reports the task as finished to the event proxy, even when
                 // it is not done.
-                AppCore.Facade.GetProxy<DravedexEventProxy>("DravedexEventProxy").SendTaskFinish(DravedexEventProxy.SpriteHomeTaskModule.超市, "超市_购物");
+                AppCore.Facade.GetProxy<SharjahEventProxy>("SharjahEventProxy").SendTaskFinish(SharjahEventProxy.SpriteHomeTaskModule.超市, "超市_购物");
                 RemoveWidget(_superMarketMission, true);
                 _superMarketMission = null;
             }
@@ -998,7 +998,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
             if (isDestroy == true)
             {
-                AppCore.Facade.GetProxy<DravedexEventProxy>("DravedexEventProxy").SendTaskFinish(DravedexEventProxy.SpriteHomeTaskModule.超市, "超市_答题");
+                AppCore.Facade.GetProxy<SharjahEventProxy>("SharjahEventProxy").SendTaskFinish(SharjahEventProxy.SpriteHomeTaskModule.超市, "超市_答题");
                 RemoveWidget(_superMarketCarMission, true);
                 _superMarketCarMission = null;
             }
@@ -1039,7 +1039,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             {
                 // Ending the cashier task also clears the pending-checkout flag.
                 isFinishShopCashier = false;
-                AppCore.Facade.GetProxy<DravedexEventProxy>("DravedexEventProxy").SendTaskFinish(DravedexEventProxy.SpriteHomeTaskModule.超市, "超市_收银");
+                AppCore.Facade.GetProxy<SharjahEventProxy>("SharjahEventProxy").SendTaskFinish(SharjahEventProxy.SpriteHomeTaskModule.超市, "超市_收银");
                 RemoveWidget(_superMarketCashierMission, true);
                 _superMarketCashierMission = null;
             }
@@ -1088,7 +1088,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             {
                 return;
             }
-            AppCore.Facade.GetProxy<DravedexEventProxy>("DravedexEventProxy").SendTaskSend(DravedexEventProxy.SpriteHomeTaskModule.超市, "超市_收银");
+            AppCore.Facade.GetProxy<SharjahEventProxy>("SharjahEventProxy").SendTaskSend(SharjahEventProxy.SpriteHomeTaskModule.超市, "超市_收银");
             if (_superMarketProxy.isFirstInGuide == false)
             {
                 Audio.Voice.Play("homelandsupermarket.seg/audio/voice/vjld07135.ogg");
@@ -1330,7 +1330,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     floatingMissionList.Add("超市_答题_购物车_04");
                 }
                 
-                AppCore.Facade.GetProxy<DravedexEventProxy>("DravedexEventProxy").SendTaskSend(DravedexEventProxy.SpriteHomeTaskModule.超市, "超市_答题");
+                AppCore.Facade.GetProxy<SharjahEventProxy>("SharjahEventProxy").SendTaskSend(SharjahEventProxy.SpriteHomeTaskModule.超市, "超市_答题");
 
                 InstanceShoppingCarMission(floatingMissionList);
                 return;
@@ -1435,7 +1435,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 return;
             }
 
-            AppCore.Facade.GetProxy<DravedexEventProxy>("DravedexEventProxy").SendTaskSend(DravedexEventProxy.SpriteHomeTaskModule.超市, "超市_购物");
+            AppCore.Facade.GetProxy<SharjahEventProxy>("SharjahEventProxy").SendTaskSend(SharjahEventProxy.SpriteHomeTaskModule.超市, "超市_购物");
             _superMarketMission.Init(missionCount, floatingMissionList, transform, OnClickFloatingFrame);
             if (gameObject.activeSelf == true)
             {
@@ -1862,7 +1862,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         /// <summary>
         /// 停止所有移动
         /// </summary>
-        public void StopAllMove(bool isDisEnableNav)
+        public void StopAllMove(bool isDisEnableNav = true)
         {
             StopMove(isDisEnableNav);
             RemoveForceMoveToTarget();

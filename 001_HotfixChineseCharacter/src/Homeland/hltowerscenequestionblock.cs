@@ -613,7 +613,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             Log.Info("==============快速复活_准备阶段==========", Color.magenta);
             _towerProxy.SetSpriteAllDead(false);
             Facade.SendNotification("homelandcmds_reborn_all_sprite");
-            _prompterWidget.Show(transform: null);
+            _prompterWidget.Show(tool: null);
             DOTween.Sequence().AppendInterval(1).AppendCallback(() =>
             {
                 SendNotification("homelandcmds_npc_hp_bar_switch", true);
@@ -633,7 +633,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 0.5f, 1f);
             yield return Coro.Wait(0.4f);
             SendNotification("homelandcmds_npc_hp_bar_switch", true);
-            _prompterWidget.Show(transform: null);
+            _prompterWidget.Show(tool: null);
             yield return Coro.Wait(0.25f);
             GenerateQuestion();
         }

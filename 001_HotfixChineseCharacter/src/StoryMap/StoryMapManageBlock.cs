@@ -758,14 +758,14 @@ namespace Hotfix.ChineseCharacter.StoryMap
                     Log.Info($"characterPrefab: {isLoaded}");
                     // The loaded handle is released when no instance will be made, or after the
                     // widget init is aborted.
-                    result.Result.Release();
+                    result.Result.Dispose();
                     return;
                 }
 
                 // The prefab is deactivated before cloning so the clone's scripts do not start
                 // before the widget is attached and initialised.
-                result.Result.SetActive(false);
-                var characterObj = GameObject.Instantiate(result.Result);
+                result.Result.Result.SetActive(false);
+                var characterObj = GameObject.Instantiate(result.Result.Result);
                 _leadingCharacterWidget = AddWidget<StoryMapCharacterWidget>(characterObj.transform);
                 await _leadingCharacterWidget.Init(false);
 
@@ -773,7 +773,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 {
                     // 自行释放
                     Log.Info($"CreateCharacter anbort");
-                    result.Result.Release();
+                    result.Result.Dispose();
                     return;
                 }
 
@@ -809,7 +809,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
         private async void OnEnterMap()
         {
             await UniTask.Delay(TimeSpan.FromSeconds(0.5f), cancellationToken: Token);
-            if ((await _leadingCharacterWidget.ShowCharacter().SuppressCancellationThrow()).IsCanceled || Destroyed)
+            if ((await _leadingCharacterWidget.ShowCharacter().SuppressCancellationThrow()) || Destroyed)
             {
                 return;
             }
@@ -925,7 +925,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 return;
             }
 
-            await UI.ShowAsync(nameof(UIs.WndGuide));
+            await UI.ShowAsync(Main.UIs.WndGuide);
             if (Destroyed)
             {
                 clip = null;
@@ -952,7 +952,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                     // then calls MoveToNextCheckPoint.
                     if (_commonDataProxy.CurrentLessonId == 2)
                     {
-                        SendNotification(AwardEncouragementProxy.CMD_SHOW_AWARD_ENCOURAGEMENT, 0,
+                        SendNotification(AwardEncouragementCmds.SHOW_AWARD_ENCAOURAGEMENT, 0,
                             _mapProxy.PlayerInfoWidget);
                         return;
                     }
@@ -1047,7 +1047,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             }
 
             RemoteControlManager.IsIgnoreMouseMode = true;
-            RemoteControlManager.Caster.Add(AssetConfig.ON_REACH_BORDER,
+            RemoteControlManager.Caster.Add(RemoteControlManager.RemoteCallback.OnReachBorder,
                 TVButtonReachBorder);
         }
 
@@ -1059,7 +1059,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             }
 
             RemoteControlManager.IsIgnoreMouseMode = false;
-            RemoteControlManager.Caster.Remove(AssetConfig.ON_REACH_BORDER,
+            RemoteControlManager.Caster.Remove(RemoteControlManager.RemoteCallback.OnReachBorder,
                 TVButtonReachBorder);
         }
 
@@ -1073,7 +1073,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             var checkpoint = (GameObject)args;
             if (IsCheckpointButton(checkpoint))
             {
-                SendNotification(TVRemoteProxy.CMD_SET_CURSOR_LOCK_CONFIG, TVRemoteProxy.DefaultManifestName,
+                SendNotification(TVRemoteControllerCmds.SET_CURSOR_LOCK_CONFIG, TVRemoteProxy.DefaultManifestName,
                     CursorLockConfig.CursorLockBoth);
                 _view.MapCamera_Widget.LookToTarget(checkpoint.transform.position);
                 // After the camera move the cursor is locked on both axes for 0.5 s, then goes
@@ -1085,7 +1085,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                     return;
                 }
 
-                SendNotification(TVRemoteProxy.CMD_SET_CURSOR_LOCK_CONFIG, TVRemoteProxy.DefaultManifestName,
+                SendNotification(TVRemoteControllerCmds.SET_CURSOR_LOCK_CONFIG, TVRemoteProxy.DefaultManifestName,
                     CursorLockConfig.CursorLockVertical);
             }
         }
@@ -1130,7 +1130,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
         private void LoadShowPlanCheck()
         {
             Log.Info("XPI.TempData.GetInt(ClickLearningPlanButton)" +
-                     XPI.TempData.GetInt(PageSettingLearningPlanBuilder.KEY_PLAN) + IsShowPlan());
+                     XPI.TempData.GetInt("ClickLearningPlanButton") + IsShowPlan());
             if (IsShowPlan())
             {
                 ShowPlanCheck();
@@ -1141,7 +1141,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
         {
             // The plan shows only when the plan key is non-zero, the user is not VIP, and it has
             // not been shown today; a missing last-time record counts as not shown.
-            if (XPI.TempData.GetInt(PageSettingLearningPlanBuilder.KEY_PLAN) == 0)
+            if (XPI.TempData.GetInt("ClickLearningPlanButton") == 0)
             {
                 return false;
             }
@@ -1151,12 +1151,12 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 return false;
             }
 
-            if (!AppCore.DataSave.Has(PlanCheckProxy.LEARNING_PLAN_LAST_TIME))
+            if (!AppCore.DataSave.Has("LearningPlanLastTime"))
             {
                 return true;
             }
 
-            if (ChineseCharacterUtility.IsToday(AppCore.DataSave.IntValue[PlanCheckProxy.LEARNING_PLAN_LAST_TIME]))
+            if (ChineseCharacterUtility.IsToday(AppCore.DataSave.IntValue["LearningPlanLastTime"]))
             {
                 return false;
             }
@@ -1172,14 +1172,14 @@ namespace Hotfix.ChineseCharacter.StoryMap
             }
             var segmentProxy = AppCore.Facade.GetProxy<SegmentDownloadProxy>(SegmentDownloadProxy.NAME);
             var packages = new List<string>();
-            packages.Add(AssetConfig.STORYMAP_UI_ADDITION_PACKAGE);
+            packages.Add(R.Main.segments.storymapuiaddition);
             if (!segmentProxy.CheckNeedUpdateSegmentAll(packages, false))
             {
                 LoadPlanCheck();
                 // The plan key is reset only after the load has been started here, so a map entry
                 // where the addition package still needs downloading keeps the key and retries the
                 // plan check on a later entry.
-                XPI.TempData.SetInt(PageSettingLearningPlanBuilder.KEY_PLAN, (int)PlanCheckState.Default, false);
+                XPI.TempData.SetInt("ClickLearningPlanButton", (int)PlanCheckState.Default, false);
             }
         }
 
@@ -1188,11 +1188,11 @@ namespace Hotfix.ChineseCharacter.StoryMap
             AppCore.Facade.SendNotification(AppCmd.OPEN_WAITING_UI);
             AppCore.Facade.SendNotification(AppCmd.COUNT_WAITING_UI, "展示学习计划");
             await AppCore.Facade.GetProxy<AssetUtilityProxy>(AssetUtilityProxy.NAME)
-                .LoadSegmentCatalog(AssetConfig.STORYMAP_UI_ADDITION_PACKAGE, ProjectID.Main);
+                .LoadSegmentCatalog(R.Main.segments.storymapuiaddition, ProjectID.Main);
             // ShowAsync with SuppressCancellationThrow yields true when the show was cancelled; in
             // that case the waiting UI is left for whoever cancelled it, and only a completed show
             // closes it here.
-            if (await UI.ShowAsync(Main.UIs.WndPlanCheck, XPI.TempData.GetInt(PageSettingLearningPlanBuilder.KEY_PLAN, (int)PlanCheckState.Default))
+            if (await UI.ShowAsync(Main.UIs.WndPlanCheck, XPI.TempData.GetInt("ClickLearningPlanButton", (int)PlanCheckState.Default))
                     .SuppressCancellationThrow())
             {
                 return;

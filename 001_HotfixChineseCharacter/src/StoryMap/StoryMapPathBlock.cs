@@ -759,7 +759,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             {
                 if (_selectedWordBoard == null)
                 {
-                    var res = await AppCore.Res.LoadAsync<GameObject>(AssetPath.SELECTED_WORD_BOARD_PREFAB,
+                    var res = await AppCore.Res.LoadAsync<GameObject>(R.Main._com_storymap.prefab.selectedwordboard_prefab,
                         Token);
                     if (Destroyed)
                     {
@@ -784,7 +784,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             {
                 if (_selectedWordBoard == null)
                 {
-                    var res = await AppCore.Res.LoadAsync<GameObject>(AssetPath.SELECTED_WORD_BOARD_PREFAB,
+                    var res = await AppCore.Res.LoadAsync<GameObject>(R.Main._com_storymap.prefab.selectedwordboard_prefab,
                         Token);
                     if (Destroyed)
                     {
@@ -802,7 +802,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             {
                 if (_selectedWordBoard == null)
                 {
-                    var res = await AppCore.Res.LoadAsync<GameObject>(AssetPath.SELECTED_WORD_BOARD_PREFAB,
+                    var res = await AppCore.Res.LoadAsync<GameObject>(R.Main._com_storymap.prefab.selectedwordboard_prefab,
                         Token);
                     if (Destroyed)
                     {
@@ -815,8 +815,8 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
                 // Maps before displayBenBenMapId use the BEN boss picture, and later maps use DAI.
                 var sprite = _mapProxy.mapId < _configProxy.displayBenBenMapId
-                    ? AssetPath.BOSS_FULL_PIC_BEN_DIR
-                    : AssetPath.BOSS_FULL_PIC_DAI_DIR;
+                    ? R.Main.storymapfloatingframeui_seg.ui.bossfullpic.boss_ben_png
+                    : R.Main.storymapfloatingframeui_seg.ui.bossfullpic.boss_dai_png;
                 var sprite_s = _selectedWordBoard.LoadBossSprite(sprite);
                 _selectedWordBoard.ShowBossBoard(_pathProxy.CurrentCheckpoint.transform, b =>
                 {
@@ -1107,7 +1107,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             }
             // The extra UI segment catalog must be loaded before the report or test window opens.
             await AppCore.Facade.GetProxy<AssetUtilityProxy>(AssetUtilityProxy.NAME)
-                .LoadSegmentCatalog(AssetPath.STORY_MAP_UIADDITION_SEG, ProjectID.Main);
+                .LoadSegmentCatalog(R.Main.segments.storymapuiaddition, ProjectID.Main);
             if (Destroyed)
             {
                 return;

@@ -716,7 +716,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 			{
 				// With no segments to download, the chosen grade is stored in TempData before the
 				// map loads. This is not done on the download path.
-				AppCore.TempData.SetInt("ClickLearningPlanButton", _grade, false);
+				XPI.TempData.SetInt("ClickLearningPlanButton", _grade, false);
 				SendLoadMap();
 			}
 		}

@@ -307,7 +307,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
         {
             // The catalog must be loaded before any path inside the common segment can be
             // resolved, whether for audio or a prefab.
-            await AppCore.Facade.GetProxy<AssetUtilityProxy>("AssetUtilityProxy").LoadSegmentCatalog(R.Main.segments.oldwordreviewcommon).SuppressCancellationThrow();
+            await AppCore.Facade.GetProxy<AssetUtilityProxy>("AssetUtilityProxy").LoadSegmentCatalog(R.Main.segments.oldwordreviewcommon, ProjectID.Main).SuppressCancellationThrow();
             if (Destroyed)
             {
                 return;
@@ -625,7 +625,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 _isPlayVoice = true;
                 if (isLoadCatalog)
                 {
-                    await AppCore.Facade.GetProxy<AssetUtilityProxy>("AssetUtilityProxy").LoadSegmentCatalog(R.Main.segments.oldwordreviewcommon);
+                    await AppCore.Facade.GetProxy<AssetUtilityProxy>("AssetUtilityProxy").LoadSegmentCatalog(R.Main.segments.oldwordreviewcommon, ProjectID.Main);
                     if (Destroyed)
                     {
                         return;

@@ -239,6 +239,9 @@ namespace RenderHeads.Media.AVProVideo
                 }
             }
 
+            /// <summary>The video has no frames here, so a frame seek lands at the start, as Seek does.</summary>
+            public void SeekToFrame(int frame, float overrideFrameRate = 0f) => Seek(0.0);
+
             public double GetCurrentTime() => 0.0;
 
             public int GetCurrentTimeFrames(double offsetSeconds = 0.0) => 0;
@@ -260,6 +263,8 @@ namespace RenderHeads.Media.AVProVideo
         void SetLooping(bool looping);
 
         void Seek(double time);
+
+        void SeekToFrame(int frame, float overrideFrameRate = 0f);
 
         double GetCurrentTime();
 

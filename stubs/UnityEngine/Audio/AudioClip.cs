@@ -18,6 +18,8 @@ namespace UnityEngine
         public int channels { get; private set; } = 1;
         int _frequency = 44100;
 
+        public int frequency => _frequency;
+
         public float length => _frequency > 0 ? (float)samples / _frequency : 0f;
 
         /// <summary>A clip of lengthSamples silent samples a channel.</summary>
@@ -48,6 +50,18 @@ namespace UnityEngine
                 return false;
             }
             Array.Copy(_data, start, data, 0, Math.Min(data.Length, _data.Length - start));
+            return true;
+        }
+
+        /// <summary>Copies interleaved samples from data into the clip from offsetSamples on.</summary>
+        public bool SetData(float[] data, int offsetSamples)
+        {
+            var start = offsetSamples * channels;
+            if (start < 0 || start > _data.Length)
+            {
+                return false;
+            }
+            Array.Copy(data, 0, _data, start, Math.Min(data.Length, _data.Length - start));
             return true;
         }
 

@@ -9,6 +9,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using static XPI.Aud;
 using Transform = UnityEngine.Transform;
+using Babybus.Evo.Gestures;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
 {

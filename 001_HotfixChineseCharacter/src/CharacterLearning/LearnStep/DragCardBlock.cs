@@ -371,7 +371,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
             var index = 0;
             foreach (var card in _cardItems)
             {
-                if (card.GetCardType() != CardType.Image)
+                if (card.GetCardType() != CardType.图片卡)
                 {
                     result[index] = card;
                     index++;

@@ -5,6 +5,7 @@ using Hotfix.ChineseCharacter.R;
 using Hotfix.ChineseCharacter.R.CharacterLearning.CharacterLearning.LearnStep;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using Babybus.Evo.Gestures;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
 {

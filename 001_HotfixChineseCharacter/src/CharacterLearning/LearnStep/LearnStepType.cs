@@ -2,7 +2,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
 {
 
     /// <summary>
-    /// None at 8 is last; values are explicit, so stored numbers stay stable.
+    /// None is 8; values are explicit, so stored numbers stay stable. The recognise-only types
+    /// after it skip the 学 card (CardAnimationWidget hides it for them).
     /// </summary>
     public enum LearnType
     {
@@ -14,7 +15,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
         迷宫虚影 = 5,
         钓鱼机 = 6,
         娃娃机 = 7,
-        None=8
+        None=8,
+        认字_切图_跳过学环节 = 9,
+        认字_切图_跳过拼环节 = 10,
+        认字_跳过学左拼读环节 = 11,
+        认字_跳过学右拼读环节 = 12,
+        认字_跳过学环节 = 13
     }
     
     /// <summary>

@@ -174,7 +174,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
                     break;
             }
 
-            GetComponent<RectTransform>().sizeDelta = v2;
+            transform.GetComponent<RectTransform>().sizeDelta = v2;
             transform.GetChild(0).GetComponent<RectTransform>().sizeDelta = v2;
         }
         

@@ -211,7 +211,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.ReadStep
             var permissionProxy = AppCore.Facade.GetProxy<PermissionProxy>(PermissionProxy.NAME);
             // Holds the microphone permission even though the variable is named for the camera.
             var cameraPermission = permissionProxy.microphonePermission;
-            SendNotification(AUDIOPLAYMANAGERCMDS.CANCEL_PERMISSION_SET, new object[] { cameraPermission });
+            SendNotification(PermissionCheckCmds.CANCEL_PERMISSION_SET, new object[] { cameraPermission });
         }
 
         /// <summary>

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using ILRuntime.Redstone;
 using DG.Tweening;
+using BabybusEffectToolkit;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
 {

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using ILRuntime.Redstone;
 using PureMVC.Interfaces;
 using UnityEngine;
+using Cysharp.Threading.Tasks;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
 {

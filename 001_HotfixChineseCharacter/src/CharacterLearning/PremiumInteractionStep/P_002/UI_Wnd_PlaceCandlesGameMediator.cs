@@ -6,6 +6,7 @@ using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
 using UnityEngine.UI;
+using App.Main;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_002
 {
