@@ -174,7 +174,7 @@ namespace Hotfix.ChineseCharacter
         {
             // Background music is paused before the awaited catalog load, so it stays paused even
             // if loading fails.
-            XPI.AppCore.Facade.SendNotification("audioplaymanagercmds_pause_bgm");
+            AppCore.Facade.SendNotification("audioplaymanagercmds_pause_bgm");
             _assetUtilityProxy.CheckLoadKaiFont();
             bool loadResult = await _assetUtilityProxy.LoadSegmentCatalog("arcard", ProjectID.Main);
             // The widget can be disposed while the catalog loads, so nothing past the await may
@@ -185,14 +185,14 @@ namespace Hotfix.ChineseCharacter
             }
             if (!loadResult)
             {
-                XPI.AppCore.Facade.SendNotification("appcmd_skip_show_toast", "暂不可使用，先去学习新字吧");
+                AppCore.Facade.SendNotification("appcmd_skip_show_toast", "暂不可使用，先去学习新字吧");
                 return;
             }
             // Users who have never scanned get the showing screen, and everyone else gets the
             // choose screen. The flag is stored before the screen opens so the screen can read it.
             bool isShowingEnter = !_arCardCommonProxy.CheckHasScan();
             _arCardCommonProxy.SetIsShowingViewEnter(isShowingEnter);
-            XPI.AppCore.UI.Show(isShowingEnter
+            AppCore.UI.Show(isShowingEnter
                 ? Main.UIs.WndArCardShowing
                 : Main.UIs.WndArCardChoose, true);
             _arCardCommonProxy.sharjahEventProxy.SendArEnter();

@@ -200,7 +200,7 @@ namespace Hotfix.ChineseCharacter
                 {
                     ProductName_Text.text = "星果汉字VIP";
                     // The end date is shown as yyyy.MM.dd, for example 2025.03.07 到期.
-                    var endTime = accountInfo.ProductVipEndTime.ConvertTimeStampToDataTime();
+                    var endTime = ChineseCharacterUtility.ConvertTimeStampToDataTime(accountInfo.ProductVipEndTime);
                     ProductDate_Text.text =
                         $"{endTime.Year}.{endTime.Month:00}.{endTime.Day:00} 到期";
                 }
@@ -252,7 +252,7 @@ namespace Hotfix.ChineseCharacter
             }
             else
             {
-                var endTime = accountInfo.VipEndTime.ConvertTimeStampToDataTime();
+                var endTime = ChineseCharacterUtility.ConvertTimeStampToDataTime(accountInfo.VipEndTime);
                 VipDate_Text.gameObject.SetActive(true);
                 if (time > 7)
                 {

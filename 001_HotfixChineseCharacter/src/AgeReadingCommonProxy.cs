@@ -189,17 +189,17 @@ namespace Hotfix.ChineseCharacter
 
         public void ClearReadClickData()
         {
-            TempData.Remove("AgeReadingReadClickData");
+            AppCore.TempData.Remove("AgeReadingReadClickData");
         }
 
         public void SetReadClickData(ReadHistoryData readData)
         {
-            TempData.SetJson("AgeReadingReadClickData", readData, false);
+            AppCore.TempData.SetJson("AgeReadingReadClickData", readData, false);
         }
 
         public ReadHistoryData GetReadClickData()
         {
-            BBJsonObject jsonObj = TempData.GetJson("AgeReadingReadClickData", null);
+            BBJsonObject jsonObj = AppCore.TempData.GetJson("AgeReadingReadClickData", null);
             if (jsonObj is null)
                 return null;
 
@@ -522,9 +522,9 @@ namespace Hotfix.ChineseCharacter
             //由于中文演示只有一个，各个年龄段下面的中文演示专辑id不一样
             if (playMode == AgeReadingProxy.PlayModuleType.历史故事)
             {
-                // Walks the ages in enum order from 全龄段 to 中班, so the earliest age holding a match
+                // Walks the ages in enum order from 全龄段 to 七, so the earliest age holding a match
                 // wins.
-                for (AgeReadingProxy.AgeType ageType = AgeReadingProxy.AgeType.全龄段; ageType <= AgeReadingProxy.AgeType.中班; ageType += 1)
+                for (AgeReadingProxy.AgeType ageType = AgeReadingProxy.AgeType.全龄段; ageType <= AgeReadingProxy.AgeType.七; ageType += 1)
                 {
                     if (_ageReadingServerResultDic.ContainsKey(ageType))
                     {
@@ -542,7 +542,7 @@ namespace Hotfix.ChineseCharacter
             }
             else
             {
-                for (AgeReadingProxy.AgeType ageType = AgeReadingProxy.AgeType.全龄段; ageType <= AgeReadingProxy.AgeType.中班; ageType += 1)
+                for (AgeReadingProxy.AgeType ageType = AgeReadingProxy.AgeType.全龄段; ageType <= AgeReadingProxy.AgeType.七; ageType += 1)
                 {
                     if (_ageReadingServerResultDic.ContainsKey(ageType))
                     {

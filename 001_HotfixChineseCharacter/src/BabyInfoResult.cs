@@ -524,7 +524,7 @@ namespace Hotfix.ChineseCharacter
             VerifyType = Mathf.Clamp(VerifyType, 3, 5);
             
             // Callers always get a non-null password string.
-            if (VerifyPassword.IsNull())
+            if (VerifyPassword == null)
             {
                 VerifyPassword = "";
             }

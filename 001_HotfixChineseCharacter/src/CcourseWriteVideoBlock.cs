@@ -75,7 +75,7 @@ namespace Hotfix.ChineseCharacter
             // The lesson is marked finished only the first time, so a repeat play does not finish
             // it again.
             if (!storageProxy.GetCourseFinish(gameProxy.curEntryCourseId))
-                storageProxy.FinishLesson(gameProxy.curEntryCourseId, isFinish: true);
+                storageProxy.FinishLesson(gameProxy.curEntryCourseId, isSave: true);
         }
 
         async UniTaskVoid ShowSettlement()

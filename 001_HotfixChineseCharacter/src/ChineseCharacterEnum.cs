@@ -65,5 +65,10 @@ namespace Hotfix.ChineseCharacter
         /// </summary>
         超市道具,
 
+        /// <summary>
+        /// 大红花卡，与小红花同为花朵类
+        /// </summary>
+        大红花卡,
+
     }
 }

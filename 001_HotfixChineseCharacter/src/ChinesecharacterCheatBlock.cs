@@ -356,11 +356,11 @@ namespace Hotfix.ChineseCharacter
             var segment = AppCore.Facade.GetProxy<AssetUtilityProxy>("AssetUtilityProxy");
             // Both segments must be present locally; DownloadZtest fetches the same pair.
             string[] assets = new List<string>() { "ztest", "homelandswimminggame" }.ToArray();
-            segment.LoadScene(assetPath: "ztest.seg/ztest.unity", assets, onSuccess: () =>
+            segment.LoadScene("ztest.seg/ztest.unity", assets, ProjectID.Main, successAction: () =>
             {
                 XPI.Log.Info("ztest场景加载成功");
 
-            }, onFail: () =>
+            }, failAction: () =>
             {
                 XPI.Log.Info("ztest加载失败");
             });

@@ -258,7 +258,7 @@ namespace Hotfix.ChineseCharacter
         /// Returns (finished, data). True with null means stop waiting without data (failure or
         /// malformed reply); false means an intermediate status to be ignored.
         /// </summary>
-        public (bool, Babybus.Uno.BBJsonObject) CheckUploadFileCallback(Babybus.Uno.BBJsonObject jsonObject, string callbackKey)
+        public (bool check, Babybus.Uno.BBJsonObject bBJsonObject) CheckUploadFileCallback(Babybus.Uno.BBJsonObject jsonObject, string callbackKey)
         {
             try
             {

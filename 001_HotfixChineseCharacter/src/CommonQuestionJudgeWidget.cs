@@ -33,7 +33,8 @@ namespace Hotfix.ChineseCharacter
             // empty.
             _readSound = _wordList[0];
             Titletext_TextMeshProUGUI.text = _currentCharacterData.WORD;
-            (bool isCanceled, _clickAudioClip) = await _resourceUtilityProxy.LoadWordAudio(_readSound, null).SuppressCancellationThrow();
+            bool isCanceled;
+            (isCanceled, _clickAudioClip) = await _resourceUtilityProxy.LoadWordAudio(_readSound, null).SuppressCancellationThrow();
             // Stops if loading was cancelled or the widget was disposed while waiting.
             if (isCanceled || IsDisposed) return;
             (isCanceled, _audioClip) = await _resourceUtilityProxy.LoadWordAudio(_currentCharacterData.WORD, null).SuppressCancellationThrow();

@@ -309,7 +309,7 @@ namespace Hotfix.ChineseCharacter
         {
             AppCore.Facade.GetProxy<AssetUtilityProxy>(AssetUtilityProxy.NAME)
                 .LoadScene($"connectingcourses.seg/connectingcourses.unity", 
-                    AppCore.Facade.GetProxy<SegmentProxy>(Main.SegmentProxy.NAME).GetCourseScenseSegmentName().ToArray());
+                    AppCore.Facade.GetProxy<SegmentProxy>(SegmentProxy.NAME).GetCourseScenseSegmentName().ToArray(), ProjectID.Main);
         }
 
         private void CheckSkip()

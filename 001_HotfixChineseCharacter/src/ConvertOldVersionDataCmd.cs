@@ -146,9 +146,9 @@ namespace Hotfix.ChineseCharacter
             {
                 return;
             }
-            // The raw text is passed on as server data of this storage type; the third argument is
-            // left empty.
-            var oldData = new BabyGameDataResult.ServerGameDataStr(str, gameData.Type, "");
+            // The raw text is passed on as server data of this storage type; the hash is left empty
+            // and the update time 0, as old files carry neither.
+            var oldData = new BabyGameDataResult.ServerGameDataStr(str, gameData.Type, "", 0);
             gameData.UpdateData(oldData);
             File.Delete(path);
         }
@@ -166,7 +166,7 @@ namespace Hotfix.ChineseCharacter
             {
                 return;
             }
-            var oldData = new BabyGameDataResult.ServerGameDataStr(str, guideData.Type, "");
+            var oldData = new BabyGameDataResult.ServerGameDataStr(str, guideData.Type, "", 0);
             guideData.UpdateData(oldData);
             File.Delete(path);
         }
@@ -184,7 +184,7 @@ namespace Hotfix.ChineseCharacter
             {
                 return;
             }
-            var oldData = new BabyGameDataResult.ServerGameDataStr(str, courseData.Type, "");
+            var oldData = new BabyGameDataResult.ServerGameDataStr(str, courseData.Type, "", 0);
             courseData.UpdateData(oldData);
             File.Delete(path);
         }
@@ -202,7 +202,7 @@ namespace Hotfix.ChineseCharacter
             {
                 return;
             }
-            var oldData = new BabyGameDataResult.ServerGameDataStr(str, learningData.Type, "");
+            var oldData = new BabyGameDataResult.ServerGameDataStr(str, learningData.Type, "", 0);
             learningData.UpdateData(oldData);
             File.Delete(path);
         }
@@ -221,7 +221,7 @@ namespace Hotfix.ChineseCharacter
             {
                 return;
             }
-            var oldData = new BabyGameDataResult.ServerGameDataStr(str, homelandData.Type, "");
+            var oldData = new BabyGameDataResult.ServerGameDataStr(str, homelandData.Type, "", 0);
             homelandData.UpdateData(oldData);
             File.Delete(path);
         }

@@ -44,7 +44,7 @@ namespace Hotfix.ChineseCharacter
 		                , new CStepInfo((int)CCOURSE_STEP_ID.WRITE, false)));
 	                storageProxy.SetWordData(AppCore.Facade
 		                .GetProxy<ConnectingCoursesWriteProxy>(ConnectingCoursesWriteProxy.NAME).GetCourseData().Strokes,
-		                direction);
+		                direction, false);
 	                AppCore.UI.Close(EUI.FrmWriteLearn);
 	                break;
                 }

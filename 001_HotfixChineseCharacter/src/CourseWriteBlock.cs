@@ -154,7 +154,7 @@ namespace Hotfix.ChineseCharacter
             {
                 flower = 1;
             }
-            dataProxy.SetWordData(_writeProxy.curStrokes, flower);
+            dataProxy.SetWordData(_writeProxy.curStrokes, flower, true);
         }
 
         protected override void OnRemoved()

@@ -83,8 +83,8 @@ namespace Hotfix.ChineseCharacter
             var resourceUtilityProxy = AppCore.Facade.GetProxy<ResourceUtilityProxy>("ResourceUtilityProxy");
             switch (drawType)
             {
-                case DrawCardType.RealNormalUnlock:
-                case DrawCardType.UnlockOnePlace:
+                case DrawCardType.学习限制:
+                case DrawCardType.精灵岛推送:
                     // The seed cart is always drawn first, before any seed reward can come up.
                     if (!AppCore.Facade.GetProxy<GameProxy>("GameProxy").CheckIsGotTool(HlToolDes.种植区_新家具_种子车))
                     {
@@ -180,7 +180,7 @@ namespace Hotfix.ChineseCharacter
             string propName = string.Empty;
             // Wardrobe tools other than the wardrobe itself read their names from the wardrobe
             // table. Every other reward uses the general tool table.
-            if (_drawType == DrawCardType.Normal && _propId != HlToolDes.卧室_家具_衣柜.ToString())
+            if (_drawType == DrawCardType.新字测试 && _propId != HlToolDes.卧室_家具_衣柜.ToString())
             {
                 propName = AppCore.Facade.GetProxy<TableDataProxy>("TableDataProxy").ToolGetWardrobeTooShowName(_propId);
             }
@@ -206,7 +206,7 @@ namespace Hotfix.ChineseCharacter
             string audioPath = string.Empty;
             // The voice lookup follows the same table split as SetPropName, and the wardrobe set
             // lives in a separate audio folder.
-            if (_drawType == DrawCardType.Normal && _propId != HlToolDes.卧室_家具_衣柜.ToString())
+            if (_drawType == DrawCardType.新字测试 && _propId != HlToolDes.卧室_家具_衣柜.ToString())
             {
                 voiceName = AppCore.Facade.GetProxy<TableDataProxy>("TableDataProxy").ToolGetWardrobeShowToolNameVoiceKey(_propId).ToLower();
                 audioPath = $"homelandaudio.seg/homelandwardrobe/audio/voice/{voiceName}.ogg";
@@ -286,8 +286,8 @@ namespace Hotfix.ChineseCharacter
             {
                 switch (_drawType)
                 {
-                    case DrawCardType.RealNormalUnlock:
-                    case DrawCardType.UnlockOnePlace:
+                    case DrawCardType.学习限制:
+                    case DrawCardType.精灵岛推送:
                         // The integer Random.Range excludes its maximum, so this gives 1 to 3
                         // copies. CreateReawrd reads the same value later to spawn the copies.
                         _rewardCout = Random.Range(1, 4);
@@ -338,8 +338,8 @@ namespace Hotfix.ChineseCharacter
             transform.localPosition -= new Vector3(0f, 140f, 0f);
             switch (_drawType)
             {
-                case DrawCardType.RealNormalUnlock:
-                case DrawCardType.UnlockOnePlace:
+                case DrawCardType.学习限制:
+                case DrawCardType.精灵岛推送:
                     if (_propId != HlToolDes.种植区_新家具_种子车.ToString() && _propId != HlToolDes.卧室_家具_衣柜.ToString())
                     {
                         CreateReawrd(_rewardCout);

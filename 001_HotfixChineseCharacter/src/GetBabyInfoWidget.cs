@@ -57,7 +57,7 @@ namespace Hotfix.ChineseCharacter
 
 			AppCore.Facade.SendNotification("tvremotecontrollercmds_add_button", 
 				"UI_Wnd_ParentCenterMediator", 
-				(int)ParentCenterHomePageWidget.TvButton.GetBabyInfo,
+				(int)ParentCenterTVButtonType.GetBabyInfo,
 				GetBabyInfo);
 		}
 

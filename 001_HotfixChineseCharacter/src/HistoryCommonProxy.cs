@@ -386,7 +386,7 @@ namespace Hotfix.ChineseCharacter
             List<string> characters = new List<string>();
             // Always produces six words: learned words come first, and if fewer than six are
             // available, words from the installed package make up the rest.
-            drawWord.FillWordListFromLearned(6, autoAddWords: true, ref characters);
+            drawWord.FillWordListFromLearned(6, false, ref characters);
             if (characters.Count < 6)
             {
                 drawWord.FillWordListFromPackage(6, ref characters);

@@ -68,7 +68,7 @@ namespace Hotfix.ChineseCharacter
                     {
                         if (_gameProxy.GetMapLearnState(mapId) == MapState.学习中)
                         {
-                            _gameProxy.SetLastEnterCheckpoint();
+                            _gameProxy.SetLastEnterCheckpoint(null);
                         }
                         LoadOtherMap(mapId);
                         return;
@@ -125,7 +125,7 @@ namespace Hotfix.ChineseCharacter
             else
             {
                 // If the scene fails or falls back, the first map is loaded.
-                _assetUtility.LoadScene(scene, new string[] { newSegment }, onLoaded2: LoadFirstMap);
+                _assetUtility.LoadScene(scene, new string[] { newSegment }, ProjectID.Main, failAction: LoadFirstMap);
             }
         }
 

@@ -247,7 +247,7 @@ namespace Hotfix.ChineseCharacter
             _currentBabyItem.RefreshInfo(
                 gender,
                 _babyInfoProxy.CalAge(),
-                _babyInfoProxy.GetNickName(),
+                _babyInfoProxy.GetNickName(false),
                 _babyInfoProxy.AvatarStatus
             );
 
@@ -601,7 +601,7 @@ namespace Hotfix.ChineseCharacter
             if (_bindCallback != null && _bindWidget != null)
             {
                 _bindWidget.SetCallback(_bindCallback);
-                _bindWidget.UpdateBindHmsInfo();
+                _bindWidget.UpdateBindHmsInfo(true);
             }
         }
 
@@ -716,7 +716,7 @@ namespace Hotfix.ChineseCharacter
             }
 
             SetAccountInfo(accountInfo);
-            _bindWidget?.UpdateBindHmsInfo();
+            _bindWidget?.UpdateBindHmsInfo(true);
             // On TV, remote focus starts on the current baby.
             if (ChineseCharacterUtility.IsTV())
             {
@@ -922,7 +922,7 @@ namespace Hotfix.ChineseCharacter
             }
 
             AppCore.Facade.SendNotification("tvremotecontrollercmds_add_buttons",
-                "UI_Wnd_ParentCenterMediator", (int)ButtonsMode.up_down_two,
+                "UI_Wnd_ParentCenterMediator", (int)ParentCenterTVButtonType.up_down_two,
                 new GameObject[]
                 {
                     BabyInfo1Obj, BabyInfo2Obj, BabyInfo3Obj,

@@ -32,6 +32,11 @@ namespace Hotfix.ChineseCharacter
     public class NativeProtocolProxy : BaseProxy
     {
         public const string NAME = "NativeProtocolProxy";
+        /// <summary>
+        /// The native callback that reports a permission request's results when the request
+        /// names no callback of its own.
+        /// </summary>
+        public const string REQUEST_PERMISSIONS_CALLBACK = "REQUEST_PERMISSIONS_CALLBACK";
 
         private bool _isStartHeatBeat;
 
@@ -103,7 +108,7 @@ namespace Hotfix.ChineseCharacter
         /// @param permissions 需要请求的权限列表
         /// @param callbackName 回调方法名
         /// </summary>
-        public void RequestPermissions(string[] permissions, string callbackName)
+        public void RequestPermissions(string[] permissions, string callbackName = null)
         {
             if (Application.isEditor)
             {

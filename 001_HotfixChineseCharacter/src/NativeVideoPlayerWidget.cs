@@ -49,7 +49,7 @@ namespace Hotfix.ChineseCharacter
             _videoPlayer.errorReceived += VideoError;
             try
             {
-                _videoPlayer.url = AppCore.Res.GetStaticAssetPath(AppAssetsPath.VIDEO_FREESTARTVIDEO_MP4);
+                _videoPlayer.url = AppCore.Res.GetStaticAssetPath(R.Main.startvideo_seg.video.freestartvideo_mp4);
                 _videoPlayer.Prepare();
                 // Playback starts only after prepareCompleted sets _isPrepare.
                 PlayVideo();

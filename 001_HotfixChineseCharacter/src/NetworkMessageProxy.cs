@@ -62,7 +62,7 @@ namespace Hotfix.ChineseCharacter
 		{
 		}
 
-		public void SendGameMessage(HttpServerRequestBase request,Action<BBJsonObject> callback, Action<string, string> fail = null)
+		public void SendGameMessage(HttpServerRequestBase request,Action<BBJsonObject> callback = null, Action<string, string> fail = null)
         {
             // Offline check runs before any request is built, so the caller gets fail("999", ...)
             // synchronously and no request is sent.

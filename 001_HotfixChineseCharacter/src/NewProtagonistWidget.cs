@@ -95,7 +95,7 @@ namespace Hotfix.ChineseCharacter
             var success = await AppCore.Facade.GetProxy<AssetUtilityProxy>("AssetUtilityProxy").LoadSegmentCatalog("combatsuit", ProjectID.Main);
             
             if(IsDisposed || !success) return;
-            var (isCanceled, newSuit) = await AppCore.Res.LoadAsync<GameObject>(assetPath: $"combatsuit.seg/prefab/{suitId}.prefab", Token).AsUniTask(true).SuppressCancellationThrow();
+            var (isCanceled, newSuit) = await AppCore.Res.LoadAsync<GameObject>($"combatsuit.seg/prefab/{suitId}.prefab", Token).AsUniTask(true).SuppressCancellationThrow();
 
             if (!isCanceled && newSuit != null && newSuit.Result != null)
             {
@@ -173,7 +173,7 @@ namespace Hotfix.ChineseCharacter
                 {
                     var assetName = textureNameArr[i];
 
-                    var (isCanceled, texture) = await AppCore.Res.LoadAsync<Texture>(assetPath: assetName,
+                    var (isCanceled, texture) = await AppCore.Res.LoadAsync<Texture>(assetName,
                             Token)
                         .AsUniTask(true).SuppressCancellationThrow();
                     
@@ -251,7 +251,7 @@ namespace Hotfix.ChineseCharacter
                 
                 GameObject newSuit = null;
                 var (suitEffect, effectResource) = await AppCore.Res
-                    .LoadAsync<GameObject>(assetPath: "combatsuit.seg/prefab/suiteffect.prefab", Token)
+                    .LoadAsync<GameObject>("combatsuit.seg/prefab/suiteffect.prefab", Token)
                     .AsUniTask(true).SuppressCancellationThrow();
 
                 if (IsDisposed) return;
@@ -284,7 +284,7 @@ namespace Hotfix.ChineseCharacter
             
             var textureName = $"combatsuit.seg/texture/{suitId}/{color.Color}_翅膀.png";
             
-            var (isFail, wingTexture) = await AppCore.Res.LoadAsync<Texture>(assetPath: textureName, Token)
+            var (isFail, wingTexture) = await AppCore.Res.LoadAsync<Texture>(textureName, Token)
                 .AsUniTask(true).SuppressCancellationThrow();
             
             //加载换装翅膀

@@ -1,3 +1,4 @@
+using Hotfix.ChineseCharacter.Homeland;
 using UnityEngine;
 using XPI;
 

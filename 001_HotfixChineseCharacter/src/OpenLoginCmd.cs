@@ -31,7 +31,7 @@ namespace Hotfix.ChineseCharacter
 
             if (_networkStatusProxy == null)
                 _networkStatusProxy = AppCore.Facade.GetProxy<NetworkStatusProxy>();
-            if (_networkStatusProxy != null && _networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.NoNetwork)
+            if (_networkStatusProxy != null && _networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.Disconnected)
             {
                 // Without network a tip is shown and the overlay is closed.
                 SendNotification(AppCmd.SHOW_SIMPLE_TIP, SimpleTipType.无网络提示);

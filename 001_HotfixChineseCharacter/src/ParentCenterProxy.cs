@@ -291,7 +291,7 @@ namespace Hotfix.ChineseCharacter
             request.body = _sendKeyValues;
             // The map object itself becomes the request body, so it must not be cleared before the
             // send completes. Clearing happens only in SaveConfigSuccess.
-            _networkMessageProxy.SendGameMessage<BBJsonObject>(request, SaveConfigSuccess);
+            _networkMessageProxy.SendGameMessage(request, SaveConfigSuccess);
         }
 
         private void SaveConfigSuccess(BBJsonObject jsonObject)
@@ -439,7 +439,7 @@ namespace Hotfix.ChineseCharacter
 
             for (var i = min; i <= max; i++)
             {
-                list.AddRange(_segmentProxy.GetCheckpointSegment(i));
+                list.AddRange(_segmentProxy.GetCheckpointSegment(i, true, false));
                 if (_configProxy.CheckIsUnitTest(i))
                 {
                     list.AddRange(_segmentProxy.GetStoryMapTestingSegment(i, false));

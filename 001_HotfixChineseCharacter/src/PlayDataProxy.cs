@@ -176,7 +176,7 @@ namespace Hotfix.ChineseCharacter
             }
 
 			var networkProxy = Facade.GetProxy<NetworkStatusProxy>("NetworkStatusProxy");
-			if (networkProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.Unavailable)
+			if (networkProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.Disconnected)
 			{
 				Log.Info("qa 学习报告保存断网不发送", Color.green);
 				return;

@@ -173,7 +173,7 @@ namespace Hotfix.ChineseCharacter
             if (_updateTimeHandler is null)
             {
                 _updateTimeHandler =
-                    SGlobal.CurrentScene?.Time?.AddFrameLoop<float>(SGlobal.CurrentScene, OnUpdate, true);
+                    SGlobal.CurrentScene?.Time?.AddFrameLoop(SGlobal.CurrentScene, OnUpdate, true);
             }
 
             _followCallback = () =>

@@ -3,7 +3,7 @@ using XPI;
 
 namespace Hotfix.ChineseCharacter
 {
-	using DG.Tweening; using System; using TMPro; using Debug = UnityEngine.Debug; using DebugUtil = XPI.Log.DebugUtil; using DebugSetting = XPI.Log.DebugSetting; using Log = XPI.Log.Log; using Color = UnityEngine.Color; using Vector3 = UnityEngine.Vector3; using Coro = ILRuntime.Redstone.Coro;
+	using DG.Tweening; using System; using TMPro; using Debug = UnityEngine.Debug; using Color = UnityEngine.Color; using Vector3 = UnityEngine.Vector3; using Coro = ILRuntime.Redstone.Coro;
 	using UnityEngine;
 	using System.Collections;
 	using System.Collections.Generic;

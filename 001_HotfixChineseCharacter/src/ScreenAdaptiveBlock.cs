@@ -9,6 +9,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using XPI;
 using Babybus.Evo.ScreenAdapter;
+using Scene = UnityEngine.SceneManagement.Scene;
 
 namespace Hotfix.ChineseCharacter
 {
@@ -98,7 +99,7 @@ namespace Hotfix.ChineseCharacter
             // Fire-and-forget polling loop that runs until the block is destroyed; it is started
             // before the loading scene name is read.
             Checking();
-            ConfigProxy configProxy = AppCore.Facade.GetProxy<ConfigProxy>(CommonProxy.NAME);
+            ConfigProxy configProxy = AppCore.Facade.GetProxy<ConfigProxy>(ConfigProxy.NAME);
             _loadingSceneName = configProxy.loadingSceneName;
         }
 
@@ -253,7 +254,7 @@ namespace Hotfix.ChineseCharacter
             }
             else if (_proxy.CurrentAspect < _proxy.MinAspect)
             {
-                _aspectRatioFitter.aspectRatio = _proxy.MinAspect;
+                _aspectRatioFitter.aspectRatio = (float)_proxy.MinAspect;
                 _aspectRatioFitter.enabled = true;
                 _aspectRatioFitter.aspectMode = AspectRatioFitter.AspectMode.WidthControlsHeight;
                 var offset = _contentRectTransform.offsetMin;

@@ -191,13 +191,13 @@ namespace Hotfix.ChineseCharacter
                 SendNotification(ShareInformationCmds.HIDE_SHARE, type);
                 return;
             }
-            if (_segmentDownloadProxy.CheckNeedUpdateSegment(ResourceLibrary.ShareInformation))
+            if (_segmentDownloadProxy.CheckNeedUpdateSegment(R.Main.segments.shareinformation))
             {
                 Debug.Log.Info("-----HIDE_SHARE: 分享资源不存在 ---------: " + type, Color.cyan);
                 SendNotification(ShareInformationCmds.HIDE_SHARE, type);
                 return;
             }
-            var result = await _assetUtilityProxy.LoadSegmentCatalog(ResourceLibrary.ShareInformation, ProjectID.Main);
+            var result = await _assetUtilityProxy.LoadSegmentCatalog(R.Main.segments.shareinformation, ProjectID.Main);
             if (result)
             {
                 var success = _shareProxy.InitShare(type);
@@ -289,41 +289,41 @@ namespace Hotfix.ChineseCharacter
                 case ShareType.挑战塔复活:
                 case ShareType.挑战塔结算:
                     var result4 =
-                        await AppCore.Res.LoadAsync<GameObject>(UIs
-                            .RelPictureMakerUIForChallengeTower, Token);
+                        await AppCore.Res.LoadAsync<GameObject>(R.Main.shareinformation_seg.prefab
+                            .shareinfopicmakerforchallengetower_prefab, Token);
                     // Each branch instantiates only if sharing is still active after the await.
                     // Otherwise it returns null, and GetReady then hides the share.
                     return _shareProxy.IsInShare && result4.IsLoaded ? UnityEngine.Object.Instantiate(result4.Result) : null;
                 case ShareType.学习报告:
                     var result2 =
-                        await AppCore.Res.LoadAsync<GameObject>(UIs
-                            .RelPictureMakerUIForStudyReport, Token);
+                        await AppCore.Res.LoadAsync<GameObject>(R.Main.shareinformation_seg.prefab
+                            .shareinfopicmakerforstudyreport_prefab, Token);
                     return _shareProxy.IsInShare && result2.IsLoaded ? UnityEngine.Object.Instantiate(result2.Result) : null;
                 case ShareType.旧字复习:
                 case ShareType.专项练习:
                 case ShareType.AR字卡:
                     var result1 =
-                        await AppCore.Res.LoadAsync<GameObject>(UIs
-                            .RelPictureMakerUIForTest, Token);
+                        await AppCore.Res.LoadAsync<GameObject>(R.Main.shareinformation_seg.prefab
+                            .shareinfopicmakerfortest_prefab, Token);
                     return _shareProxy.IsInShare && result1.IsLoaded ? UnityEngine.Object.Instantiate(result1.Result) : null;
                 case ShareType.自选复习:
                     var result3 =
-                        await AppCore.Res.LoadAsync<GameObject>(UIs
-                            .RelPictureMakerUIForBigTest, Token);
+                        await AppCore.Res.LoadAsync<GameObject>(R.Main.shareinformation_seg.prefab
+                            .shareinfopicmakerforbigtest_prefab, Token);
                     return _shareProxy.IsInShare && result3.IsLoaded ? UnityEngine.Object.Instantiate(result3.Result) : null;
                 case ShareType.新字测试:
                 case ShareType.阶段复习:
                     var result5 =
-                        await AppCore.Res.LoadAsync<GameObject>(UIs
-                            .RelPictureMakerUIForMiddleTest, Token);
+                        await AppCore.Res.LoadAsync<GameObject>(R.Main.shareinformation_seg.prefab
+                            .shareinfopicmakerformiddletest_prefab, Token);
                     return _shareProxy.IsInShare && result5.IsLoaded ? UnityEngine.Object.Instantiate(result5.Result) : null;
                 case ShareType.奖状:
                     var result6 =
-                        await AppCore.Res.LoadAsync<GameObject>(UIs
-                            .RelPictureMakerUIForAward, Token);
+                        await AppCore.Res.LoadAsync<GameObject>(R.Main.shareinformation_seg.prefab
+                            .shareinfopicmakerforaward_prefab, Token);
                     return _shareProxy.IsInShare && result6.IsLoaded ? UnityEngine.Object.Instantiate(result6.Result) : null;
                 default:
-                    var result = await AppCore.Res.LoadAsync<GameObject>(UIs.RelPictureMakerUI, Token);
+                    var result = await AppCore.Res.LoadAsync<GameObject>(R.Main.shareinformation_seg.prefab.shareinfopicmaker_prefab, Token);
                     return _shareProxy.IsInShare && result.IsLoaded ? UnityEngine.Object.Instantiate(result.Result) : null;
             }
         }

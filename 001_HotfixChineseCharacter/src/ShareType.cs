@@ -21,6 +21,7 @@ namespace Hotfix.ChineseCharacter
         专项练习,
         AR字卡,
         奖状,
-        随堂练习
+        随堂练习,
+        学习计划
     }
 }

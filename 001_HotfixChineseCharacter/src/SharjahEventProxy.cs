@@ -1851,7 +1851,9 @@ namespace Hotfix.ChineseCharacter
         {
             已下载,
             未下载,
-            正在下载
+            正在下载,
+            需要下载,
+            无需下载
         }
 
         public enum DownloadModule
@@ -1892,7 +1894,10 @@ namespace Hotfix.ChineseCharacter
             完成,
             跳过,
             退出,
-            失败
+            失败,
+            异常3s,
+            暂未播放视频或完结,
+            手动跳过
         }
 
 
@@ -1962,7 +1967,8 @@ namespace Hotfix.ChineseCharacter
         {
             存储权限,
             录音权限,
-            其他
+            其他,
+            相机权限
         }
 
         public enum ReadStatus
@@ -2093,6 +2099,7 @@ namespace Hotfix.ChineseCharacter
             汉字复习_专题练习,
             识字表_错字复习,
             识字表_自选复习,
+            None,
         }
     }
 }

@@ -9,6 +9,7 @@ namespace Hotfix.ChineseCharacter
         离线状态提醒,
         无网络提示,
         流量不足提示,
-        使用流量提示
+        使用流量提示,
+        来自家长
     }
 }

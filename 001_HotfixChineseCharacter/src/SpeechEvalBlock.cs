@@ -325,7 +325,7 @@ namespace Hotfix.ChineseCharacter
                 // This is set before Start, so a second start request while this one runs returns
                 // early.
                 _isProcessing = true;
-                _soundEvaluation.Start(EvalType.ChineseWord, word, adp_id: 100);
+                _soundEvaluation.Start(EvalType.ChineseWord, word);
             }
         }
         

@@ -20,7 +20,7 @@ namespace Hotfix.ChineseCharacter
         {
             // Back history is cleared, so going back from later scenes starts from here.
             GoBackManager.Clear(); 
-            GoBackManager.SetCurrentScene(AppAssetsPath.STARTVIDEO_STARTVIDEO_UNITY, LoadFrom.AssetBundle, SceneTag);
+            GoBackManager.SetCurrentScene(R.Main.startvideo_seg.startvideo_unity, LoadFrom.AssetBundle, SceneTag);
         }
 
         protected override void OnDispose()

@@ -417,7 +417,7 @@ namespace Hotfix.ChineseCharacter
                 else if (_mapProxy.MapLearnState == MapState.学习中 && _mapProxy.mapId == 1 && lessonId == 6)
                 {
                     var boss = _pathProxy.GetBossCheckpoint();
-                    if (boss)
+                    if (boss != null)
                     {
                         pos = boss.transform.position;
                     }

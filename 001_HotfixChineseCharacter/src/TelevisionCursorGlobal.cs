@@ -55,9 +55,9 @@ namespace Hotfix.ChineseCharacter
         {
             var list = new List<string>
             {
-                NoticeConfig.APPCMD_CHANGE_TELEVISION_CURSOR,
-                NoticeConfig.APPCMD_SET_TELEVISION_CURSOR,
-                NoticeConfig.APPCMD_SHOW_KEY_BOX_UI_SWITCH,
+                AppCmd.CHANGE_TELEVISON_CURSOR,
+                AppCmd.SET_TELEVISION_CURSOR,
+                AppCmd.KEY_BOX_UI_SWITCH,
             };
             return list;
         }
@@ -66,7 +66,7 @@ namespace Hotfix.ChineseCharacter
         {
             switch (name)
             {
-                case NoticeConfig.APPCMD_CHANGE_TELEVISION_CURSOR:
+                case AppCmd.CHANGE_TELEVISON_CURSOR:
                     // Expects exactly a CursorChangeType and a Vector3; any other count is logged
                     // and ignored. If the cursor was never set, this throws.
                     if (args.Length == 2)
@@ -80,7 +80,7 @@ namespace Hotfix.ChineseCharacter
                         Debug.Info("修改TVCursor传入参数有误");
                     }
                     break;
-                case NoticeConfig.APPCMD_SET_TELEVISION_CURSOR:
+                case AppCmd.SET_TELEVISION_CURSOR:
                     if (args.Length > 0)
                     {
                         GameObject parent = (GameObject)args[0];
@@ -94,7 +94,7 @@ namespace Hotfix.ChineseCharacter
                         Debug.Info("修改TVCursor传入参数有误");
                     }
                     break;
-                case NoticeConfig.APPCMD_SHOW_KEY_BOX_UI_SWITCH:
+                case AppCmd.KEY_BOX_UI_SWITCH:
                     // Before the key box has loaded, or in non-debug builds, it stays null and
                     // this switch does nothing.
                     if ((bool)args[0])

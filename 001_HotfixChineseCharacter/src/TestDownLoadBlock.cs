@@ -297,7 +297,7 @@ namespace Hotfix.ChineseCharacter
             AppCore.TempData.SetString("单元考作弊题型", _answerQuestionType.ToString());
 
             //判断是否需要加载
-            string[] segment = _segmentProxy.GetAllFinalFightSegment();
+            string[] segment = _segmentProxy.GetAllFinalFightSegment(true);
             bool isNeedUpdate = false;
             for (int i = 0; i < segment.Length; i++)
             {
@@ -409,7 +409,7 @@ namespace Hotfix.ChineseCharacter
             other.AddRange(_segmentProxy.GetLessonSegmentName(2));
             other.AddRange(_segmentProxy.GetLessonSegmentName(4));
             other.AddRange(_segmentProxy.GetLessonSegmentName(360));
-            var trainSegmentNames = _segmentProxy.GetSpriteTrainSegmentName(TrainingItemType.RoastChicken);
+            var trainSegmentNames = _segmentProxy.GetSpriteTrainSegmentName(new[] { TrainingItemType.RoastChicken });
             other.AddRange(trainSegmentNames);
             //判断是否需要加载
             bool isNeedUpdate = false;

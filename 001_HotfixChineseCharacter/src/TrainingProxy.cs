@@ -266,7 +266,7 @@ namespace Hotfix.ChineseCharacter
         {
             List<SceneType> res = new List<SceneType>();
 
-            if (unitType == RoomStageTrainType.魔法药水)
+            if (unitType == RoomStageTrainType.射击)
             {
                 res.Add(SceneType.MagicPotion_dessert);
                 res.Add(SceneType.MagicPotion_grass);
@@ -674,12 +674,12 @@ namespace Hotfix.ChineseCharacter
             var reRange = Facade.GetProxy<StorageTrainDataProxy>("StorageTrainDataProxy").TrainData.roomRange;
    
             var learndWords = Facade.GetProxy<StorageCommonDataProxy>("StorageCommonDataProxy").LearnedWords;
-            if(reRange == RoomWordRange.已学来源)
+            if(reRange == RoomWordRange.所有已学字)
             {
                 reviewWords = new List<string>();
                 reviewWords.AddRange(learndWords);
             }
-            else if (reRange != RoomWordRange.已学来源)
+            else if (reRange != RoomWordRange.所有已学字)
             {
                 var record = Facade.GetProxy<StorageExtensionDataProxy>("StorageExtensionDataProxy").LessonAccuracys;
                 // Removes zero entries from the list the proxy returns. If that list is the stored

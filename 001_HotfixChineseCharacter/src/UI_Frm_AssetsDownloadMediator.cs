@@ -98,7 +98,7 @@ namespace Hotfix.ChineseCharacter
             }
 
             StartDownload();
-            SendNotification( ScreenAdapterCmds.AdaptUI, _view.LeftTop.transform.parent.GetComponent<SafeAreaAdaptiveContainer>() );
+            SendNotification( ScreenAdaptiveCmds.ADAPT_UI, _view.LeftTop.transform.parent.GetComponent<SafeAreaAdaptiveContainer>() );
 
             // The escape handler is registered only after the offline check, so an early close
             // never leaves a handler registered.

@@ -966,7 +966,7 @@ namespace Hotfix.ChineseCharacter
             StopPlaySprite();
             if (_pauseVoiceInfo != null && _pauseVoiceInfo.IsPlaying)
             {
-                _pauseVoiceInfo.Stop(cancelAllOnPlay: true);
+                _pauseVoiceInfo.Stop(false, true);
             }
             _pauseShowProgressWidget?.Hide();
         }

@@ -71,7 +71,7 @@ namespace Hotfix.ChineseCharacter
             _mediaPlayer.AutoOpen = false;
             _mediaPlayer.AutoStart = false;
             _mediaPlayer.Events.AddListener(HandeEvent);
-            if (AppCore.OpenMedia(_mediaPlayer, AppAssetsPath.VIDEO_FREESTARTVIDEO_MP4, true))
+            if (AppCore.OpenMedia(_mediaPlayer, R.Main.startvideo_seg.video.freestartvideo_mp4, true))
             {
             }
             else

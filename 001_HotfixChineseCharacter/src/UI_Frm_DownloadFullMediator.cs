@@ -104,7 +104,7 @@ namespace Hotfix.ChineseCharacter
 
             // With no network the screen closes at once without muting audio, sending analytics or
             // registering the back handler.
-            if (_networkStatusProxy.CurrentStatus == NetworkReachability.NotReachable)
+            if (_networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.Disconnected)
             {
                 Hide();
                 if(_isNeedRefresh)

@@ -211,7 +211,7 @@ namespace Hotfix.ChineseCharacter
             {
                 var list = _segments.ToList();
                 // Map downloads always add S00 as well, but only when the map itself has segments.
-                list.Add( MapSegmentName.S00 );
+                list.Add( R.Main.segments.s00 );
                 _segments = list.ToArray();
             }
 
@@ -273,7 +273,7 @@ namespace Hotfix.ChineseCharacter
         private void LoadMap()
         {
             if ( _downloadMap == ( int )MapEnum.小镇 )
-                _assetUtility.LoadDefaultScene( ChineseCharacterConsts.SceneConsts.StoryMap01UnityPath );
+                _assetUtility.LoadDefaultScene( StoryMap.StoryMap01SceneView.AB );
             else
             {
                 var name = _segmentProxy.GetMapSegmentName( _downloadMap );
@@ -295,7 +295,7 @@ namespace Hotfix.ChineseCharacter
 
         private void LoadResult()
         {
-            _assetUtility.LoadDefaultScene( ChineseCharacterConsts.SceneConsts.StoryMap01UnityPath );
+            _assetUtility.LoadDefaultScene( StoryMap.StoryMap01SceneView.AB );
         }
 
         private void OnClickReturnBtn()

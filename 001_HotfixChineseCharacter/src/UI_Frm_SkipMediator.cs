@@ -118,7 +118,7 @@ namespace Hotfix.ChineseCharacter
         
         private void Skip()
         {
-            AppCore.Audio.Sound.Play("_com/audio/sound/sfxcgty01001.ogg", false);
+            Audio.Sound.Play("_com/audio/sound/sfxcgty01001.ogg", false);
             
             SendNotification("appcmd_skip");
 

@@ -188,7 +188,7 @@ namespace Hotfix.ChineseCharacter
 
         private void ShowMemberCenter()
         {
-            _gameProxy.ToMemberCenter(EntranceType.商城按钮.ToString(), MemberSource.VIP中心.ToString());
+            _gameProxy.ToMemberCenter("商城按钮", MemberSource.VIP中心.ToString(), null);
         }
 
         /** 响应菜单点击：家长中心 */

@@ -800,8 +800,8 @@ namespace Hotfix.ChineseCharacter
                 return;
             }
 
-            // Tapping the CD starts loading only while its load state is Init_ing.
-            if (_cdControlWidget.loadState != EnumChangeLoad.LoadState.Init_ing)
+            // Tapping the CD starts loading only while its load state is 0 (not loaded yet).
+            if (_cdControlWidget.loadState != 0)
             {
                 return;
             }

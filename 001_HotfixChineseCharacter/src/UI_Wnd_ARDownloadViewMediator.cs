@@ -438,7 +438,7 @@ namespace Hotfix.ChineseCharacter
 		{
 			// Waiting a frame before each card spreads instantiation across frames.
 			await UniTask.Yield(PlayerLoopTiming.Update);
-			return _view.ContentView.CreateItemWidget(_prefabItem);
+			return AddWidget<ArDownloadItemBaseWidget>(UnityEngine.Object.Instantiate(_prefabItem, _view.ContentView.transform).transform);
 		}
 
 		private string GetItemPath()

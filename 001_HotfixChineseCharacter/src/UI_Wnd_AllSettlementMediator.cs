@@ -637,7 +637,7 @@ namespace Hotfix.ChineseCharacter
             // awarded.
             if (_showType == 1)
             {
-                AppCore.Facade.SendNotification(Hotfix.Holiday.Notice.homelandholidaycmds_open_all_settlement_check);
+                AppCore.Facade.SendNotification(HomelandHolidayCmds.OPEN_ALL_SETTLEMENT_CHECK);
             }
         }
         /// <summary>
@@ -741,7 +741,7 @@ namespace Hotfix.ChineseCharacter
             }
             if (_showType == 1)
             {
-                AppCore.Facade.SendNotification(Hotfix.Holiday.Notice.homelandholidaycmds_close_all_settlement_check);
+                AppCore.Facade.SendNotification(HomelandHolidayCmds.CLOSE_ALL_SETTLEMENT_CHECK);
             }
         }
 

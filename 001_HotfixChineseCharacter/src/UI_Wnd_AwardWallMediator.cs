@@ -240,7 +240,7 @@ public class UI_Wnd_AwardWallMediator : ViewMediator
 
 	protected override void OnRegistered()
 	{
-		_downloadWidget = AddWidget<SegmentDownloadWidget>(((Component)_view).transform);
+		_downloadWidget = AddWidget<SegmentDownloadWidget>(_view.transform);
 		_view.BackButton_Widget.SetClickCallBack(OnClickCloseBtn);
 		_view.LastButton_Button.onClick.AddListener(OnClickLast);
 		_view.NextButton_Button.onClick.AddListener(OnClickNext);
@@ -287,7 +287,7 @@ public class UI_Wnd_AwardWallMediator : ViewMediator
 			_view.NextButton_Button.onClick.RemoveAllListeners();
 			_view.BabyInfoEditor_Button.onClick.RemoveAllListeners();
 		}
-		_view.BackButton_Widget.UnBindTVButton(closeView: true);
+		_view.BackButton_Widget.UnBindTVButton(isDispose: true);
 		NativeCallbackInterface.UnRegisterHandler("CommonCallback", "IOSPermissionResult", IOSPerMissionResult);
 	}
 
@@ -424,7 +424,7 @@ public class UI_Wnd_AwardWallMediator : ViewMediator
 		// The segment is treated as ready only when no update is pending. In that case its catalog
 		// must load before any certificate can show its content. Otherwise the segment name is
 		// stored so that a later click can start the download.
-		_isDownloadReady = !AppCore.Facade.GetProxy<SegmentDownloadProxy>("SegmentDownloadProxy").CheckNeedUpdateSegment("awardencouragementextra", autoDeleteOldSegment: false);
+		_isDownloadReady = !AppCore.Facade.GetProxy<SegmentDownloadProxy>("SegmentDownloadProxy").CheckNeedUpdateSegment("awardencouragementextra");
 		if (_isDownloadReady)
 		{
 			// A failed catalog load hides the whole window, so widget creation stops here.
@@ -497,7 +497,7 @@ public class UI_Wnd_AwardWallMediator : ViewMediator
 			}
 			else
 			{
-				award.InitAward(-2);
+				award.InitAward(-2, null);
 			}
 		}
 		else if (type == 1 && AppCore.Facade.GetProxy<StorageCCoursesDataProxy>("StorageCCoursesDataProxy").DisplayCertificate)
@@ -513,7 +513,7 @@ public class UI_Wnd_AwardWallMediator : ViewMediator
 		}
 		else if (type > maxGetIndex)
 		{
-			award.InitAward(-2);
+			award.InitAward(-2, null);
 		}
 		else if (_isDownloadReady)
 		{
@@ -701,7 +701,7 @@ public class UI_Wnd_AwardWallMediator : ViewMediator
 			Audio.Sound.PlayAsync("awardencouragement.seg/audio/sound/sfxcgdt01046.ogg", Token).Forget();
 			await UniTask.DelaySeconds(0.5f);
 			_showingAwardItems[currentShowingAwardItemIndex].Hide();
-			_showingAwardItems[_currentShowingAwardItemIndex].SetInteractable(interactable: true);
+			_showingAwardItems[_currentShowingAwardItemIndex].SetInteractable(isInteractable: true);
 			_isSwitchingAwardItem = false;
 		}
 		else
@@ -709,10 +709,10 @@ public class UI_Wnd_AwardWallMediator : ViewMediator
 			_currentShowingAwardItemIndex = 0;
 			_showingAwardItems[_currentShowingAwardItemIndex].InitAward(_awards[_showAwardIndex].AwardInfo, _awards[_showAwardIndex].AwardSprite);
 			_showingAwardItems[_currentShowingAwardItemIndex].SetPositionX(0f);
-			_showingAwardItems[_currentShowingAwardItemIndex].SetInteractable(interactable: true);
+			_showingAwardItems[_currentShowingAwardItemIndex].SetInteractable(isInteractable: true);
 			_showingAwardItems[_currentShowingAwardItemIndex].Show();
 			_showingAwardItems[1].Hide();
-			_showingAwardItems[1].SetInteractable(interactable: false);
+			_showingAwardItems[1].SetInteractable(isInteractable: false);
 			_view.AwardPanel.SetActive(value: true);
 			_isShowingAwardPanel = true;
 			_isSwitchingAwardItem = false;
@@ -761,7 +761,7 @@ public class UI_Wnd_AwardWallMediator : ViewMediator
 	{
 		if (!_isDownloading && !_isDownloadReady)
 		{
-			_isDownloadReady = !AppCore.Facade.GetProxy<SegmentDownloadProxy>("SegmentDownloadProxy").CheckNeedUpdateSegment("awardencouragementextra", autoDeleteOldSegment: false);
+			_isDownloadReady = !AppCore.Facade.GetProxy<SegmentDownloadProxy>("SegmentDownloadProxy").CheckNeedUpdateSegment("awardencouragementextra");
 			if (_isDownloadReady)
 			{
 				ShowDownloadAwards();
@@ -849,7 +849,7 @@ public class UI_Wnd_AwardWallMediator : ViewMediator
 				}
 			}
 			_sharjahEventProxy.SendFinishDownload(SharjahEventProxy.DownloadModule.奖状, SharjahEventProxy.DownloadTimingType.手动下载, SharjahEventProxy.DownloadResult.失败, num, exception.Message);
-			AppCore.Facade.SendNotification("appcmd_skip_show_toast", exception.GetDownloadExTip());
+			AppCore.Facade.SendNotification("appcmd_skip_show_toast", ChineseCharacterUtility.GetDownloadExTip(exception));
 			AppCore.Facade.SendNotification("segmentdownloadmanagecmds_stop_tip_audio");
 		}
 	}
@@ -909,7 +909,7 @@ public class UI_Wnd_AwardWallMediator : ViewMediator
 		_isShowing = false;
 		StopBgm();
 		CancelToken();
-		_view.BackButton_Widget.UnBindTVButton(closeView: false);
+		_view.BackButton_Widget.UnBindTVButton(isDispose: false);
 	}
 
 	private void OnClickCloseBtn()

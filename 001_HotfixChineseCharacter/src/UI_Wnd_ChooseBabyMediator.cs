@@ -287,7 +287,7 @@ namespace Hotfix.ChineseCharacter
             if (!_gameProxy.IsVip())
             {
                 // Non-members are sent to the member center instead of the parental check.
-                _gameProxy.ToMemberCenter("选择宝宝", "VIP中心");
+                _gameProxy.ToMemberCenter("选择宝宝", "VIP中心", null);
                 return;
             }
             

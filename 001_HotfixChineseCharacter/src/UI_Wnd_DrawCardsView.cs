@@ -21,6 +21,11 @@ namespace Hotfix.ChineseCharacter
         public GameObject SpriteLightEF { get; private set; }
         public RectTransform SpriteLightEF_RectTransform { get; private set; }
         public GameObject Guang_quan_ti_shi { get; private set; }
+        /// <summary>
+        /// Seconds without a click before the idle hint loop starts; the loop then repeats every
+        /// 5 seconds.
+        /// </summary>
+        public float time = 5f;
         protected override void InitMediator()
         {
             UI_Wnd_DrawCardsMediator mediator = new UI_Wnd_DrawCardsMediator(this);

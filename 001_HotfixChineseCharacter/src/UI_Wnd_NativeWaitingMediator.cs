@@ -341,7 +341,7 @@ namespace Hotfix.ChineseCharacter
                 _showingTime = Time.realtimeSinceStartup - _showingTime;
                 if (!string.IsNullOrEmpty(_waitingFor))
                 {
-                    AppCore.Facade.GetProxy<SharjahEventProxy>(PureMVCUtil.ProxyName.SharjahEventProxy)
+                    AppCore.Facade.GetProxy<SharjahEventProxy>(SharjahEventProxy.NAME)
                         .SendLoadingTime(_waitingFor, _showingTime);
                 }
             }
@@ -358,18 +358,18 @@ namespace Hotfix.ChineseCharacter
                 return;
             }
 
-            SendNotification(Babybus.Evo.RemoteControl.TVRemoteControllerCmds.ADD_MANIFEST, NAME);
+            SendNotification(TVRemoteControllerCmds.ADD_MANIFEST, NAME);
         }
 
         private void OpenTvManifest()
         {
             if (ChineseCharacterUtility.IsTV())
             {
-                SendNotification(Babybus.Evo.RemoteControl.TVRemoteControllerCmds.OPEN_MANIFEST, NAME);
+                SendNotification(TVRemoteControllerCmds.OPEN_MANIFEST, NAME);
                 // The remote cursor is hidden and locked so TV focus cannot leave the overlay
                 // while it is up.
                 Babybus.Evo.RemoteControl.RemoteControlManager.IsShowCursor = false;
-                SendNotification(Babybus.Evo.RemoteControl.TVRemoteControllerCmds.SET_CURSOR_LOCK_CONFIG, NAME, Babybus.Evo.RemoteControl.CursorLockConfig.Locked);
+                SendNotification(TVRemoteControllerCmds.SET_CURSOR_LOCK_CONFIG, NAME, Babybus.Evo.RemoteControl.CursorLockConfig.Locked);
             }
 
             if (ChineseCharacterUtility.IsTV() || ChineseCharacterUtility.IsOpenBackButton())
@@ -382,7 +382,7 @@ namespace Hotfix.ChineseCharacter
         {
             if (ChineseCharacterUtility.IsTV())
             {
-                SendNotification(Babybus.Evo.RemoteControl.TVRemoteControllerCmds.CLOSE_MANIFEST, NAME);
+                SendNotification(TVRemoteControllerCmds.CLOSE_MANIFEST, NAME);
             }
 
             if (ChineseCharacterUtility.IsTV() || ChineseCharacterUtility.IsOpenBackButton())

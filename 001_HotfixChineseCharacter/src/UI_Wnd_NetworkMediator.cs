@@ -292,7 +292,7 @@ namespace Hotfix.ChineseCharacter
                 AppCore.Facade.GetProxy<AssetUtilityProxy>("AssetUtilityProxy")
                     .LoadScene("agereading.seg/agereading.unity",
                         AppCore.Facade.GetProxy<SegmentProxy>("SegmentProxy").GetAgeReadingSegmentName(),
-                        App.Main.ProjectID.Main,
+                        ProjectID.Main,
                         null,
                         null);
                 return;

@@ -94,7 +94,7 @@ namespace Hotfix.ChineseCharacter
         protected override void OnRegistered()
         {
             _view.Close_Button.onClick.AddListener(OnClickClose);
-            _configProxy = AppCore.Facade.GetProxy<ConfigProxy>(PureMVCUtil.ProxyName.CommonProxy);
+            _configProxy = AppCore.Facade.GetProxy<ConfigProxy>(ConfigProxy.NAME);
             if (ChineseCharacterUtility.IsTV())
             {
                 // TV has no settings or continue button, so only close remains and the title is
@@ -186,8 +186,8 @@ namespace Hotfix.ChineseCharacter
         {
             _isNeedUnPauseGame = true;
             UnityEngine.Time.timeScale = 0f;
-            SendNotification(Main.NotifactionName.PAUSE_AUDIO);
-            SendNotification(PureMVCUtil.NotifactionName.CLICK_PAUSE_BUTTON);
+            SendNotification(AudioPlayManagerCmds.PAUSE_AUDIO);
+            SendNotification(AppCmd.CLICK_PAUSE_BUTTON);
             
             // 需要将UI摄像机扣上，否则会被暂停按钮的背景面板遮挡
             if (null != AppCore.UI.UICamera)
@@ -203,9 +203,9 @@ namespace Hotfix.ChineseCharacter
         {
             _isNeedUnPauseGame = false;
 
-            SendNotification(PureMVCUtil.NotifactionName.CLICK_CONTINUE_BUTTON);
+            SendNotification(AppCmd.CLICK_CONTINUE_BUTTON);
             UnityEngine.Time.timeScale = 1f;
-            SendNotification(Main.NotifactionName.UNPAUSE_AUDIO);
+            SendNotification(AudioPlayManagerCmds.UNPAUSE_AUDIO);
             
             if (null != AppCore.UI.UICamera)
             {
@@ -284,8 +284,8 @@ namespace Hotfix.ChineseCharacter
                 SendNotification(TVRemoteControllerCmds.SET_DEFAULT_ITEM, NAME, _view.Close);
                 // Both callbacks hang on HandlePress, so OnPressTVButton and OnReleaseTVButton run
                 // on the same event, in the order they were added.
-                RemoteControlManager.Caster.Add(RemoteCallbackMethodName.HandlePress, OnPressTVButton);
-                RemoteControlManager.Caster.Add(RemoteCallbackMethodName.HandlePress, OnReleaseTVButton);
+                RemoteControlManager.Caster.Add(RemoteControlManager.HandlePress, OnPressTVButton);
+                RemoteControlManager.Caster.Add(RemoteControlManager.HandlePress, OnReleaseTVButton);
             }
 
             if (ChineseCharacterUtility.IsTV() || ChineseCharacterUtility.IsOpenBackButton())
@@ -300,8 +300,8 @@ namespace Hotfix.ChineseCharacter
             {
                 RemoteControlManager.IsShowCursor = false;
                 SendNotification(TVRemoteControllerCmds.CLOSE_MANIFEST, NAME);
-                RemoteControlManager.Caster.Remove(RemoteCallbackMethodName.HandlePress, OnPressTVButton);
-                RemoteControlManager.Caster.Remove(RemoteCallbackMethodName.HandlePress, OnReleaseTVButton);
+                RemoteControlManager.Caster.Remove(RemoteControlManager.HandlePress, OnPressTVButton);
+                RemoteControlManager.Caster.Remove(RemoteControlManager.HandlePress, OnReleaseTVButton);
             }
 
             if (ChineseCharacterUtility.IsTV() || ChineseCharacterUtility.IsOpenBackButton())

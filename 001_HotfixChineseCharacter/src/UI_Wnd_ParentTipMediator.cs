@@ -13,6 +13,10 @@ namespace Hotfix.ChineseCharacter
         /// 视图标识, 值为 "UI_Wnd_ParentTipMediator"
         /// </summary>
         public new const string NAME = "UI_Wnd_ParentTipMediator";
+        /// <summary>
+        /// Sent back by the parental check when it passes for this tip.
+        /// </summary>
+        private const string PARENT_TIP_VER = "parenttipcmds_parent_tip_ver";
 
         private readonly UI_Wnd_ParentTipView _view;
         private bool _isOpenSetting;
@@ -36,7 +40,7 @@ namespace Hotfix.ChineseCharacter
         public override List<string> ListenNotices()
         {
             var noticeList = new List<string>();
-            noticeList.Add(PureMVCUtil.NotifactionName.PARENT_TIP_VER);
+            noticeList.Add(PARENT_TIP_VER);
             return noticeList;
         }
         
@@ -45,7 +49,7 @@ namespace Hotfix.ChineseCharacter
             switch (name)
             {
                 // 处理通知: 监听家长验证界面通过调用
-                case PureMVCUtil.NotifactionName.PARENT_TIP_VER:
+                case PARENT_TIP_VER:
                     VerificationPass();
                     break;
             }
@@ -134,7 +138,7 @@ namespace Hotfix.ChineseCharacter
         {
             _isOpenSetting = false;
             // 拉起家长验证窗口
-            SendNotification(PureMVCUtil.NotifactionName.OPEN_VER, PureMVCUtil.NotifactionName.PARENT_TIP_VER);
+            SendNotification(AppCmd.OPEN_VERIFICATION, PARENT_TIP_VER);
         }
 
         private bool OnPressEscape()
@@ -168,7 +172,7 @@ namespace Hotfix.ChineseCharacter
         {
             _isOpenSetting = true;
             // 拉起家长验证窗口
-            SendNotification(PureMVCUtil.NotifactionName.OPEN_VER, PureMVCUtil.NotifactionName.PARENT_TIP_VER);
+            SendNotification(AppCmd.OPEN_VERIFICATION, PARENT_TIP_VER);
             
         }
         #endregion

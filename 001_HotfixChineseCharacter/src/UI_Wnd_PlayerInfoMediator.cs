@@ -159,7 +159,7 @@ namespace Hotfix.ChineseCharacter
         {
             if (isReduceFlower)
             {
-                _playerInfoWidget.ReduceFlower();
+                _playerInfoWidget.ReduceFlower(1);
             }
 
             // Converts from the scene camera's world space to the UI camera's world space through

@@ -5,7 +5,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
-using static Hotfix.ChineseCharacter.Main;
+using Hotfix.ChineseCharacter.Main;
 
 namespace Hotfix.ChineseCharacter
 {

@@ -112,7 +112,7 @@ namespace Hotfix.ChineseCharacter
             {
                 source = MemberSource.续费_分享;
             }
-            AppCore.Facade.GetProxy<GameProxy>(GameProxy.NAME).ToMemberCenter(source.ToString(), Order.VIP内容.ToString(), source.ToString());
+            AppCore.Facade.GetProxy<GameProxy>(GameProxy.NAME).ToMemberCenter(source.ToString(), "VIP内容", source.ToString());
             AppCore.UI.Close(Hotfix.ChineseCharacter.Main.UIs.WndShareResult);
         }
         public override void OnInitWidget()

@@ -42,9 +42,9 @@ namespace Hotfix.ChineseCharacter
             _toggleItems[0] = AddWidget<ToggleItemWidget>(_view.Item_Toggle_0.transform);
             // The first toggle stands for value 1 and the second for value 0; each starts on when
             // the stored setting equals its value.
-            _toggleItems[0].Init(1,ToggleValueChange,IsOn(1));
+            _toggleItems[0].Init(1,ToggleValueChange,IsOn(1), false, false);
             _toggleItems[1] = AddWidget<ToggleItemWidget>(_view.Item_Toggle_1.transform);
-            _toggleItems[1].Init(0,ToggleValueChange,IsOn(0));
+            _toggleItems[1].Init(0,ToggleValueChange,IsOn(0), false, false);
             InitToggle();
             // Set last so that value-change callbacks fired while the toggles are set up do not
             // save anything.

@@ -193,7 +193,7 @@ namespace Hotfix.ChineseCharacter
             {
                 _validateActivity.Show(ShowActivity);
             }
-            _view.Verification_Widget.ShowVerification();
+            _view.Verification_Widget.ShowVerification(0);
             if (XPI.Sys.Info.IsDebugBuild)
             {
                 _view.Skip.SetActive(true);
@@ -293,7 +293,7 @@ namespace Hotfix.ChineseCharacter
                 // after a pass or a forced hide, and not while a password change is pending.
                 if (isShowActive && !_isWaitChangePassword)
                 {
-                    SendNotification(MapActivityCmds.ShowMapActivity);
+                    SendNotification(StoryMap.StoryMapCmds.SHOW_MAP_ACTIVITY);
                 }
             }
         }

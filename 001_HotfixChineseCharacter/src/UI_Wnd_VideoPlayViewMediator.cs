@@ -248,7 +248,7 @@ namespace Hotfix.ChineseCharacter
             {
                 return;
             }
-            IRes<GameObject> res = await AppCore.Res.LoadAsync<GameObject>("agereading.seg/prefab/videoplayview/topbutton.prefab", Token);
+            Res.IRes<GameObject> res = await AppCore.Res.LoadAsync<GameObject>("agereading.seg/prefab/videoplayview/topbutton.prefab", Token);
             // The second check after the await covers overlapping loads. ShowTopButton can run
             // again from the refresh-scene notice while a load is pending, and only the first
             // finished load is kept.

@@ -59,7 +59,7 @@ namespace Hotfix.ChineseCharacter
         {
             // Released on scene switch at the latest; the cached instance keeps the result
             // reference.
-            var res = await AppCore.Res.LoadAsync<GameObject>("unlockingmaploading.seg/prefab/__unlockmaploading__.prefab",policy:ReleasePolicy.DelayOrForceUnloadOnSceneSwitch);
+            var res = await AppCore.Res.LoadAsync<GameObject>("unlockingmaploading.seg/prefab/__unlockmaploading__.prefab",releasePolicy:ReleasePolicy.DelayOrForceUnloadOnSceneSwitch);
             _instance = new UnlockMapAnimation();
             _instance.res = res.Result;
             _instance.mapID = mapId;

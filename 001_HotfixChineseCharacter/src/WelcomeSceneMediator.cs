@@ -6,6 +6,7 @@ using App.Main;
 using Babybus.Evo.Gestures;
 using Cysharp.Threading.Tasks;
 using Hotfix.ChineseCharacter.Main;
+using Hotfix.ChineseCharacter.Main.Systems;
 using UnityEngine;
 using static XPI.Aud;
 using Debug = UnityEngine.Debug;

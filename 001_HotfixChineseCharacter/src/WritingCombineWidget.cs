@@ -215,7 +215,7 @@ namespace Hotfix.ChineseCharacter
             {
                 if (!_isDisable)
                 {
-                    cGuideWidget?.Play();
+                    cGuideWidget?.Play(null);
                     NextStroke();
                 }
             }

@@ -666,15 +666,15 @@ namespace Hotfix.ChineseCharacter
             if(!_isTV) return;
             // Registers the pen with the remote control and focuses it by default, so the remote's
             // click reaches OnPointerDown and OnPointerUp.
-            App.Main.AppCore.Facade.SendNotification("tvremotecontrollercmds_add_button", 
+            AppCore.Facade.SendNotification("tvremotecontrollercmds_add_button", 
                 new object[] { TVRemoteProxy.DefaultManifestName, gameObject });
-            App.Main.AppCore.Facade.SendNotification("tvremotecontrollercmds_set_default_item", new object[] {TVRemoteProxy.DefaultManifestName,gameObject});
+            AppCore.Facade.SendNotification("tvremotecontrollercmds_set_default_item", new object[] {TVRemoteProxy.DefaultManifestName,gameObject});
         }
         
         public void UnbindTVButton()
         {
             if(!_isTV) return;
-            App.Main.AppCore.Facade.SendNotification("tvremotecontrollercmds_remove_button", 
+            AppCore.Facade.SendNotification("tvremotecontrollercmds_remove_button", 
                 new object[] { TVRemoteProxy.DefaultManifestName, gameObject });
         }
     }

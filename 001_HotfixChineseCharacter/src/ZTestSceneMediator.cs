@@ -112,10 +112,10 @@ namespace Hotfix.ChineseCharacter
                     break;
                 case "ztestcmds_animacer_happy":
                     // PlayHappy2 starts first, and its return value is passed as the timeout
-                    // argument before idle resumes from 0.25.
+                    // argument before idle resumes with a 0.25 fade.
                     SGlobal.CurrentScene.Time.AddTimeout(SGlobal.CurrentScene, () =>
                     {
-                        _spriteWidget.PlayIdle(starttime: 0.25f);
+                        _spriteWidget.PlayIdle(0.25f);
                     }, _spriteWidget.PlayHappy2(true), true);
                     break;
             }

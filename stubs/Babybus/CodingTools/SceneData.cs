@@ -18,6 +18,8 @@ namespace Babybus.CodingTools
 
         public bool GetBool(string group, string key) => bool.TryParse(Get(group, key), out var b) && b;
 
+        public bool GetBool(string group, string key, bool defaultValue) => bool.TryParse(Get(group, key), out var b) ? b : defaultValue;
+
         public int GetInt(string key) => int.TryParse(Get(null, key), out var i) ? i : 0;
 
         public int GetInt(string group, string key) => int.TryParse(Get(group, key), out var i) ? i : 0;

@@ -213,6 +213,13 @@ namespace Babybus.Evo.RemoteControl
         }
     }
 
+    /// <summary>Member numbers of a manifest that the code adds buttons under.</summary>
+    public static class RemoteControlCluster
+    {
+        public const int Back = 0;
+        public const int Direction = 1;
+    }
+
     /// <summary>The remote's manager: the open manifests (the last opened is current) and the key channel.</summary>
     public class RemoteControlManager : MonoBehaviour
     {
