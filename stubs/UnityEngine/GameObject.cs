@@ -383,6 +383,12 @@ namespace UnityEngine
                     }
                 }
             }
+            // A scene loaded from a bundle has no content here: its objects are blank placeholders.
+            if (SceneManagement.SceneManager.GetActiveScene().FromBundle && rootName.Length > 0)
+            {
+                var root = new GameObject(rootName, true, true);
+                return slash < 0 ? root : root.transform.Find(path.Substring(slash + 1)).gameObject;
+            }
             return null;
         }
 

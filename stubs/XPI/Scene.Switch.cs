@@ -1,7 +1,6 @@
 // Stand-in for the platform's scene switch (XPI.Scene): the animation's four phases around the load.
 // Between them the current scene is unloaded and the one registered under the key is launched.
 using System;
-using System.IO;
 using System.Threading.Tasks;
 using ILRuntime.Redstone;
 using UnityEngine.SceneManagement;
@@ -37,8 +36,7 @@ namespace XPI
                 }
                 Aud.StopSceneAudio();
                 await ILRSSceneLauncher.UnloadCurrent();
-                // The engine scene of a key is named after its file, as the engine names a scene.
-                SceneManager.LoadScene(Path.GetFileNameWithoutExtension(key));
+                SceneManager.LoadScene(ILRSSceneLauncher.SceneName(key));
                 await ILRSSceneLauncher.Launch(key);
                 if (animation != null)
                 {

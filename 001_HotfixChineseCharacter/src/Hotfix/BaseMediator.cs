@@ -156,14 +156,14 @@ namespace Hotfix
                         m_FieldInfo = typeof(BaseWidget).GetProperty("Parent",
                             System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.FlattenHierarchy | System.Reflection.BindingFlags.Public);
                     }
-                    var t1 = type.GetConstructor(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance, null, m_Types2, null);
+                    var t1 = type.GetConstructor(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, m_Types2, null);
                     if (t1 != null)
                     {
                         widget = t1.Invoke(new object[] { transform, this }) as BaseWidget;
                     }
                     else
                     {
-                        var t2 = type.GetConstructor(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance, null, m_Types1, null);
+                        var t2 = type.GetConstructor(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, m_Types1, null);
                         if (t2 == null)
                         {
                             throw new Exception("Can not find public constructor: " + type.FullName);

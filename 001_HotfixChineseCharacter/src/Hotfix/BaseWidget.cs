@@ -181,7 +181,7 @@ namespace Hotfix
                             System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.FlattenHierarchy | System.Reflection.BindingFlags.Public);
                     }
 
-                    var t1 = type.GetConstructor(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance,
+                    var t1 = type.GetConstructor(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance,
                         null, m_Types2, null);
                     if (t1 != null)
                     {
@@ -193,7 +193,7 @@ namespace Hotfix
                     }
                     else
                     {
-                        var t2 = type.GetConstructor(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance,
+                        var t2 = type.GetConstructor(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance,
                             null, m_Types1, null);
                         if (t2 == null)
                         {

@@ -27,6 +27,19 @@ namespace ILRuntime.Redstone
 
         public static bool Has(string key) => key != null && _scenes.ContainsKey(key);
 
+        /// <summary>
+        /// The engine scene's name: the bundle key is the lowercased asset path, and the asset file
+        /// carries the name of the scene class registered under the key ("WelcomeScene" for
+        /// "welcome/welcome.unity" is the scene "Welcome").
+        /// </summary>
+        public static string SceneName(string key)
+        {
+            var file = System.IO.Path.GetFileNameWithoutExtension(key);
+            var name = Has(key) ? _scenes[key].Name : "";
+            name = name.EndsWith("Scene") ? name.Substring(0, name.Length - 5) : name;
+            return string.Equals(name, file, StringComparison.OrdinalIgnoreCase) ? name : file;
+        }
+
         /// <summary>Unloads the running scene, then creates and assembles the scene class registered under key.</summary>
         public static Task Launch(string key)
         {

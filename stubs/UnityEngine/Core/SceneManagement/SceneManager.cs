@@ -18,7 +18,7 @@ namespace UnityEngine.SceneManagement
             var old = _active;
             EngineLoop.UnloadSceneObjects();
             old.Loaded = false;
-            _active = new Scene(sceneName);
+            _active = new Scene(sceneName) { FromBundle = true };
             Time.LevelLoaded();
             Debug.Log($"[SceneManager] loaded scene {sceneName}");
             EngineLoop.Safe(() => activeSceneChanged?.Invoke(old, _active));
@@ -39,6 +39,13 @@ namespace UnityEngine.SceneManagement
         internal bool Loaded
         {
             set => _state.Loaded = value;
+        }
+
+        /// <summary>Loaded by LoadScene: its content lives in a bundle that is absent here.</summary>
+        internal bool FromBundle
+        {
+            get => _state != null && _state.FromBundle;
+            set => _state.FromBundle = value;
         }
 
         /// <summary>The live root objects of a loaded scene: every root but those kept with DontDestroyOnLoad.</summary>
@@ -62,6 +69,7 @@ namespace UnityEngine.SceneManagement
         {
             public string Name;
             public bool Loaded;
+            public bool FromBundle;
         }
     }
 }
