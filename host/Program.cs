@@ -25,6 +25,7 @@ namespace Host
             var video = false;
             var tree = false;
             var hotfix = true;
+            var opened = true;
             string scene = null;
             var subAppId = "chinesecharacter";
             var options = new Dictionary<string, BBJsonObject>();
@@ -85,7 +86,7 @@ namespace Host
             else if (hotfix)
             {
                 StartHotfix(subAppId, options);
-                OpenScene(scene ?? DefaultScene);
+                opened = OpenScene(scene ?? DefaultScene);
                 RunFrames(frames, clicks);
                 if (tree)
                 {
@@ -97,9 +98,9 @@ namespace Host
             {
                 RunFrames(frames, clicks);
             }
-            if (EngineLoop.UncaughtExceptions.Count > 0)
+            if (EngineLoop.UncaughtExceptions.Count > 0 || !opened)
             {
-                Console.Error.WriteLine($"{EngineLoop.UncaughtExceptions.Count} exception(s) from the program's code");
+                Console.Error.WriteLine($"{EngineLoop.UncaughtExceptions.Count} exception(s) from the program's code" + (opened ? "" : "; the scene did not open"));
                 return 1;
             }
             return 0;

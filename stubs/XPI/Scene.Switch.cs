@@ -68,7 +68,7 @@ namespace XPI
             }
             catch (AppSceneLoadException e)
             {
-                Log.Error(e.Message);
+                Log.Error(e.InnerException == null ? e.Message : e.Message + ": " + e.InnerException);
                 return false;
             }
         }
