@@ -107,19 +107,21 @@ namespace Host
         }
 
         /// <summary>The engine's main thread and the folders the stand-ins read: resources ship with the
-        /// hot-fix code (001_HotfixChineseCharacter/assets) unless a folder is given.</summary>
+        /// hot-fix code (001_HotfixChineseCharacter/assets, above the program or the working folder) unless a folder is given.</summary>
         public static void Setup()
         {
             EngineLoop.InstallSynchronizationContext();
             if (string.IsNullOrEmpty(EngineLoop.ResourceFolder))
             {
-                for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
+                foreach (var start in new[] { AppContext.BaseDirectory, Environment.CurrentDirectory })
                 {
-                    var assets = Path.Combine(dir.FullName, "001_HotfixChineseCharacter", "assets");
-                    if (Directory.Exists(assets))
+                    for (var dir = new DirectoryInfo(start); dir != null && string.IsNullOrEmpty(EngineLoop.ResourceFolder); dir = dir.Parent)
                     {
-                        EngineLoop.ResourceFolder = assets;
-                        break;
+                        var assets = Path.Combine(dir.FullName, "001_HotfixChineseCharacter", "assets");
+                        if (Directory.Exists(assets))
+                        {
+                            EngineLoop.ResourceFolder = assets;
+                        }
                     }
                 }
             }

@@ -9,7 +9,7 @@ namespace UnityEngine
         public static void Log(object message, Object context) => Write("Log", message);
         public static void LogWarning(object message) => Write("Warning", message);
         public static void LogWarning(object message, Object context) => Write("Warning", message);
-        public static void LogError(object message) => Write("Error", System.Environment.GetEnvironmentVariable("TRACE_ERRORS") == null ? message : message + "\n" + System.Environment.StackTrace);
+        public static void LogError(object message) => Write("Error", message);
         public static void LogError(object message, Object context) => Write("Error", message);
         public static void LogException(Exception exception) => Write("Exception", exception);
         public static void LogException(Exception exception, Object context) => Write("Exception", exception);

@@ -207,9 +207,11 @@ namespace UnityEngine
                     return c;
                 }
             }
-            if (IsPlaceholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
+            if (IsPlaceholder && typeof(Component).IsAssignableFrom(type))
             {
-                return AddComponent(type);
+                // An abstract kind (TMP_Text, Renderer ...) is answered with its first concrete kind.
+                var concrete = type.IsAbstract ? Array.Find(type.Assembly.GetTypes(), t => !t.IsAbstract && type.IsAssignableFrom(t)) : type;
+                return concrete == null ? null : AddComponent(concrete);
             }
             return null;
         }

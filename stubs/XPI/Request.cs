@@ -1,5 +1,5 @@
 // Stand-in for the platform's native and server requests (XPI.Request): unanswered and offline.
-// No native side handles a protocol here, and every server request fails with a network error.
+// The native side keeps only the shared preferences here, and every server request fails with a network error.
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -36,9 +36,22 @@ namespace XPI
             public static RequestBody Json(object value) => new RequestBody(BBJson.Serialize(value));
         }
 
-        /// <summary>Asks the native side to handle a protocol; nothing handles one here: (false, null).</summary>
+        /// <summary>
+        /// Asks the native side to handle a protocol. Only the device's shared preferences are kept
+        /// here (in PlayerPrefs, under "SharedPreferences."); any other protocol answers (false, null).
+        /// </summary>
         public static (bool, BBJsonObject) OpenProtocol(string protocol, object args = null)
         {
+            var values = args as IDictionary<string, string>;
+            if (protocol == "base/getSharedPreferences" && values != null && UnityEngine.PlayerPrefs.HasKey("SharedPreferences." + values["key"]))
+            {
+                return (true, new BBJsonObject(UnityEngine.PlayerPrefs.GetString("SharedPreferences." + values["key"])));
+            }
+            if (protocol == "base/setSharedPreferences" && values != null)
+            {
+                UnityEngine.PlayerPrefs.SetString("SharedPreferences." + values["key"], values["value"]);
+                return (true, null);
+            }
             Log.Info($"[Request] protocol {protocol}: not handled here");
             return (false, null);
         }

@@ -61,6 +61,12 @@ namespace Hotfix.ChineseCharacter.FinalFight
         }
         private async UniTask CreateCharacter()
         {
+            var (isCanceled, res) = await AppCore.Res.LoadAsync<GameObject>("_com/prefab/character/newprotagonist.prefab", Token).AsUniTask().SuppressCancellationThrow();
+            if (IsDisposed || isCanceled || res.Result == null) return;
+            var character = GameObject.Instantiate(res.Result, transform);
+            _leadingCharacterWidget = AddWidget<FinalFightLeadingCharacter>(character.transform);
+            _leadingCharacterWidget.Init();
+            GetTransform();
         }
 
         /// <summary>

@@ -502,7 +502,7 @@ namespace Hotfix.ChineseCharacter.OpenGift
         {
             // The option list comes from the current question word and is shuffled in place, so
             // the right card's position changes each round.
-            _allWords = _proxy.GetErrorOptionWords(_levelWords[_proxy.GetCurrentCount()], length).ToArray();
+            _allWords = _proxy.GetErrorOptionWords(_levelWords[_proxy.GetCurrentCount()], length, false).ToArray();
             _allWords.OutOfOrder();
         }
 

@@ -249,6 +249,10 @@ namespace Babybus.Uno
             {
                 return json.AsBool();
             }
+            if (type == typeof(DateTime))
+            {
+                return DateTime.Parse(json.AsString(), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind);
+            }
             if (type.IsEnum)
             {
                 return json._value is string s ? Enum.Parse(type, s, true) : Enum.ToObject(type, json.AsLong());
@@ -415,6 +419,9 @@ namespace Babybus.Uno
                     return;
                 case double d:
                     sb.Append(d.ToString("R", CultureInfo.InvariantCulture));
+                    return;
+                case DateTime time:
+                    WriteString(sb, time.ToString("o", CultureInfo.InvariantCulture));
                     return;
                 case IFormattable n when value.GetType().IsPrimitive || value is decimal:
                     sb.Append(n.ToString(null, CultureInfo.InvariantCulture));

@@ -30,14 +30,27 @@ namespace ILRuntime.Redstone
         /// <summary>
         /// The engine scene's name: the bundle key is the lowercased asset path, and the asset file
         /// carries the name of the scene class registered under the key ("WelcomeScene" for
-        /// "welcome/welcome.unity" is the scene "Welcome").
+        /// "welcome/welcome.unity" is the scene "Welcome"); a '#' of the file stays in its place
+        /// ("UnitTestingDrivingDesertScene" for "unittestingdriving#desert" is "UnitTestingDriving#Desert").
         /// </summary>
         public static string SceneName(string key)
         {
             var file = System.IO.Path.GetFileNameWithoutExtension(key);
             var name = Has(key) ? _scenes[key].Name : "";
             name = name.EndsWith("Scene") ? name.Substring(0, name.Length - 5) : name;
-            return string.Equals(name, file, StringComparison.OrdinalIgnoreCase) ? name : file;
+            if (!string.Equals(name, file.Replace("#", ""), StringComparison.OrdinalIgnoreCase))
+            {
+                return file;
+            }
+            var chars = file.ToCharArray();
+            for (int i = 0, j = 0; i < chars.Length; i++)
+            {
+                if (chars[i] != '#')
+                {
+                    chars[i] = name[j++];
+                }
+            }
+            return new string(chars);
         }
 
         /// <summary>Unloads the running scene, then creates and assembles the scene class registered under key.</summary>

@@ -55,7 +55,14 @@ namespace UnityEngine
 
         public float speed { get; set; } = 1f;
         public AnimatorUpdateMode updateMode { get; set; }
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+        RuntimeAnimatorController _controller;
+
+        /// <summary>An animator of a placeholder object stands for an authored one: its controller is a blank one (no clips).</summary>
+        public RuntimeAnimatorController runtimeAnimatorController
+        {
+            get => _controller == null && gameObject != null && gameObject.IsPlaceholder ? _controller = new RuntimeAnimatorController() : _controller;
+            set => _controller = value;
+        }
 
         /// <summary>A copy keeps the original's parameters and state in its own tables, and runs on its own.</summary>
         internal override void OnCopied()

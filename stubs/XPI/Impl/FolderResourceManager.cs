@@ -1,6 +1,6 @@
 // Stand-in for the platform's resource manager (XPI.Impl): assets by key from the engine's resource folder.
 // A TextAsset holds its file's bytes; art with no file is a blank stand-in (a placeholder prefab, a
-// 1x1 texture or sprite, a silent clip, a plain material); any other kind of asset with no file
+// 1x1 texture or sprite, a silent clip, a plain material, a timeline with no tracks); any other kind of asset with no file
 // fails to load.
 using System;
 using System.Collections.Generic;
@@ -145,7 +145,8 @@ namespace XPI.Impl
         {
             return type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)
                 || type.IsAssignableFrom(typeof(Texture2D)) || type == typeof(Sprite)
-                || type == typeof(AudioClip) || type == typeof(Material);
+                || type == typeof(AudioClip) || type == typeof(Material)
+                || type == typeof(UnityEngine.Playables.PlayableAsset) || type == typeof(UnityEngine.Timeline.TimelineAsset);
         }
 
         static T Read<T>(string assetUrl) where T : Object
@@ -181,6 +182,10 @@ namespace XPI.Impl
             else if (type == typeof(Material))
             {
                 asset = new Material((Shader)null);
+            }
+            else if (type == typeof(UnityEngine.Playables.PlayableAsset) || type == typeof(UnityEngine.Timeline.TimelineAsset))
+            {
+                asset = new UnityEngine.Timeline.TimelineAsset();
             }
             if (asset != null)
             {

@@ -28,8 +28,9 @@ namespace Babybus.Evo.SubAppSys
     {
         public class StructInfoData
         {
-            /// <summary>Segments shipped inside the app; none are listed here.</summary>
-            public string[] embededSegments = new string[0];
+            /// <summary>Segments shipped inside the app: only the starting sprite's segment, since every new
+            /// user owns that sprite (S00) before anything can be downloaded.</summary>
+            public string[] embededSegments = { "s00.seg" };
         }
 
         internal SubAppManagementData(string subAppId)
@@ -44,10 +45,18 @@ namespace Babybus.Evo.SubAppSys
 
         public StructInfoData StructInfo { get; } = new StructInfoData();
 
-        /// <summary>False: no segment was downloaded.</summary>
-        public bool CheckPlayable(string segment) => false;
+        /// <summary>True only for a segment shipped inside the app: no segment was downloaded.</summary>
+        public bool CheckPlayable(string segment) => Array.IndexOf(StructInfo.embededSegments, SubAppManUtil.BuildSegmentIdentifier(segment)) >= 0;
 
-        public bool[] CheckPlayable(IList<string> segments) => new bool[segments?.Count ?? 0];
+        public bool[] CheckPlayable(IList<string> segments)
+        {
+            var result = new bool[segments?.Count ?? 0];
+            for (var i = 0; i < result.Length; i++)
+            {
+                result[i] = CheckPlayable(segments[i]);
+            }
+            return result;
+        }
 
         public bool CheckIsInstalled() => false;
 
@@ -168,9 +177,13 @@ namespace Babybus.Evo.SubAppSys
 
         public static class Manager
         {
-            /// <summary>False: the segment's catalog was never downloaded.</summary>
+            /// <summary>True only for a segment shipped inside the app; any other catalog was never downloaded.</summary>
             public static Task<bool> LoadSubCatalog(string subAppId, string segment, bool isRemote, CancellationToken ct = default)
             {
+                if (SubAppMan.GetData(subAppId).CheckPlayable(segment))
+                {
+                    return Task.FromResult(true);
+                }
                 Debug.Log($"[SubAppSystem] LoadSubCatalog {subAppId}/{segment}: not downloaded");
                 return Task.FromResult(false);
             }

@@ -1,0 +1,97 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using Hotfix.ChineseCharacter.Table;
+using Hotfix.Table;
+using Xunit;
+
+namespace Tests
+{
+    public class TableReaderTests
+    {
+        /// <summary>A sheet in the reader's layout: row count, column count, each cell as a length and UTF-8 bytes.</summary>
+        static byte[] SheetBytes(int columns, params string[][] rows)
+        {
+            var bytes = new List<byte>();
+            bytes.AddRange(System.BitConverter.GetBytes(rows.Length));
+            bytes.AddRange(System.BitConverter.GetBytes(columns));
+            foreach (var row in rows)
+            {
+                foreach (var cell in row)
+                {
+                    var text = Encoding.UTF8.GetBytes(cell);
+                    bytes.AddRange(System.BitConverter.GetBytes((ushort)text.Length));
+                    bytes.AddRange(text);
+                }
+            }
+            return bytes.ToArray();
+        }
+
+        [Fact]
+        public void RowsAreFoundByTheirFirstCellAndBuiltWithTheirValues()
+        {
+            var sheet = new Sheet<TransitionalData>();
+            sheet.Append(SheetBytes(3, new[] { "7", "一|二", "三" }, new[] { "9", "", "" }));
+
+            Assert.Equal(2, sheet.RowCount);
+            Assert.Equal(new[] { "一", "二" }, sheet.Get(7).OlderWords);
+            Assert.Same(sheet.Get(7), sheet.Get("7"));
+            Assert.Empty(sheet.Get(9).NewWords);
+            Assert.Null(sheet.Get(8));
+            Assert.Null(sheet.Get("007"));
+        }
+
+        [Fact]
+        public void ARowWithoutANumericKeyIsNumberedByItsPlace()
+        {
+            var sheet = new Sheet<TransitionalWordData>();
+            sheet.Append(SheetBytes(2, new[] { "一", "1" }, new[] { "人", "2" }));
+
+            Assert.Equal(2, sheet.Get("人").Lesson);
+            Assert.Same(sheet.Get("人"), sheet.Get(1));
+        }
+
+        [Fact]
+        public void ARowOfAnotherWidthIsNotBuilt()
+        {
+            var sheet = new Sheet<TransitionalWordData>();
+            sheet.Append(SheetBytes(3, new[] { "一", "1", "x" }));
+
+            Assert.Equal(1, sheet.RowCount);
+            Assert.Null(sheet.Get("一"));
+        }
+
+        [Fact]
+        public void ASheetShorterThanItsHeaderIsRefused()
+        {
+            Assert.False(Finder.Append<StageLineInfo>(new byte[4]));
+        }
+    }
+
+    public class SceneSwitchTests
+    {
+        [Fact]
+        public void AnUnknownKeyDoesNotOpen()
+        {
+            Domain.Start();
+            var active = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
+            var log = Domain.Logged(() => Assert.False(Host.Program.OpenScene("nowhere.seg/nowhere.unity")));
+            Assert.Contains("no scene is registered under this key", log);
+            Assert.Equal(active, UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        }
+
+        /// <summary>The save region is encrypted with a key salted by the device's shared
+        /// preferences; the next start reads what the last one saved.</summary>
+        [Fact]
+        public void TheNextStartReadsTheSavedRegion()
+        {
+            var data = Path.Combine(Path.GetTempPath(), "scene-tests", Path.GetRandomFileName());
+            var first = SceneTests.RunHost("arcard.seg/arcard.unity", data);
+            var second = SceneTests.RunHost("arcard.seg/arcard.unity", data);
+
+            Assert.Equal(0, first.exitCode);
+            Assert.Contains("---保存regin---", first.log);
+            Assert.DoesNotContain("could not be read", second.log);
+        }
+    }
+}
