@@ -193,7 +193,7 @@ namespace Hotfix.ChineseCharacter.History
                     gs[i].transform.localPosition = Vector3.zero;
                 }
 
-                SendNotification("historystorycmds_set_item", gs);
+                SendNotification("historystorycmds_set_item", new object[] { gs });
             }
         }
 
