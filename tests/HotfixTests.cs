@@ -83,29 +83,29 @@ namespace Tests
             Assert.Null(redirect);
         }
 
-        public static TheoryData<string, object[]> GlobalCommands => new TheoryData<string, object[]>
+        public static TheoryData<string, object[], string> GlobalCommands => new TheoryData<string, object[], string>
         {
-            { "appcmd_open_parent_center", new object[0] },
-            { "appcmd_open_verification", new object[] { "awardwallcmds_head_click_change_baby" } },
-            { "appcmd_reopen_verification", new object[] { "awardwallcmds_head_click_change_baby" } },
-            { "appcmd_open_change_verify_password", new object[] { Hotfix.ChineseCharacter.ParentCenter.ChangePasswordWindowType.修改密码, "appcmd_reopen_download_verification", "appcmd_change_verify_password_fail" } },
-            { "appcmd_save_verify_password", new object[] { "1234" } },
-            { "appcmd_open_download_verification", new object[] { "storymapcmds_course_plan_verify", 1024L } },
-            { "appcmd_reopen_download_verification", new object[] { "storymapcmds_course_plan_verify", 1024L } },
-            { "appcmd_open_waiting_ui", new object[0] },
-            { "appcmd_open_login", new object[] { LoginSource.家长中心账户中心.ToString() } },
-            { "appcmd_corvert_old_version_data", new object[0] },
-            { "appcmd_show_message_tip", new object[] { "", "tip", "", true, "ok", 42f } },
-            { "appcmd_show_multi_choice_message_tip", new object[] { "", "tip" } },
-            { "appcmd_open_vip_window", new object[] { MemberSource.VIP中心 } },
-            { "appcmd_show_simple_tip", new object[] { SimpleTipType.无网络提示 } },
-            { "appcmd_skip_show_toast", new object[] { "toast" } },
-            { "appcmd_send_active_scene", new object[] { ActiveSceneType.学习阶段 } },
-            { "appcmd_open_link", new object[] { LoginSource.续费, "babybus://renew" } },
-            { "appcmd_show_download_fail_tip", new object[0] },
-            { "appcmd_tv_not_support_tip", new object[0] },
-            { "appcmd_open_enable_full_mode", new object[0] },
-            { "appcmd_show_simple_toast", new object[] { "toast" } },
+            { "appcmd_open_parent_center", new object[0], "UI_Wnd_ParentCenterView" },
+            { "appcmd_open_verification", new object[] { "awardwallcmds_head_click_change_baby" }, "UI_Wnd_VerificationView" },
+            { "appcmd_reopen_verification", new object[] { "awardwallcmds_head_click_change_baby" }, "UI_Wnd_VerificationView" },
+            { "appcmd_open_change_verify_password", new object[] { Hotfix.ChineseCharacter.ParentCenter.ChangePasswordWindowType.修改密码, "appcmd_reopen_download_verification", "appcmd_change_verify_password_fail" }, "UI_Wnd_ChangeVerifyPasswordView" },
+            { "appcmd_save_verify_password", new object[] { "1234" }, "protocol util/showToast" },
+            { "appcmd_open_download_verification", new object[] { "storymapcmds_course_plan_verify", 1024L }, "UI_Wnd_DownloadVcView" },
+            { "appcmd_reopen_download_verification", new object[] { "storymapcmds_course_plan_verify", 1024L }, "UI_Wnd_DownloadVcView" },
+            { "appcmd_open_waiting_ui", new object[0], "UI_Wnd_NativeWaitingView" },
+            { "appcmd_open_login", new object[] { LoginSource.家长中心账户中心.ToString() }, "UI_Wnd_NativeWaitingView" },
+            { "appcmd_corvert_old_version_data", new object[0], "游客转换拆字表版本数据" },
+            { "appcmd_show_message_tip", new object[] { "", "tip", "", true, "ok", 42f }, "UI_Wnd_MessageTipView" },
+            { "appcmd_show_multi_choice_message_tip", new object[] { "", "tip" }, "UI_Wnd_MessageTipMultiChoiceTypeView" },
+            { "appcmd_open_vip_window", new object[] { MemberSource.VIP中心 }, "UI_Wnd_VipWindowView" },
+            { "appcmd_show_simple_tip", new object[] { SimpleTipType.无网络提示 }, "UI_Wnd_SimpleTipView" },
+            { "appcmd_skip_show_toast", new object[] { "toast" }, "protocol util/showToast" },
+            { "appcmd_send_active_scene", new object[] { ActiveSceneType.学习阶段 }, "ActivateView 学习阶段" },
+            { "appcmd_open_link", new object[] { LoginSource.续费, "babybus://renew" }, "protocol babybus://renew" },
+            { "appcmd_show_download_fail_tip", new object[0], "下载失败" },
+            { "appcmd_tv_not_support_tip", new object[0], "UI_Wnd_TvQrCodeViewView" },
+            { "appcmd_open_enable_full_mode", new object[0], "UI_Wnd_EnableFullModeView" },
+            { "appcmd_show_simple_toast", new object[] { "toast" }, "UI_Wnd_SimpleToastView" },
         };
 
         /// <summary>The commands that lead to the story map: the map scene opens (its path is
@@ -137,9 +137,11 @@ namespace Tests
             Assert.Equal("StoryMap01", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         }
 
+        /// <summary>Each global command, sent as its button sends it, opens its window or does its
+        /// work (effect: what it shows or asks of the platform).</summary>
         [Theory]
         [MemberData(nameof(GlobalCommands))]
-        public void GlobalCommandRuns(string notification, object[] args)
+        public void GlobalCommandRuns(string notification, object[] args, string effect)
         {
             Domain.Start();
             Assert.True(AppCore.Facade.HasCommand(notification));
@@ -147,6 +149,7 @@ namespace Tests
             var log = Domain.Logged(() => AppCore.Facade.SendNotification(notification, args));
             Assert.Equal(uncaught, EngineLoop.UncaughtExceptions.Count);
             Assert.DoesNotContain("[Exception]", log);
+            Assert.Contains(effect, log);
         }
     }
 }
