@@ -209,11 +209,23 @@ namespace UnityEngine
             }
             if (IsPlaceholder && typeof(Component).IsAssignableFrom(type))
             {
-                // An abstract kind (TMP_Text, Renderer ...) is answered with its first concrete kind.
-                var concrete = type.IsAbstract ? Array.Find(type.Assembly.GetTypes(), t => !t.IsAbstract && type.IsAssignableFrom(t)) : type;
+                var concrete = type.IsAbstract ? ConcreteKind(type) : type;
                 return concrete == null ? null : AddComponent(concrete);
             }
             return null;
+        }
+
+        static readonly Dictionary<Type, Type> _concreteKinds = new Dictionary<Type, Type>();
+
+        /// <summary>An abstract kind (TMP_Text, Renderer ...) is answered with its first concrete kind, looked up once.</summary>
+        static Type ConcreteKind(Type type)
+        {
+            if (!_concreteKinds.TryGetValue(type, out var concrete))
+            {
+                concrete = Array.Find(type.Assembly.GetTypes(), t => !t.IsAbstract && type.IsAssignableFrom(t));
+                _concreteKinds[type] = concrete;
+            }
+            return concrete;
         }
 
         public Component GetComponent(string type)

@@ -42,15 +42,18 @@ namespace XPI
         /// </summary>
         public static (bool, BBJsonObject) OpenProtocol(string protocol, object args = null)
         {
-            var values = args as IDictionary<string, string>;
-            if (protocol == "base/getSharedPreferences" && values != null && UnityEngine.PlayerPrefs.HasKey("SharedPreferences." + values["key"]))
+            if (args is IDictionary<string, string> values && (protocol == "base/getSharedPreferences" || protocol == "base/setSharedPreferences"))
             {
-                return (true, new BBJsonObject(UnityEngine.PlayerPrefs.GetString("SharedPreferences." + values["key"])));
-            }
-            if (protocol == "base/setSharedPreferences" && values != null)
-            {
-                UnityEngine.PlayerPrefs.SetString("SharedPreferences." + values["key"], values["value"]);
-                return (true, null);
+                var key = "SharedPreferences." + values["key"];
+                if (protocol == "base/setSharedPreferences")
+                {
+                    UnityEngine.PlayerPrefs.SetString(key, values["value"]);
+                    return (true, null);
+                }
+                if (UnityEngine.PlayerPrefs.HasKey(key))
+                {
+                    return (true, new BBJsonObject(UnityEngine.PlayerPrefs.GetString(key)));
+                }
             }
             Log.Info($"[Request] protocol {protocol}: not handled here");
             return (false, null);
