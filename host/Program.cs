@@ -98,6 +98,9 @@ namespace Host
             {
                 RunFrames(frames, clicks);
             }
+            // A faulted task that nothing awaited is reported when it is collected.
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
             if (EngineLoop.UncaughtExceptions.Count > 0 || !opened)
             {
                 Console.Error.WriteLine($"{EngineLoop.UncaughtExceptions.Count} exception(s) from the program's code" + (opened ? "" : "; the scene did not open"));

@@ -146,7 +146,7 @@ namespace Hotfix.ChineseCharacter
 
             var learnStepProxy = AppCore.Facade.GetProxy<LearnStepProxy>(LearnStepProxy.NAME);
             var words = learnStepProxy.GetWords();
-            await AppCore.UI.ShowAsync(CharacterLearning.UIs.FrmWordStepProgressBar, words);
+            await AppCore.UI.ShowAsync(CharacterLearning.UIs.FrmWordStepProgressBar, new object[] { words });
             if (Destroyed)
                 return;
 

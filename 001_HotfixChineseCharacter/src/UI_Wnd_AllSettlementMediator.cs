@@ -723,7 +723,7 @@ namespace Hotfix.ChineseCharacter
                 StopHide();
                 if (AppCore.UI.Exists(UIs.WndSettlementStudyPage))
                 {
-                    AppCore.UI.Show(UIs.WndSettlementStudyPage, list.ToArray());
+                    AppCore.UI.Show(UIs.WndSettlementStudyPage, new object[] { list.ToArray() });
                     _view.Xiaodida_Anima.enabled = false;
                     _view.FinishEffect.SetActive(false);
                 }
@@ -732,7 +732,7 @@ namespace Hotfix.ChineseCharacter
                     // The study page's catalog is loaded only the first time the page is shown.
                     await AppCore.Facade.GetProxy<AssetUtilityProxy>(AssetUtilityProxy.NAME).LoadSegmentCatalog("studywindow").SuppressCancellationThrow();
                     if (Destroyed) return;
-                    await AppCore.UI.ShowAsync(UIs.WndSettlementStudyPage, list.ToArray()).SuppressCancellationThrow();
+                    await AppCore.UI.ShowAsync(UIs.WndSettlementStudyPage, new object[] { list.ToArray() }).SuppressCancellationThrow();
                     if (Destroyed) return;
                     _view.Xiaodida_Anima.enabled = false;
                     _view.FinishEffect.SetActive(false);

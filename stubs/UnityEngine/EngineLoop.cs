@@ -38,10 +38,14 @@ namespace UnityEngine
         static readonly Queue<GameObject> _clicks = new Queue<GameObject>();
         static Vector2? _release;
 
-        /// <summary>Logs an exception thrown by the program's code and keeps it for the host.</summary>
+        /// <summary>Logs an exception thrown by the program's code and keeps it for the host (also from
+        /// the finalizer thread, where a fault that no task awaited is reported).</summary>
         public static void ReportException(Exception e)
         {
-            UncaughtExceptions.Add(e);
+            lock (UncaughtExceptions)
+            {
+                UncaughtExceptions.Add(e);
+            }
             Debug.LogException(e);
         }
 

@@ -250,10 +250,10 @@ namespace Hotfix.ChineseCharacter.History
                 // An existing window is reused with the new data instead of loading another.
                 if (UI.Exists(Misc.UIs.WndLearning))
                 {
-                    UI.Show(Misc.UIs.WndLearning,wordData);
+                    UI.Show(Misc.UIs.WndLearning, new object[] { wordData });
                     return;
                 }
-                await UI.ShowAsync(Misc.UIs.WndLearning, wordData).SuppressCancellationThrow();
+                await UI.ShowAsync(Misc.UIs.WndLearning, new object[] { wordData }).SuppressCancellationThrow();
                 // If the load was cancelled or failed, the flag is reset so the button works
                 // again.
                 if (!UI.Exists(Misc.UIs.WndLearning))

@@ -69,7 +69,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                 _chickenItems[i].failEffect.SetActive(true);
             }
 
-            SendNotification(SpriteTrainRoastChickenCmds.SET_ITEM_WORD, _chickenItems);
+            SendNotification(SpriteTrainRoastChickenCmds.SET_ITEM_WORD, new object[] { _chickenItems });
             SendNotification(AudioPlayManagerCmds.PLAY_BGM, "spritetraincommon.seg/audio/bgm/bgmcgszb01009.ogg", BgmAudioType.Training);
         }
 

@@ -83,7 +83,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 			    itemButtons[i] = itemTran.GetChild(i).gameObject;
 			    tempTrans[i] = itemTran.GetChild(i);
 		    }
-		    SendNotification(SpriteTrainCommonCmds.SET_PINYIN_BUTTON,tempTrans);
+		    SendNotification(SpriteTrainCommonCmds.SET_PINYIN_BUTTON, new object[] { tempTrans });
 		   	// Called after the pinyin transforms are sent, so base setup already has them.
 		   	base.LoadOtherUI();
 			BindTVButton(itemButtons);

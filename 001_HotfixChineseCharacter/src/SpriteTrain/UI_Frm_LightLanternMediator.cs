@@ -74,7 +74,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 
             // The scene mediator takes these widgets through SET_ITEM and sets their click
             // callbacks, so this must be sent before any question is shown.
-            SendNotification(SpriteTrainLightLanternCmds.SET_ITEM, items);
+            SendNotification(SpriteTrainLightLanternCmds.SET_ITEM, new object[] { items });
             
             base.LoadOtherUI();
             

@@ -58,7 +58,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 options[i] = AddWidget<OptionItemObjBaseWidget>(_opGo[i].transform);
             }
             // Option i wraps _opGo[i], so the option index and the heart part index must match.
-            AppCore.UI.Show(UIs.WndCommonOptionBar, options);
+            AppCore.UI.Show(UIs.WndCommonOptionBar, new object[] { options });
         }
 
         private async void LoadOptions(int num, string resPath, Action callBack)

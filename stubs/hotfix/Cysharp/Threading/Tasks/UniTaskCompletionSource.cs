@@ -22,7 +22,7 @@ namespace Cysharp.Threading.Tasks
         List<(Action<object> continuation, object state)> _continuations;
         UniTaskStatus _status;
         T _result;
-        ExceptionDispatchInfo _error;
+        ExceptionHolder _error;
         OperationCanceledException _canceled;
 
         public UniTask<T> Task => new UniTask<T>(this, 0);
@@ -54,7 +54,7 @@ namespace Cysharp.Threading.Tasks
                 {
                     return false;
                 }
-                _error = ExceptionDispatchInfo.Capture(exception);
+                _error = new ExceptionHolder(ExceptionDispatchInfo.Capture(exception));
                 _status = UniTaskStatus.Faulted;
             }
             RunContinuations();
@@ -139,6 +139,31 @@ namespace Cysharp.Threading.Tasks
                     UniTaskScheduler.PublishUnobservedTaskException(e);
                 }
             }
+        }
+    }
+
+    /// <summary>
+    /// The fault of a completion source. Reading it (GetResult) observes it; when it is collected
+    /// unread, nobody awaited the task, and the fault goes to UniTaskScheduler.
+    /// </summary>
+    sealed class ExceptionHolder
+    {
+        readonly ExceptionDispatchInfo _error;
+
+        public ExceptionHolder(ExceptionDispatchInfo error)
+        {
+            _error = error;
+        }
+
+        public void Throw()
+        {
+            GC.SuppressFinalize(this);
+            _error.Throw();
+        }
+
+        ~ExceptionHolder()
+        {
+            UniTaskScheduler.PublishUnobservedTaskException(_error.SourceException);
         }
     }
 
