@@ -98,12 +98,10 @@ namespace Host
             {
                 RunFrames(frames, clicks);
             }
-            // A faulted task that nothing awaited is reported when it is collected.
-            GC.Collect();
-            GC.WaitForPendingFinalizers();
-            if (EngineLoop.UncaughtExceptions.Count > 0 || !opened)
+            var uncaught = CountUncaught();
+            if (uncaught > 0 || !opened)
             {
-                Console.Error.WriteLine($"{EngineLoop.UncaughtExceptions.Count} exception(s) from the program's code" + (opened ? "" : "; the scene did not open"));
+                Console.Error.WriteLine($"{uncaught} exception(s) from the program's code" + (opened ? "" : "; the scene did not open"));
                 return 1;
             }
             return 0;
@@ -140,23 +138,21 @@ namespace Host
         {
         }
 
-        static Type HotfixStartup => Type.GetType("HotfixStartup, Hotfix", true);
-
         /// <summary>Hands the domain its shell and caster channel, as the platform does, then calls
         /// HotfixStartup.Run(subAppID, launchOptions).</summary>
         public static void StartHotfix(string subAppId, IDictionary<string, BBJsonObject> launchOptions)
         {
-            var tunnel = Type.GetType("ILRuntime.Redstone.ILRSTunnel, Hotfix", true);
+            var tunnel = typeof(ILRuntime.Redstone.ILRSTunnel);
             tunnel.GetProperty("Domain").SetValue(null, new DomainShell());
             tunnel.GetProperty("Caster").SetValue(null, XPI.Cast.Get(subAppId, true));
-            Invoke(HotfixStartup, "Run", subAppId, launchOptions);
+            EngineLoop.Safe(() => HotfixStartup.Run(subAppId, launchOptions));
         }
 
         /// <summary>Opens a scene by its key as the platform's scene switch does, after asking
         /// HotfixStartup.CheckRedirectEntry whether the program redirects it.</summary>
         public static bool OpenScene(string key)
         {
-            var redirect = Await((Task<object[]>)Invoke(HotfixStartup, "CheckRedirectEntry", key));
+            var redirect = Await(HotfixStartup.CheckRedirectEntry(key));
             var from = XPI.Scene.LoadFrom.Bundle;
             var tag = XPI.Scene.Tag.None;
             if (redirect != null)
@@ -200,11 +196,19 @@ namespace Host
         /// <summary>Broadcasts SubAppSystem.PrepareUnload on the domain's channel, then calls HotfixStartup.Cleanup().</summary>
         public static void StopHotfix()
         {
-            var caster = (XPI.Cast.ICaster)Type.GetType("ILRuntime.Redstone.ILRSTunnel, Hotfix", true).GetProperty("Caster").GetValue(null);
-            caster.Send("SubAppSystem.PrepareUnload");
+            ILRuntime.Redstone.ILRSTunnel.Caster.Send("SubAppSystem.PrepareUnload");
             EngineLoop.Step(FrameTime);
-            Invoke(HotfixStartup, "Cleanup");
+            EngineLoop.Safe(HotfixStartup.Cleanup);
             EngineLoop.Step(FrameTime);
+        }
+
+        /// <summary>The exceptions from the program's code that reached the engine, once the faults of
+        /// tasks that nothing awaited have been collected and reported.</summary>
+        public static int CountUncaught()
+        {
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            return EngineLoop.UncaughtExceptions.Count;
         }
 
         static object Invoke(Type type, string method, params object[] args)
@@ -248,10 +252,6 @@ namespace Host
         /// <summary>Runs frames until the task is done, then passes on its exception, if any.</summary>
         public static void Await(Task task, int maxFrames = 10000)
         {
-            if (task == null)
-            {
-                return;
-            }
             for (var i = 0; i < maxFrames && !task.IsCompleted; i++)
             {
                 EngineLoop.Step(FrameTime);
@@ -269,7 +269,7 @@ namespace Host
         public static T Await<T>(Task<T> task, int maxFrames = 10000)
         {
             Await((Task)task, maxFrames);
-            return task != null && task.IsCompletedSuccessfully ? task.Result : default;
+            return task.IsCompletedSuccessfully ? task.Result : default;
         }
     }
 }

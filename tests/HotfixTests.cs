@@ -38,15 +38,6 @@ namespace Tests
             Host.Program.RunFrames(30);
         }
 
-        /// <summary>The exceptions that reached the engine, once the faults of tasks that nothing
-        /// awaited have been collected and reported.</summary>
-        public static int Uncaught()
-        {
-            GC.Collect();
-            GC.WaitForPendingFinalizers();
-            return EngineLoop.UncaughtExceptions.Count;
-        }
-
         /// <summary>Runs the action and a few frames, and answers what the program logged meanwhile.</summary>
         public static string Logged(Action action, int frames = 15)
         {
@@ -154,9 +145,9 @@ namespace Tests
         {
             Domain.Start();
             Assert.True(AppCore.Facade.HasCommand(notification));
-            var uncaught = Domain.Uncaught();
+            var uncaught = Host.Program.CountUncaught();
             var log = Domain.Logged(() => AppCore.Facade.SendNotification(notification, args));
-            Assert.Equal(uncaught, Domain.Uncaught());
+            Assert.Equal(uncaught, Host.Program.CountUncaught());
             Assert.DoesNotContain("[Exception]", log);
             Assert.Contains(effect, log);
         }
