@@ -610,9 +610,10 @@ namespace Hotfix.ChineseCharacter
             int max = GetChapterMaxCheckpoint(type);
             for (int i = 1; i <= max; i++)
             {
-                if (Finder.Get<LessonConfig>(i) != null)
+                var lesson = tableDataProxy.GetLesson(i);
+                if (lesson != null)
                 {
-                    words += tableDataProxy.GetLesson(i).Words.Length;
+                    words += lesson.Words.Length;
                 }
             }
             return $"在汉字学习中表现优秀，顺利完成了第<size=48>{type}</size>张地图的学习，共学会了<size=48>{words}</size>个汉字，特发此状，以资鼓励！";

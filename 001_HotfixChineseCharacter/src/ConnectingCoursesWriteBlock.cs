@@ -52,19 +52,19 @@ namespace Hotfix.ChineseCharacter
             notices.Add(AppCmd.SHOW_VERIFICATION);
             notices.Add(AppCmd.HIDE_VERIFICATION);
 
-            notices.Add("connectingcourseswritecmds_update_learning_state");
-            notices.Add("connectingcourseswritecmds_show_step_progress_bar");
-            notices.Add("connectingcourseswritecmds_hide_step_progress_bar");
-            notices.Add("connectingcourseswritecmds_reset_step_progress_bar");
-            notices.Add("connectingcourseswritecmds_set_unlock_step");
-            notices.Add("connectingcourseswritecmds_learn_step_over");
-            notices.Add("connectingcourseswritecmds_start_learning");
-            notices.Add("connectingcourseswritecmds_finish_course_learn");
-            notices.Add("connectingcourseswritecmds_skip_learning_step");
-            notices.Add("connectingcourseswritecmds_write_step_over");
-            notices.Add("writestepcmds_ready_interaction_page_tex");
-            notices.Add("learningsettingcmds_write_style_update");
-            notices.Add("connectingcourseswritecmds_show_skip");
+            notices.Add(ConnectingCoursesWriteCmds.UPDATE_LEARNING_STATE);
+            notices.Add(ConnectingCoursesWriteCmds.SHOW_STEP_PROGRESS_BAR);
+            notices.Add(ConnectingCoursesWriteCmds.HIDE_STEP_PROGRESS_BAR);
+            notices.Add(ConnectingCoursesWriteCmds.RESET_STEP_PROGRESS_BAR);
+            notices.Add(ConnectingCoursesWriteCmds.SET_UNLOCK_STEP);
+            notices.Add(ConnectingCoursesWriteCmds.LEARN_STEP_OVER);
+            notices.Add(ConnectingCoursesWriteCmds.START_LEARNING);
+            notices.Add(ConnectingCoursesWriteCmds.FINISH_COURSE_LEARN);
+            notices.Add(ConnectingCoursesWriteCmds.SKIP_LEARNING_STEP);
+            notices.Add(ConnectingCoursesWriteCmds.WRITE_STEP_OVER);
+            notices.Add(WriteStepCmds.READY_INTERACTION_PAGE_TEX);
+            notices.Add(LearningSettingCmds.WRITE_STYLE_UPDATE);
+            notices.Add(ConnectingCoursesWriteCmds.SHOW_SKIP);
 
             return notices;
         }
@@ -93,10 +93,10 @@ namespace Hotfix.ChineseCharacter
                 case AppCmd.HIDE_VERIFICATION:
                     UnpauseGame();
                     break;
-                case "connectingcourseswritecmds_update_learning_state":
+                case ConnectingCoursesWriteCmds.UPDATE_LEARNING_STATE:
                     UpdateLearningState((LearningState)args[0]);
                     break;
-                case "writestepcmds_ready_interaction_page_tex":
+                case WriteStepCmds.READY_INTERACTION_PAGE_TEX:
                     var writeStepProxy = AppCore.Facade.GetProxy<WriteStepProxy>(WriteStepProxy.NAME);
                     // The page that was "next" becomes current before the new page texture is
                     // fetched, so the book always shows the most recently readied page and the
@@ -108,51 +108,51 @@ namespace Hotfix.ChineseCharacter
                     // _book is still null.
                     SetBook();
                     break;
-                case "connectingcourseswritecmds_skip_learning_step":
+                case ConnectingCoursesWriteCmds.SKIP_LEARNING_STEP:
                     // Skip is routed by the current phase: learn and write steps each own their
                     // own skip notice; any other state does nothing.
                     switch (_proxy.GetCurLearningState())
                     {
                         case LearningState.学:
-                            SendNotification("connectingcourseswritecmds_skip_learn_step");
+                            SendNotification(ConnectingCoursesWriteCmds.SKIP_LEARN_STEP);
                             break;
                         case LearningState.写:
-                            SendNotification("writestepcmds_skip_write_step");
+                            SendNotification(WriteStepCmds.SKIP_WRITE_STEP);
                             break;
                     }
                     break;
-                case "connectingcourseswritecmds_start_learning":
+                case ConnectingCoursesWriteCmds.START_LEARNING:
                     // Clearing the finish flag re-enables skip handling in CheckSkip for a
                     // restarted course.
                     _proxy.isFinishCourse = false;
-                    SendNotification("connectingcourseswritecmds_update_learning_state", LearningState.学);
+                    SendNotification(ConnectingCoursesWriteCmds.UPDATE_LEARNING_STATE, LearningState.学);
                     break;
-                case "connectingcourseswritecmds_learn_step_over":
-                    SendNotification("connectingcourseswritecmds_update_learning_state", LearningState.写);
+                case ConnectingCoursesWriteCmds.LEARN_STEP_OVER:
+                    SendNotification(ConnectingCoursesWriteCmds.UPDATE_LEARNING_STATE, LearningState.写);
                     break;
-                case "connectingcourseswritecmds_write_step_over":
+                case ConnectingCoursesWriteCmds.WRITE_STEP_OVER:
                     Log.Info("------写步骤结束---", Color.green);
-                    SendNotification("connectingcourseswritecmds_finish_course_learn");
+                    SendNotification(ConnectingCoursesWriteCmds.FINISH_COURSE_LEARN);
                     break;
-                case "connectingcourseswritecmds_finish_course_learn":
+                case ConnectingCoursesWriteCmds.FINISH_COURSE_LEARN:
 
                     // Finishing order: hide the progress bar, persist completion, close the skip
                     // frame and setting button, then load and show the results panel.
-                    SendNotification("connectingcourseswritecmds_hide_step_progress_bar");
+                    SendNotification(ConnectingCoursesWriteCmds.HIDE_STEP_PROGRESS_BAR);
                     SaveData();
                     AppCore.UI.Close(_characterSkipFrm);
-                    SendNotification("learningsettingcmds_hide_setting_button");
+                    SendNotification(LearningSettingCmds.HIDE_SETTING_BUTTON);
                     ShowSettlement().Forget();
                     break;
-                case "learningsettingcmds_write_style_update":
+                case LearningSettingCmds.WRITE_STYLE_UPDATE:
                     // A write-style change only matters while writing; during the learn phase it
                     // is ignored.
                     if (_proxy.GetCurLearningState() == LearningState.写)
                     {
-                        SendNotification("writingcharactercmds_change_writting_type");
+                        SendNotification(WritingCharacterCmds.CHANGE_WRITING_TYPE);
                     }
                     break;
-                case "connectingcourseswritecmds_show_skip":
+                case ConnectingCoursesWriteCmds.SHOW_SKIP:
                     ShowSkip();
                     break;
             }
@@ -178,11 +178,11 @@ namespace Hotfix.ChineseCharacter
                 case LearningState.学:
                     // curLearnState mirrors the phase as a number: 0 for learn, 1 for write.
                     _proxy.curLearnState = 0;
-                    SendNotification("connectingcourseswritecmds_start_learn_step");
+                    SendNotification(ConnectingCoursesWriteCmds.START_LEARN_STEP);
                     break;
                 case LearningState.写:
                     _proxy.curLearnState = 1;
-                    SendNotification("connectingcourseswritecmds_start_write_step");
+                    SendNotification(ConnectingCoursesWriteCmds.START_WRITE_STEP);
                     break;
             }
         }
@@ -224,7 +224,7 @@ namespace Hotfix.ChineseCharacter
             RegisterBlock<CourseWriteBlock>(ViewComponent as BaseView);
 
             AppCore.UI.Show(Hotfix.ChineseCharacter.Main.UIs.FrmWriteStepBar);
-            SendNotification("connectingcourseswritecmds_show_step_progress_bar");
+            SendNotification(ConnectingCoursesWriteCmds.SHOW_STEP_PROGRESS_BAR);
             AppCore.UI.ShowAsync(Hotfix.ChineseCharacter.CharacterLearning.UIs.WndFinishEffect).Forget();
         }
 
@@ -318,7 +318,7 @@ namespace Hotfix.ChineseCharacter
             // file, at start-learning.
             if (!_proxy.isFinishCourse)
             {
-                SendNotification("connectingcourseswritecmds_skip_learning_step");
+                SendNotification(ConnectingCoursesWriteCmds.SKIP_LEARNING_STEP);
             }
         }
 

@@ -479,18 +479,15 @@ namespace Hotfix.ChineseCharacter
         #region 精灵系统
         public async UniTask<Sprite> LoadSpriteIcon(string spriteId)
         {
-            // The icon lies in the sprite's own segment: <typeId>.seg/ui/<spriteId>.png.
-            await _assetUtilityProxy.LoadSegmentCatalog(_segmentProxy.GetSpriteSegmentCatalogName(spriteId), ProjectID.WordAsset);
+            // The icon is the sprite's default picture: <typeId>.seg/ui/<spriteId>.png.
+            var sprite = await LoadSpriteDefaultSprite(spriteId);
 
-            var loadPath = _tableDataProxy.GetSpriteTypeID(spriteId) + ".seg/ui/" + spriteId.ToLower() + ".png";
-            var getSpriteResult = await AppCore.Res.LoadAsync<Sprite>(loadPath, Token);
-
-            if (getSpriteResult.Result == null)
+            if (sprite == null)
             {
-                Log.Error($"GetSpriteIcon: {loadPath} 加载失败");
+                Log.Error($"GetSpriteIcon: {spriteId} 加载失败");
             }
 
-            return getSpriteResult.Result;
+            return sprite;
         }
 
         public string GetSpriteResDefaultPrefabPath(string spriteId)

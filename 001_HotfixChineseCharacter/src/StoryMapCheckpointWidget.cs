@@ -44,6 +44,7 @@ namespace Hotfix.ChineseCharacter
 
         private CheckpointDownloadTipWidget _downloadTip;
         private string[] _downloadSegments;
+        private long _downloadSize;
         private Action<Exception> _downloadDone;
         private bool _isDownloading;
         private string[] _autoSegments;
@@ -392,6 +393,7 @@ namespace Hotfix.ChineseCharacter
         public async void DownloadAsset(string[] segments, Action<Exception> onDone = null)
         {
             _downloadSegments = segments;
+            _downloadSize = _downloadProxy.GetSegmentSize(segments);
             _downloadDone = onDone;
             _isDownloading = true;
             StartDownloadLoop();
@@ -478,8 +480,7 @@ namespace Hotfix.ChineseCharacter
                     }
                     else if (_downloadTip != null)
                     {
-                        long total = _downloadProxy.GetSegmentSize(_downloadSegments);
-                        float progress = total > 0 ? (float)_downloadProxy.GetDownloadedSize(_downloadSegments) / total : 0f;
+                        float progress = _downloadSize > 0 ? (float)_downloadProxy.GetDownloadedSize(_downloadSegments) / _downloadSize : 0f;
                         _downloadTip.DownloadProgress(Mathf.Clamp01(progress));
                     }
                 }

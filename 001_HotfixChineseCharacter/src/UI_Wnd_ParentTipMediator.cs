@@ -13,10 +13,6 @@ namespace Hotfix.ChineseCharacter
         /// 视图标识, 值为 "UI_Wnd_ParentTipMediator"
         /// </summary>
         public new const string NAME = "UI_Wnd_ParentTipMediator";
-        /// <summary>
-        /// Sent back by the parental check when it passes for this tip.
-        /// </summary>
-        private const string PARENT_TIP_VER = "parenttipcmds_parent_tip_ver";
 
         private readonly UI_Wnd_ParentTipView _view;
         private bool _isOpenSetting;
@@ -40,7 +36,7 @@ namespace Hotfix.ChineseCharacter
         public override List<string> ListenNotices()
         {
             var noticeList = new List<string>();
-            noticeList.Add(PARENT_TIP_VER);
+            noticeList.Add(AppCmd.PARENTTIP_VER);
             return noticeList;
         }
         
@@ -49,7 +45,7 @@ namespace Hotfix.ChineseCharacter
             switch (name)
             {
                 // 处理通知: 监听家长验证界面通过调用
-                case PARENT_TIP_VER:
+                case AppCmd.PARENTTIP_VER:
                     VerificationPass();
                     break;
             }
@@ -138,7 +134,7 @@ namespace Hotfix.ChineseCharacter
         {
             _isOpenSetting = false;
             // 拉起家长验证窗口
-            SendNotification(AppCmd.OPEN_VERIFICATION, PARENT_TIP_VER);
+            SendNotification(AppCmd.OPEN_VERIFICATION, AppCmd.PARENTTIP_VER);
         }
 
         private bool OnPressEscape()
@@ -172,7 +168,7 @@ namespace Hotfix.ChineseCharacter
         {
             _isOpenSetting = true;
             // 拉起家长验证窗口
-            SendNotification(AppCmd.OPEN_VERIFICATION, PARENT_TIP_VER);
+            SendNotification(AppCmd.OPEN_VERIFICATION, AppCmd.PARENTTIP_VER);
             
         }
         #endregion

@@ -166,7 +166,7 @@ namespace Hotfix.ChineseCharacter
 
         private void ChangeWritePen()
         {
-            if (_storageBabyInfoProxy.WriteStyle == 2)
+            if (_storageBabyInfoProxy.WriteStyle == (int)WritingType.Free)
             {
                 IsShowGeneralPen(false);
                 FreePen.SetActive(true);
@@ -233,7 +233,7 @@ namespace Hotfix.ChineseCharacter
         {
             // In free-pen mode only the free pen is shown. No drag gating, scale-in or idle tips
             // apply.
-            if (_storageBabyInfoProxy.WriteStyle == 2)
+            if (_storageBabyInfoProxy.WriteStyle == (int)WritingType.Free)
             {
                 IsShowGeneralPen(false);
                 FreePen.SetActive(true);
@@ -266,7 +266,7 @@ namespace Hotfix.ChineseCharacter
         //隐藏通用笔 隐藏笔的时候要去掉
         public void HidePen(Action callback)
         {
-            if (_storageBabyInfoProxy.WriteStyle == 2)
+            if (_storageBabyInfoProxy.WriteStyle == (int)WritingType.Free)
             {
                 FreePen.SetActive(false);
                 return;

@@ -34,6 +34,8 @@ namespace Hotfix.ChineseCharacter.AgeReading
                 _moveContentRectTrans; // 可滚动的内容
 
         private GameObject _barPrefab;
+        // The hidden item template the bars copy; made on the first fill and kept for the next.
+        private GameObject _itemPrefab;
 
         private void RemoveRequestControl()
         {
@@ -60,11 +62,14 @@ namespace Hotfix.ChineseCharacter.AgeReading
         {
             _barPrefab.SetActive(false);
             var groups = chineseHistoryData == null ? new List<ChineseHistorySmallData>() : chineseHistoryData.sDatas;
-            var itemPrefab = AppCore.Facade.GetProxy<AgeReadingProxy>("AgeReadingProxy")
-                .GetTargetTypeItemPrefabFast(AgeReadingProxy.ContentItemType.普通图_其他, _moveContentRectTrans);
-            if (itemPrefab != null)
+            if (_itemPrefab == null)
             {
-                itemPrefab.SetActive(false);
+                _itemPrefab = AppCore.Facade.GetProxy<AgeReadingProxy>("AgeReadingProxy")
+                    .GetTargetTypeItemPrefabFast(AgeReadingProxy.ContentItemType.普通图_其他, _moveContentRectTrans);
+                if (_itemPrefab != null)
+                {
+                    _itemPrefab.SetActive(false);
+                }
             }
 
             for (int i = 0; i < groups.Count; i++)
@@ -77,7 +82,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
                 }
 
                 _barWidgets[i].ShowBar();
-                _barWidgets[i].InitBar(groups[i], chineseHistoryData.bigTitle, itemPrefab, OnClickContentItemDownloadToVerificationCallback);
+                _barWidgets[i].InitBar(groups[i], chineseHistoryData.bigTitle, _itemPrefab, OnClickContentItemDownloadToVerificationCallback);
             }
 
             for (int i = groups.Count; i < _barWidgets.Count; i++)

@@ -159,7 +159,7 @@ namespace Hotfix.ChineseCharacter.ArCard
             }
             LoadConfigPos();
             SendNotification(ArCardCmds.ENTER_ARCARD);
-            SendNotification("storymapcmds_hide_map_activity");
+            SendNotification(StoryMap.StoryMapCmds.HIDE_MAP_ACTIVITY);
             // data[0] is required and must be a bool that chooses whether the intro voice plays.
             // The optional data[1] marks entry from the introduction page, which changes where
             // Back goes.
@@ -304,7 +304,7 @@ namespace Hotfix.ChineseCharacter.ArCard
             else
             {
                 SendNotification(ArCardCmds.EXIT_ARCARD, false);
-                SendNotification("storymapcmds_show_map_activity");
+                SendNotification(StoryMap.StoryMapCmds.SHOW_MAP_ACTIVITY);
             }
         }
 

@@ -26,16 +26,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             if (animator == null || animator.runtimeAnimatorController == null)
                 return 0;
 
-            var animationClips = animator.runtimeAnimatorController.animationClips;
-            for (int i = 0; i < animationClips.Length; i++)
-            {
-                if (animationClips[i].name == clipName)
-                {
-                    return animationClips[i].length;
-                }
-            }
-
-            return 0;
+            return ChineseCharacterUtility.GetAnimatorLength(animator, clipName);
         }
     }
 }

@@ -77,7 +77,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         /// </summary>
         private async UniTask PreLoadToolSprites()
         {
-            var token = this._tokenRing.GetToken(new object());
+            var token = this._tokenRing.Token;
             var list = AppCore.Facade.GetProxy<HlWardrobeProxy>().unlockTools;
 
             foreach (var toolName in list)
@@ -111,7 +111,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         /// </summary>
         private async UniTask<T> LoadAsset<T>(string url) where T : UnityEngine.Object
         {
-            var result = await AppCore.Res.LoadAsync<T>(url,this._tokenRing.GetToken(new object()));
+            var result = await AppCore.Res.LoadAsync<T>(url,this._tokenRing.Token);
             return result.Result;
         }
         /// <summary>

@@ -383,20 +383,6 @@ namespace Hotfix
 		/// </summary>
 		public const string GAME_RELOAD                           = "GameReload";
 
-		// 车辆世界：游戏准备完成
-		public const string GAME_READY = "appcmd_game_ready";
-		// 车辆世界：开始游戏
-		public const string START_PLAY_GAME = "appcmd_start_play_game";
-		// 车辆世界：退出游戏
-		public const string QUIT_GAME = "appcmd_quit_game";
-		// 车辆世界：显示金币栏
-		public const string SHOW_GOLD_BAR = "appcmd_show_gold_bar";
-		// 车辆世界：隐藏金币栏
-		public const string HIDE_GOLD_BAR = "appcmd_hide_gold_bar";
-		// 车辆世界：立即隐藏金币栏
-		public const string HIDE_GOLD_BAR_IMMEDIATELY = "appcmd_hide_gold_bar_immediately";
-		// 车辆世界：显示花费金币特效
-		public const string SHOW_COIN_SPEND_EFFECT = "appcmd_show_coin_spend_effect";
 		// 屏蔽所有操作
 		public const string SHIELDING_ALL_OPERATION = "appcmd_shielding_all_operation";
 		// 取消屏蔽所有操作

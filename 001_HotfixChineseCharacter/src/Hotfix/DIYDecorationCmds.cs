@@ -35,15 +35,5 @@ public static class DIYDecorationCmds
     /// 贴花工具变为未选中状态
     /// </summary>
     public const string REVERT_FADE_TOOL = "diydecorationcmds_revert_fade_tool";
-
-    /// <summary>
-    /// 开始操作装饰工具
-    /// </summary>
-    public const string BEGIN_OPERATE = "diydecorationcmds_begin_operate";
-
-    /// <summary>
-    /// 结束操作装饰工具
-    /// </summary>
-    public const string END_OPERATE = "diydecorationcmds_end_operate";
 }
 }

@@ -208,14 +208,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 
         private TCatchFishIceItemWidget GetRightIce()
         {
-            for (int i = 0; i < _ices.Length; i++)
-            {
-                if (_ices[i].IceKey == _spriteTrainCommonProxy.RightAnswerID)
-                {
-                    return _ices[i];
-                }
-            }
-
+            // Hole i carries the key i (UpdateExam), so the right hole is the one at the answer's index.
             return _ices[_spriteTrainCommonProxy.RightAnswerID];
         }
 

@@ -173,10 +173,5 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 AppCore.UI.Close(UIs.WndCommonOptionBar);
             }
         }
-
-        public void FindOutside(Transform outParent)
-        {
-
-        }
     }
 }

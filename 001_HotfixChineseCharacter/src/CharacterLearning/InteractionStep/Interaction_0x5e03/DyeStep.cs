@@ -151,10 +151,5 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 UnBindTvButton();
             }
         }
-
-        public void FindOutside(Transform outParent)
-        {
-
-        }
     }
 }
