@@ -30,7 +30,7 @@ namespace Hotfix.ChineseCharacter
         /// <param name="animator"></param>
         /// <param name="name"></param>
         /// <returns></returns>
-        public static float GetAnimatorLength(Animator animator, string name)
+        public static float GetAnimatorLength(this Animator animator, string name)
         {
             AnimationClip[] clips = animator.runtimeAnimatorController.animationClips;
             float time = 0;
@@ -62,12 +62,12 @@ namespace Hotfix.ChineseCharacter
         /// <param name="timeOut"></param>
         /// <param name="action"></param>
         /// <returns></returns>
-        public static ITimeHandler Invoke(ISObject refObj, float timeOut, Action action)
+        public static ITimeHandler Invoke(this ISObject refObj, float timeOut, Action action)
         {
             return ILRSTunnel.CurrentScene.Time.AddTimeout(refObj, action, timeOut);
         }
 
-        public static void CancelAllInvoke(ISObject refObj)
+        public static void CancelAllInvoke(this ISObject refObj)
         {
             ILRSTunnel.CurrentScene.Time.RemoveAll(refObj);
         }

@@ -1745,7 +1745,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
             Log.Info($"跳转绘本播放,作品id：{readData.compositionId}  专辑id：{readData.albumId}" +
                      $" 专辑名：{readData.albumName}");
 
-            AppCore.UI.Show(Main.UIs.WndPicBookPlayView, readData.albumId,
+            AppCore.UI.Show(UIs.WndPicBookPlayView, readData.albumId,
                 readData.compositionId, true, readData.albumName);
         }
 
@@ -1760,7 +1760,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
             ageReadingCommonProxy.SetReadClickData(readData);
             Log.Info($"跳转音频播放,作品id：{readData.compositionId}  专辑id：{readData.albumId}" +
                      $" 专辑名：{readData.albumName}");
-            AppCore.UI.Show(Main.UIs.WndARAudioPlayView, readData.albumId,
+            AppCore.UI.Show(UIs.WndARAudioPlayView, readData.albumId,
                 readData.compositionId, readData.albumName);
         }
 
@@ -1776,7 +1776,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
             Log.Info($"跳转视频播放,作品id：{readData.compositionId}  专辑id：{readData.albumId}" +
                      $" 专辑名：{readData.albumName}");
 
-            AppCore.UI.Show(Main.UIs.WndVideoPlayView, readData.albumId,
+            AppCore.UI.Show(UIs.WndVideoPlayView, readData.albumId,
                 readData.compositionId, readData.albumName);
         }
 

@@ -24,7 +24,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
             _closeButtonWidget = AddWidget<ArNormalClickBaseWidget>(BaseView.FindObject("ReferSafeArea/Back", transform).transform);
             _closeButtonWidget.SetClickCallback(() =>
             {
-                AppCore.UI.Close(Main.UIs.WndPicBookPlayView);
+                AppCore.UI.Close(UIs.WndPicBookPlayView);
                 AppCore.Facade.SendNotification("armainpanelcmds_show_main_panel");
             });
 

@@ -142,7 +142,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
             //网络检测
             if (!isFromInit)
             {
-                AppCore.UI.Show(Main.UIs.WndNetwork, true);
+                AppCore.UI.Show(UIs.WndNetwork, true);
             }
 
             // The old story's items and the cover are hidden before the async load, so stale

@@ -201,7 +201,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
                 this.ShowAllDetailPanel();
                 return;
             }
-            AppCore.UI.Show(Main.UIs.WndNetwork, true);
+            AppCore.UI.Show(UIs.WndNetwork, true);
             // On a forced retry the whole call repeats with the same arguments. If loading fails,
             // OnLoadingFailCallback clears the cached state.
             this._ageReadingCommonProxy.SetForceNetRetryAction((() =>
@@ -235,7 +235,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
                 this.ShowSinglePanel();
                 return;
             }
-            AppCore.UI.Show(Main.UIs.WndNetwork, true);
+            AppCore.UI.Show(UIs.WndNetwork, true);
             this._ageReadingCommonProxy.SetForceNetRetryAction((() =>
             {
                 this.ShowPanel(playModuleType, albumId, albumConfig);

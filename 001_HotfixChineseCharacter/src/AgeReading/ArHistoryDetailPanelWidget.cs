@@ -46,7 +46,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
         /// </summary>
         public void ShowPanel()
         {
-            AppCore.UI.Show(Main.UIs.WndNetwork, true);
+            AppCore.UI.Show(UIs.WndNetwork, true);
             var showModuleTypes = new List<AgeReadingProxy.PlayModuleType>();
             var readDatas = new Dictionary<AgeReadingProxy.PlayModuleType, List<ReadHistoryData>>();
             // Walks the enum from video to picture book inclusive, so it relies on those values

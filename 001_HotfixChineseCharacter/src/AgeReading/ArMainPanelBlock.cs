@@ -365,10 +365,10 @@ namespace Hotfix.ChineseCharacter.AgeReading
             // overlays, forgets the pending restore and reloads the current age.
             _ageReadingProxy.SetOnRetryToMainPanelCallback(delegate
             {
-                AppCore.UI.Close(Main.UIs.WndARAudioPlayView);
-                AppCore.UI.Close(Main.UIs.WndARDownloadView);
-                AppCore.UI.Close(Main.UIs.WndVideoPlayView);
-                AppCore.UI.Close(Main.UIs.WndPicBookPlayView);
+                AppCore.UI.Close(UIs.WndARAudioPlayView);
+                AppCore.UI.Close(UIs.WndARDownloadView);
+                AppCore.UI.Close(UIs.WndVideoPlayView);
+                AppCore.UI.Close(UIs.WndPicBookPlayView);
                 HideDetailPanel();
                 HideSearchPanel();
                 HideChineseHistoryDetailPanel();
@@ -445,7 +445,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
         /// </summary>
         private void LoadAgeReadingData()
         {
-            AppCore.UI.Show(Main.UIs.WndNetwork, true);
+            AppCore.UI.Show(UIs.WndNetwork, true);
             _ageReadingCommonProxy.SetForceNetRetryAction(LoadAgeReadingData, OnLoadingFailCallback);
             RegisterRequestControl();
 

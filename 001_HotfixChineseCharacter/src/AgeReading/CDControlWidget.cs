@@ -236,7 +236,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
             {
                 loadState = -1;
                 _ageReadingCommonProxy.SetNetDisState(MediaNetDisState.获取媒体信息);
-                AppCore.UI.Show(Main.UIs.WndParentTip);
+                AppCore.UI.Show(UIs.WndParentTip);
                 _exitWaitCallback?.Invoke();
                 return;
             }
@@ -246,7 +246,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
             {
                 loadState = -1;
                 _ageReadingCommonProxy.SetNetDisState(MediaNetDisState.获取媒体信息);
-                AppCore.UI.Show(Main.UIs.WndNetwork);
+                AppCore.UI.Show(UIs.WndNetwork);
                 _exitWaitCallback?.Invoke();
                 return;
             }
@@ -335,7 +335,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
             }
             else
             {
-                AppCore.UI.Show(Main.UIs.WndNetwork);
+                AppCore.UI.Show(UIs.WndNetwork);
             }
             _exitWaitCallback?.Invoke();
         }

@@ -375,7 +375,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
             if (_isShowLogin || _isFullView || _isShowDownloadView || _isDownMenu ||
                 (_handleWidget != null && _handleWidget.IsPointerDown))
                 return;
-            if (AppCore.UI.IsShowing(Main.UIs.WndVipWindow) || AppCore.UI.IsShowing(Main.UIs.WndOfflineTip))
+            if (AppCore.UI.IsShowing(UIs.WndVipWindow) || AppCore.UI.IsShowing(UIs.WndOfflineTip))
                 return;
             _noTouchTimer += Time.deltaTime;
             // After more than 5 s with no touch, a simulated click on the view switches to the
@@ -537,7 +537,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
                     ForceExitFullView();
                     _ageReadingCommonProxy.SetNetDisState(MediaNetDisState.获取媒体信息);
                     ShowNoNetwork("设备存储空间不足");
-                    AppCore.UI.Show(Main.UIs.WndParentTip);
+                    AppCore.UI.Show(UIs.WndParentTip);
                     return;
                 }
 
@@ -644,7 +644,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
 
             // If the membership window is already on screen the video stays paused and the button
             // shows paused.
-            bool isShowSub = AppCore.UI.IsShowing(Main.UIs.WndVipWindow);
+            bool isShowSub = AppCore.UI.IsShowing(UIs.WndVipWindow);
             SetPlayBtnState(!isShowSub);
             if(!isShowSub && _curMediaPlayer != null)
             {
@@ -797,7 +797,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
                     ForceExitFullView();
                     _ageReadingCommonProxy.SetNetDisState(MediaNetDisState.获取媒体信息);
                     ShowNoNetwork("设备存储空间不足");
-                    AppCore.UI.Show(Main.UIs.WndParentTip);
+                    AppCore.UI.Show(UIs.WndParentTip);
                     return;
                 }
 

@@ -413,7 +413,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
                 return;
             }
 
-            if (AppCore.UI.IsShowing(Main.UIs.WndVipWindow) || AppCore.UI.IsShowing(Main.UIs.WndOfflineTip))
+            if (AppCore.UI.IsShowing(UIs.WndVipWindow) || AppCore.UI.IsShowing(UIs.WndOfflineTip))
             {
                 return;
             }
@@ -697,7 +697,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
             
             // Under an open VIP window the button shows paused and the player is not started, but
             // progress is still set up.
-            bool isHaveVip = AppCore.UI.IsShowing(Main.UIs.WndVipWindow);
+            bool isHaveVip = AppCore.UI.IsShowing(UIs.WndVipWindow);
             
             this.SetPlayBtnState(!isHaveVip);
             if (!isHaveVip)

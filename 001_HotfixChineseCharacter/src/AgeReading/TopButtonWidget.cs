@@ -43,14 +43,14 @@ namespace Hotfix.ChineseCharacter.AgeReading
             gameObject.SetActive(true);
             // Cancellation is swallowed here because an exception escaping an async void method
             // would go unobserved.
-            await AppCore.UI.ShowAsync(Main.UIs.FrmMask).SuppressCancellationThrow();
+            await AppCore.UI.ShowAsync(UIs.FrmMask).SuppressCancellationThrow();
         }
 
         protected override void OnDispose()
         {
             base.OnDispose();
             // Closes the mask that Init shows, so it does not outlive the widget.
-            AppCore.UI.Close(Main.UIs.FrmMask);
+            AppCore.UI.Close(UIs.FrmMask);
             _gotoButton.onClick.RemoveAllListeners();
         }
 

@@ -124,7 +124,7 @@ namespace Hotfix.ChineseCharacter.ArCard
             _progressWidget = AddWidget<ChooseProgressLineWidget>(_view.ProgressParent.transform);
             _progressWidget.Init(_view);
             
-            await AppCore.UI.ShowAsync(Main.UIs.FrmEntryMenu);
+            await AppCore.UI.ShowAsync(UIs.FrmEntryMenu);
             if (Destroyed) {
                 return;
             }
@@ -136,7 +136,7 @@ namespace Hotfix.ChineseCharacter.ArCard
             
             // The delay gives the entry menu a frame to build. Its button then binds its sprite
             // transform back through ARCARDCMDS_BIND_SPRITE_UI.
-            SendNotification("entrycmds_bridge_entry_button", ArCardCmds.BIND_SPRITE_UI, 4, 0);
+            SendNotification(EntryMenuCmd.BRIDGE_CMD_ENTRY_BUTTON, ArCardCmds.BIND_SPRITE_UI, 4, 0);
         }
 
         protected override void OnRegistered()
@@ -162,7 +162,7 @@ namespace Hotfix.ChineseCharacter.ArCard
             }));
             group.AddCheat(Entry.Button("相机", () =>
             {
-                AppCore.UI.Show(Main.UIs.WndArCardCameraChoice);
+                AppCore.UI.Show(UIs.WndArCardCameraChoice);
             }));
             group.AddCheat(Entry.Button("生成字卡", () =>
             {
@@ -233,11 +233,11 @@ namespace Hotfix.ChineseCharacter.ArCard
             _coroutineID = SGlobal.CurrentScene.Coroutine.Add(SGlobal.CurrentScene, StartChoose(isPlayAudio));
             
             SendNotification(ArCardCmds.ENTER_ARCARD);
-            SendNotification("storymapcmds_hide_map_activity");
-            SendNotification("entrycmds_move_out");
-            if (!AppCore.UI.IsShowing(Main.UIs.WndArCardBgm))
+            SendNotification(StoryMapCmds.HIDE_MAP_ACTIVITY);
+            SendNotification(EntryMenuCmd.MOVE_OUT);
+            if (!AppCore.UI.IsShowing(UIs.WndArCardBgm))
             {
-                AppCore.UI.Show(Main.UIs.WndArCardBgm);
+                AppCore.UI.Show(UIs.WndArCardBgm);
             }
             else
             {
@@ -451,7 +451,7 @@ namespace Hotfix.ChineseCharacter.ArCard
             bool isBackShowing = _arCardCommonProxy.GetIsBackShowingView();
             if (isBackShowing)
             {
-                AppCore.UI.Show(Main.UIs.WndArCardShowing, false);
+                AppCore.UI.Show(UIs.WndArCardShowing, false);
             }
             else
             {
@@ -600,7 +600,7 @@ namespace Hotfix.ChineseCharacter.ArCard
             // may move back in on the big-map route.
             HideView(false);
             Audio.Voice.PlayAsync(_isClickCharacterReview ? "arcard.seg/audio/voice/vfx14003.ogg" : "arcard.seg/audio/voice/vfx14002.ogg", Token);
-            AppCore.UI.Show(Main.UIs.WndArCardScan, _isClickCharacterReview);
+            AppCore.UI.Show(UIs.WndArCardScan, _isClickCharacterReview);
         }
 
         // 显示学过的字
@@ -741,16 +741,16 @@ namespace Hotfix.ChineseCharacter.ArCard
             // the binding is absent.
             if (_babyInfoProxy.SpriteIslandState) // 狮岛道具动效不同
             {
-                await AppCore.UI.ShowAsync(Main.UIs.FrmEntryMenu);
+                await AppCore.UI.ShowAsync(UIs.FrmEntryMenu);
                 if (Destroyed || !_isShowing)
                 {
                     return;
                 }
-                SendNotification("entrycmds_set_right_down_button", false);
+                SendNotification(EntryMenuCmd.SET_RIGHT_DOWN_BUTTON, false);
                 
-                SendNotification("entrycmds_move_out");
-                SendNotification("entrycmds_change_windows");
-                SendNotification("entrycmds_move_in");
+                SendNotification(EntryMenuCmd.MOVE_OUT);
+                SendNotification(EntryMenuCmd.CHANGE_WINDOWS);
+                SendNotification(EntryMenuCmd.MOVE_IN);
                 
                 await UniTask.DelaySeconds(0.5f);
                 if (Destroyed || !_isShowing)
@@ -791,9 +791,9 @@ namespace Hotfix.ChineseCharacter.ArCard
                     return;
                 }
                 // 战场需要确定下载才有模型效果，所以移到这边处理
-                SendNotification("entrycmds_move_out");
-                SendNotification("entrycmds_change_default");
-                SendNotification("entrycmds_set_right_down_button", true);
+                SendNotification(EntryMenuCmd.MOVE_OUT);
+                SendNotification(EntryMenuCmd.CHANGE_DEFAULT);
+                SendNotification(EntryMenuCmd.SET_RIGHT_DOWN_BUTTON, true);
             }
             else
             {
@@ -877,7 +877,7 @@ namespace Hotfix.ChineseCharacter.ArCard
             _lastOnClickTime = Time.realtimeSinceStartup;
             
             SendNotification(ArCardCmds.PAUSE_BGM);
-            AppCore.UI.Show(Main.UIs.WndArCardShowing, false, true);
+            AppCore.UI.Show(UIs.WndArCardShowing, false, true);
             HideView(false, true);
         }
 
@@ -928,7 +928,7 @@ namespace Hotfix.ChineseCharacter.ArCard
             }
             else
             {
-                AppCore.UI.Show(Main.UIs.WndArConfigPop, _config.marketPosition.marketPopupPic);
+                AppCore.UI.Show(UIs.WndArConfigPop, _config.marketPosition.marketPopupPic);
             }
         }
 
@@ -1040,7 +1040,7 @@ namespace Hotfix.ChineseCharacter.ArCard
         {
             _tipAudioInfo?.Stop();
             _isShowing = false;
-            AppCore.UI.Hide(Main.UIs.WndArCardChoose);
+            AppCore.UI.Hide(UIs.WndArCardChoose);
             if (_coroutineID != null)
             {
                 SGlobal.CurrentScene.Coroutine.Remove(_coroutineID);
@@ -1055,7 +1055,7 @@ namespace Hotfix.ChineseCharacter.ArCard
             {
                 if (_arCardCommonProxy.ArEntranceType == ArEntryType.大地图)
                 {
-                    SendNotification("entrycmds_move_in", 0.01f);
+                    SendNotification(EntryMenuCmd.MOVE_IN, 0.01f);
                 }
 
                 return;
@@ -1082,10 +1082,10 @@ namespace Hotfix.ChineseCharacter.ArCard
                 }
                 else
                 {
-                    SendNotification("storymapcmds_show_map_activity");
+                    SendNotification(StoryMapCmds.SHOW_MAP_ACTIVITY);
                 }
                 
-                SendNotification("entrycmds_move_in", 0.01f);
+                SendNotification(EntryMenuCmd.MOVE_IN, 0.01f);
             }
         }
     }

@@ -341,7 +341,7 @@ namespace Hotfix.ChineseCharacter.ArCard
 			// Restores time scale before the window hides, so scanning resumes at normal speed.
 			Time.timeScale = 1;
 			_isShow = false;
-			AppCore.UI.Hide(Main.UIs.WndArCardOpration);
+			AppCore.UI.Hide(UIs.WndArCardOpration);
 			SendNotification("arcardcmds_unpause_scan");
 			SendNotification("arcardcmds_close_opration_window");
 			HideLoading();

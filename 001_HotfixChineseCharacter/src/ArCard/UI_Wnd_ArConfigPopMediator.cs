@@ -116,7 +116,7 @@ namespace Hotfix.ChineseCharacter.ArCard
 
         private void OnClickClose()
         {
-            AppCore.UI.Close(Main.UIs.WndArConfigPop);
+            AppCore.UI.Close(UIs.WndArConfigPop);
 
             SendNotification("arcardcmds_close_active_pop");
 

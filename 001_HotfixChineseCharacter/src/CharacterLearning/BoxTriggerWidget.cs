@@ -42,7 +42,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
         /// Calling Init again registers the hooks again; nothing shown removes the earlier ones
         /// before dispose.
         /// </summary>
-        public void Init(Action<Collider> enterCallBack, Action<Collider> exitCallBack, Action<Collider> stayCallBack)
+        public void Init(Action<Collider> enterCallBack, Action<Collider> exitCallBack = null, Action<Collider> stayCallBack = null)
         {
             _enterCallBack = enterCallBack;
             _exitCallBack = exitCallBack;

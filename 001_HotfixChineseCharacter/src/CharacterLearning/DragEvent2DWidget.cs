@@ -74,7 +74,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             
         }
         
-        public DragEvent3D SetDrag(Camera camera,System.Action<DragEvent3D> downAction,System.Action<DragEvent3D> dragAction,System.Action<DragEvent3D> dragEndAction)
+        public DragEvent3D SetDrag(Camera camera,System.Action<DragEvent3D> downAction,System.Action<DragEvent3D> dragAction = null,System.Action<DragEvent3D> dragEndAction = null)
         {
             _downAction = downAction;
             _dragAction = dragAction;

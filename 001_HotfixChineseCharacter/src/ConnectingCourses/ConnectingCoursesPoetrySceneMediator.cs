@@ -32,7 +32,7 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
 
         public override void ManualBindUI()
         {
-            UIManager.BindUI(_view.UI_Frm_ScreenMask.transform, typeof(UI_Frm_ScreenMaskView), Main.UIs.FrmScreenMask);
+            UIManager.BindUI(_view.UI_Frm_ScreenMask.transform, typeof(UI_Frm_ScreenMaskView), UIs.FrmScreenMask);
         }
 
         public override List<IProxy> RegisterProxies()
@@ -130,24 +130,24 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
 
         async UniTaskVoid ShowSettlement()
         {
-            await AppCore.Facade.GetProxy<AssetUtilityProxy>("AssetUtilityProxy").LoadSegmentCatalog("connectingcourses", ProjectID.Main).SuppressCancellationThrow();
-            await AppCore.UI.ShowAsync(Main.UIs.WndCcourseSettlement, "古诗", _proxy.settlementText);
+            await AppCore.Facade.GetProxy<AssetUtilityProxy>("AssetUtilityProxy").LoadSegmentCatalog("connectingcourses").SuppressCancellationThrow();
+            await AppCore.UI.ShowAsync(UIs.WndCcourseSettlement, "古诗", _proxy.settlementText);
 
             // The video window closes only after the settlement window has been shown.
-            AppCore.UI.Close(Main.UIs.WndCcourseVideo);
+            AppCore.UI.Close(UIs.WndCcourseVideo);
         }
 
         private async UniTask LoadVideo()
         {
             // The shared catalog has to load before the poetry catalog. If either load is canceled
             // or returns false, no video window opens.
-            var (isCanceled, has) = await AppCore.Facade.GetProxy<AssetUtilityProxy>("AssetUtilityProxy").LoadSegmentCatalog("connectingcourses", ProjectID.Main).SuppressCancellationThrow();
+            var (isCanceled, has) = await AppCore.Facade.GetProxy<AssetUtilityProxy>("AssetUtilityProxy").LoadSegmentCatalog("connectingcourses").SuppressCancellationThrow();
             if(!isCanceled && has)
             {
-                var (isCanceled2, has2) = await AppCore.Facade.GetProxy<AssetUtilityProxy>("AssetUtilityProxy").LoadSegmentCatalog("connectingcoursespoetry", ProjectID.Main).SuppressCancellationThrow();
+                var (isCanceled2, has2) = await AppCore.Facade.GetProxy<AssetUtilityProxy>("AssetUtilityProxy").LoadSegmentCatalog("connectingcoursespoetry").SuppressCancellationThrow();
                 if (!isCanceled2 && has2)
                 {
-                    await AppCore.UI.ShowAsync(Main.UIs.WndCcourseVideo, "connectingcoursespoetry.seg", _proxy.poetryname);
+                    await AppCore.UI.ShowAsync(UIs.WndCcourseVideo, "connectingcoursespoetry.seg", _proxy.poetryname);
                 }
             }
         }
@@ -162,7 +162,7 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
 
         async UniTask ShowSkip()
         {
-            var ufme = Main.UIs.FrmSkip;
+            var ufme = UIs.FrmSkip;
             // This copies FrmSkip but places it in the Guide schema. The instance is kept so the
             // video end handler can close exactly this frame.
             _characterSkipFrm = new UIProfile()
@@ -199,7 +199,7 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
 
         async UniTask ShowBack()
         {
-            var (isCanceled, has) = await AppCore.Facade.GetProxy<AssetUtilityProxy>("AssetUtilityProxy").LoadSegmentCatalog("connectingcourses", ProjectID.Main).SuppressCancellationThrow();
+            var (isCanceled, has) = await AppCore.Facade.GetProxy<AssetUtilityProxy>("AssetUtilityProxy").LoadSegmentCatalog("connectingcourses").SuppressCancellationThrow();
             if (isCanceled || !has)
             {
                 return;
@@ -207,11 +207,11 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
             // On a repeat play the back frame gets an extra true argument.
             if (AppCore.Facade.GetProxy<GameProxy>("GameProxy").RepeatPlay())
             {
-                await AppCore.UI.ShowAsync(Main.UIs.FrmConnectingCoursesBack, false, true);
+                await AppCore.UI.ShowAsync(UIs.FrmConnectingCoursesBack, false, true);
             }    
             else
             {
-                await AppCore.UI.ShowAsync(Main.UIs.FrmConnectingCoursesBack, false);
+                await AppCore.UI.ShowAsync(UIs.FrmConnectingCoursesBack, false);
             }
         }
 

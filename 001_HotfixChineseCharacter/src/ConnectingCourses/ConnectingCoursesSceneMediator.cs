@@ -25,7 +25,7 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
         /// </summary>
         public override void ManualBindUI()
         {
-            UIManager.BindUI(_view.UI_Wnd_CoursePanel.transform, typeof(Hotfix.ChineseCharacter.ConnectingCourses.UI_Wnd_CoursePanelView), Main.UIs.WndCoursePanel);
+            UIManager.BindUI(_view.UI_Wnd_CoursePanel.transform, typeof(Hotfix.ChineseCharacter.ConnectingCourses.UI_Wnd_CoursePanelView), UIs.WndCoursePanel);
             UIManager.BindUI(_view.UI_Frm_ScreenMask.transform, typeof(Hotfix.ChineseCharacter.UI_Frm_ScreenMaskView), Main.UIs.FrmScreenMask);
         }
 

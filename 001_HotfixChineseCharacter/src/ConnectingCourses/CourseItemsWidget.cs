@@ -305,7 +305,7 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
         /// </summary>
         private void ShowGotolearnPanel()
         {
-            AppCore.UI.ShowAsync( Main.UIs.WndGotoLearn ).SuppressCancellationThrow();
+            AppCore.UI.ShowAsync( UIs.WndGotoLearn ).SuppressCancellationThrow();
         }
 
         /// <summary>

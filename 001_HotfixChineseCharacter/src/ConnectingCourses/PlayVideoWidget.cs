@@ -432,7 +432,7 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
         {
             // While the VIP window is showing, the player is not started and the button shows
             // paused. The progress bar is still shown.
-            bool isHaveOpen = AppCore.UI.IsShowing(Main.UIs.WndVipWindow);//因为回退逻辑会导致两个快速的事件alt+tab
+            bool isHaveOpen = AppCore.UI.IsShowing(UIs.WndVipWindow);//因为回退逻辑会导致两个快速的事件alt+tab
             SetPlayBtnState(!isHaveOpen);
             if (!isHaveOpen)
             {

@@ -117,9 +117,9 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
         async UniTaskVoid ShowSpriteBtn()
         {
             //等待加载好后显示精灵按钮
-            if (!AppCore.UI.HasViewInCaches(Main.UIs.FrmEntryMenu))
+            if (!AppCore.UI.HasViewInCaches(UIs.FrmEntryMenu))
             {
-                await AppCore.UI.ShowAsync(Main.UIs.FrmEntryMenu).SuppressCancellationThrow();
+                await AppCore.UI.ShowAsync(UIs.FrmEntryMenu).SuppressCancellationThrow();
             }
             if (Destroyed) return;
             SendNotification("entrycmds_set_right_down_button", false); //隐藏入口菜单右下角按钮
@@ -150,7 +150,7 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
             isCanceled = await UniTask.Delay(TimeSpan.FromSeconds(ShowProp(_view.Card.transform)), cancellationToken: Token).SuppressCancellationThrow();
 
             if (isCanceled || Destroyed) return;
-            AppCore.UI.Show(Main.UIs.FrmAwardCardBackground);//背景放大
+            AppCore.UI.Show(UIs.FrmAwardCardBackground);//背景放大
             SendNotification("connectingcoursescmds_hide_course_panel");//关闭渐变
             _view.Bg.SetActive(false);
 

@@ -207,7 +207,7 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
             _view.BackButton.SetActive(false);
             // Restores normal time before the window plays its timed animations.
             Time.timeScale = 1f;
-            AppCore.UI.Close(Main.UIs.FrmConnectingCoursesBack);
+            AppCore.UI.Close(UIs.FrmConnectingCoursesBack);
             Audio.Voice.StopAll(false, true);
         }
 

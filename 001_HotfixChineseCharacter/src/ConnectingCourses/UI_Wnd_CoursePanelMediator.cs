@@ -302,7 +302,7 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
                 // the guide window call returns and checks that the mediator still exists.
                 if (!_proxy.isPlayingAward
                     && !(Mathf.Abs(_previousPos - _view.ScrollTran_ScrollRect.verticalNormalizedPosition) > 0.03f)
-                    && !(await AppCore.UI.ShowAsync(Main.UIs.WndGuide).SuppressCancellationThrow()) && !Destroyed)
+                    && !(await AppCore.UI.ShowAsync(UIs.WndGuide).SuppressCancellationThrow()) && !Destroyed)
                 {
                     var pos = _items[_dataProxy.CurrentlessonID - 1].transform.position;
                     AppCore.Facade.SendNotification("appcmd_show_click_guide",
@@ -312,7 +312,7 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
                     _view.ScrollTran_ScrollRect.onValueChanged.AddListener(ScrollValueChanged);
                     // The VIP window covers the list, so the hint is hidden again while that
                     // window is showing.
-                    if (AppCore.UI.IsShowing(Main.UIs.WndVipWindow))
+                    if (AppCore.UI.IsShowing(UIs.WndVipWindow))
                     {
                         AppCore.Facade.SendNotification("appcmd_hide_click_guide");
                     }
@@ -489,9 +489,9 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
             // OnClickBackButton does not ignore the request.
             _proxy.isEnterCourse = false;
             _proxy.isPlayingAward = false;
-            if (AppCore.UI.IsShowing(Main.UIs.WndPlayerInfo))
+            if (AppCore.UI.IsShowing(UIs.WndPlayerInfo))
             {
-                AppCore.UI.Close(Main.UIs.WndPlayerInfo);
+                AppCore.UI.Close(UIs.WndPlayerInfo);
             }
             if (!Destroyed)
             {

@@ -197,9 +197,9 @@ namespace Hotfix.ChineseCharacter.FinalFight
                 return;
             }
 
-            AppCore.UI.Hide(Main.UIs.WndFinalFightEnemy);
+            AppCore.UI.Hide(UIs.WndFinalFightEnemy);
             
-            AppCore.UI.Hide(Main.UIs.WndFinalFightSoldier);
+            AppCore.UI.Hide(UIs.WndFinalFightSoldier);
             
             _soldierTrans.gameObject.SetActive(false);
             
@@ -218,7 +218,7 @@ namespace Hotfix.ChineseCharacter.FinalFight
             //关闭主摄像机实现滤镜叠加
             _dataProxy.MainCam.gameObject.SetActive(false);
             //隐藏标题
-            AppCore.UI.Hide(Main.UIs.FrmBack);
+            AppCore.UI.Hide(UIs.FrmBack);
             Audio.Sound.Play("finalfight.seg/audio/sound/sfxcgboss01024.ogg", false);
             //激活时间线和胸口的飞镖
             if (!_dataProxy.isBenBen)
@@ -365,7 +365,7 @@ namespace Hotfix.ChineseCharacter.FinalFight
         {
             //曲线时间要单独维护 不维护补间
             AppCore.Caster.Send(FinalFightScene.READY);
-            AppCore.UI.Show(Main.UIs.FrmBack,true);
+            AppCore.UI.Show(UIs.FrmBack,true);
             Audio.Voice.Play(!_dataProxy.isBenBen ? "finalfight.seg/audio/voice/vboss01012.ogg":"finalfight.seg/audio/voice/vboss01001.ogg", false);
             yield return Coro.Wait(0.5f);
             SendNotification(EnemyPartCmds.ENEMY_INIT_SHOW);
@@ -421,7 +421,7 @@ namespace Hotfix.ChineseCharacter.FinalFight
             MoveCamera(false, true,0.7f,RoleType.不变);
             
             yield return Coro.Wait(0.7f);
-            AppCore.UI.Show(Main.UIs.WndPlayerInfo);
+            AppCore.UI.Show(UIs.WndPlayerInfo);
             SendNotification(PlayerInfoCmd.SHOW_PLAYER_INFO);
             //显示复活按钮
             SendNotification(SoldierPartCmds.SOLDIER_WAIT_WEAPON);
@@ -439,7 +439,7 @@ namespace Hotfix.ChineseCharacter.FinalFight
             SendNotification(PlayerInfoCmd.HIDE_PLAYER_INFO);
             Audio.Sound.Play("finalfight.seg/audio/sound/sfxcgboss01004.ogg", false);
             yield return Coro.Wait(3.0f);
-            AppCore.UI.Show(Main.UIs.FrmSkip);
+            AppCore.UI.Show(UIs.FrmSkip);
             AppCore.Facade.SendNotification(AppCmd.SET_SKIP_DEFAULT_CURSOR_ITEM);
             // The main camera stays off during the change-model sequence. WaitCor turns it back
             // on.
@@ -467,12 +467,12 @@ namespace Hotfix.ChineseCharacter.FinalFight
 
         private void AfterSoldierShow()
         {
-            AppCore.UI.Close(Main.UIs.FrmSkip);
+            AppCore.UI.Close(UIs.FrmSkip);
             SendNotification(AudioPlayManagerCmds.UNPAUSE_BGM);
-            AppCore.UI.Show(Main.UIs.WndFinalFightEnemy);
+            AppCore.UI.Show(UIs.WndFinalFightEnemy);
             SendNotification(FinalFightCmds.FINAL_FIGHT_INIT_ENEMY_UI, _enemyTrans);
 
-            AppCore.UI.Show(Main.UIs.WndFinalFightSoldier);
+            AppCore.UI.Show(UIs.WndFinalFightSoldier);
             SendNotification(FinalFightCmds.FINAL_FIGHT_INIT_SOLDIER_UI, _soldierTrans);
             SendNotification(SoldierPartCmds.ROTATE);
             //第一次引导开始 关闭引导重启引导 自然走后续流程

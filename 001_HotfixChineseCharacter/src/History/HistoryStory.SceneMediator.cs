@@ -140,7 +140,7 @@ namespace Hotfix.ChineseCharacter.History
         /// </summary>
         async void Load()
         {
-            await AppCore.UI.ShowAsync(Misc.UIs.FrmHistoryStory).SuppressCancellationThrow();
+            await AppCore.UI.ShowAsync(UIs.FrmHistoryStory).SuppressCancellationThrow();
 
             LoadUI();
             CreatGoPrefab();
@@ -150,8 +150,8 @@ namespace Hotfix.ChineseCharacter.History
 
         private async void LoadUI()
         {
-            await AppCore.UI.ShowAsync(Misc.UIs.FrmBackButton).SuppressCancellationThrow();
-            await AppCore.UI.ShowAsync(Misc.UIs.FrmGuide).SuppressCancellationThrow();
+            await AppCore.UI.ShowAsync(UIs.FrmBackButton).SuppressCancellationThrow();
+            await AppCore.UI.ShowAsync(UIs.FrmGuide).SuppressCancellationThrow();
 
             // The mediator may be destroyed while awaiting UI frames; setting flags then would
             // start a game on a dead scene.
@@ -183,7 +183,7 @@ namespace Hotfix.ChineseCharacter.History
                 {
                     // Only shows the dialogue window; _isStartTalkingEnd is set later by the
                     // DialogueEnd notice, not here.
-                    await AppCore.UI.ShowAsync(Misc.UIs.WndDialogue, _proxy.StoryData.Dialog[idx], TalkingCharacterCount.多宝小滴答, _proxy.Checkpoint).SuppressCancellationThrow();
+                    await AppCore.UI.ShowAsync(UIs.WndDialogue, _proxy.StoryData.Dialog[idx], TalkingCharacterCount.多宝小滴答, _proxy.Checkpoint).SuppressCancellationThrow();
                 }
                 else
                 {

@@ -72,7 +72,7 @@ namespace Hotfix.ChineseCharacter.History
         {
             // The binding is skipped when the window object was not found in the scene hierarchy.
             if(_view.UI_Wnd_HistoryVideoView != null)
-                 UIManager.BindUI(_view.UI_Wnd_HistoryVideoView.transform, typeof(UI_Wnd_HistoryVideoViewView), Misc.UIs.WndHistoryVideoView);
+                 UIManager.BindUI(_view.UI_Wnd_HistoryVideoView.transform, typeof(UI_Wnd_HistoryVideoViewView), UIs.WndHistoryVideoView);
         }
 
 

@@ -31,7 +31,7 @@ namespace Hotfix.ChineseCharacter.History
         {
             base.InitData();
             _proxy.isLoadStayItemEffect = false;
-            _uiProfile = Misc.UIs.FrmCangJie0405;
+            _uiProfile = UIs.FrmCangJie0405;
         }
 
         protected override async UniTask Load()

@@ -99,7 +99,7 @@ namespace Hotfix.ChineseCharacter.History
         /// <summary>
         /// UI配置
         /// </summary>
-        protected UIProfile _uiProfile = Misc.UIs.FrmHsGameBase;
+        protected UIProfile _uiProfile = UIs.FrmHsGameBase;
         /// <summary>
         /// Music of the level, set by a level in Load.
         /// </summary>

@@ -22,7 +22,7 @@ namespace Hotfix.ChineseCharacter.History
         {
             base.InitData();
             _proxy.isLoadStayItemEffect = false;
-            _uiProfile = Misc.UIs.FrmHuangDi0504;
+            _uiProfile = UIs.FrmHuangDi0504;
         }
 
         protected override void AddItemWidget(int index, Transform tran)

@@ -37,7 +37,7 @@ namespace Hotfix.ChineseCharacter.History
         {
             base.InitData();
             this._proxy.isLoadStayItemEffect = false;
-            this._uiProfile = Misc.UIs.FrmLeiZu0404;
+            this._uiProfile = UIs.FrmLeiZu0404;
         }
 
         protected override async UniTask Load()

@@ -23,7 +23,7 @@ namespace Hotfix.ChineseCharacter.History
         {
             base.InitData();
             _proxy.isLoadStayItemEffect = false;
-            _uiProfile = Misc.UIs.FrmLiuBei0103;
+            _uiProfile = UIs.FrmLiuBei0103;
         }
 
         /// <summary>

@@ -26,7 +26,7 @@ namespace Hotfix.ChineseCharacter.History
         {
             base.InitData();
             _proxy.isLoadStayItemEffect = false;
-            _uiProfile = Misc.UIs.FrmLuBan0202;
+            _uiProfile = UIs.FrmLuBan0202;
         }
 
         protected override async UniTask Load()

@@ -19,7 +19,7 @@ namespace Hotfix.ChineseCharacter.History
         {
             base.InitData();
             _proxy.isLoadStayItemEffect = false;
-            _uiProfile = Misc.UIs.FrmQuYuan0405;
+            _uiProfile = UIs.FrmQuYuan0405;
         }
 
         private GameObject _itemPre;

@@ -30,7 +30,7 @@ namespace Hotfix.ChineseCharacter.History
             // Set before the base data is used; this block uses the UI profile FrmQuYuan0504
             // rather than a loaded stay effect.
             _proxy.isLoadStayItemEffect = false;
-            _uiProfile = Misc.UIs.FrmQuYuan0504;
+            _uiProfile = UIs.FrmQuYuan0504;
         }
 
         protected override void AddItemWidget(int index, Transform tran)

@@ -24,7 +24,7 @@ namespace Hotfix.ChineseCharacter.History
         {
             base.InitData();
             _proxy.isLoadStayItemEffect = false;
-            _uiProfile = Misc.UIs.FrmSuiRen0304;
+            _uiProfile = UIs.FrmSuiRen0304;
         }
 
         protected async override UniTask Load()

@@ -19,7 +19,7 @@ namespace Hotfix.ChineseCharacter.History
 
             _proxy.isLoadStayItemEffect = false;
 
-            _uiProfile = Misc.UIs.FrmSunBin0203;
+            _uiProfile = UIs.FrmSunBin0203;
         }
 
         protected override void AddItemWidget(int index, Transform tran)

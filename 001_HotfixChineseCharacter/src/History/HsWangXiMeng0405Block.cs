@@ -34,7 +34,7 @@ namespace Hotfix.ChineseCharacter.History
             base.InitData();
             _proxy.isLoadStayItemEffect = false;
             // Use this level's own UI form instead of the base default.
-            _uiProfile = Misc.UIs.FrmWangXiMeng0405;
+            _uiProfile = UIs.FrmWangXiMeng0405;
         }
 
         protected async override UniTask Load()

@@ -47,7 +47,7 @@ public class HsXiShi0104Block : HsGameBaseBlock
         base.InitData();
         _proxy.isLoadStayItemEffect = false;
         // Selects the UI screen whose view and mediator are in UI_Frm_XiShi0104.
-        _uiProfile = Misc.UIs.FrmXiShi0104;
+        _uiProfile = UIs.FrmXiShi0104;
     }
     
     protected override void FindGameObject()

@@ -34,7 +34,7 @@ namespace Hotfix.ChineseCharacter.History
         {
             base.InitData();
             _proxy.isLoadStayItemEffect = false;
-            _uiProfile = Misc.UIs.FrmZhangHeng0202;
+            _uiProfile = UIs.FrmZhangHeng0202;
         }
 
         protected override async UniTask Load()

@@ -248,7 +248,7 @@ namespace Hotfix.ChineseCharacter.History
                 var proxy = Facade.GetProxy<TableDataProxy>("TableDataProxy");
                 var wordData = proxy.GetWordsData(_proxy.Words);
                 // An existing window is reused with the new data instead of loading another.
-                if (UI.Exists(Misc.UIs.WndLearning))
+                if (UI.Exists(UIs.WndLearning))
                 {
                     UI.Show(Misc.UIs.WndLearning, new object[] { wordData });
                     return;
@@ -256,7 +256,7 @@ namespace Hotfix.ChineseCharacter.History
                 await UI.ShowAsync(Misc.UIs.WndLearning, new object[] { wordData }).SuppressCancellationThrow();
                 // If the load was cancelled or failed, the flag is reset so the button works
                 // again.
-                if (!UI.Exists(Misc.UIs.WndLearning))
+                if (!UI.Exists(UIs.WndLearning))
                     _proxy.isOpenLearningUI = false;
             }
         }

@@ -133,7 +133,7 @@ namespace Hotfix.ChineseCharacter.History
             {
                 XPI.Log.Error("对话配置丢失："+talkingName);
                 SendNotification("historystorycmds_dialogue_end");
-                AppCore.UI.Close(Misc.UIs.WndDialogue);
+                AppCore.UI.Close(UIs.WndDialogue);
                 return;
             }
             // Drops any coroutine from an earlier call so two scripts never type into the box at
@@ -244,7 +244,7 @@ namespace Hotfix.ChineseCharacter.History
             }
             
             SendNotification("historystorycmds_dialogue_end");
-            AppCore.UI.Close(Misc.UIs.WndDialogue);
+            AppCore.UI.Close(UIs.WndDialogue);
         }
 
         /// <summary>
@@ -298,7 +298,7 @@ namespace Hotfix.ChineseCharacter.History
             
             _talkingAudioInfo?.Stop();
             SendNotification("historystorycmds_dialogue_end");
-            AppCore.UI.Close(Misc.UIs.WndDialogue);
+            AppCore.UI.Close(UIs.WndDialogue);
         }
         
         /// <summary>

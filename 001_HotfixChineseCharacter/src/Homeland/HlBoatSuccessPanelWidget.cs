@@ -423,7 +423,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     _effectPlayer.Hide("奖励展示特效");
                     Log.Info("从大地图进入 表现反馈到大地图");
                     // The UI can be disposed during this await, so it is checked right after.
-                    await AppCore.UI.ShowAsync(Main.UIs.FrmEntryMenu);
+                    await AppCore.UI.ShowAsync(UIs.FrmEntryMenu);
 
                     if (IsDisposed)
                     {

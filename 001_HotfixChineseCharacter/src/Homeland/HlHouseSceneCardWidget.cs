@@ -104,7 +104,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             Vector3 screenToWorldPoint =  HouseProxy.mainCamera.WorldToScreenPoint(transform.position);
             screenToWorldPoint = AppCore.UI.UICamera.ScreenToWorldPoint(screenToWorldPoint);
             screenToWorldPoint.z = 0;
-            AppCore.UI.Show(Main.UIs.FrmSceneQuestionCard,_toolType,_spritePath,screenToWorldPoint);
+            AppCore.UI.Show(UIs.FrmSceneQuestionCard,_toolType,_spritePath,screenToWorldPoint);
             
             // 暂停卡牌滚动
             _moveAnimator.SetBool("动效",false);

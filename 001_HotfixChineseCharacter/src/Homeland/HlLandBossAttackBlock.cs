@@ -256,9 +256,9 @@ namespace Hotfix.ChineseCharacter.Homeland
             AppCore.Facade.SendNotification(HomelandMainLandCmds.SHOW_MASK_CLICK);
 
 
-            if (AppCore.UI.IsShowing(Main.UIs.WndHlDayNightSetDuartion))
+            if (AppCore.UI.IsShowing(UIs.WndHlDayNightSetDuartion))
             {
-                AppCore.UI.Hide(Main.UIs.WndHlDayNightSetDuartion);
+                AppCore.UI.Hide(UIs.WndHlDayNightSetDuartion);
             }
             _view.dayNightProxy.isShowOther = true;
             _view.mainLandProxy.isInBossAttackPerform = true;
@@ -374,7 +374,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         private void SetExitDefenceStExitDefenceQuestionState()
         {
             AppCore.Facade.SendNotification(HomelandMainLandCmds.HIDE_MASK_CLICK);
-            AppCore.UI.Show(Main.UIs.WndHlDayNightSetDuartion);
+            AppCore.UI.Show(UIs.WndHlDayNightSetDuartion);
             _view.dayNightProxy.ShowOtherFalseCheckIsNight();
 
             _view.mainLandProxy.isInBossAttackPerform = false;
@@ -457,7 +457,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
             _attackWidget = AddWidget<HlLandAttackWidget>(_view.ProtectLand.transform);
             _attackWidget.InitAttack(4, keepNum, 2, addNum);
-            AppCore.UI.Show(Main.UIs.FrmHlBossAttackPanel);
+            AppCore.UI.Show(UIs.FrmHlBossAttackPanel);
         }
 
         private async void StartAttack()

@@ -268,7 +268,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 if (CheckIsNeedDownload(_view.buildingWidgetsDic[buildingType].buildingType, false))
                 {
                     _view.buildingWidgetsDic[buildingType].SetUnlockState(false);//待下载解锁
-                    if (AppCore.UI.IsShowing(Main.UIs.WndHlDayNightSetDuartion))
+                    if (AppCore.UI.IsShowing(UIs.WndHlDayNightSetDuartion))
                     {
                         AppCore.Facade.SendNotification(HomelandCmds.IS_SHOW_DAY_NIGHT_DURATION_SET_BTN, true);
                     }
@@ -376,7 +376,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             // returned. Passing false for the start flag only reports that a download is needed.
             if (segmentDownloadProxy.CheckNeedUpdateSegmentAll(AppCore.Facade.GetProxy<SegmentProxy>(SegmentProxy.NAME).GetTargetBuildingSegments(buildingType), false))
             {
-                if (AppCore.UI.IsShowing(Main.UIs.WndHlDayNightSetDuartion))
+                if (AppCore.UI.IsShowing(UIs.WndHlDayNightSetDuartion))
                 {
                     AppCore.Facade.SendNotification(HomelandCmds.IS_SHOW_DAY_NIGHT_DURATION_SET_BTN, true);
                 }
@@ -403,7 +403,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             _view.homelandProxy.RemoveTargetMission(buildingType);//移除该建筑下的目标任务
             Log.Info($"进入建筑：{buildingType}");
-            AppCore.UI.Hide(Main.UIs.FrmBack);//关闭退出按钮
+            AppCore.UI.Hide(UIs.FrmBack);//关闭退出按钮
             float time = 0;
             switch (buildingType)
             {
@@ -530,7 +530,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     _view.buildingWidgetsDic[type].SetIsCanClick(true);
                 }
             }
-            AppCore.UI.Show(Main.UIs.FrmBack);//打开退出按钮
+            AppCore.UI.Show(UIs.FrmBack);//打开退出按钮
         }
         #region boss攻击
         /// <summary>

@@ -208,7 +208,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     _isLock = false;
                     AppCore.Facade.SendNotification(HomelandCmds.REDUCE_FLOWER_TITLE_FLOWER_COUNT, flowerTagBaseWight.price);
                     XPI.Log.Info("触发解锁流程");
-                    if (AppCore.UI.IsShowing(Main.UIs.WndHlDayNightSetDuartion))
+                    if (AppCore.UI.IsShowing(UIs.WndHlDayNightSetDuartion))
                     {
                         AppCore.Facade.SendNotification(HomelandCmds.IS_SHOW_DAY_NIGHT_DURATION_SET_BTN, false);
                     }
@@ -283,7 +283,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
             // This path is only reached when the building is unlocked.
             XPI.Log.Info("点击进去二级：" + buildingType.ToString());
-            if (AppCore.UI.IsShowing(Main.UIs.WndHlDayNightSetDuartion))
+            if (AppCore.UI.IsShowing(UIs.WndHlDayNightSetDuartion))
             {
                 AppCore.Facade.SendNotification(HomelandCmds.IS_SHOW_DAY_NIGHT_DURATION_SET_BTN, false);
             }

@@ -46,9 +46,9 @@ namespace Hotfix.ChineseCharacter.Homeland
 
             // The pictogram window is shown only once, without awaiting; ShowQuestion later looks
             // it up by its instance name to raise it.
-            if (!AppCore.UI.IsShowing(Main.UIs.WndPictogram))
+            if (!AppCore.UI.IsShowing(UIs.WndPictogram))
             {
-                AppCore.UI.ShowAsync(Main.UIs.WndPictogram).SuppressCancellationThrow();
+                AppCore.UI.ShowAsync(UIs.WndPictogram).SuppressCancellationThrow();
             }
 
             // Until the boss-defence guide has been seen, the click mask stays on from the start.

@@ -80,7 +80,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             Vector3 pos = ParkProxy.mainCamera.WorldToScreenPoint(transform.position);
             pos = AppCore.UI.UICamera.ScreenToWorldPoint(pos);
             pos.z = 0;
-            AppCore.UI.Show(Main.UIs.FrmSceneQuestionCard, _toolType, _spritePath, pos);
+            AppCore.UI.Show(UIs.FrmSceneQuestionCard, _toolType, _spritePath, pos);
             
             // Each step here is undone by ResetCardByCloseQuestionPanel. The lock reason string
             // must match the one sent on close.

@@ -334,7 +334,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             
             NormalInitMission();
             
-            await AppCore.UI.ShowAsync(Main.UIs.FrmBack).SuppressCancellationThrow();
+            await AppCore.UI.ShowAsync(UIs.FrmBack).SuppressCancellationThrow();
         }
         
         private void NormalInitMission()

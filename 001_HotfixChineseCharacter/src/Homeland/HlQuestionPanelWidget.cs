@@ -173,9 +173,9 @@ namespace Hotfix.ChineseCharacter.Homeland
 
                 // The pictogram window is shown only once and is closed by SuccessHide, not by the
                 // other hide paths.
-                if (!AppCore.UI.IsShowing(Main.UIs.WndPictogram))
+                if (!AppCore.UI.IsShowing(UIs.WndPictogram))
                 {
-                    await AppCore.UI.ShowAsync(Main.UIs.WndPictogram).SuppressCancellationThrow();   
+                    await AppCore.UI.ShowAsync(UIs.WndPictogram).SuppressCancellationThrow();
                 }
             }
         }
@@ -425,7 +425,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             // Unlike the fail path, the panel stays active here and the back UI is not restored,
             // leaving room for the success effect.
-            AppCore.UI.Close(Main.UIs.WndPictogram);
+            AppCore.UI.Close(UIs.WndPictogram);
             
             if (_currentBar != null)
             {

@@ -467,7 +467,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         private void ShowAllSettlement()
         {
             Log.Info($"ShowAllSettlement 展示结算面板");
-            AppCore.UI.Show(Main.UIs.WndAllSettlement, AppCore.Facade
+            AppCore.UI.Show(UIs.WndAllSettlement, AppCore.Facade
                 .GetProxy<HlSwimmingGameProxy>("HlSwimmingGameProxy").GetCurrentSettlementData());
         }
 
@@ -489,7 +489,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
             ShowEnd();
             //关闭 总结算窗口
-            AppCore.UI.Close(Main.UIs.WndAllSettlement);
+            AppCore.UI.Close(UIs.WndAllSettlement);
         }
 
         #endregion
@@ -710,7 +710,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 bool isChecking = true;
                 _effectPlayer.Hide("奖励展示特效");
                 Log.Info("从大地图进入 表现反馈到大地图");
-                await AppCore.UI.ShowAsync(Main.UIs.FrmEntryMenu);
+                await AppCore.UI.ShowAsync(UIs.FrmEntryMenu);
                 if (IsDisposed)
                     return;
                 AppCore.Facade.SendNotification("entrycmds_change_windows");

@@ -216,9 +216,9 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             // The three panels open without being awaited, so the tool bar load below runs at the
             // same time.
-            AppCore.UI.ShowAsync(Main.UIs.FrmBack);
-            AppCore.UI.ShowAsync(Main.UIs.FrmHlFlowerTitle);
-            AppCore.UI.ShowAsync(Main.UIs.WndOneFlowerSettlement);
+            AppCore.UI.ShowAsync(UIs.FrmBack);
+            AppCore.UI.ShowAsync(UIs.FrmHlFlowerTitle);
+            AppCore.UI.ShowAsync(UIs.WndOneFlowerSettlement);
             GameStart();
             
             SendNotification(AppCmd.SEND_ACTIVE_SCENE, ActiveSceneType.蛋糕店);

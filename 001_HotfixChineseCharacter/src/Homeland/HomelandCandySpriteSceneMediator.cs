@@ -212,7 +212,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
         private void StartInit()
         {
-            AppCore.UI.ShowAsync(Main.UIs.FrmBack);
+            AppCore.UI.ShowAsync(UIs.FrmBack);
             _candyProxy = AppCore.Facade.GetProxy<HlCandySpriteProxy>("HlCandySpriteProxy");
             // Random.Range with int arguments excludes the upper bound, so this picks 0, 1 or 2,
             // one value for each level type.
@@ -253,7 +253,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 return;
             }
             _view.HlCandyPlayerBall_Widget.Show();
-            await AppCore.UI.ShowAsync(Main.UIs.FrmHlFlowerTitle).SuppressCancellationThrow();
+            await AppCore.UI.ShowAsync(UIs.FrmHlFlowerTitle).SuppressCancellationThrow();
             if (Destroyed)
             {
                 return;

@@ -102,11 +102,11 @@ namespace Hotfix.ChineseCharacter.Homeland
                     // Settlement tears the scene down. It closes the tower panels, stops every
                     // audio channel, and drops the blocks, timers and coroutines owned by the
                     // current scene so nothing keeps running behind the settlement panel.
-                    AppCore.UI.Close(Main.UIs.FrmTowerBack);
+                    AppCore.UI.Close(UIs.FrmTowerBack);
                     AppCore.UI.Close(UIs.WndGuide);
-                    AppCore.UI.Close(Main.UIs.FrmHlFlowerTitle);
-                    AppCore.UI.Close(Main.UIs.FrmChallengeTower);
-                    AppCore.UI.Close(Main.UIs.WndCombo);
+                    AppCore.UI.Close(UIs.FrmHlFlowerTitle);
+                    AppCore.UI.Close(UIs.FrmChallengeTower);
+                    AppCore.UI.Close(UIs.WndCombo);
                     Audio.Bgm.StopAll();
                     Audio.CharacterVoice.StopAll();
                     Audio.Voice.StopAll();
@@ -188,15 +188,15 @@ namespace Hotfix.ChineseCharacter.Homeland
         {  
             var t0 = AppCore.UI.ShowAsync(UIs.WndGuide).SuppressCancellationThrow();
             await t0;  
-            var t = AppCore.UI.ShowAsync(Main.UIs.FrmHlFlowerTitle).SuppressCancellationThrow();
+            var t = AppCore.UI.ShowAsync(UIs.FrmHlFlowerTitle).SuppressCancellationThrow();
             await t;      
-            var t1 = AppCore.UI.ShowAsync(Main.UIs.FrmChallengeTower).SuppressCancellationThrow();
+            var t1 = AppCore.UI.ShowAsync(UIs.FrmChallengeTower).SuppressCancellationThrow();
             await t1;    
-            var t3 = AppCore.UI.ShowAsync(Main.UIs.FrmHlTowerSettlement).SuppressCancellationThrow();
+            var t3 = AppCore.UI.ShowAsync(UIs.FrmHlTowerSettlement).SuppressCancellationThrow();
             await t3;  
-            var t2 = AppCore.UI.ShowAsync(Main.UIs.FrmTowerBack,true).SuppressCancellationThrow();
+            var t2 = AppCore.UI.ShowAsync(UIs.FrmTowerBack,true).SuppressCancellationThrow();
             await t2;
-            var t4 = AppCore.UI.ShowAsync(Main.UIs.WndCombo).SuppressCancellationThrow();
+            var t4 = AppCore.UI.ShowAsync(UIs.WndCombo).SuppressCancellationThrow();
             await t4;
         }
 

@@ -57,7 +57,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         /// </summary>
         public override void ManualBindUI()
         {
-            UIManager.BindUI(_view.UI_Frm_ScreenMask.transform, typeof(UI_Frm_ScreenMaskView), Main.UIs.FrmScreenMask);
+            UIManager.BindUI(_view.UI_Frm_ScreenMask.transform, typeof(UI_Frm_ScreenMaskView), UIs.FrmScreenMask);
         }
 
         /// <summary>
@@ -215,7 +215,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             // The back frame is not awaited; only the container is awaited, because later notices
             // go to its mediator.
-            AppCore.UI.ShowAsync(Main.UIs.FrmBack);
+            AppCore.UI.ShowAsync(UIs.FrmBack);
             await AppCore.UI.ShowAsync(Hotfix.ChineseCharacter.Main.UIs.FrmDragonBoatUiContainer);
             // The scene may have been destroyed during the await; the likes window is then not
             // opened.

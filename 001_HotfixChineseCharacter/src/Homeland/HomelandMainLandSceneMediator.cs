@@ -550,22 +550,22 @@ namespace Hotfix.ChineseCharacter.Homeland
 
         private async UniTask PreInitUi()
         {
-            await AppCore.UI.ShowAsync(Main.UIs.FrmBack);
+            await AppCore.UI.ShowAsync(UIs.FrmBack);
             if (Destroyed)
             {
                 return;
             }
-            await AppCore.UI.ShowAsync(Main.UIs.WndHlDayNightSetDuartion);
+            await AppCore.UI.ShowAsync(UIs.WndHlDayNightSetDuartion);
             if (Destroyed)
             {
                 return;
             }
-            await AppCore.UI.ShowAsync(Main.UIs.FrmHlFlowerTitle, true);
+            await AppCore.UI.ShowAsync(UIs.FrmHlFlowerTitle, true);
             if (Destroyed)
             {
                 return;
             }
-            await AppCore.UI.ShowAsync(Main.UIs.FrmHlLandMenuContainer);
+            await AppCore.UI.ShowAsync(UIs.FrmHlLandMenuContainer);
             if (Destroyed)
             {
                 return;
@@ -575,7 +575,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             {
                 AppCore.Facade.SendNotification("homelandmainlandcmds_set_button_is_can_click", false);
             }
-            await AppCore.UI.ShowAsync(Main.UIs.FrmHlLandSpriteAtlas);
+            await AppCore.UI.ShowAsync(UIs.FrmHlLandSpriteAtlas);
             if (Destroyed)
             {
                 return;
@@ -690,7 +690,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 Log.Info("展示新道具");
                 // Cancellation is swallowed instead of thrown. Destroyed is still checked because
                 // the scene may be removed while the panel opens.
-                await AppCore.UI.ShowAsync(Main.UIs.FrmHlLandUnlockTool).SuppressCancellationThrow();
+                await AppCore.UI.ShowAsync(UIs.FrmHlLandUnlockTool).SuppressCancellationThrow();
                 if (Destroyed == false)
                 {
                     AppCore.Facade.SendNotification("homelandmainlandcmds_show_unlock_tool");
@@ -790,7 +790,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             {
                 SGlobal.CurrentScene.Time.AddTimeout(SGlobal.CurrentScene, () =>
                 {
-                    AppCore.UI.Close(Main.UIs.FrmHlLandUnlockTool);
+                    AppCore.UI.Close(UIs.FrmHlLandUnlockTool);
                 }, 3);
                 Log.Info("全飞完了 开始精灵环节");
                 AppCore.Facade.SendNotification("homelandmainlandcmds_init_sprite");

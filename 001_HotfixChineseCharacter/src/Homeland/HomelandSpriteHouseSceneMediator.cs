@@ -436,13 +436,13 @@ namespace Hotfix.ChineseCharacter.Homeland
 
         private async void InitUi()
         {
-            AppCore.UI.Show(Main.UIs.FrmHlLHouseUiContainer);
+            AppCore.UI.Show(UIs.FrmHlLHouseUiContainer);
             // Each await may resume after the mediator was removed, so Destroyed is checked before
             // continuing.
             if (Destroyed) return;
-            var backResult = await AppCore.UI.ShowAsync(Main.UIs.FrmBack).SuppressCancellationThrow();
+            var backResult = await AppCore.UI.ShowAsync(UIs.FrmBack).SuppressCancellationThrow();
             if (Destroyed) return;
-            var flowerResult = await AppCore.UI.ShowAsync(Main.UIs.FrmHlFlowerTitle).SuppressCancellationThrow();
+            var flowerResult = await AppCore.UI.ShowAsync(UIs.FrmHlFlowerTitle).SuppressCancellationThrow();
         }
 
         private async UniTask InitData()

@@ -299,17 +299,17 @@ namespace Hotfix.ChineseCharacter.Homeland
 
         private async void InitUI()
         {
-            AppCore.UI.Show(Main.UIs.FrmHlSuperMarketUiContainer); 
+            AppCore.UI.Show(UIs.FrmHlSuperMarketUiContainer);
             // Each await can finish after the scene is torn down, so Destroyed is checked before
             // showing more UI.
             if(Destroyed){
                 return;
             }
-            await AppCore.UI.ShowAsync(Main.UIs.FrmBack).SuppressCancellationThrow();
+            await AppCore.UI.ShowAsync(UIs.FrmBack).SuppressCancellationThrow();
             if(Destroyed){
                 return;
             }
-            await AppCore.UI.ShowAsync(Main.UIs.FrmHlFlowerTitle).SuppressCancellationThrow();
+            await AppCore.UI.ShowAsync(UIs.FrmHlFlowerTitle).SuppressCancellationThrow();
         }
 
         private async void InitData()

@@ -32,7 +32,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
         public override void ManualBindUI()
         {
-            UIManager.BindUI(_view.UI_Frm_ScreenMask.transform, typeof(UI_Frm_ScreenMaskView), Main.UIs.FrmScreenMask);
+            UIManager.BindUI(_view.UI_Frm_ScreenMask.transform, typeof(UI_Frm_ScreenMaskView), UIs.FrmScreenMask);
         }
 
         #region 代理
@@ -170,9 +170,9 @@ namespace Hotfix.ChineseCharacter.Homeland
 
         private async void InitUi()
         {
-            AppCore.UI.Show(Main.UIs.FrmBack);
-            AppCore.UI.Show(Main.UIs.FrmSwimmingGameUiContainer);
-            AppCore.UI.ShowAsync(Main.UIs.WndContinuousLikes);
+            AppCore.UI.Show(UIs.FrmBack);
+            AppCore.UI.Show(UIs.FrmSwimmingGameUiContainer);
+            AppCore.UI.ShowAsync(UIs.WndContinuousLikes);
         }
 
         public override void OnInitWidget()

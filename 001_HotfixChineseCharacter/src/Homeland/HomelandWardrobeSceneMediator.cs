@@ -40,7 +40,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         public override void ManualBindUI()
         {
             UIManager.BindUI(_view.UI_Frm_ScreenMask.transform, typeof(UI_Frm_ScreenMaskView),
-                Main.UIs.FrmScreenMask);
+                UIs.FrmScreenMask);
         }
         public override List<IProxy> RegisterProxies()
         {
@@ -188,13 +188,13 @@ namespace Hotfix.ChineseCharacter.Homeland
             {
                 return;
             }
-            await AppCore.UI.ShowAsync(Main.UIs.FrmWardrobeUiContainer).SuppressCancellationThrow();
+            await AppCore.UI.ShowAsync(UIs.FrmWardrobeUiContainer).SuppressCancellationThrow();
 
             if (Destroyed)
             {
                 return;
             }
-            await AppCore.UI.ShowAsync(Main.UIs.FrmBack).SuppressCancellationThrow();
+            await AppCore.UI.ShowAsync(UIs.FrmBack).SuppressCancellationThrow();
 
             if (Destroyed)
             {

@@ -122,7 +122,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             });
             
             // Opens the combo window up front, so the streak panel notification has a receiver.
-            AppCore.UI.ShowAsync(Main.UIs.WndCombo);
+            AppCore.UI.ShowAsync(UIs.WndCombo);
 
             _attackBackPanelWidget = AddWidget<HlAttackBackPanelWidget>(_view.QuestionPanel.transform.Find("底板"));
             _attackBackPanelWidget.InitPanel();

@@ -134,9 +134,9 @@ namespace Hotfix.ChineseCharacter.Homeland
             _isNeedShowSetDurationUI = false;
             // The day/night duration window is hidden while the atlas is open, and the flag
             // restores it on close.
-            if (AppCore.UI != null && AppCore.UI.IsShowing(Main.UIs.WndHlDayNightSetDuartion))
+            if (AppCore.UI != null && AppCore.UI.IsShowing(UIs.WndHlDayNightSetDuartion))
             {
-                AppCore.UI.Hide(Main.UIs.WndHlDayNightSetDuartion);
+                AppCore.UI.Hide(UIs.WndHlDayNightSetDuartion);
                 _isNeedShowSetDurationUI = true;
             }
             _homelandDayNightProxy.isShowOther = true;
@@ -1152,7 +1152,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             Audio.Voice.StopAll();
             if (_isNeedShowSetDurationUI)
             {
-                AppCore.UI.Show(Main.UIs.WndHlDayNightSetDuartion);
+                AppCore.UI.Show(UIs.WndHlDayNightSetDuartion);
             }
             _homelandDayNightProxy.ShowOtherFalseCheckIsNight();
             _mainLandProxy.isShowSpriteAtlas = false;

@@ -120,7 +120,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             // Settlement and close both shut the window, restore the back button and stop voices.
             // They differ only in the notice sent.
-            AppCore.UI.Close(Main.UIs.FrmSceneQuestionCard);
+            AppCore.UI.Close(UIs.FrmSceneQuestionCard);
             AppCore.Facade.SendNotification("appcmd_show_back");
             AppCore.Facade.SendNotification("homelandscenetoolcardcmds_finish_question_card", _sceneToolType);
             Audio.Voice.StopAll(false, true);
@@ -128,7 +128,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
         private void OnClickCloseCallback()
         {
-            AppCore.UI.Close(Main.UIs.FrmSceneQuestionCard);
+            AppCore.UI.Close(UIs.FrmSceneQuestionCard);
             AppCore.Facade.SendNotification("appcmd_show_back");
             AppCore.Facade.SendNotification("homelandscenetoolcardcmds_close_question_paenl_by_close_button");
             Audio.Voice.StopAll(false, true);

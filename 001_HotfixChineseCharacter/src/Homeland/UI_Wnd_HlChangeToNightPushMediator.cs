@@ -86,7 +86,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 			{
 				case "homelandcmds_open_day_night_duration_set_panel":
 					if (!_homelandDayNightProxy.isShowNightSetPanel) return;
-					AppCore.UI.Show(Main.UIs.WndHLConfigPanel, "homelandcmds_close_homeland");
+					AppCore.UI.Show(UIs.WndHLConfigPanel, "homelandcmds_close_homeland");
 					break;
 				case "homelandcmds_hide_and_exit_night":
 					HideClockAndExitNight();
@@ -347,7 +347,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
 			_isHideNight = false;
 
-			AppCore.UI.Show(Main.UIs.FrmBack);
+			AppCore.UI.Show(UIs.FrmBack);
 			_view.Mask.SetActive(false);
 
 			AppCore.Facade.GetProxy<SharjahEventProxy>("SharjahEventProxy")

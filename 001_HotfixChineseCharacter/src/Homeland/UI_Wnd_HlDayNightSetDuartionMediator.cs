@@ -59,7 +59,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     // verification; other callers of the same verification notice are ignored
                     // here.
                     if (!_homelandDayNightProxy.isShowDaySetPanel) return;
-                    AppCore.UI.Show(Main.UIs.WndHLConfigPanel);
+                    AppCore.UI.Show(UIs.WndHLConfigPanel);
                     break;
                 case "homelandcmds_is_set_duration_move_in":
                     bool isMoveIn= (bool)args[0];

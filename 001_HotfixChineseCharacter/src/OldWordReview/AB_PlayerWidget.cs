@@ -417,7 +417,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
             }
             // The TV input window must be shown before its proxy holds a widget to bind callbacks
             // to.
-            await AppCore.UI.ShowAsync(Main.UIs.WndPlayerInput, true);
+            await AppCore.UI.ShowAsync(UIs.WndPlayerInput, true);
             // The widget may have been disposed during the await, so binding is skipped then.
             if (IsDisposed)
             {

@@ -65,7 +65,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
                     // AR game as completed instead of leaving the scene.
                     if (_isAR)
                     {
-                        AppCore.UI?.Hide(Main.UIs.WndQuestionPanelAR);
+                        AppCore.UI?.Hide(UIs.WndQuestionPanelAR);
                         AppCore.Facade.GetProxy<ArCardCommonProxy>("ArCardCommonProxy").FinishArGame(true);
                     }
                     else if (_oldWordReviewProxy.EntranceType == EntranceType.训练大厅)
@@ -174,7 +174,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
             // Lessons numbered up to the free maximum set _isPause, which skips the parent check
             // on back and is passed to the back button.
             _isPause = cache.CurrentLessonId <= freeMax;
-            await AppCore.UI.ShowAsync(Main.UIs.FrmOldWordReview);
+            await AppCore.UI.ShowAsync(UIs.FrmOldWordReview);
             // Each await can outlast the mediator; stop if it was destroyed meanwhile so later
             // screens are not shown on a dead scene.
             if (Destroyed)
@@ -183,7 +183,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
             }
             await MainUILoaded().SuppressCancellationThrow();
             // The back button is shown only after the main screen and its subclass setup are done.
-            await AppCore.UI.ShowAsync(Main.UIs.FrmBack, _oldWordReviewProxy.EntranceType == EntranceType.训练大厅 || _isPause);
+            await AppCore.UI.ShowAsync(UIs.FrmBack, _oldWordReviewProxy.EntranceType == EntranceType.训练大厅 || _isPause);
             if (Destroyed)
             {
                 return;
@@ -199,7 +199,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
 
         protected virtual async UniTask LoadPictogram()
         {
-            await AppCore.UI.ShowAsync(Main.UIs.WndPictogram).SuppressCancellationThrow();
+            await AppCore.UI.ShowAsync(UIs.WndPictogram).SuppressCancellationThrow();
         }
 
         protected virtual async UniTask MainUILoaded()
@@ -315,7 +315,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
         {
             if (_isAR)
             {
-                AppCore.UI?.Hide(Main.UIs.WndQuestionPanelAR);
+                AppCore.UI?.Hide(UIs.WndQuestionPanelAR);
                 // Reports whether settlement was reached, so leaving early finishes the AR game as
                 // not completed.
                 AppCore.Facade.GetProxy<ArCardCommonProxy>("ArCardCommonProxy").FinishArGame(_isShowSettlement);

@@ -155,7 +155,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
 
             if (_isAR)
             {
-                await AppCore.UI.ShowAsync(Main.UIs.WndQuestionPanelAR).SuppressCancellationThrow();
+                await AppCore.UI.ShowAsync(UIs.WndQuestionPanelAR).SuppressCancellationThrow();
 
                 // The mediator may be torn down while the panel loads; going on would touch
                 // destroyed objects.

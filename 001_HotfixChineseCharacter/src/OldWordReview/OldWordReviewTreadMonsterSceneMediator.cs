@@ -69,12 +69,12 @@ namespace Hotfix.ChineseCharacter.OldWordReview {
         }
 
         protected override async UniTask MainUILoaded() {
-            await UI.ShowAsync(Main.UIs.FrmOldWordReviewTreadMonster).SuppressCancellationThrow();
+            await UI.ShowAsync(UIs.FrmOldWordReviewTreadMonster).SuppressCancellationThrow();
             // The mediator can be torn down while the UI loads. Returning here avoids touching a
             // destroyed view.
             if (Destroyed) return;
             if (_isAR) {
-                await UI.ShowAsync(Main.UIs.WndQuestionPanelAR).SuppressCancellationThrow();
+                await UI.ShowAsync(UIs.WndQuestionPanelAR).SuppressCancellationThrow();
             }
             else {
                 await UI.ShowAsync(UIs.WndGuide).SuppressCancellationThrow();

@@ -152,7 +152,7 @@ namespace Hotfix.ChineseCharacter.OpenGift
 
         private async UniTask  LoadQuestBoard()
         {
-            await AppCore.UI.ShowAsync(Main.UIs.WndShootPoloAnswerPanel).SuppressCancellationThrow();
+            await AppCore.UI.ShowAsync(UIs.WndShootPoloAnswerPanel).SuppressCancellationThrow();
         }
 
         public override List<string> GetAllAudioClip()
@@ -355,7 +355,7 @@ namespace Hotfix.ChineseCharacter.OpenGift
             _spiritCtrlWidget.FinishAnimation(_sceneCamera.transform, _view.Ground.transform, () =>
             {
                 _boxCommonBase.PrepareAndShowGiftBox(0.5f, 0f, null, null);
-                AppCore.UI.Close(Main.UIs.WndShootPoloAnswerPanel);
+                AppCore.UI.Close(UIs.WndShootPoloAnswerPanel);
             });
         }
 

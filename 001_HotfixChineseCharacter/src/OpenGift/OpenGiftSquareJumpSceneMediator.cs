@@ -74,7 +74,7 @@ namespace Hotfix.ChineseCharacter.OpenGift
         /// </summary>
         async void LoadQuestBorad()
         {
-            await AppCore.UI.ShowAsync(Main.UIs.WndSquareJumpAnswerPanel);
+            await AppCore.UI.ShowAsync(UIs.WndSquareJumpAnswerPanel);
             _questBoxPos = new Vector3(-1.35f, 2f, 0);
         }
 
@@ -235,7 +235,7 @@ namespace Hotfix.ChineseCharacter.OpenGift
 
         IEnumerator FinishGame()
         {
-            AppCore.UI.Close(Main.UIs.WndContinuousLikes);
+            AppCore.UI.Close(UIs.WndContinuousLikes);
             
             TipsBoxSwitch(false, Vector3.zero);
             // Clearing this flag keeps any later ShowGuide call from starting hints after the game

@@ -339,7 +339,7 @@ namespace Hotfix.ChineseCharacter.ParentCenter
             {
                 // 等待窗口提示
 
-                await AppCore.UI.ShowAsync(Main.UIs.WndNativeWaiting).SuppressCancellationThrow();
+                await AppCore.UI.ShowAsync(UIs.WndNativeWaiting).SuppressCancellationThrow();
                 await UniTask.Delay(100).SuppressCancellationThrow();
                 if (IsDisposed)
                 {

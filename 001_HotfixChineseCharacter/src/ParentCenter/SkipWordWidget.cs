@@ -114,9 +114,9 @@ namespace Hotfix.ChineseCharacter.ParentCenter
             var loadResult = await _assetUtilityProxy.LoadSegmentCatalog("skiptable", ProjectID.Main).SuppressCancellationThrow();
             if (loadResult.Result)
             {
-                await AppCore.UI.ShowAsync(Main.UIs.FrmSkipTablePage, SharjahEventProxy.ModuleType.家长中心)
+                await AppCore.UI.ShowAsync(UIs.FrmSkipTablePage, SharjahEventProxy.ModuleType.家长中心)
                 .SuppressCancellationThrow();
-                AppCore.UI.Hide(Main.UIs.WndParentCenter);
+                AppCore.UI.Hide(UIs.WndParentCenter);
             }
             else
             {

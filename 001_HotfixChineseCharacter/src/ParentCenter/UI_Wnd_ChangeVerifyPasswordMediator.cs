@@ -170,7 +170,7 @@ namespace Hotfix.ChineseCharacter.ParentCenter
             //确保widget完全hide
             await UniTask.DelayFrame(2).SuppressCancellationThrow();
             if (!Destroyed) {
-                AppCore.UI.Hide(Main.UIs.WndChangeVerifyPassword);
+                AppCore.UI.Hide(UIs.WndChangeVerifyPassword);
             }
         }
     }

@@ -168,7 +168,7 @@ namespace Hotfix.ChineseCharacter.RecoverSprite
                 gameProxy.SpriteGameCheckpointFinish(_recoverSpriteProxy.SpriteId, 5, null);
             }
             
-            await AppCore.UI.ShowAsync(Main.UIs.WndCharacterConsolidate);
+            await AppCore.UI.ShowAsync(UIs.WndCharacterConsolidate);
             // Sending this notice also turns off back handling through HandleNotices.
             SendNotification("_segmentsettlementcmds_is_show_end_panel", _recoverSpriteProxy.LevelWords, true);
         }
@@ -204,11 +204,11 @@ namespace Hotfix.ChineseCharacter.RecoverSprite
         /// </summary>
         private async void ShowUI()
         {
-            await AppCore.UI.ShowAsync(Main.UIs.FrmBack, new object[] { true });
-            await AppCore.UI.ShowAsync(Main.UIs.FrmRecoverSprite);
+            await AppCore.UI.ShowAsync(UIs.FrmBack, new object[] { true });
+            await AppCore.UI.ShowAsync(UIs.FrmRecoverSprite);
             if (!_recoverSpriteProxy.isHasSamePinYin)
             {
-                await AppCore.UI.ShowAsync(Main.UIs.WndRecoverSpriteAnswerPanel);
+                await AppCore.UI.ShowAsync(UIs.WndRecoverSpriteAnswerPanel);
                 
             }
 
@@ -233,7 +233,7 @@ namespace Hotfix.ChineseCharacter.RecoverSprite
 
         private async UniTask LoadContinuousLinkes()
         {
-            await AppCore.UI.ShowAsync(Main.UIs.WndContinuousLikes);
+            await AppCore.UI.ShowAsync(UIs.WndContinuousLikes);
         }
 
         /// <summary>

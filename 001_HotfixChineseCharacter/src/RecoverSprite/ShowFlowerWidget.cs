@@ -37,7 +37,7 @@ namespace Hotfix.ChineseCharacter.RecoverSprite
 
         public async void MoveFlowers(Action callback)
         {
-            await AppCore.UI.ShowAsync(Main.UIs.WndPlayerInfo);
+            await AppCore.UI.ShowAsync(UIs.WndPlayerInfo);
 
             AppCore.Facade.SendNotification("_segmentcmds_show_player_info");
             AppCore.Facade.SendNotification("_segmentcmds_request_player_info_widget");

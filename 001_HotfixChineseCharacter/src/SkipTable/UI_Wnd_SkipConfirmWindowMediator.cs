@@ -154,7 +154,7 @@ namespace Hotfix.ChineseCharacter.SkipTable
         }
 
         private void HideView() {
-            AppCore.UI.Hide(Main.UIs.WndSkipConfirmWindow);
+            AppCore.UI.Hide(UIs.WndSkipConfirmWindow);
             if (ChineseCharacterUtility.IsOpenBackButton())
             {
                 EscapeHandler.UnRegisterHandler(OnPressEscape);

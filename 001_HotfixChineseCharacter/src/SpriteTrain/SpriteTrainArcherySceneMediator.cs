@@ -42,7 +42,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 
         public override void ManualBindUI()
         {
-            UIManager.BindUI(_view.UI_Frm_Archery.transform, typeof(UI_Frm_ArcheryView), Main.UIs.FrmArchery);
+            UIManager.BindUI(_view.UI_Frm_Archery.transform, typeof(UI_Frm_ArcheryView), UIs.FrmArchery);
         }
 
         public override void OnInitData()

@@ -340,7 +340,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 
             if (_proxy.reviewType == TrainingReviewType.学习限制)
             {
-                AppCore.UI.ShowAsync(Main.UIs.FrmBack, true, false, true);
+                AppCore.UI.ShowAsync(UIs.FrmBack, true, false, true);
             }
         }
 
@@ -433,7 +433,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
         public virtual void Init()
         {
             InitSprite();
-            AppCore.UI.ShowAsync(Main.UIs.WndContinuousLikes);
+            AppCore.UI.ShowAsync(UIs.WndContinuousLikes);
         }
 
         /// <summary>
@@ -813,7 +813,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                     // goes to settlement.
                     if ((float)_spriteTrainCommonProxy.RightExamCount / QuestionCount >= 0.5f)
                     {
-                        AppCore.UI.Show(Main.UIs.WndDrawCards, new ShowDrawCardArgs
+                        AppCore.UI.Show(UIs.WndDrawCards, new ShowDrawCardArgs
                         {
                             drawType = DrawCardType.学习限制,
                             rightNum = _spriteTrainCommonProxy.RightExamCount
@@ -914,7 +914,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
             }
             SendNotification("nativeloginmanagercmds_check_send_game_data");
             SendNotification("appcmd_open_waiting_ui");
-            await AppCore.UI.ShowAsync(Main.UIs.WndAllSettlement, settlementData).SuppressCancellationThrow();
+            await AppCore.UI.ShowAsync(UIs.WndAllSettlement, settlementData).SuppressCancellationThrow();
             SendNotification("appcmd_close_waiting_ui");
         }
 
@@ -969,7 +969,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 
             SendNotification("nativeloginmanagercmds_check_send_game_data");
             SendNotification("appcmd_open_waiting_ui");
-            await AppCore.UI.ShowAsync(Main.UIs.WndAllSettlement, settlementData).SuppressCancellationThrow();
+            await AppCore.UI.ShowAsync(UIs.WndAllSettlement, settlementData).SuppressCancellationThrow();
             if (_proxy.reviewType == TrainingReviewType.学习限制)
             {
                 // This repeats the same half-right check used in FinishCurrentItem, so the back
@@ -1040,7 +1040,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 
             SendNotification("nativeloginmanagercmds_check_send_game_data");
             SendNotification("appcmd_open_waiting_ui");
-            await AppCore.UI.ShowAsync(Main.UIs.WndAllSettlement, settlementData).SuppressCancellationThrow();
+            await AppCore.UI.ShowAsync(UIs.WndAllSettlement, settlementData).SuppressCancellationThrow();
             SendNotification("appcmd_close_waiting_ui");
         }
         #endregion

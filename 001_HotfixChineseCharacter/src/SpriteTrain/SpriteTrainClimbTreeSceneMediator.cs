@@ -47,7 +47,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 
         public override void ManualBindUI()
         {
-            UIManager.BindUI(_view.UI_Frm_ClimbTree.transform, typeof(UI_Frm_ClimbTreeView), Main.UIs.FrmClimbTree);
+            UIManager.BindUI(_view.UI_Frm_ClimbTree.transform, typeof(UI_Frm_ClimbTreeView), UIs.FrmClimbTree);
         }
 
         #region Overrides

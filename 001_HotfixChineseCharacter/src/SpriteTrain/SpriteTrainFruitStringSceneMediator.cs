@@ -57,7 +57,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
         #region override
         public override void ManualBindUI()
         {
-            UIManager.BindUI(_view.UI_Frm_FruitString.transform, typeof(UI_Frm_FruitStringView), Main.UIs.FrmFruitString);
+            UIManager.BindUI(_view.UI_Frm_FruitString.transform, typeof(UI_Frm_FruitStringView), UIs.FrmFruitString);
         }
 
         public override List<IProxy> RegisterProxies()

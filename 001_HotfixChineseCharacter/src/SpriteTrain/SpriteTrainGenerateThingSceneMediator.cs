@@ -24,7 +24,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 		
 		public override void ManualBindUI()
 		{
-			UIManager.BindUI(_view.UI_Frm_GenerateThing.transform, typeof(UI_Frm_GenerateThingView), Main.UIs.FrmGenerateThing);
+			UIManager.BindUI(_view.UI_Frm_GenerateThing.transform, typeof(UI_Frm_GenerateThingView), UIs.FrmGenerateThing);
 		}
 
 		public override List<string> ListenNotices()

@@ -34,7 +34,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
         public override void ManualBindUI()
         {
             UIManager.BindUI(_view.UI_Frm_HideSeek.transform, typeof(UI_Frm_HideSeekView),
-                Main.UIs.FrmHideSeek);
+                UIs.FrmHideSeek);
         }
 
         public override void OnInitWidget()

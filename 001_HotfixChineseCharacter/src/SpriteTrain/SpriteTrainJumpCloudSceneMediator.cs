@@ -44,7 +44,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
         public override void ManualBindUI()
         {
             UIManager.BindUI(_view.UI_Frm_JumpCloud.transform, typeof(UI_Frm_JumpCloudView),
-                Main.UIs.FrmJumpCloud);
+                UIs.FrmJumpCloud);
         }
 
         public override void OnInitData()

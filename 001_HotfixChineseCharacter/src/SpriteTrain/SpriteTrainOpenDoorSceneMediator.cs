@@ -53,7 +53,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 
         public override void ManualBindUI()
         {
-            UIManager.BindUI(_view.UI_Frm_OpenDoor.transform,typeof(UI_Frm_OpenDoorView),Main.UIs.FrmOpenDoor);
+            UIManager.BindUI(_view.UI_Frm_OpenDoor.transform,typeof(UI_Frm_OpenDoorView),UIs.FrmOpenDoor);
         }
 
         public override void OnInitWidget()

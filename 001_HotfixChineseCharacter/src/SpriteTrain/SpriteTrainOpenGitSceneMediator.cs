@@ -44,7 +44,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
         
         public override void ManualBindUI()
         {
-            UIManager.BindUI(_view.UI_Frm_OpenGit.transform, typeof(UI_Frm_OpenGitView), Main.UIs.FrmOpenGit);
+            UIManager.BindUI(_view.UI_Frm_OpenGit.transform, typeof(UI_Frm_OpenGitView), UIs.FrmOpenGit);
         }
 
         /// <summary>

@@ -268,7 +268,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                     // Shows the settings prompt; its confirm sends
                     // spritetraincommoncmds_auto_send_permission, which re-requests permission,
                     // and the wait continues until the result notice arrives.
-                    AppCore.UI.Show(Main.UIs.WndSettingView, "跟读汉字，需要<color=#EF9714>录音权限</color>哦。快去开启吧！", "spritetraincommoncmds_auto_send_permission", "audioplaymanagercmds_cancel_permission_set", false, "开启");
+                    AppCore.UI.Show(UIs.WndSettingView, "跟读汉字，需要<color=#EF9714>录音权限</color>哦。快去开启吧！", "spritetraincommoncmds_auto_send_permission", "audioplaymanagercmds_cancel_permission_set", false, "开启");
                 }
             }
 

@@ -50,7 +50,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
         public override void ManualBindUI()
         {
             UIManager.BindUI(_view.UI_Frm_RepairWall.transform, typeof(UI_Frm_RepairWallView),
-                Main.UIs.FrmRepairWall);
+                UIs.FrmRepairWall);
         }
 
         public override List<string> ListenNotices()

@@ -33,7 +33,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 
         public override void ManualBindUI()
         {
-            UIManager.BindUI(_view.UI_Frm_RoastChicken.transform, typeof(UI_Frm_RoastChickenView), Main.UIs.FrmRoastChicken);
+            UIManager.BindUI(_view.UI_Frm_RoastChicken.transform, typeof(UI_Frm_RoastChickenView), UIs.FrmRoastChicken);
         }
 
         public override void OnInitData()

@@ -45,7 +45,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
         public override void ManualBindUI()
         {
             UIManager.BindUI(_view.UI_Frm_ScarecrowHit.transform, typeof(UI_Frm_ScarecrowHitView),
-                Main.UIs.FrmScarecrowHit);
+                UIs.FrmScarecrowHit);
         }
 
         public override void OnInitData()

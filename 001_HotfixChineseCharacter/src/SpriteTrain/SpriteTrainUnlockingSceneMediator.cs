@@ -36,7 +36,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 
         public override void ManualBindUI()
         {
-            UIManager.BindUI(_view.UI_Frm_Unlocking.transform, typeof(UI_Frm_UnlockingView), Main.UIs.FrmUnlocking);
+            UIManager.BindUI(_view.UI_Frm_Unlocking.transform, typeof(UI_Frm_UnlockingView), UIs.FrmUnlocking);
         }
 
         public override void HandleNotices(string name, params object[] args)

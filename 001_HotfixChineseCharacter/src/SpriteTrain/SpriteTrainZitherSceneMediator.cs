@@ -42,7 +42,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 
         public override void ManualBindUI()
         {
-            UIManager.BindUI(_view.UI_Frm_Zither.transform, typeof(UI_Frm_ZitherView), Main.UIs.FrmZither);
+            UIManager.BindUI(_view.UI_Frm_Zither.transform, typeof(UI_Frm_ZitherView), UIs.FrmZither);
         }
 
         public override void OnInitData()

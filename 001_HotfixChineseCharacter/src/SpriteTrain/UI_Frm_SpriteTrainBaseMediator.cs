@@ -110,7 +110,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                 item.shareType = ShareType.新字测试;
                 SGlobal.CurrentScene.Time.AddTimeout(SGlobal.CurrentScene, () =>
                 {
-                    AppCore.UI.ShowAsync(Main.UIs.WndAllSettlement, item);
+                    AppCore.UI.ShowAsync(UIs.WndAllSettlement, item);
                 }, 2);
             }));
         }
@@ -178,7 +178,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                     break;
                 case "spritetraincommoncmds_show_report":
                     // Assumes the back button has already loaded.
-                    AppCore.UI.ShowAsync(Main.UIs.WndWordTableReport, _backButton.transform);
+                    AppCore.UI.ShowAsync(UIs.WndWordTableReport, _backButton.transform);
                     break;
                 case "appcmd_back":
                     OnClickBackButton();
@@ -348,7 +348,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                             while (!spriteTrainCommonProxy.finishLoad) { await UniTask.DelaySeconds(0.1f, false, PlayerLoopTiming.Update, Token); }
                         }
                         // The first flag is false only for the in-class practice review type.
-                        await AppCore.UI.ShowAsync(Main.UIs.FrmBack, trainingProxy.reviewType != TrainingReviewType.随堂练习, false, false);
+                        await AppCore.UI.ShowAsync(UIs.FrmBack, trainingProxy.reviewType != TrainingReviewType.随堂练习, false, false);
                     }
                 }
             }
@@ -371,7 +371,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
             {
                 // On TV the back key also arrives as appcmd_back, so it is ignored while the
                 // settlement window is open or while the button is disabled.
-                if (AppCore.UI.IsShowing(Main.UIs.WndAllSettlement)) return;
+                if (AppCore.UI.IsShowing(UIs.WndAllSettlement)) return;
                 if (!_backButton.BackButton_Button.interactable) return;
             }
             // Disabled before routing so a repeated press cannot trigger a second navigation.

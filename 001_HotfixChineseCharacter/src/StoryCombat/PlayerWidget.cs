@@ -515,7 +515,7 @@ namespace Hotfix.ChineseCharacter.StoryCombat
         /// </summary>
         public async void DynamicLoadingPlayerWeaponMaterial()
         {
-            await AppCore.UI.ShowAsync(Main.UIs.WndFlashWhite);
+            await AppCore.UI.ShowAsync(UIs.WndFlashWhite);
             string matUrl = "storycombatbase.seg/material/汉字主版本_通用_多宝战斗服_日常_武器_出现.mat";
             string suitId = _newProtagonistWidget.FindCurrentSuitId();
             string str2 = RemoveAfterUnderscore(suitId);
@@ -587,7 +587,7 @@ namespace Hotfix.ChineseCharacter.StoryCombat
             if (!ChineseCharacterUtility.IsTV()) return;
             // The remote input window is only used on TV builds and is opened before its proxy
             // widget is read.
-            await AppCore.UI.ShowAsync(Main.UIs.WndPlayerInput, true);
+            await AppCore.UI.ShowAsync(UIs.WndPlayerInput, true);
             //非电视版才隐藏按键 电视版依然保留 因为会有不同的UI 以及TV的方向按键没在外部实现
             if (IsDisposed) return;
             _playerInputProxy = AppCore.Facade.GetProxy<PlayerInputProxy>("PlayerInputProxy");

@@ -189,7 +189,7 @@ namespace Hotfix.ChineseCharacter.StoryCombat
 
         private async UniTask LoadContinuousLinkes()
         {
-            await AppCore.UI.ShowAsync(Main.UIs.WndContinuousLikes);//刚进来加载连对UI到最上层
+            await AppCore.UI.ShowAsync(UIs.WndContinuousLikes);//刚进来加载连对UI到最上层
         }
 
         /// <summary>
@@ -233,21 +233,21 @@ namespace Hotfix.ChineseCharacter.StoryCombat
 
         protected async UniTask LoadFirstUI()
         {
-            await AppCore.UI.ShowAsync(Main.UIs.WndStoryCombat);
+            await AppCore.UI.ShowAsync(UIs.WndStoryCombat);
             if (Destroyed) return;
-            await AppCore.UI.ShowAsync(Main.UIs.FrmBack, true);//不加载背景在第一次进入关卡时
+            await AppCore.UI.ShowAsync(UIs.FrmBack, true);//不加载背景在第一次进入关卡时
             if (Destroyed) return;
-            await AppCore.UI.ShowAsync(Main.UIs.WndPlayerInfo);
+            await AppCore.UI.ShowAsync(UIs.WndPlayerInfo);
             if (Destroyed) return;
             await AppCore.UI.ShowAsync(UIs.WndGuide);
             if (Destroyed) return;
-            await AppCore.UI.ShowAsync(Main.UIs.WndImagineBox);
+            await AppCore.UI.ShowAsync(UIs.WndImagineBox);
             if (Destroyed) return;
-            await AppCore.UI.ShowAsync(Main.UIs.WndBossHpBar);
+            await AppCore.UI.ShowAsync(UIs.WndBossHpBar);
             if (Destroyed) return;
             await LoadContinuousLinkes();
             if (Destroyed) return;
-            await AppCore.UI.ShowAsync(Main.UIs.WndPictogram).SuppressCancellationThrow();
+            await AppCore.UI.ShowAsync(UIs.WndPictogram).SuppressCancellationThrow();
         }
 
         /// <summary>
@@ -341,7 +341,7 @@ namespace Hotfix.ChineseCharacter.StoryCombat
             _playerInfoWidget.SetUnLoginButtonEnable(true);
             yield return Coro.Wait(0.2f);
             _isStartAnimationFinish = true;
-            AppCore.UI.Close(Main.UIs.WndPlayerInfo);
+            AppCore.UI.Close(UIs.WndPlayerInfo);
             yield return Coro.Wait(0.2f);
             _playerWidget.ShowPlayerAfterOpen();
             _cameraWidget.Open();
@@ -358,7 +358,7 @@ namespace Hotfix.ChineseCharacter.StoryCombat
         private void ShowSkip()
         {
             if (!IsStoryCombatFirstVideoPlayEd) return;
-            AppCore.UI.Show(Main.UIs.FrmSkip);
+            AppCore.UI.Show(UIs.FrmSkip);
             AppCore.Facade.SendNotification("appcmd_set_skip_default_cursor_item");
         }
 
@@ -388,7 +388,7 @@ namespace Hotfix.ChineseCharacter.StoryCombat
                 AppCore.DataSave.BoolValue["IsStoryCombatFirstVideoPlayEd"] = true;
             }
             
-            AppCore.UI.Close(Main.UIs.FrmSkip);
+            AppCore.UI.Close(UIs.FrmSkip);
 
             if (Time.timeScale > 1)
             {
@@ -634,7 +634,7 @@ namespace Hotfix.ChineseCharacter.StoryCombat
         /// </summary>
         private void SaveSprite()
         {
-            AppCore.UI.Close(Main.UIs.FrmBack);//答题结束需要隐藏返回按钮
+            AppCore.UI.Close(UIs.FrmBack);//答题结束需要隐藏返回按钮
             _isListenBack = false;
             AppCore.Facade.GetProxy<StorageCommonDataProxy>("StorageCommonDataProxy").AddSprite(AppCore.Facade.GetProxy<StoryCombatProxy>("StoryCombatProxy").SpriteId);
             ILRSTunnel.CurrentScene?.Coroutine.Add(_refSObject, SaveSpriteCor());

@@ -42,7 +42,7 @@ namespace Hotfix.ChineseCharacter.StoryCombat
 							Audio.Voice.StopAll();
 							
 							SharJahFinish(false);
-							AppCore.UI.Close(Main.UIs.WndStoryCombat);
+							AppCore.UI.Close(UIs.WndStoryCombat);
 							AppCore.Facade.SendNotification("storycombatcmds_cheat_finish");
 						}
 					)

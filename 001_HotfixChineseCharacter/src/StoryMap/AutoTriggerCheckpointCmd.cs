@@ -62,7 +62,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 }
                 SendNotification("appcmd_open_waiting_ui");
                 SendNotification("appcmd_count_waiting_ui","展示首充弹窗");
-                await AppCore.UI.ShowAsync(Main.UIs.WndSuperVip, StoryMapCmds.OPEN_MEMBER_CENTER);
+                await AppCore.UI.ShowAsync(UIs.WndSuperVip, StoryMapCmds.OPEN_MEMBER_CENTER);
                 return;
             }
 
@@ -156,7 +156,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                     // opened.
                     if (testReport != null)
                     {
-                        AppCore.UI.Show(Main.UIs.WndTestingReport, nextLessonID - 1);
+                        AppCore.UI.Show(UIs.WndTestingReport, nextLessonID - 1);
                     }
                     else
                     {

@@ -56,14 +56,14 @@ namespace Hotfix.ChineseCharacter.StoryMap
             // Both draw-card buttons open the same window; only the draw type differs.
             _entries.Add(Entry.Button("打开抽卡-种子", () => { DisplayDrawcard(DrawCardType.学习限制); }));
             _entries.Add(Entry.Button("打开抽卡-服饰贴纸", () => { DisplayDrawcard(DrawCardType.新字测试); }));
-            _entries.Add(Entry.Button("关闭抽卡", () => { AppCore.UI.Close(Main.UIs.WndDrawCards); }));
+            _entries.Add(Entry.Button("关闭抽卡", () => { AppCore.UI.Close(UIs.WndDrawCards); }));
             _entries.Add(Entry.Button("汉字推送", () =>
             {
                 var specialPushConfig = GetPushData();
                 // A DisplaySwitch of 0 means the push is not shown.
                 if (specialPushConfig.DisplaySwitch != 0)
                 {
-                   AppCore.UI.Show(Main.UIs.WndSpecialuserPush, specialPushConfig);
+                   AppCore.UI.Show(UIs.WndSpecialuserPush, specialPushConfig);
                 }
             }));
             AppCore.CheatGroup.AddCheats(_entries);
@@ -127,14 +127,14 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
         private void DisplayssLimit()
         {
-            AppCore.UI.Show(Main.UIs.WndLearnedLimit, 5, true);
+            AppCore.UI.Show(UIs.WndLearnedLimit, 5, true);
         }
 
         void DisplayDrawcard(DrawCardType type)
         {
             // Opens after a 2 second delay; the link to the view kills the tween if the view is
             // destroyed first.
-            DOVirtual.DelayedCall(2,()=>{ AppCore.UI.Show(Main.UIs.WndDrawCards, new ShowDrawCardArgs { drawType = type });}).SetLink(_view.gameObject);
+            DOVirtual.DelayedCall(2,()=>{ AppCore.UI.Show(UIs.WndDrawCards, new ShowDrawCardArgs { drawType = type });}).SetLink(_view.gameObject);
         }
     }
 }

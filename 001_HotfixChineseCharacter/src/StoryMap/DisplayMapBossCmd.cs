@@ -56,7 +56,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
             // This line is reached only when both segments are already present. A cancelled show
             // ends the command quietly.
-            await AppCore.UI.ShowAsync(Main.UIs.WndStoryMapDisplayBoss).SuppressCancellationThrow();
+            await AppCore.UI.ShowAsync(UIs.WndStoryMapDisplayBoss).SuppressCancellationThrow();
         }
     }
 

@@ -129,9 +129,9 @@ namespace Hotfix.ChineseCharacter.StoryMap
             }
             
             // Reuses an existing course plan window instead of loading its assets again.
-            if (AppCore.UI.Exists(Main.UIs.WndCoursePlan))
+            if (AppCore.UI.Exists(UIs.WndCoursePlan))
             {
-                AppCore.UI.Show(Main.UIs.WndCoursePlan);
+                AppCore.UI.Show(UIs.WndCoursePlan);
             }
             else
             {
@@ -175,8 +175,8 @@ namespace Hotfix.ChineseCharacter.StoryMap
             AppCore.Facade.SendNotification("appcmd_count_waiting_ui", "展示学习计划");
             var assetProxy = AppCore.Facade.GetProxy<AssetUtilityProxy>("AssetUtilityProxy");
             assetProxy.CheckLoadKaiFont();
-            await assetProxy.LoadSegmentCatalog("storymapuiaddition", ProjectID.Main);
-            await AppCore.UI.ShowAsync(Main.UIs.WndCoursePlan).SuppressCancellationThrow();
+            await assetProxy.LoadSegmentCatalog("storymapuiaddition");
+            await AppCore.UI.ShowAsync(UIs.WndCoursePlan).SuppressCancellationThrow();
             // The widget may be disposed during the awaits; the waiting UI is then left for its
             // owner to close.
             if (!IsDisposed)

@@ -271,7 +271,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                     break;
                 // 打开应用家长验证
                 case "jumpset":
-                    AppCore.UI.Show(Main.UIs.WndToggleChoiceView, "打开或下载其他应用时，是否需要家长验证");
+                    AppCore.UI.Show(UIs.WndToggleChoiceView, "打开或下载其他应用时，是否需要家长验证");
                     break;
                 case "checkupdate":
                     Log.Info("bblog 检查更新", Color.red);
@@ -300,7 +300,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                             _protocolProxy.ShowLogout();
                             break;
                         case "loginout":
-                            AppCore.UI.Show(Main.UIs.WndMsgDoubleChoice,"是否退出当前账号？","storymapcmds_login_out_check","",false,"退出","暂不");
+                            AppCore.UI.Show(UIs.WndMsgDoubleChoice,"是否退出当前账号？","storymapcmds_login_out_check","",false,"退出","暂不");
                             break;
                         case "clearbabydata":
                             // With no baby logged in, baby info is fetched again rather than
@@ -313,7 +313,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                                     // the delete-baby-data window can be shown.
                                     await AppCore.Facade.GetProxy<AssetUtilityProxy>("AssetUtilityProxy")
                                         .LoadSegmentCatalog("parentcenter", ProjectID.Main).SuppressCancellationThrow();
-                                    AppCore.UI.Show(Main.UIs.WndDeleteBabyData);
+                                    AppCore.UI.Show(UIs.WndDeleteBabyData);
                                 }
                                 else
                                 {

@@ -429,7 +429,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 {
                     if (_gameProxy.IsVip())
                     {
-                        SendNotification("storymapcmds_open_ui", Main.UIs.WndCheckpointLocked);
+                        SendNotification("storymapcmds_open_ui", UIs.WndCheckpointLocked);
                     }
                     else if (_gameProxy.IsVipExpiry())
                     {
@@ -439,12 +439,12 @@ namespace Hotfix.ChineseCharacter.StoryMap
                     {
                         SendNotification("appcmd_open_waiting_ui");
                         SendNotification("appcmd_count_waiting_ui", "展示首充弹窗");
-                        AppCore.UI.ShowAsync(Main.UIs.WndSuperVip, "storymapcmds_open_member_center");
+                        AppCore.UI.ShowAsync(UIs.WndSuperVip, "storymapcmds_open_member_center");
                     }
                 }
                 else
                 {
-                    SendNotification("storymapcmds_open_ui", Main.UIs.WndCheckpointLocked);
+                    SendNotification("storymapcmds_open_ui", UIs.WndCheckpointLocked);
                 }
 
                 _sharjahEvent.SendClickLevel(_mapProxy.mapId, SharjahEventProxy.LevelType.boss, false, SharjahEventProxy.LevelState.未解锁);

@@ -115,25 +115,25 @@ namespace Hotfix.ChineseCharacter.StoryMap
             // the first always load the addition segment.
             if (!segmentProxy.CheckNeedUpdateSegment("storymapboss")) //检查从服务端更新
             {
-                await _assetUtilityProxy.LoadSegmentCatalog("storymapboss", ProjectID.Main);
+                await _assetUtilityProxy.LoadSegmentCatalog("storymapboss");
                 if (Destroyed) return;
             }
 
             if (!segmentProxy.CheckNeedUpdateSegment("storymapuiaddition"))
             {
-                await _assetUtilityProxy.LoadSegmentCatalog("storymapuiaddition", ProjectID.Main);
+                await _assetUtilityProxy.LoadSegmentCatalog("storymapuiaddition");
                 if (Destroyed) return;
             }
 
             if (!segmentProxy.CheckNeedUpdateSegment("storymapfloatingframeui"))
             {
-                await _assetUtilityProxy.LoadSegmentCatalog("storymapfloatingframeui", ProjectID.Main);
+                await _assetUtilityProxy.LoadSegmentCatalog("storymapfloatingframeui");
                 if (Destroyed) return;
             }
 
             if (_proxy.mapId > 1)
             {
-                await _assetUtilityProxy.LoadSegmentCatalog("storymapaddition", ProjectID.Main);
+                await _assetUtilityProxy.LoadSegmentCatalog("storymapaddition");
                 if (Destroyed) return;
             }
 
@@ -218,7 +218,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             // runs.
             if (lesson > 1)
             {
-                await _assetUtilityProxy.LoadSegmentCatalog("storymapuiaddition", ProjectID.Main).SuppressCancellationThrow();
+                await _assetUtilityProxy.LoadSegmentCatalog("storymapuiaddition").SuppressCancellationThrow();
                 LessonConfig lessonConfig = AppCore.Facade.GetProxy<TableDataProxy>(nameof(TableDataProxy)).GetLesson(lesson);
                 voicePath = $"storymapuiaddition.seg/audio/voice/{lessonConfig.LessonType}.ogg";
             }

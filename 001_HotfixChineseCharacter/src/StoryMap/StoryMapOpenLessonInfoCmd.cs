@@ -38,7 +38,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             {
                 if (ChineseCharacterUtility.IsTV()) RemoteControlManager.IsShowCursor = false;
                 SendNotification(AppCmd.OPEN_WAITING_UI);
-                AppCore.UI.Show(Main.UIs.WndLearnedLimit, new object[] { courseIndex });
+                AppCore.UI.Show(UIs.WndLearnedLimit, new object[] { courseIndex });
                 // Clears the last entered checkpoint so nothing resumes into a course the limit
                 // screen just refused.
                 gameProxy.SetLastEnterCheckpoint(null);
@@ -82,7 +82,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 
                 if (ChineseCharacterUtility.IsTV()) RemoteControlManager.IsShowCursor = false;
                 SendNotification(AppCmd.OPEN_WAITING_UI);
-                AppCore.UI.Show(Main.UIs.WndLessonInfo, data);
+                AppCore.UI.Show(UIs.WndLessonInfo, data);
             }
         }
     }

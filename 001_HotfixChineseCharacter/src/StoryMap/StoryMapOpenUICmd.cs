@@ -30,7 +30,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
             // Only the locked-checkpoint screen gets extra handling; any other profile just opens
             // and closes the waiting bar.
-            if (profile == Main.UIs.WndCheckpointLocked)
+            if (profile == UIs.WndCheckpointLocked)
             {
                 await OpenLockedUi();
             }
@@ -95,12 +95,12 @@ namespace Hotfix.ChineseCharacter.StoryMap
             {
                 if (ChineseCharacterUtility.IsTV()) RemoteControlManager.IsShowCursor = false;
                 SendNotification(AppCmd.OPEN_WAITING_UI);
-                await AppCore.UI.ShowAsync(Main.UIs.WndLearnedLimit, new object[] { courseIndex });
+                await AppCore.UI.ShowAsync(UIs.WndLearnedLimit, new object[] { courseIndex });
                 gameProxy.SetLastEnterCheckpoint(null);
             }
             else
             {
-                await AppCore.UI.ShowAsync(Main.UIs.WndCheckpointLocked).SuppressCancellationThrow();
+                await AppCore.UI.ShowAsync(UIs.WndCheckpointLocked).SuppressCancellationThrow();
             }
         }
 

@@ -24,7 +24,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 SendNotification(AppCmd.OPEN_WAITING_UI);
                 SendNotification(AppCmd.COUNT_WAITING_UI, "展示测试");
                 //存在关卡测试数据则打开测试数据
-                await AppCore.UI.ShowAsync(Main.UIs.WndLearningTesting, args);
+                await AppCore.UI.ShowAsync(UIs.WndLearningTesting, args);
                 SendNotification(AppCmd.CLOSE_WAITING_UI);
             }
             else

@@ -593,7 +593,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 {
                     if (gameProxy.IsVip())
                     {
-                        SendNotification(StoryMapCmds.OPEN_UI, Main.UIs.WndCheckpointLocked);
+                        SendNotification(StoryMapCmds.OPEN_UI, UIs.WndCheckpointLocked);
                     }
                     else
                     {
@@ -607,14 +607,14 @@ namespace Hotfix.ChineseCharacter.StoryMap
                             SendNotification(AppCmd.COUNT_WAITING_UI, "展示首充弹窗");
                             // The last argument is true only for the first lesson after the free
                             // limit.
-                            AppCore.UI.ShowAsync(Main.UIs.WndSuperVip, StoryMapCmds.OPEN_MEMBER_CENTER,
+                            AppCore.UI.ShowAsync(UIs.WndSuperVip, StoryMapCmds.OPEN_MEMBER_CENTER,
                                 widget.Data.lessonId == gameProxy.GetFreeMaxCheckpointNum() + 1);
                         }
                     }
                 }
                 else
                 {
-                    SendNotification(StoryMapCmds.OPEN_UI, Main.UIs.WndCheckpointLocked);
+                    SendNotification(StoryMapCmds.OPEN_UI, UIs.WndCheckpointLocked);
                 }
                 if (widget.Data.checkpointType == StoryMapProxy.CheckpointType.普通关卡)
                 {
@@ -958,7 +958,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                     {
                         SendNotification(AppCmd.OPEN_WAITING_UI);
                         SendNotification(AppCmd.COUNT_WAITING_UI, "展示首充弹窗");
-                        AppCore.UI.ShowAsync(Main.UIs.WndSuperVip, StoryMapCmds.OPEN_MEMBER_CENTER);
+                        AppCore.UI.ShowAsync(UIs.WndSuperVip, StoryMapCmds.OPEN_MEMBER_CENTER);
                         return true;
                     }
                     else
@@ -972,7 +972,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                             {
                                 SendNotification(AppCmd.OPEN_WAITING_UI);
                                 SendNotification(AppCmd.COUNT_WAITING_UI, "展示续费弹窗");
-                                AppCore.UI.ShowAsync(Main.UIs.WndRenewVip, StoryMapCmds.OPEN_MEMBER_CENTER);
+                                AppCore.UI.ShowAsync(UIs.WndRenewVip, StoryMapCmds.OPEN_MEMBER_CENTER);
                                 return true;
                             }
                         }
@@ -982,7 +982,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                             {
                                 SendNotification(AppCmd.OPEN_WAITING_UI);
                                 SendNotification(AppCmd.COUNT_WAITING_UI, "展示续费弹窗");
-                                AppCore.UI.ShowAsync(Main.UIs.WndRenewVip, StoryMapCmds.OPEN_MEMBER_CENTER);
+                                AppCore.UI.ShowAsync(UIs.WndRenewVip, StoryMapCmds.OPEN_MEMBER_CENTER);
                                 return true;
                             }
                         }
@@ -1121,7 +1121,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 SendNotification(StoryMapCmds.HIDE_MAP_ACTIVITY);
                 SendNotification(AppCmd.OPEN_WAITING_UI);
                 SendNotification(AppCmd.COUNT_WAITING_UI, "展示测试报告");
-                await AppCore.UI.ShowAsync(Main.UIs.WndTestingReport,lessonId);
+                await AppCore.UI.ShowAsync(UIs.WndTestingReport,lessonId);
             }
             else
             {

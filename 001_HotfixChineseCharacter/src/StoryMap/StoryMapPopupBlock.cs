@@ -278,7 +278,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                     if (_mapProxy.IsOpenAnyUI() == false)
                     {
                         //播前复习界面
-                        await AppCore.UI.ShowAsync(Main.UIs.WndOldDataPanel);
+                        await AppCore.UI.ShowAsync(UIs.WndOldDataPanel);
                      }
                     FreeControl();
                     // Once review is chosen, control is freed and the guide starts even if another
@@ -345,7 +345,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                             WaitUiLoaded();
                             try
                             {
-                                await AppCore.UI.ShowAsync(Main.UIs.WndSpecialuserPush, pushConfig);
+                                await AppCore.UI.ShowAsync(UIs.WndSpecialuserPush, pushConfig);
                             }
                             catch (Exception exception)
                             {
@@ -397,7 +397,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             // follow-up, so only one of them frees control and continues the chain.
             if (_isLoaded) return;
             _isLoaded = true;
-            AppCore.UI.Close(Main.UIs.WndSpecialuserPush);
+            AppCore.UI.Close(UIs.WndSpecialuserPush);
             SendNotification("appcmd_close_waiting_ui");
             ShowMapActivity();
         }

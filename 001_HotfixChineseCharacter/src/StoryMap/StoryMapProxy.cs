@@ -274,7 +274,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
         public bool IsIgnoreDownloadView()
         {
             if(!ChineseCharacterUtility.IsPreinstall()) return true;
-            return !AppCore.UI.IsShowing(Main.UIs.WndDownloadView);
+            return !AppCore.UI.IsShowing(UIs.WndDownloadView);
         }
 
         /// <summary>
@@ -284,72 +284,72 @@ namespace Hotfix.ChineseCharacter.StoryMap
         public bool IsOpenAnyUI()
         {
             var pub = AppCore.UI;
-            if (pub.IsShowing(Main.UIs.WndDownloadView))
+            if (pub.IsShowing(UIs.WndDownloadView))
                 return true;
-            if (pub.IsShowing(Main.UIs.WndParentCenter))
+            if (pub.IsShowing(UIs.WndParentCenter))
                 return true;
-            if (pub.IsShowing(Main.UIs.WndNativeWaiting))
+            if (pub.IsShowing(UIs.WndNativeWaiting))
                 return true;
-            if (pub.IsShowing(Main.UIs.WndLessonInfo))
+            if (pub.IsShowing(UIs.WndLessonInfo))
                 return true;
-            if (pub.IsShowing(Main.UIs.WndLessonReport))
+            if (pub.IsShowing(UIs.WndLessonReport))
                 return true;
-            if (pub.IsShowing(Main.UIs.WndVerification))
+            if (pub.IsShowing(UIs.WndVerification))
                 return true;
-            if (pub.IsShowing(Main.UIs.WndChangeVerifyPassword))
+            if (pub.IsShowing(UIs.WndChangeVerifyPassword))
                 return true;
-            if (pub.IsShowing(Main.UIs.WndDownloadVc))
+            if (pub.IsShowing(UIs.WndDownloadVc))
                 return true;
-            if (pub.IsShowing(Main.UIs.WndTvQrCodeView))
+            if (pub.IsShowing(UIs.WndTvQrCodeView))
                 return true;
-            if (pub.IsShowing(Main.UIs.FrmMapDownload) 
-                || pub.IsShowing(Main.UIs.FrmDownloadFull)
-                || pub.IsShowing(Main.UIs.WndDownloadTip))
+            if (pub.IsShowing(UIs.FrmMapDownload)
+                || pub.IsShowing(UIs.FrmDownloadFull)
+                || pub.IsShowing(UIs.WndDownloadTip))
                 return true;
-            if (pub.IsShowing(Main.UIs.WndCheckpointLocked))
+            if (pub.IsShowing(UIs.WndCheckpointLocked))
                 return true;
-            if (pub.IsShowing(Main.UIs.WndCoursePlan) || pub.IsShowing(Main.UIs.WndPlanCheck))
+            if (pub.IsShowing(UIs.WndCoursePlan) || pub.IsShowing(UIs.WndPlanCheck))
                 return true;
-            if (pub.IsShowing(Main.UIs.WndAwardEncouragement))
+            if (pub.IsShowing(UIs.WndAwardEncouragement))
                 return true;
-            if (pub.IsShowing(Main.UIs.WndAwardWall))
+            if (pub.IsShowing(UIs.WndAwardWall))
                 return true;
-            if (pub.IsShowing(Main.UIs.FrmSkipTablePage))
+            if (pub.IsShowing(UIs.FrmSkipTablePage))
                 return true;
-            if (pub.IsShowing(Main.UIs.WndOldDataPanel))
+            if (pub.IsShowing(UIs.WndOldDataPanel))
                 return true;
-            if (pub.IsShowing(Main.UIs.WndRenewVip) || pub.IsShowing(Main.UIs.WndSuperVip))
+            if (pub.IsShowing(UIs.WndRenewVip) || pub.IsShowing(UIs.WndSuperVip))
                 return true;
-            if (pub.IsShowing(Main.UIs.WndSettingAgeView))
+            if (pub.IsShowing(UIs.WndSettingAgeView))
                 return true;
-            if (pub.IsShowing(Main.UIs.WndMessageTip))
+            if (pub.IsShowing(UIs.WndMessageTip))
                 return true;
-            if (pub.IsShowing(Main.UIs.WndParentTip))
+            if (pub.IsShowing(UIs.WndParentTip))
                 return true;
-            if (pub.IsShowing(Main.UIs.WndOfflineTip))
+            if (pub.IsShowing(UIs.WndOfflineTip))
                 return true;
-            if (pub.IsShowing(Main.UIs.WndChooseBaby))
+            if (pub.IsShowing(UIs.WndChooseBaby))
                 return true;
-            if (pub.IsShowing(Main.UIs.WndShareResult))
+            if (pub.IsShowing(UIs.WndShareResult))
                 return true;
-            if (pub.IsShowing(Main.UIs.WndSharePushPop))
+            if (pub.IsShowing(UIs.WndSharePushPop))
                 return true;
-            if (pub.IsShowing(Main.UIs.FrmUnitTest) || pub.IsShowing(Main.UIs.WndTestingReport))
+            if (pub.IsShowing(UIs.FrmUnitTest) || pub.IsShowing(UIs.WndTestingReport))
                 return true;
-            if (pub.IsShowing(Main.UIs.WndHeadSelect))
+            if (pub.IsShowing(UIs.WndHeadSelect))
                 return true;
-            if (pub.IsShowing(Main.UIs.FrmCustomerCenter))
+            if (pub.IsShowing(UIs.FrmCustomerCenter))
                 return true;
-            if (pub.IsShowing(Main.UIs.WndLearningTesting))
+            if (pub.IsShowing(UIs.WndLearningTesting))
                 return true;
-            if(pub.IsShowing(Main.UIs.WndArCardShowing) || pub.IsShowing(Main.UIs.WndArCardScan) || pub.IsShowing(Main.UIs.WndArCardChoose))
+            if(pub.IsShowing(UIs.WndArCardShowing) || pub.IsShowing(UIs.WndArCardScan) || pub.IsShowing(UIs.WndArCardChoose))
                 return true;
-            if (pub.IsShowing(Main.UIs.WndStoryMapVipDisplayBoss))
+            if (pub.IsShowing(UIs.WndStoryMapVipDisplayBoss))
                 return true;
-            if(pub.IsShowing(Main.UIs.WndLearnedLimit))
+            if(pub.IsShowing(UIs.WndLearnedLimit))
                 return true;
             //开通VIP按钮
-            if (pub.IsShowing(Main.UIs.WndSpecialuserPush))
+            if (pub.IsShowing(UIs.WndSpecialuserPush))
                 return true;
             return false;
         }

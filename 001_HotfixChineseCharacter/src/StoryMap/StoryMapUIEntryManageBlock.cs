@@ -155,7 +155,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             _leftDownRect = _view?.LeftDown.GetComponent<RectTransform>();
             _mapProxy = AppCore.Facade.GetProxy<StoryMapProxy>("StoryMapProxy");
             _downloadProxy = AppCore.Facade.GetProxy<SegmentDownloadProxy>("SegmentDownloadProxy");
-            AppCore.UI.Show(Main.UIs.FrmEntryMenu);
+            AppCore.UI.Show(UIs.FrmEntryMenu);
             SendNotification(EntryMenuCmd.INIT_ENTRY_MENU_BUTTON);
             SendNotification(EntryMenuCmd.SET_RIGHT_DOWN_BUTTON, true);
             // The duration is 0, so the menu appears already in place with no animation.

@@ -125,7 +125,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 case "appcmd_check_force_transition_data_success":
                     //重新加载
                     _isNeedRefresh = true;
-                    AppCore.UI.Hide(Main.UIs.WndHelpContent);
+                    AppCore.UI.Hide(UIs.WndHelpContent);
                     OnClickBackButton();
                     break;
                 case "appcmd_force_logout":
@@ -406,7 +406,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
         private void OnClickOtherWay()
         {
-            AppCore.UI.Show(Main.UIs.WndLocalCustom);
+            AppCore.UI.Show(UIs.WndLocalCustom);
         }
 
         private void OnClickFeedback()
@@ -449,7 +449,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
             _isShow = false;
             _view.VideoButton_Widget.Cancel();
-            AppCore.UI.Hide(Main.UIs.FrmCustomerCenter);
+            AppCore.UI.Hide(UIs.FrmCustomerCenter);
             _timeHandler?.Stop();
             SendNotification("storymapcmds_character_tip_show", true);
             _sharjahEventProxy.SendFinishModule(SharjahEventProxy.ModuleType.客服中心);
@@ -665,7 +665,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                     break;
                 default:
                     SendNotification("appcmd_open_waiting_ui");
-                    await AppCore.UI.ShowAsync(Main.UIs.WndHelpContent, item.Data.localQuestion).SuppressCancellationThrow();
+                    await AppCore.UI.ShowAsync(UIs.WndHelpContent, item.Data.localQuestion).SuppressCancellationThrow();
                     break;
             }
         }

@@ -532,8 +532,8 @@ namespace Hotfix.ChineseCharacter.StoryMap
 			assetProxy.CheckLoadKaiFont();
 			// The segment catalog must be loaded before the customer center form is shown, because
 			// its assets live in that segment.
-			await assetProxy.LoadSegmentCatalog("storymapuiaddition", ProjectID.Main);
-			await AppCore.UI.ShowAsync(Main.UIs.FrmCustomerCenter);
+			await assetProxy.LoadSegmentCatalog("storymapuiaddition");
+			await AppCore.UI.ShowAsync(UIs.FrmCustomerCenter);
 		}
 		
 		private void ShowMapActivity()

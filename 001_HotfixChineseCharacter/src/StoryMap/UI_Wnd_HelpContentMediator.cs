@@ -186,7 +186,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             // The guard makes Back, Escape and topic links hide the screen only once per showing.
             if (!_isShow) return;
             _isShow = false;
-            AppCore.UI.Hide(Main.UIs.WndHelpContent);
+            AppCore.UI.Hide(UIs.WndHelpContent);
             if (ChineseCharacterUtility.IsOpenBackButton())
             {
                 App.Main.EscapeHandler.UnRegisterHandler(OnPressEscape);
@@ -197,7 +197,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
         {
             // Escape is always reported as handled, even while the waiting UI is up or the screen
             // is not ready, so it does not reach other handlers at those times.
-            if (AppCore.UI.IsShowing(Main.UIs.WndNativeWaiting) || !_isShow) return true;
+            if (AppCore.UI.IsShowing(UIs.WndNativeWaiting) || !_isShow) return true;
             OnClickBackButton();
             return true;
         }

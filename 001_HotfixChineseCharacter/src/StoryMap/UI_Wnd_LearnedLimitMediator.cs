@@ -310,7 +310,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 return;
             // The scene is not entered while the parental check or the limit-setting window is
             // open over this one.
-            if (AppCore.UI.IsShowing(Main.UIs.WndVerification) || AppCore.UI.IsShowing(Main.UIs.WndLessonLimit))
+            if (AppCore.UI.IsShowing(UIs.WndVerification) || AppCore.UI.IsShowing(UIs.WndLessonLimit))
                 return;
             _currentReviewItemWidget?.EnterScene();
             _sharjahEventProxy.SendLevelRestrictions("跳转");
@@ -352,7 +352,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
         private void ShowLearnedSpeedWnd()
         {
             _sharjahEventProxy.SendLevelRestrictions(SharjahDataSend.去设置);
-            AppCore.UI.Show(Main.UIs.WndLessonLimit, _lessonId);
+            AppCore.UI.Show(UIs.WndLessonLimit, _lessonId);
         }
 
         private void LoadBackButton()
@@ -382,7 +382,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             SendNotification(StoryMapCmds.SHOW_MAP_ACTIVITY);
             _audioPlaybackInfo?.Stop();
             _sharjahEventProxy.SendLevelRestrictions(SharjahDataSend.关闭);
-            AppCore.UI.Close(Main.UIs.WndLearnedLimit);
+            AppCore.UI.Close(UIs.WndLearnedLimit);
             if (ChineseCharacterUtility.IsOpenBackButton())
             {
                 EscapeHandler.UnRegisterHandler(OnPressEscape);

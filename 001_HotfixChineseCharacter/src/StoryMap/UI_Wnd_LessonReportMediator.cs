@@ -313,7 +313,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             }
             else
             {
-                AppCore.UI.Show(Main.UIs.WndLessonInfo);
+                AppCore.UI.Show(UIs.WndLessonInfo);
                 Audio.Voice.StopAll(false, true);
                 
                 //关闭学习报告

@@ -286,7 +286,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             }
 
             UnBindTVButton();
-            AppCore.UI.Close(Main.UIs.WndOldDataPanel);
+            AppCore.UI.Close(UIs.WndOldDataPanel);
             _tweener?.Kill();
            
             if (_waitCoroutineID != null)
@@ -634,7 +634,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 
                 // The prompt is skipped while a verification window is open, but the repeat timer
                 // below is still scheduled.
-                if (!AppCore.UI.IsShowing(Main.UIs.WndVerification) && !AppCore.UI.IsShowing(Main.UIs.WndChangeVerifyPassword))
+                if (!AppCore.UI.IsShowing(UIs.WndVerification) && !AppCore.UI.IsShowing(UIs.WndChangeVerifyPassword))
                 {
                     IAudioPlaybackInfo info = null;
                     var gameType = _exDataProxy.GetCurItemType();
@@ -829,7 +829,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 return;
             }
 
-            if (AppCore.UI.IsShowing(Main.UIs.WndVerification) || AppCore.UI.IsShowing(Main.UIs.WndChangeVerifyPassword))
+            if (AppCore.UI.IsShowing(UIs.WndVerification) || AppCore.UI.IsShowing(UIs.WndChangeVerifyPassword))
             {
                 return;
             }

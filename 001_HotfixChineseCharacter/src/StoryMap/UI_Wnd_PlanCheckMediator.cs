@@ -129,7 +129,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             // Stops the delayed voice prompt if it already started; it is null when closed before
             // the delay ended.
             _audioInfo?.Stop(false, true);
-            AppCore.UI.Close(Main.UIs.WndPlanCheck);
+            AppCore.UI.Close(UIs.WndPlanCheck);
             SendNotification("storymapcmds_show_map_activity");
             // Leaving the module is reported here, pairing with the enter report sent in OnShowed.
             _sharjahProxy.SendFinishModule(SharjahEventProxy.ModuleType.学习阶段);

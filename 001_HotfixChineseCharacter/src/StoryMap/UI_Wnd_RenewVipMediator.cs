@@ -575,7 +575,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
         private void OnClickCloseBtn()
         {
             _view.ShareButtonWidget.Cancel();
-            AppCore.UI.Hide(Main.UIs.WndRenewVip);
+            AppCore.UI.Hide(UIs.WndRenewVip);
             SendNotification("storymapcmds_show_map_activity");
             SendNotification("storymapcmds_check_learning_icon_state");
             _sharjahEvent.SendMapPopResults(SharjahEventProxy.WindowType.续费弹窗, SharjahEventProxy.WindowCloseType.关闭);

@@ -443,11 +443,11 @@ namespace Hotfix.ChineseCharacter.StoryMap
         // A load failure only hides the window, while a user action closes it.
         if (isFail)
         {
-            AppCore.UI.Hide(Main.UIs.WndSpecialuserPush);
+            AppCore.UI.Hide(UIs.WndSpecialuserPush);
         }
         else
         {
-            AppCore.UI.Close(Main.UIs.WndSpecialuserPush);
+            AppCore.UI.Close(UIs.WndSpecialuserPush);
         }
 
         // Restores the map activity that OnShowed hid.

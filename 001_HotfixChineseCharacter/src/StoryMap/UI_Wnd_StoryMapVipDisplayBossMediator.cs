@@ -421,7 +421,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
         {
             _view.Mask.SetActive(false);
             SendNotification("audioplaymanagercmds_unpause_bgm");
-            AppCore.UI.Close(Main.UIs.WndStoryMapVipDisplayBoss);
+            AppCore.UI.Close(UIs.WndStoryMapVipDisplayBoss);
         }
 
         private void LoadFail()

@@ -548,7 +548,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 _audioPlaybackInfo.Stop(false, true);
             }
 
-            AppCore.UI.Hide(Main.UIs.WndSuperVip);
+            AppCore.UI.Hide(UIs.WndSuperVip);
             if (_view.data.Length > 2)
             {
                 SendNotification((string)_view.data[2]);

@@ -607,7 +607,7 @@ namespace Hotfix.ChineseCharacter.StudyWindow
                         break;
                     }
                 }
-                AppCore.UI.Show(Main.UIs.WndGuide);
+                AppCore.UI.Show(UIs.WndGuide);
                 //播放引导
                 AppCore.Facade.SendNotification("appcmd_show_drag_guide",start,end);
             }

@@ -144,7 +144,7 @@ namespace Hotfix.ChineseCharacter.StudyWindow
             // closing so the caller can continue.
             if (this._words == null || this._words.Length == 0)
             {
-                AppCore.UI.Hide(Main.UIs.WndSettlementStudyPage);
+                AppCore.UI.Hide(UIs.WndSettlementStudyPage);
                 this.SendNotification("_segmentsettlementcmds_close_settlement_study_window");
                 return;
             }
@@ -326,7 +326,7 @@ namespace Hotfix.ChineseCharacter.StudyWindow
 
             // Hides first, then opens the follow-up checks, then tells the settlement flow this
             // window has closed.
-            AppCore.UI.Hide(Main.UIs.WndSettlementStudyPage);
+            AppCore.UI.Hide(UIs.WndSettlementStudyPage);
             // 开启新的自然拼读和笔顺检查窗口
             AppCore.Facade.SendNotification("homelandholidaycmds_open_all_settlement_check");
 

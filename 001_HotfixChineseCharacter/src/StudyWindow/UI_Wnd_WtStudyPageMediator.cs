@@ -595,7 +595,7 @@ namespace Hotfix.ChineseCharacter.StudyWindow
             SendNotification(AppCmd.OPEN_WAITING_UI);
             await AppCore.Facade.GetProxy<AssetUtilityProxy>(AssetUtilityProxy.NAME).LoadSegmentCatalog("comaddition", ProjectID.Main).SuppressCancellationThrow();
             
-            await AppCore.UI.ShowAsync(Main.UIs.FrmMapDownload,
+            await AppCore.UI.ShowAsync(UIs.FrmMapDownload,
                 AppCore.Facade.GetProxy<ConfigProxy>("CommonProxy").ConvertToChapter(_lesson),
                 false,
                 _segs.ToArray(), SharjahEventProxy.DownloadModule.识字表);

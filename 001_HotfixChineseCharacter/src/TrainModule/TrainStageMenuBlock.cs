@@ -431,7 +431,7 @@ namespace Hotfix.ChineseCharacter.TrainModule
 
         private void AutoEnter(int checkpoint)
         {
-            if (!AppCore.UI.IsShowing(Main.UIs.FrmTrainMainPage))
+            if (!AppCore.UI.IsShowing(UIs.FrmTrainMainPage))
             {
                 return;
             }

@@ -62,7 +62,7 @@ namespace Hotfix.ChineseCharacter.UnitExam {
                 case UnitExamCmds.PREPARING_TO_ANSWER:
                     this._unitExamProxy.InitBlood();
                     this._enemyTrans.SetTransformInfo("fight");
-                    AppCore.UI.Show(Main.UIs.WndUnitExamEnemy);
+                    AppCore.UI.Show(UIs.WndUnitExamEnemy);
                     // Health values are reset and the window shown before the health bar UI is
                     // told which transform to follow.
                     SendNotification(ExamEnemyPartCmds.INIT_ENEMY_BLOOD_UI,this._enemyTrans);

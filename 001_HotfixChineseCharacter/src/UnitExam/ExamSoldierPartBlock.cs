@@ -60,7 +60,7 @@ namespace Hotfix.ChineseCharacter.UnitExam
                     _soldierWidget?.ShowCharacter();
                     // This block and the enemy block both reset health on PREPARING_TO_ANSWER.
                     this._unitExamProxy.InitBlood();
-                    AppCore.UI.Show(Main.UIs.WndUnitExamSoldier);
+                    AppCore.UI.Show(UIs.WndUnitExamSoldier);
                     SendNotification(ExamSoldierPartCmds.INIT_SOLDIER_BLOOD_UI,_soldierTrans);
                     break;
 

@@ -98,7 +98,7 @@ namespace Hotfix.ChineseCharacter.UnitExam
                     GameOver();
                     // The fail window opens only after the battle UI and the characters have been
                     // cleared.
-                    AppCore.UI.Show(Main.UIs.WndAnswerFail);
+                    AppCore.UI.Show(UIs.WndAnswerFail);
                     break;
 
                 case UnitExamCmds.GAME_RESTART:
@@ -207,10 +207,10 @@ namespace Hotfix.ChineseCharacter.UnitExam
 
         private void GameOver()
         {
-            AppCore.UI.Hide(Main.UIs.FrmExamBack);
-            AppCore.UI.Close(Main.UIs.WndUnitExamPanel);
-            AppCore.UI.Close(Main.UIs.WndUnitExamSoldier);
-            AppCore.UI.Close(Main.UIs.WndUnitExamEnemy);
+            AppCore.UI.Hide(UIs.FrmExamBack);
+            AppCore.UI.Close(UIs.WndUnitExamPanel);
+            AppCore.UI.Close(UIs.WndUnitExamSoldier);
+            AppCore.UI.Close(UIs.WndUnitExamEnemy);
             // This assumes LoadSoldierPart and LoadEnemyPart have already set both transforms.
             _soldierTrans.gameObject.SetActive(false);
             _enemyTrans.gameObject.SetActive(false);
@@ -365,7 +365,7 @@ namespace Hotfix.ChineseCharacter.UnitExam
         async UniTaskVoid LoadCallBack()
         {
             SendNotification("audioplaymanagercmds_play_fade_in_bgm", "unitexam.seg/audio/bgm/bgmcgboss01060.ogg", BgmAudioType.Battle, 0f, 0.5f);
-            AppCore.UI.Show(Main.UIs.FrmExamBack, true);
+            AppCore.UI.Show(UIs.FrmExamBack, true);
             // The camera starts at the "entrance" mark for the boss entrance. It moves to "fight"
             // only once the white mask has been showing for 0.4 s.
             _unitExamProxy.MainCam.transform.SetTransformInfo("entrance");
@@ -403,7 +403,7 @@ namespace Hotfix.ChineseCharacter.UnitExam
             canceled = await UniTask.DelaySeconds(0.8f, false, PlayerLoopTiming.Update, Token).SuppressCancellationThrow();
             if (canceled || Destroyed) return;
 
-            AppCore.UI.Show(Main.UIs.FrmWhiteMask);
+            AppCore.UI.Show(UIs.FrmWhiteMask);
             canceled = await UniTask.DelaySeconds(0.4f, false, PlayerLoopTiming.Update, Token).SuppressCancellationThrow();
             if (canceled || Destroyed) return;
             _unitExamProxy.MainCam.transform.SetTransformInfo("fight");
@@ -459,7 +459,7 @@ namespace Hotfix.ChineseCharacter.UnitExam
         {
             // The panel must finish showing before SHOW_ANSWER_PANEL is sent, or the notice would
             // reach a panel that is not ready.
-            await AppCore.UI.ShowAsync(Main.UIs.WndUnitExamPanel);
+            await AppCore.UI.ShowAsync(UIs.WndUnitExamPanel);
             AppCore.Facade.SendNotification(UnitExamCmds.SHOW_ANSWER_PANEL);
         }
 

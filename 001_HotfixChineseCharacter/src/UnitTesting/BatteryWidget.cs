@@ -144,7 +144,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             // set there.
             PreLoadBullet();
 
-            await AppCore.UI.ShowAsync(Main.UIs.WndHPBar);
+            await AppCore.UI.ShowAsync(UIs.WndHPBar);
         }
 
         private async void LoadGuideFinger()

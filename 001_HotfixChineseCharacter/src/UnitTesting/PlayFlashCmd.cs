@@ -10,9 +10,9 @@ namespace Hotfix.ChineseCharacter.UnitTesting
 
             // Shows the flash window only if it is not open yet, so repeated flashes reuse one
             // window.
-            if (!AppCore.UI.Exists(Main.UIs.WndFlash))
+            if (!AppCore.UI.Exists(UIs.WndFlash))
             {
-                AppCore.UI.Show(Main.UIs.WndFlash);
+                AppCore.UI.Show(UIs.WndFlash);
             }
             AppCore.Facade.SendNotification(UnitTestingDrivingBaseCmds.PLAY_FLASH_PRIVATE, arg);
         }

@@ -358,7 +358,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         {
             if (ChineseCharacterUtility.IsTV())
             {
-                await AppCore.UI.ShowAsync(Main.UIs.WndPlayerInput, new object[] { true });
+                await AppCore.UI.ShowAsync(UIs.WndPlayerInput, new object[] { true });
                 // The widget may be disposed while the window is shown asynchronously. Without
                 // this check, callbacks would be registered on a dead widget.
                 if (IsDisposed) return;

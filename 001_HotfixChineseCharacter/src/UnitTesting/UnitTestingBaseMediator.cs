@@ -173,7 +173,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                     break;
 
             }
-            AppCore.UI.ShowAsync(Main.UIs.WndContinuousLikes);
+            AppCore.UI.ShowAsync(UIs.WndContinuousLikes);
         }
 
         //------------------------------------------------------------------- 基础
@@ -214,7 +214,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         // 加载UI 的实际逻辑
         protected async UniTask LoadUI()
         {
-            await AppCore.UI.ShowAsync(Main.UIs.FrmUnitTest);
+            await AppCore.UI.ShowAsync(UIs.FrmUnitTest);
             // Each await in this chain is followed by a Destroyed check so no further UI is shown
             // for a removed scene.
             if (Destroyed)
@@ -223,7 +223,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             await AppCore.UI.ShowAsync(UIs.WndGuide);
             if (Destroyed)
                 return;
-            await AppCore.UI.ShowAsync(Main.UIs.WndPlayerInfo);
+            await AppCore.UI.ShowAsync(UIs.WndPlayerInfo);
             if (Destroyed)
                 return;
             if (AppCore.Facade.GetProxy<GameProxy>().isFromConnectCourse)
@@ -232,7 +232,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             }
             else
             {
-                await AppCore.UI.ShowAsync(Main.UIs.FrmBack, true, false, IsDrawCard());
+                await AppCore.UI.ShowAsync(UIs.FrmBack, true, false, IsDrawCard());
             }
             if (Destroyed)
                 return;
@@ -246,7 +246,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             // course catalog.
             if (AppCore.Facade.GetProxy<GameProxy>().RepeatPlay())
             {
-                AppCore.UI.ShowAsync(Main.UIs.FrmBack, true, false);
+                AppCore.UI.ShowAsync(UIs.FrmBack, true, false);
                 return;
             }
             var (isCanceled, loadSuccess) = await AppCore.Facade.GetProxy<AssetUtilityProxy>()
@@ -256,11 +256,11 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 return;
             if (loadSuccess)
             {
-                await AppCore.UI.ShowAsync(Main.UIs.FrmConnectingCoursesBack, true);
+                await AppCore.UI.ShowAsync(UIs.FrmConnectingCoursesBack, true);
             }
             else
             {
-                AppCore.UI.ShowAsync(Main.UIs.FrmBack, true, false);
+                AppCore.UI.ShowAsync(UIs.FrmBack, true, false);
             }
         }
 
@@ -272,7 +272,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         // 加载答题面板
         protected async void LoadAnsPanel()
         {
-            await AppCore.UI.ShowAsync(Main.UIs.WndAnswerPanel);
+            await AppCore.UI.ShowAsync(UIs.WndAnswerPanel);
             SendNotification(SegmentUnitTestingCmds.INIT_ANSWER_PANEL, (Action<bool>) EndQuestionCallback);
         }
 
@@ -514,17 +514,17 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             // route.
             _isShowSettlement = true;
             // 关闭单元测试界面
-            AppCore.UI.Close(Main.UIs.FrmUnitTest);
+            AppCore.UI.Close(UIs.FrmUnitTest);
             // 关闭"返回"
-            AppCore.UI.Close(Main.UIs.FrmBack);
-            AppCore.UI.Close(Main.UIs.FrmConnectingCoursesBack);
+            AppCore.UI.Close(UIs.FrmBack);
+            AppCore.UI.Close(UIs.FrmConnectingCoursesBack);
             // 断开“答题按钮”
-            AppCore.UI.Close(Main.UIs.WndAnswerPanel);
+            AppCore.UI.Close(UIs.WndAnswerPanel);
             AppCore.UI.Close(UIs.WndGuide);
-            AppCore.UI.Close(Main.UIs.WndContinuousLikes);
+            AppCore.UI.Close(UIs.WndContinuousLikes);
             if (_isAR)
             {
-                AppCore.UI.Close(Main.UIs.WndQuestionPanelAR);
+                AppCore.UI.Close(UIs.WndQuestionPanelAR);
             }
             SettlementData data = new SettlementData();
             switch (_unitTestingProxy.EntranceType)
@@ -655,7 +655,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 {
                     ShowSettlement(data, DrawCardType.新字测试);
                 };
-                AppCore.UI.Show(Main.UIs.WndDrawCards, new ShowDrawCardArgs
+                AppCore.UI.Show(UIs.WndDrawCards, new ShowDrawCardArgs
                 {
                     drawType = DrawCardType.新字测试,
                     drawFinishAction = drawFinish,
@@ -672,7 +672,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 // of 0 gives NaN, which fails the test and goes straight to settlement.
                 if (data.rightCount / (float)data.sum >= 0.5f)
                 {
-                    AppCore.UI.Show(Main.UIs.WndDrawCards, new ShowDrawCardArgs
+                    AppCore.UI.Show(UIs.WndDrawCards, new ShowDrawCardArgs
                     {
                         drawType = DrawCardType.精灵岛推送,
                         drawFinishAction = drawFinish,
@@ -694,7 +694,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             SendNotification(AppCmd.OPEN_WAITING_UI);
             // 截图
             Sprite screenShotResult = ChineseCharacterUtility.TakeScenePhoto(_mainCamera, "测试");
-            await AppCore.UI.ShowAsync(Main.UIs.WndAllSettlement, data, screenShotResult).SuppressCancellationThrow();
+            await AppCore.UI.ShowAsync(UIs.WndAllSettlement, data, screenShotResult).SuppressCancellationThrow();
             // The back mask is only hidden when coming from a card draw.
             if (drawCardType != DrawCardType.Null) // 当抽到卡牌后再show且关闭遮罩
             {

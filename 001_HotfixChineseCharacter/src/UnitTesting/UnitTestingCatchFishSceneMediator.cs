@@ -58,7 +58,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
 
             if (_isAR)
             {
-                AppCore.UI.Show(Main.UIs.WndQuestionPanelAR);
+                AppCore.UI.Show(UIs.WndQuestionPanelAR);
                 _view.WordCamera.gameObject.SetActive(false);
                 return;
             }
@@ -84,10 +84,10 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         {
             if (_isAR)
             {
-                AppCore.UI?.Hide(Main.UIs.WndQuestionPanelAR);
+                AppCore.UI?.Hide(UIs.WndQuestionPanelAR);
             }
 
-            AppCore.UI?.Hide(Main.UIs.WndUnitCatchFish);
+            AppCore.UI?.Hide(UIs.WndUnitCatchFish);
             RemoveEvent();
         }
 
@@ -649,7 +649,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         /// </summary>
         async void LoadObj()
         {
-            await AppCore.UI.ShowAsync(Main.UIs.WndUnitCatchFish).SuppressCancellationThrow();
+            await AppCore.UI.ShowAsync(UIs.WndUnitCatchFish).SuppressCancellationThrow();
             await LoadTaiyi().SuppressCancellationThrow();
             StartGame();
         }

@@ -238,7 +238,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         /// </summary>
         private async UniTask LoadOtherAssets(System.Threading.CancellationToken token)
         {
-            AppCore.UI.ShowAsync(Main.UIs.WndDriving).Forget();
+            AppCore.UI.ShowAsync(UIs.WndDriving).Forget();
             await LoadPath(token);
             await LoadStartPoint(token);
             LoadEndingLine(token).Forget();

@@ -22,7 +22,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         }
         public override void ManualBindUI()
         {
-            UIManager.BindUI(_view.UI_Frm_ScreenMask.transform, typeof(UI_Frm_ScreenMaskView), Main.UIs.FrmScreenMask);
+            UIManager.BindUI(_view.UI_Frm_ScreenMask.transform, typeof(UI_Frm_ScreenMaskView), UIs.FrmScreenMask);
         }
         public override List<IProxy> RegisterProxies()
         {

@@ -258,7 +258,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         /// </summary>
         private async void LoadWndFinishEffect()
         {
-            await AppCore.UI.ShowAsync(Main.UIs.WndFinishEffect);
+            await AppCore.UI.ShowAsync(UIs.WndFinishEffect);
         }
 
         /// <summary>
@@ -267,9 +267,9 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         private void LoadWndSkewerImagineBox()
         {
             if (_isAR)
-                AppCore.UI.Show(Main.UIs.WndQuestionPanelAR);
+                AppCore.UI.Show(UIs.WndQuestionPanelAR);
             else
-                AppCore.UI.Show(Main.UIs.WndSkewerImagineBox);
+                AppCore.UI.Show(UIs.WndSkewerImagineBox);
         }
 
         #region 核心烤串流程
@@ -1132,11 +1132,11 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         {
             if (_isAR)
             {
-                AppCore.UI?.Hide(Main.UIs.WndQuestionPanelAR);
+                AppCore.UI?.Hide(UIs.WndQuestionPanelAR);
             }
             else
             {
-                AppCore.UI?.Hide(Main.UIs.WndSkewerImagineBox);
+                AppCore.UI?.Hide(UIs.WndSkewerImagineBox);
             }
         }
         protected override void HideSceneObj()

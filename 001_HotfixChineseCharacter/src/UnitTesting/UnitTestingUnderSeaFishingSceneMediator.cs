@@ -71,7 +71,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         public override void ManualBindUI()
         {
             UIManager.BindUI(_view.UI_Frm_ScreenMask.transform, typeof(UI_Frm_ScreenMaskView),
-                Main.UIs.FrmScreenMask);
+                UIs.FrmScreenMask);
         }
 
         public override List<IProxy> RegisterProxies()
@@ -129,7 +129,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         {
             RegisterBlock<UtUfFishBlock>(_view);
             _duobaoWidget = AddWidget<UtUfDuobaoWidget>(_view.Duo_bao.transform);
-            AppCore.UI.Show(Main.UIs.WndUnderSeaFishingImagineBox);
+            AppCore.UI.Show(UIs.WndUnderSeaFishingImagineBox);
             //添加练习题统计
             _proxy = AppCore.Facade.GetProxy<UnitTestingProxy>("UnitTestingProxy");
             // Marks the shared test proxy so it knows this session is the under-sea fishing mode.
@@ -218,7 +218,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             }
             else
             {
-                AppCore.UI.Show(Main.UIs.WndUnderSeaFishingImagineBox);
+                AppCore.UI.Show(UIs.WndUnderSeaFishingImagineBox);
                 SendNotification("unittestingunderseafishingcmds_show_question", true);
             }
 

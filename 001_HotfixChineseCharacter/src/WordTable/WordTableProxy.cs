@@ -101,7 +101,7 @@ namespace Hotfix.ChineseCharacter.WordTable
                 }
 
                 // 单字介绍页打开状态下不可点击
-                if (AppCore.UI.IsShowing(Main.UIs.WndWtStudyPage)) return false;
+                if (AppCore.UI.IsShowing(UIs.WndWtStudyPage)) return false;
             }
 
             return true;

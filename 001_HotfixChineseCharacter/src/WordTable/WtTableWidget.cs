@@ -563,7 +563,7 @@ namespace Hotfix.ChineseCharacter.WordTable
         void SearchBar()
         {
             if (_searchInput.text == string.Empty) return;
-            if (AppCore.UI.IsShowing(Main.UIs.WndWtStudyPage))
+            if (AppCore.UI.IsShowing(UIs.WndWtStudyPage))
             {
                 _searchInput.text = string.Empty;
                 return; // 学习弹框打开禁止搜索

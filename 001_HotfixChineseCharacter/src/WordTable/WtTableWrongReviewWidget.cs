@@ -111,11 +111,11 @@ namespace Hotfix.ChineseCharacter.WordTable
             _isDownloading = true;
             AppCore.Facade.SendNotification("appcmd_open_waiting_ui");
             var tr = await AppCore.Facade.GetProxy<AssetUtilityProxy>("AssetUtilityProxy")
-                .LoadSegmentCatalog("comaddition", ProjectID.Main)
+                .LoadSegmentCatalog("comaddition")
                 .SuppressCancellationThrow();
             // Review starts in OnFinishMapDownloadView, not here; this only opens the download
             // view.
-            await AppCore.UI.ShowAsync(Main.UIs.FrmMapDownload, AppCore.Facade.GetProxy<ConfigProxy>("CommonProxy").ConvertToChapter(1), false,_segments, SharjahEventProxy.DownloadModule.识字表);
+            await AppCore.UI.ShowAsync(UIs.FrmMapDownload, AppCore.Facade.GetProxy<ConfigProxy>("CommonProxy").ConvertToChapter(1), false,_segments, SharjahEventProxy.DownloadModule.识字表);
         }
 
         /// <summary>

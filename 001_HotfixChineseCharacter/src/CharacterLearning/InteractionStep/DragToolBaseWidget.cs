@@ -153,7 +153,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep
         /// passes null instead of pointer data.
         /// </summary>
         public void AddCallbacks(Action<PointerEventData> onDownCallback, Action<PointerEventData> onDragCallback,
-            Action<PointerEventData> onUpCallback)
+            Action<PointerEventData> onUpCallback = null)
         {
             _onDownCallback += onDownCallback;
             _onDragCallback += onDragCallback;

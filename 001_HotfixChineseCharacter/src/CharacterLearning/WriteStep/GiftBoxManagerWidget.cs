@@ -249,7 +249,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
                         _currentSide++;
                         _currentUnlockIndex = 0;
                         // The 0.3 s delay lets the lock effect play before the box rotates.
-                        RefSObject.Invoke(() => { Turn(); }, 0.3f);
+                        RefSObject.Invoke(0.3f, () => { Turn(); });
                     }
                 }
             }

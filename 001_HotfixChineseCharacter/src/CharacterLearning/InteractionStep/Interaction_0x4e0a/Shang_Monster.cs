@@ -104,10 +104,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 			_parent = parent;
 			// MonsterShow and the ShowMonster watchers run side by side, so each monster turns
 			// visible only partway through its pop-in tween.
-			ChineseCharacterUtility.StartCor(RefSObject, MonsterShow());
+			RefSObject.StartCor(MonsterShow());
 			for (int i = 0; i < _monsters.Count; i++)
 			{
-				ChineseCharacterUtility.StartCor(RefSObject, ShowMonster(2f, _monsters[i].transform));
+				RefSObject.StartCor(ShowMonster(2f, _monsters[i].transform));
 			}
 			
 		}
@@ -182,7 +182,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 		public void Hit()
 		{
 			IsMonstMove = false;
-			ChineseCharacterUtility.StartCor(RefSObject, HitMonster());
+			RefSObject.StartCor(HitMonster());
 		}
 
 		public bool IsClear()
@@ -243,7 +243,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 					// crossed, not on every frame spent beyond it.
 					if (_direction == 1)
 					{
-						ChineseCharacterUtility.StartCor(RefSObject, CrashJump());
+						RefSObject.StartCor(CrashJump());
 					}
 					_direction = -1;
 				}
@@ -251,7 +251,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 				{
 					if (_direction == -1)
 					{
-						ChineseCharacterUtility.StartCor(RefSObject, CrashJump());
+						RefSObject.StartCor(CrashJump());
 					}
 					_direction = 1;
 				}

@@ -102,7 +102,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.StartInteraction();
             SendNotification("scenecameracmds_enable_prop_camera");
-            ChineseCharacterUtility.StartCor(RefSObject, StartTalk());
+            RefSObject.StartCor(StartTalk());
         }
 
         /// <summary>
@@ -145,7 +145,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         void OnFinish()
         {
-            ChineseCharacterUtility.StartCor(RefSObject, EndTalk());
+            RefSObject.StartCor(EndTalk());
         }
 
         /// <summary>

@@ -136,7 +136,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // The music loops; its length is kept so the knot schedule can restart in step with
             // each loop.
             _bgmLeangth = Bgm.Play("z_0x4e1d.seg/audio/sound/bgmxz011.ogg", true).Length;
-            _timeHandle = ChineseCharacterUtility.StartCor(RefSObject, ShowKnot());
+            _timeHandle = RefSObject.StartCor(ShowKnot());
 
             Ball.transform.DOBlendableRotateBy(new Vector3(0, 0, 360), 2, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1).SetLink(gameObject);
         }

@@ -78,7 +78,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         public void StartInteraction()
         {
-            ChineseCharacterUtility.StartCor(RefSObject, GetReady());
+            RefSObject.StartCor(GetReady());
         }
 
         IEnumerator GetReady()
@@ -151,7 +151,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                         sewingMachine.SetInteractable(false);
                         sewingMachine.isSewing = false;
                         outControl.StopOutSilk();
-                        ChineseCharacterUtility.StartCor(RefSObject, ShowSilkScarf());
+                        RefSObject.StartCor(ShowSilkScarf());
                         // Knots shrink away instead of hiding at once, so the scarf reveal is not
                         // abrupt.
                         outControl.HideAllKnot();

@@ -130,7 +130,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         public void StartInteraction()
         {
-            ChineseCharacterUtility.StartCor(RefSObject, ShowAllHookHidePoint());
+            RefSObject.StartCor(ShowAllHookHidePoint());
             AppCore.Facade.SendNotification("scenecameracmds_enable_prop_camera");
         }
 
@@ -219,7 +219,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         private void OnGetHook(HookHideBase hh, Transform hook)
         {
             hook.SetParent(transform);
-            ChineseCharacterUtility.StartCor(RefSObject, FindHook(hh, hook));
+            RefSObject.StartCor(FindHook(hh, hook));
         }
 
         /// <summary>
@@ -269,7 +269,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _currentCollectCount++;
             if (_currentCollectCount >= targetHook)
             {
-                ChineseCharacterUtility.StartCor(RefSObject, Finish());
+                RefSObject.StartCor(Finish());
             }
             else
             {

@@ -83,7 +83,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             effect.GetComponentInChildren<EffectHolder>().Show();
             Hook.DOMove(HookFlyToPoint.position, 0.6f).SetDelay(0.1f).SetLink(Hook.gameObject);
             Hook.DOScale(Vector3.one * 0.6f, 0.6f).SetDelay(0.1f).SetLink(Hook.gameObject);
-            ChineseCharacterUtility.Invoke(RefSObject, 0.8f, () =>
+            RefSObject.Invoke(0.8f, () =>
             {
                 Hook.ChangeLayer(0);
                 Hook.SetParent(_oriHookParent);

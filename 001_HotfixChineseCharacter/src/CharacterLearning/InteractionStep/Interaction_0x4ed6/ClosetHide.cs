@@ -62,17 +62,17 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 // doors.
                 if (_isHide1 == false && _isHide2 == false)
                 {
-                    ChineseCharacterUtility.StartCor(RefSObject, ShowClothes());
+                    RefSObject.StartCor(ShowClothes());
                     return;
                 }
                 else if (_isHide1 == false && _isHide2 == true)
                 {
-                    ChineseCharacterUtility.StartCor(RefSObject, ShowBoy1());
+                    RefSObject.StartCor(ShowBoy1());
                     return;
                 }
                 else
                 {
-                    ChineseCharacterUtility.StartCor(RefSObject, ShowBoy2());
+                    RefSObject.StartCor(ShowBoy2());
                 }
             }
         }

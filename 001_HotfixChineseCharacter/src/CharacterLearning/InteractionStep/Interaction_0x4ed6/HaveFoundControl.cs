@@ -115,7 +115,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         /// </summary>
         public void StartInteraction()
         {
-            ChineseCharacterUtility.StartCor(RefSObject, ShowAllHookHidePoint());
+            RefSObject.StartCor(ShowAllHookHidePoint());
         }
 
         private IEnumerator ShowAllHookHidePoint()
@@ -236,7 +236,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _audioHintManager.StartHint(null, 0.0f);
             // Reparenting keeps the boy alive when his hiding place changes or is hidden.
             boy.SetParent(transform);
-            ChineseCharacterUtility.StartCor(RefSObject, FindBoy(boy));
+            RefSObject.StartCor(FindBoy(boy));
         }
 
         IEnumerator FindBoy(Transform boy)
@@ -272,7 +272,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // Reaching targetBoy (4) ends the step. The mask stays up so no more taps get through.
             if (_currentCollectCount >= targetBoy)
             {
-                ChineseCharacterUtility.StartCor(RefSObject, Finish());
+                RefSObject.StartCor(Finish());
                 AppCore.Facade.SendNotification("z_0x4ed6cmds_click_mask", true);
             }
             else

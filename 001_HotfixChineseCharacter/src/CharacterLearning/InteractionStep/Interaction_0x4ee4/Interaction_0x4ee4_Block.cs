@@ -81,7 +81,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.StartInteraction();
             
             SendNotification(SceneCameraCmds.ENABLE_PROP_CAMERA);
-            ChineseCharacterUtility.StartCor(RefSObject, StartTalk());
+            RefSObject.StartCor(StartTalk());
         }
         
         private IEnumerator StartTalk()
@@ -96,7 +96,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             lingGameControl.finishAction = () =>
             {
-                ChineseCharacterUtility.StartCor(RefSObject, EndTalk());
+                RefSObject.StartCor(EndTalk());
             };
             lingGameControl.StartGame();
         }

@@ -150,7 +150,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             ShadowObj.SetActive(false);
             MagnetEF.Hide();
             SetCurTargetNull();
-            ChineseCharacterUtility.RemoveCor(_judgeBothBookDis);
+            _judgeBothBookDis.RemoveCor();
         }
         public void HideGameOverShow()
         {
@@ -172,7 +172,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             isGamePlaying = true;
             FlyEF.SetActive(false);
             JudgeIsLookForProp();
-            _judgeBothBookDis = ChineseCharacterUtility.StartCor(RefSObject, JudgeBothBookDis());
+            _judgeBothBookDis = RefSObject.StartCor(JudgeBothBookDis());
         }
 
         #endregion
@@ -229,7 +229,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // Path clearing happens immediately; the next decision runs after time seconds through
             // RefSObject.Invoke.
             _agent.ResetPath();
-            ChineseCharacterUtility.Invoke(RefSObject, () =>
+            RefSObject.Invoke(() =>
             {
                 JudgeIsLookForProp();
             }, time);
@@ -245,7 +245,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 // If no pencil can be taken, the rival polls every frame until one appears, then
                 // asks for a target again.
-                _waitAppearPropCo = ChineseCharacterUtility.StartCor(RefSObject, WaitPropAppear(() =>
+                _waitAppearPropCo = RefSObject.StartCor(WaitPropAppear(() =>
                 {
                     _curTargetTF = lingGameControl.GetNpcTargetPos();
                     MoveToTargetProp();
@@ -263,7 +263,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             _agent.isStopped = false;
             _agent.SetDestination(_curTargetTF.transform.position);
-            _movingJudgePropCo = ChineseCharacterUtility.StartCor(RefSObject, MovingJudgeProp());
+            _movingJudgePropCo = RefSObject.StartCor(MovingJudgeProp());
         }
 
         // 等待有可吸的铅笔出现
@@ -436,7 +436,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 {
                     ShowPencilEF();
                     SetTriggerAnim("IdleMove");
-                    ChineseCharacterUtility.Invoke(RefSObject, () =>
+                    RefSObject.Invoke(() =>
                     {
                         // Clearing the flag only after the delay lets the inhale effect finish
                         // before another pencil can be taken.
@@ -461,11 +461,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             if (null != _waitAppearPropCo)
             {
-                ChineseCharacterUtility.RemoveCor(_waitAppearPropCo);
+                _waitAppearPropCo.RemoveCor();
             }
             if (null != _movingJudgePropCo)
             {
-                ChineseCharacterUtility.RemoveCor(_movingJudgePropCo);
+                _movingJudgePropCo.RemoveCor();
             }
             _curTargetTF = null;
         }

@@ -60,7 +60,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.Initialize();
             _oriScale = Mouse.localScale;
-            ChineseCharacterUtility.AddUpdate(RefSObject, Update);
+            RefSObject.AddUpdate(Update);
         }
 
         public void SetMat(Material mat)
@@ -392,7 +392,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             MouseAnim.SetTrigger("HideUmbrellaAndGetIn");
             UmbrellaAnim.SetTrigger("HideUmbrellaAndGetIn");
             Audio.Sound.Play("z_0x4f1e.seg/audio/sound/sfxcgxzsan01405.ogg");
-            ChineseCharacterUtility.Invoke(RefSObject, 0.3f, () => { Audio.Sound.Play("z_0x4f1e.seg/audio/sound/sfxcgxzsan01406.ogg"); });
+            RefSObject.Invoke(0.3f, () => { Audio.Sound.Play("z_0x4f1e.seg/audio/sound/sfxcgxzsan01406.ogg"); });
         }
 
         public void PlayHideUmbrella()
@@ -495,7 +495,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             // Runs on RefSObject, so the delayed actions are not cancelled by ResetItem or Init
             // and can still fire on a reused mouse.
-            return ChineseCharacterUtility.StartCor(RefSObject, WaitToActon(d, ac));
+            return RefSObject.StartCor(WaitToActon(d, ac));
         }
         private System.Collections.IEnumerator WaitToActon(float d, Action ac)
         {

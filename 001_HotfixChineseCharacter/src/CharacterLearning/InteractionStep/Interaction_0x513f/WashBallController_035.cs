@@ -99,7 +99,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 Guidance(false);
                 Finger();
             });
-            _boxTriggerWidget.Init(OnTriggerEnter, OnTriggerExit, null);
+            _boxTriggerWidget.Init(OnTriggerEnter, OnTriggerExit);
         }
 
         /// <summary>

@@ -172,7 +172,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         }
         CoroutineID WaitToFireAciton(float d, Action ac)
         {
-            return ChineseCharacterUtility.StartCor(RefSObject, WaitToActon(d, ac));
+            return RefSObject.StartCor(WaitToActon(d, ac));
         }
         IEnumerator WaitToActon(float d, Action ac)
         {

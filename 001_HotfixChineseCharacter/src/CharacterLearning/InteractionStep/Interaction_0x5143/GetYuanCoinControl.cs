@@ -209,7 +209,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         /// </summary>
         public void StartGame()
         {
-            ChineseCharacterUtility.StartCor(RefSObject, GetReady());
+            RefSObject.StartCor(GetReady());
         }
 
         /// <summary>
@@ -480,7 +480,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 _bigPiggy.Init(_characterEffect, OnPiggyOut, _piggyPool.transform, true);
                 // When the big piggy bank reaches the boy's final x, the world stops and the end
                 // sequence begins.
-                _bigPiggy.SetInPositionCallback(FinalBoyPoint.position.x, () => { ChineseCharacterUtility.StartCor(RefSObject, MoveToFinalPoint()); });
+                _bigPiggy.SetInPositionCallback(FinalBoyPoint.position.x, () => { RefSObject.StartCor(MoveToFinalPoint()); });
                 _bigPiggy.Show(StartPoint.position, MoveParent);
             }
         }

@@ -123,7 +123,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         }
         public void StartInteraction()
         {
-            _startCor = ChineseCharacterUtility.StartCor(RefSObject, StartJump());
+            _startCor = RefSObject.StartCor(StartJump());
         }
         /// <summary>
         /// Loops over the time points for as long as it runs and changes only the carrots of the
@@ -177,7 +177,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             carrotControlList[_currentRound].Show();
             yield return Coro.Wait(Audio.Bgm.Play("z_0x5154.seg/audio/bgm/bgmxz001.ogg").Length);
             Audio.Bgm.Play("z_0x5154.seg/audio/bgm/bgmxz003.ogg", true);
-            _bgmSpeedCor = ChineseCharacterUtility.StartCor(RefSObject, PlayBgmAndChangeSpeed());
+            _bgmSpeedCor = RefSObject.StartCor(PlayBgmAndChangeSpeed());
             carrotControlList[_currentRound].StartMove();
             // Touch is turned on only after the carrots start moving, so a tap can't launch a jump
             // at carrots that aren't moving yet.
@@ -239,13 +239,13 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 carrotControlList[_currentRound].Hide();
                 _rabbit.isInJumpInteraction = false;
                 _rabbit.SetInteractable(false);
-                _waitCor = ChineseCharacterUtility.StartCor(RefSObject, WaitToAction(0.3f, () =>
+                _waitCor = RefSObject.StartCor(WaitToAction(0.3f, () =>
                 {
                     _currentRound++;
                     if (_currentRound < carrotControlList.Length)
                     {
                         carrotControlList[_currentRound].Show();
-                        _waitCor = ChineseCharacterUtility.StartCor(RefSObject, WaitToAction(1.0f, () =>
+                        _waitCor = RefSObject.StartCor(WaitToAction(1.0f, () =>
                         {
                             carrotControlList[_currentRound].StartMove();
                             _rabbit.isInJumpInteraction = true;
@@ -254,7 +254,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     }
                     else
                     {
-                        _stopCor = ChineseCharacterUtility.StartCor(RefSObject, StopJump());
+                        _stopCor = RefSObject.StartCor(StopJump());
                     }
                 }));
             }
@@ -273,7 +273,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             StopGuide();
             if (_isTV) { return; }
-            _guideCor = ChineseCharacterUtility.StartCor(RefSObject, GuideCor());
+            _guideCor = RefSObject.StartCor(GuideCor());
         }
         void StopGuide()
         {

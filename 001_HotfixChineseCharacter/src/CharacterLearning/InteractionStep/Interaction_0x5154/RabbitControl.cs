@@ -37,7 +37,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // touches it.
             boxTriggerWidget = this.AddWidget<BoxTriggerWidget>(HeadTransform);
             _coll = HeadTransform.GetComponent<Collider>();
-            boxTriggerWidget.Init(OnHitCarrot, null, null);
+            boxTriggerWidget.Init(OnHitCarrot);
         }
         public void Show()
         {
@@ -51,7 +51,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             if (_canJump)
             {
-                _jumpCor = ChineseCharacterUtility.StartCor(RefSObject, Jump());
+                _jumpCor = RefSObject.StartCor(Jump());
             }
         }
         IEnumerator Jump()
@@ -112,7 +112,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public void PlayWorry()
         {
             RabbitAnim.SetTrigger("Worry");
-            ChineseCharacterUtility.Invoke(RefSObject, 2.5f, () =>
+            RefSObject.Invoke(2.5f, () =>
             {
                 Audio.Sound.Play("z_0x5154.seg/audio/sound/sfxcgxztu12004.ogg");
             });
@@ -140,7 +140,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 ChineseCharacterUtility.RemoveCor(_jumpCor);
             }
-            ChineseCharacterUtility.CancelAllInvoke(RefSObject);
+            RefSObject.CancelAllInvoke();
         }
 #pragma warning disable format
         protected override void InitFinder()

@@ -45,7 +45,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             Boy.DOScale(0, 0.3f).From().SetLink(Boy.gameObject);
             Shadow.SetActive(true);
             var otherWidget = AddWidget<BoxTriggerWidget>(transform);
-            otherWidget.Init(OnTriggerEnter, null, null);
+            otherWidget.Init(OnTriggerEnter);
         }
 
         /// <summary>

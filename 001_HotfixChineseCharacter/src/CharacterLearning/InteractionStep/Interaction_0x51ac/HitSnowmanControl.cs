@@ -251,7 +251,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 return;
             }
 
-            ChineseCharacterUtility.StartCor(RefSObject, GetReady());
+            RefSObject.StartCor(GetReady());
         }
 
         /// <summary>
@@ -278,7 +278,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             var forward = Vector3.Project(Vector3.zero - _sceneCamera.transform.position, _sceneCamera.transform.forward);
             pos = new Vector3(pos.x, pos.y, forward.magnitude);
             _flytoPosition = _sceneCamera.ScreenToWorldPoint(pos);
-            _generateCor = ChineseCharacterUtility.StartCor(RefSObject, GenerateSnowman());
+            _generateCor = RefSObject.StartCor(GenerateSnowman());
         }
 
         private void GenerateOneBall(Vector3 p, int laneIndex)
@@ -567,7 +567,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         private void OnSnowmanReach(SnowmanDongItem sm)
         {
             sm.Pop();
-            ChineseCharacterUtility.Invoke(RefSObject, 1f, () => sm.Recycle());
+            RefSObject.Invoke(1f, () => sm.Recycle());
             _snowmanList.Remove(sm);
             // The last snowman leaving after the target is met also ends the step.
             if (_currentCount >= _totalTargetCount && _snowmanList.Count == 0)
@@ -588,7 +588,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                         ChineseCharacterUtility.RemoveCor(_guideEnumerator);
                     }
 
-                    _guideEnumerator = ChineseCharacterUtility.StartCor(RefSObject, ShowGuide());
+                    _guideEnumerator = RefSObject.StartCor(ShowGuide());
                 }
             }
         }
@@ -662,7 +662,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             var ballDongItem = GetCurrentBallWidget(ball);
             int laneIndex = ballDongItem.laneIndex;
             ballDongItem.Disappear();
-            ChineseCharacterUtility.Invoke(RefSObject, 1f, () => ballDongItem.Recycle());
+            RefSObject.Invoke(1f, () => ballDongItem.Recycle());
             _balls.Remove(ballDongItem);
             //重新生成
             if (!_isFinished)
@@ -675,7 +675,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             // Any hit resets the miss streak.
             _missCount = 0;
-            ChineseCharacterUtility.StartCor(RefSObject, PlaySnowmanGethit(ball, sm));
+            RefSObject.StartCor(PlaySnowmanGethit(ball, sm));
         }
 
         /// <summary>

@@ -128,7 +128,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     ChangeBallsColor();
                     FruitPoint.DOScale(0, 1f).SetDelay(0.8f).SetLink(FruitPoint.gameObject);
                     MilkMat.DOFloat(0, "_amplitude", 0.2f).SetDelay(2.8f);
-                    ChineseCharacterUtility.Invoke(RefSObject, CreatIceCream,3f);
+                    RefSObject.Invoke(CreatIceCream,3f);
                 });
         }
         
@@ -215,7 +215,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         private void HideMilk()
         {
-            ChineseCharacterUtility.StartCor(RefSObject, HideMlikSlowly());
+            RefSObject.StartCor(HideMlikSlowly());
         }
 
         IEnumerator HideMlikSlowly()

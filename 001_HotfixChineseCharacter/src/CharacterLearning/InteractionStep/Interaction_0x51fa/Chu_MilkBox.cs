@@ -182,7 +182,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         private void OnTriggerEnter(object obj)
         {
             _isStay = true;
-            ChineseCharacterUtility.StartCor(RefSObject, WaitForFall());
+            RefSObject.StartCor(WaitForFall());
         }
 
         private void OnTVEnter()

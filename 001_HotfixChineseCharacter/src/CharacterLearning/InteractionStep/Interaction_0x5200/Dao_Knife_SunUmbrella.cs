@@ -37,7 +37,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             Lie();
             // Only presses on this child object count; SetUpdatePositionState(false) keeps the
             // drag from moving the prop.
-            dragEvent3D = this.AddWidget<DragEvent3DWidget>(Knife.transform.Find("文具刀太阳椅").transform).SetDrag(_cam, OnDown, null, null);
+            dragEvent3D = this.AddWidget<DragEvent3DWidget>(Knife.transform.Find("文具刀太阳椅").transform).SetDrag(_cam, OnDown);
             dragEvent3D.SetUpdatePositionState(false);
             isCanClick = true;
         }

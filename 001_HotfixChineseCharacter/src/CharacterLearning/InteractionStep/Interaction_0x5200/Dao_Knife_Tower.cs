@@ -21,7 +21,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _collider = transform.GetComponent<Collider>();
             Camera cam = AppCore.Facade.GetProxy<SceneCameraProxy>(nameof(SceneCameraProxy)).mainCameraWidget
                 .Self_Camera;
-            this.AddWidget<DragEvent3DWidget>(transform).SetDrag(cam, OnDown, null, null).SetUpdatePositionState(false);
+            this.AddWidget<DragEvent3DWidget>(transform).SetDrag(cam, OnDown).SetUpdatePositionState(false);
         }
 
         private void OnDown(Babybus.Evo.Gestures.DragEvent3D dragEvent3D)

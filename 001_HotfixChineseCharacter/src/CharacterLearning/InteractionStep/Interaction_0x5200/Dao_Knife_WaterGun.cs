@@ -37,7 +37,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             SceneCameraProxy camera = AppCore.Facade.GetProxy<SceneCameraProxy>(nameof(SceneCameraProxy));
             _cam = camera.mainCameraWidget.Self_Camera;
-            this.AddWidget<DragEvent3DWidget>(transform).SetDrag(_cam, Down, null, null).SetUpdatePositionState(false);
+            this.AddWidget<DragEvent3DWidget>(transform).SetDrag(_cam, Down).SetUpdatePositionState(false);
             gameObject.HandleUpdateEvent(Update);
         }
 

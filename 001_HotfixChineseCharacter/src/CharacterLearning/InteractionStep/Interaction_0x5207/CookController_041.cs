@@ -40,7 +40,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _clickCallBack = clickCallBack;
             // Update runs every frame from here on; input is ignored until PlayIdle sets
             // _canClick.
-            ChineseCharacterUtility.AddUpdate(RefSObject, Update);
+            RefSObject.AddUpdate(Update);
             _anim = transform.GetChild(0).GetComponent<Animator>();
             _animTool = transform.GetChild(1).GetComponent<Animator>();
             // The remote's Enter button is bound only on TV, so SetFinish and OnDispose unbind
@@ -82,7 +82,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _anim.SetTrigger("idle");
             // The tool is shown and taps re-enabled 0.25 s after the idle trigger, giving the
             // animation time to switch state.
-            ChineseCharacterUtility.Invoke(RefSObject, () =>
+            RefSObject.Invoke(() =>
             {
                 _animTool.gameObject.SetActive(true);
                 _canClick = true;
@@ -112,7 +112,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _clickCallBack?.Invoke(_isAccurate);
             // Locks input for 1.1 s so repeated taps cannot start overlapping cuts.
             _canClick = false;
-            ChineseCharacterUtility.Invoke(RefSObject, () =>
+            RefSObject.Invoke(() =>
             {
                 _canClick = true;
             }, 1.1f);

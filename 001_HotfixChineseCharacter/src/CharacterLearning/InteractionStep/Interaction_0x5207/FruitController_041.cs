@@ -147,7 +147,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             _tempTrans.DOKill();
             // The reset waits 0.3 s so the fruit does not snap back at once.
-            ChineseCharacterUtility.Invoke(RefSObject, ResetFruit, 0.3f);
+            RefSObject.Invoke(ResetFruit, 0.3f);
         }
 
         //切成2半
@@ -156,7 +156,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // The whole-fruit collider is turned off at once so the fruit cannot be hit again
             // while the split is delayed 0.6 s.
             _tempTrans.GetComponent<SphereCollider>().enabled = false;
-            ChineseCharacterUtility.Invoke(RefSObject, () =>
+            RefSObject.Invoke(() =>
             {
                 App.Main.EffectManager.HideHolders("切水果特效", _tempTrans.gameObject);
                 App.Main.EffectManager.ShowHolders("切水果特效", _tempTrans.gameObject);
@@ -189,7 +189,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
             // After 1 s the halves are frozen again and their colliders switched off, so physics
             // stops until ResetFruit.
-            ChineseCharacterUtility.Invoke(RefSObject, () =>
+            RefSObject.Invoke(() =>
             {
                 for (int i = 0; i < 2; i++)
                 {

@@ -95,7 +95,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             float ApTime = 0;
             
             // The colour change and reaction play 2 s after the eat starts; ApTime is always 0.
-            ChineseCharacterUtility.Invoke(RefSObject, () =>
+            RefSObject.Invoke(() =>
             {
                 App.Main.EffectManager.HideHolders("通用开心特效01", gameObject);
                 App.Main.EffectManager.ShowHolders("通用开心特效01", gameObject);
@@ -138,7 +138,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
             // callBack runs 1 s plus appendTime after the reaction; for 西瓜 that is 2 + 1 + 3 = 6 s
             // after the call.
-            PlayEat(texNum, () => { ChineseCharacterUtility.Invoke(RefSObject, () => { callBack?.Invoke(); }, 1f + appendTime); });
+            PlayEat(texNum, () => { RefSObject.Invoke(() => { callBack?.Invoke(); }, 1f + appendTime); });
         }
 
         //改变颜色

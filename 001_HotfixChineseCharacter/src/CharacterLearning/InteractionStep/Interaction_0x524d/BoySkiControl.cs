@@ -579,12 +579,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // back-to-back crashes show one fresh 0.4 s delay and a 0.8 s effect.
             if (_dizzyCountDown != null)
             {
-                ChineseCharacterUtility.CancelInvoke(_dizzyCountDown);
+                _dizzyCountDown.CancelInvoke();
                 _dizzyCountDown = null;
             }
             if (_dizzyLifeCountDown != null)
             {
-                ChineseCharacterUtility.CancelInvoke(_dizzyLifeCountDown);
+                _dizzyLifeCountDown.CancelInvoke();
                 _dizzyLifeCountDown = null;
             }
             App.Main.EffectManager.HideHolders(DizzyEffect.name, DizzyEffect);

@@ -142,21 +142,21 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // fire.
             if (_speedCor != null)
             {
-                ChineseCharacterUtility.RemoveCor(_speedCor);
+                _speedCor.RemoveCor();
             }
 
             if (_speedTween != null)
             {
                 _speedTween.Kill();
             }
-            _speedCor = ChineseCharacterUtility.StartCor(RefSObject, PlaySpeedUpAndBack(cb,up));
+            _speedCor = RefSObject.StartCor(PlaySpeedUpAndBack(cb,up));
         }
 
         public void PlayBack(System.Action cb)
         {
             if (_speedCor != null)
             {
-                ChineseCharacterUtility.RemoveCor(_speedCor);
+                _speedCor.RemoveCor();
             }
 
             if (_speedTween != null)

@@ -361,10 +361,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             PlayFightAudio(isRightWin);
             float winDis = _forceManage.IsRightWinAnim(isCurLevelWin);
 
-            ChineseCharacterUtility.Invoke(RefSObject, () =>
+            RefSObject.Invoke(() =>
             {
                 _forceManage.SetAllIdleAnim();
-                ChineseCharacterUtility.Invoke(RefSObject, () =>
+                RefSObject.Invoke(() =>
                 {
                     float time = 1f;//绳子回到原位置的时间
                     // Followers track the rope during the return tween; this is cleared before the
@@ -376,7 +376,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     }
 
                     _forceManage.IsWinBackOrgPosAnim(isRightWin);
-                    ChineseCharacterUtility.Invoke(RefSObject, () =>
+                    RefSObject.Invoke(() =>
                     {
                         _forceManage.SetAllIdleAnim();
                         _isReturnOriPos = false;
@@ -389,10 +389,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                         {
                             RightRopeInGroundTFs[i].DOLocalMove(_rightRopeInGroundOriPos[i], 0.3f).SetLink(RightRopeInGroundTFs[i].gameObject);
                         }
-                        ChineseCharacterUtility.Invoke(RefSObject, () =>
+                        RefSObject.Invoke(() =>
                         {
                             _forceManage.ShowFruitChangeEF();
-                            ChineseCharacterUtility.Invoke(RefSObject, () =>
+                            RefSObject.Invoke(() =>
                             {
                                 // After one round the guide counts as done, so the next round gets
                                 // the normal left drift.
@@ -428,7 +428,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     RopeMoveTFs[i].transform.DOMoveY(LeftRopeInGroundTFs[0].position.y, 0.3f).SetEase(Ease.OutQuint).SetLink(RopeMoveTFs[i].gameObject);
                 }
 
-                ChineseCharacterUtility.Invoke(RefSObject, () =>
+                RefSObject.Invoke(() =>
                 {
                     // Spreads the two ground ropes 0.1 apart in opposite directions as the rope
                     // falls slack.
@@ -438,7 +438,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 }, 0.3f);
 
                 float time = _forceManage.GameOverVoiceMethod();
-                ChineseCharacterUtility.Invoke(RefSObject, () =>
+                RefSObject.Invoke(() =>
                 {
                     _forceManage.finishAction?.Invoke();
                 }, time);
@@ -506,7 +506,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             chineseEf.gameObject.SetActive(true);
             // The item goes back to the pool after 1 s; if it were not recycled, the pool would
             // keep making items.
-            ChineseCharacterUtility.Invoke(RefSObject, () =>
+            RefSObject.Invoke(() =>
             {
                 if (chineseEf != null)
                 {

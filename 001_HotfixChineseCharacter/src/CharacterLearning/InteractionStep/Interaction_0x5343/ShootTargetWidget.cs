@@ -376,7 +376,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 //开局穿帽子动画
                 _anim.SetTrigger("Happy");
                 //等一点，让动作播放一下
-                ChineseCharacterUtility.Invoke(RefSObject, () =>
+                RefSObject.Invoke(() =>
                 {
                     // Re-checked after the 0.5 s wait because a reset in between sets None, and
                     // the transform sequence must then not run.
@@ -390,7 +390,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                             PlayCharacterEFandAudio();
                             // HideEvent runs 1 s after the character shows, returning the target
                             // to the pool.
-                            ChineseCharacterUtility.Invoke(RefSObject, HideEvent, 1f);
+                            RefSObject.Invoke(HideEvent, 1f);
                         }).SetLink(transform.GetChild(0).gameObject);
 
                     }

@@ -4,6 +4,7 @@ using Babybus.Evo.Gestures;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using static ILRuntime.Redstone.ILRSCoroutine;
+using static ILRuntime.Redstone.ILRSTunnel;
 using UnityEngine;
 using static XPI.Aud;
 
@@ -48,14 +49,14 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public void StartGame(Camera camera)
         {
             // Runs on the scene coroutine host, so it stops together with RefSObject.
-            ILRSTunnel.CurrentScene.Coroutine.Add(RefSObject, StartCor(camera));
+            CurrentScene.Coroutine.Add(RefSObject, StartCor(camera));
         }
 
         private IEnumerator StartCor(Camera camera)
         {
             Facade.SendNotification("scenecameracmds_move_to_point", CameraPoint);
             yield return Coro.Wait(0.5f);
-            _guideCor = ILRSTunnel.CurrentScene.Coroutine.Add(RefSObject, SetBoolsForHint());
+            _guideCor = CurrentScene.Coroutine.Add(RefSObject, SetBoolsForHint());
             _flagControl.FlagShow();
             yield return Coro.Wait(0.6f);
             // Waits for the intro voice to finish before starting the guide and the UI.
@@ -67,7 +68,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             }
             else
             {
-                ILRSTunnel.CurrentScene.Coroutine.Add(RefSObject, RotateFingle());
+                CurrentScene.Coroutine.Add(RefSObject, RotateFingle());
             }
             
             ShowUI(camera);
@@ -157,7 +158,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 if (Arrows.activeSelf)
                 {
-                    ILRSTunnel.CurrentScene.Coroutine.Add(RefSObject, ShowGuidFinger());
+                    CurrentScene.Coroutine.Add(RefSObject, ShowGuidFinger());
                 }
             }
             else
@@ -199,9 +200,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _isGuideEnd = true;
             _isDrag = true;
             _lastPos = eventData.PointerEventData.pointerCurrentRaycast.worldPosition;
-            ILRSTunnel.CurrentScene.Coroutine.Remove(_guideCor);
-            ILRSTunnel.CurrentScene.Coroutine.Remove(_readCor);
-            _readCor = ILRSTunnel.CurrentScene.Coroutine.Add(RefSObject, Read());
+            CurrentScene.Coroutine.Remove(_guideCor);
+            CurrentScene.Coroutine.Remove(_readCor);
+            _readCor = CurrentScene.Coroutine.Add(RefSObject, Read());
             HideGuid();
         }
 
@@ -233,7 +234,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             if (_rotateAngleFull >= 1080 && !_isOver)
             {
                 _isOver = true;
-                ILRSTunnel.CurrentScene.Coroutine.Add(RefSObject, FinishOperation());
+                CurrentScene.Coroutine.Add(RefSObject, FinishOperation());
             }
             // Only clockwise motion (negative z cross product) counts. Backward drags are ignored
             // and never lower the total.
@@ -254,9 +255,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _rotateAudioInfo.Pause();
             // Releasing the crank restarts the 4.7 s hint timer and lets the guide come back.
             _isGuideEnd = false;
-            ILRSTunnel.CurrentScene.Coroutine.Remove(_readCor);
-            ILRSTunnel.CurrentScene.Coroutine.Remove(_guideCor);
-            _guideCor = ILRSTunnel.CurrentScene.Coroutine.Add(RefSObject, SetBoolsForHint());
+            CurrentScene.Coroutine.Remove(_readCor);
+            CurrentScene.Coroutine.Remove(_guideCor);
+            _guideCor = CurrentScene.Coroutine.Add(RefSObject, SetBoolsForHint());
         }
 
         /// <summary>
@@ -265,8 +266,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         /// </summary>
         private IEnumerator FinishOperation()
         {
-            ILRSTunnel.CurrentScene.Coroutine.Remove(_readCor);
-            ILRSTunnel.CurrentScene.Coroutine.Remove(_guideCor);
+            CurrentScene.Coroutine.Remove(_readCor);
+            CurrentScene.Coroutine.Remove(_guideCor);
             _isGuideEnd = false;
             Shadow.SetActive(false);
             RotateUI.transform.DOScale(0, .3f).SetLink(RotateUI);
@@ -321,9 +322,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 _isOver = true;
                 _isGuideEnd = true;
                 _isDrag = true;
-                ILRSTunnel.CurrentScene.Coroutine.Remove(_guideCor);
-                ILRSTunnel.CurrentScene.Coroutine.Remove(_readCor);
-                _readCor = ILRSTunnel.CurrentScene.Coroutine.Add(RefSObject, Read());
+                CurrentScene.Coroutine.Remove(_guideCor);
+                CurrentScene.Coroutine.Remove(_readCor);
+                _readCor = CurrentScene.Coroutine.Add(RefSObject, Read());
                 HideGuid();
                 StopTVGuide();
                 _rotateAudioInfo.Play();
@@ -336,8 +337,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 DOTween.Sequence().AppendInterval(3).AppendCallback(() =>
                 {
                     _rotateAudioInfo.Stop();
-                    ILRSTunnel.CurrentScene.Coroutine.Remove(_readCor);
-                    ILRSTunnel.CurrentScene.Coroutine.Add(RefSObject, FinishOperation());
+                    CurrentScene.Coroutine.Remove(_readCor);
+                    CurrentScene.Coroutine.Add(RefSObject, FinishOperation());
                 }).SetLink(FlagController).SetLink(_flagControl.gameObject);
             }
         }

@@ -51,7 +51,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _onGetCompass = onGetCompass;
             _onGetFinish = onGetFinish;
             triggerEnterCheck = AddWidget<BoxTriggerWidget>(FindObject("碰撞检测", transform).transform);
-            triggerEnterCheck.Init(OnEnter, null, null);
+            triggerEnterCheck.Init(OnEnter);
             wayPoints = wp;
         }
 

@@ -259,8 +259,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             // Both the intro coroutine and the per-frame update run on the shared scene object,
             // not on this widget.
-            _ = ChineseCharacterUtility.StartCor(RefSObject, GetReady());
-            _ = ChineseCharacterUtility.AddUpdate(RefSObject, Update);
+            _ = RefSObject.StartCor(GetReady());
+            _ = RefSObject.AddUpdate(Update);
             ExitEffect.SetActive(true);
         }
 
@@ -566,7 +566,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         private CoroutineID WaitToFireAciton(float d, Action ac)
         {
-            return ChineseCharacterUtility.StartCor(RefSObject, WaitToActon(d, ac));
+            return RefSObject.StartCor(WaitToActon(d, ac));
         }
 
         private IEnumerator WaitToActon(float d, Action ac)

@@ -95,7 +95,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // The game widget is created here, before MoveCamera, so gameStepTick exists once the
             // callback runs.
             gameStepTick = this.AddWidget<Single_GameTick>(_interaction0X53EaWidget.Zhi__xiao_you_xi.transform);
-            ChineseCharacterUtility.StartCor(RefSObject, MoveCamera(() =>
+            RefSObject.StartCor(MoveCamera(() =>
             {
                 InitGameStep();
             }));
@@ -112,7 +112,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         private void FinishPlayPart()
         {
-            ChineseCharacterUtility.StartCor(RefSObject, EndTalk());
+            RefSObject.StartCor(EndTalk());
         }
 
         /// <summary>

@@ -94,7 +94,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             SendNotification(SceneCameraCmds.ENABLE_PROP_CAMERA);
             AppCore.UI.Show(UIs.Wnd0x53f3Progress);
             // Coroutines run on RefSObject, so they stop with its owner.
-            ChineseCharacterUtility.StartCor(RefSObject, StartTalk());
+            RefSObject.StartCor(StartTalk());
         }
         IEnumerator MoveCamera(Action callBack)
         {
@@ -125,9 +125,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _gameStepTick.Init(() =>
             {
                 // The end sequence starts only when the game tick reports completion.
-                ChineseCharacterUtility.StartCor(RefSObject, EndTalk());
+                RefSObject.StartCor(EndTalk());
             });
-            ChineseCharacterUtility.StartCor(RefSObject, MoveCamera(null));
+            RefSObject.StartCor(MoveCamera(null));
 
             
         }

@@ -90,7 +90,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.StartInteraction();
             SendNotification("scenecameracmds_enable_prop_camera");
-            ChineseCharacterUtility.StartCor(RefSObject, StartTalk());
+            RefSObject.StartCor(StartTalk());
         }
 
         /// <summary>
@@ -122,7 +122,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // The finish callback is registered before the guide and the first voice line, so it
             // is in place before play begins.
             interactionControl.Init(()=>{
-                ChineseCharacterUtility.StartCor(RefSObject, EndTalk());
+                RefSObject.StartCor(EndTalk());
             });
 
             interactionControl.ShowGuideMudMonster();
@@ -286,7 +286,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         public void StartMove()
         {
-            _jumpToEggID = ChineseCharacterUtility.StartCor(RefSObject, MoveAndJumpToEgg());
+            _jumpToEggID = RefSObject.StartCor(MoveAndJumpToEgg());
         }
 
         private IEnumerator MoveAndJumpToEgg()
@@ -310,12 +310,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 Anim.SetTrigger("Jump");
                 Monster.DOMove(_endPos, _duration * 0.5f).SetEase(Ease.Linear).SetLink(Monster.gameObject);
                 Audio.Sound.Play("z_0x571f.seg/audio/sound/sfxcgxztu04706.ogg");
-                ChineseCharacterUtility.Invoke(RefSObject, 0.15f, () =>
+                RefSObject.Invoke(0.15f, () =>
                 {
                     // The egg check fires 0.15 s into the jump, and the landing callback follows
                     // 0.5 s later.
                     _checkJumpToEgg(this);
-                    ChineseCharacterUtility.Invoke(RefSObject, 0.5f, () =>
+                    RefSObject.Invoke(0.5f, () =>
                     {
                         _onJumpToEgg?.Invoke(this);
                     });
@@ -377,14 +377,14 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     CharacterEffect.transform.position = Monster.position + Vector3.up * 0.4f;
                     CharacterEffect.SetActive(true);
                     Facade.SendNotification("interactionstepcmds_play_interaction_character");
-                    ChineseCharacterUtility.Invoke(RefSObject, () =>
+                    RefSObject.Invoke(() =>
                     {   
                         // Random.Range with ints excludes the upper bound, so this picks sound 3
                         // or 4.
                         Audio.Sound.Play($"z_0x571f.seg/audio/sound/sfxcgxztu0470{UnityEngine.Random.Range(3, 5)}.ogg");
                         App.Main.EffectManager.ShowHolders(DisapearEffect.name, DisapearEffect);
                         Anim.gameObject.SetActive(false);
-                        ChineseCharacterUtility.Invoke(RefSObject, 1, () =>
+                        RefSObject.Invoke(1, () =>
                         {
                             _onDestroy?.Invoke(this);
                         });

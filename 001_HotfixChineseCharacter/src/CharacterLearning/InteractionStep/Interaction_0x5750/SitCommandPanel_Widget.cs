@@ -324,7 +324,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             }
 
             // Icons are placed 0.1 s later and the callback fires 0.8 s after that.
-            ChineseCharacterUtility.Invoke(RefSObject, () =>
+            RefSObject.Invoke(() =>
             {
                 for (int i = 0; i < _showFruitUIList.Count; i++)
                 {
@@ -342,7 +342,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     InvokeTip(5);
                 }
                 
-                ChineseCharacterUtility.Invoke(RefSObject, () =>
+                RefSObject.Invoke(() =>
                 {
                     callback?.Invoke();
                 }, 0.8f);
@@ -361,9 +361,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 return;
             }
-            _gestureHandler=ChineseCharacterUtility.Invoke(RefSObject, startTime,ShowGuesture);
-            _showUIHandler = ChineseCharacterUtility.InvokeRepeating(RefSObject, ShowUIShake,startTime,_loopUIShakeTime);
-            _playTipHandler = ChineseCharacterUtility.InvokeRepeating(RefSObject, ShowGuesture,startTime,8);
+            _gestureHandler=RefSObject.Invoke(startTime,ShowGuesture);
+            _showUIHandler = RefSObject.InvokeRepeating(ShowUIShake,startTime,_loopUIShakeTime);
+            _playTipHandler = RefSObject.InvokeRepeating(ShowGuesture,startTime,8);
         }
         
         public void CancleTip()
@@ -423,7 +423,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
             _isPlayWrongAudio = true;
             var playResult =Audio.Voice.Play("z_0x5750.seg/audio/voice/vxzzuo003.ogg");
-            ChineseCharacterUtility.Invoke(RefSObject, () =>
+            RefSObject.Invoke(() =>
             {
                 if (_interactionW.isOverCurPanel==false)
                 {
@@ -445,7 +445,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                             break;
                     }
 
-                    ChineseCharacterUtility.Invoke(RefSObject, () =>
+                    RefSObject.Invoke(() =>
                     {
                         _isPlayWrongAudio = false;
                     }, playVTime);

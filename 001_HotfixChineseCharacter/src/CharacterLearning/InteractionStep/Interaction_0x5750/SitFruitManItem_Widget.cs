@@ -91,7 +91,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             SetBoolAnim("Appear");
             Audio.Sound.Play("z_0x5750.seg/audio/sound/sfxcgxzzuo10701.ogg");
             _shadow.SetActive(true);
-            ChineseCharacterUtility.Invoke(RefSObject, () =>
+            RefSObject.Invoke(() =>
             {
                 SetBoolAnim("Idle");
                 // Clicks open after the 0.5 s appear animation, and only once the guide is over.
@@ -118,17 +118,17 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             SetBoolAnim("SitDown");
             _springChair.SetBoolAnim("SitDown");
             Audio.Sound.Play("z_0x5750.seg/audio/sound/sfxcgxzzuo10702.ogg");
-            ChineseCharacterUtility.Invoke(RefSObject, () =>
+            RefSObject.Invoke(() =>
             {
                 IsShowSitDownEF();
             }, 0.5f);
-            ChineseCharacterUtility.Invoke(RefSObject, () =>
+            RefSObject.Invoke(() =>
             {
                 _springChair.ShowSitSprayEF();
                 _springChair.SetBoolAnim("TrueSit");
                 SetBoolAnim("TrueSit");
                 Audio.Sound.Play("z_0x5750.seg/audio/sound/sfxcgxzzuo10703.ogg");
-                ChineseCharacterUtility.Invoke(RefSObject, () =>
+                RefSObject.Invoke(() =>
                 {
                     _springChair.ResetAllAnim();
                     isOverShowing = false;
@@ -154,7 +154,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             Audio.Sound.Play("z_0x5750.seg/audio/sound/sfxcgxzzuo10702.ogg");
             _shadow.SetActive(false);
             IsShowSitScareEF();
-            ChineseCharacterUtility.Invoke(RefSObject, () =>
+            RefSObject.Invoke(() =>
             {
                 IsShowSitScareEF(false);
                 _springChair.SetBoolAnim("Hit");
@@ -163,14 +163,14 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 // Runs at the moment of the fly-out, before the splash, so the caller can act
                 // alongside it.
                 oldItemEvent?.Invoke();
-                ChineseCharacterUtility.Invoke(RefSObject, () =>
+                RefSObject.Invoke(() =>
                 {
                     // Layer 12 is also given to the splash effect, keeping both on one layer while
                     // in the water.
                     ChineseCharacterUtility.ChangeLayer(transform, 12);
                     _springChair.ResetAllAnim();
                     IsShowFallDownEF();
-                    ChineseCharacterUtility.Invoke(RefSObject, () =>
+                    RefSObject.Invoke(() =>
                     {
                         SetBoolAnim("SwimIdle");
                         IsShowSiwmEF();
@@ -238,7 +238,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     _isCloseEff = true;
                 }
                 ChineseCharacterUtility.ChangeLayer(_fallDownEff.transform, 12);
-                ChineseCharacterUtility.Invoke(RefSObject, () =>
+                RefSObject.Invoke(() =>
                 {
                     EffectManager.HideHolders("通用水花效果", _fallDownEff);
                 }, 2);
@@ -257,7 +257,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
            
             SetBoolAnim("Stand");
             SetClickEnable(true);
-            ChineseCharacterUtility.Invoke(RefSObject, () =>
+            RefSObject.Invoke(() =>
             {
                 _shadow.SetActive(true);
                 callback?.Invoke();

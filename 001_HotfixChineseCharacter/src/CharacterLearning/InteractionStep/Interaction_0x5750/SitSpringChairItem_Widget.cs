@@ -38,7 +38,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             EffectManager.PlayHolders("坐下喷雾效果", _sitSprayEF);
             // Rotation is zeroed each time the spray plays.
             _sitSprayEF.transform.localEulerAngles = Vector3.zero;
-            ChineseCharacterUtility.Invoke(RefSObject, () =>
+            RefSObject.Invoke(() =>
             {
                 EffectManager.HideHolders("坐下喷雾效果", _sitSprayEF);
             }, 2);

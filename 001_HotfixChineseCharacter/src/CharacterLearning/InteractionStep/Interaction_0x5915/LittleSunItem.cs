@@ -111,7 +111,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 // A trigger widget is added on every Shoot. Reusing a pooled item therefore adds
                 // another widget each time.
                 var t = AddWidget<BoxTriggerWidget>(SunRenderer.transform);
-                t.Init(OnTriggerEnter, null, null);
+                t.Init(OnTriggerEnter);
                 // Only interactable suns become tappable. isShootShowCollider still enables the
                 // collider for the others, so they can hit clouds and birds.
                 if (isInteractable)

@@ -164,7 +164,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public void StartGame()
         {
             AppCore.Facade.SendNotification("scenecameracmds_move_to_point", CameraPosTF, 0.5f);
-            _startCor = ChineseCharacterUtility.StartCor(RefSObject, StartCor());
+            _startCor = RefSObject.StartCor(StartCor());
         }
 
         /// <summary>
@@ -353,7 +353,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             // First shake hint after 3 seconds, then every 5 seconds, always on the oldest star
             // still in curStarList.
-            _starShakeInvoke = ChineseCharacterUtility.InvokeRepeating(RefSObject, StarShakeTip, 3f, 5f);
+            _starShakeInvoke = RefSObject.InvokeRepeating(StarShakeTip, 3f, 5f);
         }
 
         /// <summary>

@@ -285,7 +285,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         /// <param name="playerTF"></param>
         public void ShowNPC(Transform playerTF)
         {
-            _invoe = ChineseCharacterUtility.Invoke(RefSObject, () =>
+            _invoe = RefSObject.Invoke(() =>
             {
                 if (_isGameOver)
                 {
@@ -320,7 +320,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 else
                 {
                     _isWait = true;
-                    _initNpcCor = ChineseCharacterUtility.StartCor(RefSObject, WaitInitNPC(playerTF));
+                    _initNpcCor = RefSObject.StartCor(WaitInitNPC(playerTF));
                 }
             }, waitShowTime);
         }

@@ -128,7 +128,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             AppCore.Facade.SendNotification("interactionstepcmds_show_progress_bar");
             _bigElfEatMacarons.SpawnGuideMacaron();
             AppCore.Facade.SendNotification("scenecameracmds_move_to_point", CameraPointTF, 0.6f);
-            ChineseCharacterUtility.Invoke(RefSObject, () =>
+            RefSObject.Invoke(() =>
             {
                 AddWidget<DragEvent3DWidget>(transform).SetDrag(GetMainCamera(), OnDown, OnDrag, OnUp).SetUpdatePositionState(false);
 
@@ -364,7 +364,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // after which the creature turns to face the camera before input is allowed again.
             transform.GetChild(0).DOLocalMoveZ(0.45f, 0.2f).SetEase(Ease.OutCubic).SetDelay(0.5f).SetLink(transform.gameObject);
             transform.GetChild(0).DOLocalRotate(new Vector3(-90f, 0f, 0f), 0.2f).SetEase(Ease.OutCubic).SetDelay(0.5f).SetLink(transform.gameObject);
-            ChineseCharacterUtility.Invoke(RefSObject, () =>
+            RefSObject.Invoke(() =>
             {
                 SetAnim("Idle");
                 transform.GetChild(0).DOLocalMoveZ(0, 0.2f).SetEase(Ease.OutCubic).SetLink(transform.gameObject);
@@ -397,10 +397,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 Audio.Sound.Play("z_0x5927.seg/audio/sound/sfxcgxzda06902.ogg");
                 ChangeSizeEF_EffectHolder.gameObject.SetActive(true);
                 ChangeSizeEF_EffectHolder.Play();
-                ChineseCharacterUtility.Invoke(RefSObject, () =>
+                RefSObject.Invoke(() =>
                 {
                     ShowElf(0.3f);
-                    ChineseCharacterUtility.Invoke(RefSObject, () =>
+                    RefSObject.Invoke(() =>
                     {
                         // Dragging is turned back on only after the grow tween has had time to run
                         // (0.2 s plus 0.3 s).
@@ -431,7 +431,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 _isStartDrag = true;
             }
             AppCore.Facade.SendNotification("interactionstepcmds_upprecent_progress_bar");
-            ChineseCharacterUtility.Invoke(RefSObject, () =>
+            RefSObject.Invoke(() =>
             {
                 // The size is captured before the score check, so the size change is still seen
                 // after the delay.
@@ -455,7 +455,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public void SetSpeakStopAndDisappear(float time)
         {
             SetAnim("Idle");
-            ChineseCharacterUtility.Invoke(RefSObject, () =>
+            RefSObject.Invoke(() =>
             {
                 ShadowObj.SetActive(false);
                 ShowDisappearEF();
@@ -510,15 +510,15 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             CancleNoOperateTip();
             // The first-time hint shows the drag guide after 0.1 s and repeats the voice every 7 s
             // from the start; later hints wait 5 s before both.
-            _fingerNoOperatorTip = ChineseCharacterUtility.Invoke(RefSObject, FirstNoOperateTip, 0.1f);
-            _playFirstTipSound = ChineseCharacterUtility.InvokeRepeating(RefSObject, PlayFirstTipSound, 0, 7);
+            _fingerNoOperatorTip = RefSObject.Invoke(FirstNoOperateTip, 0.1f);
+            _playFirstTipSound = RefSObject.InvokeRepeating(PlayFirstTipSound, 0, 7);
         }
 
         public void InvokeNoOperateTip()
         {
             CancleNoOperateTip();
-            _noOperateTip = ChineseCharacterUtility.Invoke(RefSObject, NoOperateTip, 5f);
-            _playTipSound = ChineseCharacterUtility.InvokeRepeating(RefSObject, PlayTipSound, 5, 7);
+            _noOperateTip = RefSObject.Invoke(NoOperateTip, 5f);
+            _playTipSound = RefSObject.InvokeRepeating(PlayTipSound, 5, 7);
         }
 
         public void CancleNoOperateTip()

@@ -66,7 +66,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             bigElfItem.FindOutside(BigElfParentTF.GetChild(0));
             _fallWaterEF = transform.GetChild(0).GetChild(1).GetChild(0).gameObject;
             var sceneCamera = AppCore.Facade.GetProxy<SceneCameraProxy>("SceneCameraProxy").SceneCamera;
-            AddWidget<DragEvent3DWidget>(transform).SetDrag(sceneCamera, ClickDownEvent, null, null).SetUpdatePositionState(false);
+            AddWidget<DragEvent3DWidget>(transform).SetDrag(sceneCamera, ClickDownEvent).SetUpdatePositionState(false);
             _oriCharacterEffectPos = CharacterEffect.transform.localPosition;
             // This one pot starts with its lid hidden; PancoverFallDown turns the lid back on
             // before it lands.

@@ -71,7 +71,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void StartInteraction()
         {
             base.StartInteraction();
-            ChineseCharacterUtility.StartCor(RefSObject, StartTalk());
+            RefSObject.StartCor(StartTalk());
         }
 
         /// <summary>
@@ -115,7 +115,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         private void CompleteGame()
         {
-            ChineseCharacterUtility.StartCor(RefSObject,  EndTalk());
+            RefSObject.StartCor( EndTalk());
         }
 
         private IEnumerator EndTalk()

@@ -184,7 +184,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                         Wound.SetActive(false);
                         // The dragged copy is kept for one second after the swap, then removed and
                         // the game ends.
-                        ChineseCharacterUtility.Invoke(RefSObject, ()=> {
+                        RefSObject.Invoke(()=> {
                             Object.Destroy(_bandage.gameObject);
                             touGameController.GameOverMethod();
                         }, 1f);
@@ -215,7 +215,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             CancelTip();
             // The first call passes 0, so the voice hint starts at once and then repeats every 5
             // seconds.
-            _timer = ChineseCharacterUtility.InvokeRepeating(RefSObject, PlayTipSound, time, 5);
+            _timer = RefSObject.InvokeRepeating(PlayTipSound, time, 5);
         }
 
         private void CancelTip()

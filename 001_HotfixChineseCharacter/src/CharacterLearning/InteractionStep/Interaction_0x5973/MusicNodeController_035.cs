@@ -93,7 +93,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             }
 
             // A new drag widget is added on every Instance.
-            _dragEvent3D = AddWidget<DragEvent3DWidget>(transform).SetDrag(_cam,OnPointerDown, null, null);
+            _dragEvent3D = AddWidget<DragEvent3DWidget>(transform).SetDrag(_cam,OnPointerDown);
             _dragEvent3D.SetUpdatePositionState(false);
             _ins.SetBunddleIcon(true);
             _ins.ShowEffect();

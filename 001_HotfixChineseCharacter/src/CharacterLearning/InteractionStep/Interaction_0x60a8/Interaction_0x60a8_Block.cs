@@ -71,7 +71,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 			base.StartInteraction();
 
 			SendNotification("scenecameracmds_enable_prop_camera");
-			ChineseCharacterUtility.StartCor(RefSObject, StartTalk());
+			RefSObject.StartCor(StartTalk());
 		}
 
 		/// <summary>
@@ -101,7 +101,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 		void OnFinishTreatment()
 		{
 			// The handle is kept so this closing sequence can be referred to after it starts.
-			_currentCorutine = ChineseCharacterUtility.StartCor(RefSObject, EndTalk());
+			_currentCorutine = RefSObject.StartCor(EndTalk());
 		}
 
 		public override void OnRemove()

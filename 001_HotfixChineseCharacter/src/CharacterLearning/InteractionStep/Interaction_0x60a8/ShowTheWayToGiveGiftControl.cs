@@ -609,7 +609,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             RemoveRemoteControlButtonListen();
 
             AppCore.UI.Close(UIs.WndImageBox0x60a8);
-            ChineseCharacterUtility.RemoveAllCor(RefSObject);
+            RefSObject.RemoveAllCor();
         }
 
         # endregion

@@ -186,7 +186,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // Removes the handlers added in Init and kills running tweens so no callback reaches a
             // disposed block.
             gameObject.UnHandleUGUIEvents(_downData, _upData);
-            ChineseCharacterUtility.CancelAllInvoke(RefSObject);
+            RefSObject.CancelAllInvoke();
 
             if (null != transform)
             {

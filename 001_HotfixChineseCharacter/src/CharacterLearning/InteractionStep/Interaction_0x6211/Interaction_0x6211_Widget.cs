@@ -43,7 +43,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             blockController.Init(_character, HitBallStep);
             AppCore.Facade.SendNotification("scenecameracmds_move_to_point",PlayCameraPoint);
             // Waits 0.5 s, after the camera move is requested, before showing the first blocks.
-            ChineseCharacterUtility.Invoke(RefSObject, BlockStep, 0.5f);
+            RefSObject.Invoke(BlockStep, 0.5f);
             // Stored after the first step is scheduled, but long before any round can finish.
             _finishCallBack = finishCallBack;
         }
@@ -80,7 +80,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // Also returns the camera when disposed early, and cancels the pending first block
             // step.
             AppCore.Facade.SendNotification("scenecameracmds_move_to_ori_point");
-            ChineseCharacterUtility.CancelAllInvoke(RefSObject);
+            RefSObject.CancelAllInvoke();
         }
 
         protected Interaction_0x6211_Widget(Transform transform) : base(transform)

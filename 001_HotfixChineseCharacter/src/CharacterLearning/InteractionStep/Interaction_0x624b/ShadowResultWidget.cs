@@ -39,20 +39,20 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                         }).Append(mui.DOScale(1.8f, 0.3f).SetEase(Ease.InSine)).Append(mui.DOScale(1.3f, 0.2f).SetEase(Ease.OutSine)).SetLink(gameObject);
                     
                     // The shrink starts at 2.7 s so it ends at the 3 s this case returns.
-                    ChineseCharacterUtility.Invoke(RefSObject, 2.7f, () =>
+                    RefSObject.Invoke(2.7f, () =>
                     {
                         transform.DOScale(0, 0.3f).SetLink(gameObject);
                     });
                     return 3;
                 case 1:
-                    ChineseCharacterUtility.Invoke(RefSObject, 3,() =>
+                    RefSObject.Invoke(3,() =>
                     {
                         transform.DOScale(0, 0.3f).SetLink(gameObject);
                     });
                     Audio.Sound.Play("z_0x624b.seg/audio/sound/sfxcgxzshou00313.ogg", false);
                     return 3.3f;
                 case 2:
-                    ChineseCharacterUtility.Invoke(RefSObject, 5.2f,() =>
+                    RefSObject.Invoke(5.2f,() =>
                     {
                         transform.DOScale(0, 0.3f).SetLink(gameObject);
                     });

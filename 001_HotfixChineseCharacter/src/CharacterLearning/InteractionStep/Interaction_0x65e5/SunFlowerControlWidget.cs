@@ -102,7 +102,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 if (_actCount == grounUpCount && !_isInvoked)
                 {
                     if(_waitCor == null)
-                        _waitCor = ChineseCharacterUtility.StartCor(_refObj, WaitToCallback());
+                        _waitCor = _refObj.StartCor(WaitToCallback());
                 }
                 //1阶变色
                 Color target =  _leafStartColor + (_leafEndColor - _leafStartColor)/grounUpCount * _actCount;

@@ -58,7 +58,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         public void StartInteraction()
         {
-            ChineseCharacterUtility.StartCor(RefSObject, GetStart());
+            RefSObject.StartCor(GetStart());
         }
 
         IEnumerator GetStart()
@@ -145,7 +145,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // yet full. Both return null when all flowers are full.
             SunFlowerControlWidget flower = _isTv ? FindFlower() :FindNearestFlower(sun.SunTrans.position);
             flower.UpLevel();
-            ChineseCharacterUtility.StartCor(RefSObject, SunGrowFlower(sun, flower));
+            RefSObject.StartCor(SunGrowFlower(sun, flower));
             
             CheckFlowerGrowState();
 
@@ -253,7 +253,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             
             sunGenerator.StopGenerate();
             sunGenerator.HideAllSuns();
-            ChineseCharacterUtility.StartCor(RefSObject, WaitToStop());
+            RefSObject.StartCor(WaitToStop());
         }
 
         /// <summary>

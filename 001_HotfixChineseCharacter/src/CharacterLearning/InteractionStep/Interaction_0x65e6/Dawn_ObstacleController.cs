@@ -133,7 +133,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 // Removes every coroutine on this object before the bob starts, so a repeated Show
                 // cannot stack two bob loops.
                 ILRSTunnel.CurrentScene.Coroutine.RemoveAll(this.RefSObject);
-                _shakeCor = ChineseCharacterUtility.StartCor(this.RefSObject, ShakeMove());
+                _shakeCor = this.RefSObject.StartCor( ShakeMove());
             });
         }
 
@@ -155,17 +155,17 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     yield return Coro.Wait(_randomTime);
                     // Each bob cycle starts a fresh coroutine and keeps _shakeCor pointing at the
                     // newest one, so ReStartCor and Falling can stop it.
-                    _shakeCor = ChineseCharacterUtility.StartCor(this.RefSObject, ShakeMove());
+                    _shakeCor = this.RefSObject.StartCor( ShakeMove());
                     break;
                 case ObstacleType.BirdNest:
                     _parentTrans.DOLocalMoveY(_parentTrans.localPosition.y + _randomDis, _randomTime).SetEase(Ease.Linear).SetLink(gameObject);
                     yield return Coro.Wait(_randomTime);
-                    _shakeCor = ChineseCharacterUtility.StartCor(this.RefSObject, ShakeMove());
+                    _shakeCor = this.RefSObject.StartCor( ShakeMove());
                     break;
                 case ObstacleType.RainbowClound:
                     _parentTrans.DOLocalMoveY(_parentTrans.localPosition.y + _randomDis, _randomTime).SetEase(Ease.Linear).SetLink(gameObject);
                     yield return Coro.Wait(_randomTime);
-                    _shakeCor = ChineseCharacterUtility.StartCor(this.RefSObject, ShakeMove());
+                    _shakeCor = this.RefSObject.StartCor( ShakeMove());
                     break;
             }
         }
@@ -207,7 +207,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 ChineseCharacterUtility.RemoveCor(_shakeCor);
             }
-            _shakeCor = ChineseCharacterUtility.StartCor(this.RefSObject, ShakeMove());
+            _shakeCor = this.RefSObject.StartCor( ShakeMove());
         }
 
         public void StopAllCoroutines()
@@ -220,19 +220,19 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             switch (type)
             {
                 case ObstacleType.ThunderClound:
-                    ChineseCharacterUtility.StartCor(this.RefSObject, ThunderCloudTimePasses());
+                    this.RefSObject.StartCor( ThunderCloudTimePasses());
                     break;
                 case ObstacleType.Clound:
-                    ChineseCharacterUtility.Invoke(this.RefSObject, () =>
+                    this.RefSObject.Invoke(() =>
                     {
                         Audio.Sound.Play("z_0x65e6.seg/audio/sound/sfxcgxzdan07901.ogg");
                     }, 0.5f);
                     break;
                 case ObstacleType.Bird:
-                    ChineseCharacterUtility.StartCor(this.RefSObject, BirdTimePasses());
+                    this.RefSObject.StartCor( BirdTimePasses());
                     break;
                 case ObstacleType.BirdNest:
-                    ChineseCharacterUtility.StartCor(this.RefSObject, BirdNestTimePasses());
+                    this.RefSObject.StartCor( BirdNestTimePasses());
                     break;
                 case ObstacleType.RainbowClound:       
                     break;
@@ -247,7 +247,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
             ThunderEffect.GetComponent<EffectHolder>().Play();
             // The thunder effect stops after 1s and is hidden 1s after that.
-            ChineseCharacterUtility.StartCor(this.RefSObject, WaitToSetEffectFalse(ThunderEffect, 1f, true));
+            this.RefSObject.StartCor( WaitToSetEffectFalse(ThunderEffect, 1f, true));
             _thunderCallBack?.Invoke();
             yield return Coro.Wait(0.8f);
             // The 0.8s wait lets the thunder play before the cloud shrinks away. The 0.2s wait
@@ -268,10 +268,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 birdEffect[i].Play();
             }
             PlayTrampled();
-            ChineseCharacterUtility.StartCor(this.RefSObject, WaitToSetOffBirdEffect());
+            this.RefSObject.StartCor( WaitToSetOffBirdEffect());
             // Short delay so the trampled animation starts before the fall.
             yield return Coro.Wait(0.16f);
-            ChineseCharacterUtility.StartCor(this.RefSObject, Falling(PauseTrampled));
+            this.RefSObject.StartCor( Falling(PauseTrampled));
         }
 
         IEnumerator WaitToSetOffBirdEffect()
@@ -289,10 +289,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // BirdNestEffect has no setter call in these files, so it must be assigned before a
             // nest counts down.
             BirdNestEffect.SetActive(true);
-            ChineseCharacterUtility.StartCor(this.RefSObject, WaitToSetEffectFalse(BirdNestEffect, 0.5f));
+            this.RefSObject.StartCor( WaitToSetEffectFalse(BirdNestEffect, 0.5f));
             // Hides the nest visual while it falls. The callback passed to Falling shows it again.
             this.transform.GetChild(0).gameObject.SetActive(false);
-            ChineseCharacterUtility.StartCor(this.RefSObject, Falling(()=>{this.transform.GetChild(0).gameObject.SetActive(true);}));
+            this.RefSObject.StartCor( Falling(()=>{this.transform.GetChild(0).gameObject.SetActive(true);}));
         }
 
         IEnumerator Falling(Action action)
@@ -327,7 +327,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // under the obstacle.
             FallingEffect.transform.position = new Vector3(_parentTrans.position.x, 0.1f, 0f);
             FallingEffect.GetComponent<EffectHolder>().Play();
-            ChineseCharacterUtility.StartCor(this.RefSObject, WaitToSetEffectFalse(FallingEffect, 0.5f));
+            this.RefSObject.StartCor(WaitToSetEffectFalse(FallingEffect, 0.5f));
             yield return Coro.Wait(tempWaitTime+ downTime);
             _thisTrans.localScale = Vector3.zero;
             action?.Invoke();
@@ -453,7 +453,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // next line throws.
             OverEffect = GameObject.Find("到达终点特效");
             OverEffect.GetComponent<EffectHolder>().Play();
-            ChineseCharacterUtility.Invoke(this.RefSObject, () =>
+            this.RefSObject.Invoke(() =>
             {
                 OverEffect.SetActive(false);
             }, 2);

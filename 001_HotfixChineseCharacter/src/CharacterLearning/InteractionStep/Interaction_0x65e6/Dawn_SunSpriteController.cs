@@ -105,7 +105,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 _throughScreenCenter?.Invoke(false);
             }
-            ChineseCharacterUtility.StartCor(this.RefSObject, WaitForMoveToPast());
+            this.RefSObject.StartCor(WaitForMoveToPast());
         }
 
         IEnumerator WaitForMoveToPast()

@@ -63,7 +63,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.StartInteraction();
             SendNotification("scenecameracmds_enable_prop_camera");
-            ChineseCharacterUtility.StartCor(RefSObject, StartTalk());
+            RefSObject.StartCor(StartTalk());
             // The old panel is shown as the interaction starts. Its image visibility is then
             // switched through the SHOW_OLD_PANEL notice.
             AppCore.UI.Show(UIs.WndOldPanel0x65e7);
@@ -77,7 +77,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         protected void StarGame()
         {
-            ChineseCharacterUtility.StartCor(RefSObject, MoveCamera(()=> {
+            RefSObject.StartCor(MoveCamera(()=> {
                 sugarPointCtrl.Init(AppCore.UI.uiCamera, FinishJumping, _character);
             }));
         }
@@ -94,7 +94,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         }
         private void FinishJumping()
         {
-            ChineseCharacterUtility.StartCor(RefSObject, EndTalk());
+            RefSObject.StartCor(EndTalk());
             
         }
 

@@ -99,7 +99,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // off, so movement comes only from WalkTo calls made in Update and the remote
             // handlers.
             _event = AddWidget<DragEvent3DWidget>(BaseView.FindObject("日精灵", transform.parent).transform)
-                .SetDrag(GetMainCamera(), OnDown, OnDrag, null);
+                .SetDrag(GetMainCamera(), OnDown, OnDrag);
             BaseView.FindObject("日精灵", transform.parent).OnUp(OnUp);
             _event.SetUpdatePositionState(false);
             gameObject.HandleUpdateEvent(Update);

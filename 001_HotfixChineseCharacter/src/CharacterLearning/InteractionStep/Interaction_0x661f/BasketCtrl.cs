@@ -30,7 +30,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public void Init(string character, int count, System.Action<Vector3> getStar)
         {
             _getStar = getStar;
-            AddWidget<BoxTriggerWidget>(transform).Init(OnTriggerEnter, null, null);
+            AddWidget<BoxTriggerWidget>(transform).Init(OnTriggerEnter);
             AppCore.UI.Show(UIs.WndNormalBarWithoutIcon);
             AppCore.Facade.SendNotification("interactionstepcmds_init_normal_progress_without_icon", transform, count, 0.6f, new Vector3(0, 1.3f, 0));
             LoadCharacterEffect(character);

@@ -78,7 +78,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _dogController.Init(_character, _starController.GetCount(), OnPlayFinish, OnGuidanceFinish, OnDownCallBack
                 , OnUpCallBack, MoveGuidanceStar, AddStarCount);
             _audioHintManagerWidget = AddWidget<AudioHintManagerWidget>(transform);
-            ChineseCharacterUtility.StartCor(RefSObject, BeginShow());
+            RefSObject.StartCor(BeginShow());
         }
         private void AddStarCount()
         {
@@ -178,7 +178,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             _isFinish = true;
             OnDownCallBack();
-            ChineseCharacterUtility.StartCor(RefSObject, SetCameraPos(false,OnSupplicationFinish));
+            RefSObject.StartCor(SetCameraPos(false,OnSupplicationFinish));
             
         }
 
@@ -193,7 +193,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _dogController.ShaftShifting(() =>
             {
                 _wolfController.Init();
-                ChineseCharacterUtility.StartCor(RefSObject, EndTalk());
+                RefSObject.StartCor(EndTalk());
             });
         }
 
@@ -227,7 +227,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // Subscribed before the play camera move, so reaching the last target always ends in
             // the dog's supplication.
             _starController.del_StartSupplication += _dogController.StartSupplication;
-            ChineseCharacterUtility.StartCor(RefSObject, SetCameraPos(true, () =>
+            RefSObject.StartCor(SetCameraPos(true, () =>
             {
                 // Spawn points are shifted only after the camera reaches the play view, because
                 // that step measures against the current camera.

@@ -208,7 +208,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 if (_progressNum == _starDataList.Count - 1)
                 {
-                    ChineseCharacterUtility.StartCor(RefSObject, WaitForEndPlay());
+                    RefSObject.StartCor(WaitForEndPlay());
                 }
                 else
                 {
@@ -236,7 +236,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public void InstanceStarToMove()
         {
             gameObject.SetActive(true);
-            ChineseCharacterUtility.StartCor(RefSObject, RandomStarBombFalling(true));
+            RefSObject.StartCor(RandomStarBombFalling(true));
         }
         /// <summary>
         /// Each wave chooses djNum distinct points that were not used in the last wave, spawns a
@@ -331,7 +331,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 });
             }
             yield return Wait(_starDataIns.intervalTime);
-            ChineseCharacterUtility.StartCor(RefSObject, RandomStarBombFalling(false));
+            RefSObject.StartCor(RandomStarBombFalling(false));
         }
 
         /// <summary>

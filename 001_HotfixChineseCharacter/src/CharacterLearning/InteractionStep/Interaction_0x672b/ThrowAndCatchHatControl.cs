@@ -101,7 +101,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _finish = finish;
 
             // Shuffles the hat order so each round starts differently.
-            ChineseCharacterUtility.OutOfOrder(_hatForMus);
+            _hatForMus.OutOfOrder();
 
             muSprite.InitHat(OnGetHat, OnHatEnterGuide);
             InitParams();
@@ -239,7 +239,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             if (_currentHatIndex >= _hatForMus.Length)
             {
                 var lastHat = _hatForMus[_currentHatIndex - 1];
-                ChineseCharacterUtility.OutOfOrder(_hatForMus);
+                _hatForMus.OutOfOrder();
                 if (_hatForMus[0] == lastHat)
                 {
                     _hatForMus[0] = _hatForMus[_currentHatIndex - 1];

@@ -306,7 +306,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         void OnSpriteGetRing(MuChangeToBenSprite sprite, int index)
         {
-            ChineseCharacterUtility.StartCor(RefSObject, PlayGetRing(sprite,index));
+            RefSObject.StartCor(PlayGetRing(sprite,index));
         }
         IEnumerator PlayGetRing(MuChangeToBenSprite sprite,int index)
         {
@@ -355,13 +355,13 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             if (!_isGuideSpritePass)
             {
                 _isGuideSpritePass = true;
-                _cor = ChineseCharacterUtility.StartCor(RefSObject, GenerateSprite());
+                _cor = RefSObject.StartCor(GenerateSprite());
             }
             else
             {
                 _currentPutOnCount++;
             }
-            ChineseCharacterUtility.StartCor(RefSObject, PlayFlyToProgressBar(_characterEffectTransform, _characterEffectAnim, sprite));  
+            RefSObject.StartCor(PlayFlyToProgressBar(_characterEffectTransform, _characterEffectAnim, sprite));
             // Once the current rule's target is met, the count resets and the next rule begins.
             // Passing the last rule ends the round.
             if (_currentRuleIndex>=0 && _currentRuleIndex <rules.Count && _currentPutOnCount >= rules[_currentRuleIndex].targetCount)
@@ -562,7 +562,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         private ILRuntime.Redstone.ILRSCoroutine.CoroutineID WaitToFireAciton(float d, System.Action ac)
         {
-            return ChineseCharacterUtility.StartCor(RefSObject, WaitToActon(d, ac));
+            return RefSObject.StartCor(WaitToActon(d, ac));
         }
 
         private IEnumerator WaitToActon(float d, System.Action ac)
@@ -574,7 +574,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void OnDispose()
         {
             base.OnDispose();
-            ChineseCharacterUtility.RemoveAllCor(RefSObject);
+            RefSObject.RemoveAllCor();
             UnbindTVButton();
             if (gameObject != null)
             {

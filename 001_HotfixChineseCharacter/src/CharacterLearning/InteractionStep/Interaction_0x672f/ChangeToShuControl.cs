@@ -120,7 +120,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 _typeOrderList.Add(i);
             }
             
-            ChineseCharacterUtility.OutOfOrder(_typeOrderList);
+            _typeOrderList.OutOfOrder();
             _typeOrderList.Add(4);
             
             

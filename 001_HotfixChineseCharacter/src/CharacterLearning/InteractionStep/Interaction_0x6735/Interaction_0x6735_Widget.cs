@@ -213,7 +213,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
             // Shuffles the flower order so each run plants them in a different sequence; index 0
             // is then whichever flower came first.
-            ChineseCharacterUtility.OutOfOrder(flowerList);
+            flowerList.OutOfOrder();
 
             _currentFlowerIndex = 0;
 

@@ -275,7 +275,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     // 播放掉进水里特效
                     var delay = 0.7f;
                     // The splash is timed 0.7 s into the 1 s slide, not at its end.
-                    ChineseCharacterUtility.Invoke(RefSObject, () =>
+                    RefSObject.Invoke(() =>
                     {
                         _gameManager.PlayFallDownEF(true);
                         // 落进水中音效
@@ -314,7 +314,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             transform.GetChild(0).DOScale(Vector3.zero, 0.2f).SetLink(transform.gameObject);
             ShowDisappearEF();
             // The 2 s wait covers the disappear effect before the item goes back into the pool.
-            ChineseCharacterUtility.Invoke(RefSObject, () =>
+            RefSObject.Invoke(() =>
             {
                 transform.localPosition = Vector3.zero;
                 InitParamer();
@@ -330,7 +330,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             transform.SetParent(_gameManager.animalPools[0].transform);
             transform.GetChild(0).localScale = Vector3.zero;
             // Recycle is delayed 1 s; InitParamer restores the scale that was zeroed above.
-            ChineseCharacterUtility.Invoke(RefSObject, () =>
+            RefSObject.Invoke(() =>
             {
                 transform.localPosition = Vector3.zero;
                 InitParamer();
@@ -346,7 +346,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // Turning it off, then on, restarts the effect even if it is already active.
             DisappearEF.SetActive(false);
             DisappearEF.SetActive(true);
-            ChineseCharacterUtility.Invoke(RefSObject, () =>
+            RefSObject.Invoke(() =>
             {
                 DisappearEF.SetActive(false);
             }, 2f);

@@ -169,7 +169,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 _texIndexArray[i] = i;
             }
 
-            ChineseCharacterUtility.OutOfOrder(_texIndexArray);
+            _texIndexArray.OutOfOrder();
         }
 
         public void ShowBalloon()
@@ -202,7 +202,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 //============以下防止连续两次发生
                 var first = _texIndexArray[0];
-                ChineseCharacterUtility.OutOfOrder(_texIndexArray);
+                _texIndexArray.OutOfOrder();
                 if (_texIndexArray[0] == first)
                 {
                     int lastIndex = _texIndexArray.Length - 1;
@@ -333,7 +333,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         /// </summary>
         void WaitToFireAciton(float d, Action ac)
         {
-            ChineseCharacterUtility.StartCor(RefSObject, WaitToActon(d, ac));
+            RefSObject.StartCor(WaitToActon(d, ac));
         }
 
         IEnumerator WaitToActon(float d, Action ac)
@@ -351,7 +351,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void OnDispose()
         {
             base.OnDispose();
-            ChineseCharacterUtility.RemoveAllCor(RefSObject);
+            RefSObject.RemoveAllCor();
             if (Babybus.Evo.Paint.PaintManager.Instance != null)
             {
                 // The paint manager is shared, so disposing this balloon tears it down for

@@ -132,7 +132,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             SendNotification("scenecameracmds_enable_prop_camera");
             // The handle is kept so that ForceFinish can stop the talk sequence if the step is cut
             // short.
-            _curCor = ChineseCharacterUtility.StartCor(RefSObject, StartTalk());
+            _curCor = RefSObject.StartCor( StartTalk());
             // Option loading starts alongside the opening talk;
             // DecorateCarControl.StartInteraction polls until the loading has finished.
             interactionControl.InitOptions();
@@ -160,7 +160,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             // This replaces the stored handle, so ForceFinish stops the end sequence rather than
             // the opening one.
-            _curCor = ChineseCharacterUtility.StartCor(RefSObject, EndTalk());
+            _curCor = RefSObject.StartCor( EndTalk());
         }
 
         private IEnumerator EndTalk()
@@ -539,7 +539,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         
         private CoroutineID WaitToFireAciton(float d, Action ac)
         {
-            return ChineseCharacterUtility.StartCor(RefSObject, WaitToActon(d, ac));
+            return RefSObject.StartCor(WaitToActon(d, ac));
         }
 
         private IEnumerator WaitToActon(float d, Action ac)

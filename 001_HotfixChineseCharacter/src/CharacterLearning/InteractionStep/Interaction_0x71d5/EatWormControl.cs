@@ -118,7 +118,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _lastWorm.ShowWorm(-1);
             if (isNeedGuide)
             {
-                ChineseCharacterUtility.StartCor(RefSObject, WaitToShowGuide(_lastWorm.Worm.position + new Vector3(-0.23f, 0.15f, 0)));
+                RefSObject.StartCor(WaitToShowGuide(_lastWorm.Worm.position + new Vector3(-0.23f, 0.15f, 0)));
             }
 
             AddRemoteControlButtonListen();
@@ -145,7 +145,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             _thisRoundCount = 0;
             StopGenerate();
-            _coroutine = ChineseCharacterUtility.StartCor(RefSObject, Generate());
+            _coroutine = RefSObject.StartCor(Generate());
         }
 
         private void StopGenerate()
@@ -181,7 +181,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         /// </summary>
         private WormControl GetWorm()
         {
-            ChineseCharacterUtility.OutOfOrder(wormList);
+            wormList.OutOfOrder();
             for (int i = 0; i < wormList.Count; i++)
             {
                 if (!wormList[i].isShowing && _lastWorm != wormList[i])
@@ -279,7 +279,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     wormList[i].HideWorm();
                 }
 
-                ChineseCharacterUtility.StartCor(RefSObject, GetReadyToFinish());
+                RefSObject.StartCor(GetReadyToFinish());
                 _audioHintManager.StopHint(false);
                 RemoveRemoteControlButtonListen();
                 return;

@@ -83,7 +83,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _targetWorm.SetClickable(false);
             _turnToCameraTween?.Kill();
             SwallowTrans.DOKill();
-            _flyToEatCor = ChineseCharacterUtility.StartCor(RefSObject, GoEatAndGetReady(worm));
+            _flyToEatCor = RefSObject.StartCor(GoEatAndGetReady(worm));
         }
 
         public void FlyToPoint(Vector3 endPos, float d, bool lookAt = true)

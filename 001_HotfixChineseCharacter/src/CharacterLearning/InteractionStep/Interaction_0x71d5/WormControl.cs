@@ -164,7 +164,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         private CoroutineID WaitToFireAciton(float d, Action ac)
         {
-            return ChineseCharacterUtility.StartCor(RefSObject, WaitToActon(d, ac));
+            return RefSObject.StartCor(WaitToActon(d, ac));
         }
 
         private IEnumerator WaitToActon(float d, Action ac)

@@ -60,7 +60,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             // Each drop runs as its own coroutine and is kept so Out can cancel any still in
             // flight.
-            _putInBinCorList.Add(ChineseCharacterUtility.StartCor(RefSObject, PutInBinCor(target)));
+            _putInBinCorList.Add(RefSObject.StartCor(PutInBinCor(target)));
         }
 
         IEnumerator PutInBinCor(Transform target)

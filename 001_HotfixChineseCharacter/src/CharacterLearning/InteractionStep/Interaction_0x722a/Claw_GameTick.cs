@@ -49,7 +49,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             var sceneCamera = AppCore.Facade.GetProxy<SceneCameraProxy>("SceneCameraProxy").SceneCamera;
             // Setup waits 0.5 s, while the camera moves to the second-level shot, before the foot
             // controller starts.
-            ChineseCharacterUtility.Invoke(RefSObject, 0.5f, () =>
+            RefSObject.Invoke(0.5f, () =>
             {
                 feetCtrl.character = character;
                 // This callback runs once the foot controller reports the thorns are done. It
@@ -60,17 +60,17 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     AppCore.Facade.SendNotification("scenecameracmds_move_to_point", PlayCameraPoint,1f);
                     chickenCtrl.transform.DOLocalRotate(new Vector3(0, 180, 0), 0.3f).SetEase(Ease.Linear)
                         .SetLink(this.gameObject);
-                    ChineseCharacterUtility.Invoke(RefSObject, 1f, () =>
+                    RefSObject.Invoke(1f, () =>
                     {
                         Audio.Sound.Play("z_0x722a.seg/audio/sound/sfxcgxzzhua16101.ogg");
                         chickenCtrl.StartAnim();
                         App.Main.EffectManager.PlayHolders("角色开心", HappyEffect);
                         // The voice clip's length sets the delay, so the step ends only after the
                         // narration has finished.
-                        ChineseCharacterUtility.Invoke(RefSObject, Audio.Voice.Play("z_0x722a.seg/audio/voice/vxzzhua003.ogg").Length,
+                        RefSObject.Invoke(Audio.Voice.Play("z_0x722a.seg/audio/voice/vxzzhua003.ogg").Length,
                             () =>
                             {
-                                ChineseCharacterUtility.Invoke(RefSObject, 0.3f, () =>
+                                RefSObject.Invoke(0.3f, () =>
                                 {
                                     chickenCtrl.SetDis();
                                     GameFinish();
@@ -80,11 +80,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 }));
                 // The interaction starts only after the intro voice line finishes, so the child
                 // hears the instruction first.
-                ChineseCharacterUtility.Invoke(RefSObject, Audio.Voice.Play("z_0x722a.seg/audio/voice/vxzzhua001.ogg").Length, () =>
+                RefSObject.Invoke(Audio.Voice.Play("z_0x722a.seg/audio/voice/vxzzhua001.ogg").Length, () =>
                 {
                     feetCtrl.StartInteraction();
                     // The thorns on the rooster model are hidden 2 s after the interaction starts.
-                    ChineseCharacterUtility.Invoke(RefSObject, 2f, () =>
+                    RefSObject.Invoke(2f, () =>
                     {
                         for (int i = 0; i < thorns.Length; i++)
                         {

@@ -62,7 +62,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 			yield return null;
 			// Waiting one frame lets the base StartInteraction settle before the camera starts to
 			// move.
-			ChineseCharacterUtility.StartCor(RefSObject, MoveCamera(()=>
+			RefSObject.StartCor(MoveCamera(()=>
 			{
 				Audio.Sound.Play("z_0x722a.seg/audio/sound/sfxcgxzzhua16104.ogg");
 
@@ -74,7 +74,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
 		private void FinishPlayPart()
 		{
-			ChineseCharacterUtility.StartCor(RefSObject, EndTalk());
+			RefSObject.StartCor(EndTalk());
 		}
 
 		private IEnumerator MoveCamera(Action callBack)
@@ -103,7 +103,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 			base.StartInteraction();
 			SendNotification("scenecameracmds_enable_prop_camera");
 			SendNotification("scenecameracmds_enable_up_ui_camera");
-			ChineseCharacterUtility.StartCor(RefSObject, StartTalk());
+			RefSObject.StartCor(StartTalk());
 		}
 		
 		public override void Finish()

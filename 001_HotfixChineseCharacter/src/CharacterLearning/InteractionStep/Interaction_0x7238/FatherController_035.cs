@@ -191,7 +191,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             var proxy = AppCore.Facade.GetProxy<SceneCameraProxy>("SceneCameraProxy");
             _cam = proxy.mainCameraWidget.Self_Camera;
             _boxTriggerWidget = AddWidget<BoxTriggerWidget>(transform);
-            _boxTriggerWidget.Init(OnTriggerEnter, null, null);
+            _boxTriggerWidget.Init(OnTriggerEnter);
 
             for (int i = 0; i < mRs.Length; i++)
             {

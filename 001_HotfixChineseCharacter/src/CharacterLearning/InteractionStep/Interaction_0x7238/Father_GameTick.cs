@@ -126,7 +126,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 		{
 			// After waittime seconds (7 by default) the game is paused and the father shows his
 			// guidance. This handle is not cancelled when play starts.
-			_guideInvoke = ChineseCharacterUtility.Invoke(RefSObject, waittime,  () =>
+			_guideInvoke = RefSObject.Invoke(waittime,  () =>
 			{
 				PauseGame();
 				fatherCtrl.Guidance();
@@ -174,7 +174,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 			PauseGame();
 			// After a hit the scene stays frozen for 3.13 seconds, then resumes. A new hit
 			// overwrites this handle, and only the newest one is cancelled in OnDispose.
-			_continueInvoke = ChineseCharacterUtility.Invoke(RefSObject, 3.13f, () =>
+			_continueInvoke = RefSObject.Invoke(3.13f, () =>
 			{
 				ContinueGame();
 			});
@@ -189,7 +189,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 		{
 			_houseMoveT.Kill();
 			float houseStart = houses[_currentIndex].position.x;
-			_finishInvoke = ChineseCharacterUtility.Invoke(RefSObject, (19.77f - houseStart) / moveSpeed, () =>
+			_finishInvoke = RefSObject.Invoke((19.77f - houseStart) / moveSpeed, () =>
 			{
 				//水平道路的停止
 				var shortTime = 6.25f / moveSpeed;
@@ -203,7 +203,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 				});
 				// Reusing _finishInvoke means OnDispose cancels whichever stage of the finish is
 				// still pending.
-				_finishInvoke = ChineseCharacterUtility.Invoke(RefSObject, shortTime, () =>
+				_finishInvoke = RefSObject.Invoke(shortTime, () =>
 				{
 					AppCore.Facade.SendNotification("interactionstepcmds_hide_cursor_progress_bar");
 					AppCore.Facade.SendNotification("characterlearningcmds_show_character_progress_bar");

@@ -356,7 +356,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             PlayCharacterEFandAudio(wantLeafType);
             wantLeafType = PianLeafType.None;
             _widget.ShowOtherThinkBox(this);
-            ChineseCharacterUtility.Invoke(RefSObject, delegate
+            RefSObject.Invoke(delegate
             {
                 statusType += 1;
                 if (statusType < (PianStatusType)caterpillarAnims.Length)
@@ -364,7 +364,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     Audio.Sound.Play("z_0x7247.seg/audio/sound/sfxcgxzpian11306.ogg");
                     ShowUpLevelEf(true, statusType);
                     ResetCaterpiller(texture);
-                    ChineseCharacterUtility.Invoke(RefSObject, delegate { _widget.ShowNextThinkLeaf(this); }, 1f);
+                    RefSObject.Invoke(delegate { _widget.ShowNextThinkLeaf(this); }, 1f);
                 }
                 else
                 {
@@ -382,13 +382,13 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public void ChangeButterFly(float time)
         {
             _curStatusAnim.enabled = true;
-            ChineseCharacterUtility.Invoke(RefSObject, delegate
+            RefSObject.Invoke(delegate
             {
                 ShowChangeXxxef(ChangeButterflyEF, true);
                 CocoonRender.material = _widget.cocoonMat;
                 CocoonRender.material.DOFade(0, 0.3f);
                 CocoonAnim.transform.DOScale(1.8f, 0.3f).SetLink(CocoonAnim.gameObject);
-                ChineseCharacterUtility.Invoke(RefSObject, delegate
+                RefSObject.Invoke(delegate
                 {
                     CocoonAnim.gameObject.SetActive(false);
                     _butterfly.gameObject.SetActive(true);
@@ -437,7 +437,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         public void HideButterfly(float time)
         {
-            ChineseCharacterUtility.Invoke(RefSObject, delegate
+            RefSObject.Invoke(delegate
             {
                 _butterfly.gameObject.SetActive(false);
                 ShowDisappearEF();
@@ -447,7 +447,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         private void ShowDisappearEF()
         {
             transform.GetChild(0).gameObject.SetActive(false);
-            ChineseCharacterUtility.Invoke(RefSObject, delegate { }, 0.5f);
+            RefSObject.Invoke(delegate { }, 0.5f);
         }
 
         public void PlayCharacterEFandAudio(PianLeafType leafType)
@@ -552,7 +552,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             if (isShow)
             {
                 ef.SetActive(true);
-                ChineseCharacterUtility.Invoke(RefSObject, delegate { ShowChangeXxxef(ef, false); }, time);
+                RefSObject.Invoke(delegate { ShowChangeXxxef(ef, false); }, time);
             }
             else
             {

@@ -120,7 +120,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 // Layer 13 puts the teeth in view of the helper cameras turned on just above;
                 // HideAllStuff moves them back to layer 12.
                 ChineseCharacterUtility.ChangeLayer(_toothList[i].transform, 13);
-                var evt = AddWidget<DragEvent3DWidget>(_toothList[i].transform).SetDrag(_cam, OnDownTooth, null, null);
+                var evt = AddWidget<DragEvent3DWidget>(_toothList[i].transform).SetDrag(_cam, OnDownTooth);
                 evt.SetUpdatePositionState(false);
                 _toothEventList[i] = evt;
             }

@@ -378,7 +378,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 PlayEndTalk();
                 Col.enabled = false;
                 _isHitTarget = false;
-                ChineseCharacterUtility.StartCor(RefSObject, PlayPullRadish(() =>
+                RefSObject.StartCor(PlayPullRadish(() =>
                 {
                     PlayIdle();
                     BackToOri();
@@ -415,7 +415,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             if (_isHasDrag)
             {
                 Sound.Play("z_0x7532.seg/audio/sound/sfxcgxzjia09801.ogg", PlayPolicy.全部播放);
-                ChineseCharacterUtility.StartCor(RefSObject, PlayVertigo(() =>
+                RefSObject.StartCor(PlayVertigo(() =>
                 {
                     _isHasDrag = false;
                     dragEvent3D.enabled = true;
@@ -463,14 +463,14 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     FoodDisEffect.SetActive(true);
                     transform.gameObject.SetActive(false);
                 }
-                ChineseCharacterUtility.StartCor(RefSObject, WaitToFinishTalk());
+                RefSObject.StartCor(WaitToFinishTalk());
                 return;
             }
             ProgressEffect.SetActive(false);
             ProgressEffect.SetActive(true);
             _widget.FirRoadCovers0.SetActive(false);
             Sound.Play("z_0x7532.seg/audio/sound/sfxcgxzyou09707.ogg");
-            ChineseCharacterUtility.Invoke(RefSObject, _waitToCoverTime, () =>
+            RefSObject.Invoke(_waitToCoverTime, () =>
             {
                 _widget.FirRoadCovers0.SetActive(true);
                 _finishCallBack?.Invoke();
@@ -518,7 +518,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             var collider = (Collider)obj;
             transform.ChangeLayer(0);
             var music = Sound.Play("z_0x7532.seg/audio/sound/sfxcgxzjia09804.ogg");
-            ChineseCharacterUtility.Invoke(RefSObject, tempTime, () =>
+            RefSObject.Invoke(tempTime, () =>
             {
                 transform.ChangeLayer(12);
             });
@@ -560,10 +560,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             if (_hitNum == 3)
             {
-                ChineseCharacterUtility.Invoke(RefSObject, _waitCharacterTime, () =>
+                RefSObject.Invoke(_waitCharacterTime, () =>
                 {
                     float t = Voice.Play("z_0x7532.seg/audio/voice/vxzjia004.ogg", false).Length;
-                    ChineseCharacterUtility.Invoke(RefSObject, t, () =>
+                    RefSObject.Invoke(t, () =>
                     {
                         _isEndTalkFinish = true;
                     });
@@ -713,7 +713,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         protected void BackToOriNextAction()
         {
-            ChineseCharacterUtility.Invoke(RefSObject, 0.1f, () =>
+            RefSObject.Invoke(0.1f, () =>
             {
                 transform.ChangeLayer(12);
             });

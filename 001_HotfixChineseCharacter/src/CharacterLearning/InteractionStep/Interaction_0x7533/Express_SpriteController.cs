@@ -445,7 +445,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 Col.enabled = false;
                 _isHitTarget = false;
                 Audio.Sound.Play("z_0x7533.seg/audio/sound/sfxcgxzshen09903.ogg");
-                ChineseCharacterUtility.StartCor(RefSObject, PlayPullRadish(() =>
+                RefSObject.StartCor(PlayPullRadish(() =>
                 {
                     PlayIdle();
                     BackToOri();
@@ -482,7 +482,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             if (_isHasDrag)
             {
                 Audio.Sound.Play("z_0x7533.seg/audio/sound/sfxcgxzshen09902.ogg",XPI.Aud.PlayPolicy.Stop);
-                ChineseCharacterUtility.StartCor(RefSObject, PlayVertigo(() =>
+                RefSObject.StartCor(PlayVertigo(() =>
                 {
                     _isHasDrag = false;
                     event3D.enabled = true;
@@ -527,7 +527,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     FoodTrans.gameObject.SetActive(false);
                 }
                 
-                ChineseCharacterUtility.StartCor(RefSObject, WaitToFinishTalk());
+                RefSObject.StartCor(WaitToFinishTalk());
             }
             else
             {
@@ -535,7 +535,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 ProgressEffect.SetActive(true);
                 _widget.ExpRoadCovers0.SetActive(false);
                 Audio.Sound.Play("z_0x7533.seg/audio/sound/sfxcgxzyou09707.ogg");
-                ChineseCharacterUtility.Invoke(RefSObject, _waitToCoverTime, () =>
+                RefSObject.Invoke(_waitToCoverTime, () =>
                 {
                     //把云覆盖上
                     _widget.ExpRoadCovers0.SetActive(true);
@@ -664,9 +664,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             if (_hitNum == 3)
             {
-                ChineseCharacterUtility.Invoke(RefSObject, waitCharacterTime,()=>
+                RefSObject.Invoke(waitCharacterTime,()=>
                 {
-                    ChineseCharacterUtility.Invoke(RefSObject, Audio.Voice.Play(_endClipName,false).Length,()=>
+                    RefSObject.Invoke(Audio.Voice.Play(_endClipName,false).Length,()=>
                     {
                         _isEndTalkFinish = true;
                         
@@ -846,7 +846,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             transform.DOMoveZ(0.078f, hitTargetAnimTime).SetEase(Ease.Linear).SetLink(gameObject);
             
             Audio.Sound.Play("z_0x7533.seg/audio/sound/sfxcgxzshen09903.ogg");
-            ChineseCharacterUtility.StartCor(RefSObject, PlayPullRadish(() =>
+            RefSObject.StartCor(PlayPullRadish(() =>
             {
                 rollRoadParts[1].DOScale(new Vector3(0.8f,0.8f,1), 0.3f).SetEase(Ease.InOutBack).SetLink(rollRoadParts[1].gameObject).OnComplete(()=>
                 {

@@ -51,13 +51,13 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 		protected override void StartInteraction() {
 			base.StartInteraction();
 			SendNotification("scenecameracmds_enable_prop_camera");
-			ChineseCharacterUtility.StartCor(RefSObject, StartTalk());
+			RefSObject.StartCor(StartTalk());
 		}
 
 		private IEnumerator StartTalk() {
 			// Waits 0.6 s before moving the camera, so the step's opening can settle.
 			yield return Coro.Wait(0.6f);
-			ChineseCharacterUtility.StartCor(RefSObject, MoveCamera(() => {
+			RefSObject.StartCor(MoveCamera(() => {
 				_interaction.Init(FinishPlayPart,_character);
 			}));
 		}
@@ -71,7 +71,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 		}
 		
 		private void FinishPlayPart() {
-			ChineseCharacterUtility.StartCor(RefSObject, EndTalk());
+			RefSObject.StartCor(EndTalk());
 		}
 		private IEnumerator EndTalk() {
 			SendNotification("characterlearningcmds_show_finish_effect");

@@ -167,7 +167,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
             // The finish callback runs 0.3 s after the spin starts, before the 1.2 s spin ends, so
             // isFinish may still be false when the caller hears of it.
-            ChineseCharacterUtility.Invoke(RefSObject, 0.3f, () => { _finishCallBack?.Invoke(_stopCockNum); });
+            RefSObject.Invoke(0.3f, () => { _finishCallBack?.Invoke(_stopCockNum); });
         }
 
         /// <summary>

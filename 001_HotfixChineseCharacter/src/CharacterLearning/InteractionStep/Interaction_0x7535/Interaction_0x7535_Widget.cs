@@ -293,7 +293,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 () =>
                 {
                     float time = Audio.Voice.Play("z_0x7535.seg/audio/voice/vxzdian002.ogg").Length;
-                    ChineseCharacterUtility.Invoke(RefSObject, time, () =>
+                    RefSObject.Invoke(time, () =>
                     {
                         spriteCtrl.event3D.enabled = true;
                         BeginGuidance(false);
@@ -376,7 +376,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 }
 
                 // First stone hint comes after 3 s instead of the default 5 s.
-                _stoneHintCorP3 = ChineseCharacterUtility.StartCor(RefSObject, StoneHintCoroutineP3(3f));
+                _stoneHintCorP3 = RefSObject.StartCor(StoneHintCoroutineP3(3f));
 
                 DryUp(waterLeftP3);
                 DryUp(waterRightP3);
@@ -386,7 +386,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 waterFlowEffects[4].SetActive(true);
                 waterFlowEffects[5].SetActive(true);
 
-                ChineseCharacterUtility.StartCor(RefSObject, WaitForGrowLotusLeaf());
+                RefSObject.StartCor(WaitForGrowLotusLeaf());
 
                 if (_isTv)
                 {
@@ -461,7 +461,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 if (!stoneCtrlsP4[index].gameObject.activeSelf)
                 {
                     stoneCtrlsP4.Remove(stoneCtrlsP4[index]);
-                    _stoneHintCorP4 = ChineseCharacterUtility.StartCor(RefSObject, StoneHintCoroutineP4(0, num - 1));
+                    _stoneHintCorP4 = RefSObject.StartCor(StoneHintCoroutineP4(0, num - 1));
                 }
                 else
                     stoneCtrlsP4[index].ShowGuidance();
@@ -496,11 +496,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             if (_stoneHintCorP3 != null)
                 ChineseCharacterUtility.RemoveCor(_stoneHintCorP3);
 
-            _stoneHintCorP3 = ChineseCharacterUtility.StartCor(RefSObject, StoneHintCoroutineP3());
+            _stoneHintCorP3 = RefSObject.StartCor(StoneHintCoroutineP3());
             switch (stoneNum)
             {
                 case 0:
-                    ChineseCharacterUtility.StartCor(RefSObject, WaterFlowOneByOne(waterLeftP3, () =>
+                    RefSObject.StartCor(WaterFlowOneByOne(waterLeftP3, () =>
                     {
                         // Effects 6 and 7 mark the finished left and right flows.
                         waterFlowEffects[stoneNum + 6].SetActive(true);
@@ -508,7 +508,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     }));
                     break;
                 case 1:
-                    ChineseCharacterUtility.StartCor(RefSObject, WaterFlowOneByOne(waterRightP3, () =>
+                    RefSObject.StartCor(WaterFlowOneByOne(waterRightP3, () =>
                     {
                         waterFlowEffects[stoneNum + 6].SetActive(true);
                         _progressP3++;
@@ -539,7 +539,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             bridgeCtrls[2].SetLotusEffect();
             bridgeCtrls[2].UpAndDown(true);
 
-            ChineseCharacterUtility.Invoke(RefSObject, 0.5f, () =>
+            RefSObject.Invoke(0.5f, () =>
             {
                 spriteCtrl.isTargetScaleAlready = true;
                 ChineseCharacterUtility.RemoveCor(_stoneHintCorP3);
@@ -565,7 +565,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             switch (num)
             {
                 case 0:
-                    ChineseCharacterUtility.StartCor(RefSObject, WaterFlowOneByOne(waterOneP4, () =>
+                    RefSObject.StartCor(WaterFlowOneByOne(waterOneP4, () =>
                     {
                         _isUpP4 = true;
                         for (int i = 0; i < 2; i++)
@@ -575,7 +575,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                             bridgeCtrls[i].SetLotusEffect();
                         }
 
-                        ChineseCharacterUtility.Invoke(RefSObject, 0.5f, () =>
+                        RefSObject.Invoke(0.5f, () =>
                         {
                             spriteCtrl.isFirstBridgeAlready = true;
                             spriteCtrl.isSecondBridgeAlready = true;
@@ -599,7 +599,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                                 stoneCtrlsP4[i].Hint();
                             }
 
-                            _stoneHintCorP4 = ChineseCharacterUtility.StartCor(RefSObject, StoneHintCoroutineP4());
+                            _stoneHintCorP4 = RefSObject.StartCor(StoneHintCoroutineP4());
                         }
                         
                         // Effects 3 and 2 show a side stream that is still blocked by its stone.
@@ -618,13 +618,13 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     _isRightP4 = true;
                     waterFlowEffects[3].SetActive(false);
                     waterFlowEffects[8].SetActive(false);
-                    ChineseCharacterUtility.StartCor(RefSObject, WaitForUpWaterOver(waterThreeP4));
+                    RefSObject.StartCor(WaitForUpWaterOver(waterThreeP4));
                     break;
                 case 2:
                     _isLeftP4 = true;
                     waterFlowEffects[2].SetActive(false);
                     waterFlowEffects[9].SetActive(false);
-                    ChineseCharacterUtility.StartCor(RefSObject, WaitForUpWaterOver(waterFourP4));
+                    RefSObject.StartCor(WaitForUpWaterOver(waterFourP4));
                     break;
             }
         }
@@ -640,7 +640,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 yield return new WaitForEndOfFrame();
             }
 
-            ChineseCharacterUtility.StartCor(RefSObject, WaterFlowOneByOne(transforms, () =>
+            RefSObject.StartCor(WaterFlowOneByOne(transforms, () =>
             {
                 if (_isRightP4 && _isLeftP4)
                 {
@@ -676,7 +676,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             bridgeCtrls[2].UpAndDown(true);
             bridgeCtrls[2].SetLotusEffect();
 
-            ChineseCharacterUtility.Invoke(RefSObject, 0.5f, () =>
+            RefSObject.Invoke(0.5f, () =>
             {
                 _isReady = true;
                 SetRoadEffect(true);
@@ -744,7 +744,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 delay = 5f;
             }
 
-            _t = ChineseCharacterUtility.Invoke(RefSObject, delay, () =>
+            _t = RefSObject.Invoke(delay, () =>
             {
                 float time = Audio.Voice.Play(clipName).Length;
                 // The finger and repeating hint need the road open and the character released;

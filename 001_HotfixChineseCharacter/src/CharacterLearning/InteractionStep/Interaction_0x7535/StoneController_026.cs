@@ -78,7 +78,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 	        DestroyEffect.SetActive(false);
 	        DestroyEffect.SetActive(true);
 	        _hintTrans.GetChild(0).gameObject.SetActive(false);
-	        ChineseCharacterUtility.StartCor(RefSObject, WaitToShowEffect());
+	        RefSObject.StartCor(WaitToShowEffect());
 	        // Stops the hint shake so it does not keep rotating a stone that is being hidden.
 	        _s?.Kill();
         }

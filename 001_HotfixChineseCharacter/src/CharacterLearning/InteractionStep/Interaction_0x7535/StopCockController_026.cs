@@ -99,7 +99,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 		        });
 	        // The finish callback fires at 0.3 s, before the 1.2 s spin ends, so callers should
 	        // not wait on isFinish.
-	        ChineseCharacterUtility.Invoke(RefSObject, 0.3f, () => {
+	        RefSObject.Invoke(0.3f, () => {
 		        _finishCallBack?.Invoke(_stopCockNum);
 	        });
         }

@@ -82,7 +82,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.StartInteraction();
             SendNotification("scenecameracmds_enable_prop_camera");
             SendNotification("scenecameracmds_enable_up_ui_camera");
-            ChineseCharacterUtility.StartCor(RefSObject, StartTalk());
+            RefSObject.StartCor(StartTalk());
         }
     
         protected override void CommonFinish()
@@ -124,7 +124,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // to EndTalk.
             _moneyManage.finishAction = () =>
             {
-                ChineseCharacterUtility.StartCor(RefSObject, EndTalk());
+                RefSObject.StartCor(EndTalk());
             };
             _moneyManage.SetStartDrag();
         }

@@ -77,7 +77,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
             boy.Init();
             // The handle is kept so Finish and ForceFinish can cancel the running talk sequence.
-            _curCor = ChineseCharacterUtility.StartCor(RefSObject, StartTalk());
+            _curCor = RefSObject.StartCor(StartTalk());
         }
 
         private IEnumerator StartTalk()
@@ -110,7 +110,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         private void OnFinishTreatment()
         {
-            _curCor = ChineseCharacterUtility.StartCor(RefSObject, EndTalk());
+            _curCor = RefSObject.StartCor(EndTalk());
         }
 
         private IEnumerator EndTalk()
@@ -142,7 +142,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // Finish is the last statement of EndTalk, so nothing is lost.
             if(_curCor != null)
             {
-                ChineseCharacterUtility.RemoveCor(_curCor);
+                _curCor.RemoveCor();
             }
             base.Finish();
         }
@@ -151,7 +151,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             if (_curCor != null)
             {
-                ChineseCharacterUtility.RemoveCor(_curCor);
+                _curCor.RemoveCor();
             }
             base.ForceFinish();
         }

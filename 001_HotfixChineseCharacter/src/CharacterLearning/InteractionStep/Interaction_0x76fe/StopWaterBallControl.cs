@@ -141,7 +141,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         public void StartInteraction()
         {
-            ChineseCharacterUtility.StartCor(RefSObject, GetReady());
+            RefSObject.StartCor(GetReady());
         }
 
         private Camera GetMainCamera()
@@ -165,7 +165,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             if (isNeedGuide)
             {
 
-                _generator = ChineseCharacterUtility.StartCor(RefSObject, GenerateWaterBall());
+                _generator = RefSObject.StartCor(GenerateWaterBall());
 
                 yield return Coro.Wait(startGuideDelay);
 
@@ -179,7 +179,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             }
             else
             {
-                _generator = ChineseCharacterUtility.StartCor(RefSObject, GenerateWaterBall());
+                _generator = RefSObject.StartCor(GenerateWaterBall());
             }
         }
 

@@ -78,7 +78,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.StartInteraction();
             SendNotification("scenecameracmds_enable_prop_camera");
             // The id is kept so Finish or ForceFinish can stop the talk if it is still running.
-            _currentCorutine = ChineseCharacterUtility.StartCor(RefSObject, StartTalk());
+            _currentCorutine = RefSObject.StartCor(StartTalk());
         }
 
         IEnumerator StartTalk()
@@ -93,7 +93,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         private void OnFinish()
         {
             // This overwrites the StartTalk id, so only the newest coroutine can be stopped.
-            _currentCorutine = ChineseCharacterUtility.StartCor(RefSObject, EndTalk());
+            _currentCorutine = RefSObject.StartCor(EndTalk());
         }
 
         IEnumerator EndTalk()
@@ -120,7 +120,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             AppCore.UI.Close(UIs.WndThinking77f3);
             if (_currentCorutine != null)
             {
-                ChineseCharacterUtility.RemoveCor(_currentCorutine);
+                _currentCorutine.RemoveCor();
             }
             base.Finish();
         }
@@ -131,7 +131,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             AppCore.UI.Close(UIs.WndThinking77f3);
             if (_currentCorutine != null)
             {
-                ChineseCharacterUtility.RemoveCor(_currentCorutine);
+                _currentCorutine.RemoveCor();
             }
             base.ForceFinish();
         }

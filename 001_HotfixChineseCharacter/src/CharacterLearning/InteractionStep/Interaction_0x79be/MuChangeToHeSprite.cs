@@ -118,7 +118,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             if (_canJump)
             {
                 // The coroutine id is kept so OnDispose can stop a jump that is still running.
-                _jumpCor = ChineseCharacterUtility.StartCor(RefSObject, Jump());
+                _jumpCor = RefSObject.StartCor(Jump());
             }
         }
 
@@ -230,7 +230,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // _jumpCor is null if StartJump never ran.
             if (_jumpCor != null)
             {
-                ChineseCharacterUtility.RemoveCor(_jumpCor);
+                _jumpCor.RemoveCor();
             }
         }
     }

@@ -77,7 +77,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         public void StartInteraction()
         {
-            ChineseCharacterUtility.StartCor(RefSObject, ShowAllStuff());
+            RefSObject.StartCor(ShowAllStuff());
         }
 
         private bool _isBinShowed;
@@ -110,7 +110,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             for (int i = 0; i < targetList.Length; i++)
             {
                 var dragWidget = AddWidget<DragEvent3DWidget>(targetList[i].transform);
-                dragWidget.SetDrag(_cam, OnDown, null, null).SetUpdatePositionState(false);
+                dragWidget.SetDrag(_cam, OnDown).SetUpdatePositionState(false);
             }
 
             BindTVButton();
@@ -175,7 +175,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             CharacterEffect.transform.position = target.Target.position + new Vector3(0, 0, -2.5f);
             CharacterEffect.SetActive(true);
             //演示动画完成后，则垃圾桶弹出
-            ChineseCharacterUtility.StartCor(RefSObject, GetDropBinReady(target));
+            RefSObject.StartCor(GetDropBinReady(target));
         }
 
         private IEnumerator GetDropBinReady(ClampTarget target)
@@ -193,7 +193,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             //隐藏垃圾桶的提示效果
             _bin.StopHint();
             _bin.HideHintEffect();
-            ChineseCharacterUtility.StartCor(RefSObject, DropInBin(true, target));
+            RefSObject.StartCor(DropInBin(true, target));
         }
 
         private IEnumerator DropInBin(bool isNeedGotoPlace, ClampTarget target)
@@ -227,7 +227,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         private void PullAllTeeth()
         {
             RemoteControlManager.IsShowCursor = false;
-            ChineseCharacterUtility.StartCor(RefSObject, HideAllStuff());
+            RefSObject.StartCor(HideAllStuff());
         }
 
         /// <summary>
@@ -261,7 +261,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void OnDispose()
         {
             base.OnDispose();
-            ChineseCharacterUtility.RemoveAllCor(RefSObject);
+            RefSObject.RemoveAllCor();
             UnbindTVButton();
             RemoveButtonConfig();
         }

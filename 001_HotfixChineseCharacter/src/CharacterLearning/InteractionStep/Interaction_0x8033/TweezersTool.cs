@@ -218,7 +218,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 _refObj = new SObjectInternal();
             }
 
-            _clampCor = ChineseCharacterUtility.StartCor(_refObj, ClampTarget(target));
+            _clampCor = _refObj.StartCor(ClampTarget(target));
         }
 
         /// <summary>
@@ -376,7 +376,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void OnDispose()
         {
             base.OnDispose();
-            ChineseCharacterUtility.RemoveAllCor(_refObj);
+            _refObj.RemoveAllCor();
             _refObj?.Dispose();
         }
 

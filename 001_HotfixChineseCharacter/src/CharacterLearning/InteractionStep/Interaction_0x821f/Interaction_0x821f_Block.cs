@@ -108,7 +108,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.StartInteraction();
             SendNotification("scenecameracmds_enable_prop_camera");
-            ChineseCharacterUtility.StartCor(RefSObject, StartTalk());
+            RefSObject.StartCor(StartTalk());
         }
         #endregion
 
@@ -149,7 +149,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         private void OnFinish()
         {
-            ChineseCharacterUtility.StartCor(RefSObject, EndTalk());
+            RefSObject.StartCor(EndTalk());
         }
 
         private IEnumerator EndTalk()

@@ -101,7 +101,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.StartInteraction();
             SendNotification(SceneCameraCmds.ENABLE_PROP_CAMERA);
-            ChineseCharacterUtility.StartCor(RefSObject, StartTalk());
+            RefSObject.StartCor(StartTalk());
         }
         public override void Finish()
         {
@@ -140,7 +140,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         private void OnFinish()
         {
-            ChineseCharacterUtility.StartCor(RefSObject, EndTalk());
+            RefSObject.StartCor(EndTalk());
         }
         private IEnumerator EndTalk()
         {

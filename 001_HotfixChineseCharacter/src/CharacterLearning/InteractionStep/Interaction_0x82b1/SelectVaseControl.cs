@@ -69,7 +69,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             }
             // Hint voice starts 0.3 s after entry; the handle is kept so OnDispose can cancel it
             // if the step ends first.
-            _delayHandler = ChineseCharacterUtility.Invoke(RefSObject, () =>
+            _delayHandler = RefSObject.Invoke(() =>
             {
                 AppCore.Facade.SendNotification(InteractionStepCmds.HINT_COMMON_OPTION_ONCE, 0);
                 _audioHintManager.HintOnce("z_0x82b1.seg/audio/voice/vxzhua006.ogg");
@@ -168,7 +168,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             _audioHintManager.StopHint();
             AppCore.Facade.SendNotification(InteractionStepCmds.HIDE_COMMON_OPTION_BAR);
-            _clickButtonCor = ChineseCharacterUtility.StartCor(RefSObject, NextStep());
+            _clickButtonCor = RefSObject.StartCor(NextStep());
         }
         /// <summary>
         /// Waits 0.5 s after hiding the bar before closing its window, then 0.1 s more before

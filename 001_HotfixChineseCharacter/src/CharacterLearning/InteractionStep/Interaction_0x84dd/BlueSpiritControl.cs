@@ -122,7 +122,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _cubeAnim.SetTrigger("PlayBack");
             // The spirit returns only after 0.8 seconds, leaving time for the cube's PlayBack
             // animation to run.
-            ChineseCharacterUtility.Invoke(RefSObject, 0.8f,()=>
+            RefSObject.Invoke(0.8f,()=>
             {
                 Spirit.SetActive(true);
                 Cube.SetActive(false);

@@ -313,7 +313,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 // sat in the pouch.
                 currentSpirit.isCheckCollider = true;
                 currentSpirit.EnableCollider();
-                ChineseCharacterUtility.StartCor(RefSObject, PlayShoot());
+                RefSObject.StartCor(PlayShoot());
             }
         }
         
@@ -450,7 +450,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             if (!_isPulled)
             {
                 PullBack();
-                ChineseCharacterUtility.Invoke(RefSObject, 0.4f,()=>
+                RefSObject.Invoke(0.4f,()=>
                 {
                     _isShootable = true;
                     _rotateTween.PlayForward();

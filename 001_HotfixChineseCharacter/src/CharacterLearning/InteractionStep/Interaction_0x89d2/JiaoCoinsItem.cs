@@ -43,7 +43,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             _coinModle.SetActive(true);
             // The fall starts 0.5 s after the model is shown.
-            ChineseCharacterUtility.Invoke(RefSObject, () =>
+            RefSObject.Invoke(() =>
             {
                 AddWidget<TransformCommonMethodWidget>(transform);
                 GetDoPath().DoPathToTargetPos(targetTF.position, 0.5f, 1.5f, fallDwonTime, () =>
@@ -92,7 +92,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 IsShowCoinEF();//播放获得时特效，需要的话
                                // 延时后移动到金币累计相应的位置，并缩小，开始收集动画
-                ChineseCharacterUtility.Invoke(RefSObject, () =>
+                RefSObject.Invoke(() =>
                 {
                     //进度条前往进度条对应的位置，缩小
                     transform.SetParent(collectPos);//父级更改为收集进度条的父级

@@ -331,7 +331,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 PlayAnimState("Hit");
                 // The model and shadow stay visible until the hit animation has had hitAnimTime to
                 // play.
-                ChineseCharacterUtility.Invoke(RefSObject, hitAnimTime, () =>
+                RefSObject.Invoke(hitAnimTime, () =>
                 {
                     _thisTrans.GetChild(0).gameObject.SetActive(false);
                     Shadow.SetActive(false);
@@ -355,7 +355,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 // Facing is set on the line before, so forward here points at the prince: a 0.2
                 // unit lunge.
                 _thisTrans.DOMove(_thisTrans.position + _thisTrans.forward * 0.2f, animTime).SetEase(Ease.Linear).SetLink(_thisTrans.gameObject);
-                ChineseCharacterUtility.Invoke(RefSObject, animTime, () =>
+                RefSObject.Invoke(animTime, () =>
                 {
                     _moveOverCallBack?.Invoke();
                     int index = 0;

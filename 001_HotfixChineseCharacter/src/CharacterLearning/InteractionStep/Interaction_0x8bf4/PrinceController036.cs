@@ -80,7 +80,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             }
             Audio.Sound.Play("z_0x8bf4.seg/audio/sound/sfxcgxzta13602.ogg");
             PlayAnimState("Magic");
-            ChineseCharacterUtility.Invoke(RefSObject, animWaitTime, () =>
+            RefSObject.Invoke(animWaitTime, () =>
             {
                 if (null != ShiningEffect)
                 {
@@ -95,7 +95,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 if (ishit)
                 {
                     _tempSphere.GetComponent<SphereCollider>().enabled = false;
-                    ChineseCharacterUtility.Invoke(RefSObject, 0.4f, () =>
+                    RefSObject.Invoke(0.4f, () =>
                     {
                         _tempSphere.GetComponent<SphereCollider>().enabled = true;
                     });

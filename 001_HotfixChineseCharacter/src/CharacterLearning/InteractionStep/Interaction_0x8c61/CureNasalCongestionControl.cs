@@ -84,7 +84,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // find the group.
             sprayTool.InitTool(cam, "红肿", true, OnHitRedness);
             sprayTool.SetUpCallback(OnToolUp);
-            sprayTool.AddCallbacks(OnDownTool, null, null);
+            sprayTool.AddCallbacks(OnDownTool, null);
             // Both tools start non-interactable. ShowAllStuff and ShowNextTool turn them on in
             // order.
             sprayTool.SetInteractable(false);
@@ -93,7 +93,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
             laserTool.SetUpCallback(OnToolUp);
             laserTool.InitTool(cam, "堵塞物", true, OnHitBlockage);
-            laserTool.AddCallbacks(OnDownTool, null, null);
+            laserTool.AddCallbacks(OnDownTool, null);
             laserTool.SetInteractable(false);
             laserTool.isAutoHint = true;
 

@@ -75,7 +75,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             base.StartInteraction();
             SendNotification("scenecameracmds_enable_prop_camera");
             SendNotification("scenecameracmds_enable_up_ui_camera");
-            ChineseCharacterUtility.StartCor(RefSObject, StartTalk());
+            RefSObject.StartCor(StartTalk());
         }
 
         public override void Finish()
@@ -113,7 +113,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         private void StartChangeToDoctor()
         {
             interactionControl.Init(
-                () => { ChineseCharacterUtility.StartCor(RefSObject, EndTalk()); },
+                () => { RefSObject.StartCor(EndTalk()); },
                 _cameraProxy.mainCameraWidget.Self_Camera
             );
             interactionControl.StartInteraction();

@@ -75,7 +75,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             var sceneCameraProxy = AppCore.Facade.GetProxy<SceneCameraProxy>("SceneCameraProxy");
             _cam = sceneCameraProxy.mainCameraWidget.Self_Camera;
             _triggerWidget = AddWidget<BoxTriggerWidget>(transform);
-            _triggerWidget.Init(OnTriggerEnter, null, null);
+            _triggerWidget.Init(OnTriggerEnter);
 
             gameObject.HandleApplicationPauseEvent(OnApplicationPause);
         }

@@ -59,13 +59,13 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             AppCore.Facade.SendNotification("scenecameracmds_shack_camera");
             // Ends the eruption after the length of the volcano animation clip. The handle is kept
             // so that OnDispose can cancel a pending callback.
-            _invoke = ChineseCharacterUtility.Invoke(RefSObject, 
+            _invoke = RefSObject.Invoke(
                 () =>
                 {
                     IsPlayExploreEF(false);
                     _anim.SetBool("Explore", false);
                 }
-                , ChineseCharacterUtility.GetAnimatorLength(_anim, "火山_汉字-长_运行动作")
+                , _anim.GetAnimatorLength("火山_汉字-长_运行动作")
             );
         }
 

@@ -153,14 +153,14 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             //生成位置不伸手
             if (_generatePointIndex >= generatePointList.Count)
             {
-                ChineseCharacterUtility.OutOfOrder(generatePointList);
+                generatePointList.OutOfOrder();
             }
             var point = GetNextGeneragePoint();
             // No point farther than 1.5 units remained in this pass, so reshuffle and scan again
             // from the start. This can still return null if every point is near the big fish.
             if (point == null)
             {
-                ChineseCharacterUtility.OutOfOrder(generatePointList);
+                generatePointList.OutOfOrder();
                 _generatePointIndex = 0;
                 return GetNextGeneragePoint();
             }
@@ -190,7 +190,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         /// </summary>
         public Transform GetPoint()
         {
-            ChineseCharacterUtility.OutOfOrder(littleFishPointList);
+            littleFishPointList.OutOfOrder();
             for (int i = 0; i < littleFishPointList.Count; i++)
             {
                 bool equal = false;
@@ -223,7 +223,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         /// </summary>
         public Transform GetPoint(Vector3 avoidPos)
         {
-            ChineseCharacterUtility.OutOfOrder(littleFishPointList);
+            littleFishPointList.OutOfOrder();
             for (int i = 0; i < littleFishPointList.Count; i++)
             {
                 if (Vector3.Distance(littleFishPointList[i].position, avoidPos) > 0.05f)
@@ -241,7 +241,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         /// </summary>
         public Transform GetPoint(Vector3 avoidPos, Vector3 dir)
         {
-            ChineseCharacterUtility.OutOfOrder(littleFishPointList);
+            littleFishPointList.OutOfOrder();
             var plane = new Plane(dir, avoidPos);
             for (int i = 0; i < littleFishPointList.Count; i++)
             {

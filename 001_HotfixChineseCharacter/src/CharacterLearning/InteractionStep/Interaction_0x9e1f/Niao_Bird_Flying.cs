@@ -118,7 +118,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             if (transform.localPosition.y < 0.1f)
             {
                 transform.localPosition = new Vector3(transform.localPosition.x, 0.15f, transform.localPosition.z);
-                _crashCor = (ChineseCharacterUtility.StartCor(RefSObject, CrashBackGround()));
+                _crashCor = (RefSObject.StartCor(CrashBackGround()));
             }
             else if (transform.localPosition.y < 0.2f)
             {
@@ -342,7 +342,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // forces during the final flight.
             if (_crashCor != null)
             {
-                ChineseCharacterUtility.RemoveCor(_crashCor);
+                _crashCor.RemoveCor();
             }
 
             gameObject.UnHandleUpdateEvent(Update);

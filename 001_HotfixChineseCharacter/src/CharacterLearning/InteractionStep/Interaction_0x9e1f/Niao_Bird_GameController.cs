@@ -234,7 +234,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 _isLoopVioce = false;
                 StopHint();
-                ChineseCharacterUtility.StartCor(RefSObject, DoubleClick());
+                RefSObject.StartCor(DoubleClick());
                 AppCore.Facade.SendNotification("guidecmds_hide_guide");
                 _isUpdte = true;
                 SetUpdteTrue();
@@ -339,7 +339,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public void StopLoopTips()
         {
             // Assumes StartLoopTips has already run, because _loopTipsCor is never null-checked.
-            ChineseCharacterUtility.RemoveCor(_loopTipsCor);
+            _loopTipsCor.RemoveCor();
             AppCore.Facade.SendNotification("guidecmds_hide_guide");
         }
 
@@ -390,7 +390,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         public void Crash()
         {
-            ChineseCharacterUtility.StartCor(RefSObject, XXXX());
+            RefSObject.StartCor(XXXX());
         }
 
         IEnumerator XXXX()
@@ -444,7 +444,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         public void EnterDeleteTrigger()
         {
-            ChineseCharacterUtility.StartCor(RefSObject, FinishGameCor());
+            RefSObject.StartCor(FinishGameCor());
         }
 
         #endregion
