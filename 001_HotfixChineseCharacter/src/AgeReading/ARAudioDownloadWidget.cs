@@ -29,8 +29,9 @@ public class ARAudioDownloadWidget : ARDownloadWidget
      
         _clickCallback = clickAction;
 
-        // The cached download data is looked up only once; after a fetch it is kept and reused on
-        // later calls.
+        // The cached download data is looked up on every call, since the media id may differ from
+        // the previous one.
+        _audioInfoData = null;
         if (_audioInfoData == null)
         {
             _audioInfoData = _ageReadingCommonProxy.GetAudioDownData(_mediaId,albumID);
@@ -139,15 +140,15 @@ public class ARAudioDownloadWidget : ARDownloadWidget
         }
         
         _audioInfoData = new AudioDownloadData(data);
-        // The response is cached before it is validated, so an empty link list is stored as well.
-        _ageReadingCommonProxy.SetAudioDown(_mediaId, _albumID, _audioInfoData);
-      
         // An empty link list goes through the failure path with code "996", like a failed request.
         if (_audioInfoData.urlList == null || _audioInfoData.urlList.Length == 0)
         {
             GetAudioInfoFail("996", "获取到的数据是空的");
             return;
         }
+        
+        // The response is cached only after it has been validated.
+        _ageReadingCommonProxy.SetAudioDown(_mediaId, _albumID, _audioInfoData);
         
         CheckAudioResources();
         // The flag is cleared only on success; both failure paths leave it set.

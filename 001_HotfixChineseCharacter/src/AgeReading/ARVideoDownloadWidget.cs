@@ -111,9 +111,6 @@ namespace Hotfix.ChineseCharacter.AgeReading
             }
 
             _infoData = new MediaInfoData(data);
-            // The reply is cached before it is validated, so an empty URL list is also stored
-            // under this media id.
-            _ageReadingCommonProxy.SetMediaInfo(_mediaId, _infoData);
             if (_infoData.urlList == null || _infoData.urlList.Length == 0)
             {
                 // An empty URL list is routed through the normal failure path with local code
@@ -122,6 +119,8 @@ namespace Hotfix.ChineseCharacter.AgeReading
                 return;
             }
 
+            // The reply is cached only after it has been validated.
+            _ageReadingCommonProxy.SetMediaInfo(_mediaId, _infoData);
             CheckOtherResources();
             _isGettingData = false;
         }
