@@ -158,8 +158,8 @@ namespace Hotfix.ChineseCharacter.AgeReading
         }
 
         /// <summary>
-        /// Reads a stored entry. Every key except coverPath is indexed directly, so an entry
-        /// without from or fromModule fails here. title and albumName are never read and stay null.
+        /// Reads a stored entry. coverPath, from and fromModule are optional; every other key is
+        /// indexed directly. title and albumName are never read and stay null.
         /// </summary>
         public ReadHistoryData(Babybus.Uno.BBJsonObject jsonObject)
         {
@@ -172,8 +172,14 @@ namespace Hotfix.ChineseCharacter.AgeReading
                 coverPath = cover.AsString();
             }
             isVip = data["isVip"].AsBool();
-            from = data["from"].AsString();
-            fromModule = data["fromModule"].AsString();
+            if (data.TryGetValue("from", out var fromValue))
+            {
+                from = fromValue.AsString();
+            }
+            if (data.TryGetValue("fromModule", out var fromModuleValue))
+            {
+                fromModule = fromModuleValue.AsString();
+            }
         }
     }
 
