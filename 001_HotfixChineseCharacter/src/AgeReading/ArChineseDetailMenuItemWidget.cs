@@ -51,6 +51,8 @@ namespace Hotfix.ChineseCharacter.AgeReading
             _normalColor = normalColor;
             _chooseColor = chooseColor;
             _titleText.color = normalColor;
+            _isSelect = false;
+            _chooseImage.enabled = false;
         }
 
         /// <summary>
