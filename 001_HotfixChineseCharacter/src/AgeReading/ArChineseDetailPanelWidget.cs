@@ -165,10 +165,16 @@ namespace Hotfix.ChineseCharacter.AgeReading
                 : await AppCore.Res
                     .LoadAsync<Texture2D>("agereadingextra.seg/texture/历史故事封面/历史故事-宣传顶图.png", Token)
                     .AsUniTask();
-            // The panel may be disposed while awaiting, so nothing is touched after disposal or a
-            // failed load.
+            // The panel may be disposed while awaiting, so no widget is touched after disposal or a
+            // failed load. The stored data is reset so the same story loads again next time.
             if (IsDisposed || !texture.IsLoaded)
             {
+                if (_chineseHistoryData == chineseHistoryData)
+                {
+                    _chineseHistoryData = new ChineseHistoryData("Empty", 0, "Empty", 1, 1);
+                }
+
+                AppCore.Facade.SendNotification("agebasedreadingcmds_close_loading");
                 return;
             }
 
