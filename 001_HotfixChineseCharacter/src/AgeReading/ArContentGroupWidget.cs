@@ -221,6 +221,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
             // Starting both at the same value makes the first scroll event compare against the top
             // position.
             _lastPosY = _currentPosY = _moveContentRectTrans.anchoredPosition.y;
+            _currentBarIndex = 0;
         }
 
         /// <summary>
