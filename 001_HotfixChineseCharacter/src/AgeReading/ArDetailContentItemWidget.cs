@@ -29,6 +29,7 @@ namespace Hotfix.ChineseCharacter.AgeReading {
         private AlbumMediaData _albumMediaData;
         private ReadHistoryData _readHistoryData;
         protected ARMainPanelPicBookDownloadShowWidget _picBookDownloadShowWidget;
+        private int _loadVersion;
         #endregion
         #region base
 
@@ -113,6 +114,7 @@ namespace Hotfix.ChineseCharacter.AgeReading {
         /// is shown and loaded again.
         /// </summary>
         public async UniTask LoadState(Texture2D texture2D = null) {
+            int loadVersion = ++_loadVersion;
             if (IsDisposed || gameObject == null || !gameObject.activeSelf) {
                 return;
             }
@@ -168,7 +170,13 @@ namespace Hotfix.ChineseCharacter.AgeReading {
                 var (isError, texture) = await AgeReadingProxy.ageReadingCommonProxy.LoadServerTexture(coverPath, titleText).SuppressCancellationThrow();
                 // The card may be disposed while the download is awaited, so it is checked again
                 // before touching the image.
-                if (IsDisposed || isError || texture == null) {
+                if (IsDisposed || loadVersion != _loadVersion) {
+                    if (texture != null) {
+                        Object.Destroy(texture);
+                    }
+                    return;
+                }
+                if (isError || texture == null) {
                     return;
                 }
 
@@ -323,6 +331,7 @@ namespace Hotfix.ChineseCharacter.AgeReading {
         /// Unregisters the indicator so the download control no longer holds this disposed card.
         /// </summary>
         protected override void OnDispose() {
+            ReleaseAssets();
             base.OnDispose();
             //销毁时，移除对下载对象的操作的关联
             if (_picBookDownloadShowWidget != null) {
