@@ -97,9 +97,8 @@ namespace Hotfix.ChineseCharacter.AgeReading
             }
             
             _bottomSpace = 0;
-            // Slots counted in small tiles over two rows; width 3000 over 360 gives 8 per row, 16
-            // in all, which the log reports as unexpected.
-            int itemCount = Mathf.FloorToInt(moveWidth / _smallItemWidth) * 2;
+            // Slots counted in small tiles; width 3000 over 360 gives 8, the expected count.
+            int itemCount = Mathf.FloorToInt(moveWidth / _smallItemWidth);
             if (itemCount != 8f)
             {
                 XPI.Log.Error("传入的一排小格子数量 ：" + itemCount);
