@@ -28,9 +28,9 @@ namespace Hotfix.ChineseCharacter.AgeReading
             List<ArMainContentItemWidget> bigItem = new List<ArMainContentItemWidget>();
             List<ArMainContentItemWidget> middleLists = new List<ArMainContentItemWidget>();
             List<ArMainContentItemWidget> smallLists = new List<ArMainContentItemWidget>();
-            // Starts as the number of videos and is reduced by the Check methods; 6 or 4 remaining
-            // picks where small tiles start.
-            int itemCount = ageReadingAreaData.VideosGroup.Length;
+            // Starts as the eight small-tile slots of the grid and is reduced by the Check methods;
+            // 6 or 4 remaining picks where small tiles start.
+            int itemCount = 8;
             foreach (var t in ageReadingAreaData.VideosGroup)
             {
                 GameObject go = await Location.InstantiateAsync(
@@ -139,7 +139,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
             }
 
             // Subtracts four per big tile counted, including any skipped past the cap, e.g. 1 big
-            // from 8 videos leaves 4.
+            // from 8 slots leaves 4.
             itemCount = itemCount - (bigItem.Count * 4);
         }
 
@@ -166,7 +166,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
                 x += _itemSpace;
             }
 
-            // Each middle tile takes two small slots, e.g. 2 middle tiles from 8 videos leave 4.
+            // Each middle tile takes two small slots, e.g. 2 middle tiles from 8 slots leave 4.
             itemCount = itemCount - (middleLists.Count * 2);
         }
 
