@@ -41,7 +41,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
                 AgeReadingWidgetCacheUtil.GetWidgetCache<ArMainContentItemWidget>(go1.transform);
             
             item1.InitRectTransFinder(_itemsRootRect);
-            item1.InitItemData(ageReadingAreaData.VideosGroup[0],PlayModuleType);
+            item1.InitItemData(ageReadingAreaData.VideosGroup[pushItemIndex[0]],PlayModuleType);
             item1.InitToPush(AgeReadingProxy.PlayModuleType.Push);
                 
             // The push tile spans the height of a big tile plus a small row and one gap.
