@@ -55,9 +55,9 @@ namespace Hotfix.ChineseCharacter.AgeReading
 
             for (int i = 0; i < _items.Count; i++)
             {
-                // Reads from the front of the list, unlike InitBar, and needs at least
+                // Reads from the end of the list, like InitBar, and needs at least
                 // _items.Count entries.
-                ReadHistoryData data = readHistoryDatas[i];
+                ReadHistoryData data = readHistoryDatas[^(i + 1)];
                 
                 GameObject go = await Location.InstantiateAsync(
                     AssetPathUtil.UI,
