@@ -55,6 +55,8 @@ namespace Hotfix.ChineseCharacter.AgeReading
                     .GetServerVideo(coverDynamicImg, null);
             }
 
+            _isPrepare = false;
+            _currentTime = 0;
             // AutoOpen and AutoStart are off, so playback starts only from CheckPlayVideo once the
             // first frame is ready.
             _curMediaPlayer.OpenMedia(MediaPathType.AbsolutePathOrURL, playUrl, true);
@@ -142,6 +144,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
             }
 
             Log.Error(msg);
+            _failCallback?.Invoke();
         }
 
         protected override void OnDispose()
