@@ -398,6 +398,10 @@ namespace Hotfix.ChineseCharacter.AgeReading
                     x => x = 0, 1, 0.1f)
                 .OnComplete(() =>
                 {
+                    if (Destroyed)
+                    {
+                        return;
+                    }
                     var info = Audio.Voice.GetInfo("_com#storymap/audio/voice/vdt00015.ogg");
                     if (info == null || !info.IsPlaying)
                     {
