@@ -306,7 +306,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
         /// </summary>
         private void OnValueChange(Vector2 v2)
         {
-            if (!_isChangeContent || _isAutoMove || _currentSelectIndex == -1)
+            if (!_isChangeContent || _isAutoMove || _currentSelectIndex == -1 || _currentSelectIndex >= _menuItems.Count)
             {
                 return;
             }
