@@ -68,6 +68,34 @@ namespace Tests
         }
     }
 
+    public class AgeReadingRuleTests
+    {
+        /// <summary>The server writes a poem's verse times with a dot; a device whose language
+        /// writes decimals with a comma reads them the same.</summary>
+        [Fact]
+        public void PoemVerseTimesAreReadWithADotOnACommaLocaleDevice()
+        {
+            var json = "{\"title\":\"静夜思\",\"verses\":[\"床前明月光，\",\"疑是地上霜。\"],"
+                       + "\"versePinyins\":[\"chuáng/qián/míng/yuè/guāng\",\"yí/shì/dì/shàng/shuāng\"],"
+                       + "\"verseTimes\":[\"0.5/6.25\",\"3.75\"]}";
+            var before = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("fr-FR");
+            try
+            {
+                var poem = (Hotfix.ChineseCharacter.AgeReading.ArPoemData)Babybus.Uno.BBJson.Deserialize(json)
+                    .To(typeof(Hotfix.ChineseCharacter.AgeReading.ArPoemData));
+                var play = new Hotfix.ChineseCharacter.AgeReading.ArPoemPlayData(poem);
+
+                Assert.Equal(new[] { 0.5f, 3.75f, 6.25f }, play.lyrics.ConvertAll(l => l.time));
+                Assert.Equal(new[] { 0, 1, 0 }, play.lyrics.ConvertAll(l => l.verseIndex));
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = before;
+            }
+        }
+    }
+
     public class SceneSwitchTests
     {
         [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text.RegularExpressions;
 
 namespace Hotfix.ChineseCharacter.AgeReading
@@ -98,7 +99,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
                         {
                             verse = data.verses[i],
                             verseIndex = i,
-                            time = Convert.ToSingle(stringArray[j])
+                            time = Convert.ToSingle(stringArray[j], CultureInfo.InvariantCulture)
                         };
                         lyrics.Add(playLrc);
                     }

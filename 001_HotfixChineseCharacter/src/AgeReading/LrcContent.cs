@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using App.Main;
 
 namespace Hotfix.ChineseCharacter.AgeReading {
@@ -85,7 +86,7 @@ namespace Hotfix.ChineseCharacter.AgeReading {
                 var arr = arrAll[0].Replace("[","").Split(":");
                 if (arr.Length == 2) {
                     var min = float.Parse(arr[0]);
-                    var sec = float.Parse(arr[1]);
+                    var sec = float.Parse(arr[1], CultureInfo.InvariantCulture);
                     time = min * 60 + sec;
                 } else {
                     time = 0;
