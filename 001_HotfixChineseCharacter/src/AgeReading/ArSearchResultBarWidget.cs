@@ -157,7 +157,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
             PlayModuleType[] types;
             int[] randomIndexs;
 
-            if (chineseObjects.Length > 0 && _mediaServerResults != null &&
+            if (_mediaServerResults != null &&
                 _mediaServerResults.CheckHasValue() && _audioServerResults != null &&
                 _audioServerResults.CheckHasValue())
             {
@@ -199,6 +199,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
                 Log.Info("ar_main_panel_searchResult_bar：未知状态");
                 return;
             }
+            chineseObjects = _chineseDataLists.ToArray();
             await UniTask.NextFrame();
             for (int i = 0; _mediaServerResults != null && i < _mediaServerResults.mediaList.Count; i++)
             {
