@@ -28,6 +28,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
         private bool _isInit;
         private int _needDownloadCount;
         private int _curDownloadCount;
+        private int _downloadVersion;
 
         private Action _startAction;
         private Action<float> _progressAction;
@@ -69,9 +70,11 @@ namespace Hotfix.ChineseCharacter.AgeReading
         /// </summary>
         public void StopDownload()
         {
-            // Clearing _isInit makes any pending async step return early when it resumes, so a
-            // stopped download never reports progress or an end result.
+            // Clearing _isInit and bumping the version makes any pending async step return early
+            // when it resumes, even after a new Init, so a stopped download never reports progress
+            // or an end result.
             _isInit = false;
+            _downloadVersion++;
             ReState();
             if(_segments != null && _segments.Count > 0)
             {
@@ -250,9 +253,10 @@ namespace Hotfix.ChineseCharacter.AgeReading
                 DownloadNameAudio(_bookDetail?.audioInfo?.nameSoundUrl);
                 return;
             }
+            int version = _downloadVersion;
             bool isDownload = await _ageReadingProxy.DownloadDefaultResult(url);
             XPI.Log.Info("绘本下载：字幕下载完成 " + _isInit +" - "+ isDownload);
-            if (IsDisposed || !_isInit)
+            if (IsDisposed || !_isInit || version != _downloadVersion)
             {
                 return;
             }
@@ -285,8 +289,13 @@ namespace Hotfix.ChineseCharacter.AgeReading
                 DownloadPlayAudio();
                 return;
             }
+            int version = _downloadVersion;
             _ageReadingProxy.DownloadServerAudio(nameUrl, "", null, (isSuc, msg, nUrl) => {
                 XPI.Log.Info("绘本下载：音频下载完成 " + isSuc + " - "+ msg+" - "+ nUrl);
+                if (IsDisposed || !_isInit || version != _downloadVersion)
+                {
+                    return;
+                }
                 if (isSuc)
                 {
                     _curDownloadCount++;
@@ -309,8 +318,13 @@ namespace Hotfix.ChineseCharacter.AgeReading
                 return;
             }
             _progressAction?.Invoke((_curDownloadCount * 1.0f) / _needDownloadCount);
+            int version = _downloadVersion;
             _ageReadingProxy.DownloadServerAudio(_bookDetail.playDataInfo.playUrl, _bookDetail.playDataInfo.fileMD5, null, (isSuc, msg, url) => {
                 XPI.Log.Info("绘本下载：音频下载完成 " + isSuc + " - " + msg + " - " + url);
+                if (IsDisposed || !_isInit || version != _downloadVersion)
+                {
+                    return;
+                }
                 if (isSuc)
                 {
                     _curDownloadCount++;
@@ -346,8 +360,9 @@ namespace Hotfix.ChineseCharacter.AgeReading
             string currentUrl = picUrl[0];
             picUrl.RemoveAt(0);
 
+            int version = _downloadVersion;
             bool isDownload = await _ageReadingProxy.DownloadDefaultResult(currentUrl);
-            if (IsDisposed || !_isInit)
+            if (IsDisposed || !_isInit || version != _downloadVersion)
             {
                 return;
             }
