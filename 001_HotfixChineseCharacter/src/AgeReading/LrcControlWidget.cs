@@ -330,7 +330,15 @@ namespace Hotfix.ChineseCharacter.AgeReading
                 audioID = audioID,
                 albumID = albumID,
             };
-            _networkMessageProxy.SendAudioMessage(request, GetAudioInfoSuccess,GetAudioInfoFail);
+            _networkMessageProxy.SendAudioMessage(request, data =>
+            {
+                //已切换到其他音频 丢弃旧的返回
+                if (_audioData == null || _audioData.audioID != audioID || _albumID != albumID)
+                {
+                    return;
+                }
+                GetAudioInfoSuccess(data);
+            },GetAudioInfoFail);
         }
 
         /// <summary>
