@@ -63,6 +63,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
             _curMediaPlayer.AutoOpen = false;
             _curMediaPlayer.AutoStart = false;
             _curMediaPlayer.Loop = true;
+            _curMediaPlayer.Events.RemoveListener(MediaPlayerEvents);
             _curMediaPlayer.Events.AddListener(MediaPlayerEvents);
             // Removes any earlier poll, so only one poll timer runs per widget.
             if (_loopCheck != null)

@@ -581,8 +581,9 @@ namespace Hotfix.ChineseCharacter.AgeReading
             // after the membership check.
             _curMediaPlayer.AutoOpen = false;
             _curMediaPlayer.AutoStart = false;
-            // Listeners are added on every open, so a reused player can receive each event more
-            // than once.
+            // The listener is removed before it is added, so a reused player receives each event
+            // once.
+            _curMediaPlayer.Events.RemoveListener(MediaPlayerEvents);
             _curMediaPlayer.Events.AddListener(MediaPlayerEvents);
             // Only one readiness check may run at a time; the previous one is removed before a new
             // one is added.

@@ -129,8 +129,9 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
             }
             _curMediaPlayer.AutoOpen = false;
             _curMediaPlayer.AutoStart = false;
-            // The listener is added on every open, so repeated opens on the same player may add it
-            // more than once.
+            // The listener is removed before it is added, so a reused player receives each event
+            // once.
+            _curMediaPlayer.Events.RemoveListener(MediaPlayerEvents);
             _curMediaPlayer.Events.AddListener(MediaPlayerEvents);
             if (!AppCore.OpenMedia(_curMediaPlayer, versionCode, true))
             {
@@ -550,6 +551,7 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
             }
             _curMediaPlayer.AutoOpen = false;
             _curMediaPlayer.AutoStart = false;
+            _curMediaPlayer.Events.RemoveListener(MediaPlayerEvents);
             _curMediaPlayer.Events.AddListener(MediaPlayerEvents);
             if (_coroutineID != null)
             {
