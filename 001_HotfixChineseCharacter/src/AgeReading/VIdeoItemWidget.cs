@@ -15,6 +15,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
         Action<VIdeoItemWidget> _onClickCallback;
         int _index;
         private bool _isNeedVip;
+        private int _loadVersion;
 
         readonly Color32 _selecetColor = new(255, 246, 11, 255);
 
@@ -71,10 +72,18 @@ namespace Hotfix.ChineseCharacter.AgeReading
 
         async void LoadFengMian()
         {
+            var version = ++_loadVersion;
             var path = _data.coverUrl;
             var name = _data.name;
             var texture = await AppCore.Facade.GetProxy<AgeReadingProxy>().ageReadingCommonProxy
                 .LoadServerTexture(path, name);
+            if (version != _loadVersion)
+            {
+                if (texture != null && texture != _texture) UnityEngine.Object.Destroy(texture);
+                return;
+            }
+
+            if (texture != _texture) ReleaseTexture();
             // The texture is kept before the dispose check so a widget disposed during the load
             // still destroys it.
             _texture = texture;
