@@ -707,7 +707,7 @@ namespace Hotfix.ChineseCharacter.ArCard
             _view.Icon.transform.DOLocalMove(Vector3.zero, 0.5f).SetLink(_view.Icon);
             _view.Icon.transform.DOScale(1.6f, 0.5f).SetLink(_view.Icon);
             
-            float lenth = Audio.Voice.Play("arcard.seg/audio/voice/vjld02002.ogg").Length;
+            float lenth = Audio.Voice.Play("arcard.seg/audio/voice/vjld02002.ogg")?.Length ?? 0f;
             await UniTask.DelaySeconds(0.49f);
             if (Destroyed || !_isShowing)
             {
@@ -728,7 +728,7 @@ namespace Hotfix.ChineseCharacter.ArCard
             
             string voicePath = GetToolVoicePath(tool);
             // A tool without its own voice line still waits 0.5 + 0.5 seconds.
-            float voiceLenth = !string.IsNullOrEmpty(voicePath) ? Audio.Voice.Play(voicePath).Length : 0.5f;
+            float voiceLenth = !string.IsNullOrEmpty(voicePath) ? Audio.Voice.Play(voicePath)?.Length ?? 0.5f : 0.5f;
             
             await UniTask.DelaySeconds(voiceLenth + 0.5f);
             if (Destroyed || !_isShowing)
