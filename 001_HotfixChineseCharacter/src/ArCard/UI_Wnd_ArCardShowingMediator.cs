@@ -540,6 +540,10 @@ namespace Hotfix.ChineseCharacter.ArCard
         private void OnClickStartBtn()
         {
             // 跳转列表
+            if (ChineseCharacterUtility.IsOpenBackButton())
+            {
+                EscapeHandler.UnRegisterHandler(OnPressEscape);
+            }
             AppCore.UI.Show(Main.UIs.WndArCardChoose);
             HideView(false);
         }
