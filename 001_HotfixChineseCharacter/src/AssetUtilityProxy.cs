@@ -27,9 +27,11 @@ namespace Hotfix.ChineseCharacter
 
         // 需要在注册的时候赋值
         private string _subAppId;
-        // 防止每次加载场景都加载， 这里只能加载一次
+        // 防止每次加载场景都加载， 每个场景只加载一次
         private bool _isLoadedKaiFont;
         private bool _isLoadedNotoFont;
+        private TMP_FontAsset _kaiFont;
+        private TMP_FontAsset _notoFont;
         // 当前资源加载的场景名称
         private string _curLoadingName;
         private bool _isLoadingScene;
@@ -245,7 +247,8 @@ namespace Hotfix.ChineseCharacter
             {
                 // The asset uses the Scene release policy and is read with .Result, which does not
                 // wait for an asynchronous load to finish.
-                if (!TMP_Settings.AddFallbackFontAsset(AppCore.Res.Load<TMP_FontAsset>("dynamicfont.seg/font/fzkai sdf-dynamic.asset", XPI.Res.ReleasePolicy.Scene).Result))
+                _kaiFont = AppCore.Res.Load<TMP_FontAsset>("dynamicfont.seg/font/fzkai sdf-dynamic.asset", XPI.Res.ReleasePolicy.Scene).Result;
+                if (!TMP_Settings.AddFallbackFontAsset(_kaiFont))
                 {
                     _isLoadedKaiFont = false;
                 }
@@ -277,7 +280,8 @@ namespace Hotfix.ChineseCharacter
             _isLoadedNotoFont = true;
             try
             {
-                if (!TMP_Settings.AddFallbackFontAsset(AppCore.Res.Load<TMP_FontAsset>("dynamicnotofont.seg/font/notosanssc-regular sdf.asset", XPI.Res.ReleasePolicy.Scene).Result))
+                _notoFont = AppCore.Res.Load<TMP_FontAsset>("dynamicnotofont.seg/font/notosanssc-regular sdf.asset", XPI.Res.ReleasePolicy.Scene).Result;
+                if (!TMP_Settings.AddFallbackFontAsset(_notoFont))
                 {
                     _isLoadedNotoFont = false;
                 }
@@ -287,6 +291,20 @@ namespace Hotfix.ChineseCharacter
                 _isLoadedNotoFont = false;
                 Log.Exception(new Exception("字体回滚失败：" + e.Message));
             }
+        }
+
+        private void ReloadSceneFonts()
+        {
+            var reloadKai = _isLoadedKaiFont;
+            var reloadNoto = _isLoadedNotoFont;
+            if (_kaiFont != null) TMP_Settings.fallbackFontAssets?.Remove(_kaiFont);
+            if (_notoFont != null) TMP_Settings.fallbackFontAssets?.Remove(_notoFont);
+            _kaiFont = null;
+            _notoFont = null;
+            _isLoadedKaiFont = false;
+            _isLoadedNotoFont = false;
+            if (reloadKai) CheckLoadKaiFont();
+            if (reloadNoto) CheckLoadNotoFont();
         }
 
         private void Clear()
@@ -331,6 +349,7 @@ namespace Hotfix.ChineseCharacter
             // Any non-loading scene becoming active ends the switch, and after that a new
             // LoadScene call is accepted.
             _isLoadingScene = false;
+            ReloadSceneFonts();
         }
 
         /*--------------------------------------------------------------------------*/

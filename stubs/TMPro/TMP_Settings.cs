@@ -20,6 +20,9 @@ namespace TMPro
 
         public bool ForceArabicAlignToRight { get; set; }
 
+        /// <summary>The global fallback list that AddFallbackFontAsset adds to.</summary>
+        public static List<TMP_FontAsset> fallbackFontAssets => _fallbackFonts;
+
         /// <summary>Adds a font to the global fallback list; false for a font that did not load.</summary>
         public static bool AddFallbackFontAsset(TMP_FontAsset font)
         {
