@@ -127,6 +127,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.CharacterLearningManager
                 AppCore.Res.LoadAsync<Sprite>("_segment#characterlearningmanager/ui/characterprogressbar/green.png", Token).AsUniTask())
                 .SuppressCancellationThrow()).Item2;
 
+            if (Destroyed || null == sprites)
+            {
+                return;
+            }
+
             if (!Destroyed && res.IsLoaded)
             {
                 _items = new PremiumCharacterProgressItemWidget[_length];
