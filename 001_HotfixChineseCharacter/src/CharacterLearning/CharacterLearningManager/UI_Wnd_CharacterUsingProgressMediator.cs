@@ -141,11 +141,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.CharacterLearningManager
         /// </summary>
         void UpdateProgress()
         {
-            // Kills leftover fill tweens on every slot so a fast second update can't leave two
-            // slots animating.
+            // Completes leftover fill tweens on every slot so a fast second update can't leave two
+            // slots animating; completing a fill advances the index.
             for (int i = 0; i < _fillPar.childCount; i++)
             {
-                _fillPar.GetChild(i).DOKill();
+                _fillPar.GetChild(i).GetComponent<Image>().DOKill(true);
             }
             var tr=_fillPar.GetChild(_addIndex);
             tr.GetComponent<Image>().DOFillAmount(1, 0.2f).SetEase(Ease.Linear).OnComplete(() =>
@@ -155,8 +155,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.CharacterLearningManager
                 var name = "能量注入进度条特效_进度"+tr.name;
                 _effectPlayer?.Play(name);
                 Audio.Sound.PlayAsync("characterusingmanager.seg/audio/sound/sfxcgcjyy010.ogg", Token,false);
-                // The index advances only after the fill completes. A second card that lands
-                // before then targets the same slot.
+                // The index advances when the fill completes; a second update completes it at
+                // once, so the second card fills the next slot.
                 _addIndex++;
                 if (_addIndex >= _successTimes)
                 {
