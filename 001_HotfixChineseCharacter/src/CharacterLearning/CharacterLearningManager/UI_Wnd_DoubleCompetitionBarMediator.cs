@@ -186,15 +186,17 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.CharacterLearningManager
                 rectTransform = _view.NpcLinePos_RectTransform;
                 moveImage = _view.NpcFill_Image ;
             }
+            moveImage.DOKill(true);
+            rectTransform.DOKill(true);
             var startFillAmount = moveImage.fillAmount;
             var endFillAmount = startFillAmount + addPercent;
             endFillAmount = endFillAmount >= 1 ? 1 : endFillAmount;
             DOVirtual.Float(startFillAmount, endFillAmount, 0.2f, (x) => {
                 moveImage.fillAmount = x;
-            }).SetLink(_view.gameObject).SetUpdate(false);
+            }).SetTarget(moveImage).SetLink(_view.gameObject).SetUpdate(false);
     
-            // The marker target is computed from its current y, which is still moving if the last
-            // 0.2 s tween hasn't finished. Example: y -295, add 0.5, target -44.5.
+            // The marker target is computed from its current y; any unfinished tween was completed
+            // above, so this is the previous target. Example: y -295, add 0.5, target -44.5.
             var position =  rectTransform.anchoredPosition.y+ _fillHight * addPercent;
             position  =position >= _topY? _topY : position;
             // Listeners wait for this notification before continuing, and it fires once per call
