@@ -88,6 +88,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.CharacterLearningManager
             // Kills the running fade so a show and hide in quick succession do not fight over
             // alpha.
             _view.Bg_Image.DOKill(false);
+            _stepProxy.IsMaskClosing = false;
             _view.Bg_Image.DOFade(1, time).SetLink(_view.Bg_Image.gameObject);
         }
 
@@ -95,7 +96,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.CharacterLearningManager
         {
             _view.Bg_Image.DOKill(false);
             // Set during the fade-out so other code can tell the mask is still closing. It is
-            // cleared when the fade finishes or in OnRemoved if the window goes first.
+            // cleared when the fade finishes, when a show interrupts it, or in OnRemoved if the
+            // window goes first.
             _stepProxy.IsMaskClosing = true;
             _view.Bg_Image.DOFade(0, time).OnComplete(() =>
             {
