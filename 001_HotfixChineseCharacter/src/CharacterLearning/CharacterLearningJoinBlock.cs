@@ -886,7 +886,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             if (_isPausingGame)
             {
                 Time.timeScale = 1;
-                if (AppCore.UI != null)
+                if (AppCore.UI != null && null != AppCore.UI.UICamera)
                 {
                     AppCore.UI.UICamera.depth = _oriUICameraDepth;
                 }

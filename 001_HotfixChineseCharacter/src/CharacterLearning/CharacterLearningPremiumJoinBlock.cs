@@ -744,9 +744,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             if (_isPausingGame)
             {
                 Time.timeScale = 1;
-                // Only AppCore.UI is checked here, not UICamera, which PauseGame does check for
+                // Both AppCore.UI and UICamera are checked here, as PauseGame checks UICamera for
                 // null.
-                if (AppCore.UI != null)
+                if (AppCore.UI != null && null != AppCore.UI.UICamera)
                 {
                     AppCore.UI.UICamera.depth = _oriUICameraDepth;
                 }
