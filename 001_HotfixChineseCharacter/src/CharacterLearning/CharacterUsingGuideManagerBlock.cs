@@ -196,6 +196,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                 _playerManager.agent.CalculatePath(endPoint.position, navPath);
                 List<Vector3> path = new List<Vector3> { };
                 path.AddRange(navPath.corners);
+                if (path.Count == 0) return;
                 //获取路径长度
                 var dis = GetPathDistance(path.ToArray());
                 path = ChangePath(path);
@@ -332,7 +333,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
 
             var endTF = _mapManager.GetNearestGuidePoint(_playerManager.isFindCard);
 
-            if (endTF == null && _playerManager.isMoving && _isFinish == false) return;
+            if (endTF == null || _playerManager.isMoving && _isFinish == false) return;
 
             _pathArrowGuide?.ShowArrowGuide(endTF.position);
             // This runs only while the idle tip is armed, so the finger trail appears only with
