@@ -29,7 +29,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
         private int _cancelSkipCount;
         private UIProfile _characterSkipFrm;
         /// <summary>
-        /// Set only when CheckShowSkip showed the skip button, so join-part show and hide toggle
+        /// Set only when CheckShowSkip offered the skip button, so join-part show and hide toggle
         /// the button only if it was offered.
         /// </summary>
         private bool _isCanSkip;
@@ -601,7 +601,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
         {
             if (_learningProxy.CheckIsCanSkip())
             {
-                SendNotification(AppCmd.SHOW_SKIP_BUTTON);
+                if (!_isJoinPartShowing)
+                {
+                    SendNotification(AppCmd.SHOW_SKIP_BUTTON);
+                }
+
                 _isCanSkip = true;
             }
             else

@@ -28,8 +28,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
         private int _cancelSkipCount = 0;
         private UIProfile _characterSkipFrm;
         /// <summary>
-        /// Becomes true once the skip button has been shown and is never set back, so join-part
-        /// show and hide re-toggle the button only after that point.
+        /// Becomes true once the skip button has been offered and is never set back, so
+        /// join-part show and hide re-toggle the button only after that point.
         /// </summary>
         private bool _isCanSkip = false;
         private bool _isJoinPartShowing = false;
@@ -500,7 +500,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
         {
             if (_learningProxy.CheckIsCanSkip())
             {
-                SendNotification(AppCmd.SHOW_SKIP_BUTTON);
+                if (!_isJoinPartShowing)
+                {
+                    SendNotification(AppCmd.SHOW_SKIP_BUTTON);
+                }
+
                 _isCanSkip = true;
             }
             else

@@ -232,7 +232,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
         {
             if (_usingManagerProxy.CheckIsCanSkip())
             {
-                SendNotification("appcmd_show_skip_button");
+                if (!_isJoinPartShowing)
+                {
+                    SendNotification("appcmd_show_skip_button");
+                }
+
                 _isCanSkip = true;
             }
         }
