@@ -286,6 +286,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             // target despite the parameter name.
             var tr = GetNearestGuidePoint(true);
             if (tr == null) return;
+            if (tr.parent != null && tr.parent.name.Contains("木桥")) tr = tr.parent;
             
             if (tr.name.Contains("木门"))
             {  
