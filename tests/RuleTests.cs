@@ -1,8 +1,13 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using Cysharp.Threading.Tasks;
+using Hotfix;
+using Hotfix.ChineseCharacter.CharacterLearning;
 using Hotfix.ChineseCharacter.Table;
 using Hotfix.Table;
+using UnityEngine;
+using UnityEngine.AI;
 using Xunit;
 
 namespace Tests
@@ -120,6 +125,42 @@ namespace Tests
             Assert.Equal(0, first.exitCode);
             Assert.Contains("---保存regin---", first.log);
             Assert.DoesNotContain("could not be read", second.log);
+        }
+    }
+
+    public class CharacterUsingRuleTests
+    {
+        /// <summary>The player as the maze's block builds it: 多宝 carries the agent and the two animators.</summary>
+        static CharacterUsingPlayerControl NewPlayer()
+        {
+            var root = new GameObject("Duo_bao");
+            var duoBao = new GameObject("多宝");
+            duoBao.transform.SetParent(root.transform);
+            duoBao.AddComponent<NavMeshAgent>();
+            var body = new GameObject("汉字@新多宝_日常服_NOani_0");
+            body.transform.SetParent(duoBao.transform);
+            body.AddComponent<Animator>();
+            var cloth = new GameObject("汉字@新多宝_NOani_0");
+            cloth.transform.SetParent(body.transform);
+            cloth.AddComponent<Animator>();
+            var owner = new BaseWidget(new GameObject("CharacterUsingManager").transform);
+            return owner.AddWidget<CharacterUsingPlayerControl>(root.transform);
+        }
+
+        /// <summary>The agent reaches the end point; the scripted walk ends and the ending task completes.</summary>
+        [Fact]
+        public void TheWalkToTheEndingFinishesWhenTheAgentArrives()
+        {
+            Domain.Start();
+            var player = NewPlayer();
+            player.StartUpdate();
+            var arrived = new UniTaskCompletionSource<bool>();
+
+            player.GotoEnding(new Vector3(2f, 0f, 3f), arrived);
+            Host.Program.RunFrames(5);
+
+            Assert.Equal(UniTaskStatus.Succeeded, arrived.Task.Status);
+            Assert.False(player.gameObject.activeSelf);
         }
     }
 }

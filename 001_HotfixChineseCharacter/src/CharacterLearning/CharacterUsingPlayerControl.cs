@@ -169,10 +169,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                 }
                 float distanceToTarget = Vector3.Distance(agent.transform.position, agent.destination);
                 // Arrival is only accepted while in Catch state, which PlayAnimState forces
-                // whenever a scripted walk is active; a distance of exactly zero is not treated as
-                // arrival, so the callback waits until the agent is within 0.01 but not on the
-                // point.
-                if (roleState == RoleState.Catch && distanceToTarget != 0 && distanceToTarget <= 0.01f)
+                // whenever a scripted walk is active; the agent counts as arrived once it is within
+                // 0.01 of the point or its path has run down to the stopping distance.
+                if (roleState == RoleState.Catch && !agent.pathPending && (distanceToTarget <= 0.01f || agent.remainingDistance <= agent.stoppingDistance))
                 {
                     // The callback is cleared right after it runs so it fires once even though
                     // Update keeps running; the callbacks themselves disable the agent and clear

@@ -14,6 +14,7 @@ namespace UnityEngine.AI
         public float speed { get; set; } = 3.5f;
         public float angularSpeed { get; set; } = 120f;
         public float radius { get; set; } = 0.5f;
+        public float stoppingDistance { get; set; }
         public int avoidancePriority { get; set; } = 50;
         public int agentTypeID { get; set; }
         public int areaMask { get; set; } = NavMesh.AllAreas;
