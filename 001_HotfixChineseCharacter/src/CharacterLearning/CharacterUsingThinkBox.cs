@@ -486,6 +486,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                     SingleCharacterCompleted(callBack);
                     break;
                 case PropType.SinglePhrase:
+                case PropType.DoublePhrase:
                     PharseCompleted(callBack);
                     break;
                 case PropType.Sentence:
