@@ -103,7 +103,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
         {
             AppCore.Facade.SendNotification("characterusingmanagercmds_set_player_state",false);
             // Player input stays off from here until the end of PlayBridgeResumAnim; if thinkBox
-            // never loaded, no callback runs and the player stays locked.
+            // never loaded, the bridge is built at once without the fly animation.
+            if (thinkBox == null)
+            {
+                PlayBridgeResumAnim();
+                return;
+            }
             thinkBox?.DoFlyToTarget(card, () =>
             {
                 PlayBridgeResumAnim();

@@ -108,7 +108,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             AppCore.Facade.SendNotification("characterusingmanagercmds_set_player_state",false);
 
             // The player stays locked from here until PlayOpenDoorAnim finishes; if thinkBox is
-            // null, no callback runs to unlock it.
+            // null, the door opens at once without the fly animation.
+            if (thinkBox == null)
+            {
+                PlayOpenDoorAnim();
+                return;
+            }
             thinkBox?.DoFlyToTarget(card, () =>
             {
               PlayOpenDoorAnim();
