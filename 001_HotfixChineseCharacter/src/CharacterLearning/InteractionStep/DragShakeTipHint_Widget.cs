@@ -249,6 +249,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep
         /// <param name="callback"></param>
         public void SetDuangMethod(TweenCallback callback = null)
         {
+            _duangCallback = callback;
             if (null == _duangTween)
             {
                 // Squash to duangScaleVec in duangTime, then settle to duangLastScaleVec with an
@@ -256,7 +257,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep
                 _duangTween = DOTween.Sequence()
                     .Append(DuangTrans.DOScale(duangScaleVec, duangTime).SetEase(Ease.OutQuad))
                     .Append(DuangTrans.DOScale(duangLastScaleVec, duangTime * 2).SetEase(Ease.OutBack))
-                    .AppendCallback(() => { callback?.Invoke(); })
+                    .AppendCallback(() => { _duangCallback?.Invoke(); })
                     .SetAutoKill(false)
                     .SetLink(DuangTrans.gameObject);
             }
@@ -284,6 +285,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep
         }
 
         Tween _duangTween;
+        TweenCallback _duangCallback;
 
 
         /// <summary>
@@ -355,6 +357,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep
         /// <param name="callback"></param>
         public void SetOurOutElasticDuangMethod(TweenCallback callback = null)
         {
+            _ourOEDuangCallback = callback;
             if (null == _ourOEDuangTween)
             {
                 Sequence sequence = DOTween.Sequence();
@@ -369,7 +372,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep
                                 .Append(OurOEDuangTrans.DOScale(ourOEDuangScaleVec * reduceMulScale, ourOEDuangTime / 5).SetEase(Ease.Linear))
                                 .Append(OurOEDuangTrans.DOScale(ourOEDuangScaleVec * (plusMulScale - 0.15f), ourOEDuangTime / 5).SetEase(Ease.Linear))
                                 .Append(OurOEDuangTrans.DOScale(ourOEDuangScaleVec, ourOEDuangTime / 5 * 2).SetEase(Ease.OutBack))
-                                .AppendCallback(() => { callback?.Invoke(); })
+                                .AppendCallback(() => { _ourOEDuangCallback?.Invoke(); })
                                 .SetAutoKill(false)
                                 .SetLink(OurOEDuangTrans.gameObject);
                 _ourOEDuangTween = sequence;
@@ -405,6 +408,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep
         }
 
         Tween _ourOEDuangTween;
+        TweenCallback _ourOEDuangCallback;
         #endregion
 
         #region BaseWidget

@@ -60,9 +60,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         private Action _hintCallback;
         private Action _stopHintCallback;
         private Tween _duangTween;
+        private TweenCallback _duangCallback;
         private Tween _hintLRCTween;
         private Sequence _oeDuangTween;
         private Sequence _ourOEDuangTween;
+        private TweenCallback _ourOEDuangCallback;
         private Tween _putDownTween;
 
         protected DragShakeTipHint(Transform transform) : base(transform)
@@ -156,17 +158,17 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         }
         public void SetDuangMethod(TweenCallback callback = null)
         {
+            _duangCallback = callback;
             if (_duangTween == null)
             {
-                // The callback is captured only when the tween is first built, so on later calls a
-                // different callback is ignored until ResetDuangHint is called.
+                // The callback is read when the tween reaches it, so each call's callback runs.
                 _duangTween = DOTween.Sequence()
                     .SetLink(gameObject)
                     .Append(DuangTrans.DOScale(duangScaleVec, duangTime).SetLink(gameObject).SetEase(Ease.OutQuad))
                     .Append(DuangTrans.DOScale(duangLastScaleVec, duangTime * 2).SetLink(gameObject).SetEase(Ease.OutBack))
                     .SetAutoKill(false).AppendCallback(() =>
                     {
-                        callback?.Invoke();
+                        _duangCallback?.Invoke();
                     });
             }
             _duangTween.Pause();
@@ -281,6 +283,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         public void SetOurOutElasticDuangMethod(TweenCallback callback = null)
         {
+            _ourOEDuangCallback = callback;
             if (_ourOEDuangTween == null)
             {
                 _ourOEDuangTween = DOTween.Sequence().SetLink(gameObject);
@@ -295,7 +298,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     .Append(OurOEDuangTrans.DOScale(ourOEDuangScaleVec, ourOEDuangTime / 5 * 2).SetLink(gameObject).SetEase(Ease.OutBack))
                     .AppendCallback(() =>
                     {
-                        callback?.Invoke();
+                        _ourOEDuangCallback?.Invoke();
                     }).SetAutoKill(false);
             }
             _ourOEDuangTween.Pause();
