@@ -510,8 +510,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep
         private void OnDragTv(float t, Vector2 offset)
         {
             // E.g. at 60 fps with direction (1,0): 1/60*200 ≈ 3.3 px per frame.
-            _screenPos += t * _tvSpeed * offset;
-            dragTrans.position = UpdatePosition() + _initOffset;
+            if (_isUpdateTvPosition)
+            {
+                _screenPos += t * _tvSpeed * offset;
+                dragTrans.position = UpdatePosition() + _initOffset;
+            }
+
             OnDrag(null);
         }
 
