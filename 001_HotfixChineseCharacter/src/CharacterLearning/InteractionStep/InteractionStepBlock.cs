@@ -39,6 +39,7 @@ public class InteractionStepBlock : BlockMediator
     private string _curInteractionBlockGuid;
     private bool _isFirstStep;
     private int _priorLoadIndex = -1;
+    private int _loadGeneration;
 
     public InteractionStepBlock() : base(NAME, null)
     {
@@ -97,6 +98,7 @@ public class InteractionStepBlock : BlockMediator
 
                 // Loading starts over from index 0 on every new data set.
                 _curLoadIndex = 0;
+                _loadGeneration++;
                 LoadInteraction();
                 break;
             case InteractionStepCmds.SET_CURRENT_INTERACTION:
@@ -177,10 +179,11 @@ public class InteractionStepBlock : BlockMediator
     /// </summary>
     private async void LoadInteraction()
     {
+        int generation = _loadGeneration;
         // This short delay on each pass also spaces out the recursive calls, so skipping loaded
         // indices does not nest synchronously.
         await UniTask.Delay(TimeSpan.FromSeconds(0.1f), false, PlayerLoopTiming.Update, Token).SuppressCancellationThrow();
-        if (Destroyed) return;
+        if (Destroyed || generation != _loadGeneration) return;
         if (_proxy.GetIsAllLoaded())
         {
             SendNotification(InteractionStepCmds.ALL_INTERACTION_LOADED);
@@ -206,7 +209,7 @@ public class InteractionStepBlock : BlockMediator
 
         IRes<GameObject> prefab = await AppCore.Res.LoadAsync<GameObject>(_proxy.GetInterctionPrePath(_thisTimeLoadIndex), Token);
 
-        if (Destroyed) return;
+        if (Destroyed || generation != _loadGeneration) return;
 
         // If the character's own prefab is missing, the default interaction is used. If that is
         // also missing, the chain stops and no more indices are loaded.
@@ -214,7 +217,7 @@ public class InteractionStepBlock : BlockMediator
         {
             Log.Info($"{_proxy.GetCharacter(_thisTimeLoadIndex)}互动加载不到, 使用默认互动", Color.red);
             prefab = await AppCore.Res.LoadAsync<GameObject>(_proxy.GetDefaultInterctionPrePath(), Token);
-            if (Destroyed) return;
+            if (Destroyed || generation != _loadGeneration) return;
             if (null == prefab || null == prefab.Result) return;
         }
 
@@ -223,7 +226,7 @@ public class InteractionStepBlock : BlockMediator
         _proxy.SetLoaded(_thisTimeLoadIndex, prefab.Result);
 
         await LoadInteractionBookPage(_thisTimeLoadIndex).SuppressCancellationThrow();
-        if (Destroyed) return;
+        if (Destroyed || generation != _loadGeneration) return;
 
         // The priority is cleared only once it is loaded, so later passes go back to the
         // sequential cursor.
@@ -245,8 +248,9 @@ public class InteractionStepBlock : BlockMediator
 
     private async UniTask LoadInteractionBookPage(int index)
     {
+        int generation = _loadGeneration;
         IRes<Texture> text = await AppCore.Res.LoadAsync<Texture>(_proxy.GetInterctionBookPagePath(index), Token);
-        if (!Destroyed && text.IsLoaded)
+        if (!Destroyed && generation == _loadGeneration && text.IsLoaded)
         {
             _proxy.SetBookPage(index, text.Result);
         }
