@@ -112,10 +112,15 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         /// <summary>
         /// Each loop turns the brush +30, -90 and +60 degrees, a net of zero, so it rocks without
-        /// drifting; StopPlayBrush completes the sequence, which ends the swing.
+        /// drifting; StopPlayBrush ends the swing once the current loop finishes.
         /// </summary>
         public void PlayBrush()
         {
+            if (_brushTween.IsActive())
+            {
+                _brushTween.OnStepComplete(null);
+                return;
+            }
             _brushTween = DOTween.Sequence()
                 .Append(transform.DOBlendableLocalRotateBy(Vector3.right * 30, 0.1f))
                 .Append(transform.DOBlendableLocalRotateBy(Vector3.right * -90, 0.2f))
@@ -127,7 +132,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         public void StopPlayBrush()
         {
-            _brushTween?.Complete();
+            if (_brushTween.IsActive())
+            {
+                Tween tween = _brushTween;
+                tween.OnStepComplete(() => tween.Kill());
+            }
         }
 
         protected override void OnDrag(DragEvent3D drag)
