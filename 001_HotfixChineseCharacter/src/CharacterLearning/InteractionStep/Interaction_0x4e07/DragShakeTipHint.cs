@@ -334,7 +334,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 _putDownTween = DOTween.Sequence()
                     .SetLink(gameObject)
-                    .Append(PutDownTrans.DOMove(putDownLastPosVec, putDownTime).SetLink(gameObject).SetEase(Ease.InQuad))
+                    .Append(PutDownTrans.DOLocalMove(putDownLastPosVec, putDownTime).SetLink(gameObject).SetEase(Ease.InQuad))
                     .Join(PutDownTrans.DOScale(putDownLastScaleVec, putDownTime).SetLink(gameObject).SetEase(Ease.OutBack))
                     .SetAutoKill(false).AppendCallback(() =>
                     {
