@@ -43,7 +43,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             pathList.Clear();
             for (var i = 0; i < path.Length; i++)
             {
-                pathList.Add(WorldPosToRectPos(path[i], worldCamera, UICamera));
+                var localPos = WorldPosToRectPos(path[i], worldCamera, UICamera);
+                pathList.Add(AppCore.UI.uiCanvas.GetComponent<RectTransform>()
+                    .TransformPoint(new Vector3(localPos.x, localPos.y, 0f)));
             }
 
             GuideImage.gameObject.SetActive(true);
