@@ -198,12 +198,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 float disB = Vector3.Distance(_startPosition, transform.position);
                 if (Mathf.Abs(disA) > Mathf.Abs(disB))
                 {
-                    transform.position = _roadEndPosition;
+                    _npcAgent.Warp(_roadEndPosition);
                     _isTowardEndPos = false;
                 }
                 else
                 {
-                    transform.position = _startPosition;
+                    _npcAgent.Warp(_startPosition);
                     _isTowardEndPos = true;
                 }
 
