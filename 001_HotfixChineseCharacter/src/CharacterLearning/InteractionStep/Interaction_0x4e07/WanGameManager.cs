@@ -49,6 +49,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _propList.Clear();
             _boxsList.Clear();
             _coinsList.Clear();
+            getNum = 0;
             // Box obstacles are numbered from 1 in the order boxes are met across propParent, so
             // the first box found pairs with "宝箱障碍1", the second with "宝箱障碍2".
             int ii = 1;
