@@ -26,8 +26,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         private Shang_Monster[] _monsters;
         private Shang_RoleManager _roleCtrl;
         /// <summary>
-        /// A throw is allowed only while this is true; DownScreen clears it and it is set again
-        /// after each disc unless both monsters are cleared.
+        /// A throw is allowed only while this is true; DownScreen and each hit clear it, and it is
+        /// set again after each disc and each hit unless both monsters are cleared.
         /// </summary>
         private bool _isDown;
         private System.Action _finishCallBack;
@@ -265,6 +265,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         private void IsGameOver()
         {
             StopGuide();
+            _isDown = false;
             // The 0.5 second delay gives the monster's Hit time to update its cleared state before
             // it is checked.
             ChineseCharacterUtility.Invoke(RefSObject,() =>
@@ -277,10 +278,16 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 {
                     _monsters[1].IsMonstMove = false;
                 }
+                // The hit closed input; it is opened again only while a monster is still left.
+                if (!_monsters[0].IsClear() || !_monsters[1].IsClear())
+                {
+                    _isDown = true;
+                }
                 // Only when both monsters are cleared does the ending run: the hero turns, speaks,
                 // and then climbs.
                 if (_monsters[0].IsClear() && _monsters[1].IsClear())
                 {
+                    _isDown = false;
                     _roleCtrl.Idle();
                     _roleCtrl.FrisbeeAnimator.gameObject.SetActive(false);
                     _roleCtrl.RoleAnimator.transform.DOLocalRotate(new Vector3(0, -180, 0), 0.3f)
