@@ -47,7 +47,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         private int _wrongCount;
 
         private bool _isGameOver; //是否已经抓完所有水果
-        private bool _isPause; //是否静止绳子 true暂停 false 摇晃
+        private bool _isPause; //绳子是否摇晃 true 摇晃 false 静止
         private bool _isClick; //是否下屏有效 true 有效 false 无效 下屏到结束动画这段时间无效
 
         private Tween _tweens;
@@ -167,7 +167,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 TVListenSwitch(true);
                 StartGuide();
                 AppCore.Facade.SendNotification("guidecmds_show_click_guide", GuidePos.position);
-                _isPause = false; //绳子可以活动
+                _isPause = true; //绳子可以活动
                 _isClick = true; //下屏有效
             }, 5.4f);
         }
