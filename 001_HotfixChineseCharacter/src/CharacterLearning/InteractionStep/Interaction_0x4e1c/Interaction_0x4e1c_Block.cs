@@ -59,8 +59,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 case "screendowncmds_down_screen_event_triggered":
                     // interactionControl is only created near the end of StartTalk, so a tap
-                    // notified before then hits a null reference.
-                    interactionControl.OnTouch();
+                    // notified before then is ignored.
+                    if (interactionControl != null)
+                    {
+                        interactionControl.OnTouch();
+                    }
                     break;
             }
         }
