@@ -126,8 +126,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         private void OnPointerDownHandle(PointerEventData eventData)
         {
             // Only the first pointer to press this candy is kept; a press from another finger is
-            // ignored. The id is never reset in the shown code, so later presses must use the same
-            // pointer id.
+            // ignored. The id is released again when that pointer is lifted.
             if (_currentPointerId == _defaultId)
             {
                 _currentPointerId = eventData.pointerId;
@@ -154,6 +153,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         private void OnPointerUpHandle(PointerEventData eventData)
         {
+            if (_currentPointerId == eventData.pointerId)
+            {
+                _currentPointerId = _defaultId;
+            }
             _pointerUp?.Invoke(this);
         }
 
