@@ -334,6 +334,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 if (tempType == CandyType.None)
                 {
                     Log.Info("类型为空，重置类型");
+                    continue;
                 }
                 for (int j = 0; j < direction.Length; j++)
                 {
@@ -592,7 +593,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             for (int i = 0; i < candyPosList.Count; i++)
             {
                 // An empty slot, or one with no registered widget, is marked None. IsConnect then
-                // logs it and treats None cells as a matchable type like any other.
+                // logs it and does not start a match from it.
                 if (candyPosList[i].childCount != 0)
                 {
                     if (candyVec2AIDic.ContainsKey(candyVec2List[i]))
