@@ -628,6 +628,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public void InvokeTip(float time = 3f)
         {
             HideNoOperateGuideTip();
+            _invokeHandle = ChineseCharacterUtility.Invoke(RefSObject, GetNoOperateTip, time);
             InvokePlayVoiceTip(time, 5f);
         }
 
