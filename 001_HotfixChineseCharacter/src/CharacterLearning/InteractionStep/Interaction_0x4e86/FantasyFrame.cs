@@ -131,6 +131,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // DOKill(true) ends the grow or pulse at its final state first, so the shrink does not
             // fight a tween that is still running.
             FantasyFrameTrans.DOKill(true);
+            FantasyFrameTrans.DOKill();
             FantasyFrameTrans.DOScale(0, 0.3f).SetLink(FantasyFrameTrans.gameObject);
         }
 

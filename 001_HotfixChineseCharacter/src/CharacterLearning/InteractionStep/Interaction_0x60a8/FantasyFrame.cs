@@ -118,6 +118,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // Completing and killing the running tweens first stops the endless pulse from
             // fighting the shrink.
             FantasyFrameTrans.DOKill(true);
+            FantasyFrameTrans.DOKill();
             FantasyFrameTrans.DOScale(0, 0.3f).SetLink(gameObject);
         }
 
