@@ -336,9 +336,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 // Up to five hits within 100 units are stored in _hits. The first one whose object
                 // is named "虚线" counts as the hit, and any other collider in front of it is
                 // skipped.
-                if (Physics.RaycastNonAlloc(_ray,_hits,100f) > 0)
+                var hitCount = Physics.RaycastNonAlloc(_ray,_hits,100f);
+                if (hitCount > 0)
                 {
-                    for (int i = 0; i < _hits.Length; i++)
+                    for (int i = 0; i < hitCount; i++)
                     {
                         if (null!=_hits[i].transform && _hits[i].transform.name.Equals(_hitTargetName))
                         {
@@ -564,7 +565,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             HandTree.DOMove(ShowPoint.position, 0.5f).SetLink(HandTree.gameObject);
             HandTree.DORotate(ShowPoint.eulerAngles, 0.5f).SetLink(HandTree.gameObject);
 
-            if (isShowShadow)
+            if (isShowShadow && null != ShowShadowObj)
             {
                 // A render queue of 3001 draws the shadow after the default transparent queue of
                 // 3000.
