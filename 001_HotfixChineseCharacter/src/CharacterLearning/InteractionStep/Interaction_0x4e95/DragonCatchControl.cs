@@ -126,6 +126,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             Anim.Play("井_辰龙_接水果");
             FruitAnim.Play("井_辰龙_接水果_dj");
             state = 1;
+            if (_waitToAfterCatchCor != null)
+            {
+                ChineseCharacterUtility.RemoveCor(_waitToAfterCatchCor);
+                _waitToAfterCatchCor = null;
+            }
             if (isAutoAfter)
             {
                 // If no tap comes, the catch resolves on its own after 0.8 s.
