@@ -23,10 +23,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         public override void ResetItem()
         {
-            // DOKill(true) completes any running tweens, which fires their OnComplete; the
-            // activeInHierarchy checks inside Fall keep those callbacks from running on a fruit
-            // that is inactive.
-            Fruit.DOKill(true);
+            // DOKill(false) stops any running tweens without completing them, so their OnComplete
+            // callbacks do not run on a fruit that is being reset.
+            Fruit.DOKill(false);
             Fruit.parent = OriParent;
             // Parks the fruit 100 units below its pool parent so a reused item is not visible
             // before the next Fall.
