@@ -123,7 +123,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 case PeopleType.Girl:
                     _showAnimationTime = 0.63f;
                     _tipsAnimationTime =
-                        ChineseCharacterUtility.GetAnimatorLength(_animator, "女生_汉字-人_出滑梯");
+                        ChineseCharacterUtility.GetAnimatorLength(_animator, "女生_汉字-人_提示");
                     _outSlideAnimationTime =
                         ChineseCharacterUtility.GetAnimatorLength(_animator, "女生_汉字-人_出滑梯");
                     break;
@@ -570,6 +570,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                             // Hiding ends only after actionOver, so CheckCanHide is still false
                             // while actionOver runs.
                             _isHiding = false;
+                            _isCatched = false;
                         }).SetLink(gameObject);
                     }
                     else
