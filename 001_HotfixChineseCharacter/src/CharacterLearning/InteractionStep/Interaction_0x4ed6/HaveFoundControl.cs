@@ -208,7 +208,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     boyHideList[0].StopHint();
                 }
             }
-            boyHideList[0].StopHint();
+            if (boyHideList[0].isBoyBeenFound)
+            {
+                boyHideList[0].StopHint();
+            }
         }
 
         void StopHint()
