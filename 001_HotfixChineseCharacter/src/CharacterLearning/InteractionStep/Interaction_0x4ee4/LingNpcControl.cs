@@ -32,6 +32,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         private ILRSCoroutine.CoroutineID _movingJudgePropCo;
         private ILRSCoroutine.CoroutineID _judgeBothBookDis;
         private LingPropItem _lasterPropItem;
+        private int _restVersion;
 
 
         [Tooltip("飞行参数：高度调整系数、最高点比值（范围0-1）、缩放时间、移动时间")]
@@ -229,8 +230,13 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // Path clearing happens immediately; the next decision runs after time seconds through
             // RefSObject.Invoke.
             _agent.ResetPath();
+            int version = ++_restVersion;
             RefSObject.Invoke(() =>
             {
+                if (version != _restVersion)
+                {
+                    return;
+                }
                 JudgeIsLookForProp();
             }, time);
         }
@@ -330,6 +336,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                         isFly = true;
                         _agent.ResetPath();
                         SetCurTargetNull();
+                        _restVersion++;
                         // The target is the rival's position pushed one more offset away from the
                         // player, i.e. a point mirrored across the rival. With the rival at
                         // (2,0,0) and the player at (1,0,0), the target is (3,0,0).
@@ -418,6 +425,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 
                 _flyTargetPos = Vector3.one * 100;
                 SetCurTargetNull();
+                _restVersion++;
 
                 // isEating is set before the asynchronous fly-in, so further mouth triggers are
                 // ignored until it is cleared 0.3 s after the pencil arrives.
