@@ -190,6 +190,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             // No new grab while a catch is playing or before the game starts.
             if (!isGamePlaying || _isEating) return;
+            _isClick = false;
             Ray ray = _mainCamera.ScreenPointToRay(Input.mousePosition);
             RaycastHit[] hitAll = Physics.RaycastAll(ray);
             foreach (var item in hitAll)
