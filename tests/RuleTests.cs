@@ -163,4 +163,24 @@ namespace Tests
             Assert.False(player.gameObject.activeSelf);
         }
     }
+
+    public class ElfStakeGameTests
+    {
+        /// <summary>The idle hint that falls due once every elf has left the unplaced list (the
+        /// last one still flying to its stake) finds no elf to make jump, and passes.</summary>
+        [Fact]
+        public void AnIdleHintWithEveryElfPlacedPasses()
+        {
+            Domain.Start();
+            var step = new Hotfix.BaseWidget(new UnityEngine.GameObject("互动").transform);
+            var game = step.AddWidget<Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4f60.NiGameManagerWidget>(
+                UnityEngine.Object.Instantiate(UnityEngine.GameObject.CreatePlaceholderAsset("NiGameManager")).transform);
+            game.isfirstTip = false;
+
+            var uncaught = Host.Program.CountUncaught();
+            var log = Domain.Logged(() => game.InvokeDragTip(0f), 5);
+            Assert.Equal(uncaught, Host.Program.CountUncaught());
+            Assert.DoesNotContain("[Exception]", log);
+        }
+    }
 }

@@ -799,6 +799,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 return;
             }
 
+            if (_niElfItemList.Count <= 0)
+                return;
             int index = Random.Range(0, _niElfItemList.Count);
             _niElfItemList[index].SetBoolAnim("Jump");
             SetDefaultButton(_niElfItemList[index].gameObject);
