@@ -23,6 +23,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
 		private ILRuntime.Redstone.ITimeHandler _invoke;
 
+        private bool _autoFinished;
+
 		protected BathTowelController_035(Transform transform) : base(transform)
         {
         }
@@ -52,6 +54,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             oripos = new Vector3(1.26f, 1.598f, -1.188f);
 
             _audioKey = "z_0x513f.seg/audio/voice/vxzer003.ogg";
+            _autoFinished = false;
             
             base.Init(hitNum, finishCallBack);
             
@@ -87,7 +90,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 		            });
                     // A null name counts as one hit, so the drop itself moves the step toward
                     // completion without needing a trigger.
-                    HitAction(null);
+                    if (!_autoFinished) HitAction(null);
                 });
         }
 
@@ -130,6 +133,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public override void AutoFinish(System.Action callBack)
         {
             // The callback runs immediately, not after the attach tween completes.
+            _autoFinished = true;
             MoveToChild();
             callBack?.Invoke();
             base.AutoFinish(callBack);
