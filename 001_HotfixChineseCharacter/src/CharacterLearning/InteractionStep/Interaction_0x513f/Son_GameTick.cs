@@ -33,6 +33,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             tools[2] = AddWidget<BathTowelController_035>(widget.SonTools2.transform);
             tools[2].FindOutside(widget.transform);
             sonCtrl = AddWidget<SonController_035>(widget.Shoskmrs0.transform.parent.parent);
+            sonCtrl.FindOutside(widget.transform);
         }
 
         public override void Init(System.Action finishCallBack)
