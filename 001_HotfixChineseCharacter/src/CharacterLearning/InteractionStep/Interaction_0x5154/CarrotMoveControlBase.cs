@@ -33,9 +33,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         public virtual void StopMove()
         {
-            // _moveTween is only set by ChangeDurationTo, so calling StopMove before that would
-            // fail.
-            _moveTween.Pause();
+            // _moveTween is only set by ChangeDurationTo, so it may still be null here.
+            _moveTween?.Pause();
 
             if(_moveCor !=null)
                 ChineseCharacterUtility.RemoveCor(_moveCor);
