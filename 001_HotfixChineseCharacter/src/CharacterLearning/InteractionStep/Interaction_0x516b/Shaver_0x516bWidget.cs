@@ -202,6 +202,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
             InvokeTip();
             StopLoopAudio();
+            _isHitBreads = false;
             EffectManager.HideHolders("剃胡子特效", _shaverTf.gameObject);
             AppCore.Facade.SendNotification("guidecmds_hide_guide");
 
