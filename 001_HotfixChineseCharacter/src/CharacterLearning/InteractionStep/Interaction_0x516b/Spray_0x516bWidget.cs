@@ -196,11 +196,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         }
 
         /// <summary>
-        /// This skips the _isFinish check. It returns early only when Init has not yet run.
+        /// It returns early when Init has not yet run or after HideSpray has run.
         /// </summary>
         public void SprayDownOnTV()
         {
-            if (_sprayTf == null)
+            if (_sprayTf == null || _isFinish)
                 return;
             _sprayTf.DOKill();
             _sprayTf.DOScale(_oriScale * 1.1f, 0.2f).SetLink(_sprayTf.gameObject);
