@@ -13,6 +13,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public GameObject Shadow { get; private set; }
 
         private Action<Transform> _onHit;
+        private Vector3 _boyScale;
+        private Vector3 _shadowScale;
 
         protected JumpBoyControl(Transform transform) : base(transform)
         {
@@ -22,6 +24,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.InitFinder();
             Boy = transform;
+            _boyScale = Boy.localScale;
             Anim = BaseView.FindObject("汉字新字教学@新男孩2_蓝衣_NOani_0", transform).GetComponent<Animator>();
             HappyEffect = BaseView.FindObject("通用开心特效", transform);
         }
@@ -33,6 +36,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public void FindOutside(Transform outParent)
         {
             Shadow = BaseView.FindObject("PageItems/蹦床/汉字新字教学@蹦床_NOani_0/benchuan_03/benchuan_00/男孩影子",outParent);
+            _shadowScale = Shadow.transform.localScale;
         }
 
         /// <summary>
@@ -42,7 +46,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public void Show()
         {
             gameObject.SetActive(true);
+            Boy.localScale = _boyScale;
             Boy.DOScale(0, 0.3f).From().SetLink(Boy.gameObject);
+            Shadow.transform.localScale = _shadowScale;
             Shadow.SetActive(true);
             var otherWidget = AddWidget<BoxTriggerWidget>(transform);
             otherWidget.Init(OnTriggerEnter);
