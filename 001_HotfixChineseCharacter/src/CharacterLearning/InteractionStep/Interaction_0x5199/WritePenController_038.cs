@@ -58,6 +58,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public ILRuntime.Redstone.UGUIProxies.UGUIEventHandleData dragData;
         public ILRuntime.Redstone.UGUIProxies.UGUIEventHandleData downData;
         public ILRuntime.Redstone.UGUIProxies.UGUIEventHandleData endDragData;
+        private ILRuntime.Redstone.UGUIProxies.UGUIEventHandleData _onDragData;
 
         private AudioHintManagerWidget _audioHintManagerWidget;
 
@@ -143,6 +144,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                dragData = new ILRuntime.Redstone.UGUIProxies.UGUIEventHandleData(ILRuntime.Redstone.UGUIProxies.UGUIEventName.BeginDrag, OnBeginDrag);
                downData = new ILRuntime.Redstone.UGUIProxies.UGUIEventHandleData(ILRuntime.Redstone.UGUIProxies.UGUIEventName.PointerDown, OnPointerDown);
                endDragData = new ILRuntime.Redstone.UGUIProxies.UGUIEventHandleData(ILRuntime.Redstone.UGUIProxies.UGUIEventName.EndDrag, OnEndDrag);
+               _onDragData = new ILRuntime.Redstone.UGUIProxies.UGUIEventHandleData(ILRuntime.Redstone.UGUIProxies.UGUIEventName.Drag, OnDrag);
+               gameObject.HandleUGUIEvent(_onDragData);
                gameObject.HandleUGUIEvent(endDragData);
                gameObject.HandleUGUIEvent(dragData);
                gameObject.HandleUGUIEvent(downData);
@@ -505,6 +508,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             this.gameObject.UnHandleUGUIEvent(dragData);
             this.gameObject.UnHandleUGUIEvent(downData);
             this.gameObject.UnHandleUGUIEvent(endDragData);
+            this.gameObject.UnHandleUGUIEvent(_onDragData);
         }
     }
 }
