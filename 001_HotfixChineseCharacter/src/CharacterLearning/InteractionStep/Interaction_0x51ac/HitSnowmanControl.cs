@@ -562,7 +562,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         /// <summary>
         /// Snowmen that reach the end count as misses. The count is capped at 5, and reaching it
-        /// starts the guide once, until a tap clears _isShowingGuide.
+        /// starts the guide once, until a tap, or a guide that found no snowman, clears
+        /// _isShowingGuide.
         /// </summary>
         private void OnSnowmanReach(SnowmanDongItem sm)
         {
@@ -608,6 +609,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             if (_snowmanList.Count == 0)
             {
                 yield return Coro.Wait(0.1f);
+                _guideEnumerator = null;
+                _isShowingGuide = false;
             }
             else
             {
