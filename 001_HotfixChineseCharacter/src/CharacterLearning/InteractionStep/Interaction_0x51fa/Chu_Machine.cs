@@ -47,7 +47,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public void Init(GameObject characterEffect,Action nextCallBack, Chu_Ball[] balls)
         {
             // LoadTexture is async void and is not awaited, so _textures is filled later;
-            // ChangeBallsColor must not run before all seven loads finish.
+            // ChangeBallsColor waits until all seven loads have finished.
             LoadTexture();
             _balls = balls;
             _animator = gameObject.GetComponent<Animator>();
@@ -200,8 +200,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _animator.SetTrigger("Work");
         }
         
-        private void ChangeBallsColor()
+        private async void ChangeBallsColor()
         {
+            if (_textures == null &&
+                await UniTask.WaitUntil(() => _textures != null, PlayerLoopTiming.Update, Token).SuppressCancellationThrow())
+                return;
             for (int i = 0; i < _balls.Length; i++)
             {
                 // Each pick is removed from _textures so no two balls share a colour; with seven
