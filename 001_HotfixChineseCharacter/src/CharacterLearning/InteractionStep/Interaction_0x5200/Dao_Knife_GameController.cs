@@ -326,6 +326,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     _firstKnifeBeach = AddWidget<Dao_Knife_BeachKnife>(FirstKnife.transform);
                     _firstKnifeBeach.FindOutside(_outParent);
                     _firstKnifeBeach.SetGameController(this);
+                    _firstKnifeBeach.SetCharacter(_characterRes.Result, _character);
                     knifes.Add(_firstKnifeBeach);
                 }
 
