@@ -83,7 +83,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             this.transform.GetComponent<SphereCollider>().enabled = true;
             SetEffectActive(true);
             transform.DOLocalRotate(new Vector3(0, 1800, 0), 1.3f, RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetLink(gameObject);
-            DOTween.Sequence().SetLink(gameObject)
+            DOTween.Sequence().SetTarget(transform.parent).SetLink(gameObject)
                 .Append(transform.parent.DOLocalMoveZ(1.2f, 0.8f).SetEase(Ease.Linear).SetLink(gameObject))
                 .Append(transform.parent.DOLocalMoveZ(-3.9f, 0.5f).SetEase(Ease.Linear).SetLink(gameObject))
                 .OnComplete(() =>
