@@ -450,6 +450,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 FixBoyLeftOrRight(other.transform.name.Contains("R"), Boy.position);
             }
             _lastBoyP = Boy.position;
+            _lastMoveParentP = MoveParent.position;
         }
 
         void OnTriggerExit(Collider other)
