@@ -463,6 +463,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // afterwards.
             FixMasks = new[] {AddWidget<ItemRotAndPosFix>(oriParent.transform)};
             FixMasks[0].OnInit();
+            OriMaskParent = FixMasks[0].ItemTrans.parent;
             var oriParent1 = BaseView.FindObject("遮罩后", MaskParent.transform);
             AddWidget<ItemRotAndPosFix>(oriParent1.transform).OnInit();
         }
