@@ -163,9 +163,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 _speedTween.Kill();
             }
+            moveSpeed = _oriSpeed;
 
-            // Backing off stops movement, so a running speed-change timer stays paused because it
-            // only counts while moving.
+            // Backing off stops movement and ends any running speed change, so the original speed
+            // is restored.
             isMoving = false;
             MoveParent.DOBlendableMoveBy(Vector3.forward * backDis, backDuration).SetEase(Ease.OutCirc)
                 .SetLink(MoveParent.gameObject).OnComplete(() =>
