@@ -296,9 +296,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                         noContanisPoint.Remove(_canSelectPointList[i]);
                     }
                 }
-                // The index range comes from noContanisPoint.Count but the element is taken from
-                // _canSelectPointList, which still holds every free point.
-                Transform tf = _canSelectPointList[UnityEngine.Random.Range(0, noContanisPoint.Count)];
+                // Picks from the filtered points, or from every free point when the filter leaves none.
+                List<Transform> pickFrom = noContanisPoint.Count > 0 ? noContanisPoint : _canSelectPointList;
+                Transform tf = pickFrom[UnityEngine.Random.Range(0, pickFrom.Count)];
                 MadeProrp(GetWantPropPool(), tf);
             }
             
