@@ -45,6 +45,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         private Vector3 _flyTargetPos;
 
         private bool _isSetGameOver = false;
+        private bool _isFlyTurnBack = false;
 
         [Header("高度调整系数")] public float height = 1.4f;
 
@@ -296,11 +297,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                         var distance =
                             Vector3.Distance(_curTargetTF.position, transform.position);
                         // The target was taken off the unselected list, for example eaten or
-                        // picked by the player, so the NPC drops it and rests half a second.
+                        // picked by the player, so the NPC drops it and rests half a second unless
+                        // a pending turn-back will make the next decision.
                         if (!bagGameManager.IsInUnSelectPointList(_curTargetTF))
                         {
                             _curTargetTF = null;
-                            WaitToRest(.5f);
+                            if (isLookAtUs) WaitToRest(.5f);
                         }
 
                         // Within 0.5 units the agent is halted. If it is not facing the camera (y
@@ -405,6 +407,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                         if (transform.eulerAngles.y != 0)
                         {
                             isLookAtUs = false;
+                            _isFlyTurnBack = true;
                             return;
                         }
                     }
@@ -419,11 +422,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 if (isFly)
                 {
                     // Sentinel set above for a blocked knock-back: end the fly state and decide
-                    // again at once.
+                    // again at once, unless the turn-back in Update makes that decision.
                     if (_flyTargetPos == Vector3.one * 100)
                     {
                         isFly = false;
-                        JudgeIsLookForProp();
+                        if (!_isFlyTurnBack) JudgeIsLookForProp();
+                        _isFlyTurnBack = false;
                         return;
                     }
 
