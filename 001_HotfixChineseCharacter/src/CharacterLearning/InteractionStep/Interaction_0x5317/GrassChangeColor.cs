@@ -57,7 +57,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             // Each call restarts _Transitions from 0 to 1, so calling again snaps back to 0 before
             // fading.
-            DOTween.To(() => 0, x => _mat.SetFloat("_Transitions", x), 1, d).SetEase(Ease.Linear).SetLink(gameObject);
+            DOTween.To(() => 0f, x => _mat.SetFloat("_Transitions", x), 1f, d).SetEase(Ease.Linear).SetLink(gameObject);
         }
         public void ChangeColor(float d) 
         {
@@ -66,11 +66,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 // The end material replaces the current one, so any progress made on _mat is no
                 // longer shown.
                 Renderer.material = _endMat;
-                DOTween.To(()=>0,x=>_endMat.SetFloat("_Transitions", x),1,d).SetEase(Ease.Linear).SetLink(gameObject);
+                DOTween.To(()=>0f,x=>_endMat.SetFloat("_Transitions", x),1f,d).SetEase(Ease.Linear).SetLink(gameObject);
             }
             else
             {
-                DOTween.To(() => 0, x => _mat.SetFloat("_Transitions", x), 1, d).SetEase(Ease.Linear).SetLink(gameObject);
+                DOTween.To(() => 0f, x => _mat.SetFloat("_Transitions", x), 1f, d).SetEase(Ease.Linear).SetLink(gameObject);
             }
 
         }
