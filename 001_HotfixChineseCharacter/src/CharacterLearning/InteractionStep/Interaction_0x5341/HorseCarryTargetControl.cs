@@ -42,7 +42,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             // A rocking loop of -5, +10, -5 degrees nets to zero per cycle, so the horse never
             // drifts in angle.
-            DOTween.Sequence().SetLink(gameObject)
+            DOTween.Sequence().SetTarget(Horse).SetLink(gameObject)
                 .Append(Horse.DOBlendableLocalRotateBy(Vector3.forward * -5, 0.07f).SetEase(Ease.Linear)
                     .SetLink(Horse.gameObject)).Append(Horse.DOBlendableLocalRotateBy(Vector3.forward * 10, 0.14f)
                     .SetEase(Ease.Linear).SetLink(Horse.gameObject)).Append(
