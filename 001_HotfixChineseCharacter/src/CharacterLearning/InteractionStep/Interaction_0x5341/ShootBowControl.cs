@@ -70,6 +70,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 .SetLink(Bow.gameObject)
                 .OnComplete(() =>
                 {
+                    Bow.position += Vector3.forward * 2.5f;
                     // The bow can be switched off some other way during the 0.3 s slide. The check
                     // only skips deactivating an object that is already off.
                     if (gameObject.activeSelf)
