@@ -172,6 +172,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         public void OnUpScreen(Vector2 screePos)
         {
+            bool isClick = _isClick;
+            _isClick = false;
             if (_currentHatItem == null || _currentHatItem.isThrowOut)
             {
                 return;
@@ -181,7 +183,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             float deltatY = screePos.y - _lastClickPos.y;
             // Only an upward swipe that began on a hat throws. Anything else, including a tap,
             // falls through to the auto-aim below.
-            if (deltatY > 0 && _isClick)
+            if (deltatY > 0 && isClick)
             {
                 for (int i = 0; i < hits.Length; ++i)
                 {
