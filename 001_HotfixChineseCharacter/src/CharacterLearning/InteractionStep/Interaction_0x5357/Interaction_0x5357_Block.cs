@@ -176,9 +176,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
             Transform Parents = _theInteraction.OriInteractionPageItemParent;
             interactionPageItemList = new List<Transform>();
-            for (int i = 0; i < Parents.childCount; i++)
+            int childCount = Parents.childCount;
+            for (int i = 0; i < childCount; i++)
             {
-                interactionPageItemList.Add(Parents.GetChild(i));
+                interactionPageItemList.Add(Parents.GetChild(0));
                 // The game items are moved under the shared PageItems parent before the page
                 // configuration is resent. This way the flip treats them as page items.
                 interactionPageItemList[i].SetParent(_interactionWidget.PageItems.transform);
