@@ -72,6 +72,8 @@ public class Go_GameTick:BaseWidgetWithSObject
     private int _successNum;
 
     private Action _finishCallBack;
+
+    private bool _isFinished;
     
     #endregion
     
@@ -187,9 +189,14 @@ public class Go_GameTick:BaseWidgetWithSObject
 
     private void GameFinish()
     {
+        if (_isFinished)
+        {
+            return;
+        }
         // Finishing needs five hits; otherwise hints resume and the loop continues another cycle.
         if (_successNum >= 5)
         {
+            _isFinished = true;
             pressBtnCtrl.UnBindTvButton();
             PressBtnBox.enabled = false;
             AppCore.Facade.SendNotification("characterlearningcmds_play_default_bgm");
@@ -350,7 +357,7 @@ public class Go_GameTick:BaseWidgetWithSObject
             () =>
             {
                 // The count rises only after the fruit reaches the basket, so several fruit in
-                // flight can each pass the finish check.
+                // flight can each pass the finish check; GameFinish acts only on the first.
                 _successNum++;
                 fruitRoomCtrl.UpdateFruitNum(fruitType);
                 // First cycle needs 20 hits, later ones five, before finishing early.
