@@ -70,6 +70,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         private void OnDisable()
         {
+            Audio.Sound.GetInfo("z_0x53cd.seg/audio/sound/sfxcgxzfan14701.ogg")?.Stop(false, true);
             if (_t != null && _t.active)
             {
                 _t?.Kill(false);
