@@ -117,6 +117,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         private void ClickRedness(DragEvent3D dragEvent3D)
         {
+            if (_isPlayingAutoSpray) return;
             // Turn off the tap handler first so repeated taps on the same spot cannot queue
             // another spray.
             dragEvent3D.enabled = false;
