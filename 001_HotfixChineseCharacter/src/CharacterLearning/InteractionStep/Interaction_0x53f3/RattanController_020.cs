@@ -86,7 +86,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             _s.Kill();
             // Raises the vine by offsetY, undoing the drop made in BeginSwing.
-            RattanTrans.DOLocalMoveY(RattanTrans.localPosition.y + offsetY, tempTime).SetLink(RattanTrans.gameObject).SetEase(Ease.Linear);
+            RattanTrans.DOLocalMoveY(RattanTrans.localPosition.y + offsetY, tempTime).SetTarget(RattanTrans.gameObject).SetLink(RattanTrans.gameObject).SetEase(Ease.Linear);
             float tempRotateAngle = RattanTrans.localEulerAngles.z;
             // Turns Unity's 0 to 360 reading into a size: 330 degrees becomes 30.
             rotateAngle = tempRotateAngle > 180 ? 360 - tempRotateAngle : tempRotateAngle;
@@ -99,8 +99,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         private IEnumerator SlowToZero(float rotateAngle)
         {
             yield return null;
-            // Kills every tween on the vine, including the rise started in FadeOut if it is still
-            // running, so the vine may not get back to full height.
+            // Kills the tweens targeting the vine's Transform; the rise started in FadeOut targets
+            // its GameObject, so it keeps running and the vine gets back to full height.
             RattanTrans.DOKill();
             RattanTrans.DOLocalRotate(new Vector3(0, 0, -rotateAngle), duration).SetLink(RattanTrans.gameObject).SetEase(Ease.InOutQuad).OnComplete(() =>
             {
