@@ -19,7 +19,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
     /// </summary>
     public class Right_GameTick : BaseWidgetWithSObject
     {
-        public int targetPullCount = 9;
+        public int targetPullCount = 8;
         private float _maxY = 2.03f;
         private float _minY = 0.98f;
         private float _speed = 0.04f;
@@ -364,7 +364,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 }
 
                 Log.Info(pullCount.ToString() + " : " + targetPullCount.ToString());
-                // The progress bar receives a fraction. For example, 4 / 9 ≈ 0.44. It is not
+                // The progress bar receives a fraction. For example, 4 / 8 = 0.5. It is not
                 // clamped, so a pullCount above targetPullCount sends a value over 1.
                 AppCore.Facade.SendNotification("z_0x53f3cmds_move_to_percent", (float)pullCount / (float)targetPullCount);
             }
