@@ -250,7 +250,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 {
                     _countTime -= interval;
 
-                    GenerateOne(UnityEngine.Random.Range(0.0f, 1.0f) < rules[_ruleIndex].y, UnityEngine.Random.Range(0.0f, 1.0f) < rules[_ruleIndex].z);
+                    GenerateOne(UnityEngine.Random.Range(0.0f, 1.0f) < rules[_ruleIndex].y, UnityEngine.Random.Range(0.0f, 1.0f) >= rules[_ruleIndex].z);
 
                     _generateCount++;
 
