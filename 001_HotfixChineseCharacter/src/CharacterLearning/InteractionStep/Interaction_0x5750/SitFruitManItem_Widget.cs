@@ -23,6 +23,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         private SitSpringChairItem_Widget       _springChair;
         public  bool                            isOverShowing;
         private Interaction_0x5750_Widget       _interactionW;
+        private int                             _originLayer;
 
         protected SitFruitManItem_Widget(Transform transform) : base(transform)
         {
@@ -41,6 +42,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             base.Initialize();
             _collider = transform.GetComponent<Collider>();
+            _originLayer = transform.gameObject.layer;
             _modle = transform.GetChild(0).gameObject;
             _anim = _modle.GetComponent<Animator>();
             _shadow = transform.GetChild(1).gameObject;
@@ -80,6 +82,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // Pooled items are reused, so fall state, effects and clicks are reset on each
             // appearance.
             isFall = false;
+            ChineseCharacterUtility.ChangeLayer(transform, _originLayer);
             SetClickEnable(false);
             transform.SetParent(standPos);
             transform.localPosition= Vector3.zero;
