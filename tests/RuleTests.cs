@@ -4,6 +4,8 @@ using System.Text;
 using Cysharp.Threading.Tasks;
 using Hotfix;
 using Hotfix.ChineseCharacter.CharacterLearning;
+using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep;
+using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5915;
 using Hotfix.ChineseCharacter.Table;
 using Hotfix.Table;
 using UnityEngine;
@@ -181,6 +183,24 @@ namespace Tests
             var log = Domain.Logged(() => game.InvokeDragTip(0f), 5);
             Assert.Equal(uncaught, Host.Program.CountUncaught());
             Assert.DoesNotContain("[Exception]", log);
+        }
+    }
+
+    public class SunsetShootRuleTests
+    {
+        /// <summary>When the clouds are all changed, the round's end hides every cloud in flight
+        /// (ShootItemGenerator.HideAll); a cloud from the pool has no hide effect of its own.</summary>
+        [Fact]
+        public void ACloudFromThePoolHides()
+        {
+            Domain.Start();
+            var owner = new BaseWidget(new GameObject("ShootItemGenerator").transform);
+            var pool = owner.AddWidget<ItemPoolWidget>(Object.Instantiate(Resources.Load<GameObject>("白云池")).transform);
+            var cloud = pool.GetItemByType<CloudControl>();
+
+            cloud.Hide();
+
+            Assert.False(cloud.CloudAnim.gameObject.activeSelf);
         }
     }
 }

@@ -197,8 +197,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             }
             else
             {
-                HideEffect.SetActive(false);
-                HideEffect.SetActive(true);
+                if (HideEffect != null)
+                {
+                    HideEffect.SetActive(false);
+                    HideEffect.SetActive(true);
+                }
             }
         }
 
