@@ -106,7 +106,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _durations = new Vector3(l[0] / moveSpeed, l[1] / moveSpeed, (totalDistance - l[0] - l[1] + 0.2f) / moveSpeed);
             // This is the time to reach the middle of the second leg, where an item is meant to
             // sit when its beat lands. Items spawn this much earlier than their timePoint.
-            moveToCenterDuration = _durations.x + _durations.y * 0.5f;
+            moveToCenterDuration = 0.3f + _durations.y * 0.5f;
         }
 
         #region 生成
