@@ -52,6 +52,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         /// <param name="screenPos"></param>
         public void SetScreenPos(Vector2 screenPos)
         {
+            if (UiCam == null)
+            {
+                UiCam = AppCore.UI.UICamera;
+            }
             Vector3 worldPos = UiCam.ScreenToWorldPoint(screenPos);
             worldPos.z = FantasyFrameTrans.position.z;
             FantasyFrameTrans.position = worldPos;

@@ -50,6 +50,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             // The world point lands at the camera's near plane, so z is replaced with the frame's
             // own depth to keep it in the same plane.
+            if (UiCam == null)
+            {
+                UiCam = AppCore.UI.UICamera;
+            }
             Vector3 worldPos = UiCam.ScreenToWorldPoint(screenPos);
             worldPos.z = FantasyFrameTrans.position.z;
             FantasyFrameTrans.position = worldPos;
