@@ -268,6 +268,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 _agent.ResetPath();
                 _agent.enabled = false;
                 _collider.enabled = false;
+                transform.DOKill();
                 transform.GetChild(0).DOKill();
                 transform.GetChild(0).localScale = Vector3.zero;
                 Audio.Sound.Play("z_0x591a.seg/audio/sound/sfxcgxzjiu08002.ogg", false);
