@@ -665,6 +665,14 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 ChineseCharacterUtility.CancelInvoke(_invoke);
             if (_invoke1 != null)
                 ChineseCharacterUtility.CancelInvoke(_invoke1);
+            ChineseCharacterUtility.CancelInvoke(_noInvoke);
+            ChineseCharacterUtility.CancelInvokeRepeating(_firstInvokes);
+            ChineseCharacterUtility.CancelInvokeRepeating(_invokes);
+            if (_playerInputWidget != null)
+            {
+                _playerInputWidget.SetMoveButtonCallBack(null, null);
+                _playerInputWidget.SetHoldMoveButtonCallBack(null);
+            }
         }
         #region 手柄操作
         private void AddTVInput()
