@@ -126,6 +126,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public void HideRecycle()
         {
             _starModle.localScale = Vector3.one;
+            transform.DOKill();
+            transform.localScale = Vector3.one;
             _anim.SetTrigger("Idle");
             Recycle();
             gameObject.SetActive(false);
