@@ -311,7 +311,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         void OnTriggerEvent(Collider other)
         {
-            if (_isStartDrag && other.name.Contains("马卡龙"))
+            if (_isStartDrag && !isGameOver && other.name.Contains("马卡龙"))
             {
                 // On TV the hold callback is cleared so the held button does not keep driving the
                 // creature into the macaron.
