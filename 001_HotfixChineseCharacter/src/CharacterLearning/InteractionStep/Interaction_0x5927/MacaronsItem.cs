@@ -114,7 +114,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _isActive = true;
             SelectTargetPos();
             _npcAgent.isStopped = false;
-            _npcAgent.SetDestination(TargetTF.position);
+            if (TargetTF != null)
+            {
+                _npcAgent.SetDestination(TargetTF.position);
+            }
             _lastPos = transform.localPosition;
         }
         
