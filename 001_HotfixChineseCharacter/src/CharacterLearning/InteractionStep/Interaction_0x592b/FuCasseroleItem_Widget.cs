@@ -27,6 +27,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         private bool _isClick;
 
+        private int _boilRound;
+
         private Interaction_0x592b_Widget _interaction_0X592B_Widget;
 
         public Transform BigElfParentTF { get; private set; }
@@ -230,6 +232,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         public void SetBoiling(float boilTime)
         {
+            var round = ++_boilRound;
             Audio.Sound.Play("z_0x592b.seg/audio/sound/sfxcgxzfu09403.ogg", true);
             _anim.enabled = true;
             _collider.enabled = true;
@@ -241,7 +244,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             if (!_interaction_0X592B_Widget.isGuide)
                 ChineseCharacterUtility.Invoke(RefSObject, () =>
                 {
-                    if (_isClick == false)
+                    if (_isClick == false && round == _boilRound)
                     {
                         SetUnBoiling();
                     }
