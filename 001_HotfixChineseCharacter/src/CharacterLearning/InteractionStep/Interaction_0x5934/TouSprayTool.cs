@@ -186,7 +186,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public void OutGently(bool isSnap = false)
         {
             DragTrans.DOKill();
-            _drag.enabled = true;
+            if (_drag != null)
+            {
+                _drag.enabled = true;
+            }
             if (isSnap)
             {
                 DragTrans.Translate(Vector3.up * 8f, Space.World);
