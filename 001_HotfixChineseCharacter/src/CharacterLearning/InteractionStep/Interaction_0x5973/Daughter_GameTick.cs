@@ -138,11 +138,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         //5次不出小手直接将小手显示
         public void NoShowFinger()
         {
-            // Schedules a check 0.3 s after the next spawn time that is still ahead. It does
-            // nothing if every spawn time has passed. It writes _invoke over any earlier handle.
+            // Schedules a check 0.3 s after the next spawn time still ahead in the current loop;
+            // the loop end data[^1] is always ahead. It writes _invoke over any earlier handle.
             for (var i = 0; i < data.Length; i++)
             {
-                var time = data[i] - realtime;
+                var time = data[i] - LoopTime();
                 if (time <= 0) continue;
                 _invoke = ChineseCharacterUtility.Invoke(RefSObject,time + 0.3f, Finger);
                 break;
@@ -172,6 +172,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     AppCore.Facade.SendNotification("interaction_0x5973cmds_begin",character);
                 });
             }
+            sequence.InsertCallback(data[data.Length - 1], () => { });
             _instanceT = sequence;
             // Loops forever until Finish kills it. Pausing it freezes the note spawning.
             _instanceT.SetLoops(-1);
@@ -213,14 +214,18 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _instanceT.PlayForward();
             float nextTime = -1;
             // Finds the first beat more than 0.3 s ahead as the flight time. If none is left,
-            // nextTime is that of the last beat, which may be zero or less.
+            // nextTime is that of the first beat of the next loop.
             for (int i = 0; i < _timeData.Count; i++)
             {
-                nextTime = _timeData[i] - realtime;
+                nextTime = _timeData[i] - LoopTime();
                 if (nextTime > 0.3f)
                 {
                     break;
                 }
+            }
+            if (nextTime <= 0.3f)
+            {
+                nextTime = _timeData[0] + data[data.Length - 1] - LoopTime();
             }
             AppCore.Facade.SendNotification("interaction_0x5973cmds_move_to_girl",musicNodeNum,nextTime);
             _hitNum++;
@@ -279,6 +284,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 _isBegin = false;
                 AppCore.Facade.SendNotification(GuideCmds.SHOW_CLICK_GUIDE, pos, true);
             }
+        }
+
+        private float LoopTime()
+        {
+            return realtime % data[data.Length - 1];
         }
 
         private void Update()
