@@ -135,8 +135,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             #endregion
             Audio.Sound.Play("z_0x5973.seg/audio/sound/sfxcgxznv12805.ogg");
             // Flies for a fixed 0.5 s; the moveTime argument is not used.
+            var startLocalPos = _ins.transform.localPosition;
             _ins.transform.DOMove(_pos, 0.5f).SetEase(Ease.Linear).SetLink(_ins.gameObject).OnComplete(() =>
             {
+                _ins.transform.localPosition = startLocalPos;
                 AppCore.Facade.SendNotification("interactionstepcmds_show_progress_bar_reaction_effect", ProgressBarReactionEffectType.通用UI光球拖尾反馈01);
                 AppCore.Facade.SendNotification("interactionstepcmds_upprecent_progress_bar");
                 _ins.SetTailEffect(false);
