@@ -283,10 +283,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // Projects a point 0.5 above pos to the screen and back, so the orb lands on whatever
             // the camera sees first along that line.
             Ray screenRay = _mainCamera.ScreenPointToRay(_mainCamera.WorldToScreenPoint(pos + new Vector3(0, 0.5f, 0)));
-            // Index 0 requires at least one hit, and RaycastAll does not order results by
-            // distance.
-            RaycastHit hitInfo = Physics.RaycastAll(screenRay)[0];
-            targetPos = hitInfo.point;
+            // The nearest hit is used; with no hit the orb flies to pos itself.
+            RaycastHit hitInfo;
+            targetPos = Physics.Raycast(screenRay, out hitInfo) ? hitInfo.point : pos;
 
             //撞击公主
             if (Mathf.Abs(pos.x - TailEffect.transform.position.x) < 0.5f) {
