@@ -456,9 +456,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             // princesses needs as many entries as the largest hit count, because each hit
             // transforms the princess with index _hitNum - 1.
-            monster.MoveEffectToPrincess(princesses[_hitNum - 1].transform.position, () =>
+            var princessIndex = _hitNum - 1;
+            monster.MoveEffectToPrincess(princesses[princessIndex].transform.position, () =>
             {
-                princesses[_hitNum - 1].ChangeModel();
+                princesses[princessIndex].ChangeModel();
             });
             _tempMonsters.Remove(monster);
         }
