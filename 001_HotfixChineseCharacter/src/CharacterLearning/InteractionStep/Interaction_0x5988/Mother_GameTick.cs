@@ -140,7 +140,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // Matched with Contains against collider names in OnDrag, so a collider counts as the
             // target area when its name includes the current part's name.
             boxNames = new[] { "口红", "眼影", "腮红" };
-            shaderName = new[] { "_EyeShadowTex", "_MainTex", "_LipsTex" };
+            shaderName = new[] { "_LipsTex", "_MainTex", "_EyeShadowTex" };
             meshName = new[] { "Mesh", "Mesh2", "Mesh" };
             boxGameObject = new GameObject[3];
             boxGameObject[0] = widget.MotboxGameObject0;
