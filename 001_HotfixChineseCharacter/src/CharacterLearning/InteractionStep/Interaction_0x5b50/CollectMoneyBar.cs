@@ -87,19 +87,19 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 float scale = (float)Screen.width / (float)Screen.height;
                 // A 1024×768 screen has a ratio of 1.333, which uses the 4:3 slot. A 1920×1080
-                // screen has a ratio of 1.778, and 1.778 + 0.05 ≥ 1.778, so it lands in the wide
-                // branch at -578.
+                // screen has a ratio of 1.778, and 1.778 - 0.05 < 1.778, so it uses the 16:9
+                // default of -500.
                 if (scale - 0.05f <= 4.0f / 3.0f)
                 {
                     //锚点 4:3
                     _barRectTran.anchoredPosition = new Vector2(-405f, 25f);
                 }
-                else if (scale - 0.05f > 4.0f / 3.0f && scale + 0.05f < 16.0f / 10.0f)
+                else if (scale - 0.05f > 4.0f / 3.0f && scale - 0.05f < 16.0f / 10.0f)
                 {
                     //锚点 16:10
                     _barRectTran.anchoredPosition = new Vector2(-410f, 25f);
                 }
-                else if (scale + 0.05f >= 16.0f / 9.0f)
+                else if (scale - 0.05f >= 16.0f / 9.0f)
                 {
                     //锚点 21:9 
                     _barRectTran.anchoredPosition = new Vector2(-578f, 25f);
