@@ -261,11 +261,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _doorControl.animalNeedOpen += 1;
             _doorControl.OpenDoor();
             Log.Info($"{transform.name}开门{_doorControl.animalNeedOpen}");
+            _backePathLenth = 0;
             for (int i = 1; i < _backTFs.Count; i++)
             {
-                // _backePathLenth is never reset, so every call adds the full path again. For a
-                // 6-unit path at backSpeed 1.5, the first run takes 4 s and a second run takes 8
-                // s.
+                // _backePathLenth is reset on each call, so every run measures the path once. For
+                // a 6-unit path at backSpeed 1.5, each run takes 4 s.
                 _backePathLenth += Vector3.Distance(_backTFs[i].position, _backTFs[i - 1].position);
             }
             ChangeAnimalRotatePos(_backTFs, _backePathLenth / backSpeed, () =>
