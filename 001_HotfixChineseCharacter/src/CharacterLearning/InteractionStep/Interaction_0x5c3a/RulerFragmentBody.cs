@@ -177,17 +177,16 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                         _isRunAway = true;
                         Quaternion targetRotation = Quaternion.LookRotation(-transform.forward);
                         Vector3 targetEuler = targetRotation.eulerAngles;
-                        // The flee target is built from the direction alone, not added to the
-                        // current position, so it is a point about 2 units from the world origin.
-                        // For forward (0,0,1) that gives (0,0,-2).
-                        _runAwayPos = -transform.forward.normalized * 2;
+                        // The flee target is a point about 2 units behind the piece's current
+                        // position.
+                        _runAwayPos = transform.position - transform.forward.normalized * 2;
                         NavMeshPath path = new NavMeshPath();
                         _meshAgent.CalculatePath(_runAwayPos, path);
                         // If the 2-unit point cannot be fully reached, fall back to a point 1 unit
-                        // from the origin; that fallback is not checked again.
+                        // behind the piece; that fallback is not checked again.
                         if (path.status==NavMeshPathStatus.PathInvalid||path.status==NavMeshPathStatus.PathPartial)
                         {
-                            _runAwayPos = -transform.forward.normalized;
+                            _runAwayPos = transform.position - transform.forward.normalized;
                         }
                         _meshAgent.SetDestination(_runAwayPos);
                         // The agent crawls at 0.2 while the body spends 0.3 s turning, so it does
