@@ -273,7 +273,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             // Runs after every landed piece. Only the first call that reaches the target does the
             // ending work, and later pieces in flight can reach here again.
-            if (_successNum >= _targetNum)
+            if (_successNum >= _targetNum && !_isFinish)
             {
                 for (int i = 0; i < _dumbbellControllerWidgets.Count; i++)
                 {
