@@ -62,6 +62,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         private SpriteController_033 _guidanceSpriteControl;
 
         private ITimeHandler _waitToBindTvButton;
+        private ITimeHandler _bindTvButtonDelay;
 
         private System.Action _finishCallBack;
 
@@ -306,7 +307,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 // The remote is bound after the jump and landing settle; the first round waits
                 // longer to cover the intro voice.
                 float time = _isNeedGuidance ? 5.521f : 1.2f;
-                ChineseCharacterUtility.Invoke(RefSObject, time, BindTvButton);
+                _bindTvButtonDelay = ChineseCharacterUtility.Invoke(RefSObject, time, BindTvButton);
             }
         }
 
@@ -377,6 +378,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             AppCore.UI.Close(UIs.WndNormalBar);
             if (_waitToBindTvButton != null)
                 ChineseCharacterUtility.CancelInvoke(_waitToBindTvButton);
+            if (_bindTvButtonDelay != null)
+                ChineseCharacterUtility.CancelInvoke(_bindTvButtonDelay);
+            if (_isTv)
+                UnBindTvButton();
         }
 
         public void FindOutside(Transform outParent) {}
