@@ -55,7 +55,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             for (int i = 0; i < optionCtrlImp.options.Length; i++)
             {
                 // Registers the parent of each option object as the remote-control button; removal
-                // uses options[i].gameObject.
+                // uses the same parent object.
                 AppCore.Facade.SendNotification("tvremotecontrollercmds_add_button", TVRemoteProxy.DefaultManifestName, optionCtrlImp._opGo[i].transform.parent.gameObject);
                 optionCtrlImp.options[i].SetOnClick();
             }
@@ -66,7 +66,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             for (int i = 0; i < optionCtrlImp.options.Length; i++)
             {
-                AppCore.Facade.SendNotification("tvremotecontrollercmds_remove_button", TVRemoteProxy.DefaultManifestName, optionCtrlImp.options[i].gameObject);
+                AppCore.Facade.SendNotification("tvremotecontrollercmds_remove_button", TVRemoteProxy.DefaultManifestName, optionCtrlImp._opGo[i].transform.parent.gameObject);
             }
         }
         private async void LoadCharacterEffect(string character)
@@ -237,7 +237,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             AppCore.Facade.SendNotification("scenecameracmds_disable_prop_camera");
             AppCore.Facade.SendNotification("interactionstepcmds_hide_common_option_bar");
             AppCore.UI.Close(UIs.WndCommonOptionBar);
-            if (_isTv)
+            if (_isTv && optionCtrlImp != null)
             {
                 UnBindTvButton();
             }
