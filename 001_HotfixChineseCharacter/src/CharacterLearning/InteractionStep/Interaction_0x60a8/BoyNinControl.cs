@@ -31,6 +31,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public bool isWalking;
         public bool isGettingGift;
         private ILRSCoroutine.CoroutineID _walkCor;
+        private Tween _moveTween;
         private float _oriScale;
         private int _dir;
         protected BoyNinControl(Transform transform) : base(transform) {
@@ -147,6 +148,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public void PlayPath(CellItem targetCell, Action callback) {
             if (isGettingGift) return;
             if (_walkCor != null) ChineseCharacterUtility.RemoveCor(_walkCor);
+            if (_moveTween != null) _moveTween.Kill();
             // A target of type 1 cannot be entered. The callback runs at once and the boy stays
             // where he is.
             if (targetCell.Type == 1) {
@@ -208,7 +210,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // Walk time is distance divided by speed. At a speed of 1.4, a cell 2.8 units away
             // takes 2 s.
             dur = Vector3.Magnitude(targetCell.Cell.position - Boy.position) / speed;
-            Boy.DOMove(targetCell.Cell.position, dur, false).SetLink(gameObject).SetEase(Ease.Linear);
+            _moveTween = Boy.DOMove(targetCell.Cell.position, dur, false).SetLink(gameObject).SetEase(Ease.Linear);
             LookAtPath(boyCell, targetCell, 0.1f);
             PlayWalk();
             yield return Coro.Wait(dur);

@@ -24,6 +24,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public float speed = 1.4f;
 
         private CoroutineID _walkCor;
+        private Tween _moveTween;
 
         private int _dir = 0;
 
@@ -105,6 +106,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public void PlayPath(CellItem targetCell, Action callback)
         {
             if (_walkCor != null) ChineseCharacterUtility.RemoveCor(_walkCor);
+            if (_moveTween != null) _moveTween.Kill();
             if (targetCell.Type == 1)
             {
                 callback?.Invoke();
@@ -118,7 +120,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             // Duration is distance over speed: 2.8 units at 1.4 gives 2 seconds.
             float t = Vector3.Magnitude(targetCell.Cell.position - Girl.position) / speed;
-            Girl.DOMove(targetCell.Cell.position, t).SetEase(Ease.Linear).SetLink(gameObject);
+            _moveTween = Girl.DOMove(targetCell.Cell.position, t).SetEase(Ease.Linear).SetLink(gameObject);
             // Turns in 0.1 seconds while the move tween runs.
             LookAtPath(cell, targetCell, 0.1f);
             PlayWalk();
