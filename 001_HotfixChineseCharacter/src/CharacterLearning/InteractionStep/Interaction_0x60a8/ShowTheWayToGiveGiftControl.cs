@@ -352,7 +352,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
             // Once the last cell of the path is next to the grandpa due for the current gift,
             // further touches are ignored until the gift is handed over.
-            if (_passItemList.Count > 0 && CheckNear(_passItemList[_passItemList.Count - 1], _grandPaList[_giveGrandPaCount].cell))
+            if (_passItemList.Count > 0 && CheckNear(_passItemList[_passItemList.Count - 1], _grandPaList[DueGrandPaIndex()].cell))
             {
                 return;
             }
@@ -967,6 +967,19 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             AppCore.Facade.SendNotification("interaction_0x60a8cmds_hide_guidefinger");
             _isShowingGuide = false;
         }
+
+        private int DueGrandPaIndex()
+        {
+            for (int i = 0; i < _grandPaList.Count; i++)
+            {
+                if (_grandPaList[i].cell != null)
+                {
+                    return i;
+                }
+            }
+
+            return _giveGrandPaCount;
+        }
         
         /// <summary>
         /// The guide route runs from the boy to the wanted gift (only while he carries nothing),
@@ -976,9 +989,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         private Vector3[] FindWayToGrandPa() {
             List<CellItem> cellList = new List<CellItem>() { boy.boyCell};
             var _find = new List<CellItem>();
+            var due = DueGrandPaIndex();
             if (boy.getGiftList.Count <= 0) {
                 for (int i = 0; i < _giftList.Count; i++) {
-                    if (_giftList[i].cell != null && _giftList[i].cell.Type - 2 == mapList[_roundIndex].targetGiftIndexList[_giveGrandPaCount].x) {
+                    if (_giftList[i].cell != null && _giftList[i].cell.Type - 2 == mapList[_roundIndex].targetGiftIndexList[due].x) {
                         _find = this.ConnectTwoCell(cellList[cellList.Count - 1], _giftList[i].cell);
                         break;
                     }
@@ -988,7 +1002,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 }
             }
             _find.Clear();
-            _find = ConnectTwoCell(cellList[cellList.Count - 1], _grandPaList[_giveGrandPaCount].cell);
+            _find = ConnectTwoCell(cellList[cellList.Count - 1], _grandPaList[due].cell);
             for (int j = 1; j < _find.Count; j++) {
                 cellList.Add(_find[j]);
             }
@@ -1129,28 +1143,28 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             if (button == RemoteControlButton.右) {
                 if (cell.x + 1 < _allCellList.Count) {
                     cell = _allCellList[cell.x + 1][cell.y];
-                    if (cell.Type < 6) {
+                    if (cell.Type < 6 && cell.Type != 1) {
                         CheckHitCell(cell);        
                     }
                 }
             } else if (button == RemoteControlButton.左) {
                 if (cell.x - 1 >= 0) {
                     cell = _allCellList[cell.x - 1][cell.y];
-                    if (cell.Type < 6) {
+                    if (cell.Type < 6 && cell.Type != 1) {
                         CheckHitCell(cell);        
                     }
                 }
             } else if (button == RemoteControlButton.下) {
                 if (cell.y - 1 >= 0) {
                     cell = _allCellList[cell.x][cell.y - 1];
-                    if (cell.Type < 6) {
+                    if (cell.Type < 6 && cell.Type != 1) {
                         CheckHitCell(cell);        
                     }
                 }
             } else if (button == RemoteControlButton.上) {
                 if (cell.y + 1 < _allCellList[0].Count) {
                     cell = _allCellList[cell.x][cell.y + 1];
-                    if (cell.Type < 6) {
+                    if (cell.Type < 6 && cell.Type != 1) {
                         CheckHitCell(cell);        
                     }
                 }
