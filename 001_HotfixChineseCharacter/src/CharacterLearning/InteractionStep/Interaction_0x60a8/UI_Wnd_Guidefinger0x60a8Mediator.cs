@@ -36,7 +36,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 		        case "interaction_0x60a8cmds_hide_guidefinger":
 			        // The infinite tween is killed before the window closes so it stops driving
 			        // the finger.
-			        _view.Finger.transform.DOKill();
+			        DOTween.Kill(_view.Finger);
 			        _view.Finger.SetActive(false);
 			        AppCore.UI.Close(UIs.WndGuidefinger0x60a8);
 			        break;
@@ -67,8 +67,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 	        _view.Finger.transform.position = wps[0];
 	        _view.Finger.SetActive(true);
 	        // Duration is path length over 210 units per second, so a 420-unit path takes 2 s.
-	        // Each loop ends with a 0.2 s pause. It loops forever until the hide notice calls
-	        // DOKill on the finger.
+	        // Each loop ends with a 0.2 s pause. It loops forever until the hide notice kills
+	        // the tweens targeting the finger.
 	        DOTween.Sequence().SetLink(_view.Finger)
 		        .Append(_view.Finger.transform.DOPath(wps, dis / 210f, PathType.Linear, PathMode.Full3D, 10)
 			        .SetEase(Ease.Linear)
