@@ -90,7 +90,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         }
 
         /// <summary>
-        /// Shows the dashed outline state: the outline and shadow objects are both hidden here, and
+        /// Shows the dashed outline state: the outline is shown and the shadow object hidden here, and
         /// Show later fades the outline out while the silhouette fades in.
         /// </summary>
         public void ShowOutLine()
@@ -111,7 +111,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // Types outside 0 to 2 find no outline, so both this and the fade in Show are skipped.
             if (null != _outLine)
             {
-                _outLine.SetActive(false);
+                _outLine.SetActive(true);
             }
             
             if (null != _shadow)
