@@ -361,14 +361,27 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             }
             
             await UniTask.Delay(TimeSpan.FromSeconds(0.5), false, PlayerLoopTiming.Update, Token).SuppressCancellationThrow();
+            if (Destroyed)
+            {
+                return;
+            }
             // The bar is closed and shown again with the candy items after short waits, instead of
             // being refilled in place.
             AppCore.UI.Close(UIs.WndScrollOptionBar);
             XPI.Log.Info($"=========={_optionWidgets.Length}===={items.Length}====");
             await UniTask.Delay(TimeSpan.FromSeconds(0.1f), false, PlayerLoopTiming.Update, Token).SuppressCancellationThrow();
+            if (Destroyed)
+            {
+                return;
+            }
             await AppCore.UI.ShowAsync(UIs.WndScrollOptionBar, items, OptionItemType.AlwaysInScreen, 1.2f);
 
             await UniTask.Delay(TimeSpan.FromSeconds(0.1f), false, PlayerLoopTiming.Update, Token).SuppressCancellationThrow();
+
+            if (Destroyed)
+            {
+                return;
+            }
 
             SendNotification("interactionstepcmds_show_scroll_option_bar", true);
         }
