@@ -281,7 +281,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         private void OnFlowerGrownUP()
         {
             _finishGrowFlowerCount++;
-            if (_finishGrowFlowerCount >= flowers.Count)
+            if (_finishGrowFlowerCount >= flowers.Count && !_isFinished)
             {
                 if (!_isTv)
                 {
@@ -292,8 +292,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         }
 
         /// <summary>
-        /// _isFinished only blocks the timeout path; the callback path can still call Finish after
-        /// a forced finish.
+        /// _isFinished blocks both the timeout path and the callback path once finished.
         /// </summary>
         void Finish()
         {
