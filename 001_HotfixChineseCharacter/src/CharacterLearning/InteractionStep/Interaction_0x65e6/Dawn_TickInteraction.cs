@@ -174,7 +174,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 });
             }
             //设置输入焦点 
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < _currentCenterObstacles.Count; i++)
             {
                 if (_currentCenterObstacles[i].transform.name.Contains("白云"))
                 {
@@ -555,7 +555,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void OnDispose()
         {
             base.OnDispose();
-            if (_isTv)
+            if (_isTv && _currentCenterObstacles != null)
             {
                 UnBindTvButton();
             }
