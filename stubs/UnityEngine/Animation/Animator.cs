@@ -157,6 +157,12 @@ namespace UnityEngine
         /// <summary>No clips play: the controller has none here.</summary>
         public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex) => new AnimatorClipInfo[0];
 
+        /// <summary>No clips play, so none comes next either.</summary>
+        public AnimatorClipInfo[] GetNextAnimatorClipInfo(int layerIndex) => new AnimatorClipInfo[0];
+
+        /// <summary>States change at once here: no layer is ever between two.</summary>
+        public bool IsInTransition(int layerIndex) => false;
+
         /// <summary>Back to no state, as after a fresh bind of the controller; parameters are cleared.</summary>
         public void Rebind()
         {

@@ -258,9 +258,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         private IEnumerator WaitingBombOverCoroutine()
         {
-            // Waits the length of the clip playing at that moment on layer 0; the bomb trigger is
-            // only just set, so that may not yet be the bomb clip.
-            yield return Coro.Wait(Anim.GetCurrentAnimatorClipInfo(0).Length);
+            // Waits a frame so the bomb trigger is taken, then waits the length of the bomb clip on
+            // layer 0.
+            yield return Coro.WaitUnityTime(Time.deltaTime);
+            var clips = Anim.IsInTransition(0) ? Anim.GetNextAnimatorClipInfo(0) : Anim.GetCurrentAnimatorClipInfo(0);
+            yield return Coro.Wait(clips.Length > 0 ? clips[0].clip.length : 0f);
             PlayIdle();
             App.Main.EffectManager.HideHolders("通用眩晕效果01", gameObject);
             _isShowStarEffect = true;
