@@ -6,6 +6,7 @@ using Hotfix;
 using Hotfix.ChineseCharacter.CharacterLearning;
 using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep;
 using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5915;
+using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x6625;
 using Hotfix.ChineseCharacter.Table;
 using Hotfix.Table;
 using UnityEngine;
@@ -201,6 +202,44 @@ namespace Tests
             cloud.Hide();
 
             Assert.False(cloud.CloudAnim.gameObject.activeSelf);
+        }
+    }
+
+    public class SpringSeedRuleTests
+    {
+        /// <summary>A seed picked up and let go before it touched any hole goes back where it lay,
+        /// as the remote's move and a finger drag both end in OnUp.</summary>
+        [Fact]
+        public void ASeedLetGoBeforeTouchingAHoleGoesBack()
+        {
+            Domain.Start();
+            var flower = new GameObject("花");
+            var seedObject = new GameObject("种子", typeof(BoxCollider));
+            seedObject.transform.SetParent(flower.transform);
+            seedObject.transform.localPosition = new Vector3(1f, 2f, 0f);
+            var camera = UnityEngine.Object.Instantiate(GameObject.CreatePlaceholderAsset("Main Camera"));
+            var owner = new BaseWidget(flower.transform);
+            var cameraProxy = new SceneCameraProxy();
+            cameraProxy.SetCameraParemer(owner.AddWidget<MainCameraWidget>(camera.transform));
+            AppCore.Facade.RegisterSceneProxy(cameraProxy);
+            AppCore.Facade.RegisterSceneProxy(new Interaction_0x6625_Proxy());
+            try
+            {
+                var seed = owner.AddWidget<SeedController_034>(seedObject.transform);
+                seed.Init(null, null, null);
+                seed.OnDown(null);
+                seed.OnUp(null);
+
+                Assert.Same(flower.transform, seedObject.transform.parent);
+                Assert.Equal(new Vector3(1f, 2f, 0f), seedObject.transform.localPosition);
+            }
+            finally
+            {
+                AppCore.Facade.RemoveProxy(Interaction_0x6625_Proxy.NAME);
+                AppCore.Facade.RemoveProxy(SceneCameraProxy.NAME);
+                UnityEngine.Object.Destroy(flower);
+                UnityEngine.Object.Destroy(camera);
+            }
         }
     }
 }

@@ -57,7 +57,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             ChineseCharacterUtility.ChangeLayer(transform, 0);
             // _tempTrans holds the last hole entered; if it is not a registered hole, or nothing
             // has been hit yet, the lookup gives null and the seed goes back to its start.
-            var hitController =_interactionProxy.GetHoleControllerWidget(_tempTrans);
+            var hitController = _tempTrans == null ? null : _interactionProxy.GetHoleControllerWidget(_tempTrans);
             if (hitController == null)
             {
                 _thisTrans.SetParent(_oriTrans);
