@@ -138,6 +138,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     _putPieceCount++;
                     StopShinePiece();
                     piece.SetDragable(false);
+                    if (_isTV)
+                    {
+                        UnbindTVButton(piece.gameObject);
+                        RemoteControlManager.IsShowCursor = false;
+                    }
                     PlayHit(piece);
                     return;
                 }
