@@ -320,6 +320,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 Rigids[i].isKinematic = true;
                 Rigids[i].useGravity = false;
+                Parent[i].gameObject.SetActive(true);
             }
             if (null != Effect)
             {
