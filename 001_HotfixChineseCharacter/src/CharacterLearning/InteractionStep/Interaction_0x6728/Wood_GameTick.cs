@@ -358,8 +358,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     AppCore.Facade.SendNotification("guidecmds_show_drag_guide", startPos, endPos, true);
                 }
             }, false);
-            // A cut resumes the sequence that the guidance paused.
-            _instanceTween.PlayForward();
+            // A cut resumes the launch sequence; the opening log's cut comes before CheckStage
+            // has made one.
+            _instanceTween?.PlayForward();
         }
 
         private void CheckGameFinish()
