@@ -154,7 +154,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             AppCore.Facade.SendNotification(InteractionStepCmds.SHOW_NORMAL_PROGRESS_WITHOUT_ICON);
 
             AppCore.Facade.SendNotification(ScreenDownCmds.REGISTER_DOWN_SCREEN_EVENT);
-            _isCanDown = false;
+            _isCanDown = !isNeedGuide;
             isGenerate = true;
             isInTheGame = true;
 
