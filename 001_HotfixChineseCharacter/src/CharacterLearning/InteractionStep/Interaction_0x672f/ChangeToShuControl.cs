@@ -53,10 +53,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         int _currentCount = 0;
 
         /// <summary>
-        /// Starting at 4, past the shuffled first four, so the first SetDotObjectItem wraps this to
-        /// 0.
+        /// Starting at 0, so the first SetDotObjectItem offers the first of the shuffled four.
         /// </summary>
-        int _typeIndex = 4;
+        int _typeIndex = 0;
         List<int> _typeOrderList = new List<int>();
 
         DotObjextItem _currentItem;
