@@ -80,6 +80,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public void PlayPath(UnityEngine.Vector3 pos, float d)
         {
             Vector3[] paths = new Vector3[3];
+            paths[0] = this.ItemTrans.position;
+            paths[1] = (paths[0] + pos) / 2f;
+            paths[2] = pos;
 
             // SetLink ties the tween to this GameObject, so destroying the item kills the tween
             // before OnComplete can run.
