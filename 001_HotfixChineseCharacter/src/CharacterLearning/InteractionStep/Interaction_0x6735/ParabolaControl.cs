@@ -139,7 +139,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
             //箭头朝向
             Pointer.localEulerAngles =
-                Vector3.forward * -AngleBetween(_lineList[_lineIndex].position - _lineList[_lineIndex - 1].position,
+                Vector3.forward * -AngleBetween(_lineList[_lineIndex].position - (_lineIndex > 0 ? _lineList[_lineIndex - 1].position : startPoint),
                     Vector3.right); //屏幕朝向得看，镜头的为Vector3.right
 
             // The last dot overshoots the landing point, so it is parked off-screen with the other
@@ -197,7 +197,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         private Vector3 GetFinalPosition()
         {
             //计算结束的时间
-            _finalX = (-velocity.y - Mathf.Sqrt(velocity.y * velocity.y - 2 * acceleration.y * (startPoint.y - endPoint.y))) / acceleration.y;
+            _finalX = (-velocity.y - Mathf.Sqrt(Mathf.Max(0f, velocity.y * velocity.y - 2 * acceleration.y * (startPoint.y - endPoint.y)))) / acceleration.y;
             return new Vector3(velocity.x * _finalX + startPoint.x, endPoint.y, startPoint.z);
         }
 
