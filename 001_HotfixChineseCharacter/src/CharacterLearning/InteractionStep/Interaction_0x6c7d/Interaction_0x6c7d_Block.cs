@@ -376,9 +376,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         public void Hide()
         {
-            // Restores the parent that InitCar saved, so InitCar must have run before this is
-            // called.
-            Turntable.SetParent(_oriTurnTableParent);
+            // Restores the parent that InitCar saved, when InitCar has run.
+            if (_oriTurnTableParent != null)
+            {
+                Turntable.SetParent(_oriTurnTableParent);
+            }
             Anim.gameObject.SetActive(false);
         }
 
