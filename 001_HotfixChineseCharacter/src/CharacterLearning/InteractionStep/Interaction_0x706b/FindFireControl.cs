@@ -460,7 +460,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 // that a later one, and marks it as the target.
                 for (int i = 0; i < bushesList.Count; i++)
                 {
-                    if (bushesList[i].hideItem == null)
+                    if (bushesList[i].hideItem == null && last == null)
                     {
                         last = bushesList[i];
                         if (last != null)
