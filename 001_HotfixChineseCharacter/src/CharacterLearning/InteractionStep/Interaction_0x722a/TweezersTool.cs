@@ -93,6 +93,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         private bool _isTouchTarget;
 
         /// <summary>
+        /// 夹取方向、距离和夹住位置是否已设置完成
+        /// </summary>
+        private bool _isClampReady;
+
+        /// <summary>
         /// When true, clamping shows a drag guide from the grip point toward the pull direction;
         /// the first OnPullEnough sets it false, so the guide is shown for one pull only.
         /// </summary>
@@ -194,7 +199,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 base.OnDrag(eventData);
             }
 
-            if (_clampedTarget != null && _isPullOut == false)
+            if (_clampedTarget != null && _isPullOut == false && _isClampReady)
             {
                 if (eventData.PointerEventData.delta.x < 0)
                 {
@@ -287,6 +292,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public void TouchTarget(ClampTarget target, Action callback = null)
         {
             _isTouchTarget = true;
+            _isClampReady = false;
             _pullOutCallback = callback;
             _isPullOut = false;
             _pullDelta = 0;
@@ -347,6 +353,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 _factor = 1;
             }
+            _isClampReady = true;
 
             // Skipped while the finger is already down, so the guide does not appear in the middle
             // of a drag.
