@@ -597,7 +597,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     {
                         // This is the distance left to the -1.7 target. The first move counts as
                         // done once he is within disZ of it.
-                        if (Mathf.Abs(_thisTrans.position.z + 1.7f) < disZ)
+                        if (_isNeedGuidance && Mathf.Abs(_thisTrans.position.z + 1.7f) < disZ)
                         {
                             _isNeedGuidance = false;
                             _firstMoveCallBack?.Invoke();
