@@ -48,7 +48,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             // Stops any scale tween on this transform so a second call restarts the pop from zero.
             transform.DOKill();
-            Sequence sequence = DOTween.Sequence().SetLink(this.gameObject);
+            Sequence sequence = DOTween.Sequence().SetTarget(transform).SetLink(this.gameObject);
             transform.localScale = Vector3.zero;
             // The pop is overshoot, undershoot, small overshoot, then settle. The first three
             // steps take a fifth of time each and the last takes two fifths. With time 0.4 that is
