@@ -35,6 +35,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         private CoroutineID _currentCor;
         private Action _finishCallback;
         private int _pullCount;
+        private int _dropCount;
         private Camera _cam;
         private bool _isGuideToBinOnce;
         private CoroutineID _hintToBinCor;
@@ -176,8 +177,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         private void OnPullOutATooth(ToothItem tooth)
         {
-            // The step counts pulls, and DropInBin compares the count with the list length, so
-            // every tooth must be pulled exactly once for the step to finish.
+            // The step counts pulls, and DropInBin compares its count of finished drops with the
+            // list length, so every tooth must be pulled exactly once for the step to finish.
             _pullCount++;
             if (AppCore.Facade.GetProxy<InteractionStepProxy>("InteractionStepProxy")
                 .CheckIsReuseInteraction(character))
@@ -259,9 +260,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             }
 
             yield return Coro.Wait(0.3f);
-            // Example: with three teeth, the third drop brings _pullCount to 3, and after another
-            // 0.3 s all teeth are reset.
-            if (_pullCount >= _toothList.Length)
+            // Example: with three teeth, the third finished drop brings _dropCount to 3, and after
+            // another 0.3 s all teeth are reset.
+            if (++_dropCount == _toothList.Length)
             {
                 yield return Coro.Wait(0.3f);
                 PullAllTeeth();
