@@ -155,6 +155,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         /// </summary>
         public void ReinitMaterial()
         {
+            _shineTween?.Kill();
+            _shineTween = null;
             _mat = ToothRenderer.material;
         }
         
@@ -257,8 +259,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         /// </summary>
         public void Hint()
         {
-            // Kill(true) completes the previous tween first, so the renderer does not keep a
-            // half-scaled size.
+            // Kill(true) cannot complete the endless loop, so it only stops the previous tween;
+            // the new one scales on from wherever the renderer was left.
             _hintTween?.Kill(true);
             _hintTween = ToothRenderer.transform.DOScale(new Vector3(1, 1.15f, 1), 0.25f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo).SetLink(ToothRenderer.gameObject);
         }
@@ -268,8 +270,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         /// </summary>
         public void StopHint()
         {
-            // This resets ScalePoint, but the hint tween scales ToothRenderer.
+            // The hint tween scales ToothRenderer, so its scale is reset along with ScalePoint.
             _hintTween?.Kill(true);
+            ToothRenderer.transform.localScale = Vector3.one;
             ScalePoint.localScale = Vector3.one;
         }
 
