@@ -396,7 +396,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 				}
 				// Passing the music length does not always end the game. MusicGameOver restarts
 				// the round if the target has not been reached.
-				if (_currentTime > _musicTime)
+				if (_currentTime > _musicTime && _boneIndex >= _throwBoneTime.Count)
 				{
 					_isStartGame = false;
 					MusicGameOver();
@@ -478,9 +478,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
 		private void MusicGameOver()
 		{
-			// This is called after every catch and when the music ends. The game finishes only
-			// once getTargetNum is reached. Otherwise, when the throws have run out, the game
-			// restarts without clearing _getNum.
+			// This is called after every catch and once both the music and the throws have run
+			// out. The game finishes only once getTargetNum is reached. Otherwise, when the throws
+			// have run out, the game restarts without clearing _getNum.
 			if (_getNum >= getTargetNum)
 			{
 				_isStartGame = false;
