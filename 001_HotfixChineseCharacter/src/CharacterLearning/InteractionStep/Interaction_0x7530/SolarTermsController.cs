@@ -231,10 +231,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 if (_insList.Contains(ins))
                 {
-                    _insList.Remove(ins);
-                    // Remove by value takes the first matching colour, which may not be the entry
-                    // paired with ins when colours repeat.
-                    _colorNumList.Remove(colorNum);
+                    int index = _insList.IndexOf(ins);
+                    _insList.RemoveAt(index);
+                    // The colour at the same index is the entry paired with ins.
+                    _colorNumList.RemoveAt(index);
                 }
             }
         }
