@@ -29,6 +29,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // finder did not resolve.
             CheckGoProp(Bridge);
             CheckGoProp(Bone);
+            CheckGoProp(LotusLeaf);
 
             switch (changeType)
             {
