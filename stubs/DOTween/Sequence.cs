@@ -64,6 +64,16 @@ namespace DG.Tweening
             duration += interval;
         }
 
+        internal void DoPrependInterval(float interval)
+        {
+            foreach (var item in _items)
+            {
+                item.Start += interval;
+            }
+            _lastInsertTime += interval;
+            duration += interval;
+        }
+
         void Add(Item item)
         {
             // Kept in order of start time; items starting together stay in the order they were added.

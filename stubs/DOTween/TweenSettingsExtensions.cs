@@ -254,6 +254,15 @@ namespace DG.Tweening
             return s;
         }
 
+        public static Sequence PrependInterval(this Sequence s, float interval)
+        {
+            if (s != null && s.active)
+            {
+                s.DoPrependInterval(interval);
+            }
+            return s;
+        }
+
         public static Sequence AppendCallback(this Sequence s, TweenCallback callback)
         {
             if (s != null && s.active && callback != null)

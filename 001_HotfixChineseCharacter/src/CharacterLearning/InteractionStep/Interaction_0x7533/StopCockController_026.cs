@@ -178,7 +178,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             if (s == null)
             {
                 // Sequence: sound, then knob scale 1.2 → 0.8 → 1.2 → 0.8 over 0.6 s in all, looped
-                // forever after a 3 s delay.
+                // forever with a 3 s wait before each loop.
                 s = DOTween.Sequence().SetLink(gameObject);
                 s.AppendCallback(() =>
                     {
@@ -187,7 +187,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     .Append(_hintTrans.DOScale(1.2f, 0.12f).SetEase(Ease.Linear).SetLink(gameObject))
                     .Append(_hintTrans.DOScale(0.8f, 0.18f).SetEase(Ease.Linear).SetLink(gameObject))
                     .Append(_hintTrans.DOScale(1.2f, 0.18f).SetEase(Ease.Linear).SetLink(gameObject))
-                    .Append(_hintTrans.DOScale(0.8f, 0.12f).SetEase(Ease.Linear).SetLink(gameObject)).SetDelay(_hintInterval).SetLoops(-1);
+                    .Append(_hintTrans.DOScale(0.8f, 0.12f).SetEase(Ease.Linear).SetLink(gameObject)).PrependInterval(_hintInterval).SetLoops(-1);
             }
             else
             {

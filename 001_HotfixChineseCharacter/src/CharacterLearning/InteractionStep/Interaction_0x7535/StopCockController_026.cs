@@ -107,8 +107,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         
         // 提示摇晃
         public void Hint() {
-	        // Built once; the delay applies only when the sequence first starts, and the scale
-	        // pulses loop with no gap between them.
+	        // Built once; each loop waits the interval before the sound and the scale pulses.
 	        if (s == null) {
 		        s = DOTween.Sequence().SetLink(gameObject);
 		        s.AppendCallback(() => { // 音频
@@ -118,7 +117,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 			        .Append(_hintTrans.DOScale(0.8f, 0.18f).SetEase(Ease.Linear).SetLink(gameObject))
 			        .Append(_hintTrans.DOScale(1.2f, 0.18f).SetEase(Ease.Linear).SetLink(gameObject))
 			        .Append(_hintTrans.DOScale(0.8f, 0.12f).SetEase(Ease.Linear).SetLink(gameObject))
-			        .SetDelay(_hintInterval)
+			        .PrependInterval(_hintInterval)
 			        .SetLoops(-1);
 	        }
 	        else {
