@@ -643,7 +643,6 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                         // FingerGuidance is registered as the callback for each repeated hint, so
                         // the drag guide is shown again each time the voice repeats.
                         audioHintManagerWidget.SetHintCallback(FingerGuidance, false);
-                        audioHintManagerWidget.ClearHintCallback();
                         audioHintManagerWidget.StartHint(clicpName, length);
                     }
                 }

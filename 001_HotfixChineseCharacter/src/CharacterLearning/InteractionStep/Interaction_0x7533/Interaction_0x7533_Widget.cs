@@ -583,7 +583,6 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 {
                     FingerGuidance();
                     audioHintManagerWidget.SetHintCallback(FingerGuidance,false);
-                    audioHintManagerWidget.ClearHintCallback();
                     audioHintManagerWidget.StartHint(clipName,handle.Length);
                 }
             });

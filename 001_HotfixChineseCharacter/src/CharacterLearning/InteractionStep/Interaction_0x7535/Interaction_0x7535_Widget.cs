@@ -753,7 +753,6 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 {
                     FingerGuidance();
                     audioHintManagerWidget.SetHintCallback(FingerGuidance,false);
-                    audioHintManagerWidget.ClearHintCallback();
                     audioHintManagerWidget.StartHint( clipName,time);
                 }
             });
