@@ -128,8 +128,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 	        }
         }
         public void StopHint() {
-	        // Throws if Hint has never run, because s is still null here.
-	        s.Pause();
+	        // Does nothing if Hint has never run, because s is still null here.
+	        s?.Pause();
         }
 
 
