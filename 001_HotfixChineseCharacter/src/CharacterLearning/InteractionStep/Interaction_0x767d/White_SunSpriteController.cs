@@ -27,6 +27,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         private Transform _thisTrans;
         private Sequence _s;
         private Tween _tw;
+        private Tween _firstLeg;
         public BoxCollider Box { get; private set; }
         public GameObject Sprite { get; private set; }
         public GameObject Shadow { get; private set; }
@@ -142,6 +143,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public void Show(float scale = 1)
         {
             _thisTrans.localScale = Vector3.zero;
+            // The tweens a hit killed are dropped here, so the next StartMove builds new ones.
+            _s = null;
+            _tw = null;
+            _firstLeg = null;
             gameObject.SetActive(true);
             _thisTrans.DOScale(scale, 0.2f).SetLink(gameObject).OnComplete(() => {
                 // Stays true after the first grow, because Show never resets it.
@@ -166,7 +171,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 ILRSTunnel.CurrentScene.Coroutine.RemoveAll(RefSObject);
                 // The sequence has no target, so transform.DOKill below would not stop it. DOKill
                 // does stop the DOPath tween.
-                _s.Kill();
+                _s?.Kill();
                 transform.DOKill();
             }
         }
@@ -217,15 +222,19 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                             targetX = leftX;
                         }
                         // The looping sequence exists only after the first leg completes, so an
-                        // earlier call starts another first leg. Once it exists, this resumes what
+                        // earlier call resumes the first leg. Either way, this resumes what
                         // StopMove paused.
                         if (_s != null)
                         {
                             _s.PlayForward();
                         }
+                        else if (_firstLeg != null)
+                        {
+                            _firstLeg.Play();
+                        }
                         else
                         {
-                            _thisTrans.DOMoveX(moveX, dotweenTime).SetLink(gameObject).OnComplete(() =>
+                            _firstLeg = _thisTrans.DOMoveX(moveX, dotweenTime).SetLink(gameObject).OnComplete(() =>
                             {
                                 _s = DOTween.Sequence().SetLink(gameObject);
                                 // Each loop goes to the far edge and back, both legs taking the
@@ -314,8 +323,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         /// </summary>
         public void StopMove()
         {
-            _s.Pause();
-            _tw.Pause();
+            _firstLeg?.Pause();
+            _s?.Pause();
+            _tw?.Pause();
         }
     }
 }
