@@ -184,12 +184,13 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 else
                 {
                     _countDownCaluateTarget = ChineseCharacterUtility.StartCor(RefSObject,InvertualCaluateTarget());
+                    yield break;
 
                 }
             }
 
-            // This runs right after a reschedule too, so the handle of a rescheduled check is
-            // cleared at once; OnDown can then not cancel that pending check.
+            // Reached only when no further check was scheduled, so the handle of a pending check
+            // stays set and OnDown can still cancel it.
             _countDownCaluateTarget = null;
         }
         
