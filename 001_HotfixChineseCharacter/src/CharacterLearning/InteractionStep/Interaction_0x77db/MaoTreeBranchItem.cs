@@ -71,8 +71,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             _cutTreeBranch = maoCutTreeBranch;
             AppCore.Facade.SendNotification("scenecameracmds_move_to_point", CutCamPos, time);
-            // The handle is kept so that an early touch in DownEvent can cancel the delayed
-            // enabling.
+            // DownEvent cancels this handle only once input is enabled, so a touch during the
+            // camera move leaves the delayed enabling pending.
             _timeHandler = ChineseCharacterUtility.Invoke(RefSObject, () =>
             {
                 currentDragEvent3D.enabled = true;
@@ -84,7 +84,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             if (_cutTreeBranch != null && dragEvent3D.name.Contains("CutQuad"))
             {
-                ChineseCharacterUtility.CancelInvoke(_timeHandler);
+                if (currentDragEvent3D.enabled)
+                {
+                    ChineseCharacterUtility.CancelInvoke(_timeHandler);
+                }
                 // The press position is the start point that UpEvent measures the swipe against.
                 _lastPos = dragEvent3D.PointerEventData.position;
                 _cutTreeBranch.SetCutEF(dragEvent3D.PointerEventData.position);
