@@ -175,9 +175,9 @@ namespace Tests
         public void AnIdleHintWithEveryElfPlacedPasses()
         {
             Domain.Start();
-            var step = new Hotfix.BaseWidget(new UnityEngine.GameObject("互动").transform);
+            var step = new BaseWidget(new GameObject("互动").transform);
             var game = step.AddWidget<Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x4f60.NiGameManagerWidget>(
-                UnityEngine.Object.Instantiate(UnityEngine.GameObject.CreatePlaceholderAsset("NiGameManager")).transform);
+                Object.Instantiate(GameObject.CreatePlaceholderAsset("NiGameManager")).transform);
             game.isfirstTip = false;
 
             var uncaught = Host.Program.CountUncaught();
@@ -217,7 +217,7 @@ namespace Tests
             var seedObject = new GameObject("种子", typeof(BoxCollider));
             seedObject.transform.SetParent(flower.transform);
             seedObject.transform.localPosition = new Vector3(1f, 2f, 0f);
-            var camera = UnityEngine.Object.Instantiate(GameObject.CreatePlaceholderAsset("Main Camera"));
+            var camera = Object.Instantiate(GameObject.CreatePlaceholderAsset("Main Camera"));
             var owner = new BaseWidget(flower.transform);
             var cameraProxy = new SceneCameraProxy();
             cameraProxy.SetCameraParemer(owner.AddWidget<MainCameraWidget>(camera.transform));
@@ -237,8 +237,8 @@ namespace Tests
             {
                 AppCore.Facade.RemoveProxy(Interaction_0x6625_Proxy.NAME);
                 AppCore.Facade.RemoveProxy(SceneCameraProxy.NAME);
-                UnityEngine.Object.Destroy(flower);
-                UnityEngine.Object.Destroy(camera);
+                Object.Destroy(flower);
+                Object.Destroy(camera);
             }
         }
     }

@@ -31,11 +31,7 @@ public class ARAudioDownloadWidget : ARDownloadWidget
 
         // The cached download data is looked up on every call, since the media id may differ from
         // the previous one.
-        _audioInfoData = null;
-        if (_audioInfoData == null)
-        {
-            _audioInfoData = _ageReadingCommonProxy.GetAudioDownData(_mediaId,albumID);
-        }
+        _audioInfoData = _ageReadingCommonProxy.GetAudioDownData(_mediaId,albumID);
         
         // With no cached data the links are fetched first, and the cache check runs when the
         // request succeeds.
