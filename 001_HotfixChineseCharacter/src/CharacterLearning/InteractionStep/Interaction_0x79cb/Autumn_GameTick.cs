@@ -371,7 +371,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                if (_isTv)
                {
                    UnBindPressButton();
-                   UnBindTvButton();
+                   if (pomegranateCtrls != null)
+                       UnBindTvButton();
                }
            }
            
