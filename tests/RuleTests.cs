@@ -7,6 +7,7 @@ using Hotfix.ChineseCharacter.CharacterLearning;
 using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep;
 using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5915;
 using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x6625;
+using Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x7f8a;
 using Hotfix.ChineseCharacter.Table;
 using Hotfix.Table;
 using UnityEngine;
@@ -240,6 +241,39 @@ namespace Tests
                 Object.Destroy(flower);
                 Object.Destroy(camera);
             }
+        }
+    }
+
+    public class SheepHairRuleTests
+    {
+        /// <summary>With no tuft up, the hint takes tuft 3; one still shrinking away is finished
+        /// first, and the hint tuft then stands on the hint point, not back under the generator.</summary>
+        [Fact]
+        public void AHintTuftStillHidingStandsOnTheHintPoint()
+        {
+            Domain.Start();
+            var owner = new BaseWidget(new GameObject("CutSheepHair").transform);
+            var generator = owner.AddWidget<SheepHairGenerator>(new GameObject("[羊毛生成器]").transform);
+            var points = new Transform[6];
+            var hairs = new SheepHair[6];
+            for (int i = 0; i < 6; i++)
+            {
+                points[i] = new GameObject("p" + i).transform;
+                var hair = new GameObject("羊毛" + i);
+                new GameObject("c" + i, typeof(BoxCollider)).transform.SetParent(hair.transform);
+                hair.transform.SetParent(generator.transform);
+                hairs[i] = owner.AddWidget<SheepHair>(hair.transform);
+            }
+            generator.InitTrans(points, hairs);
+            Host.Program.RunFrames(2);
+            hairs[3].Show();
+            Host.Program.RunFrames(20);
+            hairs[3].Hide();
+            Host.Program.RunFrames(1);
+
+            generator.ShowGuideHair();
+
+            Assert.Same(points[5], hairs[3].transform.parent);
         }
     }
 }

@@ -140,11 +140,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             else
             {
                 guideHair = hairList[3];
-                guideHair.SetToPoint(_lastGenerateHairPoint);
                 guideHair.Show(-1, () =>
                 {
                     guideHair.ScaleHair();
                 });
+                guideHair.SetToPoint(_lastGenerateHairPoint);
             }
             // Picks one of three voice hints at random. Range(0, 3) gives 0 to 2.
             int i = Random.Range(0, 3);
@@ -332,7 +332,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             hair.SetToPoint(HairOriParent);
             if (CheckHairCount())
             {
-                _finishCallback?.Invoke();
+                System.Action finishCallback = _finishCallback;
+                _finishCallback = null;
+                finishCallback?.Invoke();
             }
         }
 
