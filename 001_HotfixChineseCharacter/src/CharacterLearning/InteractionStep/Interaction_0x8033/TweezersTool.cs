@@ -376,7 +376,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         protected override void OnDispose()
         {
             base.OnDispose();
-            _refObj.RemoveAllCor();
+            _refObj?.RemoveAllCor();
             _refObj?.Dispose();
         }
 
