@@ -188,6 +188,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 _hitPipe.StopShine();
                 if (_isHitRight)
                 {
+                    var hitPipe = _hitPipe;
                     if (_isTV)
                     {
                         // Project the target pipe to screen with the main camera, then back to
@@ -206,8 +207,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     
                     AppCore.Facade.SendNotification("interactionstepcmds_hide_common_option", id);
                     _characterEffect.SetActive(false);
-                    _characterEffect.transform.position = _hitPipe.Pipe.position + Vector3.up * 0.3f;
-                    _hitPipe.PlayPlace(() => {
+                    _characterEffect.transform.position = hitPipe.Pipe.position + Vector3.up * 0.3f;
+                    hitPipe.PlayPlace(() => {
                         _placeCount++;
                         _characterEffect.SetActive(false);
                         // Clamps the effect's z to at most -0.1. For example, a pipe at z 0.2 puts
