@@ -350,7 +350,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
 		protected override void CommonFinish()
 		{
-			for (int i = 0; i < _flowers.Length; i++)
+			for (int i = 0; _flowers != null && i < _flowers.Length; i++)
 			{
                 // Null-conditional calls, because CommonFinish can run before InitWidget has
                 // filled these fields.
