@@ -61,6 +61,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _coll.center = _oriColliderCenter;
             _coll.size = _oriColliderSize;
             canBeHit = false;
+            _spiritAnim.speed = 1f;
+            cryEffect.SetActive(false);
             ChineseCharacterUtility.ChangeLayer(SpiritUnit, 8);
         }
 
