@@ -71,8 +71,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _finishCallback = finishCallback;
             pen.SetTarggetPaintCount(_tigers[_paintCount].PaintCount);
             pen.InitTool(_cam, _tigers[_paintCount].targetPaintName);
-            // _mainCamera is still unassigned on the first call here, because it is fetched a few
-            // lines below; the painters receive whatever value the field holds at this point.
+            // The main camera is fetched before the painters are initialised with it.
+            _mainCamera = AppCore.Facade.GetProxy<SceneCameraProxy>("SceneCameraProxy").mainCameraWidget.Self_Camera;
             pen.InitPaint(_mainCamera);
             pen.SetDownUpCallback(OnDownPen, OnUpPen);
             pen.SetPaintSuccessCallback(OnPaintSuccess);
@@ -80,7 +80,6 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             pen.inOutDistance = 1000;
             pen.HideObj();
             pen.isAutoHint = true;
-            _mainCamera = AppCore.Facade.GetProxy<SceneCameraProxy>("SceneCameraProxy").mainCameraWidget.Self_Camera;
             // Any camera points set in the inspector are replaced by the two child points, so at
             // most two tigers can be framed.
             cameraPoints = new List<Transform>();
@@ -413,6 +412,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         protected override void OnDispose()
         {
+            RemoveRemoteControlButtonListen();
             base.OnDispose();
 
             // Only the textures of the last tiger are in this list, because it is cleared in each
