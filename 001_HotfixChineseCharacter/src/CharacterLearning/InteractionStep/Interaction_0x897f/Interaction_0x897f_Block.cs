@@ -337,9 +337,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _theInteractionWidget.MapBoy.gameObject.SetActive(false);
 
             AppCore.Facade.SendNotification("scenecameracmds_move_to_ori_point");
-            // This loop counts over interactionPageItemList but indexes backMapPageItemList, so it
-            // needs the back list to be at least as long.
-            for (int i = 0; i < interactionPageItemList.Count; i++)
+            // This loop counts over and indexes backMapPageItemList.
+            for (int i = 0; i < backMapPageItemList.Count; i++)
             {
                 if (!backMapPageItemList[i].name.Contains("草地"))
                 {
