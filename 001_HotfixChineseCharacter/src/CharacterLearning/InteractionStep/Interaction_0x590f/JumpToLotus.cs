@@ -535,6 +535,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             if (moveDistance == 0)
             {
                 StartFlow();
+                return;
             }
 
             // Multiplied in place, so each call flips the sign again whenever moveDir has flipped;
@@ -560,12 +561,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         public void StartMove()
         {
-            _moveTween.Goto(0, true);
+            _moveTween?.Goto(0, true);
         }
 
         public void StopMove()
         {
-            _moveTween.Pause();
+            _moveTween?.Pause();
         }
 
         public void StartFlow()

@@ -100,6 +100,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             if (moveDistance == 0)
             {
                 StartFlow();
+                _moveTween?.Kill(false);
+                _moveTween = null;
+                return;
             }
 
             // Negating moveDistance each call flips the starting direction. Together with the
@@ -137,12 +140,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         /// </summary>
         public void StartMove()
         {
-            _moveTween.Goto(0, true);
+            _moveTween?.Goto(0, true);
         }
 
         public void StopMove()
         {
-            _moveTween.Pause();
+            _moveTween?.Pause();
         }
 
         public void StartFlow()
