@@ -240,7 +240,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                         _waitGirl.Hide();
                         _waitGirl.cell = lastCell;
                     }
-                    else
+                    else if (lastCell.Type > 5)
                     {
                         // Map cell types 6 and up are obstacles; type 6 uses the first child pool
                         // under the obstacle root, type 7 the second, and so on. A type below 6
@@ -467,19 +467,17 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                         effect.transform.position = _carpetList[i].Carpet.position;
                         effect.gameObject.SetActive(true);
                         // The effect is stored on the cell so a new carpet laid there before the 1
-                        // s timer runs out can recycle it early. The timer then finds null and
-                        // only recycles its captured effect.
+                        // s timer runs out can recycle it early. The timer then finds another
+                        // value and recycles nothing.
                         cell.hideEffect = effect;
                         ChineseCharacterUtility.Invoke(RefSObject, 1f, () =>
                         {
-                            if (cell.hideEffect != null)
+                            if (cell.hideEffect == effect)
                             {
                                 cell.hideEffect.gameObject.SetActive(false);
                                 cell.hideEffect.Recycle();
                                 cell.hideEffect = null;
                             }
-
-                            effect.Recycle();
                         });
 
                         _passItemList.RemoveAt(i);
@@ -511,14 +509,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     cell.hideEffect = effect;
                     ChineseCharacterUtility.Invoke(RefSObject, 1f, () =>
                     {
-                        if (cell.hideEffect != null)
+                        if (cell.hideEffect == effect)
                         {
                             cell.hideEffect.gameObject.SetActive(false);
                             cell.hideEffect.Recycle();
                             cell.hideEffect = null;
                         }
-
-                        effect.Recycle();
                     });
                     _passItemList.RemoveAt(i);
                     _carpetList[i].Recycle();
