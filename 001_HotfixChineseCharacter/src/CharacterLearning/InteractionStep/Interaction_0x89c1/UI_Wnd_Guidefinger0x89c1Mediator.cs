@@ -37,6 +37,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     // Stops any finger tween still running so a new path does not overlap the old
                     // loop.
                     _view.Finger.transform.DOKill();
+                    DOTween.Kill(_view.Finger);
                     ShowGuide((Vector3[])args[0]);
                     break;
                 case Interaction_0x89c1Cmds.HIDE_GUIDE_FINGER:
