@@ -288,6 +288,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 currentMoneyPos.Remove(holeTF);
             }
+            int _remainCount = currentMoneyPos.Count;
             Transform sandHole = holeTF.GetChild(holeTF.childCount - 1).GetChild(0);
             _flyCoinsList.Clear();
             for (int i = 0; i < holeTF.GetChild(0).transform.childCount; i++)
@@ -351,9 +352,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                         }
                         _sandHoleList.Add(sandHole);
                         AppCore.Facade.SendNotification("interactionstepcmds_upprecent_progress_bar");
-                        // The remaining count is captured now, because more holes may be dug
-                        // during the 0.5 second wait.
-                        int _currentCount = currentMoneyPos.Count;
+                        // The remaining count was captured when this hole was dug, because more
+                        // holes may be dug before this runs.
+                        int _currentCount = _remainCount;
                         ChineseCharacterUtility.Invoke(RefSObject, delegate
                         {
                             OnProgressUpEnd(_currentCount);
@@ -632,7 +633,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         }
         void OnProgressUpEnd(int cont)
         {
-            if(currentMoneyPos.Count == 0)
+            if(cont == 0)
             {
                 CancelTipHole();
                 unicornController.MoveToEndPos();
