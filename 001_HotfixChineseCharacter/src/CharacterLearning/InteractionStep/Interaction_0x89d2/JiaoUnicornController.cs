@@ -433,6 +433,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 _isClickPlane = false;
                 _isClickDog = false;
                 _isDigHole = true;
+                StopCaluateTarget();
                 TVButtonListenSwitch(false);
                 _gameManage.ReMoveNoFindHole(other.transform.parent);
                 _gameManage.HideTipArrowEF();
