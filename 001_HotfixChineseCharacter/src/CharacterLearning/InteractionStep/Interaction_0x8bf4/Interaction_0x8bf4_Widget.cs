@@ -485,7 +485,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
             ChineseCharacterUtility.Invoke(RefSObject,movetime,()=> {
 
-                 princeCtrl.HitEffect.SetActive(false);
+                 if (null != princeCtrl.HitEffect)
+                 {
+                     princeCtrl.HitEffect.SetActive(false);
+                 }
                  princeCtrl.canClick = true;
 
             });
