@@ -67,6 +67,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         //物体动画
         public void RightAction(GameObject optionitem)
         {
+            if (optionitem == null) return;
             foreach (var item in vessels)
             {
                 // The option's first child name, with "(Clone)" removed, is what gets matched
@@ -141,7 +142,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             gameObject.OnClick(()=>
             {
-                // This passes null, and RightAction reads optionitem.transform.
+                // This passes null, and RightAction returns at once for a null option.
                 RightAction(null);
             });
         }
