@@ -167,6 +167,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                         break;
                 }
                 _currentPullTarget = _clampTargetDic[name];
+                _currentSwollen = _currentPullTarget.Swollen;
                 tweezers.TouchTarget(_currentPullTarget, OnPullOutATooth);
                 tweezers.AutoPullOut();
                 // Turned off until GetDropBinReady has moved the tweezers on to the next thorn.
@@ -330,7 +331,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             if (isNeedCloseHurtPart)
             {
-                // _currentSwollen is only set by a touch hit, so on TV it can still be null here.
+                // _currentSwollen is set when a thorn is picked, by a touch hit or the remote Ok button.
                 _currentSwollen.SetActive(false);
             }
 
