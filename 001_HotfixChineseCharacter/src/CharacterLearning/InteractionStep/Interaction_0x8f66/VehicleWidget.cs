@@ -134,11 +134,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         protected bool CheckHit(Vector3 pos)
         {   
-            if (Physics.RaycastNonAlloc(_eventCamera.ScreenPointToRay(_eventCamera.WorldToScreenPoint(pos)), _hits) > 0)
+            var count = Physics.RaycastNonAlloc(_eventCamera.ScreenPointToRay(_eventCamera.WorldToScreenPoint(pos)), _hits);
+            if (count > 0)
             {
-                // The whole buffer is scanned, and slots beyond the current hit count can still
-                // hold colliders from earlier casts. That is why null colliders are skipped.
-                for (var i = 0; i < _hits.Length; i++)
+                // Only the slots filled by the current cast are scanned, and null colliders are
+                // still skipped.
+                for (var i = 0; i < count; i++)
                 {
                     if (_hits[i].collider != null && _hits[i].collider.name.Contains(_hitTargetName))
                     {
