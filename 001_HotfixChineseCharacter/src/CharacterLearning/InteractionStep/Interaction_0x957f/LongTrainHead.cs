@@ -447,13 +447,17 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _childComponent.UpdatePosition();
             _anim.SetBool("Move", true);
             _childComponent.UpdateAnim(true);
-            _audioInfo?.Dispose();
-            _audioInfo = Audio.Sound.Play("z_0x957f.seg/audio/sound/sfxcgxzchang14802.ogg",
-                new PlayOptions
-                {
-                    Loop = true,
-                    FadeOptions = new FadeOptions(0.3f, 0.3f, 1)
-                });
+            if (!_isPlayMoveSound)
+            {
+                _isPlayMoveSound = true;
+                _audioInfo?.Dispose();
+                _audioInfo = Audio.Sound.Play("z_0x957f.seg/audio/sound/sfxcgxzchang14802.ogg",
+                    new PlayOptions
+                    {
+                        Loop = true,
+                        FadeOptions = new FadeOptions(0.3f, 0.3f, 1)
+                    });
+            }
         }
 
         /// <summary>
@@ -463,6 +467,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             _agent.isStopped = true;
             _agent.enabled = false;
+            _isPlayMoveSound = false;
             _anim.SetBool("Move", false);
             _childComponent.UpdateAnim(false);
             PlayTrainSmokeEF(false);
