@@ -22,6 +22,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         private bool _isShowGuide;
         private Camera _mainCam;
         private AudioHintManagerWidget _audioHintManager;
+        private PumpkinControl _hintPumpkin;
 
         protected GrowPumpkinControl(Transform transform) : base(transform)
         {
@@ -40,6 +41,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 {
                     pumpkinList[i].InitPumpkin(false, null, OnPumpkinGrownUp);
                     pumpkinList[i].isNeedHint = _isNeedGuide;
+                    _hintPumpkin = pumpkinList[i];
                 }
                 else
                     pumpkinList[i].InitPumpkin(false, OnPumpkinHalfGrow, OnPumpkinGrownUp);
@@ -73,7 +75,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             if (_isNeedGuide && _grownUpPumpkinCount == 0)
             {
-                pumpkinList[0].isCanHint = true;
+                _hintPumpkin.isCanHint = true;
             }
             AppCore.Facade.SendNotification("guidecmds_hide_guide");
             _audioHintManager.StopHint();
@@ -93,8 +95,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
             if (_isNeedGuide && _grownUpPumpkinCount == 0)
             {
-                pumpkinList[0].isCanHint = false;
-                pumpkinList[0].StopHint();
+                _hintPumpkin.isCanHint = false;
+                _hintPumpkin.StopHint();
             }
         }
         private  void OnPumpkinGrownUp()
