@@ -188,6 +188,55 @@ namespace Tests
         }
     }
 
+    public class StampHandRuleTests
+    {
+        /// <summary>A second tap on the confirm button while the hand tree is already being shown
+        /// neither shows it again nor finishes the step twice.</summary>
+        [Fact]
+        public void TheTreeShowFinishesTheStepOnce()
+        {
+            Domain.Start();
+            var stampLeaf = new GameObject("StampLeaf");
+            foreach (var name in new[] { "互动镜头", "展示镜头", "[实时相机投影]" })
+            {
+                new GameObject(name).transform.SetParent(stampLeaf.transform);
+            }
+            var page = new GameObject("Page");
+            var drawing = new GameObject("图纸");
+            drawing.transform.SetParent(new GameObject("PageItems").transform);
+            drawing.transform.parent.SetParent(page.transform);
+            foreach (var name in new[] { "图纸内容", "手掌树展示点", "非字展示特效" })
+            {
+                new GameObject(name).transform.SetParent(drawing.transform);
+            }
+            var camera = Object.Instantiate(GameObject.CreatePlaceholderAsset("Main Camera"));
+            var owner = new BaseWidget(page.transform);
+            var cameraProxy = new SceneCameraProxy();
+            cameraProxy.SetCameraParemer(owner.AddWidget<MainCameraWidget>(camera.transform));
+            AppCore.Facade.RegisterSceneProxy(cameraProxy);
+            try
+            {
+                var control = owner.AddWidget<Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x975e.StampHandControl>(stampLeaf.transform);
+                var finished = 0;
+                control.Init(null, () => finished++);
+                control.FindOutside(page.transform);
+
+                control.OnClickConfirm();
+                control.OnClickConfirm();
+                Host.Program.RunFrames(90);
+
+                Assert.Equal(1, finished);
+            }
+            finally
+            {
+                AppCore.Facade.RemoveProxy(SceneCameraProxy.NAME);
+                Object.Destroy(page);
+                Object.Destroy(stampLeaf);
+                Object.Destroy(camera);
+            }
+        }
+    }
+
     public class SunsetShootRuleTests
     {
         /// <summary>When the clouds are all changed, the round's end hides every cloud in flight

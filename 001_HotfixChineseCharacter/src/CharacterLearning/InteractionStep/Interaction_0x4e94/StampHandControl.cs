@@ -44,6 +44,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         private bool _isTV;
         private int _hitBlankIndex;
+        private bool _isTreeShowing;
 
         public Transform CameraPoint { get; private set; }
         public Transform ShowCameraPoint { get; private set; }
@@ -551,6 +552,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         /// </summary>
         private IEnumerator ShowTree()
         {
+            if (_isTreeShowing)
+            {
+                yield break;
+            }
+            _isTreeShowing = true;
             yield return Coro.Wait(0.3f);
             
             AppCore.Facade.SendNotification("interactionstepcmds_hide_common_option_bar");

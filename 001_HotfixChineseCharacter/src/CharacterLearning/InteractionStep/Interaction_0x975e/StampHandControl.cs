@@ -66,6 +66,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         bool _isTV;
 
         /// <summary>
+        /// Set once the tree display has started, so it runs only once.
+        /// </summary>
+        bool _isTreeShowing;
+
+        /// <summary>
         /// Next outline for automatic placement on TV devices.
         /// </summary>
         int _hitBlankIndex;
@@ -481,6 +486,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         /// </summary>
         IEnumerator ShowTree()
         {
+            if (_isTreeShowing)
+            {
+                yield break;
+            }
+            _isTreeShowing = true;
             yield return Coro.Wait(0.3f);
             AppCore.Facade.SendNotification("interactionstepcmds_hide_common_option_bar");
             yield return Coro.Wait(0.7f);
