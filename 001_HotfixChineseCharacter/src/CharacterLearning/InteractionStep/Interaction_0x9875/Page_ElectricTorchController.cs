@@ -144,9 +144,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             RemoteControlButton button = (RemoteControlButton)buttonObj;
             if (button == RemoteControlButton.Left || button == RemoteControlButton.Right || button == RemoteControlButton.Up || button == RemoteControlButton.Down)
             {
-                // Releasing any arrow stops the move where it is and restarts the voice and finger
-                // hints.
-                transform.DOKill();
+                // Releasing any arrow stops the arrow move where it is, but not the move to a found
+                // page's slot, and restarts the voice and finger hints.
+                if (dragEvent3D.enabled)
+                {
+                    transform.DOKill();
+                }
                 Guidance();
             }
         }
@@ -252,7 +255,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             }
             if (index != -1)//弹开页面
             {
-                _t.Kill();
+                transform.DOKill();
                 // Dragging stays off until HitCallBack re-enables it after the found page has been
                 // shown.
                 dragEvent3D.enabled = false;
