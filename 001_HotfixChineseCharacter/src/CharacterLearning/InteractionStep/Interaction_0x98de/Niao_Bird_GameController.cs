@@ -247,7 +247,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             while (true)
             {
                 time += Time.deltaTime;
-                if (time >= 1 && !_isOnce)
+                if (time >= 1 && !_isOnce && !_isClick)
                 {
                     _isOnce = true;
                     StopAndStart(false);
