@@ -75,8 +75,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             });
 
             // Every shot registers the trigger handler again. OnTriggerEnter removes the
-            // MonoOnTrigger component after a ground or water hit so the next shot does not stack
-            // handlers.
+            // MonoOnTrigger component after a duck, barrier, ground or water hit so the next shot
+            // does not stack handlers.
             gameObject.OnTrigger(OnTriggerEnter);
         }
 
@@ -99,6 +99,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 hitDuckItem.HitDuckMethod();
                 _yellowShotMachine.ResetCurBall();
                 ChineseCharacterUtility.Invoke(RefSObject, () => _ballItem.Recycle(), 1.0f);
+                RemoveTrigger();
                 return;
             }
             else if (other.name.Contains("Barrier"))
@@ -108,6 +109,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 isHitBarrier = true;
                 BronkenRecycleBall();
                 _yellowShotMachine.ResetCurBall();
+                RemoveTrigger();
                 return;
             }
             else if (other.name.Contains("WaterQuad"))
@@ -136,8 +138,15 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 _yellowShotMachine.ResetCurBall();
             }
 
-            // Duck and barrier hits return earlier, so their MonoOnTrigger component is not
-            // removed here.
+            // Duck and barrier hits return earlier, so their MonoOnTrigger component is removed
+            // before they return rather than here.
+            MonoOnTrigger trigger = gameObject.GetComponent<MonoOnTrigger>();
+            if (trigger == null) return;
+            GameObjectExtension.DestroySelf(trigger);
+        }
+
+        private void RemoveTrigger()
+        {
             MonoOnTrigger trigger = gameObject.GetComponent<MonoOnTrigger>();
             if (trigger == null) return;
             GameObjectExtension.DestroySelf(trigger);
