@@ -318,6 +318,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 {
                     _isTip = true;
                     SetBoolAnim("Idle");
+                    ChineseCharacterUtility.RemoveCor(_invertualHandler);
                     // Lowering the priority while paused makes moving agents give way more to this
                     // duck; 50 is NavMeshAgent's default priority.
                     _agent.avoidancePriority = 49;
