@@ -111,6 +111,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         public void OnScreenDown(Vector2 downPos)
         {
+            if (pullControl == null) return;
             pullControl.OnDown();
             _downPos = downPos;
         }
@@ -120,7 +121,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             Vector2 moveDis = dragPos - _downPos;
             // Only a rightward move of more than one pixel from the press point counts; left or
             // vertical motion is ignored.
-            if (moveDis.x > 1)
+            if (moveDis.x > 1 && pullControl != null)
             {
                 pullControl.OnDragRight();
             }
@@ -128,6 +129,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         public void OnScreenUp(Vector3 endPos)
         {
+            if (pullControl == null) return;
             pullControl.OnUp();
         }
 
