@@ -501,11 +501,11 @@ namespace  Hotfix.ChineseCharacter.CharacterLearning.InteractionStep
             {
                 exceptID = _exceptIndex;
             }
-            for (int i = 0; i < _options.Length; i++)
+            for (int i = 0; _options != null && i < _options.Length; i++)
             {
                 if (exceptID != i)
                 {
-                    _options[i].SetCanDragOptionItem(isUse);
+                    _options[i]?.SetCanDragOptionItem(isUse);
                 }
             }
         }
@@ -578,7 +578,7 @@ namespace  Hotfix.ChineseCharacter.CharacterLearning.InteractionStep
         {
             if (id == -1)
             {
-                for (int i = 0; i < _options.Length; i++)
+                for (int i = 0; _options != null && i < _options.Length; i++)
                 {
                     _options[i]?.StopHint();
                 }
