@@ -28,6 +28,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep
         bool _isUpdateByProxy;
         float _pointerRange;
         float _progressRange;
+        Vector3 _barScale;
         ISObject _refObj;
         CursorProgressBarProxy _proxy;
         public UI_Wnd_CursorProgressBarMediator(object viewComponent) : base(NAME, viewComponent)
@@ -140,7 +141,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep
 
         void ShowBar()
         {
-            // Scales up from 0 to the current scale over 0.5 s.
+            // Scales up from 0 over 0.5 s to the current scale, or to the scale HideBar saved.
+            _view.Bar.transform.DOKill(true);
+            if (_view.Bar.transform.localScale == Vector3.zero) _view.Bar.transform.localScale = _barScale;
             _view.Bar.transform.DOScale(0, 0.5f).From().SetLink(_view.Bar);
             _view.Bar.SetActive(true);
         }
@@ -163,6 +166,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep
         }
         void HideBar()
         {
+            _view.Bar.transform.DOKill(true);
+            if (_view.Bar.transform.localScale != Vector3.zero) _barScale = _view.Bar.transform.localScale;
             _view.Bar.transform.DOScale(0, 0.5f).SetLink(_view.Bar);
         }
         void SetUpdateProxy()
