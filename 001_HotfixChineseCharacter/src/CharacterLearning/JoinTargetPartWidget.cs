@@ -142,6 +142,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             // even when the target starts locked; cancellation is swallowed so a torn-down widget
             // does not throw here.
             await LoadGoldSprites().SuppressCancellationThrow();
+            if (IsDisposed) return;
             if (_isTargetFinish)
             {
                 for (int i = 0; i < GlobeImages.Length; i++)
