@@ -385,15 +385,15 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
             targetItem.EnableRigidbodyIk();
             _bumperCarProxy.targetTf = targetItem.transform;
             Vector3 targetPos = targetItem.transform.position;
-            // The distance is measured from this widget's position, not the dragged car's, and
+            // The direction and distance are measured from the dragged car toward the target and
             // flattened to the XZ plane.
-            Vector3 dir = transform.position - targetPos;
+            Vector3 dir = targetPos - item.transform.position;
             dir.y = 0;
             float distance = Vector3.Magnitude(dir);
             XPI.Log.Info($"学环节==={this.transform.name}===={dir}====distance:{distance}==目标点：{_bumperCarProxy.targetTf.name}", Color.magenta);
             // Only the grass space checks for walls and routes around them. Other spaces always
             // move in a straight line.
-            if (!_spaceWidget.transform.name.Contains("GrassSpace"))
+            if (_spaceWidget == null || !_spaceWidget.transform.name.Contains("GrassSpace"))
             {
                 item.MoveToTarget(targetPos);
                 return;
@@ -421,7 +421,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
                 return;
             if (item2.Term.Equals(item.Term))
             {
-                this._spaceWidget.SetInCardPanelState(true);
+                this._spaceWidget?.SetInCardPanelState(true);
                 CtrlSwitch(false);
                 // Matched cars leave _cardItems, so later guides, lookups and control toggles see
                 // only unmatched cars.
@@ -462,7 +462,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
             }
             else
             {
-                this._spaceWidget.SetInCardPanelState(false);
+                this._spaceWidget?.SetInCardPanelState(false);
                 // After a match the hint waits 5 seconds before reappearing, so the child gets a
                 // chance to try unaided.
                 StartGuide(5);
