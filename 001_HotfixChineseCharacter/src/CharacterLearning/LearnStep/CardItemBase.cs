@@ -292,11 +292,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
         public void ShineCharacter()
         {
             var tmp = _backTMP;
-            var ahead = _backTMP.text;
+            var ahead = CharacterTMP.text;
             var ori = tmp.text;
             char[] oris = ori.ToCharArray();
             char[] aheads = ahead.ToCharArray();
-            // The split below keys on the first character of the text. Every occurrence of it is
+            // The split below keys on the first character of the card's character. Every occurrence of it is
             // dropped from the pieces, and characters after its first occurrence go to texts[2].
             char com = aheads[0];
             string[] texts = new[] {"", ahead, ""};
@@ -319,7 +319,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
             string oriColor = ColorUtility.ToHtmlStringRGB(tmp.color);
 
             // Flashes the text red (#D93636) twice against its original colour, at 0.2 s then 0.18
-            // s steps, and finally restores the exact original string. The text must be non-empty,
+            // s steps, and finally restores the exact original string. The character must be non-empty,
             // because aheads[0] is read unconditionally.
             DOTween.Sequence().AppendCallback(() => { tmp.text = texts[0] + "<color=#" + oriColor + ">" + texts[1] + "</color>" + texts[2]; })
                 .AppendInterval(0.2f)
