@@ -52,6 +52,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
                 .Append(_textTmp.DOColor(_defaultColor, 0.3f).SetEase(Ease.Linear).SetLink(gameObject))
                 .AppendInterval(0.15f)
                 .Append(_textTmp.DOColor(_shineColor, 0.3f).SetEase(Ease.Linear).SetLink(gameObject))
+                .SetTarget(_textTmp)
                 .SetLink(gameObject);
         }
 
