@@ -43,6 +43,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
         Image _image;
         TextMeshProUGUI _sentenceText;
         TextMeshProUGUI _termText;
+        float _termCharacterSpacing;
         Transform _tianzige;
         GameObject _unFillBg;
 
@@ -55,6 +56,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
             base.InitFinder();
             _image = BaseView.FindObject("BG/Image", transform).GetComponent<Image>();
             _termText = BaseView.FindObject("Term", transform).GetComponent<TextMeshProUGUI>();
+            _termCharacterSpacing = _termText.characterSpacing;
             _sentenceText = BaseView.FindObject("Sentence", transform).GetComponent<TextMeshProUGUI>();
             // The child names here must match the prefab hierarchy exactly, including the Chinese
             // names.
@@ -320,9 +322,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
                 _tianzige.localPosition = new Vector3(277,71,0);
                 _tianzige.localScale = Vector3.one;
                 _termText.transform.localPosition = new Vector3(280,61.6f);
+                _termText.characterSpacing = _termCharacterSpacing;
                 _termText.fontSize = 205;
                 _termText.transform.Find("StartPoint").localPosition = new Vector3(-232,127.5f,0);
-                _pinYinParent.localPosition = new Vector3(-277,205.6f,0);
+                _pinYinParent.localPosition = new Vector3(277,205.6f,0);
                 for (int i = 0; i < _pinYinTexts.Length; i++)
                 {
                     _pinYinTexts[i].transform.localPosition = new Vector3(i == 0 ? -230 : 3,0,0);
