@@ -188,6 +188,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
             // _mazeItemWidgets before then find it null.
             transform.DOLocalMoveY(0.3f, 0.5f).OnComplete(() =>
             {
+                AddPath();
                 AddItemWidget();
                 AddPropItem();
                 _itemGroup.gameObject.SetActive(true);
@@ -393,7 +394,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
             // Slots for children that are not Haystack or Portals hold null.
             for (int i = 0; i < _propItemWidgets.Length; i++)
             {
-                _propItemWidgets[i].PropObstacleSwitch(enable);
+                _propItemWidgets[i]?.PropObstacleSwitch(enable);
             }
         }
 
