@@ -259,7 +259,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
             if (_rightCount >= _targetCount || isTermOption)
             {
                 ClickSwitch(false);
-                UnbindTVButton(true);
+                UnbindTVButton(_rightCount >= _targetCount);
             }
             if (!IsLearnStepFirstCollectCardsEd)
             {
@@ -396,7 +396,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
             var audioLength2 = 0.7f;
             if (item.CheckTermImageOption())
             {
-                _termClipDic.TryGetValue(item.GetKey(), out clip);
+                _termClipDic?.TryGetValue(item.GetKey(), out clip);
             }
             else if (_wordClip != null)
             {
