@@ -95,7 +95,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_001
         {
             _diDaWidget?.DoCakeChocolateSauce();
             // Timeline from the call: the effect plays at 0.2 s, the sound at 0.85 s, the cake's
-            // sauce at 2.35 s, and the finish callback fires at 2.85 s. The links end the sequence
+            // sauce at 2.35 s, and the cream nozzle game starts at 2.85 s. The links end the sequence
             // if any of these objects goes away.
             _startTween = DOTween.Sequence().AppendInterval(0.2f)
                 .AppendCallback(PlayChocolateEffect)
@@ -104,7 +104,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_001
                 .AppendInterval(1.5f)
                 .AppendCallback(() => { _cakeWidget?.DoCakeChocolateSauce(); })
                 .AppendInterval(0.5f)
-                .AppendCallback(() => { _finishCallback?.Invoke(); }).SetLink(gameObject).SetLink(_effectPlayer.gameObject).SetLink(_diDaWidget.gameObject).SetLink(_bigCreamTf.gameObject).SetLink(_smallCreamTf.gameObject).SetLink(_cakeWidget.gameObject);
+                .AppendCallback(ShowCreamGun).SetLink(gameObject).SetLink(_effectPlayer.gameObject).SetLink(_diDaWidget.gameObject).SetLink(_bigCreamTf.gameObject).SetLink(_smallCreamTf.gameObject).SetLink(_cakeWidget.gameObject);
         }
 
         private void PlayChocolateEffect()
