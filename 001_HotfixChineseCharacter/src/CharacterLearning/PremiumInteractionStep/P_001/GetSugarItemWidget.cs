@@ -273,6 +273,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_001
             this.BoxCollider.enabled = false;
             this.gameObject.SetActive(false);
             this._isCheck = false;
+            this._isDirectHide = false;
         }
 
         public GameObject Model { get; private set; }
