@@ -55,7 +55,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_001
 
         protected override void OnDispose()
         {
-            this.gameObject.UnHandleOnTriggerStayEvent(OnTriggerEnterEvent);
+            this.gameObject.UnHandleOnTriggerEnterEvent(OnTriggerEnterEvent);
             base.OnDispose();
         }
 
