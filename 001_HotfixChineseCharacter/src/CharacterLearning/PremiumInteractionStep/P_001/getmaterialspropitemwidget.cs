@@ -83,6 +83,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_001
             _oriParent = transform.parent;
             Audio.Sound.Play("p_001.seg/audio/sound/sfxhzjq05067.ogg");
             gameObject.SetActive(true);
+            Model.SetActive(true);
             //大小
             SizeType = size;
             Collider.enabled = false;
