@@ -251,7 +251,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_002
 
 
             float angleRad = Mathf.Acos(Mathf.Clamp(
-                (targetX - _circleCenter.x) / _circleRadius, -1f, 1f));
+                targetX / _circleRadius, -1f, 1f));
             float newX = _circleRadius * Mathf.Cos(angleRad);
             float newZ = _circleRadius * Mathf.Sin(angleRad);
             var validPosition = new Vector3(_circleCenter.x + newX, _hint.transform.position.y,
