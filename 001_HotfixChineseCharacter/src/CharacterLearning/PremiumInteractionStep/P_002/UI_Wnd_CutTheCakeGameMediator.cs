@@ -27,6 +27,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_002
         
         private bool _isFourCardHide = false;
         private bool _isFinish = false;
+        private bool _isThreeChosen = false;
         private Tween _hintTween;
         private float _enterY = -288;
         private string _tipAudioName = "p_002_game.seg/audio/voice/vhzjq04050.ogg";
@@ -103,6 +104,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep.P_002
 
             if(dragEvent2D.transform == _view.ThreeCard)
             {
+                if (_isThreeChosen) return;
+                _isThreeChosen = true;
                 ShowThreeCandles().Forget();
             }
             if(dragEvent2D.transform == _view.FourCard)
