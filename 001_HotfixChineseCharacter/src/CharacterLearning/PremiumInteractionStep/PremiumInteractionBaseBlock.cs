@@ -254,10 +254,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep
             }
 
             XPI.Log.Info($"默默加载应该加载到第几个:{shouldLoadNum}============", Color.red);
-            // Prefabs are loaded strictly in list order, so the number already loaded is also the
-            // index of the next name to load.
-            var curLoadedPrefabsNum = _curLoadedPrefabNames.Count;
-            if (curLoadedPrefabsNum < maxNum)
+            // A failed load in LoadAllAsset may have left a gap, so the next name to load is the
+            // first one not yet in the loaded list.
+            var curLoadedPrefabsNum = _usePrefabNames.FindIndex(n => !_curLoadedPrefabNames.Contains(n));
+            if (curLoadedPrefabsNum >= 0)
             {
                 var limitNum = 0;
                 // A page or BGM failure ends the loop early through a return, which skips the flag
@@ -281,10 +281,14 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep
 
                     if (canLoad)
                     {
-                        // The next index is re-read from the loaded list rather than incremented,
-                        // because LoadInteractionPrefab adds each name only once.
-                        curLoadedPrefabsNum = _curLoadedPrefabNames.Count;
-                        XPI.Log.Info($"默默添加预制体=={curLoadedPrefabsNum}==名称：{_usePrefabNames[curLoadedPrefabsNum - 1]}=========", Color.red);
+                        XPI.Log.Info($"默默添加预制体=={_curLoadedPrefabNames.Count}==名称：{_usePrefabNames[curLoadedPrefabsNum]}=========", Color.red);
+                        // The next index is the first name not yet in the loaded list, because an
+                        // earlier load may have left a gap and LoadInteractionPrefab adds each name only once.
+                        curLoadedPrefabsNum = _usePrefabNames.FindIndex(n => !_curLoadedPrefabNames.Contains(n));
+                        if (curLoadedPrefabsNum < 0)
+                        {
+                            break;
+                        }
                         // Waiting one frame between prefabs spreads the background loading over
                         // several frames while a segment is playing.
                         await UniTask.DelayFrame(1).SuppressCancellationThrow();
