@@ -93,6 +93,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep
             }
             int writeBelowIndex = writeIndexList[0] + 1;
            bool isReadPanel= _curPrefabStepStates[writeBelowIndex] == StepState.读;
+            List<StepState> oldStepStates = new List<StepState>(_curPrefabStepStates);
             
             XPI.Log.Info($"ResetStart 剧情课步骤：={showNum}={_curPrefabStepStates[showNum]}====" +
                      $"{curShowStepIndex}==={showStepStates[curShowStepIndex]}",Color.yellow);
@@ -107,6 +108,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep
             {
                 for (int i = writeIndexList.Count - 1; i >= 0; i--)
                 {
+                    if (writeIndexList[i] + 1 >= oldStepStates.Count || oldStepStates[writeIndexList[i] + 1] != StepState.读) continue;
                     if (showNum > writeIndexList[i]+1)
                     {
                         showNum--;
@@ -133,7 +135,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep
             }
             SetContinueSingleSteps();
             // Finds the progress-bar segment containing showNum. If showNum is past the last
-            // segment start, no break happens and curShowStepIndex keeps its old value.
+            // segment start, no break happens and the last segment is used.
+            curShowStepIndex = showStepIndexs.Count - 1;
             for (int i = 0; i < showStepIndexs.Count; i++)
             {
                 if (showNum < showStepIndexs[i])
