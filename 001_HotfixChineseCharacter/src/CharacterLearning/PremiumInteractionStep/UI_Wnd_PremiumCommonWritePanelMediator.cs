@@ -291,20 +291,14 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep
             StartPerformance(penShowTime);
         }
 
-        private void DirectShowPanel()
+        private async void DirectShowPanel()
         {
             _view.gameObject.SetActive(true);
             XPI.Log.Info($"直接写字面板显示========{_stepProxy.IsLoadingWriteCharacter} ===", Color.cyan);
-            int loc1 = 0;
-            // This waits for loading to finish, but never more than 100000 checks. If loading is
-            // still on after that, the panel stays visible with no background and writing is not
-            // enabled.
-            while (_stepProxy.IsLoadingWriteCharacter)
-            {
-                XPI.Log.Info($"PerformanceShowPanel===写字互动 还没加载完成...{loc1}", Color.cyan);
-                loc1++;
-                if (loc1 > 100000) return;
-            }
+            // This waits, frame by frame, for loading to finish. If the mediator is removed
+            // meanwhile, the background and writing are left alone.
+            await UniTask.WaitWhile(() => _stepProxy.IsLoadingWriteCharacter, cancellationToken: Token).SuppressCancellationThrow();
+            if (Destroyed) return;
             IsShowBg(true, true);
             SetCanWrite();
         }

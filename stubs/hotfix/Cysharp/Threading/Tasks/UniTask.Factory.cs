@@ -102,6 +102,11 @@ namespace Cysharp.Threading.Tasks
             return WaitOnLoop(predicate, false, timing, cancellationToken);
         }
 
+        public static UniTask WaitWhile(Func<bool> predicate, PlayerLoopTiming timing = PlayerLoopTiming.Update, CancellationToken cancellationToken = default)
+        {
+            return WaitOnLoop(() => !predicate(), false, timing, cancellationToken);
+        }
+
         internal static UniTask WaitOnLoop(Func<bool> done, bool fromNextFrame, PlayerLoopTiming timing, CancellationToken cancellationToken)
         {
             if (cancellationToken.IsCancellationRequested)
