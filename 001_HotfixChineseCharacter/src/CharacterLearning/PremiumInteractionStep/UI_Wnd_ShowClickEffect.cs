@@ -80,8 +80,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep
             _view.ClickEffect.GetComponent<RectTransform>().anchoredPosition = pos;
             
             // This cycle repeats forever: the effect is shown for 1 s, then hidden for 0.8 s, so
-            // one loop takes 1.8 s. It keeps running until HideClickAreaAndEffect kills it, or
-            // until SetLink kills it when ClickEffect is destroyed.
+            // one loop takes 1.8 s. It keeps running until HideClickAreaAndEffect or the next
+            // ShowClickEffect call kills it, or until SetLink kills it when ClickEffect is destroyed.
+            _sequence.Kill(false);
             _sequence = DOTween.Sequence().AppendCallback(() => {
                 _view.ClickEffect.SetActive(true);
             } ).AppendInterval(1).AppendCallback(()=>{
