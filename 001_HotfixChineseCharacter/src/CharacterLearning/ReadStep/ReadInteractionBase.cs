@@ -145,9 +145,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.ReadStep
             _readStepProxy = Facade.GetProxy<ReadStepProxy>("ReadStepProxy");
 
             LoadAllAudioClip();
-            // The .transform access runs before the null check below, so that check does not cover
-            // a failed find.
-            _shadow = FindObject("书本通用投影", transform).transform;
+            // A failed find leaves _shadow null, which the check below skips.
+            _shadow = FindObject("书本通用投影", transform)?.transform;
 
             if (null != _shadow)
                 AddWidget<CameraShadowWidget>(_shadow);
@@ -339,7 +338,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.ReadStep
                 }
             }
             
-            _soundList.Clear();
+            _soundList?.Clear();
         }
 
         public virtual void Flip(Action callback)
