@@ -312,6 +312,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.ReadStep
                  
                 SendNotification("speechevalcmds_upload_file", _waittingWordAudioDatas[0].Word, _waittingWordAudioDatas[0].AudioUrl);
             }
+            else if (_waittingWordAudioDatas.Count > 0)
+            {
+                _waittingWordAudioDatas.RemoveAt(0);
+            }
         }
 
         private void UploadFail()
