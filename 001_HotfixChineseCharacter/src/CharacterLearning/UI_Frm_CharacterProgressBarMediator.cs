@@ -163,8 +163,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                     if (Destroyed) return;
                 }
 
-                // Runs after all items exist; the current index must lie within the info array.
-                _items[characterProxy.CurCharacterIndex].SetYellow();
+                // Runs after all items exist; a negative current index means no character is highlighted.
+                if (characterProxy.CurCharacterIndex >= 0)
+                    _items[characterProxy.CurCharacterIndex].SetYellow();
             }
             
             // Runs even when the item prefab failed to load, so the reward can appear with no
