@@ -132,6 +132,38 @@ namespace Tests
         }
     }
 
+    public class LearningSettingRuleTests
+    {
+        /// <summary>The settings panel, opened once the verification passed, closes on its close
+        /// button and the lesson goes on.</summary>
+        [Fact]
+        public void TheCloseButtonClosesTheSettingPanelAndResumesTheLesson()
+        {
+            Domain.Start();
+            AppCore.UI.Show(Hotfix.ChineseCharacter.Main.UIs.FrmLearningSetting);
+            Host.Program.RunFrames(5);
+            try
+            {
+                Assert.True(Host.Program.Click("UI_Root/Container/GuideLayer/ui_frm_learningsetting(Clone)/SafeArea/_SettingBtn"));
+                Host.Program.RunFrames(15);
+                // What the verification window sends when it is passed.
+                AppCore.Facade.SendNotification("learningsettingcmds_open_setting");
+                Assert.Equal(0f, Time.timeScale);
+
+                Assert.True(Host.Program.Click("UI_Root/Container/GuideLayer/ui_frm_learningsetting(Clone)/SettingWindow/关闭"));
+                Host.Program.RunFrames(5);
+
+                Assert.Equal(1f, Time.timeScale);
+            }
+            finally
+            {
+                Time.timeScale = 1f;
+                AppCore.UI.Close(Hotfix.ChineseCharacter.Main.UIs.WndVerification);
+                AppCore.UI.Close(Hotfix.ChineseCharacter.Main.UIs.FrmLearningSetting);
+            }
+        }
+    }
+
     public class CharacterUsingRuleTests
     {
         /// <summary>The player as the maze's block builds it: 多宝 carries the agent and the two animators.</summary>

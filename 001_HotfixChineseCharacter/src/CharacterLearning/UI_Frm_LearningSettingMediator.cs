@@ -186,6 +186,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             _readEvaluationSettingWidget = AddWidget<ReadEvaluationSettingWidget>(_view.ReadEvaluationSetting.transform);
             _view.SettingBtn_Button.onClick.AddListener(ClickSetting);
             _view.Tip_Button.onClick.AddListener(ClickSetting);
+            _view.Close_Button.onClick.AddListener(ClickClose);
             SendNotification("screenadaptivecmds_adapt_ui",
                 _view.SettingBtn.transform.parent.GetComponent<SafeAreaAdaptiveContainer>());
             // Records the shown Y position; hiding moves the buttons 200 units above this.
