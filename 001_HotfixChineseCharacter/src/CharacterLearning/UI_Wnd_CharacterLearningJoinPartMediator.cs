@@ -66,7 +66,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
         private bool _isGetFlower;
         /// <summary>
         /// Counts how many SetCharacterInfo calls on a repeat play have forced the locked state;
-        /// after Characters.Length calls the real learned state is used.
+        /// after one call per widget the real learned state is used.
         /// </summary>
         private int _isInit;
 
@@ -789,6 +789,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
         {
             int flowerCount = 0;
             var index = 0;
+            var winnerIndices = new List<int>();
             for (int i = 0; i < isGetFlowers.Length; i++)
             {
                 if (isGetFlowers[i])
@@ -796,6 +797,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                     flowerCount++;
                     // Keeps the last winning index, which is the one used when flowerCount is 1.
                     index = i;
+                    winnerIndices.Add(i);
                 }
             }
 
@@ -881,9 +883,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
 
                 for (int i = 0; i < flowerCount; i++)
                 {
-                    // Split flowers go to widgets 0 to flowerCount-1 in order, not to the indices
-                    // whose entry in isGetFlowers is true.
-                    var endPos = _characterWidgets[i].Flower.transform.position;
+                    // Split flowers go, in order, to the widgets whose entry in isGetFlowers is
+                    // true.
+                    var endPos = _characterWidgets[winnerIndices[i]].Flower.transform.position;
                     endPos.z = spriteTrans.position.z;
 
                     newFlowers[i].gameObject.Move(endPos, Vector3.up, 0.7f, null);
@@ -899,8 +901,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                     // Only the renderer is hidden, so the split flowers stay active while their
                     // effects are stopped below.
                     newFlowers[i].GetChild(0).GetComponent<Renderer>().enabled = false;
-                    _characterWidgets[i].ShowFlower();
-                    _characterWidgets[i].PlayFlowerEffect();
+                    _characterWidgets[winnerIndices[i]].ShowFlower();
+                    _characterWidgets[winnerIndices[i]].PlayFlowerEffect();
                 }
 
                 for (int i = 0; i < newFlowerEffects.Length; i++)
@@ -1242,7 +1244,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
 
         /// <summary>
         /// Priority: a skipped character in mode 1 is shown as completed with the skip mark; on a
-        /// repeat play the first Characters.Length calls force the locked state; otherwise the
+        /// repeat play the first calls, one per widget, force the locked state; otherwise the
         /// learned state with a flower or check mark.
         /// </summary>
         private void SetCharacterInfo(int index)
@@ -1253,7 +1255,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                 SetCharacterSkip(index);
             }
             else if (AppCore.Facade.GetProxy<GameProxy>("GameProxy").RepeatPlay() &&
-                _isInit < _characterLearningProxy.Characters.Length)
+                _isInit < _characterWidgets.Length)
             {
                 _isInit++;
                 SetCharacterState(index, WordLearnState.未解锁);
