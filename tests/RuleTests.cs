@@ -287,6 +287,25 @@ namespace Tests
         }
     }
 
+    public class EatFoodRuleTests
+    {
+        /// <summary>When the character is written, each bucket of the eating game flies to the
+        /// mascot's mouth (EatItemForWriteBase.EatBowlFood); a bucket has no shadow of its own.</summary>
+        [Fact]
+        public void ABucketFliesToTheMouth()
+        {
+            Domain.Start();
+            var owner = new BaseWidget(new GameObject("BowlsManager").transform);
+            var bucket = owner.AddWidget<Hotfix.ChineseCharacter.CharacterLearning.WriteStep.BowlForWrite>(
+                Object.Instantiate(GameObject.CreatePlaceholderAsset("桶")).transform);
+
+            bucket.FlyToPos(new Vector3(1f, 2f, 3f), 0.35f);
+            Host.Program.RunFrames(15);
+
+            Assert.Equal(new Vector3(1f, 2f, 3f), bucket.transform.position);
+        }
+    }
+
     public class SpringSeedRuleTests
     {
         /// <summary>A seed picked up and let go before it touched any hole goes back where it lay,

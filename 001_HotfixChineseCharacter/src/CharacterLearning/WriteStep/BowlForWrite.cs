@@ -82,9 +82,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
 
         public void FlyToPos(Vector3 p, float d)
         {
-            // Shadow is never assigned in this class, so this line depends on it having been set
-            // elsewhere.
-            Shadow.SetActive(false);
+            // Shadow is never assigned in this class, so it may be null here and is then
+            // skipped.
+            Shadow?.SetActive(false);
             Bowl.DOMove(p, d, false).SetEase(Ease.Linear).SetLink(Bowl.gameObject);
 
             Bowl.DOScale(0.32f, d).SetEase(Ease.Linear).SetLink(Bowl.gameObject);
