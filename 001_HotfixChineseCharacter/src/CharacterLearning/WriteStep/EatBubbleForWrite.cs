@@ -33,8 +33,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
         }
 
         /// <summary>
-        /// Fire-and-forget load. Init copies dirtyMatOri, so if Init runs before this finishes,
-        /// _dirtMat is built from a null material.
+        /// Fire-and-forget load. If Init runs before this finishes, LoadTexes waits for it before
+        /// it builds _dirtMat.
         /// </summary>
         private async void LoadDirtyMat()
         {
@@ -47,7 +47,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
             base.Init(sa, eatD, st, cam, de, ee);
             // Built once and reused across rounds. Each character has its own instance, so the
             // shared asset is never changed.
-            if (null == _dirtMat) _dirtMat = new Material(dirtyMatOri);
+            if (null == _dirtMat && null != dirtyMatOri) _dirtMat = new Material(dirtyMatOri);
             LoadTexes(spriteIndex);
             // 太一 has no bubble clips, so _playAnim stays null and Feedback falls back to its fixed
             // duration.
@@ -66,6 +66,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
                 "writestep_eatfood.seg/texture/drttex/fangritu.png",
                 "writestep_eatfood.seg/texture/drttex/mengbao.png",
                 "writestep_eatfood.seg/texture/drttex/dongzhi.png"};
+            if (null == dirtyMatOri) await UniTask.WaitUntil(() => null != dirtyMatOri || IsDisposed);
+            if (IsDisposed) return;
+            if (null == _dirtMat) _dirtMat = new Material(dirtyMatOri);
             if (index >= 0 && index < array.Length)
             {
                 var res = await AppCore.Res.LoadAsync<Texture>(array[index], Token)
