@@ -127,15 +127,15 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
 
             // The crab may have been disposed while the clips were loading, so the fields are left
             // untouched rather than written onto a dead item.
-            if (IsDisposed)
+            if (IsDisposed || BossResultLoadCallBack.Item1)
             {
                 return;
             }
 
             // Index 0 holds the catch clip and index 1 the idle clip, matching the order they were
             // started in each case above.
-            _playAnim = BossResultLoadCallBack.Item2[0].Result;
-            _idleAnim = BossResultLoadCallBack.Item2[1].Result;
+            _playAnim = BossResultLoadCallBack.Item2[0]?.Result;
+            _idleAnim = BossResultLoadCallBack.Item2[1]?.Result;
         }
 
         protected override IEnumerator PlayGotoBasket(Vector3 endP, Action cb)
