@@ -113,6 +113,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
         {
             Material[] mats = rd.materials;
             _dirtMat.SetTexture("_MainTex", mats[0].GetTexture("_MainTex"));
+            var block = new MaterialPropertyBlock();
+            block.SetTexture("_MainTex", mats[0].GetTexture("_MainTex"));
+            rd.SetPropertyBlock(block, 0);
             _dirtMat.SetTexture("_MainTex2", task);
             mats[0] = _dirtMat;
             rd.materials = mats;

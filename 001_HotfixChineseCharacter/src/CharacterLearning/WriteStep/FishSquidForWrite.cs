@@ -105,6 +105,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
             // The renderer's current texture is kept as _MainTex, so fading _Transitions back to 0
             // restores the normal look.
             _dirtMat.SetTexture("_MainTex", mats[0].GetTexture("_MainTex"));
+            var block = new MaterialPropertyBlock();
+            block.SetTexture("_MainTex", mats[0].GetTexture("_MainTex"));
+            rd.SetPropertyBlock(block, 0);
             _dirtMat.SetTexture("_MainTex2", task);
             // Only the first material slot is replaced. The whole array is assigned back because
             // the materials getter returns a copy.
@@ -163,7 +166,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
             yield return Coro.Wait(1f);
             // _Transitions goes to 1 in 0.1 to blend toward _MainTex2, the dirty texture, and back
             // to 0 in 0.8 later. Stop resets it to 0 if the sequence is cut short.
-            _dirtMat.DOFloat(1, "_Transitions", 0.1f).SetLink(gameObject);
+            _dirtMat?.DOFloat(1, "_Transitions", 0.1f).SetLink(gameObject);
             
             SpriteAnimator.SetTrigger("PlayBlack");
             // Characters with no case here play no reaction sound.
@@ -193,7 +196,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
             ShakeEffect.SetActive(true);
 
             yield return Coro.Wait(0.8f);
-            _dirtMat.DOFloat(0, "_Transitions", 0.8f).SetLink(gameObject);
+            _dirtMat?.DOFloat(0, "_Transitions", 0.8f).SetLink(gameObject);
             yield return Coro.Wait(0.5f);
             tempItemTrans.DOLocalMove(Vector3.zero, 0.3f).SetLink(tempItemTrans.gameObject);
             tempItemTrans.DOScale(inBasketScale, 0.3f).SetLink(tempItemTrans.gameObject);
