@@ -61,6 +61,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
         {
             _totalStrokeNum = strokeCount;
             _curStrokeNum = 0;
+            _completeStrokeNum = 0;
             GetShowNum(strokeCount);
             for (int i = 0; i < _iceCreams.Length; i++)
             {
@@ -182,7 +183,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
             cb?.Invoke();
             yield return Coro.Wait(0.3f);
             // finish fires only when the landed count equals the total, after the last 0.3 second
-            // pause; this counter is never reset in Init.
+            // pause; this counter is reset in Init.
             _completeStrokeNum++;
             if (_completeStrokeNum == _totalStrokeNum)
             {
