@@ -142,11 +142,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
             // Cancellation is suppressed, so a disposed gift returns early rather than throwing
             // into the async void caller.
             var results = await UniTask.WhenAll(tasks).SuppressCancellationThrow();
-            if (IsDisposed) return;
-            _playAnim = results.Item2[0].Result;
-            _idleAnim = results.Item2[1].Result;
+            if (IsDisposed || results.Item1 || results.Item2 == null) return;
+            _playAnim = results.Item2[0]?.Result;
+            _idleAnim = results.Item2[1]?.Result;
             // Drives the wait before the pop in PlayCor.
-            _playClipLength = _playAnim.length;
+            if (_playAnim != null) _playClipLength = _playAnim.length;
         }
 
         protected override IEnumerator PlayCor(Vector3 pos, Action finish)
