@@ -140,7 +140,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
                                             },
                                             _ => new UniTask<IRes<AnimationClip>>[2]
                                         }).SuppressCancellationThrow()).Item2;
-            if (IsDisposed)
+            if (IsDisposed || iRes[0] == null)
             {
                 return;
             }

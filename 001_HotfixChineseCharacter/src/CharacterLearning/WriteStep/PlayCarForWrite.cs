@@ -140,7 +140,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
             var tuple = result.Item2;
             // The object may be disposed while loading. Returning here leaves the clip fields
             // unassigned.
-            if (IsDisposed)
+            if (IsDisposed || tuple[0] == null)
             {
                 return;
             }

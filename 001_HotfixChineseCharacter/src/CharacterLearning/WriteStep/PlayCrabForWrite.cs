@@ -238,7 +238,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
             }
 
             var _res = await UniTask.WhenAll(list).SuppressCancellationThrow();
-            if (IsDisposed) return;
+            if (IsDisposed || _res.Item2[0] == null) return;
             // Index 0 is the play clip and index 1 the idle clip; _playClipLength drives the waits
             // in PlayCor.
             _playAnim = _res.Item2[0].Result;

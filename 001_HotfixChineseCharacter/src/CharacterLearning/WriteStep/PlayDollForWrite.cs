@@ -95,7 +95,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
             // IsDisposed check keeps a view torn down during loading from touching fields.
             var ress = await UniTask.WhenAll(tasks).SuppressCancellationThrow();
             var cks = ress.Item2;
-            if (IsDisposed)
+            if (IsDisposed || cks[0] == null)
                 return;
             _playAnim = cks[0].Result;
             _idleAnim = cks[1].Result;

@@ -110,7 +110,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
             if (IsDisposed) return;
             // Only the first result is checked, and the idle clip is assumed to load with the play
             // clip.
-            if (res[0].IsLoaded)
+            if (res[0] != null && res[0].IsLoaded)
             {
                 _playAnim = res[0].Result;
                 _idleAnim = res[1].Result;

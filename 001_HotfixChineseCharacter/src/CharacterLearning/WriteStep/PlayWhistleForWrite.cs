@@ -115,7 +115,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
             }
             var res = await UniTask.WhenAll(loadTask).SuppressCancellationThrow();
             // Only the first result is checked; the idle clip is assumed to load alongside it.
-            if (IsDisposed || !res.Item2[0].IsLoaded) return;
+            if (IsDisposed || res.Item2[0] == null || !res.Item2[0].IsLoaded) return;
             _playAnim = res.Item2[0].Result;
             _idleAnim = res.Item2[1].Result;
             // Used later as the wait time so the animator is hidden only after the play clip
