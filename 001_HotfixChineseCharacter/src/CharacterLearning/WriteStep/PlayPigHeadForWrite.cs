@@ -95,7 +95,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
             var result = res.Item2;
             // Only the first result is checked, so the idle clip is taken on the assumption that
             // both loads succeeded together.
-            if (!result[0].IsLoaded)
+            if (result == null || result[0] == null || !result[0].IsLoaded)
             {
                 return;
             }
