@@ -188,7 +188,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
             }
             // SetLink ties the tween to the bar's object, so the tween ends when that object is
             // destroyed.
-            _view.ToysUI_RectTransform.DOMove(_showUIPos, 0.3f, false).SetEase(Ease.OutBack).SetLink(_view.ToysUI);
+            _view.ToysUI_RectTransform.DOLocalMove(_showUIPos, 0.3f, false).SetEase(Ease.OutBack).SetLink(_view.ToysUI);
         }
 
         public void HideUI()
@@ -196,7 +196,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
             // Kills any running show tween so the hide does not fight it; the one second delay
             // leaves the last toy in view.
             _view.ToysUI_RectTransform.DOKill();
-            _view.ToysUI_RectTransform.DOMove(_showUIPos - Vector3.up * 800, 0.3f, false).SetDelay(1).SetEase(Ease.OutBack).SetLink(_view.ToysUI);
+            _view.ToysUI_RectTransform.DOLocalMove(_showUIPos - Vector3.up * 800, 0.3f, false).SetDelay(1).SetEase(Ease.OutBack).SetLink(_view.ToysUI);
         }
 
 
