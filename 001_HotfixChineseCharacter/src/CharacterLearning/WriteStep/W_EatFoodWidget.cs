@@ -272,9 +272,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
                     }
                 }
                 // When strokes are at least the number of types, the shuffle-without-repeat path
-                // in GetItemType handles the selection. In that case _roundAllTypes stays empty.
+                // in GetItemType handles the selection. In that case _roundAllTypes only holds the
+                // shuffled order, so later strokes skip this setup.
                 if (_totalStrokeCount >= _eatTypeIndexes.Length)
                 {
+                    _roundAllTypes.AddRange(_eatTypeIndexes);
                     return true;
                 }
                 _eatTypeIndexes = _eatTypeIndexes.OutOfOrder();
