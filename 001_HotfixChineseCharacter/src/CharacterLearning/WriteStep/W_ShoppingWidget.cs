@@ -260,11 +260,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
                 itemEndPos = shoppingTrolle.Find("道具").GetChild(_currentWriteTimes - 12).position;
             }
             Vector3[] vector = new Vector3[3];
-            vector[0] = item.position;
-            vector[2] = itemEndPos;
+            vector[0] = itemEndPos;
             // The control point lies three quarters of the way from start to slot, raised one
             // unit, so the item arcs over the cart.
-            vector[1] = (vector[2] - vector[0]) * 0.75f + vector[0] + Vector3.up;
+            vector[1] = (itemEndPos - item.position) * 0.75f + item.position + Vector3.up;
+            vector[2] = vector[1];
             DOVirtual.DelayedCall(0.7f, () =>
             {
                 // At 0.7 seconds the item drops back to layer 0; by then the 0.25 second scale and
