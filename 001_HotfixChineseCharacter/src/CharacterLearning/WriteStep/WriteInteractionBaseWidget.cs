@@ -572,6 +572,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
                 tfGo.name = _pageItemTfs[i].gameObject.name;
                 tfGo.transform.SetSiblingIndex(i);
                 allChildren.Add(tfGo.transform);
+                GameObject.Destroy(_pageItemTfs[i].gameObject);
             }
             _pageItemTfs.Clear();
             _pageItemTfs.AddRange(allChildren);
