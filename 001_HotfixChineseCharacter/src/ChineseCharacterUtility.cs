@@ -252,7 +252,7 @@ namespace Hotfix.ChineseCharacter
                 {
                     eventData.position = UnityEngine.InputSystem.Touchscreen.current.primaryTouch.position.value;
                 }
-                else
+                else if (Input.touchCount > 0)
                 {
                     eventData.position = Input.GetTouch(0).position;
                 }
@@ -265,7 +265,8 @@ namespace Hotfix.ChineseCharacter
 #else
 				try
 				{
-					eventData.position = Input.GetTouch(0).position;
+					if (Input.touchCount > 0)
+						eventData.position = Input.GetTouch(0).position;
 				}
 				catch (Exception ex)
 				{
