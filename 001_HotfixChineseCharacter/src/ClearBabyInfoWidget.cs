@@ -80,8 +80,7 @@ namespace Hotfix.ChineseCharacter
             // 已学习字数以接口返回为准，当前选中的宝宝取本地记录与接口返回中的较大值
             _learnedtext = info.LearnedWordCount;
             // The card is reset to unselected before the learned count is adjusted. For the
-            // currently chosen baby, the label drawn here can therefore show the server count
-            // until the next SetChoose call.
+            // currently chosen baby, the label is redrawn once the larger local count is applied.
             SetChoose(false);
             gameObject.SetActive(true);
             if (info.BabyID != _gameProxy.ChooseBabyId) return;
@@ -91,6 +90,7 @@ namespace Hotfix.ChineseCharacter
             if (_learnedtext < storageCommonDataProxy.GetLearnedWordsCount())
             {
                 _learnedtext = storageCommonDataProxy.GetLearnedWordsCount();
+                SetChoose(false);
             }
         }
 
