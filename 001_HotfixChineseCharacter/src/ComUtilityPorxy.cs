@@ -68,10 +68,18 @@ namespace Hotfix.ChineseCharacter
                     return;
                 }
                 
-                obj = Babybus.Uno.BBJson.Deserialize(obj.AsString());
+                try
+                {
+                    obj = Babybus.Uno.BBJson.Deserialize(obj.AsString());
+                }
+                catch (Exception e)
+                {
+                    UnityEngine.Debug.LogException(e);
+                    return;
+                }
             }
 
-            if (!obj.IsDictionary)
+            if (obj == null || !obj.IsDictionary)
             {
                 return;
             }
@@ -133,10 +141,18 @@ namespace Hotfix.ChineseCharacter
                     return;
                 }
                 
-                obj = Babybus.Uno.BBJson.Deserialize(obj.AsString());
+                try
+                {
+                    obj = Babybus.Uno.BBJson.Deserialize(obj.AsString());
+                }
+                catch (Exception e)
+                {
+                    UnityEngine.Debug.LogException(e);
+                    return;
+                }
             }
 
-            if (!obj.IsDictionary)
+            if (obj == null || !obj.IsDictionary)
             {
                 return;
             }
