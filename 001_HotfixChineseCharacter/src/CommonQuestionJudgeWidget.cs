@@ -15,6 +15,7 @@ namespace Hotfix.ChineseCharacter
     {
         private string _readSound;
         private List<string> _wordList;
+        private bool _isPlayingQution;
 
         public override void Init(Table.WordLibrary currentCharacterData, List<string> wordList)
         {
@@ -46,6 +47,15 @@ namespace Hotfix.ChineseCharacter
         }
 
         /// <summary>
+        /// While the prompt sequence is still playing, a tap neither cancels nor restarts it.
+        /// </summary>
+        public override UniTask WaitPlayTitleVoice(bool isGuide = false)
+        {
+            if (_isPlayingQution) return UniTask.CompletedTask;
+            return base.WaitPlayTitleVoice(isGuide);
+        }
+
+        /// <summary>
         /// _clipLength is preset to 2.5 seconds; the base class blocks taps for that long.
         /// </summary>
         protected override bool PlayClickAudio()
@@ -64,26 +74,34 @@ namespace Hotfix.ChineseCharacter
         /// </summary>
         async UniTaskVoid PlayQution()
         {
-            var xiaoPengYouClip = Audio.Voice.Play("commonsegaddition.seg/audio/voice/vboss01028.ogg", false);
-            bool isCanceled = await UniTask.DelaySeconds(xiaoPengYouClip.Length, cancellationToken: _cancellationTokenSource.Token)
-                .SuppressCancellationThrow();
-            if (isCanceled || IsDisposed) return;
+            _isPlayingQution = true;
+            try
+            {
+                var xiaoPengYouClip = Audio.Voice.Play("commonsegaddition.seg/audio/voice/vboss01028.ogg", false);
+                bool isCanceled = await UniTask.DelaySeconds(xiaoPengYouClip.Length, cancellationToken: _cancellationTokenSource.Token)
+                    .SuppressCancellationThrow();
+                if (isCanceled || IsDisposed) return;
 
-            float clickVoiceLength = 0;
-            if (_clickAudioClip != null)
-                clickVoiceLength = CharacterVoice.Play(_clickAudioClip.name, _clickAudioClip).Length;
+                float clickVoiceLength = 0;
+                if (_clickAudioClip != null)
+                    clickVoiceLength = CharacterVoice.Play(_clickAudioClip.name, _clickAudioClip).Length;
 
-            isCanceled = await UniTask.DelaySeconds(clickVoiceLength, cancellationToken: _cancellationTokenSource.Token)
-                .SuppressCancellationThrow();
-            if (isCanceled || IsDisposed) return;
+                isCanceled = await UniTask.DelaySeconds(clickVoiceLength, cancellationToken: _cancellationTokenSource.Token)
+                    .SuppressCancellationThrow();
+                if (isCanceled || IsDisposed) return;
 
-            var fangJingLiManClip = Audio.Voice.Play("commonsegaddition.seg/audio/voice/vboss01029.ogg", false);
-            isCanceled = await UniTask.DelaySeconds(fangJingLiManClip.Length, cancellationToken: _cancellationTokenSource.Token)
-                .SuppressCancellationThrow();
-            if (isCanceled || IsDisposed) return;
+                var fangJingLiManClip = Audio.Voice.Play("commonsegaddition.seg/audio/voice/vboss01029.ogg", false);
+                isCanceled = await UniTask.DelaySeconds(fangJingLiManClip.Length, cancellationToken: _cancellationTokenSource.Token)
+                    .SuppressCancellationThrow();
+                if (isCanceled || IsDisposed) return;
 
-            // Total length of the sequence, for example 1.2 + 0.8 + 1.5 = 3.5 seconds.
-            _clipLength = xiaoPengYouClip.Length + clickVoiceLength + fangJingLiManClip.Length;
+                // Total length of the sequence, for example 1.2 + 0.8 + 1.5 = 3.5 seconds.
+                _clipLength = xiaoPengYouClip.Length + clickVoiceLength + fangJingLiManClip.Length;
+            }
+            finally
+            {
+                _isPlayingQution = false;
+            }
         }
         #endregion
 

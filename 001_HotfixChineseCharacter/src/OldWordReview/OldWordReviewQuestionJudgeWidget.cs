@@ -16,6 +16,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
     {
         private string _readSound;
         private System.Collections.Generic.List<string> _wordList;
+        private bool _isPlayingQution;
 
         public override void InitData(WordLibrary currentCharacterData)
         {
@@ -104,6 +105,14 @@ namespace Hotfix.ChineseCharacter.OldWordReview
             }
         }
         /// <summary>
+        /// While the prompt sequence is still playing, a tap neither cancels nor restarts it.
+        /// </summary>
+        public override UniTask WaitPlayTitleVoice()
+        {
+            if (_isPlayingQution) return UniTask.CompletedTask;
+            return base.WaitPlayTitleVoice();
+        }
+        /// <summary>
         /// Returns false without playing when the prompt clip has not loaded; _clipLength keeps the
         /// 2.1 s estimate until PlayQution finishes.
         /// </summary>
@@ -125,32 +134,40 @@ namespace Hotfix.ChineseCharacter.OldWordReview
         /// </summary>
         private async UniTaskVoid PlayQution()
         {
-            var firstLength = Audio.Voice.Play(R.Main.OldWordReview.oldwordreviewcommon_seg.audio.voice.vboss01028_ogg).Length;
-            var a = await UniTask.DelaySeconds(firstLength, false, PlayerLoopTiming.Update, _cancellationTokenSource.Token).SuppressCancellationThrow();
+            _isPlayingQution = true;
+            try
             {
-                if (a || IsDisposed)
-                    return;
-                var secondLength = 0f;
-                if (_titleVoiceClip != null)
+                var firstLength = Audio.Voice.Play(R.Main.OldWordReview.oldwordreviewcommon_seg.audio.voice.vboss01028_ogg).Length;
+                var a = await UniTask.DelaySeconds(firstLength, false, PlayerLoopTiming.Update, _cancellationTokenSource.Token).SuppressCancellationThrow();
                 {
-                    secondLength = Audio.CharacterVoice.Play(_titleVoiceClip.name, _titleVoiceClip).Length;
-                }
-                
-                var b = await UniTask.DelaySeconds(secondLength, false, PlayerLoopTiming.Update, _cancellationTokenSource.Token).SuppressCancellationThrow();
-                {
-                    if (b || IsDisposed)
+                    if (a || IsDisposed)
                         return;
-                    
-                    var thirdLength = Audio.Voice.Play(R.Main.OldWordReview.oldwordreviewcommon_seg.audio.voice.vboss01029_ogg).Length;
-                    var c = await UniTask.DelaySeconds(thirdLength, false, PlayerLoopTiming.Update, _cancellationTokenSource.Token).SuppressCancellationThrow();
+                    var secondLength = 0f;
+                    if (_titleVoiceClip != null)
                     {
-                        if (c || IsDisposed)
+                        secondLength = Audio.CharacterVoice.Play(_titleVoiceClip.name, _titleVoiceClip).Length;
+                    }
+                
+                    var b = await UniTask.DelaySeconds(secondLength, false, PlayerLoopTiming.Update, _cancellationTokenSource.Token).SuppressCancellationThrow();
+                    {
+                        if (b || IsDisposed)
                             return;
+                    
+                        var thirdLength = Audio.Voice.Play(R.Main.OldWordReview.oldwordreviewcommon_seg.audio.voice.vboss01029_ogg).Length;
+                        var c = await UniTask.DelaySeconds(thirdLength, false, PlayerLoopTiming.Update, _cancellationTokenSource.Token).SuppressCancellationThrow();
+                        {
+                            if (c || IsDisposed)
+                                return;
                      
-                        // Set only after all three parts finish, e.g. 1.5 + 0.8 + 1.2 gives 3.5 s.
-                        _clipLength = firstLength + secondLength + thirdLength;
+                            // Set only after all three parts finish, e.g. 1.5 + 0.8 + 1.2 gives 3.5 s.
+                            _clipLength = firstLength + secondLength + thirdLength;
+                        }
                     }
                 }
+            }
+            finally
+            {
+                _isPlayingQution = false;
             }
         }
 
