@@ -308,15 +308,17 @@ namespace Hotfix.ChineseCharacter
                         videoUrl = data["videoUrl"].AsString();
                     }
                     
-                    // Loading starts before functionSwitch is read, so the media begins loading
-                    // even when the switch ends up hiding the entry.
-                    CheckLoadVieo(videoUrl, picUrl);
-                    
+                    // Loading starts only after functionSwitch has turned the entry on.
                     if (data.ContainsKey("functionSwitch"))
                     {
                         // Only the exact value 1 turns the entry on. A missing key falls through
                         // to false.
-                        return data["functionSwitch"].AsInt() == 1;
+                        if (data["functionSwitch"].AsInt() == 1)
+                        {
+                            CheckLoadVieo(videoUrl, picUrl);
+                            return true;
+                        }
+                        return false;
                     }
                 }
                 catch (System.Exception e)
