@@ -55,6 +55,7 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
     private bool _isWait = false;
     private bool _isShowFlower = false;
     private bool _isHidePauseButton = false;
+    private bool _isShowed = false;
 
     private Sequence _cardAnim;
     private Tween _delayTween;
@@ -96,6 +97,7 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
     private void ShowButton()
     {
       _isWait = false;
+      _isHidePauseButton = false;
       // If the button is already marked as shown it may still be snapped off screen, so it is only
       // repositioned.
       if (_isShowingButton)
@@ -122,7 +124,11 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
         _isShowingButton = false;
         if (isSnap)
         {
-          IsHidePauseButton(true);
+          _isHidePauseButton = true;
+          if (_isShowed)
+          {
+            IsHidePauseButton(true);
+          }
           return;
         }
         _view.Pause.GetComponent<RectTransform>().DOAnchorPosY(_oriAnchoredPosY + 180f, 0.3f).SetLink(_view.Pause);
@@ -190,6 +196,7 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
       // Read after safe-area adaptation so the shown position includes the adapted offset.
       // ShowButton and IsHidePauseButton measure from this value.
       _oriAnchoredPosY = _view.Pause.GetComponent<RectTransform>().anchoredPosition.y;
+      _isShowed = true;
       // A snap hide requested before the view was shown is applied now, once the original position
       // is known.
       if (_isHidePauseButton)
@@ -245,7 +252,7 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
       // The button starts out visible, so CheckIsClick accepts presses before any show notice
       // arrives.
       _isShowingButton = true;
-      _view.Pause_Button.onClick.AddListener(ClickPause);
+      _view.Pause_Button.onClick.AddListener(CheckIsClick);
       _view.Continue_Button.onClick.AddListener(ContinueClick);
       
       _isTV = ChineseCharacterUtility.IsTV();
@@ -393,15 +400,15 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
       {
         return;
       }
-      // The flag is set before the session check, so a Back refused during a scene transition
-      // stays blocked for good.
-      _isBack = true;
+      // The flag is set after the session check, so a Back refused during a scene transition
+      // can be pressed again later.
       XPI.Log.Info("点击返回", Color.magenta);
       if (Scene.HasSession)
       {
         Log.Info("当前场景跳转未结束,忽略Back请求");
         return;
       }
+      _isBack = true;
       Sendsharjah();
       _delayTween?.Kill();
       // Timescale and audio are restored through ResetProperty before the scene load, so the next
@@ -431,7 +438,7 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
       if (_gameProxy.curCourseType == SchoolLevelModule.识字课)
       {
         // The module is reported only if the opener passed it at data[2].
-        if (_view.data.Length > 2)
+        if (_view.data != null && _view.data.Length > 2)
         {
           SharjahEventProxy.SchoolChineseModule schoolChineseModule = (SharjahEventProxy.SchoolChineseModule)_view.data[2];
           if (schoolChineseModule == SharjahEventProxy.SchoolChineseModule.字)
@@ -502,6 +509,11 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
       // Timescale is reset here too, so removing the mediator while paused does not leave the game
       // frozen.
       Time.timeScale = 1;
+      if (_isTV)
+      {
+        RemoteControlManager.Caster.Remove("HandlePress", new Action<object>(OnPressTVButton));
+        RemoteControlManager.Caster.Remove("HandleRelease", new Action<object>(OnReleaseTVButton));
+      }
       if (_isTV || ChineseCharacterUtility.IsOpenBackButton())
       {
         App.Main.EscapeHandler.UnRegisterHandler(OnPressEscape);
