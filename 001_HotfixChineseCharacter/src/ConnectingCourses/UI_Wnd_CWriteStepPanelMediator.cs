@@ -223,6 +223,10 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
 		async void ReadyForCombineWrite(string character, bool isShow = false)
 		{
 			_character = character;
+			if (await UniTask.WaitUntil(() => _writeCombineW != null, cancellationToken: Token).SuppressCancellationThrow())
+			{
+				return;
+			}
 			_wordLibrary = Finder.Get<WordLibrary>(_character);
 			// Pinyin is shown only for characters that are in the word library and marked as
 			// example characters; all others get an empty line.
@@ -280,6 +284,7 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
 			_view.Panel_RectTransform.anchoredPosition3D = _hidePos;
 			if (isShow)
 			{
+				_view.Panel_RectTransform.localScale = _oriScale;
 				 _view.Panel_RectTransform.DOAnchorPos3D(_oriPos, 0.5f).SetLink(_view.Panel)
 					.OnComplete(() =>
 					{
@@ -315,6 +320,7 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
 			if (isShow)
 			{
 				_view.Panel_RectTransform.anchoredPosition3D = _oriPos;
+				_view.Panel_RectTransform.localScale = _oriScale;
 				if (_writeCombineW != null)
 				{
 					_writeCombineW.isCanWriting = true;
