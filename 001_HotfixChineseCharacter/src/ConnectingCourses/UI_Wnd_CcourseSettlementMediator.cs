@@ -141,8 +141,10 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
             _sharjahEventProxy.SendSchoolLevelOver(_gameProxy.curEntryCourseId, SchoolLevelModule.识字课, SharjahEventProxy.FinishInfo.完成);
             _sharjahEventProxy.SendSchoolChineseOver(_gameProxy.curEntryCourseId, SharjahEventProxy.SchoolChineseModule.写字专项, SharjahEventProxy.FinishInfo.完成, "");
             _view.Characters.SetActive(true);
-            // With no character array in data, both item arrays stay unset, which
+            // With no character array in data, both item arrays stay empty, which
             // ShowCompleteEffect needs when it reads _characterItems.
+            _characterItems = new GameObject[0];
+            _floawerItems = new GameObject[0];
             if (_view.data.Length > 1)
             {
                 _characters = (string[])_view.data[1];
