@@ -104,8 +104,8 @@ namespace Hotfix.ChineseCharacter
                     _proxy.curTex = _proxy.nextTex;
                     _proxy.nextTex = writeStepProxy.GetBookPageTex();
                     // SetBook dereferences _book, which PreLoadScence fills asynchronously; a page
-                    // texture that arrives before the book prefab has loaded reaches SetBook while
-                    // _book is still null.
+                    // texture that arrives before the book prefab has loaded is applied by
+                    // PreLoadScence once the book exists.
                     SetBook();
                     break;
                 case ConnectingCoursesWriteCmds.SKIP_LEARNING_STEP:
@@ -237,11 +237,19 @@ namespace Hotfix.ChineseCharacter
             if (null != bookRes.Result && false == Destroyed)
             {
                 _book = UnityEngine.Object.Instantiate(bookRes.Result);
+                if (null != _proxy.nextTex)
+                {
+                    SetBook();
+                }
             }
         }
 
         private void SetBook()
         {
+            if (null == _book)
+            {
+                return;
+            }
             var rightSkinRender = _book.transform.GetChild(0).Find("书页_右").GetComponent<SkinnedMeshRenderer>();
             var leftSkinRender = _book.transform.GetChild(0).Find("书页_左").GetComponent<SkinnedMeshRenderer>();
             rightSkinRender.materials[0].mainTexture = _proxy.nextTex;
