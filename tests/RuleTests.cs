@@ -376,4 +376,30 @@ namespace Tests
             Assert.Same(points[5], hairs[3].transform.parent);
         }
     }
+
+    public class OldVersionDataRuleTests
+    {
+        /// <summary>An old save file that cannot be decoded is left in place, and the conversion
+        /// still goes on to its end.</summary>
+        [Fact]
+        public void AnUnreadableOldSaveFileDoesNotStopTheConversion()
+        {
+            Domain.Start();
+            var folder = Path.Combine(Application.persistentDataPath, "savedatas");
+            var file = Path.Combine(folder, "guest_commonData");
+            Directory.CreateDirectory(folder);
+            File.WriteAllBytes(file, new byte[] { 1, 2, 3 });
+            try
+            {
+                var log = Domain.Logged(() => AppCore.Facade.SendNotification("appcmd_corvert_old_version_data", new object[0]));
+
+                Assert.Contains("游客转换拆字表版本数据", log);
+                Assert.True(File.Exists(file));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+    }
 }

@@ -112,7 +112,7 @@ namespace Hotfix.ChineseCharacter
             }
             var bytes = LoadFile(path);
             string str = Encoding.UTF8.GetString(bytes);
-            // A failed read returns null, which makes GetString throw; an empty file is left in
+            // A failed read returns empty bytes; such a file, like an empty one, is left in
             // place.
             if (string.IsNullOrEmpty(str))
             {
@@ -244,12 +244,13 @@ namespace Hotfix.ChineseCharacter
                     {
                         val = XXTEA.Decrypt(val, _oldKey);
                     }
-                    return val;
+                    return val ?? new byte[0];
                 }
                 catch (Exception e)
                 {
-                    // On any read or decrypt error the error is logged and null is returned.
+                    // On any read or decrypt error the error is logged and empty bytes are returned.
                     XPI.Log.Error(e.Message);
+                    return new byte[0];
                 }
             }
             return null;
