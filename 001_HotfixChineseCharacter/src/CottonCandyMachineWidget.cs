@@ -216,6 +216,7 @@ namespace Hotfix.ChineseCharacter
             
             // The looping machine sound is kept in a field because it never ends by itself. Reset
             // and OnDispose stop it.
+            _loopAudio?.Stop(false, true);
             _loopAudio = Sound.Play("readstepcottoncandymachine.seg/audio/sound/sfxcgdu019.ogg", new PlayOptions
             {
                 Loop = true
@@ -501,7 +502,11 @@ namespace Hotfix.ChineseCharacter
             {
                 for (int i = 0; i < CottonCandyPoint.transform.childCount; i++)
                 {
-                    Object.Destroy(CottonCandyPoint.transform.GetChild(i).gameObject);
+                    var child = CottonCandyPoint.transform.GetChild(i).gameObject;
+                    if (child != InstanceEffect)
+                    {
+                        Object.Destroy(child);
+                    }
                 }
             }
         }
