@@ -356,9 +356,9 @@ namespace Hotfix.ChineseCharacter
         
         private async UniTask<bool> WaitWithCancellation(float delay)
         {
-            // True means the delay was cancelled, not that it timed out; callers stop on true.
-            var isTimeout = await UniTask.Delay(TimeSpan.FromSeconds(delay)).SuppressCancellationThrow();
-            return isTimeout;
+            // True means the delay was cancelled or the step was left, not that it timed out; callers stop on true.
+            var isTimeout = await UniTask.Delay(TimeSpan.FromSeconds(delay), cancellationToken: Token).SuppressCancellationThrow();
+            return isTimeout || Destroyed || !_isInWriteStep;
         }
         
         private async UniTask PlayWord()
