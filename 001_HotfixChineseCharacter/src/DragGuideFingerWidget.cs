@@ -27,6 +27,7 @@ namespace Hotfix.ChineseCharacter
         private AnimationClip _fingerDownAnim;
         private Tweener _tweener;
         private CoroutineID _loopShowCor;
+        private int _guideDragId;
         
         private GameObject _dragTrailEffect;
 
@@ -63,6 +64,7 @@ namespace Hotfix.ChineseCharacter
         {
             if (ignoreIsGuiding && this.gameObject.activeSelf)
                 return;
+            var id = ++_guideDragId;
             // Stops the previous move tween so it cannot pull the finger away from the new start
             // point.
             _tweener?.Kill();
@@ -77,12 +79,12 @@ namespace Hotfix.ChineseCharacter
             // The widget may be disposed while the clip loads, so it is checked again before
             // playing.
             await LoadAnimation().SuppressCancellationThrow();
-            if (IsDisposed)
+            if (IsDisposed || id != _guideDragId)
                 return;
 
             var state = DragImage_AnimancerComponent.Play(_fingerDownAnim);
             // HideGuide deactivates the object, which ends this loop on its next check.
-            while (!IsDisposed && gameObject != null && gameObject.activeInHierarchy)
+            while (!IsDisposed && gameObject != null && gameObject.activeInHierarchy && id == _guideDragId)
             {
                 if (IsDisposed)
                     return;
@@ -91,7 +93,7 @@ namespace Hotfix.ChineseCharacter
                 // Holds the finger at the start for 0.8s while the press animation replays from
                 // frame zero.
                 await UniTask.Delay(TimeSpan.FromSeconds(0.8f), false, PlayerLoopTiming.Update).SuppressCancellationThrow();
-                if (IsDisposed || !gameObject.activeInHierarchy)
+                if (IsDisposed || !gameObject.activeInHierarchy || id != _guideDragId)
                     return;
                 _tweener = transform.DOMove(to, duration);
                 _tweener.SetLink(gameObject);
@@ -106,6 +108,7 @@ namespace Hotfix.ChineseCharacter
         /// </summary>
         public async void GuideDragPath(Vector3[] path)
         {
+            var id = ++_guideDragId;
             _tweener?.Kill();
             transform.position = path[0];
             gameObject.SetActive(true);
@@ -113,18 +116,18 @@ namespace Hotfix.ChineseCharacter
             var duration = path.Length * 0.25f;
 
             await LoadAnimation().SuppressCancellationThrow();
-            if (IsDisposed)
+            if (IsDisposed || id != _guideDragId)
                 return;
 
             var state = DragImage_AnimancerComponent.Play(_fingerDownAnim);
-            while (!IsDisposed && gameObject != null && gameObject.activeInHierarchy)
+            while (!IsDisposed && gameObject != null && gameObject.activeInHierarchy && id == _guideDragId)
             {
                 if (IsDisposed)
                     return;
                 transform.position = path[0];
                 state.NormalizedTime = 0;
                 await UniTask.Delay(TimeSpan.FromSeconds(0.8f), false, PlayerLoopTiming.Update).SuppressCancellationThrow();
-                if (IsDisposed || !gameObject.activeInHierarchy)
+                if (IsDisposed || !gameObject.activeInHierarchy || id != _guideDragId)
                     return;
                 _tweener = transform.DOPath(path, duration);
                 _tweener.SetLink(gameObject);
