@@ -280,12 +280,18 @@ namespace Hotfix.ChineseCharacter
         }
 
         /// <summary>
-        /// The create path checks only the maximum length, not emptiness, so an empty nickname is
-        /// passed through to _creatCallback.
+        /// The create path checks the nickname for emptiness and maximum length before it is
+        /// passed to _creatCallback.
         /// </summary>
         private void OnClickAddNewBabyBtn()
         {
             var nickNameText = NikeName_Input.text;
+            if (string.IsNullOrEmpty(nickNameText))
+            {
+                AppCore.Facade.SendNotification("appcmd_skip_show_toast", "昵称不能为空");
+                return;
+            }
+
             if (nickNameText.Length > 9)
             {
                 AppCore.Facade.SendNotification("appcmd_skip_show_toast", "昵称长度不能超过9个字符");
