@@ -162,7 +162,7 @@ namespace Hotfix.ChineseCharacter.FinalFight
             // hits are ignored while it is airborne because Hit returns early when _isJump is set.
             if (_monsterHeart == 2)
             {
-                _defensePartManager.DestroyAll();
+                _defensePartManager?.DestroyAll();
                 StopMove();
                 await JumpOut();
                 await JumpIn();
