@@ -28,6 +28,7 @@ namespace Hotfix.ChineseCharacter
         protected override void OnDispose()
         {
             base.OnDispose();
+            AppCore.Caster.Remove(READY, Ready);
         }
     }
 }

@@ -44,6 +44,7 @@ namespace Hotfix.ChineseCharacter
 
         protected override void OnDispose()
         {
+            AppCore.Caster.Remove(READY, Ready);
         }
     }
 }

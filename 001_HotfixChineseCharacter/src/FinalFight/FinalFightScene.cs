@@ -26,6 +26,9 @@ namespace Hotfix.ChineseCharacter.FinalFight
             AppCore.Caster.Add(READY, Ready);
         }
 
-        protected override void OnDispose() {}
+        protected override void OnDispose()
+        {
+            AppCore.Caster.Remove(READY, Ready);
+        }
     }
 }

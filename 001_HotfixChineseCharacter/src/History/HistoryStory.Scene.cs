@@ -38,6 +38,7 @@ namespace Hotfix.ChineseCharacter.History
 
         protected override void OnDispose()
         {
+            AppCore.Caster.Remove(READY, Ready);
         }
     }
 }

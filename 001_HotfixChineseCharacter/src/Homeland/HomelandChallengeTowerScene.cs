@@ -29,6 +29,6 @@ namespace Hotfix.ChineseCharacter.Homeland
             _autoReady = false;
             AppCore.Caster.Add(READY, Ready);
         }
-        protected override void OnDispose() { }
+        protected override void OnDispose() { AppCore.Caster.Remove(READY, Ready); }
     }
 }

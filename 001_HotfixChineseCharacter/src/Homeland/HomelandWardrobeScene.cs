@@ -30,6 +30,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         protected override void OnDispose()
         {
             base.OnDispose();
+            AppCore.Caster.Remove(READY, Ready);
         }
     }
 }

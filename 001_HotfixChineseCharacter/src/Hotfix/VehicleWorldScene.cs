@@ -129,6 +129,7 @@ namespace Hotfix.VehicleWorld
         protected override void OnDispose()
         {
             _isInScene = false;
+            AppCore.Caster.Remove(AppCore.SubAppID + "GameReady", Ready);
 
             if (_isNeedResetUnitySettings)
             {

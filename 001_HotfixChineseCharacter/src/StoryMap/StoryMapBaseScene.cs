@@ -37,5 +37,10 @@ namespace Hotfix.ChineseCharacter.StoryMap
             XPI.Log.Info("首次进入地图，调用音频引擎重置方法");
             AudioSettings.Reset(AudioSettings.GetConfiguration());
         }
+
+        protected override void OnDispose()
+        {
+            AppCore.Caster.Remove(READY, Ready);
+        }
     }
 }

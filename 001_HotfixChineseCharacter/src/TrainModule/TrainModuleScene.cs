@@ -28,6 +28,7 @@ namespace Hotfix.ChineseCharacter.TrainModule
 
         protected override void OnDispose()
         {
+            AppCore.Caster.Remove(READY, Ready);
         }
     }
 }

@@ -35,6 +35,7 @@ namespace Hotfix.ChineseCharacter.UnitExam
         protected override void OnDispose()
         {
             base.OnDispose();
+            AppCore.Caster.Remove(READY, Ready);
         }
     }
 }

@@ -25,12 +25,12 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         {
             // Scene stays unready until something broadcasts READY, so setup can finish first.
             _autoReady = false;
-            // Listener is not removed in OnDispose.
             AppCore.Caster.Add(READY,Ready);
         }
 
         protected override void OnDispose()
         {
+            AppCore.Caster.Remove(READY,Ready);
         }
     }
 }

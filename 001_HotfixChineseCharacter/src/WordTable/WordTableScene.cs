@@ -34,6 +34,7 @@ namespace Hotfix.ChineseCharacter.WordTable
 
         protected override void OnDispose()
         {
+            AppCore.Caster.Remove(READY, Ready);
         }
     }
 }
