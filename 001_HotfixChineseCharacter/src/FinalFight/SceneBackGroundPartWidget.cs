@@ -108,7 +108,7 @@ namespace Hotfix.ChineseCharacter.FinalFight
             {
                 return;
             }
-            if (!_dataProxy.isBenBen)
+            if (!_dataProxy.isBenBen && null != _turtleShellWidgets)
             {
                 for (int i = 0; i < _turtleShellWidgets.Count; i++)
                 {
