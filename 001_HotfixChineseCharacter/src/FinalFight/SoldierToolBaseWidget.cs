@@ -60,8 +60,11 @@ namespace  Hotfix.ChineseCharacter.FinalFight
         public void ShowTool()
         {
             _propsLightEffect.gameObject.SetActive(true);
-            // Moved back under the original parent. Its local pose is not reset here.
+            // Moved back under the original parent and restored to its original local pose.
             _propsLightDestroyEffect.transform.SetParent(_oriParent);
+            _propsLightDestroyEffect.transform.localPosition = _oriLocalPos;
+            _propsLightDestroyEffect.transform.localEulerAngles = _oriLocalEuler;
+            _propsLightDestroyEffect.transform.localScale = Vector3.one * _oriScale;
             _propsLightDestroyEffect.gameObject.SetActive(false);
         }
     }
