@@ -170,8 +170,10 @@ namespace Hotfix.ChineseCharacter.FinalFight
         /// </summary>
         public void ReliveSprite()
         {
-            // The target resets to full here, but _heartNum and _targetValSprite keep their old
-            // values, so later hits continue from those.
+            // The target resets to full here, and _heartNum and _targetValSprite reset with it, so
+            // later hits continue from a full bar.
+            _heartNum = _spriteHeartNum;
+            _targetValSprite = 0;
             _view.spriteHeartLineUI.GetComponent<RectTransform>().DOAnchorPosX(0, 0).SetLink(_view.spriteHeartLineUI);
         }
         
