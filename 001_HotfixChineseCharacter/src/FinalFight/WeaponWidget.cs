@@ -47,6 +47,7 @@ namespace Hotfix.ChineseCharacter.FinalFight
             // Kills tweens left on this transform so a reused weapon does not keep an earlier
             // flight.
             transform.DOKill();
+            _rotateT?.Kill();
             transform.SetParent(oriPos);
             transform.localPosition = Vector3.zero;
             // Zero duration makes the look-at snap at once.
