@@ -116,6 +116,7 @@ namespace Hotfix.ChineseCharacter
                 firecrackers[i].localEulerAngles = Vector3.zero;
                 firecrackers[i].localScale = Vector3.one;
 
+                firecrackers[i].GetChild(0).gameObject.SetActive(false);
                 firecrackers[i].gameObject.SetActive(true);
             }
 
