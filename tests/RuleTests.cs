@@ -105,6 +105,41 @@ namespace Tests
         }
     }
 
+    public class BabyInfoRuleTests
+    {
+        /// <summary>An account without babies yet gets an empty baby list; on the next start the
+        /// cached baby is none, and the login goes on to ask the native layer.</summary>
+        [Fact]
+        public void WithAnEmptyCachedBabyListTheLastBabyIsNone()
+        {
+            Domain.Start();
+            var gameProxy = AppCore.Facade.GetProxy<Hotfix.ChineseCharacter.GameProxy>(Hotfix.ChineseCharacter.GameProxy.NAME);
+            var cache = AppCore.DataSave.TValue(typeof(Hotfix.ChineseCharacter.BabyInfoResult));
+            var wasCached = AppCore.DataSave.Has("LastBabyInfo");
+            var cached = cache["LastBabyInfo"];
+            var current = gameProxy.BabyInfo;
+            try
+            {
+                gameProxy.SetBabyInfo(new Hotfix.ChineseCharacter.BabyInfoResult(
+                    Babybus.Uno.BBJson.Deserialize("{\"babyInfoList\":[]}")));
+
+                Assert.Null(gameProxy.GetLastBabyInfo());
+            }
+            finally
+            {
+                gameProxy.SetBabyInfo(current);
+                if (wasCached)
+                {
+                    cache["LastBabyInfo"] = cached;
+                }
+                else
+                {
+                    AppCore.DataSave.Delete("LastBabyInfo");
+                }
+            }
+        }
+    }
+
     public class SceneSwitchTests
     {
         [Fact]

@@ -568,7 +568,7 @@ namespace Hotfix.ChineseCharacter
             // children to pick from.
             BabyInfo = AppCore.DataSave.TValue(typeof(BabyInfoResult))["LastBabyInfo"] as BabyInfoResult ??
                        new BabyInfoResult();
-            return GetSelectedBaby();
+            return GetBabyCount() > 0 ? GetSelectedBaby() : null;
         }
 
         /// <summary>
@@ -1640,13 +1640,13 @@ namespace Hotfix.ChineseCharacter
         #region 精灵岛相关
 
         /// <summary>
-        /// Data whose version is not 2060 only gets the seed cart check. The seed conversion runs
-        /// only for version 2060.
+        /// Data already at version 2060 only gets the seed cart check. The seed conversion runs
+        /// only for older versions, which are then marked 2060.
         /// </summary>
         public void CheckVirsion()
         {
             Log.Info($"检查版本{_newHomelandDataProxy.NewHomelandData.virsion}", Color.green);
-            if (_newHomelandDataProxy.NewHomelandData.virsion != 2060)
+            if (_newHomelandDataProxy.NewHomelandData.virsion == 2060)
             {
                 CheckUnlockPlantingCar();
                 return;
@@ -1654,6 +1654,7 @@ namespace Hotfix.ChineseCharacter
 
             _newHomelandDataProxy.NewHomelandData.virsion = 2060;
             OldToNewHouseSeedData();
+            _newHomelandDataProxy.Save();
         }
 
         public bool HlHasFirstEnterMapSceneGuide()
