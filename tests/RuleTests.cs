@@ -138,6 +138,17 @@ namespace Tests
                 }
             }
         }
+
+        /// <summary>The native layer's baby list may carry only a status; status 1 with data is
+        /// got, as a result code 0 is.</summary>
+        [Fact]
+        public void ABabyListWithOnlyAStatusIsGot()
+        {
+            var info = new Hotfix.ChineseCharacter.GetHanZiBabyInfo(
+                Babybus.Uno.BBJson.Deserialize("{\"status\":\"1\",\"data\":{\"babyInfoList\":[]}}"));
+
+            Assert.True(info.IsGetSuccess());
+        }
     }
 
     public class SceneSwitchTests

@@ -49,7 +49,7 @@ namespace Hotfix.ChineseCharacter
         public bool IsGetSuccess()
         {
             // Either code counts as success, but Data must also be present.
-            return (ResultCode.Equals("0") || Status.Equals("1")) && Data != null;
+            return (ResultCode == "0" || Status == "1") && Data != null;
         }
     }
 }
