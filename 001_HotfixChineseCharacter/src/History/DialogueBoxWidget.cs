@@ -271,8 +271,8 @@ namespace Hotfix.ChineseCharacter.History
 
         public bool IsSpecialPunctuation(char symble)
         {
-            Regex reg = new Regex("‘“ ”’");
-            return char.IsPunctuation(symble) || reg.IsMatch(symble.ToString());
+            Regex reg = new Regex("[‘“”’]");
+            return reg.IsMatch(symble.ToString());
         }
 
         /// <summary>
