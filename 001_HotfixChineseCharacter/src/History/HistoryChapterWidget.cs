@@ -56,8 +56,8 @@ namespace Hotfix.ChineseCharacter.History
 
             HistoryStoryData historyStoryData = Finder.Get<HistoryStoryData>(checkpoint);
 
-            // A missing row leaves the previous texts in place, but historyStoryData is still
-            // dereferenced below for its CHECKPOINT.
+            // A missing row leaves the previous texts in place; the voice uses the checkpoint
+            // passed in.
             if (historyStoryData != null)
             {
                 _tipText.text = _fromText + historyStoryData.FromText;
@@ -79,7 +79,7 @@ namespace Hotfix.ChineseCharacter.History
             _backgroundImage.transform.DOScale(1, 0.5f).SetEase(Ease.OutBack).SetLink(_backgroundImage.gameObject);
             // The callback is stored after the voice load starts; the load is awaited, so it is
             // set before HideTitle can complete.
-            PlayTitleVoice(historyStoryData.CHECKPOINT);
+            PlayTitleVoice(checkpoint);
             _finishCallback = finishCallback;
         }
 
@@ -95,7 +95,7 @@ namespace Hotfix.ChineseCharacter.History
             var aClip = await AppCore.Res.LoadAsync<AudioClip>(voicePath, Token);
             // The widget may have been disposed while the clip loaded; touching its images then
             // would be unsafe.
-            if (IsDisposed)
+            if (IsDisposed || !_isPlaying)
             {
                 return;
             }
