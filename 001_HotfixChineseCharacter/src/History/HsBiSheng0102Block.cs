@@ -95,18 +95,20 @@ namespace Hotfix.ChineseCharacter.History
             // The fish change waits 1.3 s so the fireball lands first.
             AddTimeOut(() =>
             {
-                DOTween.To(() => _nextMatNumber, (x) =>
+                var transition = _nextMatNumber;
+                DOTween.To(() => transition, (x) =>
                     {
+                        transition = x;
                         _materialBlock.SetFloat("_Transitions", x);
                     }, _nextMatNumber + _matChangeFactor, 0.5f)
                     .SetLink(_view.GamePrefab.gameObject)
                     .OnUpdate(() =>
                     {
-                        // The setter writes the tweened value into the block, but this loop
-                        // overwrites it with _nextMatNumber before applying it to each fish.
+                        // The setter keeps the tweened value, and this loop writes it into the
+                        // block before applying it to each fish.
                         for (var i = 0; i < _fishs.Length; i++)
                         {
-                            _materialBlock.SetFloat("_Transitions", _nextMatNumber);
+                            _materialBlock.SetFloat("_Transitions", transition);
                             _fishs[i].SetPropertyBlock(_materialBlock);
                         }
                     });

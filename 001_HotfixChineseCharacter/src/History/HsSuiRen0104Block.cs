@@ -97,14 +97,13 @@ namespace Hotfix.ChineseCharacter.History
             // Delayed 1.3 s so the cooking starts after the 1 s flight has landed.
             AddTimeOut(() =>
             {
-                // The setter only writes the block; OnUpdate pushes it to every fish. It reads
-                // _nextMatNumber, already raised below, so the fish jump to the new value rather
-                // than blending.
-                DOTween.To(() => _nextMatNumber, x => { _materialBlock.SetFloat("_Transitions", x); }, _nextMatNumber + _matChangeFactor, 0.5f).SetLink(_view.GamePrefab.gameObject).OnUpdate(() =>
+                // The setter keeps the tweened value; OnUpdate pushes it to every fish.
+                var transition = _nextMatNumber;
+                DOTween.To(() => transition, x => { transition = x; _materialBlock.SetFloat("_Transitions", x); }, _nextMatNumber + _matChangeFactor, 0.5f).SetLink(_view.GamePrefab.gameObject).OnUpdate(() =>
                 {
                     for (int i = 0; i < _fishs.Length; i++)
                     {
-                        _materialBlock.SetFloat("_Transitions", _nextMatNumber);
+                        _materialBlock.SetFloat("_Transitions", transition);
                         _fishs[i].SetPropertyBlock(_materialBlock);
                     }
                 });
@@ -114,7 +113,7 @@ namespace Hotfix.ChineseCharacter.History
                 if (_currentRoundCount == RoundCount / 2)
                     _smellEffect.SetActive(true);
 
-                // Raised right after the tween starts, so the tween's start value is the old step.
+                // Raised right after the tween is made; the tween starts from the old step it keeps.
                 _nextMatNumber += _matChangeFactor;
                 
                 if (RoundCount == _currentRoundCount)
