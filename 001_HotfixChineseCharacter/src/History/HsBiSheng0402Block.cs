@@ -13,7 +13,7 @@ public class HsBiSheng0402Block : HsGameBaseBlock
     private readonly List<Transform> _bricks = new();
 
     /// <summary>
-    /// Depth offset from the scene camera, used as the z of the screen point so the converted point
+    /// Depth offset from the scene camera, negated to give the z of the screen point so the converted point
     /// sits at a set distance in front of the camera.
     /// </summary>
     private readonly float _dep = -10f;
@@ -80,7 +80,7 @@ public class HsBiSheng0402Block : HsGameBaseBlock
         Vector3 screenPos = AppCore.UI.UICamera.WorldToScreenPoint(item.Effect.position);
         // ScreenToWorldPoint reads z as distance from the camera; without it the point would land
         // at the camera.
-        screenPos.z = _sceneCamera.transform.position.z + _dep;
+        screenPos.z = -_dep;
         // 屏幕坐标转世界屏幕坐标
         Vector3 worldPos = _sceneCamera.ScreenToWorldPoint(screenPos);
 
