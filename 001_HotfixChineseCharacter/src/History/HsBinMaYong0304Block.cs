@@ -72,7 +72,7 @@ namespace Hotfix.ChineseCharacter.History
             // Fruit position goes from the UI camera to screen space, then back into the scene
             // camera's world at a depth of _relativeDep in front of it.
             Vector3 screenSpace = AppCore.UI.UICamera.WorldToScreenPoint(item.CurrentTool.position);
-            screenSpace.z = _sceneCamera.transform.position.z + _relativeDep;
+            screenSpace.z = _relativeDep;
             var worldRot = _sceneCamera.ScreenToWorldPoint(screenSpace);
             item.CurrentTool.gameObject.SetActive(false);
             // Round n fills the n-th child of "GameObject/水果", so that node needs at least
