@@ -161,7 +161,8 @@ namespace Hotfix.ChineseCharacter.History
                 GameObject shuiEffect = effect.transform.Find("Eff_02").gameObject;
                 // The water stream stays hidden until the bucket reaches the basin; the whole
                 // effect is switched through its parent, passed in as Effect.
-                shuiEffect.SetActive(false);
+                shuiEffect.SetActive(true);
+                effect.transform.parent.gameObject.SetActive(false);
 
                 ((HsBinMaYong0402ItemWidget)Items[index]).SetItem(shuiTong, shuiTong.Find("新汉字-水桶水001"), FindObjectInGame<Transform>("GameObject/土堆").GetChild(index), effect.transform.parent.gameObject);
             }
