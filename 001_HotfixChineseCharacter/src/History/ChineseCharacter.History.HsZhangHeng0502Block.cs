@@ -147,7 +147,7 @@ namespace Hotfix.ChineseCharacter.History
                     {
                         App.Main.EffectManager.HideHolders(_fastRunEffect.name, _fastRunEffect);
                         App.Main.EffectManager.ShowHolders(_fastRunEffect.name, _fastRunEffect);
-                        DOTween.To(() => 0, x => { _characterAni.SetFloat("RunSpeed", x); }, 1, .5f)
+                        DOTween.To(() => 0f, x => { _characterAni.SetFloat("RunSpeed", x); }, 1f, .5f)
                             .SetEase(Ease.InOutQuad).OnComplete(() => { _characterAni.SetTrigger("伸手"); })
                             .SetLink(_characterAni.gameObject);
                         PlayLoopRunSound(false, true);
@@ -214,7 +214,7 @@ namespace Hotfix.ChineseCharacter.History
             App.Main.EffectManager.HideHolders(_fastRunEffect.name, _fastRunEffect);
             // Mirrors the 0→1 ramp in OnAnswerRight, taking RunSpeed from 1 to 0 over the same
             // time as the move back.
-            DOTween.To(() => 1, x => { _characterAni.SetFloat("RunSpeed", x); }, 0, time)
+            DOTween.To(() => 1f, x => { _characterAni.SetFloat("RunSpeed", x); }, 0f, time)
                 .SetEase(Ease.InOutQuad).SetLink(_characterAni.gameObject);
             _characterAni.transform.DOBlendableLocalMoveBy(Vector3.right * -dis, time, false).SetEase(Ease.InOutQuad)
                 .OnComplete(() => { action?.Invoke(); }).SetLink(_characterAni.gameObject);

@@ -126,7 +126,7 @@ namespace Hotfix.ChineseCharacter.History
             Audio.Sound.Play("hscharacterbole.seg/audio/sound/bl0404001.ogg", true);
             // Ramps the animator "Speed" from 0 to 1 over 1 s; the slowdown later ramps it back to
             // 0.
-            DOTween.To(() => 0, x => _horceFistAnim.SetFloat("Speed", x), 1, 1f);
+            DOTween.To(() => 0f, x => _horceFistAnim.SetFloat("Speed", x), 1f, 1f);
             EffectManager.HideHolders(_horceFirstRunEffect.name, _horceFirstRunEffect);
             EffectManager.ShowHolders(_horceFirstQuickEffect.name, _horceFirstQuickEffect);
             if (_currentRoundCount < RoundCount)
@@ -139,7 +139,7 @@ namespace Hotfix.ChineseCharacter.History
                 Audio.Sound.GetInfo("hscharacterbole.seg/audio/sound/bl0404001.ogg")?.Stop(false, true);
                 EffectManager.HideHolders(_horceFirstQuickEffect.name, _horceFirstQuickEffect);
                 EffectManager.ShowHolders(_horceFirstRunEffect.name, _horceFirstRunEffect);
-                DOTween.To(() => 1, x => _horceFistAnim.SetFloat("Speed", x), 0, 1f);
+                DOTween.To(() => 1f, x => _horceFistAnim.SetFloat("Speed", x), 0f, 1f);
                 _horceFirst.DOLocalMoveX(_horceFirst.localPosition.x - _moveDistance, 1f).SetEase(Ease.OutCubic);
                 yield return Coro.Wait(1f);
                 // The base handler runs only after the horse is back in place, which keeps rounds
@@ -150,7 +150,7 @@ namespace Hotfix.ChineseCharacter.History
             {
                 // Final round: the first horse slows over the same 4 s that the second horse takes
                 // to reach the end point.
-                DOTween.To(() => 1, x => _horceFistAnim.SetFloat("Speed", x), 0, 4f);
+                DOTween.To(() => 1f, x => _horceFistAnim.SetFloat("Speed", x), 0f, 4f);
                 _horceSecond.DOMove(_endPoint.position, 4f);
                 yield return Coro.Wait(4f);
 

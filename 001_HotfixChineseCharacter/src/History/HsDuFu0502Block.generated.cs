@@ -112,7 +112,7 @@ public class HsDuFu0502Block : HsGameBaseBlock
                     App.Main.EffectManager.ShowHolders(_fastRunEffect.name, _fastRunEffect);
                     // Ramps RunSpeed from 0 to 1 over 0.5 s. SlowDown later ramps it back from 1
                     // to 0.
-                    DOTween.To(() => 0, x => { _characterAni.SetFloat("RunSpeed", x); }, 1, 0.5f).SetEase(Ease.InOutQuad)
+                    DOTween.To(() => 0f, x => { _characterAni.SetFloat("RunSpeed", x); }, 1f, 0.5f).SetEase(Ease.InOutQuad)
                         .OnComplete(() => { _characterAni.SetTrigger("伸手"); })
                         .SetLink(_characterAni.gameObject);
                     PlayLoopRunSound(false, true);
@@ -176,7 +176,7 @@ public class HsDuFu0502Block : HsGameBaseBlock
     private void SlowDown(float dis, float time, Action action = null)
     {
         App.Main.EffectManager.HideHolders(_fastRunEffect.name, _fastRunEffect);
-        DOTween.To(() => 1, x => { _characterAni.SetFloat("RunSpeed", x); }, 0, time).SetEase(Ease.InOutQuad)
+        DOTween.To(() => 1f, x => { _characterAni.SetFloat("RunSpeed", x); }, 0f, time).SetEase(Ease.InOutQuad)
             .SetLink(_characterAni.gameObject);
         _characterAni.transform
             .DOBlendableLocalMoveBy(Vector3.right * -dis, time)

@@ -133,7 +133,7 @@ namespace Hotfix.ChineseCharacter.History
                     EffectManager.ShowHolders(_fastRunEffect.name, _fastRunEffect);
                     // RunSpeed ramps from 0 to 1 over 0.5 s, and the reach trigger fires once the
                     // ramp finishes.
-                    DOTween.To(() => 0, x => _characterAni.SetFloat("RunSpeed", x), 1, 0.5f)
+                    DOTween.To(() => 0f, x => _characterAni.SetFloat("RunSpeed", x), 1f, 0.5f)
                         .SetEase(Ease.InOutQuad).OnComplete(() => _characterAni.SetTrigger("伸手"))
                         .SetLink(_characterAni.gameObject);
                     
@@ -194,7 +194,7 @@ namespace Hotfix.ChineseCharacter.History
         private void SlowDown(float dis, float time, System.Action action)
         {
             EffectManager.HideHolders(_fastRunEffect.name, _fastRunEffect);
-            DOTween.To(() => 1, x => _characterAni.SetFloat("RunSpeed", x), 0, time)
+            DOTween.To(() => 1f, x => _characterAni.SetFloat("RunSpeed", x), 0f, time)
                 .SetEase(Ease.InOutQuad).SetLink(_characterAni.gameObject);
             _characterAni.transform.DOBlendableLocalMoveBy(Vector3.right * -dis, time).SetEase(Ease.InOutQuad)
                 .OnComplete(() =>

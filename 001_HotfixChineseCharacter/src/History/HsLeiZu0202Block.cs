@@ -125,7 +125,7 @@ namespace Hotfix.ChineseCharacter.History
                     App.Main.EffectManager.HideHolders(_fastRunEffect.name, _fastRunEffect);
                     App.Main.EffectManager.ShowHolders(_fastRunEffect.name, _fastRunEffect);
                     // Ramps RunSpeed from 0 to 1 over 0.5 s, then triggers the reach-out pose.
-                    DOTween.To(() => 0, x => _characterAni.SetFloat("RunSpeed", x), 1, 0.5f)
+                    DOTween.To(() => 0f, x => _characterAni.SetFloat("RunSpeed", x), 1f, 0.5f)
                         .SetEase(Ease.InOutQuad).OnComplete(() => { _characterAni.SetTrigger("伸手");})
                         .SetLink(_characterAni.gameObject);
                     PlayLoopRunSound(false);
@@ -160,7 +160,7 @@ namespace Hotfix.ChineseCharacter.History
         private void SlowDown(float dis, float time, Action action)
         {
             App.Main.EffectManager.HideHolders(_fastRunEffect.name, _fastRunEffect);
-            DOTween.To(() => 1, x => _characterAni.SetFloat("RunSpeed", x), 0, time).SetEase(Ease.InOutQuad).SetLink(_characterAni.gameObject);
+            DOTween.To(() => 1f, x => _characterAni.SetFloat("RunSpeed", x), 0f, time).SetEase(Ease.InOutQuad).SetLink(_characterAni.gameObject);
             _characterAni.transform.DOBlendableLocalMoveBy(Vector3.right * -dis, time).SetEase(Ease.InOutQuad).OnComplete(()=>
             {
                 action?.Invoke();

@@ -166,7 +166,7 @@ namespace Hotfix.ChineseCharacter.History
                 {
                     App.Main.EffectManager.HideHolders(_fastRunEffect.name, _fastRunEffect);
                     App.Main.EffectManager.ShowHolders(_fastRunEffect.name, _fastRunEffect);
-                    DOTween.To(() => 0, x => _characterAni.SetFloat("RunSpeed", x), 1, 0.5f)
+                    DOTween.To(() => 0f, x => _characterAni.SetFloat("RunSpeed", x), 1f, 0.5f)
                         .SetEase(InOutQuad).OnComplete(() =>
                         _characterAni.SetTrigger("伸手")).SetLink(_characterAni.gameObject);
                     PlayLoopRunSound(false);
@@ -231,7 +231,7 @@ namespace Hotfix.ChineseCharacter.History
         void SlowDown(float dis, float time, Action action)
         {
             App.Main.EffectManager.HideHolders(_fastRunEffect.name, _fastRunEffect);
-            DOTween.To(() => 1, x => _characterAni.SetFloat("RunSpeed", x), 0, time).SetEase(InOutQuad).SetLink(_characterAni.gameObject);
+            DOTween.To(() => 1f, x => _characterAni.SetFloat("RunSpeed", x), 0f, time).SetEase(InOutQuad).SetLink(_characterAni.gameObject);
             _characterAni.transform.DOBlendableLocalMoveBy(Vector3.right * -dis, time).SetEase(InOutQuad).OnComplete(() => action?.Invoke()).SetLink(_characterAni.gameObject);
         }
     }

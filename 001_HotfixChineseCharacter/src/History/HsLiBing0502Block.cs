@@ -134,10 +134,10 @@ namespace Hotfix.ChineseCharacter.History
                     App.Main.EffectManager.HideHolders(_fastRunEffect.name, _fastRunEffect);
                     App.Main.EffectManager.ShowHolders(_fastRunEffect.name, _fastRunEffect);
                     // RunSpeed ramps 0 to 1 over 0.5 s; SlowDown brings it back from 1 to 0.
-                    DOTween.To(() => 0, x =>
+                    DOTween.To(() => 0f, x =>
                     {
                         _characterAni.SetFloat("RunSpeed", x);
-                    }, 1, 0.5f).SetEase(Ease.InOutQuad).OnComplete(() => { _characterAni.SetTrigger("伸手"); })
+                    }, 1f, 0.5f).SetEase(Ease.InOutQuad).OnComplete(() => { _characterAni.SetTrigger("伸手"); })
                         .SetLink(_characterAni.gameObject);
                     PlayLoopRunSound(false);
                     PlayRunSpeedUpSound();
@@ -197,10 +197,10 @@ namespace Hotfix.ChineseCharacter.History
         void SlowDown(float dis, float time, System.Action action)
         {
             App.Main.EffectManager.HideHolders(_fastRunEffect.name, _fastRunEffect);
-            DOTween.To(() => 1, x =>
+            DOTween.To(() => 1f, x =>
             {
                 _characterAni.SetFloat("RunSpeed", x);
-            }, 0, time).SetEase(Ease.InOutQuad).SetLink(_characterAni.gameObject);
+            }, 0f, time).SetEase(Ease.InOutQuad).SetLink(_characterAni.gameObject);
             _characterAni.transform.DOBlendableLocalMoveBy(Vector3.right * -dis, time).SetEase(Ease.InOutQuad)
                 .OnComplete(() => { action?.Invoke(); })
                 .SetLink(_characterAni.gameObject);

@@ -218,11 +218,11 @@ namespace Hotfix.ChineseCharacter.History
         private void SlowDown(float dis, float time, Action action)
         {
             App.Main.EffectManager.HideHolders(_fastRunEffect.name, _fastRunEffect);
-            DOTween.To(() => 1, x =>
+            DOTween.To(() => 1f, x =>
             {
                 _characterAni.SetFloat("RunSpeed", x);
                     
-            }, 0, time).SetEase(Ease.InOutQuad).SetLink(_characterAni.gameObject);
+            }, 0f, time).SetEase(Ease.InOutQuad).SetLink(_characterAni.gameObject);
             _characterAni.transform.DOBlendableLocalMoveBy(Vector3.right * -dis, time).SetEase(Ease.InOutQuad).OnComplete(()=> action?.Invoke()).SetLink(_characterAni.gameObject);
         }
 

@@ -105,11 +105,11 @@ namespace Hotfix.ChineseCharacter.History
                     // RunSpeed is ramped from 0 to 1 over 0.5 s; GoChase later eases it from 1
                     // back to 0.
                     DOTween.To(() => {
-                        return 0;
+                        return 0f;
                     }, x =>
                     {
                         _characteraAni.SetFloat("RunSpeed", x);
-                    }, 1, 0.5f).SetEase(Ease.InOutQuad).SetLink(_characteraAni.gameObject).SetUpdate(true);
+                    }, 1f, 0.5f).SetEase(Ease.InOutQuad).SetLink(_characteraAni.gameObject).SetUpdate(true);
                     //停止声音
                     PlayLoopFlySound(false);
                     PlayFlySpeedUpSound();
@@ -141,11 +141,11 @@ namespace Hotfix.ChineseCharacter.History
             _sceneWidget.backgroundAutoMoveCtrl.OnSpeed(() =>
             {
                 DOTween.To(() => {
-                    return 1;
+                    return 1f;
                 }, x =>
                 {
                     _characteraAni.SetFloat("RunSpeed", x);
-                }, 0, _backTime).SetEase(Ease.InOutQuad).SetLink(_characteraAni.gameObject).SetUpdate(true);
+                }, 0f, _backTime).SetEase(Ease.InOutQuad).SetLink(_characteraAni.gameObject).SetUpdate(true);
                 _characteraAni.transform.DOBlendableLocalMoveBy(Vector3.right * -_chaseDistance, _backTime).SetEase(Ease.InOutQuad).SetLink(_characteraAni.gameObject).OnComplete(() =>
                 {
                     base.OnAnswerRight(item);

@@ -122,10 +122,10 @@ namespace Hotfix.ChineseCharacter.History
                     EffectManager.HideHolders(_fastRunEffect.name, _fastRunEffect); 
                     EffectManager.ShowHolders(_fastRunEffect.name, _fastRunEffect); 
                     // RunSpeed rises from 0 to 1 over 0.5 s, speeding up the run animation.
-                    DOTween.To(() => 0, x =>
+                    DOTween.To(() => 0f, x =>
                     {
                         _characterAni.SetFloat("RunSpeed",x);
-                    }, 1, 0.5f).SetEase(Ease.Linear)
+                    }, 1f, 0.5f).SetEase(Ease.Linear)
                         .SetLink(_characterAni.gameObject);
                     PlayLoopRunSound(false);
                     PlayRunSpeedUpSound();

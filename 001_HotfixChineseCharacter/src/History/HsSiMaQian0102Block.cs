@@ -139,7 +139,7 @@ namespace Hotfix.ChineseCharacter.History
                     EffectManager.HideHolders(_fastRunEffect.name, _fastRunEffect);
                     EffectManager.ShowHolders(_fastRunEffect.name, _fastRunEffect);
                     // Ramps the RunSpeed blend from 0 to 1 over 0.5 s; GoChase ramps it back to 0.
-                    DOTween.To(() => 0, x => _characterAni.SetFloat("RunSpeed", x), 1, 0.5f)
+                    DOTween.To(() => 0f, x => _characterAni.SetFloat("RunSpeed", x), 1f, 0.5f)
                         .SetEase(Ease.InOutQuad).SetLink(_characterAni.gameObject);
                     //播放加速跑步音效
                     PlayLoopRunSound(false, true);
@@ -226,7 +226,7 @@ namespace Hotfix.ChineseCharacter.History
             _sceneWidget.backgroundAutoMoveCtrl.OnSpeed(() =>
             {
                 EffectManager.HideHolders(_fastRunEffect.name, _fastRunEffect);
-                DOTween.To(() => 1, x => _characterAni.SetFloat("RunSpeed", x), 0, _backTime)
+                DOTween.To(() => 1f, x => _characterAni.SetFloat("RunSpeed", x), 0f, _backTime)
                     .SetEase(Ease.InOutQuad).SetLink(_characterAni.gameObject);
                 _characterAni.transform.DOBlendableLocalMoveBy(Vector3.right * -_chaseDistance, _backTime)
                     .SetEase(Ease.InOutQuad).OnComplete(() =>

@@ -80,7 +80,7 @@ namespace Hotfix.ChineseCharacter.History
                     App.Main.EffectManager.HideHolders(_speedUpEffect.name, _speedUpEffect);
                     App.Main.EffectManager.ShowHolders(_speedUpEffect.name, _speedUpEffect);
                     // Animator Speed ramps from 0 to 1 over 1 s while the horse surges forward.
-                    DOTween.To(() => 0, x => _tianHorse.SetFloat("Speed", x), 1, 1).SetLink(_tianHorse.gameObject);
+                    DOTween.To(() => 0f, x => _tianHorse.SetFloat("Speed", x), 1f, 1).SetLink(_tianHorse.gameObject);
 
                     _currentRoundCount++;
                     // In every round but the last, the horse dashes ahead and then returns to its
@@ -93,7 +93,7 @@ namespace Hotfix.ChineseCharacter.History
                                 // The speed effect is hidden half a second after the dash ends,
                                 // while the horse eases back.
                                 AddTimeOut(()=>App.Main.EffectManager.HideHolders(_speedUpEffect.name, _speedUpEffect),0.5f);
-                                DOTween.To(() => 1, x => _tianHorse.SetFloat("Speed", x), 0, 1);
+                                DOTween.To(() => 1f, x => _tianHorse.SetFloat("Speed", x), 0f, 1);
                                 _tianHorse.transform.DOLocalMoveX(_tianHorse.transform.localPosition.x - _moveDistance, 2f)
                                 .SetLink(_tianHorse.gameObject).SetEase(Ease.InOutQuad)
                                 .OnComplete(() => { base.OnAnswerRight(item); });

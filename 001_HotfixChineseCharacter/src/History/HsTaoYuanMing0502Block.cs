@@ -122,7 +122,7 @@ namespace Hotfix.ChineseCharacter.History
                     App.Main.EffectManager.HideHolders(_fastRunEffect.name, _fastRunEffect);
                     App.Main.EffectManager.ShowHolders(_fastRunEffect.name, _fastRunEffect);
                     // RunSpeed ramps 0 to 1 over 0.5 s, then the reach-out trigger fires.
-                    DOTween.To(() => 0, x => _characterAni.SetFloat("RunSpeed", x), 1, 0.5f)
+                    DOTween.To(() => 0f, x => _characterAni.SetFloat("RunSpeed", x), 1f, 0.5f)
                         .SetEase(Ease.InOutQuad).OnComplete(() => _characterAni.SetTrigger("伸手")).SetLink(_characterAni.gameObject);
                     PlayLoopRunSound(false, true);
                     PlayRunSpeedUpSound();
@@ -174,7 +174,7 @@ namespace Hotfix.ChineseCharacter.History
         /// </summary>
         private void SlowDown(float dis, float time, Action action) {
             App.Main.EffectManager.HideHolders(_fastRunEffect.name, _fastRunEffect);
-            DOTween.To(() => 1, x => _characterAni.SetFloat("RunSpeed", x), 0, time)
+            DOTween.To(() => 1f, x => _characterAni.SetFloat("RunSpeed", x), 0f, time)
                 .SetEase(Ease.InOutQuad).SetLink(_characterAni.gameObject);
             _characterAni.transform.DOBlendableLocalMoveBy(Vector3.right * -dis, time).SetEase(Ease.InOutQuad)
                 .OnComplete(() => action?.Invoke()).SetLink(_characterAni.gameObject);

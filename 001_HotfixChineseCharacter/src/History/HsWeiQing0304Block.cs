@@ -160,7 +160,7 @@ public class HsWeiQing0304Block : HsGameBaseBlock
 
                 // RunSpeed goes from 0 to 1 over 0.5 s here, and SlowDown brings it back from 1 to
                 // 0.
-                DOTween.To(() => 0, x => _characterAni.SetFloat("RunSpeed", x), 1, 0.5f).SetEase(Ease.InOutQuad).OnComplete(() =>
+                DOTween.To(() => 0f, x => _characterAni.SetFloat("RunSpeed", x), 1f, 0.5f).SetEase(Ease.InOutQuad).OnComplete(() =>
                 {
                     _characterAni.SetTrigger("伸手");
                 }).SetLink(_characterAni.gameObject);
@@ -221,7 +221,7 @@ public class HsWeiQing0304Block : HsGameBaseBlock
     {
         App.Main.EffectManager.HideHolders(_fastRunEffect.name, _fastRunEffect);
 
-        DOTween.To(() => 1, x => _characterAni.SetFloat("RunSpeed", x), 0, time).SetEase(Ease.InOutQuad).SetLink(_characterAni.gameObject);
+        DOTween.To(() => 1f, x => _characterAni.SetFloat("RunSpeed", x), 0f, time).SetEase(Ease.InOutQuad).SetLink(_characterAni.gameObject);
         _characterAni.transform.DOBlendableLocalMoveBy(UnityEngine.Vector3.right * -dis, time).SetEase(Ease.InOutQuad).OnComplete(() =>
         {
             action?.Invoke();

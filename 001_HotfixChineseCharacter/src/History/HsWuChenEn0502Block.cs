@@ -127,10 +127,10 @@ namespace Hotfix.ChineseCharacter.History
                     EffectManager.ShowHolders(_fastRunEffect.name,_fastRunEffect);
                     
                     // RunSpeed ramps 0 to 1 over 0.5 seconds; SlowDown ramps it back from 1 to 0.
-                    DOTween.To(() => { return 0; }, x =>
+                    DOTween.To(() => { return 0f; }, x =>
                     {
                         _characterAni.SetFloat("RunSpeed", x);
-                    }, 1, 0.5f).SetEase(Ease.OutSine).OnComplete(() =>
+                    }, 1f, 0.5f).SetEase(Ease.OutSine).OnComplete(() =>
                     {
                         _characterAni.SetTrigger("伸手");
                     }).SetLink(_characterAni.gameObject);
@@ -185,10 +185,10 @@ namespace Hotfix.ChineseCharacter.History
         void SlowDown(float dis,float time,Action action)//减速至普通奔跑
         {
             EffectManager.HideHolders(_fastRunEffect.name,_fastRunEffect);
-            DOTween.To(()=>{ return 1; }, x =>
+            DOTween.To(()=>{ return 1f; }, x =>
             {
                 _characterAni.SetFloat("RunSpeed", x);
-            },0,time).SetEase(Ease.OutSine).SetLink(_characterAni.gameObject);
+            },0f,time).SetEase(Ease.OutSine).SetLink(_characterAni.gameObject);
             _characterAni.transform.DOBlendableLocalMoveBy(Vector3.right*-dis, time)
                 .SetEase(Ease.OutSine).OnComplete(()=>action?.Invoke()).SetLink(_characterAni.gameObject);
         }

@@ -135,7 +135,7 @@ namespace Hotfix.ChineseCharacter.History
                     
                     // RunSpeed ramps from 0 to 1 over 0.5 s; SetUpdate(true) keeps it running
                     // independently of time scale.
-                    DOTween.To(() => 0, x => _characterAni.SetFloat("RunSpeed", x), 1, 0.5f).SetEase(Ease.InOutQuad).OnComplete(
+                    DOTween.To(() => 0f, x => _characterAni.SetFloat("RunSpeed", x), 1f, 0.5f).SetEase(Ease.InOutQuad).OnComplete(
                         () => { _characterAni.SetTrigger("伸手"); }).SetLink(_characterAni.gameObject).SetUpdate(true);
                     
                     PlayLoopRunSound(false);
@@ -178,7 +178,7 @@ namespace Hotfix.ChineseCharacter.History
             // chase distance over _backTime.
             _sceneWidget.backgroundAutoMoveCtrl.OnSpeed(() => {
                 App.Main.EffectManager.HideHolders(_fastRunEffect.name, _fastRunEffect);
-                DOTween.To(() => 1, x => _characterAni.SetFloat("RunSpeed", x), 0, _backTime)
+                DOTween.To(() => 1f, x => _characterAni.SetFloat("RunSpeed", x), 0f, _backTime)
                     .SetEase(Ease.InOutQuad)
                     .SetLink(_characterAni.gameObject)
                     .SetUpdate(true);

@@ -102,7 +102,7 @@ namespace Hotfix.ChineseCharacter.History
                         EffectManager.ShowHolders(_fastRunEffect.name, _fastRunEffect);
                         // RunSpeed goes from 0 to 1 over 0.5 s for the sprint; GoChase later eases
                         // it back from 1 to 0.
-                        DOTween.To(()=> 0, x=> _characterAni.SetFloat("RunSpeed", x), 1, 0.5f).SetEase(Ease.InOutQuad).SetLink(_characterAni.gameObject);
+                        DOTween.To(()=> 0f, x=> _characterAni.SetFloat("RunSpeed", x), 1f, 0.5f).SetEase(Ease.InOutQuad).SetLink(_characterAni.gameObject);
                         PlayLoopRunSound(false,true);
                         PlayRunSpeedUpSound();
                         // _currentRoundCount was raised before the flight, so the last right
@@ -182,7 +182,7 @@ namespace Hotfix.ChineseCharacter.History
                 EffectManager.HideHolders(_normalRunEffect.name, _normalRunEffect);
                 EffectManager.ShowHolders(_normalRunEffect.name, _normalRunEffect);
                 EffectManager.HideHolders(_fastRunEffect.name, _fastRunEffect);
-                DOTween.To(()=> 1, x=> _characterAni.SetFloat("RunSpeed", x), 0, _backTime).SetEase(Ease.InOutQuad).SetLink(_characterAni.gameObject);
+                DOTween.To(()=> 1f, x=> _characterAni.SetFloat("RunSpeed", x), 0f, _backTime).SetEase(Ease.InOutQuad).SetLink(_characterAni.gameObject);
                 _characterAni.transform.DOBlendableLocalMoveBy(Vector3.right*-_chaseDistance, _backTime).SetEase(Ease.InOutQuad).OnComplete(() =>
                 {
                     base.OnAnswerRight(item);   

@@ -85,23 +85,23 @@ namespace Hotfix.ChineseCharacter.History
                     Audio.Sound.PlayAsync("hscharacterxiuchangcheng.seg/audio/sound/xcc0402002.ogg", Token,false);
                     // Animator Speed rises 0 to 1 over 1 s, then falls back 1 to 0 after a 4 s
                     // delay, so the carriage ends up idle.
-                    DOTween.To(() => 0, x =>
+                    DOTween.To(() => 0f, x =>
                     {
                         _carAnim.SetFloat("Speed", x);
-                    }, 1, 1).SetLink(_carAnim.gameObject).SetUpdate(true);
-                    DOTween.To(() => 0, x =>
+                    }, 1f, 1).SetLink(_carAnim.gameObject).SetUpdate(true);
+                    DOTween.To(() => 0f, x =>
                     {
                         _characterAni.SetFloat("Speed", x);
-                    }, 1, 1).SetLink(_characterAni.gameObject).SetUpdate(true);
+                    }, 1f, 1).SetLink(_characterAni.gameObject).SetUpdate(true);
                     
-                    DOTween.To(() => 1, x =>
+                    DOTween.To(() => 1f, x =>
                     {
                         _carAnim.SetFloat("Speed", x);
-                    }, 0, 1).SetDelay(4).SetLink(_carAnim.gameObject).SetUpdate(true);
-                    DOTween.To(() => 1, x =>
+                    }, 0f, 1).SetDelay(4).SetLink(_carAnim.gameObject).SetUpdate(true);
+                    DOTween.To(() => 1f, x =>
                     {
                         _characterAni.SetFloat("Speed", x);
-                    }, 0, 1).SetDelay(4).SetLink(_characterAni.gameObject).SetUpdate(true);
+                    }, 0f, 1).SetDelay(4).SetLink(_characterAni.gameObject).SetUpdate(true);
                     // Carriage and camera both move over 5 s with the same ease, keeping the
                     // carriage in frame.
                     _carAnim.transform.parent.DOMove(_endPos.position, 5).SetEase(Ease.InOutQuad).SetLink(_characterAni.gameObject);
@@ -121,26 +121,26 @@ namespace Hotfix.ChineseCharacter.History
                     _sceneWidget.backgroundAutoMoveCtrl.OnSpeed(null, 3, 2);
                     Audio.Sound.PlayAsync("hscharacterxiuchangcheng.seg/audio/sound/xcc0402002.ogg", Token,false);
                     //车速变慢
-                    DOTween.To(() => 0, x =>
+                    DOTween.To(() => 0f, x =>
                     {
                         _characterAni.SetFloat("Speed", x);
-                    }, 1, 1).SetLink(_characterAni.gameObject).SetUpdate(true);
-                    DOTween.To(() => 0, x =>
+                    }, 1f, 1).SetLink(_characterAni.gameObject).SetUpdate(true);
+                    DOTween.To(() => 0f, x =>
                     {
                         _carAnim.SetFloat("Speed", x);
-                    }, 1, 1).SetLink(_carAnim.gameObject).SetUpdate(true);
+                    }, 1f, 1).SetLink(_carAnim.gameObject).SetUpdate(true);
                     // After 3 seconds the carriage slows over 1.5 s, the loop sound restarts and
                     // the next round begins.
                     AddTimeOut(() =>
                     {
-                        DOTween.To(() => 1, x =>
+                        DOTween.To(() => 1f, x =>
                         {
                             _carAnim.SetFloat("Speed", x);
-                        }, 0, 1.5f).SetEase(Ease.InOutQuad).SetLink(_carAnim.gameObject).SetUpdate(true);
-                        DOTween.To(() => 1, x =>
+                        }, 0f, 1.5f).SetEase(Ease.InOutQuad).SetLink(_carAnim.gameObject).SetUpdate(true);
+                        DOTween.To(() => 1f, x =>
                         {
                             _characterAni.SetFloat("Speed", x);
-                        }, 0, 1.5f).SetEase(Ease.InOutQuad).SetLink(_characterAni.gameObject).SetUpdate(true);
+                        }, 0f, 1.5f).SetEase(Ease.InOutQuad).SetLink(_characterAni.gameObject).SetUpdate(true);
                         Audio.Sound.PlayAsync("hscharacterxiuchangcheng.seg/audio/sound/xcc0402001.ogg", Token,true);
                         base.OnAnswerRight(item);
                     }, 3);

@@ -144,7 +144,7 @@ namespace Hotfix.ChineseCharacter.History
                     App.Main.EffectManager.HideHolders(_fastRunEffect.name, _fastRunEffect);
                     App.Main.EffectManager.ShowHolders(_fastRunEffect.name, _fastRunEffect);
                     // RunSpeed ramps 0 to 1 over 0.5 s; SlowDown later ramps it back to 0.
-                    DOTween.To(() => 0, x => { _characterAni.SetFloat("RunSpeed", x); }, 1, 0.5f).SetEase(Ease.InOutQuad).OnComplete(() =>
+                    DOTween.To(() => 0f, x => { _characterAni.SetFloat("RunSpeed", x); }, 1f, 0.5f).SetEase(Ease.InOutQuad).OnComplete(() =>
                     {
                         _characterAni.SetTrigger("伸手");
                     }).SetLink(_characterAni.gameObject);
@@ -210,7 +210,7 @@ namespace Hotfix.ChineseCharacter.History
         void SlowDown(float dis, float time, Action action)
         {
             App.Main.EffectManager.HideHolders(_fastRunEffect.name, _fastRunEffect);
-            DOTween.To(() => 1, x => { _characterAni.SetFloat("RunSpeed", x); }, 0, time).SetEase(Ease.InOutQuad).SetLink(_characterAni.gameObject);
+            DOTween.To(() => 1f, x => { _characterAni.SetFloat("RunSpeed", x); }, 0f, time).SetEase(Ease.InOutQuad).SetLink(_characterAni.gameObject);
             _characterAni.transform.DOBlendableLocalMoveBy(Vector3.right * -dis, time).SetEase(Ease.InOutQuad).OnComplete(() =>
             {
                 action?.Invoke();

@@ -211,7 +211,7 @@ namespace Hotfix.ChineseCharacter.History
             _sceneWidget.backgroundAutoMoveCtrl.OnSpeed(() =>
             {
                 App.Main.EffectManager.HideHolders(_fastRunEffect.name, _fastRunEffect);
-                DOTween.To(() => 1, x => _characterAni.SetFloat("RunSpeed", x), 0, _backTime).SetEase(Ease.InOutQuad).SetLink(_characterAni.gameObject);
+                DOTween.To(() => 1f, x => _characterAni.SetFloat("RunSpeed", x), 0f, _backTime).SetEase(Ease.InOutQuad).SetLink(_characterAni.gameObject);
                 // base.OnAnswerRight runs only once the hero is back in place, so the next round
                 // never starts while he is still offset.
                 _characterAni.transform.DOBlendableLocalMoveBy(Vector3.right * -_chaseDistance, _backTime).SetEase(Ease.InOutQuad).OnComplete(() =>

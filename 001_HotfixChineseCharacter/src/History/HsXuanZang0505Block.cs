@@ -140,9 +140,9 @@ namespace Hotfix.ChineseCharacter.History
                          //显示加速跑特效
                          App.Main.EffectManager.ShowHolders(_fastRunEffect.name, _fastRunEffect);
                          //跑步速度动画
-                         DOTween.To(() => 0, x => {
+                         DOTween.To(() => 0f, x => {
                              _characterAni.SetFloat("RunSpeed", x);
-                         }, 1, 0.5f).SetEase(Ease.InOutQuad).OnComplete(() => 
+                         }, 1f, 0.5f).SetEase(Ease.InOutQuad).OnComplete(() => 
                          {
                              _characterAni.SetTrigger("伸手");
                          }).SetLink(_characterAni.gameObject);
@@ -236,9 +236,9 @@ namespace Hotfix.ChineseCharacter.History
         private void SlowDown(float dis,float time,System.Action action)
         {
             App.Main.EffectManager.HideHolders(_fastRunEffect.name, _fastRunEffect);
-            DOTween.To(() => 1, x => {
+            DOTween.To(() => 1f, x => {
                 _characterAni.SetFloat("RunSpeed", x);
-            }, 0, time).SetEase(Ease.InOutQuad).SetLink(_characterAni.gameObject);
+            }, 0f, time).SetEase(Ease.InOutQuad).SetLink(_characterAni.gameObject);
             _characterAni.transform.DOBlendableLocalMoveBy(Vector3.right * -dis, time)
                 .SetEase(Ease.InOutQuad).OnComplete(() =>
                 {

@@ -127,7 +127,7 @@ namespace Hotfix.ChineseCharacter.History
                     App.Main.EffectManager.ShowHolders(_fastRunEffect.name, _fastRunEffect);
                     // RunSpeed goes from 0 to 1 over 0.5s. The "伸手" trigger fires only after the
                     // speed-up finishes.
-                    DOTween.To(() => 0, x => _characterAni.SetFloat("RunSpeed", x), 1, 0.5f).SetEase(Ease.InOutQuad).OnComplete(() =>
+                    DOTween.To(() => 0f, x => _characterAni.SetFloat("RunSpeed", x), 1f, 0.5f).SetEase(Ease.InOutQuad).OnComplete(() =>
                     {
                         _characterAni.SetTrigger("伸手");
                     }).SetLink(_characterAni.gameObject);
@@ -189,7 +189,7 @@ namespace Hotfix.ChineseCharacter.History
         void SlowDown(float dis,float time,System.Action action)
         {
             App.Main.EffectManager.HideHolders(_fastRunEffect.name, _fastRunEffect);
-            DOTween.To(() => 1, x => _characterAni.SetFloat("RunSpeed", x), 0, time).SetEase(Ease.InOutQuad).SetLink(_characterAni.gameObject);
+            DOTween.To(() => 1f, x => _characterAni.SetFloat("RunSpeed", x), 0f, time).SetEase(Ease.InOutQuad).SetLink(_characterAni.gameObject);
             _characterAni.transform.DOBlendableLocalMoveBy(Vector3.right * -dis, time).SetEase(Ease.InOutQuad).OnComplete(()=>
             {
                 action?.Invoke();
