@@ -12,6 +12,7 @@ namespace Hotfix.ChineseCharacter.History
     public class HsCangJie0504Block : HsGameBaseBlock
     {
         private int _maxRoundCount;
+        private int _pileIndex;
         public const string NAME = "HsCangJie0504Block";
         private Vector3[] _endPos = new Vector3[3];
         private Vector3[] _paths = new Vector3[4];
@@ -97,14 +98,15 @@ namespace Hotfix.ChineseCharacter.History
             Audio.Sound.PlayAsync("hscharactercangjie.seg/audio/sound/cjhd0504001.ogg", Token);
             // Path and target transform all read the current pile before the increment in
             // OnComplete.
-            OnGetPath(item.Bone.position, _bone[_currentRoundCount].transform.position);
-            item.Bone.DORotate(_bone[_currentRoundCount].transform.eulerAngles, 0.8f).SetLink(item.Bone.gameObject);
-            item.Bone.DOScale(_bone[_currentRoundCount].transform.localScale, 0.8f).SetLink(item.Bone.gameObject);
+            OnGetPath(item.Bone.position, _bone[_pileIndex].transform.position);
+            item.Bone.DORotate(_bone[_pileIndex].transform.eulerAngles, 0.8f).SetLink(item.Bone.gameObject);
+            item.Bone.DOScale(_bone[_pileIndex].transform.localScale, 0.8f).SetLink(item.Bone.gameObject);
             item.Bone.DOPath(_paths, 0.8f, PathType.CatmullRom).SetLink(item.Bone.gameObject).OnComplete(() =>
             {
                 item.Bone.localScale = Vector3.zero;
-                _bone[_currentRoundCount].SetActive(true);
+                _bone[_pileIndex].SetActive(true);
                 _currentRoundCount++;
+                _pileIndex++;
                 // The last round skips the basket trip, even when the basket is full at that
                 // point.
                 if (_currentRoundCount == RoundCount)
@@ -113,7 +115,7 @@ namespace Hotfix.ChineseCharacter.History
                 }
                 else
                 {
-                    if (_currentRoundCount == _maxRoundCount)
+                    if (_pileIndex == _maxRoundCount)
                     {
                         OnBasketMove(() =>
                         {
@@ -143,7 +145,7 @@ namespace Hotfix.ChineseCharacter.History
         private void OnBasketMove(System.Action action)
         {
             // Resetting the counter lets the piles be filled again from the first one.
-            _currentRoundCount = 0;
+            _pileIndex = 0;
             var oriPos = _basket.localPosition.x;
             _basket.DOLocalMoveX(10.24f, 0.5f).SetDelay(0.8f).SetLink(_basket.gameObject).OnComplete(() =>
             {
