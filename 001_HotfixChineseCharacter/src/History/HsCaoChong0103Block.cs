@@ -141,9 +141,9 @@ namespace Hotfix.ChineseCharacter.History
                         {
                             _bagAnima.transform.DOScale(_bagShowTran.lossyScale, 1f).SetLink(_bagAnima.gameObject);
                             _bagAnima.transform.DORotate(_bagShowTran.eulerAngles, 1f).SetLink(_bagAnima.gameObject);
-                            // DOLocalMove is given a world position, so this only matches the show
-                            // point when the bag's parent carries no offset.
-                            _bagAnima.transform.DOLocalMove(_bagShowTran.position, 1f).SetLink(_bagAnima.gameObject).OnComplete(() =>
+                            // DOMove is given a world position, so this matches the show point
+                            // whatever offset the bag's parent carries.
+                            _bagAnima.transform.DOMove(_bagShowTran.position, 1f).SetLink(_bagAnima.gameObject).OnComplete(() =>
                             {
                                 _bagAnima.SetTrigger("Shake");
                                 base.OnAnswerRight(item);
