@@ -102,13 +102,15 @@ namespace Hotfix.ChineseCharacter.History
             {
                 // The setter writes into the shared block, and OnUpdate then pushes that block to
                 // every fish renderer.
-                DOTween.To(() => _nextMatNumber, x => { _materialBlock.SetFloat("_Transitions", x); }, _nextMatNumber + _matChangeFactor, 0.5f).SetLink(_view.GamePrefab.gameObject).OnUpdate(() =>
+                float startMat = _nextMatNumber;
+                float matValue = startMat;
+                DOTween.To(() => startMat, x => { matValue = x; _materialBlock.SetFloat("_Transitions", x); }, startMat + _matChangeFactor, 0.5f).SetLink(_view.GamePrefab.gameObject).OnUpdate(() =>
                 {
                     for (int i = 0; i < _fishs.Length; i++)
                     {
-                        // Called before _nextMatNumber is advanced below, so the tween value
-                        // overwrites it in the block anyway.
-                        _materialBlock.SetFloat("_Transitions", _nextMatNumber);
+                        // Uses the current tweened value, not the already advanced
+                        // _nextMatNumber.
+                        _materialBlock.SetFloat("_Transitions", matValue);
                         _fishs[i].SetPropertyBlock(_materialBlock);
                     }
                 });

@@ -109,13 +109,15 @@ namespace Hotfix.ChineseCharacter.History
 
             AddTimeOut(() =>
             {
-                // The tween writes the value into the property block, but the OnUpdate loop writes
-                // _nextMatNumber again before applying it to every fish.
-                DOTween.To(() => _nextMatNumber, x => _materialBlock.SetFloat("_Transitions", x), _nextMatNumber + _matChangeFactor, 0.5f).SetLink(_view.GamePrefab.gameObject).OnUpdate(() =>
+                // The tween writes the value into the property block, and the OnUpdate loop applies
+                // the tweened value to every fish.
+                float startMat = _nextMatNumber;
+                float matValue = startMat;
+                DOTween.To(() => startMat, x => { matValue = x; _materialBlock.SetFloat("_Transitions", x); }, startMat + _matChangeFactor, 0.5f).SetLink(_view.GamePrefab.gameObject).OnUpdate(() =>
                 {
                     for (int i = 0; i < _fishs.Length; i++)
                     {
-                        _materialBlock.SetFloat("_Transitions", _nextMatNumber);
+                        _materialBlock.SetFloat("_Transitions", matValue);
                         _fishs[i].SetPropertyBlock(_materialBlock);
                     }
                 });
