@@ -883,6 +883,7 @@ namespace Hotfix.ChineseCharacter.History
             // than stopping halfway.
             _isCanTimeTime = false;
             _currentTime = 0;
+            _isTimeOut = false;
             if (_timeOutCoroutineID != null)
             {
                 SGlobal.CurrentScene?.Coroutine?.Remove(_timeOutCoroutineID);
