@@ -73,8 +73,8 @@ namespace Hotfix.ChineseCharacter.History
         private async void LoadBubbleBreackEffect()
         {
             var res = await AppCore.Res.LoadAsync<GameObject>("hscharacterhouyi.seg/effect/气泡破裂/气泡破裂.prefab", Token);
-            // The effect stays null if the load fails or is still pending, and OnAnswerRight uses
-            // it without a check.
+            // The effect stays null if the load fails or is still pending, so its uses check for
+            // it first.
             if (!Destroyed && res != null && res.Result != null)
             {
                 _bubbleBreackEffect = UnityEngine.Object.Instantiate(res.Result, _uiProfile.uiObj.transform);
@@ -95,8 +95,11 @@ namespace Hotfix.ChineseCharacter.History
         {
             itemBase.SpecialHide();
             // Turning it off first lets the same particle object replay at the new position.
-            _bubbleBreackEffect.gameObject.SetActive(false);
-            _bubbleBreackEffect.transform.position = itemBase.transform.position;
+            if (_bubbleBreackEffect != null)
+            {
+                _bubbleBreackEffect.gameObject.SetActive(false);
+                _bubbleBreackEffect.transform.position = itemBase.transform.position;
+            }
             HsHouYi0503ItemWidget item = (HsHouYi0503ItemWidget)itemBase;
             AddCoroutine(ShootBubble(item, () => { base.OnAnswerRight(item); }));
         }
@@ -116,7 +119,10 @@ namespace Hotfix.ChineseCharacter.History
             _shootEffect.SetActive(true);
 
             yield return Coro.Wait(0.5f);
-            _bubbleBreackEffect.gameObject.SetActive(true);
+            if (_bubbleBreackEffect != null)
+            {
+                _bubbleBreackEffect.gameObject.SetActive(true);
+            }
             // The shot waits 0.35 s plus 0.5 s, about 0.85 s, before the bubble bursts; this is
             // timed after the 0.3 s bow turn.
             item.Bubble.localScale = Vector3.zero;
@@ -140,8 +146,11 @@ namespace Hotfix.ChineseCharacter.History
                             {
                                 // Copies are made because the single effect object is already
                                 // showing at the bubble that was hit.
-                                GameObject bubbkeBreakItem = UnityEngine.Object.Instantiate(_bubbleBreackEffect.gameObject, leftItem.CurrentTrans.position, Quaternion.identity, _bubbleBreackEffect.transform.parent);
-                                bubbkeBreakItem.SetActive(true);
+                                if (_bubbleBreackEffect != null)
+                                {
+                                    GameObject bubbkeBreakItem = UnityEngine.Object.Instantiate(_bubbleBreackEffect.gameObject, leftItem.CurrentTrans.position, Quaternion.identity, _bubbleBreackEffect.transform.parent);
+                                    bubbkeBreakItem.SetActive(true);
+                                }
                                 leftItem.Bubble.localScale = Vector3.zero;
                                 Audio.Sound.PlayAsync("hscharacterhouyi.seg/audio/sound/hy0503002.ogg", Token);
                             }, delayTime);
