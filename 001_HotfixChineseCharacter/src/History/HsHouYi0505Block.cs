@@ -109,8 +109,11 @@ namespace Hotfix.ChineseCharacter.History{
                         
                         _bubble.DOKill();
                         // Off then on replays the burst from the start.
-                        _paoEffect.SetActive(false);
-                        _paoEffect.SetActive(true);
+                        if (_paoEffect != null)
+                        {
+                            _paoEffect.SetActive(false);
+                            _paoEffect.SetActive(true);
+                        }
                         //气泡爆炸后→气泡消失
                         _lixiaAnim.transform.SetParent(_view.GamePrefab.transform);
                         //气泡爆炸后→Lixia降落
