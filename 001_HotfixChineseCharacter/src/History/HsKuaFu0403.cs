@@ -149,9 +149,9 @@ namespace Hotfix.ChineseCharacter.History
                 yield return Coro.Wait(0.2f);
                 // _effect is assigned only when the async load finishes and the block is not
                 // destroyed. An answer before that would find it null.
-                _effect.SetActive(true);
+                if (_effect != null) _effect.SetActive(true);
                 yield return Coro.Wait(1.0f);
-                _effect.SetActive(false);
+                if (_effect != null) _effect.SetActive(false);
             }
             _knifeObj.SetActive(false);
 
