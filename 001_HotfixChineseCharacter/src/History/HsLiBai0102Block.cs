@@ -106,7 +106,7 @@ namespace Hotfix.ChineseCharacter.History
             go.SetActive(true);
             // The trail flies from the burst point on the hero to the answered item over one
             // second, and the speed-up only starts half a second after it lands.
-            itemEffectTran.DOMove(item.transform.position, 1).From(_boomEffect.transform.position).OnComplete(() =>
+            itemEffectTran.DOMove(item.transform.position, 1).From(OnSetPos(_boomEffect.transform.position, _sceneCamera)).OnComplete(() =>
                 {
                     PlayPursueFlyFeedbackEffectSound();
                     AddTimeOut(() =>
