@@ -116,10 +116,10 @@ namespace Hotfix.ChineseCharacter.History
 
         private Vector3 GetWorldPosition(Vector3 uiPos)
         {
-            // Turns a UI point into a scene point 10 units in front along z, so the jar appears to
-            // leave the UI item. This assumes the scene camera looks along +z.
+            // Turns a UI point into a scene point 10 units in front of the scene camera, so the jar
+            // appears to leave the UI item.
             var pos = AppCore.UI.UICamera.WorldToScreenPoint(uiPos);
-            pos.z = _sceneCamera.transform.position.z + 10;
+            pos.z = 10;
             return _sceneCamera.ScreenToWorldPoint(pos);
         }
 
