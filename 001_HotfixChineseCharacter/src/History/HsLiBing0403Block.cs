@@ -13,8 +13,8 @@ namespace Hotfix.ChineseCharacter.History
         private Transform _itemEffectTran;
         private Vector3 _firePos;
         /// <summary>
-        /// Never reset in the shown code, so after the first stone reaches 1 the later stones jump
-        /// straight to the heated look.
+        /// Reset to 0 before each stone's blend, so every stone tweens from the cold look to the
+        /// heated look.
         /// </summary>
         private float _mixValue;
         private MaterialPropertyBlock _materialBlock;
@@ -66,6 +66,7 @@ namespace Hotfix.ChineseCharacter.History
                 // Read while the round count is still unchanged; it is only raised 1s later in the
                 // timeout.
                 var meshRenderer = _stoneTrans[_currentRoundCount].GetComponent<MeshRenderer>();
+                _mixValue = 0f;
                 DOTween.To(() =>
                 {
                     return _mixValue;
