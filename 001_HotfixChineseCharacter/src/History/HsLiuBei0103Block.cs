@@ -235,9 +235,9 @@ namespace Hotfix.ChineseCharacter.History
                         _strawSandalsTran.SetParent(_bagAnima.transform);
                         _bagAnima.transform.DOScale(_bagShowTran.lossyScale, 1f).SetDelay(1.6f).SetLink(_bagAnima.gameObject);
                         _bagAnima.transform.DORotate(_bagShowTran.eulerAngles, 1f).SetDelay(1.6f).SetLink(_bagAnima.gameObject);
-                        // A world position is passed to a local move, so this lands on the
-                        // showcase only while the bag's parent space matches world space.
-                        _bagAnima.transform.DOLocalMove(_bagShowTran.position, 1f).SetDelay(1.6f).SetLink(_bagAnima.gameObject).OnComplete(() =>
+                        // The showcase world position is used for a world-space move, so the bag
+                        // lands on the showcase whatever its parent space is.
+                        _bagAnima.transform.DOMove(_bagShowTran.position, 1f).SetDelay(1.6f).SetLink(_bagAnima.gameObject).OnComplete(() =>
                         {
                             _bagAnima.SetTrigger("Shake");
                             base.OnAnswerRight(item);
