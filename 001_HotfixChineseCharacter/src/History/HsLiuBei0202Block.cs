@@ -198,7 +198,7 @@ namespace Hotfix.ChineseCharacter.History
         {
             // Mirrors the speed-up by easing RunSpeed from 1 back to 0 over the same time as the
             // move back.
-            DOTween.To(()=> 1,x =>_characterAni.SetFloat("RunSpeed", x),0,time).SetEase(Ease.InOutQuad).SetLink(_characterAni.gameObject);
+            DOTween.To(()=> 1f,x =>_characterAni.SetFloat("RunSpeed", x),0f,time).SetEase(Ease.InOutQuad).SetLink(_characterAni.gameObject);
             _characterAni.transform.DOBlendableLocalMoveBy(Vector3.right * -dis, time).SetEase(Ease.InOutQuad).OnComplete(() =>
             {
                 action?.Invoke();
