@@ -144,7 +144,7 @@ namespace Hotfix.ChineseCharacter.History
                     {
                         EffectManager.HideHolders(_fastRunEffect.name, _fastRunEffect);
                         EffectManager.ShowHolders(_fastRunEffect.name, _fastRunEffect);
-                        DOTween.To(() => 0, X => { _characterAni.SetFloat("RunSpeed", X); }, 1, 0.5f)
+                        DOTween.To(() => 0f, X => { _characterAni.SetFloat("RunSpeed", X); }, 1f, 0.5f)
                             .SetEase(Ease.InOutSine).OnComplete(() =>
                             {
                                 _characterAni.SetTrigger("伸手");
@@ -184,7 +184,7 @@ namespace Hotfix.ChineseCharacter.History
             _sceneWidget.backgroundAutoMoveCtrl.OnSpeed(() =>
             {
                 EffectManager.HideHolders(_fastRunEffect.name, _fastRunEffect);
-                DOTween.To(() => 1, X => { _characterAni.SetFloat("RunSpeed", X); }, 0, _backTime)
+                DOTween.To(() => 1f, X => { _characterAni.SetFloat("RunSpeed", X); }, 0f, _backTime)
                     .SetEase(Ease.InOutSine).SetLink(_characterAni.gameObject).SetUpdate(true);
                 _characterAni.transform.DOBlendableLocalMoveBy(Vector3.right * -_chaseDistance, _backTime)
                     .SetEase(Ease.InOutSine).OnComplete(()=>
