@@ -72,7 +72,7 @@ namespace Hotfix.ChineseCharacter.History
             Vector3 screenPos = AppCore.UI.UICamera.WorldToScreenPoint(item.Watermelon.position);
             // The point is projected 10 units in front of the scene camera along z so
             // ScreenToWorldPoint returns a usable depth.
-            screenPos.z = _sceneCamera.transform.position.z + 10;
+            screenPos.z = 10;
             // Moves the start marker to where the clicked watermelon appears on screen, so the
             // scene watermelons seem to fly out of it.
             _startPoint.position = _sceneCamera.ScreenToWorldPoint(screenPos);
