@@ -132,7 +132,7 @@ namespace Hotfix.ChineseCharacter.History
                     // RunSpeed ramps from 0 to 1 over 0.5s; SlowDown ramps it back to 0.
                     DOTween.To(() =>
                     {
-                        return 0;
+                        return 0f;
                     }, x =>
                     {
                         _characterAni.SetFloat("RunSpeed", x);
@@ -199,7 +199,7 @@ namespace Hotfix.ChineseCharacter.History
             EffectManager.HideHolders(_fastRunEffect.name, _fastRunEffect);
             DOTween.To(() =>
             {
-                return 1;
+                return 1f;
             }, x =>
             {
                 _characterAni.SetFloat("RunSpeed", x);
