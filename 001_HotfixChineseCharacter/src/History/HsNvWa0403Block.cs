@@ -59,7 +59,7 @@ namespace Hotfix.ChineseCharacter.History
             GetPoint();
             // Captured once before any round so every boost can ease the cart back to the same
             // resting offset.
-            _oriLocalPosX = _carAnimator.transform.localPosition.x;
+            _oriLocalPosX = _carAnimator.transform.localPosition.z;
             _carAnimator.SetTrigger("开车");
         }
 
@@ -171,8 +171,8 @@ namespace Hotfix.ChineseCharacter.History
                 Audio.Sound.PlayAsync("hscharacternvwa.seg/audio/sound/nwhd0403001.ogg", Token);
                 yield return Coro.Wait(2f);
                 DOTween.To(() => _carAnimator.speed, x => _carAnimator.speed = x, 1f, 2).SetLink(_carAnimator.gameObject).SetUpdate(true);
-                // This returns local Z to a value captured from local X, so the cart rests
-                // wherever X originally was.
+                // This returns local Z to its originally captured value, so the cart rests
+                // where it started.
                 _carAnimator.transform.DOLocalMoveZ(_oriLocalPosX, 2).SetEase(Ease.InOutQuad).SetLink(_carAnimator.gameObject);
                 yield return Coro.Wait(2);
                 // The base handler runs only after the 4-second boost-and-return, so the next
