@@ -87,7 +87,7 @@ namespace Hotfix.ChineseCharacter.History
             item.SpecialHide();
             _currentRoundCount++;
             // The obstacle's x is saved so it can return there after the turtle dives.
-            var ori = item.ZhangAiWu.position.x;
+            var ori = item.ZhangAiWu.localPosition.x;
 
             // The turtle starts 2 units below and 1 behind the obstacle, then rises to local Y 0.
             _gui.position = item.ZhangAiWu.position + new Vector3(0, -2, 1);
