@@ -121,9 +121,10 @@ namespace Hotfix.ChineseCharacter.History
         {
             // 重置创伤面材质
             SetWoundMaterial();
+            var healCount = Mathf.Min(RoundCount < _maxNum ? _cotton.Count : 1, _woundList.Count);
 
             // 重置棉花的初始位置和缩放
-            for (var i = 0; i < (RoundCount < _maxNum ? _cotton.Count : 1); i++)
+            for (var i = 0; i < healCount; i++)
             {
                 // Depth of the cotton in front of the near plane, so the ray below puts the cotton
                 // at the same depth.
@@ -139,7 +140,7 @@ namespace Hotfix.ChineseCharacter.History
             }
             item.cotton.localScale = Vector3.zero;
 
-            for (var i = 0; i < (RoundCount < _maxNum ? _cotton.Count : 1); i++)
+            for (var i = 0; i < healCount; i++)
             {
                 // 棉花移动 放大
                 _cotton[i].cottonTran.DOMove(_woundList[i].startPos.position, 1f)
@@ -149,7 +150,7 @@ namespace Hotfix.ChineseCharacter.History
             }
             yield return Coro.Wait(1f);
 
-            for (var i = 0; i < (RoundCount < _maxNum ? _cotton.Count : 1); i++)
+            for (var i = 0; i < healCount; i++)
             {
                 // 治愈药涂抹特效
                 App.Main.EffectManager.PlayHolders(_woundList[i].medicineEffect.name, _woundList[i].medicineEffect);
@@ -164,7 +165,7 @@ namespace Hotfix.ChineseCharacter.History
             yield return Coro.Wait(1.2f);
 
             // 隐藏棉花
-            for (var i = 0; i < (RoundCount < _maxNum ? _cotton.Count : 1); i++)
+            for (var i = 0; i < healCount; i++)
             {
                 _cotton[i].cottonTran.localScale = Vector3.zero;
                 _cotton[i].cottonAni.SetBool("Apply", false);
@@ -175,7 +176,7 @@ namespace Hotfix.ChineseCharacter.History
 
             // Healed wounds always sit at the front of the list, so removing index 0 repeatedly
             // drops this round's set.
-            for (var i = 0; i < (RoundCount < _maxNum ? _cotton.Count : 1); i++)
+            for (var i = 0; i < healCount; i++)
             {
                 _woundList[0].woundMesh.transform.localScale = Vector3.zero;
                 _woundList.RemoveAt(0);
@@ -219,7 +220,7 @@ namespace Hotfix.ChineseCharacter.History
         {
             _redMaterial.SetColor("_Color", _oriWoundColor);
             _greenMaterial.SetColor("_Color", _oriMedicineColor);
-            for (var i = 0; i < (RoundCount < _maxNum ? _cotton.Count : 1); i++)
+            for (var i = 0; i < Mathf.Min(RoundCount < _maxNum ? _cotton.Count : 1, _woundList.Count); i++)
             {
                 // 重置伤口大部分为伤口红色材质（下层活动材料）
                 _woundList[i].woundMesh.material = _redMaterial;
