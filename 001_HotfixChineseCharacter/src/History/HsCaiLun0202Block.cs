@@ -134,10 +134,10 @@ namespace Hotfix.ChineseCharacter.History
                 Audio.Sound.PlayAsync("historystory.seg/audio/sound/hdty04001.ogg", Token);
                 yield return ILRuntime.Redstone.Coro.Wait(0.2f);
                 // Shavings appear 0.2s after the cut starts and stay for 1s; _effect is only set
-                // by LoadEffect, so this assumes the prefab has finished loading.
-                _effect.SetActive(true);
+                // by LoadEffect, so it is skipped until the prefab has finished loading.
+                if (_effect != null) _effect.SetActive(true);
                 yield return ILRuntime.Redstone.Coro.Wait(1f);
-                _effect.SetActive(false);
+                if (_effect != null) _effect.SetActive(false);
             }
             _knifeObj.SetActive(false);
             var flyRigidbody = _knifeModel.gameObject;

@@ -76,8 +76,8 @@ namespace Hotfix.ChineseCharacter.History
       _knifePos = _knifeModel.position;
       _targetPos = OnSetPos(_knifeModel.position, _sceneCamera);
 
-      // Not awaited. _effect stays null until the load finishes, and CutWood uses it without a
-      // check.
+      // Not awaited. _effect stays null until the load finishes, and CutWood skips it while
+      // null.
       LoadEffect();
     }
 
@@ -152,10 +152,10 @@ namespace Hotfix.ChineseCharacter.History
         Audio.Sound.PlayAsync("historystory.seg/audio/sound/hdty04001.ogg", Token);
 
         yield return Coro.Wait(0.2f);
-        _effect.SetActive(true);
+        if (_effect != null) _effect.SetActive(true);
 
         yield return Coro.Wait(1);
-        _effect.SetActive(false);
+        if (_effect != null) _effect.SetActive(false);
       }
       _knifeObj.SetActive(false);
       var obj = _knifeModel.gameObject;

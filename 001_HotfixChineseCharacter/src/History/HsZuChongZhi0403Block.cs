@@ -123,9 +123,9 @@ namespace Hotfix.ChineseCharacter.History
 
                 Audio.Sound.PlayAsync("historystory.seg/audio/sound/hdty04001.ogg", Token, false);
                 yield return Coro.Wait(0.2f);
-                _effect.SetActive(true);
+                if (_effect != null) _effect.SetActive(true);
                 yield return Coro.Wait(1f);
-                _effect.SetActive(false);
+                if (_effect != null) _effect.SetActive(false);
             }
 
             _knifeObj.SetActive(false);
