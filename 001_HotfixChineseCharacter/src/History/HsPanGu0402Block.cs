@@ -91,7 +91,7 @@ namespace Hotfix.ChineseCharacter.History
                     DOTween.To(() => fogmat.GetColor("_TintColor"), x => fogmat.SetColor("_TintColor", x), tintcolor, 1.5f).SetLink(_view.GamePrefab).SetDelay(0.5f);
                 }
             }
-            else
+            else if ((_currentRoundCount - 1) / 2 < _fogMats.Count)
             {
                 // Two rounds share one fog layer: rounds 1 and 2 use layer 0, rounds 3 and 4 use
                 // layer 1.
