@@ -111,12 +111,16 @@ namespace Hotfix.ChineseCharacter.History
             // moves in.
             Vector3 targetPos = OnSetPos(_effectEndPoint.position + Vector3.up  * -0.2f,_sceneCamera);
 
-            _magicEffect.transform.position = targetPos;
+            if (_magicEffect != null)
+                _magicEffect.transform.position = targetPos;
 
             _itemEffect.DOMove(targetPos,1f).SetLink(_itemEffect.gameObject).OnComplete(()=>
             {
-                _magicEffect.gameObject.SetActive(false);
-                _magicEffect.gameObject.SetActive(true);
+                if (_magicEffect != null)
+                {
+                    _magicEffect.gameObject.SetActive(false);
+                    _magicEffect.gameObject.SetActive(true);
+                }
 
                 AddTimeOut(()=>
                 {
