@@ -169,7 +169,7 @@ namespace Hotfix.ChineseCharacter.History
                 if (RoundCount == ++_currentRoundCount)
                 {
                     _ballistaAnim.SetTrigger("Move");
-                    _ballista.DOMove(_ballista.forward * _moveInDistance, 3).SetLink(_ballista.gameObject).OnComplete(() =>
+                    _ballista.DOMove(_ballista.position + _ballista.forward * _moveInDistance, 3).SetLink(_ballista.gameObject).OnComplete(() =>
                     {
                         _ballistaAnim.SetTrigger("Idle");
                         // Passing on to the base is deferred until the move ends, so the next step
