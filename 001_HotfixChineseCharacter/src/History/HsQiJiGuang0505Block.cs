@@ -88,7 +88,7 @@ namespace Hotfix.ChineseCharacter.History
                                         // SetRelative makes this a full extra turn from wherever
                                         // the hand stands, starting after the 1 s camera move and
                                         // clock scale-up.
-                                        _needle.DOLocalRotate(new Vector3(0, 0, 360), 1.5f)
+                                        _needle.DOLocalRotate(new Vector3(0, 0, 360), 1.5f, RotateMode.FastBeyond360)
                                                .SetDelay(1).SetRelative().SetLink(_needle.gameObject);
                                         // 3 s covers the 1 s delay plus the 1.5 s needle turn
                                         // before the round is closed.

@@ -91,7 +91,7 @@ namespace Hotfix.ChineseCharacter.History
                         _sceneCamera.transform.DOMove(_cameraEndPoint.position, 1).SetLink(_sceneCamera.gameObject);
                         _clock.DOScale(3, 1).SetLink(_clock.gameObject).OnComplete((() =>
                         {
-                            _needle.DOLocalRotate(new Vector3(0, 0, 360), 1.5f, RotateMode.Fast)
+                            _needle.DOLocalRotate(new Vector3(0, 0, 360), 1.5f, RotateMode.FastBeyond360)
                                 .SetRelative().SetLink(_needle.gameObject);
                         }));
                         // Waits 3 s so the 1 s scale and 1.5 s needle spin (2.5 s) finish before

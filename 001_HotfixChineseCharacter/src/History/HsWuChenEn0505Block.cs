@@ -88,7 +88,7 @@ namespace Hotfix.ChineseCharacter.History
                         // it a full turn from its current angle.
                         _clock.DOScale(3, 1).SetLink(_clock.gameObject).OnComplete(() =>
                         {
-                            _needle.DOLocalRotate(new Vector3(0, 0, 360), 1.5f).SetRelative()
+                            _needle.DOLocalRotate(new Vector3(0, 0, 360), 1.5f, RotateMode.FastBeyond360).SetRelative()
                                 .SetLink(_needle.gameObject);
                                 
                         });
