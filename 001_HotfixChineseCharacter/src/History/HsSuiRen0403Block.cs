@@ -54,8 +54,8 @@ namespace Hotfix.ChineseCharacter.History
         }
 
         /// <summary>
-        /// If loading fails or is late, _effect stays null and CutWood throws when it switches the
-        /// effect on.
+        /// If loading fails or is late, _effect stays null and CutWood carves without showing the
+        /// effect.
         /// </summary>
         private async void LoadEffect()
         {
@@ -105,9 +105,11 @@ namespace Hotfix.ChineseCharacter.History
                 _knifeAnima.SetInteger("削木头", _currentStep);
                 Audio.Sound.PlayAsync("historystory.seg/audio/sound/hdty04001.ogg", Token);
                 yield return Coro.Wait(0.2f);
-                _effect.SetActive(true);
+                if (_effect != null)
+                    _effect.SetActive(true);
                 yield return Coro.Wait(1);
-                _effect.SetActive(false);
+                if (_effect != null)
+                    _effect.SetActive(false);
             }
 
             _knifeObj.SetActive(false);
