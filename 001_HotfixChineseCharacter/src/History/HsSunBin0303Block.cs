@@ -91,9 +91,9 @@ namespace Hotfix.ChineseCharacter.History
             base.OnFirstInitItem();
             _horseList.Add(_horse);
             // Builds one horse per _horseTimes rounds, reusing the scene horse as the first; e.g.
-            // 6 rounds with 2 per horse gives 3 horses, and an odd round count drops the
-            // remainder.
-            for (int i = 1; i < RoundCount / _horseTimes; i++)
+            // 6 rounds with 2 per horse gives 3 horses, and an odd round count gets one more
+            // horse for the remainder.
+            for (int i = 1; i < (RoundCount + _horseTimes - 1) / _horseTimes; i++)
             {
                 _horseList.Add(UnityEngine.Object.Instantiate(_horse.gameObject, _horse.parent).transform);
                 // Extra horses stay hidden until GoNextRound picks them for their turn.
