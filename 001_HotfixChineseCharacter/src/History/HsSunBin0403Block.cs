@@ -83,14 +83,13 @@ namespace Hotfix.ChineseCharacter.History
         float _oldScale = 100;
         float _currentScale = 100;
         /// <summary>
-        /// The first right answer keeps the hole at 100; later ones step the target down by _delta
-        /// from the previous target.
+        /// Each right answer steps the target down by _delta from the previous target.
         /// </summary>
         protected override void OnAnswerRight(HsGameItemBaseWidget itemBase)
         {
             HsSunBin0403ItemWidget item = (HsSunBin0403ItemWidget)itemBase;
             itemBase.SpecialHide();
-            if (_currentRoundCount > 0)
+            if (_currentRoundCount < RoundCount)
             {
                 _oldScale = _currentScale;
                 _currentScale -= _delta;
