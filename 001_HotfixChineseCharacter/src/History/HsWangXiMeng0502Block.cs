@@ -117,7 +117,7 @@ namespace Hotfix.ChineseCharacter.History
                     // Speed is ramped from 0 to 1 over 0.5 s on the animator's RunSpeed parameter,
                     // and the 伸手 trigger fires only once the ramp completes, so the reach pose
                     // always starts at full speed.
-                    DOTween.To(() => 0, x => _characterAni.SetFloat("RunSpeed", x), 1, 0.5f).SetEase(Ease.InOutQuad).OnComplete(()=>_characterAni.SetTrigger("伸手")).SetLink(_characterAni.gameObject);
+                    DOTween.To(() => 0f, x => _characterAni.SetFloat("RunSpeed", x), 1f, 0.5f).SetEase(Ease.InOutQuad).OnComplete(()=>_characterAni.SetTrigger("伸手")).SetLink(_characterAni.gameObject);
                     PlayLoopRunSound(false,true);
                     PlayRunSpeedUpSound();
                     // The last right answer skips the chase-and-return cycle and hands off to
@@ -172,7 +172,7 @@ namespace Hotfix.ChineseCharacter.History
         private void SlowDown(float dis, float time,Action action)
         {
             App.Main.EffectManager.HideHolders(_fastRunEffect.name,_fastRunEffect);
-            DOTween.To(() => 1, x => _characterAni.SetFloat("RunSpeed", x), 0, time).SetEase(Ease.InOutQuad).SetLink(_characterAni.gameObject);
+            DOTween.To(() => 1f, x => _characterAni.SetFloat("RunSpeed", x), 0f, time).SetEase(Ease.InOutQuad).SetLink(_characterAni.gameObject);
             _characterAni.transform.DOBlendableLocalMoveBy(Vector3.right * -dis, time).SetEase(Ease.InOutQuad).OnComplete(()=>action?.Invoke()).SetLink(_characterAni.gameObject);
         }
 
