@@ -136,9 +136,7 @@ public class HsHuaTuo0304Block : HsGameBaseBlock
                     {
                         _bagAnima.transform.DOScale(_bagShowTran.lossyScale, 1f).SetLink(_bagAnima.gameObject);
                         _bagAnima.transform.DORotate(_bagShowTran.eulerAngles, 1f).SetLink(_bagAnima.gameObject);
-                        // DOLocalMove is given a world position, which lines up only while the
-                        // bag's parent has no offset.
-                        _bagAnima.transform.DOLocalMove(_bagShowTran.position, 1f).SetLink(_bagAnima.gameObject).OnComplete(() =>
+                        _bagAnima.transform.DOMove(_bagShowTran.position, 1f).SetLink(_bagAnima.gameObject).OnComplete(() =>
                         {
                             _bagAnima.SetTrigger("Shake");
                             base.OnAnswerRight(item);

@@ -165,13 +165,11 @@ namespace Hotfix.ChineseCharacter.History
                                         }
                                         _itemList[i].gameObject.SetActive(false);
                                     }
-                                    // The bag takes the show point's world scale and rotation, but
-                                    // its world position goes to DOLocalMove, which gives the same
-                                    // spot only when the bag's parent sits at the origin with no
-                                    // rotation or scale.
+                                    // The bag takes the show point's world scale, rotation and
+                                    // position.
                                     _bagAnima.transform.DOScale(_bagShowTran.lossyScale, 1).SetLink(_bagAnima.gameObject);
                                     _bagAnima.transform.DORotate(_bagShowTran.eulerAngles, 1).SetLink(_bagAnima.gameObject);
-                                    _bagAnima.transform.DOLocalMove(_bagShowTran.position, 1).SetLink(_bagAnima.gameObject).OnComplete(() =>
+                                    _bagAnima.transform.DOMove(_bagShowTran.position, 1).SetLink(_bagAnima.gameObject).OnComplete(() =>
                                     {
                                         _bagAnima.SetTrigger("Shake");
                                         // The base class moves on to the next step only after the

@@ -184,7 +184,7 @@ namespace Hotfix.ChineseCharacter.History
                         // ends.
                         _bagAnima.transform.DOScale(_bagShowTran.lossyScale, 1f).SetLink(_bagAnima.gameObject);
                         _bagAnima.transform.DORotate(_bagShowTran.eulerAngles, 1f).SetLink(_bagAnima.gameObject);
-                        _bagAnima.transform.DOLocalMove(_bagShowTran.position, 1f).SetLink(_bagAnima.gameObject).OnComplete(() =>
+                        _bagAnima.transform.DOMove(_bagShowTran.position, 1f).SetLink(_bagAnima.gameObject).OnComplete(() =>
                         {
                             _bagAnima.SetTrigger("Shake");
                             base.OnAnswerRight(item);

@@ -171,9 +171,7 @@ namespace Hotfix.ChineseCharacter.History
 
                         _bagAnim.transform.DOScale(_bagShowTran.lossyScale, 1).SetLink(_bagAnim.gameObject);
                         _bagAnim.transform.DORotate(_bagShowTran.eulerAngles, 1).SetLink(_bagAnim.gameObject);
-                        // DOLocalMove is given a world position, so it only lands correctly if the
-                        // bag's parent is at the world origin.
-                        _bagAnim.transform.DOLocalMove(_bagShowTran.position, 1).SetLink(_bagAnim.gameObject)
+                        _bagAnim.transform.DOMove(_bagShowTran.position, 1).SetLink(_bagAnim.gameObject)
                             .OnComplete(() =>
                             {
                                 _bagAnim.SetTrigger("Shake");

@@ -150,7 +150,7 @@ namespace Hotfix.ChineseCharacter.History
                         _bagAnima.transform.DORotate(_bagShowTran.eulerAngles, 1).SetLink(_bagAnima.gameObject);
                         // Move, scale and turn run together for one second; the base answer
                         // handling waits for them and the shake.
-                        _bagAnima.transform.DOLocalMove(_bagShowTran.position, 1).SetLink(_bagAnima.gameObject).OnComplete(() =>
+                        _bagAnima.transform.DOMove(_bagShowTran.position, 1).SetLink(_bagAnima.gameObject).OnComplete(() =>
                         {
                             _bagAnima.SetTrigger("Shake");
                             base.OnAnswerRight(item);

@@ -178,9 +178,7 @@ namespace Hotfix.ChineseCharacter.History
                                     //包出背包
                                     _bagAnim.transform.DOScale(_bagShowTran.lossyScale, 1).SetLink(_bagAnim.gameObject);
                                     _bagAnim.transform.DORotate(_bagShowTran.eulerAngles, 1).SetLink(_bagAnim.gameObject);
-                                    // Local move to a world position: this lines up only while the
-                                    // bag's parent has identity transform.
-                                    _bagAnim.transform.DOLocalMove(_bagShowTran.position, 1).SetLink(_bagAnim.gameObject)
+                                    _bagAnim.transform.DOMove(_bagShowTran.position, 1).SetLink(_bagAnim.gameObject)
                                         .OnComplete(() =>
                                         {
                                             _bagAnim.SetTrigger("Shake");

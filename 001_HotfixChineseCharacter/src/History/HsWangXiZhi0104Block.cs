@@ -179,7 +179,7 @@ namespace Hotfix.ChineseCharacter.History
 
                             _bagAnim.transform.DOScale(_bagShowTran.lossyScale, 1).SetLink(_bagAnim.gameObject);
                             _bagAnim.transform.DORotate(_bagShowTran.eulerAngles, 1).SetLink(_bagAnim.gameObject);
-                            _bagAnim.transform.DOLocalMove(_bagShowTran.position, 1).SetLink(_bagAnim.gameObject).OnComplete(() => {
+                            _bagAnim.transform.DOMove(_bagShowTran.position, 1).SetLink(_bagAnim.gameObject).OnComplete(() => {
                                 _bagAnim.SetTrigger("Shake"); 
                                 // The round only completes after the bag has arrived and shaken.
                                 base.OnAnswerRight(item);

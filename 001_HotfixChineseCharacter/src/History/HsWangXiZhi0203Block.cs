@@ -179,9 +179,7 @@ namespace Hotfix.ChineseCharacter.History
 
                                 _bagAnima.transform.DOScale(_bagShowTran.lossyScale, 1).SetLink(_bagAnima.gameObject);
                                 _bagAnima.transform.DORotate(_bagShowTran.eulerAngles, 1).SetLink(_bagAnima.gameObject);
-                                // DOLocalMove is given a world position, so it lands on BagShowPos
-                                // only when the bag's parent space matches world space.
-                                _bagAnima.transform.DOLocalMove(_bagShowTran.position, 1).SetLink(_bagAnima.gameObject)
+                                _bagAnima.transform.DOMove(_bagShowTran.position, 1).SetLink(_bagAnima.gameObject)
                                     .OnComplete(() =>
                                     {
                                         _bagAnima.SetTrigger("Shake");
