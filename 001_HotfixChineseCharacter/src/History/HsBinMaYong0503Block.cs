@@ -55,7 +55,7 @@ namespace Hotfix.ChineseCharacter.History
         protected override void InitGameData()
         {
             base.InitGameData();
-            for (var i = 0; i < Items.Length; i++)
+            for (var i = 0; _combat != null && i < Items.Length; i++)
             {
                 // Items are placed by index on the combat end points, so the combat prefab needs
                 // at least as many end points as there are items.

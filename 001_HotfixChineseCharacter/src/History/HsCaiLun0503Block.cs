@@ -59,7 +59,7 @@ namespace Hotfix.ChineseCharacter.History
         protected override void InitGameData()
         {
             base.InitGameData();
-            for (int i = 0; i < Items.Length; i++)
+            for (int i = 0; _combat != null && i < Items.Length; i++)
             {
                 // Each item sits where its combat end point projects through the scene camera.
                 // Items.Length must not exceed EndPoints.

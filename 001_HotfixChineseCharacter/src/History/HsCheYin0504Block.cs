@@ -75,7 +75,7 @@ namespace Hotfix.ChineseCharacter.History
         protected override void InitGameData()
         {
             base.InitGameData();
-            for (int i = 0; i < Items.Length; i++)
+            for (int i = 0; _combat != null && i < Items.Length; i++)
             {
                 // Items line up on screen with their combat end points through the camera, and
                 // each is given its end point to attack.

@@ -61,10 +61,9 @@ namespace Hotfix.ChineseCharacter.History
         {
             base.InitGameData();
 
-            for (int i = 0; i < Items.Length; i++)
+            for (int i = 0; _combat != null && i < Items.Length; i++)
             {
-                // Expects at least Items.Length entries in _combat.EndPoints, and a combat prefab
-                // that loaded.
+                // Expects at least Items.Length entries in _combat.EndPoints.
                 Items[i].transform.position = OnSetPos(_combat.EndPoints[i], _sceneCamera);
                 ((CombatItemWidget)Items[i]).SetEndPoint(_combat.EndPoints[i]);
             }

@@ -69,7 +69,7 @@ namespace Hotfix.ChineseCharacter.History
 
             // Items.Length must not be larger than EndPoints, since each item is put at the end
             // point with its own index.
-            for(int i = 0; i < Items.Length; i++)
+            for(int i = 0; _combat != null && i < Items.Length; i++)
             {
                 Items[i].transform.position = OnSetPos(_combat.EndPoints[i], _sceneCamera);
                 (Items[i] as CombatItemWidget).SetEndPoint(_combat.EndPoints[i]);

@@ -72,7 +72,7 @@ public class HsDuFu0503Block : HsGameBaseBlock
         base.InitGameData();
         // Requires at least as many combat end points as Items, because slot i is placed on screen
         // at end point i.
-        for (int i = 0; i < Items.Length; i++)
+        for (int i = 0; _combat != null && i < Items.Length; i++)
         {
             Items[i].transform.position = OnSetPos(_combat.EndPoints[i], _targetCamera);
             ((CombatItemWidget)Items[i]).SetEndPoint(_combat.EndPoints[i]);

@@ -70,7 +70,7 @@ namespace Hotfix.ChineseCharacter.History
             base.InitGameData();
             // Each item sits at its screen-mapped end point, so EndPoints needs at least
             // Items.Length entries.
-            for (int i = 0; i < Items.Length; i++)
+            for (int i = 0; _combat != null && i < Items.Length; i++)
             {
                 Items[i].transform.position = OnSetPos(_combat.EndPoints[i], _sceneCamera);
                 ((CombatItemWidget)Items[i]).SetEndPoint(_combat.EndPoints[i]);

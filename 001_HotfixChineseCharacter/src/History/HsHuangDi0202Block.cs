@@ -56,7 +56,7 @@ namespace Hotfix.ChineseCharacter.History
             base.InitGameData();
             // Item i is matched to combat end point i, so the combat prefab needs at least as many
             // end points as there are items.
-            for (int i = 0; i < this.Items.Length; i++)
+            for (int i = 0; this._combat != null && i < this.Items.Length; i++)
             {
                 this.Items[i].transform.position = this.OnSetPos(this._combat.EndPoints[i], this._sceneCamera);
                 ((CombatItemWidget)this.Items[i]).SetEndPoint(this._combat.EndPoints[i]);

@@ -67,7 +67,7 @@ namespace Hotfix.ChineseCharacter.History
         protected override void InitGameData()
         {
             base.InitGameData();
-            for (int i = 0; i < Items.Length; i++)
+            for (int i = 0; _combat != null && i < Items.Length; i++)
             {
                 // Items and EndPoints are paired by index, so EndPoints must hold at least
                 // Items.Length entries.

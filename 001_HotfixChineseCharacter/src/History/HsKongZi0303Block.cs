@@ -62,7 +62,7 @@ namespace Hotfix.ChineseCharacter.History
         protected override void InitGameData()
         {
             base.InitGameData();
-            for (int i = 0; i < Items.Length; i++)
+            for (int i = 0; _combat != null && i < Items.Length; i++)
             {
                 // Each item is mapped to the screen position of its matching end point, so
                 // EndPoints needs at least as many entries as Items.

@@ -75,7 +75,7 @@ namespace Hotfix.ChineseCharacter.History
         {
             base.InitGameData();
 
-            for (int i = 0; i < Items.Length; i++)
+            for (int i = 0; _combat != null && i < Items.Length; i++)
             {
                 // Items sit at the screen positions of the combat end points by index, so
                 // EndPoints needs at least Items.Length entries.

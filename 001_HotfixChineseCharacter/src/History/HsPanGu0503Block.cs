@@ -69,7 +69,7 @@ namespace Hotfix.ChineseCharacter.History
         protected override void InitGameData()
         {
             base.InitGameData();
-            for (int i = 0; i < Items.Length; i++)
+            for (int i = 0; _combat != null && i < Items.Length; i++)
             {
                 // Each item is placed where the combat end point with the same index projects on
                 // screen, so EndPoints needs at least as many entries as Items.

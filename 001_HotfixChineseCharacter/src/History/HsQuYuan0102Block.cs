@@ -68,10 +68,10 @@ namespace Hotfix.ChineseCharacter.History
         protected override void InitGameData()
         {
             base.InitGameData();
-            for (int i = 0; i < Items.Length; i++)
+            for (int i = 0; _combat != null && i < Items.Length; i++)
             {
                 // Items are placed over the combat end points by index, so EndPoints must hold at
-                // least Items.Length entries; if the prefab failed to load _combat is null here.
+                // least Items.Length entries; nothing is placed if the prefab failed to load.
                 Items[i].transform.position = OnSetPos(_combat.EndPoints[i], _targetCamera);
                 ((CombatItemWidget)Items[i]).SetEndPoint(_combat.EndPoints[i]);
             }

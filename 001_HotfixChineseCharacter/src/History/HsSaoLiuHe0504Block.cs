@@ -63,7 +63,7 @@ namespace Hotfix.ChineseCharacter.History
             
             // Each item is placed on screen at the matching combat end point, so Items and
             // EndPoints must have the same length.
-            for (int i = 0; i < Items.Length; i++)
+            for (int i = 0; _combat != null && i < Items.Length; i++)
             {
                 Items[i].transform.position = OnSetPos(_combat.EndPoints[i], _sceneCamera);
                 ((CombatItemWidget)Items[i]).SetEndPoint(_combat.EndPoints[i]);

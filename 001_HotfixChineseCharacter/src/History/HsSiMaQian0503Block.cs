@@ -58,7 +58,7 @@ namespace Hotfix.ChineseCharacter.History
             base.InitGameData();
             // Each item is placed at the screen position of a combat end point with the same
             // index, so EndPoints must hold at least as many entries as Items.
-            for (int i = 0; i < Items.Length; i++)
+            for (int i = 0; _combat != null && i < Items.Length; i++)
             {
                 Items[i].transform.position = OnSetPos(_combat.EndPoints[i], _targetCamera);
                 ((CombatItemWidget)Items[i]).SetEndPoint(_combat.EndPoints[i]);

@@ -62,7 +62,7 @@ namespace Hotfix.ChineseCharacter.History
         protected override void InitGameData()
         {
             base.InitGameData();
-            for (int i = 0; i < Items.Length; i++)
+            for (int i = 0; _combat != null && i < Items.Length; i++)
             {
                 // Items must not outnumber _combat.EndPoints. Each item is shown at the projection
                 // of its end point and keeps the world point as its strike target.

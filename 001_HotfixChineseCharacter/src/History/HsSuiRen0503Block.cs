@@ -54,7 +54,7 @@ namespace Hotfix.ChineseCharacter.History {
 
         protected override void InitGameData() {
             base.InitGameData();
-            for (int i = 0; i < Items.Length; i++)
+            for (int i = 0; _combat != null && i < Items.Length; i++)
             {
                 // Items are matched to EndPoints by index, so EndPoints needs at least as many
                 // entries as Items.

@@ -34,8 +34,8 @@ namespace Hotfix.ChineseCharacter.History
 				return;
 			if (combatPrefab != null && combatPrefab.Result)
 			{
-				// The fight prefab is only built if it loaded; InitGameData and the answer
-				// handlers all use _combat without a null check.
+				// The fight prefab is only built if it loaded; the answer handlers use _combat
+				// without a null check.
 				var obj = Object.Instantiate(combatPrefab.Result, _view.GamePrefab.transform);
 				_combat = AddWidget<CombatWidget>(obj.transform);
 				_combat.transform.localPosition = new Vector3(0.15f, -0.4f, -3.14f);
@@ -68,7 +68,7 @@ namespace Hotfix.ChineseCharacter.History
 		{
 			base.InitGameData();
 
-			for (int i = 0; i < Items.Length; i++)
+			for (int i = 0; _combat != null && i < Items.Length; i++)
 			{
 				// Items are placed at the screen spots that match the fight's end points, so item
 				// i and end point i must line up by index.

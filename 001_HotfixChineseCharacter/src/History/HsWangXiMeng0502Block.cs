@@ -271,7 +271,7 @@ namespace Hotfix.ChineseCharacter.History
         protected override void InitGameData()
         {
             base.InitGameData();
-            for (int i = 0; i < Items.Length; i++)
+            for (int i = 0; _combat != null && i < Items.Length; i++)
             {
                 // Each item is placed at its combat end point projected through _targetCamera.
                 // That end point is kept so the right-answer attack can target the same spot. This

@@ -75,7 +75,7 @@ namespace Hotfix.ChineseCharacter.History
             base.InitGameData();
             // This assumes the rig has at least as many EndPoints as there are Items, because item
             // i is pinned to end point i.
-            for (int i = 0; i < Items.Length; i++)
+            for (int i = 0; _combat != null && i < Items.Length; i++)
             {
                 Items[i].transform.position = OnSetPos(_combat.EndPoints[i], _targetCamera);
                 (Items[i] as CombatItemWidget).SetEndPoint(_combat.EndPoints[i]);

@@ -60,7 +60,7 @@ namespace Hotfix.ChineseCharacter.History
         protected override void InitGameData()
         {
             base.InitGameData();
-            for (var i = 0; i < Items.Length; i++)
+            for (var i = 0; _combat != null && i < Items.Length; i++)
             {
                 // Items are placed on screen where each combat end point projects through the
                 // camera, so Items.Length must not exceed EndPoints.

@@ -65,7 +65,7 @@ namespace Hotfix.ChineseCharacter.History
         protected override void InitGameData()
         {
             base.InitGameData();
-            for (int i = 0; i < base.Items.Length; i++)
+            for (int i = 0; _combat != null && i < base.Items.Length; i++)
             {
                 // Relies on _combat.EndPoints having at least as many entries as Items.
                 base.Items[i].transform.position = OnSetPos(_combat.EndPoints[i], _targetCamera);

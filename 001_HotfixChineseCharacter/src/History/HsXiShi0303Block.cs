@@ -61,7 +61,7 @@ namespace Hotfix.ChineseCharacter.History
 
             // Each item is placed at the screen position of the combat end point with the same
             // index, so the combat prefab needs at least as many end points as there are items.
-            for (int i = 0; i < Items.Length; i++)
+            for (int i = 0; _combat != null && i < Items.Length; i++)
             {
                 Items[i].transform.position = OnSetPos(_combat.EndPoints[i], _sceneCamera);
                 ((CombatItemWidget)Items[i]).SetEndPoint(_combat.EndPoints[i]);

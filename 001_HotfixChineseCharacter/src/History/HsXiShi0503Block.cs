@@ -70,7 +70,7 @@ namespace Hotfix.ChineseCharacter.History
         {
             base.InitGameData();
 
-            for (int i = 0; i < Items.Length; i++)
+            for (int i = 0; _combat != null && i < Items.Length; i++)
             {
                 // Each item is placed on screen over its matching combat end point; EndPoints
                 // needs at least as many entries as Items.

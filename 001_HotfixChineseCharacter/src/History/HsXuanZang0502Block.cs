@@ -51,7 +51,7 @@ namespace Hotfix.ChineseCharacter.History
         protected override void InitGameData()
         {
             base.InitGameData();
-            for (int i = 0; i < Items.Length; i++)
+            for (int i = 0; _combat != null && i < Items.Length; i++)
             {
                 // Each answer item is placed at the screen position of its matching end point, so
                 // items and end points must have the same count.

@@ -60,7 +60,7 @@ namespace Hotfix.ChineseCharacter.History
         protected override void InitGameData()
         {
             base.InitGameData();
-            for (var i = 0; i < Items.Length; i++)
+            for (var i = 0; _combat != null && i < Items.Length; i++)
             {
                 // Item i is placed on screen over _combat.EndPoints[i], so there must be at least
                 // as many end points as items.

@@ -65,7 +65,7 @@ namespace Hotfix.ChineseCharacter.History
         protected override void InitGameData()
         {
             base.InitGameData();
-            for (int i = 0; i < Items.Length; i++)
+            for (int i = 0; _combat != null && i < Items.Length; i++)
             {
                 // Puts each item at the screen position of its matching combat end point. This
                 // needs EndPoints to have at least Items.Length entries.

@@ -56,7 +56,7 @@ namespace Hotfix.ChineseCharacter.History
         protected override void InitGameData()
         {
             base.InitGameData();
-            for (int i = 0; i < Items.Length; i++)
+            for (int i = 0; _combat != null && i < Items.Length; i++)
             {
                 // Each card is placed at the screen position of a matching combat end point, so
                 // EndPoints needs at least as many entries as Items.

@@ -68,7 +68,7 @@ namespace Hotfix.ChineseCharacter.History
         protected override void InitGameData()
         {
             base.InitGameData();
-            for (var i = 0; i < Items.Length; i++)
+            for (var i = 0; _combat != null && i < Items.Length; i++)
             {
                 // Each option is placed at the screen position of its matching combat end point;
                 // Items must not have more entries than EndPoints.
