@@ -122,12 +122,11 @@ namespace Hotfix.ChineseCharacter.History
                     if (_currentRoundCount == RoundCount)
                     {
                         // On the final round the water magic shows first, rain follows 2.5s later,
-                        // and the stage advances at 5s. If an effect failed to load its field is
-                        // null, and this line would throw.
-                        _waterMagicEffect.SetActive(true);
+                        // and the stage advances at 5s. An effect that has not loaded is skipped.
+                        if (_waterMagicEffect != null) { _waterMagicEffect.SetActive(true); }
                         AddTimeOut(() =>
                         {
-                            _rainEffect.SetActive(true);
+                            if (_rainEffect != null) { _rainEffect.SetActive(true); }
                         }, 2.5f);
                         AddTimeOut(() =>
                         {

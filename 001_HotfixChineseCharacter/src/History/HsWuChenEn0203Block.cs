@@ -134,11 +134,11 @@ namespace Hotfix.ChineseCharacter.History
             if (_currentRoundCount == RoundCount)
             {
                 _magicCircle.PlayFinishEffect();
-                _waterMagicEffect.SetActive(true);
+                if (_waterMagicEffect != null) { _waterMagicEffect.SetActive(true); }
                 yield return Coro.Wait(1.0f);
                 Sound.PlayAsync("hscharacterwuchenen.seg/audio/sound/wce0203001.ogg", Token);
                 yield return Coro.Wait(1.5f);
-                _rainEffect.SetActive(true);
+                if (_rainEffect != null) { _rainEffect.SetActive(true); }
                 Sound.PlayAsync("hscharacterwuchenen.seg/audio/sound/wce0203002.ogg", Token);
                 yield return Coro.Wait(2.5f);
                 base.OnAnswerRight(item);
