@@ -70,7 +70,7 @@ namespace Hotfix.ChineseCharacter.History
             if (AppCore.ComplexData != null)
                 _moveCurve = AppCore.ComplexData.GetCurve("拼东西运动");
             else
-                _moveCurve = AnimationCurve.Constant(0, 1, 0);
+                _moveCurve = AnimationCurve.Linear(0, 0, 1, 1);
         }
         protected override void OnAnswerRight(HsGameItemBaseWidget itemBase)
         {

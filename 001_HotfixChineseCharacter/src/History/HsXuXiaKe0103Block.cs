@@ -40,7 +40,7 @@ namespace Hotfix.ChineseCharacter.History
             }
             else
             {
-                _moveCurve = AnimationCurve.Constant(0, 1, 0);
+                _moveCurve = AnimationCurve.Linear(0, 0, 1, 1);
             }
         }
         protected override void FindGameObject()

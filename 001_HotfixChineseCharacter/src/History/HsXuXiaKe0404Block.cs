@@ -97,7 +97,7 @@ namespace Hotfix.ChineseCharacter.History
             if (AppCore.ComplexData != null)
                 _stoneCurve = AppCore.ComplexData.GetCurve("拼东西运动");
             else
-                _stoneCurve = AnimationCurve.Constant(0, 1, 0);
+                _stoneCurve = AnimationCurve.Linear(0, 0, 1, 1);
 
             _fixedPos = OnSetPos(_anim.transform.parent.position, _sceneCamera);
             _tigerPoint = _stone.position;

@@ -36,6 +36,12 @@ namespace UnityEngine
 
         public static AnimationCurve Constant(float timeStart, float timeEnd, float value) => new AnimationCurve(new Keyframe(timeStart, value), new Keyframe(timeEnd, value));
 
+        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
+        {
+            var slope = (valueEnd - valueStart) / (timeEnd - timeStart);
+            return new AnimationCurve(new Keyframe(timeStart, valueStart) { outTangent = slope }, new Keyframe(timeEnd, valueEnd) { inTangent = slope });
+        }
+
         public float Evaluate(float time)
         {
             if (_keys.Length == 0)
