@@ -110,11 +110,14 @@ namespace Hotfix.ChineseCharacter.History
                     Audio.Sound.PlayAsync("hscharacterxuxiake.seg/audio/sound/xxk0503001.ogg", Token, false);
                 }, 0.1f);
                 item.ToolAnimator.SetTrigger("Play");
-                _iceEffect.transform.position = t;
-                // Deactivating before activating restarts the particle effect even when it is
-                // already playing.
-                _iceEffect.SetActive(false);
-                _iceEffect.SetActive(true);
+                if (_iceEffect != null)
+                {
+                    _iceEffect.transform.position = t;
+                    // Deactivating before activating restarts the particle effect even when it is
+                    // already playing.
+                    _iceEffect.SetActive(false);
+                    _iceEffect.SetActive(true);
+                }
                 AddTimeOut(() =>
                 {
                     // The block is hidden at 1.3 s, partway through the 2.3 s swing, and hidden
