@@ -91,8 +91,8 @@ namespace Hotfix.ChineseCharacter.History
                 App.Main.EffectManager.PlayHolders(_effectBoom.name,_effectBoom);
                 // Two flames per round: round 0 hides slots 0 and 1, round 2 hides 4 and 5. This
                 // needs RoundCount * 2 no larger than the number of loaded flames.
-                _endEffect[_currentRoundCount * 2].gameObject.SetActive(false);
-                _endEffect[_currentRoundCount * 2 +1].gameObject.SetActive(false);
+                _endEffect?[_currentRoundCount * 2].gameObject.SetActive(false);
+                _endEffect?[_currentRoundCount * 2 +1].gameObject.SetActive(false);
                 // Counted only after the flames are indexed, so the indices above use the round
                 // just finished.
                 _currentRoundCount++;
