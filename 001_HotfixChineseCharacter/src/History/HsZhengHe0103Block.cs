@@ -72,7 +72,7 @@ namespace Hotfix.ChineseCharacter.History
             // The item's screen position is projected into the scene at a depth of 0.5 in front of
             // the scene camera.
             var worldPos = AppCore.UI.UICamera.WorldToScreenPoint(item.Effect.position);
-            worldPos.z = _sceneCamera.transform.position.z + _dep;
+            worldPos.z = _dep;
             worldPos = _sceneCamera.ScreenToWorldPoint(worldPos);
             item.Effect.localScale = Vector3.zero;
             // Parts are shown in child order, one per round, so there must be at least as many
