@@ -34,9 +34,8 @@ namespace Hotfix.ChineseCharacter.History
             var landsTran = FindObjectInGame<Transform>("新汉字-土地");
             for (int i = 0; i < landsTran.childCount; i++)
             {
-                // This holds the child named 白菜 of each plot, and the answer handler looks up 白菜
-                // and 白菜苗 beneath it again.
-                var vegetable = landsTran.GetChild(i).Find("白菜");
+                // This holds each plot, and the answer handler looks up 白菜 and 白菜苗 beneath it.
+                var vegetable = landsTran.GetChild(i);
                 _vegetableList.Add(vegetable);
             }
         }
