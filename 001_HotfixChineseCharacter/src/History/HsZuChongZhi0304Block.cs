@@ -53,7 +53,7 @@ namespace Hotfix.ChineseCharacter.History
             _sceneWidget = AddWidget<ZhuiZhu_SeaWidget>(_sceneObj.transform);
             _sceneWidget.InitBackgroundAutoMove();
             PlayLoopSeaSound(true);
-            _sceneObj.UnHandleUpdateEvent(OnUpdate);
+            _sceneObj.HandleUpdateEvent(OnUpdate);
         }
 
         protected override void OnRemoved()
