@@ -110,9 +110,8 @@ namespace Hotfix.ChineseCharacter.History
             // If the user tapped another word, reselect the current one instead of advancing.
             if (_currentLearningIndex < _wordItems.Length - 1)
             {
-                // When the index is -1, this path reads index -1 if an item is already selected,
-                // so Show and SetLastItemNull go together.
-                if (_lastSelectedItem != null && _lastSelectedItem != _wordItems[_currentLearningIndex])
+                // When the index is -1, this path always advances to the first shown word.
+                if (_currentLearningIndex >= 0 && _lastSelectedItem != null && _lastSelectedItem != _wordItems[_currentLearningIndex])
                 {
                     ItemOnClick(_wordItems[_currentLearningIndex]);
                 }
