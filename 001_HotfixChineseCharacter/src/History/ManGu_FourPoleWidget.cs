@@ -204,8 +204,12 @@ namespace Hotfix.ChineseCharacter.History {
         private void MountainChange()
         {
             _mountColor += new Color(_mountDelta, _mountDelta, _mountDelta, 0);
-            // Going through .material gives this renderer its own material instance for the tween.
-            mountMeshRender.material.DOColor(_mountColor, _deltaTime).SetLink(mountMeshRender.gameObject);
+            // The tween drives the property block, which overrides the material colour.
+            DOTween.To(() => _mountMaterialBlock.GetColor("_Color"), c =>
+            {
+                _mountMaterialBlock.SetColor("_Color", c);
+                mountMeshRender.SetPropertyBlock(_mountMaterialBlock);
+            }, _mountColor, _deltaTime).SetLink(mountMeshRender.gameObject);
         }
         
         private void SkyChange()
@@ -216,8 +220,12 @@ namespace Hotfix.ChineseCharacter.History {
         private void SmallMountainChange()
         {
             _smallColor += new Color(_smallDelta, _smallDelta, _smallDelta, 0);
-            smallMountainMeshRender_1.material.DOColor(_smallColor, _deltaTime).SetLink(smallMountainMeshRender_1.gameObject);
-            smallMountainMeshRender_2.material.DOColor(_smallColor, _deltaTime).SetLink(smallMountainMeshRender_2.gameObject);
+            DOTween.To(() => _smallMountainMaterialBlock.GetColor("_Color"), c =>
+            {
+                _smallMountainMaterialBlock.SetColor("_Color", c);
+                smallMountainMeshRender_1.SetPropertyBlock(_smallMountainMaterialBlock);
+                smallMountainMeshRender_2.SetPropertyBlock(_smallMountainMaterialBlock);
+            }, _smallColor, _deltaTime).SetLink(smallMountainMeshRender_1.gameObject);
         }
         
         protected ManGu_FourPoleWidget(Transform transform) : base(transform)
