@@ -281,7 +281,7 @@ namespace Hotfix.ChineseCharacter.History
             else if (_historyproxy.videoType == EnterStoryVideoType.结束动画)
                 return "https://media.example/history/ending.mp4";
             else
-                return Finder.Get<HistoryAnimationData>(_videoStrings[_curVideoIndex]).Path;
+                return Finder.Get<HistoryAnimationData>(_videoStrings[_curVideoIndex])?.Path;
         }
 
         #region 播放视频
@@ -554,6 +554,7 @@ namespace Hotfix.ChineseCharacter.History
                         // already played in earlier videos.
                         _playerWidget.Time = value * _videoTotalLength - _playedVideoTotalFrame / _playerWidget.FrameRate;
                         _lastFrame = _playerWidget.Frame + _playedVideoTotalFrame;
+                        _dragUpFrame = 0;
                     }
                 }
                 else
