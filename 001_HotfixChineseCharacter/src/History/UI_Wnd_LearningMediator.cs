@@ -27,6 +27,7 @@ namespace Hotfix.ChineseCharacter.History
         private LearningProxy _learningProxy;
         private WordLibrary _currentWordLibrary;
         private Color _showWordColor;
+        private int _loadVersion;
 
         #region Audio
 
@@ -115,6 +116,7 @@ namespace Hotfix.ChineseCharacter.History
         private async void SelectWordItem(WordLibrary data)
         {
             _currentWordLibrary = data;
+            _loadVersion++;
             var word = data.WORD;
             // Clears the previous character's tweens, texts and voice before loading, so a fast
             // switch leaves nothing from the last one.
@@ -156,11 +158,17 @@ namespace Hotfix.ChineseCharacter.History
         private async UniTask Load(WordLibrary data)
         {
             string word = data.WORD;
-            _wordClip = await _learningProxy.LoadWordClip(word); //取当前生字的的音频
+            var version = _loadVersion;
+            var wordClip = await _learningProxy.LoadWordClip(word); //取当前生字的的音频
             // Only the first term and sentence are used; both lists must have at least one entry.
-            _termClip = await _learningProxy.LoadTermClip(word, data.Terms[0]);
-            _sentenceClip = await _learningProxy.LoadSentenceClip(word, data.Sentences[0]);
-            _wordTexture = await _learningProxy.LoadCharacterTex(word);
+            var termClip = await _learningProxy.LoadTermClip(word, data.Terms[0]);
+            var sentenceClip = await _learningProxy.LoadSentenceClip(word, data.Sentences[0]);
+            var wordTexture = await _learningProxy.LoadCharacterTex(word);
+            if (version != _loadVersion) return;
+            _wordClip = wordClip;
+            _termClip = termClip;
+            _sentenceClip = sentenceClip;
+            _wordTexture = wordTexture;
 
             await LoadCharacterVideo(data.Lesson, data.WORD).SuppressCancellationThrow();
         }
@@ -310,13 +318,18 @@ namespace Hotfix.ChineseCharacter.History
         /// </summary>
         private async UniTask LoadCharacterVideo(int lesson, string character)
         {
-            _wordDescriptionAudioClip = await _learningProxy.LoadWordDescriptionAudio(character);
+            var version = _loadVersion;
+            var descriptionClip = await _learningProxy.LoadWordDescriptionAudio(character);
             // The window may have been closed during the await; stop before touching the view.
             if (Destroyed) return;
+            if (version != _loadVersion) return;
+            _wordDescriptionAudioClip = descriptionClip;
             var player = _view.TransparentVideoPlayer;
             player.Initialize(_learningProxy.GetWordVideoPath(lesson, character));
-            // Handlers are added again on every load, so each later prepare or error event can
-            // call PlayWordAnimation more than once.
+            // Handlers are removed before being added, so each load keeps a single subscription.
+            player.OnSetupTexture -= OnSetupTexture;
+            player.OnPrepared -= OnPrepareCompleted;
+            player.Player.errorReceived -= OnErrorReceived;
             player.OnSetupTexture += OnSetupTexture;
             player.OnPrepared += OnPrepareCompleted;
             player.Player.errorReceived += OnErrorReceived;
