@@ -349,6 +349,12 @@ namespace Hotfix.ChineseCharacter
                     OnFinish(false);
                     return;
                 }
+
+                if (currentStoryData == null)
+                {
+                    FinishHistoryGame();
+                    return;
+                }
             }
 
             // When the step just finished was the last of a checkpoint that is not the last of the
