@@ -322,6 +322,7 @@ namespace Hotfix.ChineseCharacter
         /// </summary>
         public void DestroyCandy()
         {
+            if (_candyList == null) return;
             for (var i = _candyList.Count - 1;i >= 0;i--)
             {
                 if(!_candyList[i].isFree) continue;
