@@ -191,7 +191,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
         public void SetSpriteIsCanMove(bool isCanMove)
         {
-            if (isCanMove)
+            if (!isCanMove)
             {
                 StopMove();
             }
