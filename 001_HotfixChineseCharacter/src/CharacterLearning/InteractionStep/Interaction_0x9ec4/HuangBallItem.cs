@@ -140,9 +140,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
             // Duck and barrier hits return earlier, so their MonoOnTrigger component is removed
             // before they return rather than here.
-            MonoOnTrigger trigger = gameObject.GetComponent<MonoOnTrigger>();
-            if (trigger == null) return;
-            GameObjectExtension.DestroySelf(trigger);
+            RemoveTrigger();
         }
 
         private void RemoveTrigger()
