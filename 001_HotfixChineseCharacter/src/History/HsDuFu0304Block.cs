@@ -102,15 +102,14 @@ namespace Hotfix.ChineseCharacter.History
             {
                 // The setter writes into the shared block, and OnUpdate then pushes that block to
                 // every fish renderer.
-                float startMat = _nextMatNumber;
-                float matValue = startMat;
-                DOTween.To(() => startMat, x => { matValue = x; _materialBlock.SetFloat("_Transitions", x); }, startMat + _matChangeFactor, 0.5f).SetLink(_view.GamePrefab.gameObject).OnUpdate(() =>
+                var transition = _nextMatNumber;
+                DOTween.To(() => transition, x => { transition = x; _materialBlock.SetFloat("_Transitions", x); }, _nextMatNumber + _matChangeFactor, 0.5f).SetLink(_view.GamePrefab.gameObject).OnUpdate(() =>
                 {
                     for (int i = 0; i < _fishs.Length; i++)
                     {
                         // Uses the current tweened value, not the already advanced
                         // _nextMatNumber.
-                        _materialBlock.SetFloat("_Transitions", matValue);
+                        _materialBlock.SetFloat("_Transitions", transition);
                         _fishs[i].SetPropertyBlock(_materialBlock);
                     }
                 });

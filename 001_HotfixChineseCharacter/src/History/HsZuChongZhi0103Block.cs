@@ -111,13 +111,12 @@ namespace Hotfix.ChineseCharacter.History
             {
                 // The tween writes the value into the property block, and the OnUpdate loop applies
                 // the tweened value to every fish.
-                float startMat = _nextMatNumber;
-                float matValue = startMat;
-                DOTween.To(() => startMat, x => { matValue = x; _materialBlock.SetFloat("_Transitions", x); }, startMat + _matChangeFactor, 0.5f).SetLink(_view.GamePrefab.gameObject).OnUpdate(() =>
+                var transition = _nextMatNumber;
+                DOTween.To(() => transition, x => { transition = x; _materialBlock.SetFloat("_Transitions", x); }, _nextMatNumber + _matChangeFactor, 0.5f).SetLink(_view.GamePrefab.gameObject).OnUpdate(() =>
                 {
                     for (int i = 0; i < _fishs.Length; i++)
                     {
-                        _materialBlock.SetFloat("_Transitions", matValue);
+                        _materialBlock.SetFloat("_Transitions", transition);
                         _fishs[i].SetPropertyBlock(_materialBlock);
                     }
                 });
