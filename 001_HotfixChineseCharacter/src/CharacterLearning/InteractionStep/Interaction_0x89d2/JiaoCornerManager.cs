@@ -354,10 +354,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                         AppCore.Facade.SendNotification("interactionstepcmds_upprecent_progress_bar");
                         // The remaining count was captured when this hole was dug, because more
                         // holes may be dug before this runs.
-                        int _currentCount = _remainCount;
                         ChineseCharacterUtility.Invoke(RefSObject, delegate
                         {
-                            OnProgressUpEnd(_currentCount);
+                            OnProgressUpEnd(_remainCount);
                         }, 0.5f);
                     }, 0.5f);
                 },2f);
