@@ -45,9 +45,6 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
         public override void Init(Animator sa, float eatD, Transform st, Camera cam, GameObject de, GameObject ee)
         {
             base.Init(sa, eatD, st, cam, de, ee);
-            // Built once and reused across rounds. Each character has its own instance, so the
-            // shared asset is never changed.
-            if (null == _dirtMat && null != dirtyMatOri) _dirtMat = new Material(dirtyMatOri);
             LoadTexes(spriteIndex);
             // 太一 has no bubble clips, so _playAnim stays null and Feedback falls back to its fixed
             // duration.
@@ -68,6 +65,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
                 "writestep_eatfood.seg/texture/drttex/dongzhi.png"};
             if (null == dirtyMatOri) await UniTask.WaitUntil(() => null != dirtyMatOri || IsDisposed);
             if (IsDisposed) return;
+            // Built once and reused across rounds. Each character has its own instance, so the
+            // shared asset is never changed.
             if (null == _dirtMat) _dirtMat = new Material(dirtyMatOri);
             if (index >= 0 && index < array.Length)
             {
