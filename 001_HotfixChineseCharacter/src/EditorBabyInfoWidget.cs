@@ -280,24 +280,12 @@ namespace Hotfix.ChineseCharacter
         }
 
         /// <summary>
-        /// The create path checks the nickname for emptiness and maximum length before it is
+        /// OnClickSaveBtn has checked the nickname for emptiness and maximum length before it is
         /// passed to _creatCallback.
         /// </summary>
         private void OnClickAddNewBabyBtn()
         {
             var nickNameText = NikeName_Input.text;
-            if (string.IsNullOrEmpty(nickNameText))
-            {
-                AppCore.Facade.SendNotification("appcmd_skip_show_toast", "昵称不能为空");
-                return;
-            }
-
-            if (nickNameText.Length > 9)
-            {
-                AppCore.Facade.SendNotification("appcmd_skip_show_toast", "昵称长度不能超过9个字符");
-                return;
-            }
-
             // The month is always fixed to 01; only the year is chosen, e.g. year 2019 gives
             // "2019-01".
             _curBirthday = _year + "-" + "01";
@@ -308,12 +296,6 @@ namespace Hotfix.ChineseCharacter
 
         private void OnClickSaveBtn()
         {
-            if (_isCreateNewBaby)
-            {
-                OnClickAddNewBabyBtn();
-                return;
-            }
-
             var nickNameText = NikeName_Input.text;
             if (string.IsNullOrEmpty(nickNameText))
             {
@@ -324,6 +306,12 @@ namespace Hotfix.ChineseCharacter
             if (nickNameText.Length > 9)
             {
                 AppCore.Facade.SendNotification("appcmd_skip_show_toast", "昵称长度不能超过9个字符");
+                return;
+            }
+
+            if (_isCreateNewBaby)
+            {
+                OnClickAddNewBabyBtn();
                 return;
             }
 
