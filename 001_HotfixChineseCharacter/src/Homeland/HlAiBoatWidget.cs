@@ -144,11 +144,12 @@ namespace Hotfix.ChineseCharacter.Homeland
                 _effectPlayer.Hide("Ai龙舟浮动特效");
                 PlayAnswerRight();
                 // After _questionSuccessSpeedTime seconds (3 by default) the speed eases back to
-                // normal over 2 seconds. For example, it goes from 5 to 2.5 in 2 seconds.
+                // normal, or to the slow speed in slow mode, over 2 seconds. For example, it goes
+                // from 5 to 2.5 in 2 seconds.
                 SGlobal.CurrentScene.Time.AddTimeout(SGlobal.CurrentScene, () =>
                 {
                     _isInSpeed = false;
-                    SlowDownSpeedClamp(_normalSpeed);
+                    SlowDownSpeedClamp(_isCheatLose ? _cheatLoseSpeed : _normalSpeed);
                     //播放待机动作
                     PlayNormalIdle();
                     _boatAnimator.SetTrigger("行驶");

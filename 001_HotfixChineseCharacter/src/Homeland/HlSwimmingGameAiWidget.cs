@@ -270,12 +270,12 @@ namespace Hotfix.ChineseCharacter.Homeland
                 PlayAnswerRight();
 
                 // After the boost time (3 seconds by default), speed and animation rate ease back
-                // to normal over two seconds. The timeout is not cancelled if a second correct
-                // answer arrives first.
+                // to normal (the speed to the slow speed in slow mode) over two seconds. The
+                // timeout is not cancelled if a second correct answer arrives first.
                 SGlobal.CurrentScene.Time.AddTimeout(SGlobal.CurrentScene, () =>
                                                            {
                                                                _isInSpeed = false;
-                                                               SlowDownSpeedClamp(_normalSpeed);
+                                                               SlowDownSpeedClamp(_isCheatLose ? _cheatLoseSpeed : _normalSpeed);
                                                                SlowDownAnimatorSpeedClamp(1f);
                                                                PlayNormalSwim(false);
                                                            }, _questionSuccessSpeedTime, true);
