@@ -20,11 +20,14 @@ namespace Hotfix.ChineseCharacter.Homeland
         public void FadeShowPanel(float fadeTime, Action completeCallback)
         {
             gameObject.SetActive(true);
+            bool isShown = false;
             for (int i = 0; i < _backImages.Length; i++)
             {
-                // The callback runs once per image, so it fires several times on one show.
+                // Shared flag so the callback runs only once, on the first image to finish.
                 _backImages[i].DOFade(1, fadeTime).SetLink(gameObject).OnComplete(()=> 
                 {
+                    if (isShown) return;
+                    isShown = true;
                     completeCallback?.Invoke();
                 });
             }
