@@ -169,7 +169,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             // places in the new row.
             _stackSpriteIdLsts.OutOfOrder();
             //生成精灵
-            await GenerateSprites(_targetCount).SuppressCancellationThrow();
+            await GenerateSprites(_isOnlySprite ? 5 : _targetCount).SuppressCancellationThrow();
             if (Destroyed) { return; }
             // The index is reset only after the new row has finished spawning, and not at all if
             // the block was destroyed during the wait.
@@ -227,7 +227,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 return;
             }
             //进入最后一只精灵则关闭显示工具栏
-            if (data.outCount == 0 && _currentSpriteIndex == _spriteList.Count - 1)
+            if (data.outCount == 0 && _currentSpriteIndex == (_isOnlySprite ? 4 : _spriteList.Count - 1))
             {
                 AppCore.Facade.SendNotification("homelandcakespritecmds_hide_scene_tool");
             }
