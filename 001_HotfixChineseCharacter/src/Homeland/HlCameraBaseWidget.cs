@@ -157,10 +157,11 @@ namespace Hotfix.ChineseCharacter.Homeland
         //镜头移动的方法
         public void SetCameraToTargetArea(float posX, Action action = null)
         {
-            var deleteX = posX;
+            var deleteX = Mathf.Clamp(posX, _leftEdge, _rightEdge);
             var terminal = transform.position;
             terminal.x = deleteX;
             transform.position = terminal;
+            action?.Invoke();
         }
 
         //镜头移动的方法
@@ -403,9 +404,9 @@ namespace Hotfix.ChineseCharacter.Homeland
                     //说明此手指用于屏幕滑动
                     if (_isForceIgnoreDragCameraState)
                     {
-                        // This returns rather than continues, so touches later in this frame are
-                        // not dispatched either.
-                        return;
+                        // This skips only the drag finger, so touches later in this frame are
+                        // still dispatched.
+                        continue;
                     }
 
                     switch (item.phase)
