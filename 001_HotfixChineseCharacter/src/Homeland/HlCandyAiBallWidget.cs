@@ -139,6 +139,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                             _targetP = _centerPoint +new UnityEngine.Vector3(idv2.x, 0f, idv2.y).normalized* UnityEngine.Random.Range(0f, 3f) ;
                         }
                     }
+                    goStraightToTarget = false;
                     
 
                     while (moveD < _moveDuration)
