@@ -17,6 +17,7 @@ namespace Hotfix.ChineseCharacter.Homeland
     {
         Action<HlCandyBombItemWidget> _callback;
         ISObject _refObj;
+        bool _exploding;
         protected override void Initialize()
         {
             base.Initialize();
@@ -48,8 +49,9 @@ namespace Hotfix.ChineseCharacter.Homeland
             
             // Balls are recognised by the character "球" in the object name; other colliders are
             // ignored.
-            if(t.name.Contains("球"))
+            if(!_exploding && t.name.Contains("球"))
             {
+                _exploding = true;
                 XPI.Log.Info("炸弹检测到对象进入："+t);
                 AppCore.Facade.SendNotification("homelandcandyspritecmds_trigger_bomb", transform.position);
                 SGlobal.CurrentScene.Coroutine.Add(_refObj, PlayBoom());
@@ -81,6 +83,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             App.Main.EffectManager.ShowHolders("炸弹爆炸特效_Holder", transform.GetChild(1).gameObject);
             yield return Coro.Wait(2f);
             gameObject.SetActive(false);
+            _exploding = false;
             // _callback must have been set through InitDestroyCallback before an explosion can
             // finish.
             _callback(this);
