@@ -68,7 +68,10 @@ namespace Hotfix.ChineseCharacter.Homeland
                 _mat = new UnityEngine.Material(renderers[0].material);
                 for (int i = 0; i < renderers.Length; i++)
                 {
-                    renderers[i].material = _mat;
+                    if (renderers[i] != null)
+                    {
+                        renderers[i].material = _mat;
+                    }
                 }
             }
 
