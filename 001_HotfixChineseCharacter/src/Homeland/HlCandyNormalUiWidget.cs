@@ -126,6 +126,12 @@ namespace Hotfix.ChineseCharacter.Homeland
                 _itemShowCoroutine = null;
             }
 
+            if (_playCountDownTimeSoundCor != null)
+            {
+                SGlobal.CurrentScene?.Coroutine?.Remove(_playCountDownTimeSoundCor);
+                _playCountDownTimeSoundCor = null;
+            }
+
             base.OnDispose();
         }
 
@@ -301,8 +307,8 @@ namespace Hotfix.ChineseCharacter.Homeland
         }
 
         /// <summary>
-        /// Only the time-out path calls this, so stopping the clock some other way leaves the sound
-        /// running.
+        /// Only the time-out path calls this; OnDispose removes the sound itself, but stopping the
+        /// clock some other way leaves the sound running.
         /// </summary>
         private void HideCountDownTime()
         {
