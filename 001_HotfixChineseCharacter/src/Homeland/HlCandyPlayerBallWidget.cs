@@ -984,10 +984,14 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             if ((bool)pause)
             {
-                // On pause, the drag is ended through a fresh pointer event rather than live
-                // input, so the ball is not left held when the app resumes.
+                // On pause, a held drag is released with the ball stopped, so the ball is not
+                // left held when the app resumes.
                 var pedata = new PointerEventData(EventSystem.current);
-                OnEndDrag(pedata.position);
+                if (_isDowning && !_isCrashBack)
+                {
+                    _velocity = Vector3.zero;
+                    _isKeepMove = true;
+                }
                 OnUp(pedata.position);
             }
         }
