@@ -239,6 +239,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             SGlobal.CurrentScene.Time.Remove(_delayReadWordTimeHandler);
             SGlobal.CurrentScene.Time.Remove(_loopShowTimeHandler);
             _isCanClick = false;
+            _sequence?.Kill();
             transform.DOKill();
             // Zero-length tween, so _isUsed clears on the next tween update instead of inside this
             // call.
