@@ -339,6 +339,10 @@ namespace Hotfix.ChineseCharacter.Homeland
             }
             _audioSource.Stop();
             _audioSource.clip = null;
+            if (ChineseCharacterUtility.IsOpenBackButton())
+            {
+                EscapeHandler.UnRegisterHandler(OnPressEscape);
+            }
             // The retry command is sent once and then cleared, so a later open without one sends
             // nothing.
             if (!_retryCmd.IsNullOrEmpty())
