@@ -448,4 +448,43 @@ namespace Tests
             }
         }
     }
+
+    public class HolidayEntranceRuleTests
+    {
+        /// <summary>A tap on the countdown building without moving the finger (a press and a
+        /// release, no drag) shakes its day bubble.</summary>
+        [Fact]
+        public void AStationaryTapOnTheBuildingShakesItsDayBubble()
+        {
+            Domain.Start();
+            var entranceObject = new GameObject("节日入口");
+            var building = new GameObject("入口建筑", typeof(BoxCollider));
+            var bubble = new GameObject("天数浮想窗");
+            bubble.transform.SetParent(building.transform);
+            new GameObject("天数Text (TMP)", typeof(TMPro.TextMeshPro)).transform.SetParent(bubble.transform);
+            new GameObject("建筑").transform.SetParent(building.transform);
+            var mainLandProxy = new Hotfix.ChineseCharacter.Homeland.HlMainLandProxy { bossAttackType = Hotfix.ChineseCharacter.BossAttackType.boss进攻 };
+            AppCore.Facade.RegisterSceneProxy(mainLandProxy);
+            try
+            {
+                var owner = new BaseWidget(new GameObject("HlLandHolidayBlock").transform);
+                var entrance = owner.AddWidget<Hotfix.ChineseCharacter.Homeland.HlHolidayEntranceBase>(entranceObject.transform);
+                entrance.InitEntrance(3, false, false, Hotfix.ChineseCharacter.HolidayType.游泳比赛, building, new GameObject("折叠入口"));
+                entrance.AddInteractive();
+
+                var tap = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current);
+                UnityEngine.EventSystems.ExecuteEvents.Execute(building, tap, UnityEngine.EventSystems.ExecuteEvents.pointerDownHandler);
+                UnityEngine.EventSystems.ExecuteEvents.Execute(building, tap, UnityEngine.EventSystems.ExecuteEvents.pointerUpHandler);
+                Host.Program.RunFrames(10);
+
+                Assert.NotEqual(Quaternion.identity, bubble.transform.localRotation);
+            }
+            finally
+            {
+                AppCore.Facade.RemoveProxy(Hotfix.ChineseCharacter.Homeland.HlMainLandProxy.NAME);
+                Object.Destroy(entranceObject);
+                Object.Destroy(building);
+            }
+        }
+    }
 }

@@ -222,10 +222,10 @@ namespace Hotfix.ChineseCharacter.Homeland
             _hasInteractive = true;
             _clickBoxCollider = _currentInteractiveObj.GetComponent<BoxCollider>();
             _clickBoxCollider.enabled = true;
-            // A tap is detected from drag begin and end events, so a drag-end distance check tells
+            // A tap is detected from pointer down and up events, so a pointer-up distance check tells
             // taps apart from swipes.
-            _clickDownData = new UGUIEventHandleData(UGUIEventName.BeginDrag, ClickDown);
-            _clickUpData = new UGUIEventHandleData(UGUIEventName.EndDrag, ClickUp);
+            _clickDownData = new UGUIEventHandleData(UGUIEventName.PointerDown, ClickDown);
+            _clickUpData = new UGUIEventHandleData(UGUIEventName.PointerUp, ClickUp);
             _clickBoxCollider.gameObject.HandleUGUIEvent(_clickDownData);
             _clickBoxCollider.gameObject.HandleUGUIEvent(_clickUpData);
             if (_popClick != null)
@@ -241,7 +241,8 @@ namespace Hotfix.ChineseCharacter.Homeland
                 return;
             }
 
-            // _hasInteractive is not reset here, so AddInteractive will not rebind after this.
+            // _hasInteractive is reset here, so AddInteractive can rebind after this.
+            _hasInteractive = false;
             _clickBoxCollider.gameObject.UnHandleUGUIEvent(_clickDownData);
             _clickBoxCollider.gameObject.UnHandleUGUIEvent(_clickUpData);
             if (_popClick != null)
@@ -350,6 +351,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             // Undo the mask and the hidden back button from ChangeSceneToHolidayScene so the home
             // area can be used again.
             AppCore.UI.Show(Main.UIs.FrmBack);
+            AddInteractive();
         }
 
         private bool CheckIsIgnoreClick(Vector3 currentPos)
