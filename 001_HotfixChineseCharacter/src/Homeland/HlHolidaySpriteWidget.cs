@@ -88,6 +88,13 @@ namespace Hotfix.ChineseCharacter.Homeland
             base.EndDrag(data);
             if (!_isCanDrag)
             {
+                if (_isDraging)
+                {
+                    AppCore.Facade.SendNotification("homelanddragonboatcmds_click_mask_switch", false);
+                    _isDraging = false;
+                    ExitDragState();
+                }
+
                 transform.localPosition = _oriPos;
                 return;
             }
