@@ -28,11 +28,12 @@ namespace Hotfix.ChineseCharacter.Homeland
             
             var safeArea = FindObject("SafeArea", transform).transform;
             var newObj = new GameObject("TopObj");
-            newObj.transform.SetParent(safeArea);
+            newObj.transform.SetParent(safeArea, false);
             var rectTrans = newObj.AddComponent<RectTransform>();
             rectTrans.pivot = new Vector2(0.5f, 1);
             rectTrans.anchorMin = new Vector2(0.5f, 1);
             rectTrans.anchorMax = new Vector2(0.5f, 1);
+            rectTrans.anchoredPosition = Vector2.zero;
             // The empty child is pinned to the top centre of the safe area, and its screen
             // position is kept as the spot where the balloon is blown to on success.
             _screenTop = AppCore.UI.UICamera.WorldToScreenPoint(newObj.transform.position);
