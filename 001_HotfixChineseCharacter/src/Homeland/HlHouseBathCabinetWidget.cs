@@ -272,9 +272,9 @@ namespace Hotfix.ChineseCharacter.Homeland
             }
 
             var count = 0;
-            // Scanning starts at index2 and stops before the last child. The last child is not a
-            // tool row.
-            for (int i = index2; i < _dragPanel.transform.childCount-1; i++)
+            // Scanning starts at the first unused row and stops before the last child. The last
+            // child is not a tool row.
+            for (int i = index2 + index; i < _dragPanel.transform.childCount-1; i++)
             {
                 // Only children whose first two children are named 左 and 右 count as tool rows to
                 // hide.
