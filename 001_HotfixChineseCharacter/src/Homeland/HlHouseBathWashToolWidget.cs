@@ -400,9 +400,8 @@ namespace Hotfix.ChineseCharacter.Homeland
                 {
                     _dragTrans.DOKill();
                     _dragTrans.DOScale(_oriScale, 0.125f).SetLink(_dragTrans.gameObject);
-                    // Resets the drag root to the rotatable part's original local position, not to
-                    // zero as RemoveDragState does.
-                    _dragTrans.localPosition = _oriLocalPos;
+                    // Resets the drag root to zero, as RemoveDragState does.
+                    _dragTrans.localPosition = Vector3.zero;
                     AppCore.Facade.GetProxy<HomelandProxy>("HomelandProxy").ReadFlowerNotEnoughTool(true);
                     return;
                 }
