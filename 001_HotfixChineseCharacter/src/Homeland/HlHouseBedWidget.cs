@@ -319,10 +319,10 @@ namespace Hotfix.ChineseCharacter.Homeland
             base.ForceRemoveSprite(spriteParentName);
             for (int i = 0; i < _spriteSitParent.Length; i++)
             {
-                // The slot is matched by the sit point's parent name, not by the sprite itself.
+                // The slot is matched by the sit point's name, not by the sprite itself.
                 // Ending the progress early is expected to go through SitEnd to release the
                 // sprite.
-                if (_spriteSitParent[i].childCount != 0 && _spriteSitParent[i].parent.name == spriteParentName)
+                if (_spriteSitParent[i].childCount != 0 && _spriteSitParent[i].name == spriteParentName)
                 {
                     _progressWidget[i].ForceEndProgress();
                     _sitBoxCollider.SetActive(true);
