@@ -190,24 +190,24 @@ namespace Hotfix.ChineseCharacter.Homeland
             {
                 case FaceType.超开心:
                     texture = AppCore.Res.Load<Texture>("homelandspritehouse.seg/texture/garden/沙袋表情_超开心.png");
-                    _faceEffectDic.Add(_faceType, FindObject("正常/汉字@拳击沙袋_NOani_0/换表情mesh/沙袋表情特效_超开心_Holder", transform));
+                    _faceEffectDic[_faceType] = FindObject("正常/汉字@拳击沙袋_NOani_0/换表情mesh/沙袋表情特效_超开心_Holder", transform);
                     break;
                 case FaceType.开心:
                     texture = AppCore.Res.Load<Texture>("homelandspritehouse.seg/texture/garden/沙袋表情_开心.png");
-                    _faceEffectDic.Add(_faceType, FindObject("正常/汉字@拳击沙袋_NOani_0/换表情mesh/沙袋表情特效_开心_Holder", transform));
+                    _faceEffectDic[_faceType] = FindObject("正常/汉字@拳击沙袋_NOani_0/换表情mesh/沙袋表情特效_开心_Holder", transform);
                     break;
                 case FaceType.沮丧:
                     texture = AppCore.Res.Load<Texture>("homelandspritehouse.seg/texture/garden/沙袋表情_沮丧.png");
-                    _faceEffectDic.Add(_faceType, FindObject("正常/汉字@拳击沙袋_NOani_0/换表情mesh/沙袋表情特效_沮丧_Holder", transform));
+                    _faceEffectDic[_faceType] = FindObject("正常/汉字@拳击沙袋_NOani_0/换表情mesh/沙袋表情特效_沮丧_Holder", transform);
                     break;
                 case FaceType.尴尬:
                     texture = AppCore.Res.Load<Texture>("homelandspritehouse.seg/texture/garden/沙袋表情_尴尬.png");
-                    _faceEffectDic.Add(_faceType, FindObject("正常/汉字@拳击沙袋_NOani_0/换表情mesh/沙袋表情特效_尴尬_Holder", transform));
+                    _faceEffectDic[_faceType] = FindObject("正常/汉字@拳击沙袋_NOani_0/换表情mesh/沙袋表情特效_尴尬_Holder", transform);
                     break;
                 // The default case covers 不屑, the only face with an extra tongue effect.
                 default:
                     texture = AppCore.Res.Load<Texture>("homelandspritehouse.seg/texture/garden/沙袋表情_不屑.png");
-                    _faceEffectDic.Add(_faceType, FindObject("正常/汉字@拳击沙袋_NOani_0/换表情mesh/沙袋表情特效_不屑_Holder", transform));
+                    _faceEffectDic[_faceType] = FindObject("正常/汉字@拳击沙袋_NOani_0/换表情mesh/沙袋表情特效_不屑_Holder", transform);
                     _buXieSheTouEffect = FindObject("正常/汉字@拳击沙袋_NOani_0/沙袋_1/沙袋_2/沙袋_3/沙袋表情特效_不屑_舌头_Holder", transform);
                     App.Main.EffectManager.ShowHolders(_buXieSheTouEffect.name, _buXieSheTouEffect);
                     break;
