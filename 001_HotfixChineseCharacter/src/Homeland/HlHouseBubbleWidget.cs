@@ -423,7 +423,11 @@ namespace Hotfix.ChineseCharacter.Homeland
             if (proxy.HasFirstClickBubble())
             {
                 proxy.CompleteFirstClickBubble();
-                t = Audio.Voice.Play("homelandaudio.seg/homelandspritehouse/audio/voice/vjld01212.ogg").Length;
+                var voice = Audio.Voice.Play("homelandaudio.seg/homelandspritehouse/audio/voice/vjld01212.ogg");
+                if (voice != null)
+                {
+                    t = voice.Length;
+                }
             }
             await UniTask.DelaySeconds(t).SuppressCancellationThrow();
             var prxoy = Facade.GetProxy<HomelandDayNightProxy>("HomelandDayNightProxy");
