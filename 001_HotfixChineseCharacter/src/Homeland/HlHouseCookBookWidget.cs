@@ -200,7 +200,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 {
                     for (int j = 0; j < _bookDatas.Count; j++)
                     {
-                        if (foodData.finishFoodName == _bookDatas[j].finishFoodName)
+                        if (_bookDatas[j] != null && foodData.finishFoodName == _bookDatas[j].finishFoodName)
                         {
                             // Entry j sits on spread j / 2. For example, entries 6 and 7 are both
                             // on spread 3.
@@ -239,7 +239,17 @@ namespace Hotfix.ChineseCharacter.Homeland
                     }
                 }
                 
-                AutoMovePage(targetPage);
+                if (targetPage == _currentBookPage)
+                {
+                    _leftClickWidget.SetCurrentData(_bookDatas[_currentDataIndex]);
+                    _rightClickWidget.SetCurrentData(_bookDatas[_currentDataIndex + 1]);
+                    gameObject.SetActive(true);
+                    SetIsCanInteractive(true);
+                }
+                else
+                {
+                    AutoMovePage(targetPage);
+                }
             }
             else
             {
