@@ -53,8 +53,9 @@ namespace Hotfix.ChineseCharacter.Homeland {
             }
             else {
                 if (isLock) {
-                    // A locked non-flower tool leaves _dragTrans unassigned, yet its localPosition
-                    // is read further down.
+                    // A locked non-flower tool is hidden; _dragTrans is still assigned because its
+                    // localPosition is read further down.
+                    _dragTrans = transform.GetChild(2);
                     gameObject.SetActive(false);
                 }
                 else {
@@ -111,7 +112,9 @@ namespace Hotfix.ChineseCharacter.Homeland {
                 }
             }
             // The flower tag only exists for flower-priced tools.
-            _flowerTagBaseWight.transform.GetComponent<MeshRenderer>().SetPropertyBlock(block);
+            if (_flowerTagBaseWight != null) {
+                _flowerTagBaseWight.transform.GetComponent<MeshRenderer>().SetPropertyBlock(block);
+            }
         }
 
         protected override void BeginDrag(PointerEventData data) {
