@@ -158,11 +158,12 @@ namespace Hotfix.ChineseCharacter.Homeland
             // matching release if focus is lost mid-press.
             _clickType = 1;
 
-            // Removing the coroutine here does not null the field; the release handler clears it.
+            // Removing the coroutine here does not null the field; the new coroutine id replaces it.
             if (_autoMoveCor != null)
             {
                 SGlobal.CurrentScene.Coroutine.Remove(_autoMoveCor);
             }
+            _autoMoveCor = SGlobal.CurrentScene.Coroutine.Add(SGlobal.CurrentScene, AutoMoveCor(true));
         }
 
         /// <summary>
@@ -212,6 +213,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             {
                 SGlobal.CurrentScene.Coroutine.Remove(_autoMoveCor);
             }
+            _autoMoveCor = SGlobal.CurrentScene.Coroutine.Add(SGlobal.CurrentScene, AutoMoveCor(false));
         }
 
         /// <summary>
