@@ -226,9 +226,12 @@ namespace Hotfix.ChineseCharacter.Homeland
             // This unhooks the same Update and visibility handlers that InitFurniture registered,
             // so they do not fire after disposal.
             gameObject.UnHandleUpdateEvent(Update);
-            _animator.transform.GetChild(0).gameObject.UnHandleOnBecameInvisibleEvent(
-                BecameInvisible
-            );
+            if (_animator != null)
+            {
+                _animator.transform.GetChild(0).gameObject.UnHandleOnBecameInvisibleEvent(
+                    BecameInvisible
+                );
+            }
         }
 
         protected override void ClickDown(PointerEventData data)
@@ -450,8 +453,8 @@ namespace Hotfix.ChineseCharacter.Homeland
             // in _poemClips.
             _audioSource.clip = _poemClips[index];
             _audioSource.enabled = true;
-            // _volFactor is read only here, when a song starts, and is copied onto the AudioSource
-            // at that moment.
+            // _volFactor is copied onto the AudioSource when a song starts, and again on every step
+            // of a duck or restore tween.
             _audioSource.volume = _volFactor;
             _audioSource.Play();
             return _audioSource.clip.length;
@@ -586,7 +589,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 // The tween is killed first so that duck and restore tweens never fight over
                 // _volFactor. SetLink ends the tween with the GameObject.
                 _changeVolTween = DOTween
-                    .To(() => _volFactor, x => _volFactor = x, 0.8F, 0.3F)
+                    .To(() => _volFactor, x => { _volFactor = x; _audioSource.volume = x; }, 0.8F, 0.3F)
                     .SetEase(Ease.Linear).SetLink(gameObject);
             }
         }
@@ -597,7 +600,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             {
                 _changeVolTween?.Kill();
                 _changeVolTween = DOTween
-                    .To(() => _volFactor, x => _volFactor = x, 1, 0.3F)
+                    .To(() => _volFactor, x => { _volFactor = x; _audioSource.volume = x; }, 1, 0.3F)
                     .SetEase(Ease.Linear).SetLink(gameObject);
             }
         }
