@@ -51,7 +51,10 @@ namespace Hotfix.ChineseCharacter.Homeland
         protected override void OnDispose()
         {
             base.OnDispose();
-            gameObject.UnHandleOnTriggerEnterEvent(OnTriggerEnter);
+            if (gameObject != null)
+            {
+                gameObject.UnHandleOnTriggerEnterEvent(OnTriggerEnter);
+            }
         }
 
         protected HlHouseNormalEnterAreaFlowerWidget(Transform transform) : base(transform)
