@@ -84,6 +84,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     // callback, so one finished move starts the next bubble's move.
                     bubbleItem.Init(transform.position, NextMove);
                     bubbles.Add(bubbleItem);
+                    bubbleItem.SetIsCanInteractive(true);
                 }
             }
 
