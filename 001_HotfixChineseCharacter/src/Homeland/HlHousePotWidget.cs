@@ -237,6 +237,10 @@ namespace Hotfix.ChineseCharacter.Homeland
             RemoveInteractiveState(_clickObj);
             RemoveCookingCheck();
             RemoveBookCheck();
+            _normalLoopInfo?.Stop(false,true);
+            _normalLoopInfo = null;
+            _loopInfo?.Stop(false,true);
+            _loopInfo = null;
         }
 
         /// <summary>
