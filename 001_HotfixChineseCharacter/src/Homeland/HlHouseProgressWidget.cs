@@ -271,6 +271,11 @@ namespace Hotfix.ChineseCharacter.Homeland
             // after the forced end.
             transform.DOKill();
             _progressMat.DOKill();
+            if (_autoProgressCor != null)
+            {
+                SGlobal.CurrentScene.Coroutine.Remove(_autoProgressCor);
+                _autoProgressCor = null;
+            }
 
             _progressEndCallback?.Invoke(_tempIndex);
             _progressEndCallback = null;
