@@ -1116,6 +1116,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             // and is not restarted. It is removed when the clip length has elapsed.
             if (voiceKey == string.Empty) return;
             if (_currentMissionVoiceKey.Contains(voiceKey)) return;
+            _currentMissionVoiceKey.Add(voiceKey);
             //语音播报的路径
             var voiceStr = "homelandaudio.seg/homelandspritehouse/audio/voice/" + voiceKey + ".ogg";
             float timeLenth = Audio.Voice.Play(voiceStr).Length;
