@@ -212,7 +212,10 @@ namespace Hotfix.ChineseCharacter.Homeland
             block.SetColor("_Color", color);
             transform.GetChild(0).GetChild(0).GetChild(0).GetComponent<SkinnedMeshRenderer>().SetPropertyBlock(block);
             // Tints the price tag with the same block as the bag mesh.
-            _flowerTagBaseWight.transform.GetComponent<MeshRenderer>().SetPropertyBlock(block);
+            if (_flowerTagBaseWight != null)
+            {
+                _flowerTagBaseWight.transform.GetComponent<MeshRenderer>().SetPropertyBlock(block);
+            }
         }
 
         protected override void ClickDown(PointerEventData data)
