@@ -524,8 +524,8 @@ public class HlHouseSoilItemWidget : BaseWidget
         {
             manureToolWidget.PlayManureAnim();
             await UniTask.DelaySeconds(0.2f).SuppressCancellationThrow();
-            // Called without isManure, so this path never sets the big-fruit flag.
-            GrowingUpMethod();
+            // Called with isManure set, so this path sets the big-fruit flag.
+            GrowingUpMethod(true);
         }
     }
 
