@@ -103,8 +103,8 @@ namespace Hotfix.ChineseCharacter.Homeland
             if (IsDisposed) return;
             _houseProxy = AppCore.Facade.GetProxy<HlHouseProxy>("HlHouseProxy");
             _inputControl = new HlHouseInputControl();
-            // _houseProxy and _inputControl are set only after the icon loads, yet ClickDown and
-            // ClickUp read them, so a press before loading completes meets nulls.
+            // _houseProxy and _inputControl are set only after the icon loads, so a press before
+            // loading completes is rejected.
             _inputControl.SetInputCallback(transform.name, null, null, null, null);
         }
 
@@ -132,6 +132,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         /// </summary>
         private bool CheckIsInputCanInteractive()
         {
+            if (_houseProxy == null || _inputControl == null) return false;
             if (_houseProxy.CheckIsMaxInput()) // 输入达到最大，能操作有输入的指定食物
             {
                 if (_houseProxy.CheckIsContainTargetInput(_inputControl.InputName))
