@@ -882,7 +882,7 @@ namespace Hotfix.ChineseCharacter.Homeland {
                         _oldFood = null;
                     }
                 }
-                
+                _eatCoroutineID = null;
             }
         }
 
@@ -1018,6 +1018,7 @@ namespace Hotfix.ChineseCharacter.Homeland {
                 }
                 EG.Object.Destroy(food.gameObject, 0.2f);
             }
+            _eatCoroutineID = null;
         }
 
         /// <summary>
@@ -1577,6 +1578,7 @@ namespace Hotfix.ChineseCharacter.Homeland {
                 ExitEatFruitState();
             }
             EG.Object.Destroy(fruit.gameObject, 0.2f);
+            _eatCoroutineID = null;
         }
 
         public void ExitEatFruitState(){
@@ -1694,6 +1696,7 @@ namespace Hotfix.ChineseCharacter.Homeland {
                 PlayIdle();
                 SGlobal.CurrentScene.Coroutine.Add(_refObj, PlayJuiceCupReactionProress(juiceType));
             }
+            _drinkCoroutineID = null;
         }
 
         /// <summary>
