@@ -487,4 +487,34 @@ namespace Tests
             }
         }
     }
+
+    public class HouseSubTitleRuleTests
+    {
+        /// <summary>A subtitle shown again for the same long name, after its first showing hid
+        /// itself, gets the same background width both times.</summary>
+        [Fact]
+        public void AReusedSubtitleKeepsTheWidthOfItsName()
+        {
+            Domain.Start();
+            var owner = new BaseWidget(new GameObject("HlHouseSubTitle").transform);
+            var main = owner.AddWidget<Hotfix.ChineseCharacter.Homeland.HlHouseSubTitleMainWidget>(new GameObject("字幕提示栏").transform);
+            try
+            {
+                main.ShowToolPop("客厅电视机遥控", Vector3.zero, false);
+                var background = main.transform.GetChild(0).Find("浮想框");
+                var width = background.localScale.x;
+                Host.Program.RunFrames(60);
+
+                main.ShowToolPop("客厅电视机遥控", Vector3.zero, false);
+
+                Assert.Equal(1, main.transform.childCount);
+                Assert.Equal(width, background.localScale.x, 3);
+            }
+            finally
+            {
+                Object.Destroy(owner.gameObject);
+                Object.Destroy(main.gameObject);
+            }
+        }
+    }
 }

@@ -34,10 +34,10 @@ namespace Hotfix.ChineseCharacter.Homeland
             toolShowName = isExcelName ? AppCore.Facade.GetProxy<TableDataProxy>("TableDataProxy").ToolGeShowToolName(tName) : tName;
             _tmpText.text = toolShowName;
             // Widens the background by 0.2 x-scale per character past four; a six-character name
-            // adds 0.4. The growth is added to the current scale, so it builds up across reuses.
+            // adds 0.4. The growth starts from the base scale each call, so reuse does not stack it.
             if (toolShowName.Length > 4)
             {
-                Vector3 t = _bgTf.localScale;
+                Vector3 t = new Vector3(2.1f,0.85f,0.85f);
                 t.x += (toolShowName.Length - 4) * 0.2f;
                 _bgTf.localScale = t;
             }
@@ -46,8 +46,8 @@ namespace Hotfix.ChineseCharacter.Homeland
                 _bgTf.localScale = new Vector3(2.1f,0.85f,0.85f);
             }
             var t2 = Vector3.one * 0.5f;
-            // Flips the text and the target scale on y together; the text is only set negative,
-            // never back, so a later unrotated call keeps it flipped.
+            // Flips the text and the target scale on y together; an unrotated call sets the text
+            // back to positive y.
             if (isRotate)
             {
                 t2 = _tmpText.transform.localScale;
@@ -58,6 +58,15 @@ namespace Hotfix.ChineseCharacter.Homeland
                 _tmpText.transform.localScale = t2;
                 t2 = Vector3.one * 0.5f;
                 t2.y *= -1;
+            }
+            else
+            {
+                var t3 = _tmpText.transform.localScale;
+                if (t3.y < 0)
+                {
+                    t3.y *= -1;
+                }
+                _tmpText.transform.localScale = t3;
             }
             transform.DOScale(t2, 0.125f).SetLink(gameObject);
             if (isAutoHidePop)
