@@ -229,8 +229,8 @@ namespace Hotfix.ChineseCharacter.Homeland
                 return;
             }
 
-            // This flag is cleared only when five URLs are gathered, on either failure callback,
-            // or on the early-return error path below.
+            // This flag is cleared only when five URLs are gathered, when the album has fewer than
+            // five entries, on either failure callback, or on the early-return error path below.
             _isTryNetConnectAgain = true;
 
             if (tryGet)
@@ -292,6 +292,13 @@ namespace Hotfix.ChineseCharacter.Homeland
             // and PlayVideo refetches on every tap.
             if (_mediaInfos.Length < 5)
             {
+                _isTryNetConnectAgain = false;
+                if (_isTryGet)
+                {
+                    _isTryGet = false;
+                    AppCore.Facade.SendNotification("appcmd_close_waiting_ui");
+                }
+
                 return;
             }
 
@@ -438,9 +445,10 @@ namespace Hotfix.ChineseCharacter.Homeland
 
             _tempBox.enabled = true;
             _closeButton.SetBoxCollider(true);
-            // _isPlaying is never set on this path, so BecameInvisible and the close button treat
-            // VideoPlayer playback as not playing.
+            // _isPlaying is set here so BecameInvisible and the close button treat VideoPlayer
+            // playback as playing.
             _videoPlayer.Play();
+            _isPlaying = true;
         }
 
         void SetupTexture()
@@ -450,9 +458,9 @@ namespace Hotfix.ChineseCharacter.Homeland
                 return;
             }
 
-            // The render texture is created once at the resolution for the current performance
-            // level and reused afterwards. Low gives 640x360, Medium 960x540, and anything else
-            // 1920x1080.
+            // The render texture is created at the resolution for the current performance level
+            // when none is held, and reused until it is returned. Low gives 640x360, Medium
+            // 960x540, and anything else 1920x1080.
             if (null == _rt)
             {
                 switch (Sys.Perf.Overall)
@@ -625,9 +633,14 @@ namespace Hotfix.ChineseCharacter.Homeland
                 {
                     _videoPlayer.Stop();
                     _videoPlayer.enabled = false;
-                    // The temporary render texture is returned to the pool while _rt still refers
-                    // to it, and SetupTexture reuses _rt without allocating a new one.
-                    RenderTexture.ReleaseTemporary(_videoPlayer.targetTexture);
+                    // The temporary render texture is returned to the pool and its references are
+                    // cleared, so SetupTexture allocates a new one.
+                    if (null != _videoPlayer.targetTexture)
+                    {
+                        RenderTexture.ReleaseTemporary(_videoPlayer.targetTexture);
+                        _videoPlayer.targetTexture = null;
+                        _rt = null;
+                    }
                 }
             }
             else
@@ -663,7 +676,10 @@ namespace Hotfix.ChineseCharacter.Homeland
                 if (null != _videoPlayer)
                 {
                     _videoPlayer.Stop();
-                    _videoPlayer.targetTexture.Release();
+                    if (null != _videoPlayer.targetTexture)
+                    {
+                        _videoPlayer.targetTexture.Release();
+                    }
                     _videoPlayer.url = null;
                     _videoPlayer.clip = null;
                     _videoPlayer.loopPointReached -= OnVideoEnd;
@@ -888,6 +904,9 @@ namespace Hotfix.ChineseCharacter.Homeland
         private void CloseTelevision()
         {
             _isPlaying = false;
+            AppCore.Facade.SendNotification("audioplaymanagercmds_set_bgm_volume", 1f, 0.2f);
+            AppCore.Facade.GetProxy<HlHouseProxy>("HlHouseProxy").ResetLivingRoomOtherVol(
+                HouseFurnitureAreaType.电视机区);
             Sound.Play("homelandaudio.seg/homelandspritehouse/audio/sound/sfxcgjld01078.ogg");
             if (null != _televisionGo)
             {
