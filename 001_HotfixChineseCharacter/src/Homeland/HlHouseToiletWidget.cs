@@ -307,8 +307,8 @@ namespace Hotfix.ChineseCharacter.Homeland
         /// </summary>
         public void GetCleanTool()
         {
+            if (!_isCleanToolUsed) _currentSitCount++;
             _isCleanToolUsed = true;
-            _currentSitCount++;
             if (_currentSitCount == _spriteSitParent.Length)
             {
                 _sitBoxCollider.SetActive(false);
