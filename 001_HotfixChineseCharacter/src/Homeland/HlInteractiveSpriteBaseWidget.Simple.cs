@@ -461,9 +461,10 @@ namespace Hotfix.ChineseCharacter.Homeland
                 Log.Error("triangulation.indices.Length小于3 检查检查");
                 return;
             }
-            // The upper bound is exclusive. With 12 indices the start index is 0 to 8, and the
-            // next two indices are the other corners, so randVertInt + 2 never goes past the end.
-            int randVertInt = UnityEngine.Random.Range(0, triangulation.indices.Length - 3);
+            // The start index is the first corner of a randomly picked triangle. With 12 indices it
+            // is 0, 3, 6 or 9, and the next two indices are the other corners, so randVertInt + 2
+            // never goes past the end.
+            int randVertInt = UnityEngine.Random.Range(0, triangulation.indices.Length / 3) * 3;
 
             myTriangle[0] = triangulation.vertices[triangulation.indices[randVertInt]];
             myTriangle[1] = triangulation.vertices[triangulation.indices[randVertInt + 1]];
@@ -478,7 +479,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             // up and leaves _nextPos at Vector3.zero.
             while (!IsWalkableArea(triangulation.areas[randVertInt / 3]) || Vector3.Distance(transform.position, randomPoint) < 1.5f || CheckIsOutLimit(randomPoint.x))
             {
-                randVertInt = UnityEngine.Random.Range(0, triangulation.indices.Length - 3);
+                randVertInt = UnityEngine.Random.Range(0, triangulation.indices.Length / 3) * 3;
                 myTriangle[0] = triangulation.vertices[triangulation.indices[randVertInt]];
                 myTriangle[1] = triangulation.vertices[triangulation.indices[randVertInt + 1]];
                 myTriangle[2] = triangulation.vertices[triangulation.indices[randVertInt + 2]];
@@ -854,7 +855,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             if (IsDisposed)
                 return;
 
-            if (_tempClipTransition == null)
+            if (_tempClipTransition == null || !_spriteAnimaDic.TryGetValue(SpriteAnimationType.训练_跳舞1, out AnimationClip danceClip) || _tempClipTransition.Clip != danceClip)
             {
                 if (!_spriteAnimaDic.ContainsKey(SpriteAnimationType.训练_跳舞1))
                     return;
@@ -914,7 +915,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             PlayAnima(SpriteAnimationType.通用_沮丧, false);
 
-            if (_tempClipTransition == null)
+            if (_tempClipTransition == null || _tempClipTransition.Clip != _spriteAnimaDic[SpriteAnimationType.通用_沮丧])
             {
                 _tempClipTransition = new ClipTransition();
                 _tempClipTransition.Clip = _spriteAnimaDic[SpriteAnimationType.通用_沮丧];

@@ -1602,10 +1602,9 @@ namespace Hotfix.ChineseCharacter.Homeland
                 XPI.Log.Error("triangulation.indices.Length小于3 检查检查");
                 return;
             }
-            // The range stops 3 short of the index count so that index + 2 stays in bounds. The
-            // area lookup uses index / 3, which is only the true triangle when the index lands on
-            // a multiple of 3.
-            int randomStartTriangulationIndex = UnityEngine.Random.Range(0, triangulation.indices.Length - 3);
+            // The start index is the first corner of a randomly picked triangle, so index + 2 stays
+            // in bounds and the area lookup index / 3 is that triangle.
+            int randomStartTriangulationIndex = UnityEngine.Random.Range(0, triangulation.indices.Length / 3) * 3;
             verticles[0] = triangulation.vertices[triangulation.indices[randomStartTriangulationIndex]];
             verticles[1] = triangulation.vertices[triangulation.indices[randomStartTriangulationIndex + 1]];
             verticles[2] = triangulation.vertices[triangulation.indices[randomStartTriangulationIndex + 2]];
@@ -1616,7 +1615,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             // never hangs.
             while (!IsWalkableArea(triangulation.areas[randomStartTriangulationIndex / 3]) || Vector3.Distance(transform.position, randomPoint) < 1.5F)
             {
-                randomStartTriangulationIndex = UnityEngine.Random.Range(0, triangulation.indices.Length - 3);
+                randomStartTriangulationIndex = UnityEngine.Random.Range(0, triangulation.indices.Length / 3) * 3;
                 verticles[0] = triangulation.vertices[triangulation.indices[randomStartTriangulationIndex]];
                 verticles[1] = triangulation.vertices[triangulation.indices[randomStartTriangulationIndex + 1]];
                 verticles[2] = triangulation.vertices[triangulation.indices[randomStartTriangulationIndex + 2]];

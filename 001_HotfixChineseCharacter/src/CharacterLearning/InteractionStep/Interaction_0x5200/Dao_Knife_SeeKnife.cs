@@ -523,14 +523,14 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         }
 
         /// <summary>
-        /// Picks a point inside a random triangle of the whole NavMesh; t stays below
-        /// indices.Length - 3 so t + 2 is always in range.
+        /// Picks a point inside a random triangle of the whole NavMesh; t is the first corner of
+        /// that triangle, so t + 2 is always in range.
         /// </summary>
         public Vector3 GetRandomLocation()
         {
             var navMeshData = NavMesh.CalculateTriangulation();
 
-            var t = Random.Range(0, (navMeshData.indices.Length - 3));
+            var t = Random.Range(0, navMeshData.indices.Length / 3) * 3;
             return Vector3.Lerp(
                 Vector3.Lerp(navMeshData.vertices[navMeshData.indices[t]],
                     navMeshData.vertices[navMeshData.indices[t + 1]], Random.value),
