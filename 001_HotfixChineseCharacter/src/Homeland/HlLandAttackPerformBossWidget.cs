@@ -83,9 +83,9 @@ namespace Hotfix.ChineseCharacter.Homeland
             //显示角色
             _character.SetActive(true);
             //扔火球
-            var targetMoveCount = _targetBuilding.Length;
-            // Each landed projectile increments _moveCount. The boss stays until every target
-            // building has been hit, so a throw that never lands leaves this loop waiting.
+            var targetMoveCount = Mathf.Min(_targetBuilding.Length, 4);
+            // Each landed projectile increments _moveCount. The boss stays until each of the four
+            // throws has hit its building, so a throw that never lands leaves this loop waiting.
             while (_moveCount < targetMoveCount)
             {
                 yield return null;
