@@ -38,9 +38,10 @@ namespace Hotfix.ChineseCharacter.Homeland
             // this class.
             transform.GetComponent<CameraScreenAdapterV2>().enabled = false;
             transform.DOMove(pos, 1).SetEase(Ease.Linear).SetLink(gameObject);
-            // This zoom goes straight to the main camera and bypasses _changeSize, so a later
-            // TweenChangeCameraFOV starts from the last value it tracked, not from 2.63.
-            _mainCamera.DOOrthoSize(2.63f, 1)
+            // This zoom runs as the tracked size tween, so both cameras follow it and a later
+            // TweenChangeCameraFOV starts from the size it reached.
+            TweenChangeCameraFOV(2.63f, 1);
+            _changeTween
                 .OnComplete(() =>
                 {
                     action?.Invoke();
