@@ -114,8 +114,9 @@ namespace Hotfix.ChineseCharacter.Homeland
             base.HitEnemy();
             float hitDelay = GetHitTime() + 0.1f;
             PlayAttacked();
-            // At zero hp the model and shadow are hidden at once instead of playing an exit.
-            if (_hp == 0)
+            // At or below zero hp the model and shadow are hidden at once instead of playing an
+            // exit.
+            if (_hp <= 0)
             {
                 _animator.gameObject.SetActive(false);
                 _shadow.SetActive(false);

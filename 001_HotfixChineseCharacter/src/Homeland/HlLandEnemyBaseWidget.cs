@@ -137,12 +137,11 @@ namespace Hotfix.ChineseCharacter.Homeland
         }
 
         /// <summary>
-        /// Hides the body and shadow only when hp is exactly 0; an overshoot below zero leaves them
-        /// visible.
+        /// Hides the body and shadow when hp is at or below zero, matching CheckIsDie.
         /// </summary>
         public virtual void ResetAnimaAction()
         {
-            if (_hp == 0)
+            if (_hp <= 0)
             {
                 _animator.gameObject.SetActive(false);
                 _shadow.SetActive(false);
