@@ -74,9 +74,9 @@ namespace Hotfix.ChineseCharacter.Homeland
                     _moveRectTrans.anchoredPosition = new Vector2(_moveRectTrans.anchoredPosition.x + 0.5f * _itemWidth, _moveRectTrans.anchoredPosition.y);
                 }
             }
-            // A pass that stops early on a removal or dispose still sets this, so later LoadItem
-            // calls return at once.
-            _isLoadEnd = true;
+            // Only a pass that runs to the end sets this, so later LoadItem calls return at once.
+            if (oldIndex == _loadIndex && !IsDisposed)
+                _isLoadEnd = true;
         }
 
         /// <summary>
