@@ -213,11 +213,19 @@ namespace Hotfix.ChineseCharacter.Homeland
             // await, because the widget may be closed while assets load.
             await GenerateSprite(item).SuppressCancellationThrow();
             if (IsDisposed) return;
+            _closeCallback = closeCallback;
+            // With no creature to show, the entrance is skipped and the view closes at once, so
+            // the callers' click lock is released.
+            if (_spriteWidget == null)
+            {
+                showEndCallback?.Invoke();
+                OnClickCloseButton();
+                return;
+            }
             
             _backImage.enabled = true;
 
             _showSpriteCoroutineId = SGlobal.CurrentScene.Coroutine.Add(_refObj, ShowSpriteStep(item, fallEndCallback, showEndCallback));
-            _closeCallback = closeCallback;
         }
 
         private async UniTask GenerateSprite(HlLandSpriteAtlasPageItemWidget item)
@@ -251,8 +259,8 @@ namespace Hotfix.ChineseCharacter.Homeland
             {
                 //实例化新精灵
                 var spriteDefaultPrefab = (await AppCore.Facade.GetProxy<HomelandProxy>("HomelandProxy").LoadSpriteDefaultPrefab(item.spriteId).SuppressCancellationThrow()).Item2;
-                // On a missing prefab or disposal this returns without setting _spriteWidget, and
-                // the later entrance steps then use whatever widget was held before.
+                // On a missing prefab or disposal this returns without setting _spriteWidget, which
+                // a close has left null, and ShowSprite then closes the view.
                 if (spriteDefaultPrefab == null || IsDisposed) return;
 
                 var spriteObject = Object.Instantiate(spriteDefaultPrefab, _spritePos);
@@ -516,7 +524,14 @@ namespace Hotfix.ChineseCharacter.Homeland
             if (_currentSpriteRangeIndex == 0)
             {
                 _lastButtonWidget.HideButton();
-                _nextButtonWidget.ShowButton();
+                if (_pageSpriteIdDic[_currentPageIndex].Length > 1)
+                {
+                    _nextButtonWidget.ShowButton();
+                }
+                else
+                {
+                    _nextButtonWidget.HideButton();
+                }
                 return;
             }
 
@@ -637,11 +652,20 @@ namespace Hotfix.ChineseCharacter.Homeland
             AppCore.Facade.GetProxy<HomelandProxy>("HomelandProxy").ClearAssetsAdd(spriteId);
 
             // The wait for loading comes after the old creature is cleaned up, so both operations
-            // overlap. If LoadSprite returns early (null prefab or disposed), isLoading stays true
-            // and this loop never ends; it is removed only with the coroutine.
+            // overlap. If LoadSprite returns early on disposal, isLoading stays true and this loop
+            // never ends; it is removed only with the coroutine.
             while (isLoading)
             {
                 yield return null;
+            }
+
+            if (_spriteWidget == temp)
+            {
+                _spriteWidget = null;
+                _lastButtonWidget.HideButton();
+                _nextButtonWidget.HideButton();
+                action?.Invoke();
+                yield break;
             }
 
             // The default fade lasts 0.5 s. When a name clip was cached by LoadSprite, the name
@@ -672,9 +696,15 @@ namespace Hotfix.ChineseCharacter.Homeland
         private async void LoadSprite(HlLandSpriteAtlasPageItemWidget item, Action action)
         {
             //加载精灵
-            GameObject spriteDefaultPrefab = await AppCore.Facade.GetProxy<HomelandProxy>("HomelandProxy").LoadSpriteDefaultPrefab(item.spriteId);
-            // The early return leaves the completion action uncalled.
-            if (spriteDefaultPrefab == null || IsDisposed || _spritePos==null) return;
+            GameObject spriteDefaultPrefab = (await AppCore.Facade.GetProxy<HomelandProxy>("HomelandProxy").LoadSpriteDefaultPrefab(item.spriteId).SuppressCancellationThrow()).Item2;
+            // A disposed widget returns without calling the completion action; a missing prefab
+            // still reports completion.
+            if (IsDisposed || _spritePos==null) return;
+            if (spriteDefaultPrefab == null)
+            {
+                action?.Invoke();
+                return;
+            }
             
             GameObject spriteObject = Object.Instantiate(spriteDefaultPrefab, _spritePos);
             ChineseCharacterUtility.ChangeLayer(spriteObject.transform,5);
@@ -698,7 +728,10 @@ namespace Hotfix.ChineseCharacter.Homeland
                  var response = await AppCore.Facade.GetProxy<HomelandProxy>("HomelandProxy").GetSpriteNameVoiceAudioClip(item.spriteId).SuppressCancellationThrow();
                  var result = response.Item2;
                  if (IsDisposed) return;
-                _spriteNameDic.Add(item.spriteId, result);
+                 if (result != null)
+                 {
+                     _spriteNameDic.Add(item.spriteId, result);
+                 }
             }
 
             action?.Invoke();
