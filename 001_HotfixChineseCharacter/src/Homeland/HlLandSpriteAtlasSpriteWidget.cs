@@ -23,6 +23,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         private Dictionary<SpriteAnimationType, AnimationClip> _spriteAnimaDic;
         private Material _texGreyMat;
         private Material _oriMat;
+        private readonly Dictionary<SkinnedMeshRenderer, Material[]> _oriMats = new Dictionary<SkinnedMeshRenderer, Material[]>();
         public string SpriteId => _spriteId;
 
         protected HlLandSpriteAtlasSpriteWidget(Transform transform) : base(transform)
@@ -206,10 +207,12 @@ namespace Hotfix.ChineseCharacter.Homeland
 
             for (int i = 0; i < meshes.Length; i++)
             {
+                if (!_oriMats.ContainsKey(meshes[i]))
+                    _oriMats[meshes[i]] = Array.ConvertAll(meshes[i].materials, m => new Material(m));
                 for (int j = 0; j < meshes[i].materials.Length; j++)
                 {
-                    // Overwritten on each pass, so only a copy of the last material of the last
-                    // renderer survives as the original look.
+                    // Overwritten on each pass; the original look of every material is kept per
+                    // renderer in _oriMats.
                     _oriMat = new Material(meshes[i].materials[j]);
                     changeMats.Add(meshes[i].materials[j]);
                 }
@@ -241,11 +244,14 @@ namespace Hotfix.ChineseCharacter.Homeland
             List<Material> changeMats = new List<Material>();
             SkinnedMeshRenderer[] meshes = transform.GetComponentsInChildren<SkinnedMeshRenderer>();
 
+            List<Material> restoreMats = new List<Material>();
             for (int i = 0; i < meshes.Length; i++)
             {
+                _oriMats.TryGetValue(meshes[i], out Material[] saved);
                 for (int j = 0; j < meshes[i].materials.Length; j++)
                 {
-                    meshes[i].materials[j] = _oriMat;
+                    if (saved == null || j >= saved.Length) continue;
+                    restoreMats.Add(saved[j]);
                     changeMats.Add(meshes[i].materials[j]);
                 }
             }
@@ -257,10 +263,12 @@ namespace Hotfix.ChineseCharacter.Homeland
             
             for (int i = 0; i < changeMats.Count; i++)
             {
-                changeMats[i].shader = _oriMat.shader;
-                // 2000 is the standard opaque queue (Geometry).
-                changeMats[i].renderQueue = 2000;
+                changeMats[i].shader = restoreMats[i].shader;
+                changeMats[i].CopyPropertiesFromMaterial(restoreMats[i]);
+                // Takes back the render queue saved before greying.
+                changeMats[i].renderQueue = restoreMats[i].renderQueue;
             }
+            _oriMats.Clear();
         }
     }
 }
