@@ -440,7 +440,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 {
                     // With one new sprite, the intro voice plays first, and the sprite's own name
                     // clip is scheduled right after it ends, so the wait covers both clips.
-                    if (_newSprtie.Count == 1)
+                    if (_newSprtie.Count == 1 && _newSpriteName != null)
                     {
                         float tempTme = Audio.Voice.Play("homelandmainland.seg/audio/voice/vjld02017.ogg").Length;
                         newBaby = tempTme;
