@@ -51,7 +51,12 @@ namespace Hotfix.ChineseCharacter.Homeland
             Audio.Sound.Play("_com/audio/sound/sfxcgty01011.ogg");
             ScrollRect_ScrollRect.gameObject.SetActive(true);
             //这里使用弹出的动效
-            Self_RectTransform.DOAnchorPosY(120, 0.6f).SetEase(Ease.OutBounce).OnComplete(() =>
+            if (_currenTween != null && _currenTween.IsActive())
+            {
+                _currenTween.Kill();
+            }
+
+            _currenTween = Self_RectTransform.DOAnchorPosY(120, 0.6f).SetEase(Ease.OutBounce).OnComplete(() =>
             {
                 //使用动效来显示结束后，使用这个回调
                 ShowToolInScroll(() => { SetAllIsCanDrag(true); });
@@ -72,7 +77,12 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             CheckIsFlowerEnough();
             SetAllIsCanDrag(false);
-            Self_RectTransform.DOAnchorPosY(-250, 0.4f).SetEase(Ease.Linear).OnComplete(() =>
+            if (_currenTween != null && _currenTween.IsActive())
+            {
+                _currenTween.Kill();
+            }
+
+            _currenTween = Self_RectTransform.DOAnchorPosY(-250, 0.4f).SetEase(Ease.Linear).OnComplete(() =>
             {
                 // The scroll list is hidden only after the slide ends, so it stays visible while
                 // the bar moves.
