@@ -780,16 +780,32 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             int count = 1;
             Log.Info($"DeleteFiveData bbqAreaType:{bbqAreaType}");
-            // Only clears when the bottom of the given lane is the big fish; otherwise nothing is
-            // removed and the top index is still returned.
+            // When the bottom of the given lane is the big fish it is removed; otherwise every
+            // item on the bottom level is removed. Either way all lanes fall by one.
             if (_cookFoodDic[bbqAreaType][0].FoodData.bbqType == BbqType.公园_烧烤区_超大鱼)
             {
                 count = 5;
 
+                _gameProxy.HlRemoveBbqFoodDatas(_cookFoodDic[bbqAreaType][0].FoodData);
                 _cookFoodDic[bbqAreaType][0].Dispose(true);
                 _cookFoodDic[bbqAreaType][0] = null;
 
                 RemoveTargetFoodDic(bbqAreaType, 0, count);
+
+                SetFall(bbqAreaType, 0, count);
+            }
+            else
+            {
+                count = 5;
+                for (BbqAreaType areaType = BbqAreaType.节点1; areaType <= BbqAreaType.节点5; areaType++)
+                {
+                    if (_cookFoodDic[areaType][0] != null)
+                    {
+                        _gameProxy.HlRemoveBbqFoodDatas(_cookFoodDic[areaType][0].FoodData);
+                        _cookFoodDic[areaType][0].Dispose(true);
+                        _cookFoodDic[areaType][0] = null;
+                    }
+                }
 
                 SetFall(bbqAreaType, 0, count);
             }
@@ -948,9 +964,9 @@ namespace Hotfix.ChineseCharacter.Homeland
                         _cookFoodDic[areaType][index + 1] = null;
                     }
 
-                    _cookFoodDic[areaType][index] = _cookFoodDic[areaType][index + 1];
                     if (_cookFoodDic[areaType][index + 1] != null)
                     {
+                        _cookFoodDic[areaType][index] = _cookFoodDic[areaType][index + 1];
                         _cookFoodDic[areaType][index + 1] = null;
                         if (_cookFoodDic[areaType][index].FoodData.bbqType==BbqType.公园_烧烤区_超大鱼)
                         {
