@@ -152,6 +152,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
         private void ChangeFlower()
         {
+            _isPlaying = false;
             PlayHideSound();
             _flowerAnimators[_flowerIndex - 1].SetTrigger("关掉");
             SGlobal.CurrentScene.Time.AddTimeout(SGlobal.CurrentScene, () =>
@@ -163,6 +164,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 SGlobal.CurrentScene.Time.AddTimeout(SGlobal.CurrentScene, () =>
                 {
                     _flowerAnimators[_flowerIndex - 1].gameObject.SetActive(false);
+                    _isPlaying = true;
                     _flowerIndex++;
                     _boxCollider.enabled = true;
                     _isCanClick = true;
