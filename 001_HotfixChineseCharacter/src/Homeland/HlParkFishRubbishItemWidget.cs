@@ -55,7 +55,11 @@ namespace Hotfix.ChineseCharacter.Homeland
             float dura = Vector3.Distance(transform.localPosition, Vector3.zero) / 3.5f;
             dura = Mathf.Clamp(dura, 0.2f, 0.6f);
 
-            // If no slot is free, targetTf stays null and targetTf.position throws.
+            // If no slot is free, the item goes to RubbishPutPos itself.
+            if (targetTf == null)
+            {
+                targetTf = _rubbishPutPos;
+            }
             transform.SetParent(targetTf);
             transform.localEulerAngles = Vector3.zero;
             transform.DOScale(Vector3.one, dura).SetLink(this.gameObject);
