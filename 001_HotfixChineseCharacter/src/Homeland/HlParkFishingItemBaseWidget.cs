@@ -225,7 +225,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             var boxCollider = transform.GetComponent<BoxCollider>();
             return boxCollider == null
-                ? transform.GetComponent<BoxCollider>().size.x / 2
+                ? 0f
                 : boxCollider.size.x / 2;
         }
         
