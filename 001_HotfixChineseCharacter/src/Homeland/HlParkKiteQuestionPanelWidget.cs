@@ -20,7 +20,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             // Locking the camera and pausing character movement here must be undone on both exits,
             // close and successful settlement.
             AppCore.Facade.SendNotification("hlparkcameracmds_open_camera_lock_state", "点击答题按钮 ClickPopToQuestion");
-            AppCore.Facade.SendNotification("hlhousespritecmds_pause_sprite_move");
+            AppCore.Facade.SendNotification("hlparkspritecmds_pause_sprite_move");
         }
         /// <summary>
         /// 点击关闭按钮回调
@@ -31,7 +31,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             AppCore.Facade.GetProxy<HlParkProxy>("HlParkProxy").isInAnswerQuestion = false;
             FailHide();
             AppCore.Facade.SendNotification("hlparkkitemachinecmds_fail_get_kite");
-            // The pause was sent as a house command but the resume goes out as a park command;
+            // The pause and the resume both go out as park commands;
             // both names must stay matched to their handlers.
             AppCore.Facade.SendNotification("hlparkspritecmds_continue_sprite_move");
             AppCore.Facade.SendNotification("hlparkcameracmds_close_camera_lock_state", "点击答题按钮 ClickPopToQuestion");
