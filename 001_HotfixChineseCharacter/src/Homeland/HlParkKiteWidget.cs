@@ -193,6 +193,13 @@ namespace Hotfix.ChineseCharacter.Homeland
                     isFoundMapBg = true;
                     var posInGround = ParkProxy.GetNearestPos(transform.position);
                     XPI.Log.Info($"地形填空区- 就近放到地板上吧：{_hits[i].transform.name}===={posInGround}", Color.red);
+                    if (posInGround.Equals(Vector3.positiveInfinity))
+                    {
+                        transform.SetParent(_putParent);
+                        AppCore.Facade.SendNotification("hlparkkitemachinecmds_check_kites_in_putKitesPos");
+                        SetNormalShadow(0.1f);
+                        break;
+                    }
                     // Y is forced to 0 so the snapped point lies on the ground plane before the
                     // stacking check.
                     posInGround = new Vector3(posInGround.x, 0, posInGround.z);
@@ -212,6 +219,13 @@ namespace Hotfix.ChineseCharacter.Homeland
                     isFoundMapBg = true;
                     var posInGround = ParkProxy.GetNearestPos(transform.position);
                     XPI.Log.Info($"整体位置检测区-就近放到地板上吧：{_hits[i].transform.name}===={posInGround}", Color.red);
+                    if (posInGround.Equals(Vector3.positiveInfinity))
+                    {
+                        transform.SetParent(_putParent);
+                        AppCore.Facade.SendNotification("hlparkkitemachinecmds_check_kites_in_putKitesPos");
+                        SetNormalShadow(0.1f);
+                        break;
+                    }
                     posInGround = new Vector3(posInGround.x, 0, posInGround.z);
                     CheckPosIsExistOther(posInGround);
                     break;
