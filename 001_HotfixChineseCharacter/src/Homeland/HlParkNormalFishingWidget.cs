@@ -583,8 +583,11 @@ namespace Hotfix.ChineseCharacter.Homeland
                     break;
             }
 
-            // A failed load is added here as null as well.
-            _getFishBaseItemWidgets.Add(item);
+            // A failed load is not added.
+            if (null != item)
+            {
+                _getFishBaseItemWidgets.Add(item);
+            }
             return item; 
         }
 
@@ -694,7 +697,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
             // Decorations and rubbish are also tracked in their own lists, which feed the caps.
             // They must be removed there too, or the caps would count deleted items.
-            if (obj.name.Contains("Obstacle")) //装饰物需要从管理数据移除
+            if (obj.name.IndexOf("Obstacle", StringComparison.OrdinalIgnoreCase) >= 0) //装饰物需要从管理数据移除
             {
                 for (int i = getDecorationItemWidgets.Count - 1; i >= 0; i--)
                 {
@@ -704,7 +707,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     }
                 }
             }
-            else if (obj.name.Contains("Rubbish"))
+            else if (obj.name.IndexOf("Rubbish", StringComparison.OrdinalIgnoreCase) >= 0)
             {
                 for (int i = 0; i < getFishRubbishItemWidget.Count; i++)
                 {
