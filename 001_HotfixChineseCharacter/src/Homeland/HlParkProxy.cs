@@ -312,15 +312,15 @@ namespace Hotfix.ChineseCharacter.Homeland
                     _toolNamePop[i].transform.position = pos;
                     if (isExcelName)
                     {
-                        // The reuse path looks up "Text (TMP)" as a direct child and fills it from
-                        // ParkToolGeShowToolName. The clone path below uses "浮想框/Text (TMP)" and
+                        // The reuse path looks up "浮想框/Text (TMP)" and fills it from
+                        // ParkToolGeShowToolName. The clone path below uses
                         // ParkToolGetVoiceContent instead.
-                        _toolNamePop[i].transform.Find("Text (TMP)").GetComponent<TMP_Text>().text = AppCore.Facade.GetProxy<TableDataProxy>(TableDataProxy.NAME).ParkToolGeShowToolName(toolName);
+                        _toolNamePop[i].transform.Find("浮想框/Text (TMP)").GetComponent<TMP_Text>().text = AppCore.Facade.GetProxy<TableDataProxy>(TableDataProxy.NAME).ParkToolGeShowToolName(toolName);
                     }
                     else
                     {
 
-                        _toolNamePop[i].transform.Find("Text (TMP)").GetComponent<TMP_Text>().text = toolName;
+                        _toolNamePop[i].transform.Find("浮想框/Text (TMP)").GetComponent<TMP_Text>().text = toolName;
                     }
                     SetShowState(_toolNamePop[i].transform,autoDesTime);
                     break;
