@@ -44,7 +44,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
         public override List<string> ListenNotices()
         {
-            return new List<string>();
+            return new List<string>() { "homelandparkcmds_init_rubbish_data" };
         }
 
         public override void HandleNotices(string name, object[] args)
