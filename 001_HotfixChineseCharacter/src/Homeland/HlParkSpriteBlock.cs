@@ -184,11 +184,11 @@ namespace Hotfix.ChineseCharacter.Homeland
                     PutFishToSprite((string)args[0], (Transform)args[1]);
                     break;
                 
-                case "hlhousespritecmds_enter_tool_hanging_state":
+                case "hlparkspritecmds_enter_tool_hanging_state":
                     SetHangingState((string)args[0]);
                     break;
                 
-                case "hlhousespritecmds_exit_tool_hanging_state":
+                case "hlparkspritecmds_exit_tool_hanging_state":
                     ExitHangingState((string)args[0]);
                     break;
             }
