@@ -73,7 +73,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
 
             // The proxy and input control are assigned only after the await. A click before the
-            // load finishes, or after an early return on dispose, would find them null.
+            // load finishes, or after an early return on dispose, finds them null and is ignored.
             _parkProxy = AppCore.Facade.GetProxy<HlParkProxy>("HlParkProxy");
             _inputControl = new HlParkInputControl();
             _inputControl.SetInputCallback(transform.name, null, null, null, null);
@@ -126,7 +126,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             base.ClickDown(data);
 
             //不满足点击条件
-            if (!_isCanClick || !CheckIsInputCanInteractive())
+            if (!_isCanClick || _parkProxy == null || _inputControl == null || !CheckIsInputCanInteractive())
             {
                 return;
             }
