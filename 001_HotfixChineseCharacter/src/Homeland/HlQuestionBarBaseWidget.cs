@@ -267,11 +267,12 @@ namespace Hotfix.ChineseCharacter.Homeland
             if (IsDisposed)
                 return;
             
-            // A missing clip is only logged, and TipVoice still runs. LoopReadQuestion reads
+            // A missing clip is logged and TipVoice is skipped. LoopReadQuestion reads
             // _wordAudioClip.name, so it expects a clip to be present.
             if (_wordAudioClip == null)
             {
                 Log.Info("未加载到音频：" + _readWord, Color.red);
+                return;
             }
             
             // 播放
