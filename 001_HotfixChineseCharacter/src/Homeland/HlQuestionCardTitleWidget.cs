@@ -150,7 +150,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             var learnedList = proxy.GetLearnedWordLists();
             
             // 如果长度不够从全量字库选择
-            if (learnedList.Count < otherLength)
+            if (learnedList.Count < otherLength + _targetWords.Length)
             {
                 var tableDataProxy = AppCore.Facade.GetProxy<TableDataProxy>(nameof(TableDataProxy));
                 learnedList.AddRange(tableDataProxy.GetAllWord());
