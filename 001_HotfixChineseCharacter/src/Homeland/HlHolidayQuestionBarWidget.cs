@@ -24,6 +24,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         private PlayAudioIconWidget _playAudioIconWidget;
         private ITimeHandler _invokeHandler;
         private CoroutineID _loopCor;
+        private int _stopVersion;
         protected ISObject _refSObject;
         private GameObject[] _soundWaves;
         private TMP_Text _text;
@@ -112,6 +113,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 SGlobal.CurrentScene.Coroutine.Remove(_loopCor);
                 _loopCor = null;
             }
+            _stopVersion++;
         }
 
         public bool CheckIsRight(string word)
@@ -151,6 +153,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             // This guards only while a clip is audibly playing. During the 5 s pause between
             // repeats, a click restarts the loop straight away.
             if (_isPlaying) return;
+            int stopVersion = _stopVersion;
             //通过proxy管理 加载和释放
             if (_wordAudioClip == null)
             {
@@ -185,6 +188,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             }
             if (isNeedTip)
             {
+                if (stopVersion != _stopVersion) return;
                 TipVoice();
             }
             else

@@ -21,6 +21,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         private PlayAudioIconWidget _playAudioIconWidget;
         private ITimeHandler _invokeHandler;
         private ILRSCoroutine.CoroutineID _loopCor;
+        private int _stopVersion;
         /// <summary>
         /// Owner handed to the scene coroutine runner for the repeat loop; disposing it along with
         /// the widget is what ties the loop's lifetime to this bar.
@@ -112,6 +113,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 _loopCor = null;
             }
 
+            _stopVersion++;
             _isPlaying = false;
             Audio.Voice.StopAll();
         }
@@ -155,6 +157,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 return;
             }
 
+            int stopVersion = _stopVersion;
             if (_wordAudioClip == null)
             {
                 if (_readWord.Length > 1)
@@ -193,6 +196,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
             if (isNeedTip)
             {
+                if (stopVersion != _stopVersion) return;
                 TipVoice();
             }
             else

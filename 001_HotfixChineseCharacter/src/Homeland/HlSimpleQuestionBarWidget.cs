@@ -20,6 +20,7 @@ namespace Hotfix.ChineseCharacter.Homeland
     private PlayAudioIconWidget _playAudioIconWidget;
     private ITimeHandler _invokeHandler;
     private ILRuntime.Redstone.ILRSCoroutine.CoroutineID _loopCor;
+    private int _stopVersion;
     protected global::ILRuntime.Redstone.ISObject _refSObject;
     private GameObject[] _soundWaves;
     private TMP_Text _text;
@@ -92,6 +93,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         _loopCor = null;
       }
 
+      _stopVersion++;
       _isPlaying = false;
       Audio.Voice.StopAll();
     }
@@ -131,6 +133,7 @@ namespace Hotfix.ChineseCharacter.Homeland
     {
       //读这个字的读音
       if (_isPlaying) return;
+      int stopVersion = _stopVersion;
       if (_wordAudioClip == null)
       {
         if (_readWord.Length > 1)
@@ -164,6 +167,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
       if (isNeedTip)
       {
+        if (stopVersion != _stopVersion) return;
         TipVoice();
       }
       else
