@@ -162,10 +162,16 @@ namespace Hotfix.ChineseCharacter.Homeland
                     }
                     decalPainter.TargetMesh = GetIdleMesh().sharedMesh;
 
-                    // Appends to the lists again on each switch, so a renderer can appear in them
-                    // more than once.
-                    _decalPainterList.Add(decalPainter);
-                    _decalUsedRendererList.Add(item);
+                    // Appends to the lists only when not already present, so each renderer appears
+                    // in them once.
+                    if (!_decalPainterList.Contains(decalPainter))
+                    {
+                        _decalPainterList.Add(decalPainter);
+                    }
+                    if (!_decalUsedRendererList.Contains(item))
+                    {
+                        _decalUsedRendererList.Add(item);
+                    }
                     
                     // Throws if a decal renderer has no MeshCollider. Keeping the collider on the
                     // same mesh makes raycast hits line up with where the painter projects.
