@@ -123,7 +123,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
                             SetGreyColor();
                         }
-                        else
+                        else if (null != _selfBoxCol)
                         {
                             _selfBoxCol.enabled = false;
                         }
@@ -231,7 +231,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             }
 
 
-            for (int i = 0; i < _tools.Count; i++)
+            for (int i = 0; _tools != null && i < _tools.Count; i++)
             {
                 if (!_tools[i].isLock)
                 {
@@ -254,7 +254,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         /// </summary>
         private async void ShowNewEffectOneByOne()
         {
-            for (int i = 0; i < _tools.Count; i++)
+            for (int i = 0; _tools != null && i < _tools.Count; i++)
             {
                 if (_tools[i].isLock || !_tools[i].isNew)
                 {
