@@ -203,9 +203,9 @@ namespace Hotfix.ChineseCharacter.Homeland
                 var selfDis = 1000f;
                 for (int i = 0; i < recycleBagList.Count; i++)
                 {
-                    // Because & binds tighter than ?:, the condition picks on isFindWithMission
-                    // alone, so the null and isOutSide checks do not decide the branch.
-                    if (!((recycleBagList[i] != null && !recycleBagList[i].isOutSide) & isFindWithMission ? recycleBagList[i].isHasMission : !recycleBagList[i].isHasMission)) continue;
+                    // A helper is skipped when null, outside, or when its mission state does not
+                    // match isFindWithMission.
+                    if (!(recycleBagList[i] != null && !recycleBagList[i].isOutSide && (isFindWithMission ? recycleBagList[i].isHasMission : !recycleBagList[i].isHasMission))) continue;
                     var dis = Vector3.Distance(recycleBagList[i].transform.position, transform.position);
                     if (dis >= selfDis) continue;
                     findSpriteWidget = recycleBagList[i];
