@@ -27,7 +27,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             var normalRender = _handleGo.transform.GetChild(0).GetComponent<MeshRenderer>();
             // The material instance is kept so SetNormalColor can restore it after greying.
-            _normalMat = normalRender.materials[0];
+            if (_normalMat == null) _normalMat = normalRender.materials[0];
             //rt无法在蓝图里开启local keyword,这边要手动复制质纹.curvemap2限制太大，改代码设置单独的值
             var condensationMat = _handleGo.transform.GetChild(1).GetComponent<MeshRenderer>().materials[0];
             // The condensation layer is set to 0 while locked and to 0.27 once unlocked.

@@ -28,8 +28,11 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             //展示未解锁的小组件
             var render = _handleGo.transform.GetChild(0).GetComponent<MeshRenderer>();
-            // The current material is cached so SetNormalColor can restore it later.
-            _normalMat = render.materials[0];
+            // The first material seen is cached so SetNormalColor can restore it later.
+            if (_normalMat == null)
+            {
+                _normalMat = render.materials[0];
+            }
         
             for (int i = 0; i < _tools.Count; i++)
             {
