@@ -208,7 +208,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         /// </summary>
         public void SetMissionFinish(string toolName)
         {
-            for (int i = 0; i < _missionList.Count; i++)
+            for (int i = 0; i < _finish.Length; i++)
             {
                 if (_missionList[i].IsFinish(toolName) && !_finish[i])
                 {
