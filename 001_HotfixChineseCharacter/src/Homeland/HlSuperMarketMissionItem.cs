@@ -52,6 +52,9 @@ namespace Hotfix.ChineseCharacter.Homeland
             var res = AppCore.Res.Load<Sprite>(_toolBaseName + toolName + ".png");
             _spriteRenderer.sprite = res.Result;
             _spriteRenderer.gameObject.SetActive(true);
+            transform.GetChild(1).gameObject.SetActive(false);
+            transform.GetChild(2).gameObject.SetActive(false);
+            _isFinish = false;
             _isCanClick = true;
             
             _hasInit = true;
