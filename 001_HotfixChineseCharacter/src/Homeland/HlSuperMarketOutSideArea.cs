@@ -75,20 +75,21 @@ namespace Hotfix.ChineseCharacter.Homeland
            var keys = bagList.Keys.ToList();
            for (int i = 0; i < bagList.Keys.Count; i++)
            {
-               // An empty or null entry is skipped without advancing either index, so the next
-               // filled entry goes into the same bag.
+               // An empty or null entry is skipped; each filled entry goes into the bag slot
+               // its key names.
                if (bagList[keys[i]] == null || bagList[keys[i]].Count <= 0) continue;
+               var slot = keys[i].ToInt();
                for (int j = 0; j < bagList[keys[i]].Count; j++)
                {
                    var obj = _superMarketProxy.CreateObject(bagList[keys[i]][j]);
-                   _shoppingBagWidgetList[_currentBagIndex].UpdateShoppingGo(obj);
+                   _shoppingBagWidgetList[slot].UpdateShoppingGo(obj);
                }
 
                // Both indices wrap at 5, which assumes exactly five bag slots; with fewer children
                // the indexed lists go out of range.
-               _currentBagIndex = (_currentBagIndex + 1) % 5;
-               _shoppingBagList[keys[i].ToInt()].gameObject.SetActive(true);
-               _currentShowBagIndex = (_currentShowBagIndex + 1) % 5;
+               _currentBagIndex = (slot + 1) % 5;
+               _shoppingBagList[slot].gameObject.SetActive(true);
+               _currentShowBagIndex = (slot + 1) % 5;
            }
         }
 
