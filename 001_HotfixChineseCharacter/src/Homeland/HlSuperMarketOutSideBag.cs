@@ -139,7 +139,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
         /// <summary>
         /// Squashes the bag, then cycles through goods one tap at a time: with 3 goods, the indices
-        /// go 1, 2, 0, 1 and so on. An empty bag makes the modulo divide by zero.
+        /// go 1, 2, 0, 1 and so on. An empty bag only squashes.
         /// </summary>
         private IEnumerator ShowClickAction()
         {
@@ -147,6 +147,11 @@ namespace Hotfix.ChineseCharacter.Homeland
             transform.DOKill();
             transform.DOScale(new Vector3(0.8f, 1.3f, 1f), 0.3f).SetLink(gameObject);
             transform.DOScale(Vector3.one, 0.3f).SetEase(Ease.OutBack).SetDelay(0.3f).SetLink(gameObject);
+            if (_shoppingList.Count == 0)
+            {
+                _isCanClick = true;
+                yield break;
+            }
             _lastNum = (_lastNum+1) % _shoppingList.Count;
             // Unity's overloaded null check catches goods destroyed elsewhere, and tapping is
             // re-enabled before leaving.
