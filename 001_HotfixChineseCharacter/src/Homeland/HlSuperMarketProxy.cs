@@ -479,7 +479,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             {
                 // A pop-up already showing this tool name is left as it is and reports 0 seconds.
                 // Any other call hides every pop-up first.
-                if (_toolNamePop.Exists(x => x.name == toolName))
+                if (_toolNamePop.Exists(x => x.name == toolName && x.activeSelf))
                 {
                     return 0f;
                 }
