@@ -249,7 +249,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     break;
 
                 case HlSuperMarketSpriteCmds.SHOW_PHONE_GUIDE:
-                    SGlobal.CurrentScene.Coroutine.Add(SGlobal.CurrentScene, this.StartCheckOutCor());
+                    _checkOutCor = SGlobal.CurrentScene.Coroutine.Add(SGlobal.CurrentScene, this.StartCheckOutCor());
                     break;
 
                 case HlSuperMarketSpriteCmds.STOP_PHONE_GUIDE:
@@ -1000,14 +1000,14 @@ namespace Hotfix.ChineseCharacter.Homeland
                 numList[i] = i;
             }
 
-            // Selection sort of indices by distance to the cashier, with larger distances placed
+            // Selection sort of indices by distance to the cashier, with smaller distances placed
             // first. The three passes below scan in this order.
             for (int i = 0; i < numList.Length - 1; i++)
             {
                 int k = i;
                 for (int j = i + 1; j < numList.Length; j++)
                 {
-                    if (Vector3.Distance(_spriteList[numList[j]].transform.position, _hlSuperMarketProxy._cashierWidget.transform.position) >
+                    if (Vector3.Distance(_spriteList[numList[j]].transform.position, _hlSuperMarketProxy._cashierWidget.transform.position) <
                         Vector3.Distance(_spriteList[numList[k]].transform.position, _hlSuperMarketProxy._cashierWidget.transform.position))
                         k = j;
                 }
