@@ -292,7 +292,11 @@ namespace Hotfix.ChineseCharacter.Homeland
                     AppCore.Facade.SendNotification("hlsupermarketspritecmds_continue_sprite_move");
                     // A failed drop hides the render object that DragOrDown showed; the full-cart
                     // voice plays only when the cause was a full cart.
-                    _toolRenderObj.SetActive(false);
+                    if (!_isCoin)
+                    {
+                        _toolRenderObj.SetActive(false);
+                    }
+
                     if (isFull)
                     {
                         Audio.Voice.PlayAsync("homelandsupermarket.seg/audio/voice/vjld07095.ogg", new PlayOptions {PlayPolicy = PlayPolicy.DuckOthers}, Token).AsUniTaskVoid();
