@@ -517,4 +517,24 @@ namespace Tests
             }
         }
     }
+
+    public class SwimmingSettlementRuleTests
+    {
+        /// <summary>A race started again (ReStartGame resets the answers) that ends before any
+        /// word was answered rewards no flowers.</summary>
+        [Fact]
+        public void ARestartedRaceWithNoAnswersRewardsNoFlowers()
+        {
+            Domain.Start();
+            var gameProxy = AppCore.Facade.GetProxy<Hotfix.ChineseCharacter.GameProxy>(Hotfix.ChineseCharacter.GameProxy.NAME);
+            var swimming = new Hotfix.ChineseCharacter.Homeland.HlSwimmingGameProxy();
+            var flowers = gameProxy.HlGetFlowerCount();
+
+            swimming.ResetAnswerData();
+            var settlement = swimming.GetCurrentSettlementData();
+
+            Assert.Equal(0, settlement.flowerSum);
+            Assert.Equal(flowers, gameProxy.HlGetFlowerCount());
+        }
+    }
 }

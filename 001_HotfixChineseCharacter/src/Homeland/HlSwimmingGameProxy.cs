@@ -143,10 +143,12 @@ namespace Hotfix.ChineseCharacter.Homeland
         }
 
         /// <summary>
-        /// Throws if no answer was ever recorded, because the lists are created lazily.
+        /// Creates the lists if no answer was ever recorded, because they are created lazily.
         /// </summary>
         public void ResetAnswerData()
         {
+            _wordLists ??= new List<string>();
+            _isRight ??= new List<bool>();
             _wordLists.Clear();
             _isRight.Clear();
         }
@@ -172,12 +174,16 @@ namespace Hotfix.ChineseCharacter.Homeland
             // Flower count read before the reward is added, so the result screen can show the
             // amount before the reward.
             settlementData.oriFlowers = AppCore.Facade.GetProxy<GameProxy>("GameProxy").HlGetFlowerCount();
-            // With no answers this is 0/0, which gives NaN. Every comparison below is false, so it
-            // falls through to 6 flowers.
+            // With no answers this is 0/0, which gives NaN, so that case is handled first and
+            // awards no flowers.
             var rate = settlementData.rightCount * 1f / settlementData.words.Length;
             // Example: 2 right out of 10 is 0.2, giving 2 flowers; 7 out of 10 is 0.7, giving 5; 9
             // out of 10 is 0.9, giving 6.
-            if (rate < 0.33f)
+            if (settlementData.words.Length == 0)
+            {
+                settlementData.flowerSum = 0;
+            }
+            else if (rate < 0.33f)
             {
                 settlementData.flowerSum = 2;
             }
