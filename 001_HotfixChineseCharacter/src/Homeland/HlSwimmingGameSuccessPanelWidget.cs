@@ -130,11 +130,11 @@ namespace Hotfix.ChineseCharacter.Homeland
         public async void MoveProgressImage(float duration, Action callback)
         {
             // The step to fill to is the next whole step after the current fill. For example, with
-            // 4 steps and a fill of 0.5, (int)(0.5 * 4) + 1 = 3, so the bar tweens to 0.75. The
+            // 4 steps and a fill of 0.5, round(0.5 * 4) + 1 = 3, so the bar tweens to 0.75. The
             // target is capped at the full bar.
             float per = 1 / (float)(nodeCount);
             float amountValue = progressImage.fillAmount;
-            nextValue = ((int)(amountValue * nodeCount) + 1);
+            nextValue = (Mathf.RoundToInt(amountValue * nodeCount) + 1);
             if (nextValue > nodeCount)
                 nextValue = nodeCount;
             float topValue = nextValue * per;
