@@ -246,65 +246,72 @@ namespace Hotfix.ChineseCharacter.Homeland {
             var trans = _view.NpcPoint.transform;
             _bossWidgets = new HlTowerBossWidget[7];
             var widgets = _bossWidgets;
-            widgets[0] = AddWidget<HlTowerBossWidget>((await PreLoadPrefab(
+            var go = (await PreLoadPrefab(
                         "homelandchallengetower.seg/prefab/boss/chef.prefab", trans)
-                    .SuppressCancellationThrow()).Item2.transform);
-            // After each await, loading stops if the block was removed, so StartGame is never sent
-            // for a removed block.
-            if (Destroyed) {
+                    .SuppressCancellationThrow()).Item2;
+            // After each await, loading stops if the block was removed or the prefab did not load,
+            // so StartGame is never sent for a removed block.
+            if (Destroyed || go == null) {
                 return;
             }
+            widgets[0] = AddWidget<HlTowerBossWidget>(go.transform);
 
             // Each reload of _bossWidgets keeps the write targeting the current array.
             widgets = _bossWidgets;
-            widgets[1] = AddWidget<HlTowerBossWidget>((await PreLoadPrefab(
+            go = (await PreLoadPrefab(
                         "homelandchallengetower.seg/prefab/boss/artist.prefab", trans)
-                    .SuppressCancellationThrow()).Item2.transform);
-            if (Destroyed) {
+                    .SuppressCancellationThrow()).Item2;
+            if (Destroyed || go == null) {
                 return;
             }
+            widgets[1] = AddWidget<HlTowerBossWidget>(go.transform);
 
             widgets = _bossWidgets;
-            widgets[2] = AddWidget<HlTowerBossWidget>((await PreLoadPrefab(
+            go = (await PreLoadPrefab(
                         "homelandchallengetower.seg/prefab/boss/tailor.prefab", trans)
-                    .SuppressCancellationThrow()).Item2.transform);
-            if (Destroyed) {
+                    .SuppressCancellationThrow()).Item2;
+            if (Destroyed || go == null) {
                 return;
             }
+            widgets[2] = AddWidget<HlTowerBossWidget>(go.transform);
 
             widgets = _bossWidgets;
-            widgets[3] = AddWidget<HlTowerBossWidget>((await PreLoadPrefab(
+            go = (await PreLoadPrefab(
                         "homelandchallengetower.seg/prefab/boss/cleaner.prefab", trans)
-                    .SuppressCancellationThrow()).Item2.transform);
-            if (Destroyed) {
+                    .SuppressCancellationThrow()).Item2;
+            if (Destroyed || go == null) {
                 return;
             }
+            widgets[3] = AddWidget<HlTowerBossWidget>(go.transform);
 
             widgets = _bossWidgets;
-            // PreLoadPrefab returns null on failure, so .transform would throw for a prefab that
+            // PreLoadPrefab returns null on failure, so loading stops for a prefab that
             // did not load.
-            widgets[4] = AddWidget<HlTowerBossWidget>((await PreLoadPrefab(
+            go = (await PreLoadPrefab(
                         "homelandchallengetower.seg/prefab/boss/umbrellaman.prefab", trans)
-                    .SuppressCancellationThrow()).Item2.transform);
-            if (Destroyed) {
+                    .SuppressCancellationThrow()).Item2;
+            if (Destroyed || go == null) {
                 return;
             }
+            widgets[4] = AddWidget<HlTowerBossWidget>(go.transform);
 
             widgets = _bossWidgets;
-            widgets[5] = AddWidget<HlTowerBossWidget>((await PreLoadPrefab(
+            go = (await PreLoadPrefab(
                         "homelandchallengetower.seg/prefab/boss/magician.prefab", trans)
-                    .SuppressCancellationThrow()).Item2.transform);
-            if (Destroyed) {
+                    .SuppressCancellationThrow()).Item2;
+            if (Destroyed || go == null) {
                 return;
             }
+            widgets[5] = AddWidget<HlTowerBossWidget>(go.transform);
 
             widgets = _bossWidgets;
-            widgets[6] = AddWidget<HlTowerBossWidget>((await PreLoadPrefab(
+            go = (await PreLoadPrefab(
                         "homelandchallengetower.seg/prefab/boss/joker.prefab", trans)
-                    .SuppressCancellationThrow()).Item2.transform);
-            if (Destroyed) {
+                    .SuppressCancellationThrow()).Item2;
+            if (Destroyed || go == null) {
                 return;
             }
+            widgets[6] = AddWidget<HlTowerBossWidget>(go.transform);
 
             // StartGame is sent only after all seven bosses exist, so later index lookups into
             // _bossWidgets are filled.
