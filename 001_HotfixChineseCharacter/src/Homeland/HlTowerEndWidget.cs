@@ -123,12 +123,13 @@ namespace  Hotfix.ChineseCharacter.Homeland
         private async UniTask SetTranscendenceRate()
         {
             var transcendenceRate = _towerProxy.GetTranscendenceRate();
-            // From 0 to 9 only the first digit image gets a sprite and it is not activated here.
+            // From 0 to 9 only the first digit image gets a sprite and is activated.
             if (transcendenceRate <= 9)
             {
                 var image = _transcendenceImages[0];
                 var imageLoader = await _towerProxy.LoadTranscendenceRateSprite(transcendenceRate).SuppressCancellationThrow();
                 image.sprite = imageLoader.Item2;
+                image.gameObject.SetActive(true);
                 return;
             }
 
