@@ -77,6 +77,11 @@ namespace Hotfix.ChineseCharacter.Homeland
                 // Each voice line is awaited by its length, so the parts play one after another
                 // without overlapping.
                 yield return Coro.Wait(_currentInfo.Length);
+                if (_wordClip != null)
+                {
+                    _currentInfo = Audio.Voice.Play(_wordClip.name, _wordClip, null);
+                    yield return Coro.Wait(_currentInfo.Length);
+                }
                 if (_fenLeiClip != null)
                 {
                     _currentInfo = Audio.Voice.Play(_fenLeiClip.name, _fenLeiClip, null);
