@@ -179,6 +179,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                         var text = _wordTexts[i];
                         text.DOColor(Color.red, 0).SetLink(text.gameObject);
                         text.DOColor(Color.black, 0).SetDelay(0.3f).SetLink(text.gameObject);
+                        if (_wordClips[i] == null) continue;
                         _currentInfo = Audio.Voice.Play(_wordClips[i].name, _wordClips[i]);
                         yield return Coro.Wait(_currentInfo.Length);
                     }
