@@ -60,7 +60,7 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             // Guidance is only offered while the button is enabled, visible in the hierarchy and
             // not scaled to zero.
-            return Icon_Button.enabled && gameObject.activeInHierarchy && transform.localScale != Vector3.zero;
+            return Icon_Button.enabled && gameObject.activeInHierarchy && Icon_RectTransform.localScale != Vector3.zero;
         }
 
         /// <summary>
