@@ -73,6 +73,12 @@ namespace Hotfix.ChineseCharacter.Homeland
             // If dragging was turned off mid-gesture, the card snaps back to where it started.
             if (!_isCanDrag)
             {
+                if (_isDraging)
+                {
+                    AppCore.Facade.SendNotification("homelandchallengetowercmds_sprite_clickmask_switch", false);
+                    _isDraging = false;
+                    ExitDragState();
+                }
                 transform.localPosition = _oriPos;
                 return;
             }
