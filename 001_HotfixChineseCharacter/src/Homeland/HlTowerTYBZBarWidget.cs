@@ -57,8 +57,10 @@ namespace Hotfix.ChineseCharacter.Homeland {
                 _currentInfo = Audio.Voice.Play("homelandchallengetower.seg/audio/voice/vjld00016.ogg", false);
                 yield return Coro.Wait(_currentInfo.Length);
                 //播放讲解
-                _currentInfo = Audio.Voice.Play(_currentClip.name, _currentClip);
-                yield return Coro.Wait(_currentInfo.Length);
+                if (_currentClip != null) {
+                    _currentInfo = Audio.Voice.Play(_currentClip.name, _currentClip);
+                    yield return Coro.Wait(_currentInfo.Length);
+                }
                 //循环时间
                 yield return Coro.Wait(_loopIntervalTime);
                 CheckIsForceChangeQuestionGuide();

@@ -101,8 +101,10 @@ namespace Hotfix.ChineseCharacter.Homeland {
             yield return Coro.Wait(delayTime);
             while (_isInLoop) {
                 // This bar plays only the pronunciation, with no leading prompt line.
-                _currentInfo = Audio.Voice.Play(_currentClip.name, _currentClip);
-                yield return Coro.Wait(_currentInfo.Length);
+                if (_currentClip != null) {
+                    _currentInfo = Audio.Voice.Play(_currentClip.name, _currentClip);
+                    yield return Coro.Wait(_currentInfo.Length);
+                }
                 yield return Coro.Wait(_loopIntervalTime);
                 CheckIsForceChangeQuestionGuide();
             
