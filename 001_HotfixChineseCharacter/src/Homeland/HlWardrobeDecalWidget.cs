@@ -168,6 +168,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             Ray ray = _camera.ScreenPointToRay(imageScreenPos); //将Input.mousePosition 修改成创建的虚拟屏幕坐标
 
             _hitInfos = Physics.RaycastAll(ray, 1000);
+            Array.Sort(_hitInfos, (a, b) => a.distance.CompareTo(b.distance));
             Vector3 hitPoint = Vector3.zero;
             Vector3 hitPointNormal = Vector3.zero;
             bool isDecal = false;
