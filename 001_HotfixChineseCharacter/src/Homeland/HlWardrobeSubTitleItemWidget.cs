@@ -99,6 +99,12 @@ namespace Hotfix.ChineseCharacter.Homeland
                 targetScale = Vector3.one;
                 targetScale.y *= -1;
             }
+            else
+            {
+                var textScale = _tmpText.transform.localScale;
+                textScale.y = Mathf.Abs(textScale.y);
+                _tmpText.transform.localScale = textScale;
+            }
 
             // SetLink ties the tween to the game object so it dies with it.
             transform.DOScale(targetScale, 0.125f).SetLink(gameObject);
