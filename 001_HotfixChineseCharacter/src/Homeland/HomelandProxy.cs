@@ -291,15 +291,18 @@ namespace Hotfix.ChineseCharacter.Homeland
                 Log.Info("没有建筑数据却完成任务 检查", Color.red);
                 return;
             }
-            // Only the first match is removed and the list is saved at once. If no building
-            // matches, nothing is saved.
+            // Only the first match is removed and the list is saved at once, unless it is the
+            // holiday-only override. If no building matches, nothing is saved.
             for (int i = 0; i < datas.Count; i++)
             {
                 if (buildingType == datas[i].buildingType)
                 {
                     Log.Info($"完成任务：{buildingType}", Color.green);
                     datas.RemoveAt(i);
-                    TempData.SetJson("homelandTempBuildingMission", datas);
+                    if (!AppCore.Facade.GetProxy<HlMainLandProxy>().IsShowHolidayMission)
+                    {
+                        TempData.SetJson("homelandTempBuildingMission", datas);
+                    }
                     return;
                 }
             }
