@@ -97,7 +97,19 @@ namespace Hotfix.ChineseCharacter.Homeland
             // panel in the window layer.
             if (resRes.IsLoaded && !Destroyed)
             {
+                DestroyPanel();
                 _panelObj = UnityEngine.Object.Instantiate(resRes.Result,AppCore.UI.GetLayerTransform(ViewLayer.WindowLayer));
+            }
+        }
+
+        private void DestroyPanel()
+        {
+            if (_panelObj != null)
+            {
+                _panelWidget?.Dispose();
+                _panelWidget = null;
+                UnityEngine.Object.Destroy(_panelObj);
+                _panelObj = null;
             }
         }
         
@@ -106,6 +118,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             var resRes = await AppCore.Res.LoadAsync<GameObject>("homeland.seg/prefab/question/questionpanel.prefab", Token);
             if (resRes.IsLoaded && !Destroyed)
             {
+                DestroyPanel();
                 _panelObj = UnityEngine.Object.Instantiate(resRes.Result,AppCore.UI.GetLayerTransform(ViewLayer.WindowLayer));
 
                 if (hasGetNew)
@@ -135,7 +148,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
         protected override void OnRemoved()
         {
-            
+            DestroyPanel();
         }
         
         private async void InitQuestion(QuestionMachineType type)
