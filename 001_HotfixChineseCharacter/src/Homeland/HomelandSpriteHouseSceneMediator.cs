@@ -35,11 +35,11 @@ namespace Hotfix.ChineseCharacter.Homeland
         private GameProxy _gameProxy;
         private HomelandDayNightProxy _homelandDayNightProxy;
         /// <summary>
-        /// Filled by InitData one room at a time, in the order 厨房, 客厅, 卫生间, 卧室, 花园. It stays null
+        /// Filled by InitData one room at a time, in the order 厨房, 客厅, 卫生间, 卧室, 花园. It stays empty
         /// until InitData reaches that point, so notice handlers check ContainsKey before using an
         /// area.
         /// </summary>
-        Dictionary<HouseAreaType, HlHouseAreaBaseWidget> _areaWidgets;
+        Dictionary<HouseAreaType, HlHouseAreaBaseWidget> _areaWidgets = new Dictionary<HouseAreaType, HlHouseAreaBaseWidget>();
         private HlHouseSceneControlWidget _sceneControlWidget;
         private HlHouseSubTitleMainWidget _subTitleMainWidget;
         private ICheatGroup _group;
