@@ -500,7 +500,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             WheelBarrowAndSpriteWidget sprite= null;
             string tempSpriteId = AppCore.Facade.GetProxy<HomelandProxy>(HomelandProxy.NAME).GetTempSuperMarketToCandySprite();
             // Finds the helper that went into the candy house by its stored id. If none matches,
-            // the return is abandoned with a log and the click mask stays shown.
+            // the return is abandoned with a log and the click mask is hidden again.
             for (int i = 0; i < spriteLists.Count; ++i)
             {
                 if (spriteLists[i].spriteId == tempSpriteId)
@@ -513,6 +513,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             if (sprite == null)
             {
                 Log.Info("找不到进入糖果屋精灵");
+                AppCore.Facade.SendNotification(HomelandSuperMarketCmds.HIDE_CLICK_MASK);
                 return;
             }
             
