@@ -85,7 +85,14 @@ namespace Hotfix.ChineseCharacter.Homeland
             }
 
             _towerProxy.bossBarShowPoints = pointArr;
-            _iconTf.position = _progressImages[_currentBossIndex].transform.position;
+            if (_currentBossIndex < _progressImages.Length)
+            {
+                _iconTf.position = _progressImages[_currentBossIndex].transform.position;
+            }
+            else
+            {
+                _iconImage.gameObject.SetActive(false);
+            }
             transform.localScale = Vector3.zero;
             gameObject.SetActive(true);
         }
