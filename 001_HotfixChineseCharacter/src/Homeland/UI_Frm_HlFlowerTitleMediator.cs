@@ -275,9 +275,10 @@ namespace Hotfix.ChineseCharacter.Homeland
 
             var isComplete = false;
             // At most 6 flowers fly no matter how large the cost. A cost of 0 spawns none, so the
-            // loop never runs and neither the release notifications nor ReduceFlowerCallBack fire,
-            // which leaves any camera lock or click mask opened above in place.
+            // method returns before opening any camera lock or click mask, and
+            // ReduceFlowerCallBack does not fire.
             var spawnFlowerNum = cost >= 6 ? 6 : cost;
+            if (spawnFlowerNum <= 0) return;
             if (type.Equals("精灵之家道具"))
             {
                 // This counts overlapping house-item spends. The camera lock and click mask are
