@@ -98,9 +98,10 @@ namespace Hotfix.ChineseCharacter.Homeland
                 // Sprites are loaded one at a time in slot order, so each tool pops in only after
                 // the one before it.
                 var newToolSpriteRes = await newToolSpriteResTask;
-                // If a load fails or the view is destroyed, the method returns without setting the
-                // timeout, and COMPLETE_SHOW_UNLOCK_TOOL is never sent.
-                if (!newToolSpriteRes.IsLoaded || Destroyed) return;
+                // If the view is destroyed, the method returns without setting the timeout, and
+                // COMPLETE_SHOW_UNLOCK_TOOL is never sent. A tool whose sprite fails to load is skipped.
+                if (Destroyed) return;
+                if (!newToolSpriteRes.IsLoaded) continue;
                 _unlockTools[i].GetChild(0).GetComponent<Image>().sprite = newToolSpriteRes.Result;
                 _unlockTools[i].DOScale(showSize, 0.2f).SetLink(_unlockTools[i].gameObject);
                 // The effect is copied from Bg's first child and scaled to match the tool.
@@ -134,7 +135,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             {
                 for (var i = 0; i < _showEffect.Length; i++)
                 {
-                    _showEffect[i].SetActive(false);
+                    _showEffect[i]?.SetActive(false);
                 }
 
                 _view.Bg.SetActive(false);
