@@ -128,9 +128,9 @@ namespace Hotfix.ChineseCharacter.Homeland
 
 		private bool OnPressEscape()
 		{
-			// Escape acts as Back while the back button is showing and as Pause otherwise;
-			// returning true marks the key press as handled.
-			if (_view.Back.activeSelf)
+			// Escape acts as Back while the back button is showing or in back-only mode, and as
+			// Pause otherwise; returning true marks the key press as handled.
+			if (_view.Back.activeSelf || !_isChangeToPause)
 			{
 				Back();
 			}
