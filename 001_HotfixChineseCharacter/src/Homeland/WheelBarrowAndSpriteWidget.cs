@@ -1488,9 +1488,8 @@ namespace Hotfix.ChineseCharacter.Homeland
             {
                 return _superMarketCarMission != null && _superMarketCarMission.gameObject.activeSelf;
             }
-            // Assumes a shopping mission exists whenever isHasMission is set and the name is not a
-            // cart mission.
-            return _superMarketMission.CheckContainMission(toolName);
+            // A cart-only task or a finished shopping list leaves no shopping mission to check.
+            return _superMarketMission != null && _superMarketMission.CheckContainMission(toolName);
         }
 
         private void StartMove(bool isInterval = false)
@@ -1930,13 +1929,9 @@ namespace Hotfix.ChineseCharacter.Homeland
             
             _wheelBarrowAnimancer = _wheelBarrow.GetComponent<AnimancerComponent>();
             _spriteInWheelBarrowParent = _wheelBarrow.transform.GetChild(0).GetChild(1);
-            // Visibility events are hooked only while the cart is invisible, on the new cart's
-            // renderer child.
-            if (_isVisible == false)
-            {
-                _wheelBarrow.transform.GetChild(0).GetChild(1).gameObject.HandleOnBecameVisibleEvent(BecameVisible);
-                _wheelBarrow.transform.GetChild(0).GetChild(1).gameObject.HandleOnBecameInvisibleEvent(BecameInvisible);
-            }
+            // Visibility events are hooked on the new cart's renderer child.
+            _wheelBarrow.transform.GetChild(0).GetChild(1).gameObject.HandleOnBecameVisibleEvent(BecameVisible);
+            _wheelBarrow.transform.GetChild(0).GetChild(1).gameObject.HandleOnBecameInvisibleEvent(BecameInvisible);
             _currentWheelBarrowTypeNum = num;
             // Collider size scales with (3 - num): type 0 gets 3x the base box, type 1 gets 2x,
             // type 2 gets 1x, so the width is 1.051 * 3 = 3.153 for type 0. Type 3 or higher would
