@@ -126,9 +126,9 @@ namespace Hotfix.ChineseCharacter.Homeland
                 paoPaoParent = transform;
             }
 
-            // The bubble prefab name comes from the figure's table row, looked up by SpriteId as
-            // given.
-            var washEffectType = Finder.Get<HlSpriteInfo>(SpriteId).WashEffectName;
+            // The bubble prefab name comes from the figure's table row, looked up by the
+            // lowercased SpriteId.
+            var washEffectType = Finder.Get<HlSpriteInfo>(SpriteId.ToLower()).WashEffectName;
             Log.Info("当前选择精灵：" + SpriteId + " 预制体类型：" + washEffectType, Color.green);
             var paoPaoParentPrefab =
                 AppCore.Res.Load<GameObject>(
@@ -150,7 +150,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 AppCore.Res.Load<GameObject>("homelandspritehouse.seg/prefab/浴室/泡沫特效白_holder.prefab");
             GameObject paoPaoHolder = Object.Instantiate(paoPaoHolderPrefab.Result,
                 parent);
-            // Unlike the prefab lookup above, this one lowercases SpriteId before using it as the
+            // Like the prefab lookup above, this one lowercases SpriteId before using it as the
             // table key.
             var positionKey = Finder.Get<HlSpriteInfo>(SpriteId.ToLower()).WashEffectPosName;
             XPI.Log.Info(positionKey);
