@@ -381,6 +381,12 @@ namespace Hotfix.ChineseCharacter.Homeland
                 yield return Coro.Wait(0.5f);
             }
 
+            // On the first entry the hint and question prefabs may still be loading.
+            while (_questionControlWidget == null && !Destroyed)
+            {
+                yield return null;
+            }
+
             ShowPrompterButton();
             Log.Info("开始答题流程");
             SendNotification("homelandcmds_update_npc_info");
@@ -398,7 +404,10 @@ namespace Hotfix.ChineseCharacter.Homeland
 
         private void ShowPrompterButton()
         {
-            _prompterWidget.ShowButton();
+            if (_prompterWidget != null)
+            {
+                _prompterWidget.ShowButton();
+            }
         }
 
         /// <summary>
@@ -410,7 +419,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             _towerProxy.isInQuestionState = false;
             StopPrompterGuide();
             HlTowerQuestionOptionBaseWidget itemWidget = _questionControlWidget.SetFinishState(itemName);
-            if (itemWidget.questionType == HlTowerQuestionType.记忆字卡)
+            if (itemWidget != null && itemWidget.questionType == HlTowerQuestionType.记忆字卡)
             {
                 FinishQuestionJYZK(itemWidget);
             }
