@@ -537,4 +537,29 @@ namespace Tests
             Assert.Equal(flowers, gameProxy.HlGetFlowerCount());
         }
     }
+
+    public class HomelandCommonRuleTests
+    {
+        /// <summary>Clearing the selected child's data starts its boss-attack record afresh; the
+        /// next update does not write the cleared record back.</summary>
+        [Fact]
+        public void ClearingTheSelectedChildStartsItsBossAttackAfresh()
+        {
+            Domain.Start();
+            var proxy = AppCore.Facade.GetProxy<Hotfix.ChineseCharacter.HomelandCommonProxy>(Hotfix.ChineseCharacter.HomelandCommonProxy.NAME);
+            var babyId = AppCore.Facade.GetProxy<Hotfix.ChineseCharacter.GameProxy>(Hotfix.ChineseCharacter.GameProxy.NAME).ChooseBabyId;
+            proxy.UpdateKillEnemy(2);
+            try
+            {
+                proxy.HomelandClearBabyData(babyId);
+                proxy.UpdateKillEnemy(1);
+
+                Assert.Equal(1, proxy.HlCommonLocalData.bossAttackData.killEnemy);
+            }
+            finally
+            {
+                proxy.HomelandClearBabyData(babyId);
+            }
+        }
+    }
 }

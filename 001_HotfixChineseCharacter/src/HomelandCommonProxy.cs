@@ -76,6 +76,8 @@ namespace Hotfix.ChineseCharacter
             // Closes this proxy's own region as well, so it is reopened for the correct child
             // later.
             CloseDataSave();
+            _fileName = null;
+            _homelandCommonLocalData = null;
         }
 
         public void HomelandClearBabyData(int babyId)
@@ -246,9 +248,10 @@ namespace Hotfix.ChineseCharacter
                 {
                     if (config.holidayData[i].CheckIsDuringTime(time))
                     {
-                        // Unlike GetCurrentHolidayType, this does not update _holidayEndTime, so
-                        // GetDurationEndDay can still use the end time of an earlier lookup.
+                        // Like GetCurrentHolidayType, this caches the start and end times for
+                        // GetDurationDay and GetDurationEndDay.
                         _holidayTime = config.holidayData[i].holidayTime;                        
+                        _holidayEndTime = config.holidayData[i].endDateTime;
                         _holidayType = ChangeHolidayType(config.holidayData[i].holidayType);
                         return config.holidayData[i].buttonConfig;
                     }
@@ -343,9 +346,7 @@ namespace Hotfix.ChineseCharacter
                 return -1;
             }
             var nowDate = ChineseCharacterUtility.GetMachineCurrentTime();
-            // Uses the cached end time with the same rounding as GetDurationDay. It checks only
-            // the start time for null, so a lookup through GetButtonConfig alone leaves the end
-            // time unset.
+            // Uses the cached end time with the same rounding as GetDurationDay.
             var duration = ChineseCharacterUtility.ConvertStringTimeToDataTime(_holidayEndTime, "yyyy-MM-dd HH:mm:ss") - nowDate;
             Log.Info($"精灵岛节日{_holidayType} 距离结束节日剩余天数：{duration.TotalDays}",Color.green);
        
@@ -493,6 +494,7 @@ namespace Hotfix.ChineseCharacter
                 XPI.Save.Provider.DeleteRegion(GetFileName());
                 _fileName = null;
                 _dataSave = null;
+                _homelandCommonLocalData = null;
             }
             else
             {
@@ -530,8 +532,9 @@ namespace Hotfix.ChineseCharacter
                 XPI.Save.Provider.DeleteRegion(GetFileName());
                 _fileName = null;
                 _dataSave = null;
-                // For a new user the cached data object is kept and written again into a newly
-                // opened region; otherwise it is dropped and reloaded on next access.
+                // For a new user a fresh data object is written into a newly opened region;
+                // otherwise it is dropped and reloaded on next access.
+                _homelandCommonLocalData = new HomelandCommonLocalData();
                 Save();
             }
             else
