@@ -135,6 +135,7 @@ namespace Hotfix.ChineseCharacter
                 Provider.DeleteRegion(GetFileName());
                 _fileName = null;
                 _dataSave = null;
+                _dayNightLocalData = null;
             }
             else
             {
@@ -158,8 +159,9 @@ namespace Hotfix.ChineseCharacter
                 Provider.DeleteRegion(GetFileName());
                 _fileName = null;
                 _dataSave = null;
-                // After deletion the in-memory data is written into a new region for the now
+                // After deletion fresh default data is written into a new region for the now
                 // selected baby.
+                _dayNightLocalData = new HomelandDayNightLocalData();
                 Save();
             }
             else
