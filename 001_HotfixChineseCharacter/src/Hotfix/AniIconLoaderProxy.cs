@@ -295,11 +295,15 @@ namespace Hotfix
                     var downloadDetail = DL.DownloadFile(url, aniIconInfo.aniLocalPath, new DL.ComplexDownloadOptions());
                     _downloadDetails.Add(downloadDetail);
                     await downloadDetail;
-                    // A failed download never calls failCallback and never frees the slot.
-                    // failCallback runs only when a path is null.
+                    // A failed download falls back through failCallback; a cancelled one comes
+                    // from Stop or DestroyAllAsset and does not.
                     if (null == downloadDetail.Exception)
                     {
                         LoadAniIconFromLocal(aniIconInfo);
+                    }
+                    else if (downloadDetail.Exception.GetType() != typeof(OperationCanceledException))
+                    {
+                        failCallback?.Invoke();
                     }
                 });
             }
@@ -342,7 +346,10 @@ namespace Hotfix
                         else
                         {
                             loadedAssetBundle = ((DownloadHandlerAssetBundle)request.downloadHandler).assetBundle;
-                            this.loadedAssetBundle.Add(aniIconInfo.aniLocalPath, loadedAssetBundle);
+                            if (null != loadedAssetBundle)
+                            {
+                                this.loadedAssetBundle.Add(aniIconInfo.aniLocalPath, loadedAssetBundle);
+                            }
                         }
 
                     }
