@@ -495,6 +495,8 @@ namespace Hotfix
             {
                 delKeys.AddRange(bundle.mediators.Keys);
                 bundle.mediators.Clear();
+                delKeys.AddRange(bundle.blocks.Keys);
+                bundle.blocks.Clear();
             }
             foreach (var key in delKeys)
             {
@@ -518,8 +520,8 @@ namespace Hotfix
 
         /// <summary>
         /// Per-scene mediators, keyed by MediatorName. Blocks are kept apart so
-        /// RegisterBlockMediator can reject a repeated block per scene. CleanupScene removes only
-        /// the mediators entries.
+        /// RegisterBlockMediator can reject a repeated block per scene. CleanupScene removes both
+        /// the mediators and the blocks entries.
         /// </summary>
         private class MediatorBundle
         {
