@@ -127,13 +127,13 @@ namespace Hotfix.VehicleWorld
 
                 case "camerascmds_shake_camera":
 
-                    // Arguments are sent as power, time, frequency and passed to ShakeCam in that
-                    // order.
+                    // Arguments are sent as power, time, frequency and passed to ShakeCam as
+                    // time, amplitude, frequency.
                     var power = (float)args[0];
                     var time = (float)args[1];
                     var freq = (float)args[2];
 
-                    ShakeCam(power, time, freq);
+                    ShakeCam(time, power, freq);
 
                     break;
 
