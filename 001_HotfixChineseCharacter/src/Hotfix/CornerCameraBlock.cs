@@ -185,6 +185,11 @@ namespace Hotfix.VehicleWorld
                     break;
             }
 
+            if (ccWidget == null)
+            {
+                return;
+            }
+
             //设置相机的FOV值
             ccWidget.SetVirCamFieldOfView(_view.MainCamera_Camera.fieldOfView);
 
