@@ -167,12 +167,13 @@ namespace Hotfix.VehicleWorld
                 else
                 {
                     // Index 0 is the entry landing, so it is never hidden.
-                    if (_curShowIndex > 0 && _curShowIndex < _stepList.Count)
+                    if (_curShowIndex > 0 && _curShowIndex <= _stepList.Count)
                     {
+                        int hideCheckIndex = Mathf.Min(_curShowIndex, _stepList.Count - 1);
                         if (_isLeftEnter)
                         {
                             if (_carTrans.position.x <
-                                _stepList[_curShowIndex].transform.position.x - 2.2f)
+                                _stepList[hideCheckIndex].transform.position.x - 2.2f)
                             {
                                 HideOneBigCloudStep();
                             }
@@ -180,7 +181,7 @@ namespace Hotfix.VehicleWorld
                         else
                         {
                             if (_carTrans.position.x >
-                                _stepList[_curShowIndex].transform.position.x + 2.2f)
+                                _stepList[hideCheckIndex].transform.position.x + 2.2f)
                             {
                                 HideOneBigCloudStep();
                             }
