@@ -111,8 +111,8 @@ namespace Hotfix.VehicleWorld
 
         public override void TriggerExitPerform(Transform exitTrans)
         {
-            // The exit path sends the enter notification from the base class.
-            base.TriggerEnterPerform(exitTrans);
+            // The exit path sends the exit notification from the base class.
+            base.TriggerExitPerform(exitTrans);
             // This reads the car transform stored on enter, so an exit arriving before any enter
             // throws.
             if (_carTrans.position.y > _triggerObj.transform.position.y)
