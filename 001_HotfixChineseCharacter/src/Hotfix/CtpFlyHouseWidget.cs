@@ -195,7 +195,7 @@ namespace Hotfix.VehicleWorld
             AppCore.Facade.SendNotification("vehicleworldcmds_car_set_parent", _houseTrans);
             _carTrans.DOMove(_houseTrans.position, 0.5f);
             _carTrans.DOLocalRotate(Vector3.up * 90, 0.2f);
-            _houseAnim.StartPlayback();
+            _houseAnim.speed = 0f;
             Audio.Sound.Play("vehicleworld/audio/sound/map/sfxs6902016.ogg");
             // The open clip is played backwards from its end to 0 to fold the board, taking as
             // long as the clip itself.
