@@ -34,6 +34,7 @@ namespace Hotfix.VehicleWorld
 		private AnimationCurve _curve;
 		private Animator _pressEffectAnim;
 		private bool _isFinishMatch;
+		private bool _isDropFromPick;
 
 		private StepButtonWidget _stepButton;
 		private bool _isPressedButton;
@@ -481,6 +482,7 @@ namespace Hotfix.VehicleWorld
         private void PlatformDown()
         {
             _isDowning = true;
+            _isDropFromPick = !_isFinishMatch;
             innerWalkableArea.SetActive(true);
             AppCore.Facade.SendNotification("vehicleworldcmds_car_set_parent", _liftPlatform);
             AppCore.Facade.SendNotification("vehicleworldcmds_car_move_limit", false);
@@ -560,7 +562,7 @@ namespace Hotfix.VehicleWorld
 
 			// Coins are shown only when the platform drops from a right pick, not on a re-entry
 			// drop after the match is done.
-			if (!_isFinishMatch)
+			if (_isDropFromPick)
 			{
                 ShowGolds();
             }
