@@ -135,7 +135,7 @@ namespace Hotfix.VehicleWorld
                 {
                     // Swaps the link ends by the board's pose so the off-mesh link keeps leading
                     // from the raised end to the lowered end.
-                    if (RockerBoard.localEulerAngles.z > 0)
+                    if (Mathf.DeltaAngle(0f, RockerBoard.localEulerAngles.x) > 0)
                     {
                         _offMeshLink.startTransform = _offMeshLink.startTransform.parent.GetChild(1);
                         _offMeshLink.endTransform = _offMeshLink.startTransform.parent.GetChild(0);
