@@ -199,7 +199,7 @@ namespace Hotfix.VehicleWorld
             Audio.Sound.Play("vehicleworld/audio/sound/map/sfxs6902016.ogg");
             // The open clip is played backwards from its end to 0 to fold the board, taking as
             // long as the clip itself.
-            DOTween.To(()=> _openBroadTime, x => _houseAnim.Play("气球板_探索_打开_3打开", 0, x)
+            DOTween.To(()=> 1f, x => _houseAnim.Play("气球板_探索_打开_3打开", 0, x)
             , 0, _openBroadTime);
             yield return Coro.Wait(_openBroadTime);
             ShowBalloonEffects(true);

@@ -112,7 +112,7 @@ namespace Hotfix.VehicleWorld
             _bridgeT = DOTween.To(() => 0f, p =>
             {
                 anim.Play(targetAnimName, 0, p);
-            }, clipLength, clipLength).SetAutoKill(false);
+            }, 1f, clipLength).SetAutoKill(false);
             _bridgeT.Goto(0f, false);
             // Once rewound to the closed pose the Animator is switched off again, so it cannot
             // override the scrubbed pose.
