@@ -771,6 +771,11 @@ namespace Hotfix.VehicleWorld
                     break;
             }
 
+            if (IsDisposed)
+            {
+                yield break;
+            }
+
             //播放解锁动画
             if (IsVisible())
             {
