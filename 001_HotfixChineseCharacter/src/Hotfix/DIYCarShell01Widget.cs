@@ -116,6 +116,7 @@ namespace Hotfix
 		{
 			// Alpha swings between 1 and 0.4 every 0.5 s, looping forever until StopBlink kills
 			// it.
+			_blinkTween?.Kill();
 			_blinkTween = DOTween.To(() => 1, (value) =>
 			{
 				SetAlphaValue(value);

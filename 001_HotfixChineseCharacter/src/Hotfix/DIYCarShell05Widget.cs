@@ -104,6 +104,7 @@ namespace Hotfix
             // Alpha runs from 1 down to 0.4 over 0.5 s and back, with no end, so one full pulse
             // takes 1 s. Alpha goes into property blocks, so it only affects materials whose
             // shader reads _Alpha.
+            _blinkTween?.Kill();
             _blinkTween = DOTween.To(() => 1.0f, value => SetAlphaValue(value), 0.40f, 0.5f).SetLoops(-1, LoopType.Yoyo);
         }
 

@@ -113,6 +113,7 @@ namespace Hotfix
         {
             // Alpha runs from 1 down to 0.4 over 0.5 s and back, with no end, so one full pulse
             // takes 1 s. The prop decal blinks along with the body.
+            _blinkTween?.Kill();
             _blinkTween = DOTween.To(() => 1.0f, value => SetAlphaValue(value), 0.40f, 0.5f).SetLoops(-1, LoopType.Yoyo);
         }
 

@@ -201,6 +201,7 @@ namespace Hotfix
 		{
 			// Alpha runs from 1 to 0.4 over 0.5 s. With Yoyo and infinite loops, one full fade-out
 			// and fade-in takes 1 s.
+			_blinkTween?.Kill();
 			_blinkTween = DOVirtual.Float(1f, 0.4f, 0.5f, (float value) => {
 				SetAlphaValue(value);
 			});

@@ -180,6 +180,7 @@ namespace Hotfix
 		{
 			// The getter always returns 1, so alpha goes from 1 to 0.4 over 0.5 s. Yoyo with -1
 			// loops keeps pulsing until StopBlink.
+			_blinkTween?.Kill();
 			_blinkTween = DOTween.To(() => {
 				return 1f;
 			}, (float value) => {

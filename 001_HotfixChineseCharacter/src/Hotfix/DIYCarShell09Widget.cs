@@ -179,10 +179,11 @@ namespace Hotfix
 
         /// <summary>
         /// Fades _Alpha from 1 to 0.4 over 0.5 s and back, looping until StopBlink kills the tween.
-        /// Calling it again without StopBlink leaves the earlier tween running untracked.
+        /// Calling it again kills the earlier tween first.
         /// </summary>
         public override void BlinkShell()
         {
+            _blinkTween?.Kill();
             _blinkTween = DOTween.To(() =>
             {
                 return 1;

@@ -170,11 +170,12 @@ namespace Hotfix
 
 
         /// <summary>
-        /// Loops alpha 1 to 0.4 and back every 0.5 s until StopBlink; a second call orphans the
+        /// Loops alpha 1 to 0.4 and back every 0.5 s until StopBlink; a second call replaces the
         /// first tween.
         /// </summary>
         public override void BlinkShell()
         {
+            _blinkTween?.Kill();
             _blinkTween = DOTween.To(() =>
             {
                 return 1;

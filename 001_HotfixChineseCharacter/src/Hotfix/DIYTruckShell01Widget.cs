@@ -157,6 +157,7 @@ namespace Hotfix.VehicleWorld
 		{
 			// Alpha goes from 1 to 0.4 over 0.5s, yoyo, forever. The getter always returns 1, so
 			// each restart begins opaque.
+			_blinkTween?.Kill();
 			_blinkTween = DOTween.To(() => 1f, value =>
 			{
 				SetAlphaValue(value);

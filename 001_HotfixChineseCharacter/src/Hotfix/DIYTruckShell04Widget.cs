@@ -113,6 +113,7 @@ namespace Hotfix
 		{
 			// Fades _Alpha from 1 to 0.4 in 0.5 seconds and back, looping with no end until
 			// StopBlink kills it.
+			_blinkTween?.Kill();
 			_blinkTween = DOTween.To(() => 1f, value => { SetAlphaValue(value); }, 0.4f, 0.5f);
 			_blinkTween.SetLoops(-1, LoopType.Yoyo);
 		}

@@ -112,6 +112,7 @@ namespace Hotfix
         /// </summary>
         public override void BlinkShell()
         {
+            _blinkTween?.Kill();
             _blinkTween = DOTween.To(() => 1, (value) => { SetAlphaValue(value); }, 0.4f, 0.5f).SetLoops(-1,
                 LoopType.Yoyo);
         }

@@ -112,6 +112,7 @@ namespace Hotfix
         public override void BlinkShell()
         {
             // 1 to 0.4 over 0.5 s, yoyo without end: a 1 s pulse.
+            _blinkTween?.Kill();
             _blinkTween = DOTween.To(() => 1, (value) => { SetAlphaValue(value); }, 0.4f, 0.5f).SetLoops(-1,
                 LoopType.Yoyo);
         }

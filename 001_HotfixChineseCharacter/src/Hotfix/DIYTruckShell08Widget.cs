@@ -114,8 +114,8 @@ namespace Hotfix
         {
             // The alpha swings from 1 to 0.4 and back, half a second each way, with no end.
             // StopBlink must be called to end it. The getter always returns 1, so a restart begins
-            // from fully opaque. The previous tween reference is overwritten, so calling this
-            // twice leaves the first tween running.
+            // from fully opaque. Calling this twice kills the first tween.
+            _blinkTween?.Kill();
             _blinkTween = DOTween.To(() => { return 1f; }, SetAlphaValue, 0.4f, 0.5f).SetLoops(-1, LoopType.Yoyo);
         }
 
