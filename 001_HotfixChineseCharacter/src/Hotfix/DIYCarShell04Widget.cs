@@ -181,6 +181,7 @@ namespace Hotfix
         /// </summary>
         public override void BlinkShell()
         {
+            _blinkTween?.Kill();
             _blinkTween = DOTween.To(
                 () => { return 1f; },
                 value => { SetAlphaValue(value); },
