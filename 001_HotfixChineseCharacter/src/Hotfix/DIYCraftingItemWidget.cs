@@ -32,6 +32,7 @@ namespace Hotfix.VehicleWorld
         private bool _isLock = false;
         private bool _isBeginTask = false;
         private Material _oriMat;
+        private Material _oriMrMat;
 
         private BoxCollider _outSideBox;
         private BoxCollider _inSideBox;
@@ -316,16 +317,15 @@ namespace Hotfix.VehicleWorld
                     break;
             }
 
-            if (null != skmr)
+            if (null != skmr && (isLock || null == _oriMat))
             {
-                // For the cannon both renderers exist, so _oriMat ends as the MeshRenderer's
-                // material and is also given back to the skinned renderer when unlocking.
+                // Original materials are kept per renderer, so the cannon restores each one.
                 _oriMat = skmr.materials[0];
             }
 
-            if (null != mr)
+            if (null != mr && (isLock || null == _oriMrMat))
             {
-                _oriMat = mr.materials[0];
+                _oriMrMat = mr.materials[0];
             }
 
             if (isLock)
@@ -340,6 +340,7 @@ namespace Hotfix.VehicleWorld
 
                 if (null != mr)
                 {
+                    mat = null != skmr ? new Material(mat) : mat;
                     mat.SetTexture("_MainTex", mr.materials[0].GetTexture("_MainTex"));
                     mr.materials = new[] {mat};
                 }
@@ -362,7 +363,7 @@ namespace Hotfix.VehicleWorld
 
                 if (null != mr)
                 {
-                    mr.materials = new[] {_oriMat};
+                    mr.materials = new[] {_oriMrMat};
                 }
             }
 
