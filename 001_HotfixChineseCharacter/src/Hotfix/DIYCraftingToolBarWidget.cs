@@ -443,13 +443,13 @@ namespace Hotfix.VehicleWorld
         }
 
         /// <summary>
-        /// Waits one frame, and a further 0.1 s if the items are not built yet, so the callback
+        /// Waits one frame, then 0.1 s at a time while the items are not built yet, so the callback
         /// does not come before InitItems has finished.
         /// </summary>
         private IEnumerator WaitCallBack(Action callBack)
         {
             yield return null;
-            if (_toolItemList == null)
+            while (_toolItemList == null)
             {
                 yield return Coro.Wait(0.1f);
 
