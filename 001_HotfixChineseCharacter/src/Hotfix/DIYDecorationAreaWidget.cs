@@ -138,7 +138,7 @@ namespace Hotfix.VehicleWorld
             }
             if (null != _coroutineID)
             {
-                var area = SGlobal.CurrentScene.GetOrCreateArea("MapArea");
+                var area = SGlobal.CurrentScene.GetOrCreateArea("DIYWorkShopArea");
                 area.Coroutine.Remove(_coroutineID);
             }
         }

@@ -116,7 +116,7 @@ namespace Hotfix.VehicleWorld
 				{
 					for (int i = 0; i < _coroutineID.Count; i++)
 					{
-						SGlobal.CurrentScene.GetOrCreateArea("MapArea").Coroutine.Remove(_coroutineID[i]);
+						SGlobal.CurrentScene.GetOrCreateArea("DIYWorkShopArea").Coroutine.Remove(_coroutineID[i]);
 					}
 				}
 			}
@@ -133,7 +133,7 @@ namespace Hotfix.VehicleWorld
 			{
 				for (int i = 0; i < _coroutineID.Count; i++)
 				{
-					SGlobal.CurrentScene.GetOrCreateArea("MapArea").Coroutine.Remove(_coroutineID[i]);
+					SGlobal.CurrentScene.GetOrCreateArea("DIYWorkShopArea").Coroutine.Remove(_coroutineID[i]);
 				}
 			}
 			//相机音效
