@@ -369,6 +369,7 @@ namespace Hotfix.VehicleWorld
             _carMat.SetTexture("_Decals", _getDecalWidget.GetRenderTex());
             Audio.Voice.Play("$voice/vs6902038.ogg").PlaybackComplete.AddListener(info =>
             {
+                if (Destroyed || _isFinishDecoration) return;
                 StartTip();
             });
         }
