@@ -175,8 +175,8 @@ namespace Hotfix.VehicleWorld
             _workshopProxy.SetCurrentDiyVehicle(vehicleData, true);
             _workshopProxy.SetDIYVehicleType(_defaultType.vehicleType);
 
-            // Only the car and truck types load a shell. For the other types tasks[0] stays null,
-            // and it is left to Task.WhenAll to deal with that null entry.
+            // Only the car and truck types load a shell. For the other types tasks[0] stays null
+            // and is replaced by a completed task before Task.WhenAll.
             var tasks = new Task[3];
             switch (_defaultType.vehicleType)
             {
@@ -201,6 +201,8 @@ namespace Hotfix.VehicleWorld
 
             tasks[1] = _vehicleEntityWidget.LoadWheel(_defaultType.wheelType, false, false);
             tasks[2] = _vehicleEntityWidget.LoadTool(_defaultType.toolType);
+            if (tasks[0] == null)
+                tasks[0] = Task.FromResult(0);
             await Task.WhenAll(tasks);
             if (_isRemoved)
                 return;
