@@ -135,8 +135,9 @@ namespace Hotfix.VehicleWorld
 
         public override void StopAnim()
         {
-            // Only sets the flag. The path tween keeps running and the callback still fires.
+            // Sets the flag and stops the path tween, so the callback does not fire.
             _isStop = true;
+            _diggingArmMoveT?.Kill();
         }
 
         public override void SetUnselectMat(Material m)
