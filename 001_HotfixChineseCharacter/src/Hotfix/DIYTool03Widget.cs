@@ -93,7 +93,7 @@ namespace Hotfix.VehicleWorld
                 // The flow stops emitting after 0.6 s and is hidden 0.7 s later, when the callback
                 // fires. _isWatering clears at 0.6 s, so a new "on" can begin during that 0.7 s
                 // tail.
-                _waitWaterT = DOTween.Sequence().AppendInterval(0.6f).AppendCallback(() => { _curWaterFlowEffect.StopEffect(false); _isWatering = false; }).AppendInterval(0.7f).OnComplete(()=> { _curWaterFlowEffect.SetActive(false); callBack?.Invoke(); });
+                _waitWaterT = DOTween.Sequence().AppendInterval(0.6f).AppendCallback(() => { _curWaterFlowEffect?.StopEffect(false); _isWatering = false; }).AppendInterval(0.7f).OnComplete(()=> { _curWaterFlowEffect?.SetActive(false); callBack?.Invoke(); });
             }
             if (triggerName.Contains("up"))
             {
@@ -135,8 +135,8 @@ namespace Hotfix.VehicleWorld
             //根据距离大小设置不同水流特效
 			_isWatering = true;
             // Turning it off and then on restarts the particle effect when it was already active.
-            _curWaterFlowEffect.SetActive(false);
-            _curWaterFlowEffect.SetActive(true);
+            _curWaterFlowEffect?.SetActive(false);
+            _curWaterFlowEffect?.SetActive(true);
             // The upper bound of Random.Range for ints is exclusive, so num is 0 or 1 and each of
             // the two sounds has an even chance.
             int num = Random.Range(0, 2);
