@@ -120,6 +120,7 @@ namespace Hotfix.VehicleWorld
             }
             else
             {
+                _animTween?.Kill();
                 // Disabling and then enabling the animator restarts it from the beginning.
                 _anim.enabled = false;
                 _anim.enabled = true;
