@@ -102,8 +102,8 @@ namespace Hotfix
         public override void BlinkShell()
         {
             // The alpha goes from 1 to 0.4 and back, 0.5 s each way, forever, until StopBlink.
-            // Calling this again without stopping leaves the earlier tween running with no
-            // reference to it.
+            // Calling this again without stopping first kills the earlier tween.
+            _blinkTween?.Kill();
             _blinkTween = DOTween.To(() => { return 1f; }, SetAlphaValue, 0.4f, 0.5f).SetLoops(-1, LoopType.Yoyo);
         }
 
