@@ -103,7 +103,8 @@ namespace Hotfix
         public override void BlinkShell()
         {
             // The alpha runs from 1 to 0.4 and back, 0.5 s each way, with no end until StopBlink.
-            // A repeat call orphans the earlier tween.
+            // A repeat call replaces the earlier tween.
+            _blinkTween?.Kill();
             _blinkTween = DOTween.To(() => { return 1f; }, SetAlphaValue, 0.4f, 0.5f).SetLoops(-1, LoopType.Yoyo);
         }
 
