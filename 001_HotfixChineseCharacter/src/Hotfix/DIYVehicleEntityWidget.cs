@@ -121,6 +121,7 @@ namespace Hotfix.VehicleWorld
             if (isAlphamat) { LoadAphlaShellMatiral(); }
             string path = _loadAssetsDataProxy.GetCarShellAssetsName(type);
             GameObject shellOri = await LoadShellObj(path);
+            if (isAlphamat && _aShellMatTask != null) { await _aShellMatTask; }
             if (IsDisposed) { return; }
             if (shellOri != null)
             {
@@ -145,6 +146,7 @@ namespace Hotfix.VehicleWorld
 
             string path = _loadAssetsDataProxy.GetTruckShellAssetsName(type);
             GameObject shellOri = await LoadShellObj(path);
+            if (isAlphamat && _aShellMatTask != null) { await _aShellMatTask; }
             // The see-through truck preview may be replaced by a newer request while this load is
             // pending. If holdingShellIndex no longer matches this type, the result is dropped so
             // a stale shell never overwrites the current one.
@@ -324,9 +326,16 @@ namespace Hotfix.VehicleWorld
         /// </summary>
         public async void LoadAphlaShellMatiral()
         {
-            // A loaded shell material is taken to mean all five are loaded. Being async void, the
-            // caller does not wait; the fields stay null until every load has finished.
+            // A loaded shell material is taken to mean all five are loaded.
             if (_aShellMat) { return; } //如果已经加载过，则不加载
+            _aShellMatTask = LoadAphlaShellMatiralTask();
+            await _aShellMatTask;
+        }
+
+        private Task _aShellMatTask = null;
+        private async Task LoadAphlaShellMatiralTask()
+        {
+            // The shell loaders await this task; the fields stay null until every load has finished.
             LoadAssetsDataProxy.VehicleMaterialPaths paths = _loadAssetsDataProxy.GetShellMaterialAssetsName();
             List<Task<Material>> taskList = new List<Task<Material>>();
             taskList.Add(LoadMaterial(paths.shellMatPath));
