@@ -562,4 +562,28 @@ namespace Tests
             }
         }
     }
+
+    public class DIYWorkshopTokenRuleTests
+    {
+        /// <summary>Crafting items each keep a token of the workshop by the index it handed out;
+        /// once an earlier item has let its token go, a later item's index still cancels its own
+        /// wait and no other.</summary>
+        [Fact]
+        public void ATokenLetGoAfterAnEarlierOneIsItsOwn()
+        {
+            Domain.Start();
+            var proxy = new Hotfix.VehicleWorld.DIYWorkshopProxy();
+            var (_, firstNum) = proxy.AddCancellationTokenSource();
+            var (second, secondNum) = proxy.AddCancellationTokenSource();
+            var (third, _) = proxy.AddCancellationTokenSource();
+            var secondToken = second.Token;
+            var thirdToken = third.Token;
+
+            proxy.TokenDispose(firstNum);
+            proxy.TokenDispose(secondNum);
+
+            Assert.True(secondToken.IsCancellationRequested);
+            Assert.False(thirdToken.IsCancellationRequested);
+        }
+    }
 }

@@ -41,9 +41,9 @@ namespace Hotfix.VehicleWorld
         private List<CancellationTokenSource> _cancellationTokenSourceList = new List<CancellationTokenSource>();
 
         /// <summary>
-        /// The returned index is the list position at add time. TokenDispose removes the entry,
-        /// which shifts every later index down, so indexes taken earlier can point to another
-        /// source afterwards.
+        /// The returned index is the list position at add time. TokenDispose clears the entry and
+        /// only trims empty entries at the end, so indexes taken earlier keep pointing to their
+        /// source.
         /// </summary>
         public (CancellationTokenSource, int) AddCancellationTokenSource()
         {
@@ -60,7 +60,10 @@ namespace Hotfix.VehicleWorld
                 _cancellationTokenSourceList[num]?.Cancel();
                 _cancellationTokenSourceList[num]?.Dispose();
                 _cancellationTokenSourceList[num] = null;
-                _cancellationTokenSourceList.RemoveAt(num);
+                while (_cancellationTokenSourceList.Count > 0 && _cancellationTokenSourceList[_cancellationTokenSourceList.Count - 1] == null)
+                {
+                    _cancellationTokenSourceList.RemoveAt(_cancellationTokenSourceList.Count - 1);
+                }
             }
             
         }
