@@ -33,7 +33,7 @@ namespace Hotfix.VehicleWorld
 		/// <summary>
 		/// length must not exceed the number of brushes in show order, or indexing temList throws.
 		/// The lock info is built and cached in typeInfoDic only on the first call for this type.
-		/// Later calls skip that block and return a new zero-filled array.
+		/// Later calls skip that block and return the types read from the cached info.
 		/// </summary>
 		public int[] GetBrushToolInfo(int length)
 		{
@@ -81,6 +81,14 @@ namespace Hotfix.VehicleWorld
 				// ContainsKey guard above.
 				typeInfoDic.Add(DIYDecorationToolBarProxy.DecorationType.Brush, arr);
 			}
+			else
+			{
+				DIYWorkshopProxy.ToolItemInfo[] cached = typeInfoDic[DIYDecorationToolBarProxy.DecorationType.Brush];
+				for (int i = 0; i < length && i < cached.Length; i++)
+				{
+					temp[i] = cached[i].type;
+				}
+			}
 			return temp;
 		}
 		
@@ -125,6 +133,14 @@ namespace Hotfix.VehicleWorld
 					arr[i].type = temp[i];
 				}
 				typeInfoDic.Add(DIYDecorationToolBarProxy.DecorationType.Spray, arr);
+			}
+			else
+			{
+				DIYWorkshopProxy.ToolItemInfo[] cached = typeInfoDic[DIYDecorationToolBarProxy.DecorationType.Spray];
+				for (int i = 0; i < length && i < cached.Length; i++)
+				{
+					temp[i] = cached[i].type;
+				}
 			}
 			
 			return temp;
@@ -196,6 +212,14 @@ namespace Hotfix.VehicleWorld
 				}
 				typeInfoDic.Add(DIYDecorationToolBarProxy.DecorationType.Stamp, arr);
 			}
+			else
+			{
+				DIYWorkshopProxy.ToolItemInfo[] cached = typeInfoDic[DIYDecorationToolBarProxy.DecorationType.Stamp];
+				for (int i = 0; i < length && i < cached.Length; i++)
+				{
+					temp[i] = cached[i].type;
+				}
+			}
 			return temp;
 		}
 		
@@ -238,6 +262,14 @@ namespace Hotfix.VehicleWorld
 					arr[i].type = temp[i];
 				}
 				typeInfoDic.Add(DIYDecorationToolBarProxy.DecorationType.Decal, arr);
+			}
+			else
+			{
+				DIYWorkshopProxy.ToolItemInfo[] cached = typeInfoDic[DIYDecorationToolBarProxy.DecorationType.Decal];
+				for (int i = 0; i < length && i < cached.Length; i++)
+				{
+					temp[i] = cached[i].type;
+				}
 			}
 			
 			return temp;
