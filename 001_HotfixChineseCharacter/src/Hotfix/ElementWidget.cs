@@ -212,6 +212,7 @@ namespace Hotfix.VehicleWorld
                 {
                     AppCore.Facade.SendNotification("mapobstacleinstancecmds_spawn_map_obstacle",
                         this, posData);
+                    return;
                 }
             }
 
