@@ -84,7 +84,7 @@ namespace Hotfix.VehicleWorld
         protected override void OnRemoved()
         {
             base.OnRemoved();
-            if(_hintCor != null)
+            if(_hintCor != null && SGlobal.CurrentScene != null)
             {
                 SGlobal.CurrentScene.GetArea("MapArea").Coroutine.Remove(_hintCor);
                 _hintCor = null;
@@ -100,6 +100,7 @@ namespace Hotfix.VehicleWorld
 
         public void Start()
         {
+            UpdateCarPos();
             AppCore.UI.Show(UIs.WndFindPropHint);
             var scene = SGlobal.CurrentScene.GetArea("MapArea");
             _hintCor = scene.Coroutine.Add(scene, PlayHint());
