@@ -152,12 +152,25 @@ namespace Hotfix
 				return false;
 			}
 			
-			// Strips every non-digit and compares the results as integers, e.g. "1.10.2" becomes
-			// 1102. Versions with different digit counts can compare out of order, and overly long
-			// ones overflow int.Parse.
-			lastVersion = Regex.Replace(lastVersion, "[^0-9]+", "");
-			targetVersion = Regex.Replace(targetVersion, "[^0-9]+", "");
-			return int.Parse(lastVersion) > int.Parse(targetVersion);
+			// Splits on every non-digit run and compares the numeric parts in order, e.g. "1.10.2"
+			// becomes 1, 10, 2. Missing parts count as zero.
+			string[] lastParts = Regex.Split(lastVersion, "[^0-9]+");
+			string[] targetParts = Regex.Split(targetVersion, "[^0-9]+");
+			for (int i = 0; i < System.Math.Max(lastParts.Length, targetParts.Length); i++)
+			{
+				string a = i < lastParts.Length ? lastParts[i].TrimStart('0') : "";
+				string b = i < targetParts.Length ? targetParts[i].TrimStart('0') : "";
+				if (a.Length != b.Length)
+				{
+					return a.Length > b.Length;
+				}
+				int compare = string.CompareOrdinal(a, b);
+				if (compare != 0)
+				{
+					return compare > 0;
+				}
+			}
+			return false;
 		}
 
 
