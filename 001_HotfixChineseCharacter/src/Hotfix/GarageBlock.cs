@@ -518,7 +518,7 @@ namespace Hotfix.VehicleWorld
             // Snaps to the first floor stop above the projected point, or to the stop below it
             // when the point lies more than 2.5 units, half a floor, past that stop. If no stop is
             // above the point, y stays at the upper limit.
-            for (var i = 1; i < _platformLength; i++)
+            for (var i = 1; i <= _platformLength; i++)
             {
                 y = _vLimit.x + 5 * (i - 1);
                 if (desy < y)
