@@ -199,11 +199,16 @@ namespace Hotfix.VehicleWorld
 		protected override void OnDispose()
 		{
 			base.OnDispose();
-			// The render texture is only dropped here and the camera unhooked before the object is
+			// The camera is unhooked and the render texture released before the object is
 			// destroyed.
-			_decalRT = null;
 			cam.enabled = false;
 			cam.targetTexture = null;
+			if (null != _decalRT)
+			{
+				_decalRT.Release();
+				Object.Destroy(_decalRT);
+			}
+			_decalRT = null;
 			Object.Destroy(gameObject);
 		}
 
