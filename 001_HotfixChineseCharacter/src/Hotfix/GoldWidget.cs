@@ -100,8 +100,8 @@ namespace Hotfix.VehicleWorld
             _type = type;
             RotateSelf();
             _goldTran.localPosition = new Vector3(0, 0, 0);
-            // Setting the value only changes the block; the renderer never receives it in the code
-            // shown here.
+            // Setting the value only changes the block; the renderer receives it only when the
+            // second timed show below applies the block.
             _goldMatBlock.SetFloat("_RimPower", 5f);
             switch (type)
             {
@@ -139,6 +139,9 @@ namespace Hotfix.VehicleWorld
                             PathType.CatmullRom)
                         .SetEase(Ease.InSine).OnComplete(() => { _box.enabled = true; });
                     _goldTran.DOScale(_scaleValue, 0.3f);
+                    // Alpha starts at 1 again, as a coin taken mid-fade keeps its last alpha.
+                    _goldMatBlock.SetFloat("_Alpha", 1f);
+                    _goldMeshRenderer.SetPropertyBlock(_goldMatBlock);
                     // Waits 1.2 s, then fades alpha 1→0.3→1 over 2 s, five times (about 11.2 s in
                     // all) before disappearing on its own.
                     var sq = DOTween.Sequence();
@@ -147,10 +150,12 @@ namespace Hotfix.VehicleWorld
                             value =>
                             {
                                 _goldMatBlock.SetFloat("_Alpha", value);
+                                _goldMeshRenderer.SetPropertyBlock(_goldMatBlock);
                             }))
                         .Append(DOVirtual.Float(0.3f, 1, 1f, value =>
                         {
                             _goldMatBlock.SetFloat("_Alpha", value);
+                            _goldMeshRenderer.SetPropertyBlock(_goldMatBlock);
                         })).SetLoops(5).OnComplete(GoldDis);
                     _autoDisT = sq;
                     break;
