@@ -315,8 +315,8 @@ namespace Hotfix {
             _path[2] = pos;
             _path[1] = _path[0] + (_path[2] - _path[0]) * 0.5f + Vector3.up * 2.0f;
 
-            Vector3 _dirPos = pos;
-            _dirPos.y = transform.position.y;
+            Vector3 _dirPos = pos + (pos - _path[0]);
+            _dirPos.y = pos.y;
 
             // The character appears at the target scaled from zero to its original size; the path
             // built above is not used.
