@@ -299,6 +299,7 @@ namespace Hotfix.VehicleWorld
 			        break;
 	        }
 
+	        if (Destroyed) return;
 	        for (int i = 0; i < _items.Count; i++)
 	        {
 		        _items[i].SetIconSiblingBack();
