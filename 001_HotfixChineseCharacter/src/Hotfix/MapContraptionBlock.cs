@@ -276,8 +276,8 @@ namespace Hotfix.VehicleWorld
             }
             if (widget.obstacleParent != null)
             {
-                // The obstacle parent is applied only when the point has no obstacle name.
-                if (pointWidget.posData != null && string.IsNullOrEmpty(pointWidget.posData.obstacleName))
+                // The obstacle parent is applied only when the point has an obstacle name.
+                if (pointWidget.posData != null && !string.IsNullOrEmpty(pointWidget.posData.obstacleName))
                 {
                     pointWidget.ObstacleParentTrans = widget.obstacleParent;
                 }
