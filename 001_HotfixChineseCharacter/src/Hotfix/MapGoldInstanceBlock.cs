@@ -70,10 +70,10 @@ namespace Hotfix.VehicleWorld
                     // A key seen before rewinds its existing coins instead of creating new ones.
                     if (_goldDic.ContainsKey(instanceKey))
                     {
-                        for (int i = 0; i < _goldDic[instanceKey]._widgets.Count; i++)
+                        for (int i = 0; _goldDic[instanceKey]._widgets != null && i < _goldDic[instanceKey]._widgets.Count; i++)
                         {
                             // If the prefab has not loaded yet, _widgets is still null here and
-                            // this loop throws.
+                            // there is nothing to rewind.
                             _goldDic[instanceKey]._widgets[i].Rewind();
                         }
                     }
@@ -97,14 +97,14 @@ namespace Hotfix.VehicleWorld
                     string showKey = (string)args[0];
                     GoldShowType goldType = (GoldShowType)args[1];
                     // The key must already have come through INSTANCE, or the indexer throws.
-                    // Adding a second pending show for the same key throws.
+                    // A second pending show for the same key replaces the first.
                     if(_goldDic[showKey]._widgets != null)//为空则属于尚未实例化，需要缓存
                     {
                         Show(showKey, goldType);
                     }
                     else
                     {
-                        _unShowDic.Add(showKey, goldType);
+                        _unShowDic[showKey] = goldType;
                     }
                     break;
                 default:break;
@@ -171,9 +171,9 @@ namespace Hotfix.VehicleWorld
                     Show(keyList[i], _unShowDic[keyList[i]]);
                 }
             }
-            // _unShowDic is never cleared here, so its keys stay and a second SHOW for one of them
-            // throws.
+            // Both pending maps are cleared once their entries have been replayed.
             _unInstanceGoldDic.Clear();
+            _unShowDic.Clear();
         }
         /// <summary>
         /// Async void: its exceptions are not returned to the caller. The load is resident, so the
