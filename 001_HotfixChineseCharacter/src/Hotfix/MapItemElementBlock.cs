@@ -688,6 +688,10 @@ namespace Hotfix.VehicleWorld
                     }
                 }
             
+                if (expetPosList.Count == 0)
+                {
+                    expetPosList = new List<string>(canGeneratePosList);
+                }
                 //随机一个位置
                 var pos = expetPosList[UnityEngine.Random.Range(0, expetPosList.Count)];
                 resultPosList.Add(pos);
