@@ -24,7 +24,7 @@ namespace Hotfix
             // prefab is kept.
             if (null == gameObject.GetComponent<SphereCollider>())
             {
-                gameObject.AddComponent<SphereCollider>();
+                gameObject.AddComponent<SphereCollider>().isTrigger = true;
             }
 
             gameObject.HandleOnTriggerEnterEvent(OnTriggerEnter);

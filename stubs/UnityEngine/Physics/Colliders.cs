@@ -5,6 +5,8 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
 
+        public bool isTrigger { get; set; }
+
         public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
 
         /// <summary>The world box around the shape; a shape-less collider is a point at the transform.</summary>
