@@ -150,8 +150,8 @@ namespace Hotfix
 
         public void StopShine()
         {
-            // Before signs exist there is no tween to pause.
-            if (!_isSignInit) return;
+            // Before signs exist or shining has started there is no tween to pause.
+            if (!_isSignInit || _shineTween == null) return;
             _shineTween.Pause();
             // Goto(0) returns the colour to fadeColor, the tween's starting value.
             _shineTween.Goto(0);
