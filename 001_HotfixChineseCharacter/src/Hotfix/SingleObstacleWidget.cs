@@ -83,13 +83,12 @@ namespace Hotfix
             if (this._clickDatas != null)
             {
                 gameObject.UnHandleUGUIEvents(_clickDatas);
-                // The marker is created only by InitExclamationMark, so this line expects that
-                // call to have happened.
-                _exclamationMark.UnHandleUGUIEvents(_clickDatas);
+                // The marker is created only by InitExclamationMark, so it may not exist here.
+                if (_exclamationMark != null) _exclamationMark.UnHandleUGUIEvents(_clickDatas);
             }
 
             gameObject.UnHandleApplicationPauseEvent(OnApplicationPause);
-            _exclamationMark.UnHandleApplicationPauseEvent(OnApplicationPause);
+            if (_exclamationMark != null) _exclamationMark.UnHandleApplicationPauseEvent(OnApplicationPause);
         }
 
         #region 缩放系数（用于单独制作关卡调试）
