@@ -586,4 +586,29 @@ namespace Tests
             Assert.False(thirdToken.IsCancellationRequested);
         }
     }
+
+    public class MixedKeySheetRuleTests
+    {
+        /// <summary>A sheet whose first column holds a number and then a word: the word's row is
+        /// numbered by its place, 1, which the number already holds.</summary>
+        [Fact]
+        public void ASheetMixingNumberAndWordKeysLoadsEveryRow()
+        {
+            var bytes = new List<byte>();
+            bytes.AddRange(System.BitConverter.GetBytes(2));
+            bytes.AddRange(System.BitConverter.GetBytes(2));
+            foreach (var cell in new[] { "1", "3", "人", "2" })
+            {
+                var text = Encoding.UTF8.GetBytes(cell);
+                bytes.AddRange(System.BitConverter.GetBytes((ushort)text.Length));
+                bytes.AddRange(text);
+            }
+            var sheet = new Sheet<TransitionalWordData>();
+
+            sheet.Append(bytes.ToArray());
+
+            Assert.Equal(3, sheet.Get(1).Lesson);
+            Assert.Equal(2, sheet.Get("人").Lesson);
+        }
+    }
 }

@@ -807,16 +807,20 @@ namespace Hotfix.Table
                 }
 
                 // If the first cell is not an integer, the row gets its numeric id from the number
-                // of rows already added. For example the third such row gets 2, which can collide
-                // with a real numeric key.
+                // of rows already added. For example the third such row gets 2; a real numeric key
+                // takes precedence over such an id.
                 if (!int.TryParse(rowContent[0], out int key))
                 {
                     key = b.indexMap.Count;
+                    if (!b.indexMap.ContainsKey(key)) b.indexMap.Add(key, r);
+                }
+                else
+                {
+                    b.indexMap[key] = r;
                 }
 
                 // Dictionary.Add throws on a duplicate key, so two rows with the same first cell
                 // in one block make the whole Append fail.
-                b.indexMap.Add(key, r);
                 b.keyMap.Add(rowContent[0], r);
 
                 b.rowContents[r] = rowContent;
