@@ -54,6 +54,7 @@ namespace Hotfix
             // texture.
             if (IsDisposed)
             {
+                Object.Destroy(rt);
                 return;
             }
             // The active render texture is global, so the previous one is put back after the read.
@@ -62,9 +63,16 @@ namespace Hotfix
             Texture2D t2d = new Texture2D(rt.width, rt.height, TextureFormat.ARGB32, false);
             t2d.ReadPixels(new Rect(0, 0, rt.width, rt.height), 0, 0);
             TextureSaveTool.SaveTex(t2d, savePath, name + ".png");
+            Object.Destroy(t2d);
             
             RenderTexture.active = pre;
             await Task.Delay(200);
+            if (!IsDisposed && cam.targetTexture == rt)
+            {
+                cam.targetTexture = null;
+                cam.enabled = false;
+            }
+            Object.Destroy(rt);
         }
 
         protected override void OnDispose()
