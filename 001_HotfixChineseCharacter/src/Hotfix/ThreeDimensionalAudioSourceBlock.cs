@@ -74,9 +74,17 @@ namespace Hotfix
                     {
                         for (int i = 0; i < _audioSourceList.Count; i++)
                         {
-                            // Destroyed sources are not pruned here, only in the stop branch; a
-                            // destroyed entry reaching this line throws.
-                            _audioSourceList[i].enabled = true;
+                            // Sources destroyed without a delete notice are removed here, as in
+                            // the stop branch.
+                            if (null != _audioSourceList[i])
+                            {
+                                _audioSourceList[i].enabled = true;
+                            }
+                            else
+                            {
+                                _audioSourceList.RemoveAt(i);
+                                i--;
+                            }
                         }
                     }
                     break;
