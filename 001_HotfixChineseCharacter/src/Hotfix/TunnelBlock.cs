@@ -305,9 +305,14 @@ namespace Hotfix.VehicleWorld
                             _pathPointNum = 0;
                             _isOpenContraption = false;
                             _isInTunnelBlock = false;
-                            // The widget is removed here and created only on the first
-                            // tunnel-instantiated notice, which is then ignored.
+                            _isCar3DInBounds = false;
+                            // The widget is removed here and created again on the same tunnel
+                            // so the next visit uses a live widget.
                             RemoveWidget(_tunnelWidget);
+                            _tunnelWidget = AddWidget<TunnelWidget>(_tunnel.GetChild(0));
+                            _car2DWidget = _tunnelWidget.Car2DWidget;
+                            _car2D = _tunnelWidget.Car2D;
+                            _pathVecs = _tunnelWidget.Paths;
                         });
                     }).SetDelay(0.15f);
                 }
