@@ -407,7 +407,7 @@ namespace Hotfix
                 UIProfile uiProfile = _viewStack[_viewStack.Count - 1];
                 // When the top view does not allow the back key, or its binder handles the key
                 // itself, the key counts as consumed and nothing is closed.
-                if (!uiProfile.CanAndroidBack || uiProfile.view.binder.OnKeyboardBack())
+                if (!uiProfile.CanAndroidBack || (uiProfile.view?.binder != null && uiProfile.view.binder.OnKeyboardBack()))
                 {
                     return true;
                 }
@@ -542,6 +542,7 @@ namespace Hotfix
             if (!res.IsLoaded)
             {
                 XPI.Log.Error("Load UI Prefab failed: " + assetName);
+                _viewCaches.Remove(typeName);
                 return;
             }
 
@@ -585,6 +586,7 @@ namespace Hotfix
             if (loader == null || !loader.IsLoaded)
             {
                 XPI.Log.Error("Load UI Prefab failed: " + assetName);
+                _viewCaches.Remove(typeName);
                 return;
             }
 
@@ -849,7 +851,7 @@ namespace Hotfix
                 return;
             }
 
-            for (int i = 0; i < _viewStack.Count; i++)
+            for (int i = _viewStack.Count - 1; i >= 0; i--)
             {
                 var uiInfo = _viewStack[i];
                 // Only stacked popups that are active and marked IsClosePopView are closed when
