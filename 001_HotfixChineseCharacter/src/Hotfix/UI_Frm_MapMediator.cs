@@ -274,7 +274,7 @@ namespace Hotfix.VehicleWorld
         {
             // Clicks are ignored while a car is being dragged, so releasing a drag over a button
             // does nothing.
-            if (_pointerProxy.isDraging) return;
+            if (_pointerProxy != null && _pointerProxy.isDraging) return;
             SendNotification("mapcmds_click_change_car_button");
             ShowChangeCarPanel();
             StopGotoGarageHint();
@@ -283,14 +283,14 @@ namespace Hotfix.VehicleWorld
 
         private void ClickGotoDIY()
         {
-            if (_pointerProxy.isDraging) return;
+            if (_pointerProxy != null && _pointerProxy.isDraging) return;
             SendNotification("mapcmds_click_goto_diy_button");
             StopGotoGarageHint();
         }
 
         private void ClickGuider()
         {
-            if (_pointerProxy.isDraging) return;
+            if (_pointerProxy != null && _pointerProxy.isDraging) return;
             if (_isGuideAvailable)
             {
                 SendNotification("mapcmds_click_guide_button");
