@@ -361,7 +361,7 @@ namespace Hotfix.VehicleWorld
                     }
 
                     _eventStatisticsProxy.SendCollectEnterIShellPart();
-                    // Awaited, unlike the wheel branch, so the unlock check below runs against a
+                    // Awaited, like the wheel branch, so the unlock check below runs against a
                     // filled shell tray.
                     await InitShellItems(_workshopProxy.CurrentDiyVehicle.type);
 
@@ -382,15 +382,14 @@ namespace Hotfix.VehicleWorld
                     }
 
                     _eventStatisticsProxy.SendCollectEnterIWheelPart();
-                    // Not awaited because InitWheelItems is async void. The code after this runs
-                    // before the wheel items exist.
-                    InitWheelItems();
+                    // Awaited, like the shell branch, so the code below runs against a filled
+                    // wheel tray.
+                    await InitWheelItems();
                     isNeedShowItem = SaveDataProxy.GetNeedShowUnlockList<LoadAssetsDataProxy.WheelType>().Count>0;
                     break;
             }
 
-            // _items is only assigned inside CreateItems. On the wheel path it may still be null
-            // here on a first switch.
+            // _items is only assigned inside CreateItems, which both branches await above.
             for (int i = 0; i < _items.Count; i++)
             {
 
@@ -529,7 +528,7 @@ namespace Hotfix.VehicleWorld
             }
         }
 
-        private async void InitWheelItems()
+        private async Task InitWheelItems()
         {
             await CreateItems(Utility.GetEnumTypeNamesWithoutNone<LoadAssetsDataProxy.WheelType>().Count);
             await InitCarWheel();
