@@ -80,6 +80,7 @@ namespace Hotfix
             // HideConfirmBtn clears it.
             if (_isShowing) return;
             _isShowing = true;
+            _view.ConfirmBtn.transform.DOKill();
             _view.ConfirmBtn.SetActive(true);  //解决物理模块正式服报错
             _view.ConfirmBtn.transform.SetLocalY(_confirmIniY);
             (_view.ConfirmBtn.transform as RectTransform).DOAnchorPosY(-100, 0.5f).SetEase(Ease.OutBounce).OnComplete(()=>
