@@ -138,6 +138,7 @@ namespace Hotfix.VehicleWorld
         /// </summary>
         private IEnumerator EndShow()
         {
+            SendNotification("appcmd_shielding_all_operation");
             SendNotification("mappropinstancecmds_find_all_props_show_ui", true);
             SendNotification("vehicleworldcmds_car_move_limit", false);
             yield return Coro.Wait(0.3f);
