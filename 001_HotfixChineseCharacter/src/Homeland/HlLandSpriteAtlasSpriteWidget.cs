@@ -22,7 +22,6 @@ namespace Hotfix.ChineseCharacter.Homeland
         private AnimancerComponent _animancer;
         private Dictionary<SpriteAnimationType, AnimationClip> _spriteAnimaDic;
         private Material _texGreyMat;
-        private Material _oriMat;
         private readonly Dictionary<SkinnedMeshRenderer, Material[]> _oriMats = new Dictionary<SkinnedMeshRenderer, Material[]>();
         public string SpriteId => _spriteId;
 
@@ -54,7 +53,6 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             base.OnDispose();
             _texGreyMat = null;
-            _oriMat = null;
             // Reading .materials gives the renderer's own material instances; setting entries of
             // that array to null touches only the returned copy.
             SkinnedMeshRenderer[] meshes = transform.GetComponentsInChildren<SkinnedMeshRenderer>();
@@ -211,9 +209,6 @@ namespace Hotfix.ChineseCharacter.Homeland
                     _oriMats[meshes[i]] = Array.ConvertAll(meshes[i].materials, m => new Material(m));
                 for (int j = 0; j < meshes[i].materials.Length; j++)
                 {
-                    // Overwritten on each pass; the original look of every material is kept per
-                    // renderer in _oriMats.
-                    _oriMat = new Material(meshes[i].materials[j]);
                     changeMats.Add(meshes[i].materials[j]);
                 }
             }
