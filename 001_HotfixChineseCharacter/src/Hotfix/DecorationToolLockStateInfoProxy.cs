@@ -83,11 +83,7 @@ namespace Hotfix.VehicleWorld
 			}
 			else
 			{
-				DIYWorkshopProxy.ToolItemInfo[] cached = typeInfoDic[DIYDecorationToolBarProxy.DecorationType.Brush];
-				for (int i = 0; i < length && i < cached.Length; i++)
-				{
-					temp[i] = cached[i].type;
-				}
+				ReadCachedTypes(DIYDecorationToolBarProxy.DecorationType.Brush, temp);
 			}
 			return temp;
 		}
@@ -136,11 +132,7 @@ namespace Hotfix.VehicleWorld
 			}
 			else
 			{
-				DIYWorkshopProxy.ToolItemInfo[] cached = typeInfoDic[DIYDecorationToolBarProxy.DecorationType.Spray];
-				for (int i = 0; i < length && i < cached.Length; i++)
-				{
-					temp[i] = cached[i].type;
-				}
+				ReadCachedTypes(DIYDecorationToolBarProxy.DecorationType.Spray, temp);
 			}
 			
 			return temp;
@@ -214,11 +206,7 @@ namespace Hotfix.VehicleWorld
 			}
 			else
 			{
-				DIYWorkshopProxy.ToolItemInfo[] cached = typeInfoDic[DIYDecorationToolBarProxy.DecorationType.Stamp];
-				for (int i = 0; i < length && i < cached.Length; i++)
-				{
-					temp[i] = cached[i].type;
-				}
+				ReadCachedTypes(DIYDecorationToolBarProxy.DecorationType.Stamp, temp);
 			}
 			return temp;
 		}
@@ -265,14 +253,22 @@ namespace Hotfix.VehicleWorld
 			}
 			else
 			{
-				DIYWorkshopProxy.ToolItemInfo[] cached = typeInfoDic[DIYDecorationToolBarProxy.DecorationType.Decal];
-				for (int i = 0; i < length && i < cached.Length; i++)
-				{
-					temp[i] = cached[i].type;
-				}
+				ReadCachedTypes(DIYDecorationToolBarProxy.DecorationType.Decal, temp);
 			}
 			
 			return temp;
+		}
+
+		/// <summary>
+		/// Fills temp with the tool types cached for this type by an earlier call.
+		/// </summary>
+		private void ReadCachedTypes(DIYDecorationToolBarProxy.DecorationType type, int[] temp)
+		{
+			DIYWorkshopProxy.ToolItemInfo[] cached = typeInfoDic[type];
+			for (int i = 0; i < temp.Length && i < cached.Length; i++)
+			{
+				temp[i] = cached[i].type;
+			}
 		}
 
 		//前端点击显示
