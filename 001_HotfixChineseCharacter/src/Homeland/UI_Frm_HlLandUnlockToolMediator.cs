@@ -99,7 +99,8 @@ namespace Hotfix.ChineseCharacter.Homeland
                 // the one before it.
                 var newToolSpriteRes = await newToolSpriteResTask;
                 // If the view is destroyed, the method returns without setting the timeout, and
-                // COMPLETE_SHOW_UNLOCK_TOOL is never sent. A tool whose sprite fails to load is skipped.
+                // COMPLETE_SHOW_UNLOCK_TOOL is never sent. A tool whose sprite fails to load is
+                // skipped.
                 if (Destroyed) return;
                 if (!newToolSpriteRes.IsLoaded) continue;
                 _unlockTools[i].GetChild(0).GetComponent<Image>().sprite = newToolSpriteRes.Result;
