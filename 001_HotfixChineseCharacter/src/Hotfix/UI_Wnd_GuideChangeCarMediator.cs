@@ -45,6 +45,11 @@ namespace Hotfix.VehicleWorld
         private bool _isBubbleShowing;
 
         /// <summary>
+        /// Bubble scale as authored, restored before each pop-in.
+        /// </summary>
+        private Vector3 _bubbleScale;
+
+        /// <summary>
         /// True when car ids were supplied; the bubble then shows the car icon, otherwise a tool
         /// icon.
         /// </summary>
@@ -64,6 +69,7 @@ namespace Hotfix.VehicleWorld
         protected override void OnRegistered()
         {
             _isBubbleShowing = false;
+            _bubbleScale = _view._bubble.localScale;
         }
 
         protected override void OnRemoved()
@@ -105,6 +111,7 @@ namespace Hotfix.VehicleWorld
                     {
                         // From() tweens in from scale 0 to the current scale; the pulse widget is
                         // added only when that ends.
+                        _view._bubble.localScale = _bubbleScale;
                         _view._bubble.DOScale(0, 0.35f).From().SetEase(Ease.Linear).OnComplete(() =>
                         {
                             if (this != null)
