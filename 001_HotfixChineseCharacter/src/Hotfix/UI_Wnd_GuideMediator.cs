@@ -105,6 +105,7 @@ namespace Hotfix.VehicleWorld
         {
             // Re-enables the tap animation that ShowDragGuide turns off.
             _view.pointerAnim.enabled = true;
+            _view.guiderPointerTrans.DOKill();
             // 点击引导
             Vector3 wp = AppCore.UI.uiCamera.ScreenToWorldPoint(p);
             // Keeps the pointer's own z so converting the screen point does not move it off its
@@ -128,6 +129,7 @@ namespace Hotfix.VehicleWorld
             // The Animator is off during dragging so it does not fight the move tween over the
             // same transform.
             _view.pointerAnim.enabled = false;
+            _view.guiderPointerTrans.DOKill();
 
             // 拖拽引导
             Vector3 wsp = AppCore.UI.uiCamera.ScreenToWorldPoint(sp);
