@@ -26,6 +26,8 @@ namespace Hotfix
         /// one lays out.
         /// </summary>
         private bool _isGuide;
+        // Layout slot of each option, recorded before the first show moves them.
+        private Vector3[] _layoutPositions;
 
         public UI_Wnd_QuickAssembleOptionsMediator(object viewComponent)
             : base(NAME, viewComponent)
@@ -114,6 +116,14 @@ namespace Hotfix
         private void ShowOptions(Vector3 sp, bool isGuide)
         {
             _isGuide = isGuide;
+            if (null == _layoutPositions)
+            {
+                _layoutPositions = new Vector3[_view.options.Length];
+                for (int i = 0; i < _view.options.Length; i++)
+                {
+                    _layoutPositions[i] = _view.options[i].position;
+                }
+            }
             SArea area = SGlobal.CurrentScene.GetArea("DIYWorkShopArea");
             Vector3 wsp = AppCore.UI.uiCamera.ScreenToWorldPoint(sp);
             // Uses option 0's z so the converted start point lies on the options' plane.
@@ -133,16 +143,16 @@ namespace Hotfix
                 GameObject effect = _view.options[i].GetChild(0).gameObject;
                 if (_isGuide)
                 {
-                    Vector3 tp = _view.options[0].position;
+                    Vector3 tp = _layoutPositions[0];
                     // In guide mode option 0 lands at 60% of its own x and option 1 at 60% of
                     // option 2's x, both at option 0's height; at x=500 that gives 300.
                     int index = i == 0 ? 0 : 2;
-                    tp.x = _view.options[index].position.x * 0.6f;
+                    tp.x = _layoutPositions[index].x * 0.6f;
                     wps[2] = tp;
                 }
                 else
                 {
-                    wps[2] = _view.options[i].position;
+                    wps[2] = _layoutPositions[i];
                 }
 
                 // Same arc as the guide flight: a control point halfway along and 200 units up.
@@ -199,6 +209,7 @@ namespace Hotfix
                 }
             }
 
+            obj.transform.localScale /= 1.3f;
             obj.gameObject.SetActive(false);
         }
     }
