@@ -300,6 +300,11 @@ namespace Hotfix.VehicleWorld
                     info = new ItemInfo();
                     info.type = 0;
                     info.gameObject = GetLock();
+                    if (null == info.gameObject)
+                    {
+                        _itemInfoList.Add(null);
+                        continue;
+                    }
                     info.transform = info.gameObject.transform;
                     _itemInfoList.Add(info);
                     info.gameObject.SetActive(false);
@@ -309,6 +314,11 @@ namespace Hotfix.VehicleWorld
                     info = new ItemInfo();
                     info.type = _infoProxy.itemInfoList[i].lockInfo;
                     info.gameObject = GetPrice();
+                    if (null == info.gameObject)
+                    {
+                        _itemInfoList.Add(null);
+                        continue;
+                    }
                     info.transform = info.gameObject.transform;
                     // The price badge prefab must have its text on child 1.
                     info.transform.GetChild(1).GetComponent<TextMeshProUGUI>().text = info.type.ToString();
