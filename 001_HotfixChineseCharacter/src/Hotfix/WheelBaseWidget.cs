@@ -32,8 +32,8 @@ namespace Hotfix.VehicleWorld
         {
             if (_blinkTween == null)
             {
-                // Built once and reused; it eases from 1 to 0.4 over 0.5s, and with Yoyo a full
-                // pulse takes 1s.
+                // Built when none is running and reused until stopped; it eases from 1 to 0.4 over
+                // 0.5s, and with Yoyo a full pulse takes 1s.
                 _blinkTween = DOVirtual.Float(1, 0.4f, 0.5f, (value) =>
                 {
                     if (this != null)
@@ -55,6 +55,7 @@ namespace Hotfix.VehicleWorld
             // Safe when no blink was started; afterwards alpha goes back to fully opaque only in
             // see-through mode.
             _blinkTween?.Kill();
+            _blinkTween = null;
             if (_aMat == null || _isAlphaMat == false)
             {
                 return;
