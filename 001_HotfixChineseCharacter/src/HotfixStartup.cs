@@ -121,7 +121,7 @@ public static class HotfixStartup
         Status = HotfixStatus.Running;
         Hotfix.AppCore.InitCore(subAppID, initOptions);
 
-        bool forceArabicAlign = options.ContainsKey("disableTMProFA2R") && options["disableTMProFA2R"].AsBool();
+        bool forceArabicAlign = !(options.ContainsKey("disableTMProFA2R") && options["disableTMProFA2R"].AsBool());
         TMPro.TMP_Settings.instance.ForceArabicAlignToRight = forceArabicAlign && XPI.Sys.Info.Language == "ar";
 
         XPI.Aud.GlobalEvents.AudioPlays += OnAudioPlays;
