@@ -611,4 +611,29 @@ namespace Tests
             Assert.Equal(2, sheet.Get("人").Lesson);
         }
     }
+
+    public class SEntityRuleTests
+    {
+        /// <summary>An entity whose frame updates are cancelled and then allowed again is still one
+        /// of its area's entities.</summary>
+        [Fact]
+        public void AnEntityResumedAfterCancellingStaysInItsArea()
+        {
+            Domain.Start();
+            var entity = ILRuntime.Redstone.SGlobal.CurrentScene.AddEntity();
+            var area = entity.ParentArea;
+            try
+            {
+                entity.EnableUpdate();
+                entity.CancelUpdate = true;
+                entity.CancelUpdate = false;
+
+                Assert.Contains(entity, area.Entities);
+            }
+            finally
+            {
+                entity.Dispose();
+            }
+        }
+    }
 }

@@ -134,7 +134,7 @@ namespace ILRuntime.Redstone
         }
 
         /// <summary>
-        /// Setting this to true detaches the loop from the area and false reattaches it; the loop
+        /// Setting this to true pauses the frame loop and false resumes it; the loop
         /// itself is only registered while _updateEnabled is set.
         /// </summary>
         public bool CancelUpdate
@@ -145,15 +145,6 @@ namespace ILRuntime.Redstone
                 if (_cancelUpdate == value) return;
 
                 _cancelUpdate = value;
-
-                if (_cancelUpdate)
-                {
-                    ResetUpdateCycle(ParentArea, null);
-                }
-                else
-                {
-                    ResetUpdateCycle(null, ParentArea);
-                }
             }
         }
 
@@ -241,6 +232,7 @@ namespace ILRuntime.Redstone
             if (ParentEntity != null)
             {
                 ParentEntity.RemoveChild(this);
+                ParentEntity = null;
             }
 
             entity?.AddChild(this);
@@ -588,6 +580,7 @@ namespace ILRuntime.Redstone
         /// </summary>
         private void Update(float time)
         {
+            if (_cancelUpdate) return;
             // The stack is static and shared, so the lock and the Clear keep nested or concurrent
             // updates from mixing entries.
             lock (recursionStack)
@@ -623,6 +616,7 @@ namespace ILRuntime.Redstone
             // during this loop.
             DoRemoveComps();
 
+            _iteratingComps = true;
             for (var i = 0; i < _comps.Count; i++)
             {
                 var comp = _comps[i];
@@ -638,6 +632,7 @@ namespace ILRuntime.Redstone
 
                 comp.Update(time);
             }
+            _iteratingComps = false;
 
 
             DoRemoveChildren();
@@ -675,7 +670,7 @@ namespace ILRuntime.Redstone
         {
             _compsToRemove.Add(sCompBase);
 
-            if (!_updateEnabled)
+            if (!_updateEnabled && !_iteratingComps)
             {
                 DoRemoveComps();
             }
@@ -696,6 +691,7 @@ namespace ILRuntime.Redstone
         private bool _assembled;
         private bool _disposeChecked;
         private bool _prepareDisposeChecked;
+        private bool _iteratingComps;
 
         /// <summary>
         /// The first entry into a non-null area assembles the entity and runs any deferred
