@@ -612,6 +612,30 @@ namespace Tests
         }
     }
 
+    public class SignalManRuleTests
+    {
+        /// <summary>A listener that stops listening when a signal reaches it does not keep the
+        /// listener after it from hearing that same signal.</summary>
+        [Fact]
+        public void TheNextListenerHearsTheSignalWhenTheOneBeforeItLeaves()
+        {
+            Domain.Start();
+            var signals = new ILRuntime.Redstone.SignalMan();
+            var first = new object();
+            var heard = new List<string>();
+            signals.Detect<ILRuntime.Redstone.Signal>(first, () =>
+            {
+                heard.Add("first");
+                signals.Remove<ILRuntime.Redstone.Signal>(first);
+            });
+            signals.Detect<ILRuntime.Redstone.Signal>(new object(), () => heard.Add("second"));
+
+            signals.Activate(new ILRuntime.Redstone.Signal());
+
+            Assert.Equal(new[] { "first", "second" }, heard);
+        }
+    }
+
     public class SEntityRuleTests
     {
         /// <summary>An entity whose frame updates are cancelled and then allowed again is still one

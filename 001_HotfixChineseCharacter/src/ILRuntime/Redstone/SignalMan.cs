@@ -154,6 +154,7 @@ namespace ILRuntime.Redstone
             // same Activate call.
             for (int i = 0; i < dwList.Count; i++)
             {
+                var current = dwList[i];
                 // Action<T> is tested first; a parameterless Action is invoked without the
                 // payload.
                 if (dwList[i].action is Action<T> actionT)
@@ -163,6 +164,11 @@ namespace ILRuntime.Redstone
                 else if (dwList[i].action is Action action)
                 {
                     action();
+                }
+                // If the list shifted at this position during the call, revisit the same index.
+                if (i >= dwList.Count || !ReferenceEquals(dwList[i], current))
+                {
+                    i--;
                 }
             }
         }
