@@ -718,7 +718,7 @@ namespace Hotfix.ChineseCharacter
             SetAccountInfo(accountInfo);
             _bindWidget?.UpdateBindHmsInfo(true);
             // On TV, remote focus starts on the current baby.
-            if (ChineseCharacterUtility.IsTV())
+            if (ChineseCharacterUtility.IsTV() && _currentBabyItem != null)
             {
                 AppCore.Facade.SendNotification("tvremotecontrollercmds_set_default_item",
                     "UI_Wnd_ParentCenterMediator",
@@ -858,11 +858,15 @@ namespace Hotfix.ChineseCharacter
 
         /// <summary>
         /// Keeps the first three and the last digits and masks positions 3 to 6: "13812345678"
-        /// becomes "138****5678". A number shorter than 7 characters throws.
+        /// becomes "138****5678". A number shorter than 7 characters is returned unmasked.
         /// </summary>
         private string GetEncryptionPhone()
         {
             System.Text.StringBuilder sb = new System.Text.StringBuilder(_accountDataProxy.Phone);
+            if (sb.Length < 7)
+            {
+                return sb.ToString();
+            }
             sb.Remove(3, 4);
             sb.Insert(3, "****");
             return sb.ToString();
