@@ -525,6 +525,7 @@ namespace Hotfix.ChineseCharacter
         {
             if (_isUseAvPro)
             {
+                _isShowVideo = true;
                 return;
             }
             if (_isPrepared)
