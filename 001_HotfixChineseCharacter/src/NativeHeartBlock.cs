@@ -141,9 +141,9 @@ namespace Hotfix.ChineseCharacter
 			NativeCallbackInterface.UnRegisterHandler("HEARTBEATCALLBACK", HeartbeatCallback);
 			if (_updateTimeHnadler != null)
 			{
-				// Removal goes through the current scene's timer, not the one the loop was added
-				// to.
-				SGlobal.CurrentScene?.Time?.Remove(_updateTimeHnadler);
+				// Removal goes through the undead scene's timer, the one the loop was added to.
+				SGlobal.UndeadScene?.Time?.Remove(_updateTimeHnadler);
+				_updateTimeHnadler = null;
 			}
 		}
 		
