@@ -119,7 +119,7 @@ namespace Hotfix.ChineseCharacter
 
         void PlayEnd(int state)
         {
-            if (_isSkip) return;
+            if (_isSkip || _isPlayEnd) return;
             _isPlayEnd = true;
             AppCore.Facade.SendNotification(StartVideoCmds.LOAD_NEXT_SCENE, (int)state);
         }
