@@ -454,7 +454,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview
         private async UniTask FilterQuestion()
         {
             // Each image-based slot falls back to its listening equivalent in three cases. The
-            // slot index has no selected word at the same position. That word's asset segment
+            // slot index has no question word at the same position. That word's asset segment
             // still needs downloading. Or its catalog fails to load or is cancelled.
             for (int i = 0; i < _answerQuestionTypes.Length; i++)
             {
@@ -467,13 +467,13 @@ namespace Hotfix.ChineseCharacter.OldWordReview
                         () => _answerQuestionTypes[i] = _answerQuestionTypes[i] == AnswerQuestionType.看图填词
                             ? AnswerQuestionType.听音填词
                             : AnswerQuestionType.听音组词;
-                    if (i >= _selectWords.Length)
+                    if (i >= _rightWords.Length)
                     {
                         callBack?.Invoke();
                         continue;
                     }
 
-                    string word = _selectWords[i];
+                    string word = _rightWords[i];
 
                     // The path is built from the first character's code point as four hex digits
                     // in lower case. Example: code point 0x4EBA gives z_0x4eba_addition.
@@ -839,10 +839,12 @@ namespace Hotfix.ChineseCharacter.OldWordReview
             Log.Info("播放题目", Color.red);
             if (this._isAR)
             {
-                // The indexer requires the clip to be loaded already. A word whose audio failed or
-                // is still loading has no entry.
-                AudioClip clip = _wordClipsDict[this._rightWords[CompleteCount]];
-                Audio.Voice.Play(clip.name, clip);
+                // A word whose audio failed or is still loading has no entry, so nothing plays.
+                AudioClip clip = GetWordClip(this._rightWords[CompleteCount]);
+                if (clip != null)
+                {
+                    Audio.Voice.Play(clip.name, clip);
+                }
             }
             else
             {
@@ -854,8 +856,8 @@ namespace Hotfix.ChineseCharacter.OldWordReview
         {
             if (this._isAR)
             {
-                AudioClip clip = _wordClipsDict[this._rightWords[CompleteCount]];
-                XPI.Aud.IAudioPlaybackInfo audio = Audio.Voice.GetInfo(clip.name);
+                AudioClip clip = GetWordClip(this._rightWords[CompleteCount]);
+                XPI.Aud.IAudioPlaybackInfo audio = clip != null ? Audio.Voice.GetInfo(clip.name) : null;
                 audio?.Stop();
             }
             else
