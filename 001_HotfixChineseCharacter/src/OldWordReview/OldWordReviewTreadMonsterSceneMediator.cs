@@ -186,6 +186,7 @@ namespace Hotfix.ChineseCharacter.OldWordReview {
                     }
 
                     StartGuide();
+                    BindTVButton();
                 }));
             }
         }
