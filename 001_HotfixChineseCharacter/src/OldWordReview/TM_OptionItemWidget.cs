@@ -97,6 +97,11 @@ namespace Hotfix.ChineseCharacter.OldWordReview
             _textMeshPro.gameObject.SetActive(true);
             _isRight = isRight;
             _textMeshPro.text = word;
+            if (null != _signJudge)
+            {
+                Object.Destroy(_signJudge);
+                _signJudge = null;
+            }
             _cardTf.transform.DOKill();
             // The 0.5 s grow tween opens the card to taps only on completion, so taps while it is
             // still growing are ignored; the earlier DOKill stops a running Hide shrink from
