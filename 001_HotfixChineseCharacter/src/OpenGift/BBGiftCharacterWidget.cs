@@ -65,7 +65,7 @@ namespace Hotfix.ChineseCharacter.OpenGift
 
         public void GiftBoxAppear(System.Action action)
         {
-            (_giftTF).DOMove(_oriPos,0.5f).OnComplete(()=>{
+            (_giftTF).DOLocalMove(_oriPos,0.5f).OnComplete(()=>{
             // The shadow is reparented only once the box has landed, so it does not trail the
             // appear tween.
             Facade.SendNotification("opengiftbuildbridgecmds_change_shadowref_parent",this.transform);
