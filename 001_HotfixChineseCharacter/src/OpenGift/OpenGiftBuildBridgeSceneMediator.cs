@@ -583,11 +583,11 @@ namespace Hotfix.ChineseCharacter.OpenGift
         private void SetTrueBridge()
         {
             //设置当前的桥 及 锤子吗列表
-            curTrueBridgeType = (BridgeType)UnityEngine.Random.Range(0, _curWordList.Count);
             var count = _proxy.GetCurrentCount();
             // _levelWordNum is indexed by the current question, so it must have at least as many
             // entries as there are questions (8 here).
             _curWordList = _proxy.GetErrorOptionWords(_totalTrueWords[count], _levelWordNum[count], true);
+            curTrueBridgeType = (BridgeType)UnityEngine.Random.Range(0, _curWordList.Count + 1);
             _curWordList.Insert((int)curTrueBridgeType, _totalTrueWords[count]);
             curBridgeItem = _bridgeItems[count];
             curBridgeItem.SetBridgeItem(curTrueBridgeType);
