@@ -362,7 +362,7 @@ namespace Hotfix.ChineseCharacter.OpenGift
         /// </summary>
         private void OnPointerUp(BlockItemWidget bi)
         {
-            if (_isFinish && !_isDown)
+            if (_isFinish || !_isDown || bi != _currentBI)
             {
                 return;
             }
