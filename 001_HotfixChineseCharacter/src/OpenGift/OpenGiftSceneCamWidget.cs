@@ -35,6 +35,7 @@ namespace Hotfix.ChineseCharacter.OpenGift
 			// Linked to the camera object so the move dies with it instead of tweening a destroyed
 			// transform.
 			seq.SetLink(gameObject);
+			seq.SetTarget(transform);
 
 			seq.Append(transform.DOMove(target.position, time).SetEase(moveEase).SetLink(gameObject))
 				.Join(transform.DORotateQuaternion(target.rotation, time).SetEase(rotateEase).SetLink(gameObject))
