@@ -229,10 +229,10 @@ namespace Hotfix.ChineseCharacter
                 loads[4] = AppCore.Res.LoadAsync<Sprite>("pauseshowprogress.seg/ui/14.png", Token).AsUniTask();
             }
 
-            // Even after cancellation any loaded results are applied; an unloaded entry leaves
-            // that card's old picture.
+            // A cancelled load applies nothing, since its results are empty; an unloaded entry
+            // leaves that card's old picture.
             var (isCanceled, result) = await UniTask.WhenAll(loads).SuppressCancellationThrow();
-            if(IsDisposed)
+            if(isCanceled || IsDisposed)
                 return;
             
             for (int i = 0; i < _stepWidgets.Length; i++)

@@ -137,7 +137,7 @@ namespace Hotfix.ChineseCharacter
                 tasks[i] = AppCore.Res.LoadAsync<Sprite>(optionPathes[i], Token).AsUniTask();
             }
             var results = (await UniTask.WhenAll(tasks).SuppressCancellationThrow()).Item2;
-            if (IsDisposed)
+            if (IsDisposed || results == null)
             {
                 return;
             }
@@ -154,7 +154,7 @@ namespace Hotfix.ChineseCharacter
                 tasks[i] = AppCore.Res.LoadAsync<Sprite>(optionPathes[i + count], Token).AsUniTask();
             }
             results = (await UniTask.WhenAll(tasks).SuppressCancellationThrow()).Item2;
-            if (IsDisposed)
+            if (IsDisposed || results == null)
             {
                 return;
             }
@@ -188,7 +188,7 @@ namespace Hotfix.ChineseCharacter
                 tasks[i] = AppCore.Res.LoadAsync<Sprite>(optionPathes[i], Token).AsUniTask();
             }
             var results = (await UniTask.WhenAll(tasks).SuppressCancellationThrow()).Item2;
-            if (IsDisposed)
+            if (IsDisposed || results == null)
             {
                 return;
             }
@@ -206,7 +206,7 @@ namespace Hotfix.ChineseCharacter
                 tasks[i] = AppCore.Res.LoadAsync<Sprite>(optionPathes[i + count], Token).AsUniTask();
             }
             results = (await UniTask.WhenAll(tasks).SuppressCancellationThrow()).Item2;
-            if (IsDisposed)
+            if (IsDisposed || results == null)
             {
                 return;
             }

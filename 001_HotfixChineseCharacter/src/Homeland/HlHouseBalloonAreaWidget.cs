@@ -120,7 +120,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 }
 
                 var (isCanceled, loadClips) = await UniTask.WhenAll(ress).SuppressCancellationThrow();
-                if (IsDisposed) return;
+                if (isCanceled || IsDisposed) return;
                 for (var i = 0; i < ress.Length; i++)
                 {
                     _balloonPrefabDics.Add((HlHouseProxy.BalloonType)i, loadClips[i].Result);

@@ -257,10 +257,10 @@ namespace Hotfix.ChineseCharacter.Homeland
                     _tasks[i] = AppCore.Res.LoadAsync<GameObject>(_kitePathDic[(KiteType)i], Token, ReleasePolicy.AutoGCForever)
                         .AsUniTask();
 
-                // Item2 is the result; if the wait is cancelled it is the default, so result would
-                // be null.
+                // Item2 is the result; if the wait is cancelled it is the default (null), and
+                // nothing is added.
                 IRes<GameObject>[] result = (await UniTask.WhenAll(_tasks).SuppressCancellationThrow()).Item2;
-                if(Destroyed)return;
+                if(Destroyed || result == null)return;
                 for (int i = 0; i < result.Length; i++)
                     _kitePrefabDics.Add((KiteType)i,result[i].Result);
             }

@@ -121,9 +121,9 @@ namespace Hotfix.ChineseCharacter.OpenGift
             }
 
             var (isCanceled, results) = await UniTask.WhenAll(matList).SuppressCancellationThrow();
-            // A disposed widget stops here. Cancellation alone does not stop it, so with
-            // isCanceled set the results are still read.
-            if (IsDisposed) return;
+            // A disposed widget stops here, and so does a cancelled load, whose results are
+            // empty.
+            if (isCanceled || IsDisposed) return;
 
             _mat0 = results[0].Result;
             _mat1 = results[1].Result;
@@ -256,7 +256,7 @@ namespace Hotfix.ChineseCharacter.OpenGift
                 _mRenderer0.material.mainTexture = tex;
             }
 
-            ShowQuestionType(character);
+            ShowQuestionType(_character);
         }
 
         public void ShowEff()
