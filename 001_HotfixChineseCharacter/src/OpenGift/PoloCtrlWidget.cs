@@ -133,7 +133,7 @@ namespace Hotfix.ChineseCharacter.OpenGift
                 _poloItemWidgets[index].ErrorEffectSwitch(true);
                 // Only the missed balloon loses its remote button. Focus returns to a default item
                 // after 2 s, so the child can try the others.
-                UnbindTVButton(_poloItemWidgets[index].gameObject);
+                UnbindTVButton(_poloItemWidgets[index].clickPolo);
                 DOTween.Sequence()
                        .AppendInterval(2)
                        .AppendCallback(SetDefaultButton)
