@@ -52,6 +52,7 @@ namespace Hotfix.ChineseCharacter.OpenGift
         private Vector3 _tempPos;
         private Vector3 _tempFinPos;
         private ILRSCoroutine.CoroutineID _getAttackCor;
+        private int _attackSerial;
         private ILRSCoroutine.CoroutineID _moveUpId;
         private OpenGiftProxy _openGiftProxy;
 
@@ -204,6 +205,7 @@ namespace Hotfix.ChineseCharacter.OpenGift
         /// </summary>
         private IEnumerator AfterAttack(System.Action callback)
         {
+            var serial = ++_attackSerial;
             yield return Coro.Wait(.3f);
             AppCore.Facade.SendNotification("opengiftcommoncmds_up_progress_bar");
             Audio.Sound.PlayAsync("opengiftsplicecard.seg/audio/sound/sfxcggg01109.ogg", Token);
@@ -322,12 +324,15 @@ namespace Hotfix.ChineseCharacter.OpenGift
             yield return Coro.Wait(.15f);
             // The routine removes its own handle once it ends, so OnDispose does not remove it
             // again.
-            if (_getAttackCor != null)
+            if (serial == _attackSerial && _getAttackCor != null)
             {
                 ChineseCharacterUtility.RemoveCor(_getAttackCor);
             }
 
-            _getAttackCor = null;
+            if (serial == _attackSerial)
+            {
+                _getAttackCor = null;
+            }
         }
 
         private void LateUpdate()
