@@ -504,9 +504,9 @@ namespace Hotfix.ChineseCharacter.OpenGift
             dir.x -= vec2.x;
             dir.y -= vec1.y;
             dir.z -= vec2.z;
-            // The angle is measured against the widget's own world position vector rather than a
-            // fixed axis, so the result depends on where the widget sits in the scene.
-            float angle = Vector3.Angle(vec1, dir);
+            // The angle is measured against the fixed world back axis, so the result does not
+            // depend on where the widget sits in the scene.
+            float angle = Vector3.Angle(Vector3.back, dir);
             // 这里开始判断象限，来转换为-180~180度
             if (dir.x > 0) angle *= -1;
             Quaternion rot = transform.rotation;
