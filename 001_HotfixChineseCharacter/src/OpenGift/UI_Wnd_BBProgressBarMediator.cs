@@ -147,6 +147,11 @@ namespace Hotfix.ChineseCharacter.OpenGift
             // A target count of zero makes this division yield infinity, and the first step would
             // overshoot.
             _addPercent = _fillPercent / _targetCount;
+            _currentCount = 0;
+            _view.FillImage_Image.fillAmount = 0;
+            _view.FillLinePos.anchoredPosition = new Vector3(0, _originY, 0);
+            IsShowYellowRingImage(false);
+            ShowTopImage();
 
             _view.PlayerImage.SetActive(enable);
             _barTran.DOScale(_barScale, 0.3f).SetLink(_barTran.gameObject);
