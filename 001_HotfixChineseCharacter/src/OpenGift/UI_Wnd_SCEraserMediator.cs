@@ -23,6 +23,11 @@ namespace Hotfix.ChineseCharacter.OpenGift
 		private Texture _brushTex;
 
 		private Material _smokeMat;
+
+		private bool _loaded;
+		private bool _initPending;
+		private string _pendingName;
+		private Camera _pendingCam;
 	    
 		/// <summary>
 		/// 刷子大小
@@ -89,6 +94,12 @@ namespace Hotfix.ChineseCharacter.OpenGift
 			var brushTexRes = await AppCore.Res.LoadAsync<Texture>("opengiftsplicecard.seg/texture/brush.png", Token);
 			if (Destroyed) { return; }
 			_brushTex = brushTexRes.Result;
+			_loaded = true;
+			if (_initPending)
+			{
+				_initPending = false;
+				InitPaint(_pendingName, _pendingCam);
+			}
 		}
 		
 		protected override void OnRegistered()
@@ -113,6 +124,13 @@ namespace Hotfix.ChineseCharacter.OpenGift
 		/// </summary>
 		public void InitPaint (string name,Camera cam)
 		{
+			if (!_loaded)
+			{
+				_initPending = true;
+				_pendingName = name;
+				_pendingCam = cam;
+				return;
+			}
 			// The result camera gets a fresh 64x64 target on every init, replacing the shared
 			// render texture that LoadThings assigned.
 			SetResultRT();
@@ -122,7 +140,7 @@ namespace Hotfix.ChineseCharacter.OpenGift
 			if (_painter.GetRenderTexture() != null)
 				_painter.SetRenderTexture(new RenderTexture(64, 64, 0));
 			// Init receives the brush texture loaded asynchronously in LoadThings; if this notice
-			// arrives before that load finishes, _brushTex and _smokeMat are still null.
+			// arrives before that load finishes, the init is deferred until it completes.
 			_painter.Init(name,_brushTex,Color.black,64,cam);
 			// Each call builds its own copy of the smoke material, so setting _MaskTex here leaves
 			// the loaded asset unchanged.
