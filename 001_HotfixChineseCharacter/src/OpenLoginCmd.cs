@@ -24,10 +24,12 @@ namespace Hotfix.ChineseCharacter
             if (_gameProxy == null)
                 _gameProxy = AppCore.Facade.GetProxy<GameProxy>();
             
-            // When already logged in the overlay opened above stays open, since this path returns
-            // without closing it.
+            // When already logged in the overlay opened above is closed before returning.
             if (_gameProxy == null || _gameProxy.loginState != LoginState.未登陆)
+            {
+                SendNotification(AppCmd.CLOSE_WAITING_UI);
                 return;
+            }
 
             if (_networkStatusProxy == null)
                 _networkStatusProxy = AppCore.Facade.GetProxy<NetworkStatusProxy>();
