@@ -249,7 +249,7 @@ namespace Hotfix.ChineseCharacter.ParentCenter
                         foreach (var item in _allItems[j].Items)
                         {
                             if (item.isNull) continue;
-                            if (item.downloadState == ParentDownloadState.下载完成||item.downloadState ==  ParentDownloadState.未下载)
+                            if ((item.downloadState == ParentDownloadState.下载完成||item.downloadState ==  ParentDownloadState.未下载) && !_selectedItems.Contains(item))
                             {
                                 _selectedItems.Add(item);
                             }
@@ -260,7 +260,7 @@ namespace Hotfix.ChineseCharacter.ParentCenter
                 {
                     // Non-members can only select the first chapter of the first row.
                     var item = _allItems[0].Items[0];
-                    if (item.downloadState == ParentDownloadState.下载完成||item.downloadState ==  ParentDownloadState.未下载)
+                    if ((item.downloadState == ParentDownloadState.下载完成||item.downloadState ==  ParentDownloadState.未下载) && !_selectedItems.Contains(item))
                     {
                         _selectedItems.Add(item);
                     }
@@ -374,6 +374,11 @@ namespace Hotfix.ChineseCharacter.ParentCenter
                         await UniTask.DelayFrame(2).SuppressCancellationThrow();
                         tempList.Clear();
                     }
+                }
+                if (tempList.Count > 0)
+                {
+                    //检查是否需要更新
+                    _segmentDownloadProxy.CheckNeedUpdateSegmentAll(tempList);
                 }
                 // Checking the whole list against the network means every segment is counted only
                 // once.
