@@ -58,6 +58,7 @@ namespace Hotfix.ChineseCharacter.ParentCenter
                     _items[i].isNull = true;
                     continue;
                 }
+                _items[i].gameObject.SetActive(true);
                 _items[i].Init(chapter, gameProxy);
                 _items[i].SetOnClickCallback(callback);
             }
