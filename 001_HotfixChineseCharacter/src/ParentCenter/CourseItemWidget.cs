@@ -30,8 +30,8 @@ namespace Hotfix.ChineseCharacter.ParentCenter
         public int minCheckpoint;
         public int maxCheckpoint;
         /// <summary>
-        /// Cached once on first ShowNormalState and never cleared here, so a later Init with
-        /// another chapter keeps the earlier list.
+        /// Cached on the first ShowNormalState after each Init; Init clears it so another
+        /// chapter gets its own list.
         /// </summary>
         public string[] segments;
         
@@ -98,6 +98,7 @@ namespace Hotfix.ChineseCharacter.ParentCenter
             // chapter.
             isNull = false;
             this.chapter = chapter;
+            segments = null;
             minCheckpoint = _configProxy.GetChapterMinCheckpoint(chapter);
             maxCheckpoint = _configProxy.GetChapterMaxCheckpoint(chapter);
             
