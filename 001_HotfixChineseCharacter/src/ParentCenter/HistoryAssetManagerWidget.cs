@@ -180,7 +180,13 @@ namespace Hotfix.ChineseCharacter.ParentCenter
                 for (int i = 0; i < _allItems.Count; i++)
                 {
                     // Only free items are added; paid items stay unselected under select-all.
-                    _sList.AddRange(_allItems[i].GetFreeItemTypes());
+                    foreach (var checkpoint in _allItems[i].GetFreeItemTypes())
+                    {
+                        if (!_sList.Contains(checkpoint))
+                        {
+                            _sList.Add(checkpoint);
+                        }
+                    }
                 }
                 RefreshSelected(_sList, _isSelectAll);
             }
