@@ -187,7 +187,7 @@ namespace Hotfix.ChineseCharacter.ParentCenter
         
         /// <summary>
         /// Select-all adds only the items returned by GetFreeItemTypes. _sList is not cleared
-        /// first, so items chosen by hand beforehand can appear twice.
+        /// first, so items chosen by hand beforehand are kept and not added again.
         /// </summary>
         protected void OnClickSelectAllBtn()
         {
@@ -203,7 +203,13 @@ namespace Hotfix.ChineseCharacter.ParentCenter
                 _isSelectAll = true;
                 for (int i = 0; i < _allItems.Count; i++)
                 {
-                    _sList.AddRange(_allItems[i].GetFreeItemTypes());
+                    foreach (var freeItem in _allItems[i].GetFreeItemTypes())
+                    {
+                        if (!_sList.Contains(freeItem))
+                        {
+                            _sList.Add(freeItem);
+                        }
+                    }
                 }
                 RefreshSelected(_sList, true);
             }
