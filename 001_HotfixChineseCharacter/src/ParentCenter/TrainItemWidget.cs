@@ -49,8 +49,8 @@ namespace Hotfix.ChineseCharacter.ParentCenter
         private TrainingGameInfo _info;
         
         /// <summary>
-        /// Set once by HideItem and never cleared here, so a hidden tile ignores every later
-        /// refresh, selection and tap.
+        /// Set by HideItem and cleared by Init, so a hidden tile ignores every refresh, selection
+        /// and tap until it is initialized again.
         /// </summary>
         public bool isNull = false;
 
@@ -88,6 +88,7 @@ namespace Hotfix.ChineseCharacter.ParentCenter
         public void Init(TrainingGameInfo info,GameProxy gameData)
         {
             _info = info;
+            isNull = false;
             itemType = info.itemType;
             _gameProxy = gameData;
             // Resets the download state before the pay check, because ShowNormalState sets it
@@ -200,12 +201,13 @@ namespace Hotfix.ChineseCharacter.ParentCenter
                 return;
             }
             
-            _isChoose = select;
-            SelectedObj.SetActive(select);
             if (refreshState)
             {
-                ShowNormalState();
+                if (isFreeItem) ShowNormalState(); else ShowNoPayState();
+                if (downloadState == ParentDownloadState.等待下载) return;
             }
+            _isChoose = select;
+            SelectedObj.SetActive(select);
         }
 
         private void ShowNoPayState()
