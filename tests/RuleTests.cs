@@ -660,4 +660,29 @@ namespace Tests
             }
         }
     }
+
+    public class PlayDataRuleTests
+    {
+        /// <summary>Clearing the selected child's learning reports removes them for good; the
+        /// next report saved for that child does not bring the cleared ones back.</summary>
+        [Fact]
+        public void ClearingTheSelectedChildDropsItsStoredReports()
+        {
+            Domain.Start();
+            var proxy = AppCore.Facade.GetProxy<Hotfix.ChineseCharacter.PlayDataProxy>(Hotfix.ChineseCharacter.PlayDataProxy.NAME);
+            var babyId = AppCore.Facade.GetProxy<Hotfix.ChineseCharacter.GameProxy>(Hotfix.ChineseCharacter.GameProxy.NAME).ChooseBabyId;
+            proxy.AddPlayData(new Hotfix.ChineseCharacter.CoursePlayData { Chapter = 1, CourseNo = 1, CourseType = 1, LearnTimestamp = 1 }, false);
+            try
+            {
+                proxy.ClearBabyData(babyId);
+                proxy.AddPlayData(new Hotfix.ChineseCharacter.CoursePlayData { Chapter = 1, CourseNo = 2, CourseType = 1, LearnTimestamp = 1 }, false);
+
+                Assert.Equal(new[] { 2 }, proxy.Datas.Datas.ConvertAll(d => d.CourseNo));
+            }
+            finally
+            {
+                proxy.ClearBabyData(babyId);
+            }
+        }
+    }
 }

@@ -108,6 +108,7 @@ namespace Hotfix.ChineseCharacter
 				XPI.Save.Provider.DeleteRegion(GetFileName());
                 _fileName = null;
 				_dataSave = null;
+                _datas = null;
                 return;
 			}
 			
