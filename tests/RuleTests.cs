@@ -685,4 +685,29 @@ namespace Tests
             }
         }
     }
+
+    public class PlayerInputRuleTests
+    {
+        /// <summary>Up is pressed, then down (which overrides it); letting up go while down is
+        /// still held does not report every direction key released.</summary>
+        [Fact]
+        public void ReleasingAnOverriddenKeyWhileItsOppositeIsHeldKeepsMoving()
+        {
+            Domain.Start();
+            var proxy = new Hotfix.ChineseCharacter.PlayerInputProxy();
+            AppCore.Facade.RegisterSceneProxy(proxy);
+            try
+            {
+                proxy.OnUpStarted();
+                proxy.OnDownStarted();
+
+                Assert.False(proxy.OnUpCanceled());
+                Assert.True(proxy.CheckHoldKey());
+            }
+            finally
+            {
+                AppCore.Facade.RemoveProxy(Hotfix.ChineseCharacter.PlayerInputProxy.NAME);
+            }
+        }
+    }
 }

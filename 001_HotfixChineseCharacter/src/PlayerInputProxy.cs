@@ -149,7 +149,7 @@ namespace Hotfix.ChineseCharacter
 				return false;
 			}
 
-			if (_keyStates[1] == 0 && (_keyStates[2] == 1 || _keyStates[3] == 1))
+			if (_keyStates[1] == 1 || _keyStates[2] == 1 || _keyStates[3] == 1)
 			{
 				return false;
 			}
@@ -175,7 +175,7 @@ namespace Hotfix.ChineseCharacter
 				return false;
 			}
 
-			if (_keyStates[0] == 0 && (_keyStates[2] == 1 || _keyStates[3] == 1))
+			if (_keyStates[0] == 1 || _keyStates[2] == 1 || _keyStates[3] == 1)
 			{
 				return false;
 			}
@@ -201,7 +201,7 @@ namespace Hotfix.ChineseCharacter
 				return false;
 			}
 
-			if (_keyStates[3] == 0 && (_keyStates[0] == 1 || _keyStates[1] == 1))
+			if (_keyStates[3] == 1 || _keyStates[0] == 1 || _keyStates[1] == 1)
 			{
 				return false;
 			}
@@ -227,7 +227,7 @@ namespace Hotfix.ChineseCharacter
 				return false;
 			}
 
-			if (_keyStates[2] == 0 && (_keyStates[0] == 1 || _keyStates[1] == 1))
+			if (_keyStates[2] == 1 || _keyStates[0] == 1 || _keyStates[1] == 1)
 			{
 				return false;
 			}
