@@ -189,9 +189,10 @@ namespace Hotfix.ChineseCharacter
                 return;
             }
 
-            // The handler reference is kept after removal, so calling SetQuestionFollowTarget
-            // again does not register a new loop.
+            // The handler reference is cleared after removal, so calling SetQuestionFollowTarget
+            // again registers a new loop.
             SGlobal.CurrentScene?.Time?.Remove(_updateTimeHandler);
+            _updateTimeHandler = null;
         }
 
         public void OnUpdate(float time)
