@@ -242,13 +242,13 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             int count = _pageItems.Count;
             if (count > 0)
             {
-                _pageItemPlayFinishCount = 0;
+                int showFinishCount = 0;
                 for (int i = 0; i < _pageItems.Count; i++)
                 {
                     _pageItems[i].SetParent(_book.centerPoint);
-                    // Every Show callback raises the shared counter. AfterPageShow fires once all
-                    // of the count items, captured before the loop, have finished.
-                    _pageItems[i].Show(() => { GetPageItemPlayFinishCount(count, AfterPageShow); });
+                    // Every Show callback raises this show's own counter. AfterPageShow fires once
+                    // all of the count items, captured before the loop, have finished.
+                    _pageItems[i].Show(() => { if (++showFinishCount == count) AfterPageShow(); });
                 }
                 
                 // The items just shown become the hide list, so the next flip's reset stage hides
@@ -271,26 +271,26 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
 
         void HideBookPage(bool isForceHide = false)
         {
+            List<PageItemWidget> hideItems = _hidePageItems;
             int count = _hidePageItems.Count;
             if (count > 0)
             {
-                // The counter is reset before the loop because every Hide callback adds to it. A
-                // leftover value would make AfterPageHide fire early.
-                _pageItemPlayFinishCount = 0;
+                // The hide keeps its own counter, apart from a show that may start meanwhile, and
+                // destroys its own items even if that show has replaced _hidePageItems.
+                int hideFinishCount = 0;
                 for (int i = 0; i < _hidePageItems.Count; i++)
                 {
-                    _hidePageItems[i].Hide(() => { GetPageItemPlayFinishCount(count, AfterPageHide); }, isForceHide);
+                    _hidePageItems[i].Hide(() => { if (++hideFinishCount == count) AfterPageHide(hideItems); }, isForceHide);
                 }
             }
             else
             {
-                AfterPageHide();
+                AfterPageHide(hideItems);
             }
         }
 
         /// <summary>
-        /// Show and Hide share this counter and its callback, so a show and a hide pass must not be
-        /// counting at the same time.
+        /// Not used by Show and Hide, which each keep their own counter.
         /// </summary>
         void GetPageItemPlayFinishCount(int count, Action callback)
         {
@@ -301,21 +301,21 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             }
         }
         
-        void AfterPageHide()
+        void AfterPageHide(List<PageItemWidget> hideItems)
         {
             _pageItemPlayFinishCount = 0;
-            if (_hidePageItems != null)
+            if (hideItems != null)
             {
                 // The gameObject check uses Unity's null test, which also treats already destroyed
                 // objects as null, so those are skipped. The list is cleared once the loop ends.
-                for (int i = _hidePageItems.Count - 1; i >= 0; i--)
+                for (int i = hideItems.Count - 1; i >= 0; i--)
                 {
-                    if (null != _hidePageItems[i].gameObject)
+                    if (null != hideItems[i].gameObject)
                     {
-                        UnityEngine.Object.Destroy(_hidePageItems[i].gameObject);
+                        UnityEngine.Object.Destroy(hideItems[i].gameObject);
                     }
                 }
-                _hidePageItems.Clear();
+                hideItems.Clear();
             }
         }
         

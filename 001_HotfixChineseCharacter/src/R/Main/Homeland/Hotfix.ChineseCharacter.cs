@@ -884,6 +884,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
 					});
 				}
 				_pageItemPlayFinishCount = 0;
+				int t_showFinishCount = 0;
 				for (int i = 0; i < _pageItems.Count; i++)
 				{
 					_pageItems[i].SetParent(_book.centerPoint);
@@ -893,7 +894,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
 						// fires once, when the last of these items reports back. If an item never
 						// calls its callback, isPageItemPlaying stays true and the finish notice
 						// is never sent.
-						GetPageItemPlayFinishCount(count, AfterPageShow);
+						t_showFinishCount++;
+						if (t_showFinishCount == count)
+						{
+							AfterPageShow();
+						}
 					});
 				}
 				// Show and hide both use the same list object: after this line they refer to one
@@ -910,24 +915,29 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
 
 		private void HideBookPage(bool isFroseHide = false)
 		{
+			List<PageItemWidget> t_hideItems = _hidePageItems;
 			int count = _hidePageItems.Count;
 			if (count > 0)
 			{
-				_pageItemPlayFinishCount = 0;
+				int t_hideFinishCount = 0;
 				for (int i = 0; i < _hidePageItems.Count; i++)
 				{
 					_hidePageItems[i].Hide(delegate
 					{
-						// Hide callbacks share _pageItemPlayFinishCount with show callbacks. A
-						// show still running when a hide starts is reset to zero here, and its
-						// remaining callbacks then count toward the hide total instead.
-						GetPageItemPlayFinishCount(count, AfterPageHide);
+						// Hide callbacks keep their own count, separate from show callbacks, and
+						// destroy the items of this hide even if a show has since replaced
+						// _hidePageItems.
+						t_hideFinishCount++;
+						if (t_hideFinishCount == count)
+						{
+							AfterPageHide(t_hideItems);
+						}
 					}, isFroseHide);
 				}
 			}
 			else
 			{
-				AfterPageHide();
+				AfterPageHide(t_hideItems);
 			}
 		}
 
@@ -945,29 +955,27 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
 
 		private void AfterPageShow()
 		{
-			// The counter is reset after the finish notice is sent, so a handler that starts a
-			// hide from that notice has its count cleared again here.
 			_bookProxy.isPageItemPlaying = false;
 			SendNotification("bookcmds_play_book_page_finish");
 			_pageItemPlayFinishCount = 0;
 		}
 
-		private void AfterPageHide()
+		private void AfterPageHide(List<PageItemWidget> hideItems)
 		{
 			_pageItemPlayFinishCount = 0;
-			if (_hidePageItems != null)
+			if (hideItems != null)
 			{
-				for (int i = _hidePageItems.Count - 1; i >= 0; i--)
+				for (int i = hideItems.Count - 1; i >= 0; i--)
 				{
 					// Unity's overloaded == makes this check also skip objects that are already
 					// destroyed. The loop runs backward over the list, and the list is cleared
 					// after the destroys finish.
-					if (null != _hidePageItems[i].gameObject)
+					if (null != hideItems[i].gameObject)
 					{
-						UnityEngine.Object.Destroy(_hidePageItems[i].gameObject);
+						UnityEngine.Object.Destroy(hideItems[i].gameObject);
 					}
 				}
-				_hidePageItems.Clear();
+				hideItems.Clear();
 			}
 		}
 
