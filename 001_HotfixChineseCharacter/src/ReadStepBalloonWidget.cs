@@ -30,6 +30,7 @@ namespace Hotfix.ChineseCharacter
 
         private ILRSCoroutine.CoroutineID _cor;
         private ILRSCoroutine.CoroutineID _successCor;
+        private int _cardShowId;
 
         private Animator _faceAnimator;
         private Animator _bodyAnimator;
@@ -110,6 +111,7 @@ namespace Hotfix.ChineseCharacter
         public override void Stop()
         {
             base.Stop();
+            _cardShowId++;
             // Stop, Skip and OnDispose all end both coroutines and reset the cards, so a success
             // show cut short never leaves the cards on screen.
             if (_cor != null) ChineseCharacterUtility.RemoveCor(_cor);
@@ -120,6 +122,7 @@ namespace Hotfix.ChineseCharacter
         public override void Skip()
         {
             base.Skip();
+            _cardShowId++;
             if (_cor != null) ChineseCharacterUtility.RemoveCor(_cor);
             if (_successCor != null) ChineseCharacterUtility.RemoveCor(_successCor);
             if (_happySound != null) _happySound?.Stop(false, true);
@@ -280,6 +283,7 @@ namespace Hotfix.ChineseCharacter
         /// </summary>
         private async void ShowCardOut(GameObject go)
         {
+            int showId = _cardShowId;
             _balloonAnimator.speed = 0.9f;
             go.SetActive(true);
             //填空字
@@ -288,7 +292,7 @@ namespace Hotfix.ChineseCharacter
             // SuppressCancellationThrow turns a cancelled delay into a plain return, so the
             // disposal check below handles it and no exception is raised.
             await UniTask.Delay(System.TimeSpan.FromSeconds(0.5f), cancellationToken: Token).SuppressCancellationThrow();
-            if (IsDisposed || null == gameObject) return;
+            if (IsDisposed || null == gameObject || showId != _cardShowId) return;
             AppCore.Facade.SendNotification("writestepcmds_reinit_cards", _readStepProxy.Character, LearningState.读);
             // The card position is found from the model's world point 0.5 above it, through the
             // scene camera to the screen and then through the UI camera into UI world space.
@@ -296,15 +300,15 @@ namespace Hotfix.ChineseCharacter
             Vector3 worldPosition = AppCore.UI.UICamera.ScreenToWorldPoint(position);
             AppCore.Facade.SendNotification("writestepcmds_show_cards", worldPosition);
             IRes<AudioClip> characterEffectSound = await AppCore.Res.LoadAsync<AudioClip>(_readStepProxy.GetTermAudioName(), Token);
-            if (IsDisposed || null == gameObject) return;
+            if (IsDisposed || null == gameObject || showId != _cardShowId) return;
             await UniTask.Delay(System.TimeSpan.FromSeconds(0.2f), cancellationToken: Token).SuppressCancellationThrow();
-            if (IsDisposed || null == gameObject) return;
+            if (IsDisposed || null == gameObject || showId != _cardShowId) return;
             float voiceLength = Audio.Voice.Play(characterEffectSound.Result.name, characterEffectSound.Result).Length;
             // The cards get the voice length so their read-and-scale animation lasts as long as
             // the spoken word.
             AppCore.Facade.SendNotification("writestepcmds_read_and_scale_cards", voiceLength);
             await UniTask.Delay(System.TimeSpan.FromSeconds(voiceLength), cancellationToken: Token).SuppressCancellationThrow();
-            if (IsDisposed || null == gameObject) return;
+            if (IsDisposed || null == gameObject || showId != _cardShowId) return;
             _spriteAnimator.SetTrigger("happy");
             _soundList.Add(Audio.Sound.Play("readstepballoon.seg/audio/sound/sfxcgdu035.ogg"));
             _happySound = Audio.Sound.Play("readstep.seg/audio/sound/sfxcgdu012.ogg");

@@ -46,6 +46,7 @@ namespace Hotfix.ChineseCharacter
 		
 		private CoroutineID _cor;
 		private CoroutineID _successCor;
+		private int _cardShowId;
 		private Animator _faceAnimator;
 		private Animator _bodyAnimator;
 		private Animator _handCamAnimator;
@@ -257,10 +258,11 @@ namespace Hotfix.ChineseCharacter
 
 		async void ShowCardOut(string path)
 		{
+			int showId = _cardShowId;
 			var res = await AppCore.Res.LoadAsync<GameObject>(path, Token);
 			// The widget may be disposed while the load is pending, so nothing is instantiated
 			// after that.
-			if (IsDisposed || null == gameObject)
+			if (IsDisposed || null == gameObject || showId != _cardShowId)
 				return;
 
 			var go = GameObject.Instantiate(res.Result);
@@ -274,11 +276,11 @@ namespace Hotfix.ChineseCharacter
 			Audio.Voice.Play("readstepcamera.seg/audio/sound/sfxcgdu026.ogg");
 
 			await AppCore.UI.ShowAsync(CharacterLearning.UIs.WndCharacterCards);
-			if (IsDisposed || null == gameObject)
+			if (IsDisposed || null == gameObject || showId != _cardShowId)
 				return;
 
 			await UniTask.Delay(TimeSpan.FromSeconds(0.5f), cancellationToken: Token).SuppressCancellationThrow();
-			if (IsDisposed || null == gameObject)
+			if (IsDisposed || null == gameObject || showId != _cardShowId)
 				return;
 
 			AppCore.Facade.SendNotification("writestepcmds_reinit_cards", _readStepProxy.Character, CharacterLearning.LearningState.读);
@@ -289,11 +291,11 @@ namespace Hotfix.ChineseCharacter
 			AppCore.Facade.SendNotification("writestepcmds_show_cards", worldPos);
 
 			var audio = await AppCore.Res.LoadAsync<AudioClip>(_readStepProxy.GetTermAudioName(), Token);
-			if (IsDisposed || null == gameObject)
+			if (IsDisposed || null == gameObject || showId != _cardShowId)
 				return;
 
 			await UniTask.Delay(TimeSpan.FromSeconds(0.2f), cancellationToken: Token).SuppressCancellationThrow();
-			if (IsDisposed || null == gameObject)
+			if (IsDisposed || null == gameObject || showId != _cardShowId)
 				return;
 			// The term voice length is passed so the cards read and scale for exactly that clip's
 			// duration.
@@ -391,6 +393,7 @@ namespace Hotfix.ChineseCharacter
 			// Both coroutines are removed and the shared cards are reset, so a stopped step leaves
 			// no card UI behind.
 			base.Stop();
+			_cardShowId++;
 			if (_cor != null)
 			{
 				ChineseCharacterUtility.RemoveCor(_cor);
@@ -406,6 +409,7 @@ namespace Hotfix.ChineseCharacter
 		{
 			// Skip tears down the same way as Stop.
 			base.Skip();
+			_cardShowId++;
 			if (_cor != null)
 			{
 				ChineseCharacterUtility.RemoveCor(_cor);

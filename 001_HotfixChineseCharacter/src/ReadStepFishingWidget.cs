@@ -16,6 +16,7 @@ namespace Hotfix.ChineseCharacter
     {
         private ILRSCoroutine.CoroutineID _cor;
         private ILRSCoroutine.CoroutineID _successCor;
+        private int _cardShowId;
         private ILRSCoroutine.CoroutineID _failCor;
         private Animator _faceAnimator;
         private Animator _bodyAnimator;
@@ -214,8 +215,9 @@ namespace Hotfix.ChineseCharacter
         /// </summary>
         private async void ShowCardOut(string path)
         {
+            int showId = _cardShowId;
             var command = await AppCore.Res.LoadAsync<GameObject>(path, Token);
-            if (IsDisposed || null == gameObject)
+            if (IsDisposed || null == gameObject || showId != _cardShowId)
                 return;
             GameObject prop = UnityEngine.Object.Instantiate(command.Result );
             prop.transform.SetParent(PhotoCard.transform);
@@ -225,12 +227,12 @@ namespace Hotfix.ChineseCharacter
             prop.transform.localScale = Vector3.zero;
             prop.transform.DOScale(1.2f, 0.3f).SetEase(Ease.OutSine).SetLink(prop);
             await AppCore.UI.ShowAsync(UIs.WndCharacterCards);
-            if (IsDisposed || null == gameObject)
+            if (IsDisposed || null == gameObject || showId != _cardShowId)
                 return;
             // Cancelling Token ends the delay quietly instead of throwing. The check after it then
             // returns once the widget is disposed.
             await UniTask.Delay(TimeSpan.FromSeconds(0.5f), ignoreTimeScale:false, PlayerLoopTiming.Update, Token).SuppressCancellationThrow();
-            if (IsDisposed || null == gameObject)
+            if (IsDisposed || null == gameObject || showId != _cardShowId)
                 return;
 
             // The cards are reinitialised for this character in the read state before they are
@@ -250,11 +252,11 @@ namespace Hotfix.ChineseCharacter
 
             var command2  = await AppCore.Res.LoadAsync<AudioClip>(
                 _readStepProxy.GetTermAudioName(), Token);
-            if (IsDisposed || null == gameObject)
+            if (IsDisposed || null == gameObject || showId != _cardShowId)
                 return;
 
             await UniTask.Delay(TimeSpan.FromSeconds(0.2f), ignoreTimeScale:false, PlayerLoopTiming.Update, Token).SuppressCancellationThrow();
-            if (IsDisposed || null == gameObject)
+            if (IsDisposed || null == gameObject || showId != _cardShowId)
                 return;
             
             // The term audio is loaded separately and played from the loaded clip. Its length
@@ -265,7 +267,7 @@ namespace Hotfix.ChineseCharacter
                 "writestepcmds_read_and_scale_cards", talkLength);
             
             await UniTask.Delay(TimeSpan.FromSeconds(talkLength), ignoreTimeScale:false, PlayerLoopTiming.Update, Token).SuppressCancellationThrow();
-            if (IsDisposed || null == gameObject)
+            if (IsDisposed || null == gameObject || showId != _cardShowId)
                 return;
 
             _spriteAnimator.SetTrigger("happy");
@@ -392,6 +394,7 @@ namespace Hotfix.ChineseCharacter
         public override void Stop()
         {
             base.Stop();
+            _cardShowId++;
             if (_cor != null)
                 ChineseCharacterUtility.RemoveCor(_cor);
             if(_successCor != null)
@@ -408,6 +411,7 @@ namespace Hotfix.ChineseCharacter
         public override void Skip()
         {
             base.Skip();
+            _cardShowId++;
             if (_cor != null)
                 ChineseCharacterUtility.RemoveCor(_cor);
             if(_successCor != null)
