@@ -235,7 +235,7 @@ namespace Hotfix.ChineseCharacter
         {
             // Logs and returns null for a type that has not been loaded. The dictionary itself is
             // created only once LoadInteractionObj has run.
-            if (!_prefabDictionary.ContainsKey(type))
+            if (_prefabDictionary == null || !_prefabDictionary.ContainsKey(type))
             {
                 XPI.Log.Info($"{type}：没有获取到对应的预制体", Color.red);
                 return null;
