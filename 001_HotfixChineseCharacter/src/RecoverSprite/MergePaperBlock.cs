@@ -318,10 +318,9 @@ namespace Hotfix.ChineseCharacter.RecoverSprite
                         for (int ring = 0; ring < ringRandomList.Count; ring++)
                         {
                             sectorRandomList.AddRange(RandomNoRepeat(8, 2));
-                            // This inner loop goes over the whole accumulated list, so the second
-                            // ring adds entries for all four sectors drawn so far, not just its
-                            // own two.
-                            for (int i = 0; i < sectorRandomList.Count; i++)
+                            // This inner loop goes over only the two sectors just drawn for this
+                            // ring.
+                            for (int i = ring * 2; i < sectorRandomList.Count; i++)
                             {
                                 ringNumList.Add(ringRandomList[ring]);
                                 sectorNumList.Add(sectorRandomList[i]);
@@ -373,9 +372,9 @@ namespace Hotfix.ChineseCharacter.RecoverSprite
                     return;
 
                 Transform paperSpriteTf = prefab.transform;
-                // Offsets each of the four pieces by a further step along forwardPoint so they do
-                // not sit on top of each other.
-                paperSpriteTf.localPosition = localPosition + i * forwardPoint;
+                // Offsets each piece by one step along forwardPoint per ring so it sits at its
+                // ring's radius.
+                paperSpriteTf.localPosition = localPosition + ring * forwardPoint;
                 paperSpriteTf.localEulerAngles = localEuler;
                 paperSpriteTf.localScale = Vector3.zero;
 
