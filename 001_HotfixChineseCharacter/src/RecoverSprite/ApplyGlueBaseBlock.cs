@@ -408,6 +408,8 @@ namespace Hotfix.ChineseCharacter.RecoverSprite
             }
             tmp.text = _alternativesWord;
             _alternativesPaperSpriteWordTexture = _recoverSpriteProxy.TakePhoto(takePhotoCameraRT, takePhotoCamera);
+            takePhotoCamera.targetTexture = null;
+            RenderTexture.ReleaseTemporary(takePhotoCameraRT);
 
             // 胶水贴图
             takePhotoCameraRT = RenderTexture.GetTemporary(128, 128, 24, RenderTextureFormat.Default);
@@ -447,6 +449,8 @@ namespace Hotfix.ChineseCharacter.RecoverSprite
             }
             tmp.text = _alternativesWord;
             _alternativesGlueWordTexture = _recoverSpriteProxy.TakePhoto(takePhotoCameraRT, takePhotoCamera);
+            takePhotoCamera.targetTexture = null;
+            RenderTexture.ReleaseTemporary(takePhotoCameraRT);
             wordTmpTf.localPosition = oldPos;
             wordTmpTf.localEulerAngles = oldEuler;
             tmp.gameObject.SetActive(false);
@@ -524,6 +528,7 @@ namespace Hotfix.ChineseCharacter.RecoverSprite
                     _paperSpriteWordMats[i] = tempMat;
                 }
             }
+            RenderTexture.ReleaseTemporary(takePhotoCameraRT);
         }
 
 

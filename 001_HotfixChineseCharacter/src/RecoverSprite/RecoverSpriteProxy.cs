@@ -506,8 +506,7 @@ namespace Hotfix.ChineseCharacter.RecoverSprite
         private GameObject _testObj;
         public async UniTask<Texture> CheatLoadPaperSprite(string spriteID, Transform parent)
         {
-            // A temporary texture is taken each call, and the method does not return it to the
-            // pool.
+            // A temporary texture is taken each call and returned to the pool after the capture.
             RenderTexture rt = RenderTexture.GetTemporary(512, 512, 24, RenderTextureFormat.ARGB32);
             rt.wrapMode = TextureWrapMode.Repeat;
             rt.antiAliasing = 2; // 在Texture2D中会无效
@@ -537,6 +536,8 @@ namespace Hotfix.ChineseCharacter.RecoverSprite
             // Rendering happens synchronously here, before the root is deactivated, so the capture
             // includes the sprite.
             Texture2D spriteTexture = TakePhoto(rt, renderCam);
+            renderCam.targetTexture = null;
+            RenderTexture.ReleaseTemporary(rt);
             tsf.gameObject.SetActive(false);
             // Orthographic mode is switched back after capture because the object stays around
             // deactivated.
@@ -571,6 +572,8 @@ namespace Hotfix.ChineseCharacter.RecoverSprite
             renderCam.orthographic     = true;
             renderCam.orthographicSize = 0.5f;
             Texture2D    spriteTexture  = TakePhoto(rt, renderCam);
+            renderCam.targetTexture = null;
+            RenderTexture.ReleaseTemporary(rt);
             tsf.gameObject.SetActive(false);
             renderCam.orthographic = false;
             return spriteTexture;
