@@ -365,8 +365,9 @@ namespace Hotfix.ChineseCharacter
                 if (File.Exists(cachedFilePath)) File.Delete(cachedFilePath);
                 
                 // The retry passes no md5, so it uses the name-derived key and skips the hash
-                // check. If the fresh file also fails to load, this recursion keeps downloading
-                // with no limit.
+                // check. A freshly downloaded file that fails to load, or a cancelled load,
+                // returns null instead of downloading again.
+                if (isCanceled || !isHasCache) return null;
                 return await LoadServerAudioClip(path, streaming);
             }
 
