@@ -135,7 +135,14 @@ namespace Hotfix.ChineseCharacter
         {
             Texture2D renderedTexture = GetRenderTexturePixels(rt);
             Texture2D croppedTexture = CroppedTexture(renderedTexture);
-            byte[] textureBytes = ShowScaledImage(croppedTexture).EncodeToPNG();
+            Texture2D scaledTexture = ShowScaledImage(croppedTexture);
+            byte[] textureBytes = scaledTexture.EncodeToPNG();
+            UnityEngine.Object.Destroy(scaledTexture);
+            if (croppedTexture != renderedTexture)
+            {
+                UnityEngine.Object.Destroy(croppedTexture);
+            }
+            UnityEngine.Object.Destroy(renderedTexture);
  
             // All characters share one folder under persistent storage, created on first save.
             string dirPath = Application.persistentDataPath + "/WordTexture";
