@@ -337,9 +337,9 @@ namespace Hotfix.ChineseCharacter
             {
                 newSafeArea.y = originalSafeArea.y;
             }
-            // The test is "<" here but ">" for width: when the content extends past the safe top,
-            // it keeps its own top edge rather than the safe area's.
-            if (adaptiveArea.y + adaptiveArea.height < originalSafeArea.y + originalSafeArea.height)
+            // The test is ">" here as for width: when the content extends past the safe top,
+            // it takes the safe area's top edge rather than its own.
+            if (adaptiveArea.y + adaptiveArea.height > originalSafeArea.y + originalSafeArea.height)
             {
                 newSafeArea.height = originalSafeArea.y + originalSafeArea.height - newSafeArea.y;
             }
@@ -389,10 +389,10 @@ namespace Hotfix.ChineseCharacter
         async void AdaptSingleUI(SafeAreaAdaptiveContainer container)
         {
             // Polls every two frames until the container is ready or destroyed. Cancelling the
-            // token ends each delay immediately, so a cancelled wait can spin rather than stop.
+            // token ends each delay immediately, so a cancelled wait stops the polling.
             while (container != null && !container.IsContainerReady)
             {
-                await UniTask.DelayFrame(2, cancellationToken: Token).SuppressCancellationThrow();
+                if (await UniTask.DelayFrame(2, cancellationToken: Token).SuppressCancellationThrow()) return;
                 //等待容器加载完成
             }
             if (container != null)
