@@ -281,7 +281,8 @@ namespace Hotfix.ChineseCharacter
 
                 // The hash sent is the one current now; on success it becomes serverHash, marking
                 // local and server as matching.
-                request.hashValue = _commonDataProxy.localHash.ToString();
+                var sentHash = _commonDataProxy.localHash;
+                request.hashValue = sentHash.ToString();
                 if (skipDic != null)
                 {
                     request.skipDic = skipDic;
@@ -294,6 +295,7 @@ namespace Hotfix.ChineseCharacter
                     jsonObject =>
                     {
                         PostCommonDataSuccess(jsonObject, timeStamp);
+                        _commonDataProxy.serverHash = sentHash;
                         // On a forced send the waiting UI closes only when the other upload (game
                         // data) is not in flight, so whichever of the two replies arrives last
                         // closes it.
