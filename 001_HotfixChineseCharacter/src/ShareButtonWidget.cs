@@ -193,12 +193,13 @@ namespace Hotfix.ChineseCharacter
                 return;
             }
             Reset();
+            _loginSource = loginSource;
 
             VideoButton.SetActive(true);
             gameObject.SetActive(true);
             VideoButton_Widget.InitUseUrl(videoUrl, null, ButtonInitFail, VideoButtonReady);
-            // Adds a second click listener on top of the one from Initialize, so one click can
-            // call ButtonClicked twice.
+            // Replaces any existing ButtonClicked listener, so one click calls ButtonClicked once.
+            Self_Button.onClick.RemoveListener(ButtonClicked);
             Self_Button.onClick.AddListener(ButtonClicked);
         }
 
@@ -215,6 +216,7 @@ namespace Hotfix.ChineseCharacter
 
             VideoButton_Widget.timeLimit = timeLimit;
             _isButtonReady = false;
+            _isOutOfTime = false;
         }
 
         /// <summary>
@@ -236,14 +238,14 @@ namespace Hotfix.ChineseCharacter
             if (IsDisposed) 
                 return;
 
-            // _isOutOfTime is never cleared after a timeout, so a later icon load on this widget
-            // also returns here.
+            // _isOutOfTime is cleared by Reset, so only a timeout of this load returns here.
             if (_isOutOfTime) 
                 return;
 
             //加载失败认定为按钮加载失败，显示默认配置
             if(icon == null)
             {
+                StopWaitCor();
                 ButtonInitFail();
                 return;
             }
