@@ -710,4 +710,20 @@ namespace Tests
             }
         }
     }
+
+    public class ShareConfigRuleTests
+    {
+        /// <summary>A share entry from the server that names no share picture still reads the
+        /// fields that follow it, so its picture type and link are kept.</summary>
+        [Fact]
+        public void AShareEntryWithoutAPictureStillReadsItsOtherFields()
+        {
+            var json = Babybus.Uno.BBJson.Deserialize("{\"shareModule\":\"奖状\",\"pictureType\":2,\"h5LinkUrl\":\"https://share.example/a\"}");
+
+            var config = new Hotfix.ChineseCharacter.ShareConfig(json);
+
+            Assert.Equal(2, config.PictureType);
+            Assert.Equal("https://share.example/a", config.H5LinkUrl);
+        }
+    }
 }

@@ -884,7 +884,7 @@ namespace Hotfix.ChineseCharacter
 
             for (var i = 0; i < _popShareConfigList.Count; i++)
             {
-                if (_popShareConfigList[i].ShareModule.Equals(_configProxy.GetShareTypeString(type)))
+                if (_configProxy.GetShareTypeString(type).Equals(_popShareConfigList[i].ShareModule))
                 {
                     return _popShareConfigList[i];
                 }

@@ -72,7 +72,10 @@ namespace Hotfix.ChineseCharacter
                 return;
             }
 
-            ShareModule = jsonDict["shareModule"].AsString();
+            if (jsonDict.ContainsKey("shareModule"))
+            {
+                ShareModule = jsonDict["shareModule"].AsString();
+            }
 
             if (jsonDict.ContainsKey("shareButtonPicUrl"))
             {
@@ -124,10 +127,10 @@ namespace Hotfix.ChineseCharacter
             }
 
             // sharePicUrl is split on "$", so "a$b" becomes two URLs and an empty string becomes
-            // one empty entry. There is no null guard here.
-            string picUrles = jsonDict["sharePicUrl"].AsString();
+            // one empty entry. A missing or null value is read as an empty string.
+            string picUrles = jsonDict.ContainsKey("sharePicUrl") ? jsonDict["sharePicUrl"].AsString() : null;
 
-            var utls = picUrles.Split("$");
+            var utls = (picUrles ?? "").Split("$");
 
             // A new list replaces the old one, so re-formatting never keeps URLs from an earlier
             // call.
