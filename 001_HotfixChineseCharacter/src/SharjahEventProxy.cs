@@ -358,7 +358,7 @@ namespace Hotfix.ChineseCharacter
                 skip = timeStr,
                 read = _babyInfoProxy.LearningHasRead ? "开" : "关",
                 mac = nativeProtocolProxy.HasRecordPermission() ? "开" : "关",
-                starday = Sys.Info.FreeDiskSpace,
+                starday = GetEnterLearningDays(),
                 storage = story
             };
             var param = new
