@@ -293,7 +293,7 @@ namespace Hotfix.ChineseCharacter
                 LoadFail();
                 return;
             }
-            VideoObj.SetActive(true);
+            VideoObj.SetActive(_isShow);
             VideoPlayer.Initialize(path);
             VideoPlayer.Player.isLooping = true;
             // Subscribed only after Initialize has run with the downloaded path.
