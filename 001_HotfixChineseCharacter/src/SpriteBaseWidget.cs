@@ -240,8 +240,8 @@ namespace Hotfix.ChineseCharacter
                     audioClip  =  clip;
                 }
               
-                // Add throws if an overlapping call already cached this type during the await.
-                _spriteAnimaSoundDic.Add(type, audioClip);
+                // TryAdd, because an overlapping call may already have cached this type during the await.
+                _spriteAnimaSoundDic.TryAdd(type, audioClip);
             }
 
             try
