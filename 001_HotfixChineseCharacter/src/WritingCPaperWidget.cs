@@ -404,9 +404,8 @@ namespace Hotfix.ChineseCharacter
 
         /// <summary>
         /// Interpolates world-space hit points between two drag samples so the length and order
-        /// checks see a dense path. Start and end are always included; inner points step by one
-        /// unit along dir while count comes from _drawPointSpan, so a gap of 7 gives count 3 and
-        /// inner points at 1 and 2 only.
+        /// checks see a dense path. Start and end are always included; inner points step by
+        /// _drawPointSpan along dir, so a gap of 7 gives count 3 and inner points at 2 and 4.
         /// </summary>
         public List<Vector3> MakeHitPoints(Vector3 startPoint, Vector3 endPoint)
         {
@@ -417,7 +416,7 @@ namespace Hotfix.ChineseCharacter
             resList.Add(startPoint);
             for (int i = 1; i < count; i++)
             {
-                Vector3 res = startPoint + dir * i;
+                Vector3 res = startPoint + dir * (i * _drawPointSpan);
                 resList.Add(res);
             }
             resList.Add(endPoint);

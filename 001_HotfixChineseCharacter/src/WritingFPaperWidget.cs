@@ -338,9 +338,7 @@ namespace Hotfix.ChineseCharacter
             dps.Add(startPoint);
             for (int i = 1; i < max; i++)
             {
-                // The step is 1 world unit, not _drawPointSpan. Only max-1 points are placed
-                // between the ends, so those points never reach endPoint.
-                var stp = startPoint + dir * i;
+                var stp = startPoint + dir * i * _drawPointSpan;
                 dps.Add(stp);
             }
             dps.Add(endPoint);

@@ -268,7 +268,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                 Vector3 middlePoint;
                 for (int i = 1; i < count; i++)
                 {
-                    middlePoint = startPoint + dt * i;
+                    middlePoint = startPoint + dt * i * _penData.drawPointSpan;
                     middlePoint.z = 0.01f;
                     _drawPathPoints.Add(middlePoint);
                 }
