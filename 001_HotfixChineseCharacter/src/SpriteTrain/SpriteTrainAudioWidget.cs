@@ -671,9 +671,10 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
             var info = await Audio.Voice.PlayAsync(path, Token);
             if (IsDisposed) return;
             // The wait lasts the clip length plus the extra time. For example, a 2.3 s clip with
-            // time 0.5 gives 2.8 s before the callback.
-            await UniTask.Delay(TimeSpan.FromSeconds(info.Length + time), cancellationToken: Token)
-                .SuppressCancellationThrow();
+            // time 0.5 gives 2.8 s before the callback. A null play result skips the wait.
+            if (info != null)
+                await UniTask.Delay(TimeSpan.FromSeconds(info.Length + time), cancellationToken: Token)
+                    .SuppressCancellationThrow();
             if (IsDisposed) return;
             callback?.Invoke();
         }
@@ -695,8 +696,9 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 
             async UniTaskVoid ForceOver()
             {
-                await UniTask.Delay(TimeSpan.FromSeconds(info.Length + time), cancellationToken: Token)
-                    .SuppressCancellationThrow();
+                if (info != null)
+                    await UniTask.Delay(TimeSpan.FromSeconds(info.Length + time), cancellationToken: Token)
+                        .SuppressCancellationThrow();
                 if (IsDisposed) return;
                 callback?.Invoke();
             }
