@@ -1225,8 +1225,12 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                 }
             }
 
-            // If no owned sprite passes the download check, the pool is empty, Random.Range(0, 0)
-            // returns 0, and this index throws.
+            // If no owned sprite passes the download check, the pool is empty and the default
+            // sprite is used instead.
+            if (_unUsedSprites.Count == 0)
+            {
+                return AppCore.Facade.GetProxy<ConfigProxy>("CommonProxy").taiyi;
+            }
             _lastTimeSprite = _unUsedSprites[Random.Range(0, _unUsedSprites.Count)];
             _unUsedSprites.Remove(_lastTimeSprite);
             return _lastTimeSprite;
