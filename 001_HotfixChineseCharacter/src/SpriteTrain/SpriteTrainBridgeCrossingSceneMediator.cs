@@ -156,10 +156,10 @@ namespace Hotfix.ChineseCharacter.SpriteTrain {
 					.SetEase(Ease.Linear).SetLink(_view.SpriteParent_Transform.gameObject);
 				_spriteWidget.PlaySpriteAnimation(AnimationTrigger.Run);
 				float propScaleTime = 0.3f;
-				Vector2 propScale = _currentGiftTran.localScale;
+				Vector3 propScale = _currentGiftTran.localScale;
 				// The prop is shrunk to zero and grown back to its stored scale, so it pops in
 				// with the bubble.
-				_currentGiftTran.localScale = Vector2.zero;
+				_currentGiftTran.localScale = Vector3.zero;
 				_currentGiftTran.gameObject.SetActive(true);
 				Audio.Sound.PlayAsync("spritetrainbridgecrossing.seg/audio/sound/sfxcgszb01047.ogg", Token);
 				_view.Bubble_Transform.DOScale(2f, propScaleTime).SetLink(_view.Bubble_Transform.gameObject);
