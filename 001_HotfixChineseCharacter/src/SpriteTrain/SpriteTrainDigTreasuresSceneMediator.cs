@@ -215,7 +215,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
             SetAllMoundCanClick(false);
             // Captured before the dig because _thingIndex is incremented inside the tween
             // callback; the effect belongs to the show slot of the treasure being dug now.
-            var effect = _thingsShowPos[_thingIndex].GetChild(0).gameObject;
+            var effect = _thingIndex < _thingsShowPos.Length ? _thingsShowPos[_thingIndex].GetChild(0).gameObject : null;
             for (int i = 0; i < _mounds.Length; i++)
             {
                 if (i == _currentID)
