@@ -140,9 +140,9 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
             }
             // Builds the missing clouds up to and including the row after the finished ones,
             // starting at the current list length. Example: 8 clouds, FinishExamCount 2,
-            // QuestionCount 5 gives i from 0 to 11, so InitCloudObj receives indices 0 to 11 while
-            // only 8 new clouds are appended.
-            for (int i = _cloudsList.Count - Mathf.Min(_spriteTrainCommonProxy.FinishExamCount * 4, QuestionCount * 4); i < Mathf.Min(_spriteTrainCommonProxy.FinishExamCount * 4, QuestionCount * 4) + 4; i++)
+            // QuestionCount 5 gives i from 8 to 11, so InitCloudObj receives indices 8 to 11 and
+            // 4 new clouds are appended.
+            for (int i = _cloudsList.Count; i < Mathf.Min(_spriteTrainCommonProxy.FinishExamCount * 4, QuestionCount * 4) + 4; i++)
             {
                 InitCloudObj(i);
             }
@@ -369,9 +369,9 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
             // seconds.
             float tweenTime = Vector3.Magnitude(cloudItem.spritePos.position - _view.SpriteParent_Transform.position) / 10;
             tweenTime *= 0.5f;
-            // Row index 2 is treated as the last row: instead of stepping the camera forward, the
-            // sprite jumps on to the mountain and the camera moves to the end view.
-            if (lineIndex != 2)
+            // The last row (at least row index 2) is treated as the final one: instead of stepping
+            // the camera forward, the sprite jumps on to the mountain and the camera moves to the end view.
+            if (lineIndex != Mathf.Max(QuestionCount - 1, 2))
             {
                 yield return SpiritJumpToNext(cloudItem, tweenTime, false);
                 Vector3 mainCamPos = _view.MainCamera_Camera.transform.position + _spaceingDis;
