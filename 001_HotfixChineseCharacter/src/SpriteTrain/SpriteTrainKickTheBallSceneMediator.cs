@@ -204,6 +204,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 
                 if (CurLink == TrainingLinkType.GuideComplete)
                 {
+                    _answerTimer--;
                     yield return SelectedRightStep(false);
                 }
                 else
