@@ -132,6 +132,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                     SendNotification("appcmd_hide_click_guide");
                     break;
                 default:
+                    _audioWidget.isPlayTipAudio = false;
                     break;
             }
             // Restarts the automatic tip countdown after any feedback, including counts not
