@@ -320,9 +320,9 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                     if (ChineseCharacterUtility.IsCloseSingsoundRead())
                     {
                         Microphone.End(null);
-                        // Local scoring only checks for loud enough sound: 优 gives 80, anything
-                        // else 20, and the type always reports a correct read.
-                        RecognizeComplete(_localReadResult, _localReadResult == VoiceEvaluateResult.优 ? 80 : 20, AsrResultType.识别正确, null);
+                        // Local scoring only checks for loud enough sound: 优 gives 80 and a
+                        // correct read, anything else 20 and a wrong read.
+                        RecognizeComplete(_localReadResult, _localReadResult == VoiceEvaluateResult.优 ? 80 : 20, _localReadResult == VoiceEvaluateResult.优 ? AsrResultType.识别正确 : AsrResultType.识别错误, null);
                     }
                     else
                     {
