@@ -278,6 +278,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain {
 				// After three wrong answers in the guide step, the stones are rebuilt unclickable
 				// and solved automatically, then handled as a right step.
 				if (CurLink == TrainingLinkType.WaitGuideComplete) {
+					InitCurList();
 					yield return UpdateStoneData(false);
 					yield return AutoCompleteTrain();
 					yield return SelectedRightStep(false);

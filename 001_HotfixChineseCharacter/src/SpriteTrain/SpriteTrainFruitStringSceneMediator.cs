@@ -268,6 +268,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                 // before the auto-completion places them.
                 if (CurLink == TrainingLinkType.WaitGuideComplete)
                 {
+                    InitCurList();
                     yield return UpdateFruitData(false);
                     yield return AutoCompleteTrain();
                     // On the guided path the answer is auto-filled and then run through the normal

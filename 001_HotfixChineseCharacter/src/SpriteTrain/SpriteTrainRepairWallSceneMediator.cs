@@ -293,6 +293,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                 yield return PlayErrorAudioFeedback();
                 if (CurLink == TrainingLinkType.WaitGuideComplete)
                 {
+                    InitCurList();
                     yield return UpdateStoneData(false);
                     yield return AutoCompleteTrain();
                     yield return SelectedRightStep(false);
