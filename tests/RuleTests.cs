@@ -726,4 +726,37 @@ namespace Tests
             Assert.Equal("https://share.example/a", config.H5LinkUrl);
         }
     }
+
+    public class BridgeCrossingStoneRuleTests
+    {
+        /// <summary>Pausing the app while no stone is held reports no drop and no release, so
+        /// no answer is checked for a stone nobody moved.</summary>
+        [Fact]
+        public void APauseWithNoStoneHeldReportsNoDrop()
+        {
+            Domain.Start();
+            var owner = new BaseWidget(new GameObject("BridgeCrossing").transform);
+            var stoneObject = new GameObject("石头");
+            new GameObject("石桥").transform.SetParent(stoneObject.transform);
+            new GameObject("Text", typeof(TMPro.TextMeshPro)).transform.SetParent(stoneObject.transform);
+            var stone = owner.AddWidget<Hotfix.ChineseCharacter.SpriteTrain.TBridgeCrossingStoneWidget>(stoneObject.transform);
+            var reports = 0;
+            try
+            {
+                stone.Init(0, new GameObject("拖拽").transform, new GameObject("Camera", typeof(Camera)).GetComponent<Camera>());
+                stone.SetCallback(() => reports++, _ => reports++, (_, _, _) => { });
+                stone.UpdateData("大", 0, true);
+                stone.SetStoneCanClick(true);
+
+                stone.OnApplicationPause(true);
+
+                Assert.Equal(0, reports);
+            }
+            finally
+            {
+                Object.Destroy(owner.gameObject);
+                Object.Destroy(stoneObject);
+            }
+        }
+    }
 }

@@ -324,7 +324,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
         {
             if ((bool)obj)
             {
-                if(!gameObject.activeSelf)
+                if(!gameObject.activeSelf || !_isPointDown)
                     return;
                 
                 _isPointDown = false;
