@@ -111,8 +111,9 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
             bool ob = (bool)obj;
             // Pausing the app mid-drag finishes the drag as if released, so the fruit is not left
             // stuck on the drag layer.
-            if (ob && gameObject.activeSelf)
+            if (ob && gameObject.activeSelf && _isDragging)
             {
+                _isDragging = false;
                 DragFruitEnd();
             }
         }
