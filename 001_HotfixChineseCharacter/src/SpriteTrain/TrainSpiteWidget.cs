@@ -179,10 +179,9 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                     }
                 }
                
-                // Uses Add, so a type already present throws; calling SetSpriteAnimator twice on
-                // one widget fails on the first clip loaded both times, since _clipLengths is
-                // never cleared.
-                _clipLengths.Add(animationType, clip.Result.length);
+                // Uses the indexer, so calling SetSpriteAnimator again on one widget replaces the
+                // stored length for a type already present.
+                _clipLengths[animationType] = clip.Result.length;
             }
         }
     }
