@@ -17,9 +17,11 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
         }
         protected override async void LoadOtherUI()
         {
-            // Cancellation of the look-button load is swallowed, so the option buttons below are
-            // still gathered.
-            await LoadLookButton().SuppressCancellationThrow();
+            // A cancelled look-button load ends the setup without throwing.
+            if (await LoadLookButton().SuppressCancellationThrow())
+            {
+                return;
+            }
             //选项
             var question = _view.transform.Find("选项");
             // One entry per child of the options node, in sibling order; the pinyin command and

@@ -68,11 +68,14 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 
 	    /// <summary>
 	    /// async void: the option buttons are collected only after the look button has finished
-	    /// loading, and a cancellation ends that wait without throwing.
+	    /// loading, and a cancellation ends the setup without throwing.
 	    /// </summary>
 	    protected override async void LoadOtherUI()
 	    {
-		    await LoadLookButton().SuppressCancellationThrow();
+		    if (await LoadLookButton().SuppressCancellationThrow())
+		    {
+			    return;
+		    }
 		    // Every child of the "选项" node is treated as one option, in hierarchy order; the same
 		    // order goes to the pinyin setup and to TV navigation.
 		    Transform itemTran = _view.transform.Find("选项");

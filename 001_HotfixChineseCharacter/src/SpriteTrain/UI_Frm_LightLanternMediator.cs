@@ -60,9 +60,11 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
         /// </summary>
         protected override async void LoadOtherUI()
         {
-            // Cancellation is suppressed so a cancelled load still carries on building the option
-            // widgets.
-            await LoadLookButton().SuppressCancellationThrow();
+            // A cancelled load ends the setup without throwing.
+            if (await LoadLookButton().SuppressCancellationThrow())
+            {
+                return;
+            }
             TLightLanternItemWidget[] items = new TLightLanternItemWidget[4];
             Transform itemsParent = _view.transform.Find("选项");
             GameObject[] buttons = new GameObject[itemsParent.childCount];
