@@ -52,7 +52,11 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
         /// </summary>
         protected override async void LoadOtherUI()
         {
-            await LoadLookButton().SuppressCancellationThrow();
+            var isCanceled = await LoadLookButton().SuppressCancellationThrow();
+            if (isCanceled)
+            {
+                return;
+            }
             var buttonParent = _view.transform.Find("选项");
             var transforms = new Transform[buttonParent.childCount];
             var buttons = new GameObject[buttonParent.childCount];
