@@ -46,9 +46,9 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                     break;
                 //显示确定按钮
                 case "spritetraincommoncmds_show_sentence_sure_button":
-                    // Rather than showing the sure button, this forwards a click notice; the
-                    // button itself is not touched here.
-                    AppCore.Facade.SendNotification("spritetraincommoncmds_click_sentence_sure_button");
+                    // Grows the sure button back from the zero scale that hiding leaves, and makes
+                    // it clickable again once shown.
+                    _sureButton.ShowButton();
                     break;
                 //隐藏确定按钮
                 case "spritetraincommoncmds_hide_sentence_sure_button":
