@@ -759,4 +759,35 @@ namespace Tests
             }
         }
     }
+
+    public class StorageCommonDataRuleTests
+    {
+        /// <summary>A newer learning checkpoint is progress the server has not got yet: when it is
+        /// the only change, it is still counted as new data and sent.</summary>
+        [Fact]
+        public void ANewerCheckpointAloneIsSent()
+        {
+            Domain.Start();
+            var proxy = AppCore.Facade.GetProxy<Hotfix.ChineseCharacter.StorageCommonDataProxy>(Hotfix.ChineseCharacter.StorageCommonDataProxy.NAME);
+            var data = proxy.CommonData;
+            var (lesson, checkpoint, compare) = (data.currentLessonID, data.currentLearnCheckpoint, data.compareLessonID);
+            try
+            {
+                proxy.SetLessonId(lesson + 3, false);
+                proxy.SetCompareLessonId(compare + 3, false);
+                proxy.RestTemp();
+
+                proxy.SetOldCurrentCheckpoint(data.currentLearnCheckpoint + 1);
+
+                Assert.True(proxy.CheckIsSend());
+                Assert.Equal(checkpoint + 1, proxy.GetTempDic()?["currentLearnCheckpoint"]);
+            }
+            finally
+            {
+                (data.currentLessonID, data.currentLearnCheckpoint, data.compareLessonID) = (lesson, checkpoint, compare);
+                proxy.RestTemp();
+                proxy.Save();
+            }
+        }
+    }
 }

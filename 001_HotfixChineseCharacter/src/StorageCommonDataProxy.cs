@@ -591,8 +591,8 @@ namespace Hotfix.ChineseCharacter
         public bool CheckIsSend()
         {
             if(_tempLessonId >= CommonData.currentLessonID
-                || _tempCheckpoint > CommonData.currentLearnCheckpoint
-                || _tempCompareLessonId > CommonData.compareLessonID
+                || _tempCheckpoint >= CommonData.currentLearnCheckpoint
+                || _tempCompareLessonId >= CommonData.compareLessonID
                 || _tempLearnedWord?.words?.Count > 0
                 || _tempGotSprite?.Count > 0
                 || _tempToolData?.Count > 0
@@ -620,7 +620,7 @@ namespace Hotfix.ChineseCharacter
             //判断值是否需要上传
             if (_tempLessonId >= CommonData.currentLessonID)
                 tempDic["currentLessonID"] = _tempLessonId;
-            if (_tempCheckpoint > CommonData.currentLearnCheckpoint)
+            if (_tempCheckpoint >= CommonData.currentLearnCheckpoint)
                 tempDic["currentLearnCheckpoint"] = _tempCheckpoint;
             if (_tempCompareLessonId >= CommonData.compareLessonID)
                 tempDic["compareLessonID"] = _tempCompareLessonId;
