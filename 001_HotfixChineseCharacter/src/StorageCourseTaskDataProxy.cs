@@ -150,6 +150,7 @@ namespace Hotfix.ChineseCharacter
             if (_allCourseTaskData.courseList.Count == 0)
             {
                 _allCourseTaskData.courseList.AddRange(result.courseList);
+                CheckData(true);
                 return;
             }
 
