@@ -790,4 +790,37 @@ namespace Tests
             }
         }
     }
+
+    public class StorageKeyRuleTests
+    {
+        /// <summary>Clearing the reading scores clears the stored ones too, even when they were
+        /// never read since the start; they do not come back on the next read.</summary>
+        [Fact]
+        public void ClearedReadingScoresStayClearedWhenNotReadBefore()
+        {
+            Domain.Start();
+            var scores = AppCore.DataSave.TDictValue<int>();
+            var wasStored = AppCore.DataSave.Has("WordReadScore");
+            var stored = scores["WordReadScore"];
+            try
+            {
+                scores["WordReadScore"] = new Dictionary<string, int> { { "人", 90 } };
+
+                new Hotfix.ChineseCharacter.StroageKeyProxy().ClearWordReadScore();
+
+                Assert.Empty(new Hotfix.ChineseCharacter.StroageKeyProxy().WordReadScore);
+            }
+            finally
+            {
+                if (wasStored)
+                {
+                    scores["WordReadScore"] = stored;
+                }
+                else
+                {
+                    AppCore.DataSave.Delete("WordReadScore");
+                }
+            }
+        }
+    }
 }

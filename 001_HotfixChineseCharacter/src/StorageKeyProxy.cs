@@ -281,8 +281,7 @@ namespace Hotfix.ChineseCharacter
             string currentDayShowTimesKey = positionKey + "_dsco_" + id;
             string nowDateString = ChineseCharacterUtility.GetCurrentDateString();
             // The date key does not include positionKey, so the "va" and "ac" positions share one
-            // date for the same id. A new day seen by either one clears that position's daily
-            // counter only.
+            // date for the same id. A new day seen by either one clears the daily counters of both.
             string lastPopDateKey = id + "_date";
             int lastAllShow = AppCore.DataSave.IntValue[totalPreKey];
             int lastDayShow = AppCore.DataSave.IntValue[dailyPreKey];
@@ -290,6 +289,8 @@ namespace Hotfix.ChineseCharacter
             if (!nowDateString.Equals(lastPopDateString))
             {
                 AppCore.DataSave.IntValue[currentDayShowTimesKey] = 0;
+                AppCore.DataSave.IntValue["va_dsco_" + id] = 0;
+                AppCore.DataSave.IntValue["ac_dsco_" + id] = 0;
                 AppCore.DataSave.StringValue[lastPopDateKey] = nowDateString;
             }
             int currentShowTimes = 0;
@@ -445,9 +446,8 @@ namespace Hotfix.ChineseCharacter
 
         public void ClearWordReadScore()
         {
-            if (_wordReadScore == null)
-                return;
-            _wordReadScore.Clear();
+            if (_wordReadScore != null)
+                _wordReadScore.Clear();
             _wordReadScore = null;
             // Writes null to storage. The next WordReadScore access then falls back to an empty
             // dictionary.
