@@ -148,15 +148,15 @@ namespace Hotfix.ChineseCharacter.StoryCombat
         {
             if (isPause)
             {
-                _attackAudioInfo.Pause();
-                _currentItemWidget.SetAnimatorSpeed(0);
-                _attackTween.Pause();
+                _attackAudioInfo?.Pause();
+                _currentItemWidget?.SetAnimatorSpeed(0);
+                _attackTween?.Pause();
             }
             else
             {
-                _attackAudioInfo.Play();
-                _currentItemWidget.SetAnimatorSpeed(1);
-                _attackTween.Play();
+                _attackAudioInfo?.Play();
+                _currentItemWidget?.SetAnimatorSpeed(1);
+                _attackTween?.Play();
             }
         }
 
