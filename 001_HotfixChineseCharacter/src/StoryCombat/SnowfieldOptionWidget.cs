@@ -89,8 +89,8 @@ namespace Hotfix.ChineseCharacter.StoryCombat {
             widget.SetCanTrigger(true);
             var oriRot = tf.localEulerAngles;
             widget.NavMeshObstacleSwitch(false);
-            // With X and Z locked the model turns only around Y and stays upright.
-            tf.DOLookAt(targetPos, 0.2f, AxisConstraint.X | AxisConstraint.Z).SetEase(Ease.Linear).SetLink(gameObject).OnComplete(() => {
+            // With the Y axis constrained the model turns only around Y and stays upright.
+            tf.DOLookAt(targetPos, 0.2f, AxisConstraint.Y).SetEase(Ease.Linear).SetLink(gameObject).OnComplete(() => {
                 widget.WarningEffect(true);
                 // The charge overshoots the player by 10 units, so it passes through the player
                 // instead of stopping at the player.
