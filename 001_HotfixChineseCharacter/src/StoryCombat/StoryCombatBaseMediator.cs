@@ -581,9 +581,9 @@ namespace Hotfix.ChineseCharacter.StoryCombat
         }
 
         /// <summary>
-        /// Builds a shuffled index order over the level words. Each index 0..n-1 appears exactly
-        /// once, so every word is asked once per run. _targetCount is set to the word count here
-        /// and used as the boss HP scale.
+        /// Builds a shuffled index order over the level words. Each index 0..n-1 appears twice,
+        /// once per pass, so every word is asked twice per run. _targetCount is set to the word
+        /// count here and used as the boss HP scale.
         /// </summary>
         private void GetWord()
         {
@@ -600,7 +600,7 @@ namespace Hotfix.ChineseCharacter.StoryCombat
             // read through _levelWordsIndex.
             App.Main.ListExtension.OutOfOrder<int>(temp);
             _levelWords = words;
-            _levelWordsIndex = new int[_targetCount];
+            _levelWordsIndex = new int[_targetCount * 2];
             for (int j = 0; j < _levelWordsIndex.Length; j++)
             {
                 if (j < length)
