@@ -62,6 +62,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
 
         protected override void OnDispose()
         {
+            AppCore.Caster.Remove(READY, Ready);
             base.OnDispose();
         }
     }

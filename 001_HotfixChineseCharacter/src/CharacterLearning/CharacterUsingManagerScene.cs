@@ -67,6 +67,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
 
         protected override void OnDispose()
         {
+            AppCore.Caster.Remove(READY, Ready);
             base.OnDispose();
         }
     }

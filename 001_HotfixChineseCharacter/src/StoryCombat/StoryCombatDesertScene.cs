@@ -33,6 +33,7 @@ namespace Hotfix.ChineseCharacter.StoryCombat
 
         protected override void OnDispose()
         {
+            AppCore.Caster.Remove(READY, Ready);
             
         }
     }

@@ -33,6 +33,7 @@ namespace Hotfix.ChineseCharacter.StoryCombat
 
 		protected override void OnDispose()
 		{
+			Caster.Remove(READY, Ready);
 		}
 	}
 }

@@ -39,6 +39,9 @@ namespace Hotfix.ChineseCharacter.StoryCombat
             AppCore.Caster.Add(READY, Ready);
         }
 
-        protected override void OnDispose() { }
+        protected override void OnDispose()
+        {
+            AppCore.Caster.Remove(READY, Ready);
+        }
     }
 }
