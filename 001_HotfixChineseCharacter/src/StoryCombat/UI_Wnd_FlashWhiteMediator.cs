@@ -60,13 +60,14 @@ namespace Hotfix.ChineseCharacter.StoryCombat
         {
             // SetUpdate(true) ignores time scale, so the flash still plays while the game is
             // paused or slowed.
+            _view.Bg_Image.DOKill();
             return _view.Bg_Image.DOFade(1f, time).SetUpdate(true).SetLink(_view.Bg_Image.gameObject);
         }
         
         private Tween Hide(float time = 0.35f)
         {
-            // The window is closed only after the fade-out finishes, so a Show arriving before
-            // then does not keep it open.
+            // The window is closed only after the fade-out finishes; a Show arriving before
+            // then kills the fade-out and keeps it open.
             return _view.Bg_Image.DOFade(0f, time).SetUpdate(true).OnComplete(() =>
             {
                 // SetLink ties the tween to the image's object, so it is killed if the object is
