@@ -423,8 +423,9 @@ namespace Hotfix.ChineseCharacter.StoryCombat
             {
                 _lookAndFillImage.color = Color.clear;
             }
-            // No hide check here, so a hide that arrives during the loads is followed by the box
-            // scaling back in.
+            // The hide check comes after the loads because a hide notice may arrive while they
+            // are still running.
+            if(_isHide)return;
             showRectTransform.DOScale(Vector3.one, 0.5f).OnComplete(() =>
             {
                 _lookAndFillPharseBox.raycastTarget = true;
