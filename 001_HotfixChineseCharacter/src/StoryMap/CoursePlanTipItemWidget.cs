@@ -28,10 +28,11 @@ namespace Hotfix.ChineseCharacter.StoryMap
         public void SetItem(int checkpoint, bool isStudyChapter)
         {
             // Skips the rebuild when the row already shows this checkpoint, so the per-frame
-            // scroll check costs nothing for rows that have not moved. The studying sign is not
+            // scroll check costs little for rows that have not moved. The studying sign is still
             // refreshed on this path.
             if (checkpoint == _checkpoint)
             {
+                _studyingSign.SetActive(IsStudying(isStudyChapter));
                 return;
             }
 
