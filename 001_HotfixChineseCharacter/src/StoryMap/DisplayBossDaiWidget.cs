@@ -30,9 +30,12 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
             UniTask a1 = AppCore.Res.LoadAsync<UnityEngine.AudioClip>("storymapboss.seg/audio/sound/sfxcgdt01019.ogg", Token).AsUniTask();
             UniTask a2 = AppCore.Res.LoadAsync<UnityEngine.AudioClip>("storymapboss.seg/audio/sound/sfxcgdt01020.ogg", Token).AsUniTask();
-            // Effect prefabs and both sounds load in parallel; cancellation is swallowed, so
-            // playback starts even if loading was cut short.
-            await UniTask.WhenAll(t1, t2, a1, a2).SuppressCancellationThrow();
+            // Effect prefabs and both sounds load in parallel; a cancelled load ends the sequence
+            // here.
+            if (await UniTask.WhenAll(t1, t2, a1, a2).SuppressCancellationThrow())
+            {
+                return;
+            }
 
             gameObject.SetActive(true);
             Boss_Object.SetActive(false);
@@ -41,12 +44,17 @@ namespace Hotfix.ChineseCharacter.StoryMap
             Sound.Play("storymapboss.seg/audio/sound/sfxcgdt01019.ogg");
             // The boss stays hidden until the voice line ends plus 0.6 seconds.
             await Audio.Voice.PlayAsync("storymapboss.seg/audio/voice/vdt00016.ogg", Token);
-            await UniTask.Delay(TimeSpan.FromSeconds(0.6f), cancellationToken: Token).SuppressCancellationThrow();
+            if (await UniTask.Delay(TimeSpan.FromSeconds(0.6f), cancellationToken: Token).SuppressCancellationThrow())
+            {
+                return;
+            }
 
             Boss_Object.SetActive(true);
-            await UniTask.Delay(TimeSpan.FromSeconds(6.66f), cancellationToken: Token).SuppressCancellationThrow();
-            // There are no IsDisposed checks here, so these steps run even after a cancelled
-            // delay.
+            if (await UniTask.Delay(TimeSpan.FromSeconds(6.66f), cancellationToken: Token).SuppressCancellationThrow())
+            {
+                return;
+            }
+            // These steps are skipped when the loads or a delay above were cancelled.
             Boss_Object.SetActive(false);
             Sound.Play("storymapboss.seg/audio/sound/sfxcgdt01020.ogg");
             // The callback fires before the final 1 second delay, while the disappearance is still
