@@ -47,8 +47,8 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
     
         /// <summary>
-        /// Finish flags keep the values of a previous call unless this lesson's tasks set them, so
-        /// a reused instance can carry over state.
+        /// Finish flags are reset on each call and then set from this lesson's tasks, so
+        /// a reused instance does not carry over state.
         /// </summary>
         public void SetBaseInfo(int lesson)
         {
@@ -61,6 +61,8 @@ namespace Hotfix.ChineseCharacter.StoryMap
             //task单词数据
             WordDatas = _lessonTaskDataProxy.GetLessonWordData(lesson);
             IsFinish = data.IsFinish();
+            IsFinishWord = false;
+            IsFinishGame = false;
             // With more than one task of the same type, the last one decides the flag.
             for (int i = 0; i < data.tasks.Count; i++)
             {
