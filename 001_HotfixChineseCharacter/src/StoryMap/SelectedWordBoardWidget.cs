@@ -81,7 +81,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 {
                     // Cache key encodes state and word count, e.g. a current 4-word lesson uses 24
                     // and an unlocked one 14, so each prefab variant is loaded once and reused.
-                    key = 20 + config.Words.Length;
+                    key = 20 + config.Words.Length + (config.Words.Length == 2 && IsABtest() ? 100 : 0);
                     if (!_wordBoards.ContainsKey(key))
                     {
                         // Only counts 1 to 6 have a current prefab; any other count leaves resPath
@@ -91,7 +91,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 }
                 else
                 {
-                    key = 10 + config.Words.Length;
+                    key = 10 + config.Words.Length + (config.Words.Length == 2 && IsABtest() ? 100 : 0);
                     if (!_wordBoards.ContainsKey(key))
                     {
                         // Unlocked boards cover 2 to 6 words; there is no case for 1, so a
