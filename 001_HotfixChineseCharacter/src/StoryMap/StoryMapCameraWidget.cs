@@ -193,6 +193,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 RemoteControlManager.IsShowCursor = false;
                 _isCheckCameraPos = true;
             }
+            _cameraTween?.Kill();
             _cameraFollowTransform.Translate(_proxy.CharacterPosition - _cameraFollowTransform.position.x, 0, 0);
         }
 
