@@ -760,6 +760,38 @@ namespace Tests
         }
     }
 
+    public class StoryMapCharacterRuleTests
+    {
+        /// <summary>The hero walks again before the first walk ended (a new move replaces a running
+        /// one), then stops: no footstep loop goes on sounding.</summary>
+        [Fact]
+        public void AStoppedWalkLeavesNoFootstepLoopPlaying()
+        {
+            Domain.Start();
+            var root = new GameObject("StoryMapCharacter");
+            var face = new GameObject("汉字@新多宝_NOani_0");
+            face.transform.SetParent(root.transform);
+            new GameObject("HeadOBJ").transform.SetParent(face.transform);
+            new GameObject("汉字@新多宝_日常服_NOani_0").transform.SetParent(root.transform);
+            var owner = new BaseWidget(new GameObject("StoryMapManageBlock").transform);
+            try
+            {
+                var character = owner.AddWidget<Hotfix.ChineseCharacter.StoryMap.StoryMapCharacterWidget>(root.transform);
+                character.Walk();
+                character.Walk();
+                character.StopWalk();
+                Host.Program.RunFrames(2);
+
+                Assert.DoesNotContain(Audio.Sound.AudioList, p => p.Key == "_com#storymap/audio/sound/sfxcgdt01002.ogg" && p.IsPlaying);
+            }
+            finally
+            {
+                Object.Destroy(owner.gameObject);
+                Object.Destroy(root);
+            }
+        }
+    }
+
     public class StorageCommonDataRuleTests
     {
         /// <summary>A newer learning checkpoint is progress the server has not got yet: when it is

@@ -27,6 +27,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
         {
             renderObject.UnHandleOnBecameVisibleEvent(CharacterVisible);
             renderObject.UnHandleOnBecameInvisibleEvent(CharacterInvisible);
+            _walkAudio?.Stop();
             _moveTween?.Kill();
             _rotateTween?.Kill();
         }
@@ -380,6 +381,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             _isWalk = true;
             PlayAnima(RoleAnimationType.主角_通用_跑步, "_com/animancer/多宝_通用_跑步.anim", true, 0.25f);
             // The footstep sound loops until StopWalk stops it.
+            _walkAudio?.Stop();
             _walkAudio = Audio.Sound.Play("_com#storymap/audio/sound/sfxcgdt01002.ogg", _walkAudioClip, new PlayOptions { Loop = true });
         }
 
