@@ -95,7 +95,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
         {
             // Speed is proportional to the gap, so the partner eases in: a gap of 3 covers 3 units
             // per second, slowing as it closes. Z is never changed.
-            transform.Translate(offset.x * Time.deltaTime, offset.y * Time.deltaTime, 0);
+            transform.Translate(offset.x * Time.deltaTime, offset.y * Time.deltaTime, 0, Space.World);
         }
 
         private void RotatePartner(Vector3 offset)
