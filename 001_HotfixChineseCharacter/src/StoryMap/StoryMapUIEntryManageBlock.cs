@@ -149,7 +149,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             _view = ViewComponent as UI_Frm_StoryMapView;
             // If the view cast fails, the rects stay null and later MoveIn and MoveOut calls
             // throw.
-            _leftTopRect = _view?.Center.GetComponent<RectTransform>();
+            _leftTopRect = _view?.LeftTop.GetComponent<RectTransform>();
             _topCenterRect = _view?.TopCenter.GetComponent<RectTransform>();
             _rightTopRect = _view?.RightTop.GetComponent<RectTransform>();
             _leftDownRect = _view?.LeftDown.GetComponent<RectTransform>();
