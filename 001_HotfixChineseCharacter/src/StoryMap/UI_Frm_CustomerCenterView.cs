@@ -5,7 +5,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 	/// fixed hierarchy paths, so renaming or moving a node in the prefab breaks the lookup for that
 	/// member and for every component read from it.
 	/// </summary>
-	public class UI_Frm_CustomerCenterView : WindowView
+	public partial class UI_Frm_CustomerCenterView : WindowView
 	{
 		/// <summary>
 		/// Asset path of the prefab this view is built from. It must match the bundle layout,
