@@ -337,11 +337,11 @@ namespace Hotfix.ChineseCharacter.StoryMap
             }
             else
                 _view.EntryButtonSprite.SetActive(false);
-            // The holiday button is added to the list but never activated here; only the hide path
-            // sets its active state.
+            // The holiday button is added to the list and activated here, or hidden otherwise.
             if (ShowHolidayGameButton())
             {
                 _menuButton.Add(_view.EntryHolidayGame_Widget);
+                _view.EntryHolidayGame.SetActive(true);
                 
             }
             else
