@@ -320,6 +320,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             if ((Input.GetMouseButtonUp(0)) || (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Ended))
             {
                 PointerEventData p = new PointerEventData(EventSystem.current);
+                p.position = Input.touchCount > 0 ? Input.GetTouch(0).position : (Vector2)Input.mousePosition;
                 OnEndDrag(p);
             }
         }
