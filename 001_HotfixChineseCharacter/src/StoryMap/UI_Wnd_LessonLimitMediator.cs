@@ -341,6 +341,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 SendNotification("tvremotecontrollercmds_remove_button", NAME, 1, _view.Sure_Button.gameObject);
                 SendNotification("tvremotecontrollercmds_remove_manifest", NAME);
             }
+            _buttons.Clear();
         }
     }
 }
