@@ -363,12 +363,13 @@ namespace Hotfix.ChineseCharacter.StoryMap
         }
 
         /// <summary>
-        /// AddListener is called each time this runs. It is reachable from several paths and from
-        /// each BindTvButtons fallback, so repeated calls stack listeners.
+        /// The click listener is replaced each time this runs. It is reachable from several paths and from
+        /// each BindTvButtons fallback, so repeated calls keep a single listener.
         /// </summary>
         private void ShowDefaultButton()
         {
             _view.DefaultConfirm.SetActive(true);
+            _view.DefaultConfirm_Button.onClick.RemoveAllListeners();
             _view.DefaultConfirm_Button.onClick.AddListener(OnClickConfirmBtn);
             _isShowDefaultButton = true;
             _isShowBuyButton = true;
