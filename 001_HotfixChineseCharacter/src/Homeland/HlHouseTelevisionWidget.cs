@@ -475,7 +475,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                         break;
                     default:
                         _rt = RenderTexture.GetTemporary(1920, 1080, 24);
-                        _rt.antiAliasing = 3;
+                        _rt.antiAliasing = 4;
                         break;
                 }
 

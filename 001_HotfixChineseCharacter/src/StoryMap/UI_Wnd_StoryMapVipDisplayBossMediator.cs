@@ -208,7 +208,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                     break;
                 default:
                     rt = RenderTexture.GetTemporary(1920, 1080, 24, RenderTextureFormat.ARGB32);
-                    rt.antiAliasing = 3;
+                    rt.antiAliasing = 4;
                     break;
             }
 
