@@ -253,8 +253,8 @@ namespace Hotfix.ChineseCharacter.StoryMap
         }
 
         /// <summary>
-        /// Tops up the pooled item widgets to number. Existing items are reused and never removed,
-        /// so a shorter report leaves extra items from earlier shows.
+        /// Tops up the pooled item widgets to number. Existing items are reused and never removed;
+        /// SetAnswerState hides any extra items.
         /// </summary>
         private async UniTask CreateItems(int number)
         {
@@ -273,6 +273,10 @@ namespace Hotfix.ChineseCharacter.StoryMap
         /// </summary>
         private async void SetAnswerState()
         {
+            for (int i = _unitWordDatas.Count; i < _wordItemWidgets.Count; i++)
+            {
+                _wordItemWidgets[i].gameObject.SetActive(false);
+            }
             for (int i = 0; i < _unitWordDatas.Count; i++)
             {
                 var itemNumber = i + 1;
@@ -282,6 +286,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 
                 if(Destroyed) break;
                 
+                _wordItemWidgets[i].gameObject.SetActive(true);
                 _wordItemWidgets[i].InitItem(_unitWordDatas[i].Word, _unitWordDatas[i].AnswerResultType);
             }
         }
