@@ -75,6 +75,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             else
             {
                 gameObject.SetActive(true);
+                transform.DOKill();
                 transform.localScale = Vector3.one;
                 OnShowEnd();
             }
