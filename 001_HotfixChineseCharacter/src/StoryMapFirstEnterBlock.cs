@@ -37,9 +37,10 @@ namespace Hotfix.ChineseCharacter
             _configProxy = Facade.GetProxy<ConfigProxy>("CommonProxy");
             _segmentProxy = Facade.GetProxy<SegmentProxy>(nameof(SegmentProxy));
             _downloadProxy = Facade.GetProxy<SegmentDownloadProxy>(nameof(SegmentDownloadProxy));
-            // A pending update for the "storymapboss" segment means the boss prefab may be absent,
-            // so the boss sequence is skipped and only the creatures are placed.
-            if (_downloadProxy.CheckNeedUpdateSegment("storymapboss")==false)
+            // A pending update for the boss's segment ("storymapboss" or "storymapaddition") means
+            // the boss prefab may be absent, so the boss sequence is skipped and only the creatures
+            // are placed.
+            if (_downloadProxy.CheckNeedUpdateSegment(_mapProxy.mapId < _configProxy.displayBenBenMapId ? "storymapboss" : "storymapaddition")==false)
                 ShowSprites();
             else
                 NoBossEnter();
@@ -95,9 +96,15 @@ namespace Hotfix.ChineseCharacter
             if (Destroyed)
                 return;
             var bossCkecpointWidget = await CreateBoss(endCheckpoint);
-            // A null here means the block was destroyed or the boss failed to load, and the rest
-            // of the sequence is dropped.
-            if (bossCkecpointWidget == null) return;
+            // A null here means the block was destroyed or the boss failed to load. A failed load
+            // shows the board again and goes on as if there were no boss.
+            if (bossCkecpointWidget == null)
+            {
+                if (Destroyed) return;
+                endCheckpoint.ShowBoard();
+                NoBossEnter();
+                return;
+            }
             await bossCkecpointWidget.BossFromSky();
             if (Destroyed) return;
 
