@@ -577,9 +577,9 @@ namespace Hotfix.ChineseCharacter
 
             var pb = Audio.Voice.Play(tipAudio, clipRes.Result);
             SendNotification("storymapcmds_character_talk");
-            if (!_isTv)
+            if (!_isTv && checkpoint != null)
             {
-                // checkpoint is not null-checked here, unlike the other guides.
+                // With no normal checkpoint on the shown map, the voice plays without a finger.
                 var pos = WordToUIPosition(checkpoint.transform.position);
                 if (!_mapProxy.IsOpenAnyUI() && !_mapProxy.CharacterWidget.IsMoving)
                 {
