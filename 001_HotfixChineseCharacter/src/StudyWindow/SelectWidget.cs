@@ -146,7 +146,9 @@ namespace Hotfix.ChineseCharacter.StudyWindow
             }
 
             // The handle is kept so Hide and OnDispose can stop the coroutine; an interrupting
-            // call overwrites it with the new one.
+            // call stops the earlier one before starting the new one.
+            if (_playCoroutine != null)
+                SGlobal.CurrentScene?.Coroutine?.Remove(_playCoroutine);
             _playCoroutine = SGlobal.CurrentScene.Coroutine.Add(SGlobal.CurrentScene, PlayWordGroupClip(callback));
         }
 

@@ -433,9 +433,12 @@ namespace Hotfix.ChineseCharacter.StudyWindow
                 return;
             }
             
-            // Starts a new coroutine on every call and overwrites the stored ID. With isInterrupt
-            // true, a clip already playing keeps its coroutine, and that one can no longer be
-            // removed through _playCoroutine.
+            // An interrupting call stops the earlier coroutine before starting the new one, so
+            // _playCoroutine always holds the one running.
+            if (_playCoroutine != null)
+            {
+                SGlobal.CurrentScene?.Coroutine?.Remove(_playCoroutine);
+            }
             _playCoroutine = SGlobal.CurrentScene.Coroutine.Add(SGlobal.CurrentScene, PlayWordClip(callback));
         }
 
@@ -620,6 +623,10 @@ namespace Hotfix.ChineseCharacter.StudyWindow
                 return;
             }
             
+            if (_playCoroutine != null)
+            {
+                SGlobal.CurrentScene?.Coroutine?.Remove(_playCoroutine);
+            }
             _playCoroutine = SGlobal.CurrentScene.Coroutine.Add(SGlobal.CurrentScene, PlayWordClip(callback));
         }
 

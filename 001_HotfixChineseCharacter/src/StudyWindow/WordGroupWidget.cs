@@ -176,7 +176,10 @@ namespace Hotfix.ChineseCharacter.StudyWindow
                 return;
             }
             
-            // The handle is kept so Hide and OnDispose can stop it.
+            // The handle is kept so Hide and OnDispose can stop it; an interrupting call stops the
+            // earlier one before starting the new one.
+            if (_playCoroutine != null)
+                SGlobal.CurrentScene?.Coroutine?.Remove(_playCoroutine);
             _playCoroutine = SGlobal.CurrentScene.Coroutine.Add(SGlobal.CurrentScene, PlayWordGroupClip(callback));
         }
 
