@@ -145,6 +145,11 @@ namespace Hotfix.ChineseCharacter.StudyWindow
             _term2Button.onClick.RemoveAllListeners();
             _sentenceButton.onClick.RemoveAllListeners();
             gameObject.UnHandleApplicationPauseEvent(OnApplicationPause);
+            _isAniProcess = false;
+            StopCoroutineID(_playTerm1Coroutine);
+            StopCoroutineID(_playTerm2Coroutine);
+            StopCoroutineID(_playSentenceCoroutine);
+            StopCoroutineID(_playAgainCoroutine);
             OnDisposeVideo();
         }
 
@@ -946,7 +951,12 @@ namespace Hotfix.ChineseCharacter.StudyWindow
 
         private void OnPlayerPrepared()
         {
-            // Any earlier BeginPlay coroutine is cancelled so only one timer ends the animation.
+            // A prepare event during playback is ignored. An earlier BeginPlay that has not begun
+            // is cancelled so only one timer ends the animation.
+            if (_isBeginPlay)
+            {
+                return;
+            }
             StopCoroutineID(_playAgainCoroutine);
             _playAgainCoroutine = SGlobal.CurrentScene.Coroutine.Add(SGlobal.CurrentScene, BeginPlay());
         }
