@@ -464,8 +464,8 @@ namespace Hotfix.ChineseCharacter.StudyWindow
                     isGetting = false;
                 });
                 // Loops until GetClip signals. GetClip returns without signalling when the widget
-                // is disposed or hidden, so this wait then lasts until the coroutine is removed by
-                // Hide or OnDispose.
+                // is disposed or hidden or its word changed, so this wait then lasts until the
+                // coroutine is removed by Hide, OnDispose or the next play.
                 while (isGetting)
                 {
                     yield return null;
@@ -490,7 +490,12 @@ namespace Hotfix.ChineseCharacter.StudyWindow
         /// </summary>
         private async void GetClip(Action callback)
         {
-            var clip = await AppCore.Facade.GetProxy<StudyWindowProxy>("StudyWindowProxy").LoadWordAudio(_word);
+            var word = _word;
+            var clip = await AppCore.Facade.GetProxy<StudyWindowProxy>("StudyWindowProxy").LoadWordAudio(word);
+            if (_word != word)
+            {
+                return;
+            }
             
             // A hidden card drops the result, so the next play loads it again.
             if (IsDisposed || !isShow)
@@ -573,8 +578,9 @@ namespace Hotfix.ChineseCharacter.StudyWindow
             // Cleared first so the previous word's picture is not shown while the new texture
             // loads. If the load yields null, the image stays empty.
             _rawImage.texture = null;
-            var texture2D = await AppCore.Facade.GetProxy<StudyWindowProxy>("StudyWindowProxy").LoadWordHintTexture(_word);
-            if (IsDisposed)
+            var word = _word;
+            var texture2D = await AppCore.Facade.GetProxy<StudyWindowProxy>("StudyWindowProxy").LoadWordHintTexture(word);
+            if (IsDisposed || _word != word)
             {
                 return;
             }
@@ -668,7 +674,12 @@ namespace Hotfix.ChineseCharacter.StudyWindow
 
         private async void GetClip(Action callback)
         {
-            var clip = await AppCore.Facade.GetProxy<StudyWindowProxy>("StudyWindowProxy").LoadWordAudio(_word);
+            var word = _word;
+            var clip = await AppCore.Facade.GetProxy<StudyWindowProxy>("StudyWindowProxy").LoadWordAudio(word);
+            if (_word != word)
+            {
+                return;
+            }
             
             if (IsDisposed || !isShow)
             {
