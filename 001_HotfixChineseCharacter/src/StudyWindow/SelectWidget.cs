@@ -190,10 +190,12 @@ namespace Hotfix.ChineseCharacter.StudyWindow
 
         private async void GetClip(Action callback)
         {
-            var clip = await AppCore.Facade.GetProxy<StudyWindowProxy>("StudyWindowProxy").LoadWordTermAudio(_word, _wordGroup); 
-            // Results that arrive after dispose or hide are dropped, and the callback is then
-            // never called.
-            if (!IsDisposed && isShow)
+            var word = _word;
+            var wordGroup = _wordGroup;
+            var clip = await AppCore.Facade.GetProxy<StudyWindowProxy>("StudyWindowProxy").LoadWordTermAudio(word, wordGroup); 
+            // Results that arrive after dispose or hide, or for an earlier word, are dropped, and
+            // the callback is then never called.
+            if (!IsDisposed && isShow && word == _word && wordGroup == _wordGroup)
             {
                 _wordGroupClip = clip;
                 callback?.Invoke();

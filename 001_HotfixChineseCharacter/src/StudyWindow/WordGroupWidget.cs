@@ -221,8 +221,10 @@ namespace Hotfix.ChineseCharacter.StudyWindow
         {
             // Loads the audio for the character used inside this word, a separate call from the
             // one SelectWidget makes.
-            var clip = await AppCore.Facade.GetProxy<StudyWindowProxy>("StudyWindowProxy").LoadWordCombineTermAudio(_word, _wordGroup); 
-            if (!IsDisposed && isShow)
+            var word = _word;
+            var wordGroup = _wordGroup;
+            var clip = await AppCore.Facade.GetProxy<StudyWindowProxy>("StudyWindowProxy").LoadWordCombineTermAudio(word, wordGroup); 
+            if (!IsDisposed && isShow && word == _word && wordGroup == _wordGroup)
             {
                 _wordGroupClip = clip;
                 callback?.Invoke();
