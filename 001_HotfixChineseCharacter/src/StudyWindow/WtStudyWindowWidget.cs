@@ -100,6 +100,7 @@ namespace Hotfix.ChineseCharacter.StudyWindow
                 return;
             }
             
+            StudyType previousType = currentStudyType;
             base.OnTypeButtonClick(type);
 
             if (_typeButtons == null)
@@ -107,10 +108,10 @@ namespace Hotfix.ChineseCharacter.StudyWindow
                 return;
             }
 
-            // currentStudyType is read after the base switch, so this reports "over" for the tab
-            // just entered and resets it. It does not report the tab being left.
-            SendSharjaOver(currentStudyType);
-            ResetSharja(currentStudyType);
+            // The tab is captured before the base switch, so this reports "over" for the tab
+            // being left and resets it.
+            SendSharjaOver(previousType);
+            ResetSharja(previousType);
             _sharjahProxy.SendChinesetableChineseEnter(currentStudyType);
         }
         #endregion
