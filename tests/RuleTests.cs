@@ -855,4 +855,41 @@ namespace Tests
             }
         }
     }
+
+    public class AutoQuestionRuleTests
+    {
+        /// <summary>A self-chosen review with one question type for which no training game may be
+        /// drawn starts with no items: the draw does not fail and the start goes on.</summary>
+        [Fact]
+        public void OneQuestionTypeWithNoGameToDrawStillStarts()
+        {
+            Domain.Start();
+            var panelObject = Object.Instantiate(GameObject.CreatePlaceholderAsset("自选复习"));
+            var typeButton = panelObject.transform.Find("按钮区/听音辨字");
+            var owner = new BaseWidget(new GameObject("TrainModule").transform);
+            var panel = owner.AddWidget<Hotfix.ChineseCharacter.TrainModule.AutoQuestionPanelWidget>(panelObject.transform);
+            var trainingProxy = AppCore.Facade.GetProxy<Hotfix.ChineseCharacter.TrainingProxy>("TrainingProxy");
+            AppCore.Facade.RegisterSceneProxy(new Hotfix.ChineseCharacter.TrainModule.TrainAutoProxy());
+            try
+            {
+                panel.downloadObj.SetActive(false);
+                typeButton.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+                Assert.Empty(trainingProxy.GetTrainingItemByPlayTypeAndCount(Hotfix.ChineseCharacter.PlayType.Listen, 5));
+
+                var uncaught = Host.Program.CountUncaught();
+                var log = Domain.Logged(() => panelObject.transform.Find("开始练习").GetComponent<UnityEngine.UI.Button>().onClick.Invoke());
+
+                Assert.Equal(uncaught, Host.Program.CountUncaught());
+                Assert.DoesNotContain("[Exception]", log);
+                Assert.NotNull(trainingProxy.autoData);
+                Assert.Empty(trainingProxy.autoData.autoTrainingItems);
+            }
+            finally
+            {
+                AppCore.Facade.RemoveProxy(Hotfix.ChineseCharacter.TrainModule.TrainAutoProxy.NAME);
+                Object.Destroy(owner.gameObject);
+                Object.Destroy(panelObject);
+            }
+        }
+    }
 }

@@ -121,7 +121,7 @@ if (lenth > 1)
 ChineseCharacterUtility.OutOfOrder(items);
 }
 index = 0;
-for (int i = 0; i < 3; i++)
+for (int i = 0; i < 3 && lenth > 0; i++)
 {
 if (index >= lenth)
 {
