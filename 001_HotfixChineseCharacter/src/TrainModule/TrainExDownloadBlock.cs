@@ -162,7 +162,7 @@ namespace Hotfix.ChineseCharacter.TrainModule
             /* PC和TV做区分，PC只下载原始包的片段 */
             if (ChineseCharacterUtility.IsTV())
             {
-                _currentSegNames = _currentItem.segNames;
+                _currentSegNames = new List<string>(_currentItem.segNames);
             }
             else
             {
