@@ -632,7 +632,7 @@ namespace Hotfix.ChineseCharacter.TrainModule
 
         private void UnBindTVButton()
         {
-            if (!_moduleProxy.isTV)
+            if (!_moduleProxy.isTV || _backButton == null)
             {
                 return;
             }
