@@ -711,8 +711,13 @@ namespace Hotfix.ChineseCharacter.TrainModule
                 return;
 
             // segNames is still null until the player has tapped once, so no progress is polled
-            // before that.
-            if (_minCheckpoint == 0 || _downData == null || _downData.segNames == null)
+            // before that unless a download is already queued or running.
+            if (_minCheckpoint == 0 || _downData == null)
+                return;
+
+            if (_downData.segNames == null
+                && _downData.state != DownloadButtonTipState.等待中
+                && _downData.state != DownloadButtonTipState.开始状态)
                 return;
 
             // 下载完成
