@@ -210,8 +210,8 @@ namespace Hotfix.ChineseCharacter.TrainModule
             {
                 manifest.isHideCursorWhenPressEnter = false;
             }
-            // _buttons is never cleared, so each show appends the toggles again and the arrays
-            // sent grow with repeated opens.
+            // _buttons is rebuilt on each show from the current toggles.
+            _buttons.Clear();
             for (var i = 0; i < _rangeToggles.Length; i++)
             {
                 _buttons.Add(_rangeToggles[i].gameObject);
