@@ -142,7 +142,10 @@ namespace Hotfix.ChineseCharacter
                 if ( !string.IsNullOrEmpty( _sucCmd ) )
                     SendNotification( _sucCmd );
                 else
+                {
                     _isDownloadFinish = false;
+                    _failCmd = null;
+                }
 
                 return;
             }
