@@ -200,8 +200,8 @@ namespace Hotfix.ChineseCharacter
 
         void PlayEnd(int state)
         {
-            // A skip has already sent the notice, so a later end event is dropped.
-            if (_isSkip) return;
+            // A skip or an earlier end has already sent the notice, so a later end event is dropped.
+            if (_isSkip || _isPlayEnd) return;
             _isPlayEnd = true;
             SendNotification(StartVideoCmds.LOAD_NEXT_SCENE, state);
         }
