@@ -90,6 +90,7 @@ namespace Hotfix.ChineseCharacter
             // asks for the map to be reopened on exit.
             _downloadMap = (int)_view.data[0];
             
+            _isNeedRefresh = false;
             if (_view.data.Length > 1)
             {
                 _isNeedRefresh = (bool)_view.data[1];
