@@ -136,6 +136,8 @@ namespace Hotfix.ChineseCharacter
             _downloadMap = ( int )_view.data[ 0 ];
             if ( _view.data.Length > 1 )
                 _isNeedRefresh = ( bool )_view.data[ 1 ];
+            else
+                _isNeedRefresh = false;
             if ( _view.data.Length > 2 )
                 _otherSegs = _view.data[ 2 ] as string[];
             else
