@@ -367,6 +367,7 @@ namespace Hotfix.ChineseCharacter
             SetPlayState(true);
             _isShow = true;
             _curIndex = 0;
+            _currentPlayAudio = null;
             _isHasAlbumInfo = false;
             _isPlaying = false;
             _currentPlayTime = 0;
@@ -954,7 +955,21 @@ namespace Hotfix.ChineseCharacter
 
             _ageReadingCommonProxy.SetAudioAlbumInfo(_originAlbumId, _audioPageResult);
 
+            if (_audioPageResult.albumAudioData == null || _audioPageResult.albumAudioData.Length == 0)
+            {
+                _isGetAlbum = false;
+                Log.Error($"{_originAlbumId}当前专辑为空 检查");
+                AppCore.Facade.SendNotification("agebasedreadingcmds_close_loading");
+                AppCore.UI.Close(UIs.WndARAudioPlayView);
+                return;
+            }
+
             CheckCurIndex(_originAudioId);
+            if (_currentPlayAudio == null)
+            {
+                _originAudioId = string.Empty;
+                CheckCurIndex(_originAudioId);
+            }
             _isGetAlbum = false;
             SetHasData();
             LoadAudioData(true);
