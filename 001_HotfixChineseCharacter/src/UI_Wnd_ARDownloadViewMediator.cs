@@ -141,7 +141,7 @@ namespace Hotfix.ChineseCharacter
 			Adaptive();
 
 			// The selected media id is re-read from the view data each time the window is shown.
-			_curMediaId = _view.data.Length > 2 ? _view.data[2].ToString() : "";
+			_curMediaId = _view.data.Length > 3 ? _view.data[3].ToString() : "";
 			Audio.Sound.Play("agereading.seg/audio/sound/sfxcgtz01014.ogg");
 
 			// The first show skips the refresh because LoadItems is still building the cards with
@@ -506,6 +506,10 @@ namespace Hotfix.ChineseCharacter
 			SendNotification("agereadingcmds_close_download_view");
 			AppCore.UI.Hide(Main.UIs.WndARDownloadView);
 			AppCore.Facade.SendNotification("agereadingcmds_onclick_download_item", id);
+			if (ChineseCharacterUtility.IsOpenBackButton())
+			{
+				App.Main.EscapeHandler.UnRegisterHandler(OnPressEscape);
+			}
 		}
 	}
 }
