@@ -332,10 +332,10 @@ namespace Hotfix.ChineseCharacter
                     {
                         _flowers[i] = _view.FlowerParent.GetChild(i).Find("Image");
                         Transform effect = _view.FlowerParent.GetChild(i).Find("小红花点亮效果");
-                        // The light effect is moved under the flower image. ShowFlower later
+                        // The flower image is moved under the light effect. ShowFlower later
                         // reparents the flower out and disables this light object once the pop-in
                         // scale finishes.
-                        effect.SetParent(_flowers[i]);
+                        _flowers[i].SetParent(effect);
                         _flowerEffects[i] = effect.gameObject;
                     }
                 }
