@@ -126,7 +126,7 @@ namespace Hotfix.ChineseCharacter
 
             _view.LearnButton_Button.onClick.AddListener(ShowLearningReport);
 
-            // On TV the save is deferred to FinishBack, so it runs when the sequence ends rather
+            // On TV the save is deferred until the sequence ends or the window is left, rather
             // than when the window opens.
             if (!ChineseCharacterUtility.IsTV())
             {
@@ -337,8 +337,16 @@ namespace Hotfix.ChineseCharacter
             }
         }
 
+        private void SaveOnTVIfPending()
+        {
+            if (_isFinish || !ChineseCharacterUtility.IsTV()) return;
+            _isFinish = true;
+            SaveData();
+        }
+
         private void BackMap()
         {
+            SaveOnTVIfPending();
             // Clears both buttons so a second tap cannot send OPEN_MAP again.
             _view.BackButton_Button.onClick.RemoveAllListeners();
             _view.LearnButton_Button.onClick.RemoveAllListeners();
@@ -372,6 +380,7 @@ namespace Hotfix.ChineseCharacter
 
             // Stops the show sequence, which also stops the automatic FinishBack.
             ChineseCharacterUtility.RemoveCor(_showCoroutine);
+            SaveOnTVIfPending();
             _isShowLessonReport = true;
             if (!AppCore.UI.IsShowing(Main.UIs.FrmBack))
             {
