@@ -111,6 +111,7 @@ namespace Hotfix.ChineseCharacter
             // Reset on every show so Hide only restores time scale and camera depth if this
             // particular showing paused the game.
             _isNeedUnPauseGame = false;
+            _isClickAdd = false;
             CheckPauseGame();
             OpenTvManifest();
         }
@@ -330,8 +331,8 @@ namespace Hotfix.ChineseCharacter
         
         private void EditorNewBabyCallback(int gender, string birthday, string nickName, int year, string avator)
         {
-            // Guards against duplicate create requests until CreateFail clears the flag; on
-            // success the flag stays set because the window hides.
+            // Guards against duplicate create requests until CreateFail or the next show clears
+            // the flag; on success it stays set while the window hides.
             if (_isClickAdd)
                 return;
             _isClickAdd = true;
