@@ -73,13 +73,16 @@ namespace Hotfix.ChineseCharacter
             {
                 case "appcmd_open_download_verification":
                     _successCmd = args[0].ToString();
-                    // This reads the size from the view data, not from args, so it repeats the
-                    // size given when the window was first shown.
-                    SetNetFlow((long)_view.data[1]);
+                    // The size here is the second argument of this notice.
+                    SetNetFlow((long)args[1]);
                     //如果传的有，才赋值回调
                     if (args.Length >= 3)
                     {
                         _failCmd = args[2].ToString();
+                    }
+                    else
+                    {
+                        _failCmd = null;
                     }
 
                     break;
