@@ -209,6 +209,7 @@ namespace Hotfix.ChineseCharacter
             var prefab = await AppCore.Res.LoadAsync<GameObject>("agereading.seg/prefab/maincontenttopitem_normal.prefab", Token);
             if (prefab == null || prefab.Result == null)
             {
+                Hide();
                 return;
             }
             if (Destroyed)
