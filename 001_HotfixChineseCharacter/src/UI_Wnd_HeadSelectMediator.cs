@@ -147,6 +147,7 @@ namespace Hotfix.ChineseCharacter
 
 		private void RefreshHeadItem()
 		{
+			if (_headWidgets == null) return;
 			for (int i = 0; i < _headWidgets.Count; i++)
 			{
 				if (_headWidgets[i].IsSelectedHead(_lastAvatar))
@@ -279,6 +280,7 @@ namespace Hotfix.ChineseCharacter
 				case "-1":
 					break;
 				default:
+					CloseManifest();
 					ChooseHead(result);
 					break;
 			}
@@ -414,6 +416,7 @@ namespace Hotfix.ChineseCharacter
 							// icons.
 							_babyInfoProxy.AvatarStatus = true;
 							SendAvatar(url);
+							_currentId = url;
 							SendCallback();
 							AppCore.Facade.SendNotification("appcmd_close_waiting_ui");
 							return;
