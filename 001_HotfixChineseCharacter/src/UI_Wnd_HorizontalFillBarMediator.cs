@@ -84,6 +84,7 @@ namespace Hotfix.ChineseCharacter
             _barTrans.position = AppCore.UI.UICamera.ScreenToWorldPoint(scp.mainCameraWidget.Self_Camera.WorldToScreenPoint(pos));
             _highLightColor = new Color(1f, 0.78f, 0.286f, 1f);
             _normalColor = new Color(0.96f, 0.91f, 0.85f, 1f);
+            _fillNum = -1;
             foreach (var item in _gridImages)
             {
                 item.color = _normalColor;
