@@ -132,7 +132,6 @@ namespace Hotfix.ChineseCharacter
 		void OnSendSmsSuccess(Babybus.Uno.BBJsonObject jsonObject)
 		{
 			XPI.Log.Info("发送短信成功: " + jsonObject.AsString());
-			GetSmsCaptcha(_phone);
 		}
 
 		void OnSendSmsFail(string code, string message)
