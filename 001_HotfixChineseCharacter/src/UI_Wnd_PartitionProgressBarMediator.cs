@@ -155,7 +155,7 @@ namespace Hotfix.ChineseCharacter
                 {
                     // DestroyImmediate is used so that the child count and indices are updated at
                     // once for the next GetChild(1) and the loop below.
-                    UnityEngine.Object.DestroyImmediate(boxTrans.GetChild(1).gameObject);
+                    UnityEngine.Object.DestroyImmediate(boxTrans.GetChild(boxTrans.childCount > 2 ? 1 : 0).gameObject);
                 }
             }
 
