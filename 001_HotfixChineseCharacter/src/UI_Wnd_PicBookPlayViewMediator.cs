@@ -428,6 +428,8 @@ namespace Hotfix.ChineseCharacter
                 if (!await AppCore.Facade.GetProxy<AssetUtilityProxy>("AssetUtilityProxy").LoadSegmentCatalog("studywindow",
                         ProjectID.Main))
                 {
+                    if (!Destroyed)
+                        ExitKeyWordState();
                     return;
                 }
 
