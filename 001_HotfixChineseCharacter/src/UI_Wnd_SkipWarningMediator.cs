@@ -191,7 +191,10 @@ namespace Hotfix.ChineseCharacter
                 _view.Panel.GetComponent<RectTransform>().AnchorPositionY(-82);
                 _isTitleReady = true;
                 // Reopens the TV manifest so focus is reset after the layout has changed.
-                UpdateButton();
+                if (_isShowing)
+                {
+                    UpdateButton();
+                }
             }
         }
         protected override void OnRemoved()
