@@ -79,6 +79,7 @@ namespace Hotfix.ChineseCharacter
             _view.NorLoginBtn.onClick.AddListener(OnClickLoginButton);
             _view.DefaultButton.onClick.AddListener(ClickPicture);
             _view.ConfigSetButton.onClick.AddListener(ClickPicture);
+            NativeCallbackInterface.RegisterHandler("MEMBER_CENTER_CALLBACK", MemberCenterCallback);
 
             // Endless pulse between 1 and 1.1 scale. SetLink kills the tween with its target
             // object.
@@ -1080,7 +1081,7 @@ namespace Hotfix.ChineseCharacter
             }
 
             _currentManifestKey = null;
-            if ((RemoteControlButton) buttonObject == RemoteControlButton.OK)
+            if ((RemoteControlButton) buttonObject == RemoteControlButton.Back)
             {
                 OnClickCloseButton();
             }
