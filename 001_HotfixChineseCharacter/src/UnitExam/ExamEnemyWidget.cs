@@ -152,7 +152,7 @@ namespace Hotfix.ChineseCharacter.UnitExam
             // While an attack is running the hit trigger is skipped, so the attack animation is
             // not cut off; the wait below still uses whatever clip is current.
             if (null != _anim && !_isAttack) _anim.SetTrigger(attack);
-            if (null != _anim) _currentClipLength = _anim.GetCurrentAnimatorClipInfo(0).Length;
+            if (null != _anim) _currentClipLength = GetCurrentClipLength();
             // Waits for the hit clip to finish before asking for the answer panel, so the next
             // question never appears over the reaction. A cancelled token ends the wait early and
             // the disposed check then stops the follow-up.
@@ -194,7 +194,7 @@ namespace Hotfix.ChineseCharacter.UnitExam
                 index = AdvancedAttack(out feedbacktime);
             }
             if (null != _anim && !_isAttack) _anim.SetTrigger("attack" + index);
-            if (null != _anim && !_isAttack) _currentClipLength = _anim.GetCurrentAnimatorClipInfo(0).Length;
+            if (null != _anim && !_isAttack) _currentClipLength = GetCurrentClipLength();
             // The lock is set only after the trigger and clip length are read, because both reads
             // check that no attack is already running.
             _isAttack = true;
@@ -213,6 +213,12 @@ namespace Hotfix.ChineseCharacter.UnitExam
             isCancel = await UniTask.Delay(TimeSpan.FromSeconds(_currentClipLength), cancellationToken: Token).SuppressCancellationThrow();
             if (IsDisposed || isCancel) return;
             _isAttack = false;
+        }
+
+        private float GetCurrentClipLength()
+        {
+            var infos = _anim.GetCurrentAnimatorClipInfo(0);
+            return infos.Length > 0 ? infos[0].clip.length : 0f;
         }
 
         private void SetPropActive(bool isActive = false)
