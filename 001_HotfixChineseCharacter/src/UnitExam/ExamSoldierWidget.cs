@@ -217,6 +217,7 @@ namespace Hotfix.ChineseCharacter.UnitExam
             // run again after a new show.
             if(_isDie) return;
             _isDie = true;
+            _delayTween?.Kill();
             float waitTime = _newProtagonistWidget.PlayAnima(RoleAnimationType.多宝_boss战斗_死亡,
                 "unitexam.seg/animancer/多宝_boss战斗_死亡.anim", true, 0.25f);
             // The head effect and sound start half a second before the death clip ends, and game
@@ -248,6 +249,7 @@ namespace Hotfix.ChineseCharacter.UnitExam
         {
             // The idle clip is queued to start when the current clip ends, and it clears the
             // attack flag. SetLink kills the tween when the game object is destroyed.
+            _delayTween?.Kill();
             _delayTween = DOVirtual.DelayedCall(waittime, () =>
             {
                 _isAttack = false;
