@@ -472,6 +472,12 @@ namespace Hotfix.ChineseCharacter.UnitExam
         {
             EscapeHandler.UnRegisterHandler(OnPressEscape);
         }
+
+        if (_isTV)
+        {
+            RemoteControlManager.Caster.Remove("HandlePress", OnPressTVButton);
+            RemoteControlManager.Caster.Remove("HandleRelease", OnReleaseTVButton);
+        }
     }
     
     private void BindTVButton()
