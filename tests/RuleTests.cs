@@ -892,4 +892,39 @@ namespace Tests
             }
         }
     }
+
+    public class UnitExamSoldierBarRuleTests
+    {
+        /// <summary>Once the fight is set up, a hit on the soldier takes a heart off its health
+        /// bar.</summary>
+        [Fact]
+        public void AHitOnTheSoldierTakesAHeartOffItsHealthBar()
+        {
+            Domain.Start();
+            var exam = new Hotfix.ChineseCharacter.UnitExam.UnitExamProxy();
+            AppCore.Facade.RegisterSceneProxy(exam);
+            var camera = Object.Instantiate(GameObject.CreatePlaceholderAsset("Main Camera"));
+            var soldier = new GameObject("Soldier");
+            exam.SetMainCam(camera.GetComponent<Camera>());
+            exam.InitBlood();
+            AppCore.UI.Show(Hotfix.ChineseCharacter.Main.UIs.WndUnitExamSoldier);
+            Host.Program.RunFrames(5);
+            try
+            {
+                AppCore.Facade.SendNotification("examsoldierpartcmds_init_soldier_blood_ui", soldier.transform);
+                AppCore.Facade.SendNotification("examsoldierpartcmds_hit_soldier_blood_ui", 1);
+                Host.Program.RunFrames(30);
+
+                var fill = Hotfix.ChineseCharacter.Main.UIs.WndUnitExamSoldier.uiObj.transform.Find("Mask/Progress");
+                Assert.True(fill.GetComponent<RectTransform>().anchoredPosition.x < 0f);
+            }
+            finally
+            {
+                AppCore.UI.Close(Hotfix.ChineseCharacter.Main.UIs.WndUnitExamSoldier);
+                AppCore.Facade.RemoveProxy(Hotfix.ChineseCharacter.UnitExam.UnitExamProxy.NAME);
+                Object.Destroy(soldier);
+                Object.Destroy(camera);
+            }
+        }
+    }
 }

@@ -29,13 +29,14 @@ namespace Hotfix.ChineseCharacter.UnitExam
         }
 
         /// <summary>
-        /// Only the hide notice is listed, so the init and hit cases below run only if those
-        /// notices reach HandleNotices some other way.
+        /// Lists the init, hit and hide notices handled in HandleNotices below.
         /// </summary>
         public override System.Collections.Generic.List<string> ListenNotices()
         {
             return new System.Collections.Generic.List<string>
             {
+                 "examsoldierpartcmds_init_soldier_blood_ui",
+                 "examsoldierpartcmds_hit_soldier_blood_ui",
                  "unitexamcmds_fight_hide_ui"
             };
         }
