@@ -142,7 +142,8 @@ namespace Hotfix.ChineseCharacter.UnitExam
             // EnterScene starts only after all four loads finish, because the intro and LastAttack
             // use the scene, the enemy, the soldier and the last-attack timeline that these loads
             // create.
-            await UniTask.WhenAll(LoadScenePart(), LoadLastAttackTimeLine(), LoadEnemyPart(), LoadSoldierPart()).SuppressCancellationThrow();
+            bool canceled = await UniTask.WhenAll(LoadScenePart(), LoadLastAttackTimeLine(), LoadEnemyPart(), LoadSoldierPart()).SuppressCancellationThrow();
+            if (canceled || Destroyed) return;
             EnterScene();
         }
 
