@@ -188,9 +188,9 @@ namespace Hotfix.ChineseCharacter.UnitExam
                 return;
             }
             image.texture = texture;
-            // In picture questions the texture is assigned but the icon is kept hidden, and only
-            // the pinyin title is shown.
-            _matchingIcon.gameObject.SetActive(false);
+            // In picture questions the texture is assigned and the icon is shown together with
+            // the pinyin title.
+            _matchingIcon.gameObject.SetActive(true);
             _titleTmp.gameObject.SetActive(true);
             gameObject.SetActive(true);
             WaitPlayTitleVoice().Forget();
