@@ -607,6 +607,10 @@ namespace Hotfix.ChineseCharacter.UnitExam
             for (int i = 0; i < _wordslist.Count; i++)
             {
                 var wordData = tableDataProxy.GetWordData(_wordslist[i]).Terms;
+                if (wordData.Length == 0)
+                {
+                    continue;
+                }
 
                 // Each wrong answer is a random term of a pool character, and only terms of up to
                 // two characters are used. Duplicates among the wrong answers are not filtered
