@@ -76,7 +76,7 @@ namespace Hotfix.ChineseCharacter.UnitExam
             _titleTmp = _topicParent.Find("TitleTmp")?.GetComponent<TextMeshProUGUI>();
             _matchingIcon = _topicParent.Find("MatchingIcon");
             ResetOption();
-            _broadcastObj = _topicParent.Find("喇叭").gameObject;
+            _broadcastObj = _topicParent.Find("喇叭")?.gameObject;
             if (_broadcastObj != null)
             {
                 _broadcastObj?.OnDown(() => OnDownQuestTitle(_broadcastObj.transform));
