@@ -16,8 +16,6 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
               
         // 已隐藏掉的界面元素列表
         List<PageItemWidget> _hidePageItems;
-        
-        int _pageItemPlayFinishCount;
 
         // 拓展页开关：本次跳转是否开拓展页
         private bool _isOpenLeftExtendPage;
@@ -266,7 +264,6 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
         void AfterPageShow()
         {
             SendNotification(PremiumBookCmds.PLAY_BOOK_PAGE_FINISH);
-            _pageItemPlayFinishCount = 0;
         }
 
         void HideBookPage(bool isForceHide = false)
@@ -289,21 +286,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             }
         }
 
-        /// <summary>
-        /// Not used by Show and Hide, which each keep their own counter.
-        /// </summary>
-        void GetPageItemPlayFinishCount(int count, Action callback)
-        {
-            _pageItemPlayFinishCount++;
-            if (_pageItemPlayFinishCount >= count)
-            {
-                callback();
-            }
-        }
-        
         void AfterPageHide(List<PageItemWidget> hideItems)
         {
-            _pageItemPlayFinishCount = 0;
             if (hideItems != null)
             {
                 // The gameObject check uses Unity's null test, which also treats already destroyed

@@ -605,8 +605,6 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
 
 		private List<PageItemWidget> _hidePageItems;
 
-		
-		private int _pageItemPlayFinishCount;
 
 
 
@@ -883,7 +881,6 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
 						Audio.Sound.Play(_showPageItemSoundPath, false);
 					});
 				}
-				_pageItemPlayFinishCount = 0;
 				int t_showFinishCount = 0;
 				for (int i = 0; i < _pageItems.Count; i++)
 				{
@@ -941,28 +938,14 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
 			}
 		}
 
-		private void GetPageItemPlayFinishCount(int count, Action callback)
-		{
-			_pageItemPlayFinishCount++;
-			// The check is >= rather than ==, so extra callbacks after the threshold call callback
-			// again. Example: with count 2, a third callback runs AfterPageShow or AfterPageHide a
-			// second time.
-			if (_pageItemPlayFinishCount >= count)
-			{
-				callback();
-			}
-		}
-
 		private void AfterPageShow()
 		{
 			_bookProxy.isPageItemPlaying = false;
 			SendNotification("bookcmds_play_book_page_finish");
-			_pageItemPlayFinishCount = 0;
 		}
 
 		private void AfterPageHide(List<PageItemWidget> hideItems)
 		{
-			_pageItemPlayFinishCount = 0;
 			if (hideItems != null)
 			{
 				for (int i = hideItems.Count - 1; i >= 0; i--)
