@@ -30,7 +30,6 @@ namespace Hotfix.ChineseCharacter
 
         private ILRSCoroutine.CoroutineID _cor;
         private ILRSCoroutine.CoroutineID _successCor;
-        private int _cardShowId;
 
         private Animator _faceAnimator;
         private Animator _bodyAnimator;
@@ -111,7 +110,6 @@ namespace Hotfix.ChineseCharacter
         public override void Stop()
         {
             base.Stop();
-            _cardShowId++;
             // Stop, Skip and OnDispose all end both coroutines and reset the cards, so a success
             // show cut short never leaves the cards on screen.
             if (_cor != null) ChineseCharacterUtility.RemoveCor(_cor);
@@ -122,7 +120,6 @@ namespace Hotfix.ChineseCharacter
         public override void Skip()
         {
             base.Skip();
-            _cardShowId++;
             if (_cor != null) ChineseCharacterUtility.RemoveCor(_cor);
             if (_successCor != null) ChineseCharacterUtility.RemoveCor(_successCor);
             if (_happySound != null) _happySound?.Stop(false, true);

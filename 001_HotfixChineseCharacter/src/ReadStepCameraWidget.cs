@@ -46,7 +46,6 @@ namespace Hotfix.ChineseCharacter
 		
 		private CoroutineID _cor;
 		private CoroutineID _successCor;
-		private int _cardShowId;
 		private Animator _faceAnimator;
 		private Animator _bodyAnimator;
 		private Animator _handCamAnimator;
@@ -393,7 +392,6 @@ namespace Hotfix.ChineseCharacter
 			// Both coroutines are removed and the shared cards are reset, so a stopped step leaves
 			// no card UI behind.
 			base.Stop();
-			_cardShowId++;
 			if (_cor != null)
 			{
 				ChineseCharacterUtility.RemoveCor(_cor);
@@ -409,7 +407,6 @@ namespace Hotfix.ChineseCharacter
 		{
 			// Skip tears down the same way as Stop.
 			base.Skip();
-			_cardShowId++;
 			if (_cor != null)
 			{
 				ChineseCharacterUtility.RemoveCor(_cor);

@@ -16,7 +16,6 @@ namespace Hotfix.ChineseCharacter
     {
         private ILRSCoroutine.CoroutineID _cor;
         private ILRSCoroutine.CoroutineID _successCor;
-        private int _cardShowId;
         private ILRSCoroutine.CoroutineID _failCor;
         private Animator _faceAnimator;
         private Animator _bodyAnimator;
@@ -394,7 +393,6 @@ namespace Hotfix.ChineseCharacter
         public override void Stop()
         {
             base.Stop();
-            _cardShowId++;
             if (_cor != null)
                 ChineseCharacterUtility.RemoveCor(_cor);
             if(_successCor != null)
@@ -411,7 +409,6 @@ namespace Hotfix.ChineseCharacter
         public override void Skip()
         {
             base.Skip();
-            _cardShowId++;
             if (_cor != null)
                 ChineseCharacterUtility.RemoveCor(_cor);
             if(_successCor != null)

@@ -32,7 +32,6 @@ namespace Hotfix.ChineseCharacter
 		private float _startTime = 1.0f;
 		private CoroutineID _cor;
 		private CoroutineID _successCor;
-		private int _cardShowId;
 
 	
 
@@ -315,7 +314,6 @@ namespace Hotfix.ChineseCharacter
 		public override void Stop()
 		{
 			base.Stop();
-			_cardShowId++;
 			// Stopping both routines and resetting the cards is shared with skip and dispose, so a
 			// reveal cut short leaves no cards on screen.
 			if (_cor != null) ChineseCharacterUtility.RemoveCor(_cor);
@@ -326,7 +324,6 @@ namespace Hotfix.ChineseCharacter
 		public override void Skip()
 		{
 			base.Skip();
-			_cardShowId++;
 			if (_cor != null) ChineseCharacterUtility.RemoveCor(_cor);
 			if (_successCor != null) ChineseCharacterUtility.RemoveCor(_successCor);
 			AppCore.Facade.SendNotification("writestepcmds_stop_and_reset_cards");

@@ -137,6 +137,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.ReadStep
         protected List<IAudioPlaybackInfo> _soundList;
 
         /// <summary>
+        /// Raised by Stop and Skip, so a card show started before then ends at its next await.
+        /// </summary>
+        protected int _cardShowId;
+
+        /// <summary>
         /// Read the proxy before anything that uses it. The clip preload starts here without being
         /// awaited, so Init returns before the clips are loaded.
         /// </summary>
@@ -324,10 +329,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.ReadStep
 
         public virtual void Stop()
         {
+            _cardShowId++;
         }
 
         public virtual void Skip()
         {
+            _cardShowId++;
             if (_soundList != null && _soundList.Count > 0)
             {
                 for (int i = 0; i < _soundList.Count; i++)
