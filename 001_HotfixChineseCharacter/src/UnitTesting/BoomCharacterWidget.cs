@@ -109,6 +109,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                         _holeTf = null;
                     }
                     gameObject.SetActive(false);
+                    callback?.Invoke();
                 }).SetLink(gameObject);
         }        
         protected BoomCharacterWidget(UnityEngine.Transform transform) : base(transform)

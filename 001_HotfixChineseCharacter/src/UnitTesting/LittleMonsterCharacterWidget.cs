@@ -174,10 +174,10 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             if (_grimaceTween != null)
                 _grimaceTween.Kill();
             transform.DOKill();//小怪下落
-            _hideCor = ILRuntime.Redstone.ILRSTunnel.CurrentScene?.Coroutine.Add(_refSObject, MonsterHide(_hideTime));
+            _hideCor = ILRuntime.Redstone.ILRSTunnel.CurrentScene?.Coroutine.Add(_refSObject, MonsterHide(_hideTime, callback));
         }
 
-        IEnumerator MonsterHide(float waitTime)
+        IEnumerator MonsterHide(float waitTime, System.Action callback)
         {
             _animator.Play("小怪_抓精灵场景_探回动作");
             // The mud effect starts 0.2 s before the retreat clip ends; with a 1.0 s clip it
@@ -195,6 +195,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             gameObject.SetActive(false);
             // Cleared so CheckBoomCanUse accepts this monster again.
             _hideCor = null;
+            callback?.Invoke();
         }
     }
 }
