@@ -262,10 +262,17 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                         //这里停留时间减去一帧持续时间
                         var stayTime = PlayNormalAni(8) - 0.25f;
                         PlayAni(namedAnimancerComponent, 2, false);
-                        await UniTask.Delay(TimeSpan.FromSeconds(stayTime), cancellationToken: token);
+                        if (await UniTask.Delay(TimeSpan.FromSeconds(stayTime), cancellationToken: token).SuppressCancellationThrow())
+                        {
+                            if (_currentItemType != DriveItemType.SpringShoes)
+                            {
+                                _carWidget.SpringShoes.SetActive(false);
+                            }
+                            return;
+                        }
                     }
-                    // Not reached if the delay is cancelled, so the object stays active in that
-                    // case.
+                    // If the delay is cancelled, the object is hidden above unless a new spring-shoe
+                    // item is active, and the normal animation is left to the new state.
                     _carWidget.SpringShoes.SetActive(false);
                     PlayNormalAni(0);
                     break;
