@@ -309,6 +309,8 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         public void Dispose(bool destroyObject)
         {
             _itemTokenRing?.Dispose();
+            _driveSound?.Stop(false, true);
+            _itemSound?.Stop(false, true);
         }
     }
 }

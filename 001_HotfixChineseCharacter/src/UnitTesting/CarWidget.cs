@@ -194,6 +194,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         protected override void OnDispose()
         {
             _shadowTokenRing?.Dispose();
+            _flyWaySound?.Stop(false, true);
             carAniControl.Dispose(false);
         }
 
