@@ -47,8 +47,8 @@ namespace Hotfix.ChineseCharacter.UnitTesting
 
         public async UniTask PlayQuestion(CancellationToken token)
         {
-            // Reloads when no word clip was loaded, so the clip name below is never read from a
-            // null clip.
+            // Reloads when no word clip was loaded and skips playback if none loads again, so the
+            // clip name below is never read from a null clip.
             if (_loadCharacterImageInfoArgs.resWordAudioClip == null)
             {
                 _loadCharacterImageInfoArgs = new LoadCharacterImageInfoArgs();
@@ -57,6 +57,8 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 AppCore.Facade.SendNotification("unittestingbasecmds_load_character_image_info",
                     _loadCharacterImageInfoArgs);
                 await _loadCharacterImageInfoArgs.resTask;
+                if (_loadCharacterImageInfoArgs.resWordAudioClip == null)
+                    return;
             }
             
             var clip = CharacterVoice.Play(_loadCharacterImageInfoArgs.resWordAudioClip.name, _loadCharacterImageInfoArgs.resWordAudioClip);

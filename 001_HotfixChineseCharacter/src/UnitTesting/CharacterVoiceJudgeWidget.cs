@@ -85,7 +85,8 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             }
 
             // The clip's name is passed along with the clip itself to the character voice player.
-            await UniTask.DelaySeconds(Audio.CharacterVoice.Play(_loadCharacterVoiceJudgeInfoArgs.resReadWordAudioClip.name, _loadCharacterVoiceJudgeInfoArgs.resReadWordAudioClip).Length, cancellationToken: token);
+            if (_loadCharacterVoiceJudgeInfoArgs.resReadWordAudioClip != null)
+                await UniTask.DelaySeconds(Audio.CharacterVoice.Play(_loadCharacterVoiceJudgeInfoArgs.resReadWordAudioClip.name, _loadCharacterVoiceJudgeInfoArgs.resReadWordAudioClip).Length, cancellationToken: token);
 
             await UniTask.DelaySeconds(Audio.Voice.Play("unittestingcommon.seg/audio/voice/vboss01029.ogg").Length, cancellationToken: token);
             // The horn animation stops only after all three sounds finish; a cancelled token skips

@@ -80,6 +80,8 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 _loadCharacterVoiceInfoArgs.termTmp = Pin_yin_TextMeshProUGUI;
                 AppCore.Facade.SendNotification("unittestingbasecmds_load_character_voice_info", _loadCharacterVoiceInfoArgs);
                 await _loadCharacterVoiceInfoArgs.resTask;
+                if (_loadCharacterVoiceInfoArgs.resWordAudioClip == null)
+                    return;
             }
             // Waits the clip length so the caller resumes only after the pinyin has been read out.
             await UniTask.DelaySeconds(Audio.CharacterVoice.Play(_loadCharacterVoiceInfoArgs.resWordAudioClip.name, _loadCharacterVoiceInfoArgs.resWordAudioClip).Length, cancellationToken: token);

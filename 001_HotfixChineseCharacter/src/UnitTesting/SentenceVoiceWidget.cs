@@ -83,6 +83,8 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 };
                 AppCore.Facade.SendNotification(UnitTestingBaseCmds.LOAD_SENTENCE_VOICE_INFO, _loadSentenceVoiceInfoArgs);
                 await _loadSentenceVoiceInfoArgs.resTask;
+                if (_loadSentenceVoiceInfoArgs.resSentenceAudioClip == null)
+                    return;
             }
 
             // The wait length comes from the clip that is playing, so the method returns only

@@ -63,6 +63,8 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 _loadTermImageInfoArgs.termTmp = Ci_zu_TextMeshProUGUI;
                 Facade.SendNotification("unittestingbasecmds_load_term_image_info", _loadTermImageInfoArgs);
                 await _loadTermImageInfoArgs.resTask;
+                if (_loadTermImageInfoArgs.resTermAudioClip == null)
+                    return;
             }
 
             // Waits for the length Play returns, so callers resume once the spoken word ends;

@@ -64,6 +64,8 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 _loadTermVoiceInfoArgs.termTmp = Ci_zu_TextMeshProUGUI;
                 Facade.SendNotification("unittestingbasecmds_load_term_voice_info", _loadTermVoiceInfoArgs);
                 await _loadTermVoiceInfoArgs.resTask;
+                if (_loadTermVoiceInfoArgs.resTermAudioClip == null)
+                    return;
             }
 
             // Delay matches the clip length returned by Play, so the caller waits out the spoken
