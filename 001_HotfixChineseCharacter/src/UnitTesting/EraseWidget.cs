@@ -28,6 +28,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         int _downSample = 3;
         DrawMask _maskTexture;
         private Action _tipsCallBack;
+        private Sequence _timeoutSeq;
         private bool _isPlaySound;
         
         private bool _isGood;
@@ -92,9 +93,10 @@ namespace Hotfix.ChineseCharacter.UnitTesting
           
             // After 3 seconds the mud is removed and the tips callback fires even if the child
             // never rubs.
-            DOTween.Sequence().AppendInterval(3f).AppendCallback(() =>
+            _timeoutSeq = DOTween.Sequence().AppendInterval(3f).AppendCallback(() =>
             {
                 _tipsCallBack?.Invoke();
+                TVButtonListenSwitch(false);
                 if (_isGood)
                 {
                     App.Main.EffectManager.HideHolders(Effect_Good.name, Effect_Good);
@@ -146,6 +148,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             float percent = _maskTexture.GetPercent(0.95f);
             if (percent >= 0.1f || ChineseCharacterUtility.IsTV())
             {
+                _timeoutSeq?.Kill();
                 _tipsCallBack?.Invoke();
                 TVButtonListenSwitch(false);
                 gameObject.SetActive(false);
