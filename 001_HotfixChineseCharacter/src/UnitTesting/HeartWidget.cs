@@ -64,6 +64,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         public void ShowHeadHeart(Transform parent)
         {
             _count = 0;
+            _length = _heartStars.Length;
             // Only the first star is shown on the head; the others get placed on it in DownMove.
             _headHeartStar = _heartStars[0];
             transform.SetParent(parent);
