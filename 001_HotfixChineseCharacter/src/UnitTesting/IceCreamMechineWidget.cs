@@ -522,6 +522,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             {
                 // 直接获取material实例化版本（而非共享材质）
                 Material individualMaterial = (wrongBrand.GetComponent<Renderer>())?.material;
+                Color originalColor = individualMaterial != null && individualMaterial.HasProperty("_Color") ? individualMaterial.color : Color.white;
                 
                 // 创建Sequence动画序列
                 Sequence seq = DOTween.Sequence();
@@ -544,6 +545,8 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 seq.OnComplete(() => {
                         // 隐藏物体
                         wrongBrand.SetActive(false);
+                        if (individualMaterial != null && individualMaterial.HasProperty("_Color"))
+                            individualMaterial.color = originalColor;
                     })
                     .SetLink(wrongBrand);
                 
