@@ -19,6 +19,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         private Texture2D _bursh;
         private DrawMask _maskTexture;
         private Action _onPointUpCallback;
+        private Sequence _hideSeq;
         private float _size = 512; //每次笔刷了大小
         private int _downSample = 3;//降采样参数
 
@@ -79,7 +80,9 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             _maskTexture.Reset();
             gameObject.SetActive(true);
             
+            _hideSeq?.Kill();
             Sequence seq = DOTween.Sequence();
+            _hideSeq = seq;
             // The ink hides itself after 5 seconds even if the child never touches it; the link
             // kills the timer if the object is destroyed.
             seq.AppendInterval(5f);
