@@ -31,6 +31,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         private LoadSentenceVoiceInfoArgs _loadSentenceVoiceInfoArgs;
         private Hotfix.ChineseCharacter.UnitExam.StarAnimationWidget _starAnimationWidget;
         private string _originSentenceText;
+        private float? _bgWidth;
 
         public SentenceVoiceButton(Transform trans) : base(trans)
         {
@@ -80,8 +81,10 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             // ReplaceVoice overwrites the title.
             _originSentenceText = _titleText.text;
             var textSizeDelta = this.transform.Find("题目").GetComponent<RectTransform>();
-            // The background is widened by the offset the loader computed for the sentence text.
-            var textLength = textSizeDelta.sizeDelta.x + _loadSentenceVoiceInfoArgs.resBgLengthOffset;
+            // The background is set to its original width plus the offset the loader computed for
+            // the sentence text.
+            _bgWidth ??= textSizeDelta.sizeDelta.x;
+            var textLength = _bgWidth.Value + _loadSentenceVoiceInfoArgs.resBgLengthOffset;
             textSizeDelta.SetWidth(textLength);
             _clickAudioClip = _loadSentenceVoiceInfoArgs.resSentenceAudioClip;
             _term = _loadSentenceVoiceInfoArgs.resSentence;

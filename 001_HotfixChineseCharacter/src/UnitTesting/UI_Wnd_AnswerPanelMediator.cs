@@ -75,6 +75,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         private AnswerQuestionType _currentQuest;
         private LoadSentenceVoiceInfoArgs _loadSentenceVoiceInfoArgs;
         private string _originSentenceText;
+        private float? _sentenceBoardWidth;
 
         public UI_Wnd_AnswerPanelMediator(object viewComponent) : base(NAME, viewComponent)
         {
@@ -533,17 +534,17 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 // When the characters differed, a confirming voice plays first, and the correct
                 // character's clip follows after that voice's length.
                 var titleDelay = _readCharacter != _character? Audio.Voice.Play("unittestingcommon.seg/audio/voice/vfx08019.ogg").Length : 0;
-                var delay = 1f;
+                var delay = _audioClip != null ? _audioClip.length : 1f;
 
                 DOTween.Sequence().AppendInterval(titleDelay).AppendCallback(() =>
                 {
                     if (_audioClip != null)
                     {
-                        delay = Audio.CharacterVoice.Play(_audioClip.name, _audioClip).Length;
+                        Audio.CharacterVoice.Play(_audioClip.name, _audioClip);
                     }
                 }).SetLink(_view.gameObject);
                 _proxy.AddAnswerData(AnswerResultType.答对);
-                DOTween.Sequence().AppendInterval(delay).AppendCallback(() =>
+                DOTween.Sequence().AppendInterval(titleDelay + delay).AppendCallback(() =>
                 {
                     HideUnitTest();
                     _finishCallBack?.Invoke(true);
@@ -864,8 +865,9 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             _originSentenceText = _combineTitleTmp.text;
             _term = _loadSentenceVoiceInfoArgs.resSentence;
             var tfRect = tf.GetComponent<RectTransform>();
-            // The board is widened by the offset computed for the sentence length.
-            tfRect.SetWidth(tfRect.sizeDelta.x + _loadSentenceVoiceInfoArgs.resBgLengthOffset);
+            // The board is set to its original width plus the offset computed for the sentence length.
+            _sentenceBoardWidth ??= tfRect.sizeDelta.x;
+            tfRect.SetWidth(_sentenceBoardWidth.Value + _loadSentenceVoiceInfoArgs.resBgLengthOffset);
             _audioClip = _loadSentenceVoiceInfoArgs.resSentenceAudioClip;
             _clickAudioClip = _loadSentenceVoiceInfoArgs.resSentenceAudioClip;
             _currentTitleObj = _view.Xuan_zi_tian_ju_ti_mu;
@@ -930,6 +932,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
 
         private void HideUnitTest()
         {
+            StopIdleGuide();
             _proxy.IsInAnswerPanel = false;
             _view.Ting_yin_bian_zi_ti_mu.SetActive(false);
             _view.Ting_yin_zu_ci_ti_mu.SetActive(false);

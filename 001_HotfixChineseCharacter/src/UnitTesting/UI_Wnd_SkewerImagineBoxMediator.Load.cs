@@ -416,9 +416,10 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             _originSentenceText = _loadSentenceVoiceInfoArgs.tmp.text;
             var area = _view.transform.Find("选字填句/背景/背景图")
                 .GetComponent<RectTransform>();
-            // Widens the background by the offset returned for the laid-out sentence. This adds to
-            // the current width each time.
-            var width = area.sizeDelta.x + _loadSentenceVoiceInfoArgs.resBgLengthOffset;
+            // Sets the background to its original width plus the offset returned for the laid-out
+            // sentence.
+            _sentenceBgWidth ??= area.sizeDelta.x;
+            var width = _sentenceBgWidth.Value + _loadSentenceVoiceInfoArgs.resBgLengthOffset;
             area.SetWidth(width);
             _currentBox = _view.transform.Find("选字填句");
             _showBoxImage = _currentBox.Find("背景/背景图").GetComponent<Image>();

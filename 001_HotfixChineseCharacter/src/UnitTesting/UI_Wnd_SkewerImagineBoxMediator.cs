@@ -23,6 +23,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         private LoadSentenceVoiceInfoArgs _loadSentenceVoiceInfoArgs;
         private StarAnimationWidget _starAnimationWidget;
         private string _originSentenceText;
+        private float? _sentenceBgWidth;
         private ResourceUtilityProxy _resourceUtilityProxy;
         private UnitTestingProxy _proxy;
         private Transform _imageBox;

@@ -40,6 +40,8 @@ namespace Hotfix.ChineseCharacter.UnitTesting
 
         private string _originSentenceText;
 
+        private float? _bgWidth;
+
         public UnderSeaSentenceVoiceButton(Transform trans) : base(trans)
         {
            
@@ -99,8 +101,10 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             _originSentenceText = _titleText.text;
 
             RectTransform bgRectTransform = transform.Find("题目").GetComponent<RectTransform>();
-            // Widens the background by the offset the loader computed for this sentence's length.
-            var bgWidth = bgRectTransform.sizeDelta.x + _loadSentenceVoiceInfoArgs.resBgLengthOffset;
+            // Sets the background to its original width plus the offset the loader computed for
+            // this sentence's length.
+            _bgWidth ??= bgRectTransform.sizeDelta.x;
+            var bgWidth = _bgWidth.Value + _loadSentenceVoiceInfoArgs.resBgLengthOffset;
             bgRectTransform.SetWidth(bgWidth);
             _clickAudioClip = _loadSentenceVoiceInfoArgs.resSentenceAudioClip;
             _term = _loadSentenceVoiceInfoArgs.resSentence;

@@ -22,6 +22,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
 
         StarAnimationWidget _starAnimationWidget;
         string _originSentenceText;
+        float? _bgWidth;
 
         public UtCfSentenceVoiceButton(Transform trans) : base(trans)
         {
@@ -75,9 +76,10 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             // ReplaceVoice later overwrites the title text.
             _originSentenceText = _titleText.text;
             var bgRect = transform.Find("题目").GetComponent<RectTransform>();
-            // Widens the background by the offset the loader computed for this sentence, e.g. a
-            // 700 width with a 300 offset gives 1000.
-            var currentLength = bgRect.sizeDelta.x + _loadSentenceVoiceInfoArgs.resBgLengthOffset;
+            // Sets the background to its original width plus the offset the loader computed for
+            // this sentence, e.g. a 700 width with a 300 offset gives 1000.
+            _bgWidth ??= bgRect.sizeDelta.x;
+            var currentLength = _bgWidth.Value + _loadSentenceVoiceInfoArgs.resBgLengthOffset;
             bgRect.SetWidth(currentLength);
             // Backgrounds of 935 or more are shifted 241 left; shorter ones stay centred at x 0.
             if (currentLength < 935)
