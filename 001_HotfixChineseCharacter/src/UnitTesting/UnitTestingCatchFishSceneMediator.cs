@@ -207,7 +207,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 {
                 }).SetLink(boatTran.gameObject);
             // _xiaodidaWidget is set in LoadTaiyi, which LoadObj awaits before StartGame. If
-            // loading returned early, this is null here.
+            // loading returned early, LoadObj does not call StartGame.
             yield return Coro.Wait(_xiaodidaWidget.PlayHungry());
 
             yield return _duobaoWidget.TalkAndHold();
@@ -644,13 +644,14 @@ namespace Hotfix.ChineseCharacter.UnitTesting
 
         /// <summary>
         /// Loading the window and the character must finish before StartGame, because StartProcess
-        /// uses _xiaodidaWidget. Cancellation is suppressed, so StartGame still runs after a
-        /// cancelled load.
+        /// uses _xiaodidaWidget. Cancellation is suppressed, and StartGame runs only when the
+        /// mediator is alive and the character widget was created.
         /// </summary>
         async void LoadObj()
         {
             await AppCore.UI.ShowAsync(UIs.WndUnitCatchFish).SuppressCancellationThrow();
             await LoadTaiyi().SuppressCancellationThrow();
+            if (Destroyed || _xiaodidaWidget == null) return;
             StartGame();
         }
 
