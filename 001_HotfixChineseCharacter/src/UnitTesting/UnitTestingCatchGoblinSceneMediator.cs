@@ -316,7 +316,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 // itself never ends; it is removed from the scene when the game finishes or the
                 // return button is pressed.
                 yield return Coro.Wait(_spawnTime);
-                if (_isNeedSpawn == false)
+                if (_isNeedSpawn == false || _monsterWidget == null)
                 {
                     continue;
                 }
@@ -405,6 +405,10 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                     {
                         ctrl.Up(tf);
                         _showCount = 0;
+                    }
+                    else
+                    {
+                        AddHole(tf);
                     }
                 }
             }
