@@ -927,4 +927,28 @@ namespace Tests
             }
         }
     }
+
+    public class IceCreamMechineRuleTests
+    {
+        /// <summary>On a first visit, the first question's options show the click guide on the
+        /// right answer, and the visit is remembered.</summary>
+        [Fact]
+        public void TheFirstQuestionShowsTheClickGuideOnAFirstVisit()
+        {
+            Domain.Start();
+            AppCore.DataSave.BoolValue["alreadyEnter"] = false;
+            try
+            {
+                Domain.Open("unittestingicecreammechine.seg/unittestingicecreammechine.unity");
+                Host.Program.RunFrames(300);
+
+                Assert.True(Hotfix.ChineseCharacter.Main.UIs.WndGuide.uiObj.transform.Find("ClickGuideFinger").gameObject.activeSelf);
+                Assert.True(AppCore.DataSave.BoolValue["alreadyEnter"]);
+            }
+            finally
+            {
+                Domain.Open("trainmodule.seg/trainmodule.unity");
+            }
+        }
+    }
 }

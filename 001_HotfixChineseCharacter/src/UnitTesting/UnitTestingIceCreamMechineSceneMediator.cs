@@ -802,8 +802,8 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             StartIdleDetection();
 
             // This is read after CompleteTransition has raised the round, so on the first question
-            // it is 1 and this guide does not run here.
-            if (_currentRound == 0)
+            // it is 1.
+            if (_currentRound == 1)
             {
                 HandleFirstQuestionGuide();
             }
