@@ -281,7 +281,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             _wordTran.position = fish.position + _oriWordOffset;
             // Fires the target-reached notification once per SetTarget, because _isFinding is
             // cleared here.
-            if (_isFinding && _navAgent.remainingDistance < 0.1f)
+            if (_isFinding && !_navAgent.pathPending && _navAgent.remainingDistance < 0.1f)
             {
                 _isFinding = false;
                 AppCore.Facade.SendNotification("unittestingcatchfishcmds_fish_get_target", this);

@@ -286,7 +286,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             _wordTran.position = fish.position + _oriWordOffset;
             // The notification fires once per SetTarget, since _isFinding is cleared before it is
             // sent.
-            if (_isFinding && _navAgent.remainingDistance < 0.1f)
+            if (_isFinding && !_navAgent.pathPending && _navAgent.remainingDistance < 0.1f)
             {
                 _isFinding = false;
                 AppCore.Facade.SendNotification("unittestingunderseafishingcmds_fish_get_target", this);
