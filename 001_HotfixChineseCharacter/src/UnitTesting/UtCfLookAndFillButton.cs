@@ -121,8 +121,11 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 return 0.0f;
             }
 
-            // This plays the combined clip, not _clip; the null check above only guards _clip, so
-            // a null combined clip would throw here.
+            // This plays the combined clip, not _clip; while it is not loaded, zero is returned.
+            if (_clickAudioClip == null)
+            {
+                return 0.0f;
+            }
             Audio.CharacterVoice.Play(_clickAudioClip.name, _clickAudioClip);
             return _clickAudioClip.length;
         }
