@@ -196,8 +196,8 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             // InitFinder must already have run, because every object used below comes from it.
             base.Initialize();
 
-            // Rope and net mesh start hidden. Rope is never re-enabled in this code, even though
-            // ThrowRope changes its length.
+            // Rope and net mesh start hidden. Rope is shown again when ThrowRope launches the
+            // bullet.
             Rope.SetActive(false);
             // 获取组件
             _wangRenderer = WangObject.GetComponent<SkinnedMeshRenderer>();
@@ -257,6 +257,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
 
             // 激活子弹对象
             Bullet.SetActive(true);
+            Rope.SetActive(true);
             App.Main.EffectManager.PlayHolders("渔网发射拖尾特效",DragTaiEffect);
             // The rope end is placed at the cannon before unparenting, so the flight starts from
             // the muzzle in world space.
