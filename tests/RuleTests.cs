@@ -951,4 +951,38 @@ namespace Tests
             }
         }
     }
+
+    public class UnderSeaFishRuleTests
+    {
+        /// <summary>A fish that swam away at triple speed and was reset swims its next round at
+        /// its own speed.</summary>
+        [Fact]
+        public void AResetFishSwimsAtItsOwnSpeedAgain()
+        {
+            Domain.Start();
+            var owner = new BaseWidget(new GameObject("UtUfFishBlock").transform);
+            var fishObject = Object.Instantiate(GameObject.CreatePlaceholderAsset("小丑鱼"));
+            var target = new GameObject("目标点");
+            var fish = owner.AddWidget<Hotfix.ChineseCharacter.UnitTesting.UtUfClownFishWidget>(fishObject.transform);
+            try
+            {
+                var agent = fishObject.GetComponent<NavMeshAgent>();
+                var (speed, angularSpeed) = (agent.speed, agent.angularSpeed);
+
+                fish.SetTarget(target.transform, 3f);
+                fish.ResetFish(true);
+                fish.SetTarget(target.transform, 1f);
+
+                Assert.Equal(speed, agent.speed);
+                Assert.Equal(angularSpeed, agent.angularSpeed);
+            }
+            finally
+            {
+                Object.Destroy(owner.gameObject);
+                Object.Destroy(fishObject);
+                Object.Destroy(fish.fish.gameObject);
+                Object.Destroy(target);
+            }
+        }
+    }
 }

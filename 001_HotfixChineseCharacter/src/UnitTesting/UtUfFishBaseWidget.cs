@@ -39,6 +39,8 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         private Vector3 _oriFishModelAngle;
         private Vector3 _oriWordAngle;
         private Vector3 _oriWordOffset;
+        private float _oriSpeed;
+        private float _oriAngularSpeed;
         private AnimationCurve _clickCurve;
         /// <summary>
         /// Matches the 0.55 target scale used in UpdateWord, so ShowRightOrErrorIcon returns the
@@ -92,6 +94,8 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             _tempPos = transform.position + transform.forward;
             _oriFishModelPos = fishModel.localPosition;
             _oriFishModelAngle = fishModel.localEulerAngles;
+            _oriSpeed = _navAgent.speed;
+            _oriAngularSpeed = _navAgent.angularSpeed;
             // World-space offset and angle, reapplied in MoveUpdate so the word keeps a fixed
             // screen pose while fish turns.
             _oriWordOffset = _wordTran.position - fish.position;
@@ -263,10 +267,10 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             fishModel.localPosition = _oriFishModelPos;
             fishModel.localEulerAngles = _oriFishModelAngle;
             fishModel.localScale = Vector3.one;
-            // These assignments write back the current values and leave any multiplier from
-            // SetTarget in place.
-            _navAgent.speed = _navAgent.speed;
-            _navAgent.angularSpeed = _navAgent.angularSpeed;
+            // These assignments restore the values captured in Initialize, undoing any multiplier
+            // from SetTarget.
+            _navAgent.speed = _oriSpeed;
+            _navAgent.angularSpeed = _oriAngularSpeed;
         }
         /// <summary>
         /// 用于LateUpadte
