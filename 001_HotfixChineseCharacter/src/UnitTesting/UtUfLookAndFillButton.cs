@@ -140,6 +140,11 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 return 0;
             }
 
+            if (_clickAudioClip == null)
+            {
+                return 0;
+            }
+
             Audio.CharacterVoice.Play(_clickAudioClip.name, _clickAudioClip);
 
             return _clickAudioClip.length;
