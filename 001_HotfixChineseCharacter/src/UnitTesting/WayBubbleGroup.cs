@@ -54,7 +54,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             {
                 var ab = await AppCore.Res.LoadAsync<GameObject>("unittestingdriving.seg/prefab/giftbox.prefab", token);
                 // If the prefab fails to load, _isShow stays true and the widget stays null, so
-                // later Show calls return early and Hide returns at its null check.
+                // later Show calls return early until Hide clears the flag at its null check.
                 if (ab.Result == null) return;
                 _giftBoxWidget = _holder.AddWidget<GiftBoxWidget>(UnityEngine.Object.Instantiate(ab.Result, _groupGo.transform).transform);
             }
@@ -67,6 +67,9 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         {
             if (_giftBoxWidget == null)
             {
+                _isShow = false;
+                _tokenRing?.Dispose();
+                _tokenRing = TokenRing.Create();
                 return;
             }
 
@@ -92,13 +95,18 @@ namespace Hotfix.ChineseCharacter.UnitTesting
 
         public void PlayHit()
         {
+            if (_giftBoxWidget == null)
+            {
+                return;
+            }
+
             var token = _tokenRing.GetToken("PlayHit", true);
             _giftBoxWidget.PlayHit(token).Forget();
         }
 
         public void HideBoxEffect()
         {
-            _giftBoxWidget.HideBoxEffect().Forget();
+            _giftBoxWidget?.HideBoxEffect().Forget();
         }
 
         public void Dispose(bool destroyObject)
