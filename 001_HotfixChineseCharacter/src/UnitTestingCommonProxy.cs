@@ -137,9 +137,9 @@ namespace Hotfix.ChineseCharacter
                 wordData[i] = tableDataProxy.GetWordData(words[i]);
             }
             // The list is shuffled before the first 8 are taken, so each entry gets a random
-            // subset. words must hold at least 8 entries or the copy loop indexes past the end.
+            // subset. With fewer than 8 entries, all of them are taken.
             ListExtension.OutOfOrder(wordData);
-            SelectCharacterDatas = new WordLibrary[8];
+            SelectCharacterDatas = new WordLibrary[Math.Min(8, wordData.Length)];
             for (int i = 0; i < SelectCharacterDatas.Length; i++)
             {
                 SelectCharacterDatas[i] = wordData[i];
