@@ -68,6 +68,7 @@ namespace Hotfix.ChineseCharacter {
                 return;
             }
 
+            _isOutOfTime = false;
             StartCheckOutTime();
             
             var playUrl = await AppCore.Facade.GetProxy<ResourceUtilityProxy>("ResourceUtilityProxy").GetServerFilePath(url);
@@ -115,6 +116,7 @@ namespace Hotfix.ChineseCharacter {
                 return;
             }
 
+            _isOutOfTime = false;
             StartCheckOutTime();
             
             if (_isOutOfTime) {
