@@ -258,6 +258,7 @@ namespace Hotfix.ChineseCharacter
             {
                 _showUrl = _saveShowUrl;
                 _loopUrl = _saveLoopUrl;
+                _isOutOfTime = false;
                 StartCheckOutTime();
                 if (ChineseCharacterUtility.IsHarmony() || ChineseCharacterUtility.IsPreinstall())
                 {
