@@ -985,4 +985,25 @@ namespace Tests
             }
         }
     }
+
+    public class WordTableFinishRuleTests
+    {
+        /// <summary>A lesson's practice game ends through the word table's finish, with no
+        /// word-table practice set up: the session is over and no further game is looked for.</summary>
+        [Fact]
+        public void FinishingWithNoWordTablePracticeSetUpEndsTheSession()
+        {
+            Domain.Start();
+            var proxy = AppCore.Facade.GetProxy<Hotfix.ChineseCharacter.WordTableCommonProxy>(Hotfix.ChineseCharacter.WordTableCommonProxy.NAME);
+            proxy.ResetData(false);
+            try
+            {
+                Assert.True(proxy.WordTableFinishExercise());
+            }
+            finally
+            {
+                proxy.ResetData(false);
+            }
+        }
+    }
 }

@@ -238,12 +238,12 @@ namespace Hotfix.ChineseCharacter
         /// </summary>
         public bool WordTableFinishExercise()
         {
-            var trainsData = itemDatas[currentExerciseIndex];
-            // The index advances first. Once it equals the number of question types the session is
+            var trainsData = currentExerciseIndex < itemDatas.Count ? itemDatas[currentExerciseIndex] : null;
+            // The index advances first. Once it reaches the number of item types the session is
             // finished and no scene is entered.
             currentExerciseIndex++;
 
-            if (currentExerciseIndex == exclusiveExerciseQuestionTypes.Count)
+            if (currentExerciseIndex >= exclusiveExerciseItemType.Count)
             {
                 return true;
             }
