@@ -167,22 +167,20 @@ namespace Hotfix.ChineseCharacter
             }
 
             // Item1 of SuppressCancellationThrow is the cancelled flag. Since flag is reassigned,
-            // only the stroke-data load decides whether the results are kept. Fields are replaced
-            // only with non-null results, so a failed load keeps the previous word's data.
+            // only the stroke-data load decides whether the results are kept. A failed or cancelled
+            // load clears the fields, so the previous word's data is not reused.
             if (!flag)
             {
                 // Subclasses load extra data here, before the new prefab and strokes are stored.
                 await LoadOtherData().SuppressCancellationThrow();
                 if (IsDisposed) return;
-                if (wordStrokeData != null)
-                {
-                    _wordStrokeData = wordStrokeData;
-                }
-
-                if (wordPreObj != null)
-                {
-                    _wordPreObj = wordPreObj;
-                }
+                _wordStrokeData = wordStrokeData;
+                _wordPreObj = wordPreObj;
+            }
+            else
+            {
+                _wordStrokeData = null;
+                _wordPreObj = null;
             }
         }
 
