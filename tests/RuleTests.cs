@@ -1006,4 +1006,39 @@ namespace Tests
             }
         }
     }
+
+    public class WritingCPaperRuleTests
+    {
+        /// <summary>On a stroke whose last guide point may be skipped, a trace that misses that
+        /// point and passes the other three out of order is refused.</summary>
+        [Fact]
+        public void AStrokeMissingItsSkippableEndIsStillCheckedForOrder()
+        {
+            Domain.Start();
+            var owner = new BaseWidget(new GameObject("WritingCombine").transform);
+            var paper = owner.AddWidget<Hotfix.ChineseCharacter.WritingCPaperWidget>(
+                Object.Instantiate(GameObject.CreatePlaceholderAsset("Paper")).transform);
+            var data = new Hotfix.ChineseCharacter.Data.FreeWriteWordData.WordStrokeData
+            {
+                pointOffsetDistance = new[] { 30f, 30f, 30f, 30f }, isIgnoreLastPoint = true, minRate = 0.5f, maxRate = 1.5f
+            };
+            try
+            {
+                paper.Init(new[] { new Vector3(0f, 0f, 0f), new Vector3(100f, 100f, 0f), new Vector3(200f, 0f, 0f), new Vector3(300f, 0f, 0f) },
+                    400f, data, null, null);
+                // Along the bottom to the third guide point, then back up to the second.
+                var trace = new List<Vector3>
+                {
+                    new Vector3(0f, 0f, 0f), new Vector3(100f, 0f, 0f), new Vector3(200f, 0f, 0f),
+                    new Vector3(150f, 50f, 0f), new Vector3(100f, 100f, 0f)
+                };
+
+                Assert.False(paper.IsWriteTrue(trace, new List<Vector2>()));
+            }
+            finally
+            {
+                Object.Destroy(owner.gameObject);
+            }
+        }
+    }
 }

@@ -556,8 +556,8 @@ namespace Hotfix.ChineseCharacter
             // a miss would have returned false.
             if (checkPointNum < strokesCount)
             {
-                num = num - 1;
-                hitPos = _nearStrokePosList[num];
+                num = checkPointNum;
+                hitPos = _nearStrokePosList[num - 1];
             }
 
             // Zero or one matched point has no order to compare, so the stroke passes without

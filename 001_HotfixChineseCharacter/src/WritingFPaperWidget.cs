@@ -468,13 +468,12 @@ namespace Hotfix.ChineseCharacter
                 }
             }
             var count = _nearStrokePosList.Count;
-            // When the last checkpoint may be skipped, it is left out of the order check. Its
-            // index (if it was hit) becomes the start for the correction, otherwise the correction
-            // starts from the last checkpoint that was hit.
+            // When the last checkpoint may be skipped, it is left out of the order check, and the
+            // correction starts from the last checked checkpoint.
             if(rightLength < length)
             {
-                count--;
-                minPosIndex = _nearStrokePosList[count];
+                count = rightLength;
+                minPosIndex = _nearStrokePosList[count - 1];
             }
             // A single matched index has nothing to order against.
             if (count <= 1)          //通过了所有点，没必要判断顺序
