@@ -1041,4 +1041,46 @@ namespace Tests
             }
         }
     }
+
+    public class WritingCPenRuleTests
+    {
+        /// <summary>A drag taken up again on the pen, on the stroke's second segment, goes on from
+        /// where the pen stopped.</summary>
+        [Fact]
+        public void ADragTakenUpAgainGoesOnFromThePen()
+        {
+            Domain.Start();
+            var owner = new BaseWidget(new GameObject("WritingCombine").transform);
+            var pen = owner.AddWidget<Hotfix.ChineseCharacter.WritingCPenWidget>(
+                Object.Instantiate(GameObject.CreatePlaceholderAsset("Pen")).transform);
+            var stroke = owner.AddWidget<Hotfix.ChineseCharacter.WritingStrokeWidget>(
+                Object.Instantiate(GameObject.CreatePlaceholderAsset("Stroke")).transform);
+            pen.isAutoTipPen = false;
+            pen.SetPenParameter(new Material((Shader)null), new Material((Shader)null), new Texture2D(4, 4), null);
+            pen.SetDragCallback(null, null, (complete, fail) => { });
+            try
+            {
+                pen.Init(new[] { Vector3.zero, new Vector3(300f, 0f, 0f), new Vector3(600f, 0f, 0f) }, 600f, new[] { 0f, 0.5f, 1f }, stroke);
+                Host.Program.RunFrames(15);
+                var start = new UnityEngine.EventSystems.PointerEventData(null) { position = Vector2.zero };
+                var stop = new UnityEngine.EventSystems.PointerEventData(null) { position = new Vector2(360f, 0f), delta = new Vector2(10f, 0f) };
+                pen.OnPointerDown(start);
+                pen.PenOnBeginDrag(start);
+                pen.PenOnDrag(stop);
+                pen.PenOnEndDrag(stop);
+                pen.OnPointerUp(stop);
+                Assert.Equal(0.6f, pen.currentProgress, 3);
+
+                var again = new UnityEngine.EventSystems.PointerEventData(null) { position = new Vector2(360f, 0f) };
+                pen.OnPointerDown(again);
+                pen.PenOnBeginDrag(again);
+
+                Assert.Equal(0.6f, pen.currentProgress, 3);
+            }
+            finally
+            {
+                Object.Destroy(owner.gameObject);
+            }
+        }
+    }
 }

@@ -356,9 +356,10 @@ namespace Hotfix.ChineseCharacter
             if (_isDowning && _isCanDrag && !_isAutoWriting)
             {
               _isDraging = true;
-              // The drag anchor is the original press point, not where the drag begins.
-              // Projections are measured from where the finger first went down.
-              RectTransformUtility.ScreenPointToWorldPointInRectangle(GeneralPen.GetComponent<RectTransform>(), _pointDownPosition, eventData.pressEventCamera, out _dragStartPosition);
+              // On a fresh stroke the drag anchor is the original press point, not where the drag
+              // begins. A resumed stroke keeps the anchor of the segment it has reached.
+              if (currentProgress <= 0)
+                  RectTransformUtility.ScreenPointToWorldPointInRectangle(GeneralPen.GetComponent<RectTransform>(), _pointDownPosition, eventData.pressEventCamera, out _dragStartPosition);
               _writingStrokeWidget.SetIsFirstPoint(true);
               PenDraw();
 
@@ -417,7 +418,7 @@ namespace Hotfix.ChineseCharacter
             {
                 Log.Info(string.Format("=笔画：=={0}==PenOnEndDrag:===={1}==={2}==",_writingStrokeWidget.transform.name,currentProgress,(1 - currentProgress) * _pathLength), Color.green);
                 //笔  超过0.7 123  231
-                if (currentProgress > 0.7f || (1 - currentProgress) * _pathLength < 150)
+                if (!_isWriteFail && (currentProgress > 0.7f || (1 - currentProgress) * _pathLength < 150))
                 {
                     _isComplete = true;
                     _isCanDrag = false;
