@@ -628,12 +628,12 @@ namespace Hotfix.ChineseCharacter
             float gfPrograss = cPenWidget.currentProgress;
             // The finger starts where the child's pen stopped. With progress 0.5 it starts halfway
             // along the path.
-            _guiderPathTween.Goto(gfPrograss);
+            _guiderPathTween.Goto(gfPrograss * _guideDuration);
             GeneralFingerGuide.gameObject.SetActive(true);
             Sequence sequence = DOTween.Sequence().SetLink(GeneralFingerGuide.gameObject);
             _guiderTween = sequence.AppendInterval(0.1f).AppendCallback(() =>
             {
-                _guiderPathTween.Goto(gfPrograss, true);
+                _guiderPathTween.Goto(gfPrograss * _guideDuration, true);
             }).AppendInterval(_guideDuration * (1 - gfPrograss) + 0.3f).SetLoops(-1);
             _isShowingFinger = true;
 
