@@ -157,7 +157,7 @@ namespace Hotfix.ChineseCharacter
         {
             if (_gPenSprites.Length > 1)
             {
-                if (_randomPenIndex == null)
+                if (_randomPenIndex == null || _randomPenIndex.Count != _gPenSprites.Length)
                 {
                     _randomPenIndex = new List<int>();
                     for (var i = 0; i < _gPenSprites.Length; i++)
@@ -632,7 +632,7 @@ namespace Hotfix.ChineseCharacter
                 .SetEase(Ease.Linear).SetAutoKill(false).SetLink(GestureGuide.gameObject);
             var prograss = gPenW.currentProgress;
             // Starts the hand where the pen already is along the stroke rather than at the start.
-            _guiderPathTween.Goto(prograss);
+            _guiderPathTween.Goto(prograss * _guideDuration);
             GestureGuide.gameObject.SetActive(true);
             // Loops forever: jump back to the pen's progress, play the rest of the path, then
             // pause 0.3 s; only HideGuide stops it.
@@ -640,7 +640,7 @@ namespace Hotfix.ChineseCharacter
                 .AppendInterval(0.1f)
                 .AppendCallback(() =>
                 {
-                    _guiderPathTween.Goto(prograss, true);
+                    _guiderPathTween.Goto(prograss * _guideDuration, true);
                 }).AppendInterval(_guideDuration * (1 - prograss) + 0.3f).SetLoops(-1);
 
 
