@@ -1083,4 +1083,39 @@ namespace Tests
             }
         }
     }
+
+    public class WritingGpenRuleTests
+    {
+        /// <summary>A swipe too fast to count on a short stroke fails the stroke; it is not
+        /// written to the end and reported as done.</summary>
+        [Fact]
+        public void ATooFastSwipeOnAShortStrokeFails()
+        {
+            Domain.Start();
+            var owner = new BaseWidget(new GameObject("WritingGeneral").transform);
+            var pen = owner.AddWidget<Hotfix.ChineseCharacter.WritingGpenWidget>(
+                Object.Instantiate(GameObject.CreatePlaceholderAsset("Pen")).transform);
+            var stroke = owner.AddWidget<Hotfix.ChineseCharacter.WritingStrokeWidget>(
+                Object.Instantiate(GameObject.CreatePlaceholderAsset("Stroke")).transform);
+            var ends = new List<(bool complete, bool fail)>();
+            pen.isAutoTipPen = false;
+            pen.SetDragEndCallback((complete, fail) => ends.Add((complete, fail)));
+            try
+            {
+                pen.Init(new[] { Vector3.zero, new Vector3(80f, 0f, 0f) }, 80f, new[] { 0f, 1f }, stroke);
+                Host.Program.RunFrames(15);
+                pen.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null) { position = Vector2.zero });
+                var swipe = new UnityEngine.EventSystems.PointerEventData(null) { position = new Vector2(40f, 0f), delta = new Vector2(1500f, 0f) };
+                pen.PenOnBeginDrag(swipe);
+                pen.PenOnEndDrag(swipe);
+                Host.Program.RunFrames(60);
+
+                Assert.Equal(new[] { (false, true) }, ends);
+            }
+            finally
+            {
+                Object.Destroy(owner.gameObject);
+            }
+        }
+    }
 }

@@ -337,8 +337,9 @@ namespace Hotfix.ChineseCharacter
             if (_isDowning&&_isCanDrag && !isAutoWriting)
             {
                 _isDraging = true;
-                RectTransformUtility.ScreenPointToWorldPointInRectangle(transform.GetComponent<RectTransform>(),
-                    _pointDownPosition, eventData.pressEventCamera, out _dragStartPosition);
+                if (_pathIndex == 0)
+                    RectTransformUtility.ScreenPointToWorldPointInRectangle(transform.GetComponent<RectTransform>(),
+                        _pointDownPosition, eventData.pressEventCamera, out _dragStartPosition);
                 _writingStrokeWidget.SetIsFirstPoint(true);
                 PenDraw();
                 // Handles the begin position at once as a drag, so the first motion is not lost.
@@ -402,7 +403,7 @@ namespace Hotfix.ChineseCharacter
             if (!isAutoWriting&&_isDraging&& _dragEndCallback!=null)
             {
                 //写到70%以上或剩余很短时自动写完
-                if (currentProgress>0.7f||(1 - currentProgress) * _pathLength < 100)
+                if (!_isWriteFail && (currentProgress>0.7f||(1 - currentProgress) * _pathLength < 100))
                 {
                     _isComplete = true;
                     _isCanDrag = false;
