@@ -209,10 +209,19 @@ namespace Hotfix.ChineseCharacter
                 }
             }
 
+            //已领取的奖励列表
+            obtainedRewards = new List<string>();
+            if (ccr.ContainsKey("obtainedRewards"))
+            {
+                IList<string> rList = ccr["obtainedRewards"].AsList<string>();
+                if (rList != null)
+                {
+                    obtainedRewards.AddRange(rList);
+                }
+            }
+
             //已完成的汉字测试
             courseExams = new List<CourseExam>();
-            // obtainedRewards is never read here. After parsing it stays null until CheckData
-            // runs.
             if (ccr.ContainsKey("courseExams"))
             {
                 IList<BBJsonObject> cList = ccr["courseExams"].AsList<BBJsonObject>();
@@ -794,8 +803,8 @@ namespace Hotfix.ChineseCharacter
                 return;
             }
             IDictionary<string, BBJsonObject> ccr = jsonObject.AsDictionary();
-            // lessonID is not read from JSON, so a parsed exam keeps lessonID 0, and wordDic is
-            // never filled.
+            // wordDic is never filled.
+            this.lessonID = ccr["lessonID"].AsInt();
             this.flower = ccr["flower"].AsInt();
             if (ccr.ContainsKey("wordList"))
             {
