@@ -473,7 +473,8 @@ namespace Hotfix.ChineseCharacter.UnitTesting
         /// Runs on each ArrivePointJudge notice. It looks at most three points ahead of
         /// nextPointIndex and takes the closest one within 0.1 units of the car. If none is that
         /// close, nothing changes. Example: nextPointIndex 10, with the car 0.05 from point 11 and
-        /// 0.08 from point 12, gives foundIndex 2 and moves the index to 11.
+        /// 0.08 from point 12, gives foundIndex 2 and moves the index to 12, the point after the
+        /// one reached, which the car then drives toward.
         /// </summary>
         private void ArrivePoint()
         {
@@ -491,8 +492,8 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 if (dstDistance < 0.1f && dstDistance < leastDistance)
                 {
                     // foundIndex is offset by one so that 0 can mean "no point found". The point
-                    // that matched is therefore pointIndex + i, and that is what pointIndex +
-                    // foundIndex gives after the loop.
+                    // that matched is therefore pointIndex + i, and pointIndex + foundIndex
+                    // after the loop is the point after it.
                     foundIndex = i + 1;
                     leastDistance = dstDistance;
                 }
