@@ -54,7 +54,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             {
                 var ab = await AppCore.Res.LoadAsync<GameObject>("unittestingdriving.seg/prefab/giftbox.prefab", token);
                 // If the prefab fails to load, _isShow stays true and the widget stays null, so
-                // later Show calls return early until Hide clears the flag at its null check.
+                // later Show calls return early until Hide clears the flag.
                 if (ab.Result == null) return;
                 _giftBoxWidget = _holder.AddWidget<GiftBoxWidget>(UnityEngine.Object.Instantiate(ab.Result, _groupGo.transform).transform);
             }
@@ -65,15 +65,6 @@ namespace Hotfix.ChineseCharacter.UnitTesting
 
         public void Hide(bool isNeedOpen)
         {
-            if (_giftBoxWidget == null)
-            {
-                _isShow = false;
-                _tokenRing?.Dispose();
-                _tokenRing = TokenRing.Create();
-                return;
-            }
-
-            // Both checks are needed: a group can be shown while its widget is still loading.
             if (!_isShow)
             {
                 return;
@@ -82,6 +73,12 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             _isShow = false;
             _tokenRing?.Dispose();
             _tokenRing = TokenRing.Create();
+            // A group can be shown while its widget is still loading; the new ring cancels that load.
+            if (_giftBoxWidget == null)
+            {
+                return;
+            }
+
             var token = _tokenRing.GetToken("Hide", true);
             if (isNeedOpen)
             {
