@@ -60,6 +60,18 @@ namespace Tests
             Assert.Same(sheet.Get("人"), sheet.Get(1));
         }
 
+        /// <summary>A sheet whose first column holds a number and then a word: the word's row is
+        /// numbered by its place, 1, which the number already holds.</summary>
+        [Fact]
+        public void ASheetMixingNumberAndWordKeysLoadsEveryRow()
+        {
+            var sheet = new Sheet<TransitionalWordData>();
+            sheet.Append(SheetBytes(2, new[] { "1", "3" }, new[] { "人", "2" }));
+
+            Assert.Equal(3, sheet.Get(1).Lesson);
+            Assert.Equal(2, sheet.Get("人").Lesson);
+        }
+
         [Fact]
         public void ARowOfAnotherWidthIsNotBuilt()
         {
@@ -584,31 +596,6 @@ namespace Tests
 
             Assert.True(secondToken.IsCancellationRequested);
             Assert.False(thirdToken.IsCancellationRequested);
-        }
-    }
-
-    public class MixedKeySheetRuleTests
-    {
-        /// <summary>A sheet whose first column holds a number and then a word: the word's row is
-        /// numbered by its place, 1, which the number already holds.</summary>
-        [Fact]
-        public void ASheetMixingNumberAndWordKeysLoadsEveryRow()
-        {
-            var bytes = new List<byte>();
-            bytes.AddRange(System.BitConverter.GetBytes(2));
-            bytes.AddRange(System.BitConverter.GetBytes(2));
-            foreach (var cell in new[] { "1", "3", "人", "2" })
-            {
-                var text = Encoding.UTF8.GetBytes(cell);
-                bytes.AddRange(System.BitConverter.GetBytes((ushort)text.Length));
-                bytes.AddRange(text);
-            }
-            var sheet = new Sheet<TransitionalWordData>();
-
-            sheet.Append(bytes.ToArray());
-
-            Assert.Equal(3, sheet.Get(1).Lesson);
-            Assert.Equal(2, sheet.Get("人").Lesson);
         }
     }
 
