@@ -36,10 +36,10 @@ namespace Hotfix.ChineseCharacter.Homeland {
             _price = price;
             _isHolidayTool = isHolidayTool;
 
+            // Child 2 is the draggable food model; child 0 holds the price display used by
+            // SetToolPriceIsShow and the cost effect.
+            _dragTrans = transform.GetChild(2);
             if (getType == ToolGetType.小红花解锁) {
-                // Child 2 is the draggable food model; child 0 holds the price display used by
-                // SetToolPriceIsShow and the cost effect.
-                _dragTrans = transform.GetChild(2);
                 _dragTrans.localScale = Vector3.zero;
                 _dragTrans.DOScale(1f, 0.125f).SetEase(Ease.OutBack).SetLink(_dragTrans.gameObject);
                 Transform target = _priceTextPoint.transform.GetChild(0).GetChild(0);
@@ -53,13 +53,11 @@ namespace Hotfix.ChineseCharacter.Homeland {
             }
             else {
                 if (isLock) {
-                    // A locked non-flower tool is hidden; _dragTrans is still assigned because its
-                    // localPosition is read further down.
-                    _dragTrans = transform.GetChild(2);
+                    // A locked non-flower tool is hidden; its _dragTrans localPosition is still
+                    // read further down.
                     gameObject.SetActive(false);
                 }
                 else {
-                    _dragTrans = transform.GetChild(2);
                     if (isNew) {
                         _dragTrans.gameObject.SetActive(false);
                         _dragTrans.localScale = Vector3.one;

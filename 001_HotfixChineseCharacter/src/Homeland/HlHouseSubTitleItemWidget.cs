@@ -35,16 +35,12 @@ namespace Hotfix.ChineseCharacter.Homeland
             _tmpText.text = toolShowName;
             // Widens the background by 0.2 x-scale per character past four; a six-character name
             // adds 0.4. The growth starts from the base scale each call, so reuse does not stack it.
+            Vector3 t = new Vector3(2.1f,0.85f,0.85f);
             if (toolShowName.Length > 4)
             {
-                Vector3 t = new Vector3(2.1f,0.85f,0.85f);
                 t.x += (toolShowName.Length - 4) * 0.2f;
-                _bgTf.localScale = t;
             }
-            else
-            {
-                _bgTf.localScale = new Vector3(2.1f,0.85f,0.85f);
-            }
+            _bgTf.localScale = t;
             var t2 = Vector3.one * 0.5f;
             // Flips the text and the target scale on y together; an unrotated call sets the text
             // back to positive y.

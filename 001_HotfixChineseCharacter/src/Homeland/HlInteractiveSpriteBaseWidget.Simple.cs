@@ -855,13 +855,13 @@ namespace Hotfix.ChineseCharacter.Homeland
             if (IsDisposed)
                 return;
 
-            if (_tempClipTransition == null || !_spriteAnimaDic.TryGetValue(SpriteAnimationType.训练_跳舞1, out AnimationClip danceClip) || _tempClipTransition.Clip != danceClip)
-            {
-                if (!_spriteAnimaDic.ContainsKey(SpriteAnimationType.训练_跳舞1))
-                    return;
+            if (!_spriteAnimaDic.TryGetValue(SpriteAnimationType.训练_跳舞1, out AnimationClip danceClip))
+                return;
 
+            if (_tempClipTransition == null || _tempClipTransition.Clip != danceClip)
+            {
                 _tempClipTransition = new ClipTransition();
-                _tempClipTransition.Clip = _spriteAnimaDic[SpriteAnimationType.训练_跳舞1];
+                _tempClipTransition.Clip = danceClip;
                 // At 99% of the clip it restarts from 0, which loops it without relying on the
                 // clip's own wrap mode.
                 _tempClipTransition.Events.Add(0.99f, () =>

@@ -45,9 +45,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 .OnComplete(() =>
                 {
                     action?.Invoke();
-                })
-                .SetEase(Ease.Linear)
-                .SetLink(gameObject);
+                });
         }
 
         /// <summary>

@@ -778,25 +778,20 @@ namespace Hotfix.ChineseCharacter.Homeland
         /// <param name="bbqAreaType"></param>
         private int DeleteFiveData(BbqAreaType bbqAreaType)
         {
-            int count = 1;
+            int count = 5;
             Log.Info($"DeleteFiveData bbqAreaType:{bbqAreaType}");
             // When the bottom of the given lane is the big fish it is removed; otherwise every
             // item on the bottom level is removed. Either way all lanes fall by one.
             if (_cookFoodDic[bbqAreaType][0].FoodData.bbqType == BbqType.公园_烧烤区_超大鱼)
             {
-                count = 5;
-
                 _gameProxy.HlRemoveBbqFoodDatas(_cookFoodDic[bbqAreaType][0].FoodData);
                 _cookFoodDic[bbqAreaType][0].Dispose(true);
                 _cookFoodDic[bbqAreaType][0] = null;
 
                 RemoveTargetFoodDic(bbqAreaType, 0, count);
-
-                SetFall(bbqAreaType, 0, count);
             }
             else
             {
-                count = 5;
                 for (BbqAreaType areaType = BbqAreaType.节点1; areaType <= BbqAreaType.节点5; areaType++)
                 {
                     if (_cookFoodDic[areaType][0] != null)
@@ -806,11 +801,9 @@ namespace Hotfix.ChineseCharacter.Homeland
                         _cookFoodDic[areaType][0] = null;
                     }
                 }
-
-                SetFall(bbqAreaType, 0, count);
             }
 
-
+            SetFall(bbqAreaType, 0, count);
             return _cookFoodDic[bbqAreaType].Length - 1;
         }
         #endregion

@@ -40,7 +40,8 @@ namespace Hotfix.ChineseCharacter.Homeland
         }
         public override float FlyToPos()
         {
-            Transform targetTf = null;
+            // If no slot is free, the item goes to RubbishPutPos itself.
+            Transform targetTf = _rubbishPutPos;
             //显示到垃圾桶内
             for (int i = 0; i < _rubbishPutPos.childCount; i++)
             {
@@ -55,11 +56,6 @@ namespace Hotfix.ChineseCharacter.Homeland
             float dura = Vector3.Distance(transform.localPosition, Vector3.zero) / 3.5f;
             dura = Mathf.Clamp(dura, 0.2f, 0.6f);
 
-            // If no slot is free, the item goes to RubbishPutPos itself.
-            if (targetTf == null)
-            {
-                targetTf = _rubbishPutPos;
-            }
             transform.SetParent(targetTf);
             transform.localEulerAngles = Vector3.zero;
             transform.DOScale(Vector3.one, dura).SetLink(this.gameObject);

@@ -550,7 +550,6 @@ namespace Hotfix.ChineseCharacter.Homeland
 
             // Each prefab is loaded and instantiated under the matching child of AreaAll, at
             // indexes 0 to 4. The child order under AreaAll must follow 厨房, 客厅, 卫生间, 卧室, 花园.
-            _areaWidgets = new Dictionary<HouseAreaType, HlHouseAreaBaseWidget>();
             var kitchenRes = await AppCore.Res.LoadAsync<GameObject>("homelandspritehouse.seg/prefab/模块/厨房.prefab", Token);
             if (Destroyed) return;
             _areaWidgets.Add(HouseAreaType.厨房, AddWidget<HlHouseKitchenWidget>(GameObject
