@@ -109,7 +109,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                 PlayBridgeResumAnim();
                 return;
             }
-            thinkBox?.DoFlyToTarget(card, () =>
+            thinkBox.DoFlyToTarget(card, () =>
             {
                 PlayBridgeResumAnim();
             });

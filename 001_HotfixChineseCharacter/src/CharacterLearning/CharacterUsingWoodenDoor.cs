@@ -114,7 +114,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
                 PlayOpenDoorAnim();
                 return;
             }
-            thinkBox?.DoFlyToTarget(card, () =>
+            thinkBox.DoFlyToTarget(card, () =>
             {
               PlayOpenDoorAnim();
               

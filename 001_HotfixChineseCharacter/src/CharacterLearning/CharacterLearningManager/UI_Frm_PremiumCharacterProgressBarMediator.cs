@@ -132,7 +132,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.CharacterLearningManager
                 return;
             }
 
-            if (!Destroyed && res.IsLoaded)
+            if (res.IsLoaded)
             {
                 _items = new PremiumCharacterProgressItemWidget[_length];
 

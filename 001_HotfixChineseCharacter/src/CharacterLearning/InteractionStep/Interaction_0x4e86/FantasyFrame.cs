@@ -132,8 +132,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         public void Hide()
         {
-            // DOKill(true) ends the grow or pulse at its final state first, so the shrink does not
-            // fight a tween that is still running.
+            // DOKill(true) completes the grow, whose OnComplete starts the pulse; the second DOKill
+            // kills that pulse, so the shrink does not fight a tween that is still running.
             FantasyFrameTrans.DOKill(true);
             FantasyFrameTrans.DOKill();
             FantasyFrameTrans.DOScale(0, 0.3f).SetLink(FantasyFrameTrans.gameObject);

@@ -208,10 +208,6 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     boyHideList[0].StopHint();
                 }
             }
-            if (boyHideList[0].isBoyBeenFound)
-            {
-                boyHideList[0].StopHint();
-            }
         }
 
         void StopHint()

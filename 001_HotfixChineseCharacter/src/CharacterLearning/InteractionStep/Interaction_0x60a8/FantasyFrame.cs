@@ -115,8 +115,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         public void Hide()
         {
-            // Completing and killing the running tweens first stops the endless pulse from
-            // fighting the shrink.
+            // DOKill(true) completes the grow, whose OnComplete starts the pulse; the second DOKill
+            // kills that pulse, so the endless pulse does not fight the shrink.
             FantasyFrameTrans.DOKill(true);
             FantasyFrameTrans.DOKill();
             FantasyFrameTrans.DOScale(0, 0.3f).SetLink(gameObject);

@@ -34,7 +34,6 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public bool isNeedGuide = true;
         private CoroutineID _currentCor;
         private Action _finishCallback;
-        private int _pullCount;
         private int _dropCount;
         private Camera _cam;
         private bool _isGuideToBinOnce;
@@ -177,9 +176,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         private void OnPullOutATooth(ToothItem tooth)
         {
-            // The step counts pulls, and DropInBin compares its count of finished drops with the
-            // list length, so every tooth must be pulled exactly once for the step to finish.
-            _pullCount++;
+            // DropInBin compares its count of finished drops with the list length, so every tooth
+            // must be pulled exactly once for the step to finish.
             if (AppCore.Facade.GetProxy<InteractionStepProxy>("InteractionStepProxy")
                 .CheckIsReuseInteraction(character))
             {

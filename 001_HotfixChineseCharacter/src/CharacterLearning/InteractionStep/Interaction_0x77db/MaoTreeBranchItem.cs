@@ -28,7 +28,6 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         Camera _sceneCamera;
         int _index;
 
-        ITimeHandler _timeHandler;
         bool _isTV;
 
         bool _isBindTVButton;
@@ -71,9 +70,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             _cutTreeBranch = maoCutTreeBranch;
             AppCore.Facade.SendNotification("scenecameracmds_move_to_point", CutCamPos, time);
-            // DownEvent cancels this handle only once input is enabled, so a touch during the
-            // camera move leaves the delayed enabling pending.
-            _timeHandler = ChineseCharacterUtility.Invoke(RefSObject, () =>
+            // Nothing cancels this delayed enabling, so a touch during the camera move does not
+            // stop input from being armed.
+            ChineseCharacterUtility.Invoke(RefSObject, () =>
             {
                 currentDragEvent3D.enabled = true;
                 BindTVButton();
@@ -84,10 +83,6 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             if (_cutTreeBranch != null && dragEvent3D.name.Contains("CutQuad"))
             {
-                if (currentDragEvent3D.enabled)
-                {
-                    ChineseCharacterUtility.CancelInvoke(_timeHandler);
-                }
                 // The press position is the start point that UpEvent measures the swipe against.
                 _lastPos = dragEvent3D.PointerEventData.position;
                 _cutTreeBranch.SetCutEF(dragEvent3D.PointerEventData.position);
