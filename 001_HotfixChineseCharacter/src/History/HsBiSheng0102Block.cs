@@ -98,17 +98,15 @@ namespace Hotfix.ChineseCharacter.History
                 var transition = _nextMatNumber;
                 DOTween.To(() => transition, (x) =>
                     {
-                        transition = x;
                         _materialBlock.SetFloat("_Transitions", x);
                     }, _nextMatNumber + _matChangeFactor, 0.5f)
                     .SetLink(_view.GamePrefab.gameObject)
                     .OnUpdate(() =>
                     {
-                        // The setter keeps the tweened value, and this loop writes it into the
-                        // block before applying it to each fish.
+                        // The setter has just written the tweened value into the block, and this
+                        // loop applies the block to each fish.
                         for (var i = 0; i < _fishs.Length; i++)
                         {
-                            _materialBlock.SetFloat("_Transitions", transition);
                             _fishs[i].SetPropertyBlock(_materialBlock);
                         }
                     });

@@ -103,13 +103,10 @@ namespace Hotfix.ChineseCharacter.History
                 // The setter writes into the shared block, and OnUpdate then pushes that block to
                 // every fish renderer.
                 var transition = _nextMatNumber;
-                DOTween.To(() => transition, x => { transition = x; _materialBlock.SetFloat("_Transitions", x); }, _nextMatNumber + _matChangeFactor, 0.5f).SetLink(_view.GamePrefab.gameObject).OnUpdate(() =>
+                DOTween.To(() => transition, x => _materialBlock.SetFloat("_Transitions", x), _nextMatNumber + _matChangeFactor, 0.5f).SetLink(_view.GamePrefab.gameObject).OnUpdate(() =>
                 {
                     for (int i = 0; i < _fishs.Length; i++)
                     {
-                        // Uses the current tweened value, not the already advanced
-                        // _nextMatNumber.
-                        _materialBlock.SetFloat("_Transitions", transition);
                         _fishs[i].SetPropertyBlock(_materialBlock);
                     }
                 });

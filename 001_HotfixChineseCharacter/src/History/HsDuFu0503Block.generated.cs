@@ -43,8 +43,8 @@ public class HsDuFu0503Block : HsGameBaseBlock
             return;
         }
 
-        // When the prefab fails to load, _combat stays null, and InitGameData and the answer
-        // handlers would dereference it.
+        // When the prefab fails to load, _combat stays null; InitGameData then places nothing,
+        // but the answer handlers would dereference it.
         if (prefabRequest != null && prefabRequest.Result != null)
         {
             var obj = UnityEngine.Object.Instantiate(prefabRequest.Result, _view.GamePrefab.transform);

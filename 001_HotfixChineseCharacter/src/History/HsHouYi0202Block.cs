@@ -46,8 +46,8 @@ namespace Hotfix.ChineseCharacter.History
             if (this.Destroyed) {
                 return;
             }
-            // If loading fails, _combat stays null and InitGameData and the answer handlers will
-            // throw on it.
+            // If loading fails, _combat stays null; InitGameData then places nothing, but the
+            // answer handlers will throw on it.
             if (combatRes != null && combatRes.Result != null) {
                 GameObject combatInst = UnityEngine.Object.Instantiate(
                     combatRes.Result,

@@ -36,8 +36,8 @@ namespace Hotfix.ChineseCharacter.History
             {
                 return;
             }
-            // When the load fails, _combat stays null and InitGameData would throw on
-            // _combat.EndPoints.
+            // When the load fails, _combat stays null; InitGameData then places nothing, but the
+            // answer handlers use _combat without a null check.
             if (res != null && res.Result != null)
             {
                 GameObject sceneMB = UnityEngine.Object.Instantiate(res.Result, _view.GamePrefab.transform);

@@ -55,8 +55,8 @@ namespace Hotfix.ChineseCharacter.History
                 // 设置武器特效
                 _combat.SetAttackEffects("historystory.seg/effect/石头攻击特效/石头攻击特效.prefab");
             }
-            // If the combat prefab failed to load, _combat stays null and InitGameData will throw
-            // on EndPoints.
+            // If the combat prefab failed to load, _combat stays null; InitGameData then places
+            // nothing, but the answer handlers use _combat without a null check.
             await base.Load();
         }
         protected override void AddItemWidget(int index, Transform tran)

@@ -126,19 +126,12 @@ namespace Hotfix.ChineseCharacter.History
                             .SetDelay(0.4f)
                             .SetEase(Ease.InOutQuad)
                             .SetLink(_characterAni.gameObject); //追
-                        // This call reaches OnAnswerRight of the base class through a private
-                        // helper, since a lambda inside an override binding a non-virtual base
-                        // call is not used here; the callback does not re-enter this override.
-                        // Change with care.
-                        _sceneWidget.backgroundAutoMoveCtrl.OnSpeed(()=> SlowDown(_chaseDistance, _backTime, () => BaseAnswerRight(item)), 2f);
+                        // This callback calls OnAnswerRight of the base class, so it does not
+                        // re-enter this override. Change with care.
+                        _sceneWidget.backgroundAutoMoveCtrl.OnSpeed(()=> SlowDown(_chaseDistance, _backTime, () => base.OnAnswerRight(item)), 2f);
                     }
                 }, 0.5f);
             }).SetLink(effectObj);
-        }
-
-        private void BaseAnswerRight(HsGameItemBaseWidget item)
-        {
-            base.OnAnswerRight(item);
         }
 
         protected override void OnAnswerWrong(HsGameItemBaseWidget item)

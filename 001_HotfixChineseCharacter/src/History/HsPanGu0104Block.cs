@@ -119,9 +119,9 @@ namespace Hotfix.ChineseCharacter.History
 
         private IEnumerator ApplyMedicine(HsPanGu0104ItemWidget item)
         {
-            // 重置创伤面材质
-            SetWoundMaterial();
             var healCount = Mathf.Min(RoundCount < _maxNum ? _cotton.Count : 1, _woundList.Count);
+            // 重置创伤面材质
+            SetWoundMaterial(healCount);
 
             // 重置棉花的初始位置和缩放
             for (var i = 0; i < healCount; i++)
@@ -214,13 +214,13 @@ namespace Hotfix.ChineseCharacter.History
         }
 
         /// <summary>
-        ///  重置伤口和药汁的材质
+        ///  重置前 count 个伤口和药汁的材质
         /// </summary>
-        private void SetWoundMaterial()
+        private void SetWoundMaterial(int count)
         {
             _redMaterial.SetColor("_Color", _oriWoundColor);
             _greenMaterial.SetColor("_Color", _oriMedicineColor);
-            for (var i = 0; i < Mathf.Min(RoundCount < _maxNum ? _cotton.Count : 1, _woundList.Count); i++)
+            for (var i = 0; i < count; i++)
             {
                 // 重置伤口大部分为伤口红色材质（下层活动材料）
                 _woundList[i].woundMesh.material = _redMaterial;

@@ -37,8 +37,8 @@ namespace Hotfix.ChineseCharacter.History
                 return;
             }
             
-            // If the prefab is missing, _combat stays null, and InitGameData and the answer
-            // handlers dereference it.
+            // If the prefab is missing, _combat stays null; InitGameData then places nothing,
+            // but the answer handlers dereference it.
             if (res != null && res.Result != null)
             {
                 GameObject createObj = Object.Instantiate(res.Result, _view.GamePrefab.transform);

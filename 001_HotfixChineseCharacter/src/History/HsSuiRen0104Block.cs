@@ -97,13 +97,12 @@ namespace Hotfix.ChineseCharacter.History
             // Delayed 1.3 s so the cooking starts after the 1 s flight has landed.
             AddTimeOut(() =>
             {
-                // The setter keeps the tweened value; OnUpdate pushes it to every fish.
+                // The setter writes the tweened value into the block; OnUpdate pushes it to every fish.
                 var transition = _nextMatNumber;
-                DOTween.To(() => transition, x => { transition = x; _materialBlock.SetFloat("_Transitions", x); }, _nextMatNumber + _matChangeFactor, 0.5f).SetLink(_view.GamePrefab.gameObject).OnUpdate(() =>
+                DOTween.To(() => transition, x => _materialBlock.SetFloat("_Transitions", x), _nextMatNumber + _matChangeFactor, 0.5f).SetLink(_view.GamePrefab.gameObject).OnUpdate(() =>
                 {
                     for (int i = 0; i < _fishs.Length; i++)
                     {
-                        _materialBlock.SetFloat("_Transitions", transition);
                         _fishs[i].SetPropertyBlock(_materialBlock);
                     }
                 });

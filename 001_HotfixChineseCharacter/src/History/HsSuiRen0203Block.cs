@@ -45,7 +45,8 @@ namespace Hotfix.ChineseCharacter.History
                     _combat.transform.localPosition = new Vector3(1.08f, -0.41f, 2.26f);
                     _combat.transform.localEulerAngles = new Vector3(0, 180, 0);
                     _combat.transform.localScale = Vector3.one * 1.5f;
-                    // If the prefab fails to load, _combat stays null and InitGameData will throw.
+                    // If the prefab fails to load, _combat stays null; InitGameData then places
+                    // nothing, but the answer handlers use _combat without a null check.
                     _combat.SetAttackEffects(null);
                 }
 

@@ -47,8 +47,9 @@ namespace Hotfix.ChineseCharacter.History
             var com=await AppCore.Res.LoadAsync<GameObject>("historystory.seg/prefab/combat.prefab", Token);
             // The block may be destroyed while the prefab loads, so nothing is created after that.
             if(Destroyed) return;
-            // If the prefab fails to load, _combat stays null. InitGameData reads
-            // _combat.EndPoints, so the combat rig is required.
+            // If the prefab fails to load, _combat stays null; InitGameData then places nothing,
+            // but the answer handlers use _combat without a null check, so the combat rig is
+            // required.
             if (com is not null&& com.Result != null)
             {
                 var prefab = com.Result;

@@ -34,8 +34,8 @@ namespace Hotfix.ChineseCharacter.History
             {
                 return;
             }
-            // If the prefab fails to load, _combat stays null and InitGameData would then throw
-            // when reading its end points.
+            // If the prefab fails to load, _combat stays null; InitGameData then places nothing,
+            // but the answer handlers use _combat without a null check.
             if (block != null && block.Result != null)
             {
                 var go = Object.Instantiate(block.Result, _view.GamePrefab.transform);

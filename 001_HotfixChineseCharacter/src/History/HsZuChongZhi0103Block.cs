@@ -110,13 +110,12 @@ namespace Hotfix.ChineseCharacter.History
             AddTimeOut(() =>
             {
                 // The tween writes the value into the property block, and the OnUpdate loop applies
-                // the tweened value to every fish.
+                // the block to every fish.
                 var transition = _nextMatNumber;
-                DOTween.To(() => transition, x => { transition = x; _materialBlock.SetFloat("_Transitions", x); }, _nextMatNumber + _matChangeFactor, 0.5f).SetLink(_view.GamePrefab.gameObject).OnUpdate(() =>
+                DOTween.To(() => transition, x => _materialBlock.SetFloat("_Transitions", x), _nextMatNumber + _matChangeFactor, 0.5f).SetLink(_view.GamePrefab.gameObject).OnUpdate(() =>
                 {
                     for (int i = 0; i < _fishs.Length; i++)
                     {
-                        _materialBlock.SetFloat("_Transitions", transition);
                         _fishs[i].SetPropertyBlock(_materialBlock);
                     }
                 });

@@ -186,6 +186,8 @@ namespace Hotfix.VehicleWorld
             }
 
             //生成金币 和 障碍物+金币
+            // Only the gold is made here; an obstacle with gold is spawned by the obstacle notice
+            // below.
             if (posData.posName.Contains("Q"))
             {
                 //只有金币
@@ -206,13 +208,6 @@ namespace Hotfix.VehicleWorld
                         AppCore.Facade.SendNotification("mapgoldinstancecmds_show", gameObject.name,
                             posData.goldShowType);
                     }
-                }
-                //既生成障碍物又生成金币
-                else
-                {
-                    AppCore.Facade.SendNotification("mapobstacleinstancecmds_spawn_map_obstacle",
-                        this, posData);
-                    return;
                 }
             }
 

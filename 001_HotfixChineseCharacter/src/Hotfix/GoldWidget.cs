@@ -140,23 +140,13 @@ namespace Hotfix.VehicleWorld
                         .SetEase(Ease.InSine).OnComplete(() => { _box.enabled = true; });
                     _goldTran.DOScale(_scaleValue, 0.3f);
                     // Alpha starts at 1 again, as a coin taken mid-fade keeps its last alpha.
-                    _goldMatBlock.SetFloat("_Alpha", 1f);
-                    _goldMeshRenderer.SetPropertyBlock(_goldMatBlock);
+                    SetGoldAlpha(1f);
                     // Waits 1.2 s, then fades alpha 1→0.3→1 over 2 s, five times (about 11.2 s in
                     // all) before disappearing on its own.
                     var sq = DOTween.Sequence();
                     sq.AppendInterval(1.2f)
-                        .Append(DOVirtual.Float(1, 0.3f, 1f,
-                            value =>
-                            {
-                                _goldMatBlock.SetFloat("_Alpha", value);
-                                _goldMeshRenderer.SetPropertyBlock(_goldMatBlock);
-                            }))
-                        .Append(DOVirtual.Float(0.3f, 1, 1f, value =>
-                        {
-                            _goldMatBlock.SetFloat("_Alpha", value);
-                            _goldMeshRenderer.SetPropertyBlock(_goldMatBlock);
-                        })).SetLoops(5).OnComplete(GoldDis);
+                        .Append(DOVirtual.Float(1, 0.3f, 1f, SetGoldAlpha))
+                        .Append(DOVirtual.Float(0.3f, 1, 1f, SetGoldAlpha)).SetLoops(5).OnComplete(GoldDis);
                     _autoDisT = sq;
                     break;
                 case MapItemProxy.GoldShowType.依次冒:
@@ -284,6 +274,15 @@ namespace Hotfix.VehicleWorld
                 .SetEase(Ease.Linear).SetLoops(-1);
             // The looping spin tween is tracked so GoldDis can kill it.
             _tList.Add(_rotateT);
+        }
+
+        /// <summary>
+        /// Sets the coin's alpha in the block and applies the block to the renderer.
+        /// </summary>
+        private void SetGoldAlpha(float value)
+        {
+            _goldMatBlock.SetFloat("_Alpha", value);
+            _goldMeshRenderer.SetPropertyBlock(_goldMatBlock);
         }
 
         protected GoldWidget(Transform transform) : base(transform)

@@ -690,7 +690,7 @@ namespace Hotfix.VehicleWorld
             
                 if (expetPosList.Count == 0)
                 {
-                    expetPosList = new List<string>(canGeneratePosList);
+                    expetPosList = canGeneratePosList;
                 }
                 //随机一个位置
                 var pos = expetPosList[UnityEngine.Random.Range(0, expetPosList.Count)];

@@ -70,45 +70,34 @@ namespace Hotfix
                     }
                     break;
                 case "threedimensionalaudiosourcecmds_play_audio_source":
-                    if (_audioSourceList != null && _audioSourceList.Count > 0)
-                    {
-                        for (int i = 0; i < _audioSourceList.Count; i++)
-                        {
-                            // Sources destroyed without a delete notice are removed here, as in
-                            // the stop branch.
-                            if (null != _audioSourceList[i])
-                            {
-                                _audioSourceList[i].enabled = true;
-                            }
-                            else
-                            {
-                                _audioSourceList.RemoveAt(i);
-                                i--;
-                            }
-                        }
-                    }
+                    SetSourcesEnabled(true);
                     break;
                 case "threedimensionalaudiosourcecmds_stop_audio_source":
-                    if (_audioSourceList != null && _audioSourceList.Count > 0)
-                    {
-                        for (int i = 0; i < _audioSourceList.Count; i++)
-                        {
-                            // Unity's null check is true for destroyed components, so sources
-                            // destroyed without a delete notice are removed here.
-                            if (null != _audioSourceList[i])
-                            {
-                                _audioSourceList[i].enabled = false;
-                            }
-                            else
-                            {
-                                _audioSourceList.RemoveAt(i);
-                                // Step back after removal so the element shifted into slot i is
-                                // still visited.
-                                i--;
-                            }
-                        }
-                    }
+                    SetSourcesEnabled(false);
                     break;
+            }
+        }
+
+        private void SetSourcesEnabled(bool enabled)
+        {
+            if (_audioSourceList != null && _audioSourceList.Count > 0)
+            {
+                for (int i = 0; i < _audioSourceList.Count; i++)
+                {
+                    // Unity's null check is true for destroyed components, so sources
+                    // destroyed without a delete notice are removed here.
+                    if (null != _audioSourceList[i])
+                    {
+                        _audioSourceList[i].enabled = enabled;
+                    }
+                    else
+                    {
+                        _audioSourceList.RemoveAt(i);
+                        // Step back after removal so the element shifted into slot i is
+                        // still visited.
+                        i--;
+                    }
+                }
             }
         }
 

@@ -177,11 +177,7 @@ namespace Hotfix.VehicleWorld
                             // Needs _view from OnRegistered, so this notice must arrive after
                             // registration.
                             InitBlock();
-                            // The tunnel widget sits on the first child of the tunnel root.
-                            _tunnelWidget = AddWidget<TunnelWidget>(_tunnel.GetChild(0));
-                            _car2DWidget = _tunnelWidget.Car2DWidget;
-                            _car2D = _tunnelWidget.Car2D;
-                            _pathVecs = _tunnelWidget.Paths;
+                            AddTunnelWidget();
                         }
                     }
                     break;
@@ -212,6 +208,18 @@ namespace Hotfix.VehicleWorld
                 FadeOptions = new FadeOptions(0.1f, 0.6f, 1f)
             };
             _isCarMoving = false;
+        }
+
+        /// <summary>
+        /// Creates the tunnel widget and takes the 2D car and the path from it.
+        /// </summary>
+        private void AddTunnelWidget()
+        {
+            // The tunnel widget sits on the first child of the tunnel root.
+            _tunnelWidget = AddWidget<TunnelWidget>(_tunnel.GetChild(0));
+            _car2DWidget = _tunnelWidget.Car2DWidget;
+            _car2D = _tunnelWidget.Car2D;
+            _pathVecs = _tunnelWidget.Paths;
         }
 
         protected override void OnRemoved()
@@ -309,10 +317,7 @@ namespace Hotfix.VehicleWorld
                             // The widget is removed here and created again on the same tunnel
                             // so the next visit uses a live widget.
                             RemoveWidget(_tunnelWidget);
-                            _tunnelWidget = AddWidget<TunnelWidget>(_tunnel.GetChild(0));
-                            _car2DWidget = _tunnelWidget.Car2DWidget;
-                            _car2D = _tunnelWidget.Car2D;
-                            _pathVecs = _tunnelWidget.Paths;
+                            AddTunnelWidget();
                         });
                     }).SetDelay(0.15f);
                 }
