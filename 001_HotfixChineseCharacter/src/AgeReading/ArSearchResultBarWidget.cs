@@ -152,8 +152,6 @@ namespace Hotfix.ChineseCharacter.AgeReading
         /// </summary>
         public async void LoadBarState(string keyWord)
         {
-            ReadHistoryData[] chineseObjects =_chineseDataLists.ToArray();
-
             PlayModuleType[] types;
             int[] randomIndexs;
 
@@ -186,7 +184,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
             }
             else if ((_mediaServerResults == null || _mediaServerResults.CheckHasValue() == false) &&
                      (_audioServerResults == null || _audioServerResults.CheckHasValue() == false) &&
-                     chineseObjects.Length >0)
+                     _chineseDataLists.Count >0)
             {
                 types = new[] { PlayModuleType.历史故事 };
                 
@@ -199,7 +197,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
                 Log.Info("ar_main_panel_searchResult_bar：未知状态");
                 return;
             }
-            chineseObjects = _chineseDataLists.ToArray();
+            ReadHistoryData[] chineseObjects = _chineseDataLists.ToArray();
             await UniTask.NextFrame();
             for (int i = 0; _mediaServerResults != null && i < _mediaServerResults.mediaList.Count; i++)
             {

@@ -324,13 +324,13 @@ namespace Hotfix.ChineseCharacter.OpenGift
             yield return Coro.Wait(.15f);
             // The routine removes its own handle once it ends, so OnDispose does not remove it
             // again.
-            if (serial == _attackSerial && _getAttackCor != null)
-            {
-                ChineseCharacterUtility.RemoveCor(_getAttackCor);
-            }
-
             if (serial == _attackSerial)
             {
+                if (_getAttackCor != null)
+                {
+                    ChineseCharacterUtility.RemoveCor(_getAttackCor);
+                }
+
                 _getAttackCor = null;
             }
         }

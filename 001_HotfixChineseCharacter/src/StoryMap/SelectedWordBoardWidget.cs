@@ -40,8 +40,8 @@ namespace Hotfix.ChineseCharacter.StoryMap
             if (_lastTransform != parent.GetInstanceID())
             {
                 _lastTransform = parent.GetInstanceID();
-                // Key 10000 sits outside the 11..16 and 21..26 ranges used by word boards, so the
-                // boss board is cached separately.
+                // Key 10000 sits outside the keys used by word boards (11..16, 21..26, 112 and 122),
+                // so the boss board is cached separately.
                 var key = 10000;
                 if (!_wordBoards.ContainsKey(key))
                 {
@@ -77,11 +77,13 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 // pre-test part is finished; the result is passed to the callback.
                 var isCurrent = lesson == _commonDataProxy.CurrentLessonId &&
                                 _gameProxy.CheckIsFinishedBeforeTesting(lesson);
+                // The 2-word boards of the A/B variant are cached 100 keys above the others.
+                var variant = config.Words.Length == 2 && IsABtest() ? 100 : 0;
                 if (isCurrent)
                 {
                     // Cache key encodes state and word count, e.g. a current 4-word lesson uses 24
                     // and an unlocked one 14, so each prefab variant is loaded once and reused.
-                    key = 20 + config.Words.Length + (config.Words.Length == 2 && IsABtest() ? 100 : 0);
+                    key = 20 + config.Words.Length + variant;
                     if (!_wordBoards.ContainsKey(key))
                     {
                         // Only counts 1 to 6 have a current prefab; any other count leaves resPath
@@ -91,7 +93,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 }
                 else
                 {
-                    key = 10 + config.Words.Length + (config.Words.Length == 2 && IsABtest() ? 100 : 0);
+                    key = 10 + config.Words.Length + variant;
                     if (!_wordBoards.ContainsKey(key))
                     {
                         // Unlocked boards cover 2 to 6 words; there is no case for 1, so a

@@ -967,12 +967,7 @@ namespace Hotfix.ChineseCharacter.StudyWindow
         /// <returns></returns>
         private IEnumerator BeginPlay()
         {
-            // Guard against a second prepare event starting playback twice. CloseAnimation clears
-            // it.
-            if (_isBeginPlay)
-            {
-                yield break;
-            }
+            // Set until CloseAnimation, so OnPlayerPrepared ignores a second prepare event.
             _isBeginPlay = true;
             OnSetupTexture(_wordTexture);
             //视频时长

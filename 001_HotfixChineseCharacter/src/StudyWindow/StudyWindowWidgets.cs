@@ -492,13 +492,10 @@ namespace Hotfix.ChineseCharacter.StudyWindow
         {
             var word = _word;
             var clip = await AppCore.Facade.GetProxy<StudyWindowProxy>("StudyWindowProxy").LoadWordAudio(word);
-            if (_word != word)
-            {
-                return;
-            }
             
-            // A hidden card drops the result, so the next play loads it again.
-            if (IsDisposed || !isShow)
+            // A hidden card, or one moved on to another word, drops the result, so the next play
+            // loads it again.
+            if (_word != word || IsDisposed || !isShow)
             {
                 return;
             }
@@ -676,12 +673,8 @@ namespace Hotfix.ChineseCharacter.StudyWindow
         {
             var word = _word;
             var clip = await AppCore.Facade.GetProxy<StudyWindowProxy>("StudyWindowProxy").LoadWordAudio(word);
-            if (_word != word)
-            {
-                return;
-            }
             
-            if (IsDisposed || !isShow)
+            if (_word != word || IsDisposed || !isShow)
             {
                 return;
             }
