@@ -79,19 +79,18 @@ namespace Hotfix.ChineseCharacter
             
             // 已学习字数以接口返回为准，当前选中的宝宝取本地记录与接口返回中的较大值
             _learnedtext = info.LearnedWordCount;
-            // The card is reset to unselected before the learned count is adjusted. For the
-            // currently chosen baby, the label is redrawn once the larger local count is applied.
+            if (info.BabyID == _gameProxy.ChooseBabyId)
+            {
+                StorageCommonDataProxy storageCommonDataProxy = AppCore.Facade.GetProxy<StorageCommonDataProxy>("StorageCommonDataProxy");
+                // Example: the server says 40 and local storage says 55, so the card uses 55. If local
+                // storage is lower, the server value stays.
+                if (_learnedtext < storageCommonDataProxy.GetLearnedWordsCount())
+                {
+                    _learnedtext = storageCommonDataProxy.GetLearnedWordsCount();
+                }
+            }
             SetChoose(false);
             gameObject.SetActive(true);
-            if (info.BabyID != _gameProxy.ChooseBabyId) return;
-            StorageCommonDataProxy storageCommonDataProxy = AppCore.Facade.GetProxy<StorageCommonDataProxy>("StorageCommonDataProxy");
-            // Example: the server says 40 and local storage says 55, so the card uses 55. If local
-            // storage is lower, the server value stays.
-            if (_learnedtext < storageCommonDataProxy.GetLearnedWordsCount())
-            {
-                _learnedtext = storageCommonDataProxy.GetLearnedWordsCount();
-                SetChoose(false);
-            }
         }
 
         public void SetChoose(bool isChoose)

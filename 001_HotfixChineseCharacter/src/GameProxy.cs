@@ -3374,7 +3374,6 @@ namespace Hotfix.ChineseCharacter
         private void OldToNewHouseSeedData()
         {
             CheckUnlockPlantingCar();
-            var isChanged = false;
             if (!CheckIsGotTool(HlToolDes.种植区_新家具_种子车))
             {
                 return;
@@ -3382,7 +3381,6 @@ namespace Hotfix.ChineseCharacter
 
             if (GetHlHouseSeedData(HlToolDes.种植区_种子道具_玉米) == null)
             {
-                isChanged = true;
                 AddHouseSeedData(HlToolDes.种植区_种子道具_玉米, false);
             }
 
@@ -3393,7 +3391,6 @@ namespace Hotfix.ChineseCharacter
                 var pepperData = HlGetToolData(HlToolType.精灵之家道具, HlToolDes.种植区_种子_辣椒.ToString());
                 if (GetHlHouseSeedData(HlToolDes.种植区_种子道具_辣椒) == null)
                 {
-                    isChanged = true;
                     AddHouseSeedData(HlToolDes.种植区_种子道具_辣椒, pepperData.isNewGetForMap);
                 }
             }
@@ -3415,10 +3412,6 @@ namespace Hotfix.ChineseCharacter
             // run twice on the same data.
             _newHomelandDataProxy.NewHomelandData.towerGetSeeds_980.Clear();
             _newHomelandDataProxy.NewHomelandData.towerNewGetTool_980.Clear();
-            if (isChanged)
-            {
-                _newHomelandDataProxy.Save();
-            }
         }
 
         /// <summary>

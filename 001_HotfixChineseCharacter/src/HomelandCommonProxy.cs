@@ -75,9 +75,7 @@ namespace Hotfix.ChineseCharacter
             dayNightProxy?.CloseDataSave();
             // Closes this proxy's own region as well, so it is reopened for the correct child
             // later.
-            CloseDataSave();
-            _fileName = null;
-            _homelandCommonLocalData = null;
+            ClearLocalData(false);
         }
 
         public void HomelandClearBabyData(int babyId)

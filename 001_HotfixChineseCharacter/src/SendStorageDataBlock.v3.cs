@@ -294,8 +294,7 @@ namespace Hotfix.ChineseCharacter
                 _networkMessageProxy.SendGameMessage(request,
                     jsonObject =>
                     {
-                        PostCommonDataSuccess(jsonObject, timeStamp);
-                        _commonDataProxy.serverHash = sentHash;
+                        PostCommonDataSuccess(jsonObject, timeStamp, sentHash);
                         // On a forced send the waiting UI closes only when the other upload (game
                         // data) is not in flight, so whichever of the two replies arrives last
                         // closes it.
@@ -326,12 +325,12 @@ namespace Hotfix.ChineseCharacter
             }
         }
 
-        private void PostCommonDataSuccess(BBJsonObject jsonObject, int timeStamp)
+        private void PostCommonDataSuccess(BBJsonObject jsonObject, int timeStamp, int sentHash)
         {
             _isSendCommon = false;
             _commonDataProxy.serverChangeTime = timeStamp;
             _commonDataProxy.LocalChangeTime = timeStamp;
-            _commonDataProxy.serverHash = _commonDataProxy.localHash;
+            _commonDataProxy.serverHash = sentHash;
         }
 
         private void PostCommonDataFail()

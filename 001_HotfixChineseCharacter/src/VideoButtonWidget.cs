@@ -68,7 +68,6 @@ namespace Hotfix.ChineseCharacter {
                 return;
             }
 
-            _isOutOfTime = false;
             StartCheckOutTime();
             
             var playUrl = await AppCore.Facade.GetProxy<ResourceUtilityProxy>("ResourceUtilityProxy").GetServerFilePath(url);
@@ -116,7 +115,6 @@ namespace Hotfix.ChineseCharacter {
                 return;
             }
 
-            _isOutOfTime = false;
             StartCheckOutTime();
             
             if (_isOutOfTime) {
@@ -143,9 +141,11 @@ namespace Hotfix.ChineseCharacter {
         }
         
         /// <summary>
-        /// Stops any earlier timeout first so only one timer can fire fail per load.
+        /// Clears the timeout flag and stops any earlier timeout first so only one timer can fire
+        /// fail per load.
         /// </summary>
         private void StartCheckOutTime() {
+            _isOutOfTime = false;
             StopWaitCor();
 
             _waitTimeOutCor = SGlobal.CurrentScene.Coroutine.Add(_refObj, WaitOutOfTime());

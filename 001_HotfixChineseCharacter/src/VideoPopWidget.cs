@@ -179,6 +179,7 @@ namespace Hotfix.ChineseCharacter
 
         private void StartCheckOutTime()
         {
+            _isOutOfTime = false;
             // Only one timeout may be pending, so any earlier wait is removed before a new one is
             // added.
             StopWaitCor();
@@ -258,7 +259,6 @@ namespace Hotfix.ChineseCharacter
             {
                 _showUrl = _saveShowUrl;
                 _loopUrl = _saveLoopUrl;
-                _isOutOfTime = false;
                 StartCheckOutTime();
                 if (ChineseCharacterUtility.IsHarmony() || ChineseCharacterUtility.IsPreinstall())
                 {

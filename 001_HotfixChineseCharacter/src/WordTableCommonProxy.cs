@@ -238,7 +238,6 @@ namespace Hotfix.ChineseCharacter
         /// </summary>
         public bool WordTableFinishExercise()
         {
-            var trainsData = currentExerciseIndex < itemDatas.Count ? itemDatas[currentExerciseIndex] : null;
             // The index advances first. Once it reaches the number of item types the session is
             // finished and no scene is entered.
             currentExerciseIndex++;

@@ -140,11 +140,7 @@ namespace Hotfix.ChineseCharacter
                     // The success flags are not checked; prefab and data are used as returned even
                     // after a cancelled load.
                     _strokeData = data;
-                    if (null != _currentWord)
-                    {
-                        Object.Destroy(_currentWord.gameObject);
-                        RemoveWidget(_currentWord);
-                    }
+                    RemoveWidget(_currentWord, true);
                     var go = Object.Instantiate(prefab, parent);
                     _currentWord = AddWidget<WritingWordWidget>(go.transform);
                     _currentWord.Init(_strokeData);

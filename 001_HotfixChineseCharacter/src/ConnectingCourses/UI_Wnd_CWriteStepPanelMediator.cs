@@ -64,8 +64,8 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
 					// shown.
 					if (args.Length > 1)
 					{
-						// An UPDATE_WRITING_PANEL notice before AddCombineWritePanel has finished
-						// loading finds _writeCombineW still null.
+						// A notice that arrives before AddCombineWritePanel has created _writeCombineW
+						// is not lost: ReadyForCombineWrite waits until the widget exists.
 						ReadyForCombineWrite(args[0] as string, (bool)args[1]);
 					}
 					else

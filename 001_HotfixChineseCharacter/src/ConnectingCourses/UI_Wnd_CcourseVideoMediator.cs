@@ -72,12 +72,12 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
         {
             // Expects data[0] to be the media id and data[1] the album name. A non-string value
             // becomes null through the as-casts.
-            string originMediaId = _originMediaId = _view.data[0] as string;
+            _originMediaId = _view.data[0] as string;
             _originAlbumName = _view.data[1] as string;
             // The state must be reset before OpenMedia so the slider and widget do not carry
             // values over from the previous showing.
             ResetState();
-            _videoWidget.OpenMedia(originMediaId, _originAlbumName);
+            _videoWidget.OpenMedia(_originMediaId, _originAlbumName);
         }
 
         public override void OnInitData()

@@ -408,7 +408,6 @@ namespace Hotfix.ChineseCharacter.RecoverSprite
             }
             tmp.text = _alternativesWord;
             _alternativesPaperSpriteWordTexture = _recoverSpriteProxy.TakePhoto(takePhotoCameraRT, takePhotoCamera);
-            takePhotoCamera.targetTexture = null;
             RenderTexture.ReleaseTemporary(takePhotoCameraRT);
 
             // 胶水贴图
@@ -449,7 +448,6 @@ namespace Hotfix.ChineseCharacter.RecoverSprite
             }
             tmp.text = _alternativesWord;
             _alternativesGlueWordTexture = _recoverSpriteProxy.TakePhoto(takePhotoCameraRT, takePhotoCamera);
-            takePhotoCamera.targetTexture = null;
             RenderTexture.ReleaseTemporary(takePhotoCameraRT);
             wordTmpTf.localPosition = oldPos;
             wordTmpTf.localEulerAngles = oldEuler;

@@ -536,7 +536,6 @@ namespace Hotfix.ChineseCharacter.RecoverSprite
             // Rendering happens synchronously here, before the root is deactivated, so the capture
             // includes the sprite.
             Texture2D spriteTexture = TakePhoto(rt, renderCam);
-            renderCam.targetTexture = null;
             RenderTexture.ReleaseTemporary(rt);
             tsf.gameObject.SetActive(false);
             // Orthographic mode is switched back after capture because the object stays around
@@ -572,7 +571,6 @@ namespace Hotfix.ChineseCharacter.RecoverSprite
             renderCam.orthographic     = true;
             renderCam.orthographicSize = 0.5f;
             Texture2D    spriteTexture  = TakePhoto(rt, renderCam);
-            renderCam.targetTexture = null;
             RenderTexture.ReleaseTemporary(rt);
             tsf.gameObject.SetActive(false);
             renderCam.orthographic = false;
@@ -601,8 +599,8 @@ namespace Hotfix.ChineseCharacter.RecoverSprite
         /// <returns></returns>
         public Texture2D TakePhoto(RenderTexture rtValue, Camera renderCam)
         {
-            // The camera keeps this target texture after the call. The caller owns the
-            // RenderTexture.
+            // The camera renders into this texture only during the call; its target is cleared
+            // before returning. The caller owns the RenderTexture.
             renderCam.targetTexture = rtValue; // 将摄像机渲染的内容，放到创建的临时图片上  
             renderCam.Render(); // 强制渲染   
             // ReadPixels reads from RenderTexture.active, so it must be set before reading.
@@ -615,6 +613,7 @@ namespace Hotfix.ChineseCharacter.RecoverSprite
             targetTexture.Apply();
             // Clearing active keeps later reads from hitting this texture by accident.
             RenderTexture.active = null; // 让刚创建的图片不再被默认激活
+            renderCam.targetTexture = null;
             return targetTexture;
         }
 

@@ -663,8 +663,8 @@ namespace ILRuntime.Redstone
         }
 
         /// <summary>
-        /// Removal is immediate when updates are off, otherwise it is deferred to the next
-        /// DoUpdate.
+        /// Removal is immediate only when updates are off and DoUpdate is not walking the
+        /// component list; otherwise it is deferred to the next DoUpdate.
         /// </summary>
         public void RemoveComponent(SCompBase sCompBase)
         {
