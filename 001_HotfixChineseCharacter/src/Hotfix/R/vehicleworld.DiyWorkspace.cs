@@ -9,8 +9,8 @@ namespace Hotfix.R
                 public static partial class assemble
                 {
                     /// <summary>
-                    /// The assemble class has no named constants, only these arrays, so a caller
-                    /// reaches a single assemble image by its index or by matching the string.
+                    /// This part holds only the arrays of assemble; its named constants are
+                    /// declared in vehicleworld.TexturesAndUi.cs.
                     /// Entries come in pairs: the bare file path, then the same path followed by
                     /// the sprite name in square brackets. A list of 48 entries therefore covers 24
                     /// files. Adding a file means adding both lines here and the bracketed line in

@@ -493,8 +493,8 @@ namespace Hotfix.R {
             public static partial class diyworkspace {
                 public static partial class assemble {
                     /// <summary>
-                    /// This class declares no all or sprites array, unlike common and loading.
-                    /// Group loading here has to list the members explicitly.
+                    /// This part holds only the constants of assemble; its all and sprites arrays
+                    /// are declared in vehicleworld.DiyWorkspace.cs.
                     /// </summary>
                     public const string _zu_zhuang_qu___xuan_zhong__kong_zhi_mian_ban_png = "vehicleworld/ui/diyworkspace/assemble/组装区- 选中-控制面板.png";
 

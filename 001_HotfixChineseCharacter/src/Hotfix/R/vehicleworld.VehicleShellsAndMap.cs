@@ -478,9 +478,8 @@ namespace Hotfix.R
 				public static partial class mapmenu
 				{
 					/// <summary>
-					/// Unlike the other folders, this class declares no "all" or "sprites" array,
-					/// so menu assets can only be reached through these constants. Any code that
-					/// loads folders through those arrays will skip this one.
+					/// This part holds only the constants of mapmenu; its "all" and "sprites"
+					/// arrays are declared in vehicleworld.MapUiAndCinemachine.cs.
 					/// </summary>
 					public const string _di_tu_ru_kou_png = "vehicleworld/ui/map/mapmenu/地图入口.png";
 					
