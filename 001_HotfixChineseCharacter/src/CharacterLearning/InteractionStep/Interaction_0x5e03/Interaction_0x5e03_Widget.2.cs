@@ -1,3 +1,0 @@
-namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5e03
-{
-}
