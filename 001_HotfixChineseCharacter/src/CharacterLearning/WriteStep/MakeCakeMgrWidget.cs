@@ -125,7 +125,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
       this._makeCakeData.SetCakeData(strokeCount, list);
       // The dotted-line sprite matches the layer count, 1 to 3, so cakeFloorNum must lie in that
       // range.
-      AppCore.Facade.SendNotification("w_makecakecmds_set_dot_line", (object) this._cakeSprite[this._makeCakeData.cakeFloorNum - 1]);
+      AppCore.Facade.SendNotification("w_makecakecmds_set_dot_line", this._cakeSprite[this._makeCakeData.cakeFloorNum - 1]);
       // Stops any earlier skip shrink before scale is reset, or it would keep scaling the cake
       // down.
       this._cakeParent.DOKill();

@@ -55,7 +55,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _isNeedInteractionCharacter = false;
             
             //创建小鸡控制器
-            _chickenCtrl= this.AddWidget<Gong_ChickenController>(((object)_interactionWidget as Interaction_0x516c_Widget).Ji_qun_ji_he.transform);
+            _chickenCtrl= this.AddWidget<Gong_ChickenController>((_interactionWidget as Interaction_0x516c_Widget).Ji_qun_ji_he.transform);
             // Finish goes to the controller, which ends the step once the right chicken is tapped.
             _chickenCtrl.Init(_character, Finish);
             

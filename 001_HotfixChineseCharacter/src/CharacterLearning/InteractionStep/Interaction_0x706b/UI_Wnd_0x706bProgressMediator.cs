@@ -74,7 +74,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _view.FireBarTrans_RectTransform.DOScale(1,0.3f).OnComplete(() =>
             {
                 Vector2 screenPos = AppCore.UI.uiCamera.WorldToScreenPoint(_view.FirMarkPoint.transform.position);
-                AppCore.Facade.SendNotification("z_0x706bcmds_init_position",(Transform)_view.BarRectTrans.transform,screenPos);
+                AppCore.Facade.SendNotification("z_0x706bcmds_init_position",_view.BarRectTrans.transform,screenPos);
             });
         }
 

@@ -88,7 +88,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         private void LoadCharacterEffect(string character)
         {
             var res = AppCore.Res.Load<GameObject>("_segment#interaction/prefab/charactereffect.prefab").Result;
-            _characterEffect = (GameObject)UnityEngine.Object.Instantiate(res, transform);
+            _characterEffect = UnityEngine.Object.Instantiate(res, transform);
 
             var ctrl = AddWidget<CharacterEffectWidget>(_characterEffect.transform);
 
