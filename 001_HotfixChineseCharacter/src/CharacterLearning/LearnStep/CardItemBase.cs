@@ -445,8 +445,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
             }
 
             if (parent == null) return null;
-            var ob = Object.Instantiate(resRequest.Result, parent);
-            return ob;
+            return Object.Instantiate(resRequest.Result, parent);
         }
     }
 }

@@ -227,8 +227,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
         bool CheckChar(string str)
         {
             string pattern = @"^[\u4E00-\u9FA5A-Za-z0-9]+$";
-            bool result = Regex.Match(str, pattern).Success;
-            return result;
+            return Regex.Match(str, pattern).Success;
         }
 
         void CheckCloseDrag()

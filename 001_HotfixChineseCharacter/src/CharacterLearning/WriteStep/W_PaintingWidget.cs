@@ -246,8 +246,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
         protected override float PlayOpenPrologue()
         {
             SetDidaAnimator("Speak");
-            var len = base.PlayOpenPrologue();
-            return len;
+            return base.PlayOpenPrologue();
         }
 
         public override void StopOpenPrologue()

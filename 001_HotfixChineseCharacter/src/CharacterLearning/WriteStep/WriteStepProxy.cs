@@ -498,15 +498,13 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
         {
             string hanZiName = string.Format("z_0x{0:X4}_addition", (int)character[0]).ToLower();
             string audioName= GetSentenceAudio(character);
-            string path = hanZiName+".seg/write/audio/"+audioName+".ogg";
-            return path;
+            return hanZiName+".seg/write/audio/"+audioName+".ogg";
         }
         
         public async UniTask<AudioClip> GetEndShowAudioName(string character)
         {
             var assetHandle = await AppCore.Res.LoadAsync<AudioClip>( this.SentenceAudio(character), Token);
-            var res = assetHandle.IsLoaded && !Destroyed ? assetHandle.Result : null;
-            return res;
+            return assetHandle.IsLoaded && !Destroyed ? assetHandle.Result : null;
         }
 
         /// <summary>

@@ -101,8 +101,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public Vector3 WorldPosToRectPos(Vector3 worldPos, Camera mainCamera, Camera uiCamera)
         {
             Vector2 screenPos = mainCamera.WorldToScreenPoint(worldPos);
-            var uiPos = AppCore.UI.UICamera.ScreenToWorldPoint(screenPos);
-            return uiPos;
+            return AppCore.UI.UICamera.ScreenToWorldPoint(screenPos);
         }
 
         public void ReSetBoxCandyPos()

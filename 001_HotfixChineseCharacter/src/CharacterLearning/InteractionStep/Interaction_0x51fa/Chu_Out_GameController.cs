@@ -152,8 +152,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         async UniTask<Texture2D> JamTexture(string path)
         {
-            var jamTexture = (await AppCore.Res.LoadAsync<Texture2D>(path,Token)).Result;
-            return jamTexture;
+            return (await AppCore.Res.LoadAsync<Texture2D>(path,Token)).Result;
         }
 
         async void LoadOptionBar()
@@ -180,8 +179,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         async UniTask<GameObject> GetOption(string path)
         {
             var go = (await AppCore.Res.LoadAsync<GameObject>(path, Token)).Result;
-            var instance = GameObject.Instantiate(go, transform);
-            return instance;
+            return GameObject.Instantiate(go, transform);
         }
 
         void UIBarShow()

@@ -152,8 +152,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         public PipeItemBase GetShowHintPipe(PipeType type, int dir)
         {
-            var pipe = runningControl.GetShinePipe(type, dir);
-            return pipe;
+            return runningControl.GetShinePipe(type, dir);
         }
 
         public void Stop()
