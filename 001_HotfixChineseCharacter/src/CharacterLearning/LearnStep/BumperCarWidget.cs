@@ -414,18 +414,18 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
         /// </summary>
         private void CheckItem(GameObject colliderObj, BumperCarItemWidget item)
         {
-            BumperCarItemWidget item2 = GetItem(colliderObj);
+            BumperCarItemWidget collidedItem = GetItem(colliderObj);
             // Matches are ignored while a meaning panel is open, and a collider not belonging to a
             // remaining car is ignored too.
-            if (item2 == null || this._isShowTerm)
+            if (collidedItem == null || this._isShowTerm)
                 return;
-            if (item2.Term.Equals(item.Term))
+            if (collidedItem.Term.Equals(item.Term))
             {
                 this._spaceWidget?.SetInCardPanelState(true);
                 CtrlSwitch(false);
                 // Matched cars leave _cardItems, so later guides, lookups and control toggles see
                 // only unmatched cars.
-                _cardItems.Remove(item2);
+                _cardItems.Remove(collidedItem);
                 _cardItems.Remove(item);
                 this._count++;
                 this._bumperCarProxy.targetTf = null;
@@ -438,12 +438,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
                 // car after it is hidden.
                 item.transform.DOKill();
                 item.Hide();
-                item2.Hide();
+                collidedItem.Hide();
                 Audio.Sound.Play("learnstepbumpercar.seg/audio/sound/sfxxzxue004.ogg");
                 StopGuide();
                 // The display panel's close path is expected to call CheckFinish, which continues
                 // or ends the step.
-                AppCore.Facade.SendNotification("learnstepdisplaycmds_show_display_panel", new object[] { this._word, item2.Term, item2.Sentences });
+                AppCore.Facade.SendNotification("learnstepdisplaycmds_show_display_panel", new object[] { this._word, collidedItem.Term, collidedItem.Sentences });
             }
         }
 

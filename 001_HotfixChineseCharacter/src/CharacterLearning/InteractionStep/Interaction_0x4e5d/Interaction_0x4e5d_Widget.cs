@@ -502,11 +502,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             //获取地一个集合中不含有第二个集合的元素
             //不含有的每个元素是否还有相邻的不含有的元素
 
-            List<Vector2> list3 = new List<Vector2>();
-            list3.AddRange(list);
-            list3.RemoveAt(list3.Count - 1);
-            Vector2 pos = list3[list3.Count - 1];
-            List<Vector2> array = GetIntersect(_pos2ConnecVecDic[pos], list3);
+            List<Vector2> prefix = new List<Vector2>();
+            prefix.AddRange(list);
+            prefix.RemoveAt(prefix.Count - 1);
+            Vector2 pos = prefix[prefix.Count - 1];
+            List<Vector2> array = GetIntersect(_pos2ConnecVecDic[pos], prefix);
             if (array.Count != 0)
             {
                 //查找包含集合
@@ -514,13 +514,13 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 for (int i = 0; i < _allConnectListDic.Count; i++)
                 {
                     // Only stored paths longer than the prefix have an element at index
-                    // list3.Count to compare.
-                    if (_allConnectListDic[i].Count - 1 >= list3.Count)
+                    // prefix.Count to compare.
+                    if (_allConnectListDic[i].Count - 1 >= prefix.Count)
                     {
                         bool isNeed = true;
-                        for (int p = 0; p < list3.Count; p++)
+                        for (int p = 0; p < prefix.Count; p++)
                         {
-                            if (_allConnectListDic[i][p] != list3[p])
+                            if (_allConnectListDic[i][p] != prefix[p])
                             {
                                 isNeed = false;
                                 break;
@@ -538,7 +538,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 {
                     for (int p = 0; p < array.Count; p++)
                     {
-                        if (containList[i][list3.Count] == array[p])
+                        if (containList[i][prefix.Count] == array[p])
                         {
                             repeatPosList.Add(array[p]);
                             break;
@@ -547,22 +547,22 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 }
 
                 //判断哪些是可取的位置
-                List<Vector2> array2 = GetIntersect(array, repeatPosList);
-                if (array2.Count == 0)
+                List<Vector2> untriedNeighbours = GetIntersect(array, repeatPosList);
+                if (untriedNeighbours.Count == 0)
                 {
-                    Interation3(list3);
+                    Interation3(prefix);
                 }
                 else
                 {
-                    list3.Add(array2[0]);
-                    Iteration2(array2[0], ref list3);
+                    prefix.Add(untriedNeighbours[0]);
+                    Iteration2(untriedNeighbours[0], ref prefix);
                     return;
                 }
             }
 
             if (array.Count == 0)
             {
-                Interation3(list3);
+                Interation3(prefix);
             }
         }
 
@@ -596,20 +596,20 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         /// <summary>
         /// 交种元素返回
         /// </summary>
-        /// <param name="list1"></param>
-        /// <param name="list2"></param>
+        /// <param name="source"></param>
+        /// <param name="excluded"></param>
         /// <returns></returns>
-        List<Vector2> GetIntersect(List<Vector2> list1, List<Vector2> list2)
+        List<Vector2> GetIntersect(List<Vector2> source, List<Vector2> excluded)
         {
-            List<Vector2> list3 = new List<Vector2>();
-            for (int i = 0; i < list1.Count; i++)
+            List<Vector2> result = new List<Vector2>();
+            for (int i = 0; i < source.Count; i++)
             {
-                if (!list2.Contains(list1[i]))
+                if (!excluded.Contains(source[i]))
                 {
-                    list3.Add(list1[i]);
+                    result.Add(source[i]);
                 }
             }
-            return list3;
+            return result;
         }
 
         Dictionary<int, List<Vector2>> _allConnectListDic = new Dictionary<int, List<Vector2>>();

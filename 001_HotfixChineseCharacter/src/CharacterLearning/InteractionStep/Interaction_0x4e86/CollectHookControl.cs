@@ -149,8 +149,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _cameraPoint = sceneCameraProxy.mainCameraWidget.transform;
             _cam = sceneCameraProxy.SceneCamera;
             var screenPos = AppCore.UI.uiCamera.WorldToScreenPoint(framePos);
-            var vector3 = Vector3.Project(_sprite.HookPoint.position - _cameraPoint.position ,_cameraPoint.forward);
-            screenPos = new Vector3(screenPos.x, screenPos.y, vector3.magnitude);
+            var forwardOffset = Vector3.Project(_sprite.HookPoint.position - _cameraPoint.position ,_cameraPoint.forward);
+            screenPos = new Vector3(screenPos.x, screenPos.y, forwardOffset.magnitude);
             var worldPos = _cam.ScreenToWorldPoint(screenPos);
             for (int i = 0; i < hookHideList.Count; i++)
             {
@@ -242,8 +242,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             var screenPos = AppCore.Facade.GetProxy<ProgressBarProxy>("ProgressBarProxy").GetBarIconScreenPos();
             // The bar icon's screen point is put at the sprite's depth and raised by 0.3, so the
             // hook flies toward the icon in the scene.
-            var vector3 = Vector3.Project(_sprite.Sprite.position- _cameraPoint.position,_cameraPoint.forward);
-            screenPos = new Vector3(screenPos.x,screenPos.y,vector3.magnitude);
+            var forwardOffset = Vector3.Project(_sprite.Sprite.position- _cameraPoint.position,_cameraPoint.forward);
+            screenPos = new Vector3(screenPos.x,screenPos.y,forwardOffset.magnitude);
             var worldPos = _cam.ScreenToWorldPoint(screenPos)+new Vector3(0,0.3f,0);
             // Layer 13 together with the up-UI camera draws the hook over the UI while it flies to
             // the bar. The camera is turned off again once the hook is hidden.

@@ -222,13 +222,13 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             Agent.isStopped = true;
             // The roll is 0–9: 1 gives Idle2 (10%), 6–9 gives Run (40%), and 0 or 2–5 gives Walk
             // (50%). Idle itself (status 0) is only played from PauseMove.
-            int num1 = Random.Range(0, 10);
+            int roll = Random.Range(0, 10);
             int status = 0;
-            if (num1 == 1)
+            if (roll == 1)
             {
                 status = 1;
             }
-            else if (num1 > 5)
+            else if (roll > 5)
             {
                 status = 3;
             }
@@ -241,8 +241,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // choice on arrival. Idle2 instead waits waitTime[1] seconds and then rolls again.
             if (status > 1)
             {
-                int num2 = Random.Range(0, targets.Count);
-                Vector3 vec = targets[num2].position;
+                int targetIndex = Random.Range(0, targets.Count);
+                Vector3 vec = targets[targetIndex].position;
                 _currentTargetVec = vec;
                 Agent.isStopped = false;
                 Agent.speed = status == 2 ? walkSpeed : runSpeed;

@@ -412,10 +412,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 {
                     _barProxy = AppCore.Facade.GetProxy<ProgressBarProxy>("ProgressBarProxy");
                 }
-                var vector3 = _gameController.UIScreenToWorldPoint(_barProxy.GetBarIconScreenPos());
+                var barIconPos = _gameController.UIScreenToWorldPoint(_barProxy.GetBarIconScreenPos());
                 // The knife is moved to layer 13 for its flight to the bar; SetIdel sets layer 12.
                 ChineseCharacterUtility.ChangeLayer(transform, 13);
-                transform.DOMove(vector3 ,1f).SetLink(gameObject);
+                transform.DOMove(barIconPos ,1f).SetLink(gameObject);
                 App.Main.EffectManager.PlayHolders("通用道具拖尾",TailEffect);
                 Audio.Sound.Play("z_0x5200.seg/audio/sound/sfxcgxzdao06208.ogg");
                 transform.DOScale(0.2f, 1.0f).SetLink(gameObject).OnComplete(

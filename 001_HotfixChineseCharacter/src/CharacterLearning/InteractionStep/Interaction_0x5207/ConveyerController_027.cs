@@ -59,10 +59,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // The old loop is killed and a new one is started, because a running tween's duration
             // is not changed here.
             _tween?.Kill();
-            Vector2 vector2 = _mat.GetTextureOffset("_MainTex");
+            Vector2 offset = _mat.GetTextureOffset("_MainTex");
             // Starts from the current offset so the belt does not jump back; e.g. offset -0.7
             // animates to -2.7 over moveTime seconds, then loops.
-            _tween = _mat.DOOffset(new Vector2(vector2.x - 2, 0), moveTime).SetEase(Ease.Linear).SetLoops(-1)
+            _tween = _mat.DOOffset(new Vector2(offset.x - 2, 0), moveTime).SetEase(Ease.Linear).SetLoops(-1)
                 .SetLink(gameObject);
         }
 

@@ -191,7 +191,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             rockList.Reverse();
             interactionControl.InitRocks(rockList.ToArray());
 
-            var list2 = new List<List<Transform>>();
+            var flipInfoList = new List<List<Transform>>();
             var list = new List<Transform>();
 
             for (int i = 0; i < 4; i++)
@@ -199,30 +199,30 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 list.Add(interactionPageItemList[i]);
             }
 
-            list2.Add(list);
+            flipInfoList.Add(list);
 
             list = new List<Transform>();
             for (int i = 0; i < 4; i++)
             {
                 list.Add(interactionPageItemList[i + 4]);
             }
-            list2.Add(list);
+            flipInfoList.Add(list);
 
             list = new List<Transform>();
             for (int i = 0; i < 4; i++)
             {
                 list.Add(interactionPageItemList[i + 8]);
             }
-            list2.Add(list);
+            flipInfoList.Add(list);
 
             list = new List<Transform>();
             for (int i = 0; i < 8; i++)
             {
                 list.Add(interactionPageItemList[i + 12]);
             }
-            list2.Add(list);
+            flipInfoList.Add(list);
 
-            interactionControl.InitFlips(list2);
+            interactionControl.InitFlips(flipInfoList);
         }
 
         private void FlipToStartGame()

@@ -198,25 +198,25 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                     _tempRandomNum %= shoesGameObject.Length;
                 }
 
-                var obj1 = this.AddWidget<ShoeController_040>(UnityEngine.Object.Instantiate(shoesGameObject[_tempRandomNum].gameObject).transform);
-                var obj1Trans = obj1.transform;
-                obj1Trans.SetParent(this.transform);
-                obj1Trans.localPosition = SetShoePos(_currentData[i].x, _currentData[i].y);
-                obj1Trans.localEulerAngles = new Vector3(0, 30, 0);
-                obj1.Init(_tempRandomNum, ClickCallBack);
+                var firstShoe = this.AddWidget<ShoeController_040>(UnityEngine.Object.Instantiate(shoesGameObject[_tempRandomNum].gameObject).transform);
+                var firstShoeTrans = firstShoe.transform;
+                firstShoeTrans.SetParent(this.transform);
+                firstShoeTrans.localPosition = SetShoePos(_currentData[i].x, _currentData[i].y);
+                firstShoeTrans.localEulerAngles = new Vector3(0, 30, 0);
+                firstShoe.Init(_tempRandomNum, ClickCallBack);
 
-                var obj2 = this.AddWidget<ShoeController_040>(UnityEngine.Object.Instantiate(shoesGameObject[_tempRandomNum].gameObject).transform);
-                var obj2Trans = obj2.transform;
-                obj2Trans.SetParent(this.transform);
-                obj2Trans.localPosition = SetShoePos(_currentData[i].z, _currentData[i].w);
-                obj2Trans.localEulerAngles = new Vector3(0, 30, 0);
-                obj2.Init(_tempRandomNum, ClickCallBack);
+                var secondShoe = this.AddWidget<ShoeController_040>(UnityEngine.Object.Instantiate(shoesGameObject[_tempRandomNum].gameObject).transform);
+                var secondShoeTrans = secondShoe.transform;
+                secondShoeTrans.SetParent(this.transform);
+                secondShoeTrans.localPosition = SetShoePos(_currentData[i].z, _currentData[i].w);
+                secondShoeTrans.localEulerAngles = new Vector3(0, 30, 0);
+                secondShoe.Init(_tempRandomNum, ClickCallBack);
 
                 Audio.Sound.Play("z_0x53cc.seg/audio/sound/sfxcgxzshuang15101.ogg", false);
 
                 // Added as a pair in this order, which keeps the 2k / 2k+1 partner rule.
-                shoesList.Add(obj1);
-                shoesList.Add(obj2);
+                shoesList.Add(firstShoe);
+                shoesList.Add(secondShoe);
                 yield return Coro.Wait(intervalTime);
             }
 

@@ -254,8 +254,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             optionItem.SetParent(UIs.WndCommonOptionBar.uiObj.transform);
             // The pit's world position is turned into screen space and then into UI-camera space;
             // z is fixed at 275 so the bag stays on the UI plane.
-            var vector3 = AppCore.UI.uiCamera.ScreenToWorldPoint(_sceneCamera.WorldToScreenPoint(flowerPitItem.PourPosTF.position));
-            optionItem.DOMove(new Vector3(vector3.x,vector3.y,275),0.2f).SetLink(optionItem.gameObject).OnComplete(delegate ()
+            var pourPos = AppCore.UI.uiCamera.ScreenToWorldPoint(_sceneCamera.WorldToScreenPoint(flowerPitItem.PourPosTF.position));
+            optionItem.DOMove(new Vector3(pourPos.x,pourPos.y,275),0.2f).SetLink(optionItem.gameObject).OnComplete(delegate ()
             {
                 // Hides the bar as soon as the last bag begins to fly, before the count below
                 // reaches the total.
@@ -356,8 +356,8 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 AppCore.Facade.SendNotification("guidecmds_show_click_guide", _optionItemsIList[1].transform.position);
             }else{
                 Vector3 startPos = _optionItemsIList[1].transform.position;
-                var vector3 = AppCore.UI.uiCamera.ScreenToWorldPoint(_sceneCamera.WorldToScreenPoint(flowerItems[1].transform.position));
-                AppCore.Facade.SendNotification("guidecmds_show_drag_guide", startPos, vector3, true);
+                var flowerPos = AppCore.UI.uiCamera.ScreenToWorldPoint(_sceneCamera.WorldToScreenPoint(flowerItems[1].transform.position));
+                AppCore.Facade.SendNotification("guidecmds_show_drag_guide", startPos, flowerPos, true);
             }
             PlayTipSound();
         }

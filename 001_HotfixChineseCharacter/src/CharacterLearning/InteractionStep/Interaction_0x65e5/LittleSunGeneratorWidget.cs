@@ -114,26 +114,26 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 			littleSunItemWidget.AddRecycleCallback(RemoveSunItem);
 			// Alternates between the sides of the last forbidden band. With _forbidRange at zero,
 			// the first pick comes from [0, 0.2] or [-3.5, 0].
-			float num = (_dirFlag ? UnityEngine.Random.Range(generateRange.x, _forbidRange.x) : UnityEngine.Random.Range(_forbidRange.y, generateRange.y));
-			Vector3 vector = new Vector3(num, -1f, 0f).normalized;
+			float sunDirX = (_dirFlag ? UnityEngine.Random.Range(generateRange.x, _forbidRange.x) : UnityEngine.Random.Range(_forbidRange.y, generateRange.y));
+			Vector3 vector = new Vector3(sunDirX, -1f, 0f).normalized;
 			// Every sun uses rule 0's speed, so the fast phase changes only the spawn interval.
 			littleSunItemWidget.Shoot(GeneratePoint.position, vector * rulse[0].speed);
 			_items.Add(littleSunItemWidget);
-			// Example: num = -3 gives a band of [-3.5 (clamped from -4.2), -1.8]. The clamp forces
+			// Example: sunDirX = -3 gives a band of [-3.5 (clamped from -4.2), -1.8]. The clamp forces
 			// the next side; the flip that follows then reverses that choice.
-			float num2 = num - forbidDis;
-			if (num2 < generateRange.x)
+			float bandMin = sunDirX - forbidDis;
+			if (bandMin < generateRange.x)
 			{
-				num2 = generateRange.x;
+				bandMin = generateRange.x;
 				_dirFlag = true;
 			}
-			float num3 = num + forbidDis;
-			if (num3 > generateRange.y)
+			float bandMax = sunDirX + forbidDis;
+			if (bandMax > generateRange.y)
 			{
-				num3 = generateRange.y;
+				bandMax = generateRange.y;
 				_dirFlag = false;
 			}
-			_forbidRange = new Vector2(num2, num3);
+			_forbidRange = new Vector2(bandMin, bandMax);
 			_dirFlag = !_dirFlag;
 			return littleSunItemWidget;
 		}

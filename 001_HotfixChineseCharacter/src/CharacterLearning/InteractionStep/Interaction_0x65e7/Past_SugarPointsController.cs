@@ -452,9 +452,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // clears it.
             if (!_isGuide)
             {
-                var vector3 = AppCore.UI.uiCamera.ScreenToWorldPoint(
+                var sunUIPos = AppCore.UI.uiCamera.ScreenToWorldPoint(
                     GetMainCamera().WorldToScreenPoint(sunsprite.transform.position));
-                vector3.z = 0;
+                sunUIPos.z = 0;
                 var target = Vector3.zero;
                 if (_isGuidance)
                 {
@@ -488,7 +488,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 }
 
                 _isGuide = true;
-                AppCore.Facade.SendNotification("guidecmds_show_drag_guide", vector3, target, true);
+                AppCore.Facade.SendNotification("guidecmds_show_drag_guide", sunUIPos, target, true);
             }
 
             // Each pass waits for the voice prompt to finish, then restarts itself with the

@@ -373,12 +373,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             // Depth is measured along the camera's forward axis, so the result stays the same
             // distance from the camera as the flying object.
-            var vector = Vector3.Project(flyTF.position - mainCamera.transform.position, _mainCam.transform.forward);
+            var forwardOffset = Vector3.Project(flyTF.position - mainCamera.transform.position, _mainCam.transform.forward);
             // Screen x and y come from the UI camera. The z value set below is the depth the main
             // camera uses to turn them back into a world point.
-            var vector2 = uiCamera.WorldToScreenPoint(targetUITF.position);
-            vector2 = new Vector3(vector2.x, vector2.y, vector.magnitude);
-            return mainCamera.ScreenToWorldPoint(vector2);
+            var screenPos = uiCamera.WorldToScreenPoint(targetUITF.position);
+            screenPos = new Vector3(screenPos.x, screenPos.y, forwardOffset.magnitude);
+            return mainCamera.ScreenToWorldPoint(screenPos);
         }
 
         public void InitBarTransform()

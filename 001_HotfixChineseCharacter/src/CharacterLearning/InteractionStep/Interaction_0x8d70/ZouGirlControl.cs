@@ -317,17 +317,17 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 					RaycastHit hit = array[i];
 					if (hit.collider.gameObject.name == QuadTF.name)
 					{
-						Vector3 vector3 = new Vector3(hit.point.x, transform.position.y, hit.point.z);
+						Vector3 hitPos = new Vector3(hit.point.x, transform.position.y, hit.point.z);
 						// Targets within 0.5 units are ignored, so the girl does not jitter under
 						// the finger.
-						if (Mathf.Abs(Vector3.Distance(transform.position, vector3)) > 0.5f)
+						if (Mathf.Abs(Vector3.Distance(transform.position, hitPos)) > 0.5f)
 						{
 							if (!_anim.GetCurrentAnimatorStateInfo(0).IsName("女童_汉字-走_走路动作") && !_isWalk)
 							{
 								SetBoolAnim("Walk");
 							}
-							PlayerRotation(vector3);
-							Vector3 normalized = (vector3 - transform.position).normalized;
+							PlayerRotation(hitPos);
+							Vector3 normalized = (hitPos - transform.position).normalized;
 							// The agent is moved by hand with Move rather than given a
 							// destination, so isStopped does not halt a drag.
 							_agent.Move(normalized * _moveSpeed * Time.deltaTime);

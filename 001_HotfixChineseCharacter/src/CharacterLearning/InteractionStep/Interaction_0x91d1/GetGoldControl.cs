@@ -42,7 +42,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 		public void InitItemList()
 		{
 			this.itemList = new List<GetMaterialItemBase>();
-			float[] array = new float[]
+			float[] angles = new float[]
 			{
 				10f,
 				21f,
@@ -52,7 +52,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 				44f,
 				21f
 			};
-			Vector3[] array2 = new Vector3[]
+			Vector3[] offsets = new Vector3[]
 			{
 				Vector3.zero,
 				new Vector3(-0.125f, -0.447f, -0.075f),
@@ -62,7 +62,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 				new Vector3(-0.029f, -0.44f, -0.06f),
 				new Vector3(-0.029f, -0.44f, -0.06f)
 			};
-			float[] array3 = new float[]
+			float[] durations = new float[]
 			{
 				1f,
 				1.1f,
@@ -72,7 +72,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 				1.6f,
 				0.8f
 			};
-			GetMaterialType[] array4 = new GetMaterialType[]
+			GetMaterialType[] types = new GetMaterialType[]
 			{
 				GetMaterialType.Bomb,
 				GetMaterialType.Battery,
@@ -87,7 +87,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 			for (int i = 0; i < this.ItemArr.Length; i++)
 			{
 				GetMaterialItemBase getMaterialItemBase = this.AddWidget<GetMaterialItemBase>(this.ItemArr[i].transform);
-				getMaterialItemBase.Init(array[i], array2[i], array3[i], array4[i]);
+				getMaterialItemBase.Init(angles[i], offsets[i], durations[i], types[i]);
 				this.itemList.Add(getMaterialItemBase);
 			}
 		}
@@ -185,11 +185,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 			bool mouseButtonDown = Input.GetMouseButtonDown(0);
 			// Only a touch that has just begun counts, so holding a finger down does not fire
 			// repeated drops.
-			bool flag = Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began;
-			if (mouseButtonDown || flag)
+			bool touchBegan = Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began;
+			if (mouseButtonDown || touchBegan)
 			{
-				bool flag2 = ChineseCharacterUtility.IsPointerOverUIObject();
-				if (!flag2)
+				bool pointerOverUI = ChineseCharacterUtility.IsPointerOverUIObject();
+				if (!pointerOverUI)
 				{
 					this.OnTouch(Input.mousePosition);
 				}
