@@ -188,8 +188,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 			bool touchBegan = Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began;
 			if (mouseButtonDown || touchBegan)
 			{
-				bool pointerOverUI = ChineseCharacterUtility.IsPointerOverUIObject();
-				if (!pointerOverUI)
+				if (!ChineseCharacterUtility.IsPointerOverUIObject())
 				{
 					this.OnTouch(Input.mousePosition);
 				}
@@ -569,8 +568,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 			{
 				return;
 			}
-			bool isBindTVButton = this._isBindTVButton;
-			if (isBindTVButton)
+			if (this._isBindTVButton)
 			{
 				this._isBindTVButton = false;
 				List<GameObject> list = new List<GameObject>();
@@ -599,8 +597,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 			}
 			for (int i = 0; i < this._orangeDragEvent3Ds.Count; i++)
 			{
-				bool flag = this._orangeDragEvent3Ds[i].gameObject == itemObj;
-				if (flag)
+				if (this._orangeDragEvent3Ds[i].gameObject == itemObj)
 				{
 					this._orangeDragEvent3Ds.RemoveAt(i);
 					break;
@@ -610,8 +607,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
 		private void SetDefaultButton(GameObject itemObj)
 		{
-			bool isTV = this._isTV;
-			if (isTV)
+			if (this._isTV)
 			{
 				AppCore.Facade.SendNotification("tvremotecontrollercmds_set_default_item", new object[]
 				{

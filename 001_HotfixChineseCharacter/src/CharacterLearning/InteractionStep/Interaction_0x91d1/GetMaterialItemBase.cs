@@ -23,8 +23,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 			this.type = type;
 			// Only gold carries a character label, found as child 0. For any other type
 			// characterTmp stays unset, so Hit must only be called for gold.
-			bool flag = type == GetMaterialType.Gold;
-			if (flag)
+			if (type == GetMaterialType.Gold)
 			{
 				this.characterTmp = base.transform.GetChild(0).GetComponent<TextMeshPro>();
 				this._fontSetting = this.AddWidget<CharacterSetWidget>(this.characterTmp.transform);
