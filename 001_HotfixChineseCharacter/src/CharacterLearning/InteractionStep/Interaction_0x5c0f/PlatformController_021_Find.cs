@@ -1,5 +1,5 @@
 using UnityEngine;
-using Scene = UnityEngine.SceneManagement.SceneManager;
+using SceneManager = UnityEngine.SceneManagement.SceneManager;
 using Object = UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5c0f

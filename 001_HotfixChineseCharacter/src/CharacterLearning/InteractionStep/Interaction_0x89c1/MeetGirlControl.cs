@@ -12,7 +12,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Serialization;
-using Char = UnityEngine.Color;
+using Color = UnityEngine.Color;
 using Object = UnityEngine.Object;
 using Babybus.Evo.Gestures;
 using static XPI.Res;
