@@ -133,18 +133,18 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
       for (int floor = 0; floor < this._makeCakeData.cakeFloorNum; ++floor)
       {
         // The flavour value picks one of the five model parents by index, so it must be 0 to 4.
-        int num = (int) this._makeCakeData.flavorList[floor];
-        GameObject gameObject = this._cakeTypeModleParent[num];
-        gameObject.transform.position = this.cakeFloorTFs[floor].transform.position;
-        gameObject.transform.rotation = this.cakeFloorTFs[floor].transform.rotation;
+        int flavorIndex = (int) this._makeCakeData.flavorList[floor];
+        GameObject cakeModel = this._cakeTypeModleParent[flavorIndex];
+        cakeModel.transform.position = this.cakeFloorTFs[floor].transform.position;
+        cakeModel.transform.rotation = this.cakeFloorTFs[floor].transform.rotation;
         // lossyScale is written as localScale, so the model matches the layer's world size only
         // while the model's own parent has unit scale.
-        gameObject.transform.localScale = this.cakeFloorTFs[floor].transform.lossyScale;
+        cakeModel.transform.localScale = this.cakeFloorTFs[floor].transform.lossyScale;
         this.cakeFloorTFs[floor].parent.gameObject.SetActive(true);
-        this._useCakeTypeModleParent.Add(gameObject);
-        for (int index = 0; index < gameObject.transform.childCount; ++index)
+        this._useCakeTypeModleParent.Add(cakeModel);
+        for (int index = 0; index < cakeModel.transform.childCount; ++index)
         {
-          Transform child = gameObject.transform.GetChild(index);
+          Transform child = cakeModel.transform.GetChild(index);
           // Children are reset to the parent's origin with no rotation, undoing where an earlier
           // run left them.
           child.localPosition = Vector3.zero;
@@ -208,15 +208,15 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
       List<Transform> transformList = new List<Transform>();
       for (int index = 0; index < this._perFlyNum; ++index)
       {
-        Transform transform = this._useCakeTypeModleParent[this._curFloorNum - 1].transform;
-        transformList.Add(transform.GetChild(index));
-        if (!this._flyObjParentDic.ContainsKey(transform))
+        Transform floorModel = this._useCakeTypeModleParent[this._curFloorNum - 1].transform;
+        transformList.Add(floorModel.GetChild(index));
+        if (!this._flyObjParentDic.ContainsKey(floorModel))
         {
-          this._flyObjParentDic.Add(transform, new List<Transform>());
-          this._flyObjParentDic[transform].Add(transformList[index]);
+          this._flyObjParentDic.Add(floorModel, new List<Transform>());
+          this._flyObjParentDic[floorModel].Add(transformList[index]);
         }
         else
-          this._flyObjParentDic[transform].Add(transformList[index]);
+          this._flyObjParentDic[floorModel].Add(transformList[index]);
       }
       this.CreatorFlyObjAndMove(startPos, cb, finish, transformList, this.cakeFloorTFs[this._curFloorNum - 1]);
     }
@@ -301,22 +301,22 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
     /// </summary>
     private Transform GetFlyObjTF()
     {
-      bool flag = false;
-      int index1 = -1;
-      for (int index2 = 0; index2 < this._flyObjs.Count; ++index2)
+      bool hasFreeObj = false;
+      int freeIndex = -1;
+      for (int index = 0; index < this._flyObjs.Count; ++index)
       {
-        if (this._flyObjs[index2].transform.childCount == 0)
+        if (this._flyObjs[index].transform.childCount == 0)
         {
-          flag = true;
-          index1 = index2;
+          hasFreeObj = true;
+          freeIndex = index;
           break;
         }
       }
-      if (flag)
-        return this._flyObjs[index1].transform;
-      GameObject gameObject = new GameObject("飞行物体");
-      this._flyObjs.Add(gameObject);
-      return gameObject.transform;
+      if (hasFreeObj)
+        return this._flyObjs[freeIndex].transform;
+      GameObject flyObj = new GameObject("飞行物体");
+      this._flyObjs.Add(flyObj);
+      return flyObj.transform;
     }
 
     public void GetCakeCenterPos(Transform curFlyTF, List<Transform> transforms)

@@ -155,19 +155,19 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 		{
 			if (_items.Count > 0)
 			{
-				// With a single sun, num-- makes num -1, so null is returned when that sun is not
+				// With a single sun, sunIndex-- makes sunIndex -1, so null is returned when that sun is not
 				// touchable.
-				int num = _items.Count / 2;
-				if (_items[num].isInteractable && _items[num].isTouchable)
+				int sunIndex = _items.Count / 2;
+				if (_items[sunIndex].isInteractable && _items[sunIndex].isTouchable)
 				{
-					_items[num].isShot = false;
-					return _items[num];
+					_items[sunIndex].isShot = false;
+					return _items[sunIndex];
 				}
-				num--;
-				if (num >= 0)
+				sunIndex--;
+				if (sunIndex >= 0)
 				{
-					_items[num].isShot = false;
-					return _items[num];
+					_items[sunIndex].isShot = false;
+					return _items[sunIndex];
 				}
 			}
 			return null;
@@ -286,17 +286,17 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 			if (_items.Count > 0)
 			{
 				int count = _items.Count;
-				int num = count / 2;
+				int sunIndex = count / 2;
 				for (int i = 0; i < count; i++)
 				{
-					num %= count;
-					if (_items[num].isTouchable)
+					sunIndex %= count;
+					if (_items[sunIndex].isTouchable)
 					{
-						_items[num].OnDown(null);
-						_items[num].OnUp(null);
+						_items[sunIndex].OnDown(null);
+						_items[sunIndex].OnUp(null);
 						break;
 					}
-					num++;
+					sunIndex++;
 				}
 			}
 		}

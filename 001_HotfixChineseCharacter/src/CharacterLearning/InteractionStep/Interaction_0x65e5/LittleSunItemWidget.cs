@@ -237,27 +237,27 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 		public float MoveToTarget(Transform target)
 		{
 			_moveEffect.SetActive(value: true);
-			Vector3[] array = new Vector3[3];
-			array[0] = SunTrans.position;
-			array[2] = target.position;
+			Vector3[] path = new Vector3[3];
+			path[0] = SunTrans.position;
+			path[2] = target.position;
 			// The control point is the midpoint raised by one unit. Example: (0,0,0) to (2,0,0)
 			// gives (1,1,0).
-			array[1] = (array[2] - array[0]) * 0.5f + Vector3.up + array[0];
+			path[1] = (path[2] - path[0]) * 0.5f + Vector3.up + path[0];
 			// Travel time is the polyline length divided by speed, capped at 0.8 s. In that
 			// example, 2.83/3.5 ≈ 0.81, so 0.8 is used.
-			float num = (Vector3.Distance(array[0], array[1]) + Vector3.Distance(array[1], array[2])) / speed;
-			if (num > 0.8f)
+			float duration = (Vector3.Distance(path[0], path[1]) + Vector3.Distance(path[1], path[2])) / speed;
+			if (duration > 0.8f)
 			{
-				num = 0.8f;
+				duration = 0.8f;
 			}
-			SunTrans.DOPath(array, num, PathType.CatmullRom).SetEase(Ease.Linear).OnComplete(delegate
+			SunTrans.DOPath(path, duration, PathType.CatmullRom).SetEase(Ease.Linear).OnComplete(delegate
 			{
 				Transform child = _moveEffect.transform.GetChild(0);
 				child.GetChild(0).gameObject.SetActive(value: false);
 				child.GetChild(1).gameObject.SetActive(value: false);
 			})
 				.SetLink(SunTrans.gameObject);
-			return num;
+			return duration;
 		}
 
 		/// <summary>

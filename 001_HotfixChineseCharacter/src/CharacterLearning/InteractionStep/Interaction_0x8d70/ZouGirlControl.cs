@@ -704,12 +704,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
 		public float GetPathDistance(Vector3[] path)
 		{
-			float num = 0f;
+			float distance = 0f;
 			for (int i = 0; i < path.Length - 1; i++)
 			{
-				num += Vector3.Distance(path[i], path[i + 1]);
+				distance += Vector3.Distance(path[i], path[i + 1]);
 			}
-			return num;
+			return distance;
 		}
 
 		public List<Vector3> GetPathPos(Transform targetTF)

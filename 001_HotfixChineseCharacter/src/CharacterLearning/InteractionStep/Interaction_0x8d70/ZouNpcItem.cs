@@ -137,11 +137,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 			_targetIndex++;
 			_curTarget = patrolPaths[_targetIndex % patrolPaths.Length];
 			_agent.speed = 0.5f;
-			float num = Vector3.Angle(transform.forward, _curTarget.position - transform.position);
+			float angle = Vector3.Angle(transform.forward, _curTarget.position - transform.position);
 			SetAnim("Idle");
 			// The turn takes angle/200 seconds, so a 90 degree turn takes 0.45 s and a 180 degree
 			// turn takes 0.9 s.
-			transform.DOLookAt(_curTarget.position, num / 200f, AxisConstraint.None, null).SetLink(transform.gameObject).OnComplete(delegate
+			transform.DOLookAt(_curTarget.position, angle / 200f, AxisConstraint.None, null).SetLink(transform.gameObject).OnComplete(delegate
 			{
 				// The agent may have been disabled by HideNPC or TriggerEvent during the turn;
 				// SetDestination is skipped in that case.

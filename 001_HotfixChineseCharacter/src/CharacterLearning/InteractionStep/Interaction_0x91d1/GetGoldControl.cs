@@ -201,19 +201,19 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 			this.UnbindTVButton();
 			if (this.isWork)
 			{
-				int num = -1;
-				RaycastHit[] array = Physics.RaycastAll(this._cam.ScreenPointToRay(p), 50f);
-				for (int i = 0; i < array.Length; i++)
+				int hitIndex = -1;
+				RaycastHit[] hits = Physics.RaycastAll(this._cam.ScreenPointToRay(p), 50f);
+				for (int i = 0; i < hits.Length; i++)
 				{
 					// Only a hit on the shared collider starts a drop. The claw reaches toward the
 					// point where the ray struck it, not toward an item.
-					if (array[i].transform.name.Equals(this.Coll.name))
+					if (hits[i].transform.name.Equals(this.Coll.name))
 					{
-						num = i;
+						hitIndex = i;
 						break;
 					}
 				}
-				if (num < 0)
+				if (hitIndex < 0)
 				{
 					this.BindTVButtons();
 					return;
@@ -230,7 +230,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 					// The collider and isWork both stay off until the claw comes back, which
 					// blocks a second drop mid-swing.
 					this.Coll.enabled = false;
-					this.claw.ReachOut(array[num].point, new Action(this.OnReach));
+					this.claw.ReachOut(hits[hitIndex].point, new Action(this.OnReach));
 					this.SetAnimTrigger("ReachOut");
 					this.isWork = false;
 					if (this._isTV)
@@ -392,12 +392,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 			// GoldPonts[4] down to GoldPonts[0]. The basket must hold at least as many slots as
 			// the starting gold count.
 			this.goldCount--;
-			Vector3[] array = new Vector3[3];
-			array[0] = item.Item.position;
-			array[2] = this.GoldPonts[this.goldCount].position;
+			Vector3[] path = new Vector3[3];
+			path[0] = item.Item.position;
+			path[2] = this.GoldPonts[this.goldCount].position;
 			// The Catmull-Rom middle point sits 70% of the way to the slot and 1.2 units higher,
 			// so the piece arcs into the basket.
-			array[1] = array[0] + (array[2] - array[0]) * 0.7f + Vector3.up * 1.2f;
+			path[1] = path[0] + (path[2] - path[0]) * 0.7f + Vector3.up * 1.2f;
 			item.Item.SetParent(this.GoldPonts[this.goldCount]);
 			ChineseCharacterUtility.ChangeLayer(item.transform, 13);
 			Audio.Sound.Play("z_0x91d1.seg/audio/sound/sfxcgxzjin04304.ogg", false);
@@ -406,7 +406,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 				ChineseCharacterUtility.ChangeLayer(item.transform, 0);
 			});
 			item.Item.DOScale(Vector3.one, 0.5f).SetDelay(0.35f).SetEase(Ease.Linear).SetLink(item.Item.gameObject);
-			item.Item.DOPath(array, 0.85f, PathType.CatmullRom, PathMode.Full3D, 10, default(Nullable<Color>)).SetEase(Ease.Linear).SetLink(item.Item.gameObject).OnComplete(delegate
+			item.Item.DOPath(path, 0.85f, PathType.CatmullRom, PathMode.Full3D, 10, default(Nullable<Color>)).SetEase(Ease.Linear).SetLink(item.Item.gameObject).OnComplete(delegate
 			{
 				// The tween can finish after the widget has been torn down or hidden, so the
 				// basket bounce is skipped in that case.
