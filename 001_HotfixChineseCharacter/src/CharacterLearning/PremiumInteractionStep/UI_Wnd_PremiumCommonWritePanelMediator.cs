@@ -114,7 +114,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep
                     SetCharacterData((Transform)args[0], pth[0]);
                     break;
                 case "writingcharactercmds_free_save_write_word_tex":
-                    if (BabyInfoProxy.WriteStyle == 2) _writeCombineW.SaveWordTexMethod();
+                    if (BabyInfoProxy.WriteStyle == (int)WritingType.Free) _writeCombineW.SaveWordTexMethod();
                     break;
                 case "writingcharactercmds_change_writting_type":
                     if (_stepProxy.IsShowPremiumWritePanel && _writeCombineW != null) _writeCombineW.ChangeWriteType();
@@ -343,7 +343,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep
                         _view.PenUI.transform.localPosition = _pathPoints[2];
                         // Write style 1 follows the general pen. Other styles follow the free
                         // pen's first child.
-                        if (BabyInfoProxy.WriteStyle == 1)
+                        if (BabyInfoProxy.WriteStyle == (int)WritingType.General)
                         {
                             ResetPenUI(_view.PenUI.transform, _writeCombineW.cPenWidget.GeneralPen.transform);
                         }
@@ -358,7 +358,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.PremiumInteractionStep
                     DOTween.To(() => 0, x => { }, 1, 1.2f).OnComplete(() => { SetCanWrite(); }).SetLink(_view.Pen);
                     // The pen transform effect fires at 1.5 s for write style 1 and at 1.2 s
                     // otherwise.
-                    DOTween.To(() => 0, x => { }, 1, BabyInfoProxy.WriteStyle == 1 ? 1.5f : 1.2f).OnComplete(() => { _view.EffectPlayer.Play("笔变身特效"); Audio.Sound.Play("premiuminteractionstep.seg/audio/sound/sfxhzjq05091.ogg"); }).SetLink(_view.Pen);
+                    DOTween.To(() => 0, x => { }, 1, BabyInfoProxy.WriteStyle == (int)WritingType.General ? 1.5f : 1.2f).OnComplete(() => { _view.EffectPlayer.Play("笔变身特效"); Audio.Sound.Play("premiuminteractionstep.seg/audio/sound/sfxhzjq05091.ogg"); }).SetLink(_view.Pen);
                     DOTween.To(() => 0, x => { }, 1, 1f).OnComplete(() => { IsShowBg(true); }).SetLink(_view.Pen);
                 }
             }

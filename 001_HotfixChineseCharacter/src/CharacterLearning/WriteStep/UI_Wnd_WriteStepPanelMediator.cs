@@ -130,7 +130,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
 
                         // Saving the written texture only happens for write style 2; every other
                         // style skips it.
-                        if (storageBabyInfoProxy.WriteStyle != 2)
+                        if (storageBabyInfoProxy.WriteStyle != (int)WritingType.Free)
                             break;
 
 

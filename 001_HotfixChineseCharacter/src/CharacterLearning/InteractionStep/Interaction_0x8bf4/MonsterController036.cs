@@ -285,7 +285,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 }
             }).Append(_thisTrans.DOMoveX(-moveDis, _moveTime).SetEase(Ease.Linear).SetLink(gameObject)).OnComplete(() =>
             {
-                _state = 2;
+                _state = MonsterState.Attack;
                 MoveEffectToPrince();
             });
 
@@ -322,7 +322,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 _moveT?.Pause();
                 _moveT?.Kill();
 
-                _state = 1;
+                _state = MonsterState.Hit;
                 
                 // State is 1 before the callbacks run, so listeners see the monster as hit.
                 _hitCallBack?.Invoke(this);
