@@ -7,7 +7,7 @@ namespace Hotfix.ChineseCharacter.Main
     public static class AppSceneName
     {
         /// <summary>
-        /// The history story scene (History/HistoryStory.Scene.cs).
+        /// The history story scene (History/HistoryStoryScene.cs).
         /// </summary>
         public const string HistoryStory = "HistoryStory";
     }
