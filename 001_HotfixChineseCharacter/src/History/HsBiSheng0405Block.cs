@@ -64,9 +64,9 @@ namespace Hotfix.ChineseCharacter.History
             _sceneCamera = FindObjectInGame<Camera>("Camera");
             // Plate children are collected in hierarchy order; round N uses child N, so there must
             // be at least RoundCount children.
-            foreach (Transform VARIABLE in FindObjectInGame<Transform>("新汉字-毕昇关卡-印刷板"))
+            foreach (Transform part in FindObjectInGame<Transform>("新汉字-毕昇关卡-印刷板"))
             {
-                _parts.Add(VARIABLE);
+                _parts.Add(part);
             }
             _effect = FindObjectInGame<Transform>("放置特效01");
         }

@@ -193,11 +193,11 @@ namespace Hotfix.ChineseCharacter.History
         {
             // Example: from (0,0,0) to (10,0,0) with scale 0.8, this point is (8,0,0) before the
             // lift.
-            var scale = (endPos - starPos)*_scale+starPos;
+            var middlePos = (endPos - starPos)*_scale+starPos;
             _paths[0] = starPos;
 
             //修改y轴坐标z轴坐标
-            _paths[1] = scale+ _endPoint.up* _offestY +_endPoint.forward* _offestZ;
+            _paths[1] = middlePos+ _endPoint.up* _offestY +_endPoint.forward* _offestZ;
 
             _paths[2] = endPos;
             return _paths;

@@ -108,9 +108,9 @@ namespace Hotfix.ChineseCharacter.History
         {
             // Peak point sits at 75% of the way to the drop point, raised along the drop point's
             // up axis; e.g. start at 0 and end at 100 put the peak above 75.
-            var end = (endPos - starPos) * _scale + starPos;
+            var middlePos = (endPos - starPos) * _scale + starPos;
             _paths[0] = starPos;
-            _paths[1] = end + _downTran.up * _offestY + _downTran.forward * _offestZ;
+            _paths[1] = middlePos + _downTran.up * _offestY + _downTran.forward * _offestZ;
             _paths[2] = endPos;
             return _paths;
         }

@@ -180,9 +180,9 @@ namespace Hotfix.ChineseCharacter.History
         /// </summary>
         private Vector3[] GetPath(Vector3 starPos,Vector3 endPos)
         {
-            var newVec3 = (endPos - starPos) * _scale + starPos;
+            var middlePos = (endPos - starPos) * _scale + starPos;
             _paths[0] = starPos;
-            _paths[1] = newVec3 + _downTran.up * _offestY + _downTran.forward * _offestZ;
+            _paths[1] = middlePos + _downTran.up * _offestY + _downTran.forward * _offestZ;
             _paths[2] = endPos;
             return _paths;
         }

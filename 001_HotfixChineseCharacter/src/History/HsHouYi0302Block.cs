@@ -71,12 +71,12 @@ namespace Hotfix.ChineseCharacter.History
             _disEffect2.transform.localScale = Vector3.one;
             _disEffect2.transform.SetParent(_view.GamePrefab.transform);
 
-            var obj1 = OnSetPos(_mountList[_currentRoundCount * 2].position, _sceneCamera);
-            _itemEffect1.DOMove(obj1, 1).SetLink(_itemEffect1.gameObject);
-            var obj2 = OnSetPos(_mountList[_currentRoundCount * 2 + 1].position, _sceneCamera);
+            var mountPos1 = OnSetPos(_mountList[_currentRoundCount * 2].position, _sceneCamera);
+            _itemEffect1.DOMove(mountPos1, 1).SetLink(_itemEffect1.gameObject);
+            var mountPos2 = OnSetPos(_mountList[_currentRoundCount * 2 + 1].position, _sceneCamera);
             // Only the second effect's completion drives the round, on the assumption that both
             // one second tweens finish together.
-            _itemEffect2.DOMove(obj2, 1).SetLink(_itemEffect2.gameObject).OnComplete(() =>
+            _itemEffect2.DOMove(mountPos2, 1).SetLink(_itemEffect2.gameObject).OnComplete(() =>
             {
                 // The mountains are scaled to zero instead of deactivated, which hides them while
                 // the smoke plays.

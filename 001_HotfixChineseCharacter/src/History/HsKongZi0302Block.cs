@@ -209,9 +209,9 @@ namespace Hotfix.ChineseCharacter.History
         /// </summary>
         private Vector3[] GetPath(Vector3 starPos, Vector3 endPos)
         {
-            var endd = (endPos - starPos) * _scale + starPos;
+            var middlePos = (endPos - starPos) * _scale + starPos;
             _paths[0] = starPos;
-            _paths[1] = endd + _endPoint.up * _offestY + _endPoint.forward * _offestZ;
+            _paths[1] = middlePos + _endPoint.up * _offestY + _endPoint.forward * _offestZ;
             _paths[2] = endPos;
             // The shared array is rewritten on each call, so an earlier tween that still holds it
             // would see the new points.

@@ -40,15 +40,15 @@ namespace Hotfix.ChineseCharacter.History
             // Children of this node and of the basket are paired by sibling order, so both must
             // have the same count and order.
             var oriLists = FindObjectInGame<Transform>("蚕茧/蚕茧");
-            foreach (Transform VARIABLE in oriLists)
+            foreach (Transform child in oriLists)
             {
-                _oriLists.Add(VARIABLE);
+                _oriLists.Add(child);
             }
 
             var endLists = FindObjectInGame<Transform>("新汉字-仓颉关卡-篮子");
-            foreach (Transform VARIABLE in endLists)
+            foreach (Transform child in endLists)
             {
-                _endLists.Add(VARIABLE);
+                _endLists.Add(child);
             }
         }
 

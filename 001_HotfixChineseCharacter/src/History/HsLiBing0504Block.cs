@@ -84,12 +84,12 @@ namespace Hotfix.ChineseCharacter.History
             var index = 0;
 
             _materialList=new List<Material>();
-            foreach (var VARIABLE in _fogRenders)
+            foreach (var fogRender in _fogRenders)
             {
                 // Each renderer gets its own material copy so the fade only tints this fog
                 // instance.
-                _materialList.Add(new Material(VARIABLE.material));
-                VARIABLE.material = _materialList[index];
+                _materialList.Add(new Material(fogRender.material));
+                fogRender.material = _materialList[index];
                 index++;
             }
 

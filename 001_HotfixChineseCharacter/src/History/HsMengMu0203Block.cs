@@ -83,9 +83,9 @@ namespace Hotfix.ChineseCharacter.History
         /// </summary>
         private Vector3[] GetPath(Vector3 starPos,Vector3 endPos)
         {
-            var det = (endPos - starPos) * _scale + starPos;
+            var middlePos = (endPos - starPos) * _scale + starPos;
             _paths[0] = starPos;
-            _paths[1] = det + _endPoint.up * _offestY + _endPoint.forward * _offestZ;
+            _paths[1] = middlePos + _endPoint.up * _offestY + _endPoint.forward * _offestZ;
             _paths[2] = endPos;
 
             return _paths;

@@ -114,8 +114,8 @@ namespace Hotfix.ChineseCharacter.History
             // Path point 0 sits 80% of the way to the target and 1 unit higher, making an arc; the
             // last point drops 2.5 units along the caltrop's down axis so it sinks into the
             // ground.
-            var dir = (endPos - starPos) * _scale + starPos;
-            _paths[0] = dir + Vector3.up * _high;
+            var middlePos = (endPos - starPos) * _scale + starPos;
+            _paths[0] = middlePos + Vector3.up * _high;
             _paths[1] = endPos;
             _paths[2] = endPos + _bomb.up * -2.5f;
             return _paths;

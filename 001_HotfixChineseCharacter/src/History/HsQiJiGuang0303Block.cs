@@ -33,11 +33,11 @@ namespace Hotfix.ChineseCharacter.History
         {
             base.FindGameObject();
             _sceneCamera = FindObjectInGame<Camera>("Camera");
-            var dads = FindObjectInGame<Transform>("道具");
-            _grass = new Transform[dads.childCount];
-            for (int i = 0; i < dads.childCount; i++)
+            var grassParent = FindObjectInGame<Transform>("道具");
+            _grass = new Transform[grassParent.childCount];
+            for (int i = 0; i < grassParent.childCount; i++)
             {
-                _grass[i] = dads.GetChild(i);
+                _grass[i] = grassParent.GetChild(i);
             }
             
         }

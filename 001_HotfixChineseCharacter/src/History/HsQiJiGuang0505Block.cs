@@ -50,11 +50,11 @@ namespace Hotfix.ChineseCharacter.History
 
             if (res != null && res.Result != null)
             {
-                var mtj = Object.Instantiate(res.Result, _view.GamePrefab.transform);
-                mtj.transform.localScale = Vector3.one * 1.35f;
-                mtj.transform.localPosition = new Vector3(-0.58f, 0f, 4.12f);
-                mtj.transform.localEulerAngles = new Vector3(25, 0, 0);
-                _magicCircle = AddWidget<MagicCircleWidget>(mtj.transform);
+                var magicCircleObj = Object.Instantiate(res.Result, _view.GamePrefab.transform);
+                magicCircleObj.transform.localScale = Vector3.one * 1.35f;
+                magicCircleObj.transform.localPosition = new Vector3(-0.58f, 0f, 4.12f);
+                magicCircleObj.transform.localEulerAngles = new Vector3(25, 0, 0);
+                _magicCircle = AddWidget<MagicCircleWidget>(magicCircleObj.transform);
             }
         }
 

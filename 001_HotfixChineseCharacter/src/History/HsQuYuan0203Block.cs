@@ -59,13 +59,13 @@ namespace Hotfix.ChineseCharacter.History
             base.FindGameObject();
             this._sceneCamera = FindObjectInGame<Camera>("Camera");
             this._effect = FindObjectInGame<Transform>("放置特效02");
-            var btf = FindObjectInGame<Transform>("石头堆");
+            var stoneHeap = FindObjectInGame<Transform>("石头堆");
             // Heap children in hierarchy order are the per-round pieces; there must be at least as
             // many as rounds.
-            this._parts = new Transform[btf.childCount];
-            for (int i = 0; i < btf.childCount; i++)
+            this._parts = new Transform[stoneHeap.childCount];
+            for (int i = 0; i < stoneHeap.childCount; i++)
             {
-                this._parts[i] = btf.GetChild(i);
+                this._parts[i] = stoneHeap.GetChild(i);
             }
         }
 

@@ -35,9 +35,9 @@ namespace Hotfix.ChineseCharacter.History
         /// </summary>
         Vector3[] GetPath(Vector3 starPos, Vector3 endPos)
         {
-            var z = (endPos - starPos) * _scale + starPos;
+            var middlePos = (endPos - starPos) * _scale + starPos;
             _paths[0] = starPos;
-            _paths[1] = z + _endPoint.up * _offestY + _endPoint.forward * _offestZ;
+            _paths[1] = middlePos + _endPoint.up * _offestY + _endPoint.forward * _offestZ;
             _paths[2] = endPos;
           
             return _paths;

@@ -171,9 +171,9 @@ namespace Hotfix.ChineseCharacter.History
         {
             // For example start (0,0,0) and end (4,0,0) give (3,0,0), then lifted 2 units along
             // the drop point's up axis.
-            var offset = (endPos - starPos) * _scale + starPos;
+            var middlePos = (endPos - starPos) * _scale + starPos;
             _paths[0] = starPos;
-            _paths[1] = offset + _downTran.up * _offestY + _downTran.forward * _offestZ;
+            _paths[1] = middlePos + _downTran.up * _offestY + _downTran.forward * _offestZ;
             _paths[2] = endPos;
             return _paths;
         }

@@ -169,9 +169,9 @@ namespace Hotfix.ChineseCharacter.History
             // The control point sits 75% of the way from start to bag, then lifted by _endPoint's
             // up and forward axes, so the curve arcs over before dropping in. E.g. start (0,0,0),
             // end (4,0,0), bag axes aligned with world: (3,0.7,0.5).
-            var varpos = (endPos - starPos) * _scale + starPos;
+            var middlePos = (endPos - starPos) * _scale + starPos;
             _paths[0] = starPos;
-            _paths[1] = varpos + _endPoint.up * _offestY + _endPoint.forward * _offestZ;
+            _paths[1] = middlePos + _endPoint.up * _offestY + _endPoint.forward * _offestZ;
             _paths[2] = endPos;
             return _paths;
         }

@@ -209,11 +209,11 @@ namespace Hotfix.ChineseCharacter.History
         {
             // Example: with _scale 0.9, start (0,0,0) and end (10,0,0) give (9,0,0) before the
             // lift, so the bend sits near the bag opening.
-            var newEndPos=(endPos - starPos) * _scale + starPos;
+            var middlePos=(endPos - starPos) * _scale + starPos;
             _paths[0] = starPos;
             // Offsetting along the bag's up and forward makes the Catmull-Rom curve arc into the
             // bag from above.
-            _paths[1] = newEndPos+_downTran.up*_offestY+_downTran.forward*_offestZ;
+            _paths[1] = middlePos+_downTran.up*_offestY+_downTran.forward*_offestZ;
             _paths[2] = endPos;
             return _paths;
         }

@@ -160,10 +160,10 @@ namespace Hotfix.ChineseCharacter.History
         {
             // Example: start (0,0,0) and end (4,0,0) give a point at (3,0,0), which is then lifted
             // along the end point's up and forward axes.
-            var p = (endPos - starPos) * _scale + starPos;
+            var middlePos = (endPos - starPos) * _scale + starPos;
             
             _paths[0] = starPos;
-            _paths[1] = p + _endPoint.up * _offestY + _endPoint.forward * _offestZ;
+            _paths[1] = middlePos + _endPoint.up * _offestY + _endPoint.forward * _offestZ;
             _paths[2] = endPos;
             
             return _paths;

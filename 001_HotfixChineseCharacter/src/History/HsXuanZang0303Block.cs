@@ -73,8 +73,8 @@ namespace Hotfix.ChineseCharacter.History
 			_camera = FindObjectInGame<Camera>("LightCamera");
 			// Only the direct children of the candle parent are collected, in hierarchy order,
 			// which sets the lighting order.
-			foreach (Transform VARIABLE in FindObjectInGame<Transform>("灯们"))
-				_candleList.Add(VARIABLE);
+			foreach (Transform candle in FindObjectInGame<Transform>("灯们"))
+				_candleList.Add(candle);
 		}
 	}
 }

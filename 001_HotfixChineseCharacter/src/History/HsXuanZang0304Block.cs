@@ -67,8 +67,8 @@ namespace Hotfix.ChineseCharacter.History
 		{
 			base.FindGameObject();
 			_camera = FindObjectInGame<Camera>("LightCamera");
-			foreach (Transform VARIABLE in FindObjectInGame<Transform>("灯们"))
-				_candleList.Add(VARIABLE);
+			foreach (Transform candle in FindObjectInGame<Transform>("灯们"))
+				_candleList.Add(candle);
 		}
 	}
 }

@@ -151,9 +151,9 @@ namespace Hotfix.ChineseCharacter.History
             // The middle point sits 75% of the way to the bag, then is raised 3 along the bag's up
             // axis and moved 1.5 along its forward axis, so the prop arcs above the bag rather
             // than flying straight in.
-            var a = (endPos-starPos)*_scale+starPos;
+            var middlePos = (endPos-starPos)*_scale+starPos;
             _paths[0] = starPos;
-            _paths[1] = a+_endPoint.up*_offestY+_endPoint.forward*_offestZ;   
+            _paths[1] = middlePos+_endPoint.up*_offestY+_endPoint.forward*_offestZ;   
             _paths[2] = endPos;
             // Returns the shared buffer, so each call overwrites the previous path.
             return _paths;

@@ -185,11 +185,11 @@ namespace Hotfix.ChineseCharacter.History
             // With a scale of 0.8, the control point sits 80% of the way from start to end, then
             // is raised 2 along the end point's up axis and pushed 0.5 along its forward axis.
             // This gives the Catmull-Rom path its arc.
-            var m = (endPos - starPos) * _scale + starPos;
+            var middlePos = (endPos - starPos) * _scale + starPos;
             // The shared array is overwritten on every call, so the path must be used before the
             // next call.
             _paths[0] = starPos;
-            _paths[1] = m + _endPoint.up * _offestY + _endPoint.forward * _offestZ;
+            _paths[1] = middlePos + _endPoint.up * _offestY + _endPoint.forward * _offestZ;
             _paths[2] = endPos;
             return _paths;
         }

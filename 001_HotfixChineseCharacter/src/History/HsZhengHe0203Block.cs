@@ -60,9 +60,9 @@ namespace Hotfix.ChineseCharacter.History
             // and forward axes, so the Catmull-Rom path arcs into the bag instead of flying
             // straight. Example: from (0,0,0) to (10,0,0) with world-aligned axes gives
             // (9,0.8,0.6).
-            var p1 = (endPos - starPos) * _scale + starPos;
+            var middlePos = (endPos - starPos) * _scale + starPos;
             _paths[0] = starPos;
-            _paths[1] = p1+_endPos.up*_offestY+_endPos.forward * _offestZ;
+            _paths[1] = middlePos+_endPos.up*_offestY+_endPos.forward * _offestZ;
             _paths[2] = endPos;
             return _paths;
         }

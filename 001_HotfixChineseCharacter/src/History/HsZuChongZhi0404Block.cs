@@ -117,9 +117,9 @@ namespace Hotfix.ChineseCharacter.History
             // Control point sits 75% of the way to the drop spot, then is lifted 200 along the
             // drop's up and moved -100 along its forward. Example: start (0,0,0), end (100,0,0),
             // up Y, forward Z gives (75,200,-100).
-            var p2 = (endPos - starPos) * _scale + starPos;
+            var middlePos = (endPos - starPos) * _scale + starPos;
             _paths[0] = starPos;
-            _paths[1] = p2 + _downTran.up * _offestY + _downTran.forward * _offestZ;
+            _paths[1] = middlePos + _downTran.up * _offestY + _downTran.forward * _offestZ;
             _paths[2] = endPos;
             return _paths;
         }
