@@ -25,7 +25,7 @@ namespace Hotfix.ChineseCharacter.History
         public float duration = 1.6f;
 
         private bool _isRandomFlow;
-        private float _halfD;
+        private float _halfDuration;
         /// <summary>
         /// Builds a paused, endlessly repeating sway: it tilts one way and back, then the other way
         /// and back, while floating down and up over the same total time.
@@ -35,24 +35,24 @@ namespace Hotfix.ChineseCharacter.History
             _isRandomFlow = isRandomFlow;
             // Each tilt lasts half the duration and plays twice with yoyo: with 1.6 seconds, 0.8
             // out and 0.8 back for each side, 3.2 seconds in all.
-            _halfD = duration * 0.5f;
+            _halfDuration = duration * 0.5f;
             var seq = DOTween.Sequence();
             // Blendable tweens add to the current rotation and position, so other tweens on the
             // same transform still apply.
             seq.Append(transform.DOBlendableLocalRotateBy(transform.right * rotationAmountX
                                                         + transform.up * rotationAmountY
-                                                        + transform.forward * rotationAmountZ, _halfD,
+                                                        + transform.forward * rotationAmountZ, _halfDuration,
                          RotateMode.Fast)
                      .SetLoops(2, LoopType.Yoyo).SetEase(Ease.Linear))
                  .Append(transform.DOBlendableLocalRotateBy(transform.right * -rotationAmountX +
                                                             transform.up * -rotationAmountY +
-                                                            transform.forward * -rotationAmountZ, _halfD,
+                                                            transform.forward * -rotationAmountZ, _halfDuration,
                          RotateMode.Fast)
                      .SetLoops(2, LoopType.Yoyo).SetEase(Ease.Linear))
                      .Insert(0, transform.DOBlendableLocalMoveBy(Vector3.up * -moveAmount, duration)
                          .SetLoops(2, LoopType.Yoyo).SetEase(Ease.Linear))
                      .SetEase(Ease.Linear).SetLink(gameObject).SetLoops(-1, LoopType.Restart).Pause();
-            _t = seq;
+            _flowTween = seq;
             if (isPlayOnAwake)
             {
                 StartFlow();
@@ -65,25 +65,25 @@ namespace Hotfix.ChineseCharacter.History
             {
                 // Jumps to a random point in the first duration seconds and plays from there, so
                 // several objects do not sway in step.
-                _t.Goto(Random.Range(0, duration), true);
+                _flowTween.Goto(Random.Range(0, duration), true);
             }
             else
             {
-                _t.Play();
+                _flowTween.Play();
             }
         }
 
         public void StopFlow()
         {
-            _t.Pause();
+            _flowTween.Pause();
         }
 
         public void KillFlow()
         {
             // After Kill the tween cannot be restarted; NewSequence must be called again.
-            _t.Kill();
+            _flowTween.Kill();
         }
-        private DG.Tweening.Tween _t;
+        private DG.Tweening.Tween _flowTween;
         #region 默认开始代码
 
         protected FlowEffectControllerWidget(Transform transform) : base(transform)

@@ -40,11 +40,11 @@ namespace Hotfix.ChineseCharacter.History
         /// <summary>
         /// Depth in front of the scene camera at which a UI position is placed in the world.
         /// </summary>
-        private float _d = 15;
+        private float _depth = 15;
         /// <summary>
         /// Scale the wash cloth tweens from as it arrives from the item.
         /// </summary>
-        private float _s = 1.8f;
+        private float _washClothFromScale = 1.8f;
         /// <summary>
         /// Landing slots in the basket, one per round, indexed by _currentRoundCount.
         /// </summary>
@@ -141,7 +141,7 @@ namespace Hotfix.ChineseCharacter.History
 
             // From() starts at 1.8 scale and the item's mapped position, and ends at the wash
             // cloth's own pose.
-            _washCloth.DOScale(_s, 1).From().SetLink(_washCloth.gameObject);
+            _washCloth.DOScale(_washClothFromScale, 1).From().SetLink(_washCloth.gameObject);
             item.Cloth.gameObject.SetActive(false);
             _washCloth.DOMove(GetWorldPosition(item.Cloth.position), 1).From().SetLink(_washCloth.gameObject).OnComplete(() =>
             {
@@ -193,10 +193,10 @@ namespace Hotfix.ChineseCharacter.History
 
         private Vector3 GetWorldPosition(Vector3 uiPos)
         {
-            // UI point to screen, then to the world at _d past the scene camera's z; exact only
+            // UI point to screen, then to the world at _depth past the scene camera's z; exact only
             // when the camera looks along +z from z 0.
             Vector3 screenPos = AppCore.UI.UICamera.WorldToScreenPoint(uiPos);
-            screenPos.z = _sceneCamera.transform.position.z + _d;
+            screenPos.z = _sceneCamera.transform.position.z + _depth;
             return _sceneCamera.ScreenToWorldPoint(screenPos);
         }
 
