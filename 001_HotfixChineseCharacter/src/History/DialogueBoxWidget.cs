@@ -220,7 +220,7 @@ namespace Hotfix.ChineseCharacter.History
                 }
             }
             // Even spacing: 10 words over 5 seconds gives 0.5 seconds per word.
-            float timeSpan = (float)time / showWord.Count;
+            float timeSpan = time / showWord.Count;
             int pinyinIndex = 0;
             for (int i = 0; i < showWord.Count; i++)
             {

@@ -38,7 +38,7 @@ public class HsBinMaYong0404Block : HsGameBaseBlock
 		IRes<GameObject> pre = await AppCore.Res.LoadAsync<GameObject>("hscharacterbinmayong.seg/prefab/item/刷子.prefab", Token);
 		if (!Destroyed)
 		{
-			if (pre != null && (bool)pre.Result)
+			if (pre != null && pre.Result)
 			{
 				_itemPre = pre.Result;
 			}
@@ -51,7 +51,7 @@ public class HsBinMaYong0404Block : HsGameBaseBlock
 		Items[index] = AddWidget<HsBinMaYong0404ItemWidget>(tran);
 		// Only attach a brush when the prefab loaded; callers that touch the widget's Effect need
 		// it set.
-		if ((bool)_itemPre)
+		if (_itemPre)
 		{
 			GameObject gameObject = Object.Instantiate(_itemPre, tran);
 			((HsBinMaYong0404ItemWidget)Items[index]).SetItem(gameObject.transform);

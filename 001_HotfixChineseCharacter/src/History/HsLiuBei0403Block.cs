@@ -159,7 +159,7 @@ namespace Hotfix.ChineseCharacter.History
                 fruit.DOPath(posF, 1.2f, PathType.CatmullRom, PathMode.Full3D, 10).SetDelay(0.5f).SetLink(fruit.gameObject).OnStart(()=> {
                     // Moved to the Default layer as it starts to fly, presumably so the camera
                     // that renders the bag also renders the fruit.
-                    GameObjectExtension.SetLayer(fruit.gameObject , (int)UnityEngine.LayerMask.NameToLayer("Default"),true);
+                    GameObjectExtension.SetLayer(fruit.gameObject , UnityEngine.LayerMask.NameToLayer("Default"),true);
                 }).OnComplete(() =>
                 {
                     // Hidden by zero scale and parented to the bag so it moves with the bag at the

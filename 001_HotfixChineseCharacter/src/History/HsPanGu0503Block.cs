@@ -74,7 +74,7 @@ namespace Hotfix.ChineseCharacter.History
                 // Each item is placed where the combat end point with the same index projects on
                 // screen, so EndPoints needs at least as many entries as Items.
                 Items[i].transform.position = OnSetPos(_combat.EndPoints[i], _sceneCamera);
-                ((CombatItemWidget)(object)Items[i]).SetEndPoint(_combat.EndPoints[i]);
+                ((CombatItemWidget)Items[i]).SetEndPoint(_combat.EndPoints[i]);
             }
         }
 
@@ -84,7 +84,7 @@ namespace Hotfix.ChineseCharacter.History
             _currentRoundCount += 1;
             // The base handler is deferred until the attack finishes, so the next round waits for
             // it.
-            AddCoroutine(CharacterMove((CombatItemWidget)(object)itemBase));
+            AddCoroutine(CharacterMove((CombatItemWidget)itemBase));
         }
 
         protected override void OnAnswerWrong(HsGameItemBaseWidget item)

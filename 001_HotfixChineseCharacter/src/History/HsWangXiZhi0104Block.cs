@@ -114,7 +114,7 @@ namespace Hotfix.ChineseCharacter.History
                 // times the UI root scale so it keeps its offset at any resolution. At scale 0.01,
                 // for example, the raise is 0.7.
                 _newPos = OnSetPos(_currentStraws[i].position, _targetCamera);
-                _newPos.y +=  ((float)70) * AppCore.UI.UIRoot.transform.localScale.x;
+                _newPos.y +=  70f * AppCore.UI.UIRoot.transform.localScale.x;
                 Items[i].transform.position = _newPos;
                 (Items[i] as HsWangXiZhi0104ItemWidget).SetItem(_currentStraws[i]);
             }

@@ -43,8 +43,8 @@ namespace Hotfix.ChineseCharacter.History
 			// The growth is spread over RoundCount - 1 steps, since the first round only lights
 			// the fire. With 4 rounds, each step adds 1.1/3 ≈ 0.367 to the scale and moves it by
 			// -0.28 in local Y. RoundCount must be more than 1.
-			_bonfireFactor = 1.1f / (float)(RoundCount - 1);
-			_bonfireFactorY = -0.84000003f / (float)(RoundCount - 1);
+			_bonfireFactor = 1.1f / (RoundCount - 1);
+			_bonfireFactorY = -0.84000003f / (RoundCount - 1);
 		}
 
 		protected override void PlayRightSound()

@@ -40,7 +40,7 @@ namespace Hotfix.ChineseCharacter.History
             // instantiated and base.Load is skipped.
             if (!Destroyed)
             {
-                if (res != null && (bool)res.Result)
+                if (res != null && res.Result)
                 {
                     GameObject obj = Object.Instantiate(res.Result, _view.GamePrefab.transform);
                     _combat = AddWidget<CombatWidget>(obj.transform);
