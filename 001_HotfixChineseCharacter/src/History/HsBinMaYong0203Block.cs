@@ -103,8 +103,7 @@ namespace Hotfix.ChineseCharacter.History
                 _currentShowItemList.Add(_itemAllList[i]);
             }
 
-            var item = _currentShowItemList.ToArray();
-            base.Items = item;
+            base.Items = _currentShowItemList.ToArray();
 
             base.InitItems(words);
         }

@@ -88,8 +88,7 @@ namespace Hotfix.ChineseCharacter.History
             {
                 _currentShowItemList.Add(_itemAllList[i]);
             }
-            HsGameItemBaseWidget[] widgets = _currentShowItemList.ToArray();
-            Items = widgets;
+            Items = _currentShowItemList.ToArray();
             base.InitItems(words);
         }
         protected override void PlayRightSound()

@@ -100,8 +100,7 @@ namespace Hotfix.ChineseCharacter.History
                 _currentShowItemList.Add(_itemAllList[i]);
             }
 
-            var items = _currentShowItemList.ToArray();
-            this.Items = items;
+            this.Items = _currentShowItemList.ToArray();
             base.InitItems(words);
         }
         protected override void PlayRightSound()

@@ -113,8 +113,7 @@ namespace Hotfix.ChineseCharacter.History
             }
 
             // The base class reads Items, so it must be set before base.InitItems runs.
-            HsGameItemBaseWidget[] tmp = _currentShowItemList.ToArray();
-            Items = tmp;
+            Items = _currentShowItemList.ToArray();
             base.InitItems(words);
         }
         protected override void PlayRightSound()

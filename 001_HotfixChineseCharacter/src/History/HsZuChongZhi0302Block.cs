@@ -89,8 +89,7 @@ namespace Hotfix.ChineseCharacter.History
             {
                 _currentShowItemList.Add(_itemAllList[i]);
             }
-            var items = _currentShowItemList.ToArray();
-            Items = items;
+            Items = _currentShowItemList.ToArray();
             base.InitItems(words);
         }
 
