@@ -726,7 +726,7 @@ namespace Hotfix.ChineseCharacter.History
                 yield return Coro.Wait(1f);
                 SendNotification("historystorycmds_complete_game", false, _answerRightCount);
             }
-            else if (_proxy.EnterMethod == default(EnterStoryCheckpointMethod))
+            else if (_proxy.EnterMethod == EnterStoryCheckpointMethod.课外拓展)
             {
                 // The default entry waits 2 s instead of 1 s, leaving time for the character
                 // animation to play before completion.
