@@ -111,9 +111,9 @@ namespace Hotfix.ChineseCharacter.History
         {
             // Seconds to mm:ss: 125 gives 02:05; lengths of 100 minutes or more show three minute
             // digits.
-            int t = Mathf.FloorToInt(totalLength / 60f);
-            int s = totalLength % 60;
-            totalTimeText.text = t.ToString("00") + ":" + s.ToString("00");
+            int minutes = Mathf.FloorToInt(totalLength / 60f);
+            int seconds = totalLength % 60;
+            totalTimeText.text = minutes.ToString("00") + ":" + seconds.ToString("00");
 
             _canControl = true;
             _isShow = true;
@@ -264,9 +264,9 @@ namespace Hotfix.ChineseCharacter.History
         //更改时间
         public void UpdateTime(int currentTime)
         {
-            int t = Mathf.FloorToInt(currentTime / 60f);
-            int s = currentTime % 60;
-            currentTimeText.text = t.ToString("00") + ":" + s.ToString("00");
+            int minutes = Mathf.FloorToInt(currentTime / 60f);
+            int seconds = currentTime % 60;
+            currentTimeText.text = minutes.ToString("00") + ":" + seconds.ToString("00");
         }
 
         //更新进度条

@@ -208,11 +208,11 @@ namespace Hotfix.ChineseCharacter.History
                 {
                     _view.SetGamePrefab(GameObject.Instantiate(pre.Result));
                     //根据方案实例化一个负责服务于当前方案逻辑的Block
-                    var str = "Hotfix.ChineseCharacter.History.Hs" + abName + "Block";
+                    var blockTypeName = "Hotfix.ChineseCharacter.History.Hs" + abName + "Block";
                     // The block type is found by name, so each prefab needs a matching
                     // Hs<PrefabName>Block class in this namespace; otherwise GetType returns null
                     // and this throws.
-                    BlockMediator blockMediator = Activator.CreateInstance(Type.GetType(str)) as BlockMediator;
+                    BlockMediator blockMediator = Activator.CreateInstance(Type.GetType(blockTypeName)) as BlockMediator;
                     blockMediator.ViewComponent = this.ViewComponent;
                     PureMVCUtil.RegisterBlockMediator(blockMediator);
                     _blocks.Add(blockMediator);

@@ -83,8 +83,8 @@ namespace Hotfix.ChineseCharacter.History
             Items[index] = AddWidget<HsBiSheng0103ItemWidget>(tran);
             if (_itemPre != null)
             {
-                GameObject o = GameObject.Instantiate(_itemPre, tran);
-                ((HsBiSheng0103ItemWidget)Items[index]).SetItem(o.transform);
+                GameObject itemObj = GameObject.Instantiate(_itemPre, tran);
+                ((HsBiSheng0103ItemWidget)Items[index]).SetItem(itemObj.transform);
             }
                
         }

@@ -37,28 +37,28 @@ namespace Hotfix.ChineseCharacter.History
         {
             // The brush prefab is loaded before base.Load so that AddItemWidget, run during base
             // loading, can instantiate it under each item.
-            var a = await AppCore.Res.LoadAsync<GameObject>("hscharactercailun.seg/prefab/item/笔.prefab", Token);
+            var brushRes = await AppCore.Res.LoadAsync<GameObject>("hscharactercailun.seg/prefab/item/笔.prefab", Token);
             if (Destroyed)
             {
                 return;
             }
-            if (a != null && a.Result != null)
+            if (brushRes != null && brushRes.Result != null)
             {
-                _itemPre = a.Result;
+                _itemPre = brushRes.Result;
             }
 
             // Cancellation is swallowed here, so the Destroyed check after the next await is what
             // stops work on a torn-down block.
             await base.Load().SuppressCancellationThrow();
 
-            var b = await AppCore.Res.LoadAsync<Material>("hscharactercailun.seg/material/请柬.mat", Token);
+            var invitationMatRes = await AppCore.Res.LoadAsync<Material>("hscharactercailun.seg/material/请柬.mat", Token);
             if (Destroyed)
             {
                 return;
             }
-            if (b != null && b.Result != null)
+            if (invitationMatRes != null && invitationMatRes.Result != null)
             {
-                _mat = b.Result;
+                _mat = invitationMatRes.Result;
             }
         }
 

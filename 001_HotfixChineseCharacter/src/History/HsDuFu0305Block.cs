@@ -76,13 +76,13 @@ namespace Hotfix.ChineseCharacter.History
             if (Destroyed) return;
             if (res != null && res.Result != null)
             {
-                Transform s = UnityEngine.Object.Instantiate(res.Result, _dragEffect.transform).transform.Find("Eff_baokai");
-                if (s != null)
+                Transform burstEffect = UnityEngine.Object.Instantiate(res.Result, _dragEffect.transform).transform.Find("Eff_baokai");
+                if (burstEffect != null)
                 {
-                    s.localPosition = Vector3.zero;
+                    burstEffect.localPosition = Vector3.zero;
                     // Rotates the burst child 180° and scales it 2.2x inside the trail holder.
-                    s.localEulerAngles = new Vector3(0, 180, 0);
-                    s.localScale = Vector3.one * 2.2f;
+                    burstEffect.localEulerAngles = new Vector3(0, 180, 0);
+                    burstEffect.localScale = Vector3.one * 2.2f;
                 }
             }
         }

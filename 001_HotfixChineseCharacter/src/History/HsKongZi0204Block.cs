@@ -83,13 +83,13 @@ namespace Hotfix.ChineseCharacter.History
             // place.
             if (!words[index].Equals(curWord))
             {
-                var str = words[index];
+                var displacedWord = words[index];
                 for (var i = 0; i < words.Count; i++)
                 {
                     if (words[i].Equals(curWord))
                     {
                         words[index] = words[i];
-                        words[i] = str;
+                        words[i] = displacedWord;
                         break;
                     }
                 }

@@ -59,11 +59,11 @@ namespace Hotfix.ChineseCharacter.History
         {
             // The backpack controller is wrapped in an override controller; if loading fails the
             // backpack keeps its current controller.
-            var c= await AppCore.Res.LoadAsync<RuntimeAnimatorController>("historystory.seg/animator/背包.controller", Token);
+            var bagControllerRes= await AppCore.Res.LoadAsync<RuntimeAnimatorController>("historystory.seg/animator/背包.controller", Token);
             if (Destroyed) return;
-            if (c != null)
+            if (bagControllerRes != null)
             {
-                var overrider = new AnimatorOverrideController(c.Result);
+                var overrider = new AnimatorOverrideController(bagControllerRes.Result);
                 _anim.runtimeAnimatorController = overrider;
             }
         }

@@ -45,13 +45,13 @@ namespace Hotfix.ChineseCharacter.History
         {
             // Cancellation of the base load is swallowed so the controller load below still runs.
             await base.Load().SuppressCancellationThrow();
-            var r = await AppCore.Res.LoadAsync<RuntimeAnimatorController>(
+            var runControllerRes = await AppCore.Res.LoadAsync<RuntimeAnimatorController>(
                 "historystory.seg/animator/多宝跑步追逐.controller", Token);
             // The object may be destroyed while the asset loads; the controller is applied only if
             // it is still alive.
-            if (r.IsLoaded && !Destroyed)
+            if (runControllerRes.IsLoaded && !Destroyed)
             {
-                var overrideController = new AnimatorOverrideController(r.Result);
+                var overrideController = new AnimatorOverrideController(runControllerRes.Result);
                 _characterAni.runtimeAnimatorController = overrideController;
             }
         }

@@ -132,16 +132,16 @@ namespace Hotfix.ChineseCharacter.History
             App.Main.EffectManager.HideHolders(_boomEffect.name, _boomEffect);
             App.Main.EffectManager.ShowHolders(_boomEffect.name, _boomEffect);
             
-            var t = _itemEffectTrans[0];
+            var itemEffectTran = _itemEffectTrans[0];
             
-            var go = t.gameObject;
+            var go = itemEffectTran.gameObject;
             // Toggling the object off and on restarts its particle playback for this answer.
             go.SetActive(false);
             go.SetActive(true);
 
             // From() makes the burst travel from the item's position to its parked position, so it
             // always ends at the runner.
-            t.DOMove(item.transform.position, 1f).From().OnComplete(() =>
+            itemEffectTran.DOMove(item.transform.position, 1f).From().OnComplete(() =>
             {
                 PlayPursueFlyFeedbackEffectSound();
                 AddTimeOut(() =>

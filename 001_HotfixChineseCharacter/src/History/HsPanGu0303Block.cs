@@ -140,9 +140,9 @@ namespace Hotfix.ChineseCharacter.History
       _knifeObj.SetActive(true);
 
       //执行削木头动画和木头碎屑特效
-      var num = _maxNum / RoundCount;
+      var stepsPerRound = _maxNum / RoundCount;
 
-      for (int i = 0; i < num; i++)
+      for (int i = 0; i < stepsPerRound; i++)
       {
         _currentStep++;
         // The animator state comes from the running step count, so _currentStep must never be

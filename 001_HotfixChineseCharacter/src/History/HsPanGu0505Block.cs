@@ -154,12 +154,12 @@ namespace Hotfix.ChineseCharacter.History
             // Moves the tip button up to its grandparent and makes it the first sibling, so it
             // draws behind that parent's other children. Its anchors are then centred on the new
             // parent.
-            var t = _proxy.currentTipbutton.GetComponent<RectTransform>();
-            t.SetParent(t.parent.parent);
-            t.SetAsFirstSibling();
-            t.anchorMin = Vector2.one * 0.5f;
-            t.anchorMax = Vector2.one * 0.5f;
-            t.localPosition = Vector3.zero;
+            var tipButtonRect = _proxy.currentTipbutton.GetComponent<RectTransform>();
+            tipButtonRect.SetParent(tipButtonRect.parent.parent);
+            tipButtonRect.SetAsFirstSibling();
+            tipButtonRect.anchorMin = Vector2.one * 0.5f;
+            tipButtonRect.anchorMax = Vector2.one * 0.5f;
+            tipButtonRect.localPosition = Vector3.zero;
             _moveEffect.SetActive(false);
             _endEffect.SetActive(false);
             // Each answer flies two trails and two landing effects at once. These copies carry the

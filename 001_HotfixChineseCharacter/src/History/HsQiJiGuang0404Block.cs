@@ -76,15 +76,15 @@ namespace Hotfix.ChineseCharacter.History
 
         async void LoadEffect()
         {
-            var p = await AppCore.Res.LoadAsync<GameObject>("hscharacterqijiguang.seg/effect/魔法特效/魔法特效.prefab", Token);
+            var effectRes = await AppCore.Res.LoadAsync<GameObject>("hscharacterqijiguang.seg/effect/魔法特效/魔法特效.prefab", Token);
             // The block may be torn down while the load is pending, so nothing is created
             // afterwards.
             if (Destroyed)
                 return;
 
-            if (p != null && p.Result != null)
+            if (effectRes != null && effectRes.Result != null)
             {
-                _magicEffect = Object.Instantiate(p.Result, _uiProfile.uiObj.transform);
+                _magicEffect = Object.Instantiate(effectRes.Result, _uiProfile.uiObj.transform);
                 _magicEffect.SetActive(false);
             }
         }

@@ -65,8 +65,8 @@ namespace Hotfix.ChineseCharacter.History
             Items[index] = AddWidget<HsQuYuan0404ItemWidget>(tran);
             if (_itemPre != null)
             {
-                var a = GameObject.Instantiate(_itemPre, tran);
-                (Items[index] as HsQuYuan0404ItemWidget).SetItem(a.transform);
+                var itemObj = GameObject.Instantiate(_itemPre, tran);
+                (Items[index] as HsQuYuan0404ItemWidget).SetItem(itemObj.transform);
             }
         }
 

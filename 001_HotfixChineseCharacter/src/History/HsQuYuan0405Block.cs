@@ -62,8 +62,8 @@ namespace Hotfix.ChineseCharacter.History
             Items[index] = AddWidget<HsQuYuan0405ItemWidget>(tran);
             if (_itemPre != null)
             {
-                var a = GameObject.Instantiate(_itemPre, tran);
-                (Items[index] as HsQuYuan0405ItemWidget).SetItem(a.transform);
+                var itemObj = GameObject.Instantiate(_itemPre, tran);
+                (Items[index] as HsQuYuan0405ItemWidget).SetItem(itemObj.transform);
             }
         }
 

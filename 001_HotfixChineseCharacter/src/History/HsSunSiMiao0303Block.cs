@@ -61,11 +61,11 @@ namespace Hotfix.ChineseCharacter.History
 			Items[index] = AddWidget<HsSunSiMiao0303ItemWidget>(tran);
 			if (_itemPre != null)
 			{
-				var t = UnityEngine.Object.Instantiate(_itemPre, tran);
+				var tool = UnityEngine.Object.Instantiate(_itemPre, tran);
 				// The dig effect is parented to the tool instance, so it follows the tool when the
 				// tool moves.
-				var e = UnityEngine.Object.Instantiate(_itemEffect, t.transform);
-				((HsSunSiMiao0303ItemWidget)Items[index]).SetItem(t.transform,e);
+				var digEffect = UnityEngine.Object.Instantiate(_itemEffect, tool.transform);
+				((HsSunSiMiao0303ItemWidget)Items[index]).SetItem(tool.transform,digEffect);
 			}
 		}
 

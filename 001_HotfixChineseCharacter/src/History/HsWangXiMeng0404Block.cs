@@ -31,16 +31,16 @@ namespace Hotfix.ChineseCharacter.History
         protected async override UniTask Load()
         {
             _itemPre = new GameObject[4];
-            string[] str =
+            string[] itemPaths =
             {
                 $"{AB_HsCharacterWangXiMeng}/prefab/item/颜料1.prefab",
                 $"{AB_HsCharacterWangXiMeng}/prefab/item/颜料2.prefab",
                 $"{AB_HsCharacterWangXiMeng}/prefab/item/颜料3.prefab",
                 $"{AB_HsCharacterWangXiMeng}/prefab/item/颜料4.prefab"
             };
-            for (var i = 0; i < str.Length; i++)
+            for (var i = 0; i < itemPaths.Length; i++)
             {
-                var res = await AppCore.Res.LoadAsync<GameObject>(str[i], Token);
+                var res = await AppCore.Res.LoadAsync<GameObject>(itemPaths[i], Token);
                 // The block may be destroyed while the load is awaited, so stop before touching
                 // its fields.
                 if (Destroyed) return;//防止异步触发

@@ -141,14 +141,14 @@ public class HsWeiQing0304Block : HsGameBaseBlock
         // Hiding before showing restarts the holder, so a second right answer in a row replays it
         // from the beginning.
         App.Main.EffectManager.ShowHolders(_boomEffect.name, _boomEffect);
-        var t = _itemEffectTrans[0];
+        var itemEffectTran = _itemEffectTrans[0];
         //飞行特效
-        var itemEffect = t.gameObject;
+        var itemEffect = itemEffectTran.gameObject;
         // Turning it off and on again restarts the effect's particles.
         itemEffect.SetActive(false);
         itemEffect.SetActive(true);
 
-        t.DOMove(item.transform.position, 1).From().OnComplete(() =>
+        itemEffectTran.DOMove(item.transform.position, 1).From().OnComplete(() =>
         {
             //气泡入袋的特效
             PlayPursueFlyFeedbackEffectSound();

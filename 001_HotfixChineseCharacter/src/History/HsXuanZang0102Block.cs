@@ -63,13 +63,13 @@ namespace Hotfix.ChineseCharacter.History
         {
             // The load is async, so the block can be destroyed before it completes; the Destroyed
             // check stops writing to a dead animator.
-            var x = await AppCore.Res.LoadAsync<RuntimeAnimatorController>("historystory.seg/animator/背包.controller",Token);
+            var bagControllerRes = await AppCore.Res.LoadAsync<RuntimeAnimatorController>("historystory.seg/animator/背包.controller",Token);
             if (Destroyed) return;
-            if (x != null)
+            if (bagControllerRes != null)
             {
                 // The loaded controller is wrapped in a fresh override controller so this animator
                 // does not share one instance with other users of the asset.
-                AnimatorOverrideController toggleAnimatorOverider = new AnimatorOverrideController(x.Result);
+                AnimatorOverrideController toggleAnimatorOverider = new AnimatorOverrideController(bagControllerRes.Result);
                 _anim.runtimeAnimatorController = toggleAnimatorOverider;
             }
         }

@@ -110,8 +110,8 @@ namespace Hotfix.ChineseCharacter.History
             {
                 // Wrapping the loaded controller in an override controller means the shared asset
                 // itself is never assigned to the animator.
-                AnimatorOverrideController a = new AnimatorOverrideController(res.Result);
-                _anim.runtimeAnimatorController = a;
+                AnimatorOverrideController overrideController = new AnimatorOverrideController(res.Result);
+                _anim.runtimeAnimatorController = overrideController;
             }
         }
 

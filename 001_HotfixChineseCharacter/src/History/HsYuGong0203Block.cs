@@ -160,8 +160,8 @@ namespace Hotfix.ChineseCharacter.History
             if (Destroyed) return;
             if (res != null&&res.Result!=null)
             {
-                AnimatorOverrideController a = new AnimatorOverrideController(res.Result);
-                _anima.runtimeAnimatorController = a;
+                AnimatorOverrideController overrideController = new AnimatorOverrideController(res.Result);
+                _anima.runtimeAnimatorController = overrideController;
             }
         }
 

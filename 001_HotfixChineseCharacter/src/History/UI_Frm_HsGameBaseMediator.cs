@@ -146,17 +146,17 @@ namespace Hotfix.ChineseCharacter.History
             if (Destroyed) return;
             if (game != null && game.Result != null)
             {
-                GameObject g = GameObject.Instantiate(game.Result, _view.SafeArea);
+                GameObject panelObj = GameObject.Instantiate(game.Result, _view.SafeArea);
                 if (_proxy.GameType == AnswerQuestionType.看图识字)
                 {
-                    _tipPlane = AddWidget<LookPanelButtonWidget>(g.transform);
+                    _tipPlane = AddWidget<LookPanelButtonWidget>(panelObj.transform);
                 } else if (_proxy.GameType == AnswerQuestionType.听音组词)
                 {
-                    _tipPlane = AddWidget<WordGroupPanelButtonWidget>(g.transform);
+                    _tipPlane = AddWidget<WordGroupPanelButtonWidget>(panelObj.transform);
                 }
                 else
                 {
-                    _tipPlane = AddWidget<ListenPanelButtonWidget>(g.transform);
+                    _tipPlane = AddWidget<ListenPanelButtonWidget>(panelObj.transform);
                 }
 
                 // The proxy keeps the panel's transform so other parts can aim at it.
