@@ -54,11 +54,11 @@ namespace Hotfix.ChineseCharacter.History
             
             if (res != null && res.Result != null)
             {
-                var magicTran = UnityEngine.Object.Instantiate(res.Result, _view.GamePrefab.transform);
-                magicTran.transform.localScale = Vector3.one * 1.35f;
-                magicTran.transform.localPosition = new Vector3(-2.88f, 0f, 8.98f);
-                magicTran.transform.localEulerAngles = new Vector3(25f, 0f, 0f);
-                _magicCircle = AddWidget<MagicCircleWidget>(magicTran.transform);
+                var magicCircleObj = UnityEngine.Object.Instantiate(res.Result, _view.GamePrefab.transform);
+                magicCircleObj.transform.localScale = Vector3.one * 1.35f;
+                magicCircleObj.transform.localPosition = new Vector3(-2.88f, 0f, 8.98f);
+                magicCircleObj.transform.localEulerAngles = new Vector3(25f, 0f, 0f);
+                _magicCircle = AddWidget<MagicCircleWidget>(magicCircleObj.transform);
             }
         }
 

@@ -81,8 +81,8 @@ namespace Hotfix.ChineseCharacter.History
             if (_itemPre != null)
             {
                 //将预设对象添加到父层级，然后修改数据
-                GameObject itemTran = UnityEngine.Object.Instantiate(_itemPre[index], tran);
-                ((HsCangJie0303ItemWidget)Items[index]).SetItem(itemTran.transform);
+                GameObject itemObj = UnityEngine.Object.Instantiate(_itemPre[index], tran);
+                ((HsCangJie0303ItemWidget)Items[index]).SetItem(itemObj.transform);
             }
         }
 

@@ -213,15 +213,15 @@ namespace Hotfix.ChineseCharacter.History
                 item.currentTrans.gameObject.SetActive(false);
                 // A copy of the feather's first child takes over the slot's parent, position,
                 // scale and rotation, so it sits exactly where the placeholder was.
-                GameObject yuMaoTrans = Object.Instantiate(item.currentTrans.GetChild(0).gameObject);
-                yuMaoTrans.transform.parent = trans.parent;
-                yuMaoTrans.transform.localPosition = trans.localPosition;
-                yuMaoTrans.transform.localScale = trans.localScale;
-                yuMaoTrans.transform.localRotation = trans.localRotation;
+                GameObject yuMaoCopy = Object.Instantiate(item.currentTrans.GetChild(0).gameObject);
+                yuMaoCopy.transform.parent = trans.parent;
+                yuMaoCopy.transform.localPosition = trans.localPosition;
+                yuMaoCopy.transform.localScale = trans.localScale;
+                yuMaoCopy.transform.localRotation = trans.localRotation;
                 // Layer 0 moves the copy off the item layer into the default layer, where the
                 // scene renders it.
-                yuMaoTrans.layer = 0;
-                yuMaoTrans.SetActive(true);
+                yuMaoCopy.layer = 0;
+                yuMaoCopy.SetActive(true);
                 _currentRoundCount++;
                 // The camera moves to "cep" once after the final round, and the base completion
                 // waits for that move.

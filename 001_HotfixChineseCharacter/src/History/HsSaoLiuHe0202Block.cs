@@ -80,8 +80,8 @@ namespace Hotfix.ChineseCharacter.History
         {
             itemBase.SpecialHide();
             var item = (HsSaoLiuHe0202ItemWidget)itemBase;
-            Transform go = GameObject.Instantiate(_originalStone, GetWorldPosition(item.transform.position), _originalStone.rotation);
-            Rigidbody rb = go.GetComponent<Rigidbody>();
+            Transform stoneCopy = GameObject.Instantiate(_originalStone, GetWorldPosition(item.transform.position), _originalStone.rotation);
+            Rigidbody rb = stoneCopy.GetComponent<Rigidbody>();
             Vector3 startPos = rb.transform.position;
             // Straight-line speed over _flyingTime plus an upward kick of _upV. Gravity takes back
             // about g·t in that time, so with t = 1 and _upV = 5 the stone falls short of the

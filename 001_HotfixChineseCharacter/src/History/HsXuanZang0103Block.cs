@@ -85,10 +85,10 @@ namespace Hotfix.ChineseCharacter.History
             cabbage.DOScale(_flowCabbageList[0].localScale,1.7f).SetLink(cabbage.gameObject);
             cabbage.DOPath(paths, 1.7f, PathType.CatmullRom).SetEase(_fallCurve).SetLink(cabbage.gameObject).OnComplete(() =>
             {
-                Transform obj = Object.Instantiate(_ripplesEffect,_view.GamePrefab.transform);
-                obj.position = _flowCabbageList[0].position;
-                obj.rotation = _flowCabbageList[0].rotation;
-                EffectManager.PlayHolders(obj.name,obj.gameObject);
+                Transform ripples = Object.Instantiate(_ripplesEffect,_view.GamePrefab.transform);
+                ripples.position = _flowCabbageList[0].position;
+                ripples.rotation = _flowCabbageList[0].rotation;
+                EffectManager.PlayHolders(ripples.name,ripples.gameObject);
                 // Both lists shrink only after landing; a second answer during a fall would target
                 // the same cabbage and slot.
                 _cabbageInBasketList.RemoveAt(0);
