@@ -156,9 +156,9 @@ namespace Hotfix
 
         #region UI元件的操作
         //前两个参数类型应为  Transform, object  ，第一个参数应为Parent
-        private static Type[] m_Types1;
-        private static Type[] m_Types2;
-        private static System.Reflection.PropertyInfo m_FieldInfo = null;
+        private static Type[] m_TransformCtorArgs;
+        private static Type[] m_TransformParentCtorArgs;
+        private static System.Reflection.PropertyInfo m_ParentProperty = null;
 
         /// <summary>
         /// Same construction rules as BaseMediator.AddWidget, with this widget as the parent.
@@ -173,19 +173,19 @@ namespace Hotfix
             {
                 lock (_lockObj)
                 {
-                    if (m_Types1 == null)
+                    if (m_TransformCtorArgs == null)
                     {
-                        m_Types1 = new Type[] { typeof(Transform) };
-                        m_Types2 = new Type[] { typeof(Transform), typeof(object) };
-                        m_FieldInfo = typeof(BaseWidget).GetProperty("Parent",
+                        m_TransformCtorArgs = new Type[] { typeof(Transform) };
+                        m_TransformParentCtorArgs = new Type[] { typeof(Transform), typeof(object) };
+                        m_ParentProperty = typeof(BaseWidget).GetProperty("Parent",
                             System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.FlattenHierarchy | System.Reflection.BindingFlags.Public);
                     }
 
-                    var t1 = type.GetConstructor(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance,
-                        null, m_Types2, null);
-                    if (t1 != null)
+                    var transformParentCtor = type.GetConstructor(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance,
+                        null, m_TransformParentCtorArgs, null);
+                    if (transformParentCtor != null)
                     {
-                        widget = t1.Invoke(new object[]
+                        widget = transformParentCtor.Invoke(new object[]
                         {
                             transform,
                             this
@@ -193,20 +193,20 @@ namespace Hotfix
                     }
                     else
                     {
-                        var t2 = type.GetConstructor(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance,
-                            null, m_Types1, null);
-                        if (t2 == null)
+                        var transformCtor = type.GetConstructor(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance,
+                            null, m_TransformCtorArgs, null);
+                        if (transformCtor == null)
                         {
                             throw new Exception("Can not find public constructor: " + type.FullName);
                         }
 
-                        widget = t2.Invoke(new object[]
+                        widget = transformCtor.Invoke(new object[]
                         {
                             transform
                         }) as BaseWidget;
-                        if (m_FieldInfo != null)
+                        if (m_ParentProperty != null)
                         {
-                            m_FieldInfo.SetValue(widget, this);
+                            m_ParentProperty.SetValue(widget, this);
                         }
                     }
                 }

@@ -119,9 +119,9 @@ namespace Hotfix.VehicleWorld
 
                 case "camerascmds_set_cam_blend_time":
 
-                    var time1 = (float)args[0];
+                    var blendTime = (float)args[0];
 
-                    SetChangeCamTime(time1);
+                    SetChangeCamTime(blendTime);
 
                     break;
 

@@ -143,8 +143,8 @@ namespace Hotfix.VehicleWorld
         {
             // Both tweens run for the same time; the area cameras are only swapped once the
             // rotation ends.
-            var t1 = _virtualCamera.transform.DOMove(targetWidget.virtualCamPos, time);
-            var t2 = _virtualCamera.transform.DORotate(targetWidget.virtualCamRot, time)
+            var moveTween = _virtualCamera.transform.DOMove(targetWidget.virtualCamPos, time);
+            var rotateTween = _virtualCamera.transform.DORotate(targetWidget.virtualCamRot, time)
                 .OnComplete(() =>
                 {
                     // Unity null check, as this area's camera object may already be destroyed.
@@ -154,8 +154,8 @@ namespace Hotfix.VehicleWorld
                     }
                     targetWidget.ReferenceCamera.SetActive(true);
                 });
-            _tweens.Add(t1);
-            _tweens.Add(t2);
+            _tweens.Add(moveTween);
+            _tweens.Add(rotateTween);
         }
 
         public virtual void ExitThisArea(DIYVehicleEntityWidget vehicleEntityWidget, DIYAreaBaseWidget targetWidget,
@@ -177,37 +177,37 @@ namespace Hotfix.VehicleWorld
             var angle = Vector3.Angle(diyVehicle.forward, disVec);
 
             // Turn time is 0.01 s per degree, capped at 0.5 s; e.g. 30 degrees gives 0.3 s.
-            var oh = angle * 0.01f;
-            oh = oh > 0.5f ? 0.5f : oh;
+            var lookAtTime = angle * 0.01f;
+            lookAtTime = lookAtTime > 0.5f ? 0.5f : lookAtTime;
 
             // Target keeps the vehicle's own height so it turns only about the vertical axis.
-            var t1 = diyVehicle.DOLookAt(new Vector3(targetCarParent.position.x, diyVehicle.position.y, targetCarParent.position.z), oh)
+            var lookAtTween = diyVehicle.DOLookAt(new Vector3(targetCarParent.position.x, diyVehicle.position.y, targetCarParent.position.z), lookAtTime)
                 .OnComplete(() =>
                 {
                     // Reparented before the move so the vehicle ends up under the target area.
                     diyVehicle.SetParent(targetCarParent);
                     SetVirtualCamPos(targetWidget, 2.5f);
                     vehicleEntityWidget.SetWheelRotate(disVec.magnitude, 2.5f);
-                    var t2 = diyVehicle.DOMove(new Vector3(targetCarParent.position.x, diyVehicle.position.y, targetCarParent.position.z), 2.5f)
+                    var moveTween = diyVehicle.DOMove(new Vector3(targetCarParent.position.x, diyVehicle.position.y, targetCarParent.position.z), 2.5f)
                         .OnComplete(() =>
                         {
                             angle = Vector3.Angle(diyVehicle.forward, targetCarParent.position - targetWidget.ReferenceCamera.transform.position);
                             // Going forward the vehicle turns round; going back it turns a quarter
                             // turn.
-                            var yyy = isNext ? 180 : -90;
-                            var t4 = diyVehicle.DOBlendableLocalRotateBy(new Vector3(0, yyy, 0), angle * 0.01f, RotateMode.LocalAxisAdd).OnComplete(() =>
+                            var turnAngle = isNext ? 180 : -90;
+                            var turnTween = diyVehicle.DOBlendableLocalRotateBy(new Vector3(0, turnAngle, 0), angle * 0.01f, RotateMode.LocalAxisAdd).OnComplete(() =>
                             {
                                 callback?.Invoke();
                             });
 
-                            _tweens.Add(t4);
+                            _tweens.Add(turnTween);
                             // Vehicle types without a sound case leave this null.
                             if (carMoveSoundInfo != null)
                             {
                                 carMoveSoundInfo.Stop(false, true);
                             }
                         });
-                    _tweens.Add(t2);
+                    _tweens.Add(moveTween);
 
                     switch (vehicleEntityWidget.vehicleType)
                     {
@@ -220,7 +220,7 @@ namespace Hotfix.VehicleWorld
                     }
                 });
 
-            _tweens.Add(t1);
+            _tweens.Add(lookAtTween);
         }
 
         public Camera MainCamera { get; private set; }

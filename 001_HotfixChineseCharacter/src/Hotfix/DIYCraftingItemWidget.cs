@@ -349,13 +349,13 @@ namespace Hotfix.VehicleWorld
             {
                 // The token is kept by the workshop proxy so disposal can cancel this wait;
                 // OnDispose releases it only once _isBeginTask is set.
-                var (item1, num) = _workshopProxy.AddCancellationTokenSource();
-                _tokenNum = num;
+                var (tokenSource, tokenIndex) = _workshopProxy.AddCancellationTokenSource();
+                _tokenNum = tokenIndex;
                 _isBeginTask = true;
                 // Short 0.06 s delay before restoring the material, letting the unlock effect
                 // start first. When cancelled, Task.Delay throws and the rest, including callBack,
                 // is skipped.
-                await Task.Delay(TimeSpan.FromSeconds(0.06f), item1.Token);
+                await Task.Delay(TimeSpan.FromSeconds(0.06f), tokenSource.Token);
                 if (null != skmr)
                 {
                     skmr.materials = new[] {_oriMat};

@@ -479,8 +479,8 @@ namespace Hotfix.VehicleWorld
         {
             // The brush hint is skipped while the welcome voice is still playing, so the two
             // voices do not overlap.
-            var bri = Audio.Voice.GetInfo("$voice/vs6902038.ogg");
-            if (bri == null || !bri.IsPlaying)
+            var welcomeVoiceInfo = Audio.Voice.GetInfo("$voice/vs6902038.ogg");
+            if (welcomeVoiceInfo == null || !welcomeVoiceInfo.IsPlaying)
             {
                 Audio.Voice.Play("$voice/vs6902015.ogg");
             }

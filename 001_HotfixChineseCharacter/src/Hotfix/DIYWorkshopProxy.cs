@@ -211,24 +211,24 @@ namespace Hotfix.VehicleWorld
             {
                 var temp = noPayList[i];
 
-                UIItemData<T>  item1= new UIItemData<T>(temp, false, 0);
+                UIItemData<T>  unownedItem= new UIItemData<T>(temp, false, 0);
                 for (int j = 0; j < coinBuyProps_tuple.propTyp.Count; j++)
                 {
                     if (coinBuyProps_tuple.propTyp[j].Equals(temp))
                     {
-                        item1.cost = coinBuyProps_tuple.propCost[j];
+                        unownedItem.cost = coinBuyProps_tuple.propCost[j];
                         break;
                     }
                 }
 
                 // An unowned item with no coin price, or a price of 0, is put in the free queue.
-                if (item1.cost == 0)
+                if (unownedItem.cost == 0)
                 {
-                    JunkCarSortQueue.Add(item1);
+                    JunkCarSortQueue.Add(unownedItem);
                 }
                 else
                 {
-                    coinSortQueue.Add(item1);
+                    coinSortQueue.Add(unownedItem);
                 }
 
             }

@@ -333,18 +333,18 @@ namespace Hotfix.VehicleWorld
             }
 
             // Assumes exactly one '.' in the path, which holds for every path listed above;
-            // path2[1] is the extension.
-            string[] path2 = path.Split('.');
+            // dotParts[1] is the extension.
+            string[] dotParts = path.Split('.');
             // Requires five '/'-separated parts (root, prefab, obstacle, folder, file). An empty
-            // path has only one part, so path1[1] throws.
-            string[] path1 = path2[0].Split('/');
+            // path has only one part, so slashParts[1] throws.
+            string[] slashParts = dotParts[0].Split('/');
 
-            // The folder part path1[3] is kept unchanged; only the file name gets the lower-cased
-            // "czf_" or "zf_" prefix.
-            path2[0] = path1[0] + "/" + path1[1] + "/" + path1[2] + "/" + path1[3] + "/" + dir.ToLower() + "_" + path1[4];
+            // The folder part slashParts[3] is kept unchanged; only the file name gets the
+            // lower-cased "czf_" or "zf_" prefix.
+            dotParts[0] = slashParts[0] + "/" + slashParts[1] + "/" + slashParts[2] + "/" + slashParts[3] + "/" + dir.ToLower() + "_" + slashParts[4];
             // The variant number goes after the file name and before the extension, with no zero
             // padding: num 3 gives "_3", not "_03".
-            path = path2[0] + "_" + num.ToString() + '.' + path2[1];
+            path = dotParts[0] + "_" + num.ToString() + '.' + dotParts[1];
             return path;
         }
 

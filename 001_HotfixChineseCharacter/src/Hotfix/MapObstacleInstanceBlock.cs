@@ -780,10 +780,10 @@ namespace Hotfix.VehicleWorld
 
             if (_isAnimal)
             {
-                var t1 = DOTween.Sequence();
+                var honkSeq = DOTween.Sequence();
                 SendNotification("movecarcmds_play_car_honk");
                 // One-second wait for the honk before the car animation counts as finished.
-                t1.AppendInterval(1).OnComplete(() =>
+                honkSeq.AppendInterval(1).OnComplete(() =>
                 {
                     _isCarAnimOver = true;
                     Check();
@@ -791,7 +791,7 @@ namespace Hotfix.VehicleWorld
 
                 // Kept so OnRemoved can kill the sequence before its callback fires on a removed
                 // mediator.
-                _carPlayAnimT = t1;
+                _carPlayAnimT = honkSeq;
             }
             else
             {

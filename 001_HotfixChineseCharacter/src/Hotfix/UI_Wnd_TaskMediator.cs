@@ -76,10 +76,10 @@ namespace Hotfix.VehicleWorld
                     // Slides the panel in one second after the task props are generated, before
                     // their icons finish loading.
                     _view.TaskBg.GetComponent<RectTransform>().DOAnchorPosX(90f, 0.5f).SetDelay(1f);
-                    List<MapItemProxy.AllPropType> type1 =
+                    List<MapItemProxy.AllPropType> propTypes =
                         (List<MapItemProxy.AllPropType>) args[0];
-                    List<string> name1 = (List<string>) args[1];
-                    Load(type1, name1);
+                    List<string> propNames = (List<string>) args[1];
+                    Load(propTypes, propNames);
                     break;
                 case "mappropinstancecmds_find_all_props_show_ui":
                     if ((bool) args[0])

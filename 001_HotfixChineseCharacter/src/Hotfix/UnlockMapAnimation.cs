@@ -28,10 +28,10 @@ namespace Hotfix
 
         public async Task LoadingPhaseComplete()
         {
-            // Timeline: source1 plays at 1.4 s, source2 at 2.3 s, and the timeline stops at dur1.
-            // With dur1 = 5, the last wait is 5 - 2.3 = 2.7 s; a dur1 below 2.3 gives a negative
-            // delay.
-            var dur1 = _view.Init(mapID);
+            // Timeline: source1 plays at 1.4 s, source2 at 2.3 s, and the timeline stops at
+            // timelineDuration. With timelineDuration = 5, the last wait is 5 - 2.3 = 2.7 s; a
+            // timelineDuration below 2.3 gives a negative delay.
+            var timelineDuration = _view.Init(mapID);
             await UniTask.Delay(TimeSpan.FromSeconds(1.4f));
             if (_view.source1 != null)
             {
@@ -42,7 +42,7 @@ namespace Hotfix
             {
                 _view.source2.Play();
             }
-            await UniTask.Delay(TimeSpan.FromSeconds(dur1 - 2.3f));
+            await UniTask.Delay(TimeSpan.FromSeconds(timelineDuration - 2.3f));
             _view.StopTimeline();
             _view.ShowMask();
             // Holds 0.76 s so the mask covers the screen before the target scene shows.
