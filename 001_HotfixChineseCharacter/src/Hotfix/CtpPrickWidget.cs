@@ -120,7 +120,7 @@ namespace Hotfix.VehicleWorld
         protected override void InitFinder()
         {
             base.InitFinder();
-            _prick = (GameObject)BaseView.FindObject("尖刺", transform);
+            _prick = BaseView.FindObject("尖刺", transform);
             _box = _triggerObj.GetComponent<BoxCollider>();
             _resProxy = AppCore.Facade.GetProxy<ResManagerProxy>("ResManagerProxy");
             // Fire-and-forget load; _audioSource is assigned below, before any await resumes and

@@ -269,9 +269,9 @@ namespace Hotfix.VehicleWorld
             base.InitFinder();
             _boneShineMesh = new List<MeshRenderer>();
             _needChangeMatList = new List<MeshRenderer>();
-            _cam = (GameObject)BaseView.FindObject("CMV", transform);
-            _backGround = (GameObject)BaseView.FindObject("BackGround", transform);
-            var innerObjTrans = ((GameObject)BaseView.FindObject("内部物件", transform)).transform;
+            _cam = BaseView.FindObject("CMV", transform);
+            _backGround = BaseView.FindObject("BackGround", transform);
+            var innerObjTrans = BaseView.FindObject("内部物件", transform).transform;
             int innerObjCount = innerObjTrans.childCount;
             _innerObjs = new List<GameObject>();
             for (int i = 0; i < innerObjCount; i++)
@@ -283,7 +283,7 @@ namespace Hotfix.VehicleWorld
             _needChangeMatList.Add(_backGround.transform.GetChild(2).GetComponent<MeshRenderer>());
             _effect = App.Main.EffectManager.Load("vehicleworld/effect/山洞墙面裂缝特效.prefab", _backGround.transform).gameObject;
             _colWidgets = new List<ColliderWidget>();
-            var bonePointTrans = (GameObject)BaseView.FindObject("骨头随机点", transform);
+            var bonePointTrans = BaseView.FindObject("骨头随机点", transform);
             // Two spawn points are removed at random, leaving three bones.
             _bones = Utility.GetChildrenTransforms(bonePointTrans.transform, true);
             // Taken before any swap, so it is the wall's own material; collected bones get it
@@ -296,7 +296,7 @@ namespace Hotfix.VehicleWorld
                 widget.SetTriggerEventCallBack(GetBone, null);
                 _colWidgets.Add(widget);
             }
-            _targetTransParent = (GameObject)BaseView.FindObject("骨头目标", transform);
+            _targetTransParent = BaseView.FindObject("骨头目标", transform);
             _targetTrans = Utility.GetChildrenTransforms(_targetTransParent.transform, true);
             // Each bone mesh is read from a fixed target slot before any removal, so the index
             // order of the "骨头目标" children matters.
@@ -320,7 +320,7 @@ namespace Hotfix.VehicleWorld
                 Utility.Reset(_bones[i].GetChild(0));
             }
             PreLoadBoneShine();
-            _noWalkPart = (GameObject)BaseView.FindObject("NoWalkPart", transform);
+            _noWalkPart = BaseView.FindObject("NoWalkPart", transform);
             PreLoadMat();
             PreLoadEffect();
         }

@@ -160,7 +160,7 @@ namespace Hotfix.VehicleWorld
             RockerBoard = BaseView.FindObject("宝莎拉蒂-山村-机关-翘板01|A003Hide", transform).transform;
             StartPos = BaseView.FindObject("StartPos", transform).transform;
             EndPos = BaseView.FindObject("EndPos", transform).transform;
-            SetFowardTrigger = (GameObject)BaseView.FindObject("SetFowardTrigger", transform);
+            SetFowardTrigger = BaseView.FindObject("SetFowardTrigger", transform);
             TowardPos = SetFowardTrigger.transform.GetChild(0);
         }
     }
