@@ -196,8 +196,7 @@ namespace Hotfix.VehicleWorld
                 {
                     _carInstancePointRes = await LoadObj("vehicleworld/prefab/mapcarinstancepoint.prefab");
                 }
-                GameObject tempPoint = GameObject.Instantiate(_carInstancePointRes, _view.Map.transform);
-                _carInstancePoint = tempPoint;
+                _carInstancePoint = GameObject.Instantiate(_carInstancePointRes, _view.Map.transform);
                 _carInstancePoint.SetActive(false);
             }
 			SendNotification("mapcmds_set_show_task", true);

@@ -408,15 +408,12 @@ namespace Hotfix.VehicleWorld
             // converted to a world point through the canvas camera.
             if (AppCore.UI.uiCanvas.renderMode == RenderMode.ScreenSpaceOverlay)
             {
-                var localPoint = RectTransformUtility.PixelAdjustPoint(screenPosition, this.transform,
+                return RectTransformUtility.PixelAdjustPoint(screenPosition, this.transform,
                     AppCore.UI.uiCanvas);
-
-                return localPoint;
             }
             else
             {
-                var worldPoint = AppCore.UI.uiCanvas.worldCamera.ScreenToWorldPoint(screenPosition);
-                return worldPoint;
+                return AppCore.UI.uiCanvas.worldCamera.ScreenToWorldPoint(screenPosition);
             }
         }
 

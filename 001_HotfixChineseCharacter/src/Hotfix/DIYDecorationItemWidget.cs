@@ -417,8 +417,7 @@ namespace Hotfix.VehicleWorld
         /// </summary>
         public Vector3 GetScreenPos()
         {
-            var screenPoint = AppCore.UI.uiCanvas.worldCamera.WorldToScreenPoint(transform.position);
-            return screenPoint;
+            return AppCore.UI.uiCanvas.worldCamera.WorldToScreenPoint(transform.position);
         }
 
         /// <summary>

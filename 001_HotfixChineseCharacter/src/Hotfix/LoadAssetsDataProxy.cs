@@ -728,8 +728,7 @@ namespace Hotfix.VehicleWorld
         public string GetUISprayAssetName(SprayType type)
         {
             // Returns "" for every SprayType.
-            string resPath = string.Empty;
-            return resPath;
+            return string.Empty;
         }
         #endregion
 

@@ -538,8 +538,7 @@ namespace Hotfix.VehicleWorld
             _loadAssetsDataProxy = AppCore.Facade.GetProxy<LoadAssetsDataProxy>("LoadAssetsDataProxy");
             _resProxy = AppCore.Facade.GetProxy<ResManagerProxy>("ResManagerProxy");
             _mapArea = SGlobal.CurrentScene.AddArea("MapArea");
-            AnimationCurve curve = AppCore.ComplexData.GetCurve("LiftUpCurve");
-            _areaRiseCurve = curve;
+            _areaRiseCurve = AppCore.ComplexData.GetCurve("LiftUpCurve");
             _isInMapBefore = false;
             _isReadyToPlayyMap = false; //用于保存回来后是否启动菜单
             _lastFindTargetHintVoiceKeyIndex = -1;

@@ -356,8 +356,7 @@ namespace Hotfix.VehicleWorld
         {
             var icon = _guideIcon.transform.GetChild(0).GetChild(0).GetComponent<SpriteRenderer>();
             _guideIcon.transform.GetChild(0).GetChild(0).localScale = Vector3.one * 0.2f;
-            Sprite t = isToGuide ? _guideIconTex : _toolIconTex;
-            icon.sprite = t;
+            icon.sprite = isToGuide ? _guideIconTex : _toolIconTex;
         }
 
         private async void ShowPropPosTipBubble(float length)

@@ -234,8 +234,7 @@ namespace Hotfix.VehicleWorld
                 {
                     // The loaded controller is instantiated before it is assigned, so the assigned
                     // controller is a separate object from the loaded asset.
-                    RuntimeAnimatorController animatorController = Object.Instantiate<RuntimeAnimatorController>(rsc.Result);
-                    anim.runtimeAnimatorController = animatorController;
+                    anim.runtimeAnimatorController = Object.Instantiate<RuntimeAnimatorController>(rsc.Result);
                     anim.transform.localEulerAngles = Vector3.zero;
                 }
             }
