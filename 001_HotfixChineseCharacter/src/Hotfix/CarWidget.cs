@@ -1197,7 +1197,7 @@ namespace Hotfix.VehicleWorld
             Utility.Reset(moveEffect.transform);
             // Layer 10 is applied to the whole car hierarchy, including the newly attached wheels
             // and tool.
-            Utility.ChangeLayer(transform, 10);
+            Utility.ChangeLayer(transform, CarProxy.CARMAPLAYER);
             _carProxy.carAnimator = _carAnim;
             _carProxy.animTrans = car2;
         }

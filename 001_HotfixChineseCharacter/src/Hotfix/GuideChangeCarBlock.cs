@@ -227,7 +227,7 @@ namespace Hotfix.VehicleWorld
 
             // Layer 10 is set back before the window closes, and _isCarInNormalLayer tells a late
             // ChangeCar not to move the car to layer 8 again.
-            Utility.ChangeLayer(_view.CarWidget.transform, 10);
+            Utility.ChangeLayer(_view.CarWidget.transform, CarProxy.CARMAPLAYER);
             _isCarInNormalLayer = true;
 
             AppCore.UI.Close(UIs.WndGuideChangeCar);
@@ -263,7 +263,7 @@ namespace Hotfix.VehicleWorld
 
             _widget.Reset();
 
-            Utility.ChangeLayer(_view.CarWidget.transform, 10);
+            Utility.ChangeLayer(_view.CarWidget.transform, CarProxy.CARMAPLAYER);
             _isCarInNormalLayer = true;
 
             SendNotification("camerascmds_disable_prop_cam");
@@ -534,7 +534,7 @@ namespace Hotfix.VehicleWorld
 
             _widget.Reset();
 
-            Utility.ChangeLayer(target, 10);
+            Utility.ChangeLayer(target, CarProxy.CARMAPLAYER);
             _isCarInNormalLayer = true;
             SendNotification("camerascmds_disable_prop_cam");
 
