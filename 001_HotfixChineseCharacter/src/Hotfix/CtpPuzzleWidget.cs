@@ -37,7 +37,7 @@ namespace Hotfix.VehicleWorld
                 Audio.Sound.Play("vehicleworld/audio/sound/map/sfxs6902051.ogg");
                 colWidget.transform.GetComponent<Collider>().enabled = false;
                 AppCore.Facade.SendNotification("vehicleworldcmds_car_move_limit", false);
-                int num = 0;
+                int boneIndex = 0;
                 Transform boneTrans = colWidget.transform;
                 // The index of the touched widget in _colWidgets matches its bone's index in
                 // _bones, _targetTrans and the shine lists.
@@ -45,19 +45,19 @@ namespace Hotfix.VehicleWorld
                 {
                     if (colWidget == _colWidgets[i])
                     {
-                        num = i;
+                        boneIndex = i;
                     }
                 }
-                _boneShineEffect[num].SetActive(false);
-                _boneShineAnim[num].enabled = false;
-                _boneShineMesh[num].materials = new Material[1] { _oriMat };
+                _boneShineEffect[boneIndex].SetActive(false);
+                _boneShineAnim[boneIndex].enabled = false;
+                _boneShineMesh[boneIndex].materials = new Material[1] { _oriMat };
                 // The starting height is taken before reparenting, so the 1.5 lift is measured
                 // from where the bone sat in the world.
                 var oriBoneY = boneTrans.position.y;
-                boneTrans.SetParent(_targetTrans[num]);
+                boneTrans.SetParent(_targetTrans[boneIndex]);
                 boneTrans.DOLocalRotate(Vector3.zero, 0.5f);
                 var bonePosSeq = DOTween.Sequence();
-                float targetDis = Vector3.Distance(boneTrans.position, _targetTrans[num].position);
+                float targetDis = Vector3.Distance(boneTrans.position, _targetTrans[boneIndex].position);
                 // Flight time grows with distance: 13.8 units takes 0.5s, 27.6 units takes 1s.
                 float moveToTargetTime = 0.5f * targetDis / 13.8f;
                 bonePosSeq.Append(boneTrans.DOMoveY(oriBoneY + 1.5f, 0.5f).SetEase(Ease.OutBack)).AppendInterval(0.3f)

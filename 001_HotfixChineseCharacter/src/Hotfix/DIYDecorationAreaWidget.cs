@@ -63,8 +63,8 @@ namespace Hotfix.VehicleWorld
 
                              // Going on to the next stage turns the vehicle a half turn; otherwise
                              // it turns a quarter turn the other way.
-                             float num = isNext ? 180 : -90;
-                             var rotateT = diyVehicle.DOBlendableLocalRotateBy(new Vector3(0, num, 0),
+                             float turnAngle = isNext ? 180 : -90;
+                             var rotateT = diyVehicle.DOBlendableLocalRotateBy(new Vector3(0, turnAngle, 0),
                                  angle * 0.01f, RotateMode.LocalAxisAdd);
                              _needKillT.Add(rotateT);
                          });
