@@ -344,7 +344,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
                 // The module type is kept per entry, and the response callbacks read it to choose
                 // between media and audio parsing. It has to be set before the request is sent.
                 this._moduleType = AppCore.Facade.GetProxy<AgeReadingProxy>("AgeReadingProxy").GetModuleType(this._currentDetailServerResult.data[this._currentCheckIndex].dataCode);
-                XPI.Log.Info("更多页面开始解析 dataCode:"+ this._currentDetailServerResult.data[this._currentCheckIndex].dataCode + " " + string.Format("类型:{0}", (object)this._moduleType) + "albumId:" + this._currentDetailServerResult.data[this._currentCheckIndex].id + " 专辑信息：" + this._currentDetailServerResult.data[this._currentCheckIndex].title);
+                XPI.Log.Info("更多页面开始解析 dataCode:"+ this._currentDetailServerResult.data[this._currentCheckIndex].dataCode + " " + string.Format("类型:{0}", this._moduleType) + "albumId:" + this._currentDetailServerResult.data[this._currentCheckIndex].id + " 专辑信息：" + this._currentDetailServerResult.data[this._currentCheckIndex].title);
                 // The album's free status is recorded before its contents load, even if the load
                 // later fails.
                 this._ageReadingProxy.UpdateAllFreeAlbumId(this._currentDetailServerResult.data[this._currentCheckIndex].fieldData.CheckIsAllPriceInfoFree_Info(), this._currentDetailServerResult.data[this._currentCheckIndex].id);

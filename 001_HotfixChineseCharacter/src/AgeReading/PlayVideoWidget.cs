@@ -368,7 +368,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
             }
 
             this._handleWidget?.UpdateCurrentTime((int)(value * this._videoLength));
-            this._videoPlayer.time = (double) (value * this._videoLength);
+            this._videoPlayer.time = value * this._videoLength;
             // Stops OnUpdate from pushing the old frame back to the slider right after the seek.
             this._lastFrame = this._videoPlayer.frame;
             if (!this._videoPlayer.isPlaying && !this._isManualPause)

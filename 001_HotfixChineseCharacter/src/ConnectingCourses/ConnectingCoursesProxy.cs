@@ -33,19 +33,19 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
 		/// Each colour is written as RGB bytes over 255, e.g. 0x94 / 255 ≈ 0.58. Alpha stays at
 		/// Unity's default of 1.
 		/// </summary>
-		public readonly Color titleFinishColor = new Color((float)0x94 / 255f, (float)0xa3 / 255f, (float)0xc5 / 255f);//完成
-		public readonly Color titlePlayingColor = new Color((float)0xd5 / 255f, (float)0x7b / 255f, (float)0x07 / 255f);//正在玩
-		public readonly Color titleNotStartColor = new Color((float)0x58 / 255f, (float)0x71 / 255f, (float)0x93 / 255f);//未开始
+		public readonly Color titleFinishColor = new Color(0x94 / 255f, 0xa3 / 255f, 0xc5 / 255f);//完成
+		public readonly Color titlePlayingColor = new Color(0xd5 / 255f, 0x7b / 255f, 0x07 / 255f);//正在玩
+		public readonly Color titleNotStartColor = new Color(0x58 / 255f, 0x71 / 255f, 0x93 / 255f);//未开始
 
-		public readonly Color wordFinishColor = new Color((float)0x7d / 255f, (float)0x93 / 255f, (float)0xb5 / 255f);//完成
-		public readonly Color wordPlayingColor = new Color((float)0xbd / 255f, (float)0x4a / 255f, (float)0x1b / 255f);//正在玩
-		public readonly Color wordNotStartColor = new Color((float)0x58 / 255f, (float)0x71 / 255f, (float)0x93 / 255f);//未开始
+		public readonly Color wordFinishColor = new Color(0x7d / 255f, 0x93 / 255f, 0xb5 / 255f);//完成
+		public readonly Color wordPlayingColor = new Color(0xbd / 255f, 0x4a / 255f, 0x1b / 255f);//正在玩
+		public readonly Color wordNotStartColor = new Color(0x58 / 255f, 0x71 / 255f, 0x93 / 255f);//未开始
 
-		public readonly Color imagePlayingColor = new Color((float)0xff / 255f, (float)0xf6 / 255f, (float)0x68 / 255f);//正在玩
-		public readonly Color imageFinishColor = new Color((float)0xe4 / 255f, (float)0xf9 / 255f, (float)0xff / 255f);//完成
+		public readonly Color imagePlayingColor = new Color(0xff / 255f, 0xf6 / 255f, 0x68 / 255f);//正在玩
+		public readonly Color imageFinishColor = new Color(0xe4 / 255f, 0xf9 / 255f, 0xff / 255f);//完成
 
-		public readonly Color lineFinishColor = new Color((float)0xbb / 255f, (float)0xcd / 255f, (float)0xe1 / 255f);//完成
-		public readonly Color linePlayingColor = new Color((float)0xfa / 255f, (float)0xd7 / 255f, (float)0x41 / 255f);//正在玩
+		public readonly Color lineFinishColor = new Color(0xbb / 255f, 0xcd / 255f, 0xe1 / 255f);//完成
+		public readonly Color linePlayingColor = new Color(0xfa / 255f, 0xd7 / 255f, 0x41 / 255f);//正在玩
 		public readonly Color lineNotStartColor = new Color(0.8855464f, 0.8855464f, 0.9433962f);//未开始
 		#endregion
 

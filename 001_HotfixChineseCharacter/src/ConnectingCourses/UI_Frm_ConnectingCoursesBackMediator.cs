@@ -175,7 +175,7 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
       
       LoadSprite(_isChangeToPause);
       // Saved so Back and ContinueClick can restore the camera depth after Pause raises it to 99.
-      _oriUICameraDepth = (float)AppCore.UI.UICamera.depth;
+      _oriUICameraDepth = AppCore.UI.UICamera.depth;
     }
 
     public override void OnInitWidget()

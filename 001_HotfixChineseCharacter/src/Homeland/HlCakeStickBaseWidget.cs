@@ -461,7 +461,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     AppCore.Res
                         .Load<GameObject>(
                             "homelandcakesprite.seg/prefab/guideuitool.prefab", Res.ReleasePolicy.Retained).Result,
-                    (Transform)AppCore.UI.GetLayerTransform(ViewLayer.GuideLayer)).transform;
+                    AppCore.UI.GetLayerTransform(ViewLayer.GuideLayer)).transform;
 
                 _currentGuideWidget = AddWidget<GuideUiToolWidget>(tf);
             }

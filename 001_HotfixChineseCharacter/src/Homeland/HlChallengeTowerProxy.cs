@@ -1923,7 +1923,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 return 0;
             }
 
-            var rate = (float)_rightAnswerCount / (float)_reviseCount;
+            var rate = (float)_rightAnswerCount / _reviseCount;
             return (int)Math.Round(rate * 100);
         }
 
@@ -1941,7 +1941,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 return 100;
             }
 
-            var rate = (float)_currentFloor / (float)maxFloor;
+            var rate = (float)_currentFloor / maxFloor;
             return (int)Math.Round(rate * 100);
         }
 

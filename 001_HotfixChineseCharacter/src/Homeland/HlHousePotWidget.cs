@@ -273,7 +273,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     {
                         if (result.IsLoaded)
                         {
-                            _cookPushWidget = AddWidget<HlHouseCookPushWidget>(GameObject.Instantiate(result.Result, (Transform) AppCore.UI.GetLayerTransform(ViewLayer.WindowLayer)).transform);
+                            _cookPushWidget = AddWidget<HlHouseCookPushWidget>(GameObject.Instantiate(result.Result, AppCore.UI.GetLayerTransform(ViewLayer.WindowLayer)).transform);
                             _cookPushWidget.InitPushData();
                             _progressWidget = AddWidget<HlHouseProgressWidget>(BaseView.FindObject("正常/进度条", transform).transform);
                             _cookPushWidget.SetHideCallback(() =>

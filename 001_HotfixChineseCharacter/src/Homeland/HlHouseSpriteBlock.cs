@@ -1335,8 +1335,8 @@ namespace Hotfix.ChineseCharacter.Homeland
                 // random ones; each used position is removed so no two sprites share one, which
                 // needs at least as many positions as sprites.
                 var bronPos = i == 0
-                    ? (Vector3) allBornPos[0]
-                    : (Vector3) allBornPos[UnityEngine.Random.Range(0, allBornPos.Count)];
+                    ? allBornPos[0]
+                    : allBornPos[UnityEngine.Random.Range(0, allBornPos.Count)];
                 allBornPos.Remove(bronPos);
                 _sceneSprites.Add(AddWidget<HlHouseSpriteWidget>(Instantiate(_view.SpritePrefab,
                     _view.SpriteBronParent.transform).transform));

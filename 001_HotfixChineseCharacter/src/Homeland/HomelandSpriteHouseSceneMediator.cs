@@ -399,7 +399,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     // quick visual test.
                     var popPrefab = AppCore.Res.Load<GameObject>("homelandspritehouse.seg/prefab/救精灵/救精灵_大浮想框.prefab");
                     var widget = AddWidget<HlHouseSaveSpritePopWidget>(GameObject.Instantiate(popPrefab.Result
-                        , (Transform)AppCore.UI.GetLayerTransform(ViewLayer.WindowLayer)).transform);
+                        , AppCore.UI.GetLayerTransform(ViewLayer.WindowLayer)).transform);
                     widget.ShowPop("N04");
                 }),
             };

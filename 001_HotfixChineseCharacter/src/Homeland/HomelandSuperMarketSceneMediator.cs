@@ -385,23 +385,23 @@ namespace Hotfix.ChineseCharacter.Homeland
                     break;
                 case 1:
                     _areaWidgets.Add((HlSuperMarketProxy.SuperMarketAreaType)num, (HlSupermarketAreaBaseWidget)AddWidget<HlSuperMarketToyArea>
-                        (UnityEngine.Object.Instantiate(resource, (Transform)_view.AreaAll.transform.GetChild(num)).transform));
+                        (UnityEngine.Object.Instantiate(resource, _view.AreaAll.transform.GetChild(num)).transform));
                     break;
                 case 2:
                     _areaWidgets.Add((HlSuperMarketProxy.SuperMarketAreaType)num, (HlSupermarketAreaBaseWidget)AddWidget<HlSuperMarketFreshFoodArea>
-                        (UnityEngine.Object.Instantiate(resource, (Transform)_view.AreaAll.transform.GetChild(num)).transform));
+                        (UnityEngine.Object.Instantiate(resource, _view.AreaAll.transform.GetChild(num)).transform));
                     break;
                 case 3:
                     _areaWidgets.Add((HlSuperMarketProxy.SuperMarketAreaType)num, (HlSupermarketAreaBaseWidget)AddWidget<HlSuperMarketSnackArea>
-                        (UnityEngine.Object.Instantiate(resource, (Transform)_view.AreaAll.transform.GetChild(num)).transform));
+                        (UnityEngine.Object.Instantiate(resource, _view.AreaAll.transform.GetChild(num)).transform));
                     break;
                 case 4:
                     _areaWidgets.Add((HlSuperMarketProxy.SuperMarketAreaType)num, (HlSupermarketAreaBaseWidget)AddWidget<HlSuperMarketCashierArea>
-                        (UnityEngine.Object.Instantiate(resource, (Transform)_view.AreaAll.transform.GetChild(num)).transform));
+                        (UnityEngine.Object.Instantiate(resource, _view.AreaAll.transform.GetChild(num)).transform));
                     break;
                 case 5:
                     _areaWidgets.Add((HlSuperMarketProxy.SuperMarketAreaType)num, (HlSupermarketAreaBaseWidget)AddWidget<HlSuperMarketOutSideArea>
-                        (UnityEngine.Object.Instantiate(resource, (Transform)_view.AreaAll.transform.GetChild(num)).transform));
+                        (UnityEngine.Object.Instantiate(resource, _view.AreaAll.transform.GetChild(num)).transform));
                     break;
             }
         }

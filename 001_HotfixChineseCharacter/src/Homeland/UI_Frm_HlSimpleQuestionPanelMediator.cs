@@ -94,7 +94,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             _view.transform.SetAsLastSibling();
 
             // 确保图标在前
-            Transform uiWndPictogram = ((Transform)AppCore.UI.GetLayerTransform(ViewLayer.WindowLayer)).Find("UI_Wnd_Pictogram(Clone)");
+            Transform uiWndPictogram = AppCore.UI.GetLayerTransform(ViewLayer.WindowLayer).Find("UI_Wnd_Pictogram(Clone)");
             // The pictogram window is raised after this view, so it stays drawn above the question
             // panel.
             uiWndPictogram.SetAsLastSibling();

@@ -157,7 +157,7 @@ namespace Hotfix.ChineseCharacter.OpenGift
         Tween CameraMove(Vector3 position, float orthographicSize = 3f, float duration = 0.5f)
         {
             //防止适配问题不方便看，视野放大点
-            var screen = (float)Screen.width / (float)Screen.height;
+            var screen = (float)Screen.width / Screen.height;
             // Screens narrower than about 1.05 width to height, such as square or portrait ones,
             // get 2 extra ortho size, so 3 becomes 5.
             if (screen - 0.05f < 1f)

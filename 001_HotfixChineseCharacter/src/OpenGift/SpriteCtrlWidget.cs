@@ -468,7 +468,7 @@ namespace Hotfix.ChineseCharacter.OpenGift {
 
             // Each quarter of progress raises the jump target and the jump power, so the head
             // flies higher as the box nears its end.
-            float curPrecent = (float) _giftBoxHitCount / (float) count;
+            float curPrecent = (float) _giftBoxHitCount / count;
 
             if (curPrecent < 0.25f)
             {
