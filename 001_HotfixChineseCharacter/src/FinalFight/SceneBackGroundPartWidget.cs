@@ -67,23 +67,23 @@ namespace Hotfix.ChineseCharacter.FinalFight
         /// </summary>
         public void DownTurtleShell()
         {
-            var num = Random.Range(0, 2);
-            var num1 = Random.Range(0, 2);
-            if (num == 0)
+            var pattern = Random.Range(0, 2);
+            var direction = Random.Range(0, 2);
+            if (pattern == 0)
             {
                 Sound.Play("finalfight.seg/audio/sound/sfxcgboss01045.ogg");
-                var num2 = Random.Range(0, 3);
-                if (num1 == 0)
+                var firstShell = Random.Range(0, 3);
+                if (direction == 0)
                 {
-                    // Forward run. Each shell gets its own index, e.g. num2=1 gives shells 1 to 5.
-                    for (int i = num2; i < num2 + 5; i++)
+                    // Forward run. Each shell gets its own index, e.g. firstShell=1 gives shells 1 to 5.
+                    for (int i = firstShell; i < firstShell + 5; i++)
                     {
                         _turtleShellWidgets[i].DownTurtleShell(i);
                     }
                 }
                 else
                 {
-                    for (int i = num2 + 4; i >= num2; i--)
+                    for (int i = firstShell + 4; i >= firstShell; i--)
                     {
                         _turtleShellWidgets[i].DownTurtleShell(i);
                     }
@@ -91,9 +91,9 @@ namespace Hotfix.ChineseCharacter.FinalFight
             }
             else
             {
-                var num2 = Random.Range(0, 2);
+                var firstShell = Random.Range(0, 2);
                 Sound.Play("finalfight.seg/audio/sound/sfxcgboss01044.ogg");
-                for (int i = num2; i < 7; i+=2)
+                for (int i = firstShell; i < 7; i+=2)
                 {
                     // In the alternating pattern every shell gets 0, unlike the run pattern, which
                     // passes i.

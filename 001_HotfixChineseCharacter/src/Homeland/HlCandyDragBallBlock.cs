@@ -377,16 +377,16 @@ namespace Hotfix.ChineseCharacter.Homeland
         /// </summary>
         private void ShowGuide()
         {
-            var temp1 = this._view.HlCandyFallCandyMgr_Widget.GetCenterPointPos();
+            var endWorldPos = this._view.HlCandyFallCandyMgr_Widget.GetCenterPointPos();
             // The hint's end point is the candy area's centre at the ball's height, so the guide
             // shows a sideways drag.
-            temp1.y = this._view.HlCandyPlayerBall_Widget.spriteBallTrans.transform.position.y;
+            endWorldPos.y = this._view.HlCandyPlayerBall_Widget.spriteBallTrans.transform.position.y;
             // Converts the ball's world position to a screen point with the scene camera, then to
             // the UI camera's world space, so the hint lines up with the ball on screen.
             var localPos = AppCore.UI.UICamera.ScreenToWorldPoint(
                 this._view.Main_Camera_Camera.WorldToScreenPoint(
                     this._view.HlCandyPlayerBall_Widget.spriteBallTrans.transform.position));
-            var endPos = this._view.Main_Camera_Camera.WorldToScreenPoint(temp1);
+            var endPos = this._view.Main_Camera_Camera.WorldToScreenPoint(endWorldPos);
             var endPos1 = AppCore.UI.UICamera.ScreenToWorldPoint(endPos);
             AppCore.Facade.SendNotification(AppCmd.SHOW_DRAG_GUIDE, localPos,endPos1);
         }

@@ -77,16 +77,16 @@ namespace Hotfix.ChineseCharacter.Homeland
                         XPI.Log.Info("检测到目标对象" + _hits[i].transform.name + " 当前放置食物：" + foodName);
                         // The box keeps its own item; a copy is what gets handed over, so the box
                         // can be used again.
-                        Transform temp2 = Object.Instantiate(_dragTrans.gameObject, _dragTrans).transform;
-                        temp2.localPosition = Vector3.zero;
-                        temp2.localScale = Vector3.one;
+                        Transform foodCopy = Object.Instantiate(_dragTrans.gameObject, _dragTrans).transform;
+                        foodCopy.localPosition = Vector3.zero;
+                        foodCopy.localScale = Vector3.one;
                         // The copy is named after the current time so that several handed-over
                         // copies get different names.
-                        temp2.name = Time.time.ToString();
+                        foodCopy.name = Time.time.ToString();
                         // Parented to the box's parent so the copy stays put when the drag object
                         // springs back.
-                        temp2.SetParent(_dragTrans.parent);
-                        AppCore.Facade.SendNotification("hlhousespritecmds_put_food_to_sprite", _hits[i].transform.name, temp2, foodName, false);
+                        foodCopy.SetParent(_dragTrans.parent);
+                        AppCore.Facade.SendNotification("hlhousespritecmds_put_food_to_sprite", _hits[i].transform.name, foodCopy, foodName, false);
                         RemoveDragState(true);
                         return;
                     }
@@ -97,15 +97,15 @@ namespace Hotfix.ChineseCharacter.Homeland
                     // While the pot is cooking, the drop falls through to the return path.
                     if (!HouseProxy.IsPotCooking && _hits[i].transform.name == "厨房_家具_锅检测区")
                     {
-                        Transform temp2 = Object.Instantiate(_dragTrans.gameObject, _dragTrans).transform;
-                        temp2.localPosition = Vector3.zero;
-                        temp2.localScale = Vector3.one;
-                        temp2.name = foodName + Time.time.ToString();
-                        temp2.SetParent(_dragTrans.parent);
+                        Transform foodCopy = Object.Instantiate(_dragTrans.gameObject, _dragTrans).transform;
+                        foodCopy.localPosition = Vector3.zero;
+                        foodCopy.localScale = Vector3.one;
+                        foodCopy.name = foodName + Time.time.ToString();
+                        foodCopy.SetParent(_dragTrans.parent);
                         // The drag state is reset before the pot takes the copy; only the copy is
                         // passed on.
                         RemoveDragState(true);
-                        HouseProxy.potWidget.PutFoodToPot(_foodType, temp2);
+                        HouseProxy.potWidget.PutFoodToPot(_foodType, foodCopy);
                         return;
                     }
                 }

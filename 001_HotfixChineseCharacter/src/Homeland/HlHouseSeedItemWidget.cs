@@ -65,10 +65,10 @@ namespace Hotfix.ChineseCharacter.Homeland
             _modelObj = transform.Find("种子车展示/模型种子袋").gameObject;
             _dragTrans = transform.Find("拖拽种子袋");
             SetDragLayer();
-            string[] str = toolName.Split('_');
-            var str1 = str[str.Length - 1] + "_种子袋";
-            _dragTrans.name = str1;
-            _modelObj.name = str1;
+            string[] nameParts = toolName.Split('_');
+            var seedBagName = nameParts[nameParts.Length - 1] + "_种子袋";
+            _dragTrans.name = seedBagName;
+            _modelObj.name = seedBagName;
             _dragTrans.gameObject.SetActive(false);
             _scatterEffectTf = GetTransform(_dragTrans.GetChild(0).GetChild(1), "BagSeedingEffect_Holder");
             _boxCollider = _dragTrans.GetComponent<BoxCollider>();

@@ -1101,8 +1101,8 @@ namespace Hotfix.ChineseCharacter.Homeland {
                         _iceEffect = AddWidget<HlHouseNormalIceEffectWidget>(BaseView.FindObject("InteractivePoint/精灵冰块特效_Holder",transform).transform);
                         // The table lookup uses SpriteId in lower case. The positionKey is set
                         // once, when the ice effect is first created, and is kept after that.
-                        var str2 = Hotfix.Table.Finder.Get<Hotfix.ChineseCharacter.Table.HlSpriteInfo>(SpriteId.ToLower()).IceEffectPosName;
-                        _iceEffect.gameObject.GetComponent<EffectHolder>().positionKey = str2;
+                        var iceEffectPosName = Hotfix.Table.Finder.Get<Hotfix.ChineseCharacter.Table.HlSpriteInfo>(SpriteId.ToLower()).IceEffectPosName;
+                        _iceEffect.gameObject.GetComponent<EffectHolder>().positionKey = iceEffectPosName;
                     }
                     // The current Animancer state is frozen at speed 0 while the ice effect plays,
                     // so the sprite looks stuck in the ice. Speed is set back to 1 once the effect
@@ -1176,8 +1176,8 @@ namespace Hotfix.ChineseCharacter.Homeland {
                 }
                 _eatFireEffect.transform.SetParent(pelvis);
                 _eatFireEffect.transform.LocalIdentity();
-                var str = Hotfix.Table.Finder.Get<Hotfix.ChineseCharacter.Table.HlSpriteInfo>(SpriteId.ToLower()).FireEffectPosName;
-                _eatFireEffect.GetComponent<EffectHolder>().positionKey = str;
+                var fireEffectPosName = Hotfix.Table.Finder.Get<Hotfix.ChineseCharacter.Table.HlSpriteInfo>(SpriteId.ToLower()).FireEffectPosName;
+                _eatFireEffect.GetComponent<EffectHolder>().positionKey = fireEffectPosName;
                 EffectManager.ShowHolders(_eatFireEffect.name,_eatFireEffect);
             }
         }
@@ -1234,8 +1234,8 @@ namespace Hotfix.ChineseCharacter.Homeland {
                     case FinishFoodType.冰淇淋粽子:
                         if(_iceEffect == null){
                             _iceEffect = AddWidget<HlHouseNormalIceEffectWidget>(BaseView.FindObject("InteractivePoint/精灵冰块特效_Holder",transform).transform);
-                            var str2 = Hotfix.Table.Finder.Get<Hotfix.ChineseCharacter.Table.HlSpriteInfo>(SpriteId.ToLower()).IceEffectPosName;
-                            _iceEffect.gameObject.GetComponent<EffectHolder>().positionKey = str2;
+                            var iceEffectPosName = Hotfix.Table.Finder.Get<Hotfix.ChineseCharacter.Table.HlSpriteInfo>(SpriteId.ToLower()).IceEffectPosName;
+                            _iceEffect.gameObject.GetComponent<EffectHolder>().positionKey = iceEffectPosName;
                         }
                         _animancer.Playable.States.Current.Speed = 0;
                         {
@@ -2121,8 +2121,8 @@ namespace Hotfix.ChineseCharacter.Homeland {
                 // WashEffectPosName as its position key.
                 for(var i = 0;i < _washEffectParent.childCount;i++){
                     _washEffectDic[washEffectType].Add(_houseProxy.GenerateWashEffect(washEffectType,_washEffectParent.GetChild(i)));
-                    var str = Hotfix.Table.Finder.Get<Hotfix.ChineseCharacter.Table.HlSpriteInfo>(SpriteId.ToLower()).WashEffectPosName;
-                    _washEffectDic[washEffectType][i].GetComponent<EffectHolder>().positionKey = str;
+                    var washEffectPosName = Hotfix.Table.Finder.Get<Hotfix.ChineseCharacter.Table.HlSpriteInfo>(SpriteId.ToLower()).WashEffectPosName;
+                    _washEffectDic[washEffectType][i].GetComponent<EffectHolder>().positionKey = washEffectPosName;
                     EffectManager.ShowHolders(_washEffectDic[washEffectType][i].name,_washEffectDic[washEffectType][i]);
                     ShowEffect(_washEffectDic[washEffectType][i]);
                 }

@@ -120,15 +120,15 @@ namespace Hotfix.ChineseCharacter.Homeland {
 				this._leftToolList.Add(this._tools[i]);
 			}
 
-			for (int num = 3; num < 7; num++)
+			for (int i = 3; i < 7; i++)
 			{
-				this._rightToolList.Add(this._tools[num]);
+				this._rightToolList.Add(this._tools[i]);
 			}
 
 			// All goods start unclickable while the doors are closed.
-			for (int num2 = 0; num2 < this._tools.Count; num2++)
+			for (int i = 0; i < this._tools.Count; i++)
 			{
-				this._tools[num2]._tempTool.BoxCollider.enabled = false;
+				this._tools[i]._tempTool.BoxCollider.enabled = false;
 			}
 		}
 

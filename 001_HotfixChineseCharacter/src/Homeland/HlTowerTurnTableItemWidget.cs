@@ -38,29 +38,29 @@ namespace Hotfix.ChineseCharacter.Homeland
                     break;
                 // Seed, food and building gifts replace the slot's own sprite and hide the text.
                 case HlTowerTurnTableGiftType.种子:
-                    var txB = transform.GetComponent<Image>();
-                    txB.sprite = AppCore.Facade.GetProxy<HlChallengeTowerProxy>("HlChallengeTowerProxy")
+                    var seedImage = transform.GetComponent<Image>();
+                    seedImage.sprite = AppCore.Facade.GetProxy<HlChallengeTowerProxy>("HlChallengeTowerProxy")
                         .GetGiftSeedSprite(_currentGiftData.toolType.ToString());
-                    txB.rectTransform.sizeDelta = new Vector2(160, 160);
+                    seedImage.rectTransform.sizeDelta = new Vector2(160, 160);
                     _text.gameObject.SetActive(false);
                     break;
                 case HlTowerTurnTableGiftType.食物:
-                    var tx2 = transform.GetComponent<Image>();
-                    tx2.sprite = AppCore.Facade.GetProxy<HlChallengeTowerProxy>("HlChallengeTowerProxy")
+                    var foodImage = transform.GetComponent<Image>();
+                    foodImage.sprite = AppCore.Facade.GetProxy<HlChallengeTowerProxy>("HlChallengeTowerProxy")
                         .GetGiftMenuSprite();
-                    tx2.rectTransform.sizeDelta = new Vector2(160, 160);
+                    foodImage.rectTransform.sizeDelta = new Vector2(160, 160);
                     _text.gameObject.SetActive(false);
                     break;
                 // Buildings use a larger 280×280 size, shifted 30 to the right; calling this twice
                 // on the same item would shift it again.
                 case HlTowerTurnTableGiftType.建筑:
-                    var tx = transform.GetComponent<Image>();
-                    tx.sprite = AppCore.Facade.GetProxy<HlChallengeTowerProxy>("HlChallengeTowerProxy")
+                    var buildingImage = transform.GetComponent<Image>();
+                    buildingImage.sprite = AppCore.Facade.GetProxy<HlChallengeTowerProxy>("HlChallengeTowerProxy")
                         .GetToolSprite(_currentGiftData.toolType.ToString());
-                    tx.rectTransform.sizeDelta = new Vector2(280, 280);
-                    var p = tx.rectTransform.anchoredPosition;
+                    buildingImage.rectTransform.sizeDelta = new Vector2(280, 280);
+                    var p = buildingImage.rectTransform.anchoredPosition;
                     p.x += 30;
-                    tx.rectTransform.anchoredPosition = p;
+                    buildingImage.rectTransform.anchoredPosition = p;
                     _text.gameObject.SetActive(false);
                     break;
                 case HlTowerTurnTableGiftType.谢谢参与:

@@ -396,14 +396,14 @@ namespace Hotfix.ChineseCharacter.Homeland
             if (activityDay == 0)
             {
                 _view.mainLandProxy.UpdateIsShowHolidayMission(true);
-                var todo1 = AppCore.Res.Load<GameObject>(outsideUrl);
+                var outsidePrefab = AppCore.Res.Load<GameObject>(outsideUrl);
                 // Loading may outlast the scene, so Destroyed and the load result are checked
                 // before instantiating.
-                if (Destroyed || todo1 is null || todo1.IsLoaded is false)
+                if (Destroyed || outsidePrefab is null || outsidePrefab.IsLoaded is false)
                 {
                     return;
                 }
-                outsideObj = Object.Instantiate(todo1.Result, entrance.transform);
+                outsideObj = Object.Instantiate(outsidePrefab.Result, entrance.transform);
                 // The entrance performance plays only once. After that, the entrance is shown
                 // directly.
                 if (_view.homelandProxy.HasShowHoliday())
@@ -413,12 +413,12 @@ namespace Hotfix.ChineseCharacter.Homeland
                 }
                 else
                 {
-                    var todo2 = AppCore.Res.Load<GameObject>(wipUrl);
-                    if (Destroyed || todo2 is null || todo2.IsLoaded is false)
+                    var wipPrefab = AppCore.Res.Load<GameObject>(wipUrl);
+                    if (Destroyed || wipPrefab is null || wipPrefab.IsLoaded is false)
                     {
                         return;
                     }
-                    inSideObj = Object.Instantiate(todo2.Result, entrance.transform);
+                    inSideObj = Object.Instantiate(wipPrefab.Result, entrance.transform);
                     Log.Info("进入节日表现", Color.yellow);
                     _view.mainLandProxy.UpdateHolidayEnterType(holidayType, activityDay);
                     _view.mainLandProxy.isNeedShowHolidayPerform = true;
@@ -427,12 +427,12 @@ namespace Hotfix.ChineseCharacter.Homeland
             }
             else
             {
-                var todo2 = AppCore.Res.Load<GameObject>(wipUrl);
-                if (Destroyed || todo2 is null || todo2.IsLoaded is false)
+                var wipPrefab = AppCore.Res.Load<GameObject>(wipUrl);
+                if (Destroyed || wipPrefab is null || wipPrefab.IsLoaded is false)
                 {
                     return;
                 }
-                inSideObj = Object.Instantiate(todo2.Result, entrance.transform);
+                inSideObj = Object.Instantiate(wipPrefab.Result, entrance.transform);
                 if (_view.homelandProxy.HasPreviewHoliday())
                 {
                     Log.Info($"已经预告展示过 显示倒计时：{activityDay}", Color.yellow);

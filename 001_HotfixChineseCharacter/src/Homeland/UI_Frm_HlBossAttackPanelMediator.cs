@@ -181,9 +181,9 @@ namespace Hotfix.ChineseCharacter.Homeland
             
             _questionTypes = new AttackQuestionType[baseTypes.Length];
             
-            List<AttackQuestionType> list1 = new List<AttackQuestionType>();
-            List<AttackQuestionType> list2 = new List<AttackQuestionType>();
-            List<AttackQuestionType> list3 = new List<AttackQuestionType>();
+            List<AttackQuestionType> characterPool = new List<AttackQuestionType>();
+            List<AttackQuestionType> wordPool = new List<AttackQuestionType>();
+            List<AttackQuestionType> sentencePool = new List<AttackQuestionType>();
 
             for (int i = 0; i < baseTypes.Length; i++)
             {
@@ -192,11 +192,11 @@ namespace Hotfix.ChineseCharacter.Homeland
                     case 1:
                         // A pool refills only when empty, so no type repeats until every type in
                         // that pool has been drawn.
-                        if (list1.Count == 0)
+                        if (characterPool.Count == 0)
                         {
                             if (_mainLandProxy.isInFreeCheckpoint)
                             {
-                                list1 = new List<AttackQuestionType>()
+                                characterPool = new List<AttackQuestionType>()
                                 {
                                     AttackQuestionType.看图识字,
                                     AttackQuestionType.听音辨字,
@@ -204,7 +204,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                             }
                             else
                             {
-                                list1 = new List<AttackQuestionType>()
+                                characterPool = new List<AttackQuestionType>()
                                 {
                                     AttackQuestionType.看图识字, 
                                     AttackQuestionType.听音辨字判断题, 
@@ -212,18 +212,18 @@ namespace Hotfix.ChineseCharacter.Homeland
                                 };
                             }
                             
-                            list1.OutOfOrder();
+                            characterPool.OutOfOrder();
                         }
                         // Take the head of the shuffled pool and remove it, so the pool works as a
                         // draw-without-replacement bag.
-                        _questionTypes[i] = list1[0];
-                        list1.RemoveAt(0);
+                        _questionTypes[i] = characterPool[0];
+                        characterPool.RemoveAt(0);
                         break;
 
                     case 2:
-                        if (list2.Count == 0)
+                        if (wordPool.Count == 0)
                         {
-                            list2 = new List<AttackQuestionType>()
+                            wordPool = new List<AttackQuestionType>()
                             {
                                 AttackQuestionType.看图选词, 
                                 AttackQuestionType.看图填词, 
@@ -231,25 +231,25 @@ namespace Hotfix.ChineseCharacter.Homeland
                                 AttackQuestionType.听音填词, 
                             };
                             
-                            list2.OutOfOrder();
+                            wordPool.OutOfOrder();
                         }
-                        _questionTypes[i] = list2[0];
-                        list2.RemoveAt(0);
+                        _questionTypes[i] = wordPool[0];
+                        wordPool.RemoveAt(0);
                         break;
 
                     case 3:
-                        if (list3.Count == 0)
+                        if (sentencePool.Count == 0)
                         {
-                            list3 = new List<AttackQuestionType>()
+                            sentencePool = new List<AttackQuestionType>()
                             {
                                 AttackQuestionType.选字填句, 
                                 AttackQuestionType.选词填句,
                             };
                             
-                            list3.OutOfOrder();
+                            sentencePool.OutOfOrder();
                         }
-                        _questionTypes[i] = list3[0];
-                        list3.RemoveAt(0);
+                        _questionTypes[i] = sentencePool[0];
+                        sentencePool.RemoveAt(0);
                         break;
                 }
             }

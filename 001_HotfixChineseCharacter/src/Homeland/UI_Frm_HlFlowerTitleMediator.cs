@@ -595,17 +595,17 @@ namespace Hotfix.ChineseCharacter.Homeland
         private void ReduceShake()
         {
             var tran = _view.FlowerContainer.transform;
-            Vector3 vector3 = default;
+            Vector3 rotateAxis = default;
             switch (_rAxis)
             {
                 case AxisConstraint.X:
-                    vector3 = Vector3.right;
+                    rotateAxis = Vector3.right;
                     break;
                 case AxisConstraint.Y:
-                    vector3 = Vector3.up;
+                    rotateAxis = Vector3.up;
                     break;
                 default:
-                    vector3 = Vector3.forward;
+                    rotateAxis = Vector3.forward;
                     break;
             }
 
@@ -616,7 +616,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             {
                 // This rotates +5°, swings -10°, then returns +5°, so each loop ends at the
                 // starting angle. The scale pulses to 1.1 and back.
-                var p = vector3 * _hintRotate;
+                var p = rotateAxis * _hintRotate;
                 _hintTween = DOTween.Sequence()
                     .Append(tran.DOBlendableLocalRotateBy(p, _hintTime).SetEase(Ease.Linear))
                     .Join(tran.DOScale(1.1f, _hintTime))

@@ -116,9 +116,9 @@ namespace Hotfix.ChineseCharacter.OldWordReview
 
             _tween = DOTween.To(() => _moveSpeed, x => _moveSpeed = x, _highSpeed, duration).OnComplete(() =>
             {
-                var flag = keepTime - duration;
-                flag = flag > 0 ? flag : 0;
-                _tween = DOTween.Sequence().AppendInterval(flag).AppendCallback(() =>
+                var holdTime = keepTime - duration;
+                holdTime = holdTime > 0 ? holdTime : 0;
+                _tween = DOTween.Sequence().AppendInterval(holdTime).AppendCallback(() =>
                 {
                     callBack?.Invoke();
                     OnDown(slowTime);

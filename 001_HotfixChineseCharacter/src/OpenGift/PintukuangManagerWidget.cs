@@ -316,10 +316,10 @@ namespace Hotfix.ChineseCharacter.OpenGift
                     // child reads the term with a gap. For example, with a two-character term and
                     // the character first, the text becomes "( pinyin )" followed by the second
                     // character.
-                    var temp2 = temp.Remove(indexOf, 1);
-                    temp2 = temp2.Insert(indexOf, termPinyinText);
+                    var gappedTerm = temp.Remove(indexOf, 1);
+                    gappedTerm = gappedTerm.Insert(indexOf, termPinyinText);
                     _currentText = _termText;
-                    _termText.text = temp2;
+                    _termText.text = gappedTerm;
                     _currentTerm = term;
                     // The font shrinks as the term or the pinyin gets longer, so the line fits the
                     // card: more than two characters, or pinyin longer than four letters, selects
@@ -354,9 +354,9 @@ namespace Hotfix.ChineseCharacter.OpenGift
                     _speakerParent.gameObject.SetActive(true);
 
                     _speakerParent.localScale = Vector3.one * 1.2f;
-                    var temp3 = _openGiftProxy.GetCurrentWordPinYin(word);
+                    var wordPinyin = _openGiftProxy.GetCurrentWordPinYin(word);
 
-                    _characterText.text = temp3;
+                    _characterText.text = wordPinyin;
                     _currentText = _characterText;
                     _listenCharacter.gameObject.SetActive(true);
 
@@ -626,9 +626,9 @@ namespace Hotfix.ChineseCharacter.OpenGift
             var termPinyin = termPinyins[indexOf];
             var termPinyinText = "( <color=#FB9532><font=0>" + termPinyin + "</font></color> )";
 
-            var temp2 = term.Remove(indexOf, 1);
-            temp2 = temp2.Insert(indexOf, termPinyinText);
-            _listenAndFillText.text = temp2;
+            var gappedTerm = term.Remove(indexOf, 1);
+            gappedTerm = gappedTerm.Insert(indexOf, termPinyinText);
+            _listenAndFillText.text = gappedTerm;
             _currentText = _listenAndFillText;
 
             if (term.Length > 2)
@@ -675,9 +675,9 @@ namespace Hotfix.ChineseCharacter.OpenGift
             var termPinyin = termPinyins[indexOf];
             var termPinyinText = "( <color=#FB9532><font=0>" + termPinyin + "</font></color> )";
 
-            var temp2 = term.Remove(indexOf, 1);
-            temp2 = temp2.Insert(indexOf, termPinyinText);
-            _lookAndFillText.text = temp2;
+            var gappedTerm = term.Remove(indexOf, 1);
+            gappedTerm = gappedTerm.Insert(indexOf, termPinyinText);
+            _lookAndFillText.text = gappedTerm;
             _currentText = _lookAndFillText;
 
             var (isCanceled, sprite) = await _openGiftProxy.GetTermSprite(word, term).SuppressCancellationThrow();
