@@ -164,8 +164,7 @@ namespace Hotfix.ChineseCharacter.Homeland
 
             // Cancellation is suppressed, so the steps below still run when a panel load is
             // cancelled.
-            var t = LoadUI().SuppressCancellationThrow();
-            await t;
+            await LoadUI().SuppressCancellationThrow();
             _view.DragCamera.SetActive(true);
             SendNotification(AppCmd.SEND_ACTIVE_SCENE,ActiveSceneType.挑战塔);
             // Blocks are registered only after every panel has been shown, so they start with the
@@ -186,18 +185,12 @@ namespace Hotfix.ChineseCharacter.Homeland
         /// </summary>
         private async UniTask LoadUI()
         {  
-            var t0 = AppCore.UI.ShowAsync(UIs.WndGuide).SuppressCancellationThrow();
-            await t0;  
-            var t = AppCore.UI.ShowAsync(UIs.FrmHlFlowerTitle).SuppressCancellationThrow();
-            await t;      
-            var t1 = AppCore.UI.ShowAsync(UIs.FrmChallengeTower).SuppressCancellationThrow();
-            await t1;    
-            var t3 = AppCore.UI.ShowAsync(UIs.FrmHlTowerSettlement).SuppressCancellationThrow();
-            await t3;  
-            var t2 = AppCore.UI.ShowAsync(UIs.FrmTowerBack,true).SuppressCancellationThrow();
-            await t2;
-            var t4 = AppCore.UI.ShowAsync(UIs.WndCombo).SuppressCancellationThrow();
-            await t4;
+            await AppCore.UI.ShowAsync(UIs.WndGuide).SuppressCancellationThrow();
+            await AppCore.UI.ShowAsync(UIs.FrmHlFlowerTitle).SuppressCancellationThrow();
+            await AppCore.UI.ShowAsync(UIs.FrmChallengeTower).SuppressCancellationThrow();
+            await AppCore.UI.ShowAsync(UIs.FrmHlTowerSettlement).SuppressCancellationThrow();
+            await AppCore.UI.ShowAsync(UIs.FrmTowerBack,true).SuppressCancellationThrow();
+            await AppCore.UI.ShowAsync(UIs.WndCombo).SuppressCancellationThrow();
         }
 
         private void InitArea()

@@ -309,14 +309,13 @@ namespace Hotfix.ChineseCharacter.OpenGift
                     // the pinyin lookup and Remove below would then throw.
                     var indexOf = term.IndexOf(word);
                     var termPinyin = termPinyins[indexOf];
-                    var temp = term;
                     var termPinyinText = "( <color=#FB9532><font=0>" + termPinyin + "</font></color> )";
 
                     // Replaces the single character with its coloured pinyin in brackets, so the
                     // child reads the term with a gap. For example, with a two-character term and
                     // the character first, the text becomes "( pinyin )" followed by the second
                     // character.
-                    var gappedTerm = temp.Remove(indexOf, 1);
+                    var gappedTerm = term.Remove(indexOf, 1);
                     gappedTerm = gappedTerm.Insert(indexOf, termPinyinText);
                     _currentText = _termText;
                     _termText.text = gappedTerm;
