@@ -141,7 +141,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 // an error. Any other value is unlocked by default.
                 switch (allTools[i].ToolGetType)
                 {
-                    case 1:
+                    case (int)ToolGetType.小红花解锁:
                         // Slots are taken from the drag panel as row index2, column index. Each
                         // row child is expected to have at least two children.
                         _tools.Add(AddWidget<HlHouseBathCabinetToolWidget>(_dragPanel.transform.GetChild(index2).GetChild(index)));
@@ -182,7 +182,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                             return;
                         GameObject.Instantiate(prefab.Result, _tools[^1].transform);
                         break;
-                    case 2:
+                    case (int)ToolGetType.礼物盒解锁:
                         toolGetType = ToolGetType.礼物盒解锁;
                         // A gift-box item that is not unlocked gets no widget and no prefab. The
                         // check at 216 then skips it, so it takes no slot.
@@ -207,7 +207,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                             return;
                         GameObject.Instantiate(prefab.Result, _tools[^1].transform);
                         break;
-                    case 3:
+                    case (int)ToolGetType.挑战塔解锁:
                         XPI.Log.Error(allTools[i].ID+" 道具获取类型为挑战塔解锁 检查！");
                         _tools.RemoveAt(_tools.Count-1);
                         continue;

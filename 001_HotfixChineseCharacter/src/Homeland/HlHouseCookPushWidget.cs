@@ -76,16 +76,16 @@ namespace Hotfix.ChineseCharacter.Homeland
                         // flowers.
                         if (allFoodIngredient[i].FurnitureArea == HouseFurnitureAreaType.冰箱区.ToString())
                         {
-                            if (allFoodIngredient[i].ToolGetType == 0)
+                            if (allFoodIngredient[i].ToolGetType == (int)ToolGetType.默认解锁)
                             {
                                 dic.Add(allFoodIngredient[i].ID, ToolGetType.默认解锁);
                             }
-                            else if (allFoodIngredient[i].ToolGetType == 1)
+                            else if (allFoodIngredient[i].ToolGetType == (int)ToolGetType.小红花解锁)
                             {
                                 dic.Add(allFoodIngredient[i].ID, ToolGetType.小红花解锁);
                                 _foodIngredientsPriceDic.Add(allFoodIngredient[i].ID, allFoodIngredient[i].Price);
                             }
-                            else if (allFoodIngredient[i].ToolGetType == 2)
+                            else if (allFoodIngredient[i].ToolGetType == (int)ToolGetType.礼物盒解锁)
                             {
                                 dic.Add(allFoodIngredient[i].ID, ToolGetType.礼物盒解锁);
                             }

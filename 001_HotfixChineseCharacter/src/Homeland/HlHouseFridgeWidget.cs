@@ -197,7 +197,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 res = null;
 
                 // Type 3 is not supported here. It is logged and skipped without taking a slot.
-                if (allTools[i].ToolGetType == 3)
+                if (allTools[i].ToolGetType == (int)ToolGetType.挑战塔解锁)
                 {
                     Log.Error(allTools[i].ID + " 道具获取类型为挑战塔解锁 检查！");
                     continue;
@@ -212,7 +212,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                         continue;
                     }    
                 }
-                if (allTools[i].ToolGetType == 2)
+                if (allTools[i].ToolGetType == (int)ToolGetType.礼物盒解锁)
                 {
                     toolGetType = ToolGetType.礼物盒解锁;
                     // Gift-box tools appear only once unlocked. Locked ones take no slot.
@@ -251,7 +251,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                         continue;
                     }
                 }
-                else if (allTools[i].ToolGetType == 1)
+                else if (allTools[i].ToolGetType == (int)ToolGetType.小红花解锁)
                 {
                     _tools.Add(AddWidget<HlHouseFridgeToolWidget>(_dragPanel.transform.GetChild(col).GetChild(row)));
                     toolGetType = ToolGetType.小红花解锁;
