@@ -184,7 +184,7 @@ namespace Hotfix.ChineseCharacter.FinalFight
                 character = new List<string>();
                 wordClip = new List<AudioClip>();
                 // Starts at a random word, then walks forward through the list.
-                var i1 = Random.Range(0, words.Count);
+                var wordIndex = Random.Range(0, words.Count);
 
                 // A non-BenBen boss needs turtleSkillTwo, which is set only for a boss type
                 // containing the turtle text.
@@ -193,11 +193,11 @@ namespace Hotfix.ChineseCharacter.FinalFight
                 for (var i = 0; i < initNum; i++)
                 {
                     // An empty word list makes Random.Range return 0 and this index throws.
-                    character.Add(words[i1]);
-                    var clip = await resourceUtilityProxy.LoadWordAudio(words[i1]);
+                    character.Add(words[wordIndex]);
+                    var clip = await resourceUtilityProxy.LoadWordAudio(words[wordIndex]);
                     wordClip.Add(clip);
                     // Wraps around, so with fewer words than initNum the same words repeat.
-                    i1=++i1 % words.Count;
+                    wordIndex=++wordIndex % words.Count;
                 }
         }
 

@@ -387,8 +387,8 @@ namespace Hotfix.ChineseCharacter.Homeland
                 this._view.Main_Camera_Camera.WorldToScreenPoint(
                     this._view.HlCandyPlayerBall_Widget.spriteBallTrans.transform.position));
             var endPos = this._view.Main_Camera_Camera.WorldToScreenPoint(endWorldPos);
-            var endPos1 = AppCore.UI.UICamera.ScreenToWorldPoint(endPos);
-            AppCore.Facade.SendNotification(AppCmd.SHOW_DRAG_GUIDE, localPos,endPos1);
+            var endUiPos = AppCore.UI.UICamera.ScreenToWorldPoint(endPos);
+            AppCore.Facade.SendNotification(AppCmd.SHOW_DRAG_GUIDE, localPos,endUiPos);
         }
         
         /// <summary>

@@ -122,10 +122,10 @@ namespace Hotfix.ChineseCharacter.Homeland
             var allTools = Finder.All<HlSpriteHouseTool>();
             
             _tools = new List<HlHouseBathCabinetToolWidget>();
-            IRes<GameObject> prefab2 = null;
+            IRes<GameObject> priceTagRes = null;
             
-            int index = 0;
-            int index2 = 0;
+            int column = 0;
+            int row = 0;
             ToolGetType toolGetType = ToolGetType.默认解锁;
             
             for (int i = 0; i < allTools.Count; i++)
@@ -142,33 +142,33 @@ namespace Hotfix.ChineseCharacter.Homeland
                 switch (allTools[i].ToolGetType)
                 {
                     case (int)ToolGetType.小红花解锁:
-                        // Slots are taken from the drag panel as row index2, column index. Each
+                        // Slots are taken from the drag panel by row, then column. Each
                         // row child is expected to have at least two children.
-                        _tools.Add(AddWidget<HlHouseBathCabinetToolWidget>(_dragPanel.transform.GetChild(index2).GetChild(index)));
+                        _tools.Add(AddWidget<HlHouseBathCabinetToolWidget>(_dragPanel.transform.GetChild(row).GetChild(column)));
                         toolGetType = ToolGetType.小红花解锁;
                         // The price tag prefab is loaded once and shared by every flower item in
                         // the loop.
-                        if (prefab2 == null)
+                        if (priceTagRes == null)
                         {
                             if (isFastInit)
                             {
-                                prefab2 = AppCore.Res.Load<GameObject>(
+                                priceTagRes = AppCore.Res.Load<GameObject>(
                                     "homelandspritehouse.seg/prefab/二级价格标签.prefab",
                                     ReleasePolicy.None);
                             }
                             else
                             {
-                                prefab2 = await AppCore.Res.LoadAsync<GameObject>("homelandspritehouse.seg/prefab/二级价格标签.prefab",Token,ReleasePolicy.None);
+                                priceTagRes = await AppCore.Res.LoadAsync<GameObject>("homelandspritehouse.seg/prefab/二级价格标签.prefab",Token,ReleasePolicy.None);
                             }
                             // With isFastInit every load is synchronous, so the whole method
                             // finishes before its first await. ShowNew depends on this when it
                             // reads _newShowIndex right after calling it.
-                            if (prefab2.IsLoaded is false || IsDisposed)
+                            if (priceTagRes.IsLoaded is false || IsDisposed)
                                 return;
                         }
                         // The price tag goes under child 0 of the slot, and the tool model goes
                         // under the slot itself.
-                        GameObject.Instantiate(prefab2.Result, _tools[^1].transform.GetChild(0));
+                        GameObject.Instantiate(priceTagRes.Result, _tools[^1].transform.GetChild(0));
                         if (isFastInit)
                         {
                             prefab = AppCore.Res.Load<GameObject>(GetToolPrefabPath(allTools[i].ID),
@@ -191,7 +191,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                             isNeedUnlock = true;
                             break;
                         }
-                        _tools.Add(AddWidget<HlHouseBathCabinetToolWidget>(_dragPanel.transform.GetChild(index2).GetChild(index)));
+                        _tools.Add(AddWidget<HlHouseBathCabinetToolWidget>(_dragPanel.transform.GetChild(row).GetChild(column)));
                         isNeedUnlock = false;
                         isShowUnlockTip = _newShowUnlockTool.Exists(x => x == allTools[i].ID);
                         if (isFastInit)
@@ -212,7 +212,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                         _tools.RemoveAt(_tools.Count-1);
                         continue;
                     default:
-                        _tools.Add(AddWidget<HlHouseBathCabinetToolWidget>(_dragPanel.transform.GetChild(index2).GetChild(index)));
+                        _tools.Add(AddWidget<HlHouseBathCabinetToolWidget>(_dragPanel.transform.GetChild(row).GetChild(column)));
                         toolGetType = ToolGetType.默认解锁;
                         isNeedUnlock = false;
                         isShowUnlockTip = false;
@@ -254,19 +254,19 @@ namespace Hotfix.ChineseCharacter.Homeland
                         _newShowIndex.Add(_tools.Count-1);
                         // The scroll target is the panel minimum plus 0.5 per row. For example, a
                         // tool in row 3 scrolls to -0.32 + 1.5 = 1.18.
-                        _toolPositionDic.Add(_tools.Count-1,-0.32f+0.5f*index2);
+                        _toolPositionDic.Add(_tools.Count-1,-0.32f+0.5f*row);
                     }
 
                     // The layout fills left then right. For example, five placed tools fill rows 0
-                    // and 1 and the left slot of row 2, which leaves index2 at 2.
-                    if (index == 0)
+                    // and 1 and the left slot of row 2, which leaves row at 2.
+                    if (column == 0)
                     {
-                        index += 1;
+                        column += 1;
                     }
                     else
                     {
-                        index = 0;
-                        index2 += 1;
+                        column = 0;
+                        row += 1;
                     }
                 }
             }
@@ -274,7 +274,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             var count = 0;
             // Scanning starts at the first unused row and stops before the last child. The last
             // child is not a tool row.
-            for (int i = index2 + index; i < _dragPanel.transform.childCount-1; i++)
+            for (int i = row + column; i < _dragPanel.transform.childCount-1; i++)
             {
                 // Only children whose first two children are named 左 and 右 count as tool rows to
                 // hide.

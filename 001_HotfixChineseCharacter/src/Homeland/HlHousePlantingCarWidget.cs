@@ -176,8 +176,8 @@ namespace Hotfix.ChineseCharacter.Homeland
                 var toolID = tool.ID;
                 var toolDes = (HlToolDes)Enum.Parse(typeof(HlToolDes), toolID);
                 var seedData = _hlGameProxy.GetHlHouseSeedData(toolDes);
-                var count2 = seedData.count;
-                if (count2 <= 0)
+                var seedCount = seedData.count;
+                if (seedCount <= 0)
                 {
                     continue;
                 }
@@ -205,7 +205,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                     isNewUnlockTool = _newShowUnlockTool.Exists(x => x == toolID); 
                 }
 
-                await itemWidget.InitSeed(toolID, seedType, (ToolGetType)tool.ToolGetType, tool.Price, count2, false,
+                await itemWidget.InitSeed(toolID, seedType, (ToolGetType)tool.ToolGetType, tool.Price, seedCount, false,
                     isNewUnlockTool).SuppressCancellationThrow();
             }
 

@@ -1239,15 +1239,15 @@ namespace Hotfix.ChineseCharacter.Homeland {
                         }
                         _animancer.Playable.States.Current.Speed = 0;
                         {
-                            float time2 = 0;
+                            float iceTime = 0;
                             _iceEffect.ShowEffect(() => {
-                                time2 = 3;
+                                iceTime = 3;
                             });
                             // This is the same ice wait as in the fridge branch: up to about 2 s
-                            // in 0.02 s steps, cut short when the effect's callback sets time2 to
+                            // in 0.02 s steps, cut short when the effect's callback sets iceTime to
                             // 3.
-                            while(time2 <= 2){
-                                time2 += 0.02f;
+                            while(iceTime <= 2){
+                                iceTime += 0.02f;
                                 yield return Coro.Wait(0.02f);
                             }
                             _iceEffect.HideEffect();

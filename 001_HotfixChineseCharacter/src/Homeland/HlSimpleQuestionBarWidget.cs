@@ -54,24 +54,24 @@ namespace Hotfix.ChineseCharacter.Homeland
       _targetWord = word;
       if (questionType == QuestionType.听音组词)
       {
-        var word2 = string.Empty;
+        var twoCharTerm = string.Empty;
         for (int i = 0; i < _targetWord.Terms.Length; i++)
         {
           if (_targetWord.Terms[i].Length == 2)
           {
-            word2 = _targetWord.Terms[i];
+            twoCharTerm = _targetWord.Terms[i];
             break;
           }
         }
 
-        var py = AppCore.Facade.GetProxy<Hotfix.ChineseCharacter.TableDataProxy>("TableDataProxy").GetTermPinyins(_targetWord, word2);
-        var index = word2.IndexOf(_targetWord.WORD);
+        var py = AppCore.Facade.GetProxy<Hotfix.ChineseCharacter.TableDataProxy>("TableDataProxy").GetTermPinyins(_targetWord, twoCharTerm);
+        var index = twoCharTerm.IndexOf(_targetWord.WORD);
         // The target character sits in the first or second slot of the two-character word, so its
         // pinyin is bracketed there and the other character stays visible. If no two-character
-        // term was found, word2 is empty and index is -1.
-        if (index == 0) _text.text = string.Format("( <color=#FB9532><font=0>{0}</font></color> ){1}", py[index], word2[1]);
-        else _text.text = string.Format("{0}( <color=#FB9532><font=0>{1}</font></color> )", word2[0], py[index]);
-        _readWord = word2;
+        // term was found, twoCharTerm is empty and index is -1.
+        if (index == 0) _text.text = string.Format("( <color=#FB9532><font=0>{0}</font></color> ){1}", py[index], twoCharTerm[1]);
+        else _text.text = string.Format("{0}( <color=#FB9532><font=0>{1}</font></color> )", twoCharTerm[0], py[index]);
+        _readWord = twoCharTerm;
       }
       else
       {

@@ -445,7 +445,7 @@ namespace Hotfix.ChineseCharacter.OpenGift {
             GiftHitEffect.name.HideHolders(GiftHitEffect);
             GiftHitEffect.name.ShowHolders(GiftHitEffect);
 
-            GameObject go2 = _tempLastPos.gameObject;
+            GameObject lastPosGo = _tempLastPos.gameObject;
 
             int count = _giftProxy.GetTargetCount();
 
@@ -472,28 +472,28 @@ namespace Hotfix.ChineseCharacter.OpenGift {
 
             if (curPrecent < 0.25f)
             {
-                _tempLastPos.DOLocalJump(new Vector3(0, 0.15f, 0), 0.3f, 1, 0.3f).SetEase(Ease.Linear).SetLink(go2);
+                _tempLastPos.DOLocalJump(new Vector3(0, 0.15f, 0), 0.3f, 1, 0.3f).SetEase(Ease.Linear).SetLink(lastPosGo);
             }
             else if (curPrecent < 0.5f)
             {
-                _tempLastPos.DOLocalJump(new Vector3(0, 0.28f, 0), 0.5f, 1, 0.3f).SetEase(Ease.Linear).SetLink(go2);
+                _tempLastPos.DOLocalJump(new Vector3(0, 0.28f, 0), 0.5f, 1, 0.3f).SetEase(Ease.Linear).SetLink(lastPosGo);
             }
             else if (curPrecent < 0.75f)
             {
-                _tempLastPos.DOLocalJump(new Vector3(0, 0.56f, 0), 0.8f, 1, 0.3f).SetEase(Ease.Linear).SetLink(go2);
+                _tempLastPos.DOLocalJump(new Vector3(0, 0.56f, 0), 0.8f, 1, 0.3f).SetEase(Ease.Linear).SetLink(lastPosGo);
             }
             else if (bLast)
             {
-                _tempLastPos.DOLocalJump(new Vector3(0, height, dis), numJump, 1, duration).SetLink(go2);
+                _tempLastPos.DOLocalJump(new Vector3(0, height, dis), numJump, 1, duration).SetLink(lastPosGo);
             }
             else
             {
-                _tempLastPos.DOLocalJump(new Vector3(0, 1.1f, 0), 1.2f, 1, 0.3f).SetLink(go2);
+                _tempLastPos.DOLocalJump(new Vector3(0, 1.1f, 0), 1.2f, 1, 0.3f).SetLink(lastPosGo);
             }
 
             if (bLast || bjump_out)
             {
-                _tempLastPos.DOLocalJump(new Vector3(0, height, dis), numJump, 1, duration).SetLink(go2);
+                _tempLastPos.DOLocalJump(new Vector3(0, height, dis), numJump, 1, duration).SetLink(lastPosGo);
                 if (bLast)
                 {
                     CheckFinish();
@@ -509,16 +509,16 @@ namespace Hotfix.ChineseCharacter.OpenGift {
         /// </summary>
         public void HitGiftBoxShake()
         {
-            GameObject go2 = _tempLastPos.gameObject;
+            GameObject lastPosGo = _tempLastPos.gameObject;
             DOTween.Sequence()
                 .Append(_tempLastPos.DOLocalRotate(new Vector3(-8, 0, 0), 0.05f)
-                    .SetLink(go2))
+                    .SetLink(lastPosGo))
                 .Append(_tempLastPos.DOLocalRotate(new Vector3(8, 0, 0), 0.05f)
-                    .SetLink(go2))
-                .Append(_tempLastPos.DOLocalRotate(new Vector3(-8, 0, 0), 0.05f).SetLink(go2))
-                .Append(_tempLastPos.DOLocalRotate(new Vector3(8, 0, 0), 0.05f).SetLink(go2))
-                .Append(_tempLastPos.DOLocalRotate(new Vector3(0, 0f, 0), 0.05f).SetLink(go2))
-                .SetLink(go2);
+                    .SetLink(lastPosGo))
+                .Append(_tempLastPos.DOLocalRotate(new Vector3(-8, 0, 0), 0.05f).SetLink(lastPosGo))
+                .Append(_tempLastPos.DOLocalRotate(new Vector3(8, 0, 0), 0.05f).SetLink(lastPosGo))
+                .Append(_tempLastPos.DOLocalRotate(new Vector3(0, 0f, 0), 0.05f).SetLink(lastPosGo))
+                .SetLink(lastPosGo);
         }
 
         private void CheckFinish()
