@@ -341,7 +341,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 AddWidget<HlTowerPrompterWidget>(
                     Object.Instantiate(resData.Result, UI.GetLayerTransform(ViewLayer.WindowLayer))
                         .transform);
-            HlTowerPrompterWidget widget = (HlTowerPrompterWidget) _prompterWidget;
+            HlTowerPrompterWidget widget = _prompterWidget;
             widget.InitButtonData();
             widget.SetIsCanClick(false);
 
