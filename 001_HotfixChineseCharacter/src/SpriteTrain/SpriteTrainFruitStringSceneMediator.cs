@@ -387,13 +387,13 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                 _view.EatEffect.transform.localScale = Vector3.one;
                 EffectManager.PlayHolders(_view.EatEffect.name, _view.EatEffect);
             }
-            float time2 = PlaySpriteEat();
+            float eatTime = PlaySpriteEat();
             _view.AnswerAreaParent_Transform.DOScale(0, 1.5f).SetLink(_view.AnswerAreaParent_Transform.gameObject);
             // The wait lasts as long as the eat animation, but never less than 2 s, which also
             // covers the 1.5 s shrink of the answer area.
-            if (time2 > 2)
+            if (eatTime > 2)
             {
-                yield return Coro.Wait(time2);
+                yield return Coro.Wait(eatTime);
             }
             else
             {

@@ -285,12 +285,12 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                             yield return null;
                         }
                         //正确的门打开
-                        float times1 = Mathf.Abs(_spiritOldEuler.y - _view.SpriteParent_Transform.localEulerAngles.y) /
+                        float turnTime = Mathf.Abs(_spiritOldEuler.y - _view.SpriteParent_Transform.localEulerAngles.y) /
                                       360 * _rotateSpeed;
                         _spriteWidget.PlaySpriteAnimation(AnimationTrigger.Walk);
-                        _view.SpriteParent_Transform.DORotate(_spiritOldEuler, times1).SetEase(Ease.Linear)
+                        _view.SpriteParent_Transform.DORotate(_spiritOldEuler, turnTime).SetEase(Ease.Linear)
                             .SetLink(_view.SpriteParent_Transform.gameObject);
-                        yield return Coro.Wait(times1);
+                        yield return Coro.Wait(turnTime);
                         _spriteWidget.PlaySpriteAnimation(AnimationTrigger.Idle);
                         //隐藏字
                         _view.WordParent_Transform.localScale = Vector3.zero;
@@ -384,9 +384,9 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
             yield return Coro.Wait(times);
             _spriteWidget.PlaySpriteAnimation(AnimationTrigger.Walk);
             // Uses local yaw, so a world parent rotation is not taken into account.
-            float times1 = Mathf.Abs(180 - _view.SpriteParent_Transform.localEulerAngles.y) / 360f * _rotateSpeed;
-            _view.SpriteParent_Transform.DORotate(new Vector3(0, 180, 0), times1).SetEase(Ease.Linear).SetLink(_view.SpriteParent_Transform.gameObject);
-            yield return Coro.Wait(times1);
+            float turnTime = Mathf.Abs(180 - _view.SpriteParent_Transform.localEulerAngles.y) / 360f * _rotateSpeed;
+            _view.SpriteParent_Transform.DORotate(new Vector3(0, 180, 0), turnTime).SetEase(Ease.Linear).SetLink(_view.SpriteParent_Transform.gameObject);
+            yield return Coro.Wait(turnTime);
             yield return PlaySpriteFinishHappy();
         }
         

@@ -38,10 +38,10 @@ namespace Hotfix.ChineseCharacter.StoryCombat
             _oriRot = _optionTfs[0].localEulerAngles;
 
             _threeOptionPoints = new Vector3[3];
-            var parentTf2 = ThreePoint.transform;
+            var threePointParent = ThreePoint.transform;
             for (int i = 0; i < _threeOptionPoints.Length; i++)
             {
-                _threeOptionPoints[i] = parentTf2.GetChild(i).position;
+                _threeOptionPoints[i] = threePointParent.GetChild(i).position;
             }
         }
 

@@ -518,12 +518,12 @@ namespace Hotfix.ChineseCharacter.StoryCombat
             await AppCore.UI.ShowAsync(UIs.WndFlashWhite);
             string matUrl = "storycombatbase.seg/material/汉字主版本_通用_多宝战斗服_日常_武器_出现.mat";
             string suitId = _newProtagonistWidget.FindCurrentSuitId();
-            string str2 = RemoveAfterUnderscore(suitId);
+            string suitIdPrefix = RemoveAfterUnderscore(suitId);
             // Suits that ShouldSkipUpdate reports keep the daily weapon material; others use the
             // material named by the part of the suit id before the first underscore.
             if (!_newProtagonistWidget.ShouldSkipUpdate(suitId))
             {
-                matUrl = "storycombatbase.seg/material/汉字主版本_通用_多宝战斗服_" + str2 + "_武器_出现.mat";
+                matUrl = "storycombatbase.seg/material/汉字主版本_通用_多宝战斗服_" + suitIdPrefix + "_武器_出现.mat";
             }
 
             var resMat = await AppCore.Res.LoadAsync<Material>( matUrl , Token);

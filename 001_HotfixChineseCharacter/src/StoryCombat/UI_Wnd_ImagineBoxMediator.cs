@@ -254,11 +254,11 @@ namespace Hotfix.ChineseCharacter.StoryCombat
             int nameIndex = currentTerm.IndexOf(word);
             string name = pinyins[nameIndex];
             //拼接
-            string temp = "( <color=#FB9532><font=0>" + name + "</font></color> )";
-            string s2 = currentTerm;
-            s2 = s2.Remove(nameIndex, 1);
-            s2 = s2.Insert(nameIndex, temp);
-            _termTmp.text = s2;
+            string textPinyin = "( <color=#FB9532><font=0>" + name + "</font></color> )";
+            string termText = currentTerm;
+            termText = termText.Remove(nameIndex, 1);
+            termText = termText.Insert(nameIndex, textPinyin);
+            _termTmp.text = termText;
 
             // Full term kept so the finish notice can replace the blanked prompt with the answer.
             _currentContent = currentTerm;
@@ -361,10 +361,10 @@ namespace Hotfix.ChineseCharacter.StoryCombat
             int nameIndex = currentTerm.IndexOf(word);
             string name = pinyins[nameIndex];
             //拼接
-            string temp = "( <color=#FB9532><font=0>" + name + "</font></color> )";
-            string s2 = currentTerm;
-            s2 = s2.Remove(nameIndex, 1);
-            s2 = s2.Insert(nameIndex, temp);
+            string textPinyin = "( <color=#FB9532><font=0>" + name + "</font></color> )";
+            string termText = currentTerm;
+            termText = termText.Remove(nameIndex, 1);
+            termText = termText.Insert(nameIndex, textPinyin);
             if (_lookAndFillText == null)
             {
                 _lookAndFillText = showRectTransform.Find("题目/词组").GetComponent<TextMeshProUGUI>();
@@ -373,7 +373,7 @@ namespace Hotfix.ChineseCharacter.StoryCombat
             {
                 _lookAndFillImage = showRectTransform.Find("题目/图").GetComponent<Image>();
             }
-            _lookAndFillText.text = s2;
+            _lookAndFillText.text = termText;
             _currentText = _lookAndFillText;
             // Font size shrinks for terms longer than two characters and for pinyin longer than
             // four letters, so the bracketed prompt fits the box.
@@ -453,10 +453,10 @@ namespace Hotfix.ChineseCharacter.StoryCombat
             int nameIndex = currentTerm.IndexOf(word);
             string name = pinyins[nameIndex];
             //拼接
-            string temp = "( <color=#FB9532><font=0>" + name + "</font></color> )";
-            string s2 = currentTerm;
-            s2 = s2.Remove(nameIndex, 1);
-            s2 = s2.Insert(nameIndex, temp);
+            string textPinyin = "( <color=#FB9532><font=0>" + name + "</font></color> )";
+            string termText = currentTerm;
+            termText = termText.Remove(nameIndex, 1);
+            termText = termText.Insert(nameIndex, textPinyin);
             //获取喇叭对象
             if (_listenSpeakerObjs == null || _listenSpeakerObjs.Length == 0)
             {
@@ -498,7 +498,7 @@ namespace Hotfix.ChineseCharacter.StoryCombat
                     _listenAndFillText.fontSize = 55;
                 }
             }
-            _listenAndFillText.text = s2;
+            _listenAndFillText.text = termText;
             _currentText = _listenAndFillText;
             _currentSpeakerObjs = _listenSpeakerObjs;
 

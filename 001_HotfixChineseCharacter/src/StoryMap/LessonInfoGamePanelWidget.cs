@@ -296,33 +296,33 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 var animatorOv = new AnimatorOverrideController(res.Result);
 
                 //精灵动画库
-                var res1 = await AppCore.Res.LoadAsync<AnimationClip>(_resourceUtility.GetSpriteIdlePath(_gameData.SpriteOrGiftID), Token);
+                var idleClipRes = await AppCore.Res.LoadAsync<AnimationClip>(_resourceUtility.GetSpriteIdlePath(_gameData.SpriteOrGiftID), Token);
                 if (IsDisposed) return;
-                if (res1 != null && res1.Result != null)
+                if (idleClipRes != null && idleClipRes.Result != null)
                 {
-                    animatorOv["小嘀嗒_待机"] = res1.Result;
+                    animatorOv["小嘀嗒_待机"] = idleClipRes.Result;
                 }
 
                 //精灵沮丧动画库
-                var res2 = await AppCore.Res.LoadAsync<AnimationClip>(_resourceUtility.GetSpriteAnimationClipPath(_gameData.SpriteOrGiftID, SpriteAnimationType.通用_沮丧), Token);
+                var sadClipRes = await AppCore.Res.LoadAsync<AnimationClip>(_resourceUtility.GetSpriteAnimationClipPath(_gameData.SpriteOrGiftID, SpriteAnimationType.通用_沮丧), Token);
                 if (IsDisposed) return;
-                if (res2 != null && res2.Result != null)
+                if (sadClipRes != null && sadClipRes.Result != null)
                 {
-                    animatorOv["小嘀嗒_通用_沮丧"] = res2.Result;
+                    animatorOv["小嘀嗒_通用_沮丧"] = sadClipRes.Result;
                 }
 
                 //Animator组件
-                var temp = _spriteObj.GetComponent<Animator>();
-                if (temp != null)
-                    temp.runtimeAnimatorController = animatorOv;
+                var animator = _spriteObj.GetComponent<Animator>();
+                if (animator != null)
+                    animator.runtimeAnimatorController = animatorOv;
 
                 //播放精灵沮丧动画库（如果是显示的精灵游戏）
-                if (temp != null)
+                if (animator != null)
                 {
                     // The sad pose only plays for game types whose name contains the
                     // fight-creature keyword, and only in display mode.
                     if (_gameData.GameType.Contains("打精灵") && _isDisplay)
-                        temp.SetBool("Sad", true);
+                        animator.SetBool("Sad", true);
                 }
             }
         }

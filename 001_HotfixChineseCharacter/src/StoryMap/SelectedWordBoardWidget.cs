@@ -179,7 +179,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             // table.
             if (spriteId == "礼物盒")
             {
-                var widget3 =
+                var giftBoxRes =
                     await AppCore.Res.LoadAsync<Sprite>("_com#storymap/ui/giftbox/giftbox.png",
                         Token);
                 // The widget can be disposed while loading; stop before touching its transforms.
@@ -188,7 +188,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                     return;
                 }
 
-                if (widget3.IsLoaded)
+                if (giftBoxRes.IsLoaded)
                 {
                     if (null == _floatingFrame)
                     {
@@ -201,7 +201,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                     }
 
                     FindObject("FloatingFrame", _currentBoard.transform).GetComponent<SpriteRenderer>().sprite =
-                        widget3.Result;
+                        giftBoxRes.Result;
                 }
             }
             else
@@ -214,7 +214,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 }
 
                 var config = AppCore.Facade.GetProxy<TableDataProxy>("TableDataProxy").GetSpriteName(spriteId);
-                var widget =
+                var spriteRes =
                     await AppCore.Res.LoadAsync<Sprite>("storymapfloatingframeui.seg/ui/精灵全身照/" + config + ".png",
                         Token);
                 if (IsDisposed)
@@ -222,7 +222,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                     return;
                 }
 
-                if (widget.IsLoaded)
+                if (spriteRes.IsLoaded)
                 {
                     if (null == _floatingFrame)
                     {
@@ -242,23 +242,23 @@ namespace Hotfix.ChineseCharacter.StoryMap
                     }
 
                     FindObject("FloatingFrame", _currentBoard.transform).GetComponent<SpriteRenderer>().sprite =
-                        widget.Result;
+                        spriteRes.Result;
                 }
 
-                var widget2 =
+                var spriteBoxRes =
                     await AppCore.Res.LoadAsync<GameObject>("_com#storymap/prefab/spritebox.prefab", Token);
                 if (IsDisposed)
                 {
                     return;
                 }
 
-                if (widget2.IsLoaded)
+                if (spriteBoxRes.IsLoaded)
                 {
                     // A new sprite box is instantiated on every call that gets this far; none is
                     // reused.
-                    var widget3 = UnityEngine.Object.Instantiate(widget2.Result, _currentBoard.transform);
-                    widget3.transform.localPosition = new Vector3(0, -0.95f, -1.5f);
-                    widget3.transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
+                    var spriteBox = UnityEngine.Object.Instantiate(spriteBoxRes.Result, _currentBoard.transform);
+                    spriteBox.transform.localPosition = new Vector3(0, -0.95f, -1.5f);
+                    spriteBox.transform.localScale = new Vector3(0.6f, 0.6f, 0.6f);
                 }
 
                 config = null;

@@ -210,8 +210,8 @@ namespace Hotfix.ChineseCharacter.UnitExam
                     // Colors containing "初" have no wing texture, so no load is tried for them.
                     if (!table.Color.Contains("初"))
                     {
-                        var path2 = $"combatsuit.seg/texture/{suitId}/{table.Color}_翅膀.png";
-                        var getValueResult = await AppCore.Res.LoadAsync<Texture>(path2, Token).AsUniTask().SuppressCancellationThrow();
+                        var wingPath = $"combatsuit.seg/texture/{suitId}/{table.Color}_翅膀.png";
+                        var getValueResult = await AppCore.Res.LoadAsync<Texture>(wingPath, Token).AsUniTask().SuppressCancellationThrow();
                         bool result = getValueResult.Item1;
                         var data = getValueResult.Item2;
                         if (!result)

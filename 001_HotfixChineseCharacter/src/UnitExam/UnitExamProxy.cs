@@ -663,8 +663,8 @@ namespace Hotfix.ChineseCharacter.UnitExam
                 {
                     // In debug mode a stored term number, counted from 1, replaces the random
                     // pick; a value out of range falls back to the first term.
-                    var value2 = AppCore.TempData.GetInt("单元考词组作弊", 0);
-                    if (value2 != 0)
+                    var cheatTermNumber = AppCore.TempData.GetInt("单元考词组作弊", 0);
+                    if (cheatTermNumber != 0)
                     {
                         var index = AppCore.TempData.GetInt("单元考词组作弊", 1) - 1;
                         if (index < 0 || index >= terms.Length)

@@ -175,23 +175,23 @@ namespace Hotfix.ChineseCharacter.UnitTesting
 
                     break;
                 case SceneType.MagicPotion_dessert:
-                    var res2 =
+                    var dessertRes =
                         await AppCore.Res.LoadAsync<GameObject>(
                             "unittestingmagicpotiondessert.seg/prefab/dessertbattery.prefab", Token);
-                    if (res2.IsLoaded)
+                    if (dessertRes.IsLoaded)
                     {
-                        _batteryObj = GameObject.Instantiate(res2.Result, transform);
+                        _batteryObj = GameObject.Instantiate(dessertRes.Result, transform);
                         widget = AddWidget<DessertBatteryWidget>(_batteryObj.transform);
                     }
 
                     break;
                 default:
-                    var res3 =
+                    var oceanRes =
                         await AppCore.Res.LoadAsync<GameObject>(
                             "unittestingmagicpotionocean.seg/prefab/oceanbattery.prefab", Token);
-                    if (res3.IsLoaded)
+                    if (oceanRes.IsLoaded)
                     {
-                        _batteryObj = GameObject.Instantiate(res3.Result, transform);
+                        _batteryObj = GameObject.Instantiate(oceanRes.Result, transform);
                         widget = AddWidget<OceanBatteryWidget>(_batteryObj.transform);
                     }
 

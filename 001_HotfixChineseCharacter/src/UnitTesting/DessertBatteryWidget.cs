@@ -32,11 +32,11 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             Muzzle = BaseView.FindObject("汉字测试@糖果炮_NOani_0/paotai01_01/paotai01_02/paotai01_03/paotai01_04/paotai01_07", transform);
             // Effects and the spawn point are looked up under paotai01_08, below the muzzle, so
             // they follow its rotation.
-            var trans2 = BaseView.FindObject("paotai01_08", Muzzle.transform).transform;
-            BulletSpawnPos = BaseView.FindObject("炮弹生成点", trans2);
-            AutoFireObj = BaseView.FindObject("自动攻击控制器啊", trans2);
-            NormalFireEffect = BaseView.FindObject("糖果炮_普通开火", trans2);
-            CarnivalFireEffect = BaseView.FindObject("糖果炮_升级攻击", trans2);
+            var muzzleEnd = BaseView.FindObject("paotai01_08", Muzzle.transform).transform;
+            BulletSpawnPos = BaseView.FindObject("炮弹生成点", muzzleEnd);
+            AutoFireObj = BaseView.FindObject("自动攻击控制器啊", muzzleEnd);
+            NormalFireEffect = BaseView.FindObject("糖果炮_普通开火", muzzleEnd);
+            CarnivalFireEffect = BaseView.FindObject("糖果炮_升级攻击", muzzleEnd);
             CarnivalFireHitEffect = BaseView.FindObject("糖果炮_升级击中", CarnivalFireEffect.transform);
             // The bullet template is assumed to be child 1 of the prefab root, so the child order
             // must stay fixed.

@@ -91,8 +91,8 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             // First and last entries are the start and end; only those in between are item points.
             for (int i = 1; i < path.Length - 1; i++)
             {
-                var index1 = ((GameObject)path[i]).transform.GetSiblingIndex();
-                _itemPointsIndexList.Add(index1);
+                var siblingIndex = ((GameObject)path[i]).transform.GetSiblingIndex();
+                _itemPointsIndexList.Add(siblingIndex);
             }
 
             nextPointIndex = _startPointIndex + 1;

@@ -95,31 +95,31 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             _unHideSpawnPoints.OutOfOrder();
             _spawnPoints.OutOfOrder();
 
-            int count2;
+            int openCount;
             // Up to six rabbits, half stand in the open (5 gives 2 open, 3 hidden). Above six,
             // every prop hides one and the rest stand open, e.g. 9 rabbits and 4 props give 5
             // open.
             if (targetCount <= 6)
             {
-                count2 = targetCount / 2;
+                openCount = targetCount / 2;
             }
             else
             {
-                count2 = targetCount - _hideSpawnPointWidgets.Length;
+                openCount = targetCount - _hideSpawnPointWidgets.Length;
             }
 
-            // Open rabbits use open point i and hidden rabbits use prop i - count2, so both point
+            // Open rabbits use open point i and hidden rabbits use prop i - openCount, so both point
             // lists must be long enough for their share or indexing runs past the end.
             for (var i = 0; i < targetCount; i++)
             {
-                if (i < count2)
+                if (i < openCount)
                 {
                     _rabbitWidgets[i].Init(RabbitHideType.不隐藏, _unHideSpawnPoints[i], _spawnPoints[i],
                         RabbitCatchEdCallback, CheckEnterRabbitState);
                 }
                 else
                 {
-                    _rabbitWidgets[i].Init(RabbitHideType.全隐藏, _hideSpawnPointWidgets[i - count2], _spawnPoints[i],
+                    _rabbitWidgets[i].Init(RabbitHideType.全隐藏, _hideSpawnPointWidgets[i - openCount], _spawnPoints[i],
                         RabbitCatchEdCallback, CheckEnterRabbitState);
                 }
             }

@@ -374,10 +374,10 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             // The tested character is replaced by its pinyin in parentheses, coloured and set in
             // font 0. Example: term "XY" with X tested and pinyin "pa" becomes "( pa )Y" wrapped
             // in the colour and font tags.
-            var title1 = $"( <color=#FB9532><font=0>{termPinyins[index]}</font></color> )";
+            var textPinyin = $"( <color=#FB9532><font=0>{termPinyins[index]}</font></color> )";
             var title = _term;
             title = title.Remove(index, 1);
-            title = title.Insert(index, title1);
+            title = title.Insert(index, textPinyin);
             _combineTitleTmp.text = title;
             // The font drops to 50 only when the term is longer than two characters and the
             // syllable has more than four letters. Every other case uses 60.
@@ -740,12 +740,12 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             var termPinyins = AppCore.Facade.GetProxy<TableDataProxy>("TableDataProxy")
                 .GetTermPinyins(_character, _currentTerm);
             var index = _currentTerm.IndexOf(_character);
-            var title1 = $"( <color=#FB9532><font=0>{termPinyins[index]}</font></color> )";
-            var title2 = _currentTerm;
-            title2 = title2.Remove(index, 1);
-            title2 = title2.Insert(index, title1);
+            var textPinyin = $"( <color=#FB9532><font=0>{termPinyins[index]}</font></color> )";
+            var termText = _currentTerm;
+            termText = termText.Remove(index, 1);
+            termText = termText.Insert(index, textPinyin);
             var combineTitleTmp = title.Find("TitleTmp").GetComponent<TextMeshProUGUI>();
-            combineTitleTmp.text = title2;
+            combineTitleTmp.text = termText;
             _combineTitleTmp = combineTitleTmp;
             if (_currentTerm.Length > 2)
             {
@@ -806,12 +806,12 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             hasClip = combineClip.Item1;
             _clickAudioClip = combineClip.Item2;
             if (hasClip || Destroyed) return;
-            var title1 = $"( <color=#FB9532><font=0>{termPinyins[index]}</font></color> )";
-            var title2 = _currentTerm;
-            title2 = title2.Remove(index, 1);
-            title2 = title2.Insert(index, title1);
+            var textPinyin = $"( <color=#FB9532><font=0>{termPinyins[index]}</font></color> )";
+            var termText = _currentTerm;
+            termText = termText.Remove(index, 1);
+            termText = termText.Insert(index, textPinyin);
             var combineTitleTmp = title.Find("TitleTmp").GetComponent<TextMeshProUGUI>();
-            combineTitleTmp.text = title2;
+            combineTitleTmp.text = termText;
             _combineTitleTmp = combineTitleTmp;
             if (_currentTerm.Length > 2)
             {

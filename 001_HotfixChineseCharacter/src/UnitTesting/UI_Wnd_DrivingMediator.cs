@@ -89,12 +89,12 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                     StopGuide();
                     break;
                 case "unittestingdrivingbasecmds_show_ui_effect":
-                    string key1 = (string)args[0];
-                    ShowEffect(key1);
+                    string showEffectKey = (string)args[0];
+                    ShowEffect(showEffectKey);
                     break;
                 case "unittestingdrivingbasecmds_hide_ui_effect":
-                    string key2 = (string)args[0];
-                    HideEffect(key2);
+                    string hideEffectKey = (string)args[0];
+                    HideEffect(hideEffectKey);
                     break;
             }
         }
@@ -156,10 +156,10 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             // ring.
             var guideToken = _guideTokenRing.GetToken(nameof(ShowCurrentQuestionUI));// 引导使用这个Token，引导可被点击打断
             var proxy = AppCore.Facade.GetProxy<UnitTestingDrivingProxy>(UnitTestingDrivingProxy.NAME);// 驾校模块Proxy
-            var proxy1 = AppCore.Facade.GetProxy<UnitTestingProxy>(UnitTestingProxy.NAME);
+            var unitTestingProxy = AppCore.Facade.GetProxy<UnitTestingProxy>(UnitTestingProxy.NAME);
             var answerQuestionType = AppCore.Facade.GetProxy<UnitTestingBaseProxy>(UnitTestingBaseProxy.NAME).AnswerQuestionType;
-            proxy1.UnitTestMainReviewEnter(answerQuestionType);
-            proxy1.SetCurrentQuest(answerQuestionType);
+            unitTestingProxy.UnitTestMainReviewEnter(answerQuestionType);
+            unitTestingProxy.SetCurrentQuest(answerQuestionType);
 
             // 1.创建题目
             _currentQuestionWidget = GetQuestionWidget(answerQuestionType);

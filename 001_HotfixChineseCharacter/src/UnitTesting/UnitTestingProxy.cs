@@ -340,7 +340,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 case EntranceType.阶段复习:
                     var tableProxy = AppCore.Facade.GetProxy<TableDataProxy>(TableDataProxy.NAME);
                     optionWords = new string[length];
-                    var length1 = 1;
+                    var filledCount = 1;
                     // Slot 0 holds the correct answer until the final shuffle moves it.
                     var currentWord = optionWords[0] = GetCurrentWord();
                     List<string> pinyins = new List<string>();
@@ -357,9 +357,9 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                         if (!currentWord.Equals(word) && !pinyins.Contains(wordPinyin))
                         {
                             pinyins.Add(wordPinyin);
-                            optionWords[length1] = word;
-                            length1++;
-                            if (length1 >= length)
+                            optionWords[filledCount] = word;
+                            filledCount++;
+                            if (filledCount >= length)
                             {
                                 break;
                             }
@@ -685,16 +685,16 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                     // Each flag picks one of two orders for its pair of types, so every stage
                     // review mixes both types of each pair at fixed positions, and the last
                     // question is always sentence filling.
-                    var flag1 = Random.Range(0, 2);
-                    var flag2 = Random.Range(0, 2);
+                    var firstPairOrder = Random.Range(0, 2);
+                    var secondPairOrder = Random.Range(0, 2);
                     typeArray = new AnswerQuestionType[]{
-                        (AnswerQuestionType)(flag1 ==0?AnswerQuestionType.听音辨字:AnswerQuestionType.看图填词),
-                        (AnswerQuestionType)(flag2 ==0?AnswerQuestionType.听音填词:AnswerQuestionType.听音辫字判断),
-                        (AnswerQuestionType)(flag1 ==0?AnswerQuestionType.看图填词:AnswerQuestionType.听音辨字),
-                        (AnswerQuestionType)(flag2 ==0?AnswerQuestionType.听音辫字判断:AnswerQuestionType.听音填词),
-                        (AnswerQuestionType)(flag1 ==0?AnswerQuestionType.听音辨字:AnswerQuestionType.看图填词),
-                        (AnswerQuestionType)(flag2 ==0?AnswerQuestionType.听音填词:AnswerQuestionType.听音辫字判断),
-                        (AnswerQuestionType)(flag2 ==0?AnswerQuestionType.听音辫字判断:AnswerQuestionType.听音填词),
+                        (AnswerQuestionType)(firstPairOrder ==0?AnswerQuestionType.听音辨字:AnswerQuestionType.看图填词),
+                        (AnswerQuestionType)(secondPairOrder ==0?AnswerQuestionType.听音填词:AnswerQuestionType.听音辫字判断),
+                        (AnswerQuestionType)(firstPairOrder ==0?AnswerQuestionType.看图填词:AnswerQuestionType.听音辨字),
+                        (AnswerQuestionType)(secondPairOrder ==0?AnswerQuestionType.听音辫字判断:AnswerQuestionType.听音填词),
+                        (AnswerQuestionType)(firstPairOrder ==0?AnswerQuestionType.听音辨字:AnswerQuestionType.看图填词),
+                        (AnswerQuestionType)(secondPairOrder ==0?AnswerQuestionType.听音填词:AnswerQuestionType.听音辫字判断),
+                        (AnswerQuestionType)(secondPairOrder ==0?AnswerQuestionType.听音辫字判断:AnswerQuestionType.听音填词),
                         AnswerQuestionType.选字填句};
                     break;
                 case EntranceType.AR字卡:

@@ -509,7 +509,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             }
 
             // Both groups must be non-empty. The code below also assumes backItems has exactly two
-            // entries, since index3 is always 0 or 1.
+            // entries, since otherIndex is always 0 or 1.
             if (frontItems.Count <= 0 || backItems.Count <= 0)
                 return;
             for (int i = 0; i < frontItems.Count; i++)
@@ -518,25 +518,25 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 frontItems[i].transform.localScale = Vector3.zero;
             }
             //2、剔除正面的汉字，然后随机抽取一面显示正确汉字
-            var index2 = UnityEngine.Random.Range(0, backItems.Count);
-            var item3 = backItems[index2];
+            var wordItemIndex = UnityEngine.Random.Range(0, backItems.Count);
+            var wordItem = backItems[wordItemIndex];
             //显示正确汉字
             if (word == _readCharacter)
             {
-                item3.SetCharacter(word);
-                item3.ShowCorrectOrErroeIcon(true);
+                wordItem.SetCharacter(word);
+                wordItem.ShowCorrectOrErroeIcon(true);
                 //给其他显示错误汉字
-                var index3 = index2 != 0 ? 0 : 1;
-                backItems[index3].ShowCorrectOrErroeIcon(false);
-                backItems[index3].SetCharacter(errorWords[2]);
+                var otherIndex = wordItemIndex != 0 ? 0 : 1;
+                backItems[otherIndex].ShowCorrectOrErroeIcon(false);
+                backItems[otherIndex].SetCharacter(errorWords[2]);
             }
             else//填写错误汉字
             {
-                item3.SetCharacter(word);
-                item3.ShowCorrectOrErroeIcon(false);
-                var index3 = index2 != 0 ? 0 : 1;
-                backItems[index3].ShowCorrectOrErroeIcon(true);
-                backItems[index3].SetCharacter(_readCharacter);
+                wordItem.SetCharacter(word);
+                wordItem.ShowCorrectOrErroeIcon(false);
+                var otherIndex = wordItemIndex != 0 ? 0 : 1;
+                backItems[otherIndex].ShowCorrectOrErroeIcon(true);
+                backItems[otherIndex].SetCharacter(_readCharacter);
             }
         }
 

@@ -27,11 +27,11 @@ namespace Hotfix.ChineseCharacter.UnitTesting
 
         public void Init(bool isAR)
         {
-            var title1 = FindObject("喇叭1", transform);
-            _audioIcon = AddWidget<PlayAudioIconWidget>(title1.transform);
+            var speaker = FindObject("喇叭1", transform);
+            _audioIcon = AddWidget<PlayAudioIconWidget>(speaker.transform);
             _audioIcon.SetSoundWaves(
-                title1.transform.Find("喇叭2").gameObject,
-                title1.transform.Find("喇叭3").gameObject);
+                speaker.transform.Find("喇叭2").gameObject,
+                speaker.transform.Find("喇叭3").gameObject);
             _pinyinText = FindObject("拼音", transform).GetComponent<TMPro.TMP_Text>();
             _termText = FindObject("词组", transform).GetComponent<TMPro.TMP_Text>();
             _resourceUtility = AppCore.Facade.GetProxy<ResourceUtilityProxy>("ResourceUtilityProxy");

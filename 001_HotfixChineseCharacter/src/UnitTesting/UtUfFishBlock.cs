@@ -596,13 +596,13 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             var proxy = AppCore.Facade.GetProxy<UnitTestingUnderSeaFishingProxy>("UnitTestingUnderSeaFishingProxy");
             var currentWord = _proxy.GetCurrentWord();
             bool isRight = false;
-            List<UtUfFishBaseWidget> chooseFishs1 = new List<UtUfFishBaseWidget>();
+            List<UtUfFishBaseWidget> wrongFishs = new List<UtUfFishBaseWidget>();
             for (int i = 0; i < _swimmingFishs.Count; i++)
             {
                 _swimmingFishs[i].StopWordTranAction();
                 if (_swimmingFishs[i].Word != currentWord)
                 {
-                    chooseFishs1.Add(_swimmingFishs[i]);
+                    wrongFishs.Add(_swimmingFishs[i]);
                     _swimmingFishs[i].SetCanClick(false);
                 }
                 else
@@ -613,18 +613,18 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                     _swimmingFishs[i].ShowRightOrErrorIcon(isRight);
                 }
             }
-            if (chooseFishs1.Count > 0)
+            if (wrongFishs.Count > 0)
             {
-                var rand = Random.Range(0, chooseFishs1.Count);//随机选择一个鱼
-                var fish = chooseFishs1[rand];
+                var rand = Random.Range(0, wrongFishs.Count);//随机选择一个鱼
+                var fish = wrongFishs[rand];
                 fish.SetCanClick(true);
                 fish.ShowRightOrErrorIcon(!isRight);
 
-                for (int i = 0; i < chooseFishs1.Count; i++)
+                for (int i = 0; i < wrongFishs.Count; i++)
                 {
                     if (i != rand)  
                     {
-                        chooseFishs1[i].HideWordTran();
+                        wrongFishs[i].HideWordTran();
                     }
                 }
             }

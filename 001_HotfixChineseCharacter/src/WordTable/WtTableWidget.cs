@@ -1133,7 +1133,7 @@ namespace Hotfix.ChineseCharacter.WordTable
                 {
                     GameObject obj = null;
                     float distance = 0f;
-                    float dis1 = 0;
+                    float cellDistance = 0;
                     _dis = 72.5f * AppCore.UI.UIRoot.transform.localScale.x;
                     for (int i = 0; i < _wordButtons.Count; ++i)
                     {
@@ -1146,10 +1146,10 @@ namespace Hotfix.ChineseCharacter.WordTable
                                 _wordButtons[i].transform.position.y + _dis < _upTran.position.y &&
                                 _wordButtons[i].transform.position.y - _dis > _downTran.position.y)
                             {
-                                dis1 = Vector3.Distance(buttonObj.transform.position, _wordButtons[i].transform.position);
-                                if (dis1 < distance || distance == 0)
+                                cellDistance = Vector3.Distance(buttonObj.transform.position, _wordButtons[i].transform.position);
+                                if (cellDistance < distance || distance == 0)
                                 {
-                                    distance = dis1;
+                                    distance = cellDistance;
                                     obj = _wordButtons[i];
                                 }
                             }
