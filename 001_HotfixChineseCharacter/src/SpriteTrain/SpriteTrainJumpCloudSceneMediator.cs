@@ -549,7 +549,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                 {
                     if (res?.Result != null)
                     {
-                        _cloudPrefab = (GameObject)res.Result;
+                        _cloudPrefab = res.Result;
                     }
                 }
                 _isLoadOtherDone = true;

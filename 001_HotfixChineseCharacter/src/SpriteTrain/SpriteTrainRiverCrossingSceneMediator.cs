@@ -208,7 +208,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 
             for (int i = 0; i < _lineLeafList[lineIndex].Count; i++)
             {
-                if (i != (int) _spriteTrainCommonProxy.RightAnswerID)
+                if (i != _spriteTrainCommonProxy.RightAnswerID)
                 {
                     _lineLeafList[lineIndex][i].gameObject.SetActive(false);
                 }
@@ -259,16 +259,16 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 
             SetLeafCanClick(count, false);
             Audio.Sound.PlayAsync("_com/audio/sound/sfxcgty01010.ogg", Token, false);
-            Transform tf = _lineLeafList[count][(int)_currentAnswerID].transform;
+            Transform tf = _lineLeafList[count][_currentAnswerID].transform;
             tf.DOShakePosition(0.5f, new Vector3(0.15f, 0, 0), 20, 90, false, true)
                 .SetLink(tf.gameObject);
             if (_spriteTrainCommonProxy.IsWrong3Times)
             {
                 yield return PlayErrorAudioFeedback(
-                    _lineLeafList[count][(int) _spriteTrainCommonProxy.RightAnswerID].transform.position, () =>
+                    _lineLeafList[count][_spriteTrainCommonProxy.RightAnswerID].transform.position, () =>
                     {
                         _canClick = true;
-                        _lineLeafList[count][(int) _spriteTrainCommonProxy.RightAnswerID].SetLeafCanClick(true);
+                        _lineLeafList[count][_spriteTrainCommonProxy.RightAnswerID].SetLeafCanClick(true);
                     }, false);
                 // In the guide, a wrong pick still completes the step as if it were right.
                 if (CurLink == TrainingLinkType.GuideComplete)
@@ -296,8 +296,8 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
             _audioWidget.StopTipAudio();
             
             int count = _spriteTrainCommonProxy.FinishExamCount;
-            GameObject wrongLeaf = _lineLeafList[count - 1][(int) _currentAnswerID].wrongObj;
-            GameObject rightLeaf = _lineLeafList[count - 1][(int) _spriteTrainCommonProxy.RightAnswerID].rightObj;
+            GameObject wrongLeaf = _lineLeafList[count - 1][_currentAnswerID].wrongObj;
+            GameObject rightLeaf = _lineLeafList[count - 1][_spriteTrainCommonProxy.RightAnswerID].rightObj;
             wrongLeaf.SetActive(true);
             yield return Coro.Wait(0.5f);
             wrongLeaf.SetActive(false);
@@ -305,7 +305,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
             // to.
             for (int i = 0; i < _lineLeafList[count - 1].Count; i++)
             {
-                if (i != (int) _spriteTrainCommonProxy.RightAnswerID)
+                if (i != _spriteTrainCommonProxy.RightAnswerID)
                 {
                     _lineLeafList[count - 1][i].HideLeaf();
                 }
@@ -457,7 +457,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
             List<TRiverCrossingLeafWidget> removeList = new List<TRiverCrossingLeafWidget>();
             for (int i = 0; i < _lineLeafList[lineIndex].Count; i++)
             {
-                if (i != (int) answerId)
+                if (i != answerId)
                 {
                     removeList.Add(_lineLeafList[lineIndex][i]);
                 }
@@ -488,7 +488,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
             {
                 // A row is built only when it is missing or empty; rows taken from the scene in
                 // OnInitWidget are kept.
-                if ((int) _lineLeafList.Count <= i || _lineLeafList[i].Count == 0)
+                if (_lineLeafList.Count <= i || _lineLeafList[i].Count == 0)
                 {
                     InitLeafObject(i);
                 }
@@ -502,7 +502,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
             {
                 return;
             }
-            if ((int) _lineLeafList.Count <= index)
+            if (_lineLeafList.Count <= index)
             {
                 _lineLeafList.Add(new List<TRiverCrossingLeafWidget>());
             }
@@ -544,7 +544,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                 // first answer.
                 var index = _spriteTrainCommonProxy.FinishExamCount - 1;
                 if(index < 0) index = 0;
-                _lineLeafList[index][(int) _spriteTrainCommonProxy.RightAnswerID].SetLeafCanClick(false);
+                _lineLeafList[index][_spriteTrainCommonProxy.RightAnswerID].SetLeafCanClick(false);
                 HideCursor();
             }
 

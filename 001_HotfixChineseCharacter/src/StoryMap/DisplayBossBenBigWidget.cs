@@ -106,22 +106,22 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 case 0:
                     // The wait lasts as long as the chosen voice clip, so the bears stay until the
                     // line finishes.
-                    await UniTask.Delay(TimeSpan.FromSeconds((double)Voice.Play("storymapboss.seg/audio/voice/vdt00035.ogg").Length), DelayType.DeltaTime, PlayerLoopTiming.Update, Token).SuppressCancellationThrow();
+                    await UniTask.Delay(TimeSpan.FromSeconds(Voice.Play("storymapboss.seg/audio/voice/vdt00035.ogg").Length), DelayType.DeltaTime, PlayerLoopTiming.Update, Token).SuppressCancellationThrow();
                     break;
                 case 1:
-                    await UniTask.Delay(TimeSpan.FromSeconds((double)Voice.Play("storymapboss.seg/audio/voice/vdt00036.ogg").Length), DelayType.DeltaTime, PlayerLoopTiming.Update, Token).SuppressCancellationThrow();
+                    await UniTask.Delay(TimeSpan.FromSeconds(Voice.Play("storymapboss.seg/audio/voice/vdt00036.ogg").Length), DelayType.DeltaTime, PlayerLoopTiming.Update, Token).SuppressCancellationThrow();
                     break;
                 case 2:
-                    await UniTask.Delay(TimeSpan.FromSeconds((double)Voice.Play("storymapboss.seg/audio/voice/vdt00037.ogg").Length), DelayType.DeltaTime, PlayerLoopTiming.Update, Token).SuppressCancellationThrow();
+                    await UniTask.Delay(TimeSpan.FromSeconds(Voice.Play("storymapboss.seg/audio/voice/vdt00037.ogg").Length), DelayType.DeltaTime, PlayerLoopTiming.Update, Token).SuppressCancellationThrow();
                     break;
                 case 3:
-                    await UniTask.Delay(TimeSpan.FromSeconds((double)Voice.Play("storymapboss.seg/audio/voice/vdt00038.ogg").Length), DelayType.DeltaTime, PlayerLoopTiming.Update, Token).SuppressCancellationThrow();
+                    await UniTask.Delay(TimeSpan.FromSeconds(Voice.Play("storymapboss.seg/audio/voice/vdt00038.ogg").Length), DelayType.DeltaTime, PlayerLoopTiming.Update, Token).SuppressCancellationThrow();
                     break;
                 case 4:
-                    await UniTask.Delay(TimeSpan.FromSeconds((double)Voice.Play("storymapboss.seg/audio/voice/vdt00039.ogg").Length), DelayType.DeltaTime, PlayerLoopTiming.Update, Token).SuppressCancellationThrow();
+                    await UniTask.Delay(TimeSpan.FromSeconds(Voice.Play("storymapboss.seg/audio/voice/vdt00039.ogg").Length), DelayType.DeltaTime, PlayerLoopTiming.Update, Token).SuppressCancellationThrow();
                     break;
                 default:
-                    await UniTask.Delay(TimeSpan.FromSeconds((double)Voice.Play("storymapboss.seg/audio/voice/vdt00034.ogg").Length), DelayType.DeltaTime, PlayerLoopTiming.Update, Token).SuppressCancellationThrow();
+                    await UniTask.Delay(TimeSpan.FromSeconds(Voice.Play("storymapboss.seg/audio/voice/vdt00034.ogg").Length), DelayType.DeltaTime, PlayerLoopTiming.Update, Token).SuppressCancellationThrow();
                     break;
             }
 

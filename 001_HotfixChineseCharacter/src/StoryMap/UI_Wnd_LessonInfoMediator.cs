@@ -492,7 +492,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                     {
                         // Waits for as many seconds as the zoom animation returns before entering,
                         // so the game starts after the animation ends.
-                        await UniTask.Delay(TimeSpan.FromSeconds((double)_gamePanel.ZoomTran()), cancellationToken: Token).SuppressCancellationThrow();
+                        await UniTask.Delay(TimeSpan.FromSeconds(_gamePanel.ZoomTran()), cancellationToken: Token).SuppressCancellationThrow();
                         if (!Destroyed)
                         {
                             StartCheckpointLearn(_courseInfo.CourseIndex, null);

@@ -202,7 +202,7 @@ namespace Hotfix.ChineseCharacter.UnitExam
             // the soldier is always told after some delay.
             if (feedbacktime == 0) feedbacktime = _currentClipLength;
             var isCancel = false;
-            isCancel = await UniTask.Delay(TimeSpan.FromSeconds((double)feedbacktime), cancellationToken: Token).SuppressCancellationThrow();
+            isCancel = await UniTask.Delay(TimeSpan.FromSeconds(feedbacktime), cancellationToken: Token).SuppressCancellationThrow();
             if (IsDisposed || isCancel) return;
             // The soldier hit is sent at the feedback moment, partway through the attack, not when
             // the animation ends.

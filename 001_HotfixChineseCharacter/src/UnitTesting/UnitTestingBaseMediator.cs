@@ -219,7 +219,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             // for a removed scene.
             if (Destroyed)
                 return;
-            SendNotification(SegmentUnitTestingCmds.INIT_PROGRESS_BAR, (int)_unitTestingProxy.TestCount);
+            SendNotification(SegmentUnitTestingCmds.INIT_PROGRESS_BAR, _unitTestingProxy.TestCount);
             await AppCore.UI.ShowAsync(UIs.WndGuide);
             if (Destroyed)
                 return;

@@ -688,13 +688,13 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                     var firstPairOrder = Random.Range(0, 2);
                     var secondPairOrder = Random.Range(0, 2);
                     typeArray = new AnswerQuestionType[]{
-                        (AnswerQuestionType)(firstPairOrder ==0?AnswerQuestionType.听音辨字:AnswerQuestionType.看图填词),
-                        (AnswerQuestionType)(secondPairOrder ==0?AnswerQuestionType.听音填词:AnswerQuestionType.听音辫字判断),
-                        (AnswerQuestionType)(firstPairOrder ==0?AnswerQuestionType.看图填词:AnswerQuestionType.听音辨字),
-                        (AnswerQuestionType)(secondPairOrder ==0?AnswerQuestionType.听音辫字判断:AnswerQuestionType.听音填词),
-                        (AnswerQuestionType)(firstPairOrder ==0?AnswerQuestionType.听音辨字:AnswerQuestionType.看图填词),
-                        (AnswerQuestionType)(secondPairOrder ==0?AnswerQuestionType.听音填词:AnswerQuestionType.听音辫字判断),
-                        (AnswerQuestionType)(secondPairOrder ==0?AnswerQuestionType.听音辫字判断:AnswerQuestionType.听音填词),
+                        firstPairOrder ==0?AnswerQuestionType.听音辨字:AnswerQuestionType.看图填词,
+                        secondPairOrder ==0?AnswerQuestionType.听音填词:AnswerQuestionType.听音辫字判断,
+                        firstPairOrder ==0?AnswerQuestionType.看图填词:AnswerQuestionType.听音辨字,
+                        secondPairOrder ==0?AnswerQuestionType.听音辫字判断:AnswerQuestionType.听音填词,
+                        firstPairOrder ==0?AnswerQuestionType.听音辨字:AnswerQuestionType.看图填词,
+                        secondPairOrder ==0?AnswerQuestionType.听音填词:AnswerQuestionType.听音辫字判断,
+                        secondPairOrder ==0?AnswerQuestionType.听音辫字判断:AnswerQuestionType.听音填词,
                         AnswerQuestionType.选字填句};
                     break;
                 case EntranceType.AR字卡:
