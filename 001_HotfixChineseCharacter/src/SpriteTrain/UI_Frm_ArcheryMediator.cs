@@ -21,8 +21,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain {
         /// 监听
         /// </summary>
         public override List<string> ListenNotices() {
-            var list = base.ListenNotices();
-            return list;
+            return base.ListenNotices();
         }
 
         /// <summary>

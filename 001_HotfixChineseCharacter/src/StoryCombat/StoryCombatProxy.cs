@@ -173,8 +173,7 @@ namespace Hotfix.ChineseCharacter.StoryCombat
 		/// </summary>
 		public string GetSpriteName()
 		{
-			var sprite = AppCore.Facade.GetProxy<TableDataProxy>("TableDataProxy").GetSpriteName(SpriteId);
-			return sprite;
+			return AppCore.Facade.GetProxy<TableDataProxy>("TableDataProxy").GetSpriteName(SpriteId);
 		}
 
 		/// <summary>
@@ -349,8 +348,7 @@ namespace Hotfix.ChineseCharacter.StoryCombat
 			// When the sprite is missing or only the default asset loaded, a new 1×1 blank sprite
 			// is returned, so callers always receive a non-null Sprite.
 			var default_Texture2D = new Texture2D(1, 1);
-			var default_sprite = Sprite.Create(default_Texture2D, new Rect(0, 0, default_Texture2D.width, default_Texture2D.height),new Vector2(0.5f,0.5f));
-			return default_sprite;
+			return Sprite.Create(default_Texture2D, new Rect(0, 0, default_Texture2D.width, default_Texture2D.height),new Vector2(0.5f,0.5f));
 		}
 
 		public string GetCurrentWordPinYin(string word)

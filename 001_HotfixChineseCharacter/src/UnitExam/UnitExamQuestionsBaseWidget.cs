@@ -157,8 +157,7 @@ namespace Hotfix.ChineseCharacter.UnitExam
             // SuppressCancellationThrow yields true when the token was cancelled, so the returned
             // value means "interrupted", not "finished"; callers read false as the clip having
             // played to its end.
-            var cancel = await UniTask.Delay(TimeSpan.FromSeconds(duration), false, PlayerLoopTiming.Update, _cancellationTokenSource.Token).SuppressCancellationThrow();
-            return cancel;
+            return await UniTask.Delay(TimeSpan.FromSeconds(duration), false, PlayerLoopTiming.Update, _cancellationTokenSource.Token).SuppressCancellationThrow();
         }
 
         protected virtual bool PlayClickAudio()
