@@ -428,7 +428,7 @@ SharjahEventProxy.DownloadResult.成功, ChineseCharacterUtility.ConvertDateTime
 }
 private void DownloadFail(Exception exception)
 {
-if ((int)_networkStatusProxy.CurrentStatus == 0)
+if (_networkStatusProxy.CurrentStatus == NetworkStatusProxy.NetworkStatus.Disconnected)
 {
 AppCore.Facade.SendNotification("appcmd_skip_show_toast", AppCore.GetText("100003"));
 }

@@ -580,7 +580,7 @@ namespace Hotfix.ChineseCharacter.WordTable
             }
 
             GradeType searchGradeType = GradeType.None;
-            for (GradeType gradeType = GradeType.识字启蒙; (int)gradeType <= 3; gradeType++)
+            for (GradeType gradeType = GradeType.识字启蒙; gradeType <= GradeType.识字拓展; gradeType++)
             {
                 if (Finder.Get<StageWordsNumLimit>((int)gradeType).GetWords((int)gradeType).Contains(inputValue))
                 {
