@@ -600,13 +600,13 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
         {
             // The wrong word recorded is the correct answer's word, not the option that was
             // picked.
-            var yy = _spriteTrainCommonProxy.CurrentTestList[_spriteTrainCommonProxy.RightAnswerID].WORD;
+            var wrongWord = _spriteTrainCommonProxy.CurrentTestList[_spriteTrainCommonProxy.RightAnswerID].WORD;
             // In class practice and word-table review, mistakes are kept out of the learning data.
             // Class practice records them in the word-table proxy instead.
             if (_proxy.reviewType != TrainingReviewType.随堂练习 &&
                 _proxy.reviewType != TrainingReviewType.识字表错字复习)
             {
-                _learningDataProxy.SetTrainWrongWord(_playType, yy);
+                _learningDataProxy.SetTrainWrongWord(_playType, wrongWord);
             }
             
             if (_proxy.reviewType == TrainingReviewType.随堂练习)
@@ -620,9 +620,9 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
             {
                 // _wrongWords holds each word once. The settlement methods use it to mark words
                 // wrong.
-                if (false == _wrongWords.Contains(yy))
+                if (false == _wrongWords.Contains(wrongWord))
                 {
-                    _wrongWords.Add(yy);
+                    _wrongWords.Add(wrongWord);
                 }
             }
             _isAnswerRight = false;
@@ -1068,7 +1068,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                         _proxy.reviewType = TrainingReviewType.汉字复习练习库;
                     }
                     
-                    string yy = sd.GetString("字");
+                    string cheatWords = sd.GetString("字");
                     if (_proxy.reviewType == TrainingReviewType.随堂练习 ||
                         _proxy.reviewType == TrainingReviewType.识字表错字复习)
                     {
@@ -1077,9 +1077,9 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                         wordTableCommonProxy.exclusiveExerciseWords.Clear();
                         // Every character of the configured string becomes one question word, and
                         // questionCount is set to the number of characters.
-                        for (int i = 0; i < yy.Length; i++)
+                        for (int i = 0; i < cheatWords.Length; i++)
                         {
-                            wordTableCommonProxy.exclusiveExerciseWords.Add(yy[i].ToString());
+                            wordTableCommonProxy.exclusiveExerciseWords.Add(cheatWords[i].ToString());
                         }
                         
                         wordTableCommonProxy.exclusiveExerciseQuestionTypes.Add(_playType);
@@ -1093,9 +1093,9 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                     else
                     {
                         _proxy.trainWords.Clear();
-                        for (int i = 0; i < yy.Length; i++)
+                        for (int i = 0; i < cheatWords.Length; i++)
                         {
-                            _proxy.trainWords.Add(yy[i].ToString());
+                            _proxy.trainWords.Add(cheatWords[i].ToString());
                         }
 
                         _proxy.questionCount = _proxy.trainWords.Count;

@@ -108,10 +108,10 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
 
         public void OnApplicationPause(object obj)
         {
-            bool ob = (bool)obj;
+            bool isPaused = (bool)obj;
             // Pausing the app mid-drag finishes the drag as if released, so the fruit is not left
             // stuck on the drag layer.
-            if (ob && gameObject.activeSelf && _isDragging)
+            if (isPaused && gameObject.activeSelf && _isDragging)
             {
                 _isDragging = false;
                 DragFruitEnd();

@@ -19,8 +19,8 @@ namespace Hotfix.ChineseCharacter.StoryCombat
 		public GameObject Bian_shen_xiao_guo { get; private set; }
 		public GameObject Tong_yong_dao_ju_tuo_wei01 { get; private set; }
 
-		private Tween _tween;
-		private Tween _tween2;
+		private Tween _jumpTween;
+		private Tween _spinTween;
 
 		protected CocoOptionItemWidget(Transform transform) : base(transform)
 		{
@@ -96,8 +96,8 @@ namespace Hotfix.ChineseCharacter.StoryCombat
 			
 			// Three loops of 720 degrees in 0.084 s each spin it about 0.25 s, inside the 0.35 s
 			// jump.
-			_tween2 = transform.DOLocalRotate(transform.localEulerAngles + Vector3.up * 720, 0.084f, RotateMode.FastBeyond360).SetLoops(3).SetLink(gameObject);
-			_tween = transform.DOJump(pos, 0.35f, 1, 0.35f).SetLink(gameObject).OnComplete(() =>
+			_spinTween = transform.DOLocalRotate(transform.localEulerAngles + Vector3.up * 720, 0.084f, RotateMode.FastBeyond360).SetLoops(3).SetLink(gameObject);
+			_jumpTween = transform.DOJump(pos, 0.35f, 1, 0.35f).SetLink(gameObject).OnComplete(() =>
 			{
 				SetCanTrigger(false);
 				Tmp.enabled = true;
@@ -114,13 +114,13 @@ namespace Hotfix.ChineseCharacter.StoryCombat
 			AttactSoundPauseSwitch(isPause);
 			if (isPause)
 			{
-				_tween.Pause();
-				_tween2.Pause();
+				_jumpTween.Pause();
+				_spinTween.Pause();
 			}
 			else
 			{
-				_tween.Play();
-				_tween2.Play();
+				_jumpTween.Play();
+				_spinTween.Play();
 			}
 		}
 
