@@ -106,9 +106,9 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
             BindItemButton();
             // Line mode with wrap-around lets the remote cycle through the options from last back
             // to first.
-            SendNotification(TVRemoteControllerCmds.SET_NAVIGATION_MODE, _commonProxy.tvName, (int)0, Babybus.Evo.RemoteControl.RemoteControlNavigation.Mode.Line);
-            SendNotification(TVRemoteControllerCmds.SET_WRAP_AROUND, _commonProxy.tvName, (int)0, true);
-            SendNotification(TVRemoteControllerCmds.SET_NAVIGATION_DOT, _commonProxy.tvName, (int)0, true);
+            SendNotification(TVRemoteControllerCmds.SET_NAVIGATION_MODE, _commonProxy.tvName, 0, Babybus.Evo.RemoteControl.RemoteControlNavigation.Mode.Line);
+            SendNotification(TVRemoteControllerCmds.SET_WRAP_AROUND, _commonProxy.tvName, 0, true);
+            SendNotification(TVRemoteControllerCmds.SET_NAVIGATION_DOT, _commonProxy.tvName, 0, true);
         }
 
         private void BindItemButton()

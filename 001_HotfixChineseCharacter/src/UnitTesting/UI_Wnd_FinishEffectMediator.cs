@@ -46,7 +46,7 @@ namespace Hotfix.ChineseCharacter.UnitTesting
             }
             // This runs after the 4:3 check and overrides its offset. A 1:1 screen (1.0) matches
             // both and ends with 400.
-            if ((float)Screen.width / Screen.height - 0.05f <= (float)1)
+            if ((float)Screen.width / Screen.height - 0.05f <= 1f)
             {
                 trans.offsetMin = new Vector2(trans.offsetMin.x, 400);
                 trans.localScale = Vector3.one * 1.3f;

@@ -952,7 +952,7 @@ namespace Hotfix.ChineseCharacter.WordTable
             AppCore.Facade.SendNotification("tvremotecontrollercmds_set_navigation_mode", _proxy.tvName, 1,
                 RemoteControlNavigation.Mode.None);
             AppCore.Facade.SendNotification("tvremotecontrollercmds_set_member_auto_rotate_cursor_at_edge", _proxy.tvName,
-                1, (object)true);
+                1, true);
 
             for (int i = 0; i < _items.Count; i++)
             {
