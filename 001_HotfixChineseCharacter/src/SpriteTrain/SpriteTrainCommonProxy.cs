@@ -131,8 +131,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
             Vector3 crossPoint = startPoint + direct * slope + high * 2;
             Vector3 p11 = startPoint + (crossPoint - startPoint) * rate;
             Vector3 p22 = crossPoint + (endPoint - crossPoint) * rate;
-            Vector3 finalPoint = p11 + (p22 - p11) * rate;
-            return finalPoint;
+            return p11 + (p22 - p11) * rate;
         }
 
         public float CalculateAnglesBetweenTwoPoint(Vector3 pone, Vector3 ptwo)
@@ -140,8 +139,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
             Vector3 direction = ptwo - pone;
             // Atan of x/z gives degrees in -90..90 around the z axis and cannot tell opposite
             // directions apart. When z is 0 the division yields infinity or NaN.
-            float angle = (Mathf.Atan(direction.x / direction.z) / Mathf.PI) * 180;
-            return angle;
+            return (Mathf.Atan(direction.x / direction.z) / Mathf.PI) * 180;
         }
 
         public void AddRightExamCount()
