@@ -129,9 +129,9 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
             rate = Mathf.Min(rate, 1);
             Vector3 direct = endPoint - startPoint;
             Vector3 crossPoint = startPoint + direct * slope + high * 2;
-            Vector3 p11 = startPoint + (crossPoint - startPoint) * rate;
-            Vector3 p22 = crossPoint + (endPoint - crossPoint) * rate;
-            return p11 + (p22 - p11) * rate;
+            Vector3 firstLegPoint = startPoint + (crossPoint - startPoint) * rate;
+            Vector3 secondLegPoint = crossPoint + (endPoint - crossPoint) * rate;
+            return firstLegPoint + (secondLegPoint - firstLegPoint) * rate;
         }
 
         public float CalculateAnglesBetweenTwoPoint(Vector3 pone, Vector3 ptwo)
