@@ -105,12 +105,12 @@ namespace Hotfix.ChineseCharacter
             // The number of badges owned picks the next one to award. With 1 of 3 owned, the next
             // badge is rewardItemList[1]. Once every badge is owned, the index would run past the
             // end, so the first entry is kept instead.
-            int num = _dataProxy.ObtainedRewards.Count;
+            int ownedCount = _dataProxy.ObtainedRewards.Count;
             _currentRewardName = _dataProxy.rewardItemList[0];
 
-            if (num < _dataProxy.rewardItemList.Count)
+            if (ownedCount < _dataProxy.rewardItemList.Count)
             {
-                _currentRewardName = _dataProxy.rewardItemList[num];
+                _currentRewardName = _dataProxy.rewardItemList[ownedCount];
             }
 
             // The panel data must be loaded before the notifications below, because they read

@@ -334,8 +334,8 @@ namespace Hotfix.ChineseCharacter
             string str = SystemInfo.graphicsDeviceName;
             XPI.Log.Info("bblog 系统:-" + str);
             // systemMemorySize is in MB, so this logs MB and roughly GB, for example 4096 gives 4.
-            long num = SystemInfo.systemMemorySize / 1024;
-            XPI.Log.Info("内存大小：" + SystemInfo.systemMemorySize + " --- " + num);
+            long memoryGB = SystemInfo.systemMemorySize / 1024;
+            XPI.Log.Info("内存大小：" + SystemInfo.systemMemorySize + " --- " + memoryGB);
         }
 
         void UnlockAllSprite()

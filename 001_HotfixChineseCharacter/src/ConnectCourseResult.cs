@@ -1707,7 +1707,7 @@ namespace Hotfix.ChineseCharacter
                 return 0;
             }
 
-            int num = 0;
+            int totalFreq = 0;
             for (int i = 0; i < tasks.Count; i++)
             {
                 // Only the consolidate task gets the repair below. Both branches add
@@ -1722,14 +1722,14 @@ namespace Hotfix.ChineseCharacter
                         ConfigProxy configProxy = AppCore.Facade.GetProxy<ConfigProxy>("CommonProxy");
                         tasks[i].SetExerciseCount(configProxy.GetGameCheckpointCount(lessonID));
                     }
-                    num += tasks[i].freq;
+                    totalFreq += tasks[i].freq;
                 }
                 else
                 {
-                    num += tasks[i].freq;
+                    totalFreq += tasks[i].freq;
                 }
             }
-            return num;
+            return totalFreq;
         }
 
         /// <summary>

@@ -193,13 +193,13 @@ namespace Hotfix.ChineseCharacter
             }
 
             var pum = pTime;
-            var item2 = _pauseWidget.listEnhanceItems.Find(x =>
+            var pauseItem = _pauseWidget.listEnhanceItems.Find(x =>
             {
                 return x.GetValue() == pum;
             });
-            if (item2 != null)
+            if (pauseItem != null)
             {
-                _pauseWidget.SetHorizontalTargetItemIndex(item2);
+                _pauseWidget.SetHorizontalTargetItemIndex(pauseItem);
             }
         }
         #endregion

@@ -282,11 +282,11 @@ namespace Hotfix.ChineseCharacter
 		/// </summary>
 		private void RefreshTime(int dTime, int pTime)
 		{
-			var temp = _durationWidget.listEnhanceItems.Find(x => x.GetValue() == dTime);
-			if (temp != null) _durationWidget.SetHorizontalTargetItemIndex(temp);
+			var durationItem = _durationWidget.listEnhanceItems.Find(x => x.GetValue() == dTime);
+			if (durationItem != null) _durationWidget.SetHorizontalTargetItemIndex(durationItem);
 			
-			var temp2 = _pauseWidget.listEnhanceItems.Find(x => x.GetValue() == pTime);
-			if (temp2 != null) _pauseWidget.SetHorizontalTargetItemIndex(temp2);
+			var pauseItem = _pauseWidget.listEnhanceItems.Find(x => x.GetValue() == pTime);
+			if (pauseItem != null) _pauseWidget.SetHorizontalTargetItemIndex(pauseItem);
 		}
 		
 		/// <summary>

@@ -827,9 +827,9 @@ namespace Hotfix.ChineseCharacter
                 _gameProxy.RefreshScene();
             }
         }
-        void SendFailAiolos(bool isAutoLogin,string str2)
+        void SendFailAiolos(bool isAutoLogin,string reason)
         {
-            AppCore.Facade.GetProxy<SharjahEventProxy>("SharjahEventProxy")?.SendLoginResult("失败", isAutoLogin ? "自动登录" : "手动登录", str2);
+            AppCore.Facade.GetProxy<SharjahEventProxy>("SharjahEventProxy")?.SendLoginResult("失败", isAutoLogin ? "自动登录" : "手动登录", reason);
         }
     }
 }

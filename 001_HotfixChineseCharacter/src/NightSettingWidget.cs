@@ -133,11 +133,11 @@ namespace Hotfix.ChineseCharacter
 		/// </summary>
 		private void RefreshTime(string start, string end)
 		{
-			var temp = _sleepTimeSet.listEnhanceItems.Find(x => x.GetStrValue() == start);
-			if (temp != null) _sleepTimeSet.SetHorizontalTargetItemIndex(temp);
+			var sleepItem = _sleepTimeSet.listEnhanceItems.Find(x => x.GetStrValue() == start);
+			if (sleepItem != null) _sleepTimeSet.SetHorizontalTargetItemIndex(sleepItem);
 			
-			var temp2 = _upTimeSet.listEnhanceItems.Find(x => x.GetStrValue() == end);
-			if (temp2 != null) _upTimeSet.SetHorizontalTargetItemIndex(temp2);
+			var upItem = _upTimeSet.listEnhanceItems.Find(x => x.GetStrValue() == end);
+			if (upItem != null) _upTimeSet.SetHorizontalTargetItemIndex(upItem);
 		}
 
 		private bool OnPressEscape()

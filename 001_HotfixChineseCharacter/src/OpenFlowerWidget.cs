@@ -69,10 +69,10 @@ namespace Hotfix.ChineseCharacter
             //外圈
             flowerAnim = BaseView.FindObject("书页内容/花朵/大朵/花/汉字新字教学@黄花_NOani_0", transform).GetComponent<Animator>();
             normalFlowersOutSide = new Transform[10];
-            var temp2 = BaseView.FindObject("书页内容/花朵/大朵/花", transform).transform;
+            var flowersParent = BaseView.FindObject("书页内容/花朵/大朵/花", transform).transform;
             // Child 0 is skipped because that slot holds the animated big flower, so the ten
             // scaled flowers are children 1..10.
-            for (int i = 0; i < normalFlowersOutSide.Length; i++) { normalFlowersOutSide[i] = temp2.GetChild(i + 1); }
+            for (int i = 0; i < normalFlowersOutSide.Length; i++) { normalFlowersOutSide[i] = flowersParent.GetChild(i + 1); }
 
             //小朵花
             childFlower = new Transform[1];

@@ -56,24 +56,24 @@ namespace Hotfix.ChineseCharacter
 		/// </summary>
 		public Vector3 UpdateMoveDirection3D()
 		{
-			float num = 1f;
+			float step = 1f;
 			Vector3 result = Vector3.zero;
 			if (_keyStates[0] == 1)
 			{
-				result.z += num;
+				result.z += step;
 			}
 			else if (_keyStates[1] == 1)
 			{
-				result.z -= num;
+				result.z -= step;
 			}
 
 			if (_keyStates[2] == 1)
 			{
-				result.x -= num;
+				result.x -= step;
 			}
 			else if (_keyStates[3] == 1)
 			{
-				result.x += num;
+				result.x += step;
 			}
 
 			return result;
@@ -96,17 +96,17 @@ namespace Hotfix.ChineseCharacter
 
 		public bool CheckHoldKey()
 		{
-			bool flag = false;
+			bool anyKeyHeld = false;
 			for (int i = 0; i < _keyStates.Length; i++)
 			{
 				if (_keyStates[i] == 1)
 				{
-					flag = true;
+					anyKeyHeld = true;
 					break;
 				}
 			}
 
-			_isHoldKey = flag;
+			_isHoldKey = anyKeyHeld;
 			return _isHoldKey;
 		}
 

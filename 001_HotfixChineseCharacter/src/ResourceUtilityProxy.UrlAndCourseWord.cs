@@ -223,26 +223,26 @@ namespace Hotfix.ChineseCharacter
             {
                 var data = BBJson .Deserialize(rs.Result.text).AsDictionary();
 
-                var object1 = data["WordStrokeDatas"].AsArray();
+                var strokeArray = data["WordStrokeDatas"].AsArray();
                 FreeWriteWordData wordStroke = new FreeWriteWordData();
-                FreeWriteWordData.WordStrokeData[] WordStrokeDatas = new FreeWriteWordData.WordStrokeData[object1.Length];
-                for (int i = 0; i < object1.Length; i++)
+                FreeWriteWordData.WordStrokeData[] WordStrokeDatas = new FreeWriteWordData.WordStrokeData[strokeArray.Length];
+                for (int i = 0; i < strokeArray.Length; i++)
                 {
-                    var item1 = object1[i].AsDictionary();
+                    var stroke = strokeArray[i].AsDictionary();
 
-                    var objarray2 = item1["pointOffsetDistance"].AsArray();
+                    var offsetDistances = stroke["pointOffsetDistance"].AsArray();
                     
-                    var isIgnoreLastPoint = item1["isIgnoreLastPoint"].AsBool();
-                    var maxRate = item1["maxRate"].AsFloat ();
-                    var minRate = item1["minRate"].AsFloat ();
+                    var isIgnoreLastPoint = stroke["isIgnoreLastPoint"].AsBool();
+                    var maxRate = stroke["maxRate"].AsFloat ();
+                    var minRate = stroke["minRate"].AsFloat ();
                     WordStrokeDatas[i] = new FreeWriteWordData.WordStrokeData();
                     
                     // One offset distance is kept per entry of "pointOffsetDistance", in file
                     // order.
-                    WordStrokeDatas[i].pointOffsetDistance = new float[objarray2.Length];
-                    for (int j = 0; j < objarray2.Length; j++)
+                    WordStrokeDatas[i].pointOffsetDistance = new float[offsetDistances.Length];
+                    for (int j = 0; j < offsetDistances.Length; j++)
                     {
-                        WordStrokeDatas[i].pointOffsetDistance[j] = objarray2[j].AsFloat();
+                        WordStrokeDatas[i].pointOffsetDistance[j] = offsetDistances[j].AsFloat();
                     }
 
                     WordStrokeDatas[i].isIgnoreLastPoint = isIgnoreLastPoint;

@@ -106,24 +106,24 @@ namespace Hotfix.ChineseCharacter
                 }
             }
 
-            int num = 0;
+            int nextWord = 0;
             for (int i = 0; i < autoTrainingItems.Count; i++)
             {
                 // This loop reads words.Length without the null check GetWordSum uses, so an item
                 // whose words array is null throws here.
                 for (int j = 0; j < autoTrainingItems[i].words.Length; j++)
                 {
-                    if (num < words.Count)
+                    if (nextWord < words.Count)
                     {
-                        autoTrainingItems[i].words[j] = words[num];
-                        num++;
+                        autoTrainingItems[i].words[j] = words[nextWord];
+                        nextWord++;
                     }
                     else
                     {
                         // Reached only if the list is shorter than the slot count; it repeats the
-                        // last word. With a non-empty list num is at least 1, so num-1 stays in
+                        // last word. With a non-empty list nextWord is at least 1, so nextWord-1 stays in
                         // range.
-                        autoTrainingItems[i].words[j] = words[num-1];
+                        autoTrainingItems[i].words[j] = words[nextWord-1];
                     }
                 }
             }

@@ -805,12 +805,12 @@ namespace Hotfix.ChineseCharacter
             // Appends copies of the front of the list until it reaches sum. With 2 words and sum
             // 5: a,b becomes a,b,a,b and then a,b,a,b,a. Does nothing on an empty list, which
             // would otherwise recurse without end.
-            int num = sum - trainWords.Count;
-            if (num <= 0 || trainWords.Count == 0)
+            int missingCount = sum - trainWords.Count;
+            if (missingCount <= 0 || trainWords.Count == 0)
                 return;
-            if (num <= trainWords.Count)
+            if (missingCount <= trainWords.Count)
             {
-                trainWords.AddRange(trainWords.GetRange(0, num));
+                trainWords.AddRange(trainWords.GetRange(0, missingCount));
             }
             else
             {

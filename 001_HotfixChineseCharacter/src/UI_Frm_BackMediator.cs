@@ -289,22 +289,22 @@ namespace Hotfix.ChineseCharacter
                     }
                     else if (spriteType.Equals("乘龙类"))
                     {
-                        var pos2 = _view.SpritePoint.transform.localPosition;
-                        pos2.z = -115;
-                        pos2.y = 0;
-                        _view.SpritePoint.transform.localPosition = pos2;
+                        var pos = _view.SpritePoint.transform.localPosition;
+                        pos.z = -115;
+                        pos.y = 0;
+                        _view.SpritePoint.transform.localPosition = pos;
                     }
                     else if(spriteType.Equals("龟类"))
                     {
-                        var pos3 = _view.SpritePoint.transform.localPosition;
-                        pos3.z = -90;
-                        _view.SpritePoint.transform.localPosition = pos3;
+                        var pos = _view.SpritePoint.transform.localPosition;
+                        pos.z = -90;
+                        _view.SpritePoint.transform.localPosition = pos;
                     }
                     else
                     {
-                        var pos4 = _view.SpritePoint.transform.localPosition;
-                        pos4.z = -149;
-                        _view.SpritePoint.transform.localPosition = pos4;
+                        var pos = _view.SpritePoint.transform.localPosition;
+                        pos.z = -149;
+                        _view.SpritePoint.transform.localPosition = pos;
                     }
 
                     if (isPaper)

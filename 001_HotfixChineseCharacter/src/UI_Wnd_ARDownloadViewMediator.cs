@@ -335,9 +335,9 @@ namespace Hotfix.ChineseCharacter
 			// The grid has three columns with 310-pixel cells plus 30 pixels of spacing per row.
 			// For example, 7 cards make 3 rows and a height of 1020. Vertical scrolling is on only
 			// when there are more than 3 rows.
-			var num = Mathf.CeilToInt(_itemList.Count / 3f);
-			_view.Content_RectTransform.sizeDelta = new Vector2(0, num * (310 + 30));
-			_view.ScrollView_ScrollRect.vertical = num > 3;
+			var rowCount = Mathf.CeilToInt(_itemList.Count / 3f);
+			_view.Content_RectTransform.sizeDelta = new Vector2(0, rowCount * (310 + 30));
+			_view.ScrollView_ScrollRect.vertical = rowCount > 3;
 		}
 
 		//创建绘本菜单
@@ -376,9 +376,9 @@ namespace Hotfix.ChineseCharacter
 				}
 			}
 
-			var num = Mathf.CeilToInt(_itemList.Count / 3f);
-			_view.Content_RectTransform.sizeDelta = new Vector2(0, num * (310 + 30));
-			_view.ScrollView_ScrollRect.vertical = num > 3;
+			var rowCount = Mathf.CeilToInt(_itemList.Count / 3f);
+			_view.Content_RectTransform.sizeDelta = new Vector2(0, rowCount * (310 + 30));
+			_view.ScrollView_ScrollRect.vertical = rowCount > 3;
 		}
 
 		private void OnClickItem(ArDownloadItemBaseWidget item)
@@ -429,9 +429,9 @@ namespace Hotfix.ChineseCharacter
 				}
 			}
 
-			var num = Mathf.CeilToInt(_itemList.Count / 3f);
-			_view.Content_RectTransform.sizeDelta = new Vector2(0, num * (310 + 30));
-			_view.ScrollView_ScrollRect.vertical = num > 3;
+			var rowCount = Mathf.CeilToInt(_itemList.Count / 3f);
+			_view.Content_RectTransform.sizeDelta = new Vector2(0, rowCount * (310 + 30));
+			_view.ScrollView_ScrollRect.vertical = rowCount > 3;
 		}
 
 		private async UniTask<ArDownloadItemBaseWidget> CreateItem()

@@ -366,10 +366,10 @@ public class UI_Wnd_AwardWallMediator : ViewMediator
 		float realtimeSinceStartup = Time.realtimeSinceStartup;
 		Transform content = _view.Content.transform;
 		int childCount = content.childCount;
-		Transform[] array = new Transform[childCount];
+		Transform[] rows = new Transform[childCount];
 		for (int i = 0; i < childCount; i++)
 		{
-			array[i] = _view.Content.transform.GetChild(i);
+			rows[i] = _view.Content.transform.GetChild(i);
 		}
 		IRes<GameObject> res = await AppCore.Res.LoadAsync<GameObject>("awardencouragement.seg/prefab/awardonwall.prefab", Token);
 		if (Destroyed || res == null || !res.IsLoaded)
@@ -378,10 +378,10 @@ public class UI_Wnd_AwardWallMediator : ViewMediator
 		}
 		GameObject result = res.Result;
 		StorageCommonDataProxy storageCommonDataProxy = AppCore.Facade.GetProxy<StorageCommonDataProxy>("StorageCommonDataProxy");
-		int num = 0;
+		int maxGetIndex = 0;
 		if (_gameProxy.IsAllFinishLearn())
 		{
-			num = _configProxy.maxChapter;
+			maxGetIndex = _configProxy.maxChapter;
 		}
 		else
 		{
@@ -389,12 +389,12 @@ public class UI_Wnd_AwardWallMediator : ViewMediator
 			// lesson counts back by one unless it was finished before its test, the chapter drops
 			// by one more when the map two chapters back is still locked, and the result is
 			// clamped to at least 1 before being turned into a zero-based index.
-			int num2 = storageCommonDataProxy.CurrentLessonId;
-			if (!_gameProxy.CheckIsFinishedBeforeTesting(num2))
+			int lessonId = storageCommonDataProxy.CurrentLessonId;
+			if (!_gameProxy.CheckIsFinishedBeforeTesting(lessonId))
 			{
-				num2--;
+				lessonId--;
 			}
-			int number = _configProxy.ConvertToChapter(num2);
+			int number = _configProxy.ConvertToChapter(lessonId);
 			if (number > 1 && AppCore.Facade.GetProxy<StorageGameDataProxy>("StorageGameDataProxy").IsLockMap(number - 2))
 			{
 				number--;
@@ -403,24 +403,24 @@ public class UI_Wnd_AwardWallMediator : ViewMediator
 			{
 				number = 1;
 			}
-			num = number - 1;
+			maxGetIndex = number - 1;
 		}
-		int num3 = 0;
+		int firstRowOffset = 0;
 		// One widget per chapter plus one more, so the array holds maxChapter + 1 entries. The
 		// extra-certificate branch below makes it maxChapter + 2.
-		int num4 = _configProxy.maxChapter + 1;
+		int awardCount = _configProxy.maxChapter + 1;
 		// When the extra certificate is displayed, one more widget is created, the earned index
 		// moves up by one, and the first row is widened by 2 * 330 so the added slot fits before
 		// the chapter certificates.
 		if (AppCore.Facade.GetProxy<StorageCCoursesDataProxy>("StorageCCoursesDataProxy").DisplayCertificate)
 		{
 			content.GetComponent<RectTransform>().SetWidth(14660f);
-			num4 = _configProxy.maxChapter + 2;
-			num++;
-			num3 = 330;
-			((Component)array[0]).GetComponent<RectTransform>().sizeDelta += new Vector2((float)(num3 * 2), 0f);
+			awardCount = _configProxy.maxChapter + 2;
+			maxGetIndex++;
+			firstRowOffset = 330;
+			((Component)rows[0]).GetComponent<RectTransform>().sizeDelta += new Vector2((float)(firstRowOffset * 2), 0f);
 		}
-		_awards = new AwardOnWallWidget[num4];
+		_awards = new AwardOnWallWidget[awardCount];
 		// The segment is treated as ready only when no update is pending. In that case its catalog
 		// must load before any certificate can show its content. Otherwise the segment name is
 		// stored so that a later click can start the download.
@@ -437,18 +437,18 @@ public class UI_Wnd_AwardWallMediator : ViewMediator
 		{
 			_segments = new string[1] { "awardencouragementextra" };
 		}
-		for (int j = 0; j < num4; j++)
+		for (int j = 0; j < awardCount; j++)
 		{
 			// Widgets alternate between the content's child rows by j % childCount, so with two
 			// rows, even indices go to the first row and odd indices to the second.
-			_awards[j] = AddWidget<AwardOnWallWidget>(UnityEngine.Object.Instantiate(result, array[j % childCount]).transform);
-			InitAward(_awards[j], j, storageCommonDataProxy, num);
+			_awards[j] = AddWidget<AwardOnWallWidget>(UnityEngine.Object.Instantiate(result, rows[j % childCount]).transform);
+			InitAward(_awards[j], j, storageCommonDataProxy, maxGetIndex);
 			// First-row widgets sit at (j / 2) * 660 minus the extra leading offset; for example,
-			// j = 4 with num3 = 330 gives 2 * 660 - 330 = 990. Second-row widgets use (j - 1) / 2,
+			// j = 4 with firstRowOffset = 330 gives 2 * 660 - 330 = 990. Second-row widgets use (j - 1) / 2,
 			// so j = 5 lands at 1320.
 			if (j % childCount == 0)
 			{
-				_awards[j].SetXOffset(j / 2 * 660 - num3);
+				_awards[j].SetXOffset(j / 2 * 660 - firstRowOffset);
 			}
 			else
 			{
@@ -533,8 +533,8 @@ public class UI_Wnd_AwardWallMediator : ViewMediator
 			info = _configProxy.GetAwardInfo(type),
 			babyName = _configProxy.GetAwardBabyName()
 		};
-		var (flag, dateTime) = commonDataProxy.GetAwardDate(type);
-		if (flag)
+		var (hasDate, dateTime) = commonDataProxy.GetAwardDate(type);
+		if (hasDate)
 		{
 			awardInfo.date = ChineseCharacterUtility.ConvertDataTimeToString(dateTime);
 		}
@@ -825,7 +825,7 @@ public class UI_Wnd_AwardWallMediator : ViewMediator
 	{
 		_isDownloading = false;
 		// Elapsed time is truncated to whole seconds for the event report.
-		int num = (int)(Time.realtimeSinceStartup - _startDownloadTimer);
+		int downloadSeconds = (int)(Time.realtimeSinceStartup - _startDownloadTimer);
 		if (exception == null)
 		{
 			for (int i = 0; i < _awards.Length; i++)
@@ -836,7 +836,7 @@ public class UI_Wnd_AwardWallMediator : ViewMediator
 				}
 			}
 			AppCore.Facade.SendNotification("storymapcmds_checkpoint_download_done", this);
-			_sharjahEventProxy.SendFinishDownload(SharjahEventProxy.DownloadModule.奖状, SharjahEventProxy.DownloadTimingType.手动下载, SharjahEventProxy.DownloadResult.成功, num);
+			_sharjahEventProxy.SendFinishDownload(SharjahEventProxy.DownloadModule.奖状, SharjahEventProxy.DownloadTimingType.手动下载, SharjahEventProxy.DownloadResult.成功, downloadSeconds);
 			ShowDownloadAwards();
 		}
 		else
@@ -848,7 +848,7 @@ public class UI_Wnd_AwardWallMediator : ViewMediator
 					_awards[j].ShowDownloadMark();
 				}
 			}
-			_sharjahEventProxy.SendFinishDownload(SharjahEventProxy.DownloadModule.奖状, SharjahEventProxy.DownloadTimingType.手动下载, SharjahEventProxy.DownloadResult.失败, num, exception.Message);
+			_sharjahEventProxy.SendFinishDownload(SharjahEventProxy.DownloadModule.奖状, SharjahEventProxy.DownloadTimingType.手动下载, SharjahEventProxy.DownloadResult.失败, downloadSeconds, exception.Message);
 			AppCore.Facade.SendNotification("appcmd_skip_show_toast", ChineseCharacterUtility.GetDownloadExTip(exception));
 			AppCore.Facade.SendNotification("segmentdownloadmanagecmds_stop_tip_audio");
 		}
@@ -856,19 +856,19 @@ public class UI_Wnd_AwardWallMediator : ViewMediator
 
 	private async UniTask<bool> LoadAwardExtraCatalog()
 	{
-		bool flag = await AppCore.Facade.GetProxy<AssetUtilityProxy>("AssetUtilityProxy").LoadSegmentCatalog("awardencouragementextra");
-		if (!flag)
+		bool isLoaded = await AppCore.Facade.GetProxy<AssetUtilityProxy>("AssetUtilityProxy").LoadSegmentCatalog("awardencouragementextra");
+		if (!isLoaded)
 		{
 			Hide();
 			XPI.Log.Error("奖状功能附加片段catalog加载失败, 强制关闭面板");
 		}
-		return flag;
+		return isLoaded;
 	}
 
 	private async void ShowDownloadAwards()
 	{
-		bool num = await LoadAwardExtraCatalog();
-		if (num)
+		bool isCatalogLoaded = await LoadAwardExtraCatalog();
+		if (isCatalogLoaded)
 		{
 			for (int i = 0; i < _awards.Length; i++)
 			{
@@ -1073,7 +1073,7 @@ public class UI_Wnd_AwardWallMediator : ViewMediator
 	private async UniTask PlayNeddLearnVoice(int number)
 	{
 		_isPlayVoice = true;
-		int num = number % 10;
+		int unitsNum = number % 10;
 		int tensNum = number / 10 % 10;
 		float length = Audio.Voice.Play("awardencouragement.seg/audio/voice/vdt00107.ogg", _noGetAudioPlayOption).Length;
 		// Each step waits for the clip's length. A cancelled token or a destroyed mediator ends
@@ -1090,15 +1090,15 @@ public class UI_Wnd_AwardWallMediator : ViewMediator
 				return;
 			}
 		}
-		if (num > 0)
+		if (unitsNum > 0)
 		{
-			if (tensNum == 0 && num == 2)
+			if (tensNum == 0 && unitsNum == 2)
 			{
 				length = Audio.Voice.Play("awardencouragement.seg/audio/voice/vdt00126.ogg", _noGetAudioPlayOption).Length;
 			}
 			else
 			{
-				length = Audio.Voice.Play(VoiceId(num), _noGetAudioPlayOption).Length;
+				length = Audio.Voice.Play(VoiceId(unitsNum), _noGetAudioPlayOption).Length;
 			}
 			if ((await UniTask.DelaySeconds(length, ignoreTimeScale: false, PlayerLoopTiming.Update, _cancellationTokenSource.Token).SuppressCancellationThrow()) || Destroyed)
 			{

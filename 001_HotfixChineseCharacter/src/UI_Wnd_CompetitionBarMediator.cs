@@ -99,18 +99,18 @@ namespace Hotfix.ChineseCharacter
             _currentIndex++;
             // Each step overshoots by a tenth of the width, so the bar runs ahead until
             // BackProgress pulls it back to the exact target.
-            float num = _targetWidth[_currentIndex] + _offset;
+            float progressX = _targetWidth[_currentIndex] + _offset;
             // The flag starts at minus half the width, so it tracks the fill's target shifted left
             // by half the bar.
-            float num1 = _oriFlagWidth + _targetWidth[_currentIndex] + _offset;
+            float flagX = _oriFlagWidth + _targetWidth[_currentIndex] + _offset;
             // On the last step there is no overshoot, so a full bar stops exactly at its width.
             if (_currentIndex == _times)
             {
-                num = _targetWidth[_currentIndex];
-                num1 = _oriFlagWidth + _targetWidth[_currentIndex];
+                progressX = _targetWidth[_currentIndex];
+                flagX = _oriFlagWidth + _targetWidth[_currentIndex];
             }
-            _view.Progress.DOAnchorPosX(num, 0.5f).SetEase(Ease.OutQuad).SetLink(_view.ParentTrans);
-            _view.Flag.DOAnchorPosX(num1, 0.5f).SetEase(Ease.OutQuad).SetLink(_view.Flag.gameObject);
+            _view.Progress.DOAnchorPosX(progressX, 0.5f).SetEase(Ease.OutQuad).SetLink(_view.ParentTrans);
+            _view.Flag.DOAnchorPosX(flagX, 0.5f).SetEase(Ease.OutQuad).SetLink(_view.Flag.gameObject);
         }
 
         /// <summary>

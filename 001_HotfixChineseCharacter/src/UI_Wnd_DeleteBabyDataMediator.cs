@@ -235,9 +235,9 @@ namespace Hotfix.ChineseCharacter
         /// <summary>
         /// 清理数据失败
         /// </summary>
-        private void ClearFail(string str1, string str2)
+        private void ClearFail(string code, string msg)
         {
-            XPI.Log.Error("清除数据失败：" + str1 + " - " + str2);
+            XPI.Log.Error("清除数据失败：" + code + " - " + msg);
             SendNotification("appcmd_close_waiting_ui");
         }
         

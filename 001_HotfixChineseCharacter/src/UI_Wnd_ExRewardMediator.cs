@@ -111,32 +111,32 @@ namespace Hotfix.ChineseCharacter
                 _view.RightDown_RectTransform.gameObject.SetActive(false);
                 return;
             }
-            // num counts the expected buttons: 4 by default, one more for a holiday entry, one
+            // buttonCount counts the expected buttons: 4 by default, one more for a holiday entry, one
             // less when the sprite entry is hidden.
-            int num = 4;
+            int buttonCount = 4;
             if (GetHolidayButton())
             {
-                num++;
+                buttonCount++;
             }
             StorageCommonDataProxy storageCommonDataProxy = AppCore.Facade.GetProxy<StorageCommonDataProxy>("StorageCommonDataProxy");
             if (!ssimulation.SpriteIslandState || (storageCommonDataProxy.GotSprites.Count <= 1 && storageCommonDataProxy.UnlockToolDatas.Count <= 0))
             {
                 _view.Sprite.SetActive(false);
-                num--;
+                buttonCount--;
             }
-            int num2 = 0;
+            int placedCount = 0;
             // Active children are laid out right to left, 155 apart: the first at x = -80, the
             // second at -235, the third at -390.
             for (int i = 0; i < _view.RightDown_RectTransform.childCount; i++)
             {
                 if (_view.RightDown_RectTransform.GetChild(i).gameObject.activeSelf)
                 {
-                    _view.RightDown_RectTransform.GetChild(i).GetComponent<RectTransform>().anchoredPosition3D = new Vector3(-80 - (num2 * 155), 48f, 0);
-                    num2++;
+                    _view.RightDown_RectTransform.GetChild(i).GetComponent<RectTransform>().anchoredPosition3D = new Vector3(-80 - (placedCount * 155), 48f, 0);
+                    placedCount++;
                 }
             }
-            // Width grows 125 per button, e.g. num = 5 gives 305 + 625 = 930.
-            _view.RightDown_RectTransform.sizeDelta = new Vector2(305 + (num * 125), 86);
+            // Width grows 125 per button, e.g. buttonCount = 5 gives 305 + 625 = 930.
+            _view.RightDown_RectTransform.sizeDelta = new Vector2(305 + (buttonCount * 125), 86);
         }
         
         /// <summary>

@@ -353,14 +353,14 @@ namespace Hotfix.ChineseCharacter
 			{
 				AppCore.Facade.SendNotification("appcmd_open_waiting_ui");
 				
-				var dic1 = new Dictionary<string, object>();
-				dic1["filePath"] = avatar;
-				dic1["mediaType"] = "image/png";
-				var dic2 = new Dictionary<string, object>();
-				dic2["hz_avatar"] = dic1;
+				var avatarFile = new Dictionary<string, object>();
+				avatarFile["filePath"] = avatar;
+				avatarFile["mediaType"] = "image/png";
+				var uploadFiles = new Dictionary<string, object>();
+				uploadFiles["hz_avatar"] = avatarFile;
 				// The reply arrives in UploadFileCallback and is matched against _callbackKey; the
 				// waiting UI stays open until success or failure closes it.
-				_protocolProxy.UploadFile(dic2, _callbackKey);
+				_protocolProxy.UploadFile(uploadFiles, _callbackKey);
 			}
 		}
 

@@ -138,10 +138,10 @@ namespace Hotfix.ChineseCharacter
             var boxChild = boxTrans.GetChild(boxTrans.childCount - 1);
             if (maxLength >= 5)
             {
-                int num = maxLength - 5;
-                if (num != 0)
+                int extraBoxCount = maxLength - 5;
+                if (extraBoxCount != 0)
                 {
-                    for (int i = 0; i < num; i++)
+                    for (int i = 0; i < extraBoxCount; i++)
                     {
                         var trans = UnityEngine.Object.Instantiate(boxTrans.GetChild(1),boxTrans);
                         //防嵌套下的重名问题 这里应该不会重名
@@ -171,15 +171,15 @@ namespace Hotfix.ChineseCharacter
             }
 
             var img = _view.Icon_Image;
-            var v3 = Vector3.zero;
+            var eulerAngles = Vector3.zero;
             // For a horizontal bar the bar is rotated -90 and the icon +90, so the icon stays
             // upright; the position is a fixed layout offset.
             if (!isVerticalBar)
             {
-                v3.z = -90;
-                _view.Bar.transform.localEulerAngles = v3;
-                v3.z = 90;
-                img.transform.localEulerAngles = v3;
+                eulerAngles.z = -90;
+                _view.Bar.transform.localEulerAngles = eulerAngles;
+                eulerAngles.z = 90;
+                img.transform.localEulerAngles = eulerAngles;
                 img.transform.localPosition = new Vector3(9.7f, -167f, 0);
             }
             var res = await AppCore.Res.LoadAsync<Sprite>(path, this.Token);

@@ -142,7 +142,7 @@ namespace Hotfix.ChineseCharacter
             _wordLibrary = Finder.Get<WordLibrary>(character);
             if (_resourceUtility == null) _resourceUtility = AppCore.Facade.GetProxy<ResourceUtilityProxy>("ResourceUtilityProxy");
             if(_gameProxy == null) _gameProxy = AppCore.Facade.GetProxy<GameProxy>("GameProxy");
-            bool flag = false;
+            bool isCanceled = false;
             GameObject wordPreObj;
             WordStroke wordStrokeData;
             // The stroke course and the normal course load from different resource sets; a study
@@ -150,26 +150,26 @@ namespace Hotfix.ChineseCharacter
             if (_gameProxy.isStrokeCourse)
             {
                 var tuple = await _resourceUtility.LoadCcourseWordPrefab(character).SuppressCancellationThrow();
-                flag = tuple.Item1;
+                isCanceled = tuple.Item1;
                 wordPreObj = tuple.Item2;
                 var tuple1=await _resourceUtility.LoadCcourseWordStrokeData(character).SuppressCancellationThrow();
-                flag = tuple1.Item1;
+                isCanceled = tuple1.Item1;
                 wordStrokeData = tuple1.Item2;
             }
             else
             {
                 var tuple = studyWindowProxy != null ? await studyWindowProxy.LoadWritingWordPrefab(character).SuppressCancellationThrow() : await _resourceUtility.LoadWritingWordPrefab(character).SuppressCancellationThrow();
-                flag = tuple.Item1;
+                isCanceled = tuple.Item1;
                 wordPreObj = tuple.Item2;
                 var tuple1 = studyWindowProxy != null ? await studyWindowProxy.LoadWordStrokeData(character).SuppressCancellationThrow():await _resourceUtility.LoadWordStrokeData(character).SuppressCancellationThrow();
-                flag = tuple1.Item1;
+                isCanceled = tuple1.Item1;
                 wordStrokeData = tuple1.Item2;
             }
 
-            // Item1 of SuppressCancellationThrow is the cancelled flag. Since flag is reassigned,
+            // Item1 of SuppressCancellationThrow is the cancelled flag. Since isCanceled is reassigned,
             // only the stroke-data load decides whether the results are kept. A failed or cancelled
             // load clears the fields, so the previous word's data is not reused.
-            if (!flag)
+            if (!isCanceled)
             {
                 // Subclasses load extra data here, before the new prefab and strokes are stored.
                 await LoadOtherData().SuppressCancellationThrow();

@@ -549,25 +549,25 @@ namespace Hotfix.ChineseCharacter
                 }
             }
 
-            var num = _nearStrokePosList.Count;
+            var checkedCount = _nearStrokePosList.Count;
             // With the last guide point ignored, its entry (if it was found) is left out of the
             // order check, and hitPos becomes the index of the last checked entry. Otherwise
             // hitPos still holds the last guide point's match, which is always found here because
             // a miss would have returned false.
             if (checkPointNum < strokesCount)
             {
-                num = checkPointNum;
-                hitPos = _nearStrokePosList[num - 1];
+                checkedCount = checkPointNum;
+                hitPos = _nearStrokePosList[checkedCount - 1];
             }
 
             // Zero or one matched point has no order to compare, so the stroke passes without
             // rectification.
-            if (num <= 1)
+            if (checkedCount <= 1)
             {
                 return true;
             }
 
-            for (int j = 1; j < num; j++)
+            for (int j = 1; j < checkedCount; j++)
             {
                 if (_nearStrokePosList[j] < _nearStrokePosList[j - 1])
                 {
@@ -598,13 +598,13 @@ namespace Hotfix.ChineseCharacter
         {
             // Keeps 10 points past the matched index as part of the first segment; when fewer
             // remain there is nothing left to correct and no redraw happens.
-            int num = 10;
-            if (minPosIndex + num >= points.Count)
+            int keptPointCount = 10;
+            if (minPosIndex + keptPointCount >= points.Count)
             {
                 return;
             }
 
-            var pointsDraw = points.GetRange(minPosIndex + num, points.Count - minPosIndex - num);
+            var pointsDraw = points.GetRange(minPosIndex + keptPointCount, points.Count - minPosIndex - keptPointCount);
             var drawPosList = GetDrawPos(pointsDraw); //重新计算贴图上的点
             if (drawPosList.Count > 1)
             {
@@ -618,7 +618,7 @@ namespace Hotfix.ChineseCharacter
             }
 
             pointsDraw.Clear();
-            pointsDraw = points.GetRange(0, minPosIndex + num);
+            pointsDraw = points.GetRange(0, minPosIndex + keptPointCount);
             drawPosList.Clear();
             //重新计算贴图上的点
             drawPosList = GetDrawPos(pointsDraw);
