@@ -274,8 +274,8 @@ namespace Hotfix.ChineseCharacter
                 {
                     return new ArCardEntryResult(null)
                     {
-                        indexSwitch = (int)1f, 
-                        reviewSwitch = (int)1f, 
+                        indexSwitch = 1, 
+                        reviewSwitch = 1, 
                         picUrl = "https://picfile.example/AppConfig/ConfigFile/20240905/28fc5bcc34ac402a890b5067d31603e7.png"
                     };
                 }

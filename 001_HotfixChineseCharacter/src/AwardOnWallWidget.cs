@@ -138,7 +138,7 @@ namespace Hotfix.ChineseCharacter
 					// The first slot's bar is learned words out of 3. For example, 2 learned gives
 					// about 0.67, and more than 3 gives a fill above 1.
 					var learnedCount = storage.LearnedWords.Count;
-					LoadProgress((float)learnedCount / 3.0f).Forget();
+					LoadProgress(learnedCount / 3.0f).Forget();
 					var words = tableDataProxy.GetLessonWords(1);
 					var list = new List<string>();
 					for (int i = 0; i < words.Length; i++)

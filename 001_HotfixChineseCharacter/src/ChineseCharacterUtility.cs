@@ -96,7 +96,7 @@ namespace Hotfix.ChineseCharacter
             Transform[] tfs = tf.GetComponentsInChildren<Transform>();
             for (int i = 0; i < tfs.Length; i++)
             {
-                tfs[i].gameObject.layer = (int)layerIntValue;
+                tfs[i].gameObject.layer = layerIntValue;
             }
         }
 

@@ -418,7 +418,7 @@ public class UI_Wnd_AwardWallMediator : ViewMediator
 			awardCount = _configProxy.maxChapter + 2;
 			maxGetIndex++;
 			firstRowOffset = 330;
-			((Component)rows[0]).GetComponent<RectTransform>().sizeDelta += new Vector2((float)(firstRowOffset * 2), 0f);
+			rows[0].GetComponent<RectTransform>().sizeDelta += new Vector2(firstRowOffset * 2, 0f);
 		}
 		_awards = new AwardOnWallWidget[awardCount];
 		// The segment is treated as ready only when no update is pending. In that case its catalog

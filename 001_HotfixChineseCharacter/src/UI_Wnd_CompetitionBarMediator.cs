@@ -77,19 +77,19 @@ namespace Hotfix.ChineseCharacter
                 // A times value of zero divides by zero here.
                 _targetWidth[i] = _width / _times * i;
             }
-            _view.Progress.DOAnchorPosX(_targetWidth[0], (float) 0.5).SetEase(Ease.OutQuad).SetLink(_view.ParentTrans);
-            _view.Flag.DOAnchorPosX(_oriFlagWidth, (float) 0.5).SetEase(Ease.OutQuad).SetLink(_view.Flag.gameObject); 
+            _view.Progress.DOAnchorPosX(_targetWidth[0], 0.5f).SetEase(Ease.OutQuad).SetLink(_view.ParentTrans);
+            _view.Flag.DOAnchorPosX(_oriFlagWidth, 0.5f).SetEase(Ease.OutQuad).SetLink(_view.Flag.gameObject); 
         }   
         
         public void Show()
         {
             _view.ParentTrans.SetActive(true);
-            _view.ParentTrans.transform.DOScale(1, (float) 0.3).SetEase(Ease.OutBack).SetLink(_view.ParentTrans);
+            _view.ParentTrans.transform.DOScale(1, 0.3f).SetEase(Ease.OutBack).SetLink(_view.ParentTrans);
         }
         
         private void Hide()
         {
-            _view.ParentTrans.transform.DOScale(0, (float) 0.5).SetLink(_view.ParentTrans);
+            _view.ParentTrans.transform.DOScale(0, 0.5f).SetLink(_view.ParentTrans);
         }
         
         private void UpPresent()

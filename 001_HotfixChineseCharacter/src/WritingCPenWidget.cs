@@ -611,7 +611,7 @@ namespace Hotfix.ChineseCharacter
             CancelTipDrag(false);
             // Tips are skipped while the object is inactive. The rescheduling that follows does
             // not run, so tips stop until ShowPen schedules them again.
-            if ((UnityEngine.Object) gameObject && !gameObject.activeSelf) return;
+            if (gameObject && !gameObject.activeSelf) return;
           _tipDragCount++;
           if (_tipDragCount >= 2)
           {
