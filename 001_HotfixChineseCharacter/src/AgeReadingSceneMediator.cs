@@ -53,8 +53,7 @@ namespace Hotfix.ChineseCharacter
 
         public override List<string> ListenNotices()
         {
-            var notices = new List<string>();
-            return notices;
+            return new List<string>();
         }
 
         public override void HandleNotices(string name, object[] args)

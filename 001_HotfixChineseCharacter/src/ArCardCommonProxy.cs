@@ -397,8 +397,7 @@ namespace Hotfix.ChineseCharacter
 
         public List<string> GetWordSegments()
         {
-            var list = AppCore.Facade.GetProxy<SegmentProxy>(nameof(SegmentProxy)).GetWordSegmentName(_scanWords.ToArray(), false);
-            return list;
+            return AppCore.Facade.GetProxy<SegmentProxy>(nameof(SegmentProxy)).GetWordSegmentName(_scanWords.ToArray(), false);
         }
 
         public void SetIsShowingViewEnter(bool isShowing)

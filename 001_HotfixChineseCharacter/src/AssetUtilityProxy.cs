@@ -65,8 +65,7 @@ namespace Hotfix.ChineseCharacter
         /// </summary>
         public async UniTask<bool> LoadSegmentCatalog(string segment, ProjectID project = ProjectID.Main)
         {
-            var res = await LoadSegmentCatalog(segment, project, AppCore.CreateTokenSource().Token);
-            return res;
+            return await LoadSegmentCatalog(segment, project, AppCore.CreateTokenSource().Token);
         }
 
         /// <summary>

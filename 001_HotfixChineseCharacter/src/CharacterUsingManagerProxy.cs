@@ -678,8 +678,7 @@ namespace Hotfix.ChineseCharacter
         {
             // The lesson id is used directly as the checkpoint lookup key.
             var checkpointGame = Finder.Get<CheckpointGame>(CurLessonIndex);
-            var mapId = checkpointGame.MapId;
-            return mapId;
+            return checkpointGame.MapId;
         }
 
         protected override void OnRemoved()

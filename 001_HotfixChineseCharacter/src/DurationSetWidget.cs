@@ -179,12 +179,11 @@ namespace Hotfix.ChineseCharacter
         /// </summary>
         private void RefreshTime(int dTime, int pTime)
         {
-            var num = dTime;
             // Find returns the first matching slot, so a repeated rest value always selects its
             // lower-index copy.
             var item = _durationWidget.listEnhanceItems.Find(x =>
             {
-                return x.GetValue() == num;
+                return x.GetValue() == dTime;
             });
             // A stored value not present on the wheel leaves the wheel where it was.
             if (item != null)
@@ -192,10 +191,9 @@ namespace Hotfix.ChineseCharacter
                 _durationWidget.SetHorizontalTargetItemIndex(item);
             }
 
-            var pum = pTime;
             var pauseItem = _pauseWidget.listEnhanceItems.Find(x =>
             {
-                return x.GetValue() == pum;
+                return x.GetValue() == pTime;
             });
             if (pauseItem != null)
             {

@@ -557,8 +557,7 @@ namespace Hotfix.ChineseCharacter
             var loadRes = await AppCore.Res.LoadAsync<GameObject>(path, Token);
             if (loadRes != null)
             {
-                var go = GameObject.Instantiate(loadRes.Result, _view?.Page_parent.transform);
-                return go;
+                return GameObject.Instantiate(loadRes.Result, _view?.Page_parent.transform);
             }
 
             return null;

@@ -154,8 +154,7 @@ namespace Hotfix.ChineseCharacter
 
             var rm = resManager ?? AppCore.Res;
             var res = await rm.LoadAsync<GameObject>(GetSpriteResLowPrefabPath(spriteId), this.Token);
-            var prefab = res?.Result;
-            return prefab;
+            return res?.Result;
         }
 
         /// <summary>

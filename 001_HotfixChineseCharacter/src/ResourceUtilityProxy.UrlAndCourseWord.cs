@@ -149,8 +149,7 @@ namespace Hotfix.ChineseCharacter
             texture2d.wrapMode = TextureWrapMode.Clamp;
             
             // The sprite covers the whole decoded texture with a centred pivot.
-            var sprite = Sprite.Create(texture2d, new Rect(0.0f, 0.0f, texture2d.width, texture2d.height), new Vector2(0.5f, 0.5f));
-            return sprite;
+            return Sprite.Create(texture2d, new Rect(0.0f, 0.0f, texture2d.width, texture2d.height), new Vector2(0.5f, 0.5f));
         }
 
         public async UniTask<AudioClip> LoadAudioClip()

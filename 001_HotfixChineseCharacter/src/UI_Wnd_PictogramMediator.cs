@@ -545,8 +545,7 @@ namespace Hotfix.ChineseCharacter
             // The path is recorded before loading, so Clear unloads it even if the window closes
             // mid-load.
             UsingAssetsAdd(word, path);
-            var result = await _resourceUtility.LoadWordHintTexture(word, _res);
-            return result;
+            return await _resourceUtility.LoadWordHintTexture(word, _res);
         }
 
         /// <summary>
