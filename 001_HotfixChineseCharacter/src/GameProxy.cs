@@ -1946,7 +1946,7 @@ namespace Hotfix.ChineseCharacter
         /// </summary>
         public bool HlIsAllBuildingUnlock()
         {
-            for (var type = HlBuildingType.公园; (int)type <= 7; type++)
+            for (var type = HlBuildingType.公园; type <= HlBuildingType.挑战塔; type++)
             {
                 var hasData = false;
                 for (var i = 0; i < _commonDataProxy.BuildingDatas.Count; i++)
@@ -3645,7 +3645,7 @@ namespace Hotfix.ChineseCharacter
             {
                 // Barbecue entries with an area type above 4 are dropped from the result and
                 // removed from storage.
-                if ((int)_newHomelandDataProxy.NewHomelandData.parkBbqFoodDatas[i].bbqAreaType > 4)
+                if (_newHomelandDataProxy.NewHomelandData.parkBbqFoodDatas[i].bbqAreaType > BbqAreaType.节点5)
                 {
                     invalidDatas.Add(_newHomelandDataProxy.NewHomelandData.parkBbqFoodDatas[i]);
                 }
