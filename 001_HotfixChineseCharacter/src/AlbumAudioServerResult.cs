@@ -225,11 +225,11 @@ namespace Hotfix.ChineseCharacter
             {
                 return;
             }
-            var temp = dic["urlList"].AsList();
-            urlList = new string[temp.Count];
+            var urls = dic["urlList"].AsList();
+            urlList = new string[urls.Count];
             for (int i = 0; i < urlList.Length; i++)
             {
-                urlList[i] = temp[i].AsString();
+                urlList[i] = urls[i].AsString();
             }
 
             fileMD5 = dic["fileMD5"].AsString();

@@ -38,13 +38,13 @@ namespace Hotfix.ChineseCharacter
 
             if (dic.ContainsKey("gameDataList"))
             {
-                var temp =  dic["gameDataList"].AsList();
-                if (temp!=null)
+                var gameDatas =  dic["gameDataList"].AsList();
+                if (gameDatas!=null)
                 {
-                    gameDataList = new ServerGameDataStr[temp.Count];
+                    gameDataList = new ServerGameDataStr[gameDatas.Count];
                     for(int i = 0; i < gameDataList.Length; i++)
                     {
-                        gameDataList[i] = new ServerGameDataStr(temp[i]);
+                        gameDataList[i] = new ServerGameDataStr(gameDatas[i]);
                     }
                 }
             }

@@ -148,10 +148,10 @@ namespace Hotfix.ChineseCharacter
             // steps of 5.
             for (int i = 10; i >= 0; i--)
             {
-                var num = 5 * i + 10;
+                var minutes = 5 * i + 10;
                 if (_durationWidget.listEnhanceItems.Count > i)
                 {
-                    _durationWidget.listEnhanceItems[10 - i].Init(num, "分钟");
+                    _durationWidget.listEnhanceItems[10 - i].Init(minutes, "分钟");
                 }
             }
             _durationWidget.Init();
@@ -160,12 +160,12 @@ namespace Hotfix.ChineseCharacter
             // 7 repeat them.
             for (int i = 0; i < 8; i++)
             {
-                int num = i;
-                if (num > 3)
+                int wrappedIndex = i;
+                if (wrappedIndex > 3)
                 {
-                    num -= 4;
+                    wrappedIndex -= 4;
                 }
-                var value = 5 * num + 5;
+                var value = 5 * wrappedIndex + 5;
                 if (_pauseWidget.listEnhanceItems.Count > i)
                 {
                     _pauseWidget.listEnhanceItems[7 - i].Init(value, "分钟");

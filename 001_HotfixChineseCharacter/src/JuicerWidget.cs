@@ -133,12 +133,12 @@ namespace Hotfix.ChineseCharacter
             _currentMatIndex++;
             if (_currentMatIndex >= _materialIndexList.Count)
             {
-                var temp = _materialIndexList[_currentMatIndex - 1];
+                var lastMatIndex = _materialIndexList[_currentMatIndex - 1];
                 ChineseCharacterUtility.OutOfOrder(_materialIndexList);
-                if (_materialIndexList[0] == temp)
+                if (_materialIndexList[0] == lastMatIndex)
                 {
                     _materialIndexList[0] = _materialIndexList[_currentMatIndex - 1];
-                    _materialIndexList[_currentMatIndex - 1] = temp;
+                    _materialIndexList[_currentMatIndex - 1] = lastMatIndex;
                 }
                 _currentMatIndex = 0;
             }

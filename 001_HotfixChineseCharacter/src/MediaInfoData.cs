@@ -24,11 +24,11 @@ namespace Hotfix.ChineseCharacter
             }
 
             // The array keeps the server's order of URLs.
-            var temp = dic["urlList"].AsList();
-            urlList = new string[temp.Count];
+            var urls = dic["urlList"].AsList();
+            urlList = new string[urls.Count];
             for (int i = 0; i < urlList.Length; i++)
             {
-                urlList[i] = temp[i].AsString();
+                urlList[i] = urls[i].AsString();
             }
 
             fileMD5 = dic["fileMD5"].AsString();

@@ -89,14 +89,14 @@ namespace Hotfix.ChineseCharacter
                 // Returning here leaves _isGettingPicture set; the widget is disposed anyway.
                 return null;
             }
-            string temp = SaveTexture(_rt);
+            string path = SaveTexture(_rt);
             Camera_Camera.enabled = false;
             Camera_Camera.targetTexture = null;
             _isGettingPicture = false;
             // The widget hides itself after one capture, so a later capture must activate it
             // again.
             gameObject.SetActive(false);
-            return temp;
+            return path;
         }
 
         /// <summary>

@@ -117,23 +117,23 @@ namespace Hotfix.ChineseCharacter
                     break;
                 default:
                     var infoText3 = BaseView.FindObject("ChallengeTowerSettlement/InfoText3", transform);
-                    var num = proxy.GetTowerTranscendenceRate();
-                    if (num < 10)
+                    var transcendenceRate = proxy.GetTowerTranscendenceRate();
+                    if (transcendenceRate < 10)
                     {
                         // A single digit is shown by turning on the child object named after that
                         // digit, and the "%" is moved next to it.
-                        BaseView.FindObject(num.ToString()[0].ToString(),infoText3.transform).SetActive(true);
+                        BaseView.FindObject(transcendenceRate.ToString()[0].ToString(),infoText3.transform).SetActive(true);
                         BaseView.FindObject("%",infoText3.transform).transform.localPosition = new Vector3(0.83f,5.27f,-0.2f);
                     }
                     else
                     {
                         //限制大小，方便取数
-                        if (num>99)
+                        if (transcendenceRate>99)
                         {
-                            num = 99;
+                            transcendenceRate = 99;
                         }
                         
-                        var nums = num.ToString();
+                        var nums = transcendenceRate.ToString();
                         var numStringArray = new string[nums.Length];
                         for (int i = 0; i < nums.Length; i++)
                         {

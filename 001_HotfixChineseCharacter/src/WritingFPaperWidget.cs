@@ -332,8 +332,8 @@ namespace Hotfix.ChineseCharacter
         public List<Vector3> MakeHitPoints(Vector3 startPoint, Vector3 endPoint)
         {
             var dir = (endPoint - startPoint).normalized;
-            var temp = Vector3.Distance(startPoint, endPoint);
-            var max = (int) (temp / _drawPointSpan);
+            var distance = Vector3.Distance(startPoint, endPoint);
+            var max = (int) (distance / _drawPointSpan);
             List<Vector3> dps = new List<Vector3>();
             dps.Add(startPoint);
             for (int i = 1; i < max; i++)
