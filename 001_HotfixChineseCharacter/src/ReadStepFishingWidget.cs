@@ -215,10 +215,10 @@ namespace Hotfix.ChineseCharacter
         private async void ShowCardOut(string path)
         {
             int showId = _cardShowId;
-            var command = await AppCore.Res.LoadAsync<GameObject>(path, Token);
+            var propRes = await AppCore.Res.LoadAsync<GameObject>(path, Token);
             if (IsDisposed || null == gameObject || showId != _cardShowId)
                 return;
-            GameObject prop = UnityEngine.Object.Instantiate(command.Result );
+            GameObject prop = UnityEngine.Object.Instantiate(propRes.Result );
             prop.transform.SetParent(PhotoCard.transform);
             prop.transform.localPosition = Vector3.zero;
             prop.transform.localEulerAngles = Vector3.zero;
@@ -249,7 +249,7 @@ namespace Hotfix.ChineseCharacter
             AppCore.Facade.SendNotification(
                 "writestepcmds_show_cards", worldPointOnCanvasTo2D);
 
-            var command2  = await AppCore.Res.LoadAsync<AudioClip>(
+            var termAudio  = await AppCore.Res.LoadAsync<AudioClip>(
                 _readStepProxy.GetTermAudioName(), Token);
             if (IsDisposed || null == gameObject || showId != _cardShowId)
                 return;
@@ -260,7 +260,7 @@ namespace Hotfix.ChineseCharacter
             
             // The term audio is loaded separately and played from the loaded clip. Its length
             // drives both the card scaling message and the wait before the happy reaction.
-            float talkLength = Audio.Voice.Play(command2.Result.name, command2.Result).Length;
+            float talkLength = Audio.Voice.Play(termAudio.Result.name, termAudio.Result).Length;
             
             AppCore.Facade.SendNotification(
                 "writestepcmds_read_and_scale_cards", talkLength);
@@ -281,11 +281,11 @@ namespace Hotfix.ChineseCharacter
         
         private async UniTaskVoid ShowFeedbackProp(string path)
         {
-            var command = await AppCore.Res.LoadAsync<GameObject>(path, Token);
+            var propRes = await AppCore.Res.LoadAsync<GameObject>(path, Token);
             if (IsDisposed || null == gameObject) 
                 return;
             
-            GameObject prop = UnityEngine.Object.Instantiate(command.Result );
+            GameObject prop = UnityEngine.Object.Instantiate(propRes.Result );
             prop.transform.SetParent(PhotoCard.transform);
             prop.transform.localPosition = Vector3.zero;
             prop.transform.localEulerAngles = Vector3.zero;

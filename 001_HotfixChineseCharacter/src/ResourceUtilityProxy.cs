@@ -102,11 +102,11 @@ namespace Hotfix.ChineseCharacter
             {
                 return sprite;
             }
-            var sprite1 = (AppCore.Res.Load<Sprite>(path, ReleasePolicy.Never).Result);
+            var loadedSprite = (AppCore.Res.Load<Sprite>(path, ReleasePolicy.Never).Result);
             // Add rather than indexer: concurrent first calls for one path would throw on the
             // duplicate key.
-            _headSpriteDic.Add(path, sprite1);
-            return sprite1;
+            _headSpriteDic.Add(path, loadedSprite);
+            return loadedSprite;
         }
 
         public bool IsDefaultAvatar(string avatar)

@@ -288,40 +288,40 @@ namespace Hotfix.ChineseCharacter
             {
                 case ShareType.挑战塔复活:
                 case ShareType.挑战塔结算:
-                    var result4 =
+                    var challengeTowerPrefab =
                         await AppCore.Res.LoadAsync<GameObject>(R.Main.shareinformation_seg.prefab
                             .shareinfopicmakerforchallengetower_prefab, Token);
                     // Each branch instantiates only if sharing is still active after the await.
                     // Otherwise it returns null, and GetReady then hides the share.
-                    return _shareProxy.IsInShare && result4.IsLoaded ? UnityEngine.Object.Instantiate(result4.Result) : null;
+                    return _shareProxy.IsInShare && challengeTowerPrefab.IsLoaded ? UnityEngine.Object.Instantiate(challengeTowerPrefab.Result) : null;
                 case ShareType.学习报告:
-                    var result2 =
+                    var studyReportPrefab =
                         await AppCore.Res.LoadAsync<GameObject>(R.Main.shareinformation_seg.prefab
                             .shareinfopicmakerforstudyreport_prefab, Token);
-                    return _shareProxy.IsInShare && result2.IsLoaded ? UnityEngine.Object.Instantiate(result2.Result) : null;
+                    return _shareProxy.IsInShare && studyReportPrefab.IsLoaded ? UnityEngine.Object.Instantiate(studyReportPrefab.Result) : null;
                 case ShareType.旧字复习:
                 case ShareType.专项练习:
                 case ShareType.AR字卡:
-                    var result1 =
+                    var testPrefab =
                         await AppCore.Res.LoadAsync<GameObject>(R.Main.shareinformation_seg.prefab
                             .shareinfopicmakerfortest_prefab, Token);
-                    return _shareProxy.IsInShare && result1.IsLoaded ? UnityEngine.Object.Instantiate(result1.Result) : null;
+                    return _shareProxy.IsInShare && testPrefab.IsLoaded ? UnityEngine.Object.Instantiate(testPrefab.Result) : null;
                 case ShareType.自选复习:
-                    var result3 =
+                    var bigTestPrefab =
                         await AppCore.Res.LoadAsync<GameObject>(R.Main.shareinformation_seg.prefab
                             .shareinfopicmakerforbigtest_prefab, Token);
-                    return _shareProxy.IsInShare && result3.IsLoaded ? UnityEngine.Object.Instantiate(result3.Result) : null;
+                    return _shareProxy.IsInShare && bigTestPrefab.IsLoaded ? UnityEngine.Object.Instantiate(bigTestPrefab.Result) : null;
                 case ShareType.新字测试:
                 case ShareType.阶段复习:
-                    var result5 =
+                    var middleTestPrefab =
                         await AppCore.Res.LoadAsync<GameObject>(R.Main.shareinformation_seg.prefab
                             .shareinfopicmakerformiddletest_prefab, Token);
-                    return _shareProxy.IsInShare && result5.IsLoaded ? UnityEngine.Object.Instantiate(result5.Result) : null;
+                    return _shareProxy.IsInShare && middleTestPrefab.IsLoaded ? UnityEngine.Object.Instantiate(middleTestPrefab.Result) : null;
                 case ShareType.奖状:
-                    var result6 =
+                    var awardPrefab =
                         await AppCore.Res.LoadAsync<GameObject>(R.Main.shareinformation_seg.prefab
                             .shareinfopicmakerforaward_prefab, Token);
-                    return _shareProxy.IsInShare && result6.IsLoaded ? UnityEngine.Object.Instantiate(result6.Result) : null;
+                    return _shareProxy.IsInShare && awardPrefab.IsLoaded ? UnityEngine.Object.Instantiate(awardPrefab.Result) : null;
                 default:
                     var result = await AppCore.Res.LoadAsync<GameObject>(R.Main.shareinformation_seg.prefab.shareinfopicmaker_prefab, Token);
                     return _shareProxy.IsInShare && result.IsLoaded ? UnityEngine.Object.Instantiate(result.Result) : null;
