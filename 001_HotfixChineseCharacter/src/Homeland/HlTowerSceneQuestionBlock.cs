@@ -341,9 +341,8 @@ namespace Hotfix.ChineseCharacter.Homeland
                 AddWidget<HlTowerPrompterWidget>(
                     Object.Instantiate(resData.Result, UI.GetLayerTransform(ViewLayer.WindowLayer))
                         .transform);
-            HlTowerPrompterWidget widget = _prompterWidget;
-            widget.InitButtonData();
-            widget.SetIsCanClick(false);
+            _prompterWidget.InitButtonData();
+            _prompterWidget.SetIsCanClick(false);
 
             resData = await AppCore.Res.LoadAsync<GameObject>(
                 "homelandchallengetower.seg/prefab/towerquestion/hltowerquestion.prefab", Token);
