@@ -331,25 +331,24 @@ namespace Hotfix.ChineseCharacter.OldWordReview
 
             _selectWords = AppCore.Facade.GetProxy<OldWordReviewCommonProxy>("OldWordReviewCommonProxy").SelectWords;
             //打乱_selectWords;
-            var shuffledWords = _selectWords;
-            shuffledWords.OutOfOrder();
+            _selectWords.OutOfOrder();
             //暂时要求这里必须为6个,，不够的再填充；目前给出一种方案，如果字数不够则直接随便拿字丰富题目数量
             _wordsWithImagesList = new List<string>();
             _xiangxingWordList = new List<string>();
             // Collects, without duplicates and in shuffled order, the selected words that are
             // pictographs and those whose lesson has an image. InitWordData later takes words from
             // these lists.
-            for (var index = 0; index < shuffledWords.Length; index++)
+            for (var index = 0; index < _selectWords.Length; index++)
             {
-                if (_tableDataProxy.GetisXiangXing(shuffledWords[index]) && !_xiangxingWordList.Contains(shuffledWords[index]))
+                if (_tableDataProxy.GetisXiangXing(_selectWords[index]) && !_xiangxingWordList.Contains(_selectWords[index]))
                 {
-                    _xiangxingWordList.Add(shuffledWords[index]);
+                    _xiangxingWordList.Add(_selectWords[index]);
                 }
 
-                int id = _tableDataProxy.GetLessonId(shuffledWords[index]);
-                if (HasImage(id) && !_wordsWithImagesList.Contains(shuffledWords[index]))
+                int id = _tableDataProxy.GetLessonId(_selectWords[index]);
+                if (HasImage(id) && !_wordsWithImagesList.Contains(_selectWords[index]))
                 {
-                    _wordsWithImagesList.Add(shuffledWords[index]);
+                    _wordsWithImagesList.Add(_selectWords[index]);
                 }
             }
         }
