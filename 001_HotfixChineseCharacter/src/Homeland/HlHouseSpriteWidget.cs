@@ -1109,15 +1109,15 @@ namespace Hotfix.ChineseCharacter.Homeland {
                     // hides.
                     _animancer.Playable.States.Current.Speed = 0;
                     {
-                        float time = 0;
+                        float iceTime = 0;
                         _iceEffect.ShowEffect(() => {
-                            time = 3;
+                            iceTime = 3;
                         });
-                        // time is counted up in 0.02 s steps. If the ice effect finishes early,
-                        // its callback sets time to 3 and this loop ends at once. Otherwise the
+                        // iceTime is counted up in 0.02 s steps. If the ice effect finishes early,
+                        // its callback sets iceTime to 3 and this loop ends at once. Otherwise the
                         // wait is capped at about 2 s (roughly 100 steps).
-                        while(time <= 2){
-                            time += 0.02f;
+                        while(iceTime <= 2){
+                            iceTime += 0.02f;
                             yield return Coro.Wait(0.02f);
                         }
                         _iceEffect.HideEffect();
