@@ -181,14 +181,14 @@ namespace Hotfix.ChineseCharacter
         {
             // Find returns the first matching slot, so a repeated rest value always selects its
             // lower-index copy.
-            var item = _durationWidget.listEnhanceItems.Find(x =>
+            var durationItem = _durationWidget.listEnhanceItems.Find(x =>
             {
                 return x.GetValue() == dTime;
             });
             // A stored value not present on the wheel leaves the wheel where it was.
-            if (item != null)
+            if (durationItem != null)
             {
-                _durationWidget.SetHorizontalTargetItemIndex(item);
+                _durationWidget.SetHorizontalTargetItemIndex(durationItem);
             }
 
             var pauseItem = _pauseWidget.listEnhanceItems.Find(x =>
