@@ -666,7 +666,7 @@ namespace Hotfix.ChineseCharacter.UnitExam
                     var cheatTermNumber = AppCore.TempData.GetInt("单元考词组作弊", 0);
                     if (cheatTermNumber != 0)
                     {
-                        var index = AppCore.TempData.GetInt("单元考词组作弊", 1) - 1;
+                        var index = cheatTermNumber - 1;
                         if (index < 0 || index >= terms.Length)
                         {
                             index = 0;
