@@ -314,11 +314,10 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 //Animator组件
                 var animator = _spriteObj.GetComponent<Animator>();
                 if (animator != null)
+                {
                     animator.runtimeAnimatorController = animatorOv;
 
-                //播放精灵沮丧动画库（如果是显示的精灵游戏）
-                if (animator != null)
-                {
+                    //播放精灵沮丧动画库（如果是显示的精灵游戏）
                     // The sad pose only plays for game types whose name contains the
                     // fight-creature keyword, and only in display mode.
                     if (_gameData.GameType.Contains("打精灵") && _isDisplay)
