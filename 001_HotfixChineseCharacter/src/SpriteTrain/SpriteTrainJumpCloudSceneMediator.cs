@@ -547,10 +547,7 @@ namespace Hotfix.ChineseCharacter.SpriteTrain
                 // either way once the mediator is still alive.
                 if (res?.Result != null)
                 {
-                    if (res?.Result != null)
-                    {
-                        _cloudPrefab = res.Result;
-                    }
+                    _cloudPrefab = res.Result;
                 }
                 _isLoadOtherDone = true;
             }
