@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using DG.Tweening;
-using SceneManager = UnityEngine.SceneManagement.SceneManager;
 using Object = UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5c0f

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SceneManager = UnityEngine.SceneManagement.SceneManager;
 using Object = UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5c0f

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using FontWeight = TMPro.FontWeight;
-using SceneManager = UnityEngine.SceneManagement.SceneManager;
 using Object = UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5c0f

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using SceneManager = UnityEngine.SceneManagement.SceneManager;
 using Object = UnityEngine.Object;
 
 namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5c0f

@@ -12,7 +12,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Serialization;
-using Color = UnityEngine.Color;
 using Object = UnityEngine.Object;
 using Babybus.Evo.Gestures;
 using static XPI.Res;
