@@ -506,7 +506,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             prefix.AddRange(list);
             prefix.RemoveAt(prefix.Count - 1);
             Vector2 pos = prefix[prefix.Count - 1];
-            List<Vector2> array = GetIntersect(_pos2ConnecVecDic[pos], prefix);
+            List<Vector2> array = GetExcept(_pos2ConnecVecDic[pos], prefix);
             if (array.Count != 0)
             {
                 //查找包含集合
@@ -547,7 +547,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 }
 
                 //判断哪些是可取的位置
-                List<Vector2> untriedNeighbours = GetIntersect(array, repeatPosList);
+                List<Vector2> untriedNeighbours = GetExcept(array, repeatPosList);
                 if (untriedNeighbours.Count == 0)
                 {
                     Interation3(prefix);
@@ -594,12 +594,13 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         List<Vector2> _sameTypePosVecList = new List<Vector2>();
 
         /// <summary>
-        /// 交种元素返回
+        /// Returns the items of source that are not in excluded, in source order; repeated items
+        /// of source are kept.
         /// </summary>
         /// <param name="source"></param>
         /// <param name="excluded"></param>
         /// <returns></returns>
-        List<Vector2> GetIntersect(List<Vector2> source, List<Vector2> excluded)
+        List<Vector2> GetExcept(List<Vector2> source, List<Vector2> excluded)
         {
             List<Vector2> result = new List<Vector2>();
             for (int i = 0; i < source.Count; i++)
