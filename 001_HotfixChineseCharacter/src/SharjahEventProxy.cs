@@ -354,7 +354,7 @@ namespace Hotfix.ChineseCharacter
                 island = _babyInfoProxy.SpriteIslandState ? "开" : "关",
                 homeland = _babyInfoProxy.HomelandEnterState == 1 ? "先学课" : "无限制",
                 learningtime = learningTimeStr,
-                writer = _babyInfoProxy.WriteStyle == 1 ? "箭头写" : "自己写",
+                writer = _babyInfoProxy.WriteStyle == (int)WritingType.General ? "箭头写" : "自己写",
                 skip = timeStr,
                 read = _babyInfoProxy.LearningHasRead ? "开" : "关",
                 mac = nativeProtocolProxy.HasRecordPermission() ? "开" : "关",

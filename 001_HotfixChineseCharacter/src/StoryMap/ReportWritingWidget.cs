@@ -80,9 +80,9 @@ namespace Hotfix.ChineseCharacter.StoryMap {
         }
 
         public void SetContent() {
-            // Shown only when WriteStyle is 2 and writing has been set up; otherwise the whole
+            // Shown only when WriteStyle is Free and writing has been set up; otherwise the whole
             // panel is hidden.
-            if (_babyInfoProxy.WriteStyle == 2 && _babyInfoProxy.LearningHasWrite) {
+            if (_babyInfoProxy.WriteStyle == (int)WritingType.Free && _babyInfoProxy.LearningHasWrite) {
                 NoOpenPart.SetActive(false);
                 NoneWordPart.SetActive(true);
                 WritingPart.SetActive(_hasWord);

@@ -449,7 +449,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
         /// </summary>
         private void SetContentHeight()
         {
-            bool isWriting = _babyInfoProxy.WriteStyle == 2 && _babyInfoProxy.LearningHasWrite;
+            bool isWriting = _babyInfoProxy.WriteStyle == (int)WritingType.Free && _babyInfoProxy.LearningHasWrite;
             bool hasReported = _babyInfoProxy.LearningHasRead;
             //是否存在学习报告
             _reading.ReportObj.SetActive(hasReported);
