@@ -191,11 +191,14 @@ namespace Hotfix.ChineseCharacter.Homeland
             if (_isPlaying)
             {
                 _isPlaying = false;
-                AppCore.Facade.SendNotification("audioplaymanagercmds_set_bgm_volume", 1f, 0.2f);
                 if (!Scene.IsSwitching)
                 {
                     _currentUrl = 0;
                     CloseTelevision();
+                }
+                else
+                {
+                    AppCore.Facade.SendNotification("audioplaymanagercmds_set_bgm_volume", 1f, 0.2f);
                 }
             }
         }
