@@ -6,7 +6,6 @@ using Cysharp.Threading.Tasks;
 using DG.Tweening;
 using ILRuntime.Redstone;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using XPI;
 using Debug = XPI.Log;
 using Main = App.Main;
@@ -986,13 +985,12 @@ namespace Hotfix.ChineseCharacter.Homeland
             {
                 // On pause, a held drag is released with the ball stopped, so the ball is not
                 // left held when the app resumes.
-                var pedata = new PointerEventData(EventSystem.current);
                 if (_isDowning && !_isCrashBack)
                 {
                     _velocity = Vector3.zero;
                     _isKeepMove = true;
                 }
-                OnUp(pedata.position);
+                OnUp(Vector3.zero);
             }
         }
 
