@@ -191,19 +191,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 if (_hits[i].transform.name.Contains("地形填空区"))
                 {
                     isFoundMapBg = true;
-                    var posInGround = ParkProxy.GetNearestPos(transform.position);
-                    XPI.Log.Info($"地形填空区- 就近放到地板上吧：{_hits[i].transform.name}===={posInGround}", Color.red);
-                    if (posInGround.Equals(Vector3.positiveInfinity))
-                    {
-                        transform.SetParent(_putParent);
-                        AppCore.Facade.SendNotification("hlparkkitemachinecmds_check_kites_in_putKitesPos");
-                        SetNormalShadow(0.1f);
-                        break;
-                    }
-                    // Y is forced to 0 so the snapped point lies on the ground plane before the
-                    // stacking check.
-                    posInGround = new Vector3(posInGround.x, 0, posInGround.z);
-                    CheckPosIsExistOther(posInGround);
+                    PutOnNearestGround("地形填空区- ", _hits[i].transform.name);
                     break;
                 }
                 else if(_hits[i].transform.name.Equals("公园-精灵放置区"))
@@ -217,17 +205,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 else if (_hits[i].transform.name.Equals("整体位置检测区"))
                 {
                     isFoundMapBg = true;
-                    var posInGround = ParkProxy.GetNearestPos(transform.position);
-                    XPI.Log.Info($"整体位置检测区-就近放到地板上吧：{_hits[i].transform.name}===={posInGround}", Color.red);
-                    if (posInGround.Equals(Vector3.positiveInfinity))
-                    {
-                        transform.SetParent(_putParent);
-                        AppCore.Facade.SendNotification("hlparkkitemachinecmds_check_kites_in_putKitesPos");
-                        SetNormalShadow(0.1f);
-                        break;
-                    }
-                    posInGround = new Vector3(posInGround.x, 0, posInGround.z);
-                    CheckPosIsExistOther(posInGround);
+                    PutOnNearestGround("整体位置检测区-", _hits[i].transform.name);
                     break;
                 }
             }
@@ -242,6 +220,23 @@ namespace Hotfix.ChineseCharacter.Homeland
                         .OnComplete(() => { SetNormalShadow(0); });
             }
 
+        }
+
+        private void PutOnNearestGround(string logPrefix, string hitName)
+        {
+            var posInGround = ParkProxy.GetNearestPos(transform.position);
+            XPI.Log.Info($"{logPrefix}就近放到地板上吧：{hitName}===={posInGround}", Color.red);
+            if (posInGround.Equals(Vector3.positiveInfinity))
+            {
+                transform.SetParent(_putParent);
+                AppCore.Facade.SendNotification("hlparkkitemachinecmds_check_kites_in_putKitesPos");
+                SetNormalShadow(0.1f);
+                return;
+            }
+            // Y is forced to 0 so the snapped point lies on the ground plane before the
+            // stacking check.
+            posInGround = new Vector3(posInGround.x, 0, posInGround.z);
+            CheckPosIsExistOther(posInGround);
         }
 
         /// <summary>
