@@ -86,24 +86,22 @@ namespace Hotfix.ChineseCharacter.Homeland
         protected override void EndDrag(PointerEventData data)
         {
             base.EndDrag(data);
-            if (!_isCanDrag)
-            {
-                if (_isDraging)
-                {
-                    AppCore.Facade.SendNotification("homelanddragonboatcmds_click_mask_switch", false);
-                    _isDraging = false;
-                    ExitDragState();
-                }
-
-                transform.localPosition = _oriPos;
-                return;
-            }
-
+            var wasDraging = _isDraging;
             if (_isDraging)
             {
                 AppCore.Facade.SendNotification("homelanddragonboatcmds_click_mask_switch", false);
                 _isDraging = false;
                 ExitDragState();
+            }
+
+            if (!_isCanDrag)
+            {
+                transform.localPosition = _oriPos;
+                return;
+            }
+
+            if (wasDraging)
+            {
                 CheckUpPos(data);
             }
         }

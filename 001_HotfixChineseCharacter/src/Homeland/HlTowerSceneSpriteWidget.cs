@@ -70,24 +70,23 @@ namespace Hotfix.ChineseCharacter.Homeland
         {
             base.EndDrag(data);
 
-            // If dragging was turned off mid-gesture, the card snaps back to where it started.
-            if (!_isCanDrag)
-            {
-                if (_isDraging)
-                {
-                    AppCore.Facade.SendNotification("homelandchallengetowercmds_sprite_clickmask_switch", false);
-                    _isDraging = false;
-                    ExitDragState();
-                }
-                transform.localPosition = _oriPos;
-                return;
-            }
-
+            var wasDraging = _isDraging;
             if (_isDraging)
             {
                 AppCore.Facade.SendNotification("homelandchallengetowercmds_sprite_clickmask_switch", false);
                 _isDraging = false;
                 ExitDragState();
+            }
+
+            // If dragging was turned off mid-gesture, the card snaps back to where it started.
+            if (!_isCanDrag)
+            {
+                transform.localPosition = _oriPos;
+                return;
+            }
+
+            if (wasDraging)
+            {
                 // A drag ending and a click released both go through CheckUpPos, which decides
                 // where the card lands.
                 CheckUpPos(data);
