@@ -245,73 +245,28 @@ namespace Hotfix.ChineseCharacter.Homeland {
             // OnRegistered.
             var trans = _view.NpcPoint.transform;
             _bossWidgets = new HlTowerBossWidget[7];
-            var widgets = _bossWidgets;
-            var go = (await PreLoadPrefab(
-                        "homelandchallengetower.seg/prefab/boss/chef.prefab", trans)
-                    .SuppressCancellationThrow()).Item2;
-            // After each await, loading stops if the block was removed or the prefab did not load,
-            // so StartGame is never sent for a removed block.
-            if (Destroyed || go == null) {
-                return;
+            string[] bossPaths = {
+                "homelandchallengetower.seg/prefab/boss/chef.prefab",
+                "homelandchallengetower.seg/prefab/boss/artist.prefab",
+                "homelandchallengetower.seg/prefab/boss/tailor.prefab",
+                "homelandchallengetower.seg/prefab/boss/cleaner.prefab",
+                "homelandchallengetower.seg/prefab/boss/umbrellaman.prefab",
+                "homelandchallengetower.seg/prefab/boss/magician.prefab",
+                "homelandchallengetower.seg/prefab/boss/joker.prefab",
+            };
+            for (int i = 0; i < bossPaths.Length; i++) {
+                // _bossWidgets is read before each await, so the write goes to the array that was
+                // current when that load started.
+                var widgets = _bossWidgets;
+                var go = (await PreLoadPrefab(bossPaths[i], trans).SuppressCancellationThrow()).Item2;
+                // After each await, loading stops if the block was removed or the prefab did not
+                // load (PreLoadPrefab returns null on failure), so StartGame is never sent for a
+                // removed block.
+                if (Destroyed || go == null) {
+                    return;
+                }
+                widgets[i] = AddWidget<HlTowerBossWidget>(go.transform);
             }
-            widgets[0] = AddWidget<HlTowerBossWidget>(go.transform);
-
-            // Each reload of _bossWidgets keeps the write targeting the current array.
-            widgets = _bossWidgets;
-            go = (await PreLoadPrefab(
-                        "homelandchallengetower.seg/prefab/boss/artist.prefab", trans)
-                    .SuppressCancellationThrow()).Item2;
-            if (Destroyed || go == null) {
-                return;
-            }
-            widgets[1] = AddWidget<HlTowerBossWidget>(go.transform);
-
-            widgets = _bossWidgets;
-            go = (await PreLoadPrefab(
-                        "homelandchallengetower.seg/prefab/boss/tailor.prefab", trans)
-                    .SuppressCancellationThrow()).Item2;
-            if (Destroyed || go == null) {
-                return;
-            }
-            widgets[2] = AddWidget<HlTowerBossWidget>(go.transform);
-
-            widgets = _bossWidgets;
-            go = (await PreLoadPrefab(
-                        "homelandchallengetower.seg/prefab/boss/cleaner.prefab", trans)
-                    .SuppressCancellationThrow()).Item2;
-            if (Destroyed || go == null) {
-                return;
-            }
-            widgets[3] = AddWidget<HlTowerBossWidget>(go.transform);
-
-            widgets = _bossWidgets;
-            // PreLoadPrefab returns null on failure, so loading stops for a prefab that
-            // did not load.
-            go = (await PreLoadPrefab(
-                        "homelandchallengetower.seg/prefab/boss/umbrellaman.prefab", trans)
-                    .SuppressCancellationThrow()).Item2;
-            if (Destroyed || go == null) {
-                return;
-            }
-            widgets[4] = AddWidget<HlTowerBossWidget>(go.transform);
-
-            widgets = _bossWidgets;
-            go = (await PreLoadPrefab(
-                        "homelandchallengetower.seg/prefab/boss/magician.prefab", trans)
-                    .SuppressCancellationThrow()).Item2;
-            if (Destroyed || go == null) {
-                return;
-            }
-            widgets[5] = AddWidget<HlTowerBossWidget>(go.transform);
-
-            widgets = _bossWidgets;
-            go = (await PreLoadPrefab(
-                        "homelandchallengetower.seg/prefab/boss/joker.prefab", trans)
-                    .SuppressCancellationThrow()).Item2;
-            if (Destroyed || go == null) {
-                return;
-            }
-            widgets[6] = AddWidget<HlTowerBossWidget>(go.transform);
 
             // StartGame is sent only after all seven bosses exist, so later index lookups into
             // _bossWidgets are filled.
