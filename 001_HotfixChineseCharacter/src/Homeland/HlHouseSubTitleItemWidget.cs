@@ -57,12 +57,9 @@ namespace Hotfix.ChineseCharacter.Homeland
             }
             else
             {
-                var t3 = _tmpText.transform.localScale;
-                if (t3.y < 0)
-                {
-                    t3.y *= -1;
-                }
-                _tmpText.transform.localScale = t3;
+                var textScale = _tmpText.transform.localScale;
+                textScale.y = Mathf.Abs(textScale.y);
+                _tmpText.transform.localScale = textScale;
             }
             transform.DOScale(t2, 0.125f).SetLink(gameObject);
             if (isAutoHidePop)
