@@ -445,6 +445,15 @@ namespace Hotfix.ChineseCharacter.Homeland
             transform.DOLocalRotate(Vector3.up * 180, time).SetLink(gameObject);
         }
 
+        /// <summary>
+        /// The first index of a random triangle in a NavMesh triangulation's indices: a multiple
+        /// of three, so index + 2 is in range and index / 3 is that triangle's area slot.
+        /// </summary>
+        public static int RandomTriangleStart(int[] indices)
+        {
+            return UnityEngine.Random.Range(0, indices.Length / 3) * 3;
+        }
+
         protected virtual void GetRandomLocation()
         {
             UnityEngine.AI.NavMesh.CalculateTriangulation();
@@ -464,7 +473,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             // The start index is the first corner of a randomly picked triangle. With 12 indices it
             // is 0, 3, 6 or 9, and the next two indices are the other corners, so randVertInt + 2
             // never goes past the end.
-            int randVertInt = UnityEngine.Random.Range(0, triangulation.indices.Length / 3) * 3;
+            int randVertInt = RandomTriangleStart(triangulation.indices);
 
             myTriangle[0] = triangulation.vertices[triangulation.indices[randVertInt]];
             myTriangle[1] = triangulation.vertices[triangulation.indices[randVertInt + 1]];
@@ -479,7 +488,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             // up and leaves _nextPos at Vector3.zero.
             while (!IsWalkableArea(triangulation.areas[randVertInt / 3]) || Vector3.Distance(transform.position, randomPoint) < 1.5f || CheckIsOutLimit(randomPoint.x))
             {
-                randVertInt = UnityEngine.Random.Range(0, triangulation.indices.Length / 3) * 3;
+                randVertInt = RandomTriangleStart(triangulation.indices);
                 myTriangle[0] = triangulation.vertices[triangulation.indices[randVertInt]];
                 myTriangle[1] = triangulation.vertices[triangulation.indices[randVertInt + 1]];
                 myTriangle[2] = triangulation.vertices[triangulation.indices[randVertInt + 2]];

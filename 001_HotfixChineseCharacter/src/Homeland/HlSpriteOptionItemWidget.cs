@@ -859,7 +859,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             NavMeshTriangulation navMeshTriangulation = NavMesh.CalculateTriangulation();
             // The index is the first corner of a randomly picked triangle, so index + 2 stays
             // inside the indices array.
-            int index = UnityEngine.Random.Range(0, navMeshTriangulation.indices.Length / 3) * 3;
+            int index = HlInteractiveSpriteBaseWidget.RandomTriangleStart(navMeshTriangulation.indices);
             pos = Vector3.Lerp(
                 Vector3.Lerp(
                     navMeshTriangulation.vertices[navMeshTriangulation.indices[index]],
@@ -870,7 +870,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             XPI.Log.Info($"随机生成点位：{pos}");
             while (deltaOffset > 2.5f)
             {
-                index = UnityEngine.Random.Range(0, navMeshTriangulation.indices.Length / 3) * 3;
+                index = HlInteractiveSpriteBaseWidget.RandomTriangleStart(navMeshTriangulation.indices);
                 pos = Vector3.Lerp(
                     Vector3.Lerp(
                         navMeshTriangulation.vertices[navMeshTriangulation.indices[index]],
@@ -899,7 +899,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             Vector3 pos = Vector3.zero;
             float cameraPosX = AppCore.Facade.GetProxy<HlParkProxy>().mainCamera.transform.position.x;
             NavMeshTriangulation navMeshTriangulation = NavMesh.CalculateTriangulation();
-            int index = UnityEngine.Random.Range(0, navMeshTriangulation.indices.Length / 3) * 3;
+            int index = HlInteractiveSpriteBaseWidget.RandomTriangleStart(navMeshTriangulation.indices);
             pos = Vector3.Lerp(
                 Vector3.Lerp(
                     navMeshTriangulation.vertices[navMeshTriangulation.indices[index]],
@@ -910,7 +910,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             XPI.Log.Info($"随机生成点位：{pos}");
             while (deltaOffset > 2.5f)
             {
-                index = UnityEngine.Random.Range(0, navMeshTriangulation.indices.Length / 3) * 3;
+                index = HlInteractiveSpriteBaseWidget.RandomTriangleStart(navMeshTriangulation.indices);
                 pos = Vector3.Lerp(
                     Vector3.Lerp(
                         navMeshTriangulation.vertices[navMeshTriangulation.indices[index]],
@@ -937,7 +937,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             Vector3 pos = Vector3.zero;
             float cameraPosX = AppCore.Facade.GetProxy<HlSuperMarketProxy>().mainCamera.transform.position.x;
             NavMeshTriangulation navMeshTriangulation = NavMesh.CalculateTriangulation();
-            int index = UnityEngine.Random.Range(0, navMeshTriangulation.indices.Length / 3) * 3;
+            int index = HlInteractiveSpriteBaseWidget.RandomTriangleStart(navMeshTriangulation.indices);
             pos = Vector3.Lerp(
                 Vector3.Lerp(
                     navMeshTriangulation.vertices[navMeshTriangulation.indices[index]],
@@ -948,7 +948,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             XPI.Log.Info($"随机生成点位：{pos}");
             while (deltaOffset > 2.5f)
             {
-                index = UnityEngine.Random.Range(0, navMeshTriangulation.indices.Length / 3) * 3;
+                index = HlInteractiveSpriteBaseWidget.RandomTriangleStart(navMeshTriangulation.indices);
                 pos = Vector3.Lerp(
                     Vector3.Lerp(
                         navMeshTriangulation.vertices[navMeshTriangulation.indices[index]],

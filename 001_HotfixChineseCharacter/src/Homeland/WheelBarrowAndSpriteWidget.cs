@@ -1603,7 +1603,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             }
             // The start index is the first corner of a randomly picked triangle, so index + 2 stays
             // in bounds and the area lookup index / 3 is that triangle.
-            int randomStartTriangulationIndex = UnityEngine.Random.Range(0, triangulation.indices.Length / 3) * 3;
+            int randomStartTriangulationIndex = HlInteractiveSpriteBaseWidget.RandomTriangleStart(triangulation.indices);
             verticles[0] = triangulation.vertices[triangulation.indices[randomStartTriangulationIndex]];
             verticles[1] = triangulation.vertices[triangulation.indices[randomStartTriangulationIndex + 1]];
             verticles[2] = triangulation.vertices[triangulation.indices[randomStartTriangulationIndex + 2]];
@@ -1614,7 +1614,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             // never hangs.
             while (!IsWalkableArea(triangulation.areas[randomStartTriangulationIndex / 3]) || Vector3.Distance(transform.position, randomPoint) < 1.5F)
             {
-                randomStartTriangulationIndex = UnityEngine.Random.Range(0, triangulation.indices.Length / 3) * 3;
+                randomStartTriangulationIndex = HlInteractiveSpriteBaseWidget.RandomTriangleStart(triangulation.indices);
                 verticles[0] = triangulation.vertices[triangulation.indices[randomStartTriangulationIndex]];
                 verticles[1] = triangulation.vertices[triangulation.indices[randomStartTriangulationIndex + 1]];
                 verticles[2] = triangulation.vertices[triangulation.indices[randomStartTriangulationIndex + 2]];
