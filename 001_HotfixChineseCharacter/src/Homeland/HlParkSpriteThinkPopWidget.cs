@@ -126,7 +126,7 @@ namespace Hotfix.ChineseCharacter.Homeland
             base.ClickDown(data);
 
             //不满足点击条件
-            if (!_isCanClick || _parkProxy == null || _inputControl == null || !CheckIsInputCanInteractive())
+            if (!_isCanClick || !CheckIsInputCanInteractive())
             {
                 return;
             }
@@ -142,6 +142,10 @@ namespace Hotfix.ChineseCharacter.Homeland
 
         private bool CheckIsInputCanInteractive()
         {
+            if (_parkProxy == null || _inputControl == null)
+            {
+                return false;
+            }
             if (_parkProxy.CheckIsMaxInput())
             {
                 if (_parkProxy.CheckIsContainTargetInput(_inputControl.InputName))
