@@ -289,7 +289,7 @@ namespace Hotfix.ChineseCharacter
             // SuppressCancellationThrow turns a cancelled delay into a plain return, so the
             // disposal check below handles it and no exception is raised.
             await UniTask.Delay(System.TimeSpan.FromSeconds(0.5f), cancellationToken: Token).SuppressCancellationThrow();
-            if (IsDisposed || null == gameObject || showId != _cardShowId) return;
+            if (IsCardShowOver(showId)) return;
             AppCore.Facade.SendNotification("writestepcmds_reinit_cards", _readStepProxy.Character, LearningState.读);
             // The card position is found from the model's world point 0.5 above it, through the
             // scene camera to the screen and then through the UI camera into UI world space.
@@ -297,15 +297,15 @@ namespace Hotfix.ChineseCharacter
             Vector3 worldPosition = AppCore.UI.UICamera.ScreenToWorldPoint(position);
             AppCore.Facade.SendNotification("writestepcmds_show_cards", worldPosition);
             IRes<AudioClip> characterEffectSound = await AppCore.Res.LoadAsync<AudioClip>(_readStepProxy.GetTermAudioName(), Token);
-            if (IsDisposed || null == gameObject || showId != _cardShowId) return;
+            if (IsCardShowOver(showId)) return;
             await UniTask.Delay(System.TimeSpan.FromSeconds(0.2f), cancellationToken: Token).SuppressCancellationThrow();
-            if (IsDisposed || null == gameObject || showId != _cardShowId) return;
+            if (IsCardShowOver(showId)) return;
             float voiceLength = Audio.Voice.Play(characterEffectSound.Result.name, characterEffectSound.Result).Length;
             // The cards get the voice length so their read-and-scale animation lasts as long as
             // the spoken word.
             AppCore.Facade.SendNotification("writestepcmds_read_and_scale_cards", voiceLength);
             await UniTask.Delay(System.TimeSpan.FromSeconds(voiceLength), cancellationToken: Token).SuppressCancellationThrow();
-            if (IsDisposed || null == gameObject || showId != _cardShowId) return;
+            if (IsCardShowOver(showId)) return;
             _spriteAnimator.SetTrigger("happy");
             _soundList.Add(Audio.Sound.Play("readstepballoon.seg/audio/sound/sfxcgdu035.ogg"));
             _happySound = Audio.Sound.Play("readstep.seg/audio/sound/sfxcgdu012.ogg");

@@ -261,7 +261,7 @@ namespace Hotfix.ChineseCharacter
 			var res = await AppCore.Res.LoadAsync<GameObject>(path, Token);
 			// The widget may be disposed while the load is pending, so nothing is instantiated
 			// after that.
-			if (IsDisposed || null == gameObject || showId != _cardShowId)
+			if (IsCardShowOver(showId))
 				return;
 
 			var go = GameObject.Instantiate(res.Result);
@@ -275,11 +275,11 @@ namespace Hotfix.ChineseCharacter
 			Audio.Voice.Play("readstepcamera.seg/audio/sound/sfxcgdu026.ogg");
 
 			await AppCore.UI.ShowAsync(CharacterLearning.UIs.WndCharacterCards);
-			if (IsDisposed || null == gameObject || showId != _cardShowId)
+			if (IsCardShowOver(showId))
 				return;
 
 			await UniTask.Delay(TimeSpan.FromSeconds(0.5f), cancellationToken: Token).SuppressCancellationThrow();
-			if (IsDisposed || null == gameObject || showId != _cardShowId)
+			if (IsCardShowOver(showId))
 				return;
 
 			AppCore.Facade.SendNotification("writestepcmds_reinit_cards", _readStepProxy.Character, CharacterLearning.LearningState.读);
@@ -290,11 +290,11 @@ namespace Hotfix.ChineseCharacter
 			AppCore.Facade.SendNotification("writestepcmds_show_cards", worldPos);
 
 			var audio = await AppCore.Res.LoadAsync<AudioClip>(_readStepProxy.GetTermAudioName(), Token);
-			if (IsDisposed || null == gameObject || showId != _cardShowId)
+			if (IsCardShowOver(showId))
 				return;
 
 			await UniTask.Delay(TimeSpan.FromSeconds(0.2f), cancellationToken: Token).SuppressCancellationThrow();
-			if (IsDisposed || null == gameObject || showId != _cardShowId)
+			if (IsCardShowOver(showId))
 				return;
 			// The term voice length is passed so the cards read and scale for exactly that clip's
 			// duration.

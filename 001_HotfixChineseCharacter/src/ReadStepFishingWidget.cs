@@ -216,7 +216,7 @@ namespace Hotfix.ChineseCharacter
         {
             int showId = _cardShowId;
             var propRes = await AppCore.Res.LoadAsync<GameObject>(path, Token);
-            if (IsDisposed || null == gameObject || showId != _cardShowId)
+            if (IsCardShowOver(showId))
                 return;
             GameObject prop = UnityEngine.Object.Instantiate(propRes.Result );
             prop.transform.SetParent(PhotoCard.transform);
@@ -226,12 +226,12 @@ namespace Hotfix.ChineseCharacter
             prop.transform.localScale = Vector3.zero;
             prop.transform.DOScale(1.2f, 0.3f).SetEase(Ease.OutSine).SetLink(prop);
             await AppCore.UI.ShowAsync(UIs.WndCharacterCards);
-            if (IsDisposed || null == gameObject || showId != _cardShowId)
+            if (IsCardShowOver(showId))
                 return;
             // Cancelling Token ends the delay quietly instead of throwing. The check after it then
             // returns once the widget is disposed.
             await UniTask.Delay(TimeSpan.FromSeconds(0.5f), ignoreTimeScale:false, PlayerLoopTiming.Update, Token).SuppressCancellationThrow();
-            if (IsDisposed || null == gameObject || showId != _cardShowId)
+            if (IsCardShowOver(showId))
                 return;
 
             // The cards are reinitialised for this character in the read state before they are
@@ -251,11 +251,11 @@ namespace Hotfix.ChineseCharacter
 
             var termAudio  = await AppCore.Res.LoadAsync<AudioClip>(
                 _readStepProxy.GetTermAudioName(), Token);
-            if (IsDisposed || null == gameObject || showId != _cardShowId)
+            if (IsCardShowOver(showId))
                 return;
 
             await UniTask.Delay(TimeSpan.FromSeconds(0.2f), ignoreTimeScale:false, PlayerLoopTiming.Update, Token).SuppressCancellationThrow();
-            if (IsDisposed || null == gameObject || showId != _cardShowId)
+            if (IsCardShowOver(showId))
                 return;
             
             // The term audio is loaded separately and played from the loaded clip. Its length
@@ -266,7 +266,7 @@ namespace Hotfix.ChineseCharacter
                 "writestepcmds_read_and_scale_cards", talkLength);
             
             await UniTask.Delay(TimeSpan.FromSeconds(talkLength), ignoreTimeScale:false, PlayerLoopTiming.Update, Token).SuppressCancellationThrow();
-            if (IsDisposed || null == gameObject || showId != _cardShowId)
+            if (IsCardShowOver(showId))
                 return;
 
             _spriteAnimator.SetTrigger("happy");

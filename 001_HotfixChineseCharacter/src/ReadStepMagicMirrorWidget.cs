@@ -172,7 +172,7 @@ namespace Hotfix.ChineseCharacter
 			var res = await AppCore.Res.LoadAsync<GameObject>(path, Token);
 			// After each await the widget may have been disposed or its object destroyed while
 			// loading, so every resume point checks before touching scene objects.
-			if (IsDisposed || null == gameObject || showId != _cardShowId) return;
+			if (IsCardShowOver(showId)) return;
 			var item = UnityEngine.Object.Instantiate(res.Result);
 			item.SetActive(false);
 			item.transform.SetParent(Machine.transform.GetChild(0).Find("pelvis/Spine1/ShowCard"));
@@ -199,7 +199,7 @@ namespace Hotfix.ChineseCharacter
 			// Cancellation is suppressed rather than thrown, so a stop or skip falls through to
 			// the disposed check instead of raising an exception.
 			await UniTask.DelaySeconds(_startTime, cancellationToken: Token).SuppressCancellationThrow();
-			if (IsDisposed || null == gameObject || showId != _cardShowId) return; 
+			if (IsCardShowOver(showId)) return;
 			//魔镜模型透明度设置为0
 			var mirrorRender = Machine.transform.GetChild(0).Find("pelvis/Spine1/汉字主版本_读_魔镜_神奇魔镜02").GetComponent<MeshRenderer>();
 			// A property block changes the colour on this renderer alone, leaving the shared
@@ -218,27 +218,27 @@ namespace Hotfix.ChineseCharacter
 			// wipe the clip length comes from the animator, so a clip of 3 seconds and a start
 			// time of 1.6 leaves 1.4 seconds here.
 			await UniTask.DelaySeconds(animLength - _startTime, cancellationToken: Token).SuppressCancellationThrow();
-			if (IsDisposed || null == gameObject || showId != _cardShowId) return;
+			if (IsCardShowOver(showId)) return;
 			if (isFillFeedbackProp)
 			{
 				await AppCore.UI.ShowAsync(UIs.WndCharacterCards);
-				if (IsDisposed || null == gameObject || showId != _cardShowId) return;
+				if (IsCardShowOver(showId)) return;
 				AppCore.Facade.SendNotification("writestepcmds_reinit_cards", _readStepProxy.Character,LearningState.读);
 				
 				await UniTask.DelaySeconds(0.5f, cancellationToken: Token).SuppressCancellationThrow();
-				if (IsDisposed || null == gameObject || showId != _cardShowId) return;
+				if (IsCardShowOver(showId)) return;
 			    //动画
 			    var worldPosition = AppCore.Facade.GetProxy<SceneCameraProxy>("SceneCameraProxy").SceneCamera.WorldToScreenPoint(item.transform.Find("CardPos").position);
 			    var pos = AppCore.UI.UICamera.ScreenToWorldPoint(worldPosition);
                 AppCore.Facade.SendNotification("writestepcmds_show_cards",pos);
 				var audioClip = await AppCore.Res.LoadAsync<AudioClip>(_readStepProxy.GetTermAudioName(), Token);
-				if ( IsDisposed || null == gameObject || showId != _cardShowId) return;
+				if (IsCardShowOver(showId)) return;
 			    // The term voice length is passed on so the card scaling lasts as long as the
 			    // reading.
 			    AppCore.Facade.SendNotification("writestepcmds_read_and_scale_cards",Audio.Voice.Play(audioClip.Result.name, audioClip.Result).Length);
 
 				await UniTask.DelaySeconds(1.0f, cancellationToken: Token).SuppressCancellationThrow();
-				if (IsDisposed || null == gameObject || showId != _cardShowId) return;
+				if (IsCardShowOver(showId)) return;
 			}
 			else
 			{
@@ -260,7 +260,7 @@ namespace Hotfix.ChineseCharacter
 				{
 					anim.speed = 1;
 					await UniTask.DelaySeconds(1.0f, cancellationToken: Token).SuppressCancellationThrow();
-					if (IsDisposed || null == gameObject || showId != _cardShowId) return;
+					if (IsCardShowOver(showId)) return;
 					Audio.Voice.Play("readstep.seg/audio/voice/vxzty1304.ogg");
 				}
 				else

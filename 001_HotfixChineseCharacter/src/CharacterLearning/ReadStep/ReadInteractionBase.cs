@@ -327,6 +327,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.ReadStep
             return 0;
         }
 
+        /// <summary>
+        /// True once the widget is disposed or its object is gone, or a Stop or Skip since showId
+        /// was taken has ended that card show.
+        /// </summary>
+        protected bool IsCardShowOver(int showId) => IsDisposed || null == gameObject || showId != _cardShowId;
+
         public virtual void Stop()
         {
             _cardShowId++;
