@@ -122,13 +122,9 @@ namespace Hotfix.ChineseCharacter
         /// </summary>
         private async void InitWord(string word, Transform parent)
         {
-            if (null != _currentWord)
-            {
-                // The old word is destroyed before the awaits, so the grid is empty while the new
-                // character loads.
-                Object.Destroy(_currentWord.gameObject);
-                RemoveWidget(_currentWord);
-            }
+            // The old word is destroyed before the awaits, so the grid is empty while the new
+            // character loads. RemoveWidget ignores a null word.
+            RemoveWidget(_currentWord, true);
             var (suc, prefab) = await _resourceUtility.LoadWritingWordPrefab(word).SuppressCancellationThrow();
             // The mediator may be removed while awaiting; stop here so nothing is created on a
             // removed block.
