@@ -157,11 +157,11 @@ namespace ILRuntime.Redstone
                 var current = dwList[i];
                 // Action<T> is tested first; a parameterless Action is invoked without the
                 // payload.
-                if (dwList[i].action is Action<T> actionT)
+                if (current.action is Action<T> actionT)
                 {
                     actionT(info);
                 }
-                else if (dwList[i].action is Action action)
+                else if (current.action is Action action)
                 {
                     action();
                 }
