@@ -37,6 +37,8 @@ namespace Hotfix.ChineseCharacter.History
             // The block may be destroyed during the await; base loading is then skipped too.
             if (!Destroyed)
             {
+                // If the prefab fails to load, _combat stays null; InitGameData then places
+                // nothing, but the answer handlers use _combat without a null check.
                 if (res != null && res.Result)
                 {
                     var go = Object.Instantiate(res.Result, _view.GamePrefab.transform);
@@ -45,8 +47,6 @@ namespace Hotfix.ChineseCharacter.History
                     _combat.transform.localPosition = new Vector3(1.08f, -0.41f, 2.26f);
                     _combat.transform.localEulerAngles = new Vector3(0, 180, 0);
                     _combat.transform.localScale = Vector3.one * 1.5f;
-                    // If the prefab fails to load, _combat stays null; InitGameData then places
-                    // nothing, but the answer handlers use _combat without a null check.
                     _combat.SetAttackEffects(null);
                 }
 
