@@ -269,15 +269,15 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
         void HideBookPage(bool isForceHide = false)
         {
             List<PageItemWidget> hideItems = _hidePageItems;
-            int count = _hidePageItems.Count;
+            int count = hideItems.Count;
             if (count > 0)
             {
                 // The hide keeps its own counter, apart from a show that may start meanwhile, and
                 // destroys its own items even if that show has replaced _hidePageItems.
                 int hideFinishCount = 0;
-                for (int i = 0; i < _hidePageItems.Count; i++)
+                for (int i = 0; i < hideItems.Count; i++)
                 {
-                    _hidePageItems[i].Hide(() => { if (++hideFinishCount == count) AfterPageHide(hideItems); }, isForceHide);
+                    hideItems[i].Hide(() => { if (++hideFinishCount == count) AfterPageHide(hideItems); }, isForceHide);
                 }
             }
             else
@@ -288,19 +288,16 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
 
         void AfterPageHide(List<PageItemWidget> hideItems)
         {
-            if (hideItems != null)
+            // The gameObject check uses Unity's null test, which also treats already destroyed
+            // objects as null, so those are skipped. The list is cleared once the loop ends.
+            for (int i = hideItems.Count - 1; i >= 0; i--)
             {
-                // The gameObject check uses Unity's null test, which also treats already destroyed
-                // objects as null, so those are skipped. The list is cleared once the loop ends.
-                for (int i = hideItems.Count - 1; i >= 0; i--)
+                if (null != hideItems[i].gameObject)
                 {
-                    if (null != hideItems[i].gameObject)
-                    {
-                        UnityEngine.Object.Destroy(hideItems[i].gameObject);
-                    }
+                    UnityEngine.Object.Destroy(hideItems[i].gameObject);
                 }
-                hideItems.Clear();
             }
+            hideItems.Clear();
         }
         
         void InitPageItems(Dictionary<int, PageItemInfo> infoDic, GameObject rootObj)
