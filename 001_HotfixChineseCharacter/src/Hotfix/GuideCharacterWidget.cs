@@ -310,16 +310,13 @@ namespace Hotfix {
 
         public void SetPointAndShow(Vector3 pos) {
             isChangingPosition = true;
-            Vector3[] _path = new Vector3[3];
-            _path[0] = transform.position;
-            _path[2] = pos;
-            _path[1] = _path[0] + (_path[2] - _path[0]) * 0.5f + Vector3.up * 2.0f;
+            Vector3 fromPos = transform.position;
 
-            Vector3 _dirPos = pos + (pos - _path[0]);
+            Vector3 _dirPos = pos + (pos - fromPos);
             _dirPos.y = pos.y;
 
-            // The character appears at the target scaled from zero to its original size; the path
-            // built above is not used.
+            // The character appears at the target scaled from zero to its original size, with no
+            // path move, and turns to look on along the line from where it stood through the target.
             transform.localScale = Vector3.zero;
             transform.position = pos;
 
