@@ -109,9 +109,9 @@ namespace Hotfix.VehicleWorld
             base.PlayAnim(triggerName, callBack, dis);
             // The callback fires right away, before the effect finishes.
             callBack?.Invoke();
+            _animTween?.Kill();
             if (_isInterval)
             {
-                _animTween?.Kill();
                 _anim.enabled = true;
                 _windEffect.SetActive(false);
                 _windEffect.SetActive(true);
@@ -120,7 +120,6 @@ namespace Hotfix.VehicleWorld
             }
             else
             {
-                _animTween?.Kill();
                 // Disabling and then enabling the animator restarts it from the beginning.
                 _anim.enabled = false;
                 _anim.enabled = true;
