@@ -185,29 +185,25 @@ namespace Hotfix.VehicleWorld
                 return;
             }
 
-            //生成金币 和 障碍物+金币
+            //生成金币
             // Only the gold is made here; an obstacle with gold is spawned by the obstacle notice
             // below.
-            if (posData.posName.Contains("Q"))
+            if (posData.posName.Contains("Q") && string.IsNullOrEmpty(posData.obstacleName))
             {
-                //只有金币
-                if (string.IsNullOrEmpty(posData.obstacleName))
+                //吃完才出现换一个金币的块
+                if (posData.goldShowType == MapItemProxy.GoldShowType.一堆)
                 {
-                    //吃完才出现换一个金币的块
-                    if (posData.goldShowType == MapItemProxy.GoldShowType.一堆)
-                    {
-                        AppCore.Facade.SendNotification("goldsmountaincmds_instance_gold_mountain",
-                            gameObject.name,
-                            goldPointTrans);
-                    }
-                    else
-                    {
-                        AppCore.Facade.SendNotification("mapgoldinstancecmds_instance", gameObject.name,
-                            goldPointTrans,
-                            posData.goldDisType);
-                        AppCore.Facade.SendNotification("mapgoldinstancecmds_show", gameObject.name,
-                            posData.goldShowType);
-                    }
+                    AppCore.Facade.SendNotification("goldsmountaincmds_instance_gold_mountain",
+                        gameObject.name,
+                        goldPointTrans);
+                }
+                else
+                {
+                    AppCore.Facade.SendNotification("mapgoldinstancecmds_instance", gameObject.name,
+                        goldPointTrans,
+                        posData.goldDisType);
+                    AppCore.Facade.SendNotification("mapgoldinstancecmds_show", gameObject.name,
+                        posData.goldShowType);
                 }
             }
 
