@@ -70,11 +70,15 @@ namespace Hotfix.VehicleWorld
                     // A key seen before rewinds its existing coins instead of creating new ones.
                     if (_goldDic.ContainsKey(instanceKey))
                     {
-                        for (int i = 0; _goldDic[instanceKey]._widgets != null && i < _goldDic[instanceKey]._widgets.Count; i++)
+                        var widgets = _goldDic[instanceKey]._widgets;
+                        // If the prefab has not loaded yet, _widgets is still null here and there is
+                        // nothing to rewind.
+                        if (widgets != null)
                         {
-                            // If the prefab has not loaded yet, _widgets is still null here and
-                            // there is nothing to rewind.
-                            _goldDic[instanceKey]._widgets[i].Rewind();
+                            for (int i = 0; i < widgets.Count; i++)
+                            {
+                                widgets[i].Rewind();
+                            }
                         }
                     }
                     else
