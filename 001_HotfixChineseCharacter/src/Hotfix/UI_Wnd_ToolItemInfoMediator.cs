@@ -294,37 +294,24 @@ namespace Hotfix.VehicleWorld
                     continue;
                 }
 
-                ItemInfo info;
-                if(_infoProxy.itemInfoList[i].lockInfo == 0)
+                GameObject badge = _infoProxy.itemInfoList[i].lockInfo == 0 ? GetLock() : GetPrice();
+                if (null == badge)
                 {
-                    info = new ItemInfo();
-                    info.type = 0;
-                    info.gameObject = GetLock();
-                    if (null == info.gameObject)
-                    {
-                        _itemInfoList.Add(null);
-                        continue;
-                    }
-                    info.transform = info.gameObject.transform;
-                    _itemInfoList.Add(info);
-                    info.gameObject.SetActive(false);
+                    _itemInfoList.Add(null);
+                    continue;
                 }
-                else
+
+                ItemInfo info = new ItemInfo();
+                info.type = _infoProxy.itemInfoList[i].lockInfo;
+                info.gameObject = badge;
+                info.transform = badge.transform;
+                if (info.type != 0)
                 {
-                    info = new ItemInfo();
-                    info.type = _infoProxy.itemInfoList[i].lockInfo;
-                    info.gameObject = GetPrice();
-                    if (null == info.gameObject)
-                    {
-                        _itemInfoList.Add(null);
-                        continue;
-                    }
-                    info.transform = info.gameObject.transform;
                     // The price badge prefab must have its text on child 1.
                     info.transform.GetChild(1).GetComponent<TextMeshProUGUI>().text = info.type.ToString();
-                    _itemInfoList.Add(info);
-                    info.gameObject.SetActive(false);
                 }
+                _itemInfoList.Add(info);
+                info.gameObject.SetActive(false);
             }
         }
 
