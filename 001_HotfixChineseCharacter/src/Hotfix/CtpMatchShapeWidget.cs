@@ -34,7 +34,6 @@ namespace Hotfix.VehicleWorld
 		private AnimationCurve _curve;
 		private Animator _pressEffectAnim;
 		private bool _isFinishMatch;
-		private bool _isDropFromPick;
 
 		private StepButtonWidget _stepButton;
 		private bool _isPressedButton;
@@ -482,7 +481,7 @@ namespace Hotfix.VehicleWorld
         private void PlatformDown()
         {
             _isDowning = true;
-            _isDropFromPick = !_isFinishMatch;
+            bool isDropFromPick = !_isFinishMatch;
             innerWalkableArea.SetActive(true);
             AppCore.Facade.SendNotification("vehicleworldcmds_car_set_parent", _liftPlatform);
             AppCore.Facade.SendNotification("vehicleworldcmds_car_move_limit", false);
@@ -496,7 +495,7 @@ namespace Hotfix.VehicleWorld
             {
                 if (this != null)
                 {
-                    AfterPlatformDown();
+                    AfterPlatformDown(isDropFromPick);
                 }
             }).SetTarget(_liftPlatform);
             if (null == _pressEffectAnim)
@@ -548,7 +547,7 @@ namespace Hotfix.VehicleWorld
             }
         }
 
-        private void AfterPlatformDown()
+        private void AfterPlatformDown(bool isDropFromPick)
         {
 			SArea area = SGlobal.CurrentScene.GetArea("MapArea");
             // The car stays parented to the platform and locked for 0.5 s after landing. Then it
@@ -562,7 +561,7 @@ namespace Hotfix.VehicleWorld
 
 			// Coins are shown only when the platform drops from a right pick, not on a re-entry
 			// drop after the match is done.
-			if (_isDropFromPick)
+			if (isDropFromPick)
 			{
                 ShowGolds();
             }
