@@ -913,13 +913,13 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
 		private void HideBookPage(bool isFroseHide = false)
 		{
 			List<PageItemWidget> t_hideItems = _hidePageItems;
-			int count = _hidePageItems.Count;
+			int count = t_hideItems.Count;
 			if (count > 0)
 			{
 				int t_hideFinishCount = 0;
-				for (int i = 0; i < _hidePageItems.Count; i++)
+				for (int i = 0; i < t_hideItems.Count; i++)
 				{
-					_hidePageItems[i].Hide(delegate
+					t_hideItems[i].Hide(delegate
 					{
 						// Hide callbacks keep their own count, separate from show callbacks, and
 						// destroy the items of this hide even if a show has since replaced
@@ -946,20 +946,17 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
 
 		private void AfterPageHide(List<PageItemWidget> hideItems)
 		{
-			if (hideItems != null)
+			for (int i = hideItems.Count - 1; i >= 0; i--)
 			{
-				for (int i = hideItems.Count - 1; i >= 0; i--)
+				// Unity's overloaded == makes this check also skip objects that are already
+				// destroyed. The loop runs backward over the list, and the list is cleared
+				// after the destroys finish.
+				if (null != hideItems[i].gameObject)
 				{
-					// Unity's overloaded == makes this check also skip objects that are already
-					// destroyed. The loop runs backward over the list, and the list is cleared
-					// after the destroys finish.
-					if (null != hideItems[i].gameObject)
-					{
-						UnityEngine.Object.Destroy(hideItems[i].gameObject);
-					}
+					UnityEngine.Object.Destroy(hideItems[i].gameObject);
 				}
-				hideItems.Clear();
 			}
+			hideItems.Clear();
 		}
 
 		private void SetLeftItemPagePoint(PageItemWidget item)
