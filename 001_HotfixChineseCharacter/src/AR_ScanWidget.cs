@@ -115,8 +115,8 @@ namespace Hotfix.ChineseCharacter
         /// <summary>
         /// Runs one classification pass on the current camera frame. _isDetect blocks RunScanWord
         /// from starting another pass until this one finishes and the rest delay has passed, so at
-        /// most one detection is in flight. It is cleared only when scanning is still wanted after
-        /// the await.
+        /// most one detection is in flight. When scanning was switched off during the await it is
+        /// cleared at once, so switching scanning on again starts new passes.
         /// </summary>
         private async void DetectWord()
         {
@@ -149,9 +149,9 @@ namespace Hotfix.ChineseCharacter
                 {
                     return;
                 }
-
-                _isDetect = false;
             }
+
+            _isDetect = false;
         }
 
         /// <summary>
