@@ -1105,4 +1105,37 @@ namespace Tests
             }
         }
     }
+
+    public class ArReadingPanelTests
+    {
+        /// <summary>A book with two keywords, then one with one, then one with none: each box
+        /// without a keyword of the book shown is hidden.</summary>
+        [Fact]
+        public void KeywordBoxesOfAnEarlierBookAreHidden()
+        {
+            Domain.Start();
+            var owner = new BaseWidget(new GameObject("BookFirstPanel").transform);
+            var panel = owner.AddWidget<Hotfix.ChineseCharacter.AgeReading.ArBookLeftPanelWidget>(
+                Object.Instantiate(GameObject.CreatePlaceholderAsset("LeftPanel")).transform);
+            var audio = new Hotfix.ChineseCharacter.AlbumAudioData(null) { audioName = "小云", coverUrl = "" };
+            var first = panel.transform.Find("介绍/关键字区块/田字格1").gameObject;
+            var second = panel.transform.Find("介绍/关键字区块/田字格2").gameObject;
+            try
+            {
+                panel.UpdatePanel("album", "1", "", audio, "云、小云、小朋友");
+                Assert.True(first.activeSelf && second.activeSelf);
+
+                panel.UpdatePanel("album", "2", "", audio, "云、白云");
+                Assert.True(first.activeSelf);
+                Assert.False(second.activeSelf);
+
+                panel.UpdatePanel("album", "3", "", audio, "云");
+                Assert.False(first.activeSelf);
+            }
+            finally
+            {
+                Object.Destroy(owner.gameObject);
+            }
+        }
+    }
 }

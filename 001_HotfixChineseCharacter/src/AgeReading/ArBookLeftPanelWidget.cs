@@ -123,11 +123,10 @@ namespace Hotfix.ChineseCharacter.AgeReading
                 }
             }
 
-            // With no keyword only the second box is hidden; the first keeps whatever it showed
-            // before.
-            if (keys.Length == 1)
+            // Boxes with no keyword of this book are hidden, so none keeps what it showed before.
+            for (int i = keys.Length; i <= _keyWordText.Length; i++)
             {
-                _keyWordText[1].transform.parent.gameObject.SetActive(false);
+                _keyWordText[i - 1].transform.parent.gameObject.SetActive(false);
             }
             _describeText.text = describe;
 
