@@ -570,8 +570,8 @@ namespace Hotfix.ChineseCharacter.AgeReading
         }
         
         /// <summary>
-        /// Single-album path. A cache hit only fills the list and does not go on to LoadSingleData,
-        /// so the panel is not built on that branch.
+        /// Single-album path. A cache hit fills the list and goes on to LoadSingleData at once, as
+        /// a request's success does.
         /// </summary>
         private void LoadAlbumData()
         {
@@ -597,6 +597,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
                             detailPanelData.moduleType = this._moduleType;
                             detailPanelData.albumMediaData = this._ageReadingCommonProxy.GetAlbumMediaInfo(this._albumId).albumMediaData;
                             this._detailPanelDataLists.Add(detailPanelData);
+                            this.LoadSingleData();
                         }
                         break;
                     case AgeReadingProxy.PlayModuleType.音频:
@@ -617,6 +618,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
                             detailPanelData.moduleType = this._moduleType;
                             detailPanelData.albumAudioData = this._ageReadingCommonProxy.GetAudioAlbumInfo(this._albumId).albumAudioData;
                             this._detailPanelDataLists.Add(detailPanelData);
+                            this.LoadSingleData();
                         }
                         break;
                 }
