@@ -372,9 +372,10 @@ namespace Hotfix.ChineseCharacter
             {
                 _commonDataProxy.SetLessonId(curBaby.CurrentLessonID, true);
             }
-            _isFinishGameData = true;
-
+            // The game-data flag is set after the course check, so a course check that finishes
+            // at once does not complete the login before this handler does it below.
             CheckUpdateCourseData(_babyInfoProxy.Info.CourseDataUpdatedDate);
+            _isFinishGameData = true;
             TransitionData(false,false);
             _commonDataProxy.CheckSkipCourse(false);
             
@@ -449,8 +450,9 @@ namespace Hotfix.ChineseCharacter
 
             AppCore.Facade.GetProxy<ArCardCommonProxy>("ArCardCommonProxy").ResetArCardData();
 
-            _isFinishGameData = true;
+            // Set after the course check, as in OnGotGameDataFail, so the login completes once.
             CheckUpdateCourseData(_babyInfoProxy.Info.CourseDataUpdatedDate);
+            _isFinishGameData = true;
             TransitionData(false, true);
 
             //课程任务，转换数据完成才进入游戏
