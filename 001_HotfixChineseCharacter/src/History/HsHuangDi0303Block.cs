@@ -91,10 +91,9 @@ namespace Hotfix.ChineseCharacter.History
                             AddTimeOut(() =>
                             {
                                 EffectManager.PlayHolders(_normalEffect.name, _normalEffect);
-                                // When the final round is reached, the base handler is called
-                                // twice: once right away and once after ShowThing finishes.
+                                // On the final round the base handler runs only after ShowThing
+                                // finishes.
                                 _circleBox.ShowThing(_normalEffect.transform, 1f, 1.2f,()=> { base.OnAnswerRight(item);});
-                                base.OnAnswerRight(item);
                             },2.5f);
                         }
                         else

@@ -147,12 +147,11 @@ namespace Hotfix.ChineseCharacter.History
           {
             _circleBox.OpenBox();
             // On the last round the box is given 2.5 seconds to open before the effect shows.
-            // base.OnAnswerRight is called here and again when ShowThing finishes.
+            // base.OnAnswerRight is called once, when ShowThing finishes.
             AddTimeOut(() =>
             {
               App.Main.EffectManager.PlayHolders(_normalEffect.name, _normalEffect);
               _circleBox.ShowThing(_normalEffect.transform, 0.65f, 1.2f, () => base.OnAnswerRight(item));
-              base.OnAnswerRight(item);
             }, 2.5f);
             return;
           }
