@@ -22,10 +22,10 @@ namespace Hotfix.ChineseCharacter.History
         private GameObject _brakingEffect;
         private GameObject _breatheEffect;
         /// <summary>
-        /// Never assigned, so it stays 0 unless a base or reflection sets it; the horse's moves use
-        /// it as their distance.
+        /// How far the horse brakes back and runs forward again, as far as HsBoLe0404Block's horse
+        /// surges in the same 2.2 s and 1 s.
         /// </summary>
-        private readonly float _moveDistance;
+        private readonly float _moveDistance = 3f;
         private Vector3 _firePos;
         private ZhanGuoChunQiu_Prairie1Widget _sceneWidget;
         protected override void InitData()
