@@ -20,7 +20,7 @@ namespace Hotfix.ChineseCharacter.History
         private Animator _hanluAnim;
         private Vector3 _firePos;
 
-        private readonly float _moveDistance;
+        private readonly float _moveDistance = 3f;
         private ZhuiZhu_YardWidget _sceneWidget;
         private GameObject _brakingEffect; //刹车特效
         private GameObject _breatheEffectObj; //喘气特效
