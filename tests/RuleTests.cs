@@ -1138,4 +1138,49 @@ namespace Tests
             }
         }
     }
+
+    public class CrankTurnFinishTests
+    {
+        /// <summary>The drag that brings the crank past three full turns starts the finish, so
+        /// letting go right after it still ends the game.</summary>
+        [Fact]
+        public void TheTurnThatCompletesTheCrankFinishesTheGame()
+        {
+            Domain.Start();
+            var step = Object.Instantiate(GameObject.CreatePlaceholderAsset("Interaction_0x5347"));
+            var owner = new BaseWidget(step.transform);
+            var finished = 0;
+            AppCore.Facade.RegisterSceneProxy(new CharacterEffectProxy());
+            try
+            {
+                var game = owner.AddWidget<Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5347.GameControl>(
+                    step.transform.Find("Sheng_qi"));
+                game.Init("一", () => finished++);
+                game.StartGame(null);
+                Host.Program.RunFrames(60);
+                var crank = game.RotateUI.GetComponent<Babybus.Evo.Gestures.DragEvent3D>();
+                UnityEngine.EventSystems.PointerEventData At(float x, float y) => new UnityEngine.EventSystems.PointerEventData(null)
+                {
+                    pointerCurrentRaycast = new UnityEngine.EventSystems.RaycastResult { worldPosition = new Vector3(x, y, 0f) }
+                };
+                var quarters = new[] { At(1f, 0f), At(0f, -1f), At(-1f, 0f), At(0f, 1f) };
+
+                crank.OnPointerDown(quarters[0]);
+                for (int i = 1; i <= 11; i++)
+                {
+                    crank.OnDrag(quarters[i % 4]);
+                }
+                crank.OnDrag(At(1f, -1f));
+                crank.OnPointerUp(At(1f, -1f));
+                Host.Program.RunFrames(90);
+
+                Assert.Equal(1, finished);
+            }
+            finally
+            {
+                AppCore.Facade.RemoveProxy(CharacterEffectProxy.NAME);
+                Object.Destroy(step);
+            }
+        }
+    }
 }

@@ -229,13 +229,6 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             // Yields NaN if either pointer hit lies on the pivot; the clamp below does not remove
             // NaN.
             float cos = Vector3.Dot(OA, OB) / OA.magnitude / OB.magnitude;
-            // The finish check runs on the drag event after the total reaches 1080, so
-            // FinishOperation starts one event late. _isOver makes sure it starts only once.
-            if (_rotateAngleFull >= 1080 && !_isOver)
-            {
-                _isOver = true;
-                CurrentScene.Coroutine.Add(RefSObject, FinishOperation());
-            }
             // Only clockwise motion (negative z cross product) counts. Backward drags are ignored
             // and never lower the total.
             if (Vector3.Cross(OA, OB).z < 0 && _rotateAngleFull < 1080)
@@ -244,6 +237,13 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
                 _rotateAngleFull += _rotateAngle;
                 FlagController.transform.Rotate(new Vector3(0, 0, -_rotateAngle));
                 _flagControl.FlagUp(_rotateAngle);
+            }
+            // The finish check runs after the turn is added, so the drag event that brings the
+            // total to 1080 starts FinishOperation. _isOver makes sure it starts only once.
+            if (_rotateAngleFull >= 1080 && !_isOver)
+            {
+                _isOver = true;
+                CurrentScene.Coroutine.Add(RefSObject, FinishOperation());
             }
             // Updated on every event, even ignored ones, so the next delta measures from the
             // latest pointer position.
