@@ -474,8 +474,6 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
                     _dragWordItems[i] = item;
                 }
                 
-                // Read by DragCardAnimation as the signal that loading finished.
-                _outPointParent = transform.GetChild(3);
                 GameObject toyObj = null;
                 switch (_cardAnimationType)
                 {
@@ -496,6 +494,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
                     _toyAnimator = _toyParentTf.GetChild(0).GetComponent<Animator>();
                     // The toy stays hidden until DragCardAnimation starts its motion.
                     _toyAnimator.gameObject.SetActive(false);
+                    // Read by DragCardAnimation as the signal that loading finished, so it is set
+                    // only once the toy is in place.
+                    _outPointParent = transform.GetChild(3);
                 }
             }
         }
