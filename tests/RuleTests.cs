@@ -1183,4 +1183,37 @@ namespace Tests
             }
         }
     }
+
+    public class BridgeBoneRuleTests
+    {
+        /// <summary>A bridge prop that has a bone shows the bone, and hides the other forms, when
+        /// it is turned into a bone.</summary>
+        [Fact]
+        public void ABridgeTurnedToBoneShowsItsBone()
+        {
+            Domain.Start();
+            var owner = new BaseWidget(new GameObject("BridgePart").transform);
+            var prop = new GameObject("桥2");
+            var leaf = new GameObject("新汉字-新字教学-第14课道具-荷叶大");
+            leaf.transform.SetParent(prop.transform);
+            new GameObject("荷叶波纹").transform.SetParent(leaf.transform);
+            new GameObject("新汉字-新字教学-第14课场景-汉字由甲申电-小桥").transform.SetParent(prop.transform);
+            var bone = new GameObject("骨头");
+            bone.transform.SetParent(prop.transform);
+            bone.SetActive(false);
+            try
+            {
+                owner.AddWidget<Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x7535.BridgeController_026>(prop.transform)
+                    .ChangeBridge(Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x7535.BridgeController_026.Type.ToBone);
+
+                Assert.True(bone.activeSelf);
+                Assert.False(leaf.activeSelf);
+            }
+            finally
+            {
+                Object.Destroy(owner.gameObject);
+                Object.Destroy(prop);
+            }
+        }
+    }
 }

@@ -107,6 +107,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             LotusEffect = BaseView.FindObject("新汉字-新字教学-第14课道具-荷叶大/荷叶波纹", transform);
             Bridge = BaseView.FindObject("新汉字-新字教学-第14课场景-汉字由甲申电-小桥", transform);
             LotusLeaf = BaseView.FindObject("新汉字-新字教学-第14课道具-荷叶大",transform);
+            Bone = BaseView.FindObject("骨头", transform);
         }
 
         public enum Type
