@@ -42,9 +42,9 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         public ZhengChildItem SetRender(string word, Renderer render = null)
         {
             _word = word;
-            InitializeWord(word);
-            
             Renderer = render;
+            
+            InitializeWord(word);
             
             return this;
         }
@@ -65,8 +65,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             _gestureEvent.OnClick(ClickDownEvent);
             _gestureEvent.enabled = false;
             ChineseEf.SetActive(false);
-            // Renderer is still null the first time this runs from SetRender, because it is
-            // assigned afterwards.
+            // SetRender assigns Renderer before this runs, so a girl given a renderer has it here.
             if (isGirl && Renderer)
             {
                 // Copies slot 1 with its color forced to white, then writes that back, so the
