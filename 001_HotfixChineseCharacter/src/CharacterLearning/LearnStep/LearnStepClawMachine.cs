@@ -285,11 +285,11 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
         {
             var collider = (Collider)obj;
             var item = GetItem(collider.gameObject);
-            // Assigned even when null, so touching a collider that is not a prop clears the
-            // current target.
-            _collisionNode = item;
+            // Only a listed prop becomes the target, so a collider that is not a prop (such as a
+            // popped balloon) overlapping at the same time does not clear it; leaving clears it.
             if (item != null)
             {
+                _collisionNode = item;
                 if (item.name.Contains("Balloon"))
                 {
                     _isGuideType = true;
