@@ -1216,4 +1216,31 @@ namespace Tests
             }
         }
     }
+
+    public class LearnStepDisplayPinYinTests
+    {
+        /// <summary>Hiding a three-character card puts its three pinyin labels back at three
+        /// different places over the term.</summary>
+        [Fact]
+        public void HidingAThreeCharacterCardSpreadsItsThreePinYinLabels()
+        {
+            Domain.Start();
+            var owner = new BaseWidget(new GameObject("LearnStepDisplayPanel").transform);
+            var card = Object.Instantiate(GameObject.CreatePlaceholderAsset("ThreeDisplayPanel"));
+            var labels = new[] { card.transform.Find("PinYin/PinYin1"), card.transform.Find("PinYin/PinYin2"), card.transform.Find("PinYin/PinYin3") };
+            var widget = owner.AddWidget<Hotfix.ChineseCharacter.CharacterLearning.LearnStep.LearnStepDisplayWidget>(card.transform);
+            try
+            {
+                widget.Init(null, false);
+                widget.Hide();
+
+                Assert.True(labels[0].localPosition.x < labels[1].localPosition.x && labels[1].localPosition.x < labels[2].localPosition.x);
+            }
+            finally
+            {
+                Object.Destroy(owner.gameObject);
+                Object.Destroy(card);
+            }
+        }
+    }
 }

@@ -328,7 +328,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
                 _pinYinParent.localPosition = new Vector3(277,205.6f,0);
                 for (int i = 0; i < _pinYinTexts.Length; i++)
                 {
-                    _pinYinTexts[i].transform.localPosition = new Vector3(i == 0 ? -230 : 3,0,0);
+                    _pinYinTexts[i].transform.localPosition = new Vector3(i == 0 ? -230 : i == 1 ? 3 : 233,0,0);
                     _pinYinTexts[i].fontSize = 45;
                 }
                 _sentenceText.transform.localPosition = new Vector3(288.4f, -203.74f, 0);
