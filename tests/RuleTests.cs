@@ -1243,4 +1243,36 @@ namespace Tests
             }
         }
     }
+
+    public class WriteStepRuleTests
+    {
+        /// <summary>A gift box reset while its open sequence still plays shows its lid shut again.</summary>
+        [Fact]
+        public void AGiftBoxResetWhileOpeningShowsItsLidShut()
+        {
+            Domain.Start();
+            var owner = new BaseWidget(new GameObject("W_PlayGift").transform);
+            var box = owner.AddWidget<Hotfix.ChineseCharacter.CharacterLearning.WriteStep.GiftBoxManagerForWrite>(
+                Object.Instantiate(GameObject.CreatePlaceholderAsset("Gift")).transform);
+            box.OpenPoint.localPosition = new Vector3(0f, 0.5f, 0f);
+            try
+            {
+                box.Init(1);
+                box.ShowGiftBox();
+                Host.Program.RunFrames(20);
+                box.OpenBox(() => { });
+                Host.Program.RunFrames(45);
+
+                box.ResetGiftBox();
+
+                Assert.Equal(Vector3.zero, box.Cover.localPosition);
+                Assert.Equal(Vector3.zero, box.Cover.localEulerAngles);
+            }
+            finally
+            {
+                Object.Destroy(owner.gameObject);
+                Object.Destroy(box.gameObject);
+            }
+        }
+    }
 }

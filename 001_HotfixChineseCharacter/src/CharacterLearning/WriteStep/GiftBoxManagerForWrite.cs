@@ -151,11 +151,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
             // Stops any pending Turn or open coroutine first, so an old run cannot move the box
             // after the reset.
             ChineseCharacterUtility.RemoveAllCor(RefSObject);
+            // DOKill(true) jumps running tweens, the open sequence's cover moves included, to their
+            // end before the cover, scale and rotation are set directly, so nothing overwrites those
+            // values later.
+            GiftBox.DOKill(true);
             Cover.localPosition = Vector3.zero;
             Cover.localEulerAngles = Vector3.zero;
-            // DOKill(true) jumps running tweens to their end before the scale and rotation are set
-            // directly, so nothing overwrites those values later.
-            GiftBox.DOKill(true);
             GiftBox.localScale = Vector3.zero;
             GiftBox.eulerAngles = _oriRot;
             gameObject.SetActive(false);

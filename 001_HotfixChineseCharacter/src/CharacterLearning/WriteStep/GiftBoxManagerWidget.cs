@@ -170,11 +170,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
             // Coroutines are stopped first so a pending Turn from the previous round cannot rotate
             // the freshly reset box.
             RefSObject.RemoveAllCor();
+            // Killing with complete=true finishes running tweens, the open sequence's lid moves
+            // included, before the lid, scale and rotation are overwritten, so no tween writes over
+            // the reset values.
+            GiftBox.DOKill(true);
             Cover.localPosition    = Vector3.zero;
             Cover.localEulerAngles = Vector3.zero;
-            // Killing with complete=true finishes running tweens before scale and rotation are
-            // overwritten, so no tween writes over the reset values.
-            GiftBox.DOKill(true);
             GiftBox.localScale     = Vector3.zero;
             // Every reset starts from the same -10 degree yaw that OpenBox's quarter-turn check
             // relies on.
