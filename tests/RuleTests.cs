@@ -1274,5 +1274,45 @@ namespace Tests
                 Object.Destroy(box.gameObject);
             }
         }
+
+        /// <summary>The fishing item as the fishing widget adds it, with a catch made as its
+        /// paw's flight ends without a finish callback (a random fish).</summary>
+        sealed class CatchingFish : Hotfix.ChineseCharacter.CharacterLearning.WriteStep.FishFishItemForWrite
+        {
+            CatchingFish(Transform transform) : base(transform)
+            {
+            }
+
+            public void Catch() => SetClone(true);
+        }
+
+        /// <summary>Over many random catches, the big fish model with its textures comes up too.</summary>
+        [Fact]
+        public void RandomCatchesAlsoBringUpTheBigFish()
+        {
+            Domain.Start();
+            var owner = new BaseWidget(new GameObject("W_Fishing").transform);
+            // The prefab's two fish models come first, the carp after them.
+            var fishObject = Object.Instantiate(GameObject.CreatePlaceholderAsset("Fish"));
+            fishObject.transform.GetChild(1);
+            var fish = owner.AddWidget<CatchingFish>(fishObject.transform);
+            try
+            {
+                fish.Init();
+                var bigCatches = 0;
+                for (var i = 0; i < 40; i++)
+                {
+                    fish.Catch();
+                    bigCatches += fish.ItemTrans == fish.otherFishes[1] ? 1 : 0;
+                }
+
+                Assert.NotEqual(0, bigCatches);
+            }
+            finally
+            {
+                Object.Destroy(owner.gameObject);
+                Object.Destroy(fish.gameObject);
+            }
+        }
     }
 }

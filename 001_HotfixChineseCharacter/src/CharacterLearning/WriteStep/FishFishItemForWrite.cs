@@ -95,9 +95,10 @@ public class FishFishItemForWrite : FishItemForWriteBase
     public override void Init()
     {
         base.Init();
-        // Rebuilds the shuffled order 0, 1, 2 on every Init. _currentFishIndex is not reset here.
+        // Rebuilds the shuffled order 0 to 6, one entry per loaded texture, on every Init.
+        // _currentFishIndex is not reset here.
         this._fishTypeList.Clear();
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < 7; i++)
         {
             this._fishTypeList.Add(i);
         }
@@ -179,8 +180,8 @@ public class FishFishItemForWrite : FishItemForWriteBase
         // Only non-carp catches advance the shuffled index sequence.
         var index = this.GetFishIndex();
 
-        // With the list holding 0 to 2 this branch is always taken, so otherFishes[1] and
-        // _fishMaterials[1] are reached only if the list grows past 3 entries.
+        // Indices 0 to 2 are the little-fish textures on otherFishes[0]; 3 to 6 are the big-fish
+        // textures on otherFishes[1].
         if (index < 3)
         {
             this.ItemTrans = this.otherFishes[0];
@@ -226,8 +227,8 @@ public class FishFishItemForWrite : FishItemForWriteBase
     /// <summary>
     /// Walks the shuffled list and reshuffles when it runs out. After a reshuffle, if the new first
     /// entry equals the last one returned, it is swapped with the last slot, so the same texture
-    /// never appears twice in a row across rounds. Example: old order 2,0,1 ends on 1; the new
-    /// order 1,2,0 becomes 0,2,1.
+    /// never appears twice in a row across rounds. Example: an old order ending on 1 and a new
+    /// order 1,5,3,6,0,4,2 becomes 2,5,3,6,0,4,1.
     /// </summary>
     private int GetFishIndex()
     {
