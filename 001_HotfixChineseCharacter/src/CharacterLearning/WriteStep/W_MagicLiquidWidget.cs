@@ -314,20 +314,27 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
             SetSpriteAnimator("Idle");
             yield return Coro.Wait(0.5f);
             ChangeSpritePrefabLayer(0);
-            // This assumes a gift model exists. If the async model load has not finished, this
-            // field is null here.
-            _currentModelBaseWidget.AppearRewards();
+            // The gift model is loaded asynchronously. If that load failed or has not finished,
+            // this field is null, and the show goes on without the model and its card.
+            _currentModelBaseWidget?.AppearRewards();
             yield return Coro.Wait(0.5f);
-            StartFlow();
+            if (null != _currentModelBaseWidget)
+            {
+                StartFlow();
+            }
 
             if (!MagicLiquidProxy.IsFixedGift)
             {
-                // The card anchor lives in the main camera's world, and the cards are UI. So it
-                // goes main world to screen to UI world.
-                Vector3 worldToScreenPoint = _mainCamera.WorldToScreenPoint(_currentModelBaseWidget.CardsPos.transform.position);
-                Vector3 uiP = AppCore.UI.UICamera.ScreenToWorldPoint(worldToScreenPoint);
-                AppCore.Facade.SendNotification(WriteStepCmds.SHOW_CARDS, uiP);
-                yield return Coro.Wait(0.3f);
+                if (null != _currentModelBaseWidget)
+                {
+                    // The card anchor lives in the main camera's world, and the cards are UI. So it
+                    // goes main world to screen to UI world.
+                    Vector3 worldToScreenPoint = _mainCamera.WorldToScreenPoint(_currentModelBaseWidget.CardsPos.transform.position);
+                    Vector3 uiP = AppCore.UI.UICamera.ScreenToWorldPoint(worldToScreenPoint);
+                    AppCore.Facade.SendNotification(WriteStepCmds.SHOW_CARDS, uiP);
+                    yield return Coro.Wait(0.3f);
+                }
+
                 SetSpriteAnimator("Speak");
                 // This is the fallback duration for the card read and scale when the terms clip is
                 // missing.
