@@ -1275,6 +1275,34 @@ namespace Tests
             }
         }
 
+        /// <summary>Hiding the writing panel while it is on screen shrinks it where it stands.</summary>
+        [Fact]
+        public void HidingTheWritingPanelShrinksItOnScreen()
+        {
+            Domain.Start();
+            var learning = new CharacterLearningProxy();
+            AppCore.Facade.RegisterSceneProxy(learning);
+            var panel = Hotfix.ChineseCharacter.CharacterLearning.UIs.WndWriteStepPanel;
+            AppCore.UI.Show(panel);
+            Host.Program.RunFrames(5);
+            try
+            {
+                var rect = panel.uiObj.transform.Find("RightCenter").GetComponent<RectTransform>();
+                var shown = rect.anchoredPosition3D;
+                AppCore.Facade.SendNotification("writestepcmds_is_show_common_write_ui", true);
+                Host.Program.RunFrames(30);
+                AppCore.Facade.SendNotification("writestepcmds_is_show_common_write_ui", false);
+                Host.Program.RunFrames(3);
+
+                Assert.Equal(shown, rect.anchoredPosition3D);
+            }
+            finally
+            {
+                AppCore.UI.Close(panel);
+                AppCore.Facade.RemoveProxy(CharacterLearningProxy.NAME);
+            }
+        }
+
         /// <summary>The fishing item as the fishing widget adds it, with a catch made as its
         /// paw's flight ends without a finish callback (a random fish).</summary>
         sealed class CatchingFish : Hotfix.ChineseCharacter.CharacterLearning.WriteStep.FishFishItemForWrite

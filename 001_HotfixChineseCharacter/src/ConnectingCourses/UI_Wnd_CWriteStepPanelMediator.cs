@@ -279,11 +279,11 @@ namespace Hotfix.ChineseCharacter.ConnectingCourses
 			// Any running slide or scale tween is killed first, so a new show or hide starts from
 			// a fixed state and an old OnComplete cannot fire afterwards.
 			_view.Panel_RectTransform.DOKill();
-			// Both branches start from the hidden position, so even hiding first snaps the panel
-			// off-screen and then scales it to zero.
-			_view.Panel_RectTransform.anchoredPosition3D = _hidePos;
 			if (isShow)
 			{
+				// Showing slides in from the hidden position; hiding scales the panel to zero
+				// where it stands.
+				_view.Panel_RectTransform.anchoredPosition3D = _hidePos;
 				_view.Panel_RectTransform.localScale = _oriScale;
 				 _view.Panel_RectTransform.DOAnchorPos3D(_oriPos, 0.5f).SetLink(_view.Panel)
 					.OnComplete(() =>

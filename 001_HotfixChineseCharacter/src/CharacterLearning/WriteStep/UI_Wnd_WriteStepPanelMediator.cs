@@ -233,12 +233,12 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.WriteStep
             // Kills any running slide or shrink so an earlier OnComplete cannot re-enable or
             // disable writing after this call.
             DOTween.Kill(_view.Panel_RectTransform);
-            // Both showing and hiding begin from the off-screen position; the hide branch only
-            // shrinks the panel there.
-            _view.Panel_RectTransform.anchoredPosition3D = _hidePos;
 
             if (isShow)
             {
+                // Showing slides in from the off-screen position; hiding shrinks the panel where
+                // it stands.
+                _view.Panel_RectTransform.anchoredPosition3D = _hidePos;
                 // SetLink ties the tween to the panel object so it is killed with it. Writing is
                 // enabled only after the slide ends.
                 _view.Panel_RectTransform.DOAnchorPos3D(_oriPos, 0.5f).SetLink(_view.Panel).OnComplete(() =>
