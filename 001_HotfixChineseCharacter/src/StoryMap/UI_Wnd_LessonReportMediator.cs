@@ -227,7 +227,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
             _view.gameObject.SetActive(true);
             //是否大于已学的进度，需要大于已学，并且必须是已结束，否则都应该看不到报告
-            if (courseInfo.CourseIndex < _commonDataProxy.CurrentLessonId && courseInfo.Data.IsFinish())
+            if (_courseInfo.CourseIndex < _commonDataProxy.CurrentLessonId && _courseInfo.Data.IsFinish())
             {
                 _view.NoReportObj.SetActive(false);
                 _view.ReportObj.SetActive(true);
@@ -239,7 +239,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                     // _courseIndex is recorded only after SetData. A guest report therefore
                     // renders before the index is stored. IsNeedData compares this value to decide
                     // whether a reopen can reuse the data already loaded.
-                    _courseIndex = courseInfo.CourseIndex;
+                    _courseIndex = _courseInfo.CourseIndex;
                 }
                 else
                 {
