@@ -49,13 +49,13 @@ namespace Hotfix.ChineseCharacter.StudyWindow
         }
 
         /// <summary>
-        /// Moves word's assets back to in-use before parking oriWord's, so refreshing to the same
-        /// word (word == oriWord) ends with its list parked in _clearAssets, not in use.
+        /// Parks oriWord's assets before moving word's back to in-use, so refreshing to the same
+        /// word (word == oriWord) ends with its list in use, not parked in _clearAssets.
         /// </summary>
         public void OnRefreshWord(string word, string oriWord)
         {
-            ClearAssetsToUsingAssets(word);
             UsingAssetsToClearAssets(oriWord);
+            ClearAssetsToUsingAssets(word);
             // The threshold counts words, not assets: with 11 parked words, their assets are
             // unloaded without dropping any lesson catalog.
             if (_clearAssets.Count > 10)
