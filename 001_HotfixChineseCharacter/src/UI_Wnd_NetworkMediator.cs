@@ -282,13 +282,11 @@ namespace Hotfix.ChineseCharacter
             
             AppCore.Facade.GetProxy<AgeReadingCommonProxy>("AgeReadingCommonProxy").ClearReadClickData();
             AppCore.Facade.GetProxy<HistoryCommonProxy>("HistoryCommonProxy").ResetData();
-            // Clearing this first makes the Hide below return early, so this path never resets
-            // state or hides the window through Hide.
-            _isShow = false;
             // Without the reading proxy there is no panel to return to, so the reading scene is
             // loaded instead.
             if (_ageReadingProxy == null)
             {
+                _isShow = false;
                 AppCore.Facade.GetProxy<AssetUtilityProxy>("AssetUtilityProxy")
                     .LoadScene("agereading.seg/agereading.unity",
                         AppCore.Facade.GetProxy<SegmentProxy>("SegmentProxy").GetAgeReadingSegmentName(),
