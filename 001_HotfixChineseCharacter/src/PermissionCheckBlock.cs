@@ -264,9 +264,10 @@ namespace Hotfix.ChineseCharacter
                             SendNotification(AppCmd.REQUEST_PERMISSION_RESULT, false);
                             return;
                         }
-                        // With auto-open off, a later camera denial sends no result notice at all.
                         if (_isAutoOpenPermissionPage)
                             SendNotification(PermissionCheckCmds.OPEN_PERMISSION_SET);
+                        else
+                            SendNotification(AppCmd.REQUEST_PERMISSION_RESULT, false);
                     }
                     else
                     {
