@@ -43,9 +43,9 @@ namespace Hotfix.ChineseCharacter
                     float[] samples = new float[audio.samples * audio.channels];
                     audio.GetData(samples, 0);
                     float max = WavUtility.GetMax(samples, 0, samples.Length);
-                    // A peak of 0.25 gives a gain of 4; a silent clip with peak 0 would give an
-                    // infinite gain.
-                    if (max < 1)
+                    // A peak of 0.25 gives a gain of 4; a silent clip with peak 0 is left as it
+                    // is.
+                    if (max > 0 && max < 1)
                     {
                         bytes = WavUtility.AdjustVolume(bytes, 1 / max);
                         audio = WavUtility.ToAudioClip(bytes, 0, "wav");
