@@ -241,11 +241,6 @@ namespace Hotfix.ChineseCharacter.ParentCenter
             // Content height to match.
             var isShow = _gameProxy.IsLoginBaby();
             ShowUserInfoItem(isShow);
-            for (var i = 0; i < _setItems.Count; i++)
-            {
-                _setItems[i].RefreshView();
-            }
-
             var babyId = _babyInfoProxy.BabyId;
             // Proxy data belongs to one child, so it is cleared when the child id changes.
             if (_lastBabyId != babyId)
@@ -253,6 +248,10 @@ namespace Hotfix.ChineseCharacter.ParentCenter
                 _lastBabyId = babyId;
                 //切换小孩时，清空数据
                 _parentCenterProxy.Clear();
+            }
+            for (var i = 0; i < _setItems.Count; i++)
+            {
+                _setItems[i].RefreshView();
             }
         }
 
