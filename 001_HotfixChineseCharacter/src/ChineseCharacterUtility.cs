@@ -532,7 +532,7 @@ namespace Hotfix.ChineseCharacter
                     float maxAmplitude = WavUtility.GetMax(samples, 0, samples.Length);
 
                     // 如果音量过小（小于1.0），进行音量放大
-                    if (maxAmplitude < 1.0f)
+                    if (maxAmplitude > 0 && maxAmplitude < 1.0f)
                     {
                         // 计算放大倍数，使最大振幅达到1.0
                         byte[] adjustedAudioData = WavUtility.AdjustVolume(audioData, 1.0f / maxAmplitude);
