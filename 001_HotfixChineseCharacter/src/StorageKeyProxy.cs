@@ -764,8 +764,8 @@ namespace Hotfix.ChineseCharacter
         {
             if (userTime == null)
                 userTime = new List<UserTodayLearnedTime>();
-            // Clears the list only when the stored day is unset or is exactly yesterday. A date
-            // two or more days old is kept.
+            // Clears the list when the stored day is unset or any earlier day: IsYesterday is
+            // true for every day before today.
             if (updateTime == 0 || ChineseCharacterUtility.IsYesterday(updateTime))
             {
                 updateTime = ChineseCharacterUtility.GetCurrentDateTimeInt();
