@@ -1343,4 +1343,39 @@ namespace Tests
             }
         }
     }
+
+    public class ScissorToolLockRuleTests
+    {
+        /// <summary>Dragging the scissors while they are locked leaves them where they rest.</summary>
+        [Fact]
+        public void ALockedScissorsToolStaysInPlaceWhenDragged()
+        {
+            Domain.Start();
+            var house = new Hotfix.ChineseCharacter.Homeland.HlHouseProxy();
+            AppCore.Facade.RegisterSceneProxy(house);
+            house.mainCamera = new GameObject("Main Camera").AddComponent<Camera>();
+            var owner = new BaseWidget(new GameObject("剪刀").transform);
+            var normal = Object.Instantiate(GameObject.CreatePlaceholderAsset("正常"));
+            try
+            {
+                var tool = owner.AddWidget<Hotfix.ChineseCharacter.Homeland.HlHouseScissorToolWidget>(normal.transform);
+                tool.InitTool("剪刀", true);
+                var scissors = normal.transform.Find("种植区_种植道具_剪刀");
+                var rest = scissors.position;
+                var at = new UnityEngine.EventSystems.PointerEventData(null) { position = new Vector2(900f, 500f) };
+
+                normal.GetComponent<ILRuntime.Redstone.UGUIProxies.UGUIBeginDragProxy>().OnBeginDrag(at);
+                normal.GetComponent<ILRuntime.Redstone.UGUIProxies.UGUIDragProxy>().OnDrag(at);
+
+                Assert.Equal(rest, scissors.position);
+            }
+            finally
+            {
+                AppCore.Facade.RemoveProxy(Hotfix.ChineseCharacter.Homeland.HlHouseProxy.NAME);
+                Object.Destroy(owner.gameObject);
+                Object.Destroy(normal);
+                Object.Destroy(house.mainCamera.gameObject);
+            }
+        }
+    }
 }

@@ -90,10 +90,10 @@ namespace Hotfix.ChineseCharacter.Homeland
         protected override void BeginDrag(PointerEventData data)
         {
             if (!CheckIsCanInteractive() || _isCutting) return;
-            _isDraging=true;
-            // A locked tool still marks itself dragging but never enters the drag state, so it
+            // A locked tool neither marks itself dragging nor enters the drag state, so it
             // stays in place.
             if(_isLock)return;
+            _isDraging=true;
             SetDragState();
         }
 
