@@ -1378,4 +1378,59 @@ namespace Tests
             }
         }
     }
+
+    public class LandAttackFailRuleTests
+    {
+        /// <summary>Hears the notice that lets the next attack question come after a wrong answer.</summary>
+        sealed class ContinueListener : BlockMediator
+        {
+            public int Heard;
+
+            public ContinueListener() : base("ContinueListener")
+            {
+            }
+
+            public override List<PureMVC.Interfaces.IProxy> RegisterProxies() => null;
+
+            public override Dictionary<string, System.Type> RegisterCommandTypes() => null;
+
+            public override List<string> ListenNotices() => new List<string> { HlLandBossAttackCmds.CONTINUE_ANSWER_AFTER_FAIL };
+
+            public override void HandleNotices(string name, object[] args) => Heard++;
+        }
+
+        /// <summary>A wrong answer while the boss walks, short of the last allowed one, lets the
+        /// next question come once.</summary>
+        [Fact]
+        public void AWrongAnswerWhileTheBossWalksContinuesOnce()
+        {
+            Domain.Start();
+            var mainLand = new Hotfix.ChineseCharacter.Homeland.HlMainLandProxy();
+            AppCore.Facade.RegisterSceneProxy(mainLand);
+            mainLand.InitMaxCount(3, 10);
+            var listener = new ContinueListener();
+            AppCore.Facade.RegisterComBlock(listener);
+            var owner = new BaseWidget(new GameObject("HlLandBossAttack").transform);
+            var land = Object.Instantiate(GameObject.CreatePlaceholderAsset("主岛"));
+            try
+            {
+                var attack = owner.AddWidget<Hotfix.ChineseCharacter.Homeland.HlLandAttackWidget>(land.transform);
+                attack.InitAttack(3, 3, 1, 1);
+                // The minions reach the wall on the first wrong answer, and the boss walks after it.
+                attack.PlayFailCallback();
+                listener.Heard = 0;
+
+                attack.PlayFailCallback();
+
+                Assert.Equal(1, listener.Heard);
+            }
+            finally
+            {
+                AppCore.Facade.RemoveMediator(listener.MediatorName);
+                AppCore.Facade.RemoveProxy(Hotfix.ChineseCharacter.Homeland.HlMainLandProxy.NAME);
+                Object.Destroy(owner.gameObject);
+                Object.Destroy(land);
+            }
+        }
+    }
 }

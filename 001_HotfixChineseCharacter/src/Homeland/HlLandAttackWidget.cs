@@ -342,6 +342,7 @@ namespace Hotfix.ChineseCharacter.Homeland
                 }
                 _bossWidget.MoveForward(1.5f);
                 AppCore.Facade.SendNotification(HlLandBossAttackCmds.CONTINUE_ANSWER_AFTER_FAIL);
+                return;
             }else{
                 _bossWidget.PlayAttack();
             for (int i = 0; i < _attackEnemyWidget.Length; i++)
