@@ -140,10 +140,8 @@ namespace Hotfix.ChineseCharacter.Homeland
                 case HomelandMainLandCmds.FAIL_PARK_VERIFICATION:
                     DownloadWidget.FailVerification(HlBuildingType.公园);
                     break;
-                // This maps the supermarket failure to 糖果屋, whereas the matching success case uses
-                // 超市.
                 case HomelandMainLandCmds.FAIL_SUPERMARKET_VERIFICATION:
-                    DownloadWidget.FailVerification(HlBuildingType.糖果屋);
+                    DownloadWidget.FailVerification(HlBuildingType.超市);
                     break;
                 case HomelandMainLandCmds.FAIL_TOWER_VERIFICATION:
                     DownloadWidget.FailVerification(HlBuildingType.挑战塔);
