@@ -64,10 +64,10 @@ public class HsQuYuan0302Block : HsGameBaseBlock
     {
         base.InitGameData();
         RenderSettings.fog = false;
-        // Keep the world position before reparenting; the bag returns here after each swap.
-        _oriPos = _bag.position;
         _bag.SetParent(_uiProfile.uiObj.transform);
         _bag.localPosition = new Vector3(21, 0, 0);
+        // Keep the world position of its spot under the UI; the bag returns here after each swap.
+        _oriPos = _bag.position;
         // Reparented under the UI, so scale by the UI root's scale to keep the same on-screen
         // size.
         _bag.localScale = _bag.localScale * AppCore.UI.UIRoot.transform.localScale.x;
