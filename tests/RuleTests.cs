@@ -1433,4 +1433,37 @@ namespace Tests
             }
         }
     }
+
+    public class SceneSingletonRuleTests
+    {
+        /// <summary>A scene singleton whose first Awake fails.</summary>
+        sealed class FirstAwakeFails : ILRuntime.Redstone.SSingleton<FirstAwakeFails>
+        {
+            static int _awakes;
+            public bool Awoken { get; private set; }
+
+            protected override void Awake()
+            {
+                if (++_awakes == 1)
+                {
+                    throw new System.InvalidOperationException("first awake");
+                }
+                Awoken = true;
+            }
+
+            protected override void OnDispose()
+            {
+            }
+        }
+
+        /// <summary>After a failed first Awake, the next access gives an awoken instance.</summary>
+        [Fact]
+        public void ASingletonWhoseAwakeFailedAwakesOnTheNextAccess()
+        {
+            Domain.Start();
+            Assert.ThrowsAny<System.Exception>(() => FirstAwakeFails.Ins);
+
+            Assert.True(FirstAwakeFails.Ins.Awoken);
+        }
+    }
 }

@@ -57,6 +57,9 @@ namespace ILRuntime.Redstone
                     }
                     catch (Exception e)
                     {
+                        // The constructor already stored the instance; a failed Awake drops it so
+                        // the next access builds it again.
+                        _ins = null!;
                         // A scene-disposed failure is only logged and returns null; any other
                         // exception propagates.
                         if (e.InnerException is SceneDisposedException sceneDisposedEx)
