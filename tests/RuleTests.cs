@@ -1466,4 +1466,42 @@ namespace Tests
             Assert.True(FirstAwakeFails.Ins.Awoken);
         }
     }
+
+    public class AudioPlayBlockRuleTests
+    {
+        /// <summary>A repeating map tip replaced by a workshop tip stops repeating.</summary>
+        [Fact]
+        public void AWorkshopTipReplacesTheRepeatingMapTip()
+        {
+            Domain.Start();
+            var scene = ILRuntime.Redstone.SGlobal.CurrentScene;
+            var areas = new[] { "MapArea", "DIYWorkShopArea" };
+            var added = new List<string>();
+            foreach (var area in areas)
+            {
+                if (scene.GetArea(area) == null)
+                {
+                    scene.AddArea(area);
+                    added.Add(area);
+                }
+            }
+            AppCore.Facade.RegisterBlockMediator(new AudioPlayBlock());
+            try
+            {
+                AppCore.Facade.SendNotification("audioplaycmds_audio_tip_invoke", "vehicleworld/audio/voice/maptip.ogg", 0f, 1f, false);
+                Host.Program.RunFrames(5);
+                AppCore.Facade.SendNotification("audioplaycmds_audio_tip_invoke", "vehicleworld/audio/voice/workshoptip.ogg", 0f, 1f, true);
+
+                var log = Domain.Logged(() => Host.Program.RunFrames(120));
+
+                Assert.DoesNotContain("maptip.ogg", log);
+                Assert.Contains("workshoptip.ogg", log);
+            }
+            finally
+            {
+                AppCore.Facade.RemoveBlockMediator(AudioPlayBlock.NAME);
+                added.ForEach(area => scene.GetArea(area).Dispose());
+            }
+        }
+    }
 }

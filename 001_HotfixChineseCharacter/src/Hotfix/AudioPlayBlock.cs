@@ -82,15 +82,15 @@ namespace Hotfix
         /// <param name="interval"></param>
         public void AudioTipInvoke(string key, float startTime = 0, float interval = 5f, bool isDiy = false)
         {
+            // Drops any running tip first, from the area it runs in, so only one key repeats at a
+            // time; the voice that is playing keeps playing.
+            CancelAudioTip(false);
             // The area switch persists, so later calls and CancelAudioTip also use the DIY
             // workshop area's timer.
             if (isDiy)
             {
                 _area = SGlobal.CurrentScene.GetArea("DIYWorkShopArea");
             }
-            // Drops any running tip first so only one key repeats at a time; the voice that is
-            // playing keeps playing.
-            CancelAudioTip(false);
             if (_area == null || _area.Time == null)
             {
                 return;
