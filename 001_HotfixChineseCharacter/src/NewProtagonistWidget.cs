@@ -64,9 +64,11 @@ namespace Hotfix.ChineseCharacter
             _faceAnimancer = FaceCharacter.AddComponent<AnimancerComponent>();
             faceAnimator = FaceCharacter.GetComponent<Animator>();
             _isShowWeapon = showWeapon;
+            // Set before the suit swap, which can reach LoadSuitEffect before the await returns.
+            _isShowSuitEffect = showSuitEffect;
             
-            // Cancellation is suppressed so that Init still goes on to set the body animator, the
-            // shadow and the effect flag.
+            // Cancellation is suppressed so that Init still goes on to set the body animator and
+            // the shadow.
             await UpdateCombatSuit().SuppressCancellationThrow();
 
             
@@ -74,9 +76,6 @@ namespace Hotfix.ChineseCharacter
             // is not awaited, it may still be the old body here.
             bodyAnimator = Character.GetComponent<Animator>();
             _shadows = transform.Find("投影").gameObject;
-            // This is set after the await, so LoadSuitEffect reads whatever value the flag holds
-            // when it gets there.
-            _isShowSuitEffect = showSuitEffect;
         }
             
         /// <summary>
