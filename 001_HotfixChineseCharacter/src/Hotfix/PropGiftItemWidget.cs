@@ -399,7 +399,11 @@ namespace Hotfix.VehicleWorld
             _view = view;
 
             _propShowObj = UnityEngine.Object.Instantiate(displayPre);
-            _propBoxEF.gameObject.SetActive(false);
+            // The wheel path loads no box effect.
+            if (!_isMichelinTire)
+            {
+                _propBoxEF.gameObject.SetActive(false);
+            }
             // The main camera is turned off during the reveal and turned back on in OnStop.
             _view.MainCamera_Camera.enabled = false;
             var director = _propShowObj.transform.GetChild(1).GetComponent<PlayableDirector>();
