@@ -205,22 +205,22 @@ namespace Hotfix.VehicleWorld
         }
         
         /// <summary>
-        /// Declared async void, so ShowProp goes on before the controller load finishes. The item
-        /// models are moved under the animated prefab only after the await, and it stays hidden
-        /// until ShowPropItem turns it on 0.4 s later.
+        /// Declared async void, so ShowProp goes on before the controller load finishes. The
+        /// animated prefab is hidden before the await and stays hidden until ShowPropItem turns it
+        /// on 0.4 s later; the item models are moved under it only after the await.
         /// </summary>
         private async void LoadAnimator()
         {
             Transform[] models = Utility.GetChildrenTransforms(propTF,true).ToArray();
             _propAnimTF = App.Main.EffectManager.Load("vehicleworld/effect/道具.prefab", propTF);
             _anim = _propAnimTF.GetComponent<Animator>();
+            _anim.gameObject.SetActive(false);
+            _anim.enabled = false;
             await GetRuntimeAnimator(_anim);
             for(int i=0;i<models.Length;i++)
             {
                 models[i].SetParent(_propAnimTF,false);
             }
-            _anim.gameObject.SetActive(false);
-            _anim.enabled = false;
         }
 
         private async System.Threading.Tasks.Task GetRuntimeAnimator(Animator anim)
