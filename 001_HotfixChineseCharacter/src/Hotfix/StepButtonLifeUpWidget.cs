@@ -71,9 +71,6 @@ namespace Hotfix.VehicleWorld
             AnimationCurve curve = ComplexData.GetCurve("LiftUpCurve");
             
             _platFrom.DOLocalMoveY(_upY, t).SetEase(curve).SetLink(_platFrom.gameObject);
-            // Once the platform is raised, the link can be used in both directions.
-            _offMeshLink.biDirectional = true;
-            _offMeshLink.UpdatePositions();
 
             // Objects whose names end in "A0" get a different lift sound.
             if (gameObject.name.EndsWith("A0"))
@@ -85,8 +82,11 @@ namespace Hotfix.VehicleWorld
                 Audio.Sound.Play("vehicleworld/audio/sound/map/sfxs6902041.ogg", false);
             }
             
-            _walkableObj.SetActive(true);
             yield return Coro.Wait(t + 0.1f);
+            // Once the platform is raised, the link can be used in both directions.
+            _offMeshLink.biDirectional = true;
+            _offMeshLink.UpdatePositions();
+            _walkableObj.SetActive(true);
         }
     }
 }
