@@ -186,10 +186,10 @@ namespace Hotfix.ChineseCharacter.UnitTesting
                 Log.Info("首次引导");
                 await PlayGuide(guideToken);
                 Log.Info("首次引导结束");
+                // This replay follows the first-time guide. It runs unawaited so the idle-hint
+                // loop can start at the same moment.
+                _currentQuestionWidget.PlayQuestion(token).Forget();
             }
-            // This replay follows the first-time guide. It runs unawaited so the idle-hint loop
-            // can start at the same moment.
-            _currentQuestionWidget.PlayQuestion(token).Forget();
             DelayGuide().Forget();
         }
 
