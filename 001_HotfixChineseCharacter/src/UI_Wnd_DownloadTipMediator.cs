@@ -101,9 +101,9 @@ namespace Hotfix.ChineseCharacter
 				_successCmd = _view.data[1].ToString();
 			}
 			
-			StartDownload();
 			if (ChineseCharacterUtility.IsOpenBackButton())
 				EscapeHandler.RegisterHandler(OnPressEscape);
+			StartDownload();
 		}
 
 		private void StartDownload()
