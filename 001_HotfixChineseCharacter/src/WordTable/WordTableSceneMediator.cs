@@ -537,9 +537,11 @@ namespace Hotfix.ChineseCharacter.WordTable
             var manifest = RemoteControlManager.GetManifest<RemoteControlListManifest>(_proxy.tvName);
             if (manifest != null)
             {
-                // This expects the back button to have loaded. If disposal comes before
-                // LoadOtherUI is done, _backButton is null at this point.
-                SendNotification(TVRemoteControllerCmds.REMOVE_BUTTON, _proxy.tvName, 0, _backButton.BackButton);
+                // The back button is only in the manifest once LoadOtherUI has loaded it.
+                if (_backButton != null)
+                {
+                    SendNotification(TVRemoteControllerCmds.REMOVE_BUTTON, _proxy.tvName, 0, _backButton.BackButton);
+                }
                 SendNotification(TVRemoteControllerCmds.REMOVE_MANIFEST, _proxy.tvName);
             }
             RemoteControlManager.Caster.Remove(RemoteControlManager.HandleRelease, OnReleaseTVButton);
