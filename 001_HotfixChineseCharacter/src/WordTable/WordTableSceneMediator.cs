@@ -595,9 +595,8 @@ namespace Hotfix.ChineseCharacter.WordTable
                 return;
             }
             
-            // This reads _backButton.BackButton without a null check, so it expects the button to
-            // be loaded before Enter is released.
-            if (RemoteControlManager.CurrentManifest.CurrentItem == _backButton.BackButton.gameObject)
+            // Before the back button has loaded, no focused item can be it.
+            if (_backButton != null && RemoteControlManager.CurrentManifest.CurrentItem == _backButton.BackButton.gameObject)
             {
                 SendNotification("wordtablecmds_tv_choose_all_type");
             }
