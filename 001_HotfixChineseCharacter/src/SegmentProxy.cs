@@ -2141,16 +2141,13 @@ namespace Hotfix.ChineseCharacter
                 string[] lessonWords = _tableDataProxy.GetLessonWords(lessonId);
                 for (int j = 0; j < lessonWords.Length; j++)
                 {
-                    // The reuse mapping is applied to the whole lessonWords array once a match is
-                    // found, and then indexed at j. This relies on GetReuseWords keeping the
-                    // array's length and order.
                     if (words.Contains(lessonWords[j]))
                     {
-                        lessonWords = _tableDataProxy.GetReuseWords(lessonWords);
-                        segmentNameList.Add(string.Format("z_0x{0:X4}", (int)lessonWords[j][0]).ToLower());
+                        string reuseWord = _tableDataProxy.GetReuseWord(lessonWords[j]);
+                        segmentNameList.Add(string.Format("z_0x{0:X4}", (int)reuseWord[0]).ToLower());
                         if (_configProxy.GetLearnType(lessonId) != CharacterLearning.LearnStep.LearnType.拼图 && AppCore.Facade.GetProxy<GameProxy>("GameProxy").IsLessonWithFeedbackProp(lessonId))
                         {
-                            segmentNameList.Add(string.Format("z_0x{0:X4}_addition", (int)lessonWords[j][0]).ToLower());
+                            segmentNameList.Add(string.Format("z_0x{0:X4}_addition", (int)reuseWord[0]).ToLower());
                         }
                     }
                 }
