@@ -767,8 +767,8 @@ namespace Hotfix.ChineseCharacter
             msg = "AutoLoginGotGameDataFail+" + code + "+" + msg;
             AppCore.Facade.GetProxy<SharjahEventProxy>("SharjahEventProxy")?.SendAutoLoginFinishRequest("GameData/GetBabyGameDataList", "失败", msg);
             
-            _isFinishGameData = true;
             AutoLoginCheckUpdateCourseData(_babyInfoProxy.Info.CourseDataUpdatedDate);
+            _isFinishGameData = true;
             TransitionData(true,false);
         }
 
@@ -780,8 +780,8 @@ namespace Hotfix.ChineseCharacter
             // is still set so the conversion gate can close out.
             if (_gameProxy.loginState != LoginState.登录成功)
             {
-                _isFinishGameData = true;
                 AutoLoginCheckUpdateCourseData(_babyInfoProxy.Info.CourseDataUpdatedDate);
+                _isFinishGameData = true;
                 TransitionData(true,true);
                 return;
             }
@@ -840,8 +840,8 @@ namespace Hotfix.ChineseCharacter
             _gameProxy.RefreshBuildingData();
             _gameProxy.RefreshUnlockToolDatas(true);
             
-            _isFinishGameData = true;
             AutoLoginCheckUpdateCourseData(_babyInfoProxy.Info.CourseDataUpdatedDate);
+            _isFinishGameData = true;
             TransitionData(true,true);
             
             SendNotification(NativeLoginManagerCmds.AUTO_LOGIN_SUCCESS);
