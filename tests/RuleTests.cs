@@ -1546,4 +1546,34 @@ namespace Tests
             Assert.Contains("z_0x620a", names);
         }
     }
+
+    public class FishPoolPipeRuleTests
+    {
+        /// <summary>A placed right-angled pipe that the water reaches fills and reports it.</summary>
+        [Fact]
+        public void ARightAngledPipeFillsWhenTheWaterReachesIt()
+        {
+            Domain.Start();
+            var owner = new BaseWidget(new GameObject("FishPoolMap").transform);
+            var pipe = owner.AddWidget<Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x6c34.PipeItemBase>(
+                Object.Instantiate(GameObject.CreatePlaceholderAsset("水管")).transform);
+            var filled = false;
+            try
+            {
+                pipe.InitData(Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x6c34.PipeType.RightAngled,
+                    new Vector2(-0.5f, 0.5f), 0.4f, true, new Material((Shader)null), new Material((Shader)null));
+                pipe.Init();
+                pipe.InitPipe(() => filled = true);
+
+                pipe.PlayFilling();
+                Host.Program.RunFrames(60);
+
+                Assert.True(filled);
+            }
+            finally
+            {
+                Object.Destroy(owner.gameObject);
+            }
+        }
+    }
 }

@@ -97,8 +97,10 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             {
                 switch (type)
                 {
-                    // Straight and stop pipes share a single water material on the first child.
+                    // Straight, right-angled and stop pipes share a single water material on the
+                    // first child.
                     case PipeType.Straight:
+                    case PipeType.RightAngled:
                     case PipeType.Stop:
                         _waterMat = WaterRender.material;
                         _waterMat.SetFloat("_flow", fillRange.x);
@@ -161,6 +163,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
             switch (type)
             {
                 case PipeType.Straight:
+                case PipeType.RightAngled:
                 case PipeType.Stop:
                     // The completion only runs while the object is still active, so hiding the
                     // pipe mid-fill leaves isFilled false.
