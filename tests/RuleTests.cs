@@ -1576,4 +1576,31 @@ namespace Tests
             }
         }
     }
+
+    public class CreatCharacterTextureRuleTests
+    {
+        /// <summary>A character put on a renderer without a new render leaves the capture camera off.</summary>
+        [Fact]
+        public void ACharacterReusingTheLastRenderLeavesTheCameraOff()
+        {
+            Domain.Start();
+            var owner = new BaseWidget(new GameObject("Interaction").transform);
+            var widget = owner.AddWidget<CreatCharacterTextureWidget>(
+                Object.Instantiate(GameObject.CreatePlaceholderAsset("CreatCharacterTexture")).transform);
+            var target = new GameObject("Balloon").AddComponent<MeshRenderer>();
+            try
+            {
+                widget.Create("人", target, true);
+
+                widget.Create("大", target, false);
+
+                Assert.False(widget.Camera_Camera.enabled);
+            }
+            finally
+            {
+                Object.Destroy(owner.gameObject);
+                Object.Destroy(target.gameObject);
+            }
+        }
+    }
 }

@@ -47,13 +47,13 @@ public class CreatCharacterTextureWidget : BaseWidget
             return;
         }
 
-        // The camera has to be enabled before GetWordText renders; GetWordText turns it off again.
-        Camera_Camera.enabled = true;
         ReUseCharacter_TextMeshPro.text = character;
         // With isNew false the texture from the previous render is reused, so the text set above
         // is not rendered until the next render.
         if (isNew)
         {
+            // The camera has to be enabled before GetWordText renders; GetWordText turns it off again.
+            Camera_Camera.enabled = true;
             GetWordText();
         }
 
@@ -73,10 +73,10 @@ public class CreatCharacterTextureWidget : BaseWidget
             return;
         }
 
-        Camera_Camera.enabled = true;
         ReUseCharacter_TextMeshPro.text = character;
         if (isNew)
         {
+            Camera_Camera.enabled = true;
             GetWordText();
         }
 
