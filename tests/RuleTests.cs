@@ -1603,4 +1603,51 @@ namespace Tests
             }
         }
     }
+
+    public class ClawMachineJoystickRuleTests
+    {
+        /// <summary>The lesson proxy with only the camera the claw machine looks through.</summary>
+        sealed class CameraOnlyProxy : Hotfix.ChineseCharacter.CharacterLearning.LearnStep.LearnStepProxy
+        {
+            protected override void OnRegistered()
+            {
+            }
+        }
+
+        /// <summary>A joystick press held while the confirm button starts the claw ends when the finger lifts, so the joystick can be pressed again.</summary>
+        [Fact]
+        public void TheJoystickCanBePressedAgainAfterAPressHeldThroughAGrab()
+        {
+            Domain.Start();
+            var proxy = new CameraOnlyProxy();
+            AppCore.Facade.RegisterSceneProxy(proxy);
+            proxy.camera = new GameObject("Main Camera").AddComponent<Camera>();
+            var owner = new BaseWidget(new GameObject("ClawMachine").transform);
+            var machine = Object.Instantiate(GameObject.CreatePlaceholderAsset("Machine"));
+            try
+            {
+                var claw = owner.AddWidget<Hotfix.ChineseCharacter.CharacterLearning.LearnStep.LearnStepClawMachine>(machine.transform);
+                claw.InitClawMachine(new List<Transform>(), "一", new List<Hotfix.ChineseCharacter.CharacterLearning.LearnStep.LearnStepClawMachineToy>(), null, null);
+                Host.Program.RunFrames(30);
+                var joystick = machine.GetComponent<Babybus.Evo.Gestures.DragEvent3D>();
+                var finger = new UnityEngine.EventSystems.PointerEventData(null);
+
+                joystick.OnPointerDown(finger);
+                EngineLoop.Click(machine.transform.Find("按钮").gameObject);
+                Host.Program.RunFrames(2);
+                joystick.OnPointerUp(finger);
+                Host.Program.RunFrames(60);
+                var log = Domain.Logged(() => joystick.OnPointerDown(finger));
+
+                Assert.Contains("sfxxzxue042.ogg", log);
+            }
+            finally
+            {
+                AppCore.Facade.RemoveProxy(Hotfix.ChineseCharacter.CharacterLearning.LearnStep.LearnStepProxy.NAME);
+                Object.Destroy(owner.gameObject);
+                Object.Destroy(machine);
+                Object.Destroy(proxy.camera.gameObject);
+            }
+        }
+    }
 }

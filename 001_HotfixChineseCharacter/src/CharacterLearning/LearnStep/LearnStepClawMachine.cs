@@ -767,7 +767,13 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.LearnStep
         private void OnRUp(DragEvent3D eventData)
         {
             if (!_isCanOperate || _isWorking)
+            {
+                // A press that began before the claw started working still ends here, so the
+                // next press is taken and its looping slide sound stops.
+                if (_isClick) StopMoveAudio();
+                _isClick = false;
                 return;
+            }
             _isClick = false;
             _isDrag = false;
             ChangeHightLight(false, new Vector2(0, 0));
