@@ -1650,4 +1650,55 @@ namespace Tests
             }
         }
     }
+
+    public class JuicerCupStackRuleTests
+    {
+        /// <summary>A stacked cup whose drop failed stays below the spout cup, so the next run moves the spout cup onto the stack and keeps it saved.</summary>
+        [Fact]
+        public void TheSpoutCupStaysSavedAfterAStackedCupDropFails()
+        {
+            Domain.Start();
+            var game = AppCore.Facade.GetProxy<Hotfix.ChineseCharacter.GameProxy>("GameProxy");
+            var house = new Hotfix.ChineseCharacter.Homeland.HlHouseProxy();
+            AppCore.Facade.RegisterSceneProxy(house);
+            var camera = Object.Instantiate(GameObject.CreatePlaceholderAsset("Main Camera"));
+            house.mainCamera = camera.GetComponent<Camera>();
+            var owner = new BaseWidget(new GameObject("厨房").transform);
+            house.SetCurrentCameraWidget(owner.AddWidget<Hotfix.ChineseCharacter.Homeland.HlHouseCameraWidget>(camera.transform));
+            var machine = Object.Instantiate(GameObject.CreatePlaceholderAsset("榨汁机"));
+            try
+            {
+                for (var i = 0; i < 5; i++)
+                {
+                    game.HlAddJuiceCup(new Hotfix.ChineseCharacter.HouseJuiceCupData("普通杯子", Hotfix.ChineseCharacter.JuiceType.红色果汁) { putTime = i });
+                }
+                var juicer = owner.AddWidget<Hotfix.ChineseCharacter.Homeland.HlHouseJuicerWidget>(machine.transform);
+                _ = juicer.SetNormalState();
+                Host.Program.RunFrames(2);
+                juicer.StartJuice();
+                var spoutCup = game.HlGetJuiceCupDatas()[5];
+                var stacked = machine.transform.Find("正常/节点管理/榨汁机杯子存放点").GetChild(1).gameObject;
+                var at = new UnityEngine.EventSystems.PointerEventData(null) { position = new Vector2(900f, 500f) };
+
+                stacked.GetComponent<ILRuntime.Redstone.UGUIProxies.UGUIBeginDragProxy>().OnBeginDrag(at);
+                stacked.GetComponent<ILRuntime.Redstone.UGUIProxies.UGUIEndDragProxy>().OnEndDrag(at);
+                juicer.StartJuice();
+
+                Assert.Contains(spoutCup, game.HlGetJuiceCupDatas());
+            }
+            finally
+            {
+                // The runs finish, so their looping blender sound stops.
+                Host.Program.RunFrames(600);
+                foreach (var data in game.HlGetJuiceCupDatas().ToArray())
+                {
+                    game.HlRemoveJuiceCup(data);
+                }
+                AppCore.Facade.RemoveProxy(Hotfix.ChineseCharacter.Homeland.HlHouseProxy.NAME);
+                Object.Destroy(owner.gameObject);
+                Object.Destroy(machine);
+                Object.Destroy(camera);
+            }
+        }
+    }
 }

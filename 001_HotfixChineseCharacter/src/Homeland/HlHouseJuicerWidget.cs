@@ -1172,14 +1172,15 @@ namespace Hotfix.ChineseCharacter.Homeland
             else
             {
                 // A failed drop returns the cup to the top of the stack, skipping the spout cup,
-                // and saves it again as a new last entry.
+                // and saves it again as a new last entry. In the list it goes before the spout
+                // cup, which StartJuice expects last.
                 cup.transform.SetParent(_stackPoint);
                 cup.ResetTool();
                 cup.CloseBoxCollider();
                 cup.JuiceCupData.ResetData();
                 cup.DragEndMoveBack(GetNextStackLocalPosFromDrag());
 
-                _deskCupWidget.Add(cup);
+                _deskCupWidget.Insert(_nextCupWidget != null ? _deskCupWidget.IndexOf(_nextCupWidget) : _deskCupWidget.Count, cup);
                 _gameProxy.HlAddJuiceCup(cup.JuiceCupData);
             }
         }
