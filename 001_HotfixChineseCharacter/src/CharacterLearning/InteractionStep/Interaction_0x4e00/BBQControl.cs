@@ -794,6 +794,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         {
             if (isTV)
             {
+                _isBindTVButton = true;
                 AppCore.Facade.SendNotification(TVRemoteControllerCmds.ADD_BUTTON, TVRemoteProxy.DefaultManifestName, itemObj);
             }
         }
