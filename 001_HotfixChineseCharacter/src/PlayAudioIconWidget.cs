@@ -30,15 +30,17 @@ namespace Hotfix.ChineseCharacter
 
         protected override void OnDispose()
         {
+            // The coroutine runs on the scene, not on the GameObject, so it is removed even when
+            // the GameObject is already destroyed.
+            if (_coroutineID != null)
+            {
+                SGlobal.CurrentScene?.Coroutine.Remove(_coroutineID);
+            }
             if (gameObject == null)
             {
                 return;
             }
             _refSObject?.Dispose();
-            if (_coroutineID != null)
-            {
-                SGlobal.CurrentScene.Coroutine.Remove(_coroutineID);
-            }
         }
 
         public void SetSoundWaves(params GameObject[] soundWaves)

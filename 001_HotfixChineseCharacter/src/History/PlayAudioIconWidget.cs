@@ -23,13 +23,11 @@ namespace Hotfix.ChineseCharacter.History
         
         protected override void OnDispose()
         {
-            // After the GameObject is destroyed, nothing is left to clean up here.
-            if (gameObject == null) 
-                return;
-            
             // 移除协程
+            // The coroutine runs on the scene, not on the GameObject, so it is removed even when
+            // the GameObject is already destroyed.
             if (_coroutineID != null)
-                SGlobal.CurrentScene.Coroutine.Remove(_coroutineID);
+                SGlobal.CurrentScene?.Coroutine.Remove(_coroutineID);
         }
 
         public void SetSoundWaves(GameObject[] soundWaves)
