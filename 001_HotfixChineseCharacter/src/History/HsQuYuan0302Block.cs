@@ -91,6 +91,7 @@ public class HsQuYuan0302Block : HsGameBaseBlock
             });
 
             // On the last round the bag stays put and the round ends once the ingot reaches it.
+            _currentRoundCount++;
             if (_currentRoundCount == RoundCount)
             {
                 base.OnAnswerRight(item);
