@@ -109,6 +109,7 @@ namespace Hotfix.ChineseCharacter.History
                     item.Spoon3dTran.gameObject.SetActive(false);
                     // Only the last round moves the camera to its end point, and it reports the
                     // answer only when that move finishes; other rounds report at once.
+                    _currentRoundCount++;
                     if (_currentRoundCount == RoundCount)
                     {
                         _targetCamera.transform.DOMove(_cameraEndPoint.transform.position, 1.2f).SetLink(_targetCamera.gameObject).OnComplete(() =>
