@@ -30,6 +30,7 @@ namespace Hotfix.ChineseCharacter.AgeReading
         private AgeReadingProxy _ageReadingProxy;
         
         private Texture2D _texture;
+        private int _loadVersion;
         private Action<string> _clickCallback;
         
         private bool _isInLoop;
@@ -146,9 +147,20 @@ namespace Hotfix.ChineseCharacter.AgeReading
         {
             _bookNameText.text = name;
             ReleaseAssets();
+            var version = ++_loadVersion;
             // The previous texture is released before awaiting so a slow load cannot leave two
             // textures alive; a cancelled, failed or disposed load releases whatever came back.
             var (isCancel,texture) = await  AppCore.Facade.GetProxy<AgeReadingProxy>("AgeReadingProxy").ageReadingCommonProxy.LoadServerTexture(coverUrl,name).SuppressCancellationThrow();
+            // A load overtaken by a later book's load only destroys its own texture, so the later
+            // book's cover is the one kept and shown.
+            if (version != _loadVersion)
+            {
+                if (texture != null)
+                {
+                    Object.Destroy(texture);
+                }
+                return;
+            }
             _texture = texture;
             if (IsDisposed || isCancel || _texture == null)
             {
