@@ -227,6 +227,8 @@ namespace Hotfix.ChineseCharacter.AgeReading
 
         public void ShowPanel(AgeReadingProxy.PlayModuleType playModuleType, string albumId, AgeReadingAlbumConfig albumConfig)
         {
+            // The single album replaces the area's lists, so a later area open must load again.
+            this._currentMoreAreaId = "-11";
             XPI.Log.Info(string.Format("打开单专辑详情页：PlayModuleType:{0} albumId:{1}", playModuleType, albumId));
             // A repeat of the same single album reuses what was loaded before. It is compared by
             // reference to the config object, not by value.
