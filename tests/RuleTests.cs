@@ -1701,4 +1701,34 @@ namespace Tests
             }
         }
     }
+
+    public class LessonReportEscapeRuleTests
+    {
+        /// <summary>Leaving the lesson report for the parent centre takes its back-key handler away.</summary>
+        [Fact]
+        public void TheLessonReportLeftForTheParentCentreNoLongerAnswersTheBackKey()
+        {
+            Domain.Start();
+            var handlers = (List<System.Func<bool>>)typeof(App.Main.EscapeHandler)
+                .GetField("_handlers", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                .GetValue(null);
+            var lesson = new Hotfix.ChineseCharacter.StoryMap.LessonUIInfo();
+            lesson.SetBaseInfo(1);
+            var report = Hotfix.ChineseCharacter.Main.UIs.WndLessonReport;
+            AppCore.UI.Show(report, lesson, false, true, false);
+            Host.Program.RunFrames(5);
+            try
+            {
+                Assert.Contains(handlers, h => h.Target is Hotfix.ChineseCharacter.StoryMap.UI_Wnd_LessonReportMediator);
+
+                AppCore.Facade.SendNotification(Hotfix.ChineseCharacter.StoryMap.StoryMapCmds.LESSON_REPORT_ENTER_PARENT);
+
+                Assert.DoesNotContain(handlers, h => h.Target is Hotfix.ChineseCharacter.StoryMap.UI_Wnd_LessonReportMediator);
+            }
+            finally
+            {
+                AppCore.UI.Close(report);
+            }
+        }
+    }
 }

@@ -273,8 +273,8 @@ namespace Hotfix.ChineseCharacter.StoryMap
                     SendNotification(ScreenAdaptiveCmds.ADAPT_UI, _backButton.transform.GetComponent<SafeAreaAdaptiveContainer>());
             }
             
-            // The escape handler is registered on every Show. Repeated shows may register it more
-            // than once, while close paths unregister it only once.
+            // The escape handler is registered on every Show; registering it again only moves it to
+            // the top. Every hide unregisters it.
             if (ChineseCharacterUtility.IsOpenBackButton())
             {
                 App.Main.EscapeHandler.RegisterHandler(OnPressEscape);
@@ -302,6 +302,11 @@ namespace Hotfix.ChineseCharacter.StoryMap
             _view.ShareButtonWidget.Cancel();
             _view.gameObject.SetActive(false);
             ClosePostITimeHandler();
+            
+            if (ChineseCharacterUtility.IsOpenBackButton())
+            {
+                App.Main.EscapeHandler.UnRegisterHandler(OnPressEscape);
+            }
             
             //只隐藏，不处理下一步
             if (_isOnlyHide)
