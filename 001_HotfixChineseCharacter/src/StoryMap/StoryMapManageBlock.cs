@@ -653,7 +653,8 @@ namespace Hotfix.ChineseCharacter.StoryMap
         private async void ShowCharacterAndPartner(bool isStandStart)
         {
             Log.Info("storymap 初始化完成，显示角色和小滴答", Color.cyan);
-            // A failed character load is only logged; the next lines assume the widget exists.
+            // A failed character load is only logged; with no character widget nothing more is
+            // shown.
             try
             {
                 await CreateCharacter();
@@ -663,7 +664,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
                 Log.Info($"生成多宝：{e.Message}");
             }
 
-            if (Destroyed)
+            if (Destroyed || _leadingCharacterWidget == null)
             {
                 return;
             }
