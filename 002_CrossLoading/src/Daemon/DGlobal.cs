@@ -18,11 +18,10 @@ namespace Daemon
 				return;
 			}
 
-			// Set before fetching the channel, so a failing Get leaves Caster unset and later Init
-			// calls skip retrying.
-			_isInitialized = true;
-
 			Caster = XPI.Cast.Get("Daemon", true);
+
+			// Set once the channel is fetched, so a failing Get leaves a later Init to try again.
+			_isInitialized = true;
 		}
 
         public static XPI.Cast.ICaster Caster { get; private set; }
