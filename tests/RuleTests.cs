@@ -19,7 +19,7 @@ namespace Tests
     public class TableReaderTests
     {
         /// <summary>A sheet in the reader's layout: row count, column count, each cell as a length and UTF-8 bytes.</summary>
-        static byte[] SheetBytes(int columns, params string[][] rows)
+        internal static byte[] SheetBytes(int columns, params string[][] rows)
         {
             var bytes = new List<byte>();
             bytes.AddRange(System.BitConverter.GetBytes(rows.Length));
@@ -1507,24 +1507,6 @@ namespace Tests
 
     public class ConnectingCourseSegmentRuleTests
     {
-        /// <summary>A sheet in the reader's layout: row count, column count, each cell as a length and UTF-8 bytes.</summary>
-        static byte[] SheetBytes(int columns, params string[][] rows)
-        {
-            var bytes = new List<byte>();
-            bytes.AddRange(System.BitConverter.GetBytes(rows.Length));
-            bytes.AddRange(System.BitConverter.GetBytes(columns));
-            foreach (var row in rows)
-            {
-                foreach (var cell in row)
-                {
-                    var text = Encoding.UTF8.GetBytes(cell);
-                    bytes.AddRange(System.BitConverter.GetBytes((ushort)text.Length));
-                    bytes.AddRange(text);
-                }
-            }
-            return bytes.ToArray();
-        }
-
         /// <summary>A connecting course whose lesson has two learned words, each reusing another
         /// word's interaction, asks for both reused word packages.</summary>
         [Fact]
@@ -1535,9 +1517,9 @@ namespace Tests
             Finder.GetSheet<LessonConfig>();
             Finder.GetSheet<CheckpointGame>();
             Finder.GetSheet<ReuseInteractionConfig>();
-            Finder.Append<LessonConfig>(SheetBytes(5, new[] { "9001", "", "甲|乙|丙", "", "" }));
-            Finder.Append<CheckpointGame>(SheetBytes(10, new[] { "9001", "", "", "", "", "", "", "", "0", "" }));
-            Finder.Append<ReuseInteractionConfig>(SheetBytes(2, new[] { "甲", "丁" }, new[] { "乙", "戊" }));
+            Finder.Append<LessonConfig>(TableReaderTests.SheetBytes(5, new[] { "9001", "", "甲|乙|丙", "", "" }));
+            Finder.Append<CheckpointGame>(TableReaderTests.SheetBytes(10, new[] { "9001", "", "", "", "", "", "", "", "0", "" }));
+            Finder.Append<ReuseInteractionConfig>(TableReaderTests.SheetBytes(2, new[] { "甲", "丁" }, new[] { "乙", "戊" }));
             var segments = AppCore.Facade.GetProxy<Hotfix.ChineseCharacter.SegmentProxy>(Hotfix.ChineseCharacter.SegmentProxy.NAME);
 
             var names = segments.GetConnectingCoursesSegment(new[] { 9001 }, 1, false, new[] { "甲", "乙" });
