@@ -534,7 +534,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             }
 
             // "1" records a pending rating and returns without finishing, so the callback chain
-            // stays held until a later "0", "close" or the timeout.
+            // stays held until "close"; any answer has already stopped the timeout.
             if (result == "1")
             {
                 _gameProxy.appReviewState = 1;
@@ -542,7 +542,7 @@ namespace Hotfix.ChineseCharacter.StoryMap
             }
 
             // "0" only finishes the flow when no "1" was seen first, so a "1" followed by "0"
-            // waits for "close" or the 0.2 s timeout; "close" always finishes.
+            // waits for "close"; "close" always finishes.
             if (result == "0" && _gameProxy.appReviewState != 1 ||
                 result == "close")
             {
