@@ -1713,4 +1713,43 @@ namespace Tests
             }
         }
     }
+
+    public class AutoLoginFinishFlagRuleTests
+    {
+        /// <summary>A second automatic login waits for its own three requests, so the data conversion is sent once and not on each reply.</summary>
+        [Fact]
+        public void ASecondAutomaticLoginSendsTheDataConversionOnce()
+        {
+            Domain.Start();
+            var gameProxy = AppCore.Facade.GetProxy<Hotfix.ChineseCharacter.GameProxy>(Hotfix.ChineseCharacter.GameProxy.NAME);
+            var cache = AppCore.DataSave.TValue(typeof(Hotfix.ChineseCharacter.BabyInfoResult));
+            var cached = cache["LastBabyInfo"];
+            var current = gameProxy.BabyInfo;
+            // These stores have no legacy PlayerPrefs time key; the stand-in PlayerPrefs refuses a
+            // null key, so each gets a key that is absent, as the engine finds none.
+            var oldKey = typeof(Hotfix.ChineseCharacter.StorageDataBase).GetField("oldChangeTimeKey", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            var stores = new[] { "StorageNewHomelandDataProxy", "StorageCourseTaskDataProxy", "StorageLessonTaskDataProxy" };
+            foreach (var store in stores)
+            {
+                oldKey.SetValue(AppCore.Facade.GetProxy<Hotfix.ChineseCharacter.StorageDataBase>(store), "absent_" + store);
+            }
+            gameProxy.SetBabyInfo(new Hotfix.ChineseCharacter.BabyInfoResult { babyInfos = new[] { new Hotfix.ChineseCharacter.BabyInfo() } });
+            try
+            {
+                AppCore.Facade.SendNotification(NativeLoginManagerCmds.AUTO_LOGIN_UPDATE_BABY_GAME_DATA);
+                var log = Domain.Logged(() => AppCore.Facade.SendNotification(NativeLoginManagerCmds.AUTO_LOGIN_UPDATE_BABY_GAME_DATA));
+
+                Assert.Single(System.Text.RegularExpressions.Regex.Matches(log, "用户自动登录更新数据"));
+            }
+            finally
+            {
+                gameProxy.SetBabyInfo(current);
+                cache["LastBabyInfo"] = cached;
+                foreach (var store in stores)
+                {
+                    oldKey.SetValue(AppCore.Facade.GetProxy<Hotfix.ChineseCharacter.StorageDataBase>(store), null);
+                }
+            }
+        }
+    }
 }

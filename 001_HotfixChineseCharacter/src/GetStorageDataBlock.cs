@@ -332,8 +332,8 @@ namespace Hotfix.ChineseCharacter
         }
 
         /// <summary>
-        /// The flags are cleared only on this manual path. The automatic path relies on whatever
-        /// values they already hold.
+        /// The flags are cleared before the requests go out, as on the automatic path, so each
+        /// login waits for its own three requests.
         /// </summary>
         private void LoginSuccessGetStorageData(string typeStr)
         {
@@ -747,6 +747,11 @@ namespace Hotfix.ChineseCharacter
         private void AutoLoginSuccessGetStorageData(string typeStr)
         {
             AppCore.Facade.GetProxy<SharjahEventProxy>("SharjahEventProxy")?.SendLoginStartRequest("GameData/GetBabyGameDataList", "自动登录");
+            
+            _isFinishGameData = false;
+            _isFinishCourseData = false;
+            _isFinishLessonData = false;
+
             GetGameDataRequest request = new GetGameDataRequest();
             // Uses the chosen baby id from GameProxy, while the course and lesson requests use the
             // stored BabyInfo id.
