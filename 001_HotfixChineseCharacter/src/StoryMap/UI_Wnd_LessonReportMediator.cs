@@ -207,6 +207,8 @@ namespace Hotfix.ChineseCharacter.StoryMap
 
         protected override void OnRemoved()
         {
+            if (_postITimeHandler != null)
+                SendNotification(AppCmd.CLOSE_WAITING_UI);
             ClosePostITimeHandler();
             
             if (ChineseCharacterUtility.IsOpenBackButton())
@@ -298,9 +300,12 @@ namespace Hotfix.ChineseCharacter.StoryMap
         private void HideReport()
         {
             // The pending timeout is cancelled on hide, so a late timer cannot flip the hidden
-            // window into the failure state.
+            // window into the failure state. The late reply is ignored too, so the waiting UI of
+            // a pending request is closed here.
             _view.ShareButtonWidget.Cancel();
             _view.gameObject.SetActive(false);
+            if (_postITimeHandler != null)
+                SendNotification(AppCmd.CLOSE_WAITING_UI);
             ClosePostITimeHandler();
             
             if (ChineseCharacterUtility.IsOpenBackButton())
@@ -417,7 +422,8 @@ namespace Hotfix.ChineseCharacter.StoryMap
         private void SendSuccess(int lesson, BBJsonObject jsonObject)
         {
             // A late reply is ignored if the window was destroyed, is hidden, or now shows another
-            // lesson. The waiting UI is then left for the newer request to close.
+            // lesson. Hiding or removing the window has already closed the waiting UI; for another
+            // lesson it is left for the newer request to close.
             if (Destroyed || !_view.gameObject.activeSelf || (_courseInfo != null && lesson != _courseInfo.CourseIndex))
             {
                 return;
