@@ -1752,4 +1752,34 @@ namespace Tests
             }
         }
     }
+
+    public class RulerFragmentCharacterRuleTests
+    {
+        /// <summary>A pooled ruler piece spawned again gets its character effects rebuilt, not added to.</summary>
+        [Fact]
+        public void APieceSpawnedTwiceKeepsOneCharacterEffectPerSlot()
+        {
+            Domain.Start();
+            AppCore.Facade.RegisterSceneProxy(new CharacterEffectProxy());
+            var owner = new BaseWidget(new GameObject("RulerGame").transform);
+            var piece = Object.Instantiate(GameObject.CreatePlaceholderAsset("片段"));
+            var effect = GameObject.CreatePlaceholderAsset("charactereffect");
+            try
+            {
+                var body = owner.AddWidget<Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_0x5c3a.RulerFragmentBody>(piece.transform);
+                body.SetCharacter(effect, "大");
+
+                body.SetCharacter(effect, "大");
+                Host.Program.RunFrames(1);
+
+                Assert.All(body.chineseParticles, slot => Assert.Equal(1, slot.transform.childCount));
+            }
+            finally
+            {
+                AppCore.Facade.RemoveProxy(CharacterEffectProxy.NAME);
+                Object.Destroy(owner.gameObject);
+                Object.Destroy(piece);
+            }
+        }
+    }
 }

@@ -36,6 +36,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
         private ITimeHandler _invoke;
         private ITimeHandler _invoke1;
         private TransformCommonMethodWidget _methodWidget;
+        private CharacterEffectWidget[] _characterEffects = new CharacterEffectWidget[4];
         protected RulerFragmentBody(Transform transform) : base(transform){}
         private int _runAwayTime;
         private bool _isRunAwayWait;
@@ -70,18 +71,21 @@ namespace Hotfix.ChineseCharacter.CharacterLearning.InteractionStep.Interaction_
 
         /// <summary>
         /// Builds one character effect under each of the four slots and leaves all of them hidden.
-        /// Runs on every spawn, so a reused pooled piece gains another effect per slot each time.
+        /// Runs on every spawn and first removes the effects of the previous spawn, so a reused
+        /// pooled piece keeps one effect per slot.
         /// </summary>
         public void SetCharacter(GameObject obj,string character)
         {
             for (int i = 0; i < 4; i++)
             {
                 chineseParticles[i].SetActive(true);
+                RemoveWidget(_characterEffects[i], true);
                 GameObject eff = GameObject.Instantiate(obj, chineseParticles[i].transform);
                 // Layer 13 is applied to both the effect and its slot so the character renders on
                 // that layer when shown later.
                 ChineseCharacterUtility.ChangeLayer(eff.transform, 13);
                 var chineseUI = this.AddWidget<CharacterEffectWidget>(eff.transform);
+                _characterEffects[i] = chineseUI;
                 chineseUI.GetCharacterEffect(character, CharacterEffectType.少位移字);
                 chineseUI.SetFaceColor(Color.white);
                 if (i == 0)
