@@ -1782,4 +1782,34 @@ namespace Tests
             }
         }
     }
+
+    public class CharacterUsingCardGuideRuleTests
+    {
+        /// <summary>The first card guide shakes the card that the maze shows for the first round.</summary>
+        [Fact]
+        public void TheFirstCardGuideShakesTheCardOnTheMaze()
+        {
+            Domain.Start();
+            // The maze is blank art here: it gets its four card points before the scene puts it out.
+            const string maze = "characterusingmanager.seg/prefab/maze/map_1.prefab";
+            var points = AppCore.Res.Load<GameObject>(maze, XPI.Res.ReleasePolicy.Manual).Result.transform.Find("字卡");
+            for (var i = 0; i < 4; i++)
+            {
+                new GameObject("字卡点" + i).transform.SetParent(points, false);
+            }
+            try
+            {
+                Domain.Open("characterusingmanager.seg/characterusingmanager.unity");
+
+                var log = Domain.Logged(() => AppCore.Facade.SendNotification(CharacterUsingManagerCmds.FIRST_CARD_GUIDE, true));
+
+                Assert.Contains("sfxcgcjyy004.ogg", log);
+            }
+            finally
+            {
+                AppCore.Res.Unload(maze);
+                Domain.Open("trainmodule.seg/trainmodule.unity");
+            }
+        }
+    }
 }

@@ -219,6 +219,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             _currentCard = AddWidget<CharacterUsingCharacterCard>(obj.transform);
             _currentCard.Init(_proxy.GetCardWord(), _proxy.GetCardData());
             _currentCard.ShowCard();
+            _mapManager.AddCard(_currentCard);
             obj.HandleOnTriggerEnterEvent(OnCardTriggerEnter);
         }
 

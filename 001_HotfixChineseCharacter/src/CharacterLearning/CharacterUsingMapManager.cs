@@ -139,6 +139,7 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
             
             _doorList = new List<CharacterUsingWoodenDoor>();
             _bridgeList = new List<CharacterUsingWoodenBridge>();
+            _cardList = new List<CharacterUsingCharacterCard>();
             for (int i = 0; i < parent.childCount; i++)
             {
                 var use = parent.GetChild(i);
@@ -254,16 +255,23 @@ namespace Hotfix.ChineseCharacter.CharacterLearning
         }
         
         /// <summary>
+        /// Adds the card put on the maze for the next round, so a card's index is its round.
+        /// </summary>
+        /// <param name="card">卡片</param>
+        public void AddCard(CharacterUsingCharacterCard card)
+        {
+            _cardList.Add(card);
+        }
+        
+        /// <summary>
         /// 寻路卡片引导
         /// </summary>
         public void CardGuide()
         {
-            // _cardList is never filled in this class, so this guard returns early unless the list
-            // is assigned elsewhere.
-            if (_cardList == null || _cardList.Count <= 0) return;
+            // Cards are added one per round as they are put on the maze, so this guard returns early
+            // while this round's card is not on the maze yet.
+            if (_cardList == null || _cardList.Count <= cardGuideIndex) return;
             
-            // cardGuideIndex is not range-checked here; a value at or beyond the card count
-            // throws.
             guideCard = _cardList[cardGuideIndex];
             guideCard.CharacterCardGuide();
         }
